@@ -89,7 +89,17 @@ namespace GALDALOR.Commons.SurfaceGeometry
         ProjXZ,
         ProjYZ,
         // names the FE analysis plugin's exporters (162) use
-        Radial
+        Radial,
+        // names the scantlings 2D grid (189) uses: the section views with a mirrored axis and the radial one
+        ProjX1Y,
+        ProjXY1,
+        ProjZX,
+        ProjZX1,
+        ProjY1ZX1,
+        ProjZY,
+        ProjZ1Y,
+        ProjZY1,
+        ProjRZ
     }
 }
 
@@ -661,6 +671,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
         TopSideTransitionLevel2Stiffeners,
         // names the FE analysis plugin's exporters (162) use
         AccessCutOut, BottomFlange, DB3D, DiaphragmPlate, ExtraFineMesh, Face, HopperTankWeb, InnerBottom2, InnerBottom3, InnerBottom3D, InnerBottomMid, InnerBottomOuter, InnerBottomShoulder, LongBhd3D, LongitudinalBhd3D, LongitudinalBulkhead1, LongitudinalBulkhead2, LongitudinalBulkhead3, LongitudinalBulkhead5, LongitudinalFrameOtherAreas, NonStructuralBulkhead, SecondaryStiffenerCargoHoldRegion, SecondaryStiffenerHullAndWeatherDeck, SecondaryStiffenerOtherAreas, TopSideIB, TopTank3D, TransverseBhd3D, TransverseHopperTank3D, TransverseHopperTank3D2, TransverseStool3D, TransverseVertical, VCorrugatedLBHVerticalWT, VerticalBhd3D, VerticalFrameDoubleBottomIncSpaceAndCentreStiff, VerticalFrameOtherAreas, VerticalFramePumproomOuterBoundaries, VerticalFrameSideTankAndTopsideFwd, WebFrameOuterBoundaries
+        // the functions the scantlings editor's surface dialogs (189) offer
+        , BilgeLimit, DeckOpeningLining, DryCargoHoldBoundary, FreeingScuttle, HopperLongitudinalBulkhead, HopperTransverseBulkhead, InnerSideHopperLongitudinalBulkhead, InnerSideStringer, PerforatedLongitudinalBulkhead, PerforatedVerticalBulkhead, SingleBottomHopperTransverseBulkhead, SingleSideHopperTransverseBulkhead, SpanBracket, WatertightSingleBottomBulkhead, WatertightSingleSideBulkhead
     }
 
     /// <summary>
@@ -786,6 +798,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
         WTDBkt,
         // names the FE analysis plugin's exporters (162) use
         CargoHoldRegionRoundedGunwaleOrLowerStool, Transverse, WingBulkhead
+        // the second-level functions the scantlings editor's surface dialogs (189) offer
+        , Collar, CutOut, DifferentMaterial, FaceBracket, FaceBracketOnEdge, FaceBracketWithClip, Holder, InsertPlate, Pillar, ReinforcedInsertPlate, WeldedInAssembly
     }
 
     /// <summary>

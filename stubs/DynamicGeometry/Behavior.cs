@@ -112,6 +112,8 @@ namespace DynamicGeometry
         }
     }
 
+    public delegate void PreviewMouseMoveCoordinatesHandler(Point previousPoint, ref Point currentPoint);
+
     /// <summary>The pointer drags the movable figures it presses on, snapping to the grid and to points.</summary>
     public class Dragger : Behavior
     {
@@ -126,6 +128,12 @@ namespace DynamicGeometry
         /// <summary>The direction (radians) of the line the pointer snaps along, through snapAnglePoint; null for none.</summary>
         protected double? snapAngle;
         protected Point snapAnglePoint;
+
+        /// <summary>Raised with the pointer's previous and new drawing position before the dragged figures move; a
+        /// handler may change the new position.</summary>
+        public event PreviewMouseMoveCoordinatesHandler PreviewMouseMoveCoordinates;
+
+        protected void OnPreviewMouseMoveCoordinates(Point previous, ref Point current) => PreviewMouseMoveCoordinates?.Invoke(previous, ref current);
 
         /// <summary>The position moved onto the snap line (snapAngle through snapAnglePoint) when one is set.</summary>
         protected virtual Point AdjustCoordinates(Point coordinates)
@@ -195,6 +203,7 @@ namespace DynamicGeometry
             if (moving.Count == 0) return;
             var coordinates = AdjustCoordinates(Coordinates(e));
             HandleHorVertToPointsSnapping(ref coordinates);
+            OnPreviewMouseMoveCoordinates(oldCoordinates, ref coordinates);
             MoveThings(moving, coordinates, oldCoordinates);
             oldCoordinates = coordinates;
             startedMoving = true;

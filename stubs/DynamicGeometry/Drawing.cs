@@ -196,6 +196,22 @@ namespace DynamicGeometry
 
         public event Action<Behavior> BehaviorChanged;
 
+        /// <summary>Raised when the drawing's canvas changes size.</summary>
+        public event System.Windows.SizeChangedEventHandler SizeChanged
+        {
+            add => Canvas.SizeChanged += value;
+            remove => Canvas.SizeChanged -= value;
+        }
+
+        /// <summary>The stand-in keeps no removed figures, so there is no recycle bin to stop or empty.</summary>
+        public void StopRecycleBin()
+        {
+        }
+
+        public void EmptyRecycleBin()
+        {
+        }
+
         /// <summary>Raised after figures were dragged to new coordinates.</summary>
         public event EventHandler<FigureCoordinatesChangedEventArgs> FigureCoordinatesChanged;
 
@@ -291,6 +307,12 @@ namespace DynamicGeometry
         public event Action<Drawing> DrawingAttach;
 
         public event Action<Drawing> DrawingDetach;
+
+        /// <summary>Attaches a new drawing when the control has lost its drawing.</summary>
+        public void SetDrawingIfNeeded()
+        {
+            if (drawing == null) Drawing = new Drawing();
+        }
     }
 
     /// <summary>The control showing a drawing.</summary>

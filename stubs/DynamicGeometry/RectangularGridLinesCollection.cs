@@ -41,6 +41,11 @@ namespace DynamicGeometry
 
         public List<KeyValuePair<double, string>> Ygrid { get; set; }
 
+        /// <summary>The names of the grid's horizontal and vertical axes.</summary>
+        public string XAxisLabel { get; set; }
+
+        public string YAxisLabel { get; set; }
+
         public bool Visible { get; set; } = true;
 
         public bool TooltipVisible { get; set; } = true;

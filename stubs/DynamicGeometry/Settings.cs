@@ -25,6 +25,11 @@ namespace DynamicGeometry
 
         public bool EnableSnapToStiff { get; set; } = true;
 
+        /// <summary>The view model of the snap settings, for the snap buttons of a drawing's view.</summary>
+        public SnapViewModel SnapVM => _snapVM ?? (_snapVM = new SnapViewModel(this));
+
+        private SnapViewModel _snapVM;
+
         /// <summary>Whether the behaviours' hint texts are kept from showing.</summary>
         public bool HideHints { get; set; }
 
@@ -33,5 +38,13 @@ namespace DynamicGeometry
 
         /// <summary>The drawing being edited.</summary>
         public static Drawing CurrentDrawing { get; set; }
+    }
+
+    /// <summary>The snap settings a drawing's view binds its snap buttons to.</summary>
+    public class SnapViewModel
+    {
+        public SnapViewModel(Settings settings) => Settings = settings;
+
+        public Settings Settings { get; }
     }
 }

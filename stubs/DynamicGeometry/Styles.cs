@@ -147,6 +147,14 @@ namespace DynamicGeometry
 
         public int Count => _styles.Count;
 
+        /// <summary>The text size a drawing's style manager starts with.</summary>
+        public static double DefaultFontSizeText { get; set; } = 12;
+
+        /// <summary>The colour and size of the drawing's texts.</summary>
+        public System.Windows.Media.Color TextColor { get; set; } = System.Windows.Media.Colors.Black;
+
+        public double FontSizeText { get; set; } = DefaultFontSizeText;
+
         /// <summary>The styles of the given style type (or derived from it).</summary>
         public IEnumerable<IFigureStyle> GetCompatibleStyles(Type styleType) => _styles.Where(styleType.IsInstanceOfType);
 

@@ -39,5 +39,9 @@ namespace GALDALOR.Commons.StructuralModel.Model
         Object,
         // no path end: the scantlings plugin's picking (189) passes it for a pick that belongs to no end
         NA
+        // what a path end of the scantlings editor's path dialogs (189) refers to: an object kind, a node or UV point of a
+        // three-point path, or the end chosen relative to the path
+        , Stiffener, Girder, DeckScantlings, ModelCurve, SurfaceCurve, AnyCoordinate, ObjectStiffener, ObjectSeam, Start, End,
+        BeforeStart, AfterEnd, Better, VlMiddle, Node1, Node2, Node3, UV1, UV2, UV3
     }
 }

@@ -29,5 +29,11 @@ namespace GALDALOR.Commons.StructuralModel.Model
         Y,
         Z,
         dfsw,
+        // the scantlings 2D editor (189): a gap measured along global Y or Z
+        GlobalYGap, GlobalZGap,
+        // the path dialogs' local axes of a deck, and a distance from the path's bounding box
+        X_LOCAL_Deck, Y_LOCAL_Deck, Z_LOCAL_Deck, BoundingBox,
+        // the 2D add-stiffener dialog (189): main frames placed from the previous frame
+        DistanceFromPreviousFrame
     }
 }

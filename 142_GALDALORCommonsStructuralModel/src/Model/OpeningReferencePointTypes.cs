@@ -21,7 +21,10 @@ namespace GALDALOR.Commons.StructuralModel.Model
         [Description("Top-Right")]
         TopRight,
         [Description("Top-Center")]
-        TopCenter
+        TopCenter,
+        // the detailed cut-out dialog (189): reference points of the two-radii openings
+        FrameBasis,
+        ChamferBottomCenter
     }
 
 }

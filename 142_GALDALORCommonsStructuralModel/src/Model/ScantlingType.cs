@@ -39,7 +39,11 @@ namespace GALDALOR.Commons.StructuralModel.Model
         /// <summary>
         /// Connection of stiffener to PSM element
         /// </summary>
-        ConnectionOfStiffenerToPSM = 6
+        ConnectionOfStiffenerToPSM = 6,
+        // the import results tree (105): the imported hull structure, its panels and structural members
+        HullStructure = 7,
+        Panel = 8,
+        StructuralMember = 9
     }
     
     /// <summary>

@@ -18,5 +18,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         Virtual,
         // names the FE analysis plugin's exporters (162) use
         Single, FlatBar
+        // the scantlings editor (189): a transverse stiffener the user made a primary supporting member
+        , UserDefinedPSM
     }
 }

@@ -24,5 +24,12 @@ namespace GALDALOR.Commons.StructuralModel.Model
         Virtual,
         // the AVEVA XML import (058) marks its face plates with this
         FacePlate,
+        // the scantlings 2D editor (189): a stiffener along a Bezier curve
+        Bezier,
+        // the scantlings editor (189): stiffeners added in the 2D cross-section and in the 3D model
+        Circumferential,
+        Normal,
+        // the span entries (189): the type whose span entries are not editable
+        IsW
     }
 }

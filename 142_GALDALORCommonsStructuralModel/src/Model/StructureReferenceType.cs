@@ -58,5 +58,9 @@ namespace GALDALOR.Commons.StructuralModel.Model
         StartPosition,
         TrvStiffenerAtXAftEnd,
         TrvStiffenerAtXFfEnd,
+        // the references the scantlings editor's path and 2D stiffener dialogs (189) give a position
+        StructureReference, PanelReference, CoordinateReference, AtReferenceObject, AtPanelStiffenerDirection,
+        AtReferenceObjectBulkheadDirection, AtReferenceObjectStiffenerDirection, DistanceFromUVNodeBulkheadDirection,
+        DistanceFromUVNodeStiffenerDirection,
     }
 }

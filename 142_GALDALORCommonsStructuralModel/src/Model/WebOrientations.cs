@@ -31,5 +31,12 @@ namespace GALDALOR.Commons.StructuralModel.Model
         Meridianal,
         NoSetting,
         Tangential,
+        // the scantlings editor (189): the set-as-default web orientations and the girder dialog's follow-approach directions
+        HLStraight,
+        HLInverted,
+        HLCanted,
+        VLCanted,
+        FollowApproach_PortToStarboard,
+        FollowApproach_StarboardToPort
     }
 }

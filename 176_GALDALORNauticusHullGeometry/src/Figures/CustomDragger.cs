@@ -1,3 +1,8 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Input;
+using DynamicGeometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 
@@ -27,5 +32,53 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         public event CustomDraggerChangeCursorHandler ChangeCursorEvent;
 
         protected void OnChangeCursor(bool error) => ChangeCursorEvent?.Invoke(error);
+
+        /// <summary>Raised when a drag of UV nodes ends, with the moved nodes (a plain drag keeps their master-slave
+        /// links: false).</summary>
+        public event Action<IEnumerable<GrUVNode>, bool> NodesMoved;
+
+        /// <summary>Whether a click on overlapping figures lists them to choose the one to select.</summary>
+        public bool UseSelectionList { get; set; }
+
+        public override void MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            base.MouseDown(sender, e);
+            if (!UseSelectionList || e.LeftButton != MouseButtonState.Pressed) return;
+            var foundItems = HitTestMany(Coordinates(e)).ToList();
+            if (foundItems.Count > 1)
+            {
+                AskWhatToSelect(foundItems, figure =>
+                {
+                    found = figure;
+                    UpdateSelection();
+                    Drawing.RaiseSelectionChanged();
+                });
+            }
+        }
+
+        public override void MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            var movedNodes = startedMoving ? moving.OfType<GrUVNode>().ToList() : new List<GrUVNode>();
+            base.MouseUp(sender, e);
+            if (movedNodes.Count > 0) NodesMoved?.Invoke(movedNodes, false);
+        }
+
+        /// <summary>Clears the tooltip the pointer left on the drawing's canvas.</summary>
+        public void ResetHighlightedAndTooltip(DrawingControl drawingControl)
+        {
+            if (ParentCanvas != null) ParentCanvas.ToolTip = null;
+        }
+
+        /// <summary>Ends a rubberband box still being drawn when the pointer leaves the drawing.</summary>
+        public void ProcessRubberbandBox() => ResetRubberbandBox();
+
+        /// <summary>The context menu's context for the figures selected in the drawing, for a context command started
+        /// from the ribbon.</summary>
+        public ContextMenuContext BuildContext()
+        {
+            var workspace = GALDALOR.Commons.Plugin.Model.PluginWorkspace.CurrentInstance();
+            var undoRedoService = GALDALOR.Commons.ComponentModel.ServiceContainer.Current.Resolve<GALDALOR.Commons.ModelCore.IUndoRedoService>();
+            return new ContextMenuContext(Drawing.GetSelectedFigures(), undoRedoService, Drawing, workspace, null, ViewCaseProvider, Projection2DProvider);
+        }
     }
 }

@@ -11,7 +11,9 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         AddStiffener,
         AddSeam,
         AddCutout,
-        CopyStiffener
+        CopyStiffener,
+        // the scantlings 2D editor (189): a general plate
+        AddGeneralPlate,
     }
 
 }

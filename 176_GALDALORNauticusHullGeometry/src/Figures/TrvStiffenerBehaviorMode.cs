@@ -10,5 +10,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         MainFrame,
         // names the hull geometry figures (176) use
         Stiffener,
+        // the scantlings 2D editor (189): transverse stiffeners through bulkheads and girders
+        BulkThGdrTrvMode,
     }
 }

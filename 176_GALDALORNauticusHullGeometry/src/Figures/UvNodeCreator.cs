@@ -326,6 +326,13 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         protected override bool IsSnappingTemporarilyDisabled =>
             _forceDisableSnapping || (Keyboard.Modifiers & ModifierKeys.Control) != 0;
 
+        /// <summary>Drops the nodes being dragged, so the next pointer move drags nothing.</summary>
+        public void ResetMoving()
+        {
+            moving.Clear();
+            startedMoving = false;
+        }
+
         /// <summary>
         /// Hides the rubberband but keeps its figures so CreateRubberband can show them again;
         /// ClearRubberband removes them from the drawing.

@@ -41,5 +41,18 @@ namespace GALDALOR.Nauticus.HullGeometry.ViewModel
         {
             return (stiffener.Path as PathPositions)?.StartPosition.DistanceFromPanelStartInMillimeter ?? 0;
         }
+
+        /// <summary>
+        /// The distance in metres of a UV node from the start of the panel, along the panel's girth (the arc length of
+        /// the panel's general panel curve at the node), where longitudinal stiffeners are placed; -1 without a curve.
+        /// </summary>
+        public static double GetDistanceOfUVNodeFromPanelStart(GALDALOR.Commons.SurfaceConcepts.UVNode node, Panel panel, StiffenerType type)
+        {
+            var generalPanel = GALDALOR.Commons.SurfaceConcepts.Helpers.IPanelExtensions.GetSurfaceConceptsOnPanel(panel)
+                .OfType<GALDALOR.Commons.SurfaceConcepts.GeneralPanel3DBase>().FirstOrDefault()?.GeneralPanels.FirstOrDefault();
+            if (generalPanel == null || node.CurvePoint == null)
+                return -1.0;
+            return generalPanel.GetArcLengthAtPoint(node.CurvePoint.Point3D);
+        }
     }
 }

@@ -1,3 +1,4 @@
+using GALDALOR.Obrezo.HullGeometry.Figures;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -11,7 +12,6 @@ using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Helpers;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Utilities;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
@@ -19,20 +19,19 @@ using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Services;
-using GALDALOR.Commons.SurfaceGeometryGraphics;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
-using GALDALOR.Nauticus.GlobalGeometryAndRoomsService;
+using GALDALOR.Obrezo.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.HullGeometry.Figures;
 using GALDALOR.Nauticus.HullGeometry.Figures.Interfaces;
-using GALDALOR.Nauticus.HullGeometry.Helpers;
-using GALDALOR.Nauticus.HullGeometry.Model;
 using GALDALOR.Nauticus.HullGeometry.ViewModel;
 using GALDALOR.Nauticus.Hull.CommonModels.Utils;
 using GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot.ViewModel;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using DynamicGeometry;
+using Curve = GALDALOR.Commons.SurfaceGeometry.Curve;
 using OBBEBEX.One.Geometry;
+using Math = System.Math;
 
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
@@ -88,7 +87,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
         /// </summary>
         private static bool ShowCrossSectionPart(ColorCodeStructuralPartMode mode)
         {
-            return mode != ColorCodeStructuralPartMode.TransverseBulkhead && mode != ColorCodeStructuralPartMode.TransverseBulkheadOrGlobalModel;
+            return mode != ColorCodeStructuralPartMode.TransverseBulkheadOnly && mode != ColorCodeStructuralPartMode.GlobalModelInPlaneOnly;
         }
 
         /// <summary>
@@ -96,7 +95,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
         /// </summary>
         private static bool ShowTransverseBulkheadPart(ColorCodeStructuralPartMode mode)
         {
-            return mode != ColorCodeStructuralPartMode.CrossSection && mode != ColorCodeStructuralPartMode.CrossSectionOrGlobalModel;
+            return mode != ColorCodeStructuralPartMode.CrossSectionPartOnly && mode != ColorCodeStructuralPartMode.GlobalModelCrossSectionPartOnly;
         }
 
         private static bool ShowCrossSectionPart(ColorPlotDataChanged colorPlot)
@@ -284,24 +283,24 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
         private static void SetToolTip(ColorPlotTarget[] plotTargets, Dictionary<Guid, double> map, ElementColorCase elementColorCase, VerificationColorCase verificationColorCase,
                                       string propertyName, int numberOfDecimals, string unit)
         {
-            var format = verificationColorCase.DisplayFormat(numberOfDecimals);
+            var format = VerificationColorCaseExtension.DisplayFormat(verificationColorCase, numberOfDecimals);
             foreach (var plotTarget in plotTargets)
             {
                 plotTarget.Display.ToolTipInfo = null;
-                if (elementColorCase != ElementColorCase.None && elementColorCase != ElementColorCase.IndividualColorCode
-                    && elementColorCase != ElementColorCase.BooleanColorCode && elementColorCase != ElementColorCase.Material
+                if (elementColorCase != ElementColorCase.None && elementColorCase != ElementColorCase.DiscreteResults
+                    && elementColorCase != ElementColorCase.SpecialResultColumnYesNo && elementColorCase != ElementColorCase.ElementColor
                     && map != null && map.TryGetValue(plotTarget.Reference, out var value))
                 {
-                    if (elementColorCase == ElementColorCase.IndividualColorCode)
+                    if (elementColorCase == ElementColorCase.DiscreteResults)
                     {
                         plotTarget.Display.ToolTipInfo = propertyName + " = " + LegendHelper.DisplayString(format, value) + GetUnitText(unit);
                     }
-                    else if (elementColorCase == ElementColorCase.BooleanColorCode)
+                    else if (elementColorCase == ElementColorCase.SpecialResultColumnYesNo)
                     {
                         // Values within 0.001 of zero are read as false.
                         plotTarget.Display.ToolTipInfo = Math.Abs(value) < 0.001 ? propertyName + " = No!" : propertyName + " = Yes!";
                     }
-                    else if (elementColorCase == ElementColorCase.Percentage)
+                    else if (elementColorCase == ElementColorCase.PercentModel)
                     {
                         plotTarget.Display.ToolTipInfo = propertyName + " = " + LegendHelper.DisplayString(format, value) + GetUnitText(unit);
                     }
@@ -325,7 +324,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
                 foreach (var plotTarget in plotTargets)
                 {
                     plotTarget.Display.ToolTipInfo = null;
-                    if (colorPlot.ElementColorCase == ElementColorCase.IndividualColorCode && colorPlot.Data != null
+                    if (colorPlot.ElementColorCase == ElementColorCase.DiscreteResults && colorPlot.Data != null
                         && colorPlot.Data.TryGetValue(plotTarget.Reference, out var value))
                     {
                         if (colorPlot.LegendEntries == null || colorPlot.LegendEntries.IsEmpty())
@@ -356,23 +355,23 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
                     if (!restoreDefault)
                     {
                         string label = string.Empty;
-                        var format = colorPlot.VerificationColorCase.DisplayFormat(colorPlot.LegendNumberOfDecimals);
+                        var format = VerificationColorCaseExtension.DisplayFormat(colorPlot.VerificationColorCase, colorPlot.LegendNumberOfDecimals);
 
-                        if (colorPlot.ElementColorCase == ElementColorCase.BooleanColorCode)
+                        if (colorPlot.ElementColorCase == ElementColorCase.SpecialResultColumnYesNo)
                         {
                             label = string.Empty;
                         }
-                        else if (colorPlot.ElementColorCase != ElementColorCase.Percentage && colorPlot.ActualResultValueMap != null &&
+                        else if (colorPlot.ElementColorCase != ElementColorCase.PercentModel && colorPlot.ActualResultValueMap != null &&
                             colorPlot.ActualResultValueMap.TryGetValue(plotTarget.Reference, out var value))
                         {
-                            if (colorPlot.ElementColorCase == ElementColorCase.IndividualColorCode)
+                            if (colorPlot.ElementColorCase == ElementColorCase.DiscreteResults)
                             {
                         label = LegendHelper.DisplayString(format, value);
                             }
                         }
                         else if (colorPlot.Data != null && colorPlot.Data.TryGetValue(plotTarget.Reference, out value))
                         {
-                            if (colorPlot.ElementColorCase == ElementColorCase.Percentage)
+                            if (colorPlot.ElementColorCase == ElementColorCase.PercentModel)
                             {
                                 // Only valid percentages get a label. They are rounded to a whole
                                 // number, for example 87.6 becomes "88 %".
@@ -423,7 +422,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
         {
             switch (verificationColorCase)
             {
-                case VerificationColorCase.MaterialColorPlot:
+                case VerificationColorCase.Material:
                     return Materials.GetNameFromId(ivalue);
                 case VerificationColorCase.SteelType:
                     return Materials.MaterialTypeSelectionList.Find(e => e.Key == ivalue).Value;
@@ -442,13 +441,13 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
         {
             switch (verificationColorCase)
             {
-                case VerificationColorCase.ThicknessColorPlot:
-                case VerificationColorCase.StiffenerWebAngle:
-                case VerificationColorCase.SecondaryStiffenerSpacing:
-                case VerificationColorCase.StiffenerSpan:
-                case VerificationColorCase.StiffenerBendingSpacing:
-                case VerificationColorCase.StiffenerShearSpacing:
-                case VerificationColorCase.WeldingTGapColorPlot:
+                case VerificationColorCase.Thickness:
+                case VerificationColorCase.WebAngle:
+                case VerificationColorCase.Spacing:
+                case VerificationColorCase.Span:
+                case VerificationColorCase.BendingSpan:
+                case VerificationColorCase.ShearSpan:
+                case VerificationColorCase.WeldTgap:
                     return LegendHelper.DisplayString(format, value);
                 default:
                     return string.Empty;
@@ -464,13 +463,13 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
         /// </summary>
         private bool IsGeometryPlot()
         {
-            return _colorPlot.ElementColorCase == ElementColorCase.ColorCode &&
-                   (_colorPlot.VerificationColorCase == VerificationColorCase.PositionCodeColorPlot ||
-                    _colorPlot.VerificationColorCase == VerificationColorCase.PlateUtilization ||
-                    _colorPlot.VerificationColorCase == VerificationColorCase.StiffenerUtilization ||
-                    _colorPlot.VerificationColorCase == VerificationColorCase.PanelNameColorPlot ||
-                    _colorPlot.VerificationColorCase == VerificationColorCase.WatertightColorPlot ||
-                    _colorPlot.VerificationColorCase == VerificationColorCase.ContinuityColorPlot);
+            return _colorPlot.ElementColorCase == ElementColorCase.VerificationPlot &&
+                   (_colorPlot.VerificationColorCase == VerificationColorCase.PositionCode ||
+                    _colorPlot.VerificationColorCase == VerificationColorCase.BendingEffectiveness ||
+                    _colorPlot.VerificationColorCase == VerificationColorCase.ShearEffectiveness ||
+                    _colorPlot.VerificationColorCase == VerificationColorCase.PanelName ||
+                    _colorPlot.VerificationColorCase == VerificationColorCase.Watertight ||
+                    _colorPlot.VerificationColorCase == VerificationColorCase.Continuity);
         }
 
         /// <summary>
@@ -481,9 +480,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
         public void UpdateData(IEnumerable<IFigure> scantlingFigures, IEnumerable<IFigure> geometryFigures, ColorPlotDataChanged colorPlot)
         {
             if (colorPlot.Data == null
-                && (colorPlot.ElementColorCase != ElementColorCase.ColorCode
-                    || colorPlot.VerificationColorCase == VerificationColorCase.Empty
-                    || colorPlot.VerificationColorCase == VerificationColorCase.None))
+                && (colorPlot.ElementColorCase != ElementColorCase.VerificationPlot
+                    || colorPlot.VerificationColorCase == VerificationColorCase.ColorPlotDataNoColorCoding
+                    || colorPlot.VerificationColorCase == VerificationColorCase.Default))
             {
                 // Restoring has to come before Reset, because Reset clears the visibility flags
                 // that RestoreDefaultColors checks.
@@ -503,7 +502,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             SaveDefaultElementColors();
             PlotData();
 
-            if (_colorPlot.ElementColorCase == ElementColorCase.ColorCode)
+            if (_colorPlot.ElementColorCase == ElementColorCase.VerificationPlot)
             {
                 _selectionAndVisibilityFilters.VerifyModelVisible = true;
             }
@@ -541,7 +540,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
                                                   _colorPlot.Description);
             // Only one of the two plot kinds counts as visible at a time. Colour-code plots are
             // the verify-model kind.
-            if (_colorPlot.ElementColorCase == ElementColorCase.ColorCode)
+            if (_colorPlot.ElementColorCase == ElementColorCase.VerificationPlot)
             {
                 _isResultPlotVisible = false;
                 _isVerifyModelPlotVisible = true;
@@ -564,7 +563,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
         private static string GetUnitTextInBrackets(string unit, ElementColorCase colorCase)
         {
             // Percentage plots get no unit in brackets. For example, the unit "mm" gives " [mm]".
-            return colorCase != ElementColorCase.Percentage && unit != string.Empty ? " [" + unit + "]" : string.Empty;
+            return colorCase != ElementColorCase.PercentModel && unit != string.Empty ? " [" + unit + "]" : string.Empty;
         }
 
         #endregion
@@ -610,11 +609,11 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
         {
             switch (elementColorCase)
             {
-                case ElementColorCase.ColorCode:
-                case ElementColorCase.BooleanColorCode:
-                case ElementColorCase.IndividualColorCode:
+                case ElementColorCase.VerificationPlot:
+                case ElementColorCase.SpecialResultColumnYesNo:
+                case ElementColorCase.DiscreteResults:
                     return _legendViewModel.LegendVerifyModelVM.MapColour(value.Value);
-                case ElementColorCase.Percentage:
+                case ElementColorCase.PercentModel:
                     return _legendViewModel.LegendPercentVM.MapColour(value.Value);
             }
             return Colors.Gray;
@@ -633,7 +632,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             if (_plotTargets != null)
             {
                 PerformColoring(_plotTargets, _defaultColorMap);
-                SetToolTip(_plotTargets, null, ElementColorCase.Material, VerificationColorCase.Empty, null, 0, string.Empty);
+                SetToolTip(_plotTargets, null, ElementColorCase.ElementColor, VerificationColorCase.ColorPlotDataNoColorCoding, null, 0, string.Empty);
                 SetLabelContent(_plotTargets, null, true);
             }
 
@@ -727,7 +726,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
 
         private void UpdateVerifyModelColorPlotData(ColorPlotDataChanged colorPlot, ColorPlotTarget[] plotTargets)
         {
-            if (colorPlot.ElementColorCase == ElementColorCase.ColorCode)
+            if (colorPlot.ElementColorCase == ElementColorCase.VerificationPlot)
             {
                 // Building the data can take a while, so the busy cursor is shown first.
                 MouseCursor.SetBusyState();
@@ -746,39 +745,39 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
 
             switch (colorPlot.VerificationColorCase)
             {
-                case VerificationColorCase.PositionCodeColorPlot:
+                case VerificationColorCase.PositionCode:
                     SetPositionCodeColorPlotData(colorPlot, plotTargets);
                     break;
-                case VerificationColorCase.PlateUtilization:
-                case VerificationColorCase.StiffenerUtilization:
+                case VerificationColorCase.BendingEffectiveness:
+                case VerificationColorCase.ShearEffectiveness:
                 case VerificationColorCase.PlateBendingEffectiveness:
                 case VerificationColorCase.PlateShearEffectiveness:
                     SetEffectivenessColorPlotData(colorPlot, plotTargets);
                     break;
-                case VerificationColorCase.PanelNameColorPlot:
+                case VerificationColorCase.PanelName:
                     SetPanelNameColorPlotData(colorPlot, plotTargets);
                     break;
-                case VerificationColorCase.WatertightColorPlot:
-                case VerificationColorCase.WatertightColorPlotTransverseBulkhead:
+                case VerificationColorCase.Watertight:
+                case VerificationColorCase.PlateWatertight:
                     SetWatertightColorPlotData(colorPlot, plotTargets);
                     break;
-                case VerificationColorCase.ContinuityColorPlot:
+                case VerificationColorCase.Continuity:
                     SetContinuityColorPlotData(colorPlot, plotTargets);
                     break;
-                case VerificationColorCase.MaterialColorPlot:
+                case VerificationColorCase.Material:
                     SetMaterialColorPlotData(colorPlot, plotTargets);
                     break;
-                case VerificationColorCase.LockColorPlot:
+                case VerificationColorCase.Lock:
                     SetLockColorPlotData(colorPlot, plotTargets);
                     break;
-                case VerificationColorCase.PlateNameColorPlot:
+                case VerificationColorCase.PlateName:
                     SetPlateNameColorPlotData(colorPlot, plotTargets);
                     break;
-                case VerificationColorCase.ThicknessColorPlot:
+                case VerificationColorCase.Thickness:
                     SetThicknessColorPlotData(colorPlot, plotTargets);
                     break;
-                case VerificationColorCase.ThicknessMaterialCombined:
-                case VerificationColorCase.ProfileMaterialCombined:
+                case VerificationColorCase.ThicknessAndMaterial:
+                case VerificationColorCase.ProfileAndMaterial:
                     SetCombinedColorPlotData(colorPlot, plotTargets);
                     break;
                 case VerificationColorCase.SteelType:
@@ -787,48 +786,48 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
                 case VerificationColorCase.GeometrySide:
                     SetGeometrySideColorPlotData(colorPlot, plotTargets);
                     break;
-                case VerificationColorCase.ProfileColorPlot:
+                case VerificationColorCase.Profile:
                     SetProfileColorPlotData(colorPlot, plotTargets);
                     break;
-                case VerificationColorCase.StiffenerWebAngle:
+                case VerificationColorCase.WebAngle:
                     SetWebAngleColorPlotData(colorPlot, plotTargets);
                     break;
-                case VerificationColorCase.StiffenerEndConnectionMaterial:
+                case VerificationColorCase.EndConnections:
                     SetEndConnectionsColorPlotData(colorPlot, plotTargets);
                     break;
-                case VerificationColorCase.StiffenerShearConnectionMaterial:
+                case VerificationColorCase.ShearConnections:
                     SetShearConnectionsColorPlotData(colorPlot, plotTargets);
                     break;
                 case VerificationColorCase.PSMWebAngle:
                     SetPSMWebAngleColorPlotData(colorPlot, plotTargets);
                     break;
-                case VerificationColorCase.BracketConnectionPart1:
-                case VerificationColorCase.BracketConnectionPart2:
-                case VerificationColorCase.BracketConnectionPart3:
+                case VerificationColorCase.StiffenerConnectionBackingBracket:
+                case VerificationColorCase.StiffenerConnectionDetail:
+                case VerificationColorCase.StiffenerPenetrationSlotAndLug:
                     SetStiffenerConnectionColorPlotData(colorPlot, plotTargets);
                     break;
-                case VerificationColorCase.StiffenerCrossSectionSpacing:
+                case VerificationColorCase.SpacingForCrossSection:
                     SetCrossSectionStifferSpacingColorPlotData(colorPlot, plotTargets);
                     break;
-                case VerificationColorCase.SecondaryStiffenerSpacing:
-                case VerificationColorCase.StiffenerSpan:
-                case VerificationColorCase.StiffenerBendingSpacing:
-                case VerificationColorCase.StiffenerShearSpacing:
+                case VerificationColorCase.Spacing:
+                case VerificationColorCase.Span:
+                case VerificationColorCase.BendingSpan:
+                case VerificationColorCase.ShearSpan:
                     SetSpanOrSpacingColorPlotData(colorPlot, plotTargets);
                     break;
                 case VerificationColorCase.EndFixity:
                     SetEndFixityColorPlotData(colorPlot, plotTargets);
                     break;
-                case VerificationColorCase.ConstructionTypeColorPlot:
+                case VerificationColorCase.ConstructionType:
                     SetConstructionTypeColorPlotData(colorPlot, plotTargets);
                     break;
-                case VerificationColorCase.WeldingTGapColorPlot:
+                case VerificationColorCase.WeldTgap:
                     SetWeldingTGapColorPlotData(colorPlot, plotTargets);
                     break;
-                case VerificationColorCase.StiffenerEndConnectionWeldLength:
-                case VerificationColorCase.StiffenerShearConnectionWeldLength:
-                case VerificationColorCase.StiffenerEndConnectionWeldLengthMax:
-                case VerificationColorCase.StiffenerShearConnectionWeldLengthMax:
+                case VerificationColorCase.WeldLengthEndConnections:
+                case VerificationColorCase.WeldLengthShearConnections:
+                case VerificationColorCase.WeldLengthEndConnections2:
+                case VerificationColorCase.WeldLengthShearConnections2:
                     SetWeldLengthColorPlotData(colorPlot, plotTargets);
                     break;
                 default:
@@ -836,7 +835,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             }
         }
 
-        private static void CreateStringLegendAndColorPlotData(ColorPlotDataChanged colorPlot, SortedSet<string> stringSet, List<Tuple<string, Guid>> colordata)
+        private static void CreateStringLegendAndColorPlotData(ColorPlotDataChanged colorPlot, SortedSet<string> stringSet, List<System.Tuple<string, Guid>> colordata)
         {
             colorPlot.LegendEntries = stringSet.ToList();
             CreateStringColorPlotData(colorPlot, colordata);
@@ -847,10 +846,10 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
         /// ["A", "B"], a figure with "B" gets 1. MapColour and the tooltips read this value as an
         /// index.
         /// </summary>
-        private static void CreateStringColorPlotData(ColorPlotDataChanged colorPlot, List<Tuple<string, Guid>> colordata)
+        private static void CreateStringColorPlotData(ColorPlotDataChanged colorPlot, List<System.Tuple<string, Guid>> colordata)
         {
             colorPlot.Data = new Dictionary<Guid, double>();
-            foreach (Tuple<string, Guid> figurecolordata in colordata)
+            foreach (System.Tuple<string, Guid> figurecolordata in colordata)
             {
                 int index = colorPlot.LegendEntries.FindIndex(s => s == figurecolordata.Item1);
                 colorPlot.Data.Add(figurecolordata.Item2, index);
@@ -863,15 +862,15 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
         /// legend sorted and free of duplicates.
         /// </summary>
         private static void SetColorPlotDataBySortedStrings(ColorPlotDataChanged colorPlot, ColorPlotTarget[] plotTargets,
-                                                            Func<ColorPlotDataChanged, IFigure, Tuple<string, Guid>> getter)
+                                                            Func<ColorPlotDataChanged, IFigure, System.Tuple<string, Guid>> getter)
         {
             SortedSet<string> sortedStrings = new SortedSet<string>();
-            List<Tuple<string, Guid>> colordata = new List<Tuple<string, Guid>>();
+            List<System.Tuple<string, Guid>> colordata = new List<System.Tuple<string, Guid>>();
             foreach (var plotTarget in plotTargets)
             {
                 if (plotTarget.Figure.Visible && plotTarget.Figure is IReferencable<Guid>)
                 {
-                    Tuple<string, Guid> data = getter(colorPlot, plotTarget.Figure);
+                    System.Tuple<string, Guid> data = getter(colorPlot, plotTarget.Figure);
                     if (data.Item1 != string.Empty && data.Item2 != Guid.Empty)
                     {
                         colordata.Add(data);
@@ -890,10 +889,10 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
         private static void SetGeometryStringColorPlotData(ColorPlotDataChanged colorPlot, ColorPlotTarget[] plotTargets, Func<object, string> getter,
                                                            ColorCodeStructuralPartMode mode = ColorCodeStructuralPartMode.GlobalModel)
         {
-            var isTransverseBulkheadWatertightColorPlot = colorPlot.VerificationColorCase == VerificationColorCase.WatertightColorPlotTransverseBulkhead;
+            var isTransverseBulkheadWatertightColorPlot = colorPlot.VerificationColorCase == VerificationColorCase.PlateWatertight;
 
             SortedSet<string> sortedStrings = new SortedSet<string>();
-            List<Tuple<string, Guid>> colordata = new List<Tuple<string, Guid>>();
+            List<System.Tuple<string, Guid>> colordata = new List<System.Tuple<string, Guid>>();
             foreach (var plotTarget in plotTargets)
             {
                 if (plotTarget.Figure.Visible && plotTarget.Figure is IReferencable<Guid> referencableGuid)
@@ -925,7 +924,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
 
                     if (data != string.Empty)
                     {
-                        colordata.Add(new Tuple<string, Guid>(data, referencableGuid.GetReference()));
+                        colordata.Add(new System.Tuple<string, Guid>(data, referencableGuid.GetReference()));
                         sortedStrings.Add(data);
                     }
                 }
@@ -945,7 +944,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             {
                 UVSegment seg = SelectionHelper.GetObjectOfTypeInSelection<UVSegment>(uVsegment);
                 retstr = seg.FunctionTypeGUIExpression.ToName();
-                if (seg.FunctionTypeLevel2Expression != EnumSurfaceFunctionTypeLevel2.Unknown)
+                if (seg.FunctionTypeLevel2Expression != EnumSurfaceFunctionTypeLevel2.UNDEFINED)
                 {
                     retstr += "/" + seg.FunctionTypeLevel2GUIExpression.ToName();
                 }
@@ -954,7 +953,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             {
                 var surface = SurfaceConceptBase.GetSubSurfaceOfFace4SurfaceConceptBase(trvSurface.ParentSurface, trvSurface.TrvSurface.Face);
                 retstr = surface.FunctionType.ToName();
-                if (surface.FunctionTypeLevel2 != EnumSurfaceFunctionTypeLevel2.Unknown)
+                if (surface.FunctionTypeLevel2 != EnumSurfaceFunctionTypeLevel2.UNDEFINED)
                 {
                     retstr += "/" + surface.FunctionTypeLevel2.ToName();
                 }
@@ -1061,9 +1060,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             }
             switch (verificationColorCase)
             {
-                case VerificationColorCase.PlateUtilization:
+                case VerificationColorCase.BendingEffectiveness:
                     return panel.BendingEfficiency;
-                case VerificationColorCase.StiffenerUtilization:
+                case VerificationColorCase.ShearEffectiveness:
                     return panel.ShearEfficiency;
             }
             return -1;
@@ -1107,7 +1106,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
         private static void SetEffectivenessColorPlotData(ColorPlotDataChanged colorPlot, ColorPlotTarget[] plotTargets)
         {
             SortedSet<double> sortedEffectivness = new SortedSet<double>();
-            List<Tuple<string, Guid>> colordata = new List<Tuple<string, Guid>>();
+            List<System.Tuple<string, Guid>> colordata = new List<System.Tuple<string, Guid>>();
             foreach (var plotTarget in plotTargets)
             {
                 if (plotTarget.Figure.Visible && plotTarget.Figure is IReferencable<Guid> referencableGuid)
@@ -1115,7 +1114,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
                     double value = GetEffectiveness(plotTarget.Figure, colorPlot.VerificationColorCase);
                     if (value >= 0)
                     {
-                        colordata.Add(new Tuple<string, Guid>(value.ToString(CultureInfo.InvariantCulture), referencableGuid.GetReference()));
+                        colordata.Add(new System.Tuple<string, Guid>(value.ToString(CultureInfo.InvariantCulture), referencableGuid.GetReference()));
                         sortedEffectivness.Add(value);
                     }
                 }
@@ -1143,9 +1142,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             return string.Empty;
         }
 
-        private static Tuple<string, Guid> GetLockData(ColorPlotDataChanged colorPlot, IFigure figure)
+        private static System.Tuple<string, Guid> GetLockData(ColorPlotDataChanged colorPlot, IFigure figure)
         {
-            return new Tuple<string, Guid>(GetLockString(figure, colorPlot), ((IReferencable<Guid>)figure).GetReference());
+            return new System.Tuple<string, Guid>(GetLockString(figure, colorPlot), ((IReferencable<Guid>)figure).GetReference());
         }
 
         private static void SetLockColorPlotData(ColorPlotDataChanged colorPlot, ColorPlotTarget[] plotTargets)
@@ -1183,16 +1182,16 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             }
         }
 
-        private static Tuple<string, Guid> GetPlateNameData(ColorPlotDataChanged colorPlot, IFigure figure)
+        private static System.Tuple<string, Guid> GetPlateNameData(ColorPlotDataChanged colorPlot, IFigure figure)
         {
             switch (figure)
             {
                 case GrPlateProfile plateProfile when ShowCrossSectionPart(colorPlot):
-                    return new Tuple<string, Guid>(plateProfile.Plate.Plate.GetPanelAndPlateName("/"), plateProfile.GetReference());
+                    return new System.Tuple<string, Guid>(plateProfile.Plate.Plate.GetPanelAndPlateName("/"), plateProfile.GetReference());
                 case GrTrvPlate trvPlate when ShowTransverseBulkheadPart(colorPlot):
-                    return new Tuple<string, Guid>(trvPlate.TrvPlate.Plate.GetPanelAndPlateName("/"), trvPlate.GetReference());
+                    return new System.Tuple<string, Guid>(trvPlate.TrvPlate.Plate.GetPanelAndPlateName("/"), trvPlate.GetReference());
             }
-            return new Tuple<string, Guid>(string.Empty, Guid.Empty);
+            return new System.Tuple<string, Guid>(string.Empty, Guid.Empty);
         }
 
         private static void SetPlateNameColorPlotData(ColorPlotDataChanged colorPlot, ColorPlotTarget[] plotTargets)
@@ -1282,18 +1281,18 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             return stiffener.ProfilePropertyEntries[0].Properties.ProfileName;
         }
 
-        private static Tuple<string, Guid> GetProfileData(ColorPlotDataChanged colorPlot, IFigure figure)
+        private static System.Tuple<string, Guid> GetProfileData(ColorPlotDataChanged colorPlot, IFigure figure)
         {
             switch (figure)
             {
                 case GrStiffener2D stiffener2D when ShowCrossSectionPart(colorPlot):
-                    return new Tuple<string, Guid>(GetProfileString(stiffener2D.Stiffener.Stiffener), stiffener2D.GetReference());
+                    return new System.Tuple<string, Guid>(GetProfileString(stiffener2D.Stiffener.Stiffener), stiffener2D.GetReference());
                 case GrTrvStiffener trvStiffener when ShowCrossSectionPart(colorPlot) && trvStiffener.Stiffener.Stiffener.Purpose != StiffenerPurpose.UserDefinedPSM:
-                    return new Tuple<string, Guid>(GetProfileString(trvStiffener.Stiffener.Stiffener), trvStiffener.GetReference());
+                    return new System.Tuple<string, Guid>(GetProfileString(trvStiffener.Stiffener.Stiffener), trvStiffener.GetReference());
                 case GrTrvPlateStiffener trvPlateStiffener when ShowTransverseBulkheadPart(colorPlot):
-                    return new Tuple<string, Guid>(GetProfileString(trvPlateStiffener.TrvPlateStiffener.Stiffener), trvPlateStiffener.GetReference());
+                    return new System.Tuple<string, Guid>(GetProfileString(trvPlateStiffener.TrvPlateStiffener.Stiffener), trvPlateStiffener.GetReference());
             }
-            return new Tuple<string, Guid>(string.Empty, Guid.Empty);
+            return new System.Tuple<string, Guid>(string.Empty, Guid.Empty);
         }
 
         private static void SetProfileColorPlotData(ColorPlotDataChanged colorPlot, ColorPlotTarget[] plotTargets)
@@ -1303,7 +1302,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
 
         private static string GetThicknessAndMaterialString(Plate plate, int numberOfDecimals)
         {
-            return LegendHelper.DisplayString(VerificationColorCase.ThicknessColorPlot.DisplayFormat(numberOfDecimals),
+            return LegendHelper.DisplayString(VerificationColorCaseExtension.DisplayFormat(VerificationColorCase.Thickness, numberOfDecimals),
                                               plate.T.ValueInMillimeter) + ", " + Materials.GetNameFromId(plate.MaterialId);
         }
 
@@ -1312,23 +1311,23 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             return GetProfileString(stiffener) + ", " + Materials.GetNameFromId(stiffener.MaterialId);
         }
 
-        private static Tuple<string, Guid> GetCombinedData(ColorPlotDataChanged colorPlot, IFigure figure)
+        private static System.Tuple<string, Guid> GetCombinedData(ColorPlotDataChanged colorPlot, IFigure figure)
         {
             VerificationColorCase verificationColorCase = colorPlot.VerificationColorCase;
             switch (figure)
             {
-                case GrPlateProfile plateProfile when ShowCrossSectionPart(colorPlot) && verificationColorCase == VerificationColorCase.ThicknessMaterialCombined:
-                    return new Tuple<string, Guid>(GetThicknessAndMaterialString(plateProfile.Plate.Plate, colorPlot.LegendNumberOfDecimals), plateProfile.GetReference());
-                case GrStiffener2D stiffenerProfile when ShowCrossSectionPart(colorPlot) && verificationColorCase == VerificationColorCase.ProfileMaterialCombined:
-                    return new Tuple<string, Guid>(GetProfileAndMaterialString(stiffenerProfile.Stiffener.Stiffener), stiffenerProfile.GetReference());
-                case GrTrvStiffener trvStiffener when ShowCrossSectionPart(colorPlot) && verificationColorCase == VerificationColorCase.ProfileMaterialCombined && trvStiffener.Stiffener.Stiffener.Purpose != StiffenerPurpose.UserDefinedPSM:
-                    return new Tuple<string, Guid>(GetProfileAndMaterialString(trvStiffener.Stiffener.Stiffener), trvStiffener.GetReference());
-                case GrTrvPlate trvPlate when ShowTransverseBulkheadPart(colorPlot) && verificationColorCase == VerificationColorCase.ThicknessMaterialCombined:
-                    return new Tuple<string, Guid>(GetThicknessAndMaterialString(trvPlate.TrvPlate.Plate, colorPlot.LegendNumberOfDecimals), trvPlate.GetReference());
-                case GrTrvPlateStiffener trvPlateStiffener when ShowTransverseBulkheadPart(colorPlot) && verificationColorCase == VerificationColorCase.ProfileMaterialCombined:
-                    return new Tuple<string, Guid>(GetProfileAndMaterialString(trvPlateStiffener.TrvPlateStiffener.Stiffener), trvPlateStiffener.GetReference());
+                case GrPlateProfile plateProfile when ShowCrossSectionPart(colorPlot) && verificationColorCase == VerificationColorCase.ThicknessAndMaterial:
+                    return new System.Tuple<string, Guid>(GetThicknessAndMaterialString(plateProfile.Plate.Plate, colorPlot.LegendNumberOfDecimals), plateProfile.GetReference());
+                case GrStiffener2D stiffenerProfile when ShowCrossSectionPart(colorPlot) && verificationColorCase == VerificationColorCase.ProfileAndMaterial:
+                    return new System.Tuple<string, Guid>(GetProfileAndMaterialString(stiffenerProfile.Stiffener.Stiffener), stiffenerProfile.GetReference());
+                case GrTrvStiffener trvStiffener when ShowCrossSectionPart(colorPlot) && verificationColorCase == VerificationColorCase.ProfileAndMaterial && trvStiffener.Stiffener.Stiffener.Purpose != StiffenerPurpose.UserDefinedPSM:
+                    return new System.Tuple<string, Guid>(GetProfileAndMaterialString(trvStiffener.Stiffener.Stiffener), trvStiffener.GetReference());
+                case GrTrvPlate trvPlate when ShowTransverseBulkheadPart(colorPlot) && verificationColorCase == VerificationColorCase.ThicknessAndMaterial:
+                    return new System.Tuple<string, Guid>(GetThicknessAndMaterialString(trvPlate.TrvPlate.Plate, colorPlot.LegendNumberOfDecimals), trvPlate.GetReference());
+                case GrTrvPlateStiffener trvPlateStiffener when ShowTransverseBulkheadPart(colorPlot) && verificationColorCase == VerificationColorCase.ProfileAndMaterial:
+                    return new System.Tuple<string, Guid>(GetProfileAndMaterialString(trvPlateStiffener.TrvPlateStiffener.Stiffener), trvPlateStiffener.GetReference());
             }
-            return new Tuple<string, Guid>(string.Empty, Guid.Empty);
+            return new System.Tuple<string, Guid>(string.Empty, Guid.Empty);
         }
 
         private static void SetCombinedColorPlotData(ColorPlotDataChanged colorPlot, ColorPlotTarget[] plotTargets)
@@ -1398,29 +1397,29 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             return span.GetWebAngleRounded(0);
         }
 
-        private static Tuple<string, Guid> GetWebAngleData(ColorPlotDataChanged colorPlot, IFigure figure)
+        private static System.Tuple<string, Guid> GetWebAngleData(ColorPlotDataChanged colorPlot, IFigure figure)
         {
-            string format = colorPlot.VerificationColorCase.DisplayFormat(colorPlot.LegendNumberOfDecimals);
+            string format = VerificationColorCaseExtension.DisplayFormat(colorPlot.VerificationColorCase, colorPlot.LegendNumberOfDecimals);
             switch (figure)
             {
-                case GrStiffener2D stiffener2D when ShowCrossSectionPart(colorPlot) && GetStructuralPartMode(colorPlot) == ColorCodeStructuralPartMode.CrossSectionOrGlobalModel:
-                    return new Tuple<string, Guid>(GetWebAngleGlobalModel(stiffener2D.Stiffener, format), stiffener2D.GetReference());
+                case GrStiffener2D stiffener2D when ShowCrossSectionPart(colorPlot) && GetStructuralPartMode(colorPlot) == ColorCodeStructuralPartMode.GlobalModelCrossSectionPartOnly:
+                    return new System.Tuple<string, Guid>(GetWebAngleGlobalModel(stiffener2D.Stiffener, format), stiffener2D.GetReference());
                 case GrStiffener2D stiffener2D when ShowCrossSectionPart(colorPlot):
-                    return new Tuple<string, Guid>(GetWebAngle(stiffener2D.Stiffener.Stiffener, format, "; ", colorPlot.LegendNumberOfDecimals), stiffener2D.GetReference());
+                    return new System.Tuple<string, Guid>(GetWebAngle(stiffener2D.Stiffener.Stiffener, format, "; ", colorPlot.LegendNumberOfDecimals), stiffener2D.GetReference());
                 case GrTrvStiffener trvStiffener when ShowCrossSectionPart(colorPlot):
                     // Transverse stiffeners that are not main frame stiffeners show whole degrees.
                     if(!trvStiffener.Stiffener.Stiffener.IsMainFrameStiffener)
                     {
-                        format = VerificationColorCase.StiffenerWebAngle.DisplayFormat(0);
+                        format = VerificationColorCaseExtension.DisplayFormat(VerificationColorCase.WebAngle, 0);
                     }
-                    return new Tuple<string, Guid>(GetWebAngle(trvStiffener.Stiffener.Stiffener, format, "; ", colorPlot.LegendNumberOfDecimals), trvStiffener.GetReference());
+                    return new System.Tuple<string, Guid>(GetWebAngle(trvStiffener.Stiffener.Stiffener, format, "; ", colorPlot.LegendNumberOfDecimals), trvStiffener.GetReference());
                 case GrTrvStiffenerSpan trvStiffenerSpan when ShowCrossSectionPart(colorPlot):
-                    format = VerificationColorCase.StiffenerWebAngle.DisplayFormat(0);
-                    return new Tuple<string, Guid>(LegendHelper.DisplayString(format, GetWebAngle(trvStiffenerSpan.StiffenerSpan.SpanReference, colorPlot.LegendNumberOfDecimals)), trvStiffenerSpan.GetReference());
+                    format = VerificationColorCaseExtension.DisplayFormat(VerificationColorCase.WebAngle, 0);
+                    return new System.Tuple<string, Guid>(LegendHelper.DisplayString(format, GetWebAngle(trvStiffenerSpan.StiffenerSpan.SpanReference, colorPlot.LegendNumberOfDecimals)), trvStiffenerSpan.GetReference());
                 case GrTrvPlateStiffener trvPlateStiffener when ShowTransverseBulkheadPart(colorPlot):
-                    return new Tuple<string, Guid>(GetWebAngle(trvPlateStiffener.TrvPlateStiffener.Stiffener, format, "; ", colorPlot.LegendNumberOfDecimals), trvPlateStiffener.GetReference());
+                    return new System.Tuple<string, Guid>(GetWebAngle(trvPlateStiffener.TrvPlateStiffener.Stiffener, format, "; ", colorPlot.LegendNumberOfDecimals), trvPlateStiffener.GetReference());
             }
-            return new Tuple<string, Guid>(string.Empty, Guid.Empty);
+            return new System.Tuple<string, Guid>(string.Empty, Guid.Empty);
         }
 
         private static void SetWebAngleColorPlotData(ColorPlotDataChanged colorPlot, ColorPlotTarget[] plotTargets)
@@ -1428,16 +1427,16 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             SetColorPlotDataBySortedStrings(colorPlot, plotTargets, GetWebAngleData);
         }
 
-        private static Tuple<string, Guid> GetEndConnectionsData(ColorPlotDataChanged colorPlot, IFigure figure)
+        private static System.Tuple<string, Guid> GetEndConnectionsData(ColorPlotDataChanged colorPlot, IFigure figure)
         {
             switch (figure)
             {
                 case GrStiffener2D stiffener2D:
-                    return new Tuple<string, Guid>(stiffener2D.Stiffener.Stiffener.GetEndConnectionString("/"), stiffener2D.GetReference());
+                    return new System.Tuple<string, Guid>(stiffener2D.Stiffener.Stiffener.GetEndConnectionString("/"), stiffener2D.GetReference());
                 case GrTrvStiffener trvStiffener when trvStiffener.Stiffener.Stiffener.Purpose != StiffenerPurpose.UserDefinedPSM:
-                    return new Tuple<string, Guid>(trvStiffener.Stiffener.Stiffener.GetEndConnectionString("/"), trvStiffener.GetReference());
+                    return new System.Tuple<string, Guid>(trvStiffener.Stiffener.Stiffener.GetEndConnectionString("/"), trvStiffener.GetReference());
             }
-            return new Tuple<string, Guid>(string.Empty, Guid.Empty);
+            return new System.Tuple<string, Guid>(string.Empty, Guid.Empty);
         }
 
         private static void SetEndConnectionsColorPlotData(ColorPlotDataChanged colorPlot, ColorPlotTarget[] plotTargets)
@@ -1445,16 +1444,16 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             SetColorPlotDataBySortedStrings(colorPlot, plotTargets, GetEndConnectionsData);
         }
 
-        private static Tuple<string, Guid> GetShearConnectionsData(ColorPlotDataChanged colorPlot, IFigure figure)
+        private static System.Tuple<string, Guid> GetShearConnectionsData(ColorPlotDataChanged colorPlot, IFigure figure)
         {
             switch (figure)
             {
                 case GrStiffener2D stiffener2D:
-                    return new Tuple<string, Guid>(stiffener2D.Stiffener.Stiffener.GetShearConnectionString("/"), stiffener2D.GetReference());
+                    return new System.Tuple<string, Guid>(stiffener2D.Stiffener.Stiffener.GetShearConnectionString("/"), stiffener2D.GetReference());
                 case GrTrvStiffener trvStiffener when trvStiffener.Stiffener.Stiffener.Purpose != StiffenerPurpose.UserDefinedPSM:
-                    return new Tuple<string, Guid>(trvStiffener.Stiffener.Stiffener.GetShearConnectionString("/"), trvStiffener.GetReference());
+                    return new System.Tuple<string, Guid>(trvStiffener.Stiffener.Stiffener.GetShearConnectionString("/"), trvStiffener.GetReference());
             }
-            return new Tuple<string, Guid>(string.Empty, Guid.Empty);
+            return new System.Tuple<string, Guid>(string.Empty, Guid.Empty);
         }
 
         private static void SetShearConnectionsColorPlotData(ColorPlotDataChanged colorPlot, ColorPlotTarget[] plotTargets)
@@ -1462,15 +1461,15 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             SetColorPlotDataBySortedStrings(colorPlot, plotTargets, GetShearConnectionsData);
         }
 
-        private static Tuple<string, Guid> GetPSMWebAngleData(ColorPlotDataChanged colorPlot, IFigure figure)
+        private static System.Tuple<string, Guid> GetPSMWebAngleData(ColorPlotDataChanged colorPlot, IFigure figure)
         {
-            string format = colorPlot.VerificationColorCase.DisplayFormat(colorPlot.LegendNumberOfDecimals);
+            string format = VerificationColorCaseExtension.DisplayFormat(colorPlot.VerificationColorCase, colorPlot.LegendNumberOfDecimals);
             switch (figure)
             {
                 case GrStiffener2D stiffener2D:
-                    return new Tuple<string, Guid>(stiffener2D.Stiffener.Stiffener.GetPSMWebAngleString(format, " / "), stiffener2D.GetReference());
+                    return new System.Tuple<string, Guid>(stiffener2D.Stiffener.Stiffener.GetPSMWebAngleString(format, " / "), stiffener2D.GetReference());
             }
-            return new Tuple<string, Guid>(string.Empty, Guid.Empty);
+            return new System.Tuple<string, Guid>(string.Empty, Guid.Empty);
         }
 
         private static void SetPSMWebAngleColorPlotData(ColorPlotDataChanged colorPlot, ColorPlotTarget[] plotTargets)
@@ -1478,16 +1477,16 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             SetColorPlotDataBySortedStrings(colorPlot, plotTargets, GetPSMWebAngleData);
         }
 
-        private static Tuple<string, Guid> GetStiffenerConnectionData(ColorPlotDataChanged colorPlot, IFigure figure)
+        private static System.Tuple<string, Guid> GetStiffenerConnectionData(ColorPlotDataChanged colorPlot, IFigure figure)
         {
             switch (figure)
             {
                 case GrStiffener2D stiffener2D:
-                    return new Tuple<string, Guid>(StiffenerUtilities.GetStiffenerConnectionStringForStiffener(stiffener2D.Stiffener.Stiffener, colorPlot.VerificationColorCase, " / "), stiffener2D.GetReference());
+                    return new System.Tuple<string, Guid>(StiffenerUtilities.GetStiffenerConnectionStringForStiffener(stiffener2D.Stiffener.Stiffener, colorPlot.VerificationColorCase, " / "), stiffener2D.GetReference());
                 case GrConnection connection:
-                    return new Tuple<string, Guid>(StiffenerUtilities.GetStiffenerConnectionString(connection.StiffenerConnectionConcept, colorPlot.VerificationColorCase), connection.GetReference());
+                    return new System.Tuple<string, Guid>(StiffenerUtilities.GetStiffenerConnectionString(connection.StiffenerConnectionConcept, colorPlot.VerificationColorCase), connection.GetReference());
             }
-            return new Tuple<string, Guid>(string.Empty, Guid.Empty);
+            return new System.Tuple<string, Guid>(string.Empty, Guid.Empty);
         }
 
         private static void SetStiffenerConnectionColorPlotData(ColorPlotDataChanged colorPlot, ColorPlotTarget[] plotTargets)
@@ -1554,7 +1553,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
                     
                     // Only the first node, the last node and linked nodes bound the spacing. Other
                     // nodes do not.
-                    if (node.MasterNode != null || node.GetSlaves().Any() || i == 0 || i == panel.UVNodes.Count - 1)
+                    if (node.MasterNode.HasValue || node.GetSlaves().Any() || i == 0 || i == panel.UVNodes.Count - 1)
                     {
                         var distanceInMm = StiffenerSpacingEditorViewModel.GetDistanceOfUVNodeFromPanelStart(node, stiffener.Panel, StiffenerType.Longitudinal) * 1000;
                         if (distanceInMm > distBefore && distanceInMm < stiffenerPosition- Tolerance.Snap1D)
@@ -1681,19 +1680,19 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             return valueBefore + " / " + valueAfter; //Differentcy spaced.
         }
 
-        private Tuple<string, Guid> GetCrossSectionStiffenerSpacingData(ColorPlotDataChanged colorPlot, IFigure figure)
+        private System.Tuple<string, Guid> GetCrossSectionStiffenerSpacingData(ColorPlotDataChanged colorPlot, IFigure figure)
         {
-            string format = colorPlot.VerificationColorCase.DisplayFormat(colorPlot.LegendNumberOfDecimals);
+            string format = VerificationColorCaseExtension.DisplayFormat(colorPlot.VerificationColorCase, colorPlot.LegendNumberOfDecimals);
             switch (figure)
             {
                 case GrStiffener2D stiffener2D:
-                    return new Tuple<string, Guid>(GetLongitudinalStifferSpacingString(stiffener2D.Stiffener.Stiffener, format), stiffener2D.GetReference());
+                    return new System.Tuple<string, Guid>(GetLongitudinalStifferSpacingString(stiffener2D.Stiffener.Stiffener, format), stiffener2D.GetReference());
                 case GrTrvStiffener trvStiffener:
-                    return new Tuple<string, Guid>(GetSpanOrSpacingOfStiffener(trvStiffener.Stiffener.Stiffener, VerificationColorCase.SecondaryStiffenerSpacing, colorPlot.LegendNumberOfDecimals, format, "; "), trvStiffener.GetReference());
+                    return new System.Tuple<string, Guid>(GetSpanOrSpacingOfStiffener(trvStiffener.Stiffener.Stiffener, VerificationColorCase.Spacing, colorPlot.LegendNumberOfDecimals, format, "; "), trvStiffener.GetReference());
                 case GrTrvStiffenerSpan trvStiffenerSpan:
-                    return new Tuple<string, Guid>(GetSpanOrSpacingOfStiffenerSpanAsString(trvStiffenerSpan.StiffenerSpan.SpanReference, VerificationColorCase.SecondaryStiffenerSpacing, colorPlot.LegendNumberOfDecimals, format), trvStiffenerSpan.GetReference());
+                    return new System.Tuple<string, Guid>(GetSpanOrSpacingOfStiffenerSpanAsString(trvStiffenerSpan.StiffenerSpan.SpanReference, VerificationColorCase.Spacing, colorPlot.LegendNumberOfDecimals, format), trvStiffenerSpan.GetReference());
             }
-            return new Tuple<string, Guid>(string.Empty, Guid.Empty);
+            return new System.Tuple<string, Guid>(string.Empty, Guid.Empty);
         }
 
         private void SetCrossSectionStifferSpacingColorPlotData(ColorPlotDataChanged colorPlot, ColorPlotTarget[] plotTargets)
@@ -1744,13 +1743,13 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
 
             switch (verificationColorCase)
             {
-                case VerificationColorCase.SecondaryStiffenerSpacing:
+                case VerificationColorCase.Spacing:
                     return Math.Round(span, numberOfDecimals, MidpointRounding.AwayFromZero);
-                case VerificationColorCase.StiffenerSpan:
+                case VerificationColorCase.Span:
                     return Math.Round(bendingSpan, numberOfDecimals, MidpointRounding.AwayFromZero);
-                case VerificationColorCase.StiffenerBendingSpacing:
+                case VerificationColorCase.BendingSpan:
                     return Math.Round(bendingWidth, numberOfDecimals, MidpointRounding.AwayFromZero);
-                case VerificationColorCase.StiffenerShearSpacing:
+                case VerificationColorCase.ShearSpan:
                     return Math.Round(shearWidth, numberOfDecimals, MidpointRounding.AwayFromZero);
                 default:
                     return 0.0;
@@ -1759,7 +1758,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
 
         private static string GetSpanOrSpacingOfStiffenerSpanAsString(StiffenerSpan stiffenerSpan, VerificationColorCase verificationColorCase, int numberOfDecimals, string format)
         {
-            if (verificationColorCase == VerificationColorCase.SecondaryStiffenerSpacing)
+            if (verificationColorCase == VerificationColorCase.Spacing)
             {
                 return GetSpacingOfStiffenerSpanAsString(stiffenerSpan, verificationColorCase, numberOfDecimals, format);
             }
@@ -1767,9 +1766,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             var value = GetSpanOrSpacingOfStiffenerSpanAsDouble(stiffenerSpan, verificationColorCase, numberOfDecimals);
             switch (verificationColorCase)
             {
-                case VerificationColorCase.StiffenerSpan:
-                case VerificationColorCase.StiffenerBendingSpacing:
-                case VerificationColorCase.StiffenerShearSpacing:
+                case VerificationColorCase.Span:
+                case VerificationColorCase.BendingSpan:
+                case VerificationColorCase.ShearSpan:
                     return LegendHelper.DisplayString(format, Math.Round(value, numberOfDecimals, MidpointRounding.AwayFromZero));
                 default:
                     return string.Empty;
@@ -1782,15 +1781,15 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             var defaultSpans = stiffener.IsTransverse() ? TransverseStiffenerSpanCalculator.GetRuleSpans(stiffener) : new LongitudinalStiffenerSpanCalculator().GetRuleSpans(stiffener);
             switch (verificationColorCase)
             {
-                case VerificationColorCase.SecondaryStiffenerSpacing:
+                case VerificationColorCase.Spacing:
                     return LegendHelper.DisplayString(format, stiffener.Spacing.ValueInMillimeter);
-                case VerificationColorCase.StiffenerSpan:
+                case VerificationColorCase.Span:
                     var span = stiffener.UserSpanOverrides.HasSpan ? stiffener.UserSpanOverrides.Span : defaultSpans.Span;
                     return LegendHelper.DisplayString(format, span);
-                case VerificationColorCase.StiffenerBendingSpacing:
+                case VerificationColorCase.BendingSpan:
                     var bendingSpan = stiffener.UserSpanOverrides.HasBendingSpan ? stiffener.UserSpanOverrides.BendingSpan : defaultSpans.BendingSpan;
                     return LegendHelper.DisplayString(format, bendingSpan);
-                case VerificationColorCase.StiffenerShearSpacing:
+                case VerificationColorCase.ShearSpan:
                     var shearSpan = stiffener.UserSpanOverrides.HasShearSpan ? stiffener.UserSpanOverrides.ShearSpan : defaultSpans.ShearSpan;
                     return LegendHelper.DisplayString(format, shearSpan);
                 default:
@@ -1809,7 +1808,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             var stiffenerSpan = StiffenerUtilities.GetStiffenerSpanForGeneration2Connections(stiffener);
             if (stiffenerSpan is not null)
             {
-                if (verificationColorCase == VerificationColorCase.SecondaryStiffenerSpacing)
+                if (verificationColorCase == VerificationColorCase.Spacing)
                 {
                     double spacing = stiffenerSpan.UserSpacing ??
                         StiffenerSpansCreator.CalculateSpacingInMeter(stiffenerSpan, out double distanceOfUVNodeFromStartOfPanelOnEdge, out double minPanelSpacing, out double maxPanelSpacing) * 1000;
@@ -1841,21 +1840,21 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             return string.Empty;
         }
 
-        private static Tuple<string, Guid> GetSpanOrSpacingData(ColorPlotDataChanged colorPlot, IFigure figure)
+        private static System.Tuple<string, Guid> GetSpanOrSpacingData(ColorPlotDataChanged colorPlot, IFigure figure)
         {
-            string format = colorPlot.VerificationColorCase.DisplayFormat(colorPlot.LegendNumberOfDecimals);
+            string format = VerificationColorCaseExtension.DisplayFormat(colorPlot.VerificationColorCase, colorPlot.LegendNumberOfDecimals);
             switch (figure)
             {
                 case GrStiffener2D stiffener2D when ShowCrossSectionPart(colorPlot):
-                    return new Tuple<string, Guid>(GetSpanOrSpacingOfStiffener(stiffener2D.Stiffener.Stiffener, colorPlot.VerificationColorCase, colorPlot.LegendNumberOfDecimals, format, "; "), stiffener2D.GetReference());
+                    return new System.Tuple<string, Guid>(GetSpanOrSpacingOfStiffener(stiffener2D.Stiffener.Stiffener, colorPlot.VerificationColorCase, colorPlot.LegendNumberOfDecimals, format, "; "), stiffener2D.GetReference());
                 case GrTrvStiffener trvStiffener when ShowCrossSectionPart(colorPlot):
-                    return new Tuple<string, Guid>(GetSpanOrSpacingOfStiffener(trvStiffener.Stiffener.Stiffener, colorPlot.VerificationColorCase, colorPlot.LegendNumberOfDecimals, format, "; "), trvStiffener.GetReference());
+                    return new System.Tuple<string, Guid>(GetSpanOrSpacingOfStiffener(trvStiffener.Stiffener.Stiffener, colorPlot.VerificationColorCase, colorPlot.LegendNumberOfDecimals, format, "; "), trvStiffener.GetReference());
                 case GrTrvStiffenerSpan trvStiffenerSpan when ShowCrossSectionPart(colorPlot):
-                    return new Tuple<string, Guid>(GetSpanOrSpacingOfStiffenerSpanAsString(trvStiffenerSpan.StiffenerSpan.SpanReference, colorPlot.VerificationColorCase, colorPlot.LegendNumberOfDecimals, format), trvStiffenerSpan.GetReference());
+                    return new System.Tuple<string, Guid>(GetSpanOrSpacingOfStiffenerSpanAsString(trvStiffenerSpan.StiffenerSpan.SpanReference, colorPlot.VerificationColorCase, colorPlot.LegendNumberOfDecimals, format), trvStiffenerSpan.GetReference());
                 case GrTrvPlateStiffenerSpan trvPlateStiffenerSpan when ShowTransverseBulkheadPart(colorPlot):
-                    return new Tuple<string, Guid>(GetSpanOrSpacingOfStiffenerSpanAsString(trvPlateStiffenerSpan.StiffenerSpan, colorPlot.VerificationColorCase, colorPlot.LegendNumberOfDecimals, format), trvPlateStiffenerSpan.GetReference());
+                    return new System.Tuple<string, Guid>(GetSpanOrSpacingOfStiffenerSpanAsString(trvPlateStiffenerSpan.StiffenerSpan, colorPlot.VerificationColorCase, colorPlot.LegendNumberOfDecimals, format), trvPlateStiffenerSpan.GetReference());
             }
-            return new Tuple<string, Guid>(string.Empty, Guid.Empty);
+            return new System.Tuple<string, Guid>(string.Empty, Guid.Empty);
         }
 
         private static void SetSpanOrSpacingColorPlotData(ColorPlotDataChanged colorPlot, ColorPlotTarget[] plotTargets)
@@ -1863,14 +1862,14 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             SetColorPlotDataBySortedStrings(colorPlot, plotTargets, GetSpanOrSpacingData);
         }
 
-        private static Tuple<string, Guid> GetEndFixityData(ColorPlotDataChanged colorPlot, IFigure figure)
+        private static System.Tuple<string, Guid> GetEndFixityData(ColorPlotDataChanged colorPlot, IFigure figure)
         {
             switch (figure)
             {
                 case GrTrvPlateStiffenerSpan trvPlateStiffenerSpan:
-                    return new Tuple<string, Guid>(trvPlateStiffenerSpan.StiffenerSpan.EndFixity.ToName(), trvPlateStiffenerSpan.GetReference());
+                    return new System.Tuple<string, Guid>(trvPlateStiffenerSpan.StiffenerSpan.EndFixity.ToName(), trvPlateStiffenerSpan.GetReference());
             }
-            return new Tuple<string, Guid>(string.Empty, Guid.Empty);
+            return new System.Tuple<string, Guid>(string.Empty, Guid.Empty);
         }
 
         private static void SetEndFixityColorPlotData(ColorPlotDataChanged colorPlot, ColorPlotTarget[] plotTargets)
@@ -1878,16 +1877,16 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
             SetColorPlotDataBySortedStrings(colorPlot, plotTargets, GetEndFixityData);
         }
 
-        private static Tuple<string, Guid> GetConstructionTypeData(ColorPlotDataChanged colorPlot, IFigure figure)
+        private static System.Tuple<string, Guid> GetConstructionTypeData(ColorPlotDataChanged colorPlot, IFigure figure)
         {
             switch (figure)
             {
                 case GrStiffener2D stiffener2D:
-                    return new Tuple<string, Guid>(StiffenerUtilities.GetContructionTypeString(stiffener2D.Stiffener.Stiffener, " / "), stiffener2D.GetReference());
+                    return new System.Tuple<string, Guid>(StiffenerUtilities.GetContructionTypeString(stiffener2D.Stiffener.Stiffener, " / "), stiffener2D.GetReference());
                 case GrTrvStiffener trvStiffener:
-                    return new Tuple<string, Guid>(StiffenerUtilities.GetContructionTypeString(trvStiffener.Stiffener.Stiffener, " / "), trvStiffener.GetReference());
+                    return new System.Tuple<string, Guid>(StiffenerUtilities.GetContructionTypeString(trvStiffener.Stiffener.Stiffener, " / "), trvStiffener.GetReference());
             }
-            return new Tuple<string, Guid>(string.Empty, Guid.Empty);
+            return new System.Tuple<string, Guid>(string.Empty, Guid.Empty);
         }
 
         private static void SetConstructionTypeColorPlotData(ColorPlotDataChanged colorPlot, ColorPlotTarget[] plotTargets)
@@ -1931,30 +1930,30 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
         /// Returns null when the stiffener has no distribution for the chosen connection, or when
         /// the Max variants find no generation 2 span. A null result is not plotted.
         /// </summary>
-        private static Tuple<double, double> GetWeldLengthTuple(Stiffener stiffener, VerificationColorCase verificationColorCase)
+        private static System.Tuple<double, double> GetWeldLengthTuple(Stiffener stiffener, VerificationColorCase verificationColorCase)
         {
             var stiffenerSpan = StiffenerUtilities.GetStiffenerSpanForGeneration2Connections(stiffener);
             switch (verificationColorCase)
             {
-                case VerificationColorCase.StiffenerEndConnectionWeldLength:
+                case VerificationColorCase.WeldLengthEndConnections:
                     if (stiffener.Connections.Value.WeldingLegLengthDirectConnDistributionString == null)
                     {
                         return null;
                     }
                     return StiffenerUtilities.GetWeldLengthFromDouble(StiffenerUtilities.GetAftLegLengthDirect(stiffener), StiffenerUtilities.GetFwdLegLengthDirect(stiffener));
-                case VerificationColorCase.StiffenerShearConnectionWeldLength:
+                case VerificationColorCase.WeldLengthShearConnections:
                     if (stiffener.Connections.Value.WeldingLegLengthShearConnDistributionString == null)
                     {
                         return null;
                     }
                     return StiffenerUtilities.GetWeldLengthFromDouble(StiffenerUtilities.GetAftLegLengthShear(stiffener), StiffenerUtilities.GetFwdLegLengthShear(stiffener));
-                case VerificationColorCase.StiffenerEndConnectionWeldLengthMax:
+                case VerificationColorCase.WeldLengthEndConnections2:
                     if (stiffenerSpan == null)
                     {
                         return null;
                     }
                     return StiffenerUtilities.GetWeldLengthFromDouble(StiffenerUtilities.GetAftLegLengthDirect(stiffenerSpan), StiffenerUtilities.GetFwdLegLengthDirect(stiffenerSpan));
-                case VerificationColorCase.StiffenerShearConnectionWeldLengthMax:
+                case VerificationColorCase.WeldLengthShearConnections2:
                     if (stiffenerSpan == null)
                     {
                         return null;
@@ -1969,13 +1968,13 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
         {
             // Tuples are sorted by the first length and then by the second, so the legend follows
             // numeric order, not text order.
-            SortedSet<Tuple<double, double>> sortedWeldLengths = new SortedSet<Tuple<double, double>>();
-            List<Tuple<string, Guid>> colordata = new List<Tuple<string, Guid>>();
+            SortedSet<System.Tuple<double, double>> sortedWeldLengths = new SortedSet<System.Tuple<double, double>>();
+            List<System.Tuple<string, Guid>> colordata = new List<System.Tuple<string, Guid>>();
             foreach (var plotTarget in plotTargets)
             {
                 if (plotTarget.Figure.Visible && plotTarget.Figure is IReferencable<Guid> referencableGuid)
                 {
-                    Tuple<double, double> entry = null;
+                    System.Tuple<double, double> entry = null;
                     switch (plotTarget.Figure)
                     {
                         case GrStiffener2D stiffener2D:
@@ -1988,7 +1987,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
 
                     if (entry != null)
                     {
-                        colordata.Add(new Tuple<string, Guid>(ColorCodeHelper.GetWeldLengthString(entry), referencableGuid.GetReference()));
+                        colordata.Add(new System.Tuple<string, Guid>(ColorCodeHelper.GetWeldLengthString(entry), referencableGuid.GetReference()));
                         sortedWeldLengths.Add(entry);
                     }
                 }

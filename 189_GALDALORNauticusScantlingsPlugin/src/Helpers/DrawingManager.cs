@@ -1,3 +1,4 @@
+using GALDALOR.Obrezo.HullGeometry.Figures;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -8,6 +9,7 @@ using System.Windows.Media.Imaging;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.BitmapPlugin.Model;
 using GALDALOR.Commons.DataFlow;
+using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
@@ -27,7 +29,6 @@ using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using DynamicGeometry;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Parameters;
-using GALDALOR.Nauticus.ExceptionHandling;
 using GALDALOR.Nauticus.HullGeometry;
 using GALDALOR.Nauticus.HullGeometry.Figures;
 using GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands;
@@ -323,7 +324,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
             {
                 _eventAggregator.Publish(new ColorPlotDataChanged((Dictionary<Guid, double>)null)
                 {
-                    ElementColorCase = ElementColorCase.ModelDefault,
+                    ElementColorCase = ElementColorCase.ElementColor,
                     VerificationColorCase = VerificationColorCase.Default
                 });
             }
@@ -640,12 +641,12 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
         private ICollection<IFigure> GetStiffenerFigures(Stiffener modelStiffener)
         {
             var stiffenerFiguresToRemove = new List<IFigure>();
-            if (modelStiffener.Type == StiffenerType.Stiffener)
+            if (modelStiffener.Type == StiffenerType.Longitudinal)
             {
                 var stiffTableObject = _scantlingsFigures.OfType<GrStiffener2D>().FirstOrDefault(f => f.Stiffener.Stiffener == modelStiffener);
                 stiffTableObject?.AddToFigureList(stiffenerFiguresToRemove);
             }
-            else if (modelStiffener.Type == StiffenerType.TrvStiffener)
+            else if (modelStiffener.Type == StiffenerType.Transverse)
             {
                 var trvStiffeners = _scantlingsFigures.OfType<GrTrvStiffener>()
                     .Where(s => s.Stiffener.Stiffener.ParentGroup == modelStiffener.ParentGroup)
@@ -845,7 +846,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
             switch (entry.ItemType)
             {
-                case SelectionFilterEnum.Node3D:
+                case SelectionFilterEnum.Node:
                     // Nodes of plate seams and stiffeners are left to the PlateSeam and stiffener
                     // filters, so this filter does not override theirs.
                     foreach (var grI in (_geometryFigures.Concat(_scantlingsFigures)).OfType<GrUVNode>())
@@ -878,7 +879,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
                     break;
 
-                case SelectionFilterEnum.ScantlingsPlate:
+                case SelectionFilterEnum.Plate:
                     foreach (var grI in _scantlingsFigures.OfType<GrPlateProfile>())
                     {
                         UpdateVisibility(entry, (IFigure)grI);
@@ -886,7 +887,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
                     break;
 
-                case SelectionFilterEnum.ScantlingsStiffener:
+                case SelectionFilterEnum.Stiffener:
                     foreach (var grI in _scantlingsFigures.OfType<GrStiffener2D>())
                     {
                         UpdateVisibility(entry, (IFigure)grI);
@@ -894,7 +895,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
                     break;
 
-                case SelectionFilterEnum.ScantlingsTrvStiffener:
+                case SelectionFilterEnum.TrvStiffener:
                     // The span toggle decides between showing whole stiffeners and showing their
                     // spans. A copy of the entry is used so the shared filter entry is not
                     // changed.
@@ -921,7 +922,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
                     break;
 
-                case SelectionFilterEnum.Geometry:
+                case SelectionFilterEnum.Segment:
                     foreach (var grI in (_geometryFigures.Concat(_scantlingsFigures)).OfType<IGrUVSegment>())
                     {
                         UpdateVisibility(entry, (IFigure)grI);
@@ -956,7 +957,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
                     break;
 
-                case SelectionFilterEnum.CompartmentCell:
+                case SelectionFilterEnum.Compartment:
                     foreach (var grI in _compartmentsFigures)
                     {
                         UpdateVisibility(entry, grI);
@@ -964,7 +965,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
                     break;
 
-                case SelectionFilterEnum.CrossSection:
+                case SelectionFilterEnum.GirderLike:
                     foreach (var grI in _geometryFigures.OfType<Polyline>())
                     {
                         // Only polylines for girder and stringer web, flange or longitudinal
@@ -985,7 +986,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
                     break;
 
-                case SelectionFilterEnum.Verification2D:
+                case SelectionFilterEnum.Epp:
                     foreach (var grI in _scantlingsFigures.OfType<GrEppPlateIntersection2D>())
                     {
                         UpdateVisibility(entry, (IFigure)grI);
@@ -995,16 +996,16 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
                 // Result and verification plots are shown through their handlers, not by each
                 // figure's Visible flag.
-                case SelectionFilterEnum.ResultsGraph:
+                case SelectionFilterEnum.Result:
                     _profilePlotHandler.SetVisibility(entry.Visible);
                     _colorPlotHandler.SetResultVisibility(entry.Visible);
                     break;
 
-                case SelectionFilterEnum.VerificationModelGraph:
+                case SelectionFilterEnum.VerifyModel:
                     _colorPlotHandler.SetVerifyModelVisibility(entry.Visible, _scantlingsFigures, _geometryFigures);
                     break;
 
-                case SelectionFilterEnum.ScantlingsTrvPlate:
+                case SelectionFilterEnum.TrvBulkPlate:
                     foreach (var grI in _scantlingsFigures.OfType<GrTrvPlate>())
                     {
                         UpdateVisibility(entry, grI);
@@ -1012,7 +1013,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
                     break;
 
-                case SelectionFilterEnum.PlateSeam:
+                case SelectionFilterEnum.TrvBulkPlateSeam:
                     foreach (var grI in _scantlingsFigures.OfType<GrPlateSeam>())
                     {
                         UpdateVisibility(entry, grI);
@@ -1033,7 +1034,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
                     break;
 
-                case SelectionFilterEnum.TrvSurfaceModel:
+                case SelectionFilterEnum.TrvSurfaceGeometry:
                     foreach (var grI in _scantlingsFigures.OfType<GrTrvSurfaceGeometry>())
                     {
                         UpdateVisibility(entry, grI, true);
@@ -1041,7 +1042,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
                     break;
 
-                case SelectionFilterEnum.TrvSurfaceDistribution:
+                case SelectionFilterEnum.TrvSurfaceScantlings:
                     foreach (var grI in _scantlingsFigures.OfType<GrTrvSurfaceScantlings>())
                     {
                         UpdateVisibility(entry, grI, true);
@@ -1049,7 +1050,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
                     break;
 
-                case SelectionFilterEnum.TrvPlateStiffenerOrStiffenerInPlate:
+                case SelectionFilterEnum.TrvBulkPlateStiffener:
                     foreach (var grI in _scantlingsFigures.OfType<GrTrvPlateStiffener>())
                     {
                         var tmpEntry = ViewFilterEntry.Clone(entry);
@@ -1083,7 +1084,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
                     break;
 
-                case SelectionFilterEnum.TrvPlateStiffenerOrStiffenerInPlateEpp:
+                case SelectionFilterEnum.TrvBulkEpp:
                     foreach (var grI in _scantlingsFigures.OfType<GrTrvEppPlateIntersection>())
                     {
                         UpdateVisibility(entry, (IFigure)grI);
@@ -1091,7 +1092,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
                     break;
 
-                case SelectionFilterEnum.Connection:
+                case SelectionFilterEnum.Connections:
                     foreach (var grI in _scantlingsFigures.OfType<GrConnection>())
                     {
                         UpdateVisibility(entry, grI);
@@ -1099,7 +1100,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
                     break;
 
-                case SelectionFilterEnum.TrvPlateStiffenerPlateEpp:
+                case SelectionFilterEnum.PlateCellStiffenerSpanPlateIntersection:
                     foreach (var grI in _scantlingsFigures.OfType<GrTrvPlateStiffenerSpanPlateIntersection>())
                     {
                         UpdateVisibility(entry, (IFigure)grI);
@@ -1107,7 +1108,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
                     break;
 
-                case SelectionFilterEnum.StiffenerPlateEpp:
+                case SelectionFilterEnum.PlateStiffenerSpanPlateIntersection:
                     foreach (var grI in _scantlingsFigures.OfType<GrTrvStiffenerSpanPlateIntersection>())
                     {
                         UpdateVisibility(entry, (IFigure)grI, true);
@@ -1123,7 +1124,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
             // Changing the visibility of a single filter can change which figures are coloured, so
             // the current colour coding is applied again, except for the two plot filters, which
             // handle their colour themselves.
-            if (entry.ItemType != SelectionFilterEnum.ResultsGraph && entry.ItemType != SelectionFilterEnum.VerificationModelGraph)
+            if (entry.ItemType != SelectionFilterEnum.Result && entry.ItemType != SelectionFilterEnum.VerifyModel)
             {
                 ReApplyColorCoding(_editorViewModel.CurrentViewCase);
             }
@@ -1143,7 +1144,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
             }
 
             (figure as ILabelDisplay)?.UpdateLabelVisibility(!figure.Visible
-                ? LabelVisisbilityMode.LabelHiddenDueToHigherPriorityLabel
+                ? LabelVisisbilityMode.Invisible
                 : entry.LabelVisisbilityMode);
         }
 
@@ -1155,7 +1156,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
             if (figure.Visible)
                 figure.RecalculateAndUpdateVisual();
 
-            figure.UpdateLabelVisibility(!figure.Visible ? LabelVisisbilityMode.LabelHiddenDueToHigherPriorityLabel : entry.LabelVisisbilityMode);
+            figure.UpdateLabelVisibility(!figure.Visible ? LabelVisisbilityMode.Invisible : entry.LabelVisisbilityMode);
         }
 
         /// <summary>
@@ -1334,10 +1335,10 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
                     return;
                 switch (message.Mode)
                 {
-                    case NodeMarkMode.MarkNode:
+                    case NodeMarkMode.Mark:
                         grNode.MarkNode();
                         break;
-                    case NodeMarkMode.UnmarkNode:
+                    case NodeMarkMode.Unmark:
                         // Unmark All
                         foreach (var n in _drawing.Figures.OfType<GrUVNode>().Where(n => n.CurrentlyMarked))
                         {
@@ -1378,27 +1379,27 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
                 // only when the Result view is showing.
                 if (colorPlotDataChanged.ElementColorCase == ElementColorCase.Results) // The result viewmode has changed
                 {
-                    if (viewMode == PanelViewModeEnum.Result)
+                    if (viewMode == PanelViewModeEnum.Results)
                     {
                         UpdateColorPlotAndLegend(colorPlotDataChanged);
                     }
 
-                    StoreViewCaseDependentSettings(PanelViewModeEnum.Result, null);
+                    StoreViewCaseDependentSettings(PanelViewModeEnum.Results, null);
                 }
-                else if (viewMode != PanelViewModeEnum.Result &&
+                else if (viewMode != PanelViewModeEnum.Results &&
                     (colorPlotDataChanged.ElementColorCase == ElementColorCase.Stress ||
                      colorPlotDataChanged.ElementColorCase == ElementColorCase.Buckling ||
                      colorPlotDataChanged.ElementColorCase == ElementColorCase.MinimumPlateThickness))
                 {
                     if (!IgnoreResultColorPlotDataChanged(colorPlotDataChanged))
-                        StoreViewCaseDependentSettings(PanelViewModeEnum.Result, colorPlotDataChanged);
+                        StoreViewCaseDependentSettings(PanelViewModeEnum.Results, colorPlotDataChanged);
                 }
                 else
                 {
                     UpdateColorPlotAndLegend(colorPlotDataChanged);
                     StoreViewCaseDependentSettings(
                         viewMode,
-                        colorPlotDataChanged.VerificationColorCase == VerificationColorCase.None ? null : colorPlotDataChanged); // Not store color codes reset by load
+                        colorPlotDataChanged.VerificationColorCase == VerificationColorCase.Default ? null : colorPlotDataChanged); // Not store color codes reset by load
                 }
             }
             catch (Exception ex)
@@ -1577,7 +1578,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
         private void UpdateEppsAndVisibility()
         {
             _scantlingsDeserializer.UpdateEpps(_drawing, _scantlingsFigures, false);
-            var eppVisEntry = _workspace?.FilterContext.Get(SelectionFilterEnum.Verification2D);
+            var eppVisEntry = _workspace?.FilterContext.Get(SelectionFilterEnum.Epp);
             if (eppVisEntry != null && eppVisEntry.Visible)
             {
                 foreach (var fig in _scantlingsFigures.OfType<GrEppPlateIntersection2D>())
@@ -1590,7 +1591,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
         private void UpdateTrvEppsAndVisibility()
         {
             _scantlingsDeserializer.UpdateEpps(_drawing, _scantlingsFigures, true);
-            var eppVisEntry = _workspace?.FilterContext.Get(SelectionFilterEnum.TrvPlateStiffenerOrStiffenerInPlateEpp);
+            var eppVisEntry = _workspace?.FilterContext.Get(SelectionFilterEnum.TrvBulkEpp);
             if (eppVisEntry != null)
             {
                 foreach (var fig in _scantlingsFigures.OfType<GrTrvEppPlateIntersection>())
@@ -1603,7 +1604,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
         private void UpdateTrvSpanResultsAndVisibility()
         {
             _scantlingsDeserializer.UpdateStiffenerSpanResults(_drawing, _scantlingsFigures, true);
-            var eppVisEntry = _workspace?.FilterContext.Get(SelectionFilterEnum.TrvPlateStiffenerPlateEpp);
+            var eppVisEntry = _workspace?.FilterContext.Get(SelectionFilterEnum.PlateCellStiffenerSpanPlateIntersection);
             if (eppVisEntry != null)
             {
                 foreach (var fig in _scantlingsFigures.OfType<GrTrvPlateStiffenerSpanPlateIntersection>())
@@ -1616,7 +1617,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
         private void UpdateTrvSpanResultsAndVisibility_TrvStiffOnCrossSection()
         {
             _scantlingsDeserializer.UpdateStiffenerSpanResults(_drawing, _scantlingsFigures, true);
-            var eppVisEntry = _workspace?.FilterContext.Get(SelectionFilterEnum.StiffenerPlateEpp);
+            var eppVisEntry = _workspace?.FilterContext.Get(SelectionFilterEnum.PlateStiffenerSpanPlateIntersection);
             if (eppVisEntry != null)
             {
                 foreach (var fig in _scantlingsFigures.OfType<GrTrvStiffenerSpanPlateIntersection>())
@@ -1628,12 +1629,12 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
         private void SwitchToResultViewCase()
         {
-            if (_workspace == null || CurrentSelectedMode == PanelViewModeEnum.Result)
+            if (_workspace == null || CurrentSelectedMode == PanelViewModeEnum.Results)
                 return;
             // The filters of the view being left are stored first, so returning to that view
             // restores them.
             StoreViewCaseFilterSettings(GetCurrentItem(), CurrentSelectedMode, CurrentViewFilterEntries);
-            _editorViewModel.SetNewViewCase(PanelViewModeEnum.Result);
+            _editorViewModel.SetNewViewCase(PanelViewModeEnum.Results);
         }
 
         private PanelViewModeEnum CurrentSelectedMode
@@ -1723,7 +1724,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
         /// </summary>
         public bool RestoreViewCaseSettingsAndReApplyColorCoding(IWorkspaceItem currentItem, PanelViewModeEnum currentPanelViewMode, PanelViewModeEnum nextPanelViewMode)
         {
-            if (nextPanelViewMode == PanelViewModeEnum.NONE || currentPanelViewMode == nextPanelViewMode)
+            if (nextPanelViewMode == PanelViewModeEnum.Default || currentPanelViewMode == nextPanelViewMode)
                 return false;
             var modelView = GetModelView(currentItem);
             if (modelView == null)
@@ -1737,7 +1738,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
         public static void StoreViewCaseFilterSettings(object currentItem, PanelViewModeEnum currentPanelViewMode, List<ViewFilterEntry> currentFilterContext)
         {
-            if (currentPanelViewMode == PanelViewModeEnum.NONE)
+            if (currentPanelViewMode == PanelViewModeEnum.Default)
                 return;
             var modelView = GetModelView(currentItem);
             modelView?.StoreSettingsForSelectedViewCase2d(currentPanelViewMode, currentFilterContext);
@@ -1795,7 +1796,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
             object colorCoding = null;
             foreach (var value in Enum.GetValues(typeof(PanelViewModeEnum)))
             {
-                modelView.RestoreSettingsForViewCase2d((PanelViewModeEnum)value, ref colorCoding);
+                modelView.RestoreSettingsForViewCase2d((PanelViewModeEnum)value, out colorCoding);
                 if (colorCoding is ColorPlotDataChanged)
                 {
                     StoreViewCaseDependentSettings((PanelViewModeEnum)value, (ColorPlotDataChanged)colorCoding);
@@ -1817,7 +1818,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
         /// </summary>
         private void StoreViewCaseDependentSettings(PanelViewModeEnum panelViewMode, ColorPlotDataChanged colorPlotDataChanged)
         {
-            if (panelViewMode == PanelViewModeEnum.NONE)
+            if (panelViewMode == PanelViewModeEnum.Default)
                 return;
             if (SettingsForAllViewCases == null)
             {
@@ -1832,7 +1833,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
             {
                 SettingsForAllViewCases[(int)panelViewMode].AppliedColorCoding = new ColorPlotDataChanged((Dictionary<Guid, double>)null)
                 {
-                    ElementColorCase = panelViewMode == PanelViewModeEnum.Result ? ElementColorCase.Results : ElementColorCase.ModelDefault
+                    ElementColorCase = panelViewMode == PanelViewModeEnum.Results ? ElementColorCase.Results : ElementColorCase.ElementColor
                 };
             }
             else
@@ -1864,16 +1865,16 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
             if (currentItem != null)
             {
                 ModelView currentModelView = GetModelView(currentItem);
-                if (currentModelView != null && currentModelView.SettingsForSelectedViewCaseAreStored2d(PanelViewModeEnum.Result))
+                if (currentModelView != null && currentModelView.SettingsForSelectedViewCaseAreStored2d(PanelViewModeEnum.Results))
                 {
-                    List<ViewFilterEntry> resultViewSettings = currentModelView.SettingsForAllViewCases2d[(int)PanelViewModeEnum.Result].ViewFilterEntries;
-                    if (ViewFilterContext.Get(resultViewSettings, SelectionFilterEnum.Verification2D).Visible)
+                    List<ViewFilterEntry> resultViewSettings = currentModelView.SettingsForAllViewCases2d[(int)PanelViewModeEnum.Results].ViewFilterEntries;
+                    if (ViewFilterContext.Get(resultViewSettings, SelectionFilterEnum.Epp).Visible)
                         return !colorPlotDataChanged.IsDetailedResultPlot;
-                    if (ViewFilterContext.Get(resultViewSettings, SelectionFilterEnum.TrvPlateStiffenerOrStiffenerInPlateEpp).Visible)
+                    if (ViewFilterContext.Get(resultViewSettings, SelectionFilterEnum.TrvBulkEpp).Visible)
                         return !colorPlotDataChanged.IsDetailedResultPlot;
-                    if (ViewFilterContext.Get(resultViewSettings, SelectionFilterEnum.TrvPlateStiffenerPlateEpp).Visible)
+                    if (ViewFilterContext.Get(resultViewSettings, SelectionFilterEnum.PlateCellStiffenerSpanPlateIntersection).Visible)
                         return !colorPlotDataChanged.IsDetailedResultPlot;
-                    if (ViewFilterContext.Get(resultViewSettings, SelectionFilterEnum.StiffenerPlateEpp).Visible)
+                    if (ViewFilterContext.Get(resultViewSettings, SelectionFilterEnum.PlateStiffenerSpanPlateIntersection).Visible)
                         return !colorPlotDataChanged.IsDetailedResultPlot;
                     return colorPlotDataChanged.IsDetailedResultPlot;
                 }

@@ -1,3 +1,4 @@
+using GALDALOR.Obrezo.HullGeometry.Figures;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -398,10 +399,10 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
         private static EnumUVCoordinate GetPreferredSnapCoordinateFromSnapPanel(ISnapableSegment grSegment)
         {
             var grPolyline = grSegment as Polyline;
-            if (grPolyline != null && grPolyline.Vertices.Length > 1)
+            if (grPolyline != null && grPolyline.Vertices.Count > 1)
             {
-                var startVertex = grPolyline.Vertices.First();
-                var endVertex = grPolyline.Vertices.Last();
+                var startVertex = (IPoint)grPolyline.Vertices.First();
+                var endVertex = (IPoint)grPolyline.Vertices.Last();
                 if (Math.Abs(startVertex.Coordinates.X - endVertex.Coordinates.X) >= Math.Abs(startVertex.Coordinates.Y - endVertex.Coordinates.Y))
                     return EnumUVCoordinate.V;
             }
@@ -433,7 +434,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
         private static bool CanSnapU(ISnapableSegment grSegment)
         {
             var grPolyline = grSegment as Polyline;
-            if (grPolyline != null && grPolyline.Vertices.Length > 1)
+            if (grPolyline != null && grPolyline.Vertices.Count > 1)
                 return CanSnapU(grPolyline);
 
             var grBezier = grSegment as Bezier;
@@ -445,7 +446,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
         private static bool CanSnapV(ISnapableSegment grSegment)
         {
             var grPolyline = grSegment as Polyline;
-            if (grPolyline != null && grPolyline.Vertices.Length > 1)
+            if (grPolyline != null && grPolyline.Vertices.Count > 1)
                 return CanSnapV(grPolyline);
 
             var grBezier = grSegment as Bezier;
@@ -456,16 +457,16 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
         private static bool CanSnapU(Polyline xPolyline)
         {
-            var startVertex = xPolyline.Vertices.First();
-            var endVertex = xPolyline.Vertices.Last();
+            var startVertex = (IPoint)xPolyline.Vertices.First();
+            var endVertex = (IPoint)xPolyline.Vertices.Last();
             // Snapping on U needs a vertical extent larger than Tolerance.SnapPlateSeam, so nearly
             // horizontal segments are rejected.
             return Math.Abs(startVertex.Coordinates.Y - endVertex.Coordinates.Y) > Tolerance.SnapPlateSeam;
         }
         private static bool CanSnapV(Polyline xPolyline)
         {
-            var startVertex = xPolyline.Vertices.First();
-            var endVertex = xPolyline.Vertices.Last();
+            var startVertex = (IPoint)xPolyline.Vertices.First();
+            var endVertex = (IPoint)xPolyline.Vertices.Last();
             // Snapping on V needs a horizontal extent larger than Tolerance.SnapPlateSeam.
             return Math.Abs(startVertex.Coordinates.X - endVertex.Coordinates.X) > Tolerance.SnapPlateSeam;
         }

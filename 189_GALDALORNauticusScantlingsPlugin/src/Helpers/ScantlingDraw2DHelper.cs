@@ -1,3 +1,4 @@
+using GALDALOR.Obrezo.HullGeometry.Figures;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,8 +8,6 @@ using System.Globalization;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.SurfaceGeometry;
 
-using GALDALOR.Nauticus.Hull.CrossSection.Plugin.Service.Drawing;
-using GALDALOR.Nauticus.Hull.CrossSection.Plugin.Service.Helpers;
 using GALDALOR.Nauticus.HullGeometry.Figures;
 using GALDALOR.Nauticus.Scantlings.Plugin.Model;
 using GALDALOR.Commons.StructuralModel;
@@ -28,7 +27,6 @@ using GALDALOR.Commons.Plugin.Service.Helpers;
 using GALDALOR.Commons.StructuralModel.Analyses;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Nauticus.HullGeometry.Factories;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 {
@@ -955,7 +953,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
             {
                 // Errors are logged and swallowed, so a failed intersection leaves the previous
                 // drawing data in place.
-                Messages.WriteLine("Failed to intersect structure. ", ex);
+                GALDALOR.Commons.Plugin.Service.LogService.Error("Failed to intersect structure. ", ex);
             }
         }
 
@@ -1023,7 +1021,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
             }
             catch (Exception exception)
             {
-                Messages.WriteLine("Failed to project panel into 2D view. ", exception);
+                GALDALOR.Commons.Plugin.Service.LogService.Error("Failed to project panel into 2D view. ", exception);
             }
 
             return false;
@@ -1042,11 +1040,11 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
                     return false;
                 }
 
-                return surface.TryGetProjection(ref projection);
+                return surface.TryGetProjection(out projection);
             }
             catch (Exception exception)
             {
-                Messages.WriteLine("Failed to project panel into 2D view. ", exception);
+                GALDALOR.Commons.Plugin.Service.LogService.Error("Failed to project panel into 2D view. ", exception);
             }
 
             return false;
@@ -1057,7 +1055,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
             if (_workspace != null)
             {
                 var bitWorkspaceItem = _workspace.Items.OfType<BitmapWorkspaceItem>().FirstOrDefault();
-                var frameTable = _workspace.Children.OfType<FrameTable>().FirstOrDefault();
+                var frameTable = _workspace.Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
 
                 if (bitWorkspaceItem == null)
                 {

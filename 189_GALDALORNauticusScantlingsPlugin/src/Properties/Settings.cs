@@ -77,5 +77,37 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Properties
             get { return (System.Collections.Specialized.StringCollection)this["Layers2D"]; }
             set { this["Layers2D"] = value; }
         }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("10")]
+        public double UVNodeSize
+        {
+            get { return (double)this["UVNodeSize"]; }
+            set { this["UVNodeSize"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("0 mm")]
+        public string ScantlingsMinimumDistance
+        {
+            get { return (string)this["ScantlingsMinimumDistance"]; }
+            set { this["ScantlingsMinimumDistance"] = value; }
+        }
+
+        /// <summary>The folder of RuleCalculator.exe that the rule calculator command starts (null: the default folder).</summary>
+        [UserScopedSetting]
+        public string RuleCalculaterExeFilePath
+        {
+            get { return (string)this["RuleCalculaterExeFilePath"]; }
+            set { this["RuleCalculaterExeFilePath"] = value; }
+        }
+
+        /// <summary>The .nhrc file the rule calculator is started with.</summary>
+        [UserScopedSetting]
+        public string RuleCalculatorNhRcFile
+        {
+            get { return (string)this["RuleCalculatorNhRcFile"]; }
+            set { this["RuleCalculatorNhRcFile"] = value; }
+        }
     }
 }

@@ -1,14 +1,11 @@
-using GALDALOR.Commons.Exceptions;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.StructuralModel.PluginService;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Nauticus.HullGeometry.Figures;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
-using GALDALOR.Nauticus.SurfaceGeometryPluginService.ViewModel;
 using OBBEBEX.Sigma.ApplicationCore;
 using System;
 using System.Linq;
@@ -39,7 +36,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             DistanceFromStiffener = new LengthParameter();
             Type = CutOutType.Simplified;
             IsCenteredOnSegment = true;
-            Mode = OpeningMode.Centered;
+            Mode = OpeningMode.SegmentCentered;
             SelectedNodeIndex = null;
             SelectedStiffenerIndex = null;
         }
@@ -108,7 +105,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     SelectedStiffenerIndex = null;
                     RaisePropertyChanged(nameof(SelectedNodeIndex));
                     RaisePropertyChanged(nameof(SelectedStiffenerIndex));
-                    Mode = OpeningMode.Centered;
+                    Mode = OpeningMode.SegmentCentered;
                 }
             }
         }
@@ -129,7 +126,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                     SelectedStiffenerIndex = null;
                     RaisePropertyChanged(nameof(SelectedStiffenerIndex));
-                    Mode = OpeningMode.RelativeToNode;
+                    Mode = OpeningMode.DistanceFromNode;
                     // Node 0 is picked by default only when the segment has a parent panel.
                     // Otherwise CheckOrFindNode would just set the node back to null.
                     if (SelectedSegment?.ParentPanel != null)
@@ -157,7 +154,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                     SelectedNodeIndex = null;
                     RaisePropertyChanged(nameof(SelectedNodeIndex));
-                    Mode = OpeningMode.RelativeToStiffener;
+                    Mode = OpeningMode.DistanceFromStiffener;
                 }
             }
         }
@@ -322,7 +319,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 SelectedNode = null;
                 foreach (var slaveNode in node.GetSlavesOrClosestNodes())
                 { 
-                    if(slaveNode.ParentPanel3D.GetScantlingsPanel().Name == Panel.Name)
+                    if((Panel.StructuralPart as GALDALOR.Commons.StructuralModel.StructuralPartModel)?.GetScantlingsPanel(slaveNode.ParentPanel3D)?.Name == Panel.Name)
                     {
                         _selNodeIndex = slaveNode.ParentPanel.UVNodes.IndexOf(slaveNode);
                         SelectedNode = slaveNode;

@@ -40,8 +40,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
         public List<KeyValuePair<FlangeOrientations, string>> FlangeDirectionValues { get; } = new List<KeyValuePair<FlangeOrientations, string>>
                                                                                        {
-                                                                                           new KeyValuePair<FlangeOrientations, string>(FlangeOrientations.FaceFwd, "Left"),
-                                                                                           new KeyValuePair<FlangeOrientations, string>(FlangeOrientations.FaceAft, "Right")
+                                                                                           new KeyValuePair<FlangeOrientations, string>(FlangeOrientations.Forward, "Left"),
+                                                                                           new KeyValuePair<FlangeOrientations, string>(FlangeOrientations.Aft, "Right")
                                                                                        };
 
         public List<KeyValuePair<GeneralPathStiffenerPanelSides, string>> PanelSideValues { get; } = new List<KeyValuePair<GeneralPathStiffenerPanelSides, string>>();
@@ -147,6 +147,11 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         {
             return new ILoadableViewModelWithPanel[] { };
         }
+
+        // the path is drawn in the 2D view: no definition tab, and no 3D preview to restore
+        protected override IAddScantlingsPathViewModel CurrentDefinitionViewModel => null;
+
+        protected override bool ShouldRestorePreview() => false;
 
         public void Initialize(Projection2D projection, IEnumerable<KeyValuePair<int, string>> materials)
         {
@@ -291,7 +296,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 this.CurrentStiffenerConcept.PanelSideValue = this.ConvertPanelSide(this.SelectedPanelSide);
                 // The web orientation is always reset to Undefined; a path stiffener gets no web
                 // orientation from this dialog.
-                this.CurrentStiffenerConcept.WebOrientationValue = WebOrientations.Undefined;
+                this.CurrentStiffenerConcept.WebOrientationValue = WebOrientations.NoSetting;
                 this.CurrentStiffenerConcept.MaterialId = this.Material;
                 this.CurrentStiffenerConcept.BucklingStiffenerValue = this.SnipedEnds;
 
@@ -317,13 +322,13 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             switch (panelSide)
             {
                 case GeneralPathStiffenerPanelSides.Aft:
-                    return panelIsOuter ? PanelSides.PositiveSide : PanelSides.NegativeSide;
+                    return panelIsOuter ? PanelSides.Positive : PanelSides.Negative;
                 case GeneralPathStiffenerPanelSides.Fwd:
-                    return panelIsOuter ? PanelSides.NegativeSide : PanelSides.PositiveSide;
+                    return panelIsOuter ? PanelSides.Negative : PanelSides.Positive;
                 case GeneralPathStiffenerPanelSides.BackSide:
-                    return PanelSides.NegativeSide;
+                    return PanelSides.Negative;
                 case GeneralPathStiffenerPanelSides.FrontSide:
-                    return PanelSides.PositiveSide;
+                    return PanelSides.Positive;
                 case GeneralPathStiffenerPanelSides.Undefined:
                     // Initialize always picks a real side, so Undefined only arrives here when the
                     // selection was forced afterwards.
@@ -349,12 +354,12 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 case PanelSides.Undefined:
                     return GeneralPathStiffenerPanelSides.Undefined;
-                case PanelSides.PositiveSide:
+                case PanelSides.Positive:
                     // An outside X of exactly 0 gives Fwd for both positive and negative sides.
                     return GetPanelOutside(panel).X < 0 ? GeneralPathStiffenerPanelSides.Aft : GeneralPathStiffenerPanelSides.Fwd;
-                case PanelSides.NegativeSide:
+                case PanelSides.Negative:
                     return GetPanelOutside(panel).X > 0 ? GeneralPathStiffenerPanelSides.Aft : GeneralPathStiffenerPanelSides.Fwd;
-                case PanelSides.Both:
+                case PanelSides.BothSides:
                     return GeneralPathStiffenerPanelSides.Undefined;
                 case PanelSides.Right:
                     return GeneralPathStiffenerPanelSides.Undefined;
@@ -383,7 +388,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             // Panels drawn in the YZ projection offer Aft/Fwd; every other projection, including a
             // null projection, offers Back/Front. The order matters because index 0 is the
             // fallback.
-            if (_projection?.Projection.ToEnumCoordinate() == EnumCoordinate.YZ)
+            if (_projection?.Projection.ToEnumCoordinate() == EnumCoordinate.X)
             {
                 PanelSideValues.Add(new KeyValuePair<GeneralPathStiffenerPanelSides, string>(GeneralPathStiffenerPanelSides.Aft, "Aft"));
                 PanelSideValues.Add(new KeyValuePair<GeneralPathStiffenerPanelSides, string>(GeneralPathStiffenerPanelSides.Fwd, "Fwd"));

@@ -66,7 +66,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     part.ReplaceOuterShellUsingResources(SelectedGeometryPart);
                 }
 
-                workspace.RaiseWorkspaceChanged(WorkspaceChangeAction.Modify, EnumWorkspaceChangedItem.Undefined, this);
+                ServiceContainer.Current.Resolve<IEventAggregator>()?.Publish(new WorkspaceChanged(WorkspaceChangeAction.Modified, workspace));
             }
             else
             {
@@ -74,7 +74,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 var sm = StructuralModelCommands.Create3DModelPart();
                 sm.AddGeometry(SelectedGeometryPart);
 
-                ServiceContainer.Current.Resolve<IEventAggregator>()?.PublishMessageForModifiedModel();
+                ServiceContainer.Current.Resolve<IEventAggregator>()?.Publish(new WorkspaceChanged(WorkspaceChangeAction.Modified, PluginWorkspace.CurrentInstance()));
             }
         }
     }

@@ -4,18 +4,14 @@ using System.Windows;
 using ActiproSoftware.Windows.Controls.Docking;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.Plugin.Service.Controllers;
-using GALDALOR.Commons.Plugin.Service.Controllers.WpfContVc;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.StructuralModel.Helpers;
-using GALDALOR.Nauticus.Scantlings.Plugin.Commands;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
-using GALDALOR.Nauticus.Hull.CommandsAndViewModels;
 using Utilities = GALDALOR.Commons.StructuralModel.Helpers.Utilities;
 using Applicationcore = GALDALOR.Sesam.Commons.ApplicationCore;
 
@@ -36,7 +32,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             SetPanelViewModel = _parentViewModel.SetPanelViewModel;
             // X is the starting plane, so WebOrientationsList has a valid case before the user
             // chooses anything.
-            DistanceReference = EnumDistRef.xgl;
+            DistanceReference = EnumDistRef.GLOBALX;
         }
 
         protected override void CreateNewObject()
@@ -65,15 +61,15 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 switch (_panelOrientation)
                 {
-                    case EnumCoordinate.YZ:
+                    case EnumCoordinate.X:
                     {
                         return Utilities.EnumDistRefList3D_GlobalYZ;
                     }
-                    case EnumCoordinate.XZ:
+                    case EnumCoordinate.Y:
                     {
                         return Utilities.EnumDistRefList3D_GlobalXZ;
                     }
-                    case EnumCoordinate.XY:
+                    case EnumCoordinate.Z:
                     {
                         return Utilities.EnumDistRefList3D_GlobalXY;
                     }
@@ -125,13 +121,13 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 // xgl, ygl or zgl throws here.
                 switch (DistanceReference)
                 {
-                    case EnumDistRef.xgl:
-                        list.Add(new KeyValuePair<WebOrientations, string>(WebOrientations.Transverse, "Transverse"));
+                    case EnumDistRef.GLOBALX:
+                        list.Add(new KeyValuePair<WebOrientations, string>(WebOrientations.InPlaneX, "Transverse"));
                         break;
-                    case EnumDistRef.ygl:
+                    case EnumDistRef.GLOBALY:
                         list.Add(new KeyValuePair<WebOrientations, string>(WebOrientations.Vertical, "Vertical"));
                         break;
-                    case EnumDistRef.zgl:
+                    case EnumDistRef.GLOBALZ:
                         list.Add(new KeyValuePair<WebOrientations, string>(WebOrientations.Horizontal, "Horizontal"));
                         break;
                     default:
@@ -142,7 +138,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 // shell.
                 if (_panel != null && !_panel.IsOuterShell)
                 {
-                    list.Add(new KeyValuePair<WebOrientations, string>(WebOrientations.Undefined, "Normal"));
+                    list.Add(new KeyValuePair<WebOrientations, string>(WebOrientations.Normal, "Normal"));
                 }
 
                 return list;

@@ -2,14 +2,9 @@ using System.Collections.Generic;
 using ActiproSoftware.Windows.Controls.Docking;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.Plugin.Service.Automation;
-using GALDALOR.Commons.Plugin.Service.Controllers;
-using GALDALOR.Commons.Plugin.Service.Controllers.WpfContVc;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.StructuralModel.Helpers;
-using GALDALOR.Nauticus.Scantlings.Plugin.Commands;
-using GALDALOR.Nauticus.Hull.ProfileLibraryDataset;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 

@@ -10,7 +10,6 @@ using OBBEBEX.One.Geometry;
 using OBBEBEX.One.Graphics;
 
 using GALDALOR.Nauticus.Commons.PresentationCore;
-using GALDALOR.Nauticus.Scantlings.Plugin.Services;
 using GALDALOR.Nauticus.Commons.PresentationCore.ViewModels;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
@@ -63,14 +62,14 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 // The curve variant measures the offset along the surface curve, and the helper
                 // reports the largest deviation it met, which is shown to the user.
-                seams.Add(CreateGeneralPlateSeamHelper.AddPlateSeam_OffsetAlongCurve(_panel, start, StartAt3DOption.ToCoordinate(), Spacing.ValueInMillimeter, out var maxErrorInMillimeter, NumberOfModelCurvesIntersections, discardObjectsTooClose: true));   //Discard boundary seams too close
+                seams.Add(CreateGeneralPlateSeamHelper.AddPlateSeam_OffsetAlongCurve(_panel, start, StartAt3DOption.ToCoordinate(), Spacing.ValueInMillimeter, out var maxErrorInMillimeter, NumberOfModelCurvesIntersections, validateSpacing: true));   //Discard boundary seams too close
                 MaxErrorInMillimeter = maxErrorInMillimeter;
             }
             else
             {
                 // Straight offset measured in the start coordinate, with the same error reporting
                 // as the curve variant.
-                seams.Add(CreateGeneralPlateSeamHelper.AddPlateSeam_Offset(_panel, start, StartAt3DOption.ToCoordinate(), Spacing.ValueInMillimeter, out var maxErrorInMillimeter, NumberOfModelCurvesIntersections, discardObjectsTooClose: true));   //Discard boundary seams too close
+                seams.Add(CreateGeneralPlateSeamHelper.AddPlateSeam_Offset(_panel, start, StartAt3DOption.ToCoordinate(), Spacing.ValueInMillimeter, out var maxErrorInMillimeter, NumberOfModelCurvesIntersections, validateSpacing: true));   //Discard boundary seams too close
                 MaxErrorInMillimeter = maxErrorInMillimeter;
             }
 

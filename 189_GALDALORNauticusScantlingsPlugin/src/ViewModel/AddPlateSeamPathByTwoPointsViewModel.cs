@@ -7,7 +7,6 @@ using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceGeometry;
 
 using GALDALOR.Nauticus.Commons.PresentationCore;
-using GALDALOR.Nauticus.Scantlings.Plugin.Services;
 using GALDALOR.Nauticus.Commons.PresentationCore.ViewModels;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
@@ -74,7 +73,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 {
                     return Utilities.EnumEndReferenceSeam_Y_WithoutBoundary;   //only limits along y
                 }
-                if (_panelOrientation == EnumCoordinate.NOTDEFINED)
+                if (_panelOrientation == EnumCoordinate.Undefined)
                 {
                     return Utilities.EnumEndReferenceSeam_YZ_ObjectAnyCoordinate;          //only limits along y, z
                 }

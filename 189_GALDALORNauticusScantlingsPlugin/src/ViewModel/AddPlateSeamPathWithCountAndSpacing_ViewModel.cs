@@ -8,7 +8,6 @@ using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceGeometry;
 
 using GALDALOR.Nauticus.Commons.PresentationCore;
-using GALDALOR.Nauticus.Scantlings.Plugin.Services;
 using GALDALOR.Nauticus.Commons.PresentationCore.ViewModels;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
@@ -134,7 +133,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                 // In along-curve mode the seam direction comes from the start reference and its
                 // coordinate, not from the end references.
-                lines = CreateGeneralPlateSeamHelper.AddPlateSeams_AlongCurve(_panel, NumberOfObjectsToCreate, start, StartAt3DOption.ToCoordinate(), Spacing.ValueInMillimeter, end1Limit, end2Limit, out var maxErrorInMillimeter, NumberOfModelCurvesIntersections, discardObjectsTooClose: true);   //Discard boundary seams too close
+                lines = CreateGeneralPlateSeamHelper.AddPlateSeams_AlongCurve(_panel, NumberOfObjectsToCreate, start, StartAt3DOption.ToCoordinate(), Spacing.ValueInMillimeter, end1Limit, end2Limit, out var maxErrorInMillimeter, NumberOfModelCurvesIntersections, validateSpacing: true);   //Discard boundary seams too close
                 MaxErrorInMillimeter = maxErrorInMillimeter;
             }
             else
@@ -142,7 +141,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 // The seam direction comes from End1. End2 is used only when End1 gives no
                 // coordinate.
                 EnumCoordinate direction = End1Ref.ToCoordinate();
-                if (direction == EnumCoordinate.NOTDEFINED)
+                if (direction == EnumCoordinate.Undefined)
                 {
                     direction = End2Ref.ToCoordinate();
                 }

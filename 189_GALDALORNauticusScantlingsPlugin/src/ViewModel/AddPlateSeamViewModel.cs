@@ -4,7 +4,6 @@ using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
 
 using GALDALOR.Nauticus.Commons.PresentationCore.ViewModels;
-using GALDALOR.Nauticus.Scantlings.Plugin.Services;
 
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
@@ -200,7 +199,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         internal override bool TryGetPanelSideForPreviewGraphics(out PanelSides panelSide)
         {
             // Seams apply to both plate sides, so no side is chosen for the preview graphics.
-            panelSide = PanelSides.None;  //Plates are created in both sides: return "none"
+            panelSide = PanelSides.Undefined;  //Plates are created in both sides: return "none"
             return false;
         }
     }

@@ -162,7 +162,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
         private bool CanCreate()
         {
-            return CurrentDefinitionViewModel.NewObjectCommand.CanExecute();
+            return CurrentDefinitionViewModel.NewObjectCommand.CanExecute(null);
         }
 
     }

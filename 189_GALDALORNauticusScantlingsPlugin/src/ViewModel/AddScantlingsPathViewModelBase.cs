@@ -1,3 +1,4 @@
+extern alias SurfaceGeometryGraphics;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,7 +16,6 @@ using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Commands;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.GraphicsModel;
-using GALDALOR.Commons.SurfaceGeometry.Graphics;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection3D;
 using GALDALOR.Commons.SurfaceGeometry.ViewModels;
@@ -28,11 +28,11 @@ using GALDALOR.Nauticus.FrameTable.Plugin.Utils;
 using GALDALOR.Nauticus.Commons.PresentationCore.ViewModels;
 using Utilities = GALDALOR.Commons.StructuralModel.Helpers.Utilities;
 using Panel = GALDALOR.Commons.StructuralModel.Model.Panel;
+using Primitive3D = SurfaceGeometryGraphics::GALDALOR.Commons.SurfaceGeometry.Graphics.Primitive3D;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Service.Helpers;
-using GALDALOR.Commons.Plugin.Service.ViewModel;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 {
@@ -52,7 +52,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
         private View3D _view3D;
 
-        private FrameTable _frameTable;
+        private FrameTable.Plugin.Model.FrameTable _frameTable;
 
         /// <summary>
         /// These options are shared by all instances, and existing curves are not reused, so
@@ -152,7 +152,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     return coordinate;
                 }
             }
-            return EnumCoordinate.None;
+            return EnumCoordinate.Undefined;
         }
 
         /// <summary>
@@ -250,13 +250,13 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// Looked up once from the workspace and cached. When there is no frame table, X picks fall
         /// back to plain millimetres.
         /// </summary>
-        protected FrameTable FrameTable
+        protected FrameTable.Plugin.Model.FrameTable FrameTable
         {
             get
             {
                 return _frameTable ??
                        (_frameTable =
-                           ((CompositeConcept)PluginWorkspace.CurrentInstance()).Children.OfType<FrameTable>()
+                           ((CompositeConcept)PluginWorkspace.CurrentInstance()).Children.OfType<FrameTable.Plugin.Model.FrameTable>()
                                .FirstOrDefault());
             }
         }
@@ -314,8 +314,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     View3D.PreviewPolygon(
                         p,
                         null,
-                        "Preview",
-                        structure: true);
+                        "Preview");
                 }
 
                 //Show intersections
@@ -338,27 +337,27 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                             // turn, so only the part inside the preview box is drawn.
                             if (curve.BoundingBox.MaxPoint.X > bbMax.X)
                             {
-                                curve.Trim(EnumIntersectPlane.YZ, bbMax.X, GeometryRestrictions.LeftEnd);
+                                curve.Trim(EnumIntersectPlane.YZ, bbMax.X, GeometryRestrictions.LessThan);
                             }
                             if (curve.BoundingBox.MinPoint.X < bbMin.X)
                             {
-                                curve.Trim(EnumIntersectPlane.YZ, bbMin.X, GeometryRestrictions.RightEnd);
+                                curve.Trim(EnumIntersectPlane.YZ, bbMin.X, GeometryRestrictions.GreaterThan);
                             }
                             if (curve.BoundingBox.MaxPoint.Y > bbMax.Y)
                             {
-                                curve.Trim(EnumIntersectPlane.XZ, bbMax.Y, GeometryRestrictions.LeftEnd);
+                                curve.Trim(EnumIntersectPlane.XZ, bbMax.Y, GeometryRestrictions.LessThan);
                             }
                             if (curve.BoundingBox.MinPoint.Y < bbMin.Y)
                             {
-                                curve.Trim(EnumIntersectPlane.XZ, bbMin.Y, GeometryRestrictions.RightEnd);
+                                curve.Trim(EnumIntersectPlane.XZ, bbMin.Y, GeometryRestrictions.GreaterThan);
                             }
                             if (curve.BoundingBox.MaxPoint.Z > bbMax.Z)
                             {
-                                curve.Trim(EnumIntersectPlane.XY, bbMax.Z, GeometryRestrictions.LeftEnd);
+                                curve.Trim(EnumIntersectPlane.XY, bbMax.Z, GeometryRestrictions.LessThan);
                             }
                             if (curve.BoundingBox.MinPoint.Z < bbMin.Z)
                             {
-                                curve.Trim(EnumIntersectPlane.XY, bbMin.Z, GeometryRestrictions.RightEnd);
+                                curve.Trim(EnumIntersectPlane.XY, bbMin.Z, GeometryRestrictions.GreaterThan);
                             }
                         }
 
@@ -370,9 +369,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         View3D.PreviewPipe(
                             pts,
                             "Preview",
-                            structure: true,
-                            trajectoryLine: 0.95,
-                            xSectDiameter: 0.1);
+                            outDia: 0.95,
+                            innDia: 0.1);
                     }
                 }
 
@@ -449,9 +447,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         {
             switch (panelSide)
             {
-                case PanelSides.Minus_Normal: return 0.5;
-                case PanelSides.Positive_Normal: return -0.5;
-                case PanelSides.Both:
+                case PanelSides.Negative: return 0.5;
+                case PanelSides.Positive: return -0.5;
+                case PanelSides.BothSides:
                 default:
                     return 1.0;
             }
@@ -519,12 +517,12 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// Passing null turns the coordinate picker off. X, Y and Z select the matching frame
         /// tooltip mode, and every other reference shows no tooltip.
         /// </summary>
-        public void SetCurrentPickingExpression(HullExpression expression, EndReference endRef = EndReference.Better)
+        public void SetCurrentPickingExpression(HullExpression expression, EndReference endRef = EndReference.NA)
         {
             SelectedExpressionForPicking = expression;
             _selectedEndReferenceForPicking = endRef;
 
-            MouseHoverTooltipTextModes mode = MouseHoverTooltipTextModes.None;
+            MouseHoverTooltipTextModes mode = MouseHoverTooltipTextModes.Default;
             switch (_selectedEndReferenceForPicking)
             {
                 case EndReference.X:
@@ -583,8 +581,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             if (_panelOrientation == EnumCoordinate.X)
                 return EnumCoordinate.Y;
 
-            if (_panelOrientation == EnumCoordinate.None)
-                return EnumCoordinate.None;
+            if (_panelOrientation == EnumCoordinate.Undefined)
+                return EnumCoordinate.Undefined;
 
             return EnumCoordinate.X;
         }
@@ -599,8 +597,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             if (_panelOrientation == EnumCoordinate.Z)
                 return EnumCoordinate.Y;
             
-            if (_panelOrientation == EnumCoordinate.None)
-                return EnumCoordinate.None;
+            if (_panelOrientation == EnumCoordinate.Undefined)
+                return EnumCoordinate.Undefined;
             
             return EnumCoordinate.Z;
         }
@@ -614,11 +612,11 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             DisableCoordinatePicker();
             if (direction == "Y")
             {
-                EnableCoordinatePicker(GridPickerMode.Xaxis, ObjectPickerMode.On);
+                EnableCoordinatePicker(GridPickerMode.EnabledY, ObjectPickerMode.ObjectFirst);
             }
             else if (direction == "Z")
             {
-                EnableCoordinatePicker(GridPickerMode.Yaxis, ObjectPickerMode.On);
+                EnableCoordinatePicker(GridPickerMode.EnabledZ, ObjectPickerMode.ObjectFirst);
             }
         }
 
@@ -648,7 +646,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// Subscribes before publishing, so replies from other senders are received. The token is
         /// replaced on every call.
         /// </summary>
-        protected void EnableCoordinatePicker(GridPickerMode mode, ObjectPickerMode objectMode = ObjectPickerMode.Off)
+        protected void EnableCoordinatePicker(GridPickerMode mode, ObjectPickerMode objectMode = ObjectPickerMode.Disabled)
         {
             _gridToken = _eventAggregator.Subscribe<CoordinatePickerModeChanged>(CoordinatePickerModeChanged);
             _eventAggregator.Publish(new CoordinatePickerModeChanged
@@ -666,8 +664,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 _eventAggregator?.Publish(new CoordinatePickerModeChanged
                 {
                     Sender = this,
-                    Mode = GridPickerMode.Off,
-                    ObjectMode = ObjectPickerMode.Off,
+                    Mode = GridPickerMode.Disabled,
+                    ObjectMode = ObjectPickerMode.Disabled,
                 });
 
                 _eventAggregator?.Unsubscribe(_gridToken.Value);
@@ -729,7 +727,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             if (Equals(message.Sender, this))
                 return;
 
-            if (message.Mode == GridPickerMode.Off)
+            if (message.Mode == GridPickerMode.Disabled)
             {
                 if (_gridToken != null)
                 {
@@ -737,17 +735,17 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 }
             }
 
-            if ((message.Mode == GridPickerMode.PickedX) ||
-                (message.Mode == GridPickerMode.PickedY))
+            if ((message.Mode == GridPickerMode.XCoordinate) ||
+                (message.Mode == GridPickerMode.YCoordinate))
             {
                 if (SelectedExpressionForPicking != null)
                 {
                     // PickedX delivers an expression text directly. PickedY delivers an object,
                     // which goes through the same path as a 3D selection. Either way, picking ends
                     // after one value.
-                    if (message.Mode == GridPickerMode.PickedX)
+                    if (message.Mode == GridPickerMode.XCoordinate)
                         SelectedExpressionForPicking.ExpressionUI = message.Selected;
-                    else if (message.Mode == GridPickerMode.PickedY)
+                    else if (message.Mode == GridPickerMode.YCoordinate)
                         SetValueFromPick(new List<object>{ message.SelectedObject });
 
                     SelectedExpressionForPicking = null;
@@ -784,7 +782,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 boundingBox = pickedPlate.GetBoundingBox();
                 var panel = pickedPlate.ParentGroup.ParentPanel;
-                scriptableName = panel.GetSurfaceScriptableNameFromPanel();
+                scriptableName = Utilities.GetSurfaceScriptableNameFromPanel(panel);
                 return true;
             }
 
@@ -792,7 +790,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             if (pickedPanel != null)
             {
                 boundingBox = pickedPanel.BoundingBox;
-                scriptableName = pickedPanel.GetSurfaceScriptableNameFromPanel();
+                scriptableName = Utilities.GetSurfaceScriptableNameFromPanel(pickedPanel);
                 return true;
             }
 
@@ -857,7 +855,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             else if (obj is Plate plate)
             {
                 centre = plate.GetBoundingBox().GetCentre();
-                expressionName = CanPickSurfaceByReference ? plate.ParentGroup.ParentPanel.GetSurfaceScriptableNameFromPanel() : null;
+                expressionName = CanPickSurfaceByReference ? Utilities.GetSurfaceScriptableNameFromPanel(plate.ParentGroup.ParentPanel) : null;
             }
             else if (obj is Stiffener stf)
             {
@@ -872,7 +870,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             else if (IsSelectionPanel(obj, out Panel panel))
             {
                 centre = panel.BoundingBox.GetCentre();
-                expressionName = CanPickSurfaceByReference ? panel.GetSurfaceScriptableNameFromPanel() : null;
+                expressionName = CanPickSurfaceByReference ? Utilities.GetSurfaceScriptableNameFromPanel(panel) : null;
             }
             else if (SelectionHelper.TryGetObjectOfTypeInSelection(obj, out Primitive3D foundPart))
             {
@@ -962,7 +960,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// <summary>
         /// Clears the node, the surface and the object name, but leaves ReferenceType as it is.
         /// </summary>
-        protected static void ClearStructureReference(Position pos)
+        protected static void ClearStructureReference(GALDALOR.Commons.StructuralModel.Position pos)
         {
             pos.StructureReference.ReferenceNode = null;
             pos.StructureReference.ReferenceSurface = null;
@@ -974,7 +972,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// Surfaces become panel references and stiffeners become structure references. Any other
         /// object type is ignored.
         /// </summary>
-        protected static void SetPositionObjectReference(Position position, string scriptableName)
+        protected static void SetPositionObjectReference(GALDALOR.Commons.StructuralModel.Position position, string scriptableName)
         {
             var scriptingService = ServiceContainer.Current.Resolve<IScriptingService>();
             if (scriptingService == null || !scriptingService.HasVariable(scriptableName))
@@ -998,7 +996,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// The expression text is stored rather than its value, so the position follows later
         /// changes to the expression.
         /// </summary>
-        protected static void SetPositionCoordinateReference(Position position, EndReference axis, HullExpression value)
+        protected static void SetPositionCoordinateReference(GALDALOR.Commons.StructuralModel.Position position, EndReference axis, HullExpression value)
         {
             position.StructureReference.PositionCoordinate = new LengthParameter(value.Expression);
             position.StructureReference.PositionAxis = axis.ToCoordinate();
@@ -1026,7 +1024,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 {
                     PlaneObject selectedGrid = new PlaneObject(EnumCoordinate.X, meter);
 
-                    List<Curve> curves = new List<Curve>(surfacePanel.Surface.IntersectPlane("", selectedGrid, null, null, intersectionOptions).Select(c => c.Curve));
+                    List<Curve> curves = new List<Curve>(surfacePanel.Surface.IntersectPlane("", selectedGrid, (Curve)null, null, intersectionOptions).Select(c => c.Curve));
 
                     if (curves.Count > 0)
                     {
@@ -1065,7 +1063,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 {
                     PlaneObject selectedGrid = new PlaneObject(EnumCoordinate.Y, meter);
 
-                    List<Curve> curves = new List<Curve>(surfacePanel.Surface.IntersectPlane("", selectedGrid, null, null, intersectionOptions).Select(c => c.Curve));
+                    List<Curve> curves = new List<Curve>(surfacePanel.Surface.IntersectPlane("", selectedGrid, (Curve)null, null, intersectionOptions).Select(c => c.Curve));
 
                     if (curves.Count > 0)
                     {
@@ -1104,7 +1102,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 {
                     PlaneObject selectedGrid = new PlaneObject(EnumCoordinate.Z, meter);
 
-                    List<Curve> curves = new List<Curve>(surfacePanel.Surface.IntersectPlane("", selectedGrid, null, null, intersectionOptions).Select(c => c.Curve));
+                    List<Curve> curves = new List<Curve>(surfacePanel.Surface.IntersectPlane("", selectedGrid, (Curve)null, null, intersectionOptions).Select(c => c.Curve));
 
                     if (curves.Count > 0)
                     {

@@ -2,15 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Nauticus.Scantlings.Plugin.Controller;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.Commons.PresentationCore.Helpers;
-using GALDALOR.Nauticus.Commons.PresentationCore.UndoRedo;
 using GALDALOR.Nauticus.Commons.PresentationCore.ViewModels;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Nauticus.Scantlings.Plugin.ViewModels;
-using GALDALOR.Nauticus.Scantlings.Plugin.ViewModels.DeckGirders;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel;
 
@@ -40,11 +36,11 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
         // the property. That way the spacing, count and end-reference side effects run as for a
         // user change.
         if (
-            _distanceReference == EnumDistRef.X_GLOBAL
-            || _distanceReference == EnumDistRef.Y_GLOBAL_Girder
+            _distanceReference == EnumDistRef.GLOBALX
+            || _distanceReference == EnumDistRef.GLOBALY
         )
         {
-            DistanceReference = EnumDistRef.Y_LOCAL;
+            DistanceReference = EnumDistRef.LOCALY;
         }
     }
 
@@ -122,7 +118,7 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
                     return Utilities.EnumDistRefList3D_XZ;
                 case EnumCoordinate.X:
                     return Utilities.EnumDistRefList3D_YZ;
-                case EnumCoordinate.UNDEFINED:
+                case EnumCoordinate.Undefined:
                     return Utilities.EnumDistRefList3D_XYZ;
             }
 
@@ -140,13 +136,13 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
             {
                 switch (DistanceReference)
                 {
-                    case EnumDistRef.X_LOCAL:
+                    case EnumDistRef.LOCALX:
                     case EnumDistRef.X_LOCAL_Deck:
                         return Utilities.EnumEndReference_X_WithoutBoundary;
-                    case EnumDistRef.Y_LOCAL:
+                    case EnumDistRef.LOCALY:
                     case EnumDistRef.Y_LOCAL_Deck:
                         return Utilities.EnumEndReference_Y_WithoutBoundary;
-                    case EnumDistRef.Z_LOCAL:
+                    case EnumDistRef.LOCALZ:
                     case EnumDistRef.Z_LOCAL_Deck:
                         return Utilities.EnumEndReference_Z_WithoutBoundary;
                     default:
@@ -156,13 +152,13 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
 
             switch (DistanceReference)
             {
-                case EnumDistRef.X_LOCAL:
+                case EnumDistRef.LOCALX:
                 case EnumDistRef.X_LOCAL_Deck:
                     return Utilities.EnumEndReference_X_Coordinate;
-                case EnumDistRef.Y_LOCAL:
+                case EnumDistRef.LOCALY:
                 case EnumDistRef.Y_LOCAL_Deck:
                     return Utilities.EnumEndReference_Y_Coordinate;
-                case EnumDistRef.Z_LOCAL:
+                case EnumDistRef.LOCALZ:
                 case EnumDistRef.Z_LOCAL_Deck:
                     return Utilities.EnumEndReference_Z_Coordinate;
 
@@ -176,13 +172,13 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
     {
         if (endRef.IsCoordinateRef())
             return endRef.ToCoordinate();
-        return EnumCoordinate.UNDEFINED;
+        return EnumCoordinate.Undefined;
     }
 
     private EnumCoordinate GetCoordinateFromDistRef(EnumDistRef distRef)
     {
-        if (distRef == EnumDistRef.X_GLOBAL || distRef == EnumDistRef.Y_GLOBAL_Girder)
-            return EnumCoordinate.UNDEFINED;
+        if (distRef == EnumDistRef.GLOBALX || distRef == EnumDistRef.GLOBALY)
+            return EnumCoordinate.Undefined;
 
         return distRef.ToEnumCoordinate();
     }
@@ -196,7 +192,7 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
             var invalidCoordinates = new List<EnumCoordinate>();
             if (
                 _panelOrientation != null
-                && _panelOrientation != EnumCoordinate.UNDEFINED
+                && _panelOrientation != EnumCoordinate.Undefined
             )
                 invalidCoordinates.Add((EnumCoordinate)_panelOrientation);
             if (TryGetPositionCoordinate(out var coordinate))
@@ -220,21 +216,21 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
     {
         switch (DistanceReference)
         {
-            case EnumDistRef.X_LOCAL:
+            case EnumDistRef.LOCALX:
             case EnumDistRef.X_LOCAL_Deck:
                 coordinate = EnumCoordinate.X;
                 return true;
-            case EnumDistRef.Y_LOCAL:
+            case EnumDistRef.LOCALY:
             case EnumDistRef.Y_LOCAL_Deck:
                 coordinate = EnumCoordinate.Y;
                 return true;
-            case EnumDistRef.Z_LOCAL:
+            case EnumDistRef.LOCALZ:
             case EnumDistRef.Z_LOCAL_Deck:
                 coordinate = EnumCoordinate.Z;
                 return true;
 
             default:
-                coordinate = EnumCoordinate.UNDEFINED;
+                coordinate = EnumCoordinate.Undefined;
                 return false;
         }
     }
@@ -296,7 +292,7 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
         // Clear direction when no longer relevant
         else if (Spacing.Direction == EnumCoordinate.X && newValue != EnumDistRef.X_LOCAL_Deck)
         {
-            Spacing.Direction = EnumCoordinate.UNDEFINED;
+            Spacing.Direction = EnumCoordinate.Undefined;
         }
     }
 
@@ -458,9 +454,9 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
         }
 
         //Limit Begin
-        if (End1Ref != EndReference.UNDEFINED)
+        if (End1Ref != EndReference.NA)
         {
-            if (End1Ref == EndReference.XPrevious)
+            if (End1Ref == EndReference.PanelBoundaryX)
             {
                 // A "Previous" limit is drawn one metre inside the minimum bound of the preview
                 // box on that axis, so the line stays on the panel rather than on its edge.
@@ -475,7 +471,7 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
                     _intersectionOptions
                 );
             }
-            else if (End1Ref == EndReference.YPrevious)
+            else if (End1Ref == EndReference.PanelBoundaryY)
             {
                 GetLimitPreview_Meter(
                     EndReference.Y,
@@ -488,7 +484,7 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
                     _intersectionOptions
                 );
             }
-            else if (End1Ref == EndReference.ZPrevious)
+            else if (End1Ref == EndReference.PanelBoundaryZ)
             {
                 GetLimitPreview_Meter(
                     EndReference.Z,
@@ -517,9 +513,9 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
         }
 
         //Limit End
-        if (End2Ref != EndReference.UNDEFINED)
+        if (End2Ref != EndReference.NA)
         {
-            if (End2Ref == EndReference.XPrevious)
+            if (End2Ref == EndReference.PanelBoundaryX)
             {
                 // End2 "Previous" limits mirror End1: they are drawn one metre inside the maximum
                 // bound.
@@ -534,7 +530,7 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
                     _intersectionOptions
                 );
             }
-            else if (End2Ref == EndReference.YPrevious)
+            else if (End2Ref == EndReference.PanelBoundaryY)
             {
                 GetLimitPreview_Meter(
                     EndReference.Y,
@@ -547,7 +543,7 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
                     _intersectionOptions
                 );
             }
-            else if (End2Ref == EndReference.ZPrevious)
+            else if (End2Ref == EndReference.PanelBoundaryZ)
             {
                 GetLimitPreview_Meter(
                     EndReference.Z,
@@ -588,7 +584,7 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
         endRefCoordinate = EndReference.ModelCurve;
         switch (coordinate)
         {
-            case EnumCoordinate.UNDEFINED:
+            case EnumCoordinate.Undefined:
                 return false;
             case EnumCoordinate.X:
                 endRefCoordinate = EndReference.X;
@@ -676,8 +672,8 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
     {
         if (
             !Spacing.HasValue
-            || DistanceReference == EnumDistRef.X_GLOBAL
-            || DistanceReference == EnumDistRef.Y_GLOBAL_Girder
+            || DistanceReference == EnumDistRef.GLOBALX
+            || DistanceReference == EnumDistRef.GLOBALY
         )
         {
             return false;
@@ -762,13 +758,13 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
                 return ScantlingsLimitObject.Create<T>(EnumCoordinate.Y, expression);
             case EndReference.Z:
                 return ScantlingsLimitObject.Create<T>(EnumCoordinate.Z, expression);
-            case EndReference.XPrevious:
-                return ScantlingsLimitObject.Create<T>(PanelBoundaries.SterAft);
-            case EndReference.YPrevious:
-                return ScantlingsLimitObject.Create<T>(PanelBoundaries.Port);
-            case EndReference.ZPrevious:
-                return ScantlingsLimitObject.Create<T>(PanelBoundaries.Base);
-            case EndReference.UNDEFINED:
+            case EndReference.PanelBoundaryX:
+                return ScantlingsLimitObject.Create<T>(PanelBoundaries.StartX);
+            case EndReference.PanelBoundaryY:
+                return ScantlingsLimitObject.Create<T>(PanelBoundaries.StartY);
+            case EndReference.PanelBoundaryZ:
+                return ScantlingsLimitObject.Create<T>(PanelBoundaries.StartZ);
+            case EndReference.NA:
                 return null;
             default:
                 throw new ArgumentOutOfRangeException();
@@ -795,13 +791,13 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
                 return new StiffenerLimitObject(EnumCoordinate.Y, End1Expression.Expression);
             case EndReference.Z:
                 return new StiffenerLimitObject(EnumCoordinate.Z, End1Expression.Expression);
-            case EndReference.XPrevious:
+            case EndReference.PanelBoundaryX:
                 // End1 "Previous" refers to the lower boundary on each axis.
-                return new StiffenerLimitObject(PanelBoundaries.SterAft);
-            case EndReference.YPrevious:
-                return new StiffenerLimitObject(PanelBoundaries.Port);
-            case EndReference.ZPrevious:
-                return new StiffenerLimitObject(PanelBoundaries.Base);
+                return new StiffenerLimitObject(PanelBoundaries.StartX);
+            case EndReference.PanelBoundaryY:
+                return new StiffenerLimitObject(PanelBoundaries.StartY);
+            case EndReference.PanelBoundaryZ:
+                return new StiffenerLimitObject(PanelBoundaries.StartZ);
             default:
                 throw new ArgumentOutOfRangeException();
         }
@@ -824,14 +820,14 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
                 return new StiffenerLimitObject(EnumCoordinate.Y, End2Expression.Expression);
             case EndReference.Z:
                 return new StiffenerLimitObject(EnumCoordinate.Z, End2Expression.Expression);
-            case EndReference.XPrevious:
+            case EndReference.PanelBoundaryX:
                 // End2 "Previous" refers to the opposite boundary from End1 on each axis: AftPort,
                 // Stb and Deck.
-                return new StiffenerLimitObject(PanelBoundaries.AftPort);
-            case EndReference.YPrevious:
-                return new StiffenerLimitObject(PanelBoundaries.Stb);
-            case EndReference.ZPrevious:
-                return new StiffenerLimitObject(PanelBoundaries.Deck);
+                return new StiffenerLimitObject(PanelBoundaries.EndX);
+            case EndReference.PanelBoundaryY:
+                return new StiffenerLimitObject(PanelBoundaries.EndY);
+            case EndReference.PanelBoundaryZ:
+                return new StiffenerLimitObject(PanelBoundaries.EndZ);
             default:
                 throw new ArgumentOutOfRangeException();
         }
@@ -964,7 +960,7 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
     /// </summary>
     public void EnablePicker_Position()
     {
-        var endReference = EndReference.UNDEFINED;
+        var endReference = EndReference.NA;
         switch (DistanceReference)
         {
             case EnumDistRef.X_LOCAL_Deck:
@@ -978,7 +974,7 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
                 break;
         }
 
-        if (endReference != EndReference.UNDEFINED)
+        if (endReference != EndReference.NA)
         {
             SetCurrentPickingExpression(Spacing, endReference);
         }

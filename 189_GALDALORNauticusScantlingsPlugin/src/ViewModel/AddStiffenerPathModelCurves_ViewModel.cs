@@ -1,25 +1,14 @@
+using BoundingBox = GALDALOR.Commons.SurfaceGeometry.BoundingBox;
 using System;
 using System.Collections.Generic;
 using System.Windows;
 using GALDALOR.Nauticus.Commons.PresentationCore.ViewModels;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Utilities;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Nauticus.ApiLayer.Services;
-using GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Commands;
-using OBBEBEX.One.Commands;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Geometry.GeometricPrimitives;
-using OBBEBEX.One.Geometry.GeometryfromPoints;
-using OBBEBEX.One.Retro;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Model.Edgetype_Enumerations;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Utilities.InterRelatedPropperties_Engine_Class;
-using GALDALOR.Nauticus.HullGeometry.Controls;
-using GALDALOR.Nauticus.Scantlings.Support.Panels;
-using GALDALOR.Nauticus.Scantlings.Plugin.Command;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 {
@@ -51,8 +40,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
             // The side limits start as X coordinates while start and end accept any coordinate,
             // matching the two option lists used in UpdateEndReferences.
-            _end1Ref = EndReference.Coordinate_X;
-            _end2Ref = EndReference.Coordinate_X;
+            _end1Ref = EndReference.X;
+            _end2Ref = EndReference.X;
 
             // Needed references.
             _parentStiffenerViewModel = parentViewModel;
@@ -207,9 +196,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         {
             switch (StartAt3DOption)
             {
-                case EndReference.Coordinate_X: { return new StiffenerLimitObject(EnumCoordinate.X, StartAtExpression.Expression); }
-                case EndReference.Coordinate_Y: { return new StiffenerLimitObject(EnumCoordinate.Y, StartAtExpression.Expression); }
-                case EndReference.Coordinate_Z: { return new StiffenerLimitObject(EnumCoordinate.Z, StartAtExpression.Expression); }
+                case EndReference.X: { return new StiffenerLimitObject(EnumCoordinate.X, StartAtExpression.Expression); }
+                case EndReference.Y: { return new StiffenerLimitObject(EnumCoordinate.Y, StartAtExpression.Expression); }
+                case EndReference.Z: { return new StiffenerLimitObject(EnumCoordinate.Z, StartAtExpression.Expression); }
                 case EndReference.SurfaceCurve:
                 case EndReference.ObjectStiffener:
                 case EndReference.ObjectSeam:
@@ -226,9 +215,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         {
             switch (EndAt)
             {
-                case EndReference.Coordinate_X: { return new StiffenerLimitObject(EnumCoordinate.X, EndAtExpression.Expression); }
-                case EndReference.Coordinate_Y: { return new StiffenerLimitObject(EnumCoordinate.Y, EndAtExpression.Expression); }
-                case EndReference.Coordinate_Z: { return new StiffenerLimitObject(EnumCoordinate.Z, EndAtExpression.Expression); }
+                case EndReference.X: { return new StiffenerLimitObject(EnumCoordinate.X, EndAtExpression.Expression); }
+                case EndReference.Y: { return new StiffenerLimitObject(EnumCoordinate.Y, EndAtExpression.Expression); }
+                case EndReference.Z: { return new StiffenerLimitObject(EnumCoordinate.Z, EndAtExpression.Expression); }
                 case EndReference.SurfaceCurve:
                 case EndReference.ObjectStiffener:
                 case EndReference.ObjectSeam:

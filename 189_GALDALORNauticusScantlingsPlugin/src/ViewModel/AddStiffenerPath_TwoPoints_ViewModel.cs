@@ -1,23 +1,11 @@
 using System.Collections.Generic;
-using GALDALOR.Nauticus.ApiLayer.Services;
 using GALDALOR.Nauticus.Commons.PresentationCore.ViewModels;
-using GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Commands;
-using OBBEBEX.One.Commands;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Geometry.GeometricPrimitives;
-using OBBEBEX.One.Geometry.GeometryfromPoints;
-using OBBEBEX.One.Retro;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Model.Edgetype_Enumerations;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Utilities;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Utilities.InterRelatedPropperties_Engine_Class;
-using GALDALOR.Nauticus.HullGeometry.Controls;
-using GALDALOR.Nauticus.Scantlings.Support.Panels;
-using GALDALOR.Nauticus.Scantlings.Plugin.Command;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 {

@@ -10,7 +10,6 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
     using GALDALOR.Commons.Plugin.Model;
     using GALDALOR.Commons.Plugin.Service;
     using GALDALOR.Commons.Plugin.Service.Model;
-    using GALDALOR.Commons.SurfaceGeometryGraphics.Model;
     using GALDALOR.Commons.StructuralModel;
     using GALDALOR.Commons.StructuralModel.Helpers;
     using GALDALOR.Commons.StructuralModel.Model;
@@ -93,7 +92,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// </summary>
         protected AddStiffenersViewModelBase()
         {
-            using (new InitializationScope(suppressDataFlowService: true))
+            using (new InitializationScope())
             {
                 this.CurrentStiffener = StructuralModelCommands.CreateDefaultStiffener();
                 // -1 means no material chosen yet.
@@ -142,7 +141,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// <param name="newValue"></param>
         public void ChangeProfile(string newValue)
         {
-            using var suppressOnSelectionChange = new InitializationScope(suppressDataFlowService: false);
+            using var suppressOnSelectionChange = new InitializationScope();
             // The sentinel entry opens the library picker instead of naming a profile.
             if (newValue == "Get more profiles...")
             {
@@ -174,7 +173,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 profileProperties.ProfileName = stiffenerProfileName;
                 profileProperties.ProfileType = (int)stiffenerProfile.ProfileType;
                 // IsTBar is set true only for the FlatbarStiffener category.
-                profileProperties.IsTBar = stiffenerProfile.Category == ProfileCategory.FlatbarStiffener;
+                profileProperties.IsTBar = stiffenerProfile.Category == ProfileCategory.SymmetricFlatBar;
 
                 // add the new profile to our list if it was not there yet
                 if (!StiffenerLibrary.CheckSelectionProfile(stiffenerProfile))
@@ -207,7 +206,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         private void SetProfileDimensionFromSelection()
         {
             // suppressOnSelectionChange will prevent an infinite recursion
-            using var suppressOnSelectionChange = new InitializationScope(suppressDataFlowService: false);
+            using var suppressOnSelectionChange = new InitializationScope();
             if (this.CurrentStiffener == null)
             {
                 return;
@@ -238,7 +237,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 // selection is empty. It matches whichever lookup succeeded only when the current
                 // name was non-empty.
                 this.CurrentStiffener.ProfilePropertyEntries[0].Properties.ProfileName = string.IsNullOrEmpty(this._selectedProfile) ? this._previousProfile : this._selectedProfile;
-                this.CurrentStiffener.ProfilePropertyEntries[0].Properties.IsTBar = stiffenerProfile.Category == ProfileCategory.FlatbarStiffener;
+                this.CurrentStiffener.ProfilePropertyEntries[0].Properties.IsTBar = stiffenerProfile.Category == ProfileCategory.SymmetricFlatBar;
             }
         }
 
@@ -370,7 +369,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 return newProfiles;
             }
 
-            var allStiffenerProfiles = (workspace.Children.FirstOrDefault(x => x is Libraries.Plugin.Model.Libraries) as Libraries.Plugin.Model.Libraries)?.GetAllProfiles();
+            var allStiffenerProfiles = (workspace.Children.FirstOrDefault(x => x is GALDALOR.Nauticus.Libraries.Plugin.Model.Libraries) as GALDALOR.Nauticus.Libraries.Plugin.Model.Libraries)?.GetAllProfiles();
 
             if (allStiffenerProfiles == null || allStiffenerProfiles.Count <= 0)
             {
@@ -401,7 +400,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         profileProperties.FlangeThickness.ValueInMillimeter = newProfile.Dimension.FlangeThicknessInMillimeter;
                         profileProperties.ProfileName = name;
                         profileProperties.ProfileType = (int)newProfile.ProfileType;
-                        profileProperties.IsTBar = newProfile.Category == ProfileCategory.FlatbarStiffener;
+                        profileProperties.IsTBar = newProfile.Category == ProfileCategory.SymmetricFlatBar;
 
                         // Goes through the setter, so ChangeProfile runs and notifications fire
                         // while the list is still being built.

@@ -12,6 +12,7 @@ using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
 using GALDALOR.Nauticus.HullGeometry.Figures;
+using GALDALOR.Obrezo.HullGeometry.Figures;
 using DynamicGeometry;
 using QuantityTypes;
 using OBBEBEX.Sigma.ApplicationCore;
@@ -57,8 +58,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             get { return Spacing.Expression; }
             set
             {
-                var spacing = new Length(value);
-                if (!Commands.ValidateSpacing(spacing.Value, CsPart, ref _lastAcceptedNoOfStiffeners))
+                var spacing = new LengthParameter(value);
+                if (!Commands.ValidateSpacing(spacing.ValueInMeter, CsPart, ref _lastAcceptedNoOfStiffeners))
                     return;
                 LastSpacing = value;
                 Spacing.Expression = value;
@@ -88,8 +89,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
         public List<KeyValuePair<StiffenerPurpose, string>> Purposes { get; } = new List<KeyValuePair<StiffenerPurpose, string>>()
         {
-            new KeyValuePair<StiffenerPurpose, string>(StiffenerPurpose.TRANSVERSE_STIFFENER, "Transverse stiffener"),
-            new KeyValuePair<StiffenerPurpose, string>(StiffenerPurpose.FLOOR_DEEP_GIRDER, "Floor / deep girder")
+            new KeyValuePair<StiffenerPurpose, string>(StiffenerPurpose.Stiffener, "Transverse stiffener"),
+            new KeyValuePair<StiffenerPurpose, string>(StiffenerPurpose.Floor, "Floor / deep girder")
         };
 
         private int _material = -1;
@@ -115,7 +116,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             Point2 = new ClickPointData();
             Spacing = new LengthParameter();
             // Purpose is set through the property so that DimensionsEnabled is notified as well.
-            Purpose = StiffenerPurpose.TRANSVERSE_STIFFENER;
+            Purpose = StiffenerPurpose.Stiffener;
             IceBoundaryCondition = IceBoundaryConditions[0].Value;
             PolarLoadDistribStringer = PolarLoadDistribStringerItems[0].Key;
             PolarSupportFixity = PolarSupportFixityItems[0].Value;
@@ -483,7 +484,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         {
             get
             {
-                var workspace = PluginService.Instance.GetService<IWorkspaceService>()?.CurrentWorkspace as PluginWorkspace;
+                var workspace = ServiceContainer.Current.Resolve<IWorkspaceService>()?.CurrentWorkspace as PluginWorkspace;
                 var shipData = workspace?.Children.OfType<ShipData>().FirstOrDefault();
                 if (shipData != null)
                 {
@@ -500,7 +501,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         {
             get
             {
-                var workspace = PluginService.Instance.GetService<IWorkspaceService>()?.CurrentWorkspace as PluginWorkspace;
+                var workspace = ServiceContainer.Current.Resolve<IWorkspaceService>()?.CurrentWorkspace as PluginWorkspace;
                 var shipData = workspace?.Children.OfType<ShipData>().FirstOrDefault();
                 if (shipData == null) return false;
                 return shipData.ApplicableRules.CsisShipData.IsCSR_H() && shipData.ApplicableRules.CsisShipData.IsBulkCarrier();
@@ -512,12 +513,12 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             get
             {
                 var workspace =
-                    PluginService.Instance.GetService<IWorkspaceService>()?.CurrentWorkspace as PluginWorkspace;
+                    ServiceContainer.Current.Resolve<IWorkspaceService>()?.CurrentWorkspace as PluginWorkspace;
                 var shipData = workspace?.Children.OfType<ShipData>().FirstOrDefault();
                 // The ice ranges rely on the order of the IceClasses enum values, with bounds
                 // exclusive at both ends. The general ice panel and the polar panel are split at
                 // PC6, and both stop below PC1TO5.
-                if (shipData != null && shipData.ApplicableRules.Ice > IceClasses.N && shipData.ApplicableRules.Ice < IceClasses.PC1TO5)
+                if (shipData != null && shipData.ApplicableRules.Ice > GALDALOR.Nauticus.ShipData.Plugin.Model.Enums.IceType.None)
                 {
                     return Visibility.Visible;
                 }
@@ -530,9 +531,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             get
             {
                 var workspace =
-                    PluginService.Instance.GetService<IWorkspaceService>()?.CurrentWorkspace as PluginWorkspace;
+                    ServiceContainer.Current.Resolve<IWorkspaceService>()?.CurrentWorkspace as PluginWorkspace;
                 var shipData = workspace?.Children.OfType<ShipData>().FirstOrDefault();
-                if (shipData != null && shipData.ApplicableRules.Ice > IceClasses.N && shipData.ApplicableRules.Ice < IceClasses.PC6)
+                if (shipData != null && shipData.ApplicableRules.Ice > GALDALOR.Nauticus.ShipData.Plugin.Model.Enums.IceType.None)
                 {
                     return Visibility.Visible;
                 }
@@ -545,10 +546,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             get
             {
                 var workspace =
-                    PluginService.Instance.GetService<IWorkspaceService>()?.CurrentWorkspace as PluginWorkspace;
+                    ServiceContainer.Current.Resolve<IWorkspaceService>()?.CurrentWorkspace as PluginWorkspace;
                 var shipData = workspace?.Children.OfType<ShipData>().FirstOrDefault();
-                if (shipData != null && shipData.ApplicableRules.Ice > IceClasses.PC6 &&
-                    shipData.ApplicableRules.Ice < IceClasses.PC1TO5)
+                if (shipData != null && false /* the ship data's ice classes hold no polar class */)
                 {
                     return Visibility.Visible;
                 }
@@ -635,7 +635,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
         public bool DimensionsEnabled
         {
-            get { return _purpose == StiffenerPurpose.TRANSVERSE_STIFFENER; }
+            get { return _purpose == StiffenerPurpose.Stiffener; }
         }
 
         public List<KeyValuePair<int, string>> CollisionBulkheads

@@ -9,17 +9,15 @@ using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.StructuralModel;
-using GALDALOR.Commons.StructuralModel.Scantling;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.Hierarchy;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.Hull.CommonModels;
 using GALDALOR.Nauticus.Hull.CommonModels.Extensions;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.UserControls;
@@ -31,14 +29,10 @@ using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
 using GALDALOR.Nauticus.Scantlings.Plugin.ViewModel;
 using GALDALOR.Sesam.Commons.ApplicationCore;
-using GARTELIO.Commons.GUIService;
-using GALDALOR.Nauticus.LibrariesPlugin;
 using GALDALOR.Commons.PDFLibraryAll;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Nauticus.Scantlings.Plugin.Views;
 using GALDALOR.Commons.GenericDataControl;
-using Log4NetLogging;
-using Project = GALDALOR.Commons.Plugin.Model.Project;
 
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
@@ -61,8 +55,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 				}
 
 				List<double> positions = new List<double>();
-				FrameTable frames = Workspace.Children.OfType<FrameTable>().FirstOrDefault();
-				GirdersAndBulkheads girdersAndBulkheads = Workspace.Children.OfType<GirdersAndBulkheads>().FirstOrDefault();
+				var frames = Workspace.Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
+				var girdersAndBulkheads = Workspace.Children.OfType<GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads>().FirstOrDefault();
 				if (girdersAndBulkheads == null)
 				{
 					return null;
@@ -79,7 +73,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 							// The current item must also be a transverse bulkhead part to get
 							// here. If the selected compartment's aft end (metres) lies on that
 							// bulkhead, that bulkhead's own frame is the lower position.
-							if (Math.Abs(currentComp.BoundingBox.MinPoint.X - transverseBulkheadPart.Position.ValueInMeter) <
+							if (System.Math.Abs(currentComp.BoundingBox.MinPoint.X - transverseBulkheadPart.Position.ValueInMeter) <
 							        Tolerance.Default)
 							{
 								
@@ -102,7 +96,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 					{
 						// If the first bulkhead lies within 0.01 mm of the section, that bulkhead
 						// is used.
-						if (Math.Abs(positions[0] - crossSectionPart.Position.ValueInMillimeter) <0.01)
+						if (System.Math.Abs(positions[0] - crossSectionPart.Position.ValueInMillimeter) <0.01)
 						{
 							maxPos = positions[0];
 						}
@@ -110,7 +104,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 						// (less the tolerance) is taken. With none aft, FirstOrDefault yields 0
 						// and the frame at position 0 is returned. A difference of exactly 0.01
 						// matches neither branch and also leaves 0.
-						if (Math.Abs(positions[0] - crossSectionPart.Position.ValueInMillimeter) >0.01)
+						if (System.Math.Abs(positions[0] - crossSectionPart.Position.ValueInMillimeter) >0.01)
 						{
 							double FirstValue = crossSectionPart.Position.ValueInMillimeter - Tolerance.Default;
 							maxPos = positions.Where(i => i < FirstValue).OrderByDescending(i => i).FirstOrDefault();
@@ -270,7 +264,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 				// The record is marked as derived from geometry rather than typed in by the user.
 				csisCompartment.mDataFromUser = false;
 				MCrossSection cs = null;
-				if (type == CSRCompartmentTypeEnum.FuelOilBunker)
+				if (type == CSRCompartmentTypeEnum.Bunker)
 				{
 					// Fuel oil bunkers need hopper and top wing data, taken from the hull
 					// cross-section at the compartment's mid-length (metres, converted to
@@ -380,7 +374,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 							if (!csisComp.Is3DCompartment)
 							{
 								MCrossSection cs = null;
-								if (CompartmentsDSF.GetCSISCompartmentCSRType(csisComp) == CSRCompartmentTypeEnum.FuelOilBunker)
+								if (CompartmentsDSF.GetCSISCompartmentCSRType(csisComp) == (int)CSRCompartmentTypeEnum.Bunker)
 								{
 									double xPosInMeter = (compartment.BoundingBox.MinPoint.X + compartment.BoundingBox.MaxPoint.X) / 2.0;
 									string frameNoAtPos = csisShip.FrameTable.GetFrameNoAtPos(xPosInMeter * 1000);
@@ -394,7 +388,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 								compartment.UpdateCSISCompartmentData(csisComp, csisShip, cs);
 								if (CompartmentsDSF.IsParentOfJoined(csisComp))
 								{
-									double depth = csisShip.ShipData.GetDouble(AttrShip.VPD_D);
+									double depth = csisShip.ShipData.GetDouble(AttrShip.IDAD_SHIP_D);
 									CompartmentsDSF.UpdateJoinCompartmentsFromChildren(csisComp, csisShip.FrameTable, depth);
 								}
 							}

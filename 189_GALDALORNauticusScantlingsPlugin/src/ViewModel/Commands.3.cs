@@ -6,7 +6,6 @@ using DynamicGeometry;
 using System.Windows;
 using GALDALOR.Commons.PDFLibraryAll;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.Factories;
 using GALDALOR.Commons.SurfaceGeometry.Helpers;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model;
@@ -17,16 +16,13 @@ using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.StructuralModelConcept.Commands;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisModel.DirectionFrameAndStationsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.HullGeometry.Figures;
 using GALDALOR.Nauticus.HullGeometry.ViewModel;
 using GALDALOR.Nauticus.Scantlings.Plugin.Helpers;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Commands;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Nauticus.LibrariesPlugin.Libraries;
-using OBBEBEX.Loader.PluginService.Service;
 using OBBEBEX.Sigma.ModelCore;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.Sigma.ApplicationCore;
@@ -198,7 +194,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         // Only compartments whose first attribute row has the Large_Fuel type get
                         // a cross-section. For all others, crossSectionAtSeamPos stays null when
                         // passed to UpdateCSISCompartmentData.
-                        if (cCompAttr != null && !cCompAttr.IsmCSRCompartmentTypeNull() && cCompAttr.mCSRCompartmentType == (short) CCompartment.csr_complen.Large_Fuel)
+                        if (cCompAttr != null && !cCompAttr.IsmCSRCompartmentTypeNull() && cCompAttr.mCSRCompartmentType == (short) GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.Bunker)
                         {
                             // Determine if this compartment is at crossSection. So that we can apply section equal compartment.
                             double dXPos = (compartment.BoundingBox.MinPoint.X + compartment.BoundingBox.MaxPoint.X) / 2;
@@ -216,7 +212,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         // false. Simplified compartments leave it unchanged.
                         if (!compartment.Simplified && !cCompartment.Is3DCompartment)
                         {
-                            cCompartment.Is3DCompartment = true;
+                            CompartmentsDSF.SetCSISCompartmentPrismaticHold(cCompartment, false);
                         }
 
                         compartment.UpdateCSISCompartmentData(cCompartment, csisShip, crossSectionAtSeamPos);
@@ -727,7 +723,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 if (!ReferenceEquals(value, _selectedPanel))
                 {
                     _selectedPanel = value;
-                    OnPropertyChanged("SelectedPanel");
+                    RaisePropertyChanged("SelectedPanel");
                 }
             }
         }
@@ -785,9 +781,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// </summary>
         private void CurrentDrawing_BehaviorChanged(Behavior obj)
         {
-            OnPropertyChanged("IsDrawPolyLineActive");
-            OnPropertyChanged("IsDrawLineActive");
-            OnPropertyChanged("IsSelectActive");
+            RaisePropertyChanged("IsDrawPolyLineActive");
+            RaisePropertyChanged("IsDrawLineActive");
+            RaisePropertyChanged("IsSelectActive");
         }
 
         #region Actions

@@ -13,8 +13,6 @@ using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.PluginInterfaces;
-using GALDALOR.Commons.Structural.Utils;
 using GALDALOR.Commons.StructuralModelConcept.Commands;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
@@ -126,7 +124,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     // Stiffeners are created only when the structure reference of the current
                     // stiffener checks out Ok against the panel. Other statuses end the command
                     // silently.
-                    if (StructureReferenceValidator.Validate(SelectedPanel, AddStiffeners.CurrentStiffener).Status == ResultStatus.Ok)
+                    if (StructureReferenceValidator.Validate(SelectedPanel, AddStiffeners.CurrentStiffener).Status == ResultStatus.Completed)
                     {
                         CreateStiffeners(mainObject);
                     }
@@ -167,11 +165,11 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     {
                         AddStiffeners2D.CurrentStiffener.IsMainFrameStiffener = false;
                         AddStiffeners2D.CurrentStiffener.MainFrameEndBrackets = null;
-                        AddStiffeners2D.CurrentStiffener.Purpose = StiffenerPurpose.Normal;
+                        AddStiffeners2D.CurrentStiffener.Purpose = StiffenerPurpose.Stiffener;
                         AddStiffeners2D.CurrentStiffener.BucklingStiffenerValue = AddStiffeners2D.BucklingStiffener;
-                        AddStiffeners2D.CurrentStiffener.FlangeOrientation.Value = FlangeOrientations;
-                        AddStiffeners2D.CurrentStiffener.PanelSide.Value = PanelSides;
-                        AddStiffeners2D.CurrentStiffener.WebOrientation.Value = WebOrientations;
+                        AddStiffeners2D.CurrentStiffener.FlangeOrientation.Value = AddStiffeners2D.FlangeOrientations;
+                        AddStiffeners2D.CurrentStiffener.PanelSide.Value = AddStiffeners2D.PanelSides;
+                        AddStiffeners2D.CurrentStiffener.WebOrientation.Value = AddStiffeners2D.WebOrientations;
                         AddStiffeners2D.CurrentStiffener.IceFrameValue = AddStiffeners2D.IceFrame;
                         AddStiffeners2D.CurrentStiffener.BoundaryCondition = AddStiffeners2D.IceBoundaryCondition;
                     
@@ -193,7 +191,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                             // A click-point start measures from the selected UV node. Otherwise
                             // the position sits at the reference object, which ReferenceObject2D
                             // resolves to the owning panel.
-                            if (AddStiffeners2D.StartAtOption == StartAt.ClicPoint)
+                            if (AddStiffeners2D.StartAtOption == StartAt.Node)
                             {
                                 pathPositions.StartPosition.StructureReference.ReferenceType = StructureReferenceType.DistanceFromUVNodeBulkheadDirection;
                                 pathPositions.StartPosition.StructureReference.ReferenceNode = AddStiffeners2D.SelectedNode;
@@ -213,7 +211,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                             // The end uses the stiffener-direction counterpart of the reference
                             // type chosen for the start, which uses the bulkhead direction.
-                            if(AddStiffeners2D.StartAtOption == StartAt.ClicPoint)
+                            if(AddStiffeners2D.StartAtOption == StartAt.Node)
                             {
                                 pathPositions.EndPosition.StructureReference.ReferenceType = StructureReferenceType.DistanceFromUVNodeStiffenerDirection;
                                 pathPositions.EndPosition.StructureReference.ReferenceNode = AddStiffeners2D.SelectedNode;
@@ -252,10 +250,10 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     // It may be adjusted and may count girders, as the dialog settings allow.
                     List<ResultItem> results = CreateStiffenerHelper.AddStiffeners(mainPanel, AddStiffeners2D.CurrentStiffener, AddStiffeners2D.FirstIdNumber, AddStiffeners2D.FirstIdDirectionIsIncreasing(),
                                                                                             AddStiffeners2D.CanAdjustIdNumber, AddStiffeners2D.IncludeGirdersInNumbering,
-                                                                                            AddStiffeners2D.NumberOfObjectsToCreate, selectedUVSegments:AddStiffeners2D.SelectedUVSegments, yzTab: AddStiffeners2D.IsYZTabSelected);
+                                                                                            AddStiffeners2D.NumberOfObjectsToCreate, selectedStiffener: null, selectedUVSegments:AddStiffeners2D.SelectedUVSegments, isYZGrid: AddStiffeners2D.IsYZTabSelected);
 
-                    var shipData = Workspace.Children.OfType<ShipData>().FirstOrDefault();
-                    var frameTable = Workspace.Children.OfType<FrameTable>().FirstOrDefault();
+                    var shipData = Workspace.Children.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault();
+                    var frameTable = Workspace.Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
                     var createdStiffeners = new List<Stiffener>();
                     // Material is assigned only to results that succeeded and produced a
                     // Stiffener. Failed or non-stiffener results are left out of the change
@@ -264,7 +262,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     {
                         foreach (ResultItem resultItem in results)
                         {
-                            if (resultItem.Status == ResultStatus.Ok && resultItem.ObjectCreated is Stiffener)
+                            if (resultItem.Status == ResultStatus.Completed && resultItem.ObjectCreated is Stiffener)
                             {
                                 Stiffener stiffener = resultItem.ObjectCreated as Stiffener;
                                 MaterialUtilities.SetStiffenerMaterial(stiffener, shipData, crossSection, frameTable);
@@ -280,9 +278,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                     // Other views are notified only if at least one stiffener was added. The
                     // message carries only the stiffeners that were actually created.
-                    if (results.Any(r => r.Status == ResultStatus.Ok))
+                    if (results.Any(r => r.Status == ResultStatus.Completed))
                     {
-                        eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Add, CrossSectionChangeMode.Change, crossSection, createdStiffeners));
+                        eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Create, CrossSectionChangeMode.Structure, crossSection, createdStiffeners));
                     }
                 }
             }
@@ -332,12 +330,12 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                             }
 
                             AddStiffeners2D.CurrentStiffener.BucklingStiffenerValue = AddStiffeners2D.BucklingStiffener;
-                            AddStiffeners2D.CurrentStiffener.FlangeOrientation.Value = FlangeOrientations;
-                            AddStiffeners2D.CurrentStiffener.PanelSide.Value = PanelSides;
-                            AddStiffeners2D.CurrentStiffener.WebOrientation.Value = WebOrientations;
+                            AddStiffeners2D.CurrentStiffener.FlangeOrientation.Value = AddStiffeners2D.FlangeOrientations;
+                            AddStiffeners2D.CurrentStiffener.PanelSide.Value = AddStiffeners2D.PanelSides;
+                            AddStiffeners2D.CurrentStiffener.WebOrientation.Value = AddStiffeners2D.WebOrientations;
 
                             AddStiffeners2D.CurrentStiffener.Type = StiffenerType.Circumferential;
-                            AddStiffeners2D.CurrentStiffener.Purpose = StiffenerPurpose.Normal;
+                            AddStiffeners2D.CurrentStiffener.Purpose = StiffenerPurpose.Stiffener;
                             AddStiffeners2D.CurrentStiffener.MaterialId = AddStiffeners2D.Material;
 
                             var pathPositions = AddStiffeners2D.CurrentStiffener.Path as PathPositions;
@@ -358,14 +356,14 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                             AddStiffeners2D.FirstIdNumber, AddStiffeners2D.IncludeGirdersInNumbering, 
                             AddStiffeners2D.FirstIdDirectionIsIncreasing(), AddStiffeners2D.CanAdjustIdNumber);
 
-                        var shipData = Workspace.Children.OfType<ShipData>().FirstOrDefault();
-                        var frameTable = Workspace.Children.OfType<FrameTable>().FirstOrDefault();
+                        var shipData = Workspace.Children.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault();
+                        var frameTable = Workspace.Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
                         var createdStiffeners = new List<Stiffener>();
                         using (new InitializationScope())
                         {
                             foreach (ResultItem resultItem in results)
                             {
-                                if (resultItem.Status == ResultStatus.Ok && resultItem.ObjectCreated is Stiffener)
+                                if (resultItem.Status == ResultStatus.Completed && resultItem.ObjectCreated is Stiffener)
                                 {
                                     Stiffener stiffener = resultItem.ObjectCreated as Stiffener;
                                     MaterialUtilities.SetStiffenerMaterial(stiffener, shipData, crossSection, frameTable);
@@ -376,9 +374,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                         PrintResultsToConsole(results);
                         SelectedPanel.ValidateLongitudinalStiffenersAgainstDistance(DisplayOptions.MinScantlingsDistanceMm);
-                        if (results.Any(r => r.Status == ResultStatus.Ok))
+                        if (results.Any(r => r.Status == ResultStatus.Completed))
                         {
-                            eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Add, CrossSectionChangeMode.Change, crossSection, createdStiffeners));
+                            eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Create, CrossSectionChangeMode.Structure, crossSection, createdStiffeners));
                         }
                        
                     }
@@ -411,17 +409,17 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         {
             get
             {
-                if (AddStiffeners2D.StartAtOption == StartAt.Beginning)
+                if (AddStiffeners2D.StartAtOption == StartAt.NotApplicable)
                 {
-                    return DistanceReferenceObject.OwningPanel;
+                    return DistanceReferenceObject.Panel;
                 }
-                else if(AddStiffeners2D.StartAtOption == StartAt.ClicPoint)
+                else if(AddStiffeners2D.StartAtOption == StartAt.Node)
                 {
-                    return DistanceReferenceObject.StructuralReference;
+                    return DistanceReferenceObject.Node;
                 }
                 else
                 {
-                    return DistanceReferenceObject.OwningPanel;
+                    return DistanceReferenceObject.Panel;
                 }
             }
         }
@@ -433,11 +431,11 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             PrintResultsToConsole(results);
             SelectedPanel.ValidateLongitudinalStiffenersAgainstDistance(DisplayOptions.MinScantlingsDistanceMm);
 
-            if (results.Any(r => r.Status == ResultStatus.Ok))
+            if (results.Any(r => r.Status == ResultStatus.Completed))
             {
                 // The 3D path publishes a model change, while the 2D paths publish
                 // CrossSectionChanged.
-                PluginWorkspace.PublishModelChangedMessage(structuralPart, ModelChangeMode.Change, createdStiffeners, null);
+                PluginWorkspace.PublishModelChangedMessage(structuralPart, ModelChangeMode.Structure, createdStiffeners, null);
             }
             // This runs even when every result failed, so the next id also reflects stiffeners
             // that were already on the panel.
@@ -458,14 +456,14 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// </summary>
         private static List<Stiffener> SetStiffenerMaterial(StructuralPartModel structuralPart, List<ResultItem> results)
         {
-            var shipData = Workspace.Children.OfType<ShipData>().FirstOrDefault();
-            var frameTable = Workspace.Children.OfType<FrameTable>().FirstOrDefault();
+            var shipData = Workspace.Children.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault();
+            var frameTable = Workspace.Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
             var createdStiffeners = new List<Stiffener>();
             using (new InitializationScope())
             {
                 foreach (ResultItem resultItem in results)
                 {
-                    if (resultItem.Status == ResultStatus.Ok)
+                    if (resultItem.Status == ResultStatus.Completed)
                     {
                         var stiffener = resultItem.ObjectCreated as Stiffener;
                         if (stiffener != null)
@@ -487,7 +485,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 AddStiffeners.CurrentStiffener.IsMainFrameStiffener = false;
                 AddStiffeners.CurrentStiffener.MainFrameEndBrackets = null;
-                AddStiffeners.CurrentStiffener.Purpose = StiffenerPurpose.Normal;
+                AddStiffeners.CurrentStiffener.Purpose = StiffenerPurpose.Stiffener;
                 AddStiffeners.CurrentStiffener.BucklingStiffenerProperty.Value = AddStiffeners.BucklingStiffener;
                 AddStiffeners.CurrentStiffener.WebOrientationValue = AddStiffeners.WebOrientations;
                 AddStiffeners.CurrentStiffener.FlangeOrientationValue = AddStiffeners.FlangeOrientations;
@@ -508,7 +506,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             return true;
         }
 
-        private static void ClearStructureReference(Position pos)
+        private static void ClearStructureReference(GALDALOR.Commons.StructuralModel.Position pos)
         {
             pos.StructureReference.ReferenceNode = null;
             pos.StructureReference.ReferenceSurface = null;
@@ -520,7 +518,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// surface becomes an at-object reference. A stiffener is referenced by its scriptable
         /// name, not by the object. Any other object type is ignored.
         /// </summary>
-        private static void SetPositionObjectReference(Position position, string scriptableName)
+        private static void SetPositionObjectReference(GALDALOR.Commons.StructuralModel.Position position, string scriptableName)
         {
             IScriptingService service = ServiceContainer.Current.Resolve<IScriptingService>();
 
@@ -580,6 +578,18 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 return;
             }
 
+        }
+
+        /// <summary>
+        /// The results merged into one message, logged as a modelling warning when it says anything.
+        /// </summary>
+        private static void PrintResultsToConsole(List<ResultItem> results)
+        {
+            var result = ResultItem.MergeResults(results);
+            if (!string.IsNullOrEmpty(result.Message))
+            {
+                GALDALOR.Commons.Plugin.Service.LogService.Warning(Constants.LogServiceModellingCategory, result.Message);
+            }
         }
     }
 }

@@ -22,12 +22,9 @@ using GALDALOR.Commons.StructuralModelConcept.Commands;
 using GALDALOR.Commons.Plugin.Container.Services;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.PluginInterfaces;
 
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
-using GALDALOR.Nauticus.Scantlings.Plugin.Commands;
 using GALDALOR.Nauticus.Scantlings.Plugin.Views;
-using GALDALOR.Nauticus.Scantlings.Plugin.Extensions;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.UserControls;
@@ -40,7 +37,6 @@ using DynamicGeometry;
 using GALDALOR.Commons.SurfaceGeometry.ViewModels;
 using System.Diagnostics;
 using GALDALOR.Nauticus.ShipData;
-using GALDALOR.Nauticus.PointList;
 using System.IO.Compression;
 using Panel = GALDALOR.Commons.StructuralModel.Model.Panel;
 using GALDALOR.Nauticus.HullGeometry.UI;
@@ -85,7 +81,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     {
                         case CutOutType.Simplified:
                             result = CreateCutOutHelper.AddSimplifiedCutout(parent, AddCutOut.SelectedSegment, AddCutOut.Breadth,
-                                AddCutOut.Mode == OpeningMode.AtNode ? AddCutOut.DistanceFromNode : AddCutOut.DistanceFromStiffener,
+                                AddCutOut.Mode == OpeningMode.DistanceFromNode ? AddCutOut.DistanceFromNode : AddCutOut.DistanceFromStiffener,
                                 AddCutOut.Mode, AddCutOut.SelectedNode, AddCutOut.SelectedStiffener);
 
                             break;
@@ -108,8 +104,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     if (result != null)
                     {
                         eventAggregator.Publish(new
-                            CrossSectionChanged(CrossSectionChangeAction.Added,
-                                CrossSectionChangeMode.Modelling,
+                            CrossSectionChanged(CrossSectionChangeAction.Create,
+                                CrossSectionChangeMode.Structure,
                                 parentDefinition,
                                  new List<object> { result.ObjectCreated as CutOut }));
                     }
@@ -164,7 +160,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 }
                 catch (Exception ex)
                 {
-                    Messages.WriteLine("Fail to export: ", ex);
+                    GALDALOR.Commons.Plugin.Service.LogService.Error("Fail to export: ", ex);
                 }
             }
         }
@@ -238,7 +234,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             }
             catch (Exception ex)
             {
-                Messages.WriteLine("Fail to export: ", ex);
+                GALDALOR.Commons.Plugin.Service.LogService.Error("Fail to export: ", ex);
             }
         }
         #endregion
@@ -376,7 +372,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                 MouseCursor.SetBusyState();
                 p.Mirror();
-                eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Updated, Workspace));
+                eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Modified, Workspace));
             }
             catch (Exception ex)
             {
@@ -415,7 +411,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
             MouseCursor.SetBusyState();
             p.DeleteStarboard();
-            eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Updated, Workspace));
+            eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Modified, Workspace));
         }
 
         private bool CanDeleteStarboard()
@@ -652,11 +648,11 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// </summary>
         private static void OnPlateSeamsCreated(StructuralPartModel structuralPart, List<ResultItem> results)
         {
-            var createdSeams = results.Where(r => r.Status == ResultStatus.Success).Select(r => r.ObjectCreated).OfType<PlateSeam>().ToList();
+            var createdSeams = results.Where(r => r.Status == ResultStatus.Completed).Select(r => r.ObjectCreated).OfType<PlateSeam>().ToList();
             PrintResultsToConsole(results);
-            if (results.Any(r => r.Status == ResultStatus.Success))
+            if (results.Any(r => r.Status == ResultStatus.Completed))
             {
-                PluginWorkspace.PublishModelChangedMessage(structuralPart, ModelChangeMode.Add, createdSeams, null);
+                PluginWorkspace.PublishModelChangedMessage(structuralPart, ModelChangeMode.AddItem, createdSeams, null);
             }
         }
         #endregion
@@ -704,7 +700,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         _dockDialogService.Close(DIALOG_TITLE_NEW_PLATES);
                         _isNewPlateDialogOpen = false;
                     }
-                    OnPropertyChanged("IsNewPlateDialogOpen");
+                    RaisePropertyChanged("IsNewPlateDialogOpen");
                 }
             }
         }
@@ -762,7 +758,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     // branches. Picking is therefore switched off whenever the dialog closes or
                     // fails to open.
                     View3D?.EnableFaceOrPanelPicking(_isNewTrvPlateDialogOpen);
-                    OnPropertyChanged("IsNewTrvPlateDialogOpen");
+                    RaisePropertyChanged("IsNewTrvPlateDialogOpen");
                 }
             }
         }
@@ -812,7 +808,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         _dockDialogService.Close(DIALOG_TITLE_NEW_PLATE_SEAMS);
                         _isNewPlateSeamDialogOpen = false;
                     }
-                    OnPropertyChanged("IsNewPlateSeamDialogOpen");
+                    RaisePropertyChanged("IsNewPlateSeamDialogOpen");
                 }
             }
         }
@@ -870,7 +866,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         _dockDialogService.Close(DIALOG_TITLE_NEW_CUTOUT);
                         _isNewCutOutDialogOpen = false;
                     }
-                    OnPropertyChanged("IsNewCutOutDialogOpen");
+                    RaisePropertyChanged("IsNewCutOutDialogOpen");
                 }
             }
         }

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using OBBEBEX.One.Geometry;
-using OBBEBEX.One.Geometry.Curves;
 using DynamicGeometry;
 using GALDALOR.Commons.Plugin;
 using GALDALOR.Commons.Plugin.Interfaces;
@@ -18,30 +17,16 @@ using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Nauticus.Commons.PresentationCore;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
-using GALDALOR.Nauticus.Commons.PresentationCore.ViewModel;
-using GALDALOR.Nauticus.Commons.PresentationCore.Views;
-using GALDALOR.Nauticus.CrossSection.Plugin.Misc.Commands;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.HullGeometry.Figures;
 using GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands;
-using GALDALOR.Nauticus.LibrariesPlugin.Standards.Model;
-using GALDALOR.Nauticus.ScantlingsPlugin.Model;
 using GALDALOR.Nauticus.Scantlings.Plugin.ViewModel;
 using GALDALOR.Nauticus.Scantlings.Plugin.Views;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
-using GALDALOR.Nauticus.ShipData.Plugin.Model.AdditionalModuleController;
-using GALDALOR.Nauticus.ShipData.Plugin.Model.Library;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using Constants = GALDALOR.Commons.Plugin.Service.Model.Constants;
 using GALDALOR.Commons.StructuralModelConcept.Commands;
 using GALDALOR.Nauticus.Hull.CommonModels;
-using GALDALOR.Nauticus.HullGeometry.Utilities;
-using GALDALOR.Nauticus.LibrariesPlugin.Standards;
-using GALDALOR.Nauticus.LibrariesPlugin.Standards.Model.ParallelMidBodyDefinition;
-using GALDALOR.Nauticus.LibrariesPlugin.Standards.ViewModel.ParallelMidBodyDefinition;
-using GALDALOR.Nauticus.ScantlingsPlugin.Model.LongitudinalStiffeners;
-using GALDALOR.Nauticus.ScantlingsPlugin.ViewModels.CreateTransverseFrameRuleBased;
-using GALDALOR.Nauticus.ShipData.Plugin.Controller.Library.ParallelMidBodyDefinition;
 using MenuItem = System.Windows.Controls.MenuItem;
 using MessageBox = System.Windows.MessageBox;
 using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
@@ -65,7 +50,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             }
             else
             {
-                PluginWorkspace.PublishModelChangedMessage(panel.StructuralPart, ModelChangeMode.Modified, null, null);
+                PluginWorkspace.PublishModelChangedMessage(panel.StructuralPart, ModelChangeMode.Structure, null, null);
             }
 
         }
@@ -110,7 +95,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         }
                     }
 
-                    OnPropertyChanged(nameof(IsNewDetailedCutOutDialogOpen));
+                    RaisePropertyChanged(nameof(IsNewDetailedCutOutDialogOpen));
                 }
             }
         }
@@ -202,7 +187,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         _isNewLongStiffenersDialogOpen = false;
                     }
 
-                    OnPropertyChanged(nameof(IsNewLongStiffenersDialogOpen));
+                    RaisePropertyChanged(nameof(IsNewLongStiffenersDialogOpen));
                 }
             }
         }
@@ -225,15 +210,15 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 // outside. The transverse dialog encodes it as 0 for inside and 1 for outside
                 // (line 224).
                 ProfileOrientationViewModel.SideOfPanel = StiffenerSetAsDefaultCommand.DefaultPanelSide.Value ==
-                                                          PanelSides.Inside
+                                                          PanelSides.BackSide
                                                               ? -1
                                                               : 1;
                 AddStiffeners.PanelSidesInside = StiffenerSetAsDefaultCommand.DefaultPanelSide.Value ==
-                                                 PanelSides.Inside;
+                                                 PanelSides.BackSide;
                 AddStiffeners.PanelSidesOutside =
                     StiffenerSetAsDefaultCommand.DefaultPanelSide.Value ==
-                        PanelSides.Outside;
-                AddTrvStiffeners.WebOrientation = (StiffenerSetAsDefaultCommand.DefaultPanelSide.Value == PanelSides.Inside ? 0 : 1);
+                        PanelSides.FrontSide;
+                AddTrvStiffeners.WebOrientation = (StiffenerSetAsDefaultCommand.DefaultPanelSide.Value == PanelSides.BackSide ? 0 : 1);
             }
 
             if (StiffenerSetAsDefaultCommand.DefaultFlangeOrientation.HasValue)
@@ -258,24 +243,22 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     // Natural, Vertical and Horizontal set a flag on the orientation view model.
                     // They map to Natural, VL and HL on the 3D add dialog. The remaining values
                     // only pass straight through to the 3D dialog.
-                    case WebOrientations.Natural:
+                    case WebOrientations.Normal:
                         ProfileOrientationViewModel.OrientationNormal = true;
-                        AddStiffeners.WebOrientations = WebOrientations.Natural;
+                        AddStiffeners.WebOrientations = WebOrientations.Normal;
                         break;
                     case WebOrientations.Vertical:
                         ProfileOrientationViewModel.OrientationVertical = true;
-                        AddStiffeners.WebOrientations = WebOrientations.VL;
+                        AddStiffeners.WebOrientations = WebOrientations.Vertical;
                         break;
                     case WebOrientations.Horizontal:
                         ProfileOrientationViewModel.OrientationHorizontal = true;
-                        AddStiffeners.WebOrientations = WebOrientations.HL;
+                        AddStiffeners.WebOrientations = WebOrientations.Horizontal;
                         break;
                     case WebOrientations.HLStraight:
                     case WebOrientations.HLInverted:
                     case WebOrientations.HLCanted:
                     case WebOrientations.VLCanted:
-                    case WebOrientations.HL:
-                    case WebOrientations.VL:
                         AddStiffeners.WebOrientations = StiffenerSetAsDefaultCommand.DefaultWebOrientation.Value;
                         break;
                 }
@@ -314,6 +297,76 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         private void NewTrvStiffenerPart()
         {
             IsNewTrvStiffenersDialogOpen = !IsNewTrvStiffenersDialogOpen;
+        }
+
+        private bool CanNewStiffener()
+        {
+            return this.CanRunAnyCommand<StructuralPartModel>();
+        }
+
+        private bool CanNewTrvStiffener()
+        {
+            return this.CanRunAnyCommand<StructuralPartModel>() && AddTrvStiffeners.Validate();
+        }
+
+        /// <summary>
+        /// The objects selected in the workspace become the references of the new stiffeners: the stiffeners of the 2D
+        /// dialog are placed on the selected UV segments.
+        /// </summary>
+        public void SetSelectedObjectsToStiffenerReferences()
+        {
+            var segments = GALDALOR.Commons.Plugin.Service.Helpers.SelectionHelper.GetObjectsOfTypeInSelection<GALDALOR.Commons.SurfaceConcepts.UVSegment>(Workspace?.SelectionContext?.SelectedObjects);
+            if (segments != null && segments.Count > 0)
+                AddStiffeners2D.SelectedUVSegments = segments;
+        }
+
+        /// <summary>
+        /// Adds the transverse stiffener (a main frame in the main frame dialog) picked in the dialog: from its first to
+        /// its second point on its panel, with the dialog's purpose, side, material and ice data, repeated at its spacing.
+        /// </summary>
+        public void NewTrvStiffener()
+        {
+            Panel panel = AddTrvStiffeners.Panel;
+            if (panel == null || !AddTrvStiffeners.Validate())
+                return;
+            try
+            {
+                using (new SuspendDataFlowServiceScope(true, false))
+                {
+                    var stiffener = new Stiffener
+                    {
+                        Type = StiffenerType.Transverse,
+                        Purpose = AddTrvStiffeners.Purpose,
+                        MaterialId = AddTrvStiffeners.Material,
+                        BucklingStiffenerValue = AddTrvStiffeners.BucklingStiffener,
+                        IceFrameValue = AddTrvStiffeners.IceFrame,
+                        BoundaryCondition = AddTrvStiffeners.IceBoundaryCondition,
+                        IsMainFrameStiffener = AddTrvStiffeners.Mode == ViewModelMode.MainFrame
+                    };
+                    // The dialog encodes the side as 0 for inside and 1 for outside.
+                    stiffener.PanelSide.Value = AddTrvStiffeners.WebOrientation == 0 ? PanelSides.BackSide : PanelSides.FrontSide;
+                    var points = new[] { AddTrvStiffeners.Point1, AddTrvStiffeners.Point2 }
+                        .Select(p => new Point3D(p.X.ValueInMeter, p.Y.ValueInMeter, p.Z.ValueInMeter)).ToList();
+                    var results = CreateStiffenerHelper.AddStiffener(panel, stiffener, points, 1, true, false);
+                    var created = results.Where(r => r.Status == ResultStatus.Completed).Select(r => r.ObjectCreated).OfType<Stiffener>().ToList();
+                    created.FirstOrDefault()?.SetTransverseSpacing(AddTrvStiffeners.Spacing.Expression);
+                    PrintResultsToConsole(results);
+                    if (created.Count > 0)
+                        ServiceContainer.Current.Resolve<IEventAggregator>()?.Publish(new CrossSectionChanged(CrossSectionChangeAction.Create,
+                            CrossSectionChangeMode.Structure, panel.StructuralPart as CrossSectionPart, created));
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                Log.ErrorFormat("Exception in:{0} => {1}", System.Reflection.MethodBase.GetCurrentMethod(), ex);
+            }
+        }
+
+        /// <summary>The main frame dialog shares the transverse stiffener dialog's input (in its main frame mode).</summary>
+        private void NewMainFrame()
+        {
+            NewTrvStiffener();
         }
 
         private CrossSectionPart GetCrossSectionPart()
@@ -365,7 +418,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 // Stiffener count fits the shorter of the standard span and the part's X extent,
                 // minus one because the ends are not stiffened. Example: span 8 m, extent 10 m,
                 // spacing 0.5 m gives round(8 / 0.5) - 1 = 15.
-                int nrOfStiffeners = (int) Math.Round(Math.Min(part.StandardSpan.ValueInMeter,
+                int nrOfStiffeners = (int) System.Math.Round(System.Math.Min(part.StandardSpan.ValueInMeter,
                                                                part.XEnd.ValueInMeter - part.XStart.ValueInMeter)/
                                                       spacing) - 1;
                 // The prompt appears only above 20 stiffeners, and only once per count, so
@@ -433,7 +486,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         _isNewTrvStiffenersDialogOpen = false;
                     }
 
-                    OnPropertyChanged(nameof(IsNewTrvStiffenersDialogOpen));
+                    RaisePropertyChanged(nameof(IsNewTrvStiffenersDialogOpen));
                 }
             }
         }
@@ -485,7 +538,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                     // Both notification paths are raised for this property.
                     RaisePropertyChanged(nameof(IsNewGeneralStiffenersDialogOpen));
-                    OnPropertyChanged(nameof(IsNewGeneralStiffenersDialogOpen));
+                    RaisePropertyChanged(nameof(IsNewGeneralStiffenersDialogOpen));
                 }
                 catch (Exception e)
                 {
@@ -516,13 +569,13 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 {
                     AddGeneralPathStiffeners.InitializeStiffenerConcept(DrawingViewModel.GetProjectedPanels());
                     path = AddGeneralPathStiffeners.CurrentPath;
-                    DrawingViewModel.SetNewViewCase(PanelViewModeEnum.Structure);
+                    DrawingViewModel.SetNewViewCase(PanelViewModeEnum.StructureModel);
                     Workspace.PublishSelectionChanged(path.GeneralPanel, this);
                     // Tells the drawing to enter node-add mode for a general path, capped at the
                     // path's maximum point count.
                     eventAggregator.Publish(new GALDALOR.Commons.Plugin.Messages.AddNodeModeChanged()
                     {
-                        Mode = GALDALOR.Commons.Plugin.Messages.AddNodeMode.Add,
+                        Mode = GALDALOR.Commons.Plugin.Messages.AddNodeMode.Enabled,
                         Type = GALDALOR.Commons.Plugin.Messages.AddNodeType.GeneralPath,
                         MaxNumberOfNodes = AddGeneralPathStiffeners.MaxPointsInPath,
                     });
@@ -623,7 +676,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     }
                 }
 
-                OnPropertyChanged(nameof(IsCopyScantlingsDialogOpen));
+                RaisePropertyChanged(nameof(IsCopyScantlingsDialogOpen));
             }
         }
 
@@ -641,14 +694,14 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         public static void CopyScantlings(CopyTrvStiffenerViewModel copyTrvStiffenerViewModel)
         {
             var scantlings = copyTrvStiffenerViewModel.ScantlingsObjectList;
-            var deltaYInMeter = CopyTrvStiffenerViewModel.GetDeltaYInMeter();
-            var deltaZInMeter = CopyTrvStiffenerViewModel.GetDeltaZInMeter();
+            var deltaYInMeter = copyTrvStiffenerViewModel.GetDeltaYInMeter();
+            var deltaZInMeter = copyTrvStiffenerViewModel.GetDeltaZInMeter();
             MouseCursor.SetBusyState();
 
             var input = new CopyTranslateUVInput
             {
                 Copy = copyTrvStiffenerViewModel.CopyTranslate,
-                NumberOfCopies = CopyTrvStiffenerViewModel.Copies,
+                NumberOfCopies = copyTrvStiffenerViewModel.Copies,
                 TranslationVector = new Vector2D(deltaYInMeter, deltaZInMeter)
             };
 

@@ -2,12 +2,9 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 
-using OBBEBEX.One.Geometry.Trimming;
 using OBBEBEX.One.Graphics;
 
-using GALDALOR.Commons.DataFlowLibrary;
-using GALDALOR.Commons.HullGeometry.Figures;
-using GALDALOR.Commons.Plugin.Annotations;
+using GALDALOR.Obrezo.HullGeometry.Figures;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
@@ -17,16 +14,12 @@ using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.StructuralModelConcept.Commands;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using GALDALOR.Commons.SurfaceGeometry.Model.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Commons.SurfaceGeometry.Algorithms;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
-using GALDALOR.Nauticus.GlobalGeometry.Services;
 using GALDALOR.Nauticus.HullGeometry.Figures;
 using GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands;
 using GALDALOR.Nauticus.HullGeometry.UI;
 using GALDALOR.Nauticus.Scantlings.Plugin.Views;
-using GALDALOR.Nauticus.Surface.Plugin.Services;
 
 using GrFigure = DynamicGeometry.IFigure;
 
@@ -76,7 +69,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     _dockDialogService.Close(DIALOG_TITLE_EDIT_NODE_COORDINATES);
                     _isEditNodeCoordinatesDialogOpen = false;
                 }
-                OnPropertyChanged("IsEditNodeCoordinatesDialogOpen");
+                RaisePropertyChanged("IsEditNodeCoordinatesDialogOpen");
             }
         }
 
@@ -128,7 +121,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     SplitOrTrimStiffenersViewModel.OnUnloaded();
                     _isSplitOrTrimScantlingsDialogOpen = false;
                 }
-                OnPropertyChanged("IsSplitOrTrimScantlingsDialogOpen");
+                RaisePropertyChanged("IsSplitOrTrimScantlingsDialogOpen");
             }
         }
 
@@ -178,9 +171,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
         public void ResetAddModeIn2D()
         {
-            // Publishing AddNodeMode.None tells subscribers, such as the 2D drawing, to leave add
+            // Publishing AddNodeMode.Off tells subscribers, such as the 2D drawing, to leave add
             // mode.
-            eventAggregator.Publish(new AddNodeModeChanged { Mode = AddNodeMode.None });
+            eventAggregator.Publish(new AddNodeModeChanged { Mode = AddNodeMode.Off });
         }
 
         /// <summary>
@@ -307,7 +300,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         _dockDialogService.Close(DIALOG_TITLE_NEW_MAINFRAME);
                         _isNewMainFrameDialogOpen = false;
                     }
-                    OnPropertyChanged("IsNewMainFrameDialogOpen");
+                    RaisePropertyChanged("IsNewMainFrameDialogOpen");
                 }
             }
         }
@@ -401,14 +394,14 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         coordinate = SplitAtYSingleSegmentCommand.Coordinate;
                         // ValueType records which command started the dialog, so the close branch
                         // knows which split to apply.
-                        SetValueViewModel.ValueType = SplitValueTypes.Single;
+                        SetValueViewModel.ValueType = SplitValueTypes.Segment;
 
                     }
                     else if (SplitPlateGroupAtYCommand.IsActive)
                     {
                         box = SplitPlateGroupAtYCommand.Plate.GetBoundingBox();
                         coordinate = SplitPlateGroupAtYCommand.Coordinate;
-                        SetValueViewModel.ValueType = SplitValueTypes.Group;
+                        SetValueViewModel.ValueType = SplitValueTypes.Plate;
                     }
 
                     // With no active command there is no box. The setter then returns without
@@ -421,7 +414,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         coordinate.ToString() + " value",
                         box.MinPoint.Y * 1000,
                         box.MaxPoint.Y * 1000,
-                        EnumSetValueViewModelDefaultValues.MinAndMax);
+                        EnumSetValueViewModelDefaultValues.Mid);
 
 
                     SetValueView dlg = new SetValueView();
@@ -452,7 +445,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                     // The picker starts right away, so a click in the drawing can fill in the
                     // value.
-                    dlg.EnableCoordinatePicker(GridPickerMode.Y, ObjectPickerMode.Start);
+                    dlg.EnableCoordinatePicker(GridPickerMode.EnabledY, ObjectPickerMode.ObjectFirst);
                 }
                 else
                 {
@@ -477,7 +470,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     {
                         // workaround condition to determine if the interactive behavior for mouse picking in 2d geom started from scantlings view or
                         // from spaceunits view.
-                        if (SetValueViewModel.ValueType == SplitValueTypes.Single)
+                        if (SetValueViewModel.ValueType == SplitValueTypes.Segment)
                         {
                             // The value comes from the dialog in the same units as the limits set
                             // on opening.
@@ -487,7 +480,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                             SplitAtYSingleSegmentCommand.IsActive = false;
                             _startSplitAtResult = false;
                         }
-                        else if (SetValueViewModel.ValueType == SplitValueTypes.Group)
+                        else if (SetValueViewModel.ValueType == SplitValueTypes.Plate)
                         {
                             // The split runs on the plate's parent group, so every plate in the
                             // group is split at the same value.
@@ -499,7 +492,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         }
                     }
                 }
-                OnPropertyChanged("IsSplitAtYDialogOpen");
+                RaisePropertyChanged("IsSplitAtYDialogOpen");
             }
         }
         #endregion
@@ -536,14 +529,14 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     {
                         box = SplitAtZSingleSegmentCommand.SelectedSegment.BoundingBox;
                         coordinate = SplitAtZSingleSegmentCommand.Coordinate;
-                        SetValueViewModel.ValueType = SplitValueTypes.Single;
+                        SetValueViewModel.ValueType = SplitValueTypes.Segment;
 
                     }
                     else if (SplitPlateGroupAtZCommand.IsActive)
                     {
                         box = SplitPlateGroupAtZCommand.Plate.GetBoundingBox();
                         coordinate = SplitPlateGroupAtZCommand.Coordinate;
-                        SetValueViewModel.ValueType = SplitValueTypes.Group;
+                        SetValueViewModel.ValueType = SplitValueTypes.Plate;
                     }
 
                     if (box == null)
@@ -554,7 +547,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         coordinate + @" value",
                         box.MinPoint.Z * 1000,
                         box.MaxPoint.Z * 1000,
-                        EnumSetValueViewModelDefaultValues.MinAndMax);
+                        EnumSetValueViewModelDefaultValues.Mid);
 
 
                     var dlg = new SetValueView();
@@ -578,7 +571,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                             new Size(260.0, 100.0), _splitAtLocation.Value, false, false);
                     }
 
-                    dlg.EnableCoordinatePicker(GridPickerMode.Z, ObjectPickerMode.Start);
+                    dlg.EnableCoordinatePicker(GridPickerMode.EnabledZ, ObjectPickerMode.ObjectFirst);
                 }
                 else
                 {
@@ -602,7 +595,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     {
                         // workaround condition to determine if the interactive behavior for mouse picking in 2d geom started from scantlings view or
                         // from spaceunits view.
-                        if (SetValueViewModel.ValueType == SplitValueTypes.Single)
+                        if (SetValueViewModel.ValueType == SplitValueTypes.Segment)
                         {
                             // Z values split the segment along V, while the Y dialog splits along
                             // U.
@@ -610,7 +603,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                             SplitAtZSingleSegmentCommand.IsActive = false;
                             _startSplitAtResult = false;
                         }
-                        else if (SetValueViewModel.ValueType == SplitValueTypes.Group)
+                        else if (SetValueViewModel.ValueType == SplitValueTypes.Plate)
                         {
                             StructuralModelCommands.SplitPlateGroupAtZ(
                                 SplitPlateGroupAtZCommand.Plate.ParentGroup, SetValueViewModel.Value
@@ -620,7 +613,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         }
                     }
                 }
-                OnPropertyChanged("IsSplitAtZDialogOpen");
+                RaisePropertyChanged("IsSplitAtZDialogOpen");
             }
         }
         #endregion
@@ -686,7 +679,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     // Node colouring is removed on every close, whether or not the move ran.
                     MoveEndNodesViewModel.CleanMoveEndNodesColoring();
                 }
-                OnPropertyChanged("IsMoveEndNodesDialogOpen");
+                RaisePropertyChanged("IsMoveEndNodesDialogOpen");
             }
 
         }
@@ -723,7 +716,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         "Distance",
                         Tolerance.MinPlateWidth,
                         SplitPlateGroupAtCurveDistCommand.PlateStrake.WidthStart.ValueInMillimeter,
-                        EnumSetValueViewModelDefaultValues.MinAndMax);
+                        EnumSetValueViewModelDefaultValues.Mid);
 
 
                     var dlg = new SetValueView();
@@ -745,7 +738,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                             new Size(260.0, 100.0), _splitAtLocation.Value, false, false);
                     }
 
-                    dlg.EnableCoordinatePicker(GridPickerMode.CurveDistance, ObjectPickerMode.Start);
+                    dlg.EnableCoordinatePicker(GridPickerMode.CurveDistance, ObjectPickerMode.ObjectFirst);
                 }
                 else
                 {
@@ -766,7 +759,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         _startSplitAtResult = false;
                     }
                 }
-                OnPropertyChanged("IsSplitAtCurveDistanceDialogOpen");
+                RaisePropertyChanged("IsSplitAtCurveDistanceDialogOpen");
             }
         }
         #endregion
@@ -813,9 +806,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     // The picker works in U or V. It follows AlignUV, not the X/Y/Z axis used for
                     // the title.
                     if (NodesAlignCommandBase.AlignUV == EnumUVCoordinate.U)
-                        dlg.EnableCoordinatePicker(GridPickerMode.U, ObjectPickerMode.Start);
+                        dlg.EnableCoordinatePicker(GridPickerMode.U, ObjectPickerMode.ObjectFirst);
                     else
-                        dlg.EnableCoordinatePicker(GridPickerMode.V, ObjectPickerMode.Start);
+                        dlg.EnableCoordinatePicker(GridPickerMode.V, ObjectPickerMode.ObjectFirst);
 
                     // Show new dialog.
                     if (!_splitAtLocation.HasValue)
@@ -871,7 +864,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         _startSplitAtResult = false;
                     }
                 }
-                OnPropertyChanged("IsAlignNodesDialogOpen");
+                RaisePropertyChanged("IsAlignNodesDialogOpen");
             }
         }
         #endregion

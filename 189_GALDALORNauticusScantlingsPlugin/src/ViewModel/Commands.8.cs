@@ -5,15 +5,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.TextFormatting;
 using System.Windows.Threading;
-using GALDALOR.Commons.GenericDataControl.Controls;
 using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Container.Services;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Commons.Plugin.PluginStorageService;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.BaseTypes;
 using GALDALOR.Commons.SurfaceGeometry.Commands;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.ViewModels;
@@ -22,25 +19,17 @@ using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.StructuralModelConcept;
 using GALDALOR.Commons.StructuralModelConcept.Commands;
-using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Helpers;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
 using GALDALOR.Nauticus.HullGeometry;
 using GALDALOR.Nauticus.Scantlings.Plugin.Helpers;
 using GALDALOR.Nauticus.Scantlings.Plugin.ViewModel;
 using GALDALOR.Nauticus.Scantlings.Plugin.Views;
-using GALDALOR.Nauticus.Scantlings.Plugin.Views.Plate;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using log4net;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugin.Controls;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.Plugins;
-using Color = GALDALOR.Commons.SurfaceGeometry.BaseTypes.Color;
 using Panel = GALDALOR.Commons.StructuralModel.Model.Panel;
-using GALDALOR.Nauticus.GlobalGeometryAndRooms.PluginService;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin;
-using GALDALOR.Commons.SurfaceGeometry.Writers;
-using GALDALOR.Nauticus.Commons.PresentationCore.Views;
 using GALDALOR.Nauticus.Hull;
 using System.Runtime.CompilerServices;
 
@@ -750,7 +739,7 @@ public partial class Commands : ViewModelBase
 
             // Published whether or not creation succeeded, so listeners reload and show the
             // workspace after every attempt.
-            eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.CurrentWorkspaceChange, PluginWorkspace.CurrentInstance(), EnumWorkspaceChangedItem.None, ChangeIncidents.Load | ChangeIncidents.Show | ChangeIncidents.Plugin));
+            eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.SwitchedWorkspace, PluginWorkspace.CurrentInstance(), EnumWorkspaceChangedItem.None));
         }
         catch (Exception e)
         {

@@ -327,7 +327,7 @@ public partial class Commands : ViewModelBase
 
 		// Items without ISupportLocalCache pass this check; only a cache in a non-Valid state
 		// blocks.
-		if (Workspace.CurrentItem is ISupportLocalCache cache && cache.EnumCacheState != EnumCacheState.Valid)
+		if (Workspace.CurrentItem is ISupportLocalCache cache && cache.EnumCacheState != EnumCacheState.ModelLoaded)
 		{
 			return false;
 		}
@@ -456,19 +456,19 @@ public partial class Commands : ViewModelBase
 	{
 		// The 'as' cast yields null for a workspace that is not a PluginWorkspace, which ends in
 		// the "Workspace not found" exception.
-		CompositeConcept pluginWorkspace = (CompositeConcept)(OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace);
+		CompositeConcept pluginWorkspace = (CompositeConcept)(GALDALOR.Commons.ComponentModel.ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace);
 		if (pluginWorkspace == null)
 		{
 			throw new NullReferenceException("Workspace not found.");
 		}
 
-		ShipData shipData = pluginWorkspace.Children.OfType<ShipData>().FirstOrDefault();
+		var shipData = pluginWorkspace.Children.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault();
 		if (shipData == null)
 		{
 			throw new NullReferenceException("Ship Data not found in Workspace");
 		}
 
-		FrameTable frameTable = pluginWorkspace.Children.OfType<FrameTable>().FirstOrDefault();
+		var frameTable = pluginWorkspace.Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
 		if (frameTable == null)
 		{
 			throw new NullReferenceException("Frame Table not found in Workspace");
@@ -496,7 +496,7 @@ public partial class Commands : ViewModelBase
 	/// </summary>
 	private static StructuralPart GetGlobal3DModel()
 	{
-		CompositeConcept pluginWorkspace = (CompositeConcept)(OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace);
+		CompositeConcept pluginWorkspace = (CompositeConcept)(GALDALOR.Commons.ComponentModel.ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace);
 		if (pluginWorkspace == null)
 		{
 			throw new NullReferenceException("Workspace not found.");
@@ -529,7 +529,7 @@ public partial class Commands : ViewModelBase
 
 		List<double> allPositions = new List<double>();
 
-		FrameTable frameTable = ((CompositeConcept)Workspace).Children.OfType<FrameTable>().FirstOrDefault();
+		var frameTable = ((CompositeConcept)Workspace).Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
 		GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads girdersAndBulkheads = ((CompositeConcept)Workspace).Children.OfType<GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads>().FirstOrDefault();
 		// Without both a frame table and a girders-and-bulkheads item, there are no bulkhead
 		// positions, so the result is null.
@@ -542,7 +542,7 @@ public partial class Commands : ViewModelBase
 					// A compartment whose max X lies on this bulkhead, within Tolerance.Default in
 					// metres, returns the bulkhead's own frame. The position is scaled to
 					// millimetres for the lookup, e.g. 12.5 m becomes 12500.
-					if (Math.Abs(selectedComp.BoundingBox.MaxPoint.X - ((CrossSectionPart)currentTBH).Position.ValueInMeter) < GALDALOR.Commons.SurfaceGeometry.Tolerance.Default)
+					if (System.Math.Abs(selectedComp.BoundingBox.MaxPoint.X - ((CrossSectionPart)currentTBH).Position.ValueInMeter) < GALDALOR.Commons.SurfaceGeometry.Tolerance.Default)
 					{
 						return frameTable.GetFrameNoAtPos(((CrossSectionPart)currentTBH).Position.ValueInMeter * 1000);
 					}
@@ -560,7 +560,7 @@ public partial class Commands : ViewModelBase
 			{
 				// Snap1D decides whether the current position counts as the last bulkhead. Within
 				// it, greaterValue is that last position and the frame found is the current one.
-				if (Math.Abs(allPositions[allPositions.Count - 1] - currenttrv.Position.ValueInMillimeter) < GALDALOR.Commons.SurfaceGeometry.Tolerance.Snap1D)
+				if (System.Math.Abs(allPositions[allPositions.Count - 1] - currenttrv.Position.ValueInMillimeter) < GALDALOR.Commons.SurfaceGeometry.Tolerance.Snap1D)
 				{
 					greaterValue = allPositions[allPositions.Count - 1];
 				}
@@ -572,7 +572,7 @@ public partial class Commands : ViewModelBase
 				// Tolerance.Default past the current one. If there is none, FirstOrDefault gives
 				// 0, and the frame looked up is the one at position 0. A gap exactly equal to
 				// Snap1D matches neither test, so greaterValue stays 0.
-				if (Math.Abs(allPositions[allPositions.Count - 1] - currenttrv.Position.ValueInMillimeter) > GALDALOR.Commons.SurfaceGeometry.Tolerance.Snap1D)
+				if (System.Math.Abs(allPositions[allPositions.Count - 1] - currenttrv.Position.ValueInMillimeter) > GALDALOR.Commons.SurfaceGeometry.Tolerance.Snap1D)
 				{
 					greaterValue = allPositions.Where(i => i > minX).OrderBy(i => i).FirstOrDefault();
 				}

@@ -54,7 +54,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     Value3min.Direction = EnumCoordinate.Z;
                     Value3max.Direction = EnumCoordinate.Z;
 
-                    PosCode = PositionCodes.TBHD;
+                    PosCode = EnumSurfaceFunctionType.TRANSVBHD;
                     break;
 
                 case PlaneType.Deck:
@@ -71,7 +71,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     Value3min.Direction = EnumCoordinate.Y;
                     Value3max.Direction = EnumCoordinate.Y;
 
-                    PosCode = PositionCodes.ZDK;
+                    PosCode = EnumSurfaceFunctionType.Deck;
                     break;
 
                 case PlaneType.Side:
@@ -88,7 +88,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     Value3min.Direction = EnumCoordinate.Z;
                     Value3max.Direction = EnumCoordinate.Z;
 
-                    PosCode = PositionCodes.LBHD;
+                    PosCode = EnumSurfaceFunctionType.LONGBHD;
                     break;
             }
 
@@ -307,23 +307,23 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         {
             // Both lists are cleared before filling, so a repeated call never duplicates entries.
             PosCodes.Clear();
-            UseCode(EnumSurfaceFunctionType.Undefined);
+            UseCode(EnumSurfaceFunctionType.UNDEFINED);
             UseCode(EnumSurfaceFunctionType.BilgeLimit);
             UseCode(EnumSurfaceFunctionType.DeckOpeningLining);
             UseCode(EnumSurfaceFunctionType.Deck);
             UseCode(EnumSurfaceFunctionType.DoubleBottom);
             UseCode(EnumSurfaceFunctionType.DryCargoHoldBoundary);
-            UseCode(EnumSurfaceFunctionType.ForcastleDeck);
+            UseCode(EnumSurfaceFunctionType.FCLE_DECK);
             UseCode(EnumSurfaceFunctionType.FreeingScuttle);
             UseCode(EnumSurfaceFunctionType.HopperLongitudinalBulkhead);
             UseCode(EnumSurfaceFunctionType.HopperTransverseBulkhead);
             UseCode(EnumSurfaceFunctionType.Inner);
             UseCode(EnumSurfaceFunctionType.InnerSideHopperLongitudinalBulkhead);
             UseCode(EnumSurfaceFunctionType.Other);
-            UseCode(EnumSurfaceFunctionType.StringerPlate);
+            UseCode(EnumSurfaceFunctionType.Stringer);
 
             GirCodes.Clear();
-            UseCode(EnumSurfaceFunctionTypeLevel2.Undefined);
+            UseCode(EnumSurfaceFunctionTypeLevel2.UNDEFINED);
             UseCode(EnumSurfaceFunctionTypeLevel2.CutOut);
             UseCode(EnumSurfaceFunctionTypeLevel2.Collar);
             UseCode(EnumSurfaceFunctionTypeLevel2.DifferentMaterial);
@@ -340,8 +340,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         private void UpdatePosCodesTransverse()
         {
             PosCodes.Clear();
-            UseCode(EnumSurfaceFunctionType.Undefined);
-            UseCode(EnumSurfaceFunctionType.TransverseBulkhead);
+            UseCode(EnumSurfaceFunctionType.UNDEFINED);
+            UseCode(EnumSurfaceFunctionType.TRANSVBHD);
             UseCode(EnumSurfaceFunctionType.WatertightSingleBottomBulkhead);
             UseCode(EnumSurfaceFunctionType.WatertightSingleSideBulkhead);
             UseCode(EnumSurfaceFunctionType.SingleSideHopperTransverseBulkhead);
@@ -349,7 +349,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             UseCode(EnumSurfaceFunctionType.SpanBracket);
 
             GirCodes.Clear();
-            UseCode(EnumSurfaceFunctionTypeLevel2.Undefined);
+            UseCode(EnumSurfaceFunctionTypeLevel2.UNDEFINED);
             UseCode(EnumSurfaceFunctionTypeLevel2.CutOut);
             UseCode(EnumSurfaceFunctionTypeLevel2.Collar);
             UseCode(EnumSurfaceFunctionTypeLevel2.DifferentMaterial);
@@ -366,8 +366,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         private void UpdatePosCodesSide()
         {
             PosCodes.Clear();
-            UseCode(EnumSurfaceFunctionType.Undefined);
-            UseCode(EnumSurfaceFunctionType.LongitudinalBulkhead);
+            UseCode(EnumSurfaceFunctionType.UNDEFINED);
+            UseCode(EnumSurfaceFunctionType.LONGBHD);
             UseCode(EnumSurfaceFunctionType.Other);
             UseCode(EnumSurfaceFunctionType.InnerSideStringer);
             UseCode(EnumSurfaceFunctionType.PerforatedLongitudinalBulkhead);
@@ -375,7 +375,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             UseCode(EnumSurfaceFunctionType.SpanBracket);
 
             GirCodes.Clear();
-            UseCode(EnumSurfaceFunctionTypeLevel2.Undefined);
+            UseCode(EnumSurfaceFunctionTypeLevel2.UNDEFINED);
             UseCode(EnumSurfaceFunctionTypeLevel2.CutOut);
             UseCode(EnumSurfaceFunctionTypeLevel2.Collar);
             UseCode(EnumSurfaceFunctionTypeLevel2.DifferentMaterial);
@@ -427,15 +427,15 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 {
                     case PlaneType.Transverse:
                         Name = "TBHD";
-                        PosCode = PositionCodes.TBHD;
+                        PosCode = EnumSurfaceFunctionType.TRANSVBHD;
                         break;
                     case PlaneType.Deck:
                         Name = "DK";
-                        PosCode = PositionCodes.ZDK;
+                        PosCode = EnumSurfaceFunctionType.Deck;
                         break;
                     case PlaneType.Side:
                         Name = "LBHD";
-                        PosCode = PositionCodes.LBHD;
+                        PosCode = EnumSurfaceFunctionType.LONGBHD;
                         break;
                 }
             }
@@ -500,11 +500,11 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 var refObject = Value2min.RefObject as SurfaceConceptBase;
                 if (refObject != null)
                     inputModel.SuggestedLimits.Add(new SurfaceObjectLimitData(refObject,
-                        GeometryRestrictions.Xmin, GetValue2Axis()));
+                        GeometryRestrictions.GreaterThan, GetValue2Axis()));
                 else
                 {
                     inputModel.SuggestedLimits.Add(new SurfaceObjectLimitData(Value2min.Expression,
-                        GeometryRestrictions.Xmin, GetValue2Axis()));
+                        GeometryRestrictions.GreaterThan, GetValue2Axis()));
                 }
             }
 
@@ -513,11 +513,11 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 var refObject = Value2max.RefObject as SurfaceConceptBase;
                 if (refObject != null)
                     inputModel.SuggestedLimits.Add(new SurfaceObjectLimitData(refObject,
-                        GeometryRestrictions.Xmax, GetValue2Axis()));
+                        GeometryRestrictions.LessThan, GetValue2Axis()));
                 else
                 {
                     inputModel.SuggestedLimits.Add(new SurfaceObjectLimitData(Value2max.Expression,
-                        GeometryRestrictions.Xmax, GetValue2Axis()));
+                        GeometryRestrictions.LessThan, GetValue2Axis()));
                 }
             }
             // The third axis follows the same rules as the second: reference object first, then
@@ -527,11 +527,11 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 var refObject = Value3min.RefObject as SurfaceConceptBase;
                 if (refObject != null)
                     inputModel.SuggestedLimits.Add(new SurfaceObjectLimitData(refObject,
-                        GeometryRestrictions.Xmin, GetValue3Axis()));
+                        GeometryRestrictions.GreaterThan, GetValue3Axis()));
                 else
                 {
                     inputModel.SuggestedLimits.Add(new SurfaceObjectLimitData(Value3min.Expression,
-                        GeometryRestrictions.Xmin, GetValue3Axis()));
+                        GeometryRestrictions.GreaterThan, GetValue3Axis()));
                 }
             }
 
@@ -540,11 +540,11 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 var refObject = Value3max.RefObject as SurfaceConceptBase;
                 if (refObject != null)
                     inputModel.SuggestedLimits.Add(new SurfaceObjectLimitData(refObject,
-                        GeometryRestrictions.Xmax, GetValue3Axis()));
+                        GeometryRestrictions.LessThan, GetValue3Axis()));
                 else
                 {
                     inputModel.SuggestedLimits.Add(new SurfaceObjectLimitData(Value3max.Expression,
-                        GeometryRestrictions.Xmax, GetValue3Axis()));
+                        GeometryRestrictions.LessThan, GetValue3Axis()));
                 }
             }
             return inputModel;

@@ -64,8 +64,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         {
             // Both axes are forced to grid coordinates before every commit, whatever type the user
             // chose.
-            UVNodePositionViewModel.CoordinateTypeUGUIExpression = EnumCoordinateType.grid;
-            UVNodePositionViewModel.CoordinateTypeVGUIExpression = EnumCoordinateType.grid;
+            UVNodePositionViewModel.CoordinateTypeUGUIExpression = EnumCoordinateType.FrameAndDistance;
+            UVNodePositionViewModel.CoordinateTypeVGUIExpression = EnumCoordinateType.FrameAndDistance;
             UVNodePositionViewModel.CommitChangesToUVNode(true);
             // Cleared after the commit so OK and Apply stay disabled until the user edits again.
             UVNodePositionViewModel.HasChanged = false;

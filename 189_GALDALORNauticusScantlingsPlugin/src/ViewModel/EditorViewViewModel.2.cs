@@ -27,6 +27,8 @@ using GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands;
 using GALDALOR.Nauticus.ImageMapper;
 using GALDALOR.Nauticus.Scantlings.Plugin.Helpers;
 using DynamicGeometry;
+using GALDALOR.Obrezo.HullGeometry.Figures;
+using Settings = GALDALOR.Nauticus.Scantlings.Plugin.Properties.Settings;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 {
@@ -45,7 +47,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             // While compartments are being regenerated every selection message is ignored,
             // including the add-node mode reset below, so the view keeps its current state until
             // suppression is lifted.
-            if (CompartmentsRegenerated.SuppressUIUpdates) //Suppress UI updates if compartments regenerated
+            if (GALDALOR.Commons.Plugin.Messages.CompartmentsRegenerated.SuppressUIUpdates) //Suppress UI updates if compartments regenerated
                 return;
             // A message without an item falls back to the workspace's current item; this runs
             // before the Workspace null check, so Workspace must not be null here.
@@ -57,7 +59,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             if (message.Sender != this)
             {
                 if (_addModeReceiver == null || _addModeReceiver != message.Sender)
-                    _eventAggregator.Publish(new AddNodeModeChanged { Mode = AddNodeMode.Selection });
+                    _eventAggregator.Publish(new AddNodeModeChanged { Mode = AddNodeMode.Off });
             }
             // The add-mode reset above is published even when this view is not acting on selection
             // events.
@@ -73,9 +75,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 // While an item is loading or unloaded, its full geometry is not in memory, so the
                 // figure classes are switched to drawing from the geometry cache; the flags are
                 // static and affect every drawing.
-                if (cacheItem != null && (cacheItem.EnumCacheState == EnumCacheState.Loading ||
+                if (cacheItem != null && (cacheItem.EnumCacheState == EnumCacheState.ModelLoading ||
                                           cacheItem.EnumCacheState == EnumCacheState.Unloading ||
-                                          cacheItem.EnumCacheState == EnumCacheState.Unloaded))
+                                          cacheItem.EnumCacheState == EnumCacheState.NotLoaded))
                 {
                     GrUVSegmentPolyline.IsDrawingGeometryCache = true;
                     GrUVSegmentBezier.IsDrawingGeometryCache = true;
@@ -97,7 +99,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                 // The first selection after start-up has no view case yet; the item's default mode
                 // is taken and the selection-and-view panel is loaded fresh.
-                if (CurrentViewCase == PanelViewModeEnum.NoMode && _currentWorkspaceItem != null)
+                if (CurrentViewCase == PanelViewModeEnum.Default && _currentWorkspaceItem != null)
                 {
                     CurrentViewCase = _currentWorkspaceItem.DefaultMode;
                     SelectAndViewViewModel.Load(CurrentViewCase, true);
@@ -141,7 +143,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                             {
                                 CoordinateSystem =
                                 {
-                                    IsFlipX = bitmap.Map.Plane == ImageMappingPlane.Transversal
+                                    IsFlipX = bitmap.Map.Plane == ImageMappingPlane.X
                                 }
                             };
 
@@ -203,12 +205,12 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 // finishes the work later.
                 if (cacheItem != null)
                 {
-                    if (cacheItem.EnumCacheState == EnumCacheState.Unloaded || cacheItem.EnumCacheState == EnumCacheState.Unloading)
+                    if (cacheItem.EnumCacheState == EnumCacheState.NotLoaded || cacheItem.EnumCacheState == EnumCacheState.Unloading)
                     {
-                        cacheItem.EnumCacheState = EnumCacheState.Loading;
+                        cacheItem.EnumCacheState = EnumCacheState.ModelLoading;
                         Workspace.LoadConcept(cacheItem, modelLoadedAndDeserializedCallback);
                     }
-                    else if ((selectedWorkspaceItem == message.Selected) && cacheItem.EnumCacheState != EnumCacheState.Loading)
+                    else if ((selectedWorkspaceItem == message.Selected) && cacheItem.EnumCacheState != EnumCacheState.ModelLoading)
                     {
                         Workspace.CheckUnloadAsync(WorkspaceSettings.Default.CountCrossSectionsLoadedInMemory, false);
                     }
@@ -256,7 +258,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         public void ShowSelectedModelsIn2DView(SelectionChanged message)
         {
             MouseCursor.SetBusyState();
-            SetNewViewCase(PanelViewModeEnum.ScantlingsMode);
+            SetNewViewCase(PanelViewModeEnum.Scantlings);
             
             _currentWorkspaceItem = message.Item;
             // Comparison is removed from the item's own supported-modes list, which changes that
@@ -318,12 +320,12 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                 if (pluginWorkspace.IsCheckedOutToCurrentUser(out var ret))
                 {
-                    CallMultiUserChanged(new MultiUserMessage { Action = EnumMultiUserAction.Checkout, ItemGroup = selectedModels });
+                    CallMultiUserChanged(new MultiUserMessage { Action = GALDALOR.Commons.Plugin.Messages.EnumMultiUserAction.Checkout, ItemGroup = selectedModels });
                     Console.WriteLine($@"{ret}");
                 }
                 else
                 {
-                    CallMultiUserChanged(new MultiUserMessage { Action = EnumMultiUserAction.GetSelection, ItemGroup = selectedModels });
+                    CallMultiUserChanged(new MultiUserMessage { Action = GALDALOR.Commons.Plugin.Messages.EnumMultiUserAction.CheckOutReadOnly, ItemGroup = selectedModels });
                     Console.WriteLine($@"{ret}");
                 }
             }
@@ -341,17 +343,13 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     if (partLoaded == null)
                     {
                         _eventAggregator.Publish(new SelectionChanged { Sender = this, Item = null, Selected = null });
-                        _eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Reloaded, Workspace));
+                        _eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.RefreshWorkspace, Workspace));
                         return;
                     }
                     //--------------
-                    if (!Workspace.OnModelLoaded(partLoaded, partToDelete))
-                    {
-                        _eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Modifed, CrossSectionChangeMode.CallSelectionChanged, partLoaded));
-                        return;
-                    }
+                    Workspace.OnModelLoaded(partLoaded, partToDelete);
 
-                    CurrentViewCase = partLoaded is CrossSectionPart csPart ? csPart.DefaultMode : PanelViewModeEnum.NoMode;
+                    CurrentViewCase = partLoaded is CrossSectionPart csPart ? csPart.DefaultMode : PanelViewModeEnum.Default;
 
                     SelectAndViewViewModel.Load(CurrentViewCase, true);
                     Workspace.UpdateFilterContextCurrentItem(CurrentViewCase);
@@ -362,7 +360,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     // SelectionChanged again and now finds the item loaded.
                     _eventAggregator.Publish(new SelectionChanged { Sender = this, Item = partLoaded as IWorkspaceItem, Selected = partLoaded });
                     
-                    _eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Modifed, CrossSectionChangeMode.CallSelectionChanged, partLoaded));
+                    _eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Modified, CrossSectionChangeMode.CallSelectionChanged, partLoaded));
                     
                 }
                 catch (Exception e)
@@ -406,7 +404,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
             // A redraw happens only when forced or when a helper reports a change; otherwise just
             // node display and selection highlighting are refreshed.
-            if ((CurrentViewCase == PanelViewModeEnum.ScantlingsMode) || (CurrentViewCase == PanelViewModeEnum.Comparison))
+            if ((CurrentViewCase == PanelViewModeEnum.Scantlings) || (CurrentViewCase == PanelViewModeEnum.Comparison))
             {
                 if (forceRedraw || _scantlingDraw2DHelper.ShouldRedraw() || _geometryDraw2DHelper.ShouldRedraw() || isComparison)
                 {
@@ -422,7 +420,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 }
                 UpdateBehaviorContent();
             }
-            else if ((CurrentViewCase == PanelViewModeEnum.GeometryMode) || (CurrentViewCase == PanelViewModeEnum.TransverseBulkheadCompartmentMode))
+            else if ((CurrentViewCase == PanelViewModeEnum.Geometry) || (CurrentViewCase == PanelViewModeEnum.TransverseBulkheadCompartmentMode))
             {
                 if (forceRedraw || _geometryDraw2DHelper.ShouldRedraw() || _scantlingDraw2DHelper.ShouldRedraw())
                 {
@@ -436,7 +434,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
             // Bulkhead and calculation parts have no girder arrangement extent, and unloaded parts
             // lack the expressions, so only loaded ordinary cross sections are checked.
-            if (csPart != null && csPart.EnumCacheState == EnumCacheState.Loaded && !(csPart is ITransverseBulkheadPart) && !(csPart is ICrossSectionCalculationPart))
+            if (csPart != null && csPart.EnumCacheState == EnumCacheState.ModelLoaded && !(csPart is ITransverseBulkheadPart) && !(csPart is ICrossSectionCalculationPart))
             {
                 VerifyTrvPositions(csPart);
             }
@@ -560,7 +558,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
             // Scantlings mode keeps the active behavior; every other mode cancels add and pick
             // behaviors.
-            if (newViewCase != PanelViewModeEnum.ScantlingsMode)
+            if (newViewCase != PanelViewModeEnum.Scantlings)
                 ResetBehaviorGlobally(true);
 
             // Settings must be restored while CurrentViewCase still holds the old case, since the
@@ -570,7 +568,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             CurrentViewCase = newViewCase;
             _drawingManager.UpdateVisibility(Workspace.FilterContext, _geometryDraw2DHelper.CurrentSelectedGeometryObject);
 
-            if (CurrentViewCase == PanelViewModeEnum.ScantlingsMode || CurrentViewCase == PanelViewModeEnum.GeometryMode)
+            if (CurrentViewCase == PanelViewModeEnum.Scantlings || CurrentViewCase == PanelViewModeEnum.Geometry)
                 _drawingManager.DisplayNodes(DrawingHost.CurrentDrawing, _geometryDraw2DHelper.CurrentSelectedGeometryObject);
             
             RaisePropertyChanged("AddNodeVisible");

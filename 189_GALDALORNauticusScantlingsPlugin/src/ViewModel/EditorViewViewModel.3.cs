@@ -181,11 +181,11 @@ public partial class EditorViewViewModel : Observable, IDataFlowTarget, IDataFlo
             DataFlowEntry?.ClearTargetReferences();
             return;
         }
-        if (workspaceChanged.Action == WorkspaceChangeAction.Selected)
+        if (workspaceChanged.Action == WorkspaceChangeAction.CurrentItemChanged)
         {
             return;
         }
-        if (workspaceChanged.Action == WorkspaceChangeAction.ViewSelected)
+        if (workspaceChanged.Action == WorkspaceChangeAction.Activated)
         {
             return;
         }
@@ -194,14 +194,14 @@ public partial class EditorViewViewModel : Observable, IDataFlowTarget, IDataFlo
         // above, since those cannot change whether the intersection control is shown.
         RaisePropertyChanged(nameof(ShowIntersectionControl));
 
-        if (workspaceChanged.Action == WorkspaceChangeAction.Updated &&
+        if (workspaceChanged.Action == WorkspaceChangeAction.Modified &&
             workspaceChanged.ItemChanged == EnumWorkspaceChangedItem.Workspace)
         {
             return; //filterContext, fired when updating to save context.
         }
 
-        if (workspaceChanged.Action == WorkspaceChangeAction.Added ||
-            workspaceChanged.Action == WorkspaceChangeAction.AddedInCollection)
+        if (workspaceChanged.Action == WorkspaceChangeAction.Add ||
+            workspaceChanged.Action == WorkspaceChangeAction.ItemInserted)
         {
             // Registration happens once, on the first add, while DataFlowEntry is still null.
             if (DataFlowEntry == null)
@@ -212,7 +212,7 @@ public partial class EditorViewViewModel : Observable, IDataFlowTarget, IDataFlo
             _scantlingDraw2DHelper.ResetSc();
             _geometryDraw2DHelper.Reset();
             SelectAndViewViewModel.UpdateWorkspace(Workspace);
-            SelectAndViewViewModel.Load();
+            SelectAndViewViewModel.Load(false);
             LayersDisplayHelper2D.ResetSelectionsInSettings(Workspace);
             // When a structural part is current, selection moves to the last structural part in
             // the workspace, which is taken to be the one just added.
@@ -222,7 +222,7 @@ public partial class EditorViewViewModel : Observable, IDataFlowTarget, IDataFlo
                 _scantlingDraw2DHelper.SetSelection(Workspace, last! as StructuralPartModel);
             }
         }
-        else if (workspaceChanged.Action == WorkspaceChangeAction.Updated)
+        else if (workspaceChanged.Action == WorkspaceChangeAction.Modified)
         {
             if (workspaceChanged.ChangeInfo == ChangeIncidents.Unit)
             {
@@ -234,12 +234,12 @@ public partial class EditorViewViewModel : Observable, IDataFlowTarget, IDataFlo
                      workspaceChanged.ChangeInfo == ChangeIncidents.LowerHullGirder)
             {
                 Clear2D();
-                Draw2D(redraw: true);
+                Draw2D(false);
                 return;
             }
         }
 
-        bool shouldResetView = workspaceChanged.Action != WorkspaceChangeAction.Updated;
+        bool shouldResetView = workspaceChanged.Action != WorkspaceChangeAction.Modified;
 
         ModelChanged(shouldResetView, workspaceChanged.ItemsAdded?.ToList(), workspaceChanged.ItemsRemoved?.ToList());
     }
@@ -252,8 +252,8 @@ public partial class EditorViewViewModel : Observable, IDataFlowTarget, IDataFlo
             return;
         }
 
-        if (csChanged.Action == CrossSectionChangeAction.Removed ||
-            csChanged.Action == CrossSectionChangeAction.Added)
+        if (csChanged.Action == CrossSectionChangeAction.Delete ||
+            csChanged.Action == CrossSectionChangeAction.Create)
         {
             if (csChanged.Mode == CrossSectionChangeMode.Calculate ||
                 csChanged.Mode == CrossSectionChangeMode.CrossSectionPartChild)
@@ -266,7 +266,7 @@ public partial class EditorViewViewModel : Observable, IDataFlowTarget, IDataFlo
                 }
             }
 
-            if (csChanged.Action == CrossSectionChangeAction.Added)
+            if (csChanged.Action == CrossSectionChangeAction.Create)
             {
                 ModelChanged_CrossSectionMoved((csChanged.CrossSectionPart as CrossSectionPart)!);
                 CalculationRibbonViewModel.CheckResultStatus(); // Cross-section has changed, set calc step to uncalculated.
@@ -288,7 +288,7 @@ public partial class EditorViewViewModel : Observable, IDataFlowTarget, IDataFlo
             // throw from Draw2D would leave them set, since there is no finally here.
             _geometryDraw2DHelper.ForceRedraw = true;
             _scantlingDraw2DHelper.ForceRedraw = true;
-            Draw2D();
+            Draw2D(false);
             _geometryDraw2DHelper.ForceRedraw = false;
             _scantlingDraw2DHelper.ForceRedraw = false;
             return;
@@ -302,7 +302,7 @@ public partial class EditorViewViewModel : Observable, IDataFlowTarget, IDataFlo
             }
 
             _scantlingDraw2DHelper.ForceRedraw = true;
-            Draw2D();
+            Draw2D(false);
             _scantlingDraw2DHelper.ForceRedraw = false;
             return;
 
@@ -319,7 +319,7 @@ public partial class EditorViewViewModel : Observable, IDataFlowTarget, IDataFlo
 
         _currentWorkspaceItem = newPart;
 
-        Draw2D();
+        Draw2D(false);
         SetNewViewCase(newPart.DefaultMode);
     }
 
@@ -347,7 +347,7 @@ public partial class EditorViewViewModel : Observable, IDataFlowTarget, IDataFlo
                 {
                     _scantlingDraw2DHelper.SetSelection(_currentWorkspaceItem, false);
                     _geometryDraw2DHelper.SetSelection(_currentWorkspaceItem);
-                    Draw2D();
+                    Draw2D(false);
                 }
                 finally
                 {
@@ -361,7 +361,7 @@ public partial class EditorViewViewModel : Observable, IDataFlowTarget, IDataFlo
                  && Workspace.Items.OfType<CrossSectionPart>().FirstOrDefault() == null))
         {
             _geometryDraw2DHelper.Reset();
-            Draw2D();
+            Draw2D(false);
             return;
         }
 
@@ -377,7 +377,7 @@ public partial class EditorViewViewModel : Observable, IDataFlowTarget, IDataFlo
             return;
         }
         if (CurrentViewCase == PanelViewModeEnum.Scantlings
-             || CurrentViewCase == PanelViewModeEnum.SideView)
+             || CurrentViewCase == PanelViewModeEnum.XZView)
         {
             _scantlingDraw2DHelper.SetWorkspace(Workspace);
             if ((itemsAdded != null || itemsRemoved != null) //Check  if changed structures affect pannels in the view
@@ -397,24 +397,24 @@ public partial class EditorViewViewModel : Observable, IDataFlowTarget, IDataFlo
                 HashSet<Panel> parentPanels = [];
                 if (allStiffeners.Any())
                 {
-                    parentPanels.AddRange((from c in allStiffeners select c.Panel)!);
+                    parentPanels.UnionWith((from c in allStiffeners select c.Panel)!);
                 }
 
                 if (allPlateStrakes.Any())
                 {
-                    parentPanels.AddRange((from c in allPlateStrakes
+                    parentPanels.UnionWith((from c in allPlateStrakes
                                            select c.ParentPanel)!);
                 }
 
                 if (allPlates.Any())
                 {
-                    parentPanels.AddRange((from c in allPlates
+                    parentPanels.UnionWith((from c in allPlates
                                            select c.ParentGroup!.ParentPanel)!);
                 }
 
                 if (allCutouts.Any())
                 {
-                    parentPanels.AddRange((from c in allCutouts
+                    parentPanels.UnionWith((from c in allCutouts
                                            select c.Parent)!);
                 }
 
@@ -494,7 +494,7 @@ public partial class EditorViewViewModel : Observable, IDataFlowTarget, IDataFlo
             }
             else if (!_drawingManager.AreScantlingsProjectionsSet() || !TryUpdate2D())
             {
-                Draw2D();
+                Draw2D(false);
             }
 
             _drawingManager.UpdateVisibility(Workspace!.FilterContext, _geometryDraw2DHelper.CurrentSelectedGeometryObject);

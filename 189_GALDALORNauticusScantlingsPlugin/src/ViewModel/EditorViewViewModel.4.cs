@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using GALDALOR.Commons.BitmapPlugin.Model;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.Geometry.Alignment;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
@@ -14,18 +13,12 @@ using GALDALOR.Commons.SurfaceConcepts.Intersection2D;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Nauticus.Scantlings.Plugin.Helpers;
-using GALDALOR.Nauticus.Scantlings.Plugin.Messages;
 using GALDALOR.Nauticus.Scantlings.Plugin.Properties;
 using log4net;
-using GALDALOR.Commons.Geometry.Graphics.Map;
 using GALDALOR.Commons.Plugin.Interfaces.Intersection2D;
-using GALDALOR.Commons.MessageHandling;
-using GALDALOR.Nauticus.Scantlings.Plugin.Helpers.Highlighting;
 using IWorkspaceItem = GALDALOR.Commons.Plugin.Interfaces.IWorkspaceItem;
 using DynamicGeometry;
 using GALDALOR.Commons.GenericDataControl;
-using GALDALOR.Commons.GenericDataControl.Model;
-using GALDALOR.Commons.Plugin.Model.Ribbon;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 {

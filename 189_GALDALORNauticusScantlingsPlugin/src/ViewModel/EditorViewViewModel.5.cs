@@ -1,7 +1,6 @@
 using GALDALOR.Commons.BitmapPlugin.Model;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.PluginInterfaces.Messaging;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
@@ -11,29 +10,17 @@ using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Intersection2D;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.Commons;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.HullGeometry.Figures;
 using GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands;
-using GALDALOR.Nauticus.CrossSection.Plugin.ContextCommands;
-using GALDALOR.Nauticus.HullGeometry.Model;
-using GALDALOR.Nauticus.Professional.PanelWindows;
-using GALDALOR.Nauticus.Profile.Windows;
-using GALDALOR.Nauticus.Professional.PanelWindows.SlendernessSimplePanelCheck;
-using GALDALOR.Nauticus.Scantlings.Plugin.Extensions;
 using GALDALOR.Nauticus.Scantlings.Plugin.Helpers;
-using GALDALOR.Nauticus.Scantlings.Plugin.Helpers.Draw2D;
-using GALDALOR.Nauticus.Scantlings.Plugin.Helpers.FileDialogHelper;
-using GALDALOR.Nauticus.Scantlings.Plugin.Messages;
-using GALDALOR.Nauticus.Scantlings.Plugin.Model.Loads;
-using GALDALOR.Nauticus.Scantlings.Plugin.Service;
-using GALDALOR.Nauticus.Scantlings.Plugin.View;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using DynamicGeometry;
-using DynamicGeometry.Drawing;
+using GALDALOR.Obrezo.HullGeometry.Figures;
+using static DynamicGeometry.Drawing;
 using Microsoft.Win32;
 using QuantityTypes;
 using System;
@@ -43,14 +30,9 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using GALDALOR.Commons.GenericDataControl.Controller;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
-using LoadCombination = GALDALOR.Nauticus.Scantlings.Plugin.Model.LoadCombinationElements.LoadCombination;
 using MessageBox = System.Windows.MessageBox;
-using Rectangle = DynamicGeometry.Rectangle;
 using OBBEBEX.One.Graphics;
-using OBBEBEX.One.Graphics.Selection;
-using OBBEBEX.Sigma.ApplicationCore.Commands.Handling;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 {
@@ -110,6 +92,20 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             // Clear the history again after opening, behaviour setup and restyling, so none of
             // these setup changes can be undone by the user.
             DrawingHost.DrawingControl.Drawing.ActionManager.Clear();
+        }
+
+        /// <summary>
+        /// The figures selected in the drawing are published as this view's selection, so the commands and the other
+        /// views follow it.
+        /// </summary>
+        private void drawing_SelectionChanged(object sender, EventArgs e)
+        {
+            _eventAggregator.Publish(new SelectionChanged
+            {
+                Sender = this,
+                Item = _currentWorkspaceItem as IWorkspaceItem,
+                Selected = DrawingHost.DrawingControl.Drawing.GetSelectedFigures().ToList()
+            });
         }
 
         private void SetCurrentCrossSectionKey(CrossSectionPart part)
@@ -556,7 +552,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             // last.
             Workspace.SelectionContext.SetSelected(part);
             part.OnGeometryChanged();
-            _eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Removed,
+            _eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Delete,
                 CrossSectionChangeMode.PanelSplit,
                 part));
             _eventAggregator.Publish(new SelectionChanged { Item = Workspace.CurrentItem });

@@ -9,11 +9,9 @@ using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Presentationcore.MVVM;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.GeneralPanels;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
-using GALDALOR.Commons.SurfaceGeometry.Model.Geometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Nauticus.CrossSection.Plugin;
 using GALDALOR.Nauticus.CrossSection.Plugin.Commands;
@@ -23,12 +21,12 @@ using GALDALOR.Nauticus.FrameTable.Plugin.Utils;
 using GALDALOR.Nauticus.HullGeometry.Figures;
 using GALDALOR.Nauticus.Scantlings.Plugin.Helpers;
 using GALDALOR.Nauticus.Scantlings.Plugin.Views;
-using GALDALOR.Nauticus.ScantlingsPlugin;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.ModelCore;
 using DynamicGeometry;
+using GALDALOR.Obrezo.HullGeometry.Figures;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 {
@@ -45,7 +43,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             get
             {
                 if (_geometryDraw2DHelper != null
-                    && (CurrentViewCase == PanelViewModeEnum.CrossView || CurrentViewCase == PanelViewModeEnum.FlatView))
+                    && (CurrentViewCase == PanelViewModeEnum.YZView || CurrentViewCase == PanelViewModeEnum.FlatView))
                 {
                     if (CrossSectionCommands.CanCreateGirderStringer())
                     {
@@ -530,7 +528,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             // the plain number is kept.
             if (proj != null && string.Equals(proj.GetUAxisName(), "x", StringComparison.OrdinalIgnoreCase))
             {
-                var p = PluginWorkspace.CurrentInstance().Children.OfType<FrameTable>().FirstOrDefault();
+                var p = PluginWorkspace.CurrentInstance().Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
 
                 if (p != null)
                     x = FrameUtils.FrameToFrameExpression(p.GetFrameNoAtPos(currentPoint.X * 1000));
@@ -547,7 +545,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
         private void EditorViewViewModel_AddNodeChangeCursor(bool error)
         {
-            ChangeCursor(error ? CursorMode.Error : CursorMode.Add);
+            ChangeCursor(error ? CursorMode.Error : CursorMode.AddNode);
         }
 
         private void EditorViewViewModel_CustomDraggerChangeCursor(bool error)
@@ -614,7 +612,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                 using (new InitializationScope(false))
                 {
-                    generalPanel.CreateNode(input, createMasterSlaveForFillingNode: !generalPanel.IsCurvedDefault);
+                    generalPanel.CreateNode(input, isSegmentStraight: !generalPanel.IsCurvedDefault);
                 }
 
                 // This is true only for the call that brings the count from one to two. It ends
@@ -632,12 +630,12 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 // Once a panel has two or more nodes, each further node is created directly
                 // without a separate initialization scope or composite undo action.
-                generalPanel.CreateNode(input, createMasterSlaveForFillingNode: !generalPanel.IsCurvedDefault);
+                generalPanel.CreateNode(input, isSegmentStraight: !generalPanel.IsCurvedDefault);
             }
 
             // Published after every node that was actually created, whether it is a panel's first
             // node or a later one.
-            _eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Add, CrossSectionChangeMode.ValueChange, currentCrossSectionPart));
+            _eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Create, CrossSectionChangeMode.ValueChanged, currentCrossSectionPart));
         }
 
         private void EditorViewViewModel_AddNodeModeExit(GeneralPanel panel, AddNodeType type)
@@ -660,17 +658,17 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             // there is no receiver. Any other type throws.
             switch (type)
             {
-                case AddNodeType.Cut:
+                case AddNodeType.GridCuts:
                     // Needed to update checkboxes.
                     _eventAggregator.Publish(new AddNodeModeChanged { Mode = AddNodeMode.Off });
                     break;
-                case AddNodeType.AdditionalCutPlateSeam:
+                case AddNodeType.PlateSeam:
                     _addModeReceiver?.StartDefiningANewGeneralPlateSeam();
                     break;
-                case AddNodeType.AdditionalCutStiffener:
+                case AddNodeType.Stiffener:
                     _addModeReceiver?.StartDefiningNewGeneralStiffenerPath(out _);
                     break;
-                case AddNodeType.AdditionalCutOuput:
+                case AddNodeType.Cutout:
                     _addModeReceiver?.AddCutOutCmd();
                     break;
                 default:
@@ -691,7 +689,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                 // For a cut, the geometry part is reselected both in the workspace and through a
                 // selection event.
-                if (type == AddNodeType.Cut)
+                if (type == AddNodeType.GridCuts)
                 {
                     // Panel is invalid so we spam the CurrentInstance Workspace to update the selected items that we need
                     PluginWorkspace.CurrentInstance()?.SelectionContext.SetSelected(geometryPart);
@@ -702,8 +700,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 // change for cuts and a group change for the additional-cut types.
                 if (panel?.UVNodes.Count == 1)
                 {
-                    eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Add, type == AddNodeType.Cut ?
-                        CrossSectionChangeMode.ValueChange : CrossSectionChangeMode.GroupChange, geometryPart as ICrossSectionPart));
+                    eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Create, type == AddNodeType.GridCuts ?
+                        CrossSectionChangeMode.ValueChanged : CrossSectionChangeMode.GroupChange, geometryPart as ICrossSectionPart));
                 }
             }
         }

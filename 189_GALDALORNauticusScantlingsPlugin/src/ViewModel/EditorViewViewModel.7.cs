@@ -21,13 +21,9 @@ using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Commands;
 using GALDALOR.Commons.SurfaceConcepts.GeneralPanels;
 using GALDALOR.Commons.SurfaceConcepts.Interfaces;
-using GALDALOR.Commons.SurfaceConcepts.MaterialModel;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometry.DataFlow;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Commons.SurfaceGeometry.Options;
-using GALDALOR.Commons.StructuralModel.DraftingHelpers;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.StructuralModel;
@@ -35,7 +31,6 @@ using GALDALOR.Commons.StructuralModel.UndoRedo;
 using GALDALOR.Commons.StructuralModelConcept.Commands;
 
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
-using GALDALOR.Nauticus.CrossSectionPlugin.Helpers;
 using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 using GALDALOR.Nauticus.FrameTable.Plugin.Utils;
 using GALDALOR.Nauticus.HullGeometry.Figures;
@@ -67,7 +62,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 using (new InitializationScope(false, false))
                 {
-                    if (currentScantlingsPath.PathIsStiffener(out _))
+                    if (Utilities.PathIsStiffener(currentScantlingsPath, out _))
                         _addModeReceiver?.StartDefiningNewGeneralStiffenerPath(out currentScantlingsPath);
                     else
                         currentScantlingsPath = _addModeReceiver?.StartDefiningANewGeneralPlateSeam();
@@ -99,7 +94,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 var p = new Point(currentScantlingsPath.GeneralPanel.UVNodes.Last().UPos.ValueInMeter,
                     currentScantlingsPath.GeneralPanel.UVNodes.Last().VPos.ValueInMeter);
                 var feasiblePanelsLast = _drawingManager.GridManager.ResolveFeasiblePanels(p);
-                feasiblePanelInfos = feasiblePanelInfos.MatchFeasiblePanels(feasiblePanelsLast);
+                feasiblePanelInfos = GALDALOR.Nauticus.HullGeometry.Figures.Helpers.TrvBulkHelper.MatchFeasiblePanels(feasiblePanelInfos, feasiblePanelsLast);
 
                 if (feasiblePanelInfos.Count >= 1)
                 {
@@ -138,9 +133,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
 
 
-            bool isSeam = currentScantlingsPath.PathIsSeam(out PlateSeam plateSeam);
+            bool isSeam = Utilities.PathIsSeam(currentScantlingsPath, out PlateSeam plateSeam);
 
-            bool isStiffener = currentScantlingsPath.PathIsStiffener(out Stiffener stiffener);
+            bool isStiffener = Utilities.PathIsStiffener(currentScantlingsPath, out Stiffener stiffener);
 
             // Overlap with existing seams or stiffeners is only checked when the second node is
             // placed, which is when the first segment of the path comes into being.
@@ -149,14 +144,14 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 double u = currentScantlingsPath.GeneralPanel.UVNodes.First().UPos.ValueInMeter;
                 double v = currentScantlingsPath.GeneralPanel.UVNodes.First().VPos.ValueInMeter;
                 if (isSeam &&
-                    plateSeam.IsPathOverlappingWithExisting<PlateSeam>(currentScantlingsPath, u, v, doubleU, doubleV,
+                    Utilities.IsPathOverlappingWithExisting(plateSeam, currentScantlingsPath, u, v, doubleU, doubleV,
                         feasiblePanelInfos))
                 {
                     MessageBox.Show("Overlap with seam found at the current position.", "Error defining node", MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
                 }
 
-                if (isStiffener && stiffener.IsPathOverlappingWithExisting<Stiffener>(currentScantlingsPath, u, v,
+                if (isStiffener && Utilities.IsPathOverlappingWithExisting(stiffener, currentScantlingsPath, u, v,
                         doubleU, doubleV, feasiblePanelInfos))
                 {
                     MessageBox.Show("Overlap with stiffener found at the current position.", "Error defining node", MessageBoxButton.OK, MessageBoxImage.Error);
@@ -424,7 +419,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         {
             EnumCoordinate coordAxis = default;
             var currentProjection = GetCurrentProjection(out bool isCombined);
-            if (currentProjection != null && currentProjection.TryGetCoordinateAxisU(ref coordAxis))
+            if (currentProjection != null && currentProjection.TryGetCoordinateAxisU(out coordAxis))
             {
                 if (coordAxis == EnumCoordinate.Y)
                 {

@@ -5,28 +5,19 @@ using System.Linq;
 using System.Windows.Media;
 using System.Windows;
 using DynamicGeometry;
-using GALDALOR.Commons.GenericDataControl.Model;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using log4net;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Nauticus.Hull.ProfileWindows.Common.Interfaces;
-using GALDALOR.Nauticus.Hull.ProfileWindows.Services.Interfaces;
-using GALDALOR.Nauticus.Scantlings.Plugin.Commands;
 using GALDALOR.Nauticus.Scantlings.Plugin.Helpers;
-using GALDALOR.Nauticus.Scantlings.Plugin.Settings;
 using GALDALOR.Nauticus.Scantlings.Plugin.Views;
-using GALDALOR.Nauticus.ScantlingsPlugin.Export.BDF.Helpers;
 using GALDALOR.Nauticus.HullGeometry.Figures;
+using GALDALOR.Obrezo.HullGeometry.Figures;
 using GALDALOR.Commons.SurfaceConcepts;
-using GALDALOR.Nauticus.Scantlings.Plugin.Helpers.Markings;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
-using Observable = GALDALOR.Commons.Plugin.Model.Observable;
-using GALDALOR.Nauticus.Scantlings.Plugin.UndoRedo;
 using GALDALOR.Nauticus.CrossSection.Plugin;
-using GALDALOR.Nauticus.CrossSection.Plugin.Views;
 using GALDALOR.Commons.DataFlow;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
@@ -60,7 +51,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     // A blank u is derived from the plane at the snapped v coordinate. Only the
                     // first intersection is used; with no intersection, u stays blank.
                     var intersection = gr.ParentPanel.IntersectPlane(
-                        EnumIntersectPlane.PlaneV, vSnapCoord).FirstOrDefault();
+                        EnumIntersectPlane.V, vSnapCoord).FirstOrDefault();
                     if (intersection != null)
                     {
                         // Invariant culture keeps the decimal point regardless of locale, so 1.25
@@ -74,7 +65,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     // A blank v is derived from the plane at the snapped u coordinate. Only the
                     // first intersection is used; with no intersection, v stays blank.
                     var intersection = gr.ParentPanel.IntersectPlane(
-                        EnumIntersectPlane.PlaneU, uSnapCoord).FirstOrDefault();
+                        EnumIntersectPlane.U, uSnapCoord).FirstOrDefault();
                     if (intersection != null)
                     {
                         v = intersection.Item2.Y.ToString(CultureInfo.InvariantCulture) + "m";
@@ -573,7 +564,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 }
                 else if (_addModeReceiver.IsNewMainFrameDialogOpen)
                 {
-                    return SetAddTrvStiffener(true, TrvStiffenerBehaviorMode.MainFramesMode);
+                    return SetAddTrvStiffener(true, TrvStiffenerBehaviorMode.MainFrame);
                 }
                 else if (_addModeReceiver.IsNewTrvStiffenersDialogOpen)
                 {
@@ -626,7 +617,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// Toggles adding single node to model.
         /// SetAddNode(false) can be used to stop adding node without resetting add/edit mode.
         /// </summary>
-        public bool SetAddNode(bool? isEditable, GALDALOR.Commons.Plugin.Messages.AddNodeType type = GALDALOR.Commons.Plugin.Messages.AddNodeType.Normal, int maxNodes = int.MaxValue)
+        public bool SetAddNode(bool? isEditable, GALDALOR.Commons.Plugin.Messages.AddNodeType type = GALDALOR.Commons.Plugin.Messages.AddNodeType.Geometry, int maxNodes = int.MaxValue)
         {
             // A null argument forces the flag off without touching the behavior. False while
             // adding resets the behavior but leaves _isAddNode set.

@@ -1,5 +1,4 @@
 using GALDALOR.Commons.BitmapPlugin.Model;
-using GALDALOR.Commons.DataFlow.DataTypes;
 using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Interfaces.Intersection2D;
@@ -13,42 +12,20 @@ using GALDALOR.Commons.SurfaceConcepts.Intersection2D;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Commons.SurfaceGeometry.Model.ProfileLibrary;
-using GALDALOR.Commons.SurfaceGeometry.Model.RhinoUvSurface;
 using GALDALOR.Commons.SurfaceGeometry.Model;
-using GALDALOR.Commons.SurfaceGeometry.Utils.Intersection2D;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Nauticus.CrossSection.Plugin.Common.Calculation;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model.Intersection2D;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.Hull.ProfileWindows;
 using GALDALOR.Nauticus.HullGeometry.Figures;
 using GALDALOR.Nauticus.HullGeometry;
-using GALDALOR.Nauticus.Scantlings.Plugin.Common.Calculation.Result;
-using GALDALOR.Nauticus.Scantlings.Plugin.Commons.Model;
-using GALDALOR.Nauticus.Scantlings.Plugin.DataBase;
-using GALDALOR.Nauticus.Scantlings.Plugin.Helpers.OpenDesignLibrary;
 using GALDALOR.Nauticus.Scantlings.Plugin.Helpers;
-using GALDALOR.Nauticus.Scantlings.Plugin.NewGUI.Authorize;
-using GALDALOR.Nauticus.Scantlings.Plugin.ResultGUI.Helper;
-using GALDALOR.Nauticus.Scantlings.Plugin.ResultWindows.Model;
-using GALDALOR.Nauticus.Scantlings.Plugin.Scantlings.CutOut;
-using GALDALOR.Nauticus.Scantlings.Plugin.Scantlings.Discretization;
-using GALDALOR.Nauticus.Scantlings.Plugin.Scantlings.EPP;
-using GALDALOR.Nauticus.Scantlings.Plugin.Scantlings.Intersection;
-using GALDALOR.Nauticus.Scantlings.Plugin.Scantlings.StiffenerNet;
-using GALDALOR.Nauticus.Scantlings.Plugin.ScantlingsWithUnits;
-using GALDALOR.Nauticus.Scantlings.Plugin.ScantlingsWithUnits2;
-using GALDALOR.Nauticus.Scantlings.Plugin.Views.UI.Contextual;
 using GALDALOR.Nauticus.Scantlings.Plugin.Views;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.Sigma.ApplicationCore;
-using OBBEBEX.Sigma.ModelCore.DataModel;
-using DynamicGeometry.Components;
-using DynamicGeometry.Figures.MathElements;
 using DynamicGeometry;
 using QuantityTypes;
 using System;
@@ -63,7 +40,6 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
     {
         #region fields
 
-        private bool _isChooseStiffener;
         static private char[] _unitFilter = new char[] { 'm', ' ' };
 
         #endregion
@@ -376,7 +352,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         {
             get
             {
-                return _currentWorkspaceItem is TransverseBulkheadPart && CurrentViewCase == PanelViewModeEnum.TvBulkheadCompartment;
+                return _currentWorkspaceItem is TransverseBulkheadPart && CurrentViewCase == PanelViewModeEnum.TransverseBulkheadCompartmentMode;
             }
         }
 
@@ -399,7 +375,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 _eventAggregator.Publish(new SelectionChanged { Sender = this, Item = Workspace.CurrentItem , Selected = Workspace.CurrentItem });
                 // Compartments are redrawn only in the bulkhead compartment view; other views pick
                 // up the change through the selection message.
-                if (CurrentViewCase == PanelViewModeEnum.TvBulkheadCompartment)
+                if (CurrentViewCase == PanelViewModeEnum.TransverseBulkheadCompartmentMode)
                 {
                     _drawingManager.RemoveCompartments();
                     TryToDrawCompartments();
@@ -428,9 +404,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// Builds the station list for background images, one entry per bitmap whose position can
         /// be parsed. Never returns null; a null workspace gives an empty list.
         /// </summary>
-        private List<Tuple<double, object>> CreateBitmaps(PluginWorkspace workspace)
+        private List<System.Tuple<double, object>> CreateBitmaps(PluginWorkspace workspace)
         {
-            List<Tuple<double, object>> stations = new List<Tuple<double, object>>();
+            List<System.Tuple<double, object>> stations = new List<System.Tuple<double, object>>();
 
             if (workspace == null)
             {
@@ -461,7 +437,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 {
                     // The parsed position is divided by 1000, so a position of 12500 becomes a
                     // station at 12.5. Each tuple pairs that station with its source bitmap.
-                    stations.Add(new Tuple<double, object>(frame / 1000, map));
+                    stations.Add(new System.Tuple<double, object>(frame / 1000, map));
                 }
             }
             return stations;
@@ -485,7 +461,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         {
             get
             {
-                return Settings.Instance.SnapVM;
+                return DynamicGeometry.Settings.Instance.SnapVM;
             }
         }
 

@@ -9,7 +9,6 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Threading;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Commons.Messages;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
@@ -24,42 +23,25 @@ using GALDALOR.Commons.SurfaceGeometry.Services;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin;
-using GALDALOR.Nauticus.CrossSection.Plugin.Algorithms;
-using GALDALOR.Nauticus.CrossSection.Plugin.Messages;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
-using GALDALOR.Nauticus.Hull.CommonModels.Model;
-using GALDALOR.Nauticus.Hull.ProfileLibrary.Model;
-using GALDALOR.Nauticus.Libraries.Plugin.Interfaces;
 using GALDALOR.Nauticus.HullGeometry.Figures;
-using GALDALOR.Nauticus.ImageMapper.UserControls;
-using GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Messages;
-using GALDALOR.Nauticus.Scantlings.Plugin.Commands;
 using GALDALOR.Nauticus.Scantlings.Plugin.Helpers;
+using GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot.ViewModel;
+using GALDALOR.Obrezo.Scantlings.Plugin.Helpers;
+using GALDALOR.Obrezo.HullGeometry.Figures;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Nauticus.Commons.PresentationCore;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.Scantlings.Plugin.Model;
 using GALDALOR.Nauticus.Scantlings.Plugin.Properties;
-using GALDALOR.Nauticus.Commons.PresentationCore.ViewModel;
-using GALDALOR.Nauticus.Hull.ProfileWindows.DrawingControls;
 using GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot.ViewModel;
-using GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot.Views;
-using GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot.ViewModel;
-using GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot.Views;
 using GALDALOR.Sesam.Commons.ApplicationCore;
-using GALDALOR.Commons.StructuralModel.Model.LongStrengthSection;
-using GALDALOR.Nauticus.Hull.ProfileWindows.HelpClasses;
-using GALDALOR.Nauticus.HullGeometry.Primitives;
-using GALDALOR.Nauticus.Libraries.Plugin.Messages;
-using GALDALOR.Nauticus.Scantlings.Plugin.Main.ViewModes;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Commands;
-using GALDALOR.Nauticus.Scantlings.Plugin.VerifyModel.ViewModel;
-using GALDALOR.Nauticus.Scantlings.Plugin.VerifyModel.Views;
-using GALDALOR.Nauticus.Scantlings.Plugin.Verify.Attributes;
 using GALDALOR.Commons.StructuralModelConcept;
 using DynamicGeometry;
 using Point = System.Windows.Point;
+using Settings = GALDALOR.Nauticus.Scantlings.Plugin.Properties.Settings;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 {
@@ -202,12 +184,12 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             // so the plots are not redrawn when nothing changed.
             if (_drawingManager.ColorPlotLegendViewModel.LegendPercentVM.UpdateFromSettings())
             {
-                _eventAggregator.Publish(new UpdateResult2DLegend { CurrentElementColorCase = ElementColorCase.Percent });
+                _eventAggregator.Publish(new UpdateResult2DLegend { CurrentElementColorCase = ElementColorCase.PercentModel });
             }
 
             if (_drawingManager.ColorPlotLegendViewModel.LegendVerifyModelVM.UpdateNumberOfEntries(Settings.Default.LegendNumberOFEntries))
             {
-                _eventAggregator.Publish(new UpdateResult2DLegend { CurrentElementColorCase = ElementColorCase.Verified });
+                _eventAggregator.Publish(new UpdateResult2DLegend { CurrentElementColorCase = ElementColorCase.VerifyModel });
             }
             _drawingManager.ColorPlotLegendViewModel.UpdateFromSettings();
             _drawingManager.ProfilePlotLegendViewModel.UpdateFromSettings();
@@ -244,7 +226,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 var proj = new Projection2D();
 
                 // Fore
-                proj.SetProjection(EnumProjection.ProjectionYZ, trvPart.XStart.ValueInMeter);
+                proj.SetProjection(EnumProjection.YZ, trvPart.XStart.ValueInMeter);
 
                 return proj;
             }
@@ -314,7 +296,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             var cells = _compartmentDraw2DHelper.Get2DCells(AlternativeCompartmentView && _currentWorkspaceItem is ITransverseBulkheadPart);
             // Compartments are drawn only in the 2D view case. CellFigures is updated only when
             // DrawCompartments reports success, so otherwise the helper keeps its earlier figures.
-            if (CurrentViewCase == PanelViewModeEnum.TwoD)
+            if (CurrentViewCase == PanelViewModeEnum.View2D)
             {
                 if (_drawingManager.DrawCompartments(cells))
                 {

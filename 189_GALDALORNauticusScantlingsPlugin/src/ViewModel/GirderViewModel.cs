@@ -8,9 +8,7 @@ using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.Commons.PresentationCore.ViewModels;
 using GALDALOR.Nauticus.Scantlings.Plugin.Model;
-using GALDALOR.Nauticus.Scantlings.Plugin.Resources;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
-using ICommand = GALDALOR.Commons.Plugin.Interfaces.Commands.ICommand;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 {
@@ -437,7 +435,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// </summary>
         internal override bool TryGetPanelSideForPreviewGraphics(out PanelSides panelSide)
         {
-            panelSide = PanelSideInside ? PanelSides.Inside : PanelSides.Outside;
+            panelSide = PanelSideInside ? PanelSides.BackSide : PanelSides.FrontSide;
             return true;
         }
 

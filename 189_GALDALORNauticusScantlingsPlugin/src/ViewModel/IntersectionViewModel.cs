@@ -18,7 +18,7 @@ using System.Linq;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 {
-    public class IntersectionViewModel : ViewModelBase, IMultiSelectViewModel
+    public class IntersectionViewModel : GALDALOR.Commons.Plugin.Service.Model.ViewModelBase, IMultiSelectViewModel
     {
         private Dictionary<string, IMultiSelectItem> _intersectionItems;
         private bool _isEnabled;
@@ -38,7 +38,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _isEnabled = value;
-                OnPropertyChanged("IsEnabled");
+                RaisePropertyChanged("IsEnabled");
             }
         }
 
@@ -50,7 +50,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _intersectionItems = value;
-                OnPropertyChanged("IntersectionItems");
+                RaisePropertyChanged("IntersectionItems");
             }
         }
 
@@ -60,7 +60,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _selectedIntersectionItems = value;
-                OnPropertyChanged("SelectedIntersectionItems");
+                RaisePropertyChanged("SelectedIntersectionItems");
             }
         }
 
@@ -97,7 +97,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
             // Defaults to the x plane when there is no scantlings projection, or when it is not a
             // Projection2D, because the out call below is then skipped.
-            EnumCoordinate viewPlane = global::GALDALOR.Commons.SurfaceGeometry.EnumCoordinate.xc;
+            EnumCoordinate viewPlane = global::GALDALOR.Commons.SurfaceGeometry.EnumCoordinate.X;
             Projection2D proj = scantlingsProjections?.FirstOrDefault()?.Projection as Projection2D;
             double planePosition;
             proj?.IsCoordinatePlane(out viewPlane, out planePosition);
@@ -148,12 +148,12 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 switch (plane.Value)
                 {
-                    case ImageMappingPlane.YZ:
-                        return coord == EnumCoordinate.xc;
-                    case ImageMappingPlane.XZ:
-                        return coord == EnumCoordinate.yc;
-                    case ImageMappingPlane.XY:
-                        return coord == EnumCoordinate.zc;
+                    case ImageMappingPlane.X:
+                        return coord == EnumCoordinate.X;
+                    case ImageMappingPlane.Y:
+                        return coord == EnumCoordinate.Y;
+                    case ImageMappingPlane.Z:
+                        return coord == EnumCoordinate.Z;
                 }
             }
 
@@ -200,7 +200,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 return;
             }
 
-            var projection2DXIntersection = projections.Where(p => p.LocationPlane == EnumProjection.xp).ToList();
+            var projection2DXIntersection = projections.Where(p => p.LocationPlane == EnumProjection.X).ToList();
             if (!projection2DXIntersection.Any())
             {
                 return;
@@ -246,9 +246,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 return;
             }
 
-            var projection2DYZCoords = projections.Where(p => p.Projection.GetProjection() == EnumProjection.xp
-                                                              || p.Projection.GetProjection() == EnumProjection.yp
-                                                              || p.Projection.GetProjection() == EnumProjection.zp)
+            var projection2DYZCoords = projections.Where(p => p.Projection.GetProjection() == EnumProjection.X
+                                                              || p.Projection.GetProjection() == EnumProjection.Y
+                                                              || p.Projection.GetProjection() == EnumProjection.Z)
                 .ToList();
 
             // With no plane-aligned cut, the first projection is keyed by its view coordinate and

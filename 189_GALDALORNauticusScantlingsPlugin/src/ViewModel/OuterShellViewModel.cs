@@ -1,4 +1,5 @@
 #define ENABLE_TRACING
+using Curve = GALDALOR.Commons.SurfaceGeometry.Curve;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -27,17 +28,14 @@ using GALDALOR.Commons.SurfaceGeometry.ViewModels;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.StructuralModelConcept;
-using GALDALOR.Commons.DataFlowLibrary.Database;
 using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 using GALDALOR.Nauticus.Commons.PresentationCore.ViewModels;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
-using GALDALOR.Nauticus.CompAndLoadsPlugin.Plugin.Model.HullForm;
-using GALDALOR.Commons.Plugin.Model.Cases;
 using GALDALOR.Nauticus.HullGeometry;
 using System.Linq.Expressions;
-using GALDALOR.Nauticus.Commons.PresentationCore.Graphics;
 using GALDALOR.Nauticus.FrameTable.Plugin.Utils;
+using Math = System.Math;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 {
@@ -77,7 +75,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         {
             // Default values
             Name = "HULL";
-            PosCode = PositionCodes.SHELL;
+            PosCode = EnumSurfaceFunctionType.OUTERSHELL;
 
             ValueChanged(null, null);
 
@@ -1439,7 +1437,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                 if (CurrentCurve != null && nodes.Count == 1 && nodes[0].Any())
                 {
-                    curveDeserializer.OpenDrawing(drawing, nodes);
+                    curveDeserializer.OpenDrawing(drawing, nodes, new List<GALDALOR.Commons.SurfaceConcepts.Intersection2D.GraphicsTrackableCurve>(), new List<GALDALOR.Commons.Plugin.Interfaces.IGeneralPanel>(), null, null);
                     drawing.CoordinateSystem.IsFlipX = CurrentCurve.IsX;
                 }
                 else
@@ -1461,12 +1459,12 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             if (CurrentCurve == null)
                 return new List<List<UVNode>>();
 
-            using (new InitializationScope(forceInit: true))
+            using (new InitializationScope())
             {
                 var generalPanel = CurrentCurve.CreateUVCurve().CreateGeneralPanel();
                 foreach (var uvNode in generalPanel.UVNodes)
                 {
-                    uvNode.EditableMode = EditModeEnum.ReadOnly;
+                    uvNode.EditableMode = EditModeEnum.EditOff;
                 }
 
                 return new List<List<UVNode>> { generalPanel.UVNodes.ToList() };

@@ -129,9 +129,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             return true;
         }
 
-        public Commands.Global3DModel_UVCurveInput CreateUVCurve()
+        public GALDALOR.Commons.SurfaceConcepts.Commands.Global3DModel_UVCurveInput CreateUVCurve()
         {
-            var pointsInput = new List<Commands.PointWithSegmentInput>();
+            var pointsInput = new List<GALDALOR.Commons.SurfaceConcepts.Commands.PointWithSegmentInput>();
 
             // Must run before the loop, because GetSegmentType reads the AutoType values set here.
             SetAutoSegmentTypes();
@@ -142,22 +142,22 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 // knuckle flag are ignored.
                 if (i == 0)
                 {
-                    pointsInput.Add(new Commands.PointWithSegmentInput(point.A.Expression, point.B.Expression, false, false));
+                    pointsInput.Add(new GALDALOR.Commons.SurfaceConcepts.Commands.PointWithSegmentInput(point.A.Expression, point.B.Expression, false, false));
                 }
                 else if (point.GetSegmentType() == OuterShellViewModel_SegmentTypes.Straight)
                 {
-                    pointsInput.Add(new Commands.PointWithSegmentInput(point.A.Expression, point.B.Expression, true, point.IsKnuckle));
+                    pointsInput.Add(new GALDALOR.Commons.SurfaceConcepts.Commands.PointWithSegmentInput(point.A.Expression, point.B.Expression, true, point.IsKnuckle));
                 }
                 else if (point.GetSegmentType() == OuterShellViewModel_SegmentTypes.Radius)
                 {
-                    pointsInput.Add(new Commands.PointWithSegmentInput(point.A.Expression, point.B.Expression, new LengthParameter(point.Radius.Expression)));
+                    pointsInput.Add(new GALDALOR.Commons.SurfaceConcepts.Commands.PointWithSegmentInput(point.A.Expression, point.B.Expression, new LengthParameter(point.Radius.Expression)));
                 }
                 else
                 {
-                    pointsInput.Add(new Commands.PointWithSegmentInput(point.A.Expression, point.B.Expression, false, point.IsKnuckle));
+                    pointsInput.Add(new GALDALOR.Commons.SurfaceConcepts.Commands.PointWithSegmentInput(point.A.Expression, point.B.Expression, false, point.IsKnuckle));
                 }
             }
-            var input = new Commands.Global3DModel_UVCurveInput()
+            var input = new GALDALOR.Commons.SurfaceConcepts.Commands.Global3DModel_UVCurveInput()
             {
                 Coordinate = _direction,
                 CoordinateValue = new LengthParameter(Position.ExpressionUI)
@@ -315,9 +315,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             var vecB = new Vector3D(0, -endDir.Z, endDir.Y);
             var ptOnLineA = start + vecA;
             var ptOnLineB = end + vecB;
-            var intersection = default(Point3D);
             if (Poly3D.IntersectTwoInfiniteLines(start, new Point3D(start.X, ptOnLineA.Y, ptOnLineA.Z), 
-                end, new Point3D(end.X, ptOnLineB.Y, ptOnLineB.Z), Tolerance.Snap, ref intersection))
+                end, new Point3D(end.X, ptOnLineB.Y, ptOnLineB.Z), Tolerance.Snap, out var intersection))
             {
                 centre = intersection;
                 return true;

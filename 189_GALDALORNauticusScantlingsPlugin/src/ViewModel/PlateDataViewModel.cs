@@ -34,7 +34,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 			// The default thickness is stored in millimetres and held here in metres, so, for
 			// example, 12 mm becomes 0.012.
 			Thickness = new LengthParameter(Plate.DefaultThicknessInMiilimeter / 1000d);
-			_alongEnum = EnumDistRef.frp;
+			_alongEnum = EnumDistRef.Frame;
 			DistReferences = Utilities.EnumDistRefList;
 			// The field starts at 0, so this assignment passes the equality check and raises
 			// NumberOfPlates.

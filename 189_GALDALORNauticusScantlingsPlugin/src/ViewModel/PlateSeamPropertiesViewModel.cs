@@ -1,3 +1,4 @@
+extern alias SurfaceGeometryGraphics;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
@@ -15,7 +16,7 @@ using System.Globalization;
 using System.Linq;
 using GALDALOR.Commons.ModelCore;
 using OBBEBEX.One.Geometry;
-using GALDALOR.Commons.SurfaceGeometry.Graphics;
+using SurfaceGeometryGraphics::GALDALOR.Commons.SurfaceGeometry.Graphics;
 using System.Collections.ObjectModel;
 using GALDALOR.Commons.SurfaceGeometry.ViewModels;
 using GALDALOR.Commons.Plugin.Interfaces;

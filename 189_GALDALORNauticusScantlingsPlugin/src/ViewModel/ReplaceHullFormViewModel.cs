@@ -3,9 +3,7 @@ using OBBEBEX.Sigma.ApplicationCore;
 using System;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Commands;
-using GALDALOR.Commons.Plugin.Service.Messages;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.Service.Dialogs;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Nauticus.Commons.PresentationCore.ViewModels;
 using GALDALOR.Commons.Plugin.Container.Services;
@@ -17,7 +15,6 @@ using GALDALOR.Commons.StructuralModel;
 using Microsoft.Win32;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.Plugin.Container.BaseClasses;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 {

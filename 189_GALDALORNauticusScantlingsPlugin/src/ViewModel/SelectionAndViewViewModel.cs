@@ -114,7 +114,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 if (value && !_selectTouchingActive)
                 {
-                    _workspace.SelectionModeContext.SetSelectionMode(SelectionModeEnum.Touching, true);
+                    _workspace.SelectionModeContext.SetSelectionMode(SelectionModeEnum.SelectTouching, true);
                     LoadSelectionModes();
                 }
             }
@@ -128,7 +128,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 if (value && !_selectEnclosedActive)
                 {
-                    _workspace.SelectionModeContext.SetSelectionMode(SelectionModeEnum.Enclosed, true);
+                    _workspace.SelectionModeContext.SetSelectionMode(SelectionModeEnum.SelectEnclosed, true);
                     LoadSelectionModes();
                 }
             }
@@ -142,7 +142,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 if (value && !_selectAutomaticActive)
                 {
-                    _workspace.SelectionModeContext.SetSelectionMode(SelectionModeEnum.Automatic, true);
+                    _workspace.SelectionModeContext.SetSelectionMode(SelectionModeEnum.SelectAutomatic, true);
                     LoadSelectionModes();
                 }
             }
@@ -157,9 +157,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         {
             if (_workspace?.SelectionModeContext != null)
             {
-                this._selectTouchingActive = _workspace.SelectionModeContext.GetSelectionModeStatus(SelectionModeEnum.Touching);
-                this._selectEnclosedActive = _workspace.SelectionModeContext.GetSelectionModeStatus(SelectionModeEnum.Enclosed);
-                this._selectAutomaticActive = _workspace.SelectionModeContext.GetSelectionModeStatus(SelectionModeEnum.Automatic);
+                this._selectTouchingActive = _workspace.SelectionModeContext.GetSelectionModeStatus(SelectionModeEnum.SelectTouching);
+                this._selectEnclosedActive = _workspace.SelectionModeContext.GetSelectionModeStatus(SelectionModeEnum.SelectEnclosed);
+                this._selectAutomaticActive = _workspace.SelectionModeContext.GetSelectionModeStatus(SelectionModeEnum.SelectAutomatic);
                 RaisePropertyChangeSelectionMode();
             }
         }
@@ -182,7 +182,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _geometrySelectable = value;
-                _workspace.FilterContext.Get(SelectionFilterEnum.Geometry).Selectable = value;
+                _workspace.FilterContext.Get(SelectionFilterEnum.Segment).Selectable = value;
             }
         }
         public bool GeometryVisible
@@ -191,7 +191,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _geometryVisible = value;
-                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.Geometry);
+                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.Segment);
                 entry.Visible = value;
                 Update(entry);
             }
@@ -203,7 +203,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _nodesSelectable = value;
-                _workspace.FilterContext.Get(SelectionFilterEnum.Nodes).Selectable = value;
+                _workspace.FilterContext.Get(SelectionFilterEnum.Node).Selectable = value;
             }
         }
         public bool NodesVisible
@@ -212,7 +212,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _nodesVisible = value;
-                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.Nodes);
+                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.Node);
                 entry.Visible = value;
                 Update(entry);
                 // NodesVisible is raised here because the setter can be called from code as well
@@ -231,7 +231,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _nodesLabelVisible = value;
-                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.Nodes);
+                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.Node);
                 entry.LabelVisisbilityMode = LabelVisisbilityHelper.SetVisible(value);
                 Update(entry);
             }
@@ -243,7 +243,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _platesSelectable = value;
-                _workspace.FilterContext.Get(SelectionFilterEnum.Plates).Selectable = value;
+                _workspace.FilterContext.Get(SelectionFilterEnum.Plate).Selectable = value;
             }
         }
 
@@ -258,7 +258,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _platesVisible = value;
-                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.Plates);
+                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.Plate);
                 entry.Visible = value;
                 Update(entry);
                 if (value)
@@ -274,7 +274,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _platesLabelVisible = value;
-                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.Plates);
+                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.Plate);
                 entry.LabelVisisbilityMode = LabelVisisbilityHelper.SetVisible(value);
                 Update(entry);
             }
@@ -286,7 +286,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _longStiffSelectable = value;
-                _workspace.FilterContext.Get(SelectionFilterEnum.LongStiffener).Selectable = value;
+                _workspace.FilterContext.Get(SelectionFilterEnum.Stiffener).Selectable = value;
             }
         }
         public bool LongStiffVisible
@@ -295,7 +295,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _longStiffVisible = value;
-                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.LongStiffener);
+                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.Stiffener);
                 entry.Visible = value;
                 Update(entry);
             }
@@ -311,8 +311,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _longStiffLabelVisible = value;
-                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.LongStiffener);
-                entry.LabelVisisbilityMode = value ? LabelVisisbilityMode.Label : LabelVisisbilityMode.Invisible;
+                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.Stiffener);
+                entry.LabelVisisbilityMode = value ? LabelVisisbilityMode.Default : LabelVisisbilityMode.Invisible;
                 if (value)
                 {
                     _longStiffLabelNamesVisible = false;
@@ -332,7 +332,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _longStiffLabelNamesVisible = value;
-                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.LongStiffener);
+                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.Stiffener);
                 entry.LabelVisisbilityMode = value ? LabelVisisbilityMode.Name : LabelVisisbilityMode.Invisible;
                 if (value)
                 {
@@ -349,7 +349,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _trvStiffSelectable = value;
-                _workspace.FilterContext.Get(SelectionFilterEnum.TransverseStiffener).Selectable = value;
+                _workspace.FilterContext.Get(SelectionFilterEnum.TrvStiffener).Selectable = value;
             }
         }
         /// <summary>
@@ -362,7 +362,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _trvStiffVisible = value;
-                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.TransverseStiffener);
+                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.TrvStiffener);
                 entry.Visible = value;
                 Update(entry);
                 if (value)
@@ -383,8 +383,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _trvStiffLabelVisible = value;
-                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.TransverseStiffener);
-                entry.LabelVisisbilityMode = value ? LabelVisisbilityMode.Label : LabelVisisbilityMode.Invisible;
+                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.TrvStiffener);
+                entry.LabelVisisbilityMode = value ? LabelVisisbilityMode.Default : LabelVisisbilityMode.Invisible;
                 if (value)
                 {
                     _trvStiffLabelNamesVisible = false;
@@ -401,7 +401,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _trvStiffLabelNamesVisible = value;
-                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.TransverseStiffener);
+                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.TrvStiffener);
                 entry.LabelVisisbilityMode = value ? LabelVisisbilityMode.Name : LabelVisisbilityMode.Invisible;
                 if (value)
                 {
@@ -464,7 +464,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 _trvBulkPlateLabelVisible = value;
                 var entry = _workspace.FilterContext.Get(SelectionFilterEnum.TrvBulkPlate);
-                entry.LabelVisisbilityMode = value ? LabelVisisbilityMode.Label : LabelVisisbilityMode.Invisible;
+                entry.LabelVisisbilityMode = value ? LabelVisisbilityMode.Default : LabelVisisbilityMode.Invisible;
                 if (value)
                 {
                     _trvBulkPlateLabelNameVisible = false;
@@ -528,7 +528,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 _trvBulkPlateStiffenerLabelVisible = value;
                 var entry = _workspace.FilterContext.Get(SelectionFilterEnum.TrvBulkPlateStiffener);
-                entry.LabelVisisbilityMode = value ? LabelVisisbilityMode.Label : LabelVisisbilityMode.Invisible;
+                entry.LabelVisisbilityMode = value ? LabelVisisbilityMode.Default : LabelVisisbilityMode.Invisible;
                 if (value)
                 {
                     _trvBulkPlateStiffenerLabelNamesVisible = false;
@@ -699,8 +699,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// </summary>
         public bool TrvBulkSpanResultsSelectable
         {
-            get => _workspace != null ? _workspace.FilterContext.Get(SelectionFilterEnum.TrvBulkSpanResultText).Selectable : false;
-            set => _workspace.FilterContext.Get(SelectionFilterEnum.TrvBulkSpanResultText).Selectable = value;
+            get => _workspace != null ? _workspace.FilterContext.Get(SelectionFilterEnum.TrvBulkSpanResults).Selectable : false;
+            set => _workspace.FilterContext.Get(SelectionFilterEnum.TrvBulkSpanResults).Selectable = value;
         }
 
         public bool TrvBulkSpanResultsLabelVisible
@@ -709,7 +709,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _trvBulkSpanResultsLabelVisible = value;
-                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.TrvBulkSpanResultText);
+                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.TrvBulkSpanResults);
                 entry.LabelVisisbilityMode = LabelVisisbilityHelper.SetVisible(value);
                 Update(entry);
             }
@@ -724,7 +724,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _trvBulkSpanResultsVisible = value;
-                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.TrvBulkSpanResultText);
+                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.TrvBulkSpanResults);
                 entry.Visible = value;
                 Update(entry);
                 if (value) TrvBulkPlateStiffenerVisible = false;
@@ -735,8 +735,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
         public bool TrvStiffenerSpanResultsSelectable
         {
-            get => _workspace != null ? _workspace.FilterContext.Get(SelectionFilterEnum.TrvStiffenerSpanResultText).Selectable : false;
-            set => _workspace.FilterContext.Get(SelectionFilterEnum.TrvStiffenerSpanResultText).Selectable = value;
+            get => _workspace != null ? _workspace.FilterContext.Get(SelectionFilterEnum.TrvStiffenerSpanResults).Selectable : false;
+            set => _workspace.FilterContext.Get(SelectionFilterEnum.TrvStiffenerSpanResults).Selectable = value;
         }
 
         /// <summary>
@@ -750,7 +750,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _trvStiffenerSpanResultsLabelVisible = value;
-                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.TrvStiffenerSpanResultText);
+                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.TrvStiffenerSpanResults);
                 entry.LabelVisisbilityMode = LabelVisisbilityHelper.SetVisible(value);
                 Update(entry);
                 if (value) this.TrvStiffLabelVisible = false;
@@ -762,7 +762,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _trvStiffenerSpanResultsVisible = value;
-                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.TrvStiffenerSpanResultText);
+                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.TrvStiffenerSpanResults);
                 entry.Visible = value;
                 Update(entry);
                 if (value) TrvStiffVisible = false;
@@ -793,9 +793,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// </summary>
         private SelectionFilterEnum GetTrvBulkSurfaceSelectionFilterEnum()
         {
-            return SelectedPanelEnum != PanelViewModeEnum.View3D
-                ? SelectionFilterEnum.TrvBulkSurfacePointer
-                : SelectionFilterEnum.TrvBulkSurfaceArea;
+            return SelectedPanelEnum != PanelViewModeEnum.Standard3D
+                ? SelectionFilterEnum.TrvBulkSpanResults
+                : SelectionFilterEnum.TrvBulkSpanResults;
         }
 
         public bool TrvBulkSurfaceSelectable
@@ -902,7 +902,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _openingsSelectable = value;
-                _workspace.FilterContext.Get(SelectionFilterEnum.Openings).Selectable = value;
+                _workspace.FilterContext.Get(SelectionFilterEnum.Opening).Selectable = value;
             }
         }
         public bool OpeningsVisible
@@ -911,7 +911,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _openingsVisible = value;
-                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.Openings);
+                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.Opening);
                 entry.Visible = value;
                 Update(entry);
             }
@@ -944,7 +944,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _loadsSelectable = value;
-                _workspace.FilterContext.Get(SelectionFilterEnum.Loads).Selectable = value;
+                _workspace.FilterContext.Get(SelectionFilterEnum.Load).Selectable = value;
             }
         }
         public bool LoadsVisible
@@ -953,7 +953,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             set
             {
                 _loadsVisible = value;
-                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.Loads);
+                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.Load);
                 entry.Visible = value;
                 Update(entry);
             }
@@ -971,7 +971,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 if (_resultsSelectable == value)
                     return;
                 _resultsSelectable = value;
-                _workspace.FilterContext.Get(SelectionFilterEnum.ResultText).Selectable = value;
+                _workspace.FilterContext.Get(SelectionFilterEnum.Result).Selectable = value;
                 RaisePropertyChanged(nameof(ResultsSelectable));
             }
         }
@@ -987,7 +987,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 if (!ResultsVisibleChanged(_resultsVisible, value))
                     return;
                 _resultsVisible = value;
-                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.ResultText);
+                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.Result);
                 entry.Visible = value;
                 Update(entry);
                 RaisePropertyChanged(nameof(ResultsVisible));
@@ -1000,10 +1000,10 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// </summary>
         public bool VerifyModelVisible // keep it simple, no selection allowed
         {
-            get => _workspace.FilterContext.Get(SelectionFilterEnum.Fehler).Visible;
+            get => _workspace.FilterContext.Get(SelectionFilterEnum.VerifyModel).Visible;
             set
             {
-                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.Fehler);
+                var entry = _workspace.FilterContext.Get(SelectionFilterEnum.VerifyModel);
                 if (entry.Visible == value) return;
                 entry.Visible = value;
                 Update(entry);
@@ -1203,7 +1203,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             else
             {
                 PanelViewList = null;
-                SelectedPanelEnum = PanelViewModeEnum.None;
+                SelectedPanelEnum = PanelViewModeEnum.Default;
             }
             RaisePropertyChangeForCombo();
         }
@@ -1374,9 +1374,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         {
             if (_workspace?.SelectionModeContext != null)
             {
-                this._selectTouchingActive = _workspace.SelectionModeContext.GetSelectionModeStatus(SelectionModeEnum.Touching);
-                this._selectEnclosedActive = _workspace.SelectionModeContext.GetSelectionModeStatus(SelectionModeEnum.Enclosed);
-                this._selectAutomaticActive = _workspace.SelectionModeContext.GetSelectionModeStatus(SelectionModeEnum.Automatic);
+                this._selectTouchingActive = _workspace.SelectionModeContext.GetSelectionModeStatus(SelectionModeEnum.SelectTouching);
+                this._selectEnclosedActive = _workspace.SelectionModeContext.GetSelectionModeStatus(SelectionModeEnum.SelectEnclosed);
+                this._selectAutomaticActive = _workspace.SelectionModeContext.GetSelectionModeStatus(SelectionModeEnum.SelectAutomatic);
                 if (this._selectAutomaticActive)
                 {
                     SelectedIndex = 2;
@@ -1402,16 +1402,16 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         {
             var filterContext = _workspace.FilterContext;
 
-            var geometryEntry = filterContext.Get(SelectionFilterEnum.Geometry);
-            var nodeEntry = filterContext.Get(SelectionFilterEnum.Nodes);
-            var plateEntry = filterContext.Get(SelectionFilterEnum.Plates);
-            var surfaceStiffEntry = filterContext.Get(SelectionFilterEnum.LongStiffener);
-            var trvStiffEntry = filterContext.Get(SelectionFilterEnum.TransverseStiffener);
+            var geometryEntry = filterContext.Get(SelectionFilterEnum.Segment);
+            var nodeEntry = filterContext.Get(SelectionFilterEnum.Node);
+            var plateEntry = filterContext.Get(SelectionFilterEnum.Plate);
+            var surfaceStiffEntry = filterContext.Get(SelectionFilterEnum.Stiffener);
+            var trvStiffEntry = filterContext.Get(SelectionFilterEnum.TrvStiffener);
             var girderEntry = filterContext.Get(SelectionFilterEnum.Girder);
-            var openingEntry = filterContext.Get(SelectionFilterEnum.Openings);
+            var openingEntry = filterContext.Get(SelectionFilterEnum.Opening);
             var compartmentEntry = filterContext.Get(SelectionFilterEnum.Compartment);
-            var loadEntry = filterContext.Get(SelectionFilterEnum.Loads);
-            var resultsEntry = filterContext.Get(SelectionFilterEnum.ResultText);
+            var loadEntry = filterContext.Get(SelectionFilterEnum.Load);
+            var resultsEntry = filterContext.Get(SelectionFilterEnum.Result);
             var eppEntry = filterContext.Get(SelectionFilterEnum.Epp);
             var trvBulkPlateEntry = filterContext.Get(SelectionFilterEnum.TrvBulkPlate);
             var trvBulkPlateStiffenerEntry = filterContext.Get(SelectionFilterEnum.TrvBulkPlateStiffener);
@@ -1419,9 +1419,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             var trvBulkEppEntry = filterContext.Get(SelectionFilterEnum.TrvBulkEpp);
             // Here the area entry is read for View3D and ResultModel, and the pointer entry for
             // all other modes.
-            var trvBulkSpanResultsEntry = SelectedPanelEnum == PanelViewModeEnum.View3D || SelectedPanelEnum == PanelViewModeEnum.ResultModel
-                                        ? filterContext.Get(SelectionFilterEnum.TrvBulkSurfaceArea)
-                                        : filterContext.Get(SelectionFilterEnum.TrvBulkSurfacePointer);
+            var trvBulkSpanResultsEntry = SelectedPanelEnum == PanelViewModeEnum.Standard3D || SelectedPanelEnum == PanelViewModeEnum.Results
+                                        ? filterContext.Get(SelectionFilterEnum.TrvBulkSpanResults)
+                                        : filterContext.Get(SelectionFilterEnum.TrvBulkSpanResults);
             var trvBulkSeamEntry = filterContext.Get(SelectionFilterEnum.TrvBulkPlateSeam);
 
             _geometrySelectable = geometryEntry.Selectable;
@@ -1443,10 +1443,10 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             _longStiffVisible = surfaceStiffEntry.Visible;
             // The Label and Name flags are derived from the same mode, so at most one of them is
             // true after loading.
-            _longStiffLabelVisible = (surfaceStiffEntry.LabelVisisbilityMode == LabelVisisbilityMode.Label);
+            _longStiffLabelVisible = (surfaceStiffEntry.LabelVisisbilityMode == LabelVisisbilityMode.Default);
             _longStiffLabelNamesVisible = (surfaceStiffEntry.LabelVisisbilityMode == LabelVisisbilityMode.Name);
             _trvStiffVisible = trvStiffEntry.Visible;
-            _trvStiffLabelVisible = (trvStiffEntry.LabelVisisbilityMode == LabelVisisbilityMode.Label);
+            _trvStiffLabelVisible = (trvStiffEntry.LabelVisisbilityMode == LabelVisisbilityMode.Default);
             _trvStiffLabelNamesVisible = (trvStiffEntry.LabelVisisbilityMode == LabelVisisbilityMode.Name);
             _girdersVisible = girderEntry.Visible;
             _openingsVisible = openingEntry.Visible;
@@ -1458,7 +1458,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
             _trvBulkPlateSelectable = trvBulkPlateEntry.Selectable;
             _trvBulkPlateVisible = trvBulkPlateEntry.Visible;
-            _trvBulkPlateLabelVisible = trvBulkPlateEntry.LabelVisisbilityMode == LabelVisisbilityMode.Label;
+            _trvBulkPlateLabelVisible = trvBulkPlateEntry.LabelVisisbilityMode == LabelVisisbilityMode.Default;
             _trvBulkPlateLabelNameVisible = trvBulkPlateEntry.LabelVisisbilityMode == LabelVisisbilityMode.Name;
             
             _trvBulkPlateSeamSelectable = trvBulkSeamEntry.Selectable;
@@ -1466,7 +1466,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             
             _trvBulkPlateStiffenerSelectable = trvBulkPlateStiffenerEntry.Selectable;
             _trvBulkPlateStiffenerVisible = trvBulkPlateStiffenerEntry.Visible;
-            _trvBulkPlateStiffenerLabelVisible = trvBulkPlateStiffenerEntry.LabelVisisbilityMode == LabelVisisbilityMode.Label;
+            _trvBulkPlateStiffenerLabelVisible = trvBulkPlateStiffenerEntry.LabelVisisbilityMode == LabelVisisbilityMode.Default;
             _trvBulkPlateStiffenerLabelNamesVisible = trvBulkPlateStiffenerEntry.LabelVisisbilityMode == LabelVisisbilityMode.Name;
 
             _trvBulkEppSelectable = trvBulkEppEntry.Selectable;
@@ -1475,7 +1475,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
             _trvBulkSurfaceSelectable = trvBulkSpanResultsEntry.Selectable;
             _trvBulkSurfaceVisible = trvBulkSpanResultsEntry.Visible;
-            _trvBulkSurfaceLabelVisible = trvBulkSpanResultsEntry.LabelVisisbilityMode == LabelVisisbilityMode.Label; 
+            _trvBulkSurfaceLabelVisible = trvBulkSpanResultsEntry.LabelVisisbilityMode == LabelVisisbilityMode.Default; 
 
             _connectionsSelectable = connectionsentry.Selectable;
             _connectionsVisible = connectionsentry.Visible;

@@ -13,11 +13,9 @@ using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.ViewModels;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.StructuralModel.UI;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.Commons.PresentationCore.ViewModels;
 using GALDALOR.Nauticus.Scantlings.Plugin.Helpers;
-using GALDALOR.Nauticus.Scantlings.Plugin.UIElements;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
@@ -142,7 +140,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 }
                 
                 // Published once for the whole batch, using the part of the first stiffener only.
-                PluginWorkspace.PublishModelChangedMessage(part, ModelChangeMode.Modified, null, null);
+                PluginWorkspace.PublishModelChangedMessage(part, ModelChangeMode.Structure, null, null);
             }
             ClearPreview();
 
@@ -314,10 +312,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     // For Y the grid is Z only when the panel's first surface is a plane of
                     // constant Z, such as a deck; otherwise Y is used.
                     var surface = GetPanel()?.GetSurfaces()?.FirstOrDefault();
-                    var constantCoordinate = default(EnumIntersectPlane);
                     if (surface != null && surface.IsPlane(
                             out var planeObject) &&
-                        planeObject.HasConstantCoordinateValue(ref constantCoordinate) &&
+                        planeObject.HasConstantCoordinateValue(out var constantCoordinate) &&
                         constantCoordinate.ToEnumCoordinate() == EnumCoordinate.Z)
                     {
                         return "Z";
@@ -443,7 +440,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
         private IEnumerable<Stiffener> GetStiffeners()
         {
-            return PluginWorkspace.CurrentInstance().SelectionContext.SelectedObjects.GetObjectsOfTypeInSelection<Stiffener>();
+            return GALDALOR.Commons.Plugin.Service.Helpers.SelectionHelper.GetObjectsOfTypeInSelection<Stiffener>(PluginWorkspace.CurrentInstance().SelectionContext.SelectedObjects);
         }
 
         public void SetExpressionFrom2DClick(string scriptableName)

@@ -3,6 +3,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
    public enum ViewModelMode
    {
       TrvStiffener,
-      MainFrame
+      MainFrame,
+      // the transverse stiffener dialog adding stiffeners as soon as both points are picked
+      Add
    }
 }

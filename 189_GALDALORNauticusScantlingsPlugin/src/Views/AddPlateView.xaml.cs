@@ -59,7 +59,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Views
     /// Each call resolves the aggregator, adds a new subscription and adds another Unloaded
     /// handler; the token field holds only the latest subscription.
     /// </summary>
-    private void EnableCoordinatePicker(GridPickerMode mode, ObjectPickerMode objectMode = ObjectPickerMode.None)
+    private void EnableCoordinatePicker(GridPickerMode mode, ObjectPickerMode objectMode = ObjectPickerMode.Disabled)
     {
       this._eventAggregator = ServiceContainer.Current.Resolve<IEventAggregator>();
       this._gridToken = this._eventAggregator.Subscribe<CoordinatePickerModeChanged>(CoordinatePickerModeChanged);
@@ -79,8 +79,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Views
       this._eventAggregator.Publish(new CoordinatePickerModeChanged
       {
         Sender = this,
-        Mode = GridPickerMode.Off,
-        ObjectMode = ObjectPickerMode.None
+        Mode = GridPickerMode.Disabled,
+        ObjectMode = ObjectPickerMode.Disabled
       });
 
       this._eventAggregator.Unsubscribe(this._gridToken);
@@ -97,7 +97,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Views
       }
 
       //if mode is changed, it is no longer interested in test grid mode..
-      if (message.Mode == GridPickerMode.Off)
+      if (message.Mode == GridPickerMode.Disabled)
       {
         // Another sender switched picking off, so this view stops listening and drops its unload
         // cleanup.
@@ -105,7 +105,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Views
         this.Unloaded -= AddPlateView_Unloaded;
       }
 
-      if (message.Mode == GridPickerMode.CoordinateSelected)
+      if (message.Mode == GridPickerMode.CoordinatesOnly)
       {
         var viewModel = this.DataContext as ScantlingsRibbonViewModel;
         if (viewModel != null)
@@ -113,7 +113,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Views
           // A picked grid coordinate is written into the plate width expression.
           viewModel.ScantlingsRibbonCommands.AddPlate.Width.Expression = message.Selected;
           // After one pick, picking is switched off again by publishing Off.
-          EnableCoordinatePicker(GridPickerMode.Off);
+          EnableCoordinatePicker(GridPickerMode.Disabled);
         }
       }
     }
@@ -182,12 +182,12 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Views
     private void GlobalParameterEditor_GotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
     {
       // Focus on the width editor turns grid picking on; losing focus turns it off.
-      EnableCoordinatePicker(GridPickerMode.On);
+      EnableCoordinatePicker(GridPickerMode.EnabledYZ);
     }
 
     private void GlobalParameterEditor_LostFocus(object sender, RoutedEventArgs e)
     {
-      EnableCoordinatePicker(GridPickerMode.Off);
+      EnableCoordinatePicker(GridPickerMode.Disabled);
     }
   }
 }

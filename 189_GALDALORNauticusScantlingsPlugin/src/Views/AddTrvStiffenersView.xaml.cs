@@ -25,7 +25,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Views
 
             // The profile list refresh runs inside this scope, which is created with its view
             // model and progress options turned off.
-            using (new GALDALOR.Commons.Plugin.Service.Model.InitializationScope(addViewModel: false, enableProgressControl: false))
+            using (new GALDALOR.Commons.Plugin.Service.Model.InitializationScope())
             {
                 scantlingsRibbonViewModel.ScantlingsRibbonCommands.AddTrvStiffeners.SpacingEditor = this.SpacingTextBox;
                 viewModel.UpdateProfileList(true);

@@ -52,5 +52,9 @@ namespace GALDALOR.Commons.Plugin.Interfaces
         New,
         // the FE analysis plugin (162): a part whose state is not known yet
         Unknown,
+        // the scantlings 2D editor (189): a part being unloaded
+        Unloading,
+        // the scantlings 2D drawing helper (189): a locally cached part whose intersections were made again
+        ReIntersected,
     }
 }

@@ -28,6 +28,8 @@ namespace GALDALOR.Commons.Plugin.Interfaces
         /// <summary>The whole workspace (the application menu's general settings, 180).</summary>
         All,
         /// <summary>The ship data (the application menu's shared ship data refresh, 180).</summary>
-        ShipData
+        ShipData,
+        // the scantlings 2D editor (189): the workspace itself (its filters saved)
+        Workspace,
     }
 }

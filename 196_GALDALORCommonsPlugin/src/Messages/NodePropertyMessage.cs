@@ -31,6 +31,10 @@ namespace GALDALOR.Commons.Plugin.Messages
     Model,
     UpdateCrossSectionOnly,
     UpdateWaterLineAndUpdateCrossSection,
+    // the scantlings 2D editor (189): a part loaded again asks the views to run their selection change
+    CallSelectionChanged,
+    // the scantlings 2D editor (189): a calculation, a child of a cross-section part, a panel split, a group change
+    Calculate, CrossSectionPartChild, PanelSplit, GroupChange,
   }
 
   public enum EnumMultiUserAction
@@ -132,6 +136,12 @@ namespace GALDALOR.Commons.Plugin.Messages
     ObjectSnap,
     PanelPointSnap,
     SnapBoth,
+    // the scantlings 2D editor (189): the offsets of a lower left corner
+    OffsetsForLowerLeftCorner,
+    // the scantlings editor (189): picking a distance along a curve and a U or V coordinate
+    CurveDistance,
+    U,
+    V
   }
 
   /// <summary>
@@ -147,6 +157,8 @@ namespace GALDALOR.Commons.Plugin.Messages
     UVNodeEdit,
     // names the hull geometry figures (176) use
     AddItem,
+    // the scantlings 2D editor (189): modelling and selecting in the model
+    Modelling, ModelSelecting,
   }
 
   public enum NodeMarkMode
@@ -163,6 +175,8 @@ namespace GALDALOR.Commons.Plugin.Messages
     // names the hull geometry figures (176) use
     SnapToObject,
     SnapWithObject,
+    // the scantlings 2D editor (189): an object selected by a click
+    SelectObjectByClick,
   }
 
   public enum PointPickerMode
@@ -174,6 +188,8 @@ namespace GALDALOR.Commons.Plugin.Messages
     // names the cross-section plugin (269) uses
     None,
     Normal,
+    // the scantlings 2D editor (189): points tracked by hand
+    TrackPointsManually,
   }
 
   public enum WorkspaceChangeAction

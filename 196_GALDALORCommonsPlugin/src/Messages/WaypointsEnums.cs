@@ -36,6 +36,8 @@ namespace GALDALOR.Commons.Plugin.Messages
         Transactions,
         // the application menu (180): a model was imported into the workspace
         ImportedModel,
+        // the scantlings 2D editor (189): the ship data's units, part, area class, range or lower hull girder changed
+        Unit, Part, AreaClass, Range, LowerHullGirder,
     }
 
     /// <summary>
@@ -53,6 +55,8 @@ namespace GALDALOR.Commons.Plugin.Messages
         WorkspaceChanged,
         // names the hull geometry figures (176) use
         StiffenerChanged,
+        // the scantlings 2D editor (189): before a move, and a redraw on demand
+        BeforeMove, Demand,
     }
 
     /// <summary>
@@ -72,6 +76,8 @@ namespace GALDALOR.Commons.Plugin.Messages
         OnMouseDown,
         // names the hull geometry figures (176) use
         SingleSegment,
+        // the scantlings editor (189): picking the nodes of a path
+        PathNodes
     }
 
     /// <summary>
@@ -88,5 +94,8 @@ namespace GALDALOR.Commons.Plugin.Messages
         GridCuts,
         TransversePlateBulkhead,
         TransverseTTBulkhead,
+        // the scantlings editor (189): nodes of a general path stiffener and of a general load
+        GeneralPath,
+        GeneralLoad
     }
 }

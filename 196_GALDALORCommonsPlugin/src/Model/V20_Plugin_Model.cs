@@ -156,6 +156,11 @@ namespace GALDALOR.Commons.Plugin.Model
     XZView, YZView,
     // the FE analyses category and its analyses (FE analysis plugin, 162)
     Instance, View,
+    // the modes of the scantlings 2D editor (189): a plain 2D view, section and structure modelling, the flat view,
+    // separated items, the combined cross-section calculation panel, comparison, the strength check and the
+    // compartments of a transverse bulkhead
+    View2D, SectionModel, StructureModel, FlatView, SeparatedItems, CombinedCSCalcPanel, Comparison,
+    StrengthCheckNH, TransverseBulkheadCompartmentMode,
   }
 
   public enum SelectionFilterEnum
@@ -230,6 +235,10 @@ namespace GALDALOR.Commons.Plugin.Model
     PlateCell = 66,
     PlateCellStiffenerSpanPlateIntersection = 67,
     Volume = 68,
+    // the import results grid (105): its results table, the table's plotted result column, and all scantling results
+    Imprta_ResultsTable = 69,
+    Imprta_ResultsTable_Columns_Plot_Result = 70,
+    Scantlings_Results_All = 71,
   }
 
   public enum SelectionModeEnum

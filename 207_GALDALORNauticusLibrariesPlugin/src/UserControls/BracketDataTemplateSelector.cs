@@ -72,44 +72,45 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             var bracketTemplate = item as BracketTemplate;
             if (bracketTemplate != null)
             {
-                if (bracketTemplate.mAttachmentType == StiffenerAttachmentTypes.Tripping_Bracket)
+                // web stiffeners carry straight brackets (the straight drawings), tripping brackets a key toe
+                if (bracketTemplate.mAttachmentType == StiffenerAttachmentTypes.WebStiff)
                 {
                     switch (bracketTemplate.mBracketType)
                     {
-                        case BracketTypes.NoBracket: return brNoneSH;
-                        case BracketTypes.NoBracketKeyhole: return brNoneKH;
-                        case BracketTypes.SimpleAsymmetrical: return brCurvedSH;
-                        case BracketTypes.CurvedAsymmetrical: return brCurvedKH;
-                        case BracketTypes.StraightSymmetrical: return brStraightSH;
-                        case BracketTypes.StraightKeyhole: return brStraightKH;
+                        case BracketTypes.NoneSH: return brNoneSH;
+                        case BracketTypes.NoneKH: return brNoneKH;
+                        case BracketTypes.SoftSH: return brCurvedSH;
+                        case BracketTypes.SoftKH: return brCurvedKH;
+                        case BracketTypes.StraightSH: return brStraightSH;
+                        case BracketTypes.StraightKH: return brStraightKH;
                     }
                 }
-                else if (bracketTemplate.mAttachmentType == StiffenerAttachmentTypes.IDEHS_Property_Bracket)
+                else if (bracketTemplate.mAttachmentType == StiffenerAttachmentTypes.TripBracket)
                 {
                     switch (bracketTemplate.mBracketType)
                     {
-                        // StraightAsymmetrical has a template only for property brackets; under
-                        // tripping brackets it falls through to the empty template.
-                        case BracketTypes.StraightAsymmetrical: return br7TrBr;
-                        case BracketTypes.NoBracket: return brNoneSH;
-                        case BracketTypes.NoBracketKeyhole: return brNoneKH;
-                        case BracketTypes.SimpleAsymmetrical: return brCurvedSH;
-                        case BracketTypes.CurvedAsymmetrical: return brCurvedKH;
-                        // For property brackets the straight types use the key-toe drawings rather
+                        // The alternative design has a template only for tripping brackets; under
+                        // web stiffeners it falls through to the empty template.
+                        case BracketTypes.StraightBracketAlternativeDesign: return br7TrBr;
+                        case BracketTypes.NoneSH: return brNoneSH;
+                        case BracketTypes.NoneKH: return brNoneKH;
+                        case BracketTypes.SoftSH: return brCurvedSH;
+                        case BracketTypes.SoftKH: return brCurvedKH;
+                        // For tripping brackets the straight types use the key-toe drawings rather
                         // than the straight ones.
-                        case BracketTypes.StraightSymmetrical: return brKeyToeSH;
-                        case BracketTypes.StraightKeyhole: return brKeyToeKH;
+                        case BracketTypes.StraightSH: return brKeyToeSH;
+                        case BracketTypes.StraightKH: return brKeyToeKH;
                     }
                 }
-                else if ( bracketTemplate.mAttachmentType == StiffenerAttachmentTypes.Backing_Bracket)
+                else if ( bracketTemplate.mAttachmentType == StiffenerAttachmentTypes.BackingBracket)
                 {
-                    // Backing brackets support only straight and simple asymmetrical shapes.
-                    if (bracketTemplate.mBracketType == BracketTypes.StraightSymmetrical)
+                    // Backing brackets support only straight and soft (curved) shapes.
+                    if (bracketTemplate.mBracketType == BracketTypes.StraightSH)
                     {
                         return bbrStraightSH;
                     }
 
-                    if (bracketTemplate.mBracketType == BracketTypes.SimpleAsymmetrical)
+                    if (bracketTemplate.mBracketType == BracketTypes.SoftSH)
                     {
                         return bbrCurvedSH;
                     }

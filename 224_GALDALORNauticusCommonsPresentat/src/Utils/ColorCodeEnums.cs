@@ -130,6 +130,12 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils
         GlobalData,
         // the verification results the hull geometry figures' colour plot menu (176) offers
         VerificationPlot,
+        // the verify-model legend of the scantlings 2D editor (189)
+        VerifyModel,
+        // the result plots of the scantlings 2D editor (189): the results view's default, stress, buckling, minimum plate thickness
+        Results, Stress, Buckling, MinimumPlateThickness,
+        // the import results grid (105): a deformation plot
+        Deform,
     }
 
     /// <summary>Which structural parts a colour plot covers.</summary>

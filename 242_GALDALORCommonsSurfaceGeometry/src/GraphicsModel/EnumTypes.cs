@@ -19,5 +19,9 @@ public enum MouseHoverTooltipTextModes
     Default,
     BoundingboxCenterX,
     BoundingboxCenterY,
-    BoundingboxCenterZ
+    BoundingboxCenterZ,
+    // the scantlings path dialogs (189): the frame position along the picked axis
+    FrameXMode,
+    FrameYMode,
+    FrameZMode
 }

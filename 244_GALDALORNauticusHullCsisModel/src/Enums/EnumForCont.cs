@@ -166,6 +166,8 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
         ForwardPeak = 11,
         Midship = 12,
         Parallel = 13,
+        // the scantlings compartment mapping (189): a compartment between the longitudinal bulkheads
+        InsideLongitudinalBulkheads = 14,
     }
     /// <summary>
     /// Target.TM.Position

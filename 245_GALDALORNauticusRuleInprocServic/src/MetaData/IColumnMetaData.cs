@@ -10,7 +10,10 @@ namespace GALDALOR.Nauticus.RuleInprocService.MetaData
   public enum ColumnTypeEnum
   {
     Normal,
-    Target
+    Target,
+    // the import results grid (105): a value relative to its target column, and a result column
+    RelativeValue,
+    Result
   }
 
   /// <summary>
@@ -46,7 +49,10 @@ namespace GALDALOR.Nauticus.RuleInprocService.MetaData
     /// <summary>
     /// Bit 3, value 8; None (0) means no custom plot settings.
     /// </summary>
-    Status = 1 << 0x03
+    Status = 1 << 0x03,
+    // the import results grid (105): the colour scale turned round, and a value that must stay below its criterion
+    Inverted = 1 << 0x04,
+    ToLessThanCriterion = 1 << 0x05
   };
 
   /// <summary>

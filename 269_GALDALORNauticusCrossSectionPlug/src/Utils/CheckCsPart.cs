@@ -26,17 +26,16 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Utils
                    return;
 
                 propGridParameters.SelectedObject = vm;
-                // The help image is cleared before Set is called, which may then choose a picture
-                // for the selected parameter.
+                // The part has no help picture: the image is cleared and the shown values refreshed.
                 SwitchDrawing("", helpImage);
-                vm.Set(propGridParameters);
+                vm.UpdatePositions();
                 return;
             }
 
-            var vmend = new CrossSectionPropertiesViewModel();
+            var vmend = new CrossSectionPropertiesViewModel(csPart);
             propGridParameters.SelectedObject = vmend;
             SwitchDrawing("", helpImage);
-            vmend.Set(propGridParameters);
+            vmend.UpdatePositions();
         }
 
         /// <summary>

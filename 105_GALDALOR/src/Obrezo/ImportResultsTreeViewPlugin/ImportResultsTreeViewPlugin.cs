@@ -5,12 +5,12 @@ using GALDALOR.Commons.Plugin.Container.Services;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.SurfaceGeometry.Services;
-using GALDALOR.Obrezo.ImportResultsTreeViewPlugin.View;
-using GALDALOR.Obrezo.ImportResultsTreeViewPlugin.ViewModel;
-using GALDALOR.Obrezo.RuleInprocService.Services;
+using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.View;
+using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.ViewModel;
+using GALDALOR.Nauticus.RuleInprocService.Services;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
-namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin
+namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin
 {
     /// <summary>
     /// Hosts one results tree and one results grid as two docked windows; activating either one

@@ -5,7 +5,6 @@ using System.Linq;
 using OBBEBEX.One.Geometry;
 
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Common.MessageHandler;
 using System.Threading.Tasks;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.Model.Span

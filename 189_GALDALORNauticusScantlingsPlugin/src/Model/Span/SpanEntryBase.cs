@@ -82,7 +82,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Model.Span
                 return;
             }
 
-            eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.UpdateGeometry, CrossSectionChangeMode.Async, part));
+            eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.GeometryChanged, CrossSectionChangeMode.Geometry, part));
         }
 
         /// <summary>

@@ -42,7 +42,7 @@ public class ImportResultToColorCodeMapper
     public Dictionary<Guid, double> GetDoubleResultToColorCodeMap(IColumnMetaData metaDataColumn,
         bool isResult, List<dynamic> allowedObjects, out ElementColorCase elementColorCase)
     {
-        elementColorCase = ElementColorCase.ByValue;  //Default for when it is not string color coding.
+        elementColorCase = ElementColorCase.ElementColor;  //Default for when it is not string color coding.
 
         if (metaDataColumn == null)
             throw new ArgumentNullException(nameof(metaDataColumn));
@@ -59,7 +59,7 @@ public class ImportResultToColorCodeMapper
             _tableMetaData.ColumnsMetaData.ElementAt(metaDataColumn.TargetColumn).PropertyName : null;
 
         // Set after the early returns, so a null map is always paired with ByValue.
-        elementColorCase = (metaDataColumn.ColumnType == ColumnTypeEnum.RelativeValue) && isResult ? ElementColorCase.ByResultRelativeValue : ElementColorCase.ByResultValue;
+        elementColorCase = (metaDataColumn.ColumnType == ColumnTypeEnum.RelativeValue) && isResult ? ElementColorCase.Utilization : ElementColorCase.SpecialResultColumn;
 
         return targetPropertyName == null ?
             GetRelativePlotData(metaDataColumn.PropertyName, allowedObjects) :
@@ -78,7 +78,7 @@ public class ImportResultToColorCodeMapper
     public Dictionary<Guid, double> GetStringResultToColorCodeMap(IColumnMetaData metaDataColumn,
         List<dynamic> allowedObjects, out ElementColorCase elementColorCase, out List<string> legendEntries)
     {
-        elementColorCase = ElementColorCase.ByValue;  //Default for when it is not string color coding.
+        elementColorCase = ElementColorCase.ElementColor;  //Default for when it is not string color coding.
         legendEntries = new List<string>();
 
         if (metaDataColumn == null)
@@ -90,13 +90,13 @@ public class ImportResultToColorCodeMapper
         if (metaDataColumn.PropertyType != typeof(string))
             return null;  // Column is not of the correct data type
 
-        elementColorCase = ElementColorCase.ByResultValue;
+        elementColorCase = ElementColorCase.SpecialResultColumn;
         // Relative string columns become a yes/no map (1 = starts with "Yes", 0 otherwise), with
         // legend order matching those values.
         if (metaDataColumn.ColumnType == ColumnTypeEnum.RelativeValue)
         {
             // Treat strings as if they represented the values Yes and No
-            elementColorCase = ElementColorCase.ByConstraint;
+            elementColorCase = ElementColorCase.SpecialResultColumnYesNo;
             legendEntries.Add("No");
             legendEntries.Add("Yes");
             return GetRootNoRootPlotData(metaDataColumn.PropertyName, allowedObjects);
@@ -150,7 +150,7 @@ public class ImportResultToColorCodeMapper
     /// <returns>Color code data (resultid, value).</returns>
     public Dictionary<Guid, double> GetIntResultToColorCodeMap(IColumnMetaData metaDataColumn, List<dynamic> allowedObjects, out ElementColorCase elementColorCase)
     {
-        elementColorCase = ElementColorCase.ByValue;  //default
+        elementColorCase = ElementColorCase.ElementColor;  //default
 
         if (metaDataColumn == null)
             throw new ArgumentNullException(nameof(metaDataColumn));
@@ -161,7 +161,7 @@ public class ImportResultToColorCodeMapper
         if (metaDataColumn.PropertyType != typeof(int))
             return null;  // Column is not of the correct data type
 
-        elementColorCase = ElementColorCase.ByResultValue;
+        elementColorCase = ElementColorCase.SpecialResultColumn;
 
         var valueGetter = PropertyGettersCache<int>.GetDelegate(_resultType, metaDataColumn.PropertyName);
 

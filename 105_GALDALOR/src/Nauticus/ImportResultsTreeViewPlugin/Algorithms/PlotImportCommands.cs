@@ -14,8 +14,8 @@ public class PlotImportCommands
     {
         eventAggregator.Publish(new ColorPlotDataChanged(null)
         {
-            ElementColorCase = ElementColorCase.ByValue,
-            VerificationColorCase = VerificationColorCase.ShowAll, Is3d = true
+            ElementColorCase = ElementColorCase.ElementColor,
+            VerificationColorCase = VerificationColorCase.Default, Is3d = true
         });
     }
 }

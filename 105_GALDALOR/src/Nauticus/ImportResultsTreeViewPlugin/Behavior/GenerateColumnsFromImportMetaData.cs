@@ -278,8 +278,8 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Behavior
          // A column is shown when its visibility is Default, when it is RareHide and hidden
          // columns are shown, or when it is the special column picked above.
          foreach (var columnMetaData in resultsTable.MetaData.ColumnsMetaData.Where(c =>
-            c.ColumnVisibility == ColumnVisibilityEnum.Default ||
-            ((showHiddenColumns) && c.ColumnVisibility == ColumnVisibilityEnum.RareHide) || (showSpecialColumn && c.PropertyName == specialColumnPropertyName)
+            c.ColumnVisibility == ColumnVisibilityEnum.Visible ||
+            ((showHiddenColumns) && c.ColumnVisibility == ColumnVisibilityEnum.Hidden) || (showSpecialColumn && c.PropertyName == specialColumnPropertyName)
             ))
          {
             if (columnMetaData.PropertyType == typeof(TwoValues))

@@ -7,7 +7,7 @@ using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts.Commands;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
-using SigmaService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer;
+using SigmaService = GALDALOR.Commons.ComponentModel.ServiceContainer;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
@@ -115,7 +115,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Commands
             {
                 // Data flow is suspended only around the log clearing and transaction end, and
                 // resumes when the scope is disposed.
-                using (new SuspendDataFlowServiceScope(false, suspendCds: false))
+                using (new SuspendDataFlowServiceScope(false))
                 {
                     LogService.ClearMessageCategory("Update Scantlings");
 

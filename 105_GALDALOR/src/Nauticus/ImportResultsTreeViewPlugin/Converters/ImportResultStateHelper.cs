@@ -20,7 +20,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Converters
             var isRoot = cell.DataContext.GetType().GetProperty(name)?.GetValue(cell.DataContext) as string;
             if (isRoot != null)
             {
-                rootNodeState = isRoot == "Yes" ? ImportResultState.RootNodeYes : ImportResultState.RootNodeNo;
+                rootNodeState = isRoot == "Yes" ? ImportResultState.Root : ImportResultState.NoRoot;
             }
             return rootNodeState;
         }
@@ -155,7 +155,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Converters
             // to be OK
             foreach (var metaDataColumnRequired in tableMetaData.ColumnsMetaData)
             {
-                if (metaDataColumnRequired.ColumnType == ColumnTypeEnum.Required &&
+                if (metaDataColumnRequired.ColumnType == ColumnTypeEnum.Target &&
                     metaDataColumnRequired.TargetColumn == index)
                 {
                     // try to get the property holding the required value from our Source object
@@ -202,12 +202,12 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Converters
 
             // A required string column is read as a Yes/No root flag.
             if (metaDataColumn.PropertyType == typeof(string) &&
-                metaDataColumn.ColumnType == ColumnTypeEnum.Required)
+                metaDataColumn.ColumnType == ColumnTypeEnum.Target)
             {
                 return GetStateIsRoot(metaDataColumn.PropertyName, cell);
             }
 
-            if (metaDataColumn.ColumnType == ColumnTypeEnum.Required &&
+            if (metaDataColumn.ColumnType == ColumnTypeEnum.Target &&
                 metaDataColumn.TargetColumn >= 0)
             {
                 return GetStateRequiredColumn(tableMetaData, metaDataColumn, cell);

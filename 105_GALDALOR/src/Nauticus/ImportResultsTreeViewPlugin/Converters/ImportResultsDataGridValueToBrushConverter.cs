@@ -7,7 +7,6 @@ using System.Windows.Data;
 using System.Windows.Media;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.ViewModel;
-using GALDALOR.Nauticus.ScantlingsPlugin.CustomMultiPlateStiffenerRestore.CrossSectionResults;
 
 namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Converters
 {
@@ -116,7 +115,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Converters
             var importResultState = ImportResultStateHelper.GetStateForResultType(dataGridControlViewModel.ResultsTable.DataSet.First().GetType(), cell, dataGridControlViewModel.ResultsTable.MetaData);
 
             // NA cells skip the row lookup and alternation check.
-            if (importResultState == ImportResultState.NA)
+            if (importResultState == ImportResultState.NotSet)
             {
                 return GetBrush(importResultState, false);
             }

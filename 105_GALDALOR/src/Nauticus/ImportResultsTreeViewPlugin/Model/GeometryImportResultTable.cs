@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using GALDALOR.Commons.ModelCore;
 
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Nauticus.Commons.PresentationCore.Models;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
 using GALDALOR.Nauticus.RuleInprocService.MetaData;

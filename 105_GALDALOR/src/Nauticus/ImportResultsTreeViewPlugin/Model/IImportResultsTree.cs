@@ -1,5 +1,4 @@
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Commons.PluginInterfaces.Commands;
 using GALDALOR.Commons.StructuralModel.Model;
 using System.Collections.Generic;
 using System.Threading.Tasks;

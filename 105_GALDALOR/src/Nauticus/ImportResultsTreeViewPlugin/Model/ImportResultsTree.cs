@@ -244,7 +244,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
                 // to the resolver as null.
                 var selected = ScantlingTypeResolver.Resolve(selectedScantlings?.FirstOrDefault());
 
-                if (selected == ScantlingType.NotSet)
+                if (selected == ScantlingType.Undefined)
                     return;
 
                 if (_selectedTreeNode != null)

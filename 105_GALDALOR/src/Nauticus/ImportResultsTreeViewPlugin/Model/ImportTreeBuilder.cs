@@ -1,9 +1,5 @@
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model.CombinedComponent;
-using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model.ResourceAnalysis;
-using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model.ShipmotionAnalysis;
-using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model.StrengthAnalysis;
 using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.ViewModel;
 using GALDALOR.Nauticus.RuleInprocService.Model;
 using System;
@@ -40,10 +36,10 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
 
             switch (_importResults[0].Category)
             {
-                case EnumImportDiganosisCategory.Ocx:
+                case EnumImportDiganosisCategory.OcxImportDiagnosis:
                     _treeNodeDefinitions = OcxImportTree.GetNodeDefinitions(_importResults);
                     break;
-                case EnumImportDiganosisCategory.UniqueResource:
+                case EnumImportDiganosisCategory.ResourceImportDiagnosis:
                     _treeNodeDefinitions = ResourceImportTree.GetNodeDefinitions(_importResults);
                     break;
                 default:
@@ -76,11 +72,11 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
             // value depends on the category.
             switch (_importResults.FirstOrDefault().Category)
             {
-                case EnumImportDiganosisCategory.Ocx:
+                case EnumImportDiganosisCategory.OcxImportDiagnosis:
                     ImportResultGridControlViewModel.ImportResultViewCaseIndex = 5;
                     category = TreeNodeCategory.OcxImport;
                     break;
-                case EnumImportDiganosisCategory.UniqueResource:
+                case EnumImportDiganosisCategory.ResourceImportDiagnosis:
                     ImportResultGridControlViewModel.ImportResultViewCaseIndex = 3;
                     category = TreeNodeCategory.ResourceImport;
                     break;

@@ -2,7 +2,6 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.OcxImportControl;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -47,7 +46,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
         public bool HasResultPlot { get; } = true;
 
         public virtual ICommand OpenCommand { get; } = new DelegateCommand(OpenAction);
-        public virtual ScantlingNodeDescriptor Descriptor { get; } = new ScantlingNodeDescriptor(ScantlingType.NotSet, NodeRole.ResultsNode);
+        public virtual ScantlingNodeDescriptor Descriptor { get; } = new ScantlingNodeDescriptor(ScantlingType.Undefined, NodeRole.ResultsNode);
         private TreeNodeCategory _nodeCategory = TreeNodeCategory.Undefined;
 
         public ImportTreeNode(string name, params IImportTreeNode[] children)

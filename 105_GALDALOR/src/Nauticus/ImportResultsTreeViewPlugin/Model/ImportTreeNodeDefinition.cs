@@ -1,8 +1,6 @@
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
-using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.DisplayedMetricTables;
-using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model.ResourceAnalysis;
 using GALDALOR.Nauticus.RuleInprocService.Model;
 using System;
 using System.Collections.Generic;

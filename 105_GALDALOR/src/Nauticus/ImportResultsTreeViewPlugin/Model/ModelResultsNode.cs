@@ -63,7 +63,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
       if (colorPlotDataChanged.Is3d)
         return;
 
-      if (colorPlotDataChanged.VerificationColorCase == VerificationColorCase.NotConsidred)
+      if (colorPlotDataChanged.VerificationColorCase == VerificationColorCase.RestoreDefault)
       {
         CloseAction();
       }

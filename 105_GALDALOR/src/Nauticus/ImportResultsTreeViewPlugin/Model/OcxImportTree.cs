@@ -1,17 +1,12 @@
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Commons.Plugin.Interfaces.Data;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
-using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Tables;
 using GALDALOR.Nauticus.RuleInprocService.Model;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces.Data;
-using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model.NodeData;
-using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Properties;
 
 namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
 {
@@ -43,7 +38,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
 
             // The summary node is a leaf and is added first, so it always sits at the top when
             // present.
-            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.Summary, out var firstImportTable))
+            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.ImportOcxStatistics, out var firstImportTable))
             {
                 children.Add(new GeometryImportResultNodeDefinition("Summary",
                     firstImportTable.HDF5ResultsPathTemplate,
@@ -52,7 +47,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
 
             // The parent lookup gates its children. If the OCX import warnings table is missing,
             // the converter error and warning tables are skipped even when they exist.
-            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.OCXImportWarnings ,
+            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.OcxConverterSummary ,
                     out var importTableForOcxImportWarnings))
             {
                 // Children are added errors before warnings in every category, and that order is
@@ -60,7 +55,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
                 var subchildren = new List<ImportTreeNodeDefinition>();
 
                 if (first.ListOfWarningTables.TryGetValue(
-                        EnumImportWarningCategory.OcxConversionErrors,
+                        EnumImportWarningCategory.OcxConverterError,
                         out var conversionErrorsTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("OCX Converter Errors",
@@ -70,7 +65,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
                 }
 
                 if (first.ListOfWarningTables.TryGetValue(
-                        EnumImportWarningCategory.OcxConversionWarnings,
+                        EnumImportWarningCategory.OcxConverterWarning,
                         out var conversionWarningTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("OCX Converter Warnings",
@@ -85,12 +80,12 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
                     importTableForOcxImportWarnings.MetaDataSetName, false, subchildren.ToArray()));
             }
 
-            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.ShipDataMessages,
+            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.VesselDataWarningsSummary,
                     out var shipDataMessagesTable))
             {
                 var subchildren = new List<ImportTreeNodeDefinition>();
 
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.ShipDataErrors,
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.VesselDataError,
                         out var shipDataErrorTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Ship data errors",
@@ -99,7 +94,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
                         shipDataErrorTable.MetaDataSetName, false));
                 }
 
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.ShipDataWarnings,
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.VesselDataWarning,
                         out var shipDataWarningTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Ship data warnings",
@@ -116,15 +111,15 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
             // Geometry children are added in a fixed sequence: edge loop errors, surface errors,
             // second surface errors node, curve errors, surface warnings, edge loop warnings,
             // curve warnings. Reordering these blocks reorders the tree.
-            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.GeometrySummary,
+            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.GeometryWarningsSummary,
                     out var geometrySummaryTable))
             {
                 var subchildren = new List<ImportTreeNodeDefinition>();
 
                 // Both the level-1 table and the level-2 edge table must be present. If either is
                 // missing, the whole "Edge loop errors" node is dropped, not just its details.
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.OlEIM,out var edgeLoopTable)
-                    && first.ListOfLevel2WarningTables.TryGetValue(EnumImportWarningCategoryLevel2.EdgeLoopIm, out var edgeTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.EdgeLoopError,out var edgeLoopTable)
+                    && first.ListOfLevel2WarningTables.TryGetValue(EnumImportWarningCategoryLevel2.EdgeLoopErrorLevel2, out var edgeTable))
                 {
                     // Split nodes take three key column names (panel, face, edge). They let a row
                     // in the main table be matched to rows in the DetailsNode table. The fourth
@@ -141,7 +136,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
                     });
                 }
 
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.IMSurfaceWarning,
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.SurfaceError,
                         out var impSurfaceTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Surface errors",
@@ -152,8 +147,8 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
                 // This adds a second node labelled "Surface errors" next to the IMSurfaceWarning
                 // one. When both tables exist, the tree shows two siblings with the same text that
                 // are told apart only by position.
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.OleiidIM,out var olEIdTable)
-                    && first.ListOfLevel2WarningTables.TryGetValue(EnumImportWarningCategoryLevel2.OlChildIdIM, out var childTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.SurfaceErrorTwoLevels,out var olEIdTable)
+                    && first.ListOfLevel2WarningTables.TryGetValue(EnumImportWarningCategoryLevel2.SurfaceErrorLevel2, out var childTable))
                 {
                     subchildren.Add(
                         new ScantlingImportResultSplitNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.HullStructure, NodeRole.ResultsNode), 
@@ -172,7 +167,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
                 }
 
 
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.CIMCurveWarning,
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.CurveError,
                         out var cimCurveTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Curve errors",
@@ -180,7 +175,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
                         cimCurveTable.MetaDataSetName, false));
                 }
 
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.ISurfaceMessage,
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.SurfaceWarning,
                         out var surfaceMessageTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Surface warnings",
@@ -188,10 +183,10 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
                         surfaceMessageTable.HD5FTableName, surfaceMessageTable.MetaDataSetName, false));
                 }
 
-                // The details table comes from the same EdgeLoopIm level-2 entry used for "Edge
-                // loop errors", so both edge loop nodes show the same "Edges" table as details.
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.OlEMIM,out var edgeLoopMessageTable)
-                    && first.ListOfLevel2WarningTables.TryGetValue(EnumImportWarningCategoryLevel2.EdgeLoopIm, out var edgeMessageTable))
+                // The details table is the level-2 edge loop warning entry, the warning counterpart
+                // of the "Edges" table that "Edge loop errors" shows.
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.EdgeLoopWarning,out var edgeLoopMessageTable)
+                    && first.ListOfLevel2WarningTables.TryGetValue(EnumImportWarningCategoryLevel2.EdgeLoopWarningLevel2, out var edgeMessageTable))
                 {
                     subchildren.Add(new ScantlingImportResultSplitNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.HullStructure,NodeRole.ResultsNode),
                         "Edge loop warnings",
@@ -208,7 +203,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
                     });
                 }
 
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.ICIMMessage,out var cimMessageTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.CurveWarning,out var cimMessageTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Curve warnings",
                         cimMessageTable.HDF5ResultsPathTemplate, cimMessageTable.HD5FTableName,
@@ -224,13 +219,13 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
             // The limits category has two split nodes that each need three tables. A node is
             // dropped entirely unless all three are found, so one missing level-2 table hides that
             // whole branch.
-            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.LimitSummary,
+            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.LimitWarningsSummary,
                     out var limitSummaryTable))
             {
                 var subchildren = new List<ImportTreeNodeDefinition>();
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PlateLimitEOCSummary,out var limitTable)
-                    && first.ListOfLevel2WarningTables.TryGetValue(EnumImportWarningCategoryLevel2.LimitedByReplaced, out var hideTable)
-                    && first.ListOfLevel2WarningTables.TryGetValue(EnumImportWarningCategoryLevel2.LimitDetails, out var detailsTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.LimitFallBackPanelWarning,out var limitTable)
+                    && first.ListOfLevel2WarningTables.TryGetValue(EnumImportWarningCategoryLevel2.LimitFallBackPlateToHide, out var hideTable)
+                    && first.ListOfLevel2WarningTables.TryGetValue(EnumImportWarningCategoryLevel2.LimitFallBackLimitWarning, out var detailsTable))
                 {
                     // The fourth key column "PlateScriptID" is set on this node and on its
                     // ObjectsToHideNode but left empty on its DetailsNode. Keep the three
@@ -257,9 +252,9 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
                 // This uses the same labels as the plate variant above ("LimitedBy replaced with
                 // Outer Contour", "Plates to Hide", "Panel limits"). When both sets of tables
                 // exist, position alone tells them apart, with the plate-based one first.
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PanelLimitEOCSummary,out var panelLimitTable)
-                    && first.ListOfLevel2WarningTables.TryGetValue(EnumImportWarningCategoryLevel2.PanelLimitedByReplaced, out var panelHideTable)
-                    && first.ListOfLevel2WarningTables.TryGetValue(EnumImportWarningCategoryLevel2.LimitPanelDetails, out var panelDetailsTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.LimitFallBackPanelWarning30,out var panelLimitTable)
+                    && first.ListOfLevel2WarningTables.TryGetValue(EnumImportWarningCategoryLevel2.LimitFallBackPlateToHide30, out var panelHideTable)
+                    && first.ListOfLevel2WarningTables.TryGetValue(EnumImportWarningCategoryLevel2.LimitFallBackLimitWarning30, out var panelDetailsTable))
                 {
                     subchildren.Add(new ScantlingImportResultSplitNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.HullStructure, NodeRole.ResultsNode),
                         "LimitedBy replaced with Outer Contour",
@@ -284,28 +279,28 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
 
                 // The plain error and warning leaves follow the split nodes, so the split nodes
                 // stay at the top of the limits category.
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.LimitErrors,out var limitErrorTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.LimitError,out var limitErrorTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Limit errors",
                         limitErrorTable.HDF5ResultsPathTemplate, limitErrorTable.HD5FTableName,
                         limitErrorTable.MetaDataSetName, false));
                 }
 
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.LimitWarnings,out var limitWarningTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.LimitWarning,out var limitWarningTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Limit warnings",
                         limitWarningTable.HDF5ResultsPathTemplate, limitWarningTable.HD5FTableName,
                         limitWarningTable.MetaDataSetName, false));
                 }
 
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PlateLimitErrors,out var plateLimitErrorTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PlateLimitError,out var plateLimitErrorTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Plate limit errors",
                         plateLimitErrorTable.HDF5ResultsPathTemplate, plateLimitErrorTable.HD5FTableName,
                         plateLimitErrorTable.MetaDataSetName, false));
                 }
 
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PlateLimitWarnings,out var plateLimitWarningTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PlateLimitWarning,out var plateLimitWarningTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Plate limit warnings",
                         plateLimitWarningTable.HDF5ResultsPathTemplate, plateLimitWarningTable.HD5FTableName,
@@ -320,18 +315,18 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
 
             // From here on every category follows one pattern: a summary table gates a parent
             // node, and optional error and warning leaves are its children.
-            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PanelSummary,
+            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PanelWarningsSummary,
                     out var panelSummaryTable))
             {
                 var subchildren = new List<ImportTreeNodeDefinition>();
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PanelErrors,out var panelErrorsTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PanelError,out var panelErrorsTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Panel Errors",
                         panelErrorsTable.HDF5ResultsPathTemplate, panelErrorsTable.HD5FTableName,
                         panelErrorsTable.MetaDataSetName, false));
                 }
 
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PanelWarnings,out var panelWarningsTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PanelWarning,out var panelWarningsTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Panel Warnings",
                         panelWarningsTable.HDF5ResultsPathTemplate, panelWarningsTable.HD5FTableName,
@@ -344,18 +339,18 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
 
             }
 
-            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PlateSummary,
+            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PlateWarningsSummary,
                     out var plateSummaryTable))
             {
                 var subchildren = new List<ImportTreeNodeDefinition>();
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PlateErrors,out var plateError))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PlateError,out var plateError))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Plate Errors",
                         plateError.HDF5ResultsPathTemplate, plateError.HD5FTableName,
                         plateError.MetaDataSetName, false));
                 }
 
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PlateWarnings,out var plateWarning))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PlateWarning,out var plateWarning))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Plate Warnings",
                         plateWarning.HDF5ResultsPathTemplate, plateWarning.HD5FTableName,
@@ -368,18 +363,18 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
 
             }
 
-            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.StiffenerSummary,
+            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.StiffenerWarningsSummary,
                     out var stiffenerSummaryTable))
             {
                 var subchildren = new List<ImportTreeNodeDefinition>();
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.StiffenerErrors,out var stiffenerErrorTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.StiffenerError,out var stiffenerErrorTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Stiffener Errors",
                         stiffenerErrorTable.HDF5ResultsPathTemplate, stiffenerErrorTable.HD5FTableName,
                         stiffenerErrorTable.MetaDataSetName, false));
                 }
 
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.StiffenerWarnings,
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.StiffenerWarning,
                         out var stiffenerWarningTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Stiffener Warnings",
@@ -394,18 +389,18 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
             }
             
             
-            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.EdgeReinforcementSummary,
+            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.EdgeReinforcementsSummary,
                     out var edgeReinforcementSummaryTable))
             {
                 var subchildren = new List<ImportTreeNodeDefinition>();
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.EdgeReinforcementErrors,out var edgeReinforcementsErrorTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.EdgeReinforcementError,out var edgeReinforcementsErrorTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Edge Reinforcement Errors",
                         edgeReinforcementsErrorTable.HDF5ResultsPathTemplate, edgeReinforcementsErrorTable.HD5FTableName,
                         edgeReinforcementsErrorTable.MetaDataSetName, false));
                 }
 
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.EdgeReinforcementWarnings,out var edgeReinforcementWarningsTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.EdgeReinforcementWarning,out var edgeReinforcementWarningsTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Edge Reinforcement Warnings",
                         edgeReinforcementWarningsTable.HDF5ResultsPathTemplate, edgeReinforcementWarningsTable.HD5FTableName,
@@ -418,18 +413,18 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
 
             }
             
-            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.BracketSummary,
+            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.BracketWarningsSummary,
                     out var bracketSummaryTable))
             {
                 var subchildren = new List<ImportTreeNodeDefinition>();
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.BracketErrors,out var bracketErrorTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.BracketError,out var bracketErrorTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Bracket Errors",
                         bracketErrorTable.HDF5ResultsPathTemplate, bracketErrorTable.HD5FTableName,
                         bracketErrorTable.MetaDataSetName, false));
                 }
 
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.BracketWarnings,
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.BracketWarning,
                         out var bracketWarningTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Bracket Warnings",
@@ -446,18 +441,18 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
             
             
             
-            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.CutOutSummary,
+            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.CutOutWarningsSummary,
                     out var cutOutSummaryTable))
             {
                 var subchildren = new List<ImportTreeNodeDefinition>();
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.CutOutErrors,out var cutOutErrorTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.CutOutError,out var cutOutErrorTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Cut Out Errors",
                         cutOutErrorTable.HDF5ResultsPathTemplate, cutOutErrorTable.HD5FTableName,
                         cutOutErrorTable.MetaDataSetName, false));
                 }
 
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.CutOutWarnings,out var cutOutWarningTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.CutOutWarning,out var cutOutWarningTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Cut Out Warnings",
                         cutOutWarningTable.HDF5ResultsPathTemplate, cutOutWarningTable.HD5FTableName,
@@ -471,18 +466,18 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
             }
             
             
-            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PillarSummary,
+            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PillarWarningsSummary,
                     out var pillarSummaryTable))
             {
                 var subchildren = new List<ImportTreeNodeDefinition>();
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PillarErrors,out var pillarErrorTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PillarError,out var pillarErrorTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Pillar Errors",
                         pillarErrorTable.HDF5ResultsPathTemplate, pillarErrorTable.HD5FTableName,
                         pillarErrorTable.MetaDataSetName, false));
                 }
 
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PillarWarnings,out var pillarWarningTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.PillarWarning,out var pillarWarningTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Pillar Warnings",
                         pillarWarningTable.HDF5ResultsPathTemplate, pillarWarningTable.HD5FTableName,
@@ -498,11 +493,11 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
             
             // The enum names say EdgeConnection but the labels say End Connection. The labels are
             // what the user sees.
-            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.EdgeConnectionSummary,
+            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.EndConnectionsSummary,
                     out var edgeConnectionSummaryTable))
             {
                 var subchildren = new List<ImportTreeNodeDefinition>();
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.EdgeConnectionErrors,
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.EndConnectionError,
                         out var endConnectionErrorTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("End Connection Errors",
@@ -510,7 +505,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
                         endConnectionErrorTable.MetaDataSetName, false));
                 }
 
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.EdgeConnectionWarnings,
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.EndConnectionWarning,
                         out var endConnectionWarningTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("End Connection Warnings",
@@ -526,18 +521,18 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
             
             
             
-            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.GraphicsSummary,
+            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.GraphicsMeshWarningsSummary,
                     out var graphicsSummaryTable))
             {
                 var subchildren = new List<ImportTreeNodeDefinition>();
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.GraphicsErrors,out var graphicsErrorTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.GraphicsMeshError,out var graphicsErrorTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Graphics Errors",
                         graphicsErrorTable.HDF5ResultsPathTemplate, graphicsErrorTable.HD5FTableName,
                         graphicsErrorTable.MetaDataSetName, false));
                 }
 
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.GraphicsWarnings,out var graphicsWarningTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.GraphicsMeshWarning,out var graphicsWarningTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Graphics Warnings",
                         graphicsWarningTable.HDF5ResultsPathTemplate, graphicsWarningTable.HD5FTableName,
@@ -553,11 +548,11 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
             
             
             
-            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.CompartmentSummary,
+            if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.CompartmentWarningsSummary,
                     out var compartmentSummaryTable))
             {
                 var subchildren = new List<ImportTreeNodeDefinition>();
-                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.CompartmentErrors,out var compartmentErrorTable))
+                if (first.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.CompartmentError,out var compartmentErrorTable))
                 {
                     subchildren.Add(new GeometryImportResultNodeDefinition("Compartment Errors",
                         compartmentErrorTable.HDF5ResultsPathTemplate, compartmentErrorTable.HD5FTableName,

@@ -160,11 +160,11 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
             var result = mapper.GetDoubleResultToColorCodeMap(column, isResult, allowedObjects, out colorCase);
             // FiveColorsSpecialColorFirst here means the column did not fit the numeric mapping,
             // so the int mapping is tried next and then the string mapping.
-            if (colorCase == ElementColorCase.FiveColorsSpecialColorFirst)
+            if (colorCase == ElementColorCase.ElementColor)
                 result = mapper.GetIntResultToColorCodeMap(column, allowedObjects, out colorCase);
 
             List<string> legendEntries = null;
-            if (colorCase == ElementColorCase.FiveColorsSpecialColorFirst)
+            if (colorCase == ElementColorCase.ElementColor)
                 result = mapper.GetStringResultToColorCodeMap(column, allowedObjects, out colorCase, out legendEntries);
 
 
@@ -207,11 +207,11 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
             var mapper = new ImportResultToColorCodeMapper(_dataSet, _resultType, _tableMetaData, ConceptProvider);
             ElementColorCase colorCase;
             var result = mapper.GetDoubleResultToColorCodeMap(column, isResult, allowedObjects, out colorCase);
-            if (colorCase == ElementColorCase.FiveColorsSpecialColorFirst)
+            if (colorCase == ElementColorCase.ElementColor)
                 result = mapper.GetIntResultToColorCodeMap(column, allowedObjects, out colorCase);
 
             List<string> legendEntries = null;
-            if (colorCase == ElementColorCase.FiveColorsSpecialColorFirst)
+            if (colorCase == ElementColorCase.ElementColor)
                 result = mapper.GetStringResultToColorCodeMap(column, allowedObjects, out colorCase, out legendEntries);
 
 

@@ -382,7 +382,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.ViewModel
 
         private bool ResultsVisible(PluginWorkspace workspace)
         {
-            var filter = workspace?.FilterContext.Get(SelectionFilterEnum.Scantlings_Results);
+            var filter = workspace?.FilterContext.Get(SelectionFilterEnum.Result);
             if (filter != null && filter.Visible)
                 return true;
 
@@ -394,7 +394,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.ViewModel
             // Limits only count when the detail table has a LimitID column.
             if (IsLimitsTable())
             {
-                var filter = workspace?.FilterContext.Get(SelectionFilterEnum.LRFD_Limits);
+                var filter = workspace?.FilterContext.Get(SelectionFilterEnum.Limits);
                 if (filter != null && filter.Visible)
                     return true;
             }
@@ -488,7 +488,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.ViewModel
 
             //Only reset CurrentColumn if Deform or Color code has chanedg, NOT VisiblitiyMesh or DeletedElement
             if (!(colorPlotDataChanged.ElementColorCase == ElementColorCase.Deform ||
-                  colorPlotDataChanged.ElementColorCase == ElementColorCase.ColorCode))
+                  colorPlotDataChanged.ElementColorCase == ElementColorCase.VerificationPlot))
                 return;
 
             // Another color plot replaced ours, so the grid no longer shows a plotted column.

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using GALDALOR.Obrezo.Hull.Basis.ResultsStorage.Interfaces;
-using GALDALOR.Obrezo.RuleInprocService.Model;
+using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
+using GALDALOR.Nauticus.RuleInprocService.Model;
 
-namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Model
+namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
 {
     /// <summary>
     /// A node that can build further tree nodes from stored results, using the concept map to match

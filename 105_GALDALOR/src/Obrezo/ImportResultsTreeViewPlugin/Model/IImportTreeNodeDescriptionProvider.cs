@@ -1,6 +1,6 @@
-using GALDALOR.Obrezo.Hull.Basis.ResultsStorage.Interfaces;
+using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
 
-namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Model
+namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
 {
     /// <summary>
     /// Supplies the text for a node's Description, so the wording can be changed apart from the

@@ -1,6 +1,6 @@
 using System;
 
-namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Model
+namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
 {
     /// <summary>
     /// Enumeration of roles a node might have in the visualisation process.

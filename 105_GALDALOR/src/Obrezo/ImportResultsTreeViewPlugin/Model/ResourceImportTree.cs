@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Obrezo.RuleInprocService.Model;
+using GALDALOR.Nauticus.RuleInprocService.Model;
 
-namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Model
+namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
 {
     public class ResourceImportTree
     {
@@ -24,20 +24,20 @@ namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Model
             // Only the first diagnosis drives the tree; a list of three diagnoses produces the
             // same nodes as a list holding just the first.
             var diagnosis = importResults[0];
-            if ( diagnosis.ListOfWarningTables.TryGetValue( EnumImportWarningCategory.AllContextMessages, out var allErrorTable ) )
+            if ( diagnosis.ListOfWarningTables.TryGetValue( EnumImportWarningCategory.ImportResourceStatistics, out var allErrorTable ) )
             {
                 // The summary node reuses the all-messages table and has no children.
                 geometryErrors.Add(new GeometryImportResultNodeDefinition("Summary", allErrorTable.HDF5ResultsPathTemplate, allErrorTable.HD5FTableName, allErrorTable.MetaDataSetName, false));
             }
             // allErrorTable is reused as the out variable for each group, so from here on it holds
             // the surface geometry table, not the all-messages table.
-            if ( diagnosis.ListOfWarningTables.TryGetValue( EnumImportWarningCategory.SurfaceGeometryRelatedError, out allErrorTable ) )
+            if ( diagnosis.ListOfWarningTables.TryGetValue( EnumImportWarningCategory.GeometryWarningsSummary, out allErrorTable ) )
             {
                 var surfaceGeometryRelatedChildren = new List<ImportTreeNodeDefinition>();
                 // Edge loop errors need both the level-one table and the level-two edge table; if
                 // either is absent the node is skipped entirely.
-                if ( diagnosis.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.EdgeLoopTopologyError, out var edgeLoopTopologyError ) 
-                     && diagnosis.ListOfLevel2WarningTables.TryGetValue( EnumImportWarningCategoryLevel2.Edge, out var edgeErrorTable ) )
+                if ( diagnosis.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.EdgeLoopError, out var edgeLoopTopologyError ) 
+                     && diagnosis.ListOfLevel2WarningTables.TryGetValue( EnumImportWarningCategoryLevel2.EdgeLoopErrorLevel2, out var edgeErrorTable ) )
                 {
                     // The split node shows the edge loop errors and opens the level-two edge table
                     // as its details, both keyed by PanelScriptID, FaceID and EdgeID.
@@ -46,7 +46,7 @@ namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Model
                         DetailsNode = new ScantlingImportResultSplitNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Edges", edgeErrorTable.HDF5ResultsPathTemplate, edgeErrorTable.HD5FTableName, edgeErrorTable.MetaDataSetName, "PanelScriptID", "FaceID", "EdgeID", "", false)
                     });
                 }
-                if ( diagnosis.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.LimitToTargetEdgeDependError, out var limitToTargetEdgeDependError ) )
+                if ( diagnosis.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.SurfaceError, out var limitToTargetEdgeDependError ) )
                 {
                     // This node uses PanelScriptID as both the panel and the scantling column, so
                     // rows are matched on the panel id alone.
@@ -54,26 +54,26 @@ namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Model
                 }
                 // Shared loop errors are keyed by SurfaceID and ChildID, and their details come
                 // from the level-two geometry surface table.
-                if (diagnosis.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.SharedLoopSurfacesError, out var sharedLoopSurfacesError) 
-                    && diagnosis.ListOfLevel2WarningTables.TryGetValue( EnumImportWarningCategoryLevel2.GeometrySurface, out var geometrySurfaceErrorTable ) )
+                if (diagnosis.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.SurfaceErrorTwoLevels, out var sharedLoopSurfacesError) 
+                    && diagnosis.ListOfLevel2WarningTables.TryGetValue( EnumImportWarningCategoryLevel2.SurfaceErrorLevel2, out var geometrySurfaceErrorTable ) )
                 {
                     surfaceGeometryRelatedChildren.Add( new ScantlingImportResultSplitNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Surface errors", sharedLoopSurfacesError.HDF5ResultsPathTemplate, sharedLoopSurfacesError.HD5FTableName, sharedLoopSurfacesError.MetaDataSetName, "PanelScriptID", "SurfaceID", "ChildID", "", false)
                     {
                         DetailsNode = new ScantlingImportResultSplitNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Children", geometrySurfaceErrorTable.HDF5ResultsPathTemplate, geometrySurfaceErrorTable.HD5FTableName, geometrySurfaceErrorTable.MetaDataSetName, "PanelScriptID", "SurfaceID", "ChildID", "", false)
                     });
                 }
-                if ( diagnosis.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.NurbsCurveDependError, out var nurbsCurveDependError ))
+                if ( diagnosis.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.CurveError, out var nurbsCurveDependError ))
                 {
                     surfaceGeometryRelatedChildren.Add(new GeometryImportResultNodeDefinition("Curve errors", nurbsCurveDependError.HDF5ResultsPathTemplate, nurbsCurveDependError.HD5FTableName, nurbsCurveDependError.MetaDataSetName, false));
                 }
-                if ( diagnosis.ListOfWarningTables.TryGetValue( EnumImportWarningCategory.SurfaceGeometryRelatedWarning, out var surfaceGeometryRelatedWarning ))
+                if ( diagnosis.ListOfWarningTables.TryGetValue( EnumImportWarningCategory.SurfaceWarning, out var surfaceGeometryRelatedWarning ))
                 {
                     surfaceGeometryRelatedChildren.Add( new ScantlingsImportResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Surface warnings", surfaceGeometryRelatedWarning.HDF5ResultsPathTemplate, surfaceGeometryRelatedWarning.HD5FTableName, surfaceGeometryRelatedWarning.MetaDataSetName, "PanelScriptID", "SurfaceID", "", false));
                 }
-                // Edge loop warnings read the same level-two edge table as edge loop errors, so
-                // both nodes open identical detail rows.
-                if ( diagnosis.ListOfWarningTables.TryGetValue( EnumImportWarningCategory.EdgeLoopTopologyWarning, out var edgeLoopTopologyWarning ) 
-                     && diagnosis.ListOfLevel2WarningTables.TryGetValue( EnumImportWarningCategoryLevel2.Edge, out var edgeLoopTopologyTargetEdgeTable ))
+                // Edge loop warnings read the level-two edge loop warning table, the warning
+                // counterpart of the edge table that edge loop errors open.
+                if ( diagnosis.ListOfWarningTables.TryGetValue( EnumImportWarningCategory.EdgeLoopWarning, out var edgeLoopTopologyWarning ) 
+                     && diagnosis.ListOfLevel2WarningTables.TryGetValue( EnumImportWarningCategoryLevel2.EdgeLoopWarningLevel2, out var edgeLoopTopologyTargetEdgeTable ))
                 {
                     surfaceGeometryRelatedChildren.Add(new ScantlingImportResultSplitNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Edge loop warnings", edgeLoopTopologyWarning.HDF5ResultsPathTemplate, 
                         edgeLoopTopologyWarning.HD5FTableName, edgeLoopTopologyWarning.MetaDataSetName, "PanelScriptID", "FaceID", "EdgeID", "", false)
@@ -82,7 +82,7 @@ namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Model
                             edgeLoopTopologyTargetEdgeTable.HD5FTableName, edgeLoopTopologyTargetEdgeTable.MetaDataSetName, "PanelScriptID", "FaceID", "EdgeID", "", false) 
                     } );
                 }
-                if (diagnosis.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.NurbsCurveDependWarning, out var nurbsCurveDependWarning))
+                if (diagnosis.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.CurveWarning, out var nurbsCurveDependWarning))
                 {
                     surfaceGeometryRelatedChildren.Add(new GeometryImportResultNodeDefinition("Curve warnings", nurbsCurveDependWarning.HDF5ResultsPathTemplate, nurbsCurveDependWarning.HD5FTableName, nurbsCurveDependWarning.MetaDataSetName, false));
                 }
@@ -93,7 +93,7 @@ namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Model
             }
             // allErrorTable now holds the table for elements outside any scan, which serves as the
             // limits group's own table.
-            if ( diagnosis.ListOfWarningTables.TryGetValue( EnumImportWarningCategory.NotAPartOfAScan, out  allErrorTable ) )
+            if ( diagnosis.ListOfWarningTables.TryGetValue( EnumImportWarningCategory.LimitWarningsSummary, out  allErrorTable ) )
             {
                 var limitErrors = new List<ImportTreeNodeDefinition>();
                 if ( diagnosis.ListOfWarningTables.TryGetValue( EnumImportWarningCategory.LimitError, out var limitErrorTable  ) )
@@ -110,15 +110,15 @@ namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Model
             }
             // allErrorTable is overwritten again, here with the unsupported element table for the
             // import group.
-            if ( diagnosis.ListOfWarningTables.TryGetValue( EnumImportWarningCategory.UnsupportedElementError, out  allErrorTable ) )
+            if ( diagnosis.ListOfWarningTables.TryGetValue( EnumImportWarningCategory.ImportResourceWarningsSummary, out  allErrorTable ) )
             {
                 var unsupportedChildren = new List<ImportTreeNodeDefinition>();
-                if (diagnosis.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.UnreadableElement, out var unsupportedErrorTable ))
+                if (diagnosis.ListOfWarningTables.TryGetValue(EnumImportWarningCategory.UnsupportedTypeWarning, out var unsupportedErrorTable ))
                 {
                     unsupportedChildren.Add(new GeometryImportResultNodeDefinition("Unsupported type error", unsupportedErrorTable.HDF5ResultsPathTemplate, unsupportedErrorTable.HD5FTableName, unsupportedErrorTable.MetaDataSetName, false));
 
                 }
-                if ( diagnosis.ListOfWarningTables.TryGetValue( EnumImportWarningCategory.ImportError, out var importErrorTable ))
+                if ( diagnosis.ListOfWarningTables.TryGetValue( EnumImportWarningCategory.GeneralWarning, out var importErrorTable ))
                 {
                     unsupportedChildren.Add(new GeometryImportResultNodeDefinition("Import error", importErrorTable.HDF5ResultsPathTemplate, importErrorTable.HD5FTableName, importErrorTable.MetaDataSetName, false));
                 }

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Obrezo.Hull.Basis.ResultsStorage.Interfaces;
-using GALDALOR.Obrezo.RuleInprocService.Model;
+using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
+using GALDALOR.Nauticus.RuleInprocService.Model;
 
-namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Model
+namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
 {
     public class ScantlingImportResultSplitNodeDefinition : ImportTreeNodeDefinition
     {

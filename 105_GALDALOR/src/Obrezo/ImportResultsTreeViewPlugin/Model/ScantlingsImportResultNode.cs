@@ -3,13 +3,13 @@ using System.Linq;
 using System.Windows.Input;
 using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Obrezo.Hull.Basis.ResultsStorage.Interfaces;
-using GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Behavior;
-using GALDALOR.Obrezo.RuleInprocService.MetaData;
-using GALDALOR.Obrezo.RuleInprocService.Model;
-using GALDALOR.Obrezo.RuleInprocService.RuleInterface;
+using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
+using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Behavior;
+using GALDALOR.Nauticus.RuleInprocService.MetaData;
+using GALDALOR.Nauticus.RuleInprocService.Model;
+using GALDALOR.Nauticus.RuleInprocService.RuleInterface;
 
-namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Model
+namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
 {
     /// <summary>
     /// Represents results of scantling import results
@@ -109,6 +109,14 @@ namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Model
         internal ScantlingsImportResultTable GetTable( string memberScriptIdColumnName )
         {
             return new ScantlingsImportResultTable(_dataSet, new TableMetaDataImport(_dataSet, _metaDataSet), _descriptor.ScantlingType, _conceptMap, _panelScriptIdColumnName, memberScriptIdColumnName);
+        }
+
+        /// <summary>
+        /// The table of the objects to hide, keyed by the given column of the objects to hide.
+        /// </summary>
+        internal ScantlingsImportResultTable GetObjectsToHideTable( string objectToHideScriptIdColumnName )
+        {
+            return GetTable( objectToHideScriptIdColumnName );
         }
 
         public override ICommand OpenCommand { get; }

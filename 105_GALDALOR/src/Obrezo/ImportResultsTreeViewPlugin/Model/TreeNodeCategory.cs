@@ -1,4 +1,4 @@
-namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Model
+namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
 {
     /// <summary>
     /// Enumeration of the different types of nodes available

@@ -1,9 +1,9 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using GALDALOR.Obrezo.RuleInprocService.MetaData;
+using GALDALOR.Nauticus.RuleInprocService.MetaData;
 
-namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.View
+namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.View
 {
     public class ImportHeaderDataTemplateSelector : DataTemplateSelector
     {

@@ -10,11 +10,11 @@ using System.Windows.Media;
 using ActiproSoftware.Windows.Controls.DataGrid;
 using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Behavior;
-using GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Model;
-using GALDALOR.Obrezo.ImportResultsTreeViewPlugin.ViewModel;
+using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Behavior;
+using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model;
+using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.ViewModel;
 
-namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.View
+namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.View
 {
     /// <summary>
     /// Interaction logic for ImportResultsGridControl.xaml

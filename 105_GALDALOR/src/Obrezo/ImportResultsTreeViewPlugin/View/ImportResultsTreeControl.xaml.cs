@@ -8,11 +8,11 @@ using System.Windows.Input;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Model;
-using GALDALOR.Obrezo.ImportResultsTreeViewPlugin.ViewModel;
+using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model;
+using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.ViewModel;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
-namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.View
+namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.View
 {
     public partial class ImportResultsTreeControl : UserControl, IUserControl, IDisposable
     {

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Windows.Input;
-using GALDALOR.Obrezo.ImportResultsTreeViewPlugin.Model;
+using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model;
 
-namespace GALDALOR.Obrezo.ImportResultsTreeViewPlugin.ViewModel
+namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.ViewModel
 {
     /// <summary>
     /// Exposes the tree and the commands shown on the ribbon for the view to bind to.

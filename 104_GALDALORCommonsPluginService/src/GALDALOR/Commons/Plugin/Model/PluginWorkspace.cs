@@ -102,6 +102,62 @@ namespace GALDALOR.Commons.Plugin.Model
         public ViewFilterContext FilterContext { get; set; } = ViewFilterContext.Create2D();
 
         /// <summary>
+        /// The selection mode of the 2D drawings (touching, enclosed or automatic), automatic at the start.
+        /// </summary>
+        public SelectionModeContext SelectionModeContext { get; } = new SelectionModeContext
+        {
+            Entries = new List<SelectionModeContext.SelectionModeActive>
+            {
+                new SelectionModeContext.SelectionModeActive { SelectionMode = SelectionModeEnum.SelectTouching },
+                new SelectionModeContext.SelectionModeActive { SelectionMode = SelectionModeEnum.SelectEnclosed },
+                new SelectionModeContext.SelectionModeActive { SelectionMode = SelectionModeEnum.SelectAutomatic, IsActive = true }
+            }
+        };
+
+        /// <summary>
+        /// The item the 2D drawings show: the current item.
+        /// </summary>
+        public IWorkspaceItem GetCurrentItem2d() => CurrentItem;
+
+        /// <summary>
+        /// Whether the 2D drawings of the current item hold transverse structure (plates, stiffeners and seams of
+        /// transverse bulkheads): a transverse bulkhead part, or the 3D model, which holds the bulkheads.
+        /// </summary>
+        public bool CurrentItemSupportsTrv() => CurrentItem is ITransverseBulkheadPart || (CurrentItem != null && CurrentItem == Current3DModel);
+
+        /// <summary>
+        /// Sets the 2D filters to the presets of a view mode for the current item.
+        /// </summary>
+        public void UpdateFilterContextCurrentItem(PanelViewModeEnum mode) => UpdateFilterContext(mode, CurrentItem);
+
+        /// <summary>
+        /// Sets the 2D filters to the presets of a view mode for an item (their transverse bulkhead variant for a
+        /// transverse bulkhead part); other modes keep the filters as they are.
+        /// </summary>
+        public void UpdateFilterContext(PanelViewModeEnum mode, IWorkspaceItem item)
+        {
+            bool transverseBulkhead = item is ITransverseBulkheadPart;
+            switch (mode)
+            {
+                case PanelViewModeEnum.Scantlings:
+                    FilterContext.SetPredefinedScantlingsFilter(transverseBulkhead, false);
+                    break;
+                case PanelViewModeEnum.Results:
+                    FilterContext.SetPredefinedResultsFilter(transverseBulkhead, false);
+                    break;
+                case PanelViewModeEnum.Geometry:
+                    FilterContext.SetPredefinedGeometryFilter(transverseBulkhead, false);
+                    break;
+                case PanelViewModeEnum.Compartments:
+                    FilterContext.SetPredefinedCompartmentFilter(transverseBulkhead, false);
+                    break;
+                case PanelViewModeEnum.FiniteElementMesh:
+                    FilterContext.SetPredefinedFiniteElementsFilter();
+                    break;
+            }
+        }
+
+        /// <summary>
         /// The name of the program running the plugins, set by its start before any view is made.
         /// </summary>
         public static string ActiveProgramName { get; set; }

@@ -12,9 +12,9 @@ using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
-using GALDALOR.Obrezo.CrossSection.Plugin.Model;
-using GALDALOR.Obrezo.HullGeometry.Serialization;
-using GALDALOR.Obrezo.TransverseBulkhead.Plugin.Model;
+using GALDALOR.Nauticus.CrossSection.Plugin.Model;
+using GALDALOR.Nauticus.HullGeometry.Serialization;
+using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model;
 using DynamicGeometry;
 using QuantityTypes;
 
@@ -174,7 +174,7 @@ namespace GALDALOR.Obrezo.Scantlings.Plugin.Helpers
            
             foreach (var csPart in Workspace.Items.OfType<CrossSectionPart>())
             {
-                if (csPart.EnumCacheState != Commons.Plugin.Interfaces.EnumCacheState.NULL)
+                if (csPart.EnumCacheState != GALDALOR.Commons.Plugin.Interfaces.EnumCacheState.NotLoaded)
                 {
                     _compartments2D.Remove(csPart.ScriptableName);
                     _compartments2D_alt?.Remove(csPart.ScriptableName);
@@ -217,7 +217,7 @@ namespace GALDALOR.Obrezo.Scantlings.Plugin.Helpers
         private static Projection2D GetProjection(double xPosition)
         {
             var projection = new Projection2D();
-            projection.SetProjection(EnumProjection.X_PROJECTIONPLANE, new Point3D(xPosition, 0, 0));
+            projection.SetProjection(EnumProjection.X, new Point3D(xPosition, 0, 0));
             return projection;
         }
 
@@ -351,7 +351,7 @@ namespace GALDALOR.Obrezo.Scantlings.Plugin.Helpers
         {
             foreach (var figure in cellsToBeUpdated)
             {
-                var cell2D = (HullGeometry.Figures.GrCell2D)figure;
+                var cell2D = (GALDALOR.Nauticus.HullGeometry.Figures.GrCell2D)figure;
                 if (cell2D != null)
                 {
                     cell2D.IsSelected = selectionStatus;
@@ -382,7 +382,7 @@ namespace GALDALOR.Obrezo.Scantlings.Plugin.Helpers
             {
                 foreach (var cell in comp2D.Cells)
                 {
-                    figures.AddRange(CellFigures.Where(x => ((HullGeometry.Figures.GrCell2D)x).Cell2D == cell));
+                    figures.AddRange(CellFigures.Where(x => ((GALDALOR.Nauticus.HullGeometry.Figures.GrCell2D)x).Cell2D == cell));
                 }
             }
 
@@ -396,7 +396,7 @@ namespace GALDALOR.Obrezo.Scantlings.Plugin.Helpers
                 {
                     if (CellFigures != null)
                     {
-                        figures.AddRange(CellFigures.Where(x => ((HullGeometry.Figures.GrCell2D)x).Cell2D == cell));
+                        figures.AddRange(CellFigures.Where(x => ((GALDALOR.Nauticus.HullGeometry.Figures.GrCell2D)x).Cell2D == cell));
                     }
                 }
             return figures;
@@ -408,14 +408,14 @@ namespace GALDALOR.Obrezo.Scantlings.Plugin.Helpers
         /// </summary>
         public void UpdateGraphicsOnMappingChanged()
         {
-            var cellsChanged = new List<HullGeometry.Figures.GrCell2D>();
+            var cellsChanged = new List<GALDALOR.Nauticus.HullGeometry.Figures.GrCell2D>();
             if (_compartments2D != null && _compartments2D.ContainsKey(_currentCrossSectionKey))
             {
                 foreach (var comp2D in _compartments2D[_currentCrossSectionKey])
                 {
                     foreach (var item in GetFiguresForUpdate(comp2D))
                     {
-                        var cell2D = (HullGeometry.Figures.GrCell2D)item;
+                        var cell2D = (GALDALOR.Nauticus.HullGeometry.Figures.GrCell2D)item;
                         if (cell2D != null)
                         {
                             cell2D.Color = GetColor(comp2D.CsisCompartment);
@@ -433,7 +433,7 @@ namespace GALDALOR.Obrezo.Scantlings.Plugin.Helpers
                 {
                     foreach (var item in GetFiguresForUpdate(comp2D))
                     {
-                        var cell2D = (HullGeometry.Figures.GrCell2D)item;
+                        var cell2D = (GALDALOR.Nauticus.HullGeometry.Figures.GrCell2D)item;
                         if (cell2D != null)
                         {
                             cell2D.Color = GetColor(comp2D.CsisCompartment);

@@ -1,3 +1,4 @@
+using GALDALOR.Nauticus.HullGeometry.Figures;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Helpers;
@@ -10,7 +11,7 @@ using DynamicGeometry;
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Commons.BitmapPlugin.Model;
-using GALDALOR.Obrezo.FrameTable.Plugin.Model;
+using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 using System.Globalization;
 
 namespace GALDALOR.Obrezo.Scantlings.Plugin.Helpers
@@ -412,7 +413,7 @@ namespace GALDALOR.Obrezo.Scantlings.Plugin.Helpers
                 if (gc != null)
                 {
                  
-                    if (gc.LocationPlane != EnumProjection.CrossSection3D)
+                    if (gc.LocationPlane != EnumProjection.P3D)
                     {
                         return PrepareProjectionsForGeometryPart();
                     }
@@ -461,7 +462,7 @@ namespace GALDALOR.Obrezo.Scantlings.Plugin.Helpers
                 }
             }
 
-            if (gcIntersections2D.All(p => p.LocationPlane != EnumProjection.CrossSection3D))
+            if (gcIntersections2D.All(p => p.LocationPlane != EnumProjection.P3D))
             {
                 return PrepareProjectionsForGeometryPart();
             }
@@ -499,7 +500,7 @@ namespace GALDALOR.Obrezo.Scantlings.Plugin.Helpers
                 }
             }
 
-            if (gcIntersections2D.All(p => p.LocationPlane != EnumProjection.CrossSection3D))
+            if (gcIntersections2D.All(p => p.LocationPlane != EnumProjection.P3D))
             {
                 return PrepareProjectionsForGeometryPart();
             }
