@@ -1,10 +1,12 @@
-using OBBEBEX.One.TaskExecution.ExecutionModel;
+using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 using GALDALOR.Commons.Mathematics;
 using GALDALOR.Commons.ModelCore;
+using GALDALOR.HydroD.Analysis.Wadam;
 using GALDALOR.HydroD.Environment;
 using GALDALOR.HydroD.HydroModeling;
 using GALDALOR.Sesam.Commons;
 using GALDALOR.Sesam.Commons.ConceptCore;
+using MassMatrix = GALDALOR.Sesam.Commons.ElementModel.MassMatrix;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel.Contexts;
 using GALDALOR.Sesam.Commons.Quantities;
 using QuantityTypes;
@@ -18,7 +20,7 @@ using System.Threading;
 
 namespace GALDALOR.HydroD.Analysis;
 
-public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider, IPlottable, IPlottableDataSourceProvider, IOpenable, IPlotConverter, IRenderable
+public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
 {
     #region Public properties
 
@@ -354,7 +356,10 @@ public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
 
     public Matrix GetMassMatrix(Body body = null)
     {
-        return null;
+        // The dry mass of the loading condition in its location's gravity; none without either.
+        var lc = LoadingCondition.Value;
+        var gravity = lc?.GetLocation()?.Gravity;
+        return gravity == null ? null : lc.GetDryMassMatrixIncludingMooringForce(gravity.Value).ToMatrix();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -385,10 +390,10 @@ public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
     [MethodImpl(MethodImplOptions.NoInlining)]
     protected override void GetExecutionModel(out IExecutableTask task, out object context, bool throwException = true)
     {
-        // Both out parameters must be assigned before returning. Null signals to the base class
-        // that no task or context is available. The throwException flag has no effect here.
-        task = null;
-        context = null;
+        var (full, contextContent) = WadamCardBlockBuilder.Build(this);
+        context = BuildContext(full, contextContent, new List<FemModel>(), new List<string>(), new List<string>());
+        // Without running Wadam the run only prepares the input file (written as the execution starts).
+        task = ExecuteAnalysis ? new GALDALOR.Sesam.Commons.ExecutionModel.WadamTask() : new CompositeExecutableTask();
     }
     #endregion
 
@@ -406,9 +411,9 @@ public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
     Mass MassUnit => default;
 
     /// <summary>
-    /// Zero bodies means any per-body loop bounded by this count runs no iterations.
+    /// One body: the loading condition's hull (the multibody model is not held).
     /// </summary>
-    private int NumberOfBodies => 0;
+    private int NumberOfBodies => 1;
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void MoveOrCopyFiles(string newDir, string newPrefix, List<Tuple<string, string>> sesamPrefixExtensionList, List<string> extraFileList = null)
@@ -595,7 +600,17 @@ public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
     [MethodImpl(MethodImplOptions.NoInlining)]
     private WadamAnalysisContext BuildContext(string fullContent, string contextContent, List<FemModel> femModels, List<string> femConcepts, List<string> femFiles)
     {
-        return null;
+        return new WadamAnalysisContext
+        {
+            Name = Path.GetFileNameWithoutExtension(InputFileName),
+            WorkingDirectory = GetPhysicalPath(),
+            Wadam1FemContentData = fullContent,
+            GenerateInputFile = DataPreparation,
+            ExecuteWadam = ExecuteAnalysis,
+            FemModels = femModels,
+            FemConcepts = femConcepts,
+            FemFiles = femFiles,
+        };
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -29,17 +29,13 @@ namespace GALDALOR.HydroD.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                // Always returns true. Whatever is assigned through the setter below does not
-                // change this result, so scripts and deserialized data cannot turn data
-                // preparation off.
-                return true;
+                return dataPreparation;
             }
 
-            // NoInlining keeps this accessor as a separate call that the JIT never folds into its
-            // callers. The body ignores the incoming value and stores nothing.
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                dataPreparation = value;
             }
         }
 
@@ -76,14 +72,13 @@ namespace GALDALOR.HydroD.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                // Always true regardless of assignment. ValidateExecuteWadamAnalysis is named as
-                // this property's validator, but it is not among the methods shown here.
-                return true;
+                return executeAnalysis;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                executeAnalysis = value;
             }
         }
 

@@ -7,7 +7,7 @@ namespace GALDALOR.HydroD.Analysis
     using GALDALOR.HydroD.Analysis.Wadam;
 
     public partial class WadamAnalysis : ExecutableConcept,
-        IInputOutputFileProvider, IPlottableDataSourceProvider
+        IInputOutputFileProvider
     {
         /// <summary>
         /// Shown and editable only with a Morison model; ValidateWaveType still runs on the stored
@@ -212,7 +212,7 @@ namespace GALDALOR.HydroD.Analysis
         [EnableBy(nameof(UseControlSurface))]
         [Scriptable]
         [DataMember]
-        public WadamAnalysisOptions.SecondOrderControlSurfaceType SecondOrderControlSurfaceType { get; set; } = WadamAnalysisOptions.SecondOrderControlSurfaceType.SalvesenTuckFaltinsen;
+        public WadamAnalysisOptions.SecondOrderControlSurfaceType SecondOrderControlSurfaceType { get; set; } = WadamAnalysisOptions.SecondOrderControlSurfaceType.Circular;
 
         /// <summary>
         /// No initializer, so a new analysis starts with the enum's default member.
@@ -272,12 +272,12 @@ namespace GALDALOR.HydroD.Analysis
         public Velocity Vy { get; set; }
 
         /// <summary>
-        /// Defaults to SolverType.None; the legacy solver switches that follow default to None,
-        /// Type0 and true.
+        /// Defaults to SolverType.DirectMatrixSolver; the legacy solver switches that follow default to their
+        /// first members and true.
         /// </summary>
         [Scriptable]
         [DataMember]
-        public SolverType SolverType { get; set; } = SolverType.None;
+        public SolverType SolverType { get; set; } = SolverType.DirectMatrixSolver;
 
         /// <summary>
         /// Activate solver for bi-directional waves.
@@ -312,15 +312,15 @@ namespace GALDALOR.HydroD.Analysis
         /// </summary>
         [Scriptable]
         [DataMember]
-        public LogarithmSingularityType LogarithmSingularityType { get; set; } = LogarithmSingularityType.Type0;
+        public LogarithmSingularityType LogarithmSingularityType { get; set; } = LogarithmSingularityType.Analytical;
 
         [Scriptable]
         [DataMember]
-        public NumericalIntegrationType NumericalIntegrationType { get; set; } = NumericalIntegrationType.None;
+        public NumericalIntegrationType NumericalIntegrationType { get; set; } = NumericalIntegrationType.OneNodeGauss;
 
         [Scriptable]
         [DataMember]
-        public PanelDimensionType PanelDimensionType { get; set; } = PanelDimensionType.None;
+        public PanelDimensionType PanelDimensionType { get; set; } = PanelDimensionType.MaximumDiagonal;
 
         /// <summary>
         /// Removes irregular frequencies in potential and diffraction forces/moments by

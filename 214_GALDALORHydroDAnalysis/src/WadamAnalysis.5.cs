@@ -10,7 +10,7 @@ namespace GALDALOR.HydroD.Analysis
     /// <summary>
     /// This activity runs a Wadam analysis. You can specify various settings that control which data is calculated and output from the analysis.
     /// </summary>
-    public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider, IPlottable, IPlottableDataSourceProvider, IOpenable, IPlotConverter, IRenderable
+    public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
     {
         /// <summary>
         /// If this is true, the structural element data that Wadam is going to calculate structural results for,

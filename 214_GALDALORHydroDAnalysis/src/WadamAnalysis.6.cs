@@ -11,7 +11,7 @@ using GALDALOR.Sesam.Commons.Quantities;
 namespace GALDALOR.HydroD.Analysis
 // ReSharper restore CheckNamespace
 {
-    public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider, IOpenable, IPlotConverter, IRenderable
+    public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
     {
         /// <summary>
         /// Runs on every change to the model concept collection, so the loading condition reference
@@ -25,7 +25,7 @@ namespace GALDALOR.HydroD.Analysis
 			ValidationResult localizedValidationResult = null;
             // Dereferenced without a null check, so a null LoadingCondition throws on any
             // collection change.
-            lcReference.ValidateReference(ref localizedValidationResult);
+            lcReference.Resolve(this);
         }
 
 		/// <summary>

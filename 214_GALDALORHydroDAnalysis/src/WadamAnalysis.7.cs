@@ -5,7 +5,7 @@ namespace GALDALOR.HydroD.Analysis;
 /// <summary>
 ///     Represents the Wadam analysis concept.
 /// </summary>
-public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider, IPlottable, IPlottableDataSourceProvider, IPlotConverter, IRenderable {
+public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider {
 
     /// <summary>
     /// Private, so only this partial class, across all its files, can use these keys. Members have

@@ -20,7 +20,7 @@ namespace GALDALOR.HydroD.Analysis
     [RequiredParent(typeof(AnalysesFolder), typeof(CompositeActivity))]
     [ExecutionRequiresLicence("HydroD")]
     [Feature("Wadam")]
-    public partial class WadamAnalysis : ExecutableConcept, IPlotConverter
+    public partial class WadamAnalysis : ExecutableConcept
     {
         #region Fields
 
@@ -79,39 +79,9 @@ namespace GALDALOR.HydroD.Analysis
 
 
         /// <summary>
-        /// The options to quick plot.
-        /// </summary>
-        private static readonly PlotSeriesOptions QuickPlotOptions;
-
-        /// <summary>
-        /// Counterpart of QuickPlotOptions, built with the opposite flag, for plot conversion.
-        /// </summary>
-        private static readonly PlotSeriesOptions QuickPlotConversionOptions;
-
-        /// <summary>
-        /// The selection the quick plot is currently drawn for.
-        /// </summary>
-        private QuickPlotSelection currentSelection;
-
-        /// <summary>
         /// The frequency set type
         /// </summary>
         private FrequencySetType? frequencySetType;
-
-        /// <summary>
-        /// Builds the labels for Wadam plots.
-        /// </summary>
-        private WadamPlotLabelsBuilder labelsBuilder;
-
-        /// <summary>
-        /// Assembles the quick plot from the selection and the data provider.
-        /// </summary>
-        private QuickPlotBuilder quickPlotBuilder;
-
-        /// <summary>
-        /// Supplies the result data that plots are drawn from.
-        /// </summary>
-        private WadamPlotDataProvider plotDataSource;
 
         /// <summary>
         /// Flags for how far a run goes: data preparation only, data check only, or full execution.
@@ -191,7 +161,7 @@ namespace GALDALOR.HydroD.Analysis
         /// <summary>
         /// Motion reference point type used for result of rigid body motion.
         /// </summary>
-        private MotionReferencePointType motionReferencePointType = MotionReferencePointType.CalculatedCOG;
+        private MotionReferencePointType motionReferencePointType = MotionReferencePointType.UseGlobalOrigin;
 
         /// <summary>
         /// Starting point of heave, pitch, roll and yaw
@@ -206,12 +176,12 @@ namespace GALDALOR.HydroD.Analysis
         /// <summary>
         /// Drag Method
         /// </summary>
-        private DragMethod dragMethod = DragMethod.Linearized;
+        private DragMethod dragMethod = DragMethod.DragVelocity;
 
         /// <summary>
         /// Nonlinear drag method.
         /// </summary>
-        private NonlinearDragMethod nonlinearDragMethod = NonlinearDragMethod.ImplicitTimeIntegration;
+        private NonlinearDragMethod nonlinearDragMethod = NonlinearDragMethod.ToStillWater;
 
         /// <summary>
         /// Velocity which is needed for nonlinear roll drag damping.
@@ -783,10 +753,6 @@ namespace GALDALOR.HydroD.Analysis
         /// </summary>
         static WadamAnalysis()
         {
-            // The argument picks between the two option variants. One set is kept for quick plots
-            // and one for plot conversion, and both are shared by every instance.
-            QuickPlotOptions = CreateQuickPlotSeriesOptions(true);
-            QuickPlotConversionOptions = CreateQuickPlotSeriesOptions(false);
             #region Actions
 
             // Registers the run command. Enablement comes from CanDoAction on each instance, so
