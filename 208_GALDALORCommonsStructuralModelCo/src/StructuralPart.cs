@@ -1726,6 +1726,20 @@ namespace GALDALOR.Commons.StructuralModelConcept
             CreateSingleSkinGirderHelper.CreateSingleSkinGirder(girderProperties, girderSurfaces, input, copyMap, copyScantlings);
         }
 
+        /// <summary>
+        /// Copies a cross-section panel into this part as a 3D panel running from <paramref name="from"/> to <paramref name="to"/>:
+        /// its aft and forward general panels are moved to the two extents.
+        /// </summary>
+        public GeneralPanel3D CreateExtrudedCopy(GeneralPanel3DBase panel, LengthParameter from, LengthParameter to)
+        {
+            var copy = CreateGeneralPanel(panel.Name);
+            copy.Name = panel.Name;
+            copy.CopyFrom(panel);
+            copy.GeneralPanels.First().LocationPlaneValueExpression = from.Expression;
+            copy.GeneralPanels.Last().LocationPlaneValueExpression = to.Expression;
+            return copy;
+        }
+
         protected override void RecreateGirder(WebAndFlangeToCopy webAndFlangePair, IPanel oldOuterShell)
         {
             var input = new CopyTranslateGeometryAlongVectorInput();

@@ -42,43 +42,45 @@ namespace GALDALOR.HydroD.Analysis
     }
 
     /// <summary>
-    /// These factors always return 0 and should not be used as divisors.
+    /// Database units in one metre (and in one second, newton, kilogram below).
     /// </summary>
     public double MeterFactor
     {
-      get { return 0d; }
+      get { return 1 / L; }
     }
 
     private double TimeSecondFactor
     {
-      get { return 0d; }
+      get { return 1d; }
     }
+
+    private double L => LengthUnit.Value;
+
+    private double M => MassUnit.Value;
 
     public Force ForceUnit
     {
       get
       {
-          // The derived units return default values and are not built from the length or mass
-          // units.
-          return default(Force);
+          return new Force(M * L);
       }
     }
 
     public double NewtonFactor
     {
-      get { return 0d; }
+      get { return 1 / (M * L); }
     }
 
     public double KilogramFactor
     {
-      get { return 0d; }
+      get { return 1 / M; }
     }
 
     public Acceleration AccelerationUnit
     {
       get
       {
-          return default(Acceleration);
+          return new Acceleration(L);
       }
     }
 
@@ -86,7 +88,7 @@ namespace GALDALOR.HydroD.Analysis
     {
       get
       {
-          return default(Velocity);
+          return new Velocity(L);
       }
     }
 
@@ -94,7 +96,7 @@ namespace GALDALOR.HydroD.Analysis
     {
       get
       {
-          return default(KinematicViscosity);
+          return new KinematicViscosity(L * L);
       }
     }
 
@@ -102,7 +104,7 @@ namespace GALDALOR.HydroD.Analysis
     {
       get
       {
-          return default(Density);
+          return new Density(M / (L * L * L));
       }
     }
 
@@ -110,7 +112,7 @@ namespace GALDALOR.HydroD.Analysis
     {
       get
       {
-          return default(Stiffness);
+          return new Stiffness(M);
       }
     }
 
@@ -118,7 +120,7 @@ namespace GALDALOR.HydroD.Analysis
     {
       get
       {
-          return default(Torque);
+          return new Torque(M * L * L);
       }
     }
 
@@ -126,7 +128,7 @@ namespace GALDALOR.HydroD.Analysis
     {
       get
       {
-          return default(LinearMomentum);
+          return new LinearMomentum(M * L);
       }
     }
 
@@ -134,7 +136,7 @@ namespace GALDALOR.HydroD.Analysis
     {
       get
       {
-        return default(ForceTimeLength);
+        return new ForceTimeLength(M * L * L);
       }
     }
 
@@ -142,7 +144,7 @@ namespace GALDALOR.HydroD.Analysis
     {
       get
       {
-        return default(ForceTimeDividedByLength);
+        return new ForceTimeDividedByLength(M);
       }
     }
 
@@ -150,7 +152,7 @@ namespace GALDALOR.HydroD.Analysis
     {
       get
       {
-        return default(ForceTimeSquaredLength);
+        return new ForceTimeSquaredLength(M * L * L);
       }
     }
 
@@ -158,15 +160,19 @@ namespace GALDALOR.HydroD.Analysis
     {
       get
       {
-        return default(ForceTimeSquaredDividedByLengthSquared);
+        return new ForceTimeSquaredDividedByLengthSquared(M / L);
       }
     }
 
     public GALDALOR.Commons.Mathematics.Matrix GetMassMatrix(
     GALDALOR.Commons.Mathematics.Matrix massMatrixInMeterKg)
     {
-        // Always returns null regardless of the input.
-        return null;
+        // kg in the translational block, kg m in the coupling blocks, kg m^2 in the rotational block.
+        var result = new GALDALOR.Commons.Mathematics.Matrix(6, 6);
+        for (int i = 0; i < 6; i++)
+            for (int j = 0; j < 6; j++)
+                result[i, j] = massMatrixInMeterKg[i, j] / (M * System.Math.Pow(L, (i < 3 ? 0 : 1) + (j < 3 ? 0 : 1)));
+        return result;
     }
   }
 }

@@ -32,9 +32,9 @@ public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
     [DataMember]
     public Reference<IHydroModel> HydroModel { get; set; }
 
-    public bool IsMultiBodyModel => true;
+    public bool IsMultiBodyModel => HydroModel.Value is MultiBodyModel;
 
-    public bool IsNotMultiBodyModel => true;
+    public bool IsNotMultiBodyModel => !IsMultiBodyModel;
 
     /// <summary>
     /// Enabling and requiring this reference both key off IsNotMultiBodyModel. That getter always
@@ -285,9 +285,7 @@ public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
     [MethodImpl(MethodImplOptions.NoInlining)]
     public DirectionSet GetDirectionSet()
     {
-        // Callers of this, GetFrequencySet and the other model getters below receive null and must
-        // check for it before use.
-        return null;
+        return GetFrequencyDomainCondition()?.DirectionSet.Value;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -305,7 +303,7 @@ public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
     [MethodImpl(MethodImplOptions.NoInlining)]
     public FrequencySet GetFrequencySet()
     {
-        return null;
+        return GetFrequencyDomainCondition()?.FrequencySet.Value;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -325,13 +323,13 @@ public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
     [MethodImpl(MethodImplOptions.NoInlining)]
     public HydroModel GetHydroModel()
     {
-        return null;
+        return HydroModel.Value as HydroModel;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public MultiBodyModel GetMultiBodyModel()
     {
-        return null;
+        return HydroModel.Value as MultiBodyModel;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -343,7 +341,7 @@ public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
     [MethodImpl(MethodImplOptions.NoInlining)]
     public FrequencyDomainCondition GetFrequencyDomainCondition()
     {
-        return null;
+        return EnvironmentCondition.Value as FrequencyDomainCondition;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -519,7 +517,7 @@ public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
     [MethodImpl(MethodImplOptions.NoInlining)]
     public Location GetLocation()
     {
-        return null;
+        return LoadingCondition.Value?.GetLocation();
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
     public List<LoadCrossSections> GetLoadCrossSectionList()
@@ -586,9 +584,9 @@ public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
     {
         get
         {
-            // A null DatabaseUnits reaches every caller. Unit conversion based on it must guard
-            // against null.
-            return null;
+            // The units the hydro model's panel model is stored in; metre and kilogram without one.
+            var panelModel = GetHydroModel()?.GetPanelModel();
+            return new DatabaseUnits(panelModel?.GetLengthUnit() ?? Length.Metre, (panelModel?.GetElementModel() as GALDALOR.HydroD.HydroModeling.ElementModel)?.GetMassUnit() ?? Mass.Kilogram);
         }
     }
 

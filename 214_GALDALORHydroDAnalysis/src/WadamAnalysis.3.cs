@@ -50,14 +50,13 @@ namespace GALDALOR.HydroD.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                // Always true, and the empty setter below leaves it unchanged. Any EnableBy check
-                // that reads DataPreparation therefore always sees that property enabled.
-                return true;
+                return dataCheckOnly;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                dataCheckOnly = value;
             }
         }
 
@@ -91,17 +90,10 @@ namespace GALDALOR.HydroD.Analysis
         public bool UseWadamLite
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get
-            {
-                // Always true. ValidateWadamLite is attached as the validator and receives the
-                // property name and the value being validated.
-                return true;
-            }
+            get { return this.useWadamLite; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            set { this.useWadamLite = value; }
         }
 
         /// <summary>
@@ -140,17 +132,10 @@ namespace GALDALOR.HydroD.Analysis
         public Reference<SeaState> SeaState
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get
-            {
-                // Always returns null, so the property has no selected sea state even though
-                // SeaStateList offers the choices. Callers must handle null.
-                return null;
-            }
+            get { return seaState; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            set { seaState = value; }
         }
 
         /// <summary>
@@ -162,16 +147,10 @@ namespace GALDALOR.HydroD.Analysis
         public bool DiscardMorisonModel
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get
-            {
-                // Always true, and the setter has no effect.
-                return true;
-            }
+            get { return this.discardMorisonModel; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            set { this.discardMorisonModel = value; }
         }
 
         /// <summary>
@@ -230,7 +209,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.hydroModelBoundaryType; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { this.hydroModelBoundaryType = value; }
         }
 
         /// <summary>
@@ -242,17 +221,10 @@ namespace GALDALOR.HydroD.Analysis
         public bool FreeSurge
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get
-            {
-                // FreeSurge and the other five free-mode flags always read true, so every motion
-                // mode reports as free. They are only visible when IsSpecifyFreeModes holds.
-                return true;
-            }
+            get { return this.freeSurge; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            set { this.freeSurge = value; }
         }
 
         /// <summary>
@@ -264,15 +236,10 @@ namespace GALDALOR.HydroD.Analysis
         public bool FreeSway
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get
-            {
-                return true;
-            }
+            get { return this.freeSway; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            set { this.freeSway = value; }
         }
 
         /// <summary>
@@ -284,15 +251,10 @@ namespace GALDALOR.HydroD.Analysis
         public bool FreeHeave
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get
-            {
-                return true;
-            }
+            get { return this.freeHeave; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            set { this.freeHeave = value; }
         }
 
         /// <summary>
@@ -304,15 +266,10 @@ namespace GALDALOR.HydroD.Analysis
         public bool FreeRoll
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get
-            {
-                return true;
-            }
+            get { return this.freeRoll; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            set { this.freeRoll = value; }
         }
 
         /// <summary>
@@ -324,15 +281,10 @@ namespace GALDALOR.HydroD.Analysis
         public bool FreePitch
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get
-            {
-                return true;
-            }
+            get { return this.freePitch; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            set { this.freePitch = value; }
         }
 
         /// <summary>
@@ -344,15 +296,10 @@ namespace GALDALOR.HydroD.Analysis
         public bool FreeYaw
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get
-            {
-                return true;
-            }
+            get { return this.freeYaw; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            set { this.freeYaw = value; }
         }
 
         /// <summary>
@@ -453,17 +400,10 @@ namespace GALDALOR.HydroD.Analysis
         public bool UseMorisonModel
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get
-            {
-                // Always true, so DragMethod, NonlinearDragMethod and DragVelocity, which are made
-                // visible by this flag, are always shown.
-                return true;
-            }
+            get { return this.useMorisonModel; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            set { this.useMorisonModel = value; }
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.IO;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Commons.Mathematics;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel.Contexts;
+using GALDALOR.HydroD.Analysis.Wadam;
 
 namespace GALDALOR.HydroD.Analysis
 {
@@ -79,18 +80,126 @@ namespace GALDALOR.HydroD.Analysis
             return ValidationResult.Success;
         }
 
-        // The rules of these properties are carried by their other attributes (RequiredReference, ValidParent,
-        // EnableBy); these checks add none.
-        private ValidationResult ValidateHydroModel(string propertyName, object value) => ValidationResult.Success;
-        private ValidationResult ValidateLoadingCondition(string propertyName, object value) => ValidationResult.Success;
-        private ValidationResult ValidateDiscardMorisonModel(string propertyName, object value) => ValidationResult.Success;
-        private ValidationResult ValidateHydroModelBoundaryType(string propertyName, object value) => ValidationResult.Success;
-        private ValidationResult ValidateUseMorisonModel(string propertyName, object value) => ValidationResult.Success;
-        private ValidationResult ValidateWadamLite(string propertyName, object value) => ValidationResult.Success;
-        private ValidationResult ValidateIncludeDampingFromMorisonModel(string propertyName, object value) => ValidationResult.Success;
-        private ValidationResult ValidateWaveType(string propertyName, object value) => ValidationResult.Success;
-        private ValidationResult ValidateCalculateDriftForces(string propertyName, object value) => ValidationResult.Success;
-        private ValidationResult ValidateUseRollDamping(string propertyName, object value) => ValidationResult.Success;
-        private ValidationResult ValidateUseStochasticLinearization(string propertyName, object value) => ValidationResult.Success;
+        private ValidationResult Error(LocalizationKeys key) => new ValidationResult(this.GetLocalizedString<WadamAnalysis>(key));
+
+        private ValidationResult ValidateHydroModel(string propertyName, object value)
+        {
+            if (HydroModel.Value is { } model && !model.HasPanelModel())
+                return Error(LocalizationKeys.PanelModelUndefined);
+            if (IsMultiBodyModel && HasMorisonModel())
+                return Error(LocalizationKeys.MultiBodyCantHaveMorisonModel);
+            return ValidationResult.Success;
+        }
+
+        private ValidationResult ValidateLoadingCondition(string propertyName, object value)
+        {
+            if (LoadingCondition.Value is { } lc && lc.GetLocation() == null)
+                return Error(LocalizationKeys.LocationUndefined);
+            return ValidationResult.Success;
+        }
+
+        private ValidationResult ValidateDiscardMorisonModel(string propertyName, object value)
+        {
+            if (DiscardMorisonModel && HydroModel.HasValue && !HasMorisonModel())
+                return Error(LocalizationKeys.NoMorisonModelToDiscard);
+            return ValidationResult.Success;
+        }
+
+        private ValidationResult ValidateHydroModelBoundaryType(string propertyName, object value)
+        {
+            if (HydroModelBoundaryType == BoundaryType.Fixed && UseRollDamping)
+                return Error(LocalizationKeys.RollDampingNotAllowedWithFixedBoundaryType);
+            return ValidationResult.Success;
+        }
+
+        private ValidationResult ValidateUseMorisonModel(string propertyName, object value)
+        {
+            if (!UseMorisonModel)
+                return ValidationResult.Success;
+            if (IsMultiBodyModel)
+                return Error(LocalizationKeys.MultiBodyCantHaveMorisonModel);
+            if (!HasMorisonModel())
+                return Error(LocalizationKeys.ErrorMissingMorisonModel);
+            if (DiscardMorisonModel)
+                return Error(LocalizationKeys.MorisonModelIsDiscarded);
+            return ValidationResult.Success;
+        }
+
+        /// <summary>
+        /// Wadam Lite runs first-order panel analyses only.
+        /// </summary>
+        private ValidationResult ValidateWadamLite(string propertyName, object value)
+        {
+            if (!UseWadamLite)
+                return ValidationResult.Success;
+            if (UseMorisonModel)
+                return Error(LocalizationKeys.WadamLiteNotDoesNotAllowMorisonModel);
+            if (SumFrequencies || DifferenceFrequencies)
+                return Error(LocalizationKeys.WadamLiteNotDoesNotAllowSecondOrderCalculation);
+            if (IncludeBiDirectionalWaves)
+                return Error(LocalizationKeys.WadamLiteNotDoesNotAllowBidirectionalWaves);
+            if (WaveDriftDamping)
+                return Error(LocalizationKeys.WadamLiteNotDoesNotAllowWaveDriftDamping);
+            if (IncludeForwardSpeed)
+                return Error(LocalizationKeys.WadamLiteNotDoesNotAllowIncludeForwardSpeed);
+            if (LoadTransfer)
+                return Error(LocalizationKeys.WadamLiteNotDoesNotAllowLoadTransfer);
+            return ValidationResult.Success;
+        }
+
+        private ValidationResult ValidateIncludeDampingFromMorisonModel(string propertyName, object value)
+        {
+            if (!IncludeDampingFromMorisonModel)
+                return ValidationResult.Success;
+            if (IsMultiBodyModel)
+                return Error(LocalizationKeys.NoDampingFromMorisonModelInMultibodyAnalysis);
+            if (!HasMorisonModel())
+                return Error(LocalizationKeys.IncludeDampingFromMorisonModelRequiresModel);
+            return ValidationResult.Success;
+        }
+
+        /// <summary>
+        /// The Morison model's wave kinematics: diffracted waves come from the panel model.
+        /// </summary>
+        private ValidationResult ValidateWaveType(string propertyName, object value)
+        {
+            if (WaveType == Wadam.WaveType.DiffractedWave && HydroModel.Value is { } model && !model.HasPanelModel())
+                return Error(LocalizationKeys.PanelModelUndefined);
+            return ValidationResult.Success;
+        }
+
+        private ValidationResult ValidateCalculateDriftForces(string propertyName, object value)
+        {
+            if (CalculateDriftForces && !PressureOrControlSurfaceIntegration && !FarFieldIntegration)
+                return Error(LocalizationKeys.DriftForceCalculationRequiresIntegration);
+            return ValidationResult.Success;
+        }
+
+        private ValidationResult ValidateUseRollDamping(string propertyName, object value)
+        {
+            if (!UseRollDamping)
+                return ValidationResult.Success;
+            if (IsMultiBodyModel)
+                return Error(LocalizationKeys.RollDampingModelCantBeUsedWithMultiBody);
+            if (HydroModelBoundaryType == BoundaryType.Fixed)
+                return Error(LocalizationKeys.RollDampingNotAllowedWithFixedBoundaryType);
+            if (HydroModelBoundaryType == BoundaryType.SpecifyFreeModes && !FreeRoll)
+                return Error(LocalizationKeys.RollDampingNotAllowedWithFixedRollMode);
+            return ValidationResult.Success;
+        }
+
+        /// <summary>
+        /// Stochastic linearisation of the roll damping takes the sea state's spectrum, and adds no global quadratic damping.
+        /// </summary>
+        private ValidationResult ValidateUseStochasticLinearization(string propertyName, object value)
+        {
+            if (!UseRollDamping || !UseStochasticLinearization)
+                return ValidationResult.Success;
+            if (UseGlobalQuadraticCoefficients)
+                return Error(LocalizationKeys.ErrorRollDampingWithStochasticLinearizationPlusQuadraticDamping);
+            if (!SeaState.HasValue)
+                return Error(LocalizationKeys.SeaStateNotSpecified);
+            return ValidationResult.Success;
+        }
     }
 }

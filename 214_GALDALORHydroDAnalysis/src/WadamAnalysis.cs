@@ -1233,8 +1233,7 @@ namespace GALDALOR.HydroD.Analysis
         /// <returns>True if it has morison model.</returns>
         public bool HasMorisonModel()
         {
-            // Always true.
-            return true;
+            return HydroModel.Value?.HasMorisonModel() == true;
         }
 
         /// <summary>
@@ -1390,11 +1389,11 @@ namespace GALDALOR.HydroD.Analysis
         }
 
         /// <summary>
-        /// Nullable, so null means no density is available. This getter always returns null.
+        /// Nullable, so null means no density is available: the density of the loading condition's location.
         /// </summary>
         public Density? WaterDensity
         {
-            get { return null; }
+            get { return GetLocation()?.WaterDensity; }
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using GALDALOR.BRIX.TaskExecution.ExecutionModel;
+using GALDALOR.HydroD.Analysis.Wadam;
 using GALDALOR.HydroD.Environment;
 using GALDALOR.HydroD.HydroModeling;
 using GALDALOR.Sesam.Commons.ApplicationCore;
@@ -38,31 +39,58 @@ namespace GALDALOR.HydroD.Analysis.Tests
         }
 
         [Fact]
-        public void AWadamAnalysisWritesTheMassOfItsLoadingConditionIntoItsInputFile()
+        public void AWadamAnalysisWritesItsControlWaveAndMassCardsIntoItsInputFile()
         {
             var workspace = new Workspace { Name = "WS" };
             ((IWorkspace)workspace).SetFileName(Path.Combine(folder, "WS.hyd"));
-            var condition = new LoadingCondition { Location = new Location { Gravity = Acceleration.StandardGravity } };
+            var location = new Location { Gravity = Acceleration.StandardGravity, WaterDepth = 100 * Length.Metre, WaterDensity = 1025 * Density.KilogramPerCubicMetre };
+            var condition = new LoadingCondition { Location = location };
             var mass = new MassModel(condition, "Mass1")
             {
                 MassModelType = MassModelType.UserSpecified, UserSpecifiedMass = 1000 * Mass.Kilogram,
                 UserSpecifiedCenterOfGravityX = 5 * Length.Metre, UserSpecifiedCenterOfGravityY = 0 * Length.Metre, UserSpecifiedCenterOfGravityZ = -1 * Length.Metre
             };
-            var analysis = new PreparedWadamAnalysis(new AnalysesFolder(workspace, "Analyses"), "Wadam1") { LoadingCondition = condition, DataPreparation = true, ExecuteAnalysis = false };
+            var frequencies = new FrequencySet { Type = FrequencySetType.Period };
+            frequencies.WavePeriodItems.Add(new TimeInterval(5 * Time.Second, 10 * Time.Second, 5 * Time.Second));
+            var directions = new DirectionSet();
+            directions.Items.Add(new AngleInterval(0 * Angle.Degree, 90 * Angle.Degree, 45 * Angle.Degree));
+            var environment = new FrequencyDomainCondition { FrequencySet = frequencies, DirectionSet = directions };
+            var analysis = new PreparedWadamAnalysis(new AnalysesFolder(workspace, "Analyses"), "Wadam1")
+            {
+                LoadingCondition = condition, EnvironmentCondition = environment, DataPreparation = true, ExecuteAnalysis = false,
+                DataCheckOnly = true, UseSaveRestart = false, LoadTransfer = false, WaveDriftDamping = false, CalculateDriftForces = true,
+                UseRollDamping = true, UseStochasticLinearization = true, GlobalResponseFiles = false
+            };
 
             analysis.Prepare();
 
             var input = Path.Combine(analysis.GetPhysicalPath(), "WADAM1.FEM");
             Assert.Equal(new[] { input }, analysis.GetInputFiles());
-            var rows = File.ReadAllLines(input).Select(l => l.Split(' ')).ToArray();
+            var lines = File.ReadAllLines(input);
+            var cards = lines.Where(l => !l.StartsWith("ADDMASS")).ToArray();
+            // Every card line: an 8-wide name field, then four 16-wide exponent fields.
+            Assert.All(cards, l => Assert.Matches(@"^[A-Z0-9 ]{8}( [ -]\d\.\d{8}E[+-]\d\d){4}$", l));
+            Assert.Equal(new[] { "IWADAM", "WADAMA1", "", "", "", "", "WADAMA2", "WADAMA3", "HYDWAVE", "", "IEND" }, cards.Select(l => l.Substring(0, 8).Trim()));
+            double[] Fields(params string[] card) => card.SelectMany(l => Enumerable.Range(0, 4).Select(k => double.Parse(l.Substring(8 + 16 * k, 16), CultureInfo.InvariantCulture))).ToArray();
+            Assert.Equal(new double[] { 0, 0, 0, 0 }, Fields(cards[0]));
+            // Data check only, no restart, no sections, no wave drift damping, no load transfer, no damping matrices,
+            // no global response files, no symmetry, drift by far-field integration; roll damping by stochastic linearisation.
+            var a1 = Fields(cards.Skip(1).Take(5).ToArray());
+            Assert.Equal(new double[] { 1, 0, 0, 0, 0, 0, 0, 0, 0, 2, 2, 0, 0, 0 }, a1.Take(14));
+            Assert.Equal(new double[] { 100, 1025, 9.80665, 1 }, Fields(cards[6]));
+            // Period set: two periods (5, 10 s) and three directions (0, 45, 90 degrees).
+            Assert.Equal(new double[] { 0, 2, 3, 5, 10, 0, 45, 90 }, Fields(cards[8], cards[9]));
+            Assert.Equal("IEND      0.00000000E+00  0.00000000E+00  0.00000000E+00  0.00000000E+00", lines.Last());
+
             // One body: six ADDMASS rows of its 6x6 block, surge row M, 0, 0, 0, M zG, -M yG; heave row M at (3,3), -M xG at (3,5).
+            var rows = lines.Where(l => l.StartsWith("ADDMASS")).Select(l => l.Split(' ')).ToArray();
             Assert.Equal(6, rows.Length);
             Assert.All(rows, r => Assert.Equal(new[] { "ADDMASS", "1" }, r.Take(2)));
             Assert.Equal(new[] { 1000.0, 0, 0, 0, -1000, 0 }, rows[0].Skip(3).Select(v => double.Parse(v, CultureInfo.InvariantCulture)));
             Assert.Equal(1000.0, double.Parse(rows[2][5], CultureInfo.InvariantCulture));
             Assert.Equal(-5000.0, double.Parse(rows[2][7], CultureInfo.InvariantCulture));
         }
-    
+
         [Fact]
         public void ARunThatPreparesNoInputAndRunsNothingOrRunsWadamWithoutAnInputFileIsRefused()
         {
@@ -77,5 +105,33 @@ namespace GALDALOR.HydroD.Analysis.Tests
             Assert.Contains("NoInputFiles", Error(new WadamAnalysis { ExecuteAnalysis = true }));
             Assert.Null(Error(new WadamAnalysis { DataPreparation = true, ExecuteAnalysis = true }));
         }
+
+        private static string Error(WadamAnalysis analysis, string property)
+        {
+            var results = new List<ValidationResult>();
+            var value = typeof(WadamAnalysis).GetProperty(property).GetValue(analysis);
+            Validator.TryValidateProperty(value, new ValidationContext(analysis) { MemberName = property }, results);
+            return results.Select(r => r.ErrorMessage).FirstOrDefault(m => !m.Contains("Required"));
+        }
+
+        [Fact]
+        public void WadamLiteRefusesWhatItCannotRunAndRollDampingNeedsAFreeRoll()
+        {
+            var lite = new WadamAnalysis { UseWadamLite = true, UseMorisonModel = false, IncludeBiDirectionalWaves = false, WaveDriftDamping = false, IncludeForwardSpeed = false, LoadTransfer = true };
+            Assert.Contains("WadamLiteNotDoesNotAllowLoadTransfer", Error(lite, nameof(WadamAnalysis.UseWadamLite)));
+            lite.LoadTransfer = false;
+            Assert.Null(Error(lite, nameof(WadamAnalysis.UseWadamLite)));
+            lite.SumFrequencies = true;
+            Assert.Contains("WadamLiteNotDoesNotAllowSecondOrderCalculation", Error(lite, nameof(WadamAnalysis.UseWadamLite)));
+
+            var roll = new WadamAnalysis { UseRollDamping = true, HydroModelBoundaryType = BoundaryType.Fixed };
+            Assert.Contains("RollDampingNotAllowedWithFixedBoundaryType", Error(roll, nameof(WadamAnalysis.UseRollDamping)));
+            Assert.Contains("RollDampingNotAllowedWithFixedBoundaryType", Error(roll, nameof(WadamAnalysis.HydroModelBoundaryType)));
+            roll.HydroModelBoundaryType = BoundaryType.SpecifyFreeModes;
+            Assert.Contains("RollDampingNotAllowedWithFixedRollMode", Error(roll, nameof(WadamAnalysis.UseRollDamping)));
+            roll.FreeRoll = true;
+            Assert.Null(Error(roll, nameof(WadamAnalysis.UseRollDamping)));
+        }
+
 }
 }

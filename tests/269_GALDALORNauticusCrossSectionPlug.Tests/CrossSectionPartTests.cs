@@ -1,25 +1,13 @@
-using System;
 using System.IO;
 using System.Xml.Serialization;
-using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.Plugin.Storage;
-using GALDALOR.Commons.Plugin.Storage.Interfaces;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using Xunit;
-using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
 
 namespace GALDALOR.Nauticus.CrossSection.Plugin.Tests
 {
-    public class CrossSectionPartTests : IDisposable
+    [Collection("Program workspace")]
+    public class CrossSectionPartTests
     {
-        private readonly string root = Path.Combine(Path.GetTempPath(), "crosssection-" + Guid.NewGuid().ToString("N"));
-
-        public void Dispose()
-        {
-            PluginServiceConfig.RunSilent = false;
-            if (Directory.Exists(root)) Directory.Delete(root, true);
-        }
-
         /// <summary>
         /// In a workspace of the program, a cross section part as the main window creates it, named and placed,
         /// written as the part writes its file and read back by the part's serializer.
@@ -27,11 +15,6 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Tests
         [Fact]
         public void CrossSectionPartIsReadBackFromItsFile()
         {
-            var container = ProgramContainer.Get();
-            PluginServiceConfig.RunSilent = true;
-            ((PluginStorageService)container.Resolve<IPluginStorageService>()).ClientRoot = root;
-            container.Resolve<IWorkspaceService>().Create("Hull", "V1");
-
             var part = new CrossSectionPart { Name = "Midship" };
             part.PositionExpression = "100m";
 

@@ -99,6 +99,17 @@ namespace GALDALOR.Commons.StructuralModelConcept.Commands
         }
 
         /// <summary>
+        /// A new structural part (subdivision) spanning the longitudinal positions <paramref name="xStart"/> to <paramref name="xEnd"/>.
+        /// </summary>
+        public static StructuralPart NewSubdivision(string partName, double xStart, double xEnd)
+        {
+            var part = CreateStructuralPart(partName);
+            part?.Positions.Add(new LengthParameter(xStart));
+            part?.Positions.Add(new LengthParameter(xEnd));
+            return part;
+        }
+
+        /// <summary>
         /// Creates surface objects in the 3D model.
         /// </summary>
         public static void CreateSurfaceObjectsIn3DModel(Global3DModelSurfaceWizardInput input)

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using GALDALOR.HydroD.HydroModeling;
 
@@ -13,7 +15,17 @@ public class HYDWAVE
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static string GetCardBlock(WadamAnalysis wadamAnalysis, DatabaseUnits databaseUnits)
     {
-        // Returns null, so no wave block text is produced.
-        return null;
+        // The frequency set's type, the number of its distinct values and of the wave directions, then the values in
+        // database units (periods in s, wave lengths in the length unit, angular frequencies in rad/s) and the
+        // directions in degrees. No card without a frequency set.
+        var frequencySet = wadamAnalysis.GetFrequencySet();
+        if (frequencySet == null)
+            return string.Empty;
+        var values = frequencySet.GetDistinctValuesInDatabaseUnits(databaseUnits.LengthUnit);
+        var directions = wadamAnalysis.GetDirectionSet()?.GenerateDistinctDirections().Select(d => d.ConvertTo(QuantityTypes.Angle.Degree)).ToList() ?? new List<double>();
+        var data = new List<double> { (int)frequencySet.Type, values.Count, directions.Count };
+        data.AddRange(values);
+        data.AddRange(directions);
+        return GALDALOR.Sesam.Commons.IO.Formatters.Card(CardName, data.ToArray());
     }
 }

@@ -12,7 +12,7 @@ public class IEND
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static string GetCardBlock(WadamAnalysis wadamAnalysis)
     {
-        // Returns null; callers get no end block text.
-        return null;
+        // The closing card: IEND with four zero fields, as the FEM readers expect the last line.
+        return GALDALOR.Sesam.Commons.IO.Formatters.Card(CardName);
     }
 }

@@ -11,7 +11,7 @@ public class IWADAM
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static string GetCardBlock()
     {
-        // Returns null for every call.
-        return null;
+        // The opening card carries no data: one line of zeros.
+        return GALDALOR.Sesam.Commons.IO.Formatters.Card(CardName);
     }
 }

@@ -15,20 +15,36 @@ public class WADAMA1
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static string GetCardBlock(WadamAnalysis wadamAnalysis, DatabaseUnits databaseUnits)
     {
-        // Returns null, so no analysis control text is produced.
-        return null;
+        // The run's control switches, the roll damping and the quadratic damping (zeros when none).
+        var roll = GetRollDampingComponents(wadamAnalysis);
+        var quadratic = GetQuadraticDumpingComponents(wadamAnalysis, databaseUnits) ?? new QuadraticDampingComponents(0, 0, 0, 0, 0, 0);
+        return GALDALOR.Sesam.Commons.IO.Formatters.Card(CardName,
+            wadamAnalysis.DataCheckOnly ? 1 : 0,
+            GetSaveRestartParameter(wadamAnalysis),
+            GetSectionalLoadsComponents(wadamAnalysis),
+            GetWaveDriftDampingComponent(wadamAnalysis),
+            GetFluctuatingHydrostaticComponent(wadamAnalysis),
+            GetDampingMatricesComponent(wadamAnalysis),
+            GetGlobalResponseResultFileComponent(wadamAnalysis),
+            GetLoadTransfersComponent(wadamAnalysis),
+            GetPanelModelSymmetryComponent(wadamAnalysis),
+            GetDriftTypeComponent(wadamAnalysis),
+            roll.InputMode, roll.ExtinctionCoefficientA1, roll.ExtinctionCoefficientA2, roll.ExtinctionCoefficientA3,
+            quadratic.Surge, quadratic.Sway, quadratic.Heave, quadratic.Roll, quadratic.Pitch, quadratic.Yaw);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static int GetSectionalLoadsComponents(WadamAnalysis wadamAnalysis)
     {
-        return 0;
+        // All six sectional load components where load cross sections are given.
+        return wadamAnalysis.GetLoadCrossSectionList()?.Count > 0 ? 6 : 0;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static int GetSaveRestartParameter(WadamAnalysis wadamAnalysis)
     {
-        return 0;
+        // 0 without a restart, else the restart type counted from 1.
+        return wadamAnalysis.UseSaveRestart ? (int)wadamAnalysis.SaveRestartType + 1 : 0;
     }
 
     /// <summary>
@@ -40,59 +56,80 @@ public class WADAMA1
     private static QuadraticDampingComponents GetQuadraticDumpingComponents(WadamAnalysis wadamAnalysis,
         DatabaseUnits databaseUnits)
     {
-        // Returns null, so callers must check before reading any component.
-        return null;
+        // The loading condition's quadratic damping in database units, when the analysis uses it; else null.
+        var damping = wadamAnalysis.UseGlobalQuadraticCoefficients ? wadamAnalysis.LoadingCondition.Value?.FindFirst<QuadraticDamping>() : null;
+        if (damping == null)
+            return null;
+        return new QuadraticDampingComponents(
+            damping.Surge.ConvertTo(databaseUnits.ForceTimeSquaredDividedByLengthSquaredUnit),
+            damping.Sway.ConvertTo(databaseUnits.ForceTimeSquaredDividedByLengthSquaredUnit),
+            damping.Heave.ConvertTo(databaseUnits.ForceTimeSquaredDividedByLengthSquaredUnit),
+            damping.Roll.ConvertTo(databaseUnits.ForceTimeSquaredLengthUnit),
+            damping.Pitch.ConvertTo(databaseUnits.ForceTimeSquaredLengthUnit),
+            damping.Yaw.ConvertTo(databaseUnits.ForceTimeSquaredLengthUnit));
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static int GetWaveDriftDampingComponent(WadamAnalysis wadamAnalysis)
     {
-        return 0;
+        return wadamAnalysis.WaveDriftDamping ? 1 : 0;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static int GetFluctuatingHydrostaticComponent(WadamAnalysis wadamAnalysis)
     {
-        return 0;
+        // The fluctuating gravity and pressure loads of a load transfer: 1 and 2, added.
+        if (!wadamAnalysis.LoadTransfer)
+            return 0;
+        return (wadamAnalysis.LoadTransferIncludeFluctuatingGravity ? 1 : 0) + (wadamAnalysis.LoadTransferIncludeFluctuatingPressure ? 2 : 0);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static (int InputMode, double ExtinctionCoefficientA1, double ExtinctionCoefficientA2, int ExtinctionCoefficientA3)
         GetRollDampingComponents(WadamAnalysis wadamAnalysis)
     {
-        // Returns default: every field of the tuple is zero.
-        return default;
+        // 1 for roll damping by the linearised model, 2 by stochastic linearisation; no extinction coefficients are
+        // given by the analysis, so they stay zero.
+        if (!wadamAnalysis.UseRollDamping)
+            return default;
+        return (wadamAnalysis.UseStochasticLinearization ? 2 : 1, 0, 0, 0);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static int GetDampingMatricesComponent(WadamAnalysis wadamAnalysis)
     {
-        // Like the other component helpers here, always returns zero.
-        return 0;
+        return wadamAnalysis.GetAdditionalMatrices() != null ? 1 : 0;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static int GetGlobalResponseResultFileComponent(WadamAnalysis wadamAnalysis)
     {
-        return 0;
+        // 0 without global response files, else their file type counted from 1.
+        return wadamAnalysis.GlobalResponseFiles ? (int)wadamAnalysis.GlobalResponseFileType + 1 : 0;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static int GetLoadTransfersComponent(WadamAnalysis wadamAnalysis)
     {
-        return 0;
+        return wadamAnalysis.LoadTransfer ? (int)wadamAnalysis.LoadTransferFileType + 1 : 0;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static int GetPanelModelSymmetryComponent(WadamAnalysis wadamAnalysis)
     {
-        return 0;
+        // The panel model's symmetry planes: XZ 1, YZ 2, both 3.
+        var panelModel = wadamAnalysis.GetHydroModel()?.GetPanelModel();
+        if (panelModel == null)
+            return 0;
+        return (panelModel.SymmetryXZ ? 1 : 0) + (panelModel.SymmetryYZ ? 2 : 0);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static int GetDriftTypeComponent(WadamAnalysis wadamAnalysis)
     {
-        // Always returns zero whatever the analysis settings.
-        return 0;
+        // 0 without drift forces, 1 by pressure or control-surface integration, 2 by far-field integration.
+        if (!wadamAnalysis.CalculateDriftForces)
+            return 0;
+        return wadamAnalysis.FarFieldIntegration ? 2 : 1;
     }
 }

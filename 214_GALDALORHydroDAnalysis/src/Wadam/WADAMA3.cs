@@ -11,7 +11,6 @@ public class WADAMA3
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static string GetCardBlock()
     {
-        // Returns null on every call.
-        return null;
+        return GALDALOR.Sesam.Commons.IO.Formatters.Card(CardName);
     }
 }

@@ -24,8 +24,18 @@ internal static class WadamCardBlockBuilder
                 sbContext.Append(card);
         }
 
+        // The control and wave cards open the input, the model cards (tank densities, additional mass) follow in both
+        // outputs, and IEND closes it.
+        var databaseUnits = analysis.DatabaseUnits;
+        AppendCard(IWADAM.GetCardBlock(), false);
+        AppendCard(WADAMA1.GetCardBlock(analysis, databaseUnits), false);
+        AppendCard(WADAMA2.GetCardBlock(analysis, databaseUnits), false);
+        AppendCard(WADAMA3.GetCardBlock(), false);
+        AppendCard(HYDWAVE.GetCardBlock(analysis, databaseUnits), false);
+        AppendCard(HYDTDENS.GetCardBlock(analysis, databaseUnits));
         // The additional mass block is a model card and so appears in both outputs.
         AppendCard(AdditionalMassMatrix.GetCardBlock(analysis));
+        AppendCard(IEND.GetCardBlock(analysis), false);
 
         return (sbFull.ToString(), sbContext.ToString());
     }

@@ -15,6 +15,9 @@ public class TDSIFNAM
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static string GetCardBlock(ref int tdSifNamNo)
     {
-        return string.Empty;
+        // The super-element file of this number (T<number>.FEM); the counter moves on to the next card.
+        var card = GALDALOR.Sesam.Commons.IO.Formatters.NameCard(CardName, tdSifNamNo, "T" + tdSifNamNo + ".FEM");
+        tdSifNamNo++;
+        return card;
     }
 }
