@@ -1,13 +1,9 @@
-using GALDALOR.NMCP.Common.Core.Enum;
 using GALDALOR.NMCP.Common.Core.Interface;
 using GALDALOR.NMCP.Common.Unit;
 using GALDALOR.NMCP.Common.Win;
-using GALDALOR.NMCP.TorsionalVibration.App;
 using GALDALOR.NMCP.TorsionalVibration.Controller;
 using GALDALOR.NMCP.TorsionalVibration.Model;
 using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
-using GALDALOR.NMCP.TorsionalVibration.Narratives;
-using GALDALOR.NMCP.TorsionalVibration.Win.BLLWrapper;
 using GALDALOR.NMCP.TorsionalVibration.Win.Controls;
 using GALDALOR.NMCP.TorsionalVibration.Win.Properties;
 using GALDALOR.NMCP.TorsionalVibration.Win.View;
@@ -20,6 +16,9 @@ using System.Windows.Forms;
 
 namespace GALDALOR.NMCP.TorsionalVibration.Win
 {
+    // The view link, not the global BRUM Link attribute that a referenced part declares.
+    using Link = GALDALOR.NMCP.TorsionalVibration.Win.View.Link;
+
     /// <summary>
     /// Class for Torsional Vibration Calculator Tool User interface, derived from NMCPCalculationToolBase
     /// </summary>
@@ -658,10 +657,10 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
         {
             // Node and link styles are switched together between Basic and Advanced so the two
             // always match.
-            NodeStyle nodeStyle = tvcModeller.StyleManager.NodeStyle == NodeStyle.Basic ?
-                NodeStyle.Advanced : NodeStyle.Basic;
-            LinkStyle linkStyle = tvcModeller.StyleManager.LinkStyle == LinkStyle.Basic ?
-                LinkStyle.Advanced : LinkStyle.Basic;
+            NodeStyle nodeStyle = tvcModeller.StyleManager.NodeStyle == NodeStyle.Simple ?
+                NodeStyle.Advanced : NodeStyle.Simple;
+            LinkStyle linkStyle = tvcModeller.StyleManager.LinkStyle == LinkStyle.Simple ?
+                LinkStyle.Advanced : LinkStyle.Simple;
             tvcModeller.StyleManager.NodeStyle = nodeStyle;
             tvcModeller.StyleManager.LinkStyle = linkStyle;
             // Compact value fonts are used only in the Advanced style on diagrams with more than

@@ -47,7 +47,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
             UpdateButtonsVisibilityInChartResultPanel();
             // The progress bar is shown only for transient runs. It starts with a range of 0 and
             // is updated through _updateProcessBarEvent.
-            progressBar1.Visible = _commandCode == CommandCode.Transient;
+            progressBar1.Visible = _commandCode == CommandCode.TimeDomainCalOnly;
             progressBar1.Maximum = 0;
             progressBar1.Minimum = 0;
             progressBar1.Value = 0;
@@ -56,37 +56,37 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
 
             switch (_commandCode)
             {
-                case CommandCode.CheckData:
+                case CommandCode.DataChecking:
                     _startString = "Starting data checking...\n";
                     _operationName = "Checking";
                     _endStringSuccess = "\nData checking completed...\n";
                     _endStringFail = "\nData checking errors occurred...\n";
                     break;
-                case CommandCode.Free:
+                case CommandCode.FreeVibration:
                     _startString = "Starting free vibration calculation...\n";
                     _operationName = "Calculation";
                     _endStringSuccess = "\nFree vibration calculation completed...\n";
                     _endStringFail = "\nFree vibration calculation errors occurred...\n";
                     break;
-                case CommandCode.Forced:
+                case CommandCode.ForcedVibration:
                     _startString = "Starting forced vibration calculation...\n";
                     _operationName = "Calculation";
                     _endStringSuccess = "\nForced vibration calculation completed...\n";
                     _endStringFail = "\nForced vibration calculationerrors occurred...\n";
                     break;
-                case CommandCode.FreeAndForced:
+                case CommandCode.FreeAndForcedVibration:
                     _startString = "Starting free and forced vibration calculation...\n";
                     _operationName = "Calculation";
                     _endStringSuccess = "\nFree and forced vibration calculation completed...\n";
                     _endStringFail = "\nFree and forced vibration calculation errors occurred...\n";
                     break;
-                case CommandCode.Transient:
+                case CommandCode.TimeDomainCalOnly:
                     _startString = "Starting transient vibration calculation in time domain...\n";
                     _operationName = "Calculation";
                     _endStringSuccess = "\nTransient vibration calculation in time domain completed...\n";
                     _endStringFail = "\nErrors of transient vibration calculation in time domain occurred...\n";
                     break;
-                case CommandCode.All:
+                case CommandCode.FreqDomainAndTimeDomainCal:
                     _startString = "Starting both frequency domian and time domain calculation...\n";
                     _operationName = "Calculation";
                     _endStringSuccess = "\nBoth Calculation completed...\n";
@@ -113,7 +113,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
             // Only for transient runs, every enabled load case in every operating mode, enabled or
             // not, gets this flag set to true first. AfterCalculation then reads it across the
             // enabled modes to decide the outcome.
-            if (_commandCode == CommandCode.Transient)
+            if (_commandCode == CommandCode.TimeDomainCalOnly)
             {
                 foreach (var om in _controller.Model.Data.OperatingModes)
                 {
@@ -211,12 +211,12 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
                 return;
             }
 
-            if (_commandCode == CommandCode.Transient)
+            if (_commandCode == CommandCode.TimeDomainCalOnly)
             {
                 string callbackMsg = "";
                 // Runs after the general model validation, so the time-domain specific checks only
                 // see data that has already passed it.
-                if (!TransientUtility.ValidateTimeDomainGeneral(_controller.Model, ref callbackMsg))
+                if (!TransientUtility.ValidateTimeDomainGeneral(_controller.Model, out callbackMsg))
                 {
                     ValidateFail(callbackMsg);
                     return;
@@ -268,7 +268,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
 
         private void AfterCalculation(object sender, EventArgs e)
         {
-            if (_commandCode == CommandCode.Transient)
+            if (_commandCode == CommandCode.TimeDomainCalOnly)
             {
                 var isCalculationSuccess = true;
                 foreach (var om in _controller.Model.Data.EnabledOperatingModes)
@@ -299,7 +299,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
             // For a data check or a failed run, the result windows are cleared in addition to the
             // regular ClearResult. A successful calculation keeps its windows and only refreshes
             // them.
-            if (_commandCode == CommandCode.CheckData || !_isCalculationSuccess)
+            if (_commandCode == CommandCode.DataChecking || !_isCalculationSuccess)
             {
                 _textResultCtrl1.ClearResultWindow();
                 _textResultCtrl2.ClearResultWindow();
@@ -312,7 +312,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
             {
                 _windowLogger.Log(_endStringSuccess);
                 TvcDataModel.Current.SolverCommCode = _commandCode;
-                if (_commandCode != CommandCode.CheckData)
+                if (_commandCode != CommandCode.DataChecking)
                 {
                     // Show results
                     UpdateResultControlStatus(true);
@@ -323,7 +323,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
                         // buttons are still re-enabled and the timer is still stopped below.
                         ShowResult();
                     }
-                    catch (Exception)
+                    catch (System.Exception)
                     {
                         _windowLogger.Log("Failed to show the result...\n");
                     }
@@ -335,7 +335,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
                     {
                         ViewHelper.SetResultView(splitContainer5, ViewHelper.ResultViewMode.ChartAndTextHorizontal,
                             _chartResultCtrl1, _chartResultCtrl2, _textResultCtrl1, _textResultCtrl2);
-                        ApplyLeftPanelResult(_chartResultCtrl1, _commandCode == CommandCode.Transient);
+                        ApplyLeftPanelResult(_chartResultCtrl1, _commandCode == CommandCode.TimeDomainCalOnly);
                         ApplyRightPanelResult(_textResultCtrl1);
                         _firstTimeCalculate = true;
                     }
@@ -429,15 +429,15 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
                 // control stays.
                 if (currentOperatingMode.TvcTransientDataLc.IsIceClassTimeDomainCalculation && 
                     propeller!=null &&
-                    propeller.IsIceClass() &&
-                    propeller.IsValidIceClassSetting() &&
+                    Utility.IsIceClass(propeller) &&
+                    Utility.IsValidIceClassSetting(propeller) &&
                     currentOperatingMode.LoadCaseIce.IceExcitationPattern!="No Case"
                     )
                 {
                     resultControl.SelectedCategory = "Ice torque in time domain";
                     resultControl.DlgOptions.LastCategory = "Ice torque in time domain";
                     resultControl.SelectedMasses.Add(0, propeller.Index);
-                } else if (generator!=null && generator.IsValidShortCircuitSetting() && currentOperatingMode.TvcTransientDataLc.IsShortCircuitSimulation)
+                } else if (generator!=null && Utility.IsValidShortCircuitSetting(generator) && currentOperatingMode.TvcTransientDataLc.IsShortCircuitSimulation)
                 {
                     resultControl.SelectedCategory = "Short circuit torque in time domain";
                     resultControl.DlgOptions.LastCategory = "Short circuit torque in time domain";

@@ -23,6 +23,9 @@ using static GALDALOR.NMCP.TorsionalVibration.Model.Solver;
 
 namespace GALDALOR.NMCP.TorsionalVibration.Win
 {
+    // The view link, not the global BRUM Link attribute that a referenced part declares.
+    using Link = GALDALOR.NMCP.TorsionalVibration.Win.View.Link;
+
 	public partial class TorsionalVibrationTool : NMCPCalculationToolBase, ITvcView
 	{
 
@@ -39,7 +42,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
                 {
                     Directory.Delete(dirResult.FullName, true);
                 }
-                catch (Exception) { }
+                catch (System.Exception) { }
             }
             else
             {
@@ -51,7 +54,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
 
             // For a dynamic-moment run, every enabled load case starts flagged as succeeded. The
             // per-case loop below then replaces the flag for each case it processes.
-            if (_commandCode == CommandCode.CalculateDynamicMomentValues)
+            if (_commandCode == CommandCode.TimeDomainCalOnly)
             {
                 foreach (OperatingMode om in _controller.Model.Data.OperatingModes)
                 {
@@ -84,10 +87,10 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
                 {
                     foreach (LoadCase lc in om.LoadCaseList)
                     {
-                        if (lc.Enable == true && _commandCode == CommandCode.CalculateDynamicMomentValues)
+                        if (lc.Enable == true && _commandCode == CommandCode.TimeDomainCalOnly)
                         {
                             string lcMessage = string.Empty;
-                            if (TransientUtility.ValidateTimeDomainSpecificLc(_controller.Model, lc, ref lcMessage))
+                            if (TransientUtility.ValidateTimeDomainSpecificLc(lc, out lcMessage))
                             {
                                 if (!_showProgressAtLoadCaseLevel)
                                 {
@@ -127,7 +130,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
                 bool isTimeDomainValid = true;
                 string omMessage = "\nOperating mode #" + omIndex.ToString() + ": " + om.Name + "\n";
                 _windowLogger.Log(omMessage);
-                if (_commandCode == CommandCode.CalculateDynamicMomentValues)
+                if (_commandCode == CommandCode.TimeDomainCalOnly)
                 {
                     string outputMessage = string.Empty;
                     isTimeDomainValid = TransientUtility.ValidateOmTimeDomain(_controller.Model, ref outputMessage);
@@ -151,7 +154,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
                             // The diesel genset flag is a model-wide setting. It must be set or
                             // cleared for each load case before the input file is prepared,
                             // otherwise the previous case's flag would leak into this one.
-                            if (lc.Type == EnumHelper.Description(LoadCaseSettingsEnum.StationkeepingTrolling))
+                            if (lc.Type == EnumHelper.Description(LoadCaseSettingsEnum.Genset))
                             {
                                 _controller.Model.Data.SetDieselGensetFlag();
                             }
@@ -176,7 +179,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
 
                             // The genset data file is written only for station-keeping/trolling
                             // cases, next to the main input file in the same load case folder.
-                            if (lc.Type == EnumHelper.Description(LoadCaseSettingsEnum.StationkeepingTrolling))
+                            if (lc.Type == EnumHelper.Description(LoadCaseSettingsEnum.Genset))
                             {
                                 StringBuilder strGenset = lc.GetGenSetData();
                                 using (StreamWriter streamWriter = new StreamWriter(gensetfile))
@@ -187,7 +190,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
 
                             // The input file has to be fully written and closed by the using block
                             // before solver.Execute reads it.
-                            StringBuilder strbInput = new TvcDataDecorator().PrepareModelSummary(_controller.Model, lc, om, _commandCode == CommandCode.CalculateDynamicMomentValues);
+                            StringBuilder strbInput = new TvcDataDecorator().PrepareModelSummary(_controller.Model, lc);
                             using (StreamWriter streamWriter = new StreamWriter(inputfile))
                             {
                                 streamWriter.Write(strbInput.ToString());
@@ -203,7 +206,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
                             {
                                 _isCalculationSuccess = false;
                             }
-                            else if (_commandCode == CommandCode.FineTuneProcessing)
+                            else if (_commandCode == CommandCode.FreeAndForcedVibration)
                             {
                                 // Post-processing uses the first diesel engine only. Criteria
                                 // results are still built when there is none, but the misfiring
@@ -249,18 +252,18 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
                             //Calculate time domain result
                             string CalculationMessage = string.Empty;
                             bool isValidLc = true;
-                            if (_commandCode == CommandCode.CalculateDynamicMomentValues)
+                            if (_commandCode == CommandCode.TimeDomainCalOnly)
                             {
                                 if (isTimeDomainValid)
                                 {
-                                    isValidLc = TransientUtility.ValidateTimeDomainSpecificLc(_controller.Model, lc, ref CalculationMessage);
+                                    isValidLc = TransientUtility.ValidateTimeDomainSpecificLc(lc, out CalculationMessage);
                                     // _isCalculationSuccess is reset to true here, so a previous
                                     // steady-state failure is not carried into the time-domain
                                     // result of this case.
                                     _isCalculationSuccess = true;
                                     // A fresh TimeDomainResult is attached before solving, so
                                     // results from an earlier run are never mixed in.
-                                    lc.TmResult = new TimeDomainResult(lc.TvcTransientDataLc.ToFilterSpeed, lc.TvcTransientDataLc.IsIceClassTimeDomainCalculation);
+                                    lc.TmResult = new TimeDomainResult(lc.TvcTransientDataLc.ToFilterSpeed);
 
                                     if (isValidLc)
                                     {
@@ -311,7 +314,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
 
                             string logInfoPath = string.Empty;
 
-                            if (_commandCode == CommandCode.CalculateDynamicMomentValues)
+                            if (_commandCode == CommandCode.TimeDomainCalOnly)
                             {
                                 // When the operating mode itself failed validation, the per-case
                                 // header is dropped; the mode-level message was already logged
@@ -368,7 +371,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
                     _calculationThread.Abort();
                     _calculationThread.Join();
                 }
-                catch (Exception e)
+                catch (System.Exception e)
                 {
                     _windowLogger.Log(e.Message);
                 }
@@ -388,7 +391,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
                 {
                     foreach (LoadCase lc in om.LoadCaseList)
                     {
-                        if (lc.Enable == true && _commandCode == CommandCode.CalculateDynamicMomentValues && lc.TvcTransientDataLc.IsIceClassTimeDomainCalculation && lc.IceCalculationAnalysisMethod == "Time domain")
+                        if (lc.Enable == true && _commandCode == CommandCode.TimeDomainCalOnly && lc.TvcTransientDataLc.IsIceClassTimeDomainCalculation && lc.IceCalculationAnalysisMethod == "Time domain")
                         {
                             if (lc.TvcTransientDataLc.IsFindWorstExciAngle || lc.TvcTransientDataLc.IsRunSimulationForSpeedRange)
                                 return true;

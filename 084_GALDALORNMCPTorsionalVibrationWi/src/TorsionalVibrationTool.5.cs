@@ -17,7 +17,6 @@ using GALDALOR.NMCP.TorsionalVibration.Win.Controls;
 using GALDALOR.NMCP.TorsionalVibration.Win.Dialogs;
 using GALDALOR.NMCP.TorsionalVibration.Win.View;
 using GALDALOR.NMCP.WorkflowManager.Models;
-using Connection = GALDALOR.NMCP.TorsionalVibration.Win.View.Connection;
 using ScriptController = GALDALOR.NMCP.TorsionalVibration.Controller.ScriptController;
 using ViewController = GALDALOR.NMCP.TorsionalVibration.Controller.ViewController;
 
@@ -226,7 +225,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
                                  Utility.IsMixedFuelCalculation(TvcDataModel.Current.Data.OperatingModes[item.OperatingModeIndex - 1], loadCase))
                         {
                             listTotalOrders.Add(EnumHelper.Description(FuelModeEnum.Mixed));
-                            listTotalOrders.Add(EnumHelper.Description(FuelModeEnum.Gas));
+                            listTotalOrders.Add(EnumHelper.Description(TuningModeEnum.GasMode));
                             listTotalOrders.Add(EnumHelper.Description(FuelModeEnum.Diesel));
                         }
                         else if (item.SelectedCategory == "Total demanded power curve")
@@ -445,7 +444,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
 
         private void btnDataValidation_Click(object sender, EventArgs e)
         {
-            _commandCode = CommandCode.DataValidation;
+            _commandCode = CommandCode.DataChecking;
             Calculate();
         }
 

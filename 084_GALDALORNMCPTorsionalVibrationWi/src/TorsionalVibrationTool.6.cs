@@ -15,6 +15,9 @@ using GALDALOR.NMCP.TorsionalVibration.Win.Properties;
 using GALDALOR.NMCP.TorsionalVibration.Win.View;
 
 namespace GALDALOR.NMCP.TorsionalVibration.Win {
+    // The view link, not the global BRUM Link attribute that a referenced part declares.
+    using Link = GALDALOR.NMCP.TorsionalVibration.Win.View.Link;
+
     public partial class TorsionalVibrationTool : NMCPCalculationToolBase, ITvcView {
         private bool CanElementsBeCopied() {
             // True as soon as an ungrouped node or any group is selected. Grouped nodes are not
@@ -257,7 +260,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win {
             }
 
             // The command code is stored both in the field and in the model before Calculate runs.
-            _commandCode = CommandCode.CalcTimeDomainResponse;
+            _commandCode = CommandCode.TimeDomainCalOnly;
             TvcDataModel.Current.SolverCommCode = _commandCode;
             Calculate();
         }
@@ -267,7 +270,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win {
                 return;
             }
 
-            _commandCode = CommandCode.CalcFrequencyDomainResponse;
+            _commandCode = CommandCode.FreeAndForcedVibration;
             TvcDataModel.Current.SolverCommCode = _commandCode;
             Calculate();
         }

@@ -57,7 +57,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
                 {
                     Directory.CreateDirectory(actualExportFolder);
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     // Creation failures are reported with the folder name and keep the original
                     // exception as inner.
@@ -84,7 +84,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
             GlobalChartSettings globalChartSettings = TvcDataModel.Current?.Data?.GlobalChartSettings;
 
             List<PrintResult> mass_elastic_results = context.PrintResults.Where(q => q.IsTextResult && q.IsEnabled && q.IsFreeAnalysis).ToList();
-            PrintTextResultReports(rtf, mass_elastic_results, context, titleFontSize: 23, outlineLevel: OutlineLevelEnum.Zero,
+            PrintTextResultReports(rtf, mass_elastic_results, context, titleFontSize: 23, outlineLevel: OutlineLevelEnum.Level1,
                 isLastPartInList: mass_elastic_results?.LastOrDefault() == lastitem);
 
             // True only when there are no free-analysis text results. It is passed on as the chart
@@ -93,7 +93,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
             bool isLastMassElasticTextResult = mass_elastic_results == null || mass_elastic_results.Count <= 0;
 
             List <PrintResult> mass_elastic_chart_results = context.PrintResults.Where(q => !q.IsTextResult && q.IsEnabled && q.IsFreeAnalysis).ToList();
-            PrintChartResultReports(rtf, mass_elastic_chart_results, context, globalChartSettings, titleFontSize: 23, outlineLevel: OutlineLevelEnum.Zero,
+            PrintChartResultReports(rtf, mass_elastic_chart_results, context, globalChartSettings, titleFontSize: 23, outlineLevel: OutlineLevelEnum.Level1,
                 isLastPartInList: mass_elastic_chart_results?.LastOrDefault() == lastitem,
                 includeTextResultsBeforeChartImage: isLastMassElasticTextResult);
 
@@ -107,7 +107,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
                     var rst_list = context.PrintResults.Where(p => p.SelectedOperatingMode == selectedOperatingMode && !p.IsFreeAnalysis && p.IsEnabled).ToList();
                     if (rst_list != null && rst_list.Count > 0)
                     {
-                        rtf.AddHeadline(string.Format("Operating mode {0} - {1}", selectedOperatingMode.Index, selectedOperatingMode.Name), RTFAlignment.Left, true, 23, OutlineLevelEnum.Zero);
+                        rtf.AddHeadline(string.Format("Operating mode {0} - {1}", selectedOperatingMode.Index, selectedOperatingMode.Name), RTFAlignment.Left, true, 23, OutlineLevelEnum.Level1);
                         var selectedLoadCaseIndexes = GetSelectedLoadCaseIndexes(rst_list);
                         // If there are more distinct load case indexes than enabled load cases, no
                         // load case is rendered. The operating mode then keeps only its headline.
@@ -123,15 +123,15 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
                                     var loadCase = selectedOperatingMode.EnabledLoadCaseList.FirstOrDefault(q => q.Index == loadCaseIndex);
                                     if (loadCase != null)
                                     {
-                                        rtf.AddHeadline(string.Format("Load case {0} - {1}", loadCaseIndex, loadCase.Name), RTFAlignment.Left, true, 22, OutlineLevelEnum.One);
+                                        rtf.AddHeadline(string.Format("Load case {0} - {1}", loadCaseIndex, loadCase.Name), RTFAlignment.Left, true, 22, OutlineLevelEnum.Level2);
 
                                         var text_results = rst_list.Where(q => q.LoadcaseRealIndex == loadCaseIndex && q.IsTextResult && q.IsEnabled).ToList();
                                         bool isLastTextResult = text_results == null || text_results.Count <= 0;
-                                        PrintTextResultReports(rtf, text_results, context, titleFontSize: 21, outlineLevel: OutlineLevelEnum.Two,
+                                        PrintTextResultReports(rtf, text_results, context, titleFontSize: 21, outlineLevel: OutlineLevelEnum.Level3,
                                             isLastPartInList: text_results?.LastOrDefault() == lastitem);
 
                                         var chart_results = rst_list.Where(q => q.LoadcaseRealIndex == loadCaseIndex && !q.IsTextResult && q.IsEnabled).ToList();
-                                        PrintChartResultReports(rtf, chart_results, context, globalChartSettings, titleFontSize: 21, outlineLevel: OutlineLevelEnum.Two,
+                                        PrintChartResultReports(rtf, chart_results, context, globalChartSettings, titleFontSize: 21, outlineLevel: OutlineLevelEnum.Level3,
                                             isLastPartInList: chart_results?.LastOrDefault() == lastitem,
                                             includeTextResultsBeforeChartImage: isLastTextResult);
                                     }
@@ -322,7 +322,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
                     // message.
                     throw;
                 }
-                catch (Exception inner)
+                catch (System.Exception inner)
                 {
                     throw new NmcpException("Failed to export '" + context.ResultCategory
                         + "' as SVG. The result data may not be available — please ensure the calculation has been performed."
@@ -376,7 +376,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
             {
                 throw;
             }
-            catch (Exception inner)
+            catch (System.Exception inner)
             {
                 throw new NmcpException("Failed to export '" + context.ResultCategory
                     + "' as chart image. The result data may not be available — please ensure the calculation has been performed."

@@ -15,7 +15,7 @@ namespace GALDALOR.HydroD.HydroModeling
             var loadingConditionData = validationContext.ObjectInstance as ShapeCoefficientWindHeelingMoments;
             if (loadingConditionData == null)
             {
-                return base.IsValid(value, validationContext);
+                return ValidationResult.Success;
             }
 
             // An object not yet placed under a HydroModel has nothing to compare against, so it

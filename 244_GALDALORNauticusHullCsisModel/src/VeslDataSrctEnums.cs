@@ -131,6 +131,10 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
         // Names the rule calculator (155) uses; no evidence for their codes: appended.
         RuleF = 231,
         RuleS = 232,
+        // Names the results tree (157) uses that have no category above; no evidence for their codes: appended.
+        ObbeBexTanker = 233,
+        ExceptionalOperation = 234,
+        Basic_green = 235,
     }
 
     /// <summary>

@@ -673,6 +673,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
         AccessCutOut, BottomFlange, DB3D, DiaphragmPlate, ExtraFineMesh, Face, HopperTankWeb, InnerBottom2, InnerBottom3, InnerBottom3D, InnerBottomMid, InnerBottomOuter, InnerBottomShoulder, LongBhd3D, LongitudinalBhd3D, LongitudinalBulkhead1, LongitudinalBulkhead2, LongitudinalBulkhead3, LongitudinalBulkhead5, LongitudinalFrameOtherAreas, NonStructuralBulkhead, SecondaryStiffenerCargoHoldRegion, SecondaryStiffenerHullAndWeatherDeck, SecondaryStiffenerOtherAreas, TopSideIB, TopTank3D, TransverseBhd3D, TransverseHopperTank3D, TransverseHopperTank3D2, TransverseStool3D, TransverseVertical, VCorrugatedLBHVerticalWT, VerticalBhd3D, VerticalFrameDoubleBottomIncSpaceAndCentreStiff, VerticalFrameOtherAreas, VerticalFramePumproomOuterBoundaries, VerticalFrameSideTankAndTopsideFwd, WebFrameOuterBoundaries
         // the functions the scantlings editor's surface dialogs (189) offer
         , BilgeLimit, DeckOpeningLining, DryCargoHoldBoundary, FreeingScuttle, HopperLongitudinalBulkhead, HopperTransverseBulkhead, InnerSideHopperLongitudinalBulkhead, InnerSideStringer, PerforatedLongitudinalBulkhead, PerforatedVerticalBulkhead, SingleBottomHopperTransverseBulkhead, SingleSideHopperTransverseBulkhead, SpanBracket, WatertightSingleBottomBulkhead, WatertightSingleSideBulkhead
+        // the rule-base regression tests (304): the zone between two decks
+        , InBetweenDecksZone
     }
 
     /// <summary>

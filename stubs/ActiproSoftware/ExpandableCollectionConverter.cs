@@ -14,6 +14,8 @@ namespace ActiproSoftware.Windows.Controls.Grids.PropertyData
         object Target { get; }
 
         object Value { get; }
+
+        string DisplayName { get; }
     }
 
     /// <summary>Expands a collection into one property per item.</summary>

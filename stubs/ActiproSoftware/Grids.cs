@@ -61,5 +61,8 @@ namespace ActiproSoftware.Windows.Data.Filtering
     public abstract class DataFilterBase : IDataFilter
     {
         public abstract DataFilterResult Filter(object item, object context);
+
+        /// <summary>Whether the filter is applied; a grid lists every entry past a disabled filter.</summary>
+        public bool IsEnabled { get; set; } = true;
     }
 }

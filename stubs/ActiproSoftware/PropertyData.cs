@@ -40,11 +40,50 @@ namespace ActiproSoftware.Windows.Controls.Grids.PropertyData
         public string DisplayName { get; set; }
 
         public int SortOrder { get; set; }
+
+        /// <summary>The category the grid lists the property under.</summary>
+        public virtual string Category => CategoryCore;
+
+        protected virtual string CategoryCore => null;
+
+        public virtual bool IsValueReadOnly { get; set; }
+
+        /// <summary>Whether the parent property is read again when this property's value changes.</summary>
+        public virtual bool ShouldNotifyParentOnValueChange => false;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        protected virtual void OnPropertyChanged(System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            PropertyChanged?.Invoke(this, e);
+        }
+
+        protected void NotifyPropertyChanged(string propertyName)
+        {
+            OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
     }
 
     /// <summary>A property read through a property descriptor of its target object.</summary>
     public class PropertyDescriptorPropertyModel : PropertyModel
     {
+        public PropertyDescriptorPropertyModel()
+        {
+        }
+
+        /// <summary>The property <paramref name="propertyDescriptor"/> of <paramref name="target"/>; a change of its value is told as a change of Value.</summary>
+        public PropertyDescriptorPropertyModel(object target, System.ComponentModel.PropertyDescriptor propertyDescriptor)
+        {
+            Target = target;
+            PropertyDescriptor = propertyDescriptor;
+            Name = propertyDescriptor.Name;
+            DisplayName = propertyDescriptor.DisplayName;
+            IsValueReadOnly = propertyDescriptor.IsReadOnly;
+            propertyDescriptor.AddValueChanged(target, (sender, e) => NotifyPropertyChanged("Value"));
+        }
+
+        protected override string CategoryCore => PropertyDescriptor?.Category;
+
         public object Target { get; set; }
 
         public System.ComponentModel.PropertyDescriptor PropertyDescriptor { get; set; }
@@ -69,6 +108,25 @@ namespace ActiproSoftware.Windows.Controls.Grids.PropertyData
         protected virtual IList<IDataModel> SortDataModels(IList<IDataModel> models, IDataFactoryRequest request, DataModelSortComparer sortComparer)
         {
             return models.OrderBy(m => m, sortComparer).ToList();
+        }
+
+        /// <summary>A model for each browsable property of <paramref name="dataObject"/>.</summary>
+        protected virtual IList<IPropertyModel> GetPropertyModels(object dataObject, IDataFactoryRequest request)
+        {
+            return System.ComponentModel.TypeDescriptor.GetProperties(dataObject).Cast<System.ComponentModel.PropertyDescriptor>()
+                .Where(p => p.IsBrowsable).Select(p => CreatePropertyModel(dataObject, p, request)).ToList();
+        }
+
+        protected virtual IPropertyModel CreatePropertyModel(object target, System.ComponentModel.PropertyDescriptor propertyDescriptor, IDataFactoryRequest request)
+        {
+            return new DescriptorModel(target, propertyDescriptor);
+        }
+
+        private sealed class DescriptorModel : PropertyDescriptorPropertyModel, IPropertyModel
+        {
+            public DescriptorModel(object target, System.ComponentModel.PropertyDescriptor propertyDescriptor) : base(target, propertyDescriptor)
+            {
+            }
         }
     }
 }

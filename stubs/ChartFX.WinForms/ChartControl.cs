@@ -20,7 +20,14 @@ namespace ChartFX.WinForms
         Diamond,
         Cross,
         InvertedTriangle,
-        VerticalLine
+        VerticalLine,
+        Square,
+        Sphere,
+        TriangleDown,
+        TriangleUp,
+        TriangleLeft,
+        TriangleRight,
+        Pyramid
     }
 
     public enum Gallery

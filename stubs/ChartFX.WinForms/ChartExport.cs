@@ -16,7 +16,9 @@ namespace ChartFX.WinForms
         Emf,
         Text,
         EMF,
-        Jpg
+        Jpg,
+        Png,
+        Svg
     }
 
     public partial class Axis
@@ -24,6 +26,16 @@ namespace ChartFX.WinForms
         public double Step { get; set; }
 
         public double MinorStep { get; set; }
+
+        /// <summary>Extra grid lines at given axis values (none are drawn by the stand-in).</summary>
+        public System.Collections.Generic.List<CustomGridLine> CustomGridLines { get; } = new System.Collections.Generic.List<CustomGridLine>();
+    }
+
+    public class CustomGridLine
+    {
+        public double Value { get; set; }
+
+        public string Text { get; set; }
     }
 
     public partial class Chart

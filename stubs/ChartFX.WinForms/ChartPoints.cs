@@ -20,20 +20,24 @@ namespace ChartFX.WinForms
     public enum TickMark
     {
         None,
-        Normal
+        Normal,
+        Inside
     }
 
     public enum AxesStyle
     {
         None,
         Frame,
-        FrameAndLabels
+        FrameAndLabels,
+        YZero
     }
 
     public enum FillMode
     {
         None,
-        ToZero
+        ToZero,
+        Empty,
+        Solid
     }
 
     public enum PageOrientation

@@ -5,7 +5,8 @@ namespace ChartFX.WinForms
     public enum AxisFormat
     {
         Number,
-        Scientific
+        Scientific,
+        General
     }
 
     public enum DockArea

@@ -60,11 +60,11 @@ namespace GALDALOR.NMCP.Explorer.Tests
         [Fact]
         public void ToolWithoutScreenInTheRegistry_KeepsTheScreenAndWarns()
         {
-            Workflow.ActivateCalculationActivity("", new CalculationObject { ProgID = "Torsional Vibrations", ToolVersion = "16.1.0" });
+            Workflow.ActivateCalculationActivity("", new CalculationObject { ProgID = "Propeller Blade", ToolVersion = "16.1.0" });
 
             Assert.Empty(_content.Shown);
             Assert.Equal(0, _content.Entered);
-            Assert.Equal("No screen is registered for Torsional Vibrations 16.1.0.", _mainWindow.Warning);
+            Assert.Equal("No screen is registered for Propeller Blade 16.1.0.", _mainWindow.Warning);
         }
 
         [Fact]
@@ -72,7 +72,7 @@ namespace GALDALOR.NMCP.Explorer.Tests
         {
             var modules = Registry.Load().SelectNodes("NMCP/Module").Cast<XmlElement>().ToList();
 
-            Assert.Equal(4, modules.Count);
+            Assert.Equal(5, modules.Count);
             foreach (var module in modules)
             {
                 var typeAndAssembly = module.GetAttribute("CLRType").Split(',');

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -146,6 +147,99 @@ namespace GALDALORNauticusHullRuleCalculat.Tests
 
             Assert.Equal("Position (Frame no.) not set", row.mStatusInfo);
             Assert.Equal(row.mStatusInfo, row.mDesignLoadSetMaxP);
+        }
+
+        [Fact]
+        public void LsmTabTakesAPointFromTheAngleTool()
+        {
+            MainViewModel vm = OpenForTabs();
+            var lsm = new ReqCalcLSMViewModel(vm);
+            lsm.AddNew();
+            PressCalcDS.ReqCalcLSMRow row = vm.Dataset.ReqCalcLSM.Single();
+
+            // X (frame), Y and Z in mm, waterline and impact angles, bow impact pressure, as the angle tool copies them
+            lsm.PasteFromAngleTool(row, "25,3500,8000,30.5,45.0,210.3");
+
+            Assert.Equal(25000.0, row.mXPosMM, 6);
+            Assert.Equal(3500.0, row.mY);
+            Assert.Equal(8000.0, row.mZ);
+            Assert.Equal(30.5, row.mBetaHorAng);
+            Assert.Equal(45.0, row.mFlareAng);
+            Assert.Equal(210.3, row.mBowImpactPressure);
+        }
+
+        [Fact]
+        public void LsmTabPasteAndIceDefaultsLeaveWhatTheyDoNotOwn()
+        {
+            MainViewModel vm = OpenForTabs();
+            var lsm = new ReqCalcLSMViewModel(vm);
+            lsm.AddNew();
+            PressCalcDS.ReqCalcLSMRow row = vm.Dataset.ReqCalcLSM.Single();
+
+            // another clipboard layout (five values, or a value that is no number) changes nothing
+            lsm.PasteFromAngleTool(row, "25,3500,8000,30.5,45.0");
+            lsm.PasteFromAngleTool(row, "25,3500,8000,30.5,45.0,high");
+            Assert.True(row.IsmXPosNull());
+            Assert.True(row.IsmYNull());
+
+            // a position that is no frame stands as the frame table's message, with no millimetres
+            row.mXPos = "no frame";
+            Assert.True(row.IsmXPosMMNull());
+            Assert.NotEqual("no frame", row.mXPos);
+            row.mXPos = "25";
+            row.SetmXPosNull();
+            Assert.True(row.IsmXPosMMNull());
+
+            // the ice defaults fill only what the row lacks
+            row.mIceBoundCondM0 = 6;
+            lsm.SetDefaultIceValues(row);
+            Assert.Equal(6.0, row.mIceBoundCondM0);
+            Assert.Equal(0.0, row.mIceBoundCondM1);
+            Assert.Equal(1, row.mIceSupportFixity);
+            Assert.False(row.mIsIceLoadDistStringer);
+            Assert.False(row.mIsIceEndBracket);
+
+            // the stiffener position may be hidden again only once no row holds one
+            lsm.Show_StiffPos = true;
+            Assert.True(vm.Options.mLsmShow_StiffPos);
+            row.mYs = 3000;
+            Assert.False(lsm.Show_StiffPos_Enabled);
+            row.Delete();
+            Assert.True(lsm.Show_StiffPos_Enabled);
+        }
+
+        // a 3D-Beam model of a longitudinally stiffened deck: two deck beams in a chain and a web, with a response case LC1
+        private const string BeamModel =
+            "<MELVENIX_structure_concept_protocol><model orientStiff='Longitudinal'><structure_domain><structures>" +
+            "<structure><straight_beam name='Beam1'><description text='Deck'/><local_system><vector dir='x' x='1' y='0' z='0'/></local_system>" +
+            "<segments><straight_segment section_ref='T1' material_ref='S235'><geometry><wire><line><position end='1' x='20' y='0' z='8'/>" +
+            "<position end='2' x='24' y='0' z='8'/></line></wire></geometry></straight_segment></segments></straight_beam></structure>" +
+            "<structure><straight_beam name='Beam2'><description text='Deck'/><local_system><vector dir='x' x='1' y='0' z='0'/></local_system>" +
+            "<segments><straight_segment section_ref='T1' material_ref='S235'><geometry><wire><line><position end='1' x='24' y='0' z='8'/>" +
+            "<position end='2' x='28' y='0' z='8'/></line></wire></geometry></straight_segment></segments></straight_beam></structure>" +
+            "</structures><properties><sections><section name='T1'><p3db_section type='92' dimensions='200/10/400/12/200/15'/></section></sections>" +
+            "<materials><material name='S235'><isotropic_linear_material yield_stress='235000000'/></material></materials></properties></structure_domain>" +
+            "<loadcases/><responsecases><responsecase loadcase_description_ref='LC1'><beam_response beam_ref='Beam1'><responses>" +
+            "<response par='0' axial='2000000' NRel='0.4'/></responses></beam_response></responsecase></responsecases></model></MELVENIX_structure_concept_protocol>";
+
+        // (reading the beam model itself warns through a WPF message box, which does not load here)
+        [Fact]
+        public void GrillageTabReads3DBeamsResponseAndExportsNothingWithoutABeamModel()
+        {
+            MainViewModel vm = OpenForTabs();
+            var grillage = new GrillagePSMViewModel(vm);
+            string file = Path.Combine(_vesselDir, "beam.xml");
+            File.WriteAllText(file, BeamModel);
+
+            Assert.True(grillage.Import3DBeamResponseXML(file));
+            Assert.Equal(new[] { "LC1" }, grillage.GetResultCases());
+            Assert.False(grillage.Import3DBeamResponseXML(Path.Combine(_vesselDir, "none.xml")));
+
+            // no beam rows: no loads to choose, and no beam model to write them into
+            DataTable loadCases = grillage.CreateTemporaryDataTableForLCData();
+            Assert.Empty(loadCases.Rows);
+            Assert.False(grillage.Export3DBeamXML(Path.Combine(_vesselDir, "loads.xml"), loadCases, null));
+            Assert.Equal(OrientationStiffeners.Longitudinal, grillage.Stiffening);
         }
     }
 }

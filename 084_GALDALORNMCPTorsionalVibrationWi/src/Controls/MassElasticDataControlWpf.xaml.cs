@@ -356,7 +356,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
                     _propertyGrid?.RefreshContent(_modeller);
                 });
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 MessageBox.Show(
                     GetDetailedExceptionMessage(ex),
@@ -402,7 +402,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
                     _propertyGrid?.RefreshContent(_modeller);
                 });
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 MessageBox.Show(
                     GetDetailedExceptionMessage(ex),
@@ -1143,7 +1143,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
         /// non-empty message that is not the generic reflection text is used, because the loop
         /// keeps overwriting it. If nothing is left, "Unknown error." is shown.
         /// </summary>
-        private static string GetDetailedExceptionMessage(Exception ex)
+        private static string GetDetailedExceptionMessage(System.Exception ex)
         {
             if (ex == null)
                 return "Unknown error.";
@@ -1151,7 +1151,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
             while (ex is TargetInvocationException && ex.InnerException != null)
                 ex = ex.InnerException;
 
-            Exception current = ex;
+            System.Exception current = ex;
             while (current != null)
             {
                 if (current is NmcpException && !string.IsNullOrWhiteSpace(current.Message))

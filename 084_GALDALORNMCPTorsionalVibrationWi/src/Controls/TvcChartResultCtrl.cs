@@ -69,7 +69,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
             chartResult.ChangedByUser += new ChartFX.WinForms.ChangedByUserEventHandler(chartResult_ChangedByUser);
         }
 
-        private void chartResult_ChangedByUser(object sender, ChartFX.WinForms.ChangedByUserEventArgs e)
+        private void chartResult_ChangedByUser(object sender, EventArgs e)
         {
             // A new stream is made on every user edit, so ChartImage holds the chart as last
             // edited; the previous stream is not disposed here.
@@ -90,7 +90,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
                 ViewHelper.SetChartResult(chartResult, _toPrinter, _useColorPrint, ref _chartImage, this, _resultMgr, globalChartSettings,                  
                     _useSpecifiedRatio, _aspectRatio, ShowAnnotation);
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                 // On any failure no image is kept and the chart is emptied, so a stale picture or
                 // half-built data is never shown after a failed update.
@@ -173,7 +173,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
             // 
             // chartResult
             // 
-            this.chartResult.Background = new ChartFX.WinForms.Adornments.GradientBackground(System.Drawing.Color.White, System.Drawing.Color.White);
+            this.chartResult.Background = new ChartFX.WinForms.Adornments.GradientBackground { ColorFrom = System.Drawing.Color.White, ColorTo = System.Drawing.Color.White };
             this.chartResult.Border = new ChartFX.WinForms.Adornments.SimpleBorder(ChartFX.WinForms.Adornments.SimpleBorderType.Simple, System.Drawing.Color.FromArgb(((int)(((byte)(109)))), ((int)(((byte)(125)))), ((int)(((byte)(138)))))); 
             this.chartResult.Location = new System.Drawing.Point(0, 25);
             this.chartResult.Margin = new System.Windows.Forms.Padding(2, 2, 2, 2);

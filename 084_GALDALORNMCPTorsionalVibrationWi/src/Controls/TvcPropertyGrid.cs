@@ -210,7 +210,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
                                 bFlag = diesel.DampingModel == EnumHelper.Description(EngineDampingModelEnum.Input);
 
                             if (pd.Name == "Vangle")
-                                bFlag = diesel.EngineType == DieselType.V;
+                                bFlag = diesel.EngineType == DieselType.Vee;
 
                             visibleFlag = true;
                         }
@@ -470,9 +470,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
                         {
                             Coupling coupling = selectedObject as Coupling;
                             if (pd.Name == "McrStiffness" || pd.Name == "NominalStiffness")
-                                bFlag = coupling.Type == CouplingTypeEnum.Elastic.Description() || coupling.Type == CouplingTypeEnum.CustomPolynomial.Description();
+                                bFlag = coupling.Type == CouplingTypeEnum.Linear.Description() || coupling.Type == CouplingTypeEnum.Progressive.Description();
                             if (pd.Name == "NominalCouplingTorque")
-                                bFlag = coupling.Type == CouplingTypeEnum.CustomPolynomial.Description() || coupling.Type == CouplingTypeEnum.TorqueLimiter.Description();
+                                bFlag = coupling.Type == CouplingTypeEnum.Progressive.Description() || coupling.Type == CouplingTypeEnum.TorqueLimiter.Description();
                             if (pd.Name == "StiffnessAt0Torque" || pd.Name == "StiffnessAt25Torque" || pd.Name == "StiffnessAt50Torque"
                                 || pd.Name == "StiffnessAt75Torque"
                                 || pd.Name == "StiffnessAt100Torque" || pd.Name == "CustomPolynomial" || pd.Name == "ParameterA" || pd.Name == "ParameterB" || pd.Name == "ParameterC")
@@ -484,7 +484,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
                                     coupling.UpdatePolynomialParameters();
                                 }
 
-                                bFlag = coupling.Type == CouplingTypeEnum.CustomPolynomial.Description();
+                                bFlag = coupling.Type == CouplingTypeEnum.Progressive.Description();
                             }
 
                             if (pd.Name == "StaticStiffness" || pd.Name == "CharacteristicFrequency" || pd.Name == "OilViscosity" || pd.Name == "DampingType")
@@ -587,7 +587,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
                 {
                     Controller.ChangeProperty((Element)this.SelectedObject, changedPropertyName, e.OldValue, e.ChangedItem.Value, parentName);
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     // Only the inner exception's message is shown, so an exception with no inner
                     // exception throws again here.

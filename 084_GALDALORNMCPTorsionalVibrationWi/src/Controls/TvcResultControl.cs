@@ -14,7 +14,6 @@ using GALDALOR.NMCP.TorsionalVibration.Model.FindWorstMisfiring;
 using GALDALOR.NMCP.TorsionalVibration.Model.Result;
 using GALDALOR.NMCP.TorsionalVibration.Win.Controls;
 using GALDALOR.NMCP.TorsionalVibration.Win.Dialogs;
-using GALDALOR.NMCP.TorsionalVibration.Win.Helpers;
 using GALDALOR.NMCP.TorsionalVibration.Win.View;
 using GALDALOR.NMCP.TorsionalVibration.Win.Properties;
 

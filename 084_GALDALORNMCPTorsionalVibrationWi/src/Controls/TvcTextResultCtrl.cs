@@ -1,6 +1,5 @@
 using System;
 using GALDALOR.NMCP.Common.Core.RTF;
-using GALDALOR.NMCP.TorsionalVibration.Controller.Resources;
 using GALDALOR.NMCP.TorsionalVibration.Win.View;
 
 namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
@@ -56,7 +55,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
                 // reused later.
                 this.RTFBuilder = GALDALOR.NMCP.TorsionalVibration.Win.View.ViewHelper.SetTextResult(this.rtxResult, this, this._resultMgr, this.FontName, this.FontSize);
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                 // Any failure while building leaves an empty box rather than partial text.
                 rtxResult.Clear();

@@ -75,12 +75,12 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
             // UpdatePrintResults on PrintResults, so this must follow FilterPrintResults, which
             // creates that list. If the code is neither TRF nor TRS, both boxes stay unticked and
             // only common results end up enabled.
-            if (GALDALOR.NMCP.TorsionalVibration.Model.DataModel.TvcDataModel.Current.SolverCommCode == CommandCode.TRF)
+            if (GALDALOR.NMCP.TorsionalVibration.Model.DataModel.TvcDataModel.Current.SolverCommCode == CommandCode.TimeDomainCalOnly)
             {
                 this.chkTimeDomainResults.Checked = true;
                 this.chkFrequencyDomainResults.Enabled = false;
             }
-            else if (GALDALOR.NMCP.TorsionalVibration.Model.DataModel.TvcDataModel.Current.SolverCommCode == CommandCode.TRS)
+            else if (GALDALOR.NMCP.TorsionalVibration.Model.DataModel.TvcDataModel.Current.SolverCommCode == CommandCode.FreeAndForcedVibration)
             {
                 this.chkFrequencyDomainResults.Checked = true;
                 this.chkTimeDomainResults.Enabled = false;
@@ -157,7 +157,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
                     }
                 }
             }
-            catch (Exception)
+            catch (System.Exception)
             { }
             
         }
@@ -249,7 +249,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
             else if (this.dgvResults.Columns[e.ColumnIndex] == this.colLoadcaseIndex)
             {
                 // This column uses the shared ordering and ignores _printResultSortDirection.
-                ResultHelper.BubbleSortPrintResults(newResult);
+                ResultHelper.ReorderPrintResults(newResult);
             }
             else if (this.dgvResults.Columns[e.ColumnIndex] == this.colType)
             {
@@ -375,7 +375,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
                 System.Windows.Forms.MessageBox.Show(nex.Message, "Open report",
                       MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            catch(Exception)
+            catch(System.Exception)
             {
 
             }
@@ -425,7 +425,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
 
                 }
             }
-            ResultHelper.BubbleSortPrintResults(this.PrintResults);
+            ResultHelper.ReorderPrintResults(this.PrintResults);
             this.RefereshUI();
         }
 
@@ -606,7 +606,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
                 }
             }
 
-            ResultHelper.BubbleSortPrintResults(this.PrintResults);
+            ResultHelper.ReorderPrintResults(this.PrintResults);
             this.RefereshUI();
         }
 
@@ -639,7 +639,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
                 pr.IsEnabled = ((pr.IsTimeDomainResult && this.chkTimeDomainResults.Checked) || (!pr.IsTimeDomainResult && this.chkFrequencyDomainResults.Checked)
                     || pr.IsCommonResult);
             }
-            ResultHelper.BubbleSortPrintResults(this.PrintResults);
+            ResultHelper.ReorderPrintResults(this.PrintResults);
             this.RefereshUI();
         }
 

@@ -628,7 +628,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
                 // Tool tip for the first checked load case. Constant-speed ranges are shown in
                 // percent, with the constant speed in rpm appended.
                 var tipText = $"{loadCase.Index} : {loadCase.Name}, {loadCase.MinSpeed}-{loadCase.MaxSpeed} rpm,{loadCase.Type}";
-                if (loadCase.Type == EnumHelper.Description(LoadCaseSettingsEnum.ConstantSpeed))
+                if (loadCase.Type == EnumHelper.Description(LoadCaseSettingsEnum.Genset))
                 {
                     tipText =
                         $"{loadCase.Index} : {loadCase.Name}, {loadCase.MinSpeed}-{loadCase.MaxSpeed} %,{loadCase.Type},Constant speed:{TvcDataModelHelper.GetConstantSpeed()} rpm";
@@ -729,7 +729,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
             // In multi-select mode items 0 and 1 are "Select all" and "Select top 5". The
             // ItemCheck handler and the top-five ranking count elements from index 2. Generator,
             // cylinder and motor lists get no such header.
-            if (GetNeedShaftOrMassContextEnum(nowCategory) == ResultNeedContextEnum.AllowMulti)
+            if (GetNeedShaftOrMassContextEnum(nowCategory) == ResultNeedContextEnum.Multiple)
             {
                 if (lblShaft.Text != _generatorElement && lblShaft.Text != _cylinderElement && lblShaft.Text != _motorElement)
                 {
@@ -1192,9 +1192,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
                 {
                     // Mixed-fuel calculations list the three tuning modes instead of orders, all
                     // checked.
-                    tscbOrders.Items.Add(EnumHelper.Description(TuningModeEnum.AllGas));
-                    tscbOrders.Items.Add(EnumHelper.Description(FuelModeEnum.DieselOil));
-                    tscbOrders.Items.Add(EnumHelper.Description(FuelModeEnum.BlueDiesel));
+                    tscbOrders.Items.Add(EnumHelper.Description(FuelModeEnum.Mixed));
+                    tscbOrders.Items.Add(EnumHelper.Description(TuningModeEnum.GasMode));
+                    tscbOrders.Items.Add(EnumHelper.Description(FuelModeEnum.Diesel));
                     tscbOrders.SetItemChecked(0, true);
                     tscbOrders.SetItemChecked(1, true);
                     tscbOrders.SetItemChecked(2, true);
@@ -1502,7 +1502,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
                 lblSpeed.Text = @"Pitch ratio:";
                 txtPrintStep.Unit = "-";
             }
-            else if (loadCase.Type == EnumHelper.Description(LoadCaseSettingsEnum.ConstantSpeed) || loadCase.Type == EnumHelper.Description(LoadCaseSettingsEnum.LoadDependent))
+            else if (loadCase.Type == EnumHelper.Description(LoadCaseSettingsEnum.Genset) || loadCase.Type == EnumHelper.Description(LoadCaseSettingsEnum.VariableTorque))
             {
                 lblSpeed.Text = @"Load[%]:";
                 txtPrintStep.Unit = @"%";
@@ -1551,7 +1551,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
             }
 
             // Time-domain calculations list only the mode's time-domain load cases.
-            foreach (var loadCase in TvcDataModel.Current.SolverCommCode == Model.Solver.CommandCode.RCalculationTimeDomainAnalysis
+            foreach (var loadCase in TvcDataModel.Current.SolverCommCode == Model.Solver.CommandCode.TimeDomainCalOnly
                                          ? operatingMode.EnabledLoadCaseTimeDomainList
                                          : operatingMode.EnabledLoadCaseList)
             {
@@ -1563,7 +1563,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
                     displayName = $"{loadCase.Index} : {loadCase.Name}, {loadCase.MinSpeed}-{loadCase.MaxSpeed} pitch ratio...";
                 }
                 // Constant-speed ranges are in percent; this replaces the rpm or pitch ratio text.
-                if (loadCase.Type == EnumHelper.Description(LoadCaseSettingsEnum.ConstantSpeed))
+                if (loadCase.Type == EnumHelper.Description(LoadCaseSettingsEnum.Genset))
                 {
                     displayName = $"{loadCase.Index} : {loadCase.Name}, {loadCase.MinSpeed}-{loadCase.MaxSpeed} %...";
                 }
@@ -1614,7 +1614,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
                 {
                     continue;
                 }
-                if (TvcDataModel.Current.SolverCommCode == Model.Solver.CommandCode.RCalculationTimeDomainAnalysis)
+                if (TvcDataModel.Current.SolverCommCode == Model.Solver.CommandCode.TimeDomainCalOnly)
                 {
                     if (item.EnabledLoadCaseTimeDomainList.Count == 0)
                     {
@@ -1918,7 +1918,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
         {
             // Generator lists use the mass query. Every label not named here (engine, gas and
             // steam turbine, worst misfiring) falls through to NeedEngine.
-            var result = ResultNeedContextEnum.None;
+            var result = ResultNeedContextEnum.No;
             if (lblShaft.Text == _shaftElement)
             {
                 result = _resultCtrl.ResultMgr.NeedShaft(currentCategory);
@@ -1947,13 +1947,13 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
         /// </summary>
         private static void UpdateComboxStatus(ResultNeedContextEnum needSelect, CheckedToolStripComboBox ctrl)
         {
-            if (needSelect == ResultNeedContextEnum.None)
+            if (needSelect == ResultNeedContextEnum.No)
             {
                 ctrl.Enabled = false;
                 return;
             }
             ctrl.Enabled = true;
-            ctrl.AllowMultipleSelection = (needSelect == ResultNeedContextEnum.AllowMulti);
+            ctrl.AllowMultipleSelection = (needSelect == ResultNeedContextEnum.Multiple);
         }
 
         private string GetSelectedCategory()
@@ -2019,7 +2019,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
                     ((TvcTextResultCtrl)ctrl).SetTextResult();
                 }
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                 // Any failure while computing or drawing leaves an empty result instead of a stale
                 // one.
@@ -2976,7 +2976,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
                     // load case keeps its stored filter value while _reInitialzeTscbOrders is set,
                     // i.e. from opening a load case or operating mode drop-down until the load
                     // case text changes.
-                    var newValue = loadCaseResult.Type == EnumHelper.Description(LoadCaseSettingsEnum.LoadDependent) ? loadCaseResult.StepValue * 100 : loadCaseResult.StepSpeed;
+                    var newValue = loadCaseResult.Type == EnumHelper.Description(LoadCaseSettingsEnum.VariableTorque) ? loadCaseResult.StepValue * 100 : loadCaseResult.StepSpeed;
                     loadCaseResult.UserDefinedFilterValue = txtPrintStep.Value = newValue;
                 }
 
@@ -2990,7 +2990,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
             }
 
             //Round step value by integral multiple
-            if (loadCaseResult.Type == EnumHelper.Description(LoadCaseSettingsEnum.LoadDependent))
+            if (loadCaseResult.Type == EnumHelper.Description(LoadCaseSettingsEnum.VariableTorque))
             {
                 if (loadCaseResult.StepValue != 0 && txtPrintStep.Value % (loadCaseResult.StepValue * 100) != 0)
                 {

@@ -3,6 +3,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
 

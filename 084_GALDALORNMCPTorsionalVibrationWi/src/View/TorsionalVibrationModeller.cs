@@ -291,7 +291,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.View
             }
             catch
             {
-                throw new Exception("Failed to copy image to clipboard. Please make sure the image size is not too large for the clipboard.");
+                throw new System.Exception("Failed to copy image to clipboard. Please make sure the image size is not too large for the clipboard.");
             }
         }
 

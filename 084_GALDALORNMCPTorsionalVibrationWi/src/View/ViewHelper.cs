@@ -16,10 +16,8 @@ using System.Drawing.Drawing2D;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using WorkflowVariables = GALDALOR.NMCP.WorkflowManager.Models.WorkflowVariables;
 using FuelModeEnum = GALDALOR.NMCP.WorkflowManager.Models.FuelModeEnum;
 using TuningModeEnum = GALDALOR.NMCP.WorkflowManager.Models.TuningModeEnum;
-using UnitConversion = GALDALOR.NMCP.Common.Unit.UnitConversion;
 using RotationalSpeed = GALDALOR.NMCP.Common.Unit.RotationalSpeed;
 using GALDALOR.NMCP.TorsionalVibration.Win.Dialogs;
 
@@ -602,7 +600,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.View
 
             chartResult.Titles[0].Text = data.Title;
             chartResult.AxisY.Visible = true;
-            chartResult.AllSeries.FillMode = FillMode.Solid;
+            chartResult.AllSeries.FillMode = ChartFX.WinForms.FillMode.Solid;
 
             GradientBackground gb = new GradientBackground { ColorFrom = Color.White, ColorTo = Color.White };
             chartResult.Background = gb;
@@ -1133,12 +1131,12 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.View
                         series.Line.Width = 2;
                     }
 
-                    if (data.DefaultStyle != StyleTypes.Solid)
+                    if (data.DefaultStyle != DashStyle.Solid)
                     {
                         // Need to set line width and style separately
                         AdjustNonSolidDefaultLineStyle(series, serieName, isCriteriaLine, result);
                     }
-                    else if (serieName == EnumHelper.Description(FuelModeEnum.FuelOil) || serieName == EnumHelper.Description(FuelModeEnum.Gas))
+                    else if (serieName == EnumHelper.Description(TuningModeEnum.FuelOilMode) || serieName == EnumHelper.Description(TuningModeEnum.GasMode))
                     {
                         series.Line.Style = DashStyle.Dash;
                     }
@@ -1377,7 +1375,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.View
             }
             else if (showNominalSpeedLimit)
             {
-                result.SetNominalSpeedLimit(chartResult, data, ref nominalSpeed, result is VariablePropellerDampingResult);
+                result.SetNominalSpeedLimit(chartResult, data, ref nominalSpeed);
             }
 
             return nominalSpeed;
@@ -1510,7 +1508,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.View
                 selectedCategory, timeDomainAxisXSetting, freqDomainAxisXSetting, true);
         }
 
-        private static void AdjustAxisXScales(AxisX axisX, string title, double xMin, double xMax, string selectedCategory,
+        private static void AdjustAxisXScales(Axis axisX, string title, double xMin, double xMax, string selectedCategory,
             AxisSetting timeDomainAxisXSetting, AxisSetting freqDomainAxisXSetting = null, bool isMainAxisX = false)
         {
             // Negative X starts are clamped to 0, except for relative displacement, which needs
@@ -1633,7 +1631,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.View
             return true;
         }
 
-        private static void ApplyDefaultAxisXStepAndScalesByCategory(AxisX axisX, double xMin, double xMax, string selectedCategory, bool setDecimals)
+        private static void ApplyDefaultAxisXStepAndScalesByCategory(Axis axisX, double xMin, double xMax, string selectedCategory, bool setDecimals)
         {
             ChartFxHelper.CalculateXaxisStepAndDecimals(xMin, xMax, out double xMinStep, out double xStep, out int xScaleDecimals);
 
@@ -1851,7 +1849,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.View
                         heightParam = Math.Max(1, (int)Math.Round(PrintChartExportWidthPx * (1 / aspectRatio)));
                     }
                     exportState = ChartFxHelper.FormatChartForDeterministicRtfExport(
-                        chartResult, PrintChartExportWidthPx, heightParam, useCom: true);
+                        chartResult, PrintChartExportWidthPx, heightParam, isTvcChart: true);
                 }
                 else
                 {
@@ -1877,7 +1875,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.View
                     chartResult.Export(FileFormat.Png, image);
                 }
             }
-            catch (Exception)
+            catch (System.Exception)
             {
             }
             finally
@@ -2026,8 +2024,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.View
                     // the margin. A negative margin also turns the text red.
                     DockArea powerEngineArrowDockArea = powerMarginResult.PowerMargin > 0 ? DockArea.Right : DockArea.Left;
                     DockArea powerPropellerArrowDockArea = powerMarginResult.PowerMargin > 0 ? DockArea.Left : DockArea.Right;
-                    ChartFxHelper.AddCustomizedArrowCap(annotations, maxSpeed, powerEngineBarred, dx_marginpx: 10, dy_marginpx: 8, isBoth: true, powerEngineArrowDockArea, Color.Black, DashStyle.Solid);
-                    ChartFxHelper.AddCustomizedArrowCap(annotations, maxSpeed, powerPropellerBarred, dx_marginpx: 10, dy_marginpx: 8, isBoth: true, powerPropellerArrowDockArea, Color.Black, DashStyle.Solid);
+                    ChartFxHelper.AddCustomizedArrowCap(annotations, maxSpeed, powerEngineBarred, 6, 4, false, powerEngineArrowDockArea, Color.Black, DashStyle.Solid);
+                    ChartFxHelper.AddCustomizedArrowCap(annotations, maxSpeed, powerPropellerBarred, 6, 4, false, powerPropellerArrowDockArea, Color.Black, DashStyle.Solid);
 
                     double powerMargin = powerMarginResult.PowerMargin * 100;
                     string annotationTxt = "Margin = " + powerMargin.ToString("F1") + "%";
@@ -2315,7 +2313,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.View
                 !TvcDataModel.Current.Data.OperatingModes[operatingModeIndex - 1].Enable ||
                 operatingModeIndex < operatingModeNumber + 1 &&
                 TvcDataModel.Current.Data.OperatingModes[operatingModeIndex - 1].EnabledLoadCaseList.Count == 0 ||
-                TvcDataModel.Current.SolverCommCode == CommandCode.TimeDomainWithForcedExcitation &&
+                TvcDataModel.Current.SolverCommCode == CommandCode.FreqDomainAndTimeDomainCal &&
                     TvcDataModel.Current.Data.OperatingModes[operatingModeIndex - 1].EnabledLoadCaseTimeDomainList.Count == 0;
         }
         public static bool IsInvalidLoadCase(int operatingModeIndex, int loadcaseIndex, OperatingMode originalOperatingMode, bool speedCheck)
@@ -2361,7 +2359,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.View
 
             // TorsionalSurgeForced matches both this block and the time-domain block below, so it
             // gets both sets of categories.
-            if (TvcDataModel.Current.SolverCommCode == CommandCode.ForcedAnalysis || TvcDataModel.Current.SolverCommCode == CommandCode.TorsionalSurgeForced)
+            if (TvcDataModel.Current.SolverCommCode == CommandCode.ForcedVibration || TvcDataModel.Current.SolverCommCode == CommandCode.FreeAndForcedVibration)
             {
                 resultCategoryLst.Add("Load case settings");
                 resultCategoryLst.Add("Angular deflection amplitudes (single order and synthesis)");
@@ -2413,7 +2411,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.View
                 IList<GALDALOR.NMCP.TorsionalVibration.Model.DataModel.Element> powerConsumers =
                     TvcDataModel.Current.GetElements<IPowered>();
                 List<IPowered> listOfPower = powerConsumers?.Cast<IPowered>().ToList();
-                if (ResultHelper.IsTotalLoadCurveRelevant(listOfPower, out _))
+                if (IsTotalLoadCurveRelevant(listOfPower, out _))
                 {
                     resultCategoryLst.Add("Total demanded power curve");
                 }
@@ -2436,7 +2434,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.View
                 }
             }
 
-            if (TvcDataModel.Current.SolverCommCode == CommandCode.TimeDomainWithForcedExcitation || TvcDataModel.Current.SolverCommCode == CommandCode.TorsionalSurgeForced)
+            if (TvcDataModel.Current.SolverCommCode == CommandCode.FreqDomainAndTimeDomainCal || TvcDataModel.Current.SolverCommCode == CommandCode.FreeAndForcedVibration)
             {
                 Propeller propeller = TvcDataModel.Current.Data.Elements.OfType<Propeller>().FirstOrDefault();
                 if (propeller != null)
@@ -2558,7 +2556,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.View
             string xAxisName = "Speed/[RPM]";
             // The total-load curve replaces the individual curves. When the total power cannot be
             // computed the chart is left empty.
-            if (om.LoadCurveType == LoadCurveTypes.TotalLoadOfRecipCentrInertia.ToString() && IsTotalLoadCurveRelevant(powerConsumers, out _))
+            if (om.LoadCurveType == LoadCurveTypes.Total.ToString() && IsTotalLoadCurveRelevant(powerConsumers, out _))
             {
                 List<string> engImoList = null;
                 if (ResultHelper.GetTotalDemandedPower(TvcDataModel.Current.GetReferenceMass().SpeedMCR.ConvertTo(RotationalSpeed.rpm), ref powerConsumers, ref XPowerList, ref YPowerList, ref engImoList))
@@ -2667,7 +2665,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.View
             // If this is total load curve, add explaining labels for RPM axis.
             if (om != null)
             {
-                if (om.LoadCurveType == LoadCurveTypes.TotalLoadOfRecipCentrInertia.ToString() && IsTotalLoadCurveRelevant(powerConsumers, out _))
+                if (om.LoadCurveType == LoadCurveTypes.Total.ToString() && IsTotalLoadCurveRelevant(powerConsumers, out _))
                 {
                     chartPowerSpeed.AxisX.Title.Text = "Reference speed/[RPM]";
                 }

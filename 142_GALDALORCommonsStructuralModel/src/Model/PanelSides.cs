@@ -41,5 +41,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         Secondary,
         // names the FE analysis plugin's exporters (162) use
         Fore, Aft
+        // the rule-base regression tests (304): the side of a panel its surface's Outside vector points to, and the other
+        , Outside, Inside
     }
 }

@@ -43,7 +43,14 @@ namespace GALDALOR.Commons.StructuralModel.Model
         // the import results tree (105): the imported hull structure, its panels and structural members
         HullStructure = 7,
         Panel = 8,
-        StructuralMember = 9
+        StructuralMember = 9,
+        // the results tree (157): shear flow results (no scantling object), the EPP point results of longitudinals and
+        // of unsupported structures, and a selected profile alone or with its colour profile
+        ShearFlow = 10,
+        Longitudinal = 11,
+        UnsupportedStructures = 12,
+        Profile = 13,
+        ColorProfileCtfp = 14
     }
     
     /// <summary>

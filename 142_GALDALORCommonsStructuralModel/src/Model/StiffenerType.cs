@@ -31,5 +31,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         Normal,
         // the span entries (189): the type whose span entries are not editable
         IsW
+        // the rule-base regression tests (304): the girders of a cross-section panel's stiffener groups
+        , Girder
     }
 }

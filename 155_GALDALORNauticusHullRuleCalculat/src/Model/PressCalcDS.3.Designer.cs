@@ -516,6 +516,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model {
                 this.columnmBetaHorAng = base.Columns["mBetaHorAng"];
                 this.columnmWaterlineAng = base.Columns["mWaterlineAng"];
                 this.columnmFlareAng = base.Columns["mFlareAng"];
+                this.columnmBowImpactPressure = base.Columns["mBowImpactPressure"];
                 this.columnmZHighestDeck = base.Columns["mZHighestDeck"];
                 this.columnmIsBowDoor = base.Columns["mIsBowDoor"];
                 this.columnmBowDoorType = base.Columns["mBowDoorType"];

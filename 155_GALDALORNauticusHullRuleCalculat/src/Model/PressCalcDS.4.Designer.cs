@@ -188,6 +188,8 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model {
                 base.Columns.Add(this.columnmWaterlineAng);
                 this.columnmFlareAng = new global::System.Data.DataColumn("mFlareAng", typeof(double), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnmFlareAng);
+                this.columnmBowImpactPressure = new global::System.Data.DataColumn("mBowImpactPressure", typeof(double), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnmBowImpactPressure);
                 this.columnmZHighestDeck = new global::System.Data.DataColumn("mZHighestDeck", typeof(double), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnmZHighestDeck);
                 this.columnmIsBowDoor = new global::System.Data.DataColumn("mIsBowDoor", typeof(bool), null, global::System.Data.MappingType.Element);

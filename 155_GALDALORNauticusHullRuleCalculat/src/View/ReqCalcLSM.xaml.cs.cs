@@ -12,9 +12,9 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
-using GALDALOR.Nauticus.Hull.Basis.WpfControls;
+using GALDALOR.Nauticus.Commons.PresentationCore.UserControls;
 using GALDALOR.Nauticus.Hull.RuleCalculator.Model;
-using GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
+using static GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS;
 using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
 using log4net;
 
@@ -1243,7 +1243,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
 
 			if (rowContainer != null)
 			{
-				DataGridCellsPresenter presenter = GetVisualChild<DataGridCellsPresenter>(rowContainer);
+				DataGridCellsPresenter presenter = Utils.FindVisualChild<DataGridCellsPresenter>(rowContainer);
 				DataGridCell cell = (DataGridCell) presenter.ItemContainerGenerator.ContainerFromIndex(column);
 				if (cell == null)
 				{

@@ -28,6 +28,9 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
         }
 
         public string VesselId { get; }
+
+        internal CommandsViewModel CommandsViewModel => _commandsViewModel;
+
         public string? FileName { get; set; }
         public PressCalcDS Dataset { get; private set; }
         public CsisShip Ship { get; private set; }
@@ -198,7 +201,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
                 ReqCalcLSMViewModel = new ReqCalcLSMViewModel(this);
         }
 
-        private static List<KeyValuePair<int, string>> EnumList<T>() where T : Enum =>
+        internal static List<KeyValuePair<int, string>> EnumList<T>() where T : Enum =>
             Enum.GetValues(typeof(T)).Cast<T>().Select(e => new KeyValuePair<int, string>(Convert.ToInt32(e), e.ToString())).ToList();
 
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);

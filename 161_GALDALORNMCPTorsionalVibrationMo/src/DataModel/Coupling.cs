@@ -11,7 +11,7 @@ using System.Xml.Serialization;
 namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
 {
     [Serializable]
-    public class Coupling : Stiffness
+    public partial class Coupling : Stiffness
     {
         #region member variables
 

@@ -6,7 +6,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     /// Crank throw stiffness between two cylinder masses of a diesel engine.
     /// </summary>
     [Serializable]
-    public class Crankthrow : Stiffness
+    public partial class Crankthrow : Stiffness
     {
     }
 }

@@ -14,7 +14,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     /// editable.
     /// </summary>
     [Serializable]
-    public class DamperStiffness: Stiffness
+    public partial class DamperStiffness: Stiffness
     {
         /// <summary>
         /// Constructor.

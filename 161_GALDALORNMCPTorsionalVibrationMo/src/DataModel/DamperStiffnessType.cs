@@ -12,5 +12,10 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
         Steel = 0,
         Viscous = 1,
         Rubber = 2,
+        Hydraulic = 3,
+        Elastic = 4,
+        Proportional = 5,
+        DVIS = 6,
+        FluidFriction = 7,
     }
 }

@@ -29,7 +29,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     [System.Serializable]
 
     [TypeConverter(typeof(DieselEngineTypeConverter))]
-    public class DieselEngine : BaseComponent, IPowered
+    public partial class DieselEngine : BaseComponent, IPowered
     {
         /// <summary>
         /// Upper bound of CalculateMips: eleven mean indicated pressures, from 10 % to 110 % of the

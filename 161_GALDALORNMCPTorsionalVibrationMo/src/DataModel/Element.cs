@@ -24,7 +24,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     [System.Xml.Serialization.XmlInclude(typeof(BaseComponent))]
     [System.Xml.Serialization.XmlInclude(typeof(Inertia))]
     [System.Xml.Serialization.XmlInclude(typeof(Stiffness))]
-    public abstract class Element : TvcObject, IValidate
+    public abstract partial class Element : TvcObject, IValidate
     {
         /// <summary>
         /// Null or empty means no torque curve; the two ratio lists then stay empty.

@@ -10,6 +10,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     {
         Theoretical = 0,
         Harmonics=1,
-        Empirical=2,      
+        Empirical=2,
+        BasedOnCylinderPressure=3,
+        PlateAnalogyBased=4,
     }
 }

@@ -16,7 +16,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     /// Generator data, including: general data, dynamic magnifier,torque amplitude and operation mode data.
     /// </summary>
     [Serializable]
-    public class Generator : PowerConsumerInertia
+    public partial class Generator : PowerConsumerInertia
     {
         /// <summary>
         /// backup field of pole pairs.

@@ -26,6 +26,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     [XmlInclude(typeof(SteamTurbine))]
     [XmlInclude(typeof(Cylinder))]
     [XmlInclude(typeof(Gear))]
+    [XmlInclude(typeof(CentrifugalPump))]
+    [XmlInclude(typeof(PumpCylinder))]
     [TypeConverter(typeof(InertiaTypeConverter))]
     public class Inertia : Element
     {

@@ -16,7 +16,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     using System.Xml.Serialization;
 
     [Serializable]
-    public class LoadCase : TvcObject, IValidate
+    public partial class LoadCase : TvcObject, IValidate
     {
         private string _firingStatus;
         private string _iceExcitationCase;

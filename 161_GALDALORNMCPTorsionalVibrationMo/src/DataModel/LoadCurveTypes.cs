@@ -8,6 +8,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     {
         Propeller= 0,
         Generator,
-        Total      
+        Total,
+        CentrifugalPump,
+        ReciprocatingPump
     }
 }

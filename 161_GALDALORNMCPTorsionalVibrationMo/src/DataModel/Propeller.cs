@@ -20,7 +20,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     /// Propeller class
     /// </summary>
     [Serializable]
-    public class Propeller : PowerConsumerInertia
+    public partial class Propeller : PowerConsumerInertia
     {
         #region fields definitions
 

@@ -16,7 +16,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     /// and load cases, assigns indexes and script names, validates them and raises change events
     /// for the views.
     /// </summary>
-    public class TvcDataModel : ITvcModel, IScriptableObject, IValidate, INmcpDataModel
+    public partial class TvcDataModel : ITvcModel, IScriptableObject, IValidate, INmcpDataModel
     {
         private TvcDataModelData _tvcDataModelData;
         private OperatingMode _currentOperatingMode;

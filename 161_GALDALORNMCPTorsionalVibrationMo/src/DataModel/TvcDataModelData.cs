@@ -15,7 +15,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     /// The data instance for the file content
     /// </summary>
     [XmlRoot(Namespace = "")]
-    public class TvcDataModelData
+    public partial class TvcDataModelData
     {
         private readonly List<Element> _elements = new List<Element>();
 

@@ -20,7 +20,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     /// graph walks over inertias joined by stiffnesses, grouping, adding and deleting rules, custom
     /// curve file parsing, power balancing and tooltip text.
     /// </summary>
-    public static class TvcDataModelHelper
+    public static partial class TvcDataModelHelper
     {
         #region property
 
@@ -85,7 +85,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
         /// A model counts as multi-branched once any inertia has more than two direct stiffness
         /// neighbours, which a plain chain never has.
         /// </summary>
-        internal static bool IsMultiBranchedSystem(ITvcModel model)
+        public static bool IsMultiBranchedSystem(ITvcModel model)
         {
             bool isMultiBranch = false;
             var elements = model.GetElements<Inertia>();

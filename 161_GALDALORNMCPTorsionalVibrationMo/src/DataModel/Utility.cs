@@ -9,7 +9,7 @@ using GALDALOR.NMCP.TorsionalVibration.Model.Result;
 
 namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
 {
-    public class Utility
+    public partial class Utility
     {
         /// <summary>
         /// Used for en-US number formatting; static and writable, so reassigning it changes
@@ -626,6 +626,23 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
             return TvcDataModel.Current.GetElements<DieselEngine>().Where(e => e.Enagaged).Cast<DieselEngine>().Any(d =>
                 OperatingModeDependentProperties.GetProperties(d.OperatingModeDependentPropertieses, om)?.TuningModeSetting?.FrequencyDomain.TuningMode
                 == GALDALOR.NMCP.Common.Core.EnumHelper.Description(GALDALOR.NMCP.WorkflowManager.Models.FuelModeEnum.Mixed));
+        }
+
+        /// <summary>
+        /// The barred speed passage checks apply to a system with exactly one diesel engine and one propeller.
+        /// </summary>
+        public static bool ShowCheckPassBSR()
+        {
+            return ShowCheckPassBSR(TvcDataModel.Current.GetElements<DieselEngine>().FirstOrDefault() as DieselEngine);
+        }
+
+        /// <summary>
+        /// A system with diesel engines, all of them two-stroke (the propeller phase angle applies only there).
+        /// </summary>
+        public static bool IsTwoStrokeEngineSystem()
+        {
+            var engines = TvcDataModel.Current.GetElements<DieselEngine>().OfType<DieselEngine>().ToList();
+            return engines.Count > 0 && engines.All(engine => engine.NumberOfStrokes == "2");
         }
     }
 }

@@ -10,7 +10,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
     /// equal, so code indexing them by series depends on the producer doing so. DefaultStyle starts
     /// as DashStyle.Solid because that is the enum's zero value.
     /// </summary>
-    public class ChartResultBlock
+    public partial class ChartResultBlock
     {
         /// <summary>
         /// ChartResultBlock Title

@@ -10,6 +10,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
     public interface IResultContext
     {
         string SelectedCategory { get; set; }     
+        string SelectedWorstMisfiringResults { get; set; }
         OperatingMode SelectedOperatingMode { get; set; }      
         Dictionary<int, int> SelectedShafts { get; set; }
         Dictionary<int, int> SelectedCylinders { get; set; }

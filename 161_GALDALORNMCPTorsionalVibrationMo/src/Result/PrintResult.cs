@@ -11,7 +11,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
     /// <summary>
     /// Print result context
     /// </summary>
-    public class PrintResult : IResultContext
+    public partial class PrintResult : IResultContext
     {
         /// <summary>
         /// Super Constructor

@@ -12,7 +12,7 @@ using GALDALOR.NMCP.TorsionalVibration.Model.Unit;
 
 namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 {
-    public class Result
+    public partial class Result
     {
         #region Constructors and Destructors
 
@@ -1469,7 +1469,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
         }
 
 
-        protected static LoadCase GetCurrentLoadcase(IResultContext context)
+        public static LoadCase GetCurrentLoadcase(IResultContext context)
         {
             int omIdx, lpIdx;
             GetLoadCaseIndex(context, out omIdx, out lpIdx);
@@ -3279,6 +3279,20 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             chartResult.Data.X[nY, 1] = barredSpeed;
             chartResult.Data.Y[nY, 0] = minY;
             chartResult.Data.Y[nY, 1] = maxY;
+        }
+
+        /// <summary>
+        /// Draws a vertical two-point series at x across the current y range in the given colour, dash style
+        /// and width (barred speed and fuel mode limits).
+        /// </summary>
+        public void AddVerticalLine(ChartFX.WinForms.Chart chartResult, ChartResultBlock data, double x,
+            System.Drawing.Color color, System.Drawing.Drawing2D.DashStyle style, short width)
+        {
+            int nY = chartResult.Series.Count;
+            SetBarredSpeedRange(chartResult, data, x);
+            chartResult.Series[nY].Color = color;
+            chartResult.Series[nY].Line.Style = style;
+            chartResult.Series[nY].Line.Width = width;
         }
 
         public void SetNominalSpeedLimit(ChartFX.WinForms.Chart chartResult, ChartResultBlock data,

@@ -13,7 +13,7 @@ using GALDALOR.NMCP.ShaftFatigue.Solver;
 
 namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 {
-    public static class ResultHelper
+    public static partial class ResultHelper
     {
         #region Public Fields
 

@@ -27,6 +27,12 @@ namespace GALDALOR.Commons.Plugin.Commands
             return _canExecute == null || _canExecute();
         }
 
+        /// <summary>Whether the action may run (the command takes no parameter).</summary>
+        public bool CanExecute()
+        {
+            return CanExecute(null);
+        }
+
         public void Execute(object parameter)
         {
             _execute();

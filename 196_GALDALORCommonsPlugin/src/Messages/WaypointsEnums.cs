@@ -38,6 +38,8 @@ namespace GALDALOR.Commons.Plugin.Messages
         ImportedModel,
         // the scantlings 2D editor (189): the ship data's units, part, area class, range or lower hull girder changed
         Unit, Part, AreaClass, Range, LowerHullGirder,
+        // the scantlings plugin's pillar properties (189): only the display style of the model changed
+        Styling,
     }
 
     /// <summary>

@@ -239,6 +239,9 @@ namespace GALDALOR.Commons.Plugin.Model
     Imprta_ResultsTable = 69,
     Imprta_ResultsTable_Columns_Plot_Result = 70,
     Scantlings_Results_All = 71,
+    // the results tree (157): the stiffeners' EPPs and the prescriptive stiffener spans its detailed tables show
+    EppStiffener = 72,
+    Prescriptived = 73,
   }
 
   public enum SelectionModeEnum

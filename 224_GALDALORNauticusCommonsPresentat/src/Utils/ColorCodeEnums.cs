@@ -104,6 +104,9 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils
         SandStiffenerMY,
         SandPlateEAA,
         SandStiffenerEA,
+        // the results tree (157): the scantlings' yes/no rule check, and a colour plot that is not to be drawn
+        ScantlingYesNo,
+        DoNotPlot,
     }
 
     /// <summary>How a colour plot colours the elements.</summary>
@@ -136,6 +139,8 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils
         Results, Stress, Buckling, MinimumPlateThickness,
         // the import results grid (105): a deformation plot
         Deform,
+        // the results tree (157): a plot by priority, which clears the grid's plotted columns
+        Priority,
     }
 
     /// <summary>Which structural parts a colour plot covers.</summary>

@@ -52,7 +52,9 @@ namespace GALDALOR.Nauticus.RuleInprocService.MetaData
     Status = 1 << 0x03,
     // the import results grid (105): the colour scale turned round, and a value that must stay below its criterion
     Inverted = 1 << 0x04,
-    ToLessThanCriterion = 1 << 0x05
+    ToLessThanCriterion = 1 << 0x05,
+    // the results tree (157): the ratio plotted as value over target instead of target over value
+    AbsoluteRatio = 1 << 0x06
   };
 
   /// <summary>

@@ -12,21 +12,10 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Utils
 {
   public class CustomFilterV18 : DataFilterBase
   {
-    public static readonly DependencyProperty DataContextProperty = DependencyProperty.Register("DataContext", typeof(object), typeof(CustomFilterV18));
-    public object DataContext
-    {
-      get
-      {
-        return GetValue(DataContextProperty);
-      }
-      set
-      {
-        SetValue(DataContextProperty, value);
-      }
-    }
+    public object DataContext { get; set; }
 
     /// <summary>
-    /// The first rule that matches hides the item; anything no rule hides is returned as Neutral.
+    /// The first rule that matches hides the item; anything no rule hides is returned as Included.
     /// </summary>
     public override DataFilterResult Filter(object item, object context)
     {
@@ -35,7 +24,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Utils
       {
         if (item is ICategoryModel category4 && "Misc" == category4.DisplayName)
         {
-          return DataFilterResult.Hide;
+          return DataFilterResult.ExcludedWithDescendants;
         }
       }
 
@@ -48,7 +37,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Utils
         {
           if ("Moment factors" == category.DisplayName)
           {
-            return DataFilterResult.Hide;
+            return DataFilterResult.ExcludedWithDescendants;
           }
         }
         // Span of corrugation is part of OBBEBEX rules
@@ -56,7 +45,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Utils
         {
           if ("Span of the corrugations" == data.DisplayName)
           {
-            return DataFilterResult.Hide;
+            return DataFilterResult.ExcludedWithDescendants;
           }
         }
       }
@@ -70,12 +59,12 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Utils
         {
           if ("Moment factors, fbdg" == category.DisplayName)
           {
-            return DataFilterResult.Hide;
+            return DataFilterResult.ExcludedWithDescendants;
           }
 
           if ("Corrugation properties" == category.DisplayName)
           {
-            return DataFilterResult.Hide;
+            return DataFilterResult.ExcludedWithDescendants;
           }
         }
       }
@@ -86,18 +75,18 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Utils
       {
         if (item is ICategoryModel categoryName && categoryName.DisplayName == "Geometry")
         {
-          return DataFilterResult.Hide;
+          return DataFilterResult.ExcludedWithDescendants;
         }
         else if (item is IDataModel data)
         {
           if (data.DisplayName == "Nodes" || data.DisplayName == "Segments")
           {
-            return DataFilterResult.Hide;
+            return DataFilterResult.ExcludedWithDescendants;
           }
         }
       }
 
-      return DataFilterResult.Neutral;
+      return DataFilterResult.Included;
     }
     private static bool IsDNVGLrules
     {
@@ -105,7 +94,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Utils
       {
         try
         {
-          var shipData = Workspace?.Children.OfType<ShipData>().FirstOrDefault();
+          var shipData = Workspace?.Children.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault();
           if (shipData != null)
           {
             return shipData.ApplicableRules.IsGalreTo;
@@ -124,7 +113,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Utils
       {
         try
         {
-          var shipData = Workspace?.Children.OfType<ShipData>().FirstOrDefault();
+          var shipData = Workspace?.Children.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault();
           if (shipData != null)
           {
             return shipData.ApplicableRules.IsGalreTo || shipData.ApplicableRules.IsObbeBexOffshore;

@@ -84,10 +84,10 @@ namespace RulebaseRegressionTests
 
     private static void SetAnalysis(this CrossSectionAnalyses crossSectionAnalyses, CrossSectionAnalysis analysis)
     {
-      // A None analysis is dropped without setting any slot.
+      // An Undefined analysis is dropped without setting any slot.
       switch (analysis.AnalysisType)
       {
-        case CrossSectionAnalysisType.None:
+        case CrossSectionAnalysisType.Undefined:
           break;
         case CrossSectionAnalysisType.Prescriptive:
           crossSectionAnalyses.PrescriptiveAnalysis = analysis;

@@ -18,7 +18,7 @@ namespace RulebaseRegressionTests
             // Only added if nothing registered it first; a new instance per resolve.
             Container.RegisterTypeIfMissing<IGlobalGeometryAndRoomsService,
                 global::GALDALOR.Nauticus.GlobalGeometryAndRoomsService.GlobalGeometryAndRoomsService>(
-                ServiceLifetimeOption.Transient);
+                ServiceLifetimeOption.InstancePerDependency);
         }
 
         protected override void ConfigureServices()

@@ -13,12 +13,10 @@ using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
 using GALDALOR.Nauticus.Hull.Calculations;
 using GALDALOR.Nauticus.Hull.CrossSection;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
-using GALDALOR.Nauticus.Hull.PULSCalculations;
 using GALDALOR.Nauticus.RuleInprocService.Commands;
 using GALDALOR.Nauticus.RuleInprocService.Model;
 using GALDALOR.Nauticus.RuleInprocService.Model.RelativeDisplacements;
 using GALDALOR.Nauticus.Scantlings.Plugin.ScantlingsUpdate.Commands;
-using GALDALOR.Nauticus.Utilities.Async;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Analyses;
@@ -33,7 +31,6 @@ using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Storage.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.Services;
-using GALDALOR.Nauticus.Calculations;
 using GALDALOR.Nauticus.GlobalGeometryAndRoomsService;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Libraries.Plugin;
@@ -658,7 +655,7 @@ namespace RulebaseRegressionTests
 
                 //save the modifed cspart files by updating scantlings to a temporary
                 //folder which can then later be moved to the actual folder.
-                workspace.Save(saveAllChanges: true);
+                workspace.Save(forceSaveUnchanged: true);
 
             }
             catch (Exception e)
@@ -826,7 +823,7 @@ namespace RulebaseRegressionTests
 
             // Failure counts as a completed status here. The assert only rejects analyses that did
             // not finish, and numeric differences are left to the baseline comparison.
-            Assert.IsTrue(analyses.All(analyses => analyses.AsEnumerable().All(analysis => analysis.AnalysisStatus == AnalysisStatusEnum.Success || analysis.AnalysisStatus == AnalysisStatusEnum.Failure)), "All analyses are successful.");
+            Assert.IsTrue(analyses.All(analyses => analyses.AsEnumerable().All(analysis => analysis.AnalysisStatus == AnalysisStatusEnum.Successful || analysis.AnalysisStatus == AnalysisStatusEnum.Failed)), "All analyses are successful.");
 
             csisFileResultsFacade?.Dispose();
         }
@@ -837,8 +834,8 @@ namespace RulebaseRegressionTests
             var transverseBulkheadPart = structuralPart as TransverseBulkheadPart;
             Assert.IsNotNull(transverseBulkheadPart);
             Workspace.TestStructuralPart(structuralPart, VesselId, structuralPartName);
-            // Single requires exactly one Plane or Tank structural object on the bulkhead part.
-            var structuralObject = transverseBulkheadPart.StructuralObjects.Single(structuralObject1 => structuralObject1.Type == StructuralType.Plane || structuralObject1.Type == StructuralType.Tank);
+            // The analyses run on the bulkhead part's cross-section structural object.
+            var structuralObject = transverseBulkheadPart.CrossSectionStructuralObject;
 
             Assert.IsNotNull(structuralObject, $"StructuralPart {structuralPartName} has no StructuralObject.");
 
@@ -861,8 +858,8 @@ namespace RulebaseRegressionTests
             Assert.IsTrue(Workspace.RuleCalculationsInprocService.LoadTaskModelsTask.Result, "Fail to load task models");
             var runAnalysesCommand = new RunAnalysesCommand(Workspace.RuleCalculationsInprocService);
             Assert.IsTrue(runAnalysesCommand.CanExecute(analyses), "Can't execute RunTransverseBulkheadAnalysesCommand");
-            Workspace.RuleCalculationsInprocService.RunTransverseBulkheadAnalysesJobs(analyses, () => new ResultDBStorage(actualResultsPath), false, null).Wait();
-            Assert.IsTrue(analyses.All(analyses => analyses.AsEnumerable().All(analysis => analysis.AnalysisStatus == AnalysisStatusEnum.Success || analysis.AnalysisStatus == AnalysisStatusEnum.Failure)), "All analyses are successful.");
+            Workspace.RuleCalculationsInprocService.RunTransverseBulkheadAnalysesJobs(transverseBulkheadPart, () => new ResultDBStorage(actualResultsPath), false, null).Wait();
+            Assert.IsTrue(analyses.All(analyses => analyses.AsEnumerable().All(analysis => analysis.AnalysisStatus == AnalysisStatusEnum.Successful || analysis.AnalysisStatus == AnalysisStatusEnum.Failed)), "All analyses are successful.");
 
             csisFileResultsFacade?.Dispose();
         }

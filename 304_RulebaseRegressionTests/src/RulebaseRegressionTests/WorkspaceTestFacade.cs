@@ -29,7 +29,6 @@ using GALDALOR.Nauticus.GlobalGeometryAndRoomsService;
 using GALDALOR.Nauticus.Hull.Calculations;
 using GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Model;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.Loads;
 using GALDALOR.Nauticus.Scantlings.Plugin.Helpers;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model;
@@ -189,7 +188,7 @@ namespace RulebaseRegressionTests
             Assert.IsNotNull(crossSection);
             // Runs after the load because the compartments are built on the loaded part, not on
             // the part passed in.
-            RoomService.CreateCompartments(crossSection, true, false, false);
+            RoomService.CreateCompartments((ICrossSectionPart)crossSection, true, false, false);
             _initializedStructuralPartNames.Add(loadedPart.ScriptableName);
 
             return loadedPart;
@@ -207,7 +206,7 @@ namespace RulebaseRegressionTests
             var loadedPart = LoadTBHDPart(crossSectionPart);
             var crossSection = loadedPart;
             Assert.IsNotNull(crossSection);
-            RoomService.CreateCompartments(crossSection, true, false, false);
+            RoomService.CreateCompartments((ICrossSectionPart)crossSection, true, false, false);
             _initializedStructuralPartNames.Add(loadedPart.ScriptableName);
 
             return loadedPart;

@@ -395,5 +395,19 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService
         {
             _registeredParts.Remove(geometryPart);
         }
+
+        /// <summary>
+        /// Ends the service's work: compartment generation still running in its parts is cancelled, and the parts and
+        /// the compartment mappings are forgotten.
+        /// </summary>
+        public void Terminate()
+        {
+            foreach (var model in _registeredParts.OfType<GeometryPartConceptModel>())
+            {
+                model.CancelSource_GenerateCompartments?.Cancel();
+            }
+            _registeredParts.Clear();
+            _mappingCache.Clear();
+        }
     }
 }

@@ -49,7 +49,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.View.Properties
         }
     }
 
-    class AnalysesPropertyModel : PropertyDescriptorPropertyModel
+    class AnalysesPropertyModel : PropertyDescriptorPropertyModel, IPropertyModel
     {
         private readonly IAnalysisPropertiesViewModel _vm;
 

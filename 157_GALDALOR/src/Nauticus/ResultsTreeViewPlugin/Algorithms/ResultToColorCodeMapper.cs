@@ -67,15 +67,15 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Algorithms
 
             // A negative TargetColumn means the column has no target. ElementAt assumes a
             // non-negative index lies within ColumnsMetaData.
-            var targetPropertyName = ((metaDataColumn.ColumnType == ColumnTypeEnum.RuleCheck) &&
+            var targetPropertyName = ((metaDataColumn.ColumnType == ColumnTypeEnum.RelativeValue) &&
                 (metaDataColumn.TargetColumn >= 0) && isResult)
                 ? _tableMetaData.ColumnsMetaData.ElementAt(metaDataColumn.TargetColumn).PropertyName
                 : null;
 
             // The Target case is used only when a rule-check column is plotted as a result;
             // otherwise values are shown on an ordinal scale, even when no target column exists.
-            elementColorCase = ((metaDataColumn.ColumnType == ColumnTypeEnum.RuleCheck) && isResult) ?
-                                    ElementColorCase.Target : ElementColorCase.Ordinal;
+            elementColorCase = ((metaDataColumn.ColumnType == ColumnTypeEnum.RelativeValue) && isResult) ?
+                                    ElementColorCase.Utilization : ElementColorCase.SpecialResultColumn;
             // Without a target column the raw property value is plotted; with one, the ratio to
             // the target is plotted.
             return targetPropertyName == null ? 
@@ -112,12 +112,12 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Algorithms
             {
                 return null;
             }
-            elementColorCase = ElementColorCase.Ordinal;
-            if (metaDataColumn.ColumnType == ColumnTypeEnum.RuleCheck)
+            elementColorCase = ElementColorCase.SpecialResultColumn;
+            if (metaDataColumn.ColumnType == ColumnTypeEnum.RelativeValue)
             {
                 // Rule-check strings are reduced to two colours: 0 is "not OK" and 1 is "OK",
                 // matching the legend order below.
-                elementColorCase = ElementColorCase.YesNo;
+                elementColorCase = ElementColorCase.SpecialResultColumnYesNo;
                 legendEntries.Add("not OK");
                 legendEntries.Add("OK");
                 return GetYesNoPlotData(metaDataColumn.PropertyName);
@@ -190,7 +190,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Algorithms
                 return null;
             }
 
-            elementColorCase = ElementColorCase.Ordinal;
+            elementColorCase = ElementColorCase.SpecialResultColumn;
             Func<object, int> valueGetter = PropertyGettersCache<int>.GetDelegate(_resultType, metaDataColumn.PropertyName);
             try
             {
@@ -229,7 +229,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Algorithms
 
             if (metaDataColumn.PropertyType == typeof(string))
             {
-                if (metaDataColumn.ColumnType != ColumnTypeEnum.RuleCheck)
+                if (metaDataColumn.ColumnType != ColumnTypeEnum.RelativeValue)
                 {
                     return null;
                 }
@@ -243,7 +243,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Algorithms
                 return null;
             }
 
-            var targetPropertyName = ((metaDataColumn.ColumnType == ColumnTypeEnum.RuleCheck) &&
+            var targetPropertyName = ((metaDataColumn.ColumnType == ColumnTypeEnum.RelativeValue) &&
                                       (metaDataColumn.TargetColumn >= 0))
                 ? _tableMetaData.ColumnsMetaData.ElementAt(metaDataColumn.TargetColumn).PropertyName
                 : null;
@@ -278,9 +278,9 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Algorithms
                 .Where(c => c.Id != Guid.Empty)
                 .Select(c => new TargetData(c.Id, valueGetter(c.Result), targetGetter(c.Result)));
 
-            // AbsoluteTarget removes the sign of the target before the ratio is formed, so a
+            // Abs removes the sign of the target before the ratio is formed, so a
             // negative limit still gives a positive percentage.
-            if (customPlotFlags.HasFlag(PlotFlags.AbsoluteTarget))
+            if (customPlotFlags.HasFlag(PlotFlags.Abs))
             {
                 values = values.Select(c => new TargetData(c.Id, c.Value, Math.Abs(c.TargetValue)));
             }
@@ -307,7 +307,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Algorithms
                 .Where(c => c.Id != Guid.Empty)
                 .Select(c => new TargetData(c.Id, valueGetter(c.Result), targetGetter(c.Result)));
 
-            if (customPlotFlags.HasFlag(PlotFlags.AbsoluteTarget))
+            if (customPlotFlags.HasFlag(PlotFlags.Abs))
             {
                 values = values.Select(c => new TargetData(c.Id, c.Value, Math.Abs(c.TargetValue)));
             }

@@ -190,7 +190,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Behavior
             // A column is shown if it is Normal, or if it is Hidden and hidden columns are
             // requested, or if it is the special column found above.
             foreach (var columnMetaData in resultsTable.MetaData.ColumnsMetaData.Where(c =>
-                         c.ColumnVisibility == ColumnVisibilityEnum.Normal
+                         c.ColumnVisibility == ColumnVisibilityEnum.Visible
                          || (showHiddenColumns && c.ColumnVisibility == ColumnVisibilityEnum.Hidden)
                          || (showSpecialColumn && c.PropertyName == specialColumnPropertyName)))
             {

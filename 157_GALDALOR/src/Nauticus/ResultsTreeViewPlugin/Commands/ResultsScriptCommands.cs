@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using OBBEBEX.Sigma.ApplicationCore;
-using GALDALOR.Commons.Plugin.Attributes;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
@@ -13,21 +12,15 @@ using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Analyses;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.StructuralModel.Stiffeners;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.ResultsTreeViewPlugin.Model;
 using GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ResultXml;
 using GALDALOR.Nauticus.Scantlings.Plugin.ScantlingsUpdate.Commands;
 using Microsoft.Win32;
-using GALDALOR.Nauticus.ResultsTreeViewPlugin.Services;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Nauticus.RuleInprocService.Model;
 using GALDALOR.Nauticus.RuleInprocService.RuleInterface;
 using GALDALOR.Nauticus.RuleInprocService.Services;
-using GALDALOR.Commons.PluginInterfaces;
-using GALDALOR.Commons.Plugin.Model.TreeDataModel;
-using GALDALOR.Commons.StructuralModel.Model.Panels;
-using OBBEBEX.ShipRules.PanelCalcComponent.Model;
 
 namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Commands
 {
@@ -128,7 +121,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Commands
 
                     // TransverseStiffener rule check results
                     var transverseStiffenersNodeName = $"Transverse stiffeners ({transverseBulkheadResult.FramePos})";
-                    var transverseStiffenersScantlingTypeFilter = new ScantlingNodeDescriptor(ScantlingType.TransverseStiffenerGroup,
+                    var transverseStiffenersScantlingTypeFilter = new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener,
                         NodeRole.DefaultScantlingTypeNode);
                     var transverseStiffenersNodeDefinition = new ScantlingResultSplitAmongPanelsNodeDefinition(transverseStiffenersScantlingTypeFilter,
                         transverseStiffenersNodeName, "Summary/{CrossSectionName}/{PanelScriptId}", "TRVStiffenerSummary",

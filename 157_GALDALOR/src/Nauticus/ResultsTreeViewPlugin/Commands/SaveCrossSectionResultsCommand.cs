@@ -135,7 +135,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Commands
                 {
                     foreach (IDataSet res in group)
                     {
-                        resultDataExportService.WriteRows(group.Path, res.Name, res, -1);
+                        resultDataExportService.WriteRows(group.Path, res.Name, res, -1, null);
                     }
 
                 }
@@ -973,39 +973,39 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Commands
 
                     // The rule base that maps x/L to a position is chosen by rulesName. Everything
                     // else in the two branches is parallel. The still-water values come from the
-                    // same scenario (Scantlings) in both branches.
+                    // same scenario (ExtremeSea_SD) in both branches.
                     if (rulesName.Contains("CSR"))
                     {
                         xp = CSRHPrescriptiveRuleBase.XdLToXp(ship, x);
 
                         MSWhog = UtilityMethods.GetStillWaterBendingMomentSA(ship.CsisShip,
-                            CSRHLoadScenarioEnum.Scantlings, CSRHSagHogEnum.Hogging,
+                            CSRHLoadScenarioEnum.ExtremeSea_SD, CSRHSagHogEnum.Hogging,
                             CSRHPrescriptiveRuleBase.XdLToXp(ship, x));
                         MSWsag = UtilityMethods.GetStillWaterBendingMomentSA(ship.CsisShip,
-                            CSRHLoadScenarioEnum.Scantlings, CSRHSagHogEnum.Sagging,
+                            CSRHLoadScenarioEnum.ExtremeSea_SD, CSRHSagHogEnum.Sagging,
                             CSRHPrescriptiveRuleBase.XdLToXp(ship, x));
 
                         // Shear force is queried for both signs of its boolean argument. The
                         // larger result becomes the max column and the smaller the min column,
                         // whichever sign each comes from.
                         QSWmax = Math.Max(UtilityMethods.GetStillWaterShearForceSA(ship.CsisShip,
-                                          CSRHLoadScenarioEnum.Scantlings, true,
+                                          CSRHLoadScenarioEnum.ExtremeSea_SD, true,
                                           CSRHPrescriptiveRuleBase.XdLToXp(ship, x)),
                                       UtilityMethods.GetStillWaterShearForceSA(ship.CsisShip,
-                                          CSRHLoadScenarioEnum.Scantlings, false,
+                                          CSRHLoadScenarioEnum.ExtremeSea_SD, false,
                                           CSRHPrescriptiveRuleBase.XdLToXp(ship, x)));
                         QSWmin = Math.Min(UtilityMethods.GetStillWaterShearForceSA(ship.CsisShip,
-                                               CSRHLoadScenarioEnum.Scantlings, true,
+                                               CSRHLoadScenarioEnum.ExtremeSea_SD, true,
                                                CSRHPrescriptiveRuleBase.XdLToXp(ship, x)),
                                            UtilityMethods.GetStillWaterShearForceSA(ship.CsisShip,
-                                               CSRHLoadScenarioEnum.Scantlings, false,
+                                               CSRHLoadScenarioEnum.ExtremeSea_SD, false,
                                                CSRHPrescriptiveRuleBase.XdLToXp(ship, x)));
 
 
                         CSRHPrescriptiveRuleBase.Mwv_OK(ship,
                             CSRHPrescriptiveRuleBase.XdLToXp(ship, x),
                             ship.MainDimensions.T, ship.MainDimensions.Displacement,
-                            ship.FlareArea.AreaOfWaterplaneAtTSC_Aw, true, ref MWVhog, ref MWVsag);
+                            ship.FlareArea.AreaOfWaterplaneAtTSC_Aw, true, out MWVhog, out MWVsag);
 
                         MWH = CSRHPrescriptiveRuleBase.Mwh_OK(ship,
                             CSRHPrescriptiveRuleBase.XdLToXp(ship, x),
@@ -1018,37 +1018,37 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Commands
 
                         CSRHPrescriptiveRuleBase.Qwv_OK(ship, CSRHPrescriptiveRuleBase.XdLToXp(ship, x),
                             ship.MainDimensions.T, ship.MainDimensions.Displacement,
-                            ship.FlareArea.AreaOfWaterplaneAtTSC_Aw, true, ref QWVpos, ref QWVneg);
+                            ship.FlareArea.AreaOfWaterplaneAtTSC_Aw, true, out QWVpos, out QWVneg);
                     }
                     else
                     {
                         xp = OBBEBEXPrescriptiveRuleBase.XdLToXp(ship, x);
 
                         MSWhog = UtilityMethods.GetStillWaterBendingMomentSA(ship.CsisShip,
-                            CSRHLoadScenarioEnum.Scantlings, CSRHSagHogEnum.Hogging,
+                            CSRHLoadScenarioEnum.ExtremeSea_SD, CSRHSagHogEnum.Hogging,
                             OBBEBEXPrescriptiveRuleBase.XdLToXp(ship, x));
                         MSWsag = UtilityMethods.GetStillWaterBendingMomentSA(ship.CsisShip,
-                            CSRHLoadScenarioEnum.Scantlings, CSRHSagHogEnum.Sagging,
+                            CSRHLoadScenarioEnum.ExtremeSea_SD, CSRHSagHogEnum.Sagging,
                             OBBEBEXPrescriptiveRuleBase.XdLToXp(ship, x));
 
                         QSWmax = Math.Max(UtilityMethods.GetStillWaterShearForceSA(ship.CsisShip,
-                                CSRHLoadScenarioEnum.Scantlings, true,
+                                CSRHLoadScenarioEnum.ExtremeSea_SD, true,
                                 OBBEBEXPrescriptiveRuleBase.XdLToXp(ship, x)),
                             UtilityMethods.GetStillWaterShearForceSA(ship.CsisShip,
-                                CSRHLoadScenarioEnum.Scantlings, false,
+                                CSRHLoadScenarioEnum.ExtremeSea_SD, false,
                                 OBBEBEXPrescriptiveRuleBase.XdLToXp(ship, x)));
                         QSWmin = Math.Min(UtilityMethods.GetStillWaterShearForceSA(ship.CsisShip,
-                                    CSRHLoadScenarioEnum.Scantlings, true,
+                                    CSRHLoadScenarioEnum.ExtremeSea_SD, true,
                                     OBBEBEXPrescriptiveRuleBase.XdLToXp(ship, x)),
                                 UtilityMethods.GetStillWaterShearForceSA(ship.CsisShip,
-                                    CSRHLoadScenarioEnum.Scantlings, false,
+                                    CSRHLoadScenarioEnum.ExtremeSea_SD, false,
                                     OBBEBEXPrescriptiveRuleBase.XdLToXp(ship, x)));
 
 
                         OBBEBEXPrescriptiveRuleBase.Mwv_OK(ship,
                             OBBEBEXPrescriptiveRuleBase.XdLToXp(ship, x),
                             ship.MainDimensions.T, ship.MainDimensions.Displacement,
-                            ship.FlareArea.AreaOfWaterplaneAtTSC_Aw, true, ref MWVhog, ref MWVsag);
+                            ship.FlareArea.AreaOfWaterplaneAtTSC_Aw, true, out MWVhog, out MWVsag);
 
                         MWH = OBBEBEXPrescriptiveRuleBase.Mwh_OK(ship,
                             OBBEBEXPrescriptiveRuleBase.XdLToXp(ship, x),
@@ -1061,7 +1061,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Commands
 
                         OBBEBEXPrescriptiveRuleBase.Qwv_OK(ship, OBBEBEXPrescriptiveRuleBase.XdLToXp(ship, x),
                             ship.MainDimensions.T, ship.MainDimensions.Displacement,
-                            ship.FlareArea.AreaOfWaterplaneAtTSC_Aw, true, ref QWVpos, ref QWVneg);
+                            ship.FlareArea.AreaOfWaterplaneAtTSC_Aw, true, out QWVpos, out QWVneg);
                     }
 
                     file.Write($"{x:F2};");

@@ -97,7 +97,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Converters
                     object? valueActual = cell.DataContext.GetType().GetProperty(targetColumnPropertyName)?.GetValue(cell.DataContext);
                     if (valueActual is double valueActualAsDouble)
                     {
-                        if (metaDataColumn.CustomPlotFlags == PlotFlags.IsMaximumColumn)
+                        if (metaDataColumn.CustomPlotFlags == PlotFlags.Max)
                         {
                             if (valueActualAsDouble > valueAsDouble)
                             {
@@ -138,12 +138,12 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Converters
             double valueRequiredMax = double.PositiveInfinity;
             foreach (IColumnMetaData searchColumn in tableMetaData.ColumnsMetaData)
             {
-                if (searchColumn.ColumnType == ColumnTypeEnum.ColumnData && searchColumn.TargetColumn == indexOfTargetProperty)
+                if (searchColumn.ColumnType == ColumnTypeEnum.Target && searchColumn.TargetColumn == indexOfTargetProperty)
                 {
                     object? requiredValueAsDouble = cell.DataContext.GetType().GetProperty(searchColumn.PropertyName)?.GetValue(cell.DataContext);
                     if (requiredValueAsDouble is double requiredDouble)
                     {
-                        if (searchColumn.CustomPlotFlags == PlotFlags.IsMaximumColumn)
+                        if (searchColumn.CustomPlotFlags == PlotFlags.Max)
                         {
                             if (requiredDouble < valueRequiredMax)
                             {
@@ -190,7 +190,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Converters
             // return NotSet.
             if (metaDataColumn.PropertyType == typeof(string))
             {
-                if (metaDataColumn.ColumnType == ColumnTypeEnum.ColumnData || StatusPlotBuilder.IsRequirementColumnByName(metaDataColumn))
+                if (metaDataColumn.ColumnType == ColumnTypeEnum.Target || StatusPlotBuilder.IsRequirementColumnByName(metaDataColumn))
                 {
                     return GetStateIsOk(metaDataColumn.PropertyName, cell);
                 }
@@ -198,7 +198,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Converters
 
             // A data column with a target is a requirement; anything else is treated as a possible
             // target of requirements.
-            if (metaDataColumn.ColumnType == ColumnTypeEnum.ColumnData && metaDataColumn.TargetColumn >= 0)
+            if (metaDataColumn.ColumnType == ColumnTypeEnum.Target && metaDataColumn.TargetColumn >= 0)
             {
                 return GetStateRequiredColumn(tableMetaData, metaDataColumn, cell);
             }
@@ -278,7 +278,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Converters
             return GetStateColumn(tableMetaData, metaDataColumn, cell);
         }
 
-        public static ResultState GetStateForResultType(Type resultType, DataGridCell cell, ITableMetaData tableMetaData)
+        public static ResultState GetStateForResultType(this Type resultType, DataGridCell cell, ITableMetaData tableMetaData)
         {
             // Dispatch is by result type name; any name containing "Buckling" uses the buckling
             // rules, others the generic column rules.

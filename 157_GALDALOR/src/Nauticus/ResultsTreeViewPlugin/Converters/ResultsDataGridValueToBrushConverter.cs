@@ -96,7 +96,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Converters
             var type = viewModel.ResultsTable.DataSet.First().GetType();
 
             var state = type.GetStateForResultType(cell, viewModel.ResultsTable.MetaData);
-            if (state == ResultState.None)
+            if (state == ResultState.NotSet)
                 return GetBrush(state, false);
 
             // if the datagrid has alternating rows enabled, we'll need to determine if this is an alternated row - and adjust the background color accordingly

@@ -49,6 +49,8 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Extensions
 
         public TValue Value => _value;
 
+        public void Deconstruct(out TValue value) => value = _value;
+
         /// <summary>
         /// A value is already present, so the default is ignored and the same instance returned.
         /// </summary>

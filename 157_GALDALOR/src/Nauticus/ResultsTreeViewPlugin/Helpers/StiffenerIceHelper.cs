@@ -1,19 +1,13 @@
 using System;
 using System.Collections.Generic;
-using GALDALOR.Commons.PluginContainer.Abstract;
-using GALDALOR.Commons.PluginContainer.PluginLoader;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.StructuralModel.StructuralModelRetrieval;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.ResultsTreeViewPlugin.Model;
 using GALDALOR.Nauticus.RuleInprocService.RuleInterface;
 using GALDALOR.Nauticus.RuleInprocService.Model;
-using GALDALOR.Nauticus.RuleInprocService.Plugin;
-using GALDALOR.Nauticus.LibrariesPlugin;
 using System.Linq;
 using GALDALOR.Commons.DataFlow;
-using GALDALOR.Nauticus.ResultsTreeViewPlugin.Interfaces;
 
 namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Helpers;
 

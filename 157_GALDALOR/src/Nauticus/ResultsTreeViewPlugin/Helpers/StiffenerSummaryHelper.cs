@@ -1,13 +1,10 @@
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.ResultsTreeViewPlugin.Model;
 using GALDALOR.Nauticus.RuleInprocService.Model;
-using GALDALOR.Nauticus.Scantlings.Interface.StiffenerUtilisations;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using GALDALOR.Nauticus.HullGeometry.Interface.Crossings.Topology;
-using GALDALOR.Shared.DomainModel.SurfaceGeometry.Transform;
 using GALDALOR.Nauticus.ResultsTreeViewPlugin.Extensions;
 using GALDALOR.Nauticus.RuleInprocService.RuleInterface;
 using GALDALOR.Nauticus.Hull.CsisModel;
@@ -102,31 +99,31 @@ public class StiffenerSummaryHelper
         {
             treeNodeDefinition = new ScantlingResultSplitAmongPanelsNodeDefinition(
                 new ScantlingNodeDescriptor(
-                    ScantlingType.Stiffeners,
+                    ScantlingType.Stiffener,
                     NodeRole.DefaultResultNode | NodeRole.DefaultScantlingTypeNode),
-                name          : @$"Stiffeners ({resultPos.FramePos})",
-                displayGroup  : @"Summary/{CrossSectionName}/{PanelScriptId}",
-                metaDataFile  : @"StiffenerSummary",
-                metaDataName  : @"metaStiffenerSummary",
-                metaDataPanelScriptId: "PanelScriptID",
-                metaDataComponentScripId: "StiffenerScriptID",
-                metaDataComponentTypeId: "",
-                metaDataXPosInmm     : resultPos.XPositionInmm);
+                name: @$"Stiffeners ({resultPos.FramePos})",
+                pathTemplate: @"Summary/{CrossSectionName}/{PanelScriptId}",
+                dataSetName: @"StiffenerSummary",
+                metaDataSetName: @"metaStiffenerSummary",
+                panelScriptIdColumnName: "PanelScriptID",
+                scantlingScriptIdColumnName: "StiffenerScriptID",
+                detailScriptIdColumnName: "",
+                xPositionInmm: resultPos.XPositionInmm, filterResults: false);
         }
         else
         {
             treeNodeDefinition = new ScantlingResultSplitAmongPanelsNodeDefinition(
                 new ScantlingNodeDescriptor(
-                    ScantlingType.Stiffeners,
+                    ScantlingType.Stiffener,
                     NodeRole.DefaultResultNode | NodeRole.DefaultScantlingTypeNode),
-                name                    : @$"Transverse Stiffeners ({resultPos.FramePos})",
-                displayGroup            : @"Summary/{CrossSectionName}/{PanelScriptId}",
-                metaDataFile            : @"TRVStiffenerSummary",
-                metaDataName            : @"metaTrvStiffenerSummary",
-                metaDataPanelScriptId   : "PanelScriptID",
-                metaDataComponentScripId: "StiffenerScriptID",
-                metaDataComponentTypeId : "",
-                metaDataXPosInmm        : resultPos.XPositionInmm);
+                name: @$"Transverse Stiffeners ({resultPos.FramePos})",
+                pathTemplate: @"Summary/{CrossSectionName}/{PanelScriptId}",
+                dataSetName: @"TRVStiffenerSummary",
+                metaDataSetName: @"metaTrvStiffenerSummary",
+                panelScriptIdColumnName: "PanelScriptID",
+                scantlingScriptIdColumnName: "StiffenerScriptID",
+                detailScriptIdColumnName: "",
+                xPositionInmm: resultPos.XPositionInmm, filterResults: false);
         }
 
         // The display group pattern splits results per panel; only the first resulting node is
@@ -145,7 +142,7 @@ public class StiffenerSummaryHelper
     {
         // Only tanker rules select different names, and only for the two buckling inertia values;
         // every other name is the same in both branches.
-        var isZactNetExists = resultPos.RuleCategory == RuleCategories.TankerRules;
+        var isZactNetExists = resultPos.RuleCategory == RuleCategories.CSR_Tank;
         string valueNameZact     = isZactNetExists ? "Z_net" : "Z_net";
         var valueNameZReq        = isZactNetExists ? "Z_loc_req" : "Z_loc_req";
         // Outside tanker rules the actual and required inertia both read "I_buc_req", so the two
@@ -163,18 +160,18 @@ public class StiffenerSummaryHelper
         var valueNametStiffSize  = isZactNetExists ? "ProposedStiffSize" : "ProposedStiffSize";
 
         // Data for value getter
-        valueGetter_Z_act_net         = PropertyGettersCache<double>.GetDelegate<object>(stiffenerResultsInfo, valueNameZact);
-        valueGetter_Z_loc_net         = PropertyGettersCache<double>.GetDelegate<object>(stiffenerResultsInfo, valueNameZReq);
-        valueGetter_I_act_buc_net     = PropertyGettersCache<double>.GetDelegate<object>(stiffenerResultsInfo, valueNameIbAct);
-        valueGetter_I_buc_req_net     = PropertyGettersCache<double>.GetDelegate<object>(stiffenerResultsInfo, valueNameIbReq);
-        valueGetter_tw_loc_gr         = PropertyGettersCache<double>.GetDelegate<object>(stiffenerResultsInfo, valueNameTwLocGr);
-        valueGetter_tw_min_gr         = PropertyGettersCache<double>.GetDelegate<object>(stiffenerResultsInfo, valueNameTwMinGr);
-        valueGetter_tw_slend_gr       = PropertyGettersCache<double>.GetDelegate<object>(stiffenerResultsInfo, valueNameTwSlendGr);
-        valueGetter_tf_min_gr         = PropertyGettersCache<double>.GetDelegate<object>(stiffenerResultsInfo, valueNameTfMinGr);
-        valueGetter_tf_slend_gr       = PropertyGettersCache<double>.GetDelegate<object>(stiffenerResultsInfo, valueNameTfSlendGr);
-        valueGetter_bf_slend_gr       = PropertyGettersCache<double>.GetDelegate<object>(stiffenerResultsInfo, valueNameBfSlendGr);
-        valueGetterStiffener          = PropertyGettersCache<string>.GetDelegate<object>(stiffenerResultsInfo, valueNameRefStiffner);
-        valueGetterPanel              = PropertyGettersCache<string>.GetDelegate<object>(stiffenerResultsInfo, valueNameRefPanel);
+        valueGetter_Z_act_net         = PropertyGettersCache<double>.GetDelegate(stiffenerResultsInfo, valueNameZact);
+        valueGetter_Z_loc_net         = PropertyGettersCache<double>.GetDelegate(stiffenerResultsInfo, valueNameZReq);
+        valueGetter_I_act_buc_net     = PropertyGettersCache<double>.GetDelegate(stiffenerResultsInfo, valueNameIbAct);
+        valueGetter_I_buc_req_net     = PropertyGettersCache<double>.GetDelegate(stiffenerResultsInfo, valueNameIbReq);
+        valueGetter_tw_loc_gr         = PropertyGettersCache<double>.GetDelegate(stiffenerResultsInfo, valueNameTwLocGr);
+        valueGetter_tw_min_gr         = PropertyGettersCache<double>.GetDelegate(stiffenerResultsInfo, valueNameTwMinGr);
+        valueGetter_tw_slend_gr       = PropertyGettersCache<double>.GetDelegate(stiffenerResultsInfo, valueNameTwSlendGr);
+        valueGetter_tf_min_gr         = PropertyGettersCache<double>.GetDelegate(stiffenerResultsInfo, valueNameTfMinGr);
+        valueGetter_tf_slend_gr       = PropertyGettersCache<double>.GetDelegate(stiffenerResultsInfo, valueNameTfSlendGr);
+        valueGetter_bf_slend_gr       = PropertyGettersCache<double>.GetDelegate(stiffenerResultsInfo, valueNameBfSlendGr);
+        valueGetterStiffener          = PropertyGettersCache<string>.GetDelegate(stiffenerResultsInfo, valueNameRefStiffner);
+        valueGetterPanel              = PropertyGettersCache<string>.GetDelegate(stiffenerResultsInfo, valueNameRefPanel);
         // A missing property leaves this null, and a null row type makes this call throw.
         StiffenerInfoProposedStiffSize = stiffenerResultsInfo.GetProperty(valueNametStiffSize);
     }

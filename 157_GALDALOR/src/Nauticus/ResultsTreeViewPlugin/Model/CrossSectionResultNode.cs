@@ -22,7 +22,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
             _metaDataSet = metaDataSet;
             // Both constructors create the command, so the node can be opened whichever one built
             // it.
-            OpenCommand = new Commons.Plugin.Commands.DelegateCommand(OpenAction);
+            OpenCommand = new GALDALOR.Commons.Plugin.Commands.DelegateCommand(OpenAction);
         }
 
         public CrossSectionResultNode(IDataSet dataSet, IDataSet metaDataSet, string name, bool hasResultTable, bool hasResultPlot, params ITreeNode[] children)
@@ -30,7 +30,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
         {
             _dataSet = dataSet;
             _metaDataSet = metaDataSet;
-            OpenCommand = new Commons.Plugin.Commands.DelegateCommand(OpenAction);
+            OpenCommand = new GALDALOR.Commons.Plugin.Commands.DelegateCommand(OpenAction);
         }
 
         private void OpenAction()

@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Nauticus.Commons.PresentationCore.InformationDisplay;
-using GALDALOR.Nauticus.Hull.Basis.Core.Meta;
-using GALDALOR.Nauticus.Hull.Basis.ResultDBStorage.StorageAccess.Dto;
 using GALDALOR.Nauticus.RuleInprocService.Model;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Nauticus.LibrariesPlugin;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
 
 namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
@@ -54,10 +50,10 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                     new CrossSectionResultNodeDefinition("HT steel extent", "HullGirderStrength/{CrossSectionName}", "HighTensionSteel", "metaHTextent", crossSectionResult.XPositionInmm, all),
                     new CrossSectionResultNodeDefinition("Minimum requirements at midship part", "HullGirderStrength/{CrossSectionName}", "MinimumHullGirderSectionRequirement", "metaMinHullGirderSectionReq", crossSectionResult.XPositionInmm, all),
                     new CrossSectionResultNodeDefinition("Vertical hull girder bending strength", "HullGirderStrength/{CrossSectionName}", "SectionModulusRequirements", "metaSectionModulusReq", crossSectionResult.XPositionInmm, all),
-                    new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "Hull girder shear capacity", "HullGirderStrength/{CrossSectionName}", "ShearStress", "metaShearStress", "PanelScriptID", "PlateScriptID", "", crossSectionResult.XPositionInmm, all),
-                    new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "Vertical hull girder shear strength", "HullGirderStrength/{CrossSectionName}", "shearStressRequirement", "metaShearStressReq", "PanelScriptID", "PlateScriptID", "", crossSectionResult.XPositionInmm, all),
-                    new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "Plate vertical hull girder shear strength", "HullGirderStrength/{CrossSectionName}", "shearStressPlateRequirement", "metaShearStressReqPlateLevel", "PanelScriptID", "PlateScriptID", "", crossSectionResult.XPositionInmm, all),
-                    new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "Plate vertical hull girder all shear strength", "HullGirderStrength/{CrossSectionName}", "shearStressPlateAllRequirement", "metaShearStressReq", "PanelScriptID", "PlateScriptID", "", crossSectionResult.XPositionInmm, all),
+                    new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Hull girder shear capacity", "HullGirderStrength/{CrossSectionName}", "ShearStress", "metaShearStress", "PanelScriptID", "PlateScriptID", "", crossSectionResult.XPositionInmm, all),
+                    new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Vertical hull girder shear strength", "HullGirderStrength/{CrossSectionName}", "shearStressRequirement", "metaShearStressReq", "PanelScriptID", "PlateScriptID", "", crossSectionResult.XPositionInmm, all),
+                    new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Plate vertical hull girder shear strength", "HullGirderStrength/{CrossSectionName}", "shearStressPlateRequirement", "metaShearStressReqPlateLevel", "PanelScriptID", "PlateScriptID", "", crossSectionResult.XPositionInmm, all),
+                    new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Plate vertical hull girder all shear strength", "HullGirderStrength/{CrossSectionName}", "shearStressPlateAllRequirement", "metaShearStressReq", "PanelScriptID", "PlateScriptID", "", crossSectionResult.XPositionInmm, all),
                     new CrossSectionResultNodeDefinition("Hull girder longitudinal stress", "HullGirderStrength/{CrossSectionName}", "Sigma_hg", "metaSigmaHg", crossSectionResult.XPositionInmm, all)));
             }
 
@@ -98,71 +94,71 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 // DetailsNode reads a different table in the same group, keyed by EPPId, and its
                 // column layout is reshaped by ModifyMetaDataForEPPtable.
                 individualPlateNodeDefinitions2.AddRange(new TreeNodeDefinition[]{
-                new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "Minimum thickness", "MinThickness/{CrossSectionName}/{PanelScriptId}", "Plates", "metaMinThickPlates", "PanelScriptID", "PlateScriptID", "EPPId", crossSectionResult.XPositionInmm, all)
+                new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Minimum thickness", "MinThickness/{CrossSectionName}/{PanelScriptId}", "Plates", "metaMinThickPlates", "PanelScriptID", "PlateScriptID", "EPPId", crossSectionResult.XPositionInmm, all)
                 {
                     // The detail node shares its group path, metadata table and key column names
                     // with its parent row node. Only the table name and the modifier differ, which
                     // keeps both tables aligned column by column.
                     DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                         "EPP Minimum thickness", "MinThickness/{CrossSectionName}/{PanelScriptId}", "PlatesEPP",
                         "metaMinThickPlates", "PanelScriptID", "PlateScriptID", "EPPId", crossSectionResult.XPositionInmm, all)
                     { MetadataModifier = ModifyMetaDataForEPPtable }
                 },
-                new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "Yielding", "Yielding/{CrossSectionName}/{PanelScriptId}", "Highest_tmin_req_plates", "metaHighest_tmin_req_plates", "PanelScriptID", "PlateScriptID", "EPPId", crossSectionResult.XPositionInmm, all)
+                new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Yielding", "Yielding/{CrossSectionName}/{PanelScriptId}", "Highest_tmin_req_plates", "metaHighest_tmin_req_plates", "PanelScriptID", "PlateScriptID", "EPPId", crossSectionResult.XPositionInmm, all)
                 {
                     DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                         "EPPs yield", "Yielding/{CrossSectionName}/{PanelScriptId}", "Highest_tmin_req_EPPs",
                         "metaHighest_tmin_req_plates", "PanelScriptID", "PlateScriptID", "EPPId", crossSectionResult.XPositionInmm, all)
                     { MetadataModifier = ModifyMetaDataForEPPtable }
                 },
-                new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "Buckling", "Buckling/{CrossSectionName}/{PanelScriptId}", "PlateBucklingAggregated", "metaPlateBucklingAggregated", "PanelScriptID", "PlateScriptID", "EPPId", crossSectionResult.XPositionInmm, all)
+                new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Buckling", "Buckling/{CrossSectionName}/{PanelScriptId}", "PlateBucklingAggregated", "metaPlateBucklingAggregated", "PanelScriptID", "PlateScriptID", "EPPId", crossSectionResult.XPositionInmm, all)
                 {
                     DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "EPPs buckling",
+                        new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "EPPs buckling",
                         "Buckling/{CrossSectionName}/{PanelScriptId}", "EPPsBucklingAggregated", "metaPlateBucklingAggregated",
                         "PanelScriptID", "PlateScriptID", "EPPId", crossSectionResult.XPositionInmm, all)
                     { MetadataModifier = ModifyMetaDataForEPPtable }
                 },
-                new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "Slenderness", "SlendernessRequirements/{CrossSectionName}/{PanelScriptId}", "Plates", "metaSlenderPlates", "PanelScriptID", "PlateScriptID", "EPPId", crossSectionResult.XPositionInmm, all)
+                new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Slenderness", "SlendernessRequirements/{CrossSectionName}/{PanelScriptId}", "Plates", "metaSlenderPlates", "PanelScriptID", "PlateScriptID", "EPPId", crossSectionResult.XPositionInmm, all)
                 {
                     DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "EPP Slenderness",
+                        new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "EPP Slenderness",
                         "SlendernessRequirements/{CrossSectionName}/{PanelScriptId}", "PlatesEPP", "metaSlenderPlates",
                         "PanelScriptID", "PlateScriptID", "EPPId", crossSectionResult.XPositionInmm, all)
                     { MetadataModifier = ModifyMetaDataForEPPtable }
                 },
-                new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "Grab", "Yielding/{CrossSectionName}/{PanelScriptId}", "PlatesGrab", "metaGrabPlates", "PanelScriptID", "PlateScriptID", "EPPId", crossSectionResult.XPositionInmm, all)
+                new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Grab", "Yielding/{CrossSectionName}/{PanelScriptId}", "PlatesGrab", "metaGrabPlates", "PanelScriptID", "PlateScriptID", "EPPId", crossSectionResult.XPositionInmm, all)
                 {
                     DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "EPP Grab",
+                        new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "EPP Grab",
                         "Yielding/{CrossSectionName}/{PanelScriptId}", "PlateEppsGrab", "metaGrabPlates", "PanelScriptID",
                         "PlateScriptID", "EPPId", crossSectionResult.XPositionInmm, all)
                     { MetadataModifier = ModifyMetaDataForEPPtable }
                 },
-                new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "Sea impact", "Yielding/{CrossSectionName}/{PanelScriptId}", "PlatesSeaImpact", "metaPlatesSeaImpact", "PanelScriptID", "PlateScriptID", "EPPId", crossSectionResult.XPositionInmm, all)
+                new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Sea impact", "Yielding/{CrossSectionName}/{PanelScriptId}", "PlatesSeaImpact", "metaPlatesSeaImpact", "PanelScriptID", "PlateScriptID", "EPPId", crossSectionResult.XPositionInmm, all)
                 {
                     DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "EPP Sea impact",
+                        new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "EPP Sea impact",
                         "Yielding/{CrossSectionName}/{PanelScriptId}", "PlatesEppSeaImpact", "metaPlatesSeaImpact",
                         "PanelScriptID", "PlateScriptID", "EPPId", crossSectionResult.XPositionInmm, all)
                     { MetadataModifier = ModifyMetaDataForEPPtable }
                 },
-                new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "Ice", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}", "Plates", "metaIceClassPlates", "PanelScriptID", "PlateScriptID", "", crossSectionResult.XPositionInmm, all),
-                new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "Polar", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}", "PolarClassPlateResults", "metaPolarClassPlates", "PanelScriptID", "PlateScriptID", "", crossSectionResult.XPositionInmm, all)});
+                new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Ice", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}", "Plates", "metaIceClassPlates", "PanelScriptID", "PlateScriptID", "", crossSectionResult.XPositionInmm, all),
+                new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Polar", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}", "PolarClassPlateResults", "metaPolarClassPlates", "PanelScriptID", "PlateScriptID", "", crossSectionResult.XPositionInmm, all)});
 
                 // With several positions the per-position plate node is an ordinary results node,
                 // and the default roles move to the "Plates (All positions)" node. With one
                 // position, this node itself is the default result node and the default plate-type
                 // node.
                 if (all)
-                    individualPlateNodeDefinitions.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode),
+                    individualPlateNodeDefinitions.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                     $"Plates ({crossSectionResult.FramePos})", "Summary/{CrossSectionName}/{PanelScriptId}", "PlateSummary",
                    "metaPlateSummary", "PanelScriptID", "PlateScriptID", "", crossSectionResult.XPositionInmm, all,
                    individualPlateNodeDefinitions2.ToArray()));
                 else
-                    individualPlateNodeDefinitions.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.DefaultResultNode | NodeRole.DefaultScantlingTypeNode),
+                    individualPlateNodeDefinitions.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.DefaultResultNode | NodeRole.DefaultScantlingTypeNode),
                      $"Plates ({crossSectionResult.FramePos})", "Summary/{CrossSectionName}/{PanelScriptId}", "PlateSummary",
                     "metaPlateSummary", "PanelScriptID", "PlateScriptID", "", crossSectionResult.XPositionInmm, all,
                     individualPlateNodeDefinitions2.ToArray()));
@@ -173,34 +169,34 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 // is the per-load-condition fatigue damage table, keyed by LoadCond.
                 individualStiffenerNodeDefinitions2.AddRange(new TreeNodeDefinition[]{
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Minimum thickness",
+                new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Minimum thickness",
                 "MinThickness/{CrossSectionName}/{PanelScriptId}", "Stiffener", "metaMinThickStiffeners", "PanelScriptID",
                 "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Yielding Z req", "Yielding/{CrossSectionName}/{PanelScriptId}",
+                new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Yielding Z req", "Yielding/{CrossSectionName}/{PanelScriptId}",
                 "Highest_Z_req_stiffeners", "metaHighest_Z_req_stiffeners", "PanelScriptID", "StiffenerScriptID", "", crossSectionResult.XPositionInmm,all),
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Yielding tw req", "Yielding/{CrossSectionName}/{PanelScriptId}",
+                new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Yielding tw req", "Yielding/{CrossSectionName}/{PanelScriptId}",
                 "Highest_tw_req_stiffeners", "metaHighest_tw_req_stiffeners", "PanelScriptID", "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
-                new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Buckling", "Buckling/{CrossSectionName}/{PanelScriptId}",
+                new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Buckling", "Buckling/{CrossSectionName}/{PanelScriptId}",
                 "StiffenerBucklingAggregated", "metaStiffenerBucklingAggregated", "PanelScriptID", "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                    new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Slenderness", "SlendernessRequirements/{CrossSectionName}/{PanelScriptId}", "Stiffeners",
+                    new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Slenderness", "SlendernessRequirements/{CrossSectionName}/{PanelScriptId}", "Stiffeners",
                     "metaSlenderStiffeners", "PanelScriptID", "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                    new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Fatigue", "Fatigue/{CrossSectionName}/{PanelScriptId}",
+                    new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Fatigue", "Fatigue/{CrossSectionName}/{PanelScriptId}",
                     "StiffenerSummary", "metaStiffenerSummary", "PanelScriptID",
                     "StiffenerScriptID", "", crossSectionResult.XPositionInmm,
                     all),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                 new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Fatigue – damage (with LC)", "Fatigue/{CrossSectionName}/{PanelScriptId}",
+                 new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Fatigue – damage (with LC)", "Fatigue/{CrossSectionName}/{PanelScriptId}",
                  "FatigueDamage", "metaFatigueDamagePerLC", "PanelScriptID",
                  "StiffenerScriptID", "LoadCond",
                  crossSectionResult.XPositionInmm,
                  all)
                  {
                      DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Fatigue – damage per LC", "Fatigue/{CrossSectionName}/{PanelScriptId}",
+                new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Fatigue – damage per LC", "Fatigue/{CrossSectionName}/{PanelScriptId}",
                 "FatigueDamagePerLC", "metaFatigueDamagePerLC", "PanelScriptID",
                 "StiffenerScriptID", "LoadCond",
                 crossSectionResult.XPositionInmm,
@@ -208,22 +204,22 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                      { MetadataModifier = ModifyMetaDataForFatigueDamagePerLCtable }
                  },
                new ScantlingResultSplitAmongPanelsNodeDefinition(
-               new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Sea impact", "Yielding/{CrossSectionName}/{PanelScriptId}",
+               new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Sea impact", "Yielding/{CrossSectionName}/{PanelScriptId}",
                "StiffenersSeaImpact", "metaStiffenersSeaImpact", "PanelScriptID",
                "StiffenerScriptID", "", crossSectionResult.XPositionInmm,
                all),
                new ScantlingResultSplitAmongPanelsNodeDefinition(
-               new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Ice", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
+               new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Ice", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                "IceClassStiffenerResults", "metaIceClassStiffeners", "PanelScriptID",
                "StiffenerScriptID", "", crossSectionResult.XPositionInmm,
                all),
                new ScantlingResultSplitAmongPanelsNodeDefinition(
-               new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Polar excl. bottom", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
+               new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Polar excl. bottom", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                "PolarClassStiffenerResults", "metaPolarClassStiffeners", "PanelScriptID",
                "StiffenerScriptID", "", crossSectionResult.XPositionInmm,
                all),
                new ScantlingResultSplitAmongPanelsNodeDefinition(
-               new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Polar bottom", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
+               new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Polar bottom", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                "PolarClassBottomStiffenerResults", "metaPolarClassBottomStiffeners", "PanelScriptID",
                "StiffenerScriptID", "", crossSectionResult.XPositionInmm,
                all)
@@ -233,57 +229,57 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 // scantling type but not as the default result node. That role stays with the
                 // plates.
                 if (all)
-                    individualStiffenerNodeDefinitions.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode),
+                    individualStiffenerNodeDefinitions.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                     $"Stiffeners ({crossSectionResult.FramePos})", "Summary/{CrossSectionName}/{PanelScriptId}", "StiffenerSummary", "metaStiffenerSummary", "PanelScriptID", "StiffenerScriptID", "",
                     crossSectionResult.XPositionInmm, all, individualStiffenerNodeDefinitions2.ToArray()));
                 else
-                    individualStiffenerNodeDefinitions.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.DefaultScantlingTypeNode),
+                    individualStiffenerNodeDefinitions.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.DefaultScantlingTypeNode),
                    $"Stiffeners ({crossSectionResult.FramePos})", "Summary/{CrossSectionName}/{PanelScriptId}", "StiffenerSummary", "metaStiffenerSummary", "PanelScriptID", "StiffenerScriptID", "",
                    crossSectionResult.XPositionInmm, all, individualStiffenerNodeDefinitions2.ToArray()));
 
                 //Connections
                 individualConnectionNodeDefinitions.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(
-                    new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode),
+                    new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                     $"Connection of stiffeners to PSM ({crossSectionResult.FramePos})", "Summary/{CrossSectionName}/{PanelScriptId}",
                     "ConnectionStrengthSummary", "metaConnectionStrengthSummary", "PanelScriptID", "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all,
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Yielding aft frame", "ConnectionStrengthRequirements/{CrossSectionName}/{PanelScriptId}",
+                        new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Yielding aft frame", "ConnectionStrengthRequirements/{CrossSectionName}/{PanelScriptId}",
                         "HighestAftStiffeners", "metaConnectionStrengthStiffeners",
                         "PanelScriptID", "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Yielding fwd frame", "ConnectionStrengthRequirements/{CrossSectionName}/{PanelScriptId}",
+                        new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Yielding fwd frame", "ConnectionStrengthRequirements/{CrossSectionName}/{PanelScriptId}",
                         "HighestFwdStiffeners", "metaConnectionStrengthStiffeners",
                         "PanelScriptID", "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Yielding sig_w utilization aft frame", "ConnectionStrengthRequirements/{CrossSectionName}/{PanelScriptId}",
+                        new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Yielding sig_w utilization aft frame", "ConnectionStrengthRequirements/{CrossSectionName}/{PanelScriptId}",
                         "UtilSigWAftStiffeners", "metaSigmaWUtilizationData",
                         "PanelScriptID", "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Yielding sig_w utilization fwd frame", "ConnectionStrengthRequirements/{CrossSectionName}/{PanelScriptId}",
+                        new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Yielding sig_w utilization fwd frame", "ConnectionStrengthRequirements/{CrossSectionName}/{PanelScriptId}",
                         "UtilSigWFwdStiffeners", "metaSigmaWUtilizationData",
                         "PanelScriptID", "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Sea impact aft frame", "ConnectionStrengthRequirements/{CrossSectionName}/{PanelScriptId}",
+                        new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Sea impact aft frame", "ConnectionStrengthRequirements/{CrossSectionName}/{PanelScriptId}",
                         "HighestAftStiffenersImpact", "metaConnectionStrengthImpactStiffeners",
                         "PanelScriptID", "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Sea impact fwd frame", "ConnectionStrengthRequirements/{CrossSectionName}/{PanelScriptId}",
+                        new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Sea impact fwd frame", "ConnectionStrengthRequirements/{CrossSectionName}/{PanelScriptId}",
                         "HighestFwdStiffenersImpact", "metaConnectionStrengthImpactStiffeners",
                         "PanelScriptID", "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Welding aft frame", "WeldingRequirements/{CrossSectionName}/{PanelScriptId}",
+                        new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Welding aft frame", "WeldingRequirements/{CrossSectionName}/{PanelScriptId}",
                         "HighestAftStiffeners", "metaWeldingStiffeners",
                         "PanelScriptID", "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Welding fwd frame", "WeldingRequirements/{CrossSectionName}/{PanelScriptId}",
+                        new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Welding fwd frame", "WeldingRequirements/{CrossSectionName}/{PanelScriptId}",
                         "HighestFwdStiffeners", "metaWeldingStiffeners",
                         "PanelScriptID", "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Weld size aft frame", "WeldingRequirements/{CrossSectionName}/{PanelScriptId}",
+                        new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Weld size aft frame", "WeldingRequirements/{CrossSectionName}/{PanelScriptId}",
                         "HighestAftStiffeners", "metaWeldSizeStiffeners",
                         "PanelScriptID", "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode), "Weld size fwd frame", "WeldingRequirements/{CrossSectionName}/{PanelScriptId}",
+                        new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode), "Weld size fwd frame", "WeldingRequirements/{CrossSectionName}/{PanelScriptId}",
                         "HighestFwdStiffeners", "metaWeldSizeStiffeners",
                         "PanelScriptID", "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all)
                     ));
@@ -293,7 +289,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
             // plain result node type instead of the panel-split one. The per-position children
             // keep the panel split.
             if (all)
-                treeNodeDefinitions.Add(new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.DefaultResultNode | NodeRole.DefaultScantlingTypeNode),
+                treeNodeDefinitions.Add(new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.DefaultResultNode | NodeRole.DefaultScantlingTypeNode),
                     $"Plates (All positions)", "Summary/{CrossSectionName}", "AggregatedPlateSummary", "metaAggrPlateSummary", "PanelScriptID", "PlateScriptID", "",
                     0, false, individualPlateNodeDefinitions.ToArray()));
             else
@@ -303,7 +299,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
             // In all-positions mode the default-type role sits on this aggregate node, and the
             // per-position stiffener nodes are plain results nodes.
             if (all)
-                treeNodeDefinitions.Add(new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.DefaultScantlingTypeNode),
+                treeNodeDefinitions.Add(new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.DefaultScantlingTypeNode),
                     $"Stiffeners (All positions)", "Summary/{CrossSectionName}", "AggregatedStiffenerSummary", "metaAggrStiffenerSummary", "PanelScriptID", "StiffenerScriptID", "",
                     0, false, individualStiffenerNodeDefinitions.ToArray()));
             else
@@ -313,7 +309,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
             // The connection aggregate is a plain results node in both modes. No connection node
             // takes a default role.
             if (all)
-                treeNodeDefinitions.Add(new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.St, NodeRole.ResultsNode),
+                treeNodeDefinitions.Add(new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                     $"Connection of stiffeners to PSM (All positions)", "Summary/{CrossSectionName}", "AggregatedConnectionStrengthSummary", "metaAggrConnectionStrengthSummary",
                     "PanelScriptID", "StiffenerScriptID", "",
                     0, false, individualConnectionNodeDefinitions.ToArray()));
@@ -330,7 +326,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 individualTransverseStiffenerNodeDefinitions2.Clear();
                 individualTransverseStiffenerNodeDefinitions2.AddRange(new TreeNodeDefinition[]{
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                    new ScantlingNodeDescriptor(ScantlingType.Trv, NodeRole.ResultsNode), "Minimum thickness",
+                    new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode), "Minimum thickness",
                     "MinThickness/{CrossSectionName}/{PanelScriptId}", "TransverseStiffeners", "metaMinThickTRVStiffeners", "PanelScriptID",
                     "StiffenerScriptID", "SpanId", crossSectionResult.XPositionInmm, all)
                 {
@@ -338,7 +334,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                     // so the span modifier changes the column layout of that shared metadata for
                     // this detail view.
                     DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Trv, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                         "Span Minimum thickness", "MinThickness/{CrossSectionName}/{PanelScriptId}", "StiffenerSpans",
                         "metaMinThickTRVStiffeners", "PanelScriptID",
                         "StiffenerScriptID", "SpanId", crossSectionResult.XPositionInmm, all)
@@ -346,13 +342,13 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 }}
                 );
                 individualTransverseStiffenerNodeDefinitions2.AddRange(new TreeNodeDefinition[]{new ScantlingResultSplitAmongPanelsNodeDefinition(
-                    new ScantlingNodeDescriptor(ScantlingType.Trv, NodeRole.ResultsNode), "Yielding Z req",
+                    new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode), "Yielding Z req",
                     "Yielding/{CrossSectionName}/{PanelScriptId}", "Highest_Z_req_TRVstiffeners", "metaHighest_Z_req_TRVstiffeners",
                     "PanelScriptID",
                     "StiffenerScriptID", "SpanId", crossSectionResult.XPositionInmm, all)
                 {
                     DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Trv, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                         "Span yielding Z req", "Yielding/{CrossSectionName}/{PanelScriptId}", "Highest_Z_req_StiffenerSpans", "metaHighest_Z_req_TRVstiffeners",
                         "PanelScriptID",
                         "StiffenerScriptID", "SpanId", crossSectionResult.XPositionInmm, all)
@@ -360,13 +356,13 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 }});
                 individualTransverseStiffenerNodeDefinitions2.AddRange(new TreeNodeDefinition[]{
                  new ScantlingResultSplitAmongPanelsNodeDefinition(
-                    new ScantlingNodeDescriptor(ScantlingType.Trv, NodeRole.ResultsNode), "Yielding tw req",
+                    new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode), "Yielding tw req",
                     "Yielding/{CrossSectionName}/{PanelScriptId}", "Highest_tw_req_TRVstiffeners", "metaHighest_tw_req_TRVstiffeners",
                     "PanelScriptID",
                     "StiffenerScriptID", "SpanId", crossSectionResult.XPositionInmm, all)
                 {
                     DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Trv, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                         "Span yielding tw req", "Yielding/{CrossSectionName}/{PanelScriptId}", "Highest_tw_req_StiffenerSpans", "metaHighest_tw_req_TRVstiffeners",
                         "PanelScriptID",
                         "StiffenerScriptID", "SpanId", crossSectionResult.XPositionInmm, all)
@@ -374,13 +370,13 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 }});
                 individualTransverseStiffenerNodeDefinitions2.AddRange(new TreeNodeDefinition[]{
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                    new ScantlingNodeDescriptor(ScantlingType.Trv, NodeRole.ResultsNode), "Buckling",
+                    new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode), "Buckling",
                     "Buckling/{CrossSectionName}/{PanelScriptId}", "TRVStiffenerBucklingAggregated", "metaTRVStiffenerBucklingAggregated",
                     "PanelScriptID",
                     "StiffenerScriptID", "SpanId", crossSectionResult.XPositionInmm, all)
                 {
                     DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                         new ScantlingNodeDescriptor(ScantlingType.Trv, NodeRole.ResultsNode),
+                         new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                          "Span buckling", "Buckling/{CrossSectionName}/{PanelScriptId}", "StiffenerSpanBucklingAggregated", "metaTRVStiffenerBucklingAggregated",
                            "PanelScriptID",
                          "StiffenerScriptID", "SpanId", crossSectionResult.XPositionInmm, all)
@@ -388,13 +384,13 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 }});
                 individualTransverseStiffenerNodeDefinitions2.AddRange(new TreeNodeDefinition[]{
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                    new ScantlingNodeDescriptor(ScantlingType.Trv, NodeRole.ResultsNode), "Slenderness",
+                    new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode), "Slenderness",
                     "SlendernessRequirements/{CrossSectionName}/{PanelScriptId}", "TransverseStiffeners", "metaSlenderTRVStiffeners",
                     "PanelScriptID",
                     "StiffenerScriptID", "SpanId", crossSectionResult.XPositionInmm, all)
                 {
                     DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                         new ScantlingNodeDescriptor(ScantlingType.Trv, NodeRole.ResultsNode),
+                         new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                         "Span Slenderness", "SlendernessRequirements/{CrossSectionName}/{PanelScriptId}", "StiffenerSpans", "metaSlenderTRVStiffeners",
                           "PanelScriptID",
                         "StiffenerScriptID", "SpanId", crossSectionResult.XPositionInmm, all)
@@ -402,13 +398,13 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 }});
                 individualTransverseStiffenerNodeDefinitions2.AddRange(new TreeNodeDefinition[]{
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                new ScantlingNodeDescriptor(ScantlingType.Trv, NodeRole.ResultsNode), "Sea impact", "Yielding/{CrossSectionName}/{PanelScriptId}",
+                new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode), "Sea impact", "Yielding/{CrossSectionName}/{PanelScriptId}",
                 "TrvStiffenersSeaImpact", "metaTrvStiffenersSeaImpact", "PanelScriptID",
                 "StiffenerScriptID", "SpanId", crossSectionResult.XPositionInmm,
                 all)
                 {
                     DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                         new ScantlingNodeDescriptor(ScantlingType.Trv, NodeRole.ResultsNode),
+                         new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                         "Span sea impact", "Yielding/{CrossSectionName}/{PanelScriptId}",
                 "StiffenerSpansSeaImpact", "metaTrvStiffenersSeaImpact", "PanelScriptID",
                 "StiffenerScriptID", "SpanId", crossSectionResult.XPositionInmm,
@@ -417,13 +413,13 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 }});
                 individualTransverseStiffenerNodeDefinitions2.AddRange(new TreeNodeDefinition[]{
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                new ScantlingNodeDescriptor(ScantlingType.Trv, NodeRole.ResultsNode), "Ice", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
+                new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode), "Ice", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                 "IceClassTransverseStiffenerResults", "metaIceClassTrvStiffeners", "PanelScriptID",
                 "StiffenerScriptID", "SpanId", crossSectionResult.XPositionInmm,
                 all)
                 {
                     DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                         new ScantlingNodeDescriptor(ScantlingType.Trv, NodeRole.ResultsNode),
+                         new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                         "Span ice", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                 "IceClassStiffenerSpanResults", "metaIceClassTrvStiffeners", "PanelScriptID",
                 "StiffenerScriptID", "SpanId", crossSectionResult.XPositionInmm,
@@ -432,13 +428,13 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 }});
                 individualTransverseStiffenerNodeDefinitions2.AddRange(new TreeNodeDefinition[]{
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                new ScantlingNodeDescriptor(ScantlingType.Trv, NodeRole.ResultsNode), "Polar", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
+                new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode), "Polar", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                 "PolarClassTransverseStiffenerResults", "metaPolarClassTrvStiffeners", "PanelScriptID",
                 "StiffenerScriptID", "SpanId", crossSectionResult.XPositionInmm,
                 all)
                 {
                     DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                         new ScantlingNodeDescriptor(ScantlingType.Trv, NodeRole.ResultsNode),
+                         new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                         "Span polar", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                 "PolarClassStiffenerSpanResults", "metaPolarClassTrvStiffeners", "PanelScriptID",
                 "StiffenerScriptID", "SpanId", crossSectionResult.XPositionInmm,
@@ -448,12 +444,12 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 // As with stiffeners, only the single-position node takes the default-type role.
                 // In all-positions mode that role moves to the aggregate node below.
                 if (all)
-                    individualTransverseStiffenerNodeDefinitions.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Trv, NodeRole.ResultsNode),
+                    individualTransverseStiffenerNodeDefinitions.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                      $"Transverse stiffeners ({crossSectionResult.FramePos})", "Summary/{CrossSectionName}/{PanelScriptId}", "TRVStiffenerSummary",
                     "metaTRVStiffenerSummary", "PanelScriptID", "StiffenerScriptID", "",
                     crossSectionResult.XPositionInmm, all, individualTransverseStiffenerNodeDefinitions2.ToArray()));
                 else
-                    individualTransverseStiffenerNodeDefinitions.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Trv, NodeRole.DefaultScantlingTypeNode),
+                    individualTransverseStiffenerNodeDefinitions.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.DefaultScantlingTypeNode),
                    $"Transverse stiffeners ({crossSectionResult.FramePos})",
                    "Summary/{CrossSectionName}/{PanelScriptId}", "TRVStiffenerSummary",
                   "metaTRVStiffenerSummary", "PanelScriptID", "StiffenerScriptID", "",
@@ -462,7 +458,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
 
             // This follows the same aggregate-or-flatten rule used for every other category.
             if (all)
-                treeNodeDefinitions.Add(new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Trv, NodeRole.DefaultScantlingTypeNode),
+                treeNodeDefinitions.Add(new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.DefaultScantlingTypeNode),
                     $"Transverse stiffeners (All positions)", "Summary/{CrossSectionName}", "AggregatedTRVStiffenerSummary", "metaAggrTRVStiffenerSummary", "PanelScriptID", "StiffenerScriptID", "",
                     0, false, individualTransverseStiffenerNodeDefinitions.ToArray()));
             else
@@ -477,65 +473,65 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 individualMainFrameNodeDefinitions2.Clear();
                 individualMainFrameNodeDefinitions2.AddRange(new TreeNodeDefinition[]{
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                new ScantlingNodeDescriptor(ScantlingType.Gsd, NodeRole.ResultsNode), "Minimum thickness",
+                new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode), "Minimum thickness",
                 "MinThickness/{CrossSectionName}/{PanelScriptId}", "MainFrames", "metaMinThickMainFrames", "PanelScriptID",
                 "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                new ScantlingNodeDescriptor(ScantlingType.Gsd, NodeRole.ResultsNode), "Yielding Z req", "Yielding/{CrossSectionName}/{PanelScriptId}",
+                new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode), "Yielding Z req", "Yielding/{CrossSectionName}/{PanelScriptId}",
                 "Highest_Z_req_MainFrames", "metaHighest_Z_req_MainFrames",
                 "PanelScriptID",
                 "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                new ScantlingNodeDescriptor(ScantlingType.Gsd, NodeRole.ResultsNode), "Yielding Ash req", "Yielding/{CrossSectionName}/{PanelScriptId}",
+                new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode), "Yielding Ash req", "Yielding/{CrossSectionName}/{PanelScriptId}",
                 "Highest_Ash_req_MainFrames", "metaHighest_Ash_req_MainFrames",
                 "PanelScriptID",
                 "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                new ScantlingNodeDescriptor(ScantlingType.Gsd, NodeRole.ResultsNode), "Yielding tw req",
+                new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode), "Yielding tw req",
                 "Yielding/{CrossSectionName}/{PanelScriptId}", "Highest_tw_req_MainFrames", "metaHighest_tw_req_MainFrames",
                 "PanelScriptID",
                 "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                new ScantlingNodeDescriptor(ScantlingType.Gsd, NodeRole.ResultsNode), "Yielding I req", "Yielding/{CrossSectionName}/{PanelScriptId}",
+                new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode), "Yielding I req", "Yielding/{CrossSectionName}/{PanelScriptId}",
                 "Highest_I_req_MainFrames", "metaHighest_I_req_MainFrames",
                 "PanelScriptID",
                 "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                new ScantlingNodeDescriptor(ScantlingType.Gsd, NodeRole.ResultsNode), "Yielding brackets", "Yielding/{CrossSectionName}/{PanelScriptId}",
+                new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode), "Yielding brackets", "Yielding/{CrossSectionName}/{PanelScriptId}",
                 "MainFrameBrackets", "metaMainFrameBrackets",
                 "PanelScriptID",
                 "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                new ScantlingNodeDescriptor(ScantlingType.Gsd, NodeRole.ResultsNode), "Buckling", "Buckling/{CrossSectionName}/{PanelScriptId}",
+                new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode), "Buckling", "Buckling/{CrossSectionName}/{PanelScriptId}",
                 "MainFrameBucklingAggregated", "metaMainFrameBucklingAggregated",
                 "PanelScriptID",
                 "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
 
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                new ScantlingNodeDescriptor(ScantlingType.Gsd, NodeRole.ResultsNode), "Slenderness", "SlendernessRequirements/{CrossSectionName}/{PanelScriptId}",
+                new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode), "Slenderness", "SlendernessRequirements/{CrossSectionName}/{PanelScriptId}",
                 "MainFrames", "metaSlenderMainFrames",
                 "PanelScriptID",
                 "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
 
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                new ScantlingNodeDescriptor(ScantlingType.Gsd, NodeRole.ResultsNode), "Ice", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
+                new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode), "Ice", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                 "IceClassMainFrameResults", "metaIceClassTrvStiffeners",
                 "PanelScriptID",
                 "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all),
                 new ScantlingResultSplitAmongPanelsNodeDefinition(
-                new ScantlingNodeDescriptor(ScantlingType.Gsd, NodeRole.ResultsNode), "Polar", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
+                new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode), "Polar", "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                 "PolarClassMainFrameResults", "metaPolarClassTrvStiffeners", "PanelScriptID",
                 "StiffenerScriptID", "", crossSectionResult.XPositionInmm, all)});
 
                 // The main frame children do not depend on the all-positions mode, apart from the
                 // flag passed to each node.
                 if (all)
-                    individualMainFrameNodeDefinitions.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Gsd, NodeRole.ResultsNode),
+                    individualMainFrameNodeDefinitions.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode),
                     $"Main frames ({crossSectionResult.FramePos})", "Summary/{CrossSectionName}/{PanelScriptId}", "MainFrameSummary", "metaMainFrameSummary", "PanelScriptID",
                     "StiffenerScriptID", "",
                     crossSectionResult.XPositionInmm, all, individualMainFrameNodeDefinitions2.ToArray()));
                 else
-                    individualMainFrameNodeDefinitions.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Gsd, NodeRole.DefaultScantlingTypeNode),
+                    individualMainFrameNodeDefinitions.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.DefaultScantlingTypeNode),
                     $"Main frames ({crossSectionResult.FramePos})", "Summary/{CrossSectionName}/{PanelScriptId}", "MainFrameSummary", "metaMainFrameSummary", "PanelScriptID",
                     "StiffenerScriptID", "",
                     crossSectionResult.XPositionInmm, all, individualMainFrameNodeDefinitions2.ToArray()));
@@ -544,7 +540,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
             // Here too the default-type role sits on the aggregate only when there are several
             // positions.
             if (all)
-                treeNodeDefinitions.Add(new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Gsd, NodeRole.DefaultScantlingTypeNode),
+                treeNodeDefinitions.Add(new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.DefaultScantlingTypeNode),
                     $"Main frames (All positions)", "Summary/{CrossSectionName}", "AggregatedMainFrameSummary", "metaAggrMainFrameSummary", "PanelScriptID", "StiffenerScriptID", "",
                     0, false, individualMainFrameNodeDefinitions.ToArray()));
             else
@@ -559,24 +555,24 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 // The corrugated bulkhead children are plate-typed results nodes under their own
                 // yielding group, and each has its own metadata table.
                 individualCorrugatedNodeDefinitions.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(
-                    new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "Corrugated bulkheads" + postFix,
+                    new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Corrugated bulkheads" + postFix,
                     "Summary/{CrossSectionName}/{PanelScriptId}", "CorrugatedSummary", "metaCorrugatedSummary", "PanelScriptID",
                     "PlateScriptID", "", crossSectionResult.XPositionInmm, all,
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "Yielding plates general",
+                        new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Yielding plates general",
                         "CorrugatedBulkheadYielding/{CrossSectionName}/{PanelScriptId}",
                         "Highest_tmin_req_plates_corr_bhd", "metaCorrugated",
                         "PanelScriptID", "PlateScriptID", "", crossSectionResult.XPositionInmm, all),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "Yielding web plates (Tanker)", "CorrugatedBulkheadYielding/{CrossSectionName}/{PanelScriptId}",
+                        new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Yielding web plates (Tanker)", "CorrugatedBulkheadYielding/{CrossSectionName}/{PanelScriptId}",
                         "Highest_tmin_req_corr_bhd_plates_web", "metaCorrugatedTankerWeb",
                         "PanelScriptID", "PlateScriptID", "", crossSectionResult.XPositionInmm, all),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "Yielding flange plates (Tanker)", "CorrugatedBulkheadYielding/{CrossSectionName}/{PanelScriptId}",
+                        new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Yielding flange plates (Tanker)", "CorrugatedBulkheadYielding/{CrossSectionName}/{PanelScriptId}",
                         "Highest_tmin_req_corr_bhd_plates_flange", "metaCorrugatedTankerFlange",
                         "PanelScriptID", "PlateScriptID", "", crossSectionResult.XPositionInmm, all),
                    new ScantlingResultSplitAmongPanelsNodeDefinition(
-                       new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode), "Yielding section modulus (Tanker)", "CorrugatedBulkheadYielding/{CrossSectionName}/{PanelScriptId}",
+                       new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), "Yielding section modulus (Tanker)", "CorrugatedBulkheadYielding/{CrossSectionName}/{PanelScriptId}",
                        "Highest_tmin_req_corr_bhd_plates_sect_mod", "metaCorrugatedTankerSectionModulus",
                        "PanelScriptID", "PlateScriptID", "", crossSectionResult.XPositionInmm, all)
                     ));
@@ -584,7 +580,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
 
             // The corrugated aggregate, like the connections aggregate, carries no default role.
             if (all)
-                treeNodeDefinitions.Add(new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Pl, NodeRole.ResultsNode),
+                treeNodeDefinitions.Add(new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                     $"Corrugated bulkheads (All positions)", "Summary/{CrossSectionName}", "AggregatedCorrugatedSummary", "metaAggrCorrugatedSummary", "PanelScriptID", "PlateScriptID", "",
                     0, false, individualCorrugatedNodeDefinitions.ToArray()));
             else

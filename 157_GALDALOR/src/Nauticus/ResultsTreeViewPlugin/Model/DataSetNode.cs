@@ -1,4 +1,3 @@
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
 

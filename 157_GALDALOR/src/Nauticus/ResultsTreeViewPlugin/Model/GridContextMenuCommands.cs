@@ -189,32 +189,32 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
  <Profile1Selection>Bulb profile</Profile1Selection>
  <Profile1TypeText>2</Profile1TypeText>
  <Profile1Name>2</Profile1Name>";
-            if (iStiffType == StiffenerTypeEnum.Flat)
+            if (iStiffType == StiffenerTypeEnum.FlatBar)
                 return $@" <Profile1TypeNumber>10</Profile1TypeNumber>
  <Profile1Selection>Flat bar</Profile1Selection>
  <Profile1TypeText>1</Profile1TypeText>
  <Profile1Name>1</Profile1Name>";
-            if (iStiffType == StiffenerTypeEnum.RigidGirder)
+            if (iStiffType == StiffenerTypeEnum.Girder)
                 return $@" <Profile1TypeNumber>10</Profile1TypeNumber>
  <Profile1Selection>Rigid Girder</Profile1Selection>
  <Profile1TypeText>5</Profile1TypeText>
  <Profile1Name>5</Profile1Name>";
-            if (iStiffType == StiffenerTypeEnum.L2)
+            if (iStiffType == StiffenerTypeEnum.L2Profile)
                 return $@" <Profile1TypeNumber>35</Profile1TypeNumber>
  <Profile1Selection>L2-profile</Profile1Selection>
  <Profile1TypeText>6</Profile1TypeText>
  <Profile1Name>6</Profile1Name>";
-            if (iStiffType == StiffenerTypeEnum.L3)
+            if (iStiffType == StiffenerTypeEnum.L3Profile)
                 return $@" <Profile1TypeNumber>36</Profile1TypeNumber>
  <Profile1Selection>L3-profile</Profile1Selection>
  <Profile1TypeText>7</Profile1TypeText>
  <Profile1Name>7</Profile1Name>";
-            if (iStiffType == StiffenerTypeEnum.Angle)
+            if (iStiffType == StiffenerTypeEnum.RolledAngles)
                 return $@" <Profile1TypeNumber>34</Profile1TypeNumber>
  <Profile1Selection>Angle profile</Profile1Selection>
  <Profile1TypeText>3</Profile1TypeText>
  <Profile1Name>3</Profile1Name>";
-            if (iStiffType == StiffenerTypeEnum.T_Bar)
+            if (iStiffType == StiffenerTypeEnum.TBar)
                 return $@" <Profile1TypeNumber>43</Profile1TypeNumber>
  <Profile1Selection>T-profile</Profile1Selection>
  <Profile1TypeText>4</Profile1TypeText>
@@ -272,13 +272,13 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
         {
             // An unmapped boundary falls back to simply supported, the same as the explicit
             // SimplySupported case.
-            if (iPlateBoundary == PlateBoundaryEnum.Free)
+            if (iPlateBoundary == PlateBoundaryEnum.FreeEdge)
                 return $@" <BoundaryLft>Free</BoundaryLft>
 ";
-            if (iPlateBoundary == PlateBoundaryEnum.SimplySupported)
+            if (iPlateBoundary == PlateBoundaryEnum.SimpleSupport)
                 return $@" <BoundaryLft>Simply supported</BoundaryLft>
 ";
-            if (iPlateBoundary == PlateBoundaryEnum.Clamped)
+            if (iPlateBoundary == PlateBoundaryEnum.ClampedEdge)
                 return $@" <BoundaryLft>Clamped or Fixed</BoundaryLft>
 ";
             return $@" <BoundaryLft>Simply supported</BoundaryLft>
@@ -333,13 +333,13 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
             {
                 int edition = iPrCrossSection.CSISShip.ShipData.RuleEdition;
                 var version = "";
-                if (iPrCrossSection.CSISShip.ShipData.RuleCategoryEnum == RuleCategories.CommonStructureRules)
+                if (iPrCrossSection.CSISShip.ShipData.RuleCategoryEnum == RuleCategories.CSR_H)
                 {
                     // The "&amp;" is pre-escaped because this text goes straight into the XML
                     // file.
                     version = "CSR BC &amp; OT, " + Hull.CsisModel.RuleEditionsCSR_H.ShortText((Hull.CsisModel.RuleEditionsCSR_HEnum)edition);
                 }
-               else if (iPrCrossSection.CSISShip.ShipData.RuleCategoryEnum == RuleCategories.MelvenixMouRulesJuly19)
+               else if (iPrCrossSection.CSISShip.ShipData.RuleCategoryEnum == RuleCategories.MELVENIX)
                 {
                     // This category always reports the July 2023 edition, whatever the stored
                     // edition number is.
@@ -447,7 +447,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
             bool isCurvedSingleField = false;
 
             // EPP longitudinal direction
-            LongSideDirectionEnum longSideDirection = LongSideDirectionEnum.Undefined;
+            LongSideDirectionEnum longSideDirection = default(LongSideDirectionEnum);
 
             // Prescriptive cross-section object.
             PrCrossSection prCrossSection = null;
@@ -562,8 +562,8 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                     specialLine = " <SpecialCases>Single Side Bulk.</SpecialCases>\n";
                                     brackLine = " <TrippingBrackets>" + prEPP.MainFrameTrippingBrackets.ToString() + "</TrippingBrackets>\n";
 
-                                    sideBound1 = EPPBoundaryLeftToString(PlateBoundaryEnum.Clamped);
-                                    sideBound2 = EPPBoundaryRightToString(PlateBoundaryEnum.Clamped);
+                                    sideBound1 = EPPBoundaryLeftToString(PlateBoundaryEnum.ClampedEdge);
+                                    sideBound2 = EPPBoundaryRightToString(PlateBoundaryEnum.ClampedEdge);
                                 }
 
                                 // Longitudinal direction flag.
@@ -607,7 +607,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
 
 
             // For tank bottom panels stresses shown in X,Y seems to be Y,X thats why this if..else is added to handle this particular case.
-            if (radius > 1.0 && isCurvedSingleField && longSideDirection != LongSideDirectionEnum.Undefined)
+            if (radius > 1.0 && isCurvedSingleField && longSideDirection != default(LongSideDirectionEnum))
             {
                 // In this branch X and Y are swapped: the tool's X stresses take sigma_y and its Y
                 // stresses take sigma_x. The ratios are not swapped, so StressX2 is sigma_y times
@@ -642,7 +642,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
             {
                 fileSys += "<UseCurvedPlateCalc>True</UseCurvedPlateCalc>\n";
 
-                if (longSideDirection != LongSideDirectionEnum.Undefined)
+                if (longSideDirection != default(LongSideDirectionEnum))
                 {
                     fileSys += "<LongEdgeRadius>" + radius.ToString("#.#") + "</LongEdgeRadius>\n";
                     fileSys += "<ShortEdgeRadius>0 mm</ShortEdgeRadius>\n";

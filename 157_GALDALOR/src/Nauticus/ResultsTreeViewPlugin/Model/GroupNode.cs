@@ -1,5 +1,4 @@
 using GALDALOR.Nauticus.ResultsTreeViewPlugin.Commands;
-using GALDALOR.Nauticus.ResultsTreeViewPlugin.Properties;
 
 namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
 {

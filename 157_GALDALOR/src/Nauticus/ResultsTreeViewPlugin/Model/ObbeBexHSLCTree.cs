@@ -123,30 +123,30 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         aggregatedStiffenerNodes.Clear();
                         aggregatedStiffenerNodes.AddRange(new TreeNodeDefinition[] {
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.LongStiffener, NodeRole.ResultsNode),"Minimum thickness","MinThickness/{CrossSectionName}/{PanelScriptId}","Stiffener","metaMinThickStiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
+                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.Stiffener, NodeRole.ResultsNode),"Minimum thickness","MinThickness/{CrossSectionName}/{PanelScriptId}","Stiffener","metaMinThickStiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.LongStiffener, NodeRole.ResultsNode),"Yielding Z req","Yielding/{CrossSectionName}/{PanelScriptId}","Highest_Z_req_stiffeners","metaHighest_Z_req_stiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
+                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.Stiffener, NodeRole.ResultsNode),"Yielding Z req","Yielding/{CrossSectionName}/{PanelScriptId}","Highest_Z_req_stiffeners","metaHighest_Z_req_stiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.WebFrame, NodeRole.ResultsNode),"Yielding Ash req","Yielding/{CrossSectionName}/{PanelScriptId}","Highest_A_req_stiffeners","metaHighest_A_req_stiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
+                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.TransverseStiffener, NodeRole.ResultsNode),"Yielding Ash req","Yielding/{CrossSectionName}/{PanelScriptId}","Highest_A_req_stiffeners","metaHighest_A_req_stiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.LongStiffener, NodeRole.ResultsNode),"Yielding tw req","Yielding/{CrossSectionName}/{PanelScriptId}","Highest_tw_req_stiffeners","metaHighest_tw_req_stiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
+                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.Stiffener, NodeRole.ResultsNode),"Yielding tw req","Yielding/{CrossSectionName}/{PanelScriptId}","Highest_tw_req_stiffeners","metaHighest_tw_req_stiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.LongStiffener, NodeRole.ResultsNode),"Buckling","Buckling/{CrossSectionName}/{PanelScriptId}","StiffenerBucklingAggregated","metaStiffenerBucklingAggregated", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
+                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.Stiffener, NodeRole.ResultsNode),"Buckling","Buckling/{CrossSectionName}/{PanelScriptId}","StiffenerBucklingAggregated","metaStiffenerBucklingAggregated", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.LongStiffener, NodeRole.ResultsNode),"Slenderness","SlendernessRequirements/{CrossSectionName}/{PanelScriptId}","Stiffeners","metaSlenderStiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
+                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.Stiffener, NodeRole.ResultsNode),"Slenderness","SlendernessRequirements/{CrossSectionName}/{PanelScriptId}","Stiffeners","metaSlenderStiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.LongStiffener, NodeRole.ResultsNode),"Sea impact","Yielding/{CrossSectionName}/{PanelScriptId}","StiffenersSeaImpact","metaStiffenersSeaImpact", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
+                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.Stiffener, NodeRole.ResultsNode),"Sea impact","Yielding/{CrossSectionName}/{PanelScriptId}","StiffenersSeaImpact","metaStiffenersSeaImpact", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
                         });
                         // As with plates, the default scantling type role goes either to this
                         // per-position node or to the aggregate parent, never both.
                         if (doAggregatedResults)
                         {
                             stiffenerNodes.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.LongStiffener, NodeRole.ResultsNode), "Stiffeners (" + xCroSect.FramePos + ")", "Summary/{CrossSectionName}/{PanelScriptId}", "StiffenerSummary", "metaStiffenerSummary", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults, aggregatedStiffenerNodes.ToArray()));
+                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.Stiffener, NodeRole.ResultsNode), "Stiffeners (" + xCroSect.FramePos + ")", "Summary/{CrossSectionName}/{PanelScriptId}", "StiffenerSummary", "metaStiffenerSummary", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults, aggregatedStiffenerNodes.ToArray()));
                         }
                         else
                             stiffenerNodes.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.LongStiffener, NodeRole.DefaultScantlingTypeNode), "Stiffeners (" + xCroSect.FramePos + ")", "Summary/{CrossSectionName}/{PanelScriptId}", "StiffenerSummary", "metaStiffenerSummary", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults, aggregatedStiffenerNodes.ToArray()));
+                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.Stiffener, NodeRole.DefaultScantlingTypeNode), "Stiffeners (" + xCroSect.FramePos + ")", "Summary/{CrossSectionName}/{PanelScriptId}", "StiffenerSummary", "metaStiffenerSummary", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults, aggregatedStiffenerNodes.ToArray()));
                     }
                 }
                 // cross - if this is a single result => add to the top node
@@ -155,7 +155,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                     // Only the default scantling type role is set here, not the default result
                     // role, so the plate group stays the default result node.
                     topNodes.Add(new
-                    ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.LongStiffener, NodeRole.DefaultScantlingTypeNode),
+                    ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.Stiffener, NodeRole.DefaultScantlingTypeNode),
                     "Stiffeners (All positions)", "Summary/{CrossSectionName}",
                     "AggregatedStiffenerSummary",
                     "metaAggrStiffenerSummary",
@@ -179,28 +179,28 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         aggregatedTRVstiffenerNodes.Clear();
                         aggregatedTRVstiffenerNodes.AddRange(new TreeNodeDefinition[] {
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.WebFrame, NodeRole.ResultsNode),"Minimum thickness","MinThickness/{CrossSectionName}/{PanelScriptId}","TransverseStiffeners","metaMinThickTRVStiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
+                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.TransverseStiffener, NodeRole.ResultsNode),"Minimum thickness","MinThickness/{CrossSectionName}/{PanelScriptId}","TransverseStiffeners","metaMinThickTRVStiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.WebFrame, NodeRole.ResultsNode),"Yielding Z req","Yielding/{CrossSectionName}/{PanelScriptId}","Highest_Z_req_TRVstiffeners","metaHighest_Z_req_TRVstiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
+                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.TransverseStiffener, NodeRole.ResultsNode),"Yielding Z req","Yielding/{CrossSectionName}/{PanelScriptId}","Highest_Z_req_TRVstiffeners","metaHighest_Z_req_TRVstiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.WebFrame, NodeRole.ResultsNode),"Yielding tw req","Yielding/{CrossSectionName}/{PanelScriptId}","Highest_tw_req_TRVstiffeners","metaHighest_tw_req_TRVstiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
+                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.TransverseStiffener, NodeRole.ResultsNode),"Yielding tw req","Yielding/{CrossSectionName}/{PanelScriptId}","Highest_tw_req_TRVstiffeners","metaHighest_tw_req_TRVstiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.WebFrame, NodeRole.ResultsNode),"Yielding Ash req","Yielding/{CrossSectionName}/{PanelScriptId}","Highest_A_req_TRVstiffeners","metaHighest_A_req_TRVstiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
+                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.TransverseStiffener, NodeRole.ResultsNode),"Yielding Ash req","Yielding/{CrossSectionName}/{PanelScriptId}","Highest_A_req_TRVstiffeners","metaHighest_A_req_TRVstiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.WebFrame, NodeRole.ResultsNode),"Buckling","Buckling/{CrossSectionName}/{PanelScriptId}","TRVStiffenerBucklingAggregated","metaTRVStiffenerBucklingAggregated", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
+                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.TransverseStiffener, NodeRole.ResultsNode),"Buckling","Buckling/{CrossSectionName}/{PanelScriptId}","TRVStiffenerBucklingAggregated","metaTRVStiffenerBucklingAggregated", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.WebFrame, NodeRole.ResultsNode),"Slenderness","SlendernessRequirements/{CrossSectionName}/{PanelScriptId}","TransverseStiffeners","metaSlenderTRVStiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
+                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.TransverseStiffener, NodeRole.ResultsNode),"Slenderness","SlendernessRequirements/{CrossSectionName}/{PanelScriptId}","TransverseStiffeners","metaSlenderTRVStiffeners", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.WebFrame, NodeRole.ResultsNode),"Sea impact","Yielding/{CrossSectionName}/{PanelScriptId}","TRVStiffenersSeaImpact","metaTRVStiffenersSeaImpact", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
+                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.TransverseStiffener, NodeRole.ResultsNode),"Sea impact","Yielding/{CrossSectionName}/{PanelScriptId}","TRVStiffenersSeaImpact","metaTRVStiffenersSeaImpact", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults),
                         });
                         if (doAggregatedResults)
                         {
                             TRVstiffenerNodes.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.WebFrame, NodeRole.ResultsNode), "Transverse stiffeners (" + xCroSect.FramePos + ")", "Summary/{CrossSectionName}/{PanelScriptId}", "TRVStiffenerSummary", "metaTrvStiffenerSummary", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults, aggregatedTRVstiffenerNodes.ToArray()));
+                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.TransverseStiffener, NodeRole.ResultsNode), "Transverse stiffeners (" + xCroSect.FramePos + ")", "Summary/{CrossSectionName}/{PanelScriptId}", "TRVStiffenerSummary", "metaTrvStiffenerSummary", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults, aggregatedTRVstiffenerNodes.ToArray()));
                         }
                         else
                             TRVstiffenerNodes.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.WebFrame, NodeRole.DefaultScantlingTypeNode), "Transverse stiffeners (" + xCroSect.FramePos + ")", "Summary/{CrossSectionName}/{PanelScriptId}", "TRVStiffenerSummary", "metaTrvStiffenerSummary", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults, aggregatedTRVstiffenerNodes.ToArray()));
+                                new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.TransverseStiffener, NodeRole.DefaultScantlingTypeNode), "Transverse stiffeners (" + xCroSect.FramePos + ")", "Summary/{CrossSectionName}/{PanelScriptId}", "TRVStiffenerSummary", "metaTrvStiffenerSummary", "PanelScriptID", "StiffenerScriptID", "", xCroSect.XPositionInmm, doAggregatedResults, aggregatedTRVstiffenerNodes.ToArray()));
                     }
                 }
                 // cross - if this is a single result => add to the top node
@@ -210,7 +210,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                     // longitudinal stiffeners, so the scantling type is what tells the two groups
                     // apart.
                     topNodes.Add(new
-                       ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.WebFrame, NodeRole.DefaultScantlingTypeNode),
+                       ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.TransverseStiffener, NodeRole.DefaultScantlingTypeNode),
                        "Transverse stiffeners (All positions)", "Summary/{CrossSectionName}",
                        "AggregatedTRVStiffenerSummary",
                        "metaAggrTRVStiffenerSummary",
@@ -232,7 +232,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 if (doAggregatedResults)
                     PosStr = "";
                 var xCroSect = crossSectionResults[0];
-                    topNodes.Add(new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.Shell, NodeRole.ResultsNode), "Shear flow" + PosStr, "GlobalData/{CrossSectionName}", "ShearFlowData", "ShearFlowData", "PanelScriptID", "PlateScriptID", "", xCroSect.XPositionInmm, doAggregatedResults));
+                    topNodes.Add(new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(GALDALOR.Commons.StructuralModel.Model.ScantlingType.ShearFlow, NodeRole.ResultsNode), "Shear flow" + PosStr, "GlobalData/{CrossSectionName}", "ShearFlowData", "ShearFlowData", "PanelScriptID", "PlateScriptID", "", xCroSect.XPositionInmm, doAggregatedResults));
             }
 
             return topNodes.ToArray();

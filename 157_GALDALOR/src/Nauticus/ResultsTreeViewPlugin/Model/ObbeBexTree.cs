@@ -38,7 +38,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
             // The rule set is looked up from the current workspace rather than passed in. Without
             // a workspace service or a PluginWorkspace, isContainerWithS11A stays false and the
             // standard, non-S11A tree is built.
-            var _workspaceService = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>();
+            var _workspaceService = ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>();
             if (_workspaceService is not null)
             {
                 var pluginWorkspace = _workspaceService.CurrentWorkspace as PluginWorkspace;
@@ -137,7 +137,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             crossSectionResult.XPositionInmm,
                             multible),
                         new ScantlingResultNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode), // The type
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), // The type
                             "Hull girder shear capacity", // The title of a node
                             "HullGirderStrength/{CrossSectionName}", // The path into the cross section result from which the actual data is retrieved
                             "ShearStress",// The datasetname on that path from which the details/rule data is retrieved
@@ -148,7 +148,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             crossSectionResult.XPositionInmm, // The position at which the cross section was run
                             multible), // Is this part of a multiple cross section analysis
                         new ScantlingResultNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode), 
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), 
                             "Vertical hull girder shear strength",
                             "HullGirderStrength/{CrossSectionName}", 
                             "shearStressRequirement",
@@ -159,7 +159,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             crossSectionResult.XPositionInmm, 
                             multible),
                         new ScantlingResultNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Plate vertical hull girder shear strength",
                             "HullGirderStrength/{CrossSectionName}",
                             "shearStressPlateRequirement",
@@ -170,7 +170,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             crossSectionResult.XPositionInmm,
                             multible),
                          new ScantlingResultNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Plate vertical hull girder all shear strength",
                             "HullGirderStrength/{CrossSectionName}",
                             "shearStressPlateAllRequirement",
@@ -181,7 +181,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             crossSectionResult.XPositionInmm,
                             multible),
                         new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Hull girder longitudinal stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Sigma_hg",
@@ -193,7 +193,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             multible)
                         {
                             DetailsNode = new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "EPP Hull girder longitudinal stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Sigma_hgEPP",
@@ -208,7 +208,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 }
                         },
                         new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Hull girder shear stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Tau_hg",
@@ -220,7 +220,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             multible)
                         {
                             DetailsNode = new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "EPP Hull girder shear stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Tau_hgEPP",
@@ -235,7 +235,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 }
                         },
                         new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Hull girder equivalent stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Sigma_v",
@@ -247,7 +247,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             multible)
                         {
                             DetailsNode = new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "EPP Hull girder equivalent stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Sigma_v",
@@ -262,7 +262,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             }
                         },
                         new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Hull girder ice shear stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Ice_TauA_hg",
@@ -274,7 +274,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             multible)
                         {
                             DetailsNode = new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "EPP Hull girder ice shear stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Ice_TauA_hgEPP",
@@ -289,7 +289,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 }
                         },
                         new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Hull girder ice bending stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Ice_SigmaA_hg",
@@ -301,7 +301,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             multible)
                         {
                             DetailsNode = new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "EPP Hull girder ice bending stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Ice_SigmaA_hgEPP",
@@ -372,7 +372,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             multible),
                         
                         new ScantlingResultNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode), // The type
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), // The type
                             "Hull girder shear capacity", // The title of a node
                             "HullGirderStrength/{CrossSectionName}", // The path into the cross section result from which the actual data is retrieved
                             "ShearStress",// The datasetname on that path from which the details/rule data is retrieved
@@ -383,7 +383,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             crossSectionResult.XPositionInmm, // The position at which the cross section was run
                             multible), // Is this part of a multiple cross section analysis
                         new ScantlingResultNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Vertical hull girder shear strength",
                             "HullGirderStrength/{CrossSectionName}",
                             "shearStressRequirement",
@@ -394,7 +394,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             crossSectionResult.XPositionInmm,
                             multible),
                         new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Hull girder longitudinal stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Sigma_hg",
@@ -406,7 +406,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             multible)
                         {
                             DetailsNode = new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "EPP Hull girder longitudinal stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Sigma_hgEPP",
@@ -421,7 +421,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 }
                         },
                         new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Hull girder shear stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Tau_hg",
@@ -433,7 +433,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             multible)
                         {
                             DetailsNode = new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "EPP Hull girder shear stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Tau_hgEPP",
@@ -448,7 +448,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 }
                         },
                         new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Hull girder equivalent stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Sigma_v",
@@ -460,7 +460,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             multible)
                         {
                             DetailsNode = new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "EPP Hull girder equivalent stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Sigma_vEPP",
@@ -475,7 +475,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             }
                         },
                         new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Hull girder ice shear stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Ice_TauA_hg",
@@ -487,7 +487,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             multible)
                         {
                             DetailsNode = new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "EPP Hull girder ice shear stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Ice_TauA_hgEPP",
@@ -502,7 +502,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 }
                         },
                         new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Hull girder ice bending stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Ice_SigmaA_hg",
@@ -514,7 +514,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             multible)
                         {
                             DetailsNode = new ScantlingResultSplitNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "EPP Hull girder ice bending stress",
                             "HullGirderStrength/{CrossSectionName}",
                             "Ice_SigmaA_hgEPP",
@@ -575,7 +575,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                     thisPanelsNode.AddRange(new[]
                     {
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Corrosion additions",
                             "CorrosionAddition/{CrossSectionName}/{PanelScriptId}",
                             "PlateCorrosions",
@@ -590,7 +590,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             // MetadataModifier rearranges the Panel, Plate and EPP id key columns
                             // when that table is shown.
                             DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "EPP corrosion additions",
                             "CorrosionAddition/{CrossSectionName}/{PanelScriptId}",
                             "PlateEPPCorrosions",
@@ -611,7 +611,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 thisPanelsNode.AddRange(new[]
                     {
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Minimum thickness",
                             "MinThickness/{CrossSectionName}/{PanelScriptId}",
                             "Plates",
@@ -625,7 +625,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             // The EPP detail reuses the parent's metadata table name. Only the
                             // data set differs, and the modifier adjusts the columns.
                             DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "EPP Minimum thickness",
                             "MinThickness/{CrossSectionName}/{PanelScriptId}",
                             "PlatesEPP",
@@ -640,7 +640,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 }
                         },
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Yielding",
                             "Yielding/{CrossSectionName}/{PanelScriptId}",
                             "Highest_tmin_req_plates",
@@ -652,7 +652,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             multible)
                         {
                             DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "EPPs yield",
                             "Yielding/{CrossSectionName}/{PanelScriptId}",
                             "Highest_tmin_req_EPPs",
@@ -667,7 +667,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 }
                         },
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Buckling",
                             "Buckling/{CrossSectionName}/{PanelScriptId}",
                             "PlateBucklingAggregated",
@@ -679,7 +679,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             multible)
                         {
                             DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "EPPs buckling",
                             "Buckling/{CrossSectionName}/{PanelScriptId}",
                             "EPPsBucklingAggregated",
@@ -700,7 +700,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 thisPanelsNode.AddRange(new[]
                     {
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Slenderness",
                             "SlendernessRequirements/{CrossSectionName}/{PanelScriptId}",
                             "Plates",
@@ -712,7 +712,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             multible)
                         {
                             DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "EPP Slenderness",
                             "SlendernessRequirements/{CrossSectionName}/{PanelScriptId}",
                             "PlatesEPP",
@@ -727,7 +727,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 }
                         },
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Fatigue of welded details in upper part of hull girder",
                             "FatiguePlate/{CrossSectionName}/{PanelScriptId}",
                             "PlateWeldingOverview",
@@ -739,7 +739,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             multible)
                         {
                             DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "EPP Fatigue",
                             "FatiguePlate/{CrossSectionName}/{PanelScriptId}",
                             "PlateWeldingOverviewEPP",
@@ -754,7 +754,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 }
                         },
                          new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Fatigue of welded details in upper part of hull girder, free edge",
                             "FatiguePlate/{CrossSectionName}/{PanelScriptId}",
                             "PlateFreeEdgeOverview",
@@ -766,7 +766,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             multible)
                         {
                             DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "EPP Fatigue",
                             "FatiguePlate/{CrossSectionName}/{PanelScriptId}",
                             "PlateFreeEdgeOverviewEPP",
@@ -781,7 +781,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 }
                         },
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Local plate bending fatigue",
                             "FatiguePlate/{CrossSectionName}/{PanelScriptId}",
                             "PlateOffshoreFatigueResults",
@@ -793,7 +793,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             multible)
                         {
                             DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "EPP Fatigue",
                             "FatiguePlate/{CrossSectionName}/{PanelScriptId}",
                             "EPPOffshoreFatigueResults",
@@ -814,7 +814,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 thisPanelsNode.AddRange(new[]
                 {
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                         "Grab",
                         "Yielding/{CrossSectionName}/{PanelScriptId}",
                         "PlatesGrab",
@@ -825,7 +825,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         crossSectionResult.XPositionInmm,
                         multible),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                         "Sea impact",
                         "Yielding/{CrossSectionName}/{PanelScriptId}",
                         "PlatesSeaImpact",
@@ -837,7 +837,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         multible)
                     {
                         DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "EPP Sea impact",
                             "Yielding/{CrossSectionName}/{PanelScriptId}",
                             "PlatesEppSeaImpact",
@@ -852,7 +852,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         }
                     },
                      new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                         "Ice",
                         "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                         "Plates",
@@ -863,7 +863,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         crossSectionResult.XPositionInmm,
                         multible),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                         "Polar",
                         "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                         "PolarClassPlateResults",
@@ -881,7 +881,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 {
                     platesNodes.Add(
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                         "Plates" + " (" + crossSectionResult.FramePos + ")",
                         "Summary/{CrossSectionName}/{PanelScriptId}",
                         "PlateSummary",
@@ -899,7 +899,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                     // so it carries the default result and default scantling type roles.
                     platesNodes.Add(
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.DefaultResultNode | NodeRole.DefaultScantlingTypeNode),
+                        new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.DefaultResultNode | NodeRole.DefaultScantlingTypeNode),
                         "Plates" + " (" + crossSectionResult.FramePos + ")",
                         "Summary/{CrossSectionName}/{PanelScriptId}",
                         "PlateSummary",
@@ -919,7 +919,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 // The default roles are set on the aggregate here, so that exactly one plates node
                 // holds them whichever branch runs.
                 nodeDefinition.Add(new ScantlingResultNodeDefinition(
-                    new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.DefaultResultNode | NodeRole.DefaultScantlingTypeNode),
+                    new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.DefaultResultNode | NodeRole.DefaultScantlingTypeNode),
                     "Plates" + " (All positions)",
                     "Summary/{CrossSectionName}",
                     "AggregatedPlateSummary",
@@ -940,7 +940,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
             }
 
             // Stiffeners follow the same cleared, reused list pattern as plates, with
-            // StiffenerPSMayNotExist as the scantling type.
+            // Stiffener as the scantling type.
             var stiffenerNodes = new List<TreeNodeDefinition>();
             var thisStiffenerNode = new List<TreeNodeDefinition>();
             foreach (var crossSectionResult in crossSectionResults.OrderBy(x => x.XPositionInmm))
@@ -955,7 +955,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                     thisStiffenerNode.AddRange(new[]
                     {
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                             "Corrosion additions",
                             "CorrosionAddition/{CrossSectionName}/{PanelScriptId}",
                             "StiffenerCorrosions",
@@ -972,7 +972,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 thisStiffenerNode.AddRange(new[]
                     {
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                             "Minimum thickness",
                             "MinThickness/{CrossSectionName}/{PanelScriptId}",
                             "Stiffener",
@@ -983,7 +983,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             crossSectionResult.XPositionInmm,
                             multible),
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                             "Yielding Z req",
                             "Yielding/{CrossSectionName}/{PanelScriptId}",
                             "Highest_Z_req_stiffeners",
@@ -994,7 +994,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             crossSectionResult.XPositionInmm,
                             multible),
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                             "Yielding tw req",
                             "Yielding/{CrossSectionName}/{PanelScriptId}",
                             "Highest_tw_req_stiffeners",
@@ -1005,7 +1005,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             crossSectionResult.XPositionInmm,
                             multible),
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                             "Buckling",
                             "Buckling/{CrossSectionName}/{PanelScriptId}",
                             "StiffenerBucklingAggregated",
@@ -1023,7 +1023,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 thisStiffenerNode.AddRange(new[]
                     {
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                             "Slenderness",
                             "SlendernessRequirements/{CrossSectionName}/{PanelScriptId}",
                             "Stiffeners",
@@ -1034,7 +1034,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             crossSectionResult.XPositionInmm,
                             multible),
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                             "Fatigue",
                             "Fatigue/{CrossSectionName}/{PanelScriptId}",
                             "StiffenerSummary",
@@ -1045,7 +1045,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             crossSectionResult.XPositionInmm,
                             multible),
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                             "Fatigue – damage (with LC)",
                             "Fatigue/{CrossSectionName}/{PanelScriptId}",
                             "FatigueDamage",
@@ -1057,7 +1057,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             multible)
                             {
                                 DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                    new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                                    new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                                     "Fatigue – damage per LC",
                                     "Fatigue/{CrossSectionName}/{PanelScriptId}",
                                     "FatigueDamagePerLC",
@@ -1069,7 +1069,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                     multible) { MetadataModifier = ModifyMetaDataForFatigueDamagePerLCtable }
                             },
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                             "Fatigue",
                             "Fatigue/{CrossSectionName}/{PanelScriptId}",
                             "StiffenerConversionSummary",
@@ -1080,7 +1080,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             crossSectionResult.XPositionInmm,
                             multible),
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                             "Fatigue – damage (with LC)",
                             "Fatigue/{CrossSectionName}/{PanelScriptId}",
                             "FatigueDamageConversion",
@@ -1092,7 +1092,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             multible)
                             {
                                 DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                    new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                                    new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                                     "Fatigue – damage per LC",
                                     "Fatigue/{CrossSectionName}/{PanelScriptId}",
                                     "FatigueDamagePerLC",
@@ -1104,7 +1104,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                     multible) { MetadataModifier = ModifyMetaDataForFatigueDamagePerLCtable }
                             },
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                             "Sea impact",
                             "Yielding/{CrossSectionName}/{PanelScriptId}",
                             "StiffenersSeaImpact",
@@ -1115,7 +1115,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             crossSectionResult.XPositionInmm,
                             multible),
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                             "Ice",
                             "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                             "IceClassStiffenerResults",
@@ -1126,7 +1126,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             crossSectionResult.XPositionInmm,
                             multible),
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                             "Polar excl. bottom",
                             "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                             "PolarClassStiffenerResults",
@@ -1137,7 +1137,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             crossSectionResult.XPositionInmm,
                             multible),
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                             "Polar bottom",
                             "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                             "PolarClassBottomStiffenerResults",
@@ -1154,7 +1154,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 {
                     stiffenerNodes.Add(
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                             "Stiffeners" + " (" + crossSectionResult.FramePos + ")",
                             "Summary/{CrossSectionName}/{PanelScriptId}",
                             "StiffenerSummary",
@@ -1172,7 +1172,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                     // plates, stiffeners never take the default result role.
                     stiffenerNodes.Add(
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.DefaultScantlingTypeNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.DefaultScantlingTypeNode),
                             "Stiffeners" + " (" + crossSectionResult.FramePos + ")",
                             "Summary/{CrossSectionName}/{PanelScriptId}",
                             "StiffenerSummary",
@@ -1191,7 +1191,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
             {
                 // The aggregate takes the default scantling type role in multi-section runs.
                 nodeDefinition.Add(new ScantlingResultNodeDefinition(
-                    new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.DefaultScantlingTypeNode),
+                    new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.DefaultScantlingTypeNode),
                     "Stiffeners" + " (All positions)",
                     "Summary/{CrossSectionName}",
                     "AggregatedStiffenerSummary",
@@ -1220,7 +1220,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 // requirement paths, and the welding and weld size nodes both read the HighestAft
                 // and HighestFwd sets.
                 framePLNodes.Add(new ScantlingResultSplitAmongPanelsNodeDefinition(
-                    new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                    new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                             "Connection of stiffeners to PSM" + " (" + crossSectionResult.FramePos + ")",
                             "Summary/{CrossSectionName}/{PanelScriptId}",
                             "ConnectionStrengthSummary",
@@ -1231,7 +1231,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             crossSectionResult.XPositionInmm,
                             multible,
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                                new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                                 "Yielding aft frame",
                                 "ConnectionStrengthRequirements/{CrossSectionName}/{PanelScriptId}",
                                 "HighestAftStiffeners",
@@ -1242,7 +1242,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 crossSectionResult.XPositionInmm,
                                 multible),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                                new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                                 "Yielding fwd frame",
                                 "ConnectionStrengthRequirements/{CrossSectionName}/{PanelScriptId}",
                                 "HighestFwdStiffeners",
@@ -1253,7 +1253,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 crossSectionResult.XPositionInmm,
                                 multible),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                                new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                                 "Yielding sig_w utilization aft frame",
                                 "ConnectionStrengthRequirements/{CrossSectionName}/{PanelScriptId}",
                                 "UtilSigWAftStiffeners",
@@ -1264,7 +1264,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 crossSectionResult.XPositionInmm,
                                 multible),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                                new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                                 "Yielding sig_w utilization fwd frame",
                                 "ConnectionStrengthRequirements/{CrossSectionName}/{PanelScriptId}",
                                 "UtilSigWFwdStiffeners",
@@ -1276,7 +1276,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 multible),
 
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                                new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                                 "Sea impact aft frame",
                                 "ConnectionStrengthRequirements/{CrossSectionName}/{PanelScriptId}",
                                 "HighestAftStiffenersImpact",
@@ -1287,7 +1287,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 crossSectionResult.XPositionInmm,
                                 multible),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                                new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                                 "Sea impact fwd frame",
                                 "ConnectionStrengthRequirements/{CrossSectionName}/{PanelScriptId}",
                                 "HighestFwdStiffenersImpact",
@@ -1298,7 +1298,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 crossSectionResult.XPositionInmm,
                                 multible),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                                new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                                 "Welding aft frame",
                                 "WeldingRequirements/{CrossSectionName}/{PanelScriptId}",
                                 "HighestAftStiffeners",
@@ -1309,7 +1309,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 crossSectionResult.XPositionInmm,
                                 multible),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                                new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                                 "Welding fwd frame",
                                 "WeldingRequirements/{CrossSectionName}/{PanelScriptId}",
                                 "HighestFwdStiffeners",
@@ -1320,7 +1320,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 crossSectionResult.XPositionInmm,
                                 multible),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                                new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                                 "Weld size aft frame",
                                 "WeldingRequirements/{CrossSectionName}/{PanelScriptId}",
                                 "HighestAftStiffeners",
@@ -1331,7 +1331,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 crossSectionResult.XPositionInmm,
                                 multible),
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                                new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                                 "Weld size fwd frame",
                                 "WeldingRequirements/{CrossSectionName}/{PanelScriptId}",
                                 "HighestFwdStiffeners",
@@ -1351,7 +1351,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 // The connection aggregate keeps the plain results role. No default role is
                 // assigned to this group in either case.
                 nodeDefinition.Add(new ScantlingResultNodeDefinition(
-                    new ScantlingNodeDescriptor(ScantlingType.StiffenerPSMayNotExist, NodeRole.ResultsNode),
+                    new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                     "Connection of stiffeners to PSM" + " (All positions)",
                     "Summary/{CrossSectionName}",
                     "AggregatedConnectionStrengthSummary",
@@ -1388,7 +1388,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                     thisTrvNode.AddRange(new[]
                     {
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                             "Corrosion additions",
                             "CorrosionAddition/{CrossSectionName}/{PanelScriptId}",
                             "TransverseStiffenerCorrosions",
@@ -1406,7 +1406,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 thisTrvNode.AddRange(new[]
                 {
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                         "Minimum thickness",
                         "MinThickness/{CrossSectionName}/{PanelScriptId}",
                         "TransverseStiffeners",
@@ -1421,7 +1421,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         // ModifyMetaDataForStiffenerSpantable adjusts the Panel, Stiffener and
                         // Span id columns.
                         DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                         "Span Minimum thickness",
                         "MinThickness/{CrossSectionName}/{PanelScriptId}",
                         "StiffenerSpans",
@@ -1441,7 +1441,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 thisTrvNode.AddRange(new[]
                 {
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                    new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.ResultsNode),
+                    new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                     "Yielding Z req",
                     "Yielding/{CrossSectionName}/{PanelScriptId}",
                     "Highest_Z_req_TRVstiffeners",
@@ -1454,7 +1454,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                     {
                         // A span-level detail for the Z requirement.
                         DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                         "Span yielding Z req",
                         "Yielding/{CrossSectionName}/{PanelScriptId}",
                         "Highest_Z_req_StiffenerSpans",
@@ -1469,7 +1469,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         }
                     },
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                    new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.ResultsNode),
+                    new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                     "Yielding tw req",
                     "Yielding/{CrossSectionName}/{PanelScriptId}",
                     "Highest_tw_req_TRVstiffeners",
@@ -1481,7 +1481,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                     multible)
                     {
                         DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                         "Span yielding tw req",
                         "Yielding/{CrossSectionName}/{PanelScriptId}",
                         "Highest_tw_req_StiffenerSpans",
@@ -1501,7 +1501,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 thisTrvNode.AddRange(new[]
                 {
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                         "Buckling",
                         "Buckling/{CrossSectionName}/{PanelScriptId}",
                         "TRVStiffenerBucklingAggregated",
@@ -1514,7 +1514,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         {
                             // A span-level buckling detail, using the same span modifier.
                             DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                             "Span buckling",
                             "Buckling/{CrossSectionName}/{PanelScriptId}",
                             "StiffenerSpanBucklingAggregated",
@@ -1535,7 +1535,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 thisTrvNode.AddRange(new[]
                 {
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                    new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.ResultsNode),
+                    new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                     "Slenderness",
                     "SlendernessRequirements/{CrossSectionName}/{PanelScriptId}",
                     "TransverseStiffeners",
@@ -1548,7 +1548,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                     {
                         // A span-level slenderness detail.
                         DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                         "Span slenderness",
                         "SlendernessRequirements/{CrossSectionName}/{PanelScriptId}",
                         "StiffenerSpans",
@@ -1568,7 +1568,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 thisTrvNode.AddRange(new[]
                 {
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                         "Sea impact",
                         "Yielding/{CrossSectionName}/{PanelScriptId}",
                         "TrvStiffenersSeaImpact",
@@ -1581,7 +1581,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         {
                             // A span-level sea impact detail.
                             DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                             "Span sea impact",
                             "Yielding/{CrossSectionName}/{PanelScriptId}",
                             "StiffenerSpansSeaImpact",
@@ -1601,7 +1601,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 thisTrvNode.AddRange(new[]
                 {
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                         "Ice",
                         "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                         "IceClassTransverseStiffenerResults",
@@ -1614,7 +1614,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         {
                             // A span-level ice detail.
                             DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                             "Span ice",
                             "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                             "IceClassStiffenerSpanResults",
@@ -1629,7 +1629,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             }
                         },
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                         "Polar",
                         "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                         "PolarClassTransverseStiffenerResults",
@@ -1641,7 +1641,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         multible)
                         {
                             DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                             "Span polar",
                             "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                             "PolarClassStiffenerSpanResults",
@@ -1662,7 +1662,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 {
                     trvNodes.Add(
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.ResultsNode),
                             "Transverse stiffeners" + " (" + crossSectionResult.FramePos + ")",
                             "Summary/{CrossSectionName}/{PanelScriptId}",
                             "TRVStiffenerSummary",
@@ -1680,7 +1680,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                     // type role.
                     trvNodes.Add(
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.DefaultScantlingTypeNode),
+                            new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.DefaultScantlingTypeNode),
                             "Transverse stiffeners" + " (" + crossSectionResult.FramePos + ")",
                             "Summary/{CrossSectionName}/{PanelScriptId}",
                             "TRVStiffenerSummary",
@@ -1700,7 +1700,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 // The aggregate holds the default scantling type role when there are several
                 // sections.
                 nodeDefinition.Add(new ScantlingResultNodeDefinition(
-                    new ScantlingNodeDescriptor(ScantlingType.TRV, NodeRole.DefaultScantlingTypeNode),
+                    new ScantlingNodeDescriptor(ScantlingType.TransverseStiffener, NodeRole.DefaultScantlingTypeNode),
                     "Transverse stiffeners" + " (All positions)",
                     "Summary/{CrossSectionName}",
                     "AggregatedTRVStiffenerSummary",
@@ -1733,7 +1733,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 thisMainFramesNode.AddRange(new[]
                 {
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Frame, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode),
                         "Minimum thickness",
                         "MinThickness/{CrossSectionName}/{PanelScriptId}",
                         "MainFrames",
@@ -1744,7 +1744,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         crossSectionResult.XPositionInmm,
                         multible),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Frame, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode),
                         "Yielding Z req",
                         "Yielding/{CrossSectionName}/{PanelScriptId}",
                         "Highest_Z_req_MainFrames",
@@ -1755,7 +1755,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         crossSectionResult.XPositionInmm,
                         multible),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Frame, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode),
                         "Yielding Ash req",
                         "Yielding/{CrossSectionName}/{PanelScriptId}",
                         "Highest_Ash_req_MainFrames",
@@ -1766,7 +1766,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         crossSectionResult.XPositionInmm,
                         multible),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Frame, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode),
                         "Yielding tw req",
                         "Yielding/{CrossSectionName}/{PanelScriptId}",
                         "Highest_tw_req_MainFrames",
@@ -1777,7 +1777,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         crossSectionResult.XPositionInmm,
                         multible),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Frame, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode),
                         "Yielding brackets",
                         "Yielding/{CrossSectionName}/{PanelScriptId}",
                         "MainFrameBrackets",
@@ -1788,7 +1788,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         crossSectionResult.XPositionInmm,
                         multible),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Frame, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode),
                         "Buckling",
                         "Buckling/{CrossSectionName}/{PanelScriptId}",
                         "MainFrameBucklingAggregated",
@@ -1805,7 +1805,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 thisMainFramesNode.AddRange(new[]
                 {
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Frame, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode),
                         "Slenderness",
                         "SlendernessRequirements/{CrossSectionName}/{PanelScriptId}",
                         "MainFrames",
@@ -1816,7 +1816,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         crossSectionResult.XPositionInmm,
                         multible),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Frame, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode),
                         "Ice",
                         "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                         "IceClassMainFrameResults",
@@ -1827,7 +1827,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         crossSectionResult.XPositionInmm,
                         multible),
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.Frame, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode),
                         "Polar",
                         "IceClassRequirements/{CrossSectionName}/{PanelScriptId}",
                         "PolarClassMainFrameResults",
@@ -1844,7 +1844,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 {
                     mainFrameNodes.Add(
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.Frame, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.ResultsNode),
                             "Main frames" + " (" + crossSectionResult.FramePos + ")",
                             "Summary/{CrossSectionName}/{PanelScriptId}",
                             "MainFrameSummary",
@@ -1861,7 +1861,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                     // In a single-section run this node holds the default scantling type role.
                     mainFrameNodes.Add(
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.Frame, NodeRole.DefaultScantlingTypeNode),
+                            new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.DefaultScantlingTypeNode),
                             "Main frames" + " (" + crossSectionResult.FramePos + ")",
                             "Summary/{CrossSectionName}/{PanelScriptId}",
                             "MainFrameSummary",
@@ -1878,7 +1878,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
             {
                 // The main frame aggregate holds the default scantling type role.
                 nodeDefinition.Add(new ScantlingResultNodeDefinition(
-                    new ScantlingNodeDescriptor(ScantlingType.Frame, NodeRole.DefaultScantlingTypeNode),
+                    new ScantlingNodeDescriptor(ScantlingType.MainFrame, NodeRole.DefaultScantlingTypeNode),
                     "Main frames" + " (All positions)",
                     "Summary/{CrossSectionName}",
                     "AggregatedMainFrameSummary",
@@ -1909,7 +1909,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 // Remember that Corrugagted bulkheads are stored under plates!
                 BHDnodes.Add(
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                             "Corrugated bulkheads" + positionString,
                             "Summary/{CrossSectionName}/{PanelScriptId}",
                             "CorrugatedSummary",
@@ -1920,7 +1920,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                             crossSectionResult.XPositionInmm,
                             multible,
                             new ScantlingResultSplitAmongPanelsNodeDefinition(
-                                    new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode),
+                                    new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode),
                                     "Yielding section modulus",
                                     "CorrugatedBulkheadYielding/{CrossSectionName}/{PanelScriptId}",
                                     "Highest_tmin_req_corr_bhd_plates_sect_mod",
@@ -1941,7 +1941,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 // The aggregate keeps the plain results role, so the default roles stay with the
                 // plate group.
                 nodeDefinition.Add(new ScantlingResultNodeDefinition(
-                    new ScantlingNodeDescriptor(ScantlingType.PSM, NodeRole.ResultsNode), // The type
+                    new ScantlingNodeDescriptor(ScantlingType.Plate, NodeRole.ResultsNode), // The type
                     "Corrugated bulkheads" + " (All positions)",
                     "Summary/{CrossSectionName}",
                     "AggregatedCorrugatedSummary",
@@ -1982,7 +1982,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                     {
 
                         nodeDefinition.Add(new ScantlingResultNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.NoScantilngDataModelRepresentation, NodeRole.ResultsNode),// The type
+                            new ScantlingNodeDescriptor(ScantlingType.ShearFlow, NodeRole.ResultsNode),// The type
                             "Shear flow" + positionString,// The title of a node
                             "GlobalData/{CrossSectionName}",// The path into the cross section result from which the actual data is retrieved
                             "ShearFlowData",// The datasetname on that path from which the details/rule data is retrieved
@@ -1997,7 +1997,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                     {
                         // An S11A ship gets the plain shear flow node plus a second node.
                         nodeDefinition.Add(new ScantlingResultNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.NoScantilngDataModelRepresentation, NodeRole.ResultsNode),// The type
+                            new ScantlingNodeDescriptor(ScantlingType.ShearFlow, NodeRole.ResultsNode),// The type
                             "Shear flow" + positionString,// The title of a node
                             "GlobalData/{CrossSectionName}",// The path into the cross section result from which the actual data is retrieved
                             "ShearFlowData",// The datasetname on that path from which the details/rule data is retrieved
@@ -2011,7 +2011,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                         // The second node reads a separate data set but reuses the ShearFlowData
                         // metadata for formatting.
                         nodeDefinition.Add(new ScantlingResultNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.NoScantilngDataModelRepresentation, NodeRole.ResultsNode),// The type
+                            new ScantlingNodeDescriptor(ScantlingType.ShearFlow, NodeRole.ResultsNode),// The type
                             "Shear flow devided by t" + positionString,// The title of a node
                             "GlobalData/{CrossSectionName}",// The path into the cross section result from which the actual data is retrieved
                             "ShearFlowDatadivideByt",// The datasetname on that path from which the details/rule data is retrieved

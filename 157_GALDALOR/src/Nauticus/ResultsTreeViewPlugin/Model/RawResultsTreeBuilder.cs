@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Nauticus.ResultsTreeViewPlugin.Properties;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
 
 namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model

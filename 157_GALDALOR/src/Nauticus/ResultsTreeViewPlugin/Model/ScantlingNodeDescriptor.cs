@@ -1,5 +1,4 @@
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Nauticus.ResultsTreeViewPlugin.Properties;
 
 namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
 {

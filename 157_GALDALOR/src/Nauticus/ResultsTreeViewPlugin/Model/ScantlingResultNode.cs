@@ -9,8 +9,6 @@ using GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.StatusPlot;
 using GALDALOR.Nauticus.RuleInprocService.MetaData;
 using GALDALOR.Nauticus.RuleInprocService.Model;
 using GALDALOR.Nauticus.RuleInprocService.RuleInterface;
-using GALDALOR.Nauticus.ScantlingsPlugin.ViewModel.MemberResults.ScantlingResultsView;
-using GALDALOR.Nauticus.ScantlingsPlugin.ViewModel.PanelResults;
 
 namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
 {

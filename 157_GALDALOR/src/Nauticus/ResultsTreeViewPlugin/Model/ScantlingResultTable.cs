@@ -4,7 +4,6 @@ using System.Linq;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.StructuralModel.DataACL;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
@@ -36,7 +35,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
         private ConceptProvider ConceptProvider => _conceptProvider.Value;
 
         public ScantlingResultTable(IDataSet dataSet, ITableMetaData tableMetaData,
-            ScantlingType scantlingType = ScantlingType.None, ConceptMap conceptMap = null,
+            ScantlingType scantlingType = ScantlingType.Undefined, ConceptMap conceptMap = null,
             string panelScriptIdColumnName = null, string memberScriptIdColumnName = null)
         {
             _dataSet = dataSet;
@@ -115,13 +114,13 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
 
             var mapper = new ResultToColorCodeMapper(_dataSet, _resultType, _tableMetaData, ConceptProvider);
             ElementColorCase elementColorCase;
-            // Column types are tried in order: double, then int, then string. A NaN case means the
+            // Column types are tried in order: double, then int, then string. A None case means the
             // previous mapper could not handle the column, so the next one is tried.
             var resultToColorCodeMap = mapper.GetDoubleResultToColorCodeMap(column, isResult, out elementColorCase);
-            if (elementColorCase == ElementColorCase.NaN)
+            if (elementColorCase == ElementColorCase.None)
                 resultToColorCodeMap = mapper.GetIntResultToColorCodeMap(column, out elementColorCase);
             List<string> legendEntries = null;
-            if (elementColorCase == ElementColorCase.NaN)
+            if (elementColorCase == ElementColorCase.None)
                 resultToColorCodeMap = mapper.GetStringResultToColorCodeMap(column, out elementColorCase, out legendEntries);
             // No mapper produced a colour map, so there is nothing to plot.
             if (resultToColorCodeMap == null) return null;

@@ -30,7 +30,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 case CrossSectionResult crossSectionResult:
                     switch (crossSectionResult.RuleCategory)
                     {
-                        case RuleCategories.ObbeBex:
+                        case RuleCategories.GALRETO:
                             _treeNodeDefinitions = ObbeBexTree.GetNodeDefinitions(_calculationResults);
                             // An intermediate results branch is added only when there is exactly
                             // one cross-section result.
@@ -38,26 +38,26 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                                 _intermediateResultsTreeBuilder =
                                     new ObbeBexProfilePlotTreeBuilder(crossSectionResult, IntermediateResultsNodeName);
                             break;
-                        // The tanker category uses the same tree and profile builder as ObbeBex.
+                        // The tanker category uses the same tree and profile builder as GALRETO.
                         case RuleCategories.ObbeBexTanker:
                             _treeNodeDefinitions = ObbeBexTree.GetNodeDefinitions(_calculationResults);
                             if (results.Count == 1)
                                 _intermediateResultsTreeBuilder =
                                     new ObbeBexProfilePlotTreeBuilder(crossSectionResult, IntermediateResultsNodeName);
                             break;
-                        case RuleCategories.Common:
+                        case RuleCategories.CSR_H:
                             _treeNodeDefinitions = CsrhTree.GetNodeDefinitions(_calculationResults);
                             if (results.Count == 1)
                                 _intermediateResultsTreeBuilder =
                                     new CsrhProfilePlotTreeBuilder(crossSectionResult, IntermediateResultsNodeName);
                             break;
-                        case RuleCategories.ObbeBexHslc:
+                        case RuleCategories.OBBEBEX_HSLC:
                             _treeNodeDefinitions = ObbeBexHSLCTree.GetNodeDefinitions(_calculationResults);
                             if (results.Count == 1)
                                 _intermediateResultsTreeBuilder =
                                     new ObbeBexHSLCProfilePlotTreeBuilder(crossSectionResult, IntermediateResultsNodeName);
                             break;
-                        case RuleCategories.ObbeBexRunav:
+                        case RuleCategories.OBBEBEX_RUNAV:
                             _treeNodeDefinitions = ObbeBexRUNAVTree.GetNodeDefinitions(_calculationResults);
                             if (results.Count == 1)
                                 _intermediateResultsTreeBuilder =
@@ -74,11 +74,11 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
                 case TransverseBulkheadResult transverseBulkheadResult:
                     switch (transverseBulkheadResult.RuleCategory)
                     {
-                        case RuleCategories.ObbeBex:
+                        case RuleCategories.GALRETO:
                         case RuleCategories.ObbeBexTanker:
                             _treeNodeDefinitions = ObbeBexTrvBhdTree.GetNodeDefinitions(_calculationResults);
                             break;
-                        case RuleCategories.Common:
+                        case RuleCategories.CSR_H:
                             _treeNodeDefinitions = CsrhTrvBhdTree.GetNodeDefinitions(_calculationResults);
                             break;
                         default:

@@ -49,7 +49,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
 		/// argument.
 		/// </summary>
 		public virtual ICommand OpenCommand { get; } = new DelegateCommand(OpenAction);
-		public virtual ScantlingNodeDescriptor Descriptor { get; } = new ScantlingNodeDescriptor(ScantlingType.NotSet, NodeRole.ResultsNode);
+		public virtual ScantlingNodeDescriptor Descriptor { get; } = new ScantlingNodeDescriptor(ScantlingType.Undefined, NodeRole.ResultsNode);
 
         public TreeNode(string name, params ITreeNode[] children)
 		{

@@ -5,7 +5,6 @@ using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.Plugin.Service.Interfaces;
 using GALDALOR.Commons.StructuralModel.Model;
 
 namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model

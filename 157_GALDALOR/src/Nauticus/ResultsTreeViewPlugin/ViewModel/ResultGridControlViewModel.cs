@@ -425,7 +425,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.ViewModel
             {
                 var entry = workspace?.FilterContext.Get(SelectionFilterEnum.EppStiffener);
                 if (entry != null && entry.Visible) return true;
-                entry = workspace?.FilterContext.Get(SelectionFilterEnum.EPP);
+                entry = workspace?.FilterContext.Get(SelectionFilterEnum.Epp);
                 if (entry != null && entry.Visible) return true;
             }
 
@@ -580,7 +580,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.ViewModel
             {
                 return;
             }
-            if (visibilityFilter.FilterEntry.ItemType != SelectionFilterEnum.EPP && 
+            if (visibilityFilter.FilterEntry.ItemType != SelectionFilterEnum.Epp && 
                 visibilityFilter.FilterEntry.ItemType != SelectionFilterEnum.EppStiffener &&
                 visibilityFilter.FilterEntry.ItemType != SelectionFilterEnum.Prescriptived &&
                 visibilityFilter.FilterEntry.ItemType != SelectionFilterEnum.Stiffener)

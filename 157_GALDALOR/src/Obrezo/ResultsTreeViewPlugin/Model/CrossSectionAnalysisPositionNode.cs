@@ -1,6 +1,5 @@
-using GALDALOR.Obrezo.RuleInprocService.Model.CrossSectionAnalysis;
 
-namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.Model
+namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
 {
 	/// <summary>
 	/// A named grouping node for analysis positions, with only the base tree-node behaviour.

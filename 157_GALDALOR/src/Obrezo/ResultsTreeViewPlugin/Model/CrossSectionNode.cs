@@ -4,14 +4,14 @@ using System.Linq;
 using System.Windows.Input;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.Plugin.Commands;
-using GALDALOR.Obrezo.Commons.PresentationCore.Utils;
-using GALDALOR.Obrezo.ResultsTreeViewPlugin.Algorithms;
-using GALDALOR.Obrezo.RuleInprocService.Model;
-using GALDALOR.Obrezo.Scantlings.Plugin.StatusPlot.Messages;
-using GALDALOR.Obrezo.Scantlings.Plugin.StatusPlot.Model;
+using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
+using GALDALOR.Nauticus.ResultsTreeViewPlugin.Algorithms;
+using GALDALOR.Nauticus.RuleInprocService.Model;
+using GALDALOR.Nauticus.Scantlings.Plugin.StatusPlot.Messages;
+using GALDALOR.Nauticus.Scantlings.Plugin.StatusPlot.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
-namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.Model
+namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
 {
 	public class CrossSectionNode : TreeNode, IDisposable
 	{
@@ -127,7 +127,7 @@ namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.Model
 
 			return new ColorPlotDataChanged(yesNoRuleComponents)
 			{
-				ElementColorCase = ElementColorCase.ColorBasePosNeg,
+				ElementColorCase = ElementColorCase.SpecialResultColumnYesNo,
 				VerificationColorCase = VerificationColorCase.ScantlingYesNo,
 				LegendEntries = legendEntries,
 				TableHeader = "Scantlings",

@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Commons.Plugin.PluginInterfaces;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Obrezo.Hull.Basis.ResultsStorage.Interfaces;
-using GALDALOR.Obrezo.RuleCalculationsInprocService;
-using GALDALOR.Obrezo.RuleInprocService.Model;
+using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
+using GALDALOR.Nauticus.RuleInprocService.Model;
 
-namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.Model
+namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
 {
     public class CsrhTrvBhdTree
     {
@@ -330,27 +328,27 @@ namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.Model
                 // node.
                 connectionLevelNodesAll.Add(
                     new ScantlingResultSplitAmongPanelsNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.StiffenerConnection, NodeRole.DefaultResultNode | NodeRole.DefaultScantlingTypeNode),
+                        new ScantlingNodeDescriptor(ScantlingType.ConnectionOfStiffenerToPSM, NodeRole.DefaultResultNode | NodeRole.DefaultScantlingTypeNode),
                         "Connection of stiffeners to PSM"  + framePos, "Summary/{CrossSectionName}/{PanelScriptId}",
                         "ConnectionStrengthSummary", "metaTrvBhdConnectionStrengthSummary",
                         "PanelScriptID", "ConnectionId", "",
                         trvBhdResult.XPositionInmm, moreThanOnePos, new [] {
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.StiffenerConnection, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.ConnectionOfStiffenerToPSM, NodeRole.ResultsNode),
                             "Yielding", "ConnectionStrengthRequirements/{CrossSectionName}/{PanelScriptId}",
                             "Connections",
                             "metaConnectionStrengthStiffeners",
                             "PanelScriptID", "ConnectionId", "",
                             trvBhdResult.XPositionInmm, moreThanOnePos),
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.StiffenerConnection, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.ConnectionOfStiffenerToPSM, NodeRole.ResultsNode),
                             "Welding", "WeldingRequirements/{CrossSectionName}/{PanelScriptId}",
                             "Connections",
                             "metaWeldingStiffeners",
                             "PanelScriptID", "ConnectionId", "",
                             trvBhdResult.XPositionInmm, moreThanOnePos),
                         new ScantlingResultSplitAmongPanelsNodeDefinition(
-                            new ScantlingNodeDescriptor(ScantlingType.StiffenerConnection, NodeRole.ResultsNode),
+                            new ScantlingNodeDescriptor(ScantlingType.ConnectionOfStiffenerToPSM, NodeRole.ResultsNode),
                             "Weld size", "WeldingRequirements/{CrossSectionName}/{PanelScriptId}",
                             "Connections",
                             "metaWeldSizeStiffeners",
@@ -363,7 +361,7 @@ namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.Model
             if (moreThanOnePos){
                 topLevelNodes.Add(
                         new ScantlingResultNodeDefinition(
-                        new ScantlingNodeDescriptor(ScantlingType.StiffenerConnection, NodeRole.ResultsNode),
+                        new ScantlingNodeDescriptor(ScantlingType.ConnectionOfStiffenerToPSM, NodeRole.ResultsNode),
                         "Connection of stiffeners to PSM (All positions)", "Summary/{CrossSectionName}",
                         "AggregatedConnectionStrengthSummary", "metaAggrConnectionStrengthSummary",
                         "PanelScriptID", "ConnectionId", "", 

@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 
-namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.UserControls
+namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.UserControls
 {
     public partial class DataGridTwoValuesCell : UserControl
     {

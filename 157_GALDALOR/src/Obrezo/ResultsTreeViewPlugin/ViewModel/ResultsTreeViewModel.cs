@@ -12,20 +12,18 @@ using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.Plugin.Container.Services;
 using GALDALOR.Commons.SurfaceGeometry.Services;
-using GALDALOR.Obrezo.Commons.PresentationCore.Utils;
-using GALDALOR.Obrezo.CrossSection.Plugin.Model;
-using GALDALOR.Obrezo.CrossSectionAnalysesPlugin.Messages;
-using GALDALOR.Obrezo.LibrariesPlugin.Messages;
-using GALDALOR.Obrezo.RuleInprocService.Messages;
-using GALDALOR.Obrezo.RuleInprocService.Model;
-using GALDALOR.Obrezo.RuleInprocService.Model.RelativeDisplacements;
-using GALDALOR.Obrezo.RuleInprocService.Services;
-using GALDALOR.Obrezo.ResultsTreeViewPlugin.Commands.RelativeDisplacements;
-using GALDALOR.Obrezo.ResultsTreeViewPlugin.Model;
-using GALDALOR.Obrezo.Scantlings.Plugin.ScantlingsGrid;
+using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
+using GALDALOR.Nauticus.CrossSection.Plugin.Model;
+using GALDALOR.Nauticus.CrossSectionAnalysesPlugin.Messages;
+using GALDALOR.Nauticus.RuleInprocService.Messages;
+using GALDALOR.Nauticus.RuleInprocService.Model;
+using GALDALOR.Nauticus.RuleInprocService.Model.RelativeDisplacements;
+using GALDALOR.Nauticus.RuleInprocService.Services;
+using GALDALOR.Nauticus.ResultsTreeViewPlugin.Commands.RelativeDisplacements;
+using GALDALOR.Nauticus.ResultsTreeViewPlugin.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
-namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.ViewModel
+namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.ViewModel
 {
 	/// <summary>
 	/// The View Model for the ResultsTree View.

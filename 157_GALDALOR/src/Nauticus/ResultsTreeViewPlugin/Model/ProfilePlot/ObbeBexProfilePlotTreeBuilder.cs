@@ -4,11 +4,7 @@ using System.Linq;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
-using GALDALOR.Nauticus.Hull.EssentialConcepts;
 using GALDALOR.Nauticus.RuleInprocService.Model;
-using ProfilePlotResultsTreeModel;
-using ProfilePlotResultsTreeModel.DataFacades;
-using GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePerformanceIndexPlot;
 
 namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot
 {
@@ -55,35 +51,35 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot
                 // Results on sub-nodes S11A
                 new MergedTreeNodeDefinition("S11A", StrengthAssessmentDescriptions,
                     // Sigma HG
-                    new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Hull, NodeRole.ResultsNode),
+                    new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.HullStructure, NodeRole.ResultsNode),
                         "Hull girder longitudinal stress", @"HullGirderStrength/{CrossSectionName}",
                         "Sigma_hgS11A", "metaSigmaHgS11A",
-                        "PanelScriptID", "PlateScriptID", xPositionInMm : _XPositionInmm),
+                        "PanelScriptID", "PlateScriptID", "", _XPositionInmm, false),
                     // Tau_HG
-                    new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Hull, NodeRole.ResultsNode),
+                    new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.HullStructure, NodeRole.ResultsNode),
                         "Hull girder shear stress", @"HullGirderStrength/{CrossSectionName}",
                         "Tau_hgS11A", "metaTauHgS11A", 
-                        "PanelScriptID", "PlateScriptID", xPositionInMm: _XPositionInmm),
+                        "PanelScriptID", "PlateScriptID", "", _XPositionInmm, false),
                     // Shear chart data
-                    new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Composite, NodeRole.ResultsNode),
+                    new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.ShearFlow, NodeRole.ResultsNode),
                         "Shear flow S11A", @"GlobalData/{CrossSectionName}", "ShearFlowDataS11A", "ShearFlowData",
-                        "PanelScriptID", "PlateScriptID", xPositionInMm: _XPositionInmm),
+                        "PanelScriptID", "PlateScriptID", "", _XPositionInmm, false),
                     // Shear flow divided by t
-                    new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Composite, NodeRole.ResultsNode),
+                    new ScantlingResultNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.ShearFlow, NodeRole.ResultsNode),
                         "Shear flow S11A divided by t", @"GlobalData/{CrossSectionName}", "ShearFlowDataS11AdivideByt", "ShearFlowData",
-                        "PanelScriptID", "PlateScriptID", xPositionInMm: _XPositionInmm),
+                        "PanelScriptID", "PlateScriptID", "", _XPositionInmm, false),
                     //Plate buckling
-                    new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Hull, NodeRole.ResultsNode),
+                    new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.HullStructure, NodeRole.ResultsNode),
                         "Plate buckling results", @"Buckling/{CrossSectionName}/{PanelScriptId}",
                         "PlateBucklingS11AAggregated",
                         "metaPlateBucklingAggregated", "PanelScriptID", "PlateScriptID",
-                        detailsAmongEppColumns: "EPPId", xPositionInMm: _XPositionInmm)
+                        "EPPId", _XPositionInmm, false)
                     {
-                        DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Hull, NodeRole.ResultsNode),
+                        DetailsNode = new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.HullStructure, NodeRole.ResultsNode),
                             "Intermediate S11A EPPs buckling", @"Buckling/{CrossSectionName}/{PanelScriptId}",
                             "PlateBucklingEPPS11AAggregated",
                             "metaPlateBucklingAggregated", "PanelScriptID", "PlateScriptID",
-                            detailsAmongEppColumns: "EPPId", xPositionInMm: _XPositionInmm)
+                            "EPPId", _XPositionInmm, false)
                         {
                             MetadataModifier = ModifyMetaDataForEPPtable
                         }
@@ -92,15 +88,15 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot
                     new ScantlingResultSplitAmongPanelsNodeDefinition(new ScantlingNodeDescriptor(ScantlingType.Stiffener, NodeRole.ResultsNode),
                         "Stiffener buckling results", @"Buckling/{CrossSectionName}/{PanelScriptId}",
                         "StiffenerBucklingS11AAggregated", "metaStiffenerBucklingAggregated",
-                        "PanelScriptID", "StiffenerScriptID", xPositionInMm: _XPositionInmm),
+                        "PanelScriptID", "StiffenerScriptID", "", _XPositionInmm, false),
                     new MergedTreeNodeDefinition("Obsolete req. acc. pt.3", StrengthAssessmentDescriptions,
                         //High tension steel extent
                         new CrossSectionResultNodeDefinition("HT steel extent", @"HullGirderStrength/{CrossSectionName}",
-                            "ObsoleteHighTensionSteel", "metaHTextent", _XPositionInmm),
+                            "ObsoleteHighTensionSteel", "metaHTextent", _XPositionInmm, false),
                         new CrossSectionResultNodeDefinition("HT steel extent auto detect", @"HullGirderStrength/{CrossSectionName}",
-                            "ObsoleteHighTensionSteelAutoDetect", "metaHTextentAutoDetect", _XPositionInmm),
+                            "ObsoleteHighTensionSteelAutoDetect", "metaHTextentAutoDetect", _XPositionInmm, false),
                         new CrossSectionResultNodeDefinition("Vertical hull girder bending strength", @"HullGirderStrength/{CrossSectionName}",
-                            "ObsoleteSectionModulusRequirements", "metaSectionModulusReq", _XPositionInmm))
+                            "ObsoleteSectionModulusRequirements", "metaSectionModulusReq", _XPositionInmm, false))
                     ),
             new ProfilePlotOnEppWithTwoValuesNodeDefinition("σ_hg", StrengthAssessmentDescriptions, @"Buckling/{CrossSectionName}",
                     "PlateBucklingIntermediateResults",

@@ -1,16 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Nauticus.Hull.Basis.DataAccess;
 using GALDALOR.Nauticus.RuleInprocService.MetaData;
 using GALDALOR.Nauticus.RuleInprocService.RuleInterface;
-using GALDALOR.Nauticus.RuleInprocService.RuleInterface.ConceptBased;
-using GALDALOR.Nauticus.Scantlings.PrescriptiveComponent.ProfilePlot;
-using ResultsTreeViewPlugin.Model;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
 using GALDALOR.Nauticus.RuleInprocService.Model;
 using GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot;
-using GALDALOR.Nauticus.Scantlings.PrescriptiveComponent;
 using GALDALOR.Nauticus.ResultsTreeViewPlugin.Extensions;
 using GALDALOR.Nauticus.ResultsTreeViewPlugin.Comparers;
 

@@ -4,10 +4,6 @@ using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.RuleInprocService.MetaData;
 using System.Windows.Input;
-using ActiproSoftware.Windows.Controls.DataGrid.Extensions;
-using GALDALOR.Nauticus.ResultsTreeViewPlugin.Properties;
-using ResultsTreeViewPlugin.Model;
-using ResultsTreeViewPlugin.View.GridView;
 
 namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot
 {

@@ -5,7 +5,6 @@ using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
 using GALDALOR.Nauticus.RuleInprocService.MetaData;
 using GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot;
 using GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot.Messages;
-using ResultsTreeViewPlugin.Model;
 using GALDALOR.Nauticus.ResultsTreeViewPlugin.Extensions;
 
 namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot

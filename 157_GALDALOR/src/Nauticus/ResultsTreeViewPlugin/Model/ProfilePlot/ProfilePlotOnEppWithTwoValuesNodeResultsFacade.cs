@@ -276,9 +276,9 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot
 
             var customTableMetaData = new CustomTableMetaData(new CustomColumnMetaData[]
                 {
-                    new CustomColumnMetaData(nameof(ProfilePlotOnEppWithTwoValuesRow.PanelScriptID), typeof(string)){ ColumnVisibility = ColumnVisibilityEnum.Show },
+                    new CustomColumnMetaData(nameof(ProfilePlotOnEppWithTwoValuesRow.PanelScriptID), typeof(string)){ ColumnVisibility = ColumnVisibilityEnum.Visible },
                     new CustomColumnMetaData(nameof(ProfilePlotOnEppWithTwoValuesRow.PanelName), typeof(string)){ DisplayName = "Panel"},
-                    new CustomColumnMetaData(nameof(ProfilePlotOnEppWithTwoValuesRow.PlateScriptID), typeof(string)){ CustomComparer = new ScriptIdComparer<ProfilePlotOnEppWithTwoValuesRow>(c => c.PlateScriptID), ColumnVisibility = ColumnVisibilityEnum.Show },
+                    new CustomColumnMetaData(nameof(ProfilePlotOnEppWithTwoValuesRow.PlateScriptID), typeof(string)){ CustomComparer = new ScriptIdComparer<ProfilePlotOnEppWithTwoValuesRow>(c => c.PlateScriptID), ColumnVisibility = ColumnVisibilityEnum.Visible },
                     new CustomColumnMetaData(nameof(ProfilePlotOnEppWithTwoValuesRow.PlateName), typeof(string)){ DisplayName = "Plate" },
                     new CustomColumnMetaData(nameof(ProfilePlotOnEppWithTwoValuesRow.EppId), typeof(string)){ CustomComparer = new ScriptIdComparer<ProfilePlotOnEppWithTwoValuesRow>(c => c.EppId) },
                 }

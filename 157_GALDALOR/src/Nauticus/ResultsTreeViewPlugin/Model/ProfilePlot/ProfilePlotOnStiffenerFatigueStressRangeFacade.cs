@@ -87,7 +87,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot
                                      NumberOfDecimals = key.Keys.First() == FMean ? 2 : 1,
                                      IsProfilePlottable = true,
                                      Description = GetDescription(key),
-                                     ColumnVisibility = key.Keys.First() == DeltaSigmaFs ? ColumnVisibilityEnum.Show : ColumnVisibilityEnum.Hide
+                                     ColumnVisibility = key.Keys.First() == DeltaSigmaFs ? ColumnVisibilityEnum.Visible : ColumnVisibilityEnum.Hidden
                                  };
             var tableMetaData = new CustomTableMetaData(ProfilePlotOnStiffenerRow.MetaData.Concat(columnMetaData));
             return new ProfilePlotOnStiffenerTable(new ProfilePlotDataSet(_dataSetName, plotRowData), tableMetaData);

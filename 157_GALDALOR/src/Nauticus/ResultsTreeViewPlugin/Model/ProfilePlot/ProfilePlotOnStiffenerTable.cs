@@ -16,7 +16,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot
         public ProfilePlotOnStiffenerTable(IDataSet dataSet, ITableMetaData metaData) : base(dataSet, metaData)
         {
             // Hidden columns are those marked visible only in rule results.
-            _hasHiddenColumns = metaData.ColumnsMetaData.Any(c => c.ColumnVisibility == ColumnVisibilityEnum.VisibleInRuleResults);
+            _hasHiddenColumns = metaData.ColumnsMetaData.Any(c => c.ColumnVisibility == ColumnVisibilityEnum.Hidden);
         }
 
         public override bool HasHiddenColumns => _hasHiddenColumns;
@@ -35,8 +35,8 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot
             var key = column.PropertyName.TrimStart('[').TrimEnd(']');
             return new ProfilePlotDataChanged(
                 new StiffenerProfilePlotData(
-                    DataSet.OfType<ProfilePlotOnStiffenerRow>().ToDictionary(c => c.Stiffener, c => c.PlotData.GetSomeValueOrNone(key).DefaultIfNone(0).Value), 
-                    column.DisplayName, column.DisplayFormat, column.Description, usePercentColors));
+                    DataSet.OfType<ProfilePlotOnStiffenerRow>().ToDictionary(c => c.Stiffener, c => c.PlotData.GetSomeValueOrNone(key).DefaultIfNone(0).Value)), 
+                    column.DisplayName, column.DisplayFormat, column.Description, usePercentColors);
         }
 
         public override IColumnMetaData GetDefaultColorPlotColumn()

@@ -1,13 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.SurfaceConcepts.SurfaceGeometryPlugin.ViewModel.ResultViews;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.Comparers;
-using GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.UncertaintyAnalysis;
 using GALDALOR.Nauticus.RuleInprocService.Model;
 using GALDALOR.Nauticus.RuleInprocService.RuleInterface;
-using GALDALOR.Nauticus.RuleInprocService.Services3DViews;
 
 namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot;
 

@@ -7,7 +7,6 @@ using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.RuleInprocService;
 using GALDALOR.Nauticus.RuleInprocService.Model;
 using GALDALOR.Nauticus.RuleInprocService.Model.RelativeDisplacements;
-using GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ScantlingCalculations;
 using GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot;
 using GALDALOR.Nauticus.RuleInprocService.MetaData;
 using GALDALOR.Nauticus.Commons.PresentationCore;

@@ -10,8 +10,8 @@ using GALDALOR.Nauticus.RuleInprocService.Model;
 using GALDALOR.Nauticus.RuleInprocService.Model.RelativeDisplacements;
 using GALDALOR.Nauticus.RuleInprocService.RuleInterface;
 using GALDALOR.Nauticus.ResultsTreeViewPlugin.Extensions;
-using GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ScantlingCalculations;
 using GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot;
+using GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot.Messages;
 using GALDALOR.Nauticus.RuleInprocService.MetaData;
 using GALDALOR.Nauticus.Commons.PresentationCore;
 
@@ -230,24 +230,24 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.RelativeDisplacements
 		{
 		}
 
-		public override GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot.Messages.ProfilePlotDataChanged GetProfilePlotDataFor(GALDALOR.Nauticus.RuleInprocService.MetaData.IColumnMetaData column, bool usePercentColors)
+		public override ProfilePlotDataChanged GetProfilePlotDataFor(GALDALOR.Nauticus.RuleInprocService.MetaData.IColumnMetaData column, bool usePercentColors)
 		{
 			// Strips the brackets added when the columns were defined, so the key matches the
 			// PlotData names. For example, "[abc]" becomes "abc".
 			var key = column.PropertyName.TrimStart('[').TrimEnd(']');
-			// Missing values plot as 0. Stiffeners on Side2 have their sign flipped so
+			// Missing values plot as 0. Stiffeners on the back side have their sign flipped so
 			// displacements point the same way across both panel sides.
-			return new GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot.Messages.ProfilePlotDataChanged(
+			return new ProfilePlotDataChanged(
 				new GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot.StiffenerProfilePlotData(
 				DataSet.OfType<ProfilePlotOnStiffenerRow>()
 				.ToDictionary(c => c.Stiffener,
 				c => c.PlotData.GetSomeValueOrNone(key)
-				.DefaultIfNone(0.0).Value * GetSign(c.Stiffener.PanelSideValue)), column.DisplayName, column.DisplayFormat, column.Description, usePercentColors));
+				.DefaultIfNone(0.0).Value * GetSign(c.Stiffener.PanelSideValue))), column.DisplayName, column.DisplayFormat, column.Description, usePercentColors);
 		}
 
 		double GetSign(PanelSides panelSide)
 		{
-			if(panelSide == PanelSides.Side2)
+			if(panelSide == PanelSides.BackSide)
 				return -1.0;
 			return 1.0;
 		}

@@ -2,30 +2,20 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using GALDALOR.Commons.Helpers;
 using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Nauticus.CrossSectionAnalysesPlugin.Extension;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
-using GALDALOR.Nauticus.Hull.Basis.ResultsManager;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.Model;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
-using GALDALOR.Nauticus.NauticusCalcServices.TableManager;
 using GALDALOR.Nauticus.ResultsTreeViewPlugin.Extensions;
-using GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.Scantlings;
 using GALDALOR.Nauticus.RuleInprocService;
 using GALDALOR.Nauticus.RuleInprocService.MetaData;
 using GALDALOR.Nauticus.RuleInprocService.Model;
-using GALDALOR.Nauticus.RuleInprocService.Model.Plotting;
 using GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot.Messages;
 using GALDALOR.Nauticus.Scantlings.Plugin.StatusPlot.Messages;
-using GALDALOR.Nauticus.UtilitiesLibrary.Calculations;
-using GALDALOR.Nauticus.Utility.Collections;
-using GALDALOR.Nauticus.Utility.Extensions;
 
 namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ResultXml
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Commons.PluginInterfaces;
 using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
 using GALDALOR.Nauticus.RuleInprocService.MetaData;
 using GALDALOR.Nauticus.RuleInprocService.RuleInterface;
@@ -24,9 +23,9 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.StatusPlot
 
         private static bool UseColumn(IColumnMetaData column, bool allRequirements)
         {
-            // For the plot, only columns flagged UseInStatusPlot and with visibility TheOneAndOnly
+            // For the plot, only columns flagged Status and visible
             // are used; for the overall status, every requirement column is used.
-            return allRequirements ? IsRequirementColumn(column) : ((column.CustomPlotFlags & PlotFlags.UseInStatusPlot) > 0 && column.ColumnVisibility == ColumnVisibilityEnum.TheOneAndOnly);
+            return allRequirements ? IsRequirementColumn(column) : ((column.CustomPlotFlags & PlotFlags.Status) > 0 && column.ColumnVisibility == ColumnVisibilityEnum.Visible);
         }
 
         private static List<StatusPlotEntry> GetStatusPlotEntries(IDataSet dataSet, ITableMetaData tableMetaData, bool allRequirements)
@@ -45,7 +44,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.StatusPlot
                 columnsGetters.FirstOrDefault().GroupPropertyName.Contains(","))
             {
                 string[] xStr = columnsGetters.FirstOrDefault().GroupPropertyName.Split(',');
-                var getters = tableMetaData.ColumnsMetaData.Where(column => ((column.CustomPlotFlags & PlotFlags.UseInStatusPlot) > 0 && column.ColumnVisibility == ColumnVisibilityEnum.TheOneAndOnly)).Select(column1 => new { Column = column1, GroupPropertyNames = xStr })
+                var getters = tableMetaData.ColumnsMetaData.Where(column => ((column.CustomPlotFlags & PlotFlags.Status) > 0 && column.ColumnVisibility == ColumnVisibilityEnum.Visible)).Select(column1 => new { Column = column1, GroupPropertyNames = xStr })
                     .Select(c => new
                     {
                         Name = (c.Column.DisplayName.TrimEnd(" OK".ToCharArray())),
@@ -102,7 +101,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.StatusPlot
         public static bool IsRequirementColumn(IColumnMetaData column)
         {
             // Uses non-short-circuit &, so both sides are always evaluated.
-            return IsRequirementColumnByName(column) & column.ColumnVisibility == ColumnVisibilityEnum.TheOneAndOnly;
+            return IsRequirementColumnByName(column) & column.ColumnVisibility == ColumnVisibilityEnum.Visible;
         }
 
         public static bool IsRequirementColumnByName(IColumnMetaData column)

@@ -1,6 +1,6 @@
-using GALDALOR.Obrezo.Scantlings.Plugin.ProfilePlot;
+using GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot;
 
-namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.Model.ProfilePlot
+namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot
 {
     /// <summary>
     /// Pairs one plotted value with the column key it belongs to, and precomputes the reference

@@ -1,4 +1,4 @@
-namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.Model.ProfilePlot
+namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot
 {
     /// <summary>
     /// Maps fatigue node names to tooltip text; names must match exactly, including the Greek

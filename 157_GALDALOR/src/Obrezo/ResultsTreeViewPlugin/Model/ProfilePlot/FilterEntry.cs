@@ -1,4 +1,4 @@
-namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.Model.ProfilePlot
+namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot
 {
     /// <summary>
     /// Immutable key and value pair; the value may be any object or null.

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Obrezo.Hull.Basis.ResultsStorage.Interfaces;
-using GALDALOR.Obrezo.RuleInprocService.Model;
+using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
+using GALDALOR.Nauticus.RuleInprocService.Model;
 
-namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.Model.ProfilePlot
+namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot
 {
     /// <summary>
     /// Builds its nodes like the base definition, then merges sibling branches that share a name.

@@ -1,6 +1,6 @@
 using System.Linq;
 
-namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.Model.ProfilePlot
+namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot
 {
     /// <summary>
     /// Builds the named root node for a cross-section result from the static node definitions; the
@@ -8,7 +8,7 @@ namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.Model.ProfilePlot
     /// </summary>
     public class ObbeBexRUNAVProfilePlotTreeBuilder : ITreeBuilder
     {
-        private readonly GALDALOR.Obrezo.RuleInprocService.Model.CrossSectionResult _crossSectionResult;
+        private readonly GALDALOR.Nauticus.RuleInprocService.Model.CrossSectionResult _crossSectionResult;
         private readonly string _nodeName;
 
         private static readonly ITreeNodeDescriptionProvider StrengthAssessmentDescriptions 
@@ -26,7 +26,7 @@ namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.Model.ProfilePlot
         /// The result is required because Build reads its results and concept map; the node name
         /// may be null.
         /// </summary>
-        public ObbeBexRUNAVProfilePlotTreeBuilder(GALDALOR.Obrezo.RuleInprocService.Model.CrossSectionResult crossSectionResult, string nodeName)
+        public ObbeBexRUNAVProfilePlotTreeBuilder(GALDALOR.Nauticus.RuleInprocService.Model.CrossSectionResult crossSectionResult, string nodeName)
         {
             if (crossSectionResult == null)
             {

@@ -1,6 +1,6 @@
-using GALDALOR.Obrezo.RuleInprocService.RuleInterface;
+using GALDALOR.Nauticus.RuleInprocService.RuleInterface;
 
-namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.Model.ProfilePlot
+namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot
 {
     /// <summary>
     /// One table cell: the row's result link, the column key and its value.

@@ -1,9 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Obrezo.Hull.Basis.ResultsStorage.Interfaces;
+using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
 
-namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.Model.ProfilePlot
+namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot
 {
     /// <summary>
     /// Named set of rows for a results table; the name also serves as the initial display name.

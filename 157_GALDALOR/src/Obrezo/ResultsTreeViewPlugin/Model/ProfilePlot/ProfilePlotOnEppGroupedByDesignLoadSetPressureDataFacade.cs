@@ -1,15 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALDALOR.Obrezo.Hull.Basis.ResultsStorage.Interfaces;
-using GALDALOR.Obrezo.Hull.PrescriptiveCalcComponent.Results;
-using GALDALOR.Obrezo.RuleInprocService.MetaData;
-using GALDALOR.Obrezo.RuleInprocService.Model;
-using GALDALOR.Obrezo.RuleInprocService.RuleInterface;
-using GALDALOR.Obrezo.ResultsTreeViewPlugin.Comparers;
-using GALDALOR.Obrezo.Scantlings.Plugin.ProfilePlot;
+using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
+using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.Results;
+using GALDALOR.Nauticus.RuleInprocService.MetaData;
+using GALDALOR.Nauticus.RuleInprocService.Model;
+using GALDALOR.Nauticus.RuleInprocService.RuleInterface;
+using GALDALOR.Nauticus.ResultsTreeViewPlugin.Comparers;
+using GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot;
 
-namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.Model.ProfilePlot
+namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot
 {
     /// <summary>
     /// Reads plate-element pressure data for one cross section and turns it into compound keys and

@@ -1,13 +1,14 @@
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Obrezo.CrossSection.Plugin.Model;
-using GALDALOR.Obrezo.RuleInprocService.Model.RelativeDisplacements;
-using GALDALOR.Obrezo.ResultsTreeViewPlugin.Model.RelativeDisplacements;
+using GALDALOR.Nauticus.CrossSection.Plugin.Model;
+using GALDALOR.Nauticus.RuleInprocService.Model.RelativeDisplacements;
+using GALDALOR.Nauticus.ResultsTreeViewPlugin.Model;
+using GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.RelativeDisplacements;
 using System.Collections.Generic;
 using System.Windows.Input;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 
-namespace GALDALOR.Obrezo.ResultsTreeViewPlugin.ViewModel.RelativeDisplacements
+namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.ViewModel.RelativeDisplacements
 {
     /// <summary>
     /// Wraps a relative-displacement tree for one cross-section part and entry, and owns its

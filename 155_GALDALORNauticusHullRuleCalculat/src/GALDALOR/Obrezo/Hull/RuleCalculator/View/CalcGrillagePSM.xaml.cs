@@ -5,13 +5,12 @@ using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using GALDALOR.Obrezo.Hull.Basis;
-using GALDALOR.Obrezo.Hull.CsisModel.Enums;
-using GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel;
-using GALDALOR.Obrezo.Hull.RuleCalculator.View;
+using GALDALOR.Nauticus.Hull.Basis;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
 using Microsoft.Win32;
 
-namespace GALDALOR.Obrezo.Hull.RuleCalculator.View {
+namespace GALDALOR.Nauticus.Hull.RuleCalculator.View {
     
     
     /// <summary>

@@ -6,9 +6,9 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
-using GALDALOR.Obrezo.Hull.RuleCalculator.ViewModel;
+using GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel;
 
-namespace GALDALOR.Obrezo.Hull.RuleCalculator.View {
+namespace GALDALOR.Nauticus.Hull.RuleCalculator.View {
     /// <summary>
     /// Interaction logic for CalcPSM.xaml
     /// </summary>
@@ -22,13 +22,13 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.View {
             }
 
             /// <summary>
-            /// Reapplies the column and warning visibility each time a PSMViewModel becomes the
+            /// Reapplies the column and warning visibility each time a ReqCalcPSMViewModel becomes the
             /// DataContext. Any other context leaves them unchanged.
             /// </summary>
             private void Grid_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
             {
                 //----- Turn off Tanker columns if ship is not a tanker -----
-            if ((e.NewValue is PSMViewModel vm))
+            if ((e.NewValue is ReqCalcPSMViewModel vm))
             {
                 tankConfigurationColumn.Visibility = vm.IsTanker ? Visibility.Visible : Visibility.Collapsed;
 
@@ -51,11 +51,11 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.View {
             }
 
             /// <summary>
-            /// Does nothing while the box is indeterminate or before a PSMViewModel is bound.
+            /// Does nothing while the box is indeterminate or before a ReqCalcPSMViewModel is bound.
             /// </summary>
             private void showAllCol_Click(object sender, RoutedEventArgs e)
             {
-                if ((showAllCol.IsChecked == null) || !(DataContext is PSMViewModel))
+                if ((showAllCol.IsChecked == null) || !(DataContext is ReqCalcPSMViewModel))
                 {
                     return;
                 }
@@ -63,7 +63,7 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.View {
                 var toggle = showAllCol.IsChecked.Value ? Visibility.Visible : Visibility.Collapsed;
                 // opt1 to opt9 are shown only for non-tankers, even when the box is checked. opt10
                 // and opt11 follow the box alone.
-                var toggletk = showAllCol.IsChecked.Value && !(DataContext as PSMViewModel).IsTanker ? Visibility.Visible : Visibility.Collapsed;
+                var toggletk = showAllCol.IsChecked.Value && !(DataContext as ReqCalcPSMViewModel).IsTanker ? Visibility.Visible : Visibility.Collapsed;
 
             opt9.Visibility =
                 opt8.Visibility =
@@ -92,9 +92,9 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.View {
             /// </summary>
             private void dataGrid1_CurrentCellChanged(object sender, EventArgs e)
             {
-            if (this.dataGrid1.CurrentCell.IsValid && DataContext is PSMViewModel)
+            if (this.dataGrid1.CurrentCell.IsValid && DataContext is ReqCalcPSMViewModel)
                 {
-                var vm = (DataContext as PSMViewModel);
+                var vm = (DataContext as ReqCalcPSMViewModel);
                 vm.CurrentCalc = this.dataGrid1.CurrentCell.Item;
                 }
             }
@@ -132,7 +132,7 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.View {
             private void CompComboBox_DropDownOpened(object sender, EventArgs e)
             {
                 ComboBox combo = sender as ComboBox;
-                var vm = (DataContext as PSMViewModel);
+                var vm = (DataContext as ReqCalcPSMViewModel);
 
                 object preSelected = combo.SelectionBoxItem;
 
@@ -170,7 +170,7 @@ namespace GALDALOR.Obrezo.Hull.RuleCalculator.View {
             private void CompComboBox_Initialized(object sender, EventArgs e)
             {
                 ComboBox combo = sender as ComboBox;
-                var vm = (DataContext as PSMViewModel);
+                var vm = (DataContext as ReqCalcPSMViewModel);
                 combo.Items.Clear();
                 foreach (CompInfo cmp in vm.GetCompartments(null))
                 {

@@ -402,6 +402,16 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
             get { return _mainViewModel.IsOSVPlus; }
         }
 
+        // the vessel as the PSM view (CalcPSM) shows it: its type, rule edition and lengths (m)
+        public bool IsTanker => _mainViewModel.IsTanker;
+        public bool IsBulkCarrier => _mainViewModel.Ship.ShipData.IsBulkCarrier();
+        public int RuleEdition => _mainViewModel.Ship.ShipData.RuleEdition;
+        public double ShipL => _mainViewModel.ShipHM.MainDimensions.L;
+        public double ShipLll => _mainViewModel.ShipHM.MainDimensions.Lll;
+
+        /// <summary>The centre tank configurations a PSM of a tanker can stand in (the key is the configuration).</summary>
+        public static List<KeyValuePair<int, string>> TankConfigurationData { get; } = MainViewModel.EnumList<TankConfigurationsPSM>();
+
         public bool IsCSRH
         {
             get { return _mainViewModel.IsCsrh; }

@@ -2,15 +2,12 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using GALDALOR.Commons.Plugin.CommandConstants;
 using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Commands;
-using GALDALOR.Nauticus.CrossSectionPlugin.Commands;
 using GALDALOR.Nauticus.RuleInprocService.Model;
 using GALDALOR.Nauticus.RuleInprocService.Services;
-using GALDALOR.Nauticus.ScantlingsPlugin;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ScantlingsUpdate.Commands
 {

@@ -21,22 +21,13 @@ using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using GALDALOR.Nauticus.Libraries.Plugin.Model;
-using GALDALOR.Nauticus.RuleCalculationsInprocService.Component;
 using GALDALOR.Nauticus.ResultsTreeViewPlugin.Helpers;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Nauticus.ResultsTreeViewPlugin.Model;
 using GALDALOR.Nauticus.RuleInprocService.Model;
 using GALDALOR.Nauticus.RuleInprocService.RuleInterface;
 using GALDALOR.Nauticus.RuleInprocService.Services;
-using GALDALOR.Commons.SurfaceGeometry.Model.ProjectedProfile2D;
-using GALDALOR.Nauticus.RuleCalculationsInprocService.CalculationModel;
-using GALDALOR.Nauticus.RuleCalculationsInprocService.CalculationRecord;
 using System.Threading.Tasks;
-using GALDALOR.Nauticus.CrossSection.Plugin.CrossSectionResults.StiffenerResultsStore;
-using GALDALOR.Nauticus.CrossSection.Plugin.CrossSectionResults.StiffenerResultsStore.Entities;
-using GALDALOR.Commons.Helper;
-using GALDALOR.Nauticus.ResultsTreeViewPlugin.Helpers.StiffenerBuckling.Models;
-using GALDALOR.Commons.StructuralModel.Extensions;
 using System.Text;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ScantlingsUpdate.Commands
@@ -302,7 +293,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ScantlingsUpdate.Commands
                     "AggregatedPlateSummary",
                     "metaAggrPlateSummary",
                     "PanelScriptID",
-                    "PlateScriptID");
+                    "PlateScriptID", "", 0, false);
             }
             else
             {
@@ -313,8 +304,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ScantlingsUpdate.Commands
                     "PlateSummary",
                     "metaPlateSummary",
                     "PanelScriptID",
-                    "PlateScriptID",
-                    xPositionInMillimeter: resultPos.XPositionInmm);
+                    "PlateScriptID", "",
+                    resultPos.XPositionInmm, false);
             }
 
             // With several cross-section results one aggregated summary node is used. Otherwise
@@ -411,7 +402,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ScantlingsUpdate.Commands
                 return;
             }
             //set attributes
-            IModelChangedImplementor partForModelChanged = (intersection2D.Panels[0].Panel as RelationalObject).GetAncestor<StructuralPartModel>();
+            StructuralPartModel partForModelChanged = (intersection2D.Panels[0].Panel as RelationalObject).GetAncestor<StructuralPartModel>();
             // set option for update only selected profile as standard
             IRuleCalculationsInprocService ruleService = ServiceContainer.Current.Resolve<IRunAnalysesCommandProvider>() as IRuleCalculationsInprocService;
             // The missing service is only logged here. FindValidProfile then returns null for each
@@ -459,7 +450,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ScantlingsUpdate.Commands
                     double E_buc = 210000;
                     // Get information from results (Intersection, summary)
                     var mstiffener = stiffener2DIntersect.MStiffener as MStiffener;
-                    PrStiffener iobject = mstiffener?.AnalysisObjects.GetAnalysisObject(MEnumAnalysisObjectType.Prescriptive) as PrStiffener;
+                    PrStiffener iobject = mstiffener?.AnalysisObjects.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc) as PrStiffener;
                     if (iobject == null)
                     {
                         continue;
@@ -667,7 +658,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ScantlingsUpdate.Commands
                 return;
             }
             //set attributes
-            IModelChangedImplementor partForModelChanged = (intersection2D.Panels[0].Panel as RelationalObject).GetAncestor<StructuralPartModel>();
+            StructuralPartModel partForModelChanged = (intersection2D.Panels[0].Panel as RelationalObject).GetAncestor<StructuralPartModel>();
             // set option for update only selected profile as standard
             IRuleCalculationsInprocService ruleService = ServiceContainer.Current.Resolve<IRunAnalysesCommandProvider>() as IRuleCalculationsInprocService;
             if (ruleService == null)
@@ -709,7 +700,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ScantlingsUpdate.Commands
                     double E_buc = 210000;
                     // Get information from results (Intersection, summary)
                     var mstiffener = stiffener2DIntersect.MStiffener as MTransverseStiffener;
-                    var analysisObject = mstiffener?.AnalysisObjects.GetAnalysisObject(MEnumAnalysisObjectType.Prescriptive);
+                    var analysisObject = mstiffener?.AnalysisObjects.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc);
                     PrTransverseStiffener iobject = analysisObject as PrTransverseStiffener;
                     if (iobject == null)
                     {
@@ -904,7 +895,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ScantlingsUpdate.Commands
                 item.ProfilePropertyEntries[0].Properties.FlangeThickness.ValueInMillimeter = newProfile.Dimension.FlangeThicknessInMillimeter;
                 item.ProfilePropertyEntries[0].Properties.ProfileName = newProfile.ProfileNameV20;
                 item.ProfilePropertyEntries[0].Properties.ProfileType = (int)newProfile.ProfileType;
-                item.ProfilePropertyEntries[0].Properties.IsTBar = (newProfile.Category == ProfileCategory.T_Bar);
+                item.ProfilePropertyEntries[0].Properties.IsTBar = (newProfile.Category == ProfileCategory.TprofilesCategory);
             }
         }
 
@@ -1233,7 +1224,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ScantlingsUpdate.Commands
 
             // The first Libraries child of the workspace is used. Without a workspace or any
             // profiles the list is empty, so no profile is found.
-            var libraries = workspace.Children.FirstOrDefault(x => x is Libraries) as Libraries;
+            var libraries = workspace.Children.FirstOrDefault(x => x is GALDALOR.Nauticus.Libraries.Plugin.Model.Libraries) as GALDALOR.Nauticus.Libraries.Plugin.Model.Libraries;
             var profileList = libraries?.GetAllProfiles();
 
             if (profileList == null || profileList.Count <= 0)

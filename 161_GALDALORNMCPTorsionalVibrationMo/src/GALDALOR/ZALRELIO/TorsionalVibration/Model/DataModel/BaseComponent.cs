@@ -21,6 +21,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
     [XmlInclude(typeof(Gear))]
     [XmlInclude(typeof(ElasticCoupling))]
     [XmlInclude(typeof(Damper))]
+    [XmlInclude(typeof(ReciprocatingPump))]
     [Serializable]
     public abstract class BaseComponent : Element
     {

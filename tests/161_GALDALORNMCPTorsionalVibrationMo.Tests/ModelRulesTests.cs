@@ -1,0 +1,142 @@
+using System;
+using System.Linq;
+using GALDALOR.Brix.Units;
+using GALDALOR.NMCP.Common.Core;
+using GALDALOR.NMCP.TorsionalVibration.Model.DataModel;
+using GALDALOR.NMCP.TorsionalVibration.Model.Result;
+using Xunit;
+
+namespace GALDALOR.NMCP.TorsionalVibration.Model.Tests
+{
+    // Rules of the model that the torsional vibration window reads.
+    public class ModelRulesTests
+    {
+        [Fact]
+        public void Crankthrow_ParentDieselIsTheEngineGroupingItsMasses()
+        {
+            var model = new TvcDataModel();
+            TvcDataModel.Current = model;
+            var c1 = new Cylinder();
+            var c2 = new Cylinder();
+            var free = new Inertia();
+            model.Add(c1);
+            model.Add(c2);
+            model.Add(free);
+            var inEngine = new Crankthrow();
+            inEngine.Init(c1, c2);
+            var outside = new Crankthrow();
+            outside.Init(free, c1);
+            model.Add(inEngine);
+            model.Add(outside);
+            var diesel = new DieselEngine();
+            diesel.Add(c1);
+            diesel.Add(c2);
+            model.Add(diesel);
+
+            Assert.Same(diesel, Crankthrow.ParentDiesel(inEngine));
+            Assert.Null(Crankthrow.ParentDiesel(outside));
+            Assert.Null(Crankthrow.ParentDiesel(null));
+        }
+
+        [Fact]
+        public void Pumps_AreKeptWhenTheModelIsCopiedThroughItsXml()
+        {
+            var model = new TvcDataModel();
+            TvcDataModel.Current = model;
+            var cylinder = new PumpCylinder();
+            model.Add(cylinder);
+            model.Add(new CentrifugalPump());
+            var pump = new ReciprocatingPump { ExcitationMethod = PumpExcitationMethodTypeEnum.Numerical };
+            pump.Add(cylinder);
+            model.Add(pump);
+
+            var copy = model.Data.Clone();
+
+            Assert.Single(copy.Elements.OfType<PumpCylinder>());
+            Assert.Single(copy.Elements.OfType<CentrifugalPump>());
+            var pumpCopy = copy.Elements.OfType<ReciprocatingPump>().Single();
+            Assert.Equal(PumpExcitationMethodTypeEnum.Numerical, pumpCopy.ExcitationMethod);
+            Assert.Equal(cylinder.Oid, pumpCopy.ListInertiaOid.Single());
+        }
+
+        [Fact]
+        public void LoadCase_CalculatedXaxisListSweepsSpeedsByStep()
+        {
+            TvcDataModel.Current = new TvcDataModel();
+            var lc = new LoadCase { Type = Utility.LoadCaseSettings[0] };
+            lc.MaxSpeed = 100;
+            lc.MinSpeed = 60;
+            lc.StepSpeed = 10;
+
+            Assert.Equal(new[] { 60.0, 70, 80, 90, 100 }, lc.CalculatedXaxisList);
+        }
+
+        [Fact]
+        public void LoadCase_GenSetDataHasOneLinePerEngineWithItsPressuresInBar()
+        {
+            TvcDataModel.Current = new TvcDataModel();
+            var diesel = new DieselEngine { Index = 3 };
+            var p = new DieselEngineParameters { Diesel = diesel };
+            p.MaxPressure = 180 * Pressure.Bar;
+            p.ComPressure = 150 * Pressure.Bar;
+            var lc = new LoadCase();
+            lc.ListDieselEngineParameters = new System.Collections.Generic.List<DieselEngineParameters> { p, new DieselEngineParameters() };
+
+            Assert.Equal("3 180 150", lc.GetGenSetData().ToString().Trim());
+        }
+
+        [Fact]
+        public void DamperStiffness_CustomDampingNeedsABaseDamping()
+        {
+            TvcDataModel.Current = new TvcDataModel();
+            var damper = new DamperStiffness { IsCustomDamping = true };
+            Assert.Throws<NmcpException>(() => damper.ValidateViscousDamperCustomDampingCurve());
+
+            damper.DynamicMagnifier = 5;
+            damper.ValidateViscousDamperCustomDampingCurve();
+            new DamperStiffness().ValidateViscousDamperCustomDampingCurve();
+        }
+
+        [Fact]
+        public void TotalDemandedPower_SumsTheConsumersCubicPowerLawsUpToTheReferenceSpeed()
+        {
+            var model = new TvcDataModel();
+            TvcDataModel.Current = model;
+            var propeller = new Propeller { PowerMCR = 1000 * GALDALOR.NMCP.Common.Unit.RateOfEnergy.kW, SpeedMCR = 100 * GALDALOR.NMCP.Common.Unit.RotationalSpeed.rpm };
+            var generator = new Generator { PowerMCR = 2000 * GALDALOR.NMCP.Common.Unit.RateOfEnergy.kW, SpeedMCR = 100 * GALDALOR.NMCP.Common.Unit.RotationalSpeed.rpm };
+            var consumers = new System.Collections.Generic.List<IPowered> { propeller, generator };
+            var x = new System.Collections.Generic.List<System.Collections.Generic.List<double>>();
+            var y = new System.Collections.Generic.List<System.Collections.Generic.List<double>>();
+            System.Collections.Generic.List<string> names = null;
+
+            Assert.True(ResultHelper.GetTotalDemandedPower(100, ref consumers, ref x, ref y, ref names));
+            Assert.Equal(50.0, x[0][10], 9);
+            Assert.Equal(3000 * 0.125, y[0][10], 6);
+            Assert.Equal(3000, y[0].Last(), 6);
+
+            var none = new System.Collections.Generic.List<IPowered>();
+            Assert.False(ResultHelper.GetTotalDemandedPower(100, ref none, ref x, ref y, ref names));
+        }
+
+        [Fact]
+        public void LegendText_IsCutOffOrWrappedAsTheDisplaySettingSays()
+        {
+            var cut = new DisplaySetting { LegendBoxFormat = "Cut off", CutOffLength = 5 };
+            var wrap = new DisplaySetting { LegendBoxFormat = "Word wrap", WordWrapLength = 4 };
+
+            Assert.Equal("Shaft", ResultHelper.FormatLegendBoxItemContent("Shaft 12 aft", cut));
+            Assert.Equal("Shaf\nt 12\n aft", ResultHelper.FormatLegendBoxItemContent("Shaft 12 aft", wrap));
+            Assert.Equal("S1", ResultHelper.FormatLegendBoxItemContent("S1", cut));
+        }
+
+        [Fact]
+        public void SingleOrderCurves_AreOrderNumbersOrTaggedOrdersButNotTheSynthesis()
+        {
+            Assert.True(ResultHelper.IsSingleOrderCurve("1.5"));
+            Assert.True(ResultHelper.IsSingleOrderCurve("P1"));
+            Assert.False(ResultHelper.IsSingleOrderCurve("S"));
+            Assert.False(ResultHelper.IsSingleOrderCurve("Synthesis"));
+            Assert.False(ResultHelper.IsSingleOrderCurve(null));
+        }
+    }
+}
