@@ -6,6 +6,15 @@ namespace GALDALOR.Commons.Graphics
 {
     public static class ColorExtensions
     {
+        /// <summary>
+        /// The color of the opposite hue, lightness and saturation kept (each channel mirrored between the smallest and largest).
+        /// </summary>
+        public static Color Complementary(this Color color)
+        {
+            int sum = Math.Max(color.R, Math.Max(color.G, color.B)) + Math.Min(color.R, Math.Min(color.G, color.B));
+            return Color.FromArgb(color.A, (byte)(sum - color.R), (byte)(sum - color.G), (byte)(sum - color.B));
+        }
+
         public static Color ChangeAlpha(this Color color, byte alpha)
         {
             return Color.FromArgb(alpha, color.R, color.G, color.B);

@@ -13,6 +13,11 @@ namespace GALDALOR.Commons.Graphics
             this.Color = color;
         }
 
+        public ColorMaterial(IGraphicsFactory factory)
+            : base(factory)
+        {
+        }
+
         public Color Color
         {
             get { return color; }

@@ -43,6 +43,13 @@ namespace GALDALOR.Commons.Graphics
 
         public double MinorDistance { get { return minorDistance; } set { minorDistance = value; Update(); } }
 
+        private Point3D center;
+
+        /// <summary>
+        /// Where the middle of the grid lies; the grid is moved there.
+        /// </summary>
+        public Point3D Center { get { return center; } set { center = value; Transform = Matrix3D.Translation(value.X, value.Y, value.Z); } }
+
         private void Update()
         {
             Clear();

@@ -26,6 +26,26 @@ namespace GALDALOR.Commons.Graphics
         /// </summary>
         public object Tag { get; set; }
 
+        /// <summary>
+        /// Name of the model, for the caller (a model tree shows it).
+        /// </summary>
+        public string Name { get; set; }
+
+        private bool isVisible = true;
+
+        /// <summary>
+        /// Whether the model is drawn; a change is told to the composite holding it.
+        /// </summary>
+        public bool IsVisible
+        {
+            get { return isVisible; }
+            set
+            {
+                SetValue(ref isVisible, value, "IsVisible");
+                (Parent as ICompositeModel)?.ChildVisibilityChanged(this);
+            }
+        }
+
         private OBBEBEX.One.Geometry.Matrix3D transform = OBBEBEX.One.Geometry.Matrix3D.Identity;
 
         /// <summary>

@@ -27,5 +27,6 @@ namespace GALDALOR.Commons.Graphics
         public static readonly Color Thistle = Color.FromArgb(255, 216, 191, 216);
         public static readonly Color Tomato = Color.FromArgb(255, 255, 99, 71);
         public static readonly Color Turquoise = Color.FromArgb(255, 64, 224, 208);
+        public static readonly Color LightGray = Color.FromArgb(255, 211, 211, 211);
     }
 }

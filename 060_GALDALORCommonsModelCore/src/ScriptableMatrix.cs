@@ -4,7 +4,6 @@ namespace GALDALOR.Commons.ModelCore
     using System.Collections;
     using System.Collections.Generic;
     using System.Collections.Specialized;
-    using System.Diagnostics.Contracts;
     using System.Globalization;
     using System.Text;
     using System.Xml;
@@ -36,8 +35,8 @@ namespace GALDALOR.Commons.ModelCore
         /// <param name = "n">Number of columns of this matrix</param>
         protected ScriptableMatrix(IRelationalObject parent, string propertyName, int m, int n)
         {
-            Contract.Requires<ArgumentOutOfRangeException>(m > 0);
-            Contract.Requires<ArgumentOutOfRangeException>(n > 0);
+            if (m <= 0) throw new ArgumentOutOfRangeException(nameof(m));
+            if (n <= 0) throw new ArgumentOutOfRangeException(nameof(n));
 
             // Capacity only; the list stays empty until Initialize fills it with rows * columns
             // values.

@@ -190,6 +190,8 @@ public class AngularCurve<TData> : IAngularCurve
         }
     }
 
+    public double GetLastAngle() => this.DataPoints.Max(this.xSelector);
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     public double GetValue(double angle)
     {
@@ -627,11 +629,10 @@ public class AngularCurve<TData> : IAngularCurve
                 for (int i = 3; i < this.Interpolation.Length; i++)
                 {
                     // Each step compares two summed pairs of neighbouring points and takes
-                    // |Δx/Δy|, keeping the smallest. A Δy of 0 gives infinity, which is never
-                    // picked over a finite value.
+                    // the gradient |Δy/Δx|, keeping the smallest.
                     double xDif = (this.xSelector(this.Interpolation[i]) + this.xSelector(this.Interpolation[i - 1])) - (this.xSelector(this.Interpolation[i - 2]) + this.xSelector(this.Interpolation[i - 3]));
                     double yDif = (this.ySelector(this.Interpolation[i]) + this.ySelector(this.Interpolation[i - 1])) - (this.ySelector(this.Interpolation[i - 2]) + this.ySelector(this.Interpolation[i - 3]));
-                    double grad = Math.Abs(xDif / yDif);
+                    double grad = Math.Abs(yDif / xDif);
                     bestTolerance = Math.Min(grad, bestTolerance);
                 }
 

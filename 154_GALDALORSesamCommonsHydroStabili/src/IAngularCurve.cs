@@ -26,5 +26,10 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules
         IAngularCurve Add(Func<double, double> angularFunction);
         IAngularCurve Subtract(Func<double, double> angularFunction);
         IAngularCurve Compute(Func<double, double> angularFunction);
+
+        /// <summary>
+        /// The largest angle of the curve's data.
+        /// </summary>
+        double GetLastAngle();
     }
 }

@@ -104,6 +104,22 @@ namespace GALDALOR.HydroD.Analysis
 
         public CrossCurveResult(LoadCaseResults lcr, LoadingCondition lc)
         {
+            HeelAngle = lcr.Heel;
+            TrimAngle = lcr.Trim;
+            WaterlineZ = lc.WaterLineZ ?? default;
+            KN = Helpers.ResultProvider.GetKN(lcr);
+            KeelToCenterOfGravity = lcr.CenterOfGravity.Z;
+            RightingArm = lcr.RightingArm;
+        }
+
+        /// <summary>
+        /// A cross-curve point: the lever KN (in metres) at a waterline and heel; the metacentric height is not kept.
+        /// </summary>
+        public CrossCurveResult(double gm, double kn, Length waterlineZ, Angle heel)
+        {
+            KN = kn * Length.Metre;
+            WaterlineZ = waterlineZ;
+            HeelAngle = heel;
         }
     }
 }

@@ -10,24 +10,13 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Threading;
 using System.Xml.Serialization;
-using OBBEBEX.Commons.Mathematics.LinearAlgebra;
 using GALDALOR.Sesam.Commons.ConceptCore;
-using OBBEBEX.Sesam.Commons.ElementModel;
-using OBBEBEX.Sesam.Commons.Hydro.ExecutionModel;
-using OBBEBEX.Sesam.Commons.Hydro.StabilityRules;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.HydroD.Analysis.Concepts;
 using GALDALOR.HydroD.Analysis.Helpers;
-using GALDALOR.HydroD.Analysis.Models;
-using GALDALOR.HydroD.Analysis.StabilityRules;
 using GALDALOR.HydroD.Core;
 using GALDALOR.HydroD.Environment;
 using GALDALOR.HydroD.GraphicsModel;
-using GALDALOR.HydroD.GraphicsModel.HydroSimulation;
 using GALDALOR.HydroD.HydroModeling;
-using GALDALOR.HydroD.HydroModeling.Hull;
-using GALDALOR.HydroD.HydroModeling.LoadCases;
-using GALDALOR.Sesam.Commons.Numerics;
 
 namespace GALDALOR.HydroD.Analysis
 {
@@ -48,13 +37,13 @@ namespace GALDALOR.HydroD.Analysis
                     ResultProvider provider = new ResultProvider();
                     // The provider takes heel and trim as plain numbers in degrees, so both
                     // quantities are divided by one degree; a 5 degree heel is passed as 5.0.
-                    if (provider.GetCrossCurvesResult(LoadingCondition.Value, zwl, heel / QuantityTypes.Base.Angle.Degree, TrimAngle / QuantityTypes.Base.Angle.Degree))
+                    if (provider.GetCrossCurvesResult(LoadingCondition.Value, zwl, heel / QuantityTypes.Angle.Degree, TrimAngle / QuantityTypes.Angle.Degree))
                     {
                         // GMTransverse and KNTransverse are divided by Length.one, so they are
                         // handed to CrossCurveResult as plain numbers rather than converted to
                         // metres here.
-                        CrossCurveResult ccr = new CrossCurveResult(provider.hResults.GMTransverse / QuantityTypes.Base.Length.one,
-                                                                    provider.hResults.KNTransverse / QuantityTypes.Base.Length.one,
+                        CrossCurveResult ccr = new CrossCurveResult(provider.hResults.GMTransverse / QuantityTypes.Length.Metre,
+                                                                    provider.hResults.KNTransverse / QuantityTypes.Length.Metre,
                                                                     zwl, heel);
                         unsortedResults.Add(ccr);
                     }
@@ -84,9 +73,9 @@ namespace GALDALOR.HydroD.Analysis
             {
                 // The file is written in degrees and metres whatever units the inputs were entered
                 // in; a 0.5 radian heel is written as about 28.65.
-                results.Add(new SerialisedCrossCurveResult() { heel = CCRes.Heel / QuantityTypes.Base.Angle.Degree,
-                                                                value = CCRes.CrossCurveHeight / QuantityTypes.Base.Length.Meter,
-                                                               waterline = CCRes.WaterlineZ / QuantityTypes.Base.Length.Meter
+                results.Add(new SerialisedCrossCurveResult() { heel = CCRes.HeelAngle / QuantityTypes.Angle.Degree,
+                                                                value = CCRes.KN / QuantityTypes.Length.Metre,
+                                                               waterline = CCRes.WaterlineZ / QuantityTypes.Length.Metre
                                                                } );
             }
             // WhenWritingNull has nothing to drop here, since every serialised field is a
@@ -107,22 +96,23 @@ namespace GALDALOR.HydroD.Analysis
         {
             // Results go in the folder the workspace assigns to this object, so each analysis
             // keeps its own crosscurves.json.
-            string folder = this.Workspace.GetObjectPath(this);
+            string folder = GetPhysicalPath();
+            Directory.CreateDirectory(folder);
             return Path.Combine(folder, "crosscurves.json");
         }
 
         public CrossCurvesAnalysis() { }
-        public CrossCurvesAnalysis(CompositeConcept parent, string name) { }
+        public CrossCurvesAnalysis(CompositeConcept parent, string name) : base(parent, name) { }
 
         [XmlIgnore]
         public List<CrossCurveResult> Results { get; [SuppressMessage("Major Code Smell", "S2387:Child class fields should not shadow parent class fields", Justification = "Not new")] private set; } = new List<CrossCurveResult>();
 
-        ScriptableList<QuantityTypes.Angle> heelAngles = new ScriptableList<QuantityTypes.Angle>();
+        ScriptableList<QuantityTypes.Angle> heelAngles = new ScriptableList<QuantityTypes.Angle>(null, nameof(HeelAngles));
         public ScriptableList<QuantityTypes.Angle> HeelAngles { get { return heelAngles; } }
 
         private List<CrossCurveResult> crossCurveResults;
 
-        ScriptableList<QuantityTypes.Length> waterlines = new ScriptableList<QuantityTypes.Length>();
+        ScriptableList<QuantityTypes.Length> waterlines = new ScriptableList<QuantityTypes.Length>(null, nameof(Waterlines));
         public ScriptableList<QuantityTypes.Length> Waterlines { get { return waterlines; } }
 
         private Reference<LoadingCondition> loadingCondition;
@@ -132,15 +122,15 @@ namespace GALDALOR.HydroD.Analysis
         public Reference<LoadingCondition> LoadingCondition
         {
             get { return loadingCondition; }
-            set { }
+            set { loadingCondition = value; }
         }
 
-        private QuantityTypes.Angle trimAngle = QuantityTypes.Angle.ZERO;
+        private QuantityTypes.Angle trimAngle;
 
 
         [DataMember, ScriptableAttribute(true)]
         [Required]
-        public QuantityTypes.Angle TrimAngle { get { return trimAngle; } set { } }
+        public QuantityTypes.Angle TrimAngle { get { return trimAngle; } set { trimAngle = value; } }
 
         public QuantityTypes.Length? Trim { get; set; }
 
@@ -151,7 +141,7 @@ namespace GALDALOR.HydroD.Analysis
             List<PropertyInfo> properties = PropertiesFilter.FilterScriptableProperties(this.GetType());
             // Script changes to the scriptable properties are allowed only while the loading
             // condition reference resolves to a value.
-            PropertiesFilter.SetAllowScriptChange(this, properties, LoadingCondition?.Value != null);
+            PropertiesFilter.SetAllowScriptChange(this, properties, LoadingCondition.Value != null);
         }
 
         private enum LocalizationKeys : int
@@ -167,9 +157,9 @@ namespace GALDALOR.HydroD.Analysis
             // nothing to the sequence.
             foreach (var heel in this.HeelAngles)
             {
-                if (heel is ISingleDataSource)
+                if ((object)heel is ISingleDataSource single)
                 {
-                    yield return ((ISingleDataSource)heel).Data;
+                    yield return single.Data;
                 }
             }
         }

@@ -354,8 +354,8 @@ public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
 
     public Matrix GetMassMatrix(Body body = null)
     {
-        // The dry mass of the loading condition in its location's gravity; none without either.
-        var lc = LoadingCondition.Value;
+        // The dry mass of the loading condition (the body's, given one) in its location's gravity; none without either.
+        var lc = body != null ? body.LoadingCondition.Value : LoadingCondition.Value;
         var gravity = lc?.GetLocation()?.Gravity;
         return gravity == null ? null : lc.GetDryMassMatrixIncludingMooringForce(gravity.Value).ToMatrix();
     }
@@ -409,9 +409,9 @@ public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
     Mass MassUnit => default;
 
     /// <summary>
-    /// One body: the loading condition's hull (the multibody model is not held).
+    /// The bodies of a multibody model, else one: the loading condition's hull.
     /// </summary>
-    private int NumberOfBodies => 1;
+    private int NumberOfBodies => GetMultiBodyModel()?.Bodies.Count ?? 1;
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void MoveOrCopyFiles(string newDir, string newPrefix, List<Tuple<string, string>> sesamPrefixExtensionList, List<string> extraFileList = null)
@@ -522,7 +522,8 @@ public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
     [MethodImpl(MethodImplOptions.NoInlining)]
     public List<LoadCrossSections> GetLoadCrossSectionList()
     {
-        return null;
+        // The load cross sections of the analysed hydro model; none without one.
+        return GetHydroModel()?.FindAll<LoadCrossSections>().ToList() ?? new List<LoadCrossSections>();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

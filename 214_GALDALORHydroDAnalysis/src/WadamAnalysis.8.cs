@@ -17,9 +17,26 @@ namespace GALDALOR.HydroD.Analysis
         internal const string ListingFileName = "WADAM1.LIS";
 
         /// <summary>
-        /// The bodies' 6x6 mass blocks on the diagonal: the loading condition's mass matrix.
+        /// The bodies' 6x6 mass blocks on the diagonal: the loading condition's mass matrix, or each body's of a
+        /// multibody model (none when a body has no mass).
         /// </summary>
-        public Matrix GetGlobalMassMatrix() => GetMassMatrix();
+        public Matrix GetGlobalMassMatrix()
+        {
+            var bodies = GetMultiBodyModel()?.Bodies;
+            if (bodies == null)
+                return GetMassMatrix();
+            var global = new Matrix(6 * bodies.Count, 6 * bodies.Count);
+            for (int b = 0; b < bodies.Count; b++)
+            {
+                var mass = GetMassMatrix(bodies[b]);
+                if (mass == null)
+                    return null;
+                for (int i = 0; i < 6; i++)
+                    for (int j = 0; j < 6; j++)
+                        global[6 * b + i, 6 * b + j] = mass[i, j];
+            }
+            return global;
+        }
 
         public int BodyCount => NumberOfBodies;
 

@@ -1360,8 +1360,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                // Always true.
-                return true;
+                return GetLoadCrossSectionList().Count > 0;
             }
         }
         /// <summary>

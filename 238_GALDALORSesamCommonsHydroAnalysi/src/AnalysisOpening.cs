@@ -38,14 +38,13 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         /// </summary>
         public double GetOpeningHeight(Matrix3D inputToGlobal)
         {
-            return 0;
+            // The calm water surface is global Z = 0.
+            return inputToGlobal.Transform(position).Z;
         }
 
         public bool IsSubmerged(Matrix3D inputToGlobal)
         {
-            // Always reports the opening as submerged. ActualPermeability then depends only on
-            // IsConnectedToIntactCompartment.
-            return true;
+            return GetOpeningHeight(inputToGlobal) < 0;
         }
 
         /// <summary>
@@ -53,7 +52,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         /// </summary>
         public virtual IOpening Clone()
         {
-            return null;
+            return (IOpening)MemberwiseClone();
         }
     }
 }

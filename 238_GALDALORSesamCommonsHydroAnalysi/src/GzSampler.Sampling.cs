@@ -19,6 +19,11 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         }
 
         /// <summary>
+        /// Points along the deck edge (input coordinates); the deck height of a sample is the height above the water of the lowest.
+        /// </summary>
+        public System.Collections.Generic.IList<Point3D> DeckEdgePoints { get; set; }
+
+        /// <summary>
         /// Heels a copy of the load case to the input angle, moves it until its displacement equals its mass
         /// (and trims it, when the balance around the perpendicular axis is asked for), and reads the
         /// righting arm and the other hydrostatic values there. The result is reported to the callback.
@@ -60,7 +65,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
                 LongitudinalMetacentricRadius = info.LongitudinalMetacentricRadius,
                 Trim = loadCase.Trim,
                 Yaw = loadCase.Yaw,
-                Zwl = loadCase.WaterlineZ
+                Zwl = loadCase.WaterlineZ,
+                DeckHeight = DeckEdgePoints?.Count > 0 ? DeckEdgePoints.Min(p => transform.Transform(p).Z) : 0
             };
 
             // Damage statistics need the floating position and righting arm only.

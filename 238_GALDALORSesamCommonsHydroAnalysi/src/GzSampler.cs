@@ -478,8 +478,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
                             RotationAxis = GetRotationAxis()
                         };
                         var tempResult = GetResult(input) as Result;
-                        // Only these fields are copied. OpeningHeights and the minimum opening
-                        // heights keep their defaults in the saved results.
+                        // Only these fields are copied.
                         var saveResult = new Result
                         {
                             AngleOfBalance = tempResult.AngleOfBalance,
@@ -503,7 +502,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
                             Trim = tempResult.Trim,
                             Yaw = tempResult.Yaw,
                             Zwl = tempResult.Zwl,
-                            DeckHeight = tempResult.DeckHeight
+                            DeckHeight = tempResult.DeckHeight,
+                            OpeningHeights = tempResult.OpeningHeights,
+                            MinimumOpeningHeight = tempResult.MinimumOpeningHeight,
+                            MinimumNotWeathertightOpeningHeight = tempResult.MinimumNotWeathertightOpeningHeight,
+                            MinimumIntactNonWeathertightOpeningHeight = tempResult.MinimumIntactNonWeathertightOpeningHeight,
+                            MinimumWeathertightOpeningHeight = tempResult.MinimumWeathertightOpeningHeight
                         };
 
                         return saveResult;

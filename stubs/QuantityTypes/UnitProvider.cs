@@ -92,8 +92,9 @@ namespace QuantityTypes
                 split++;
             }
 
-            double number;
-            if (!double.TryParse(input.Substring(0, split), NumberStyles.Float, provider ?? Culture, out number))
+            // a unit name alone ("m") is one of that unit
+            double number = 1;
+            if ((split > 0 || input.Length == 0) && !double.TryParse(input.Substring(0, split), NumberStyles.Float, provider ?? Culture, out number))
             {
                 return false;
             }

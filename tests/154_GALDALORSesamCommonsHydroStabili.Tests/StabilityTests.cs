@@ -46,6 +46,16 @@ namespace GALDALORSesamCommonsHydroStabili.Tests
         }
 
         [Fact]
+        public void AFlatOrSmallCurveKeepsItsValues()
+        {
+            // A constant heeling arm and a small arm curve: the zero tolerance follows the curve's slope, so no value reads as 0.
+            var flat = new LeverCurve<Sample>(Samples(0, 0.02, 10, 0.02, 20, 0.02, 30, 0.02, 40, 0.02), s => s.Angle, s => s.Value);
+            Assert.Equal(0.02, flat.GetValue(15), 12);
+            var small = new LeverCurve<Sample>(Samples(0, 0, 10, 0.01, 20, 0.018, 30, 0.02, 40, 0.015), s => s.Angle, s => s.Value);
+            Assert.Equal(0.014, small.GetValue(15), 12);
+        }
+
+        [Fact]
         public void MomentAndHeightCurvesFindTheirCrossings()
         {
             var righting = new MomentCurve<Sample>(Gz, s => s.Angle, s => s.Value * 1000);

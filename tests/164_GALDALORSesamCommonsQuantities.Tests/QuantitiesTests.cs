@@ -23,7 +23,7 @@ namespace GALDALOR.Sesam.Commons.Quantities.Tests
             var flat = Position3D.Parse("4 5", CultureInfo.InvariantCulture);
             Assert.Equal(new Point3D(4, 5, 0), flat.ToPoint3D());
             Assert.True(Position3D.IsUndefined(Position3D.Parse(" ", CultureInfo.InvariantCulture)));
-            Assert.Throws<FormatException>(() => Position3D.Parse("7 m", CultureInfo.InvariantCulture));
+            Assert.Throws<FormatException>(() => Position3D.Parse("7", CultureInfo.InvariantCulture));
         }
 
         [Fact]

@@ -133,5 +133,20 @@ namespace GALDALOR.HydroD.Analysis.Tests
             Assert.Null(Error(roll, nameof(WadamAnalysis.UseRollDamping)));
         }
 
+        [Fact]
+        public void StochasticRollDampingNeedsASeaStateAndNoQuadraticDampingAndDriftForcesNeedAnIntegration()
+        {
+            var roll = new WadamAnalysis { UseRollDamping = true, UseStochasticLinearization = true, UseGlobalQuadraticCoefficients = true };
+            Assert.Contains("StochasticLinearizationPlusQuadraticDamping", Error(roll, nameof(WadamAnalysis.UseStochasticLinearization)));
+            roll.UseGlobalQuadraticCoefficients = false;
+            Assert.Contains("SeaStateNotSpecified", Error(roll, nameof(WadamAnalysis.UseStochasticLinearization)));
+            roll.SeaState = new SeaState();
+            Assert.Null(Error(roll, nameof(WadamAnalysis.UseStochasticLinearization)));
+
+            var drift = new WadamAnalysis { CalculateDriftForces = true, PressureOrControlSurfaceIntegration = false, FarFieldIntegration = false };
+            Assert.Contains("DriftForceCalculationRequiresIntegration", Error(drift, nameof(WadamAnalysis.CalculateDriftForces)));
+            drift.FarFieldIntegration = true;
+            Assert.Null(Error(drift, nameof(WadamAnalysis.CalculateDriftForces)));
+        }
 }
 }

@@ -21,6 +21,14 @@ namespace _215_GALDALOR.Tests
 
         public BoxHullTests()
         {
+            WriteBox(folder);
+        }
+
+        /// <summary>
+        /// Writes the box hull's panel model BoxT1.FEM into a new folder.
+        /// </summary>
+        internal static void WriteBox(string folder)
+        {
             Directory.CreateDirectory(folder);
             var corners = new[,] { { 0, -2, -2 }, { 10, -2, -2 }, { 10, 2, -2 }, { 0, 2, -2 }, { 0, -2, 1 }, { 10, -2, 1 }, { 10, 2, 1 }, { 0, 2, 1 } };
             var faces = new[] { new[] { 1, 4, 3, 2 }, new[] { 5, 6, 7, 8 }, new[] { 1, 2, 6, 5 }, new[] { 2, 3, 7, 6 }, new[] { 3, 4, 8, 7 }, new[] { 4, 1, 5, 8 } };
@@ -168,17 +176,26 @@ namespace _215_GALDALOR.Tests
             // The arm is the moment about the rotation axis: it turns back against a (right-hand) positive heel.
             var context = new StabilityAnalysisContext
             {
-                Name = "Stab1", RotationAxis = Vector3D.UnitX, FreeTrim = true,
+                Name = "Stab1", RotationAxis = Vector3D.UnitX, FreeTrim = true, DeckEdgePoints = new List<Point3D> { new Point3D(5, -2, 1), new Point3D(5, 2, 1) },
                 HeelAngles = new List<Angle> { 0 * Angle.Degree, 2 * Angle.Degree, 10 * Angle.Degree },
                 LoadCase = new LoadCase
                 {
                     Directory = folder, PanelModel = new PanelModel { FileName = "BoxT1.FEM" }, DryMass = 82000 * Mass.Kilogram,
-                    DryCenterOfGravity = new Point3D(5, 0, -0.5).ToPosition3D(Length.Metre)
+                    DryCenterOfGravity = new Point3D(5, 0, -0.5).ToPosition3D(Length.Metre),
+                    Openings = { new Opening { Name = "Vent", Position = new Point3D(5, -2, 0.5).ToPosition3D(Length.Metre) } }
                 }
             };
             var task = new StabilityAnalysisTask();
             task.Execute(new Scope(task, context), context);
 
+            // The vent 0.5 m above the water at the side that goes down: 0.5 cos(10) - 2 sin(10) = 0.145 m at 10 degrees
+            // (the waterline of a wall-sided box stays through its centre line).
+            Assert.Equal(0.5, context.Results[0].MinimumUnprotectedOpeningHeight.Value.ConvertTo(Length.Metre), 3);
+            Assert.Equal(0.5 * Math.Cos(Math.PI / 18) - 2 * Math.Sin(Math.PI / 18), context.Results[2].MinimumUnprotectedOpeningHeight.Value.ConvertTo(Length.Metre), 2);
+            Assert.Equal("Vent", context.Results[2].MinimumOpening);
+            Assert.Null(context.Results[2].MinimumWeathertightOpeningHeight);
+            // The deck edge that goes down, 1 m above the water upright: cos(10) - 2 sin(10) = 0.637 m at 10 degrees.
+            Assert.Equal(Math.Cos(Math.PI / 18) - 2 * Math.Sin(Math.PI / 18), context.Results[2].DeckHeight.ConvertTo(Length.Metre), 2);
             var gz = context.Results.Select(r => r.RightingArm.ConvertTo(Length.Metre)).ToArray();
             Assert.Equal(3, gz.Length);
             Assert.Equal(0, gz[0], 3);
@@ -188,5 +205,51 @@ namespace _215_GALDALOR.Tests
             Assert.Equal(10, context.Results[2].RotationAngle.ConvertTo(Angle.Degree), 6);
             Assert.InRange(context.Results[2].DisplacementWeight.ConvertTo(Force.Newton), 82000 * 9.80665 * 0.999, 82000 * 9.80665 * 1.001);
         }
-    }
+    
+        [Fact]
+        public void AHeelingMomentHeelsTheBoxToWhereItsArmMeetsTheRightingArm()
+        {
+            // The box of the test above with a constant wind heeling moment of 0.02 m x 82000 kg x g (a user table at azimuth 0,
+            // square to the rotation axis x). By hand, the wall-sided arm sin(heel) (1/6 + tan^2(heel)/3) is 0.02 m at 6.71 degrees;
+            // the analysis finds it on the spline through its samples.
+            var moment = 0.02 * 82000 * 9.80665 * Torque.NewtonMetre;
+            IList<Torque>[] items = { new List<Torque> { moment, moment }, new List<Torque> { moment, moment } };
+            var wind = new UserDefinedWindHeelingMomentsContext(UserDefinedWindHeelingMomentsType.Azimuth)
+            {
+                Tables = new List<UserDefinedWindHeelingMomentsContext.HeelingMomentTable>
+                {
+                    new UserDefinedWindHeelingMomentsContext.HeelingMomentTable(0 * Angle.Degree, null, null, new Angle[0],
+                        new[] { -1 * Length.Metre, 1 * Length.Metre }, new[] { 0 * Angle.Degree, 20 * Angle.Degree }, items, null, null)
+                }
+            };
+            var loadCase = new LoadCase
+            {
+                Directory = folder, PanelModel = new PanelModel { FileName = "BoxT1.FEM" }, DryMass = 82000 * Mass.Kilogram,
+                DryCenterOfGravity = new Point3D(5, 0, -0.5).ToPosition3D(Length.Metre)
+            };
+            loadCase.Initialize();
+            var context = new StabilityAnalysisContext
+            {
+                Name = "Stab2", RotationAxis = Vector3D.UnitX, FreeTrim = true,
+                HeelAngles = new[] { 0, 2, 4, 6, 8, 10 }.Select(a => a * Angle.Degree).ToList(),
+                HeelingForces = new List<HeelingForceContext>
+                {
+                    new HeelingForceContext { WindHeelingMomentsContext = wind, StructureModel = new StructureModel(loadCase.PanelModel.GetModel()) }
+                },
+                LoadCase = loadCase
+            };
+            var task = new StabilityAnalysisTask();
+            task.Execute(new Scope(task, context), context);
+
+            Assert.Equal(6, context.WindHeelingResults.Count);
+            Assert.All(context.Results, r => Assert.Equal(0.02, r.HeelingArm.ConvertTo(Length.Metre), 4));
+            Assert.Equal(moment.ConvertTo(Torque.NewtonMetre), context.Results[3].HeelingMoment.ConvertTo(Torque.NewtonMetre), 3);
+            // The area under the constant arm from upright to 10 degrees: 0.02 m x 10 degrees in radians.
+            Assert.Equal(0.02 * 10 * Math.PI / 180, context.Results[5].HeelingArmArea.ConvertTo(LengthAngle.MetreRadian), 6);
+            Assert.Single(context.RightingHeelingMomentIntercepts);
+            Assert.Equal(6.7, context.RightingHeelingMomentIntercepts[0].ConvertTo(Angle.Degree), 1);
+            // Upright, the underwater side of the box (10 x 2 m) is seen by the wind and the one above (10 x 1 m).
+            Assert.InRange(context.ProjectedAreaAbove.Value.ConvertTo(Area.SquareMetre), 9.5, 10.5);
+        }
+}
 }

@@ -15,7 +15,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
 
         public double GetParameterValue(IStabilityCriterionParameter parameter)
         {
-            return default;
+            // A parameter given no value in this check keeps its default.
+            return values.TryGetValue(parameter.Name, out var value) ? value : parameter.DefaultValue;
         }
 
         /// <summary>
@@ -23,6 +24,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
         /// </summary>
         public void SetParameterValue(IStabilityCriterionParameter parameter, double value)
         {
+            values[parameter.Name] = value;
         }
     }
 }

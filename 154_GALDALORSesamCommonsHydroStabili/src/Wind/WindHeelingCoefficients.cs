@@ -145,9 +145,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Wind
       IEnumerable<Point> sValues)
     {
       interpolationOfK = new Interpolation(kValues);
-      interpolationOfX1 = new Interpolation(x1Values);
-      interpolationOfX2 = new Interpolation(x2Values);
-      interpolationOfS = new Interpolation(sValues);
+      interpolationOfX1 = new Interpolation(x1Values, true, InterpolationMethod.Linear);
+      interpolationOfX2 = new Interpolation(x2Values, true, InterpolationMethod.Linear);
+      interpolationOfS = new Interpolation(sValues, true, InterpolationMethod.Linear);
     }
 
     /// <summary>

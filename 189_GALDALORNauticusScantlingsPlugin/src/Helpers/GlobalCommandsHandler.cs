@@ -26,6 +26,7 @@ using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Scantlings.Plugin.ViewModel;
 using GALDALOR.Nauticus.Scantlings.Plugin.Views;
 using GALDALOR.Sesam.Commons.ApplicationCore;
+using EnumMultiUserAction = GALDALOR.Commons.Plugin.Messages.EnumMultiUserAction;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 {
@@ -987,7 +988,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
         /// </summary>
         void WorkspaceChanged(WorkspaceChanged message)
         {
-            if (message.Action == WorkspaceChangeAction.Loaded || message.Action == WorkspaceChangeAction.Closed ||
+            if (message.Action == WorkspaceChangeAction.Opened || message.Action == WorkspaceChangeAction.Closed ||
                 message.Action == WorkspaceChangeAction.SelectionChanged)
             {
                 var currentWorkspace = _workspaceService.CurrentWorkspace as PluginWorkspace;
@@ -1013,7 +1014,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
         /// </summary>
         void MultiUserMessage(MultiUserMessage message)
         {
-            if (message.Action != EnumMultiUserAction.Checkin && _useSharedShipDataAndLibraries)
+            if (message.Action != EnumMultiUserAction.CheckIn && _useSharedShipDataAndLibraries)
             {
                 if (!(_workspaceService.CurrentWorkspace is PluginWorkspace currentWorkspace)) return;
                 var compAndloads =

@@ -11,6 +11,8 @@ using GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Nauticus.HullGeometry.Figures;
+using GALDALOR.Obrezo.HullGeometry.Figures;
+using Math = System.Math;
 using Point = System.Windows.Point;
 using Rectangle = OBBEBEX.One.Geometry.Rectangle;
 
@@ -233,7 +235,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 					if (firstStiffenerPanel == LastStiffenerPanel)
 					{
 						// Stiffeners are in a same panel
-						var stiffenersSamePanel = firstStiffenerPanel.GetAllValidStiffeners().Where(s => s.Type == StiffenerType.Transvere).Where(s => s.Path is PathPositions).ToList();
+						var stiffenersSamePanel = firstStiffenerPanel.GetAllValidStiffeners().Where(s => s.Type == StiffenerType.Transverse).Where(s => s.Path is PathPositions).ToList();
 						stiffenersSamePanel = stiffenersSamePanel.OrderBy(s => (s.Path as PathPositions)?.StartPosition.DistanceFromPanelStartInMillimeter).ToList();
 						int firstIndex = stiffenersSamePanel.IndexOf((firstStiffener));
 						int lastIndex = stiffenersSamePanel.IndexOf((lastStiffener));
@@ -242,10 +244,10 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 					}
 					else
 					{
-						var stiffenersFirstPanel = firstStiffenerPanel.GetAllValidStiffeners().Where(s => s.Type == StiffenerType.Transvere).ToList();
+						var stiffenersFirstPanel = firstStiffenerPanel.GetAllValidStiffeners().Where(s => s.Type == StiffenerType.Transverse).ToList();
 						int firstIndex = stiffenersFirstPanel.IndexOf((firstStiffener));
 
-						var stiffenersSecondPanel = LastStiffenerPanel.GetAllValidStiffeners().Where(s => s.Type == StiffenerType.Transvere).ToList();
+						var stiffenersSecondPanel = LastStiffenerPanel.GetAllValidStiffeners().Where(s => s.Type == StiffenerType.Transverse).ToList();
 						int lastIndex = stiffenersSecondPanel.IndexOf(lastStiffener);
 
 
@@ -260,14 +262,14 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 				}
 				else if (firstStiffenerPanel != null)
 				{
-					var stiffeners2 = firstStiffenerPanel.GetAllValidStiffeners().Where(s => s.Type == StiffenerType.Transvere).ToList();
+					var stiffeners2 = firstStiffenerPanel.GetAllValidStiffeners().Where(s => s.Type == StiffenerType.Transverse).ToList();
 					int firstIndex = stiffeners2.IndexOf((firstStiffener));
 					stiffenerlist.AddRange(
 						stiffeners2.Where((t, i) => i >= firstIndex));
 				}
 				else if (LastStiffenerPanel != null)
 				{
-					var stiffeners3 = LastStiffenerPanel.GetAllValidStiffeners().Where(s => s.Type == StiffenerType.Transvere).ToList();
+					var stiffeners3 = LastStiffenerPanel.GetAllValidStiffeners().Where(s => s.Type == StiffenerType.Transverse).ToList();
 					int lastIndex = stiffeners3.IndexOf(lastStiffener);
 					stiffenerlist.AddRange(
 						stiffeners3.Where((t, i) => i <= lastIndex));
@@ -1134,7 +1136,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 			{
 				if (segments.Contains(fig.Segment))
 				{
-					fig.Selected = true;
+					((IFigure)fig).Selected = true;
 
 					foreach (var panel in strObject.Panels)
 					{
@@ -1408,7 +1410,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 			{
 				if (segments.Contains(fig.Segment))
 				{
-					fig.Selected = true;
+					((IFigure)fig).Selected = true;
 				}
 			}
 		}
@@ -1828,7 +1830,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 					}
 				}
 			}
-			else if (viewcase == PanelViewModeEnum.Scantling)
+			else if (viewcase == PanelViewModeEnum.Scantlings)
 			{
 				foreach (GrTrvSurfaceScantlings grTrvSurfaceScantlings in drawing.Figures.OfType<GrTrvSurfaceScantlings>())
 				{

@@ -1,6 +1,4 @@
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Nauticus.Scantlings.Service;
-using GALDALOR.Nauticus.Scantlings.Windows.Dialogs;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
@@ -70,7 +68,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
                 {
                     // The set-position item appears only when every stiffener is a stiffened
                     // panel. One other type removes it for the whole selection.
-                    if (Stiffeners.All(s => s.Type == StiffenerType.StiffenedPanel))
+                    if (Stiffeners.All(s => s.Type == StiffenerType.Longitudinal))
                         endPanelMenu.Items.Add(EndPosPositionMenuItem);
                 }
                 return endPanelMenu;

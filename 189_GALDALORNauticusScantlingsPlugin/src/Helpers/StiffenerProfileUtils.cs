@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using OBBEBEX.Sigma.ApplicationCore;
 using GALDALOR.Commons.Plugin.Model;
@@ -64,6 +65,49 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
             return names;
         }
+
+        /// <summary>
+        /// Fills the profile short list with the profiles selected in the workspace's profile library, sorted, with the
+        /// library picker entry last; the entry (else the stiffener's first entry) keeps its profile.
+        /// </summary>
+        public static void LoadProfiles(ProfilePropertiesEntry entry, Stiffener stiffener, ref ObservableCollection<string> profileShortList)
+        {
+            var names = RetrieveStiffenerProfileSelection(out _, entry, stiffener, false);
+            profileShortList = new ObservableCollection<string>(names.Distinct().OrderBy(i => i)) { GetMoreProfiles };
+        }
+
+        /// <summary>
+        /// Resolves the chosen short-list name to its library profile. The picker entry opens the profile library: the
+        /// picked profile is added to the selected profiles and to the short list and becomes the chosen name. False
+        /// (nothing to change) when the picker was cancelled or the name names no library profile.
+        /// </summary>
+        public static bool ChangeProfile(ProfilePropertiesEntry entry, ref ObservableCollection<string> profileShortList, ref string selectedProfile, out StiffenerProfile profile)
+        {
+            profile = null;
+            if (selectedProfile == GetMoreProfiles)
+            {
+                var library = new StiffenerLibrary();
+                library.SelectNewStiffenerFromLibrary();
+                if (library.SelectedStiffener == null)
+                {
+                    return false;
+                }
+
+                if (!StiffenerLibrary.CheckSelectionProfile(library.SelectedStiffener))
+                {
+                    library.SelectedStiffener.Selection = true;
+                    StiffenerLibrary.AddNewProfile(library.SelectedStiffener);
+                }
+
+                selectedProfile = StiffenerProfileUtilities.CreateProfileName(library.SelectedStiffener);
+                LoadProfiles(entry, null, ref profileShortList);
+            }
+
+            profile = StiffenerProfileUtilities.GetStiffenerProfileFromString(selectedProfile);
+            return profile != null;
+        }
+
+        private const string GetMoreProfiles = "Get more profiles...";
 
         private static bool HasTypeAndDimensions(ProfileProperties properties, StiffenerProfile profile)
         {

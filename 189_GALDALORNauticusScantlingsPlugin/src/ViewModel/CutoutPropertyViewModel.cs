@@ -45,7 +45,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 		{
 			// Only a model modification makes both views re-read their values; other workspace
 			// changes are ignored.
-			if (message.ChangeInfo == ChangeIncidents.ModelModified)
+			if (message.ChangeInfo == ChangeIncidents.GlobalModelModified)
 			{
 				_simplified.RaisePropertyChange();
 				_generalCutOut.RaisePropertyChange();

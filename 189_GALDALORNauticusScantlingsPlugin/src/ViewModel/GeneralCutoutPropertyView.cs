@@ -264,7 +264,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 		{
 			// Publishes a model modification with ChangeIncidents.All, so each view model
 			// filtering for ModelModified only does not refresh on it.
-			_eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.ModelModified, workspace)
+			_eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Modified, workspace)
 			{
 				ChangeInfo = ChangeIncidents.All
 			});

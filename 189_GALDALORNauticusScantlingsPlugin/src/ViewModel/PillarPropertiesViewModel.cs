@@ -1,3 +1,4 @@
+extern alias SurfaceGeometryGraphics;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -19,19 +20,17 @@ using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using OBBEBEX.Sigma.ApplicationCore;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.Commons.Plugin.Model.Tables;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Nauticus.Scantlings.Plugin.Helpers;
 using GALDALOR.Nauticus.Scantlings.Plugin.Model;
-using GALDALOR.Nauticus.Scantlings.Plugin.Model.CalculationEngine;
 using GALDALOR.Nauticus.Scantlings.Plugin.Views;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using Visibility = System.Windows.Visibility;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
-using GALDALOR.Commons.SurfaceGeometry.Graphics;
+using SurfaceGeometryGraphics::GALDALOR.Commons.SurfaceGeometry.Graphics;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 {
@@ -74,7 +73,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
         public void PublishModelModified()
         {
-            _eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.ObjectsChanged, Workspace) { ChangeInfo = ChangeIncidents.Dependency | ChangeIncidents.Analysis | ChangeIncidents.Modeling });
+            _eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.Modified, Workspace) { ChangeInfo = ChangeIncidents.GlobalModelModified });
         }
 
         public bool IsGlobalModel
@@ -364,7 +363,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             double x = 0, y = 0, z = 0;
             // Text that cannot be parsed into x, y, z leaves the pillars and the undo stack
             // untouched.
-            if (!WebDirectionUtilities.GetPillarWebDirectionFromString(value, ref x, ref y, ref z))
+            if (!WebDirectionUtilities.GetPillarWebDirectionFromString(value, out x, out y, out z))
             {
                 return;
             }
@@ -613,9 +612,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             // selection-context changes release handlers on deleted objects.
             ModelChanged(workspaceChanged.ItemsRemoved);
 
-            if (workspaceChanged.Action != WorkspaceChangeAction.SelectionContextChanged)
+            if (workspaceChanged.Action != WorkspaceChangeAction.SelectionChanged)
             {
-                if (workspaceChanged.Action == WorkspaceChangeAction.NewWorkspace)
+                if (workspaceChanged.Action == WorkspaceChangeAction.New)
                 {
                     ClearSelection();
                     // The field is written directly rather than through SelectedProfile, so that
@@ -624,7 +623,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     _selectedProfile = string.Empty;
                     ProfileShortList.Clear();
                 }
-                else if (workspaceChanged.ChangeInfo == ChangeIncidents.Modeling || workspaceChanged.ChangeInfo == ChangeIncidents.Styling)
+                else if (workspaceChanged.ChangeInfo == ChangeIncidents.GlobalModelModified || workspaceChanged.ChangeInfo == ChangeIncidents.Styling)
                 {
                     RaisePropertyChange();
                 }

@@ -35,6 +35,7 @@ internal static class WadamCardBlockBuilder
         AppendCard(HYDTDENS.GetCardBlock(analysis, databaseUnits));
         // The additional mass block is a model card and so appears in both outputs.
         AppendCard(AdditionalMassMatrix.GetCardBlock(analysis));
+        AppendCard(MultibodyStiffness.GetCardBlock(analysis));
         AppendCard(IEND.GetCardBlock(analysis), false);
 
         return (sbFull.ToString(), sbContext.ToString());

@@ -1,3 +1,4 @@
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Types;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common
@@ -23,7 +24,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common
     }
 
     protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion,
-      IStabilityRuleContext context) => 
-        null;
+      IStabilityRuleContext context)
+    {
+      // The angles between the first and the second meeting of the righting and heeling arms.
+      var input = context.StabilityAnalysis;
+      var difference = input.RightingArmCurve.GetSecondIntercept(input.HeelingArmCurve) - input.RightingArmCurve.GetFirstIntercept(input.HeelingArmCurve);
+      return criterion.CreateResult(new CriterionValue { Name = requiredInterceptDifference.Name, Required = context.GetParameterValue(requiredInterceptDifference), Actual = difference, QuantityType = QuantityTypes.Angle });
+    }
   }
 }

@@ -22,7 +22,14 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common
     }
 
     protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion,
-      IStabilityRuleContext context) => 
-        null;
+      IStabilityRuleContext context)
+    {
+      // The heel where the righting arm first meets the wind heeling arm may not exceed the limit.
+      var input = context.StabilityAnalysis;
+      var angle = input.RightingArmCurve.GetFirstIntercept(input.HeelingArmCurve);
+      criterion.SetComputedValue("EquilibriumWithWind", angle, QuantityTypes.Angle);
+      criterion.SetRequiredValue(requiredMaxInclination.Name, context.GetParameterValue(requiredMaxInclination), QuantityTypes.Angle);
+      return criterion.Result("Equilibrium inclination with wind", (actual, limit) => actual <= limit ? ComparisonResult.Good : ComparisonResult.Bad);
+    }
   }
 }

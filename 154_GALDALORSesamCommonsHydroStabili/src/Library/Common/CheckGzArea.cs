@@ -1,3 +1,4 @@
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Types;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common
@@ -29,7 +30,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common
     }
 
     protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion,
-      IStabilityRuleContext context) => 
-        null;
+      IStabilityRuleContext context)
+    {
+      // The righting arm area (metre radians) from the equilibrium heel to the given angle beyond it.
+      var equilibrium = context.StabilityAnalysis.EquilibriumInclinationAngle;
+      var area = context.StabilityAnalysis.RightingArmCurve.Integrate(equilibrium, equilibrium + context.GetParameterValue(heelBeyondEquilibrium)) * System.Math.PI / 180;
+      return criterion.CreateResult(new CriterionValue { Name = requiredGzArea.Name, Required = context.GetParameterValue(requiredGzArea), Actual = area, QuantityType = QuantityTypes.LengthArea });
+    }
   }
 }

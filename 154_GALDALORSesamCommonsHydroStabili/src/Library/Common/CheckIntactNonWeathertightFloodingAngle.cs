@@ -1,3 +1,4 @@
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Types;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common
@@ -21,7 +22,15 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common
     }
 
     protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion,
-      IStabilityRuleContext context) => 
-        null;
+      IStabilityRuleContext context)
+    {
+      // The angles from the heel with wind to where a non weathertight opening of an intact compartment goes under water.
+      var flooding = context.EvaluateDownfloodingAngle();
+      if (flooding == null)
+        return criterion.IsNotRelevant("No non weathertight opening of an intact compartment goes under water.");
+      var input = context.StabilityAnalysis;
+      var margin = flooding.Value - input.RightingArmCurve.GetFirstIntercept(input.HeelingArmCurve);
+      return criterion.CreateResult(new CriterionValue { Name = requiredInclinationMargin.Name, Required = context.GetParameterValue(requiredInclinationMargin), Actual = margin, QuantityType = QuantityTypes.Angle });
+    }
   }
 }

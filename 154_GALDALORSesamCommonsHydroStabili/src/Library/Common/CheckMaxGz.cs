@@ -1,3 +1,4 @@
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Types;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common
@@ -28,8 +29,15 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common
       });
     }
 
-    protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion, 
-      IStabilityRuleContext context) => 
-        null;
+    protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion,
+      IStabilityRuleContext context)
+    {
+      // The largest righting arm from the equilibrium heel to the given angle beyond it.
+      var equilibrium = context.StabilityAnalysis.EquilibriumInclinationAngle;
+      var gz = context.StabilityAnalysis.RightingArmCurve;
+      var end = equilibrium + context.GetParameterValue(heelAngleBeyondEquilibrium);
+      var maximum = System.Math.Max(gz.GetValue(equilibrium), gz.GetMaximum(equilibrium, end));
+      return criterion.CreateResult(new CriterionValue { Name = requiredMaxRightingLever.Name, Required = context.GetParameterValue(requiredMaxRightingLever), Actual = maximum, QuantityType = QuantityTypes.Length });
+    }
   }
 }

@@ -1,3 +1,5 @@
+using System.Linq;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Types;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common
@@ -20,7 +22,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common
     }
 
     protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion,
-      IStabilityRuleContext context) => 
-        null;
+      IStabilityRuleContext context)
+    {
+      // From the equilibrium heel to where the righting arm falls through zero.
+      var result = context.GetCapsizingResults().First();
+      var range = result.FullStabilityRange.Max - result.FullStabilityRange.Min;
+      return criterion.CreateResult(new CriterionValue { Name = requiredPositiveStabilityRange.Name, Required = context.GetParameterValue(requiredPositiveStabilityRange), Actual = range, QuantityType = QuantityTypes.Angle });
+    }
   }
 }

@@ -1,3 +1,4 @@
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Types;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common
@@ -30,6 +31,15 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common
     }
 
     protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion,
-      IStabilityRuleContext context) => null;
+      IStabilityRuleContext context)
+    {
+      // The righting moment area over the heeling moment area, less one, from upright to the second intercept or the
+      // flooding of an opening, whichever comes first.
+      var input = context.StabilityAnalysis;
+      var end = System.Math.Min(input.RightingMomentCurve.GetSecondIntercept(input.HeelingMomentCurve), context.EvaluateFloodingAngle() ?? double.PositiveInfinity);
+      var excess = input.RightingMomentCurve.Integrate(0, end) / input.HeelingMomentCurve.Integrate(0, end) - 1;
+      var required = input.MobileOffshoreDrillingUnitType == MobileOffshoreDrillingUnitTypes.ColumnStabilizedUnit ? requiredAreaMarginForColumnStabilizedUnit : requiredAreaMarginForOther;
+      return criterion.CreateResult(new CriterionValue { Name = required.Name, Required = context.GetParameterValue(required), Actual = excess, QuantityType = QuantityTypes.Ratio });
+    }
   }
 }

@@ -10,6 +10,6 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common.Ships
   {
     protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion,
       IStabilityRuleContext context) =>
-      null;
+      base.Evaluate(criterion, context);
   }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using GALDALOR.Commons.Geometry;
 using GALDALOR.Commons.Graphics;
+using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.ShipRules.Common
 {

@@ -20,7 +20,7 @@ namespace GALDALOR.ShipRules.Common
         /// Gets the root.
         /// </summary>
         /// <value>The root.</value>
-        public Model Root { get; private set; }
+        public GALDALOR.Commons.Graphics.Model Root { get; private set; }
 
         /// <summary>
         /// Gets the root view model.
@@ -32,7 +32,7 @@ namespace GALDALOR.ShipRules.Common
         /// Gets the selected models.
         /// </summary>
         /// <value>The selected models.</value>
-        public ObservableCollection<Model> SelectedModels { get; private set; }
+        public ObservableCollection<GALDALOR.Commons.Graphics.Model> SelectedModels { get; private set; }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="MainViewModel"/> class.
@@ -43,7 +43,7 @@ namespace GALDALOR.ShipRules.Common
         {
             this.factory = factory;
             // Created before the view model, which subscribes to its changes in its constructor.
-            SelectedModels = new ObservableCollection<Model>();
+            SelectedModels = new ObservableCollection<GALDALOR.Commons.Graphics.Model>();
             // The scene is built once here, and Root is never replaced afterwards.
             Root = DiagramModel3D.CreateModel(factory, Colors.LightGray, resultSet);
             // One root node. Every node in the tree shares this selection collection.

@@ -35,13 +35,13 @@ namespace GALDALOR.ShipRules.Common
         /// Gets the selectedmodels.
         /// </summary>
         /// <value>The selectedmodels.</value>
-        private ObservableCollection<Model> SelectedModels { get; set; }
+        private ObservableCollection<GALDALOR.Commons.Graphics.Model> SelectedModels { get; set; }
 
         /// <summary>
         /// Gets the model.
         /// </summary>
         /// <value>The model.</value>
-        public Model Model { get; private set; }
+        public GALDALOR.Commons.Graphics.Model Model { get; private set; }
 
         /// <summary>
         /// Gets the name.
@@ -134,7 +134,7 @@ namespace GALDALOR.ShipRules.Common
         /// </summary>
         /// <param name="model">The model.</param>
         /// <param name="selectedModels">The selected models.</param>
-        public ViewModel(Model model, ObservableCollection<Model> selectedModels)
+        public ViewModel(GALDALOR.Commons.Graphics.Model model, ObservableCollection<GALDALOR.Commons.Graphics.Model> selectedModels)
         {
             this.Model = model;
             this.SelectedModels = selectedModels;

@@ -1,8 +1,6 @@
 using GALDALOR.Commons.Geometry;
 using GALDALOR.Commons.Graphics;
 using GALDALOR.Commons.Graphics.Wpf;
-using GALDALOR.ShipRules.RuleServiceLibrary.Common;
-using GALDALOR.ShipRules.RuleServiceLibrary.Common.Diagram;
 using System;
 using System.Windows;
 using System.Windows.Controls;

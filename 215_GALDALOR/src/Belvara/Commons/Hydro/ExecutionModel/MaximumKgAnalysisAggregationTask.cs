@@ -2,12 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.BRIX.TaskExecution.ExecutionModel;
-using GALDALOR.Belvara.Commons.Hydro.ExecutionModel;
-using GALDALOR.Belvara.Commons.Hydro.StabilityRules.Core;
-using GALDALOR.Belvara.Commons.Quantities;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 using QuantityTypes;
 
-namespace GALDALOR.Belvara.Commons.Hydro.ExecutionModel
+namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
 {
     /// <summary>
     /// Aggregates inner analysis results from all contexts.
@@ -54,6 +52,8 @@ namespace GALDALOR.Belvara.Commons.Hydro.ExecutionModel
         /// <param name="executionContext"></param>
         protected override void ExecuteTask(IScope scope, Context executionContext)
         {
+            executionContext.CriterionResults = executionContext.Rule.StabilityCriteria
+                .Select(criterion => FindMinimumCriterionResult(executionContext, criterion)).Where(r => r != null).ToList();
         }
 
         /// <summary>
@@ -63,7 +63,10 @@ namespace GALDALOR.Belvara.Commons.Hydro.ExecutionModel
         /// <param name="criterion">The criterion to find minimum result for.</param>
         private static MaximumKgAnalysisResults.CriterionResult FindMinimumCriterionResult(Context executionContext, IStabilityCriterionDefinition criterion)
         {
-            return null;
+            // The lowest maximum KG the criterion allows in any context that was run.
+            return executionContext.AnalysisContexts.Where(c => c.Results?.CriterionResults != null)
+                .SelectMany(c => c.Results.CriterionResults).Where(r => r.CriterionId == criterion.CriterionId)
+                .OrderBy(r => r.MaximumKg.ConvertTo(Length.Metre)).FirstOrDefault();
         }
 
         #endregion
@@ -176,7 +179,26 @@ namespace GALDALOR.Belvara.Commons.Hydro.ExecutionModel
             {
                 // The incoming hash is passed through so that calls can be chained over several
                 // parameter dictionaries.
+                unchecked
+                {
+                    foreach (var parameter in dicParameters.OrderBy(p => p.Key, System.StringComparer.Ordinal))
+                        hash = (hash * 31 + StableHash(parameter.Key)) * 31 + parameter.Value.GetHashCode();
+                }
                 return hash;
+            }
+
+            /// <summary>
+            /// A hash of the text that is the same in every run (string.GetHashCode may differ between runs).
+            /// </summary>
+            private static int StableHash(string text)
+            {
+                unchecked
+                {
+                    var hash = 17;
+                    foreach (var c in text ?? string.Empty)
+                        hash = hash * 31 + c;
+                    return hash;
+                }
             }
 
             /// <summary>
@@ -184,6 +206,15 @@ namespace GALDALOR.Belvara.Commons.Hydro.ExecutionModel
             /// </summary>
             public void ComputeRuleHashCode()
             {
+                // The rule and its criteria, with the parameter values of the first analysis context (else their defaults).
+                unchecked
+                {
+                    var hash = StableHash(Rule?.RuleId);
+                    foreach (var criterion in Rule?.StabilityCriteria ?? Enumerable.Empty<StabilityCriterionDefinition>())
+                        hash = AppendCriterionParameterHashCode(hash * 31 + StableHash(criterion.CriterionId),
+                            criterion.Parameters.GroupBy(p => p.Name).Select(g => g.First()).ToDictionary(p => p.Name, p => AnalysisContexts?.FirstOrDefault()?.CriterionParameterValues?.GetParameterValue(p) ?? p.DefaultValue));
+                    RuleHashCode = hash;
+                }
             }
 
             #endregion

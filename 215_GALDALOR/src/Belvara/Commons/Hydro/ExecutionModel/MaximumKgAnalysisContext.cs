@@ -1,16 +1,14 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
+using System.Collections.Generic;
+using System.Linq;
 using OBBEBEX.One.Geometry;
 using GALDALOR.BRIX.TaskExecution.ExecutionModel;
-using OBBEBEX.Belvara.Commons.ExecutionModel;
-using OBBEBEX.Belvara.Commons.Geometry.Evaluation;
-using OBBEBEX.Belvara.Commons.IO;
-using GALDALOR.Belvara.Commons.Hydro.Analysis;
-using GALDALOR.Belvara.Commons.Hydro.StabilityRules.AVCG;
-using GALDALOR.Belvara.Commons.Hydro.StabilityRules.Core;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.AVCG;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 using QuantityTypes;
-namespace GALDALOR.Belvara.Commons.Hydro.ExecutionModel;
+namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
 
 /// <summary>
 /// XmlInclude registers the concrete types the serializer must know in advance, so fields typed by
@@ -18,7 +16,6 @@ namespace GALDALOR.Belvara.Commons.Hydro.ExecutionModel;
 /// </summary>
 [Serializable]
 [XmlType]
-[XmlInclude(typeof(AzimuthDefinition))]
 [XmlInclude(typeof(LoadCase))]
 [XmlInclude(typeof(CutOff))]
 public class MaximumKgAnalysisContext : IAvcgInput
@@ -89,7 +86,7 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return default(double);
+			return _azimuthAngle.ConvertTo(Angle.Degree);
 		}
 	}
 
@@ -98,7 +95,7 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return default(double);
+			return ((IStabilityRulesInput)new TransformedStabilityRuleCheckInput(_stabilityAnalysisContext, 0)).MetacentricHeight;
 		}
 	}
 
@@ -107,7 +104,7 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return default(double);
+			return GetResults().CenterOfGravity.Z.ConvertTo(Length.Metre);
 		}
 	}
 
@@ -116,7 +113,7 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return default(double);
+			return _keelZ.ConvertTo(Length.Metre);
 		}
 	}
 
@@ -125,7 +122,7 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return default(double);
+			return _minimumKg.ConvertTo(Length.Metre);
 		}
 	}
 
@@ -134,11 +131,12 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return _parameters;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			_parameters = value;
 		}
 	}
 
@@ -151,7 +149,7 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return _parameters;
 		}
 	}
 
@@ -162,13 +160,17 @@ public class MaximumKgAnalysisContext : IAvcgInput
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	IStabilityRuleContext IAvcgInput.GetStabilityAnalysis(double deltaCogZ)
 	{
-		return null;
+		// The righting arms of the analysis turned into those of the centre of gravity raised by deltaCogZ (metres).
+		return new StabilityRuleCheckContext(new TransformedStabilityRuleCheckInput(_stabilityAnalysisContext, deltaCogZ), _stabilityLoadCaseInfo)
+		{
+			CriterionParameterValues = _parameters
+		};
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private LoadCase GetEquilibriumLoadCase()
 	{
-		return null;
+		return LoadCase;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -185,13 +187,13 @@ public class MaximumKgAnalysisContext : IAvcgInput
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private LoadCaseResults GetResults()
 	{
-		return null;
+		return LoadCase.GetResults();
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private LoadCaseResults GetIntactResults()
 	{
-		return null;
+		return (IntactLoadCase ?? LoadCase).GetResults();
 	}
 
 	/// <summary>
@@ -222,6 +224,7 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			_method = value;
 		}
 	}
 
@@ -230,20 +233,24 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return _stabilityAnalysisContext?.IntactLoadCase;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			_stabilityAnalysisContext.IntactLoadCase = value;
 		}
 	}
 
+	/// <summary>
+	/// The load case whose stability analysis is searched (damaged when it is not the intact load case).
+	/// </summary>
 	public LoadCase LoadCase
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return _stabilityAnalysisContext?.LoadCase;
 		}
 	}
 
@@ -257,11 +264,12 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return _stabilityLoadCaseInfo;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			_stabilityLoadCaseInfo = value;
 		}
 	}
 
@@ -270,11 +278,12 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return _stabilityParameters;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			_stabilityParameters = value;
 		}
 	}
 
@@ -283,11 +292,12 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return _stabilityAnalysisContext;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			_stabilityAnalysisContext = value;
 		}
 	}
 
@@ -296,11 +306,12 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return true;
+			return _freeTrim;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			_freeTrim = value;
 		}
 	}
 
@@ -314,6 +325,7 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			_cutOff = value;
 		}
 	}
 
@@ -326,11 +338,12 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return _rule;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			_rule = value;
 		}
 	}
 
@@ -339,11 +352,12 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return _rulesetScript;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			_rulesetScript = value;
 		}
 	}
 
@@ -357,6 +371,7 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			_waterlineZ = value;
 		}
 	}
 
@@ -370,6 +385,7 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			_azimuthAngle = value;
 		}
 	}
 
@@ -378,11 +394,12 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return _errorMessage;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			_errorMessage = value;
 		}
 	}
 
@@ -395,7 +412,7 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return true;
+			return _errorMessage != null;
 		}
 	}
 
@@ -409,6 +426,7 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			_keelZ = value;
 		}
 	}
 
@@ -422,6 +440,7 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			_minimumKg = value;
 		}
 	}
 
@@ -435,13 +454,20 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return _results;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			_results = value;
 		}
 	}
+
+	/// <summary>
+	/// The highest KG (metres above the keel) at which the whole rule still passes; empty when none passes.
+	/// </summary>
+	[XmlIgnore]
+	public List<double> AvcgMax { get; set; }
 
 	/// <summary>
 	/// Progress and status texts are XmlIgnore, so they are not kept in saved files and must be
@@ -453,11 +479,12 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return m_progressFormatString;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			m_progressFormatString = value;
 		}
 	}
 
@@ -467,11 +494,12 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return m_rightingArmProgressFormatString;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			m_rightingArmProgressFormatString = value;
 		}
 	}
 
@@ -481,11 +509,12 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return m_heelingMomentProgressFormatString;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			m_heelingMomentProgressFormatString = value;
 		}
 	}
 
@@ -495,11 +524,12 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return m_completedString;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			m_completedString = value;
 		}
 	}
 
@@ -509,11 +539,12 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return m_startupString;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			m_startupString = value;
 		}
 	}
 
@@ -527,11 +558,12 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return m_analysisScenarioName;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			m_analysisScenarioName = value;
 		}
 	}
 
@@ -541,11 +573,12 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return m_hydroModelName;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			m_hydroModelName = value;
 		}
 	}
 
@@ -555,11 +588,12 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return m_locationName;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			m_locationName = value;
 		}
 	}
 
@@ -569,11 +603,12 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return m_damageCaseName;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			m_damageCaseName = value;
 		}
 	}
 
@@ -586,11 +621,12 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return true;
+			return m_bParallelize;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			m_bParallelize = value;
 		}
 	}
 
@@ -604,6 +640,7 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			m_mobileOffshoreDrillingUnitType = value;
 		}
 	}
 
@@ -620,6 +657,7 @@ public class MaximumKgAnalysisContext : IAvcgInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			m_AvcgTolerance = value;
 		}
 	}
 
@@ -630,13 +668,16 @@ public class MaximumKgAnalysisContext : IAvcgInput
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public Vector3D GetRotationAxis()
 	{
-		return default(Vector3D);
+		// The unit Y axis turned about Z by the azimuth angle (as an azimuth definition gives it).
+		var a = _azimuthAngle.ConvertTo(Angle.Radian);
+		return new Vector3D(-System.Math.Sin(a), System.Math.Cos(a), 0);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public bool CanTransformStabilityAnalysisResults()
 	{
-		return true;
+		// The transformation raises the centre of gravity on the righting arms already computed (GZ - dKG sin(heel)).
+		return _method == MaximumKgSolutionMethods.TransformationMethod && _stabilityAnalysisContext?.Results.Count > 0;
 	}
 
 	/// <summary>
@@ -646,6 +687,6 @@ public class MaximumKgAnalysisContext : IAvcgInput
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public bool IsValidToRule(StabilityRule rule)
 	{
-		return true;
+		return rule != null && (!rule.RequiresDamagedLoadCase || IntactLoadCase != null && IntactLoadCase != LoadCase);
 	}
 }

@@ -43,8 +43,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// <inheritdoc />
         public HeelingMomentResult[] CalculateThrusterForce(IEnumerable<Angle> rotationAngles, Angle rotationAxisAzimuthAngle, ResultSet gzResults, Length lengthUnit, Torque torqueUnit, bool parallelize, HeelingMomentResult[] windResults, Action<HeelingMomentResult> callback)
         {
-            var thrusterResults = ThrusterForceContext.Calculate(rotationAngles, gzResults, windResults, StructureModel, lengthUnit, torqueUnit, parallelize, null);
-            var results = MergeResults(windResults, thrusterResults).ToArray();
+            // Without thrusters the wind moments stand alone.
+            var thrusterResults = ThrusterForceContext?.Calculate(rotationAngles, gzResults, windResults, StructureModel, lengthUnit, torqueUnit, parallelize, null);
+            var results = thrusterResults == null ? windResults : MergeResults(windResults, thrusterResults).ToArray();
             for (var i = 0; i < results.Length; i++)
             {
                 callback?.Invoke(results[i]);

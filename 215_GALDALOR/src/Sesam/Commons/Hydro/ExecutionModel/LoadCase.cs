@@ -333,6 +333,10 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
                 APx = loadCase.APx?.ConvertTo(lengthUnit) ?? bounds.X;
                 FPx = loadCase.FPx?.ConvertTo(lengthUnit) ?? bounds.X + bounds.SizeX;
                 BaselineZ = loadCase.BaselineZ?.ConvertTo(lengthUnit) ?? bounds.Z;
+                Openings.AddRange(loadCase.Openings.Select(o => new AnalysisOpening
+                {
+                    Position = o.Position.ToPoint3D(lengthUnit), IsWeathertight = o.IsWeathertight, IsConnectedToIntactCompartment = o.IsConnectedToIntactCompartment
+                }));
                 SetLoadCaseInfo(new LoadCaseInfo(this));
                 Initialize();
             }

@@ -5,6 +5,7 @@ using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
 using GALDALOR.Sesam.Commons.Quantities;
 using QuantityTypes;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.AVCG;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 
 
@@ -63,167 +64,129 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
     public class MaximumKgAnalysisTask : ExecutableTaskBase<MaximumKgAnalysisContext>
     {
         /// <summary>
-        /// Builds a flat list of allowable-gravity values across all damage cases, in damage-case
-        /// order, so values from different cases are not separated inside AvcgMax.
+        /// The highest KG at which the whole rule still passes, for the context's load case (none when no KG passes).
         /// </summary>
         class AvcgCalculationTask : ExecutableTaskBase<MaximumKgAnalysisContext>
         {
             protected override void ExecuteTask(IScope scope, MaximumKgAnalysisContext context)
             {
+                var avcg = FindMaximumKg(context, c => context.Rule.EvaluateCriteria(c).All(r => r.CriterionResult != ComparisonResult.Bad));
                 context.AvcgMax = new List<double>();
-                var updateEvents = new List<EventArgs>();
-                foreach (DamageCaseBase damageCase in context.StabilityAnalysis.GetDamageCases())
-                {
-                    // The azimuth list is replaced for each damage case, so every case is
-                    // evaluated at the single azimuth 0.5 and nothing carries over from the
-                    // previous case.
-                    context.CriterionParameterValues.Azimuths = new List<double>();
-                    context.CriterionParameterValues.Azimuths.Add(0.5);
-
-                    var crEvaluator1 = context.CreateCriterionEvaluatorForDamageCase("MKG/AvcgCalc");
-                    var result1 = crEvaluator1.Evaluate(context, damageCase);
-                    var AvcgCurve = context.RetrieveRecordedValues<double>("AvcgCurve");
-
-                    // One progress event is produced per curve point. Step runs from 1 to
-                    // StepCount so that the last event reports completion.
-                    for (int i = 0; i < AvcgCurve.Count; i++)
-                    {
-                        var updateEventEqm = new EventArgs();
-                        updateEventEqm.ResultId = MessageTopics.CalculationProgress;
-                        updateEventEqm.DamageCaseName = damageCase.Name;
-                        updateEventEqm.Step = i + 1;
-                        updateEventEqm.StepCount = AvcgCurve.Count;
-                        updateEventEqm.Message = "AVCG Calculation";
-                        updateEvents.Add(updateEventEqm);
-                        double Avcg = AvcgCurve.ElementAt(i);
-                        context.AvcgMax.Add(Avcg);
-
-                    }
-
-                }
-                context.ComputeStatus = true;
-                // Events are collected first and sent in one batch after all damage cases finish,
-                // so listeners see no progress until the whole loop has run.
-                context.UpdateEventNotifier.Notify(updateEvents);
+                if (!double.IsNegativeInfinity(avcg))
+                    context.AvcgMax.Add(avcg);
+                scope.Progress = 1;
             }
         }
 
         /// <summary>
-        /// Runs every queued damage case against every profile. Each pair stores at most one result
-        /// object, built from the last criterion that evaluated without an exception.
+        /// Runs the stability analysis of the context's load case when it has no righting arms yet, and then, for each
+        /// criterion of the rule, finds the highest KG at which it still passes on those righting arms raised to that KG.
         /// </summary>
         protected override void ExecuteTask(IScope scope, MaximumKgAnalysisContext context)
         {
-            foreach (var damageCase in context.DamageCasesToEnqQueue)
+            context.ErrorMessage = null;
+            if (!context.IsValidToRule(context.Rule))
             {
-                foreach (MaximumKgAnalysisProfile md in context.MaximumKgAnalysisSettings)
-                {
-                    LoadCase equilibriumLoadCase = damageCase.GetLoadCaseByName(md.LoadCaseName);
-                    LoadCase intactLoadCase = damageCase.GetLoadCaseByName(md.IntactLoadCaseName);
-
-                    // Masses must be brought in line with the intact load case before the
-                    // equilibrium info is built, because that info reads from equilibriumLoadCase.
-                    UpdateLoadCaseMass(equilibriumLoadCase, intactLoadCase);
-
-                    var equilibriumAnalysis = new SimpleLoadCaseInfo(damageCase, equilibriumLoadCase);
-
-                    var eval = new StabilityRuleCheckContext(damageCase.Stability, equilibriumAnalysis);
-                    eval.CriterionParameterValues.Azimuths.Add(0);
-                    eval.CriterionParameterValues.UserAzimuthAngles.Add(0);
-                    // The true quantity is the absolute metacentre Z. The approximation subtracts
-                    // the keel Z, giving a height above the keel. For example, a metacentre at 12
-                    // m with the keel at 2 m gives 10 m.
-                    eval.CriterionParameterValues.IntactTransverseMetacentricHeight.SetTrueQuantity(
-                        Length.FromMeters(md.MetaCenter.Z));
-                    eval.CriterionParameterValues.IntactTransverseMetacentricHeight.SetApproximation(
-                        Length.FromMeters(md.MetaCenter.Z - damageCase.BaseElement.KeelPosition.Z));
-
-                    var manuevering = context.Evaluator.Evaluate(eval, "SUBCH 2.3 Wheelhouse Position");
-                    var criteriaResult = new List<MaximumKgAnalysisResults.CriterionResult>();
-                    MaximumKgAnalysisResults analysisResult = null;
-
-
-                    foreach (var r in eval.GetCriteria())
-                    {
-                        try
-                        {
-                            var result = r as ICriterionResult;
-                            // With free trim the azimuth comes from the criterion result.
-                            // Otherwise the profile's fixed heel is used as the azimuth.
-                            var azimuth = context.StabilityAnalysis.EquilibriumCalculation.HasFreeTrim
-                                ? result.AzimuthAngle.InDegrees
-                                : md.Heel.InDegrees;
-
-                            var record = context.StabilityAnalysis.EquilibriumCalculation.ResultRecord;
-                            // A new result object is created for every criterion, so only the last
-                            // successful iteration's object reaches AddStabilityAnalysisResult.
-                            // The criteriaResult list is shared, so that object still holds every
-                            // criterion row added so far.
-                            analysisResult = new MaximumKgAnalysisResults
-                            {
-                                DamageCaseName = damageCase.Name,
-                                Heel = Angle.FromDegrees(result.AzimuthAngle.InDegrees),
-                                Trim = Angle.FromDegrees(record.Trim),
-                                WaterlineZ = Length.FromMeters(record.WaterlineZ),
-                                AzimuthAngle = Angle.FromDegrees(azimuth),
-                                DisplacementVolume = Volume.FromCubicMeters(record.DisplacementVolume),
-                                CenterOfBuoyancy = record.GetCenterOfBuoyancy(),
-                                Mass = Mass.FromKilograms(record.Mass),
-                                CenterOfGravity = record.GetCenterOfGravity(),
-                                WaterlineArea = Area.FromSquareMeters(record.WaterlineArea),
-                                CenterOfFlotation = record.GetCenterOfFlotation(),
-                                MetacentricHeight = Length.FromMeters(record.MetacentricHeight),
-                                HasSubmergedOpening = damageCase.Openings.Any(o => !o.IsIntact),
-                                MetaCenter = record.GetMetaCenter()
-                            };
-
-                            // A failure anywhere in this block, including a failed cast of r,
-                            // skips only this criterion. Rows added before the failure are kept.
-                            var maxKgResult = new MaximumKgAnalysisResults.CriterionResult();
-                            maxKgResult.CriterionId = r.CriterionDefinition.Id;
-                            maxKgResult.CriterionDescription = r.CriterionDefinition.OfficialReference;
-                            maxKgResult.Unit = result.Unit;
-                            maxKgResult.IsFulfilled = result.Satisfied;
-                            maxKgResult.RequiredValue = result.RequiredValue;
-                            maxKgResult.ComputedValue = result.Value;
-                            maxKgResult.Azimuth = analysisResult.AzimuthAngle;
-                            maxKgResult.MinimumMetacentricHeight = Length.FromMeters(result.MinimumMetacentricHeight);
-                            maxKgResult.IntactMetacentricHeight = Length.FromMeters(result.IntactMetacentricHeight);
-                            switch (result.Unit)
-                            {
-                                case "m":
-                                    maxKgResult.MaximumKg = Length.FromMeters(result.RequiredHeelAngle);
-                                    break;
-                                case "deg":
-                                    maxKgResult.MaximumKg = Length.FromMeters(result.Value);
-                                    break;
-                            }
-                            criteriaResult.Add(maxKgResult);
-
-                            analysisResult.RuleId = manuevering.RuleId;
-                            analysisResult.IsInEquilibrium =
-                                context.StabilityAnalysis.EquilibriumCalculation.Equilibrium;
-                            analysisResult.IsFloating = context.StabilityAnalysis.EquilibriumCalculation.IsFloating;
-                            analysisResult.FreeTrim = context.StabilityAnalysis.EquilibriumCalculation.HasFreeTrim;
-                            analysisResult.CriterionResults = criteriaResult;
-                        }
-                        catch (Exception e)
-                        {
-                            // ignored
-                        }
-                    }
-
-                    // If no criterion succeeds, analysisResult is null and null is what gets
-                    // stored for this profile and damage case.
-                    context.AddStabilityAnalysisResult(md.MaximumKgResultId, damageCase.Name, analysisResult);
-                }
+                context.ErrorMessage = $"The rule {context.Rule?.RuleId} does not apply to the load case {context.LoadCase?.Name}.";
+                return;
             }
-            context.ComputeStatus = true;
+            var stability = context.StabilityAnalysisContext;
+            if (stability.Results.Count == 0)
+            {
+                var stabilityTask = new StabilityAnalysisTask();
+                stabilityTask.Execute(scope.NestScope(stabilityTask, stability), stability);
+            }
+
+            var record = context.LoadCase.GetResults();
+            var input = (IAvcgInput)context;
+            var intactMetacentricHeight = context.IntactLoadCase != null && context.IntactLoadCase != context.LoadCase
+                ? context.IntactLoadCase.GetResults().TransverseMetacentricHeight
+                : input.MetacentricHeight * Length.Metre;
+            var upright = stability.Results.OrderBy(r => Math.Abs(r.RotationAngle.ConvertTo(Angle.Degree))).First();
+            var analysisResult = new MaximumKgAnalysisResults
+            {
+                DamageCaseName = context.DamageCaseName,
+                ResultId = context.Name,
+                Heel = record.Heel,
+                Trim = record.Trim,
+                WaterlineZ = record.WaterlineZ,
+                AzimuthAngle = context.AzimuthAngle,
+                DisplacementVolume = record.DisplacementVolume,
+                CenterOfBuoyancy = record.CenterOfBuoyancy,
+                Mass = record.Mass,
+                CenterOfGravity = record.CenterOfGravity,
+                WaterlineArea = record.WaterlineArea,
+                CenterOfFlotation = record.CenterOfFlotation,
+                MetacentricHeight = record.TransverseMetacentricHeight,
+                MetaCenter = record.TransverseMetacenter,
+                HasSubmergedOpening = upright.MinimumOpeningHeight?.ConvertTo(Length.Metre) < 0,
+                IsInEquilibrium = record.IsInEquilibrium,
+                IsFloating = Math.Abs(record.RelativeMassBalanceError) <= context.LoadCase.MassBalanceTolerance.Value,
+                FreeTrim = context.FreeTrim,
+                RuleId = context.Rule.RuleId,
+                CriterionResults = new List<MaximumKgAnalysisResults.CriterionResult>()
+            };
+
+            var criteria = context.Rule.StabilityCriteria.ToList();
+            foreach (var criterion in criteria)
+            {
+                // The criterion at the load case's own KG, then its limit: below it the criterion is not failed.
+                var result = criterion.Evaluate(input.GetStabilityAnalysis(0));
+                var maximumKg = FindMaximumKg(context, c => criterion.Evaluate(c).CriterionResult != ComparisonResult.Bad);
+                var kg = input.VerticalCenterOfGravity - input.KeelZ;
+                var maxKgResult = new MaximumKgAnalysisResults.CriterionResult();
+                maxKgResult.DamageCaseName = context.DamageCaseName;
+                maxKgResult.CriterionId = criterion.CriterionId;
+                maxKgResult.CriterionDescription = criterion.Description;
+                maxKgResult.Unit = result.QuantityType;
+                maxKgResult.IsFulfilled = result.CriterionResult != ComparisonResult.Bad;
+                maxKgResult.RequiredValue = result.RequiredValue?.Value;
+                maxKgResult.ComputedValue = result.ComputedValue?.Value;
+                maxKgResult.Azimuth = context.AzimuthAngle;
+                maxKgResult.MaximumKg = maximumKg * Length.Metre;
+                maxKgResult.MinimumMetacentricHeight = (input.MetacentricHeight - (maximumKg - kg)) * Length.Metre;
+                maxKgResult.IntactMetacentricHeight = intactMetacentricHeight;
+                analysisResult.CriterionResults.Add(maxKgResult);
+                scope.Progress = (double)analysisResult.CriterionResults.Count / criteria.Count;
+            }
+
+            context.Results = analysisResult;
         }
 
-        private void UpdateLoadCaseMass(LoadCase loadCase, LoadCase intactLoadCase)
+        /// <summary>
+        /// The highest KG (metres above the keel, within the context's KG tolerance, 1 mm when none is given) from the
+        /// context's minimum KG up at which passes holds for the rule context of the load case with its centre of gravity
+        /// raised to it: positive infinity when it holds at any KG, negative infinity when it fails already at the minimum.
+        /// </summary>
+        private static double FindMaximumKg(MaximumKgAnalysisContext context, Func<IStabilityRuleContext, bool> passes)
         {
-            Util.UpdateLoadCaseMass(loadCase, intactLoadCase);
+            var input = (IAvcgInput)context;
+            var kg = input.VerticalCenterOfGravity - input.KeelZ;
+            bool Passes(double trialKg) => passes(input.GetStabilityAnalysis(trialKg - kg));
+            var low = input.MinimumKg;
+            if (!Passes(low))
+                return double.NegativeInfinity;
+            // Steps up, doubling, until the criterion fails; then halves the interval down to the tolerance.
+            var step = 1.0;
+            var high = low + step;
+            while (Passes(high))
+            {
+                if (step > 1e6)
+                    return double.PositiveInfinity;
+                low = high;
+                step *= 2;
+                high = low + step;
+            }
+            var tolerance = context.AvcgTolerance.ConvertTo(Length.Metre) > 0 ? context.AvcgTolerance.ConvertTo(Length.Metre) : 1e-3;
+            while (high - low > tolerance)
+            {
+                var middle = (low + high) / 2;
+                if (Passes(middle))
+                    low = middle;
+                else
+                    high = middle;
+            }
+            return low;
         }
     }
 }

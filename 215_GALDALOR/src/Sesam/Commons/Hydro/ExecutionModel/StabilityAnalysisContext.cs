@@ -265,7 +265,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public Length? VerticalDistanceToLateralCenterOfResistance
         {
             get { return verticalDistanceToLateralCenterOfResistance; }
-            private set { verticalDistanceToLateralCenterOfResistance = value; }
+            internal set { verticalDistanceToLateralCenterOfResistance = value; }
         }
 
 
@@ -273,7 +273,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public Area? ProjectedAreaAbove
         {
             get { return projectedAreaAbove; }
-            private set { projectedAreaAbove = value; }
+            internal set { projectedAreaAbove = value; }
         }
 
 

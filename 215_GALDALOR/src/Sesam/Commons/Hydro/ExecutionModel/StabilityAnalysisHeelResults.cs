@@ -274,7 +274,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public Length RightingArmFromDeckTanks
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => default;
+            get => rightingArm - rightingArmWithoutDeckTanks;
         }
 
         /// <summary>
@@ -284,7 +284,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public Length RightingArmWithoutFreeSurfaceCorrection
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => default;
+            get => rightingArm - freeSurfaceRightingArmCorrection;
         }
 
         /// <summary>
@@ -332,9 +332,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public Length? MinimumOpeningHeight
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => default;
+            get => minimumOpeningHeight;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => minimumOpeningHeight = value;
         }
 
         /// <summary>
@@ -348,9 +348,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public Length? MinimumIntactUnprotectedOpeningHeight
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => default;
+            get => minimumIntactUnprotectedOpeningHeight;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => minimumIntactUnprotectedOpeningHeight = value;
         }
 
         /// <summary>
@@ -363,9 +363,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public string MinimumOpening
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => default;
+            get => minimumOpening;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => minimumOpening = value;
         }
 
         /// <summary>
@@ -381,9 +381,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public string MinimumUnprotectedOpening
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => default;
+            get => minimumUnprotectedOpening;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => minimumUnprotectedOpening = value;
         }
 
         /// <summary>
@@ -400,9 +400,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public Length? MinimumUnprotectedOpeningHeight
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => default;
+            get => minimumUnprotectedOpeningHeight;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => minimumUnprotectedOpeningHeight = value;
         }
 
         /// <summary>
@@ -411,9 +411,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public Length? MinimumWeathertightOpeningHeight
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => default;
+            get => minimumWeathertightOpeningHeight;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => minimumWeathertightOpeningHeight = value;
         }
 
         /// <summary>
@@ -422,9 +422,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public string MinimumWeathertightOpening
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => default;
+            get => minimumWeathertightOpening;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => minimumWeathertightOpening = value;
         }
 
         /// <summary>
@@ -433,9 +433,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public System.Collections.Generic.IList<Length> OpeningHeights
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => default;
+            get => openingHeights;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set => openingHeights = value;
         }
 
         /// <summary>
