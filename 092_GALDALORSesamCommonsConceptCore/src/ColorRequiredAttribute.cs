@@ -24,6 +24,9 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                 return ValidationResult.Success;
             }
             
+            // A concept colour (ConceptCore.Color, held beside the concepts that store it) is read as the graphics
+            // colour of its "#AARRGGBB" text.
+            if (!(value is Color)) value = Color.Parse(value.ToString());
             // Any non-null value that is not a Color throws an invalid cast here.
             var color = (Color)value;
             // ReSharper disable PossibleUnintendedReferenceComparison

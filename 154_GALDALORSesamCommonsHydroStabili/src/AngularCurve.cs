@@ -275,8 +275,7 @@ public class AngularCurve<TData> : IAngularCurve
     public double Integrate(double lowerAngleDeg, double upperAngleDeg)
     {
         double integral = 0;
-        // Trapezoid sum over the sorted points. The upper end is interpolated, while the lower end
-        // starts at the first point above lowerAngleDeg and is not interpolated.
+        // Trapezoid sum over the sorted points, with both ends interpolated.
         TData? lastPoint = default;
         AngularDataSet<TData> dataSet = this.Interpolation;
         for (int i = 0; i < dataSet.Length; i++)
@@ -288,16 +287,23 @@ public class AngularCurve<TData> : IAngularCurve
             if (angle > lowerAngleDeg && lastPoint is not null)
             {
                 var lastAngle = this.xSelector(lastPoint);
+                var lastValue = this.ySelector(lastPoint);
+                if (lastAngle < lowerAngleDeg)
+                {
+                    lastValue += (this.ySelector(point) - lastValue) * (lowerAngleDeg - lastAngle) / (angle - lastAngle);
+                    lastAngle = lowerAngleDeg;
+                }
+
                 if (angle > upperAngleDeg)
                 {
                     // find interpolation between last and current point
-                    var interpolValue = this.ySelector(lastPoint) + (this.ySelector(point) - this.ySelector(lastPoint)) * (upperAngleDeg - lastAngle) / (angle - lastAngle);
-                    integral += (upperAngleDeg - lastAngle) * (interpolValue + this.ySelector(lastPoint)) / 2;
+                    var interpolValue = lastValue + (this.ySelector(point) - lastValue) * (upperAngleDeg - lastAngle) / (angle - lastAngle);
+                    integral += (upperAngleDeg - lastAngle) * (interpolValue + lastValue) / 2;
                     break;
                 }
                 else if (lastAngle <= upperAngleDeg)
                 {
-                    integral += (angle - lastAngle) * (this.ySelector(point) + this.ySelector(lastPoint)) / 2;
+                    integral += (angle - lastAngle) * (this.ySelector(point) + lastValue) / 2;
                 }
             }
 

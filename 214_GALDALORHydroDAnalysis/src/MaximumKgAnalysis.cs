@@ -1,14 +1,9 @@
 #nullable enable
 using OBBEBEX.One.Graphics;
-using OBBEBEX.One.TaskExecution;
-using OBBEBEX.One.TaskExecution.ExecutionModel;
-using OBBEBEX.One.Workflow;
+using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 using GALDALOR.Commons.ModelCore;
-using GALDALOR.HydroD.Analysis.Resources;
 using GALDALOR.HydroD.Core;
 using GALDALOR.HydroD.Environment;
-using GALDALOR.HydroD.Graphics;
-using GALDALOR.HydroD.GraphicsModel;
 using GALDALOR.HydroD.HydroModeling;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
@@ -17,7 +12,7 @@ using GALDALOR.Sesam.Commons.Hydro.Analysis;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 using GALDALOR.Sesam.Commons.IO;
-using GALDALOR.Sesam.Telemetry.Logger;
+using GALDALOR.Sesam.Commons.Quantities;
 using QuantityTypes;
 using System;
 using System.Collections;
@@ -28,9 +23,11 @@ using System.ComponentModel.DataAnnotations;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
+using System.Text.Json;
+using System.Text.Json.Serialization;
 using System.Xml.Serialization;
 using DamageCase = GALDALOR.HydroD.HydroModeling.DamageCase;
-using Task = OBBEBEX.One.TaskExecution.Task;
+using JsonSerializer = System.Text.Json.JsonSerializer;
 
 namespace GALDALOR.HydroD.Analysis
 {
@@ -43,26 +40,26 @@ namespace GALDALOR.HydroD.Analysis
     public class MaximumKgAnalysis : ExecutableConcept, IInputOutputFileProvider, IPlottableDataSourceProvider, ITabDataSourcesMap
     {
         private List<MaximumKgResults> results = [];
-        private Reference<StabilityRule>? damageStabilityRule;
-        private Reference<HydroModel>? hydroModel;
-        private Reference<Location>? location;
+        private Reference<StabilityRule> damageStabilityRule;
+        private Reference<HydroModel> hydroModel;
+        private Reference<Location> location;
         private Fraction balancingTolerance;
         private Angle heelAngle;
         private Angle trimAngle;
         private Length vcgTolerance;
-        private Reference<HeelAngles>? heelAngles;
-        private Reference<HeelingForceModel>? heelingForceModel;
-        private Reference<HeelAngles>? heelingForceAngles;
-        private Reference<StabilityRule>? intactStabilityRule;
+        private Reference<HeelAngles> heelAngles;
+        private Reference<HeelingForceModel> heelingForceModel;
+        private Reference<HeelAngles> heelingForceAngles;
+        private Reference<StabilityRule> intactStabilityRule;
         private bool includeDamageCases;
-        private Reference<DamageCases>? damageCases;
+        private Reference<DamageCases> damageCases;
         private bool freeTrim;
         private bool parallelizeTasks;
         private bool plateThicknessCorrection;
 
         static MaximumKgAnalysis()
         {
-            ConceptAction.Register<MaximumKgAnalysis>(LocalizationKeys.ExecuteCommand, x => x.ExecuteConcept(), x => x.CanExecute(), true, null, true);
+            ConceptAction.Register<MaximumKgAnalysis>(LocalizationKeys.ExecuteCommand, x => x.Execute(), x => x.CanExecute(), true, null, true);
         }
 
         #region Constructors
@@ -70,12 +67,16 @@ namespace GALDALOR.HydroD.Analysis
         /// <inheritdoc />
         public MaximumKgAnalysis()
         {
+            Waterlines = new ScriptableList<Length>(this, nameof(Waterlines));
+            AzimuthAngles = new ScriptableList<Angle>(this, nameof(AzimuthAngles));
         }
 
         /// <inheritdoc />
         public MaximumKgAnalysis(CompositeConcept parent, string name)
             : base(parent, name)
         {
+            Waterlines = new ScriptableList<Length>(this, nameof(Waterlines));
+            AzimuthAngles = new ScriptableList<Angle>(this, nameof(AzimuthAngles));
         }
 
         #endregion
@@ -100,33 +101,31 @@ namespace GALDALOR.HydroD.Analysis
         /// </summary>
         [XmlIgnore]
         public List<MaximumKgResults> GeneralResults => Results.Where(r =>
-            r.StabilityCriterionResults.Any(cr => cr.SurvivalState == SurvivalState.Lost)).ToList();
+            r.CriterionResults.Any(cr => !cr.IsFulfilled)).ToList();
 
         [XmlIgnore]
         [Browsable(false)]
-        public IEnumerable<StabilityRule> IntactStabilityRuleList => HydroModel?.Value.StabilityRules.Where(r => r.IntactMaximumKgCriteria.Count > 0) ?? [];
+        public IEnumerable<StabilityRule> IntactStabilityRuleList => this.GetRoot().GetDescendants<StabilityRule>().Where(r => r.StabilityRuleCategory == StabilityRuleCategory.Intact);
 
         [XmlIgnore]
         [Browsable(false)]
-        public IEnumerable<StabilityRule> DamageStabilityRuleList => HydroModel?.Value.StabilityRules.Where(r => r.DamageMaximumKgCriteria.Count > 0) ?? [];
+        public IEnumerable<StabilityRule> DamageStabilityRuleList => this.GetRoot().GetDescendants<StabilityRule>().Where(r => r.StabilityRuleCategory == StabilityRuleCategory.Damage);
 
         [Browsable(false)]
-        public IEnumerable<DamageCases> DamageCasesList => HydroModel?.Value.AnalysisSetup.TrackedChildren.OfType<DamageCases>() ?? [];
+        public IEnumerable<DamageCases> DamageCasesList => HydroModel.Value?.GetChildren().OfType<DamageCases>() ?? [];
 
         [Browsable(false)]
-        public IEnumerable<HeelingForceModel> HeelingForceModelList => HydroModel?.Value.AnalysisSetup.TrackedChildren.OfType<HeelingForceModel>() ?? [];
+        public IEnumerable<HeelingForceModel> HeelingForceModelList => HydroModel.Value?.GetChildren().OfType<HeelingForceModel>() ?? [];
 
         [RequiredReference]
         [DataMember]
         [Scriptable]
-        public Reference<HydroModel>? HydroModel
+        public Reference<HydroModel> HydroModel
         {
             get => hydroModel;
             set
             {
-                var oldValue = hydroModel;
-                SetProperty(ref hydroModel, value);
-                OnHydroModelChanged(oldValue, hydroModel);
+                SetReference(ref hydroModel, value, false);
             }
         }
 
@@ -134,38 +133,38 @@ namespace GALDALOR.HydroD.Analysis
         /// Results without a damage case count as intact, and all the others as damage results.
         /// </summary>
         [XmlIgnore]
-        public List<MaximumKgResults> IntactResults => Results.Where(r => r.LoadCase.DamageCase == null).ToList();
+        public List<MaximumKgResults> IntactResults => Results.Where(r => r.DamageCaseName == null).ToList();
 
         [XmlIgnore]
-        public List<MaximumKgResults> DamageResults => Results.Where(r => r.LoadCase.DamageCase != null).ToList();
+        public List<MaximumKgResults> DamageResults => Results.Where(r => r.DamageCaseName != null).ToList();
 
         /// <summary>
         /// Gets the results related to the critical criterion for each damage case.
         /// </summary>
         [XmlIgnore]
-        public List<MaximumKgResults.StabilityCriterionResult> CriticalDamageCaseResults => DamageResults.SelectMany(r => r.StabilityCriterionResults).Where(cr => cr.SurvivalState == SurvivalState.Lost).Where(cr => cr.IsCriticalCriterion).ToList();
+        public List<MaximumKgResults.StabilityCriterionResult> CriticalDamageCaseResults => DamageResults.Select(r => r.GetCriticalCriterionResult()).Where(cr => cr != null && !cr.IsFulfilled).ToList();
 
         [ItemsSourceProperty(nameof(IntactStabilityRuleList))]
         [RequiredReference]
         [DataMember]
         [Scriptable]
-        public Reference<StabilityRule>? IntactStabilityRule { get => intactStabilityRule; set => SetProperty(ref intactStabilityRule, value); }
+        public Reference<StabilityRule> IntactStabilityRule { get => intactStabilityRule; set => SetReference(ref intactStabilityRule, value, false); }
 
         [ItemsSourceProperty(nameof(DamageStabilityRuleList))]
         [RequiredReference(nameof(IncludeDamageCases))]
         [DataMember]
         [Scriptable]
         [EnableBy(nameof(IncludeDamageCases))]
-        public Reference<StabilityRule>? DamageStabilityRule { get => damageStabilityRule; set => SetProperty(ref damageStabilityRule, value); }
+        public Reference<StabilityRule> DamageStabilityRule { get => damageStabilityRule; set => SetReference(ref damageStabilityRule, value, false); }
 
         [NoDuplicatesValidation]
         [Scriptable]
-        public ScriptableList<Length> Waterlines { get; } = [];
+        public ScriptableList<Length> Waterlines { get; }
 
         [RequiredReference]
         [DataMember]
         [Scriptable]
-        public Reference<Location>? Location { get => location; set => SetProperty(ref location, value); }
+        public Reference<Location> Location { get => location; set => SetReference(ref location, value, false); }
 
         [ValidNumber]
         [DataMember]
@@ -174,30 +173,30 @@ namespace GALDALOR.HydroD.Analysis
         public Fraction BalancingTolerance
         {
             get => balancingTolerance;
-            set => SetProperty(ref balancingTolerance, value);
+            set => SetValue(ref balancingTolerance, value, false);
         }
 
         [ValidNumber]
         [DataMember]
         [Scriptable]
-        public Angle HeelAngle { get => heelAngle; set => SetProperty(ref heelAngle, value); }
+        public Angle HeelAngle { get => heelAngle; set => SetValue(ref heelAngle, value, false); }
 
         [ValidNumber]
         [DataMember]
         [Scriptable]
-        public Angle TrimAngle { get => trimAngle; set => SetProperty(ref trimAngle, value); }
+        public Angle TrimAngle { get => trimAngle; set => SetValue(ref trimAngle, value, false); }
 
         [ValidNumber]
         [DataMember]
         [Scriptable]
         [GreaterThanZero]
-        public Length VcgTolerance { get => vcgTolerance; set => SetProperty(ref vcgTolerance, value); }
+        public Length VcgTolerance { get => vcgTolerance; set => SetValue(ref vcgTolerance, value, false); }
 
         [ValidationMethod(nameof(ValidateHeelAngles))]
         [RequiredReference]
         [DataMember]
         [Scriptable]
-        public Reference<HeelAngles>? HeelAngles { get => heelAngles; set => SetProperty(ref heelAngles, value); }
+        public Reference<HeelAngles> HeelAngles { get => heelAngles; set => SetReference(ref heelAngles, value, false); }
 
         [HeelingForceModelValidation]
         [ItemsSourceProperty(nameof(HeelingForceModelList))]
@@ -206,20 +205,20 @@ namespace GALDALOR.HydroD.Analysis
         [DataMember]
         [Scriptable]
         [DependsOn(nameof(HydroModel))]
-        public Reference<HeelingForceModel>? HeelingForceModel
+        public Reference<HeelingForceModel> HeelingForceModel
         {
             get => heelingForceModel;
-            set => SetProperty(ref heelingForceModel, value);
+            set => SetReference(ref heelingForceModel, value, false);
         }
 
         [EnableBy(nameof(HasSpecifiedHeelingForceModel))]
         [DataMember]
         [Scriptable]
         [DependsOn(nameof(HeelingForceModel))]
-        public Reference<HeelAngles>? HeelingForceAngles
+        public Reference<HeelAngles> HeelingForceAngles
         {
             get => heelingForceAngles;
-            set => SetProperty(ref heelingForceAngles, value);
+            set => SetReference(ref heelingForceAngles, value, false);
         }
 
         /// <summary>
@@ -231,25 +230,15 @@ namespace GALDALOR.HydroD.Analysis
         public bool IsHeelingForceAnglesCoverGzCurve
         {
             // Returns true when there is no heeling force model or no force angles, so no warning
-            // appears. Max throws if HeelingForceAngles has no heel values.
+            // appears: the heeling forces are sampled as far as the heel angles of the GZ curves go.
             get
             {
-                if (HeelingForceModel is null || HeelingForceAngles is null)
+                if (!HeelingForceModel.HasValue || !HeelingForceAngles.HasValue || !HeelAngles.HasValue)
                 {
                     return true;
                 }
-                var maxForceAngle = HeelingForceAngles.Value.HeelValues.Max();
-                var forceModel = HeelingForceModel.Value;
-                return forceModel switch
-                {
-                    ThrusterForce t => t.Eq1ForceLeverRange?.Max <= maxForceAngle,
-                    UserDefinedWindHeelingMoments u => ProjectedAreaCriterion.IsGzCriticalPointInRange(Angle.Zero, maxForceAngle,
-                        u.TabulatedUserSpecifiedForceValues.Where(t => t.Area > Area.Zero && t.Level > Length.Zero).Select(t => t.Level).ToList()),
-                    ProjectedAreaWindHeelingMoments p => ProjectedAreaCriterion.IsGzCriticalPointInRange(Angle.Zero, maxForceAngle, p.ApplicationPoints),
-                    ShapeCoefficientWindHeelingMoments s => s.ShapeCoefficients.Min(
-                        s => ProjectedAreaCriterion.IsGzCriticalPointInRange(Angle.Zero, maxForceAngle, s.ApplicationPoints)),
-                    _ => throw new ArgumentOutOfRangeException($"Unexpected heeling force model: {forceModel?.GetType()}")
-                };
+                return HeelingForceAngles.Value.GenerateDistinctAngles().Max(a => a.ConvertTo(Angle.Degree))
+                    >= HeelAngles.Value.GenerateDistinctAngles().Max(a => a.ConvertTo(Angle.Degree));
             }
         }
 
@@ -259,54 +248,53 @@ namespace GALDALOR.HydroD.Analysis
         public bool IncludeDamageCases
         {
             get => includeDamageCases;
-            set => SetProperty(ref includeDamageCases, value);
+            set => SetValue(ref includeDamageCases, value, false);
         }
 
         [Browsable(false)]
         [XmlIgnore]
-        public bool HasSpecifiedHydroModel => HydroModel is not null;
+        public bool HasSpecifiedHydroModel => HydroModel.HasValue;
 
         [Browsable(false)]
         [XmlIgnore]
-        public bool HasSpecifiedHeelingForceModel => HeelingForceModel is not null;
+        public bool HasSpecifiedHeelingForceModel => HeelingForceModel.HasValue;
 
         [NoDuplicatesValidation]
         [Scriptable]
-        public ScriptableList<Angle> AzimuthAngles { get; } = [];
+        public ScriptableList<Angle> AzimuthAngles { get; }
 
         [EnableBy(nameof(IncludeDamageCases))]
         [ItemsSourceProperty(nameof(DamageCasesList))]
         [ValidParent(nameof(HydroModel))]
         [RequiredReference(nameof(IncludeDamageCases))]
-        [RequiredAncestorDefinedIn(nameof(HydroModel))]
         [DamageCasesValidation]
         [DataMember]
         [Scriptable]
         [DependsOn(nameof(HydroModel))]
-        public Reference<DamageCases>? DamageCases { get => damageCases; set => SetProperty(ref damageCases, value); }
+        public Reference<DamageCases> DamageCases { get => damageCases; set => SetReference(ref damageCases, value, false); }
 
         [Scriptable]
         [DataMember]
-        public bool FreeTrim { get => freeTrim; set => SetProperty(ref freeTrim, value); }
+        public bool FreeTrim { get => freeTrim; set => SetValue(ref freeTrim, value, false); }
 
         [DataMember]
         [Scriptable]
-        public bool ParallelizeTasks { get => parallelizeTasks; set => SetProperty(ref parallelizeTasks, value); }
+        public bool ParallelizeTasks { get => parallelizeTasks; set => SetValue(ref parallelizeTasks, value, false); }
 
         [DataMember]
         [Scriptable]
-        public bool PlateThicknessCorrection { get => plateThicknessCorrection; set => SetProperty(ref plateThicknessCorrection, value); }
+        public bool PlateThicknessCorrection { get => plateThicknessCorrection; set => SetValue(ref plateThicknessCorrection, value, false); }
 
         /// <summary>
         /// Gets the stability rule reference
         /// </summary>
-        public string IntactStabilityRuleReference => GetReferenceGetterName(nameof(IntactStabilityRule));
+        public string IntactStabilityRuleReference => IntactStabilityRule.Value?.GetConceptPath();
 
         /// <summary>
         /// Gets the stability rule reference for damaged condition
         /// </summary>
         [EnableBy(nameof(IncludeDamageCases))]
-        public string DamageStabilityRuleReference => GetReferenceGetterName(nameof(DamageStabilityRule));
+        public string DamageStabilityRuleReference => DamageStabilityRule.Value?.GetConceptPath();
 
         #endregion
 
@@ -320,7 +308,7 @@ namespace GALDALOR.HydroD.Analysis
         #endregion
 
         #region Methods
-        private bool HasDamagedCompartments => DamageCases != null && DamageCases.Value.TrackedChildren.OfType<Compartment>().Any();
+        private bool HasDamagedCompartments => DamageCases.HasValue && DamageCases.Value.IsAnyDamageCaseDamaged;
 
         /// <summary>
         /// Validates the heel angles
@@ -344,71 +332,69 @@ namespace GALDALOR.HydroD.Analysis
         /// <param name="upstreamDependency">The modified object</param>
         /// <param name="propertyName">Name of the property that is changed</param>
         /// <returns>True if the specified object or the change should be ignored</returns>
-        protected override bool Ignore(object upstreamDependency, string propertyName) => upstreamDependency is not Location_Server && upstreamDependency is not Medium
-                                    && upstreamDependency is not DamageCases_Server && upstreamDependency is not HeelingForceModel_Server && UpdateState == UpdateState.Updated;
+        protected override bool Ignore(object upstreamDependency, string propertyName) => upstreamDependency is not GALDALOR.HydroD.Environment.Location
+                                    && upstreamDependency is not GALDALOR.HydroD.HydroModeling.DamageCases && upstreamDependency is not GALDALOR.HydroD.HydroModeling.HeelingForceModel && Executed;
 
         /// <inheritdoc />
         public override bool CanExecute() => true;
 
         /// <inheritdoc />
-        protected override IEnumerable<object> GetDependencies()
+        protected new IEnumerable<object> GetDependencies()
         {
             // Every heeling force model in the analysis setup is a dependency, not just the
             // selected one, so editing any of them affects this analysis.
-            if (HydroModel is not null)
+            if (HydroModel.HasValue)
             {
                 yield return HydroModel.Value;
-                yield return HydroModel.Value.Commons;
-                yield return HydroModel.Value.Hull;
-                foreach (var thrusterForce in HydroModel.Value.AnalysisSetup.TrackedChildren.OfType<ThrusterForce>())
+                foreach (var thrusterForce in HydroModel.Value.GetDescendants<ThrusterForce>())
                 {
                     yield return thrusterForce;
                 }
-                foreach (var shapeCoefficientMoments in HydroModel.Value.AnalysisSetup.TrackedChildren.OfType<ShapeCoefficientWindHeelingMoments>())
+                foreach (var shapeCoefficientMoments in HydroModel.Value.GetDescendants<ShapeCoefficientWindHeelingMoments>())
                 {
                     yield return shapeCoefficientMoments;
                 }
-                foreach (var projectedAreaMoments in HydroModel.Value.AnalysisSetup.TrackedChildren.OfType<ProjectedAreaWindHeelingMoments>())
+                foreach (var projectedAreaMoments in HydroModel.Value.GetDescendants<ProjectedAreaWindHeelingMoments>())
                 {
                     yield return projectedAreaMoments;
                 }
-                foreach (var userDefinedMoments in HydroModel.Value.AnalysisSetup.TrackedChildren.OfType<UserDefinedWindHeelingMoments>())
+                foreach (var userDefinedMoments in HydroModel.Value.GetDescendants<UserDefinedWindHeelingMoments>())
                 {
                     yield return userDefinedMoments;
                 }
             }
 
-            if (DamageCases is not null)
+            if (DamageCases.HasValue)
             {
                 yield return DamageCases.Value;
             }
 
-            if (Location is not null)
+            if (Location.HasValue)
             {
                 yield return Location.Value;
             }
 
-            if (IntactStabilityRule is not null)
+            if (IntactStabilityRule.HasValue)
             {
                 yield return IntactStabilityRule.Value;
             }
 
-            if (DamageStabilityRule is not null)
+            if (DamageStabilityRule.HasValue)
             {
                 yield return DamageStabilityRule.Value;
             }
 
-            if (HeelingForceModel is not null)
+            if (HeelingForceModel.HasValue)
             {
                 yield return HeelingForceModel.Value;
             }
 
-            if (HeelAngles is not null)
+            if (HeelAngles.HasValue)
             {
                 yield return HeelAngles.Value;
             }
 
-            if (HeelingForceAngles is not null)
+            if (HeelingForceAngles.HasValue)
             {
                 yield return HeelingForceAngles.Value;
             }
@@ -442,12 +428,12 @@ namespace GALDALOR.HydroD.Analysis
                 }
             }
 
-            // Workaround to be able to select the correct entry, LoadCase.Name + BaseName does not work, must be the same as DataSource.BaseName
+            // Workaround to be able to select the correct entry, LoadCase.Name + Title does not work, must be the same as DataSource.Title
             if (plotData != null)
             {
-                // The base name must equal the displayed sub-result set title, or the matching
+                // The title must equal the displayed sub-result set title, or the matching
                 // entry cannot be selected.
-                plotData.BaseName = subResultSetTitle;
+                plotData.Title = subResultSetTitle;
             }
 
             return plotData;
@@ -467,7 +453,7 @@ namespace GALDALOR.HydroD.Analysis
         /// <inheritdoc/>
         public IEnumerable<DataSource> GetPlottableDataSources()
         {
-            return GetDataSources().Where(d => d.DataSourceType != DataSourceType.Summary);
+            return GetDataSources().Where(d => d.CanPlot);
         }
 
         /// <inheritdoc/>
@@ -492,31 +478,24 @@ namespace GALDALOR.HydroD.Analysis
         /// </summary>
         protected override void LoadResultsFromFile()
         {
+            // Before the first run there is no results file to read.
             var resultsFilePath = GetResultsFilePath();
-            Results = MaximumKgAnalysisContextHashService.DeserializeAndRehash<List<MaximumKgResults>>(resultsFilePath);
+            if (!File.Exists(resultsFilePath))
+            {
+                return;
+            }
+            using var stream = File.OpenRead(resultsFilePath);
+            Results = JsonSerializer.Deserialize<List<MaximumKgResults>>(stream, ResultsFileOptions);
         }
 
         /// <summary>
-        /// Creates a failure file for stability exceptions.
+        /// Creates a failure file for the exceptions of the stability analyses.
         /// </summary>
         /// <param name="args">The fault information.</param>
         protected override void ExecutionFaulted(FaultedEventArgs args)
         {
             base.ExecutionFaulted(args);
 
-            if (args.Exception is not StabilityException)
-            {
-                return;
-            }
-
-            // A failure file is written only for stability exceptions whose task already produced
-            // a context, since the file path comes from that context's lis file.
-            var context = args.Context is Task<MaximumKgAnalysisContext> task && task.HasResult ? task.Result : null;
-
-            if (context is null)
-            {
-                return;
-            }
             var exceptionContent = args.Exception.Message ?? string.Empty;
             var innerEx = args.Exception.InnerException;
             // The outer message comes first without a stack trace. Each inner exception then adds
@@ -526,81 +505,52 @@ namespace GALDALOR.HydroD.Analysis
                 exceptionContent += innerEx.Message + System.Environment.NewLine + innerEx.StackTrace + System.Environment.NewLine;
                 innerEx = innerEx.InnerException;
             }
-            var exceptionPath = context.LisFilePath + ".exception.txt";
-            Tools.FileTools.CreateFailureFile(exceptionPath, exceptionContent);
+            var exceptionPath = GetLisFileName() + ".exception.txt";
+            File.WriteAllText(exceptionPath, exceptionContent);
         }
 
         /// <inheritdoc/>
         protected override void UpdateCore(System.Threading.CancellationToken ct)
         {
-            GetAnalysisStopWatch().Restart();
-            LogEnter();
-
-            Validate(null, false);
-
-            LogExit();
+            Validate(false);
         }
 
         /// <inheritdoc />
-        protected override long ComputeContextHashCode(object context) => GetAnalysisInputs().ComputeHash();
+        protected override long ComputeContextHashCode(object context) => ((IEnumerable<MaximumKgAnalysisContext>)context)
+            .Aggregate(17L, (hash, c) => hash * 31 + $"{c.Name}|{c.Rule?.RuleId}|{c.WaterlineZ.Value}|{c.AzimuthAngle.Value}|{c.DamageCaseName}".GetHashCode());
 
         /// <inheritdoc />
-        protected override void ExecutionCompleted(object context) => WriteResults(((Task)context).Result<List<MaximumKgAnalysisAggregationTask.Context>>());
+        protected override void ExecutionCompleted(object context)
+        {
+            // One aggregation per waterline and damage case over its azimuths (the contexts that ran): the lowest
+            // maximum KG of each criterion.
+            var aggregationContexts = ((IEnumerable<MaximumKgAnalysisContext>)context).Where(c => !c.ExecutionFailed)
+                .GroupBy(c => GetResultId(c.DamageCaseName, c.WaterlineZ))
+                .Select(g => new MaximumKgAnalysisAggregationTask.Context { ResultId = g.Key, Rule = g.First().Rule, WaterlineZ = g.First().WaterlineZ, AnalysisContexts = g.ToList() })
+                .ToList();
+            foreach (var aggregationContext in aggregationContexts)
+            {
+                aggregationContext.ComputeRuleHashCode();
+                var task = new MaximumKgAnalysisAggregationTask();
+                task.Execute(new Scope(task, aggregationContext), aggregationContext);
+            }
+            WriteResults(aggregationContexts);
+        }
 
         /// <summary>
-        /// Builds the task graph: one execution task per resolvable load case, run in parallel,
-        /// followed by a progress task.
+        /// Builds the task graph: one execution task per resolvable load case, each on its own
+        /// context (the composite hands context i to task i), run in parallel when asked.
         /// </summary>
         protected override void GetExecutionModel(out IExecutableTask task, out object context, bool throwException = true)
         {
-            LogEnter();
-
-            Validate(null, throwException);
-
-            var aggregationContexts = new List<MaximumKgAnalysisAggregationTask.Context>();
-
-            // Runs once per load case. Intact cases run the full aggregation task and append their
-            // output path to the shared aggregationContexts list. Damage cases instead aggregate
-            // minimum wind heel results into the global metadata output paths.
-            var createMaximumKgResultFromContext = async (MaximumKgAnalysisContext context) =>
+            var contexts = new CompositeMessageContext<MaximumKgAnalysisContext>();
+            var compositeTask = new CompositeExecutableTask { RunSequentially = !ParallelizeTasks };
+            task = compositeTask;
+            context = contexts;
+            if (!Validate(throwException))
             {
-                // Want to save the result in max kg results and be able to inspect the logging from both the intact analysis and the 
-                // damage cases. Also needed this while implementing the Load criterion result, it takes the approach that it first calculates
-                // the intact load case and then uses the information about the center of gravity, and gzcurve for angle of down flooding
-                var localGenericResults = new List<MaximumKgResults>();
-                MaximumKgAnalysisAggregationTask.Context localAggregationContext;
-
-                if (context.LoadCase.LoadCase.DamageCase == null)
-                {
-                    context.Destination.Append(MaximumKgAnalysisContextCache.Get(context, checkExpiry: false).OutputPath);
-                    // The last argument is true only when damage cases are excluded. It tells this
-                    // intact aggregation whether it is the final aggregation step.
-                    localAggregationContext = new MaximumKgAnalysisAggregationTask.Context(context, [], aggregationContexts, !IncludeDamageCases);
-                    await GetExecutionTask(localAggregationContext).ExecuteAsync<MaximumKgResults>();
-                }
-                else
-                {
-                    // localGenericResults is created empty just above and nothing fills it, so
-                    // this query yields nothing and the lambda always returns an empty list.
-                    var minimumResults = localGenericResults.SelectMany(r =>
-                        r.StabilityCriterionResults.Where(cr => cr.SurvivalState == SurvivalState.Lost)
-                            .SelectMany(cr => cr.FindAzimuthsAndWindHeelAnglesForMinWaterlineZMap()));
-
-                    var globalMetaDataContext = Parent.Get<AnalysisContext>().MetaDataContext;
-                    var globalDestinations = globalMetaDataContext.OutputPath;
-
-                    // Create context for aggregation of minimum wind heel cases
-                    localAggregationContext = new MaximumKgAnalysisAggregationTask.Context(context, minimumResults, globalDestinations.ToList(), true);
-                    Destinations.AddHierarchyInformationToAggregationTasks(localAggregationContext, "Minimum_", globalMetaDataContext);
-                    // Links the minimum-results aggregation to the exchange names of every intact
-                    // aggregation context collected so far. Those entries exist only if the intact
-                    // tasks have already run when this line executes.
-                    localAggregationContext.WriteToGlobalMetaData.AddRange(aggregationContexts.Select(global => global.MetaDataContext.ExchangeName));
-
-                    await localAggregationContext.ExecuteAsync(MaximumKgAnalysisAggregationTask.MinimumResultsAggregationTask);
-                }
-                return localGenericResults;
-            };
+                return;
+            }
 
             // Builds one load case per waterline and azimuth pair. With 3 waterlines and 4
             // azimuths that is 12 intact load cases. An empty Waterlines or AzimuthAngles list
@@ -608,70 +558,37 @@ namespace GALDALOR.HydroD.Analysis
             var intactLoadCases = Waterlines.SelectMany(zwl => GetLoadCases(zwl, null)).ToList();
             // Damage load cases multiply by the number of damage cases. For example, 3 waterlines
             // × 2 damage cases × 4 azimuths gives 24. They are created only when damage cases are
-            // included and the referenced DamageCases contains at least one Compartment.
+            // included and the referenced DamageCases damages at least one compartment.
             var damageLoadCases = IncludeDamageCases && HasDamagedCompartments
-                ? Waterlines.SelectMany(zwl => DamageCases!.Value.DamageCaseTrack.SelectMany(dc => GetLoadCases(zwl, dc.Value))).ToList()
+                ? Waterlines.SelectMany(zwl => DamageCases.Value.GetDamageCases().SelectMany(dc => GetLoadCases(zwl, dc))).ToList()
                 : new List<MaxiumKgAnalysisLoadCase>();
 
-            var executionTasks = new List<IExecutableTask>();
-            var totalLoadCasesCount = intactLoadCases.Count + damageLoadCases.Count;
-            // The progress text scales the fractional progress back to a case count. With 36 cases
-            // and progress 0.5 it shows 18 of 36. Both counts include load cases whose context
-            // later resolves to null and gets no task.
-            var progressTask = GetExecutionTask<MaximumKgResults>(
-                new ProgressContext(t1 => Task.Run(() => StatusText = Localization.Get(LocalizationKeys.ExecutionProgress, Math.Round(t1.Progress * totalLoadCasesCount), totalLoadCasesCount)),
-                executionTasks));
-
-            // Load cases with no matching intact load case give a null context and are dropped
-            // here, unless throwException makes the lookup throw first.
-            var tasks = intactLoadCases
-                .Select(lc => GetAnalysisContext(lc, throwException))
-                .Where(c => c is not null)
-                .Select(c => GetExecutionTask(c!, createMaximumKgResultFromContext))
-                .ToArray();
-
-            var damageTasks = damageLoadCases
-                .Select(lc => GetAnalysisContext(lc, throwException))
-                .Where(c => c is not null)
-                .Select(c => GetExecutionTask(c!, createMaximumKgResultFromContext))
-                .ToArray();
-
-            executionTasks.AddRange(tasks);
-            executionTasks.AddRange(damageTasks);
-            // Intact tasks are added before damage tasks. The progress task runs serially after
-            // all analysis tasks, and the stopwatch stops when the serial chain completes.
-            var parallelizingTasks = executionTasks.Parallelize();
-            task = Task.Serial([.. parallelizingTasks, progressTask], cc => GetAnalysisStopWatch().Stop());
-            // The context handed to ExecutionCompleted is the shared aggregation list that the
-            // tasks fill while they run, not a list of results.
-            context = aggregationContexts;
-            LogExit();
+            // Load cases the hydro model cannot build give a null context and are dropped here,
+            // unless throwException makes the building throw first. Intact tasks come before damage tasks.
+            foreach (var analysisContext in intactLoadCases.Concat(damageLoadCases).Select(lc => GetAnalysisContext(lc, throwException)).Where(c => c is not null))
+            {
+                contexts.Add(analysisContext!);
+                compositeTask.AddSubTask(new MaximumKgAnalysisTask());
+            }
         }
 
         /// <summary>
-        /// Moves the collection-changed subscription from the old hydrostatics to the new one, so
-        /// the old model no longer triggers invalidation.
+        /// Checks that the hydro model, location, heel angles and rules the analysis needs are set.
         /// </summary>
-        private void OnHydroModelChanged(Reference<HydroModel>? oldValue, Reference<HydroModel>? value)
+        private bool Validate(bool throwException)
         {
-            if (oldValue?.Value != null)
+            LocalizationKeys? missing = !HydroModel.HasValue ? LocalizationKeys.HydroModelNotSet
+                : !Location.HasValue ? LocalizationKeys.LocationNotSet
+                : !HeelAngles.HasValue ? LocalizationKeys.ErrorInAngleInterval
+                : !IntactStabilityRule.HasValue ? LocalizationKeys.IntactRuleNotSet
+                : IncludeDamageCases && !DamageStabilityRule.HasValue ? LocalizationKeys.DamagedRuleNotSet
+                : IncludeDamageCases && !DamageCases.HasValue ? LocalizationKeys.DamagedCaseNotSet
+                : null;
+            if (missing != null && throwException)
             {
-                oldValue.Value.Commons.Hydrostatics.WithChildrenCollectionChanged -= InvalidateIfNecessary;
+                throw new ConceptException(this, missing.Value);
             }
-            if (value?.Value != null)
-            {
-                value.Value.Commons.Hydrostatics.WithChildrenCollectionChanged += InvalidateIfNecessary;
-            }
-        }
-
-        private void InvalidateIfNecessary(object? sender, NotifyCollectionChangedEventArgs args)
-        {
-            // Only additions of drill condition definitions that contain drill conditions mark
-            // this analysis for update. Removals and other changes are ignored.
-            if (args.NewItems is not null && args.Action == NotifyCollectionChangedAction.Add && args.NewItems.OfType<DrillConditionsDefinition>().Any(drillCondition => drillCondition.DrillConditions.Any()))
-            {
-                MarkForUpdate(true);
-            }
+            return missing == null;
         }
 
         public IEnumerable<MaxiumKgAnalysisLoadCase> GetLoadCases(Length zwl, DamageCase? damageCase = null)
@@ -682,8 +599,8 @@ namespace GALDALOR.HydroD.Analysis
                 // Location and HydroModel must be set before enumerating.
                 yield return new MaxiumKgAnalysisLoadCase
                 {
-                    Location = Location!.Value,
-                    HydroModel = HydroModel!.Value,
+                    Location = Location.Value,
+                    HydroModel = HydroModel.Value,
                     DamageCase = damageCase!,
                     Azimuth = azimuth,
                     WaterlineZ = zwl,
@@ -696,273 +613,158 @@ namespace GALDALOR.HydroD.Analysis
         }
         private DataSource CreateMaximumKgDataSource(LocalizationKeys localizationKey, List<MaximumKgResults> analysisResults)
         {
-            // Wrap it up
-            using var bytePlotData = new MemoryStream();
-
-            var table = new MaximumKgTable();
-
-            // With no results the table still gets one all-zero placeholder row, so the view
-            // always has a table to show.
-            if (analysisResults.Count > 0)
-            {
-                table.Title = $"{Name} {Localization.Get(localizationKey)}";
-
-                var id = 1;
-
-                // Only results with at least one lost criterion are listed, and each row uses the
-                // first lost criterion of its result.
-                var results = analysisResults.Where(r => r.StabilityCriterionResults.Any(r => r.SurvivalState == SurvivalState.Lost));
-
-                foreach (var maximumKgResultse in results)
-                {
-                    var stabilityCriterionResult = maximumKgResultse.StabilityCriterionResults.First(r => r.SurvivalState == SurvivalState.Lost);
-
-                    // Angle.MaxValue marks a result that has no down-flooding angle. It is cleared
-                    // so the row shows zero. This changes the stored result object itself.
-                    if (stabilityCriterionResult.AngleOfDownFlooding is not null && stabilityCriterionResult.AngleOfDownFlooding == Angle.MaxValue)
-                    {
-                        stabilityCriterionResult.AngleOfDownFlooding = null;
-                    }
-                    var r = new MaximumKgTableRow
-                    {
-                        LoadCaseName = "Rule Loadcase " + id++,
-                        WaterlineZ = stabilityCriterionResult.WaterlineZ,
-                        AngleOfDownflooding =
-                            stabilityCriterionResult.AngleOfDownFlooding ?? Angle.Zero,
-                        MaxKg = stabilityCriterionResult.MaxKg ?? Length.Zero,
-                    };
-
-                    table.Rows.Add(r);
-                }
-            }
-            else
-            {
-                table.Title = $"{Name} {Localization.Get(LocalizationKeys.GeneralResults)}";
-                var r = new MaximumKgTableRow
-                {
-                    LoadCaseName = "Rule Loadcase",
-                    WaterlineZ = Length.Zero,
-                    AngleOfDownflooding = Angle.Zero,
-                    MaxKg = Length.Zero,
-                };
-                table.Rows.Add(r);
-            }
-
-            SesamGraphicsWriter.WriteTable(table, bytePlotData);
-
-            var bytePlotBlob = bytePlotData.ToArray();
-            // Every table source is tagged as Summary and placed on the GeneralStability tab,
-            // whichever list it was built from. GetPlottableDataSources therefore filters all of
-            // them out.
-            var dataSource = new DataSource("Maximum Kg results table", "MaximumKgTable", bytePlotBlob) { Title = Name + " - " + Localization.Get(localizationKey), DataSourceType = DataSourceType.Summary, Tab = nameof(Tabs.GeneralStability) };
-            return dataSource;
+            // Only results with at least one lost criterion are listed, and each row is the
+            // first lost criterion of its result (its waterline, damage case and maximum KG).
+            var rows = analysisResults.Select(r => r.CriterionResults.FirstOrDefault(cr => !cr.IsFulfilled)).Where(cr => cr != null).ToList();
+            return new DataSource { Name = "Maximum Kg results table/" + localizationKey, Title = Name + " - " + localizationKey, Items = rows };
         }
 
-        private string? GetResultId(DamageCase? dc, Length zwl)
+        private string GetResultId(string? damageCaseName, Length zwl)
         {
-            if (dc is not null)
+            if (damageCaseName is not null)
             {
-                // Damaged ids combine drill condition, name and the waterline in metric length.
+                // Damaged ids combine the damage case name and the waterline in metres.
                 // Intact ids use only the waterline.
-                return $"{dc.DeclaredDrillCondition}_{dc.Name}_{zwl.GetInUnit(UnitSystem.Metric.Length)}";
+                return $"{damageCaseName}_{zwl.ConvertTo(Length.Metre)}";
             }
 
-            return zwl.GetInUnit(UnitSystem.Metric.Length).ToString();
+            return zwl.ConvertTo(Length.Metre).ToString();
         }
 
         MaximumKgAnalysisContext? GetAnalysisContext(MaxiumKgAnalysisLoadCase maxiumKgLoadCase, bool throwException)
         {
-            // Only the intact load case is checked here, even for damage load cases. The damage
-            // lookup happens later in GetStabilityAnalysisContext with throwing enabled.
-            if (maxiumKgLoadCase.GetIntactLoadCase(throwException) is null)
+            // The intact load case floats at the waterline; a damage load case takes its mass and
+            // centre of gravity.
+            var intactLoadCase = maxiumKgLoadCase.GetIntactLoadCase(throwException);
+            var loadCase = intactLoadCase is null ? null : maxiumKgLoadCase.GetLoadCase(intactLoadCase, throwException);
+            if (loadCase is null)
             {
                 return null;
             }
 
-            var angles = GetAnalysisAngles();
-            var windHeelingAngles = GetWindHeelingAngles();
-
-            var workingDirectory = GetWorkingDirectory();
-            var stabilityAnalysisContext = GetStabilityAnalysisContext(maxiumKgLoadCase, angles, windHeelingAngles);
-            var analysisInputs = GetAnalysisInputs();
-
-            var lisFilePath = GetLisFileName();
-
-            var context = new MaximumKgAnalysisContext(lisFilePath, workingDirectory, stabilityAnalysisContext, AnalysisType.MaximumKgAnalysis, analysisInputs);
-
-            context.TemporaryDirectory = Tools.FileTools.TemporaryWorkingDirectory();
+            var stabilityAnalysisContext = GetStabilityAnalysisContext(maxiumKgLoadCase, loadCase, intactLoadCase!);
+            var damaged = maxiumKgLoadCase.DamageCase is not null;
+            var context = new MaximumKgAnalysisContext
+            {
+                Name = maxiumKgLoadCase.Name,
+                HydroModelName = maxiumKgLoadCase.HydroModel.Name,
+                LocationName = maxiumKgLoadCase.Location.Name,
+                DamageCaseName = maxiumKgLoadCase.DamageCase?.Name,
+                StabilityAnalysisContext = stabilityAnalysisContext,
+                Rule = (damaged ? DamageStabilityRule : IntactStabilityRule).Value?.GetStabilityRule(),
+                CriterionParameterValues = GetCriterionParameterValues(damaged),
+                // KG is measured from the keel (the hydro model's baseline) up from zero.
+                KeelZ = intactLoadCase!.BaselineZ ?? Length.Zero,
+                MinimumKg = Length.Zero,
+                AvcgTolerance = VcgTolerance,
+                AzimuthAngle = maxiumKgLoadCase.Azimuth,
+                WaterlineZ = maxiumKgLoadCase.WaterlineZ,
+                FreeTrim = FreeTrim,
+                Parallelize = ParallelizeTasks
+            };
+            stabilityAnalysisContext.RotationAxis = context.GetRotationAxis();
 
             return context;
         }
 
-        private StabilityAnalysisContext GetStabilityAnalysisContext(MaxiumKgAnalysisLoadCase maximumKgLoadCase, List<Angle> angles, List<Angle> windHeelingAngles)
+        private StabilityAnalysisContext GetStabilityAnalysisContext(MaxiumKgAnalysisLoadCase maximumKgLoadCase, LoadCase loadCase, LoadCase intactLoadCase)
         {
-            // The HydroModel and compartment casts to DirPath and FilePath rely on conversion
-            // operators not shown here. GetLoadCase(true) throws when no matching load case
-            // exists.
-            var context = new StabilityAnalysisContext(StabilityAnalysisType.LoadCriterion, maximumKgLoadCase.HydroModel as DirPath?, maximumKgLoadCase.GetLoadCase(true));
-
-            context.SetAngles(angles);
-            context.WindHeelingAngles = windHeelingAngles;
-            context.WaterLineGridFile = maximumKgLoadCase.HydroModel?.Grids.WLines3 as FilePath?;
-
-            context.DamageAnalysis = maximumKgLoadCase.DamageCase is not null;
-            // The balancing iteration count is fixed at 50.
-            context.NumberOfIterations = 50;
-
-            context.DamageCaseCompartmentFilePath = maximumKgLoadCase.DamageCase?.Compartments as FilePath?;
-
-            context.LargeAngleStabilityAngles = Tools.GetLargeAngleStabilityAngles(HydroModel!.Value.AnalysisSetup.IntactLargeAngleStabilityAngle,
-                HydroModel.Value.AnalysisSetup.DamageLargeAngleStabilityAngle);
-
-            context.Tolerance = maximumKgLoadCase.Tolerance;
-
-            context.ExecuteProgressEstimator = true;
-            context.Location = maximumKgLoadCase.Location;
-            // Uses the balancing method of the first stability analysis model. An empty model list
-            // throws.
-            context.BalancingMethod = HydroModel.Value.SolverModels.StabilityAnalysisModel[0].BalancingMethod;
-            GeneralAnalysisContext.SetConverganceSettingsFromHydroModel(HydroModel.Value, context);
-            return context;
+            // The heel angles, and the heeling forces of the model in the air of the location over
+            // their own angles when given. The context joins the load case's contexts when given it,
+            // so it is set last.
+            return new StabilityAnalysisContext
+            {
+                Name = Name,
+                FreeTrim = FreeTrim,
+                HeelAngles = HeelAngles.Value.GenerateDistinctAngles().OrderBy(a => a.ConvertTo(Angle.Degree)).ToList(),
+                HeelingForces = HeelingForceModel.Value?.CreateContext(loadCase.AirDensity),
+                WindHeelAngles = HeelingForceAngles.Value?.GenerateDistinctAngles().OrderBy(a => a.ConvertTo(Angle.Degree)).ToList(),
+                ListingFile = maximumKgLoadCase.Id + ".lis",
+                Parallelize = ParallelizeTasks,
+                IntactLoadCase = intactLoadCase,
+                LoadCase = loadCase
+            };
         }
 
         private string GetResultsFilePath(string ext = ".json")
         {
-            var task = new MaximumKgAnalysisContext($"{GetLisFileName()}.{Foldering.DisplayName}", GetWorkingDirectory());
+            var folder = GetPhysicalPath();
+            Directory.CreateDirectory(folder);
+            return Path.Combine(folder, "maximumkg" + ext);
+        }
 
-            // Be backwards compatible and keep the json file in top dir
-            return !NamingScheme.StructuredResultsFolderNames.IsDisabled() ? Path.Combine(task.TemporaryResultsDirectoryPath, task.ContextHashCode.ToString("x8") + ext) : task.ContextFilePath;
+        /// <summary>
+        /// Quantities are written as their values in the base units; an unlimited maximum KG as Infinity.
+        /// </summary>
+        private static readonly JsonSerializerOptions ResultsFileOptions = new()
+        {
+            NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals,
+            Converters = { new QuantityConverter() }
+        };
+
+        private class QuantityConverter : JsonConverterFactory
+        {
+            public override bool CanConvert(Type typeToConvert) => typeToConvert.IsValueType && typeof(IQuantity).IsAssignableFrom(typeToConvert);
+
+            public override JsonConverter CreateConverter(Type typeToConvert, JsonSerializerOptions options) =>
+                (JsonConverter)Activator.CreateInstance(typeof(Converter<>).MakeGenericType(typeToConvert));
+
+            private class Converter<T> : JsonConverter<T> where T : IQuantity
+            {
+                public override T Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options) =>
+                    (T)Activator.CreateInstance(typeof(T), JsonSerializer.Deserialize<double>(ref reader, options));
+
+                public override void Write(Utf8JsonWriter writer, T value, JsonSerializerOptions options) => JsonSerializer.Serialize(writer, value.Value, options);
+            }
         }
 
         void WriteResults(List<MaximumKgAnalysisAggregationTask.Context> aggregationContexts)
         {
-            LogEnter();
+            // The results of each azimuth case, by azimuth.
+            MinimumResults = aggregationContexts.SelectMany(a => a.AnalysisContexts).Select(c => c.Results).OrderBy(r => r.AzimuthAngle.ConvertTo(Angle.Degree)).ToList();
 
-            // Index 0 must hold the general results aggregation and index 1 the minimum results
-            // aggregation. Fewer than two entries throws here.
-            var aggregatedResults = MaximumKgAnalysisContextHashService.DeserializeAndRehash<List<MaximumKgResults>>(aggregationContexts[0].ContextFilePath);
-            var aggregatedMinimumResults = MaximumKgAnalysisContextHashService.DeserializeAndRehash<List<MaximumKgAnalysisResults>>(aggregationContexts[1].ContextFilePath);
-
-            var minimumResults = aggregatedMinimumResults.OrderBy(r => r.Azimuth).ToList();
-            MinimumResults = minimumResults;
-
-            // Intact results (null damage case) sort before damaged ones by drill condition, then
-            // by damage case name, then by waterline.
-            var analysisResults = aggregatedResults.OrderBy(ar => ar.LoadCase.DamageCase?.DeclaredDrillCondition).ThenBy(ar => ar.LoadCase.DamageCase?.Name).ThenBy(ar => ar.LoadCase.WaterlineZ).ToList();
-
-            Results = analysisResults;
-            MarkForSave();
-
-
-            var path = GetResultsFilePath();
-            MergeResults(path);
-
-            // Touching the timestamp after merging marks the results path as freshly written.
-            Directory.SetLastWriteTimeUtc(path, DateTime.UtcNow);
-            LogExit();
-        }
-
-        private static void WriteCriterionResults(LisWriter lisWriter, IEnumerable<MaximumKgAnalysisResults.CriterionResult> criterionResults)
-        {
-            foreach (var critResult in criterionResults)
-            {
-                lisWriter.BeginLocation(critResult.Azimuth, critResult.WaterlineZ)
-                    .WriteOutputLine("drill case", critResult.DeclaredDrillCode ?? string.Empty)
-                    .WriteOutputLine("criterion name", critResult.CriterionType.ToString())
-                    .WriteOutputLine("rule name", critResult.RuleName, LisWriter.AlignRight)
-                    .WriteOutputLine("map name", critResult.MapName, LisWriter.AlignRight)
-                    .WriteOutputLine("heel", critResult.Heel, LisWriter.AlignRight)
-                    .WriteOutputLine("trim", critResult.Trim, LisWriter.AlignRight)
-                    .WriteOutputLine("center of gravity", critResult.CenterOfGravityZ, LisWriter.AlignRight)
-                    .WriteOutputLine("condition", critResult.ConditionType.ToString(), LisWriter.AlignRight);
-
-                if (critResult.WindHeel is not null)
+            // Intact results (null damage case) sort before damaged ones by damage case name,
+            // then by waterline.
+            Results = aggregationContexts.OrderBy(a => a.AnalysisContexts[0].DamageCaseName).ThenBy(a => a.WaterlineZ.ConvertTo(Length.Metre))
+                .Select(a => new MaximumKgResults
                 {
-                    lisWriter.WriteOutputLine("windheel", critResult.WindHeel, LisWriter.AlignRight);
-                }
-
-                if (critResult.AngleOfDownFlooding is not null)
-                {
-                    lisWriter.WriteOutputLine("angle of down flooding", critResult.AngleOfDownFlooding, LisWriter.AlignRight);
-                }
-                else
-                {
-                    lisWriter.WriteOutputLine("angle of down flooding", "n/a", LisWriter.AlignRight);
-                }
-
-                lisWriter.WriteOutputLine("survival state", critResult.SurvivalState.ToString())
-                    .WriteOutputLine("maximum Kg", critResult.MaximumKg, LisWriter.AlignRight);
-
-                if (critResult.ActualKg is not null)
-                {
-                    lisWriter.WriteOutputLine("actual Kg", critResult.ActualKg, LisWriter.AlignRight);
-                }
-                else
-                {
-                    lisWriter.WriteOutputLine("actual Kg", "n/a", LisWriter.AlignRight);
-                }
-
-                if (critResult.Draft is not null)
-                {
-                    lisWriter.WriteOutputLine("draft", critResult.Draft, LisWriter.AlignRight);
-                }
-
-                lisWriter.Outdent().Outdent()
-                    .EndLocation();
-            }
-        }
-        private static void WriteAggregatedCriterionResults(LisWriter lisWriter, IEnumerable<MaximumKgAnalysisResults.CriterionResult> criterionResults)
-        {
-            using (lisWriter.BeginTable("Criterion results"))
-            {
-                lisWriter.WriteHeaderLine("Case No.",
-                    "Drill case",
-                    "Load case name",
-                    "Map name",
-                    "down fl. angle",
-                    "Condition check",
-                    "Survival state",
-                    "Act Kg",
-                    "Max Kg");
-
-                foreach (var critResult in criterionResults)
-                {
-                    // A 360 degree down-flooding angle is treated as absent and cleared on the
-                    // result object before the row is written.
-                    if (critResult.AngleOfDownFlooding != null && critResult.AngleOfDownFlooding.Value.Degrees == 360)
+                    ResultId = a.ResultId,
+                    WaterlineZ = a.WaterlineZ,
+                    RuleId = a.Rule.RuleId,
+                    RuleDescription = a.Rule.Description,
+                    RuleReference = a.Rule.Reference,
+                    RuleCategory = a.Rule.Category.ToString(),
+                    CriterionResults = a.CriterionResults.Select(cr => new MaximumKgResults.StabilityCriterionResult
                     {
-                        critResult.AngleOfDownFlooding = null;
-                    }
-                    lisWriter.WriteRowLine(critResult.CaseNumber.ToString().ToPadLeft(8),
-                        (critResult.DeclaredDrillCode ?? string.Empty).ToPadLeft(15),
-                        (critResult.ActualDrillCode + "_" + critResult.WaterlineZ.ToString(UnitSystem.Metric.Length)).ToPadLeft(25),
-                        critResult.MapName.ToPadLeft(30),
-                        (critResult.AngleOfDownFlooding is null || critResult.AngleOfDownFlooding?.Degrees == Angle.MinValue.Degrees ? "n/a" : critResult.AngleOfDownFlooding?.ToString(UnitSystem.Metric.Angle)).ToPadLeft(20),
-                        critResult.ConditionType.ToString().ToPadLeft(20),
-                        critResult.SurvivalState.ToString().ToPadLeft(20),
-                        (critResult.ActualKg is null || critResult.ActualKg == Length.MinConstValue.Metres ? "n/a" : Math.Round((double)critResult.ActualKg, 2).ToString()).ToPadLeft(20),
-                        Math.Round(critResult.MaximumKg, 2).ToString().ToPadLeft(20));
-                }
-            }
+                        WaterlineZ = a.WaterlineZ,
+                        DamageCaseName = cr.DamageCaseName,
+                        Azimuth = cr.Azimuth,
+                        CriterionId = cr.CriterionId,
+                        CriterionDescription = cr.CriterionDescription,
+                        RequiredValue = cr.RequiredValue,
+                        ComputedValue = cr.ComputedValue,
+                        Unit = cr.Unit,
+                        IntactMetacentricHeight = cr.IntactMetacentricHeight,
+                        MinimumMetacentricHeight = cr.MinimumMetacentricHeight,
+                        MaxKg = cr.MaximumKg,
+                        IsFulfilled = cr.IsFulfilled
+                    }).ToList(),
+                    LoadCaseResults = a.AnalysisContexts.Select(c => new MaximumKgAnalysisLoadCaseResults
+                    {
+                        StabilityAnalysisResults = StabilityAnalysisLoadCaseResults.CreateStabilityAnalysisLoadCaseResults(c.LoadCase)
+                    }).ToList()
+                }).ToList();
+
+            using var stream = File.Create(GetResultsFilePath());
+            JsonSerializer.Serialize(stream, Results, ResultsFileOptions);
         }
 
-        string GetLisFileName() => Parent.GetResourcePath(Foldering.DisplayName + Extension.Lis);
+        string GetLisFileName() => Path.Combine(GetPhysicalPath(), Name + ".lis");
 
         CriterionParameterValues GetCriterionParameterValues(bool damaged)
         {
-            var parameterValues = new CriterionParameterValues();
-
-            if (damaged)
-            {
-                // A missing rule leaves the parameter values empty.
-                DamageStabilityRule?.Value?.AddMaximumKgParameterValuesToCriterionParameters(parameterValues);
-            }
-            else
-            {
-                IntactStabilityRule?.Value?.AddMaximumKgParameterValuesToCriterionParameters(parameterValues);
-            }
-
-            return parameterValues;
+            // A missing rule leaves the parameter values empty.
+            return (damaged ? DamageStabilityRule : IntactStabilityRule).Value?.GetCriterionParameterValues() ?? new CriterionParameterValues();
         }
 
         #endregion
@@ -1050,79 +852,52 @@ namespace GALDALOR.HydroD.Analysis
             }
 
             public string Id => $"{GetNamePostFix()}";
-            public string Name => $"{Location.Name} azi {Azimuth.Degrees} wl {WaterlineZ}{GetNamePostFix()}";
+            public string Name => $"{Location.Name} azi {Azimuth.ConvertTo(Angle.Degree)} wl {WaterlineZ}{GetNamePostFix()}";
             public string InformationalName => $"Location: {Location.Name}, Trim: {Trim}, Heel: {Heel}, Tolerance: {Tolerance}, Waterline: {WaterlineZ}, Azimuth: {Azimuth}{GetNamePostFix()}";
 
             /// <summary>
-            /// Maximum kg analysis cases
+            /// Maximum kg analysis cases: the damaged load case with the mass and centre of gravity of the intact one
+            /// (the intact one itself without a damage case).
             /// </summary>
             /// <returns></returns>
-            public LoadCase? GetLoadCase(bool throwException)
+            public LoadCase? GetLoadCase(LoadCase intactLoadCase, bool throwException)
             {
-                // Single throws unless the analysis setup has exactly one
-                // StabilityCriterionLoadCases.
-                var criterionLoadCases = HydroModel.AnalysisSetup.TrackedChildren.OfType<StabilityCriterionLoadCases>().Single();
-
-                // Matches enabled maximum kg load cases by drill conditions, by a water depth of
-                // the location, by waterline name (the waterline's ToString text) and by azimuth
-                // value. SingleOrDefault throws if more than one load case matches.
-                var loadCase =
-                    criterionLoadCases.TrackedChildren.OfType<MaximumKgLoadCase>()
-                        .Where(c => c.Enabled)
-                        .SelectMany(c => c.MaximumKgLoadCaseTrack.Select(r => r.Value))
-                        .SingleOrDefault(
-                            lc =>
-                                lc.LoadCase.DeclaredDrillCondition == DamageCase?.DeclaredDrillCondition &&
-                                lc.LoadCase.ActualDrillCondition == DamageCase?.ActualDrillCondition &&
-                                Location.WaterDepths.Any(wd => Equals(wd.WaterDepth, lc.LoadCase.WaterDepth)) &&
-                                lc.LoadCase.WaterlineName == WaterlineZ.ToString() &&
-                                lc.LoadCase.Azimuth.Value == Azimuth.Value)?.LoadCase;
-
-                if (loadCase is null && throwException)
+                if (DamageCase == null)
                 {
-                    var msg = Localization.Get(
-                        LocalizationKeys.InvalidLoadCase, DamageCase, WaterlineZ, Azimuth);
-                    throw new InvalidExecutionModelException(msg);
+                    return intactLoadCase;
                 }
-
-                return loadCase;
+                var loadCase = HydroModel.CreateLoadCase(Location, WaterlineZ, Heel, Trim, Tolerance, throwException, null, DamageCase, Id, Name, InformationalName, PlateThicknessCorrection);
+                return loadCase is null ? null : Load(loadCase, intactLoadCase.DryMass, intactLoadCase.DryCenterOfGravity);
             }
             /// <summary>
-            /// Gets the load case for the intact condition
+            /// Gets the load case for the intact condition: the hull at the waterline, heel and trim, loaded with the
+            /// mass it displaces there, its centre of gravity at the centre of buoyancy (a stable start; the analysis
+            /// raises it).
             /// </summary>
             /// <returns></returns>
             public LoadCase? GetIntactLoadCase(bool throwException)
             {
-                var criterionLoadCases = HydroModel.AnalysisSetup.TrackedChildren.OfType<StabilityCriterionLoadCases>().Single();
-
-                // Same matching as GetLoadCase, except both drill conditions must be null, so the
-                // damage case is ignored.
-                var loadCase = criterionLoadCases.TrackedChildren.OfType<MaximumKgLoadCase>()
-                        .Where(c => c.Enabled)
-                        .SelectMany(c => c.MaximumKgLoadCaseTrack.Select(r => r.Value))
-                        .SingleOrDefault(
-                            lc =>
-                                lc.LoadCase.DeclaredDrillCondition == null &&
-                                lc.LoadCase.ActualDrillCondition == null &&
-                                Location.WaterDepths.Any(wd => Equals(wd.WaterDepth, lc.LoadCase.WaterDepth)) &&
-                                lc.LoadCase.WaterlineName == WaterlineZ.ToString() &&
-                                lc.LoadCase.Azimuth.Value == Azimuth.Value)?.LoadCase;
-
-                if (loadCase is null && throwException)
+                var loadCase = HydroModel.CreateLoadCase(Location, WaterlineZ, Heel, Trim, Tolerance, throwException, null, null, Id, Name, InformationalName, PlateThicknessCorrection);
+                if (loadCase is null)
                 {
-                    var msg = Localization.Get(
-                        LocalizationKeys.InvalidLoadCase, DamageCase, WaterlineZ, Azimuth);
-                    throw new InvalidExecutionModelException(msg);
+                    return null;
                 }
+                var floating = loadCase.GetResults();
+                return Load(loadCase, floating.Displacement, floating.CenterOfBuoyancy);
+            }
 
+            private static LoadCase Load(LoadCase loadCase, Mass mass, Position3D centerOfGravity)
+            {
+                loadCase.DryMass = mass;
+                loadCase.DryCenterOfGravity = centerOfGravity;
+                loadCase.Initialize();
                 return loadCase;
             }
 
             /// <summary>
-            /// Intact cases get the fixed suffix "_ARD0_ARA0". Damaged cases get their declared
-            /// drill condition and name.
+            /// Intact cases get the fixed suffix "_ARD0_ARA0". Damaged cases get their name.
             /// </summary>
-            private string GetNamePostFix() => DamageCase == null ? "_ARD0_ARA0" : $"_{DamageCase?.DeclaredDrillCondition}_{DamageCase?.Name}";
+            private string GetNamePostFix() => DamageCase == null ? "_ARD0_ARA0" : $"_{DamageCase.Name}";
         }
     }
 }

@@ -155,13 +155,13 @@ namespace GALDALOR.HydroD.Analysis
         /// The heel angle of the max KG
         /// </summary>
         [TableColumnOrder(4)]
-        public Angle CriticalAzimuth { get { return this.GetCriticalCriterionResult()?.Azimuth; } }
+        public Angle? CriticalAzimuth { get { return this.GetCriticalCriterionResult()?.Azimuth; } }
 
         /// <summary>
         /// The max KG result found
         /// </summary>
         [TableColumnOrder(3)]
-        public Length MaxKg { get { return this.GetCriticalCriterionResult()?.MaxKg; } }
+        public Length? MaxKg { get { return this.GetCriticalCriterionResult()?.MaxKg; } }
 
         /// <summary>
         /// The damage case that triggered the minimum value to be found for this water line
@@ -183,6 +183,7 @@ namespace GALDALOR.HydroD.Analysis
         /// Per-load-case stability results; not shown in table views.
         /// </summary>
         [IgnoreInDataSource]
+        [System.Text.Json.Serialization.JsonIgnore]
         public IList<MaximumKgAnalysisLoadCaseResults> LoadCaseResults
         {
             get { return this.loadCaseResults; }
@@ -198,10 +199,9 @@ namespace GALDALOR.HydroD.Analysis
         /// </returns>
         public StabilityCriterionResult GetCriticalCriterionResult()
         {
-            // Throws if CriterionResults is null, and a null MaxKg on any row throws when Meters
-            // is read. An empty list gives null, so the four derived columns then read null. On
-            // equal MaxKg values the first row in list order wins.
-            return this.CriterionResults.MinBy(r => r.MaxKg.Meters);
+            // Throws if CriterionResults is null. An empty list gives null, so the four derived
+            // columns then read null. On equal MaxKg values the first row in list order wins.
+            return this.CriterionResults.OrderBy(r => r.MaxKg.ConvertTo(Length.Metre)).FirstOrDefault();
         }
     }
 }

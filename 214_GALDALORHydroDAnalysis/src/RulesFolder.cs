@@ -3,7 +3,7 @@ using GALDALOR.Sesam.Commons.ConceptCore;
 namespace GALDALOR.HydroD.Analysis
 {
   /// <summary>
-  /// Leaf folder for rules. The parent and name constructor ignores its arguments.
+  /// Leaf folder for rules.
   /// </summary>
   public class RulesFolder : FilteringLeafFolder
   {
@@ -11,7 +11,7 @@ namespace GALDALOR.HydroD.Analysis
     {
     }
 
-    public RulesFolder(CompositeConcept parent, string name)
+    public RulesFolder(CompositeConcept parent, string name) : base(parent, name)
     {
     }
   }

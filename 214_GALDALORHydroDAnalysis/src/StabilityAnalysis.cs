@@ -165,7 +165,8 @@ namespace GALDALOR.HydroD.Analysis {
         public IEnumerable<LoadingConditions> LoadingConditionsList => null;
 
         [Browsable(false)]
-        public bool IsHeelingForceAnglesCoverGzCurve => true;
+        public bool IsHeelingForceAnglesCoverGzCurve => HeelingForceModel.Value == null || HeelingForceAngles.Value == null || HeelAngles.Value == null
+            || HeelingForceAngles.Value.GenerateDistinctAngles().Max(a => a.ConvertTo(Angle.Degree)) >= HeelAngles.Value.GenerateDistinctAngles().Max(a => a.ConvertTo(Angle.Degree));
 
         public bool CanCreatePlotWizardModel()
             => true;
@@ -399,7 +400,7 @@ namespace GALDALOR.HydroD.Analysis {
 
         private StabilityAnalysisContext BuildExecutionContext(StabilityAnalysisLoadCase stabilityAnalysisLoadCase, LoadCase loadCase, List<Angle> angles, string fileName) {
             // The context joins the load case's contexts when given it, so it is set last.
-            return new StabilityAnalysisContext {
+            var context = new StabilityAnalysisContext {
                 Name = Name,
                 AutoDetectRotationAxis = AutoDetectRotationAxis,
                 FreeTrim = stabilityAnalysisLoadCase.FreeTrim,
@@ -412,8 +413,12 @@ namespace GALDALOR.HydroD.Analysis {
                 Parallelize = Parallelize,
                 IntactLoadCase = stabilityAnalysisLoadCase.GetIntactLoadCase(),
                 LoadingCondition = stabilityAnalysisLoadCase.LoadingCondition,
+                // The heeling forces of the model in the air of the load case's location, over their own angles when given.
+                HeelingForces = HeelingForceModel.Value?.CreateContext(loadCase.AirDensity),
+                WindHeelAngles = HeelingForceAngles.Value?.GenerateDistinctAngles().OrderBy(a => a.ConvertTo(Angle.Degree)).ToList(),
                 LoadCase = loadCase
             };
+            return context;
         }
 
         private void PopulateMassModels(StabilityAnalysisContext context, LoadingCondition lc) {

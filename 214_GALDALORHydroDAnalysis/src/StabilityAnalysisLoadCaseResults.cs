@@ -1130,6 +1130,7 @@ namespace GALDALOR.HydroD.Analysis
       // The raw heel results are kept beside the wrapped ones so that RestoreGzResults can rebuild
       // Results later. This is assigned even when they are null.
       r._gzResults = sac.Results;
+      r.MomentInterceptions = sac.RightingHeelingMomentIntercepts;
       // Each wind heeling result is linked back to this object. The method list is rebuilt from
       // the context once per wind result, so with several results it is replaced several times but
       // ends with the same contents.

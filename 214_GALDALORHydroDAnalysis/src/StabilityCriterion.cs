@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using GALDALOR.Commons.ModelCore;
@@ -21,7 +22,10 @@ namespace GALDALOR.HydroD.Analysis
         { }
 
         public StabilityCriterion(string stabilityCriteriaList, string stabilityCriterionDefinition)
-        { }
+        {
+            this.stabilityCriteriaList = stabilityCriteriaList;
+            this.stabilityCriterionDefinition = stabilityCriterionDefinition;
+        }
 
         /// <summary>
         /// The editor offers values from StabilityCriteriaLists; the change handler gets the
@@ -32,7 +36,7 @@ namespace GALDALOR.HydroD.Analysis
         [DataMember]
         public string StabilityCriteriaList
         {
-            get { return null; }
+            get { return stabilityCriteriaList; }
             set
             {
                 // The old value is captured before the assignment so the handler can compare both
@@ -50,7 +54,7 @@ namespace GALDALOR.HydroD.Analysis
         [Browsable(false)]
         public StabilityRule StabilityRule
         {
-            get { return null; }
+            get { return this.GetParent() as StabilityRule; }
         }
 
         /// <summary>
@@ -58,7 +62,7 @@ namespace GALDALOR.HydroD.Analysis
         /// </summary>
         public String Description
         {
-            get { return null; }
+            get { return CriterionDefinition?.Description; }
         }
 
         /// <summary>
@@ -68,7 +72,7 @@ namespace GALDALOR.HydroD.Analysis
         [Browsable(false)]
         public string DocumentReference
         {
-            get { return null; }
+            get { return CriterionDefinition?.DocumentReference; }
         }
 
         /// <summary>
@@ -78,10 +82,9 @@ namespace GALDALOR.HydroD.Analysis
         [Browsable(false)]
         public IEnumerable<string> StabilityCriteria
         {
-            // Yields nothing, so callers always get an empty sequence.
             get
             {
-                yield break;
+                return StabilityRuleUtilities.GetRuleSet(stabilityCriteriaList)?.GetCriteria().Where(IsApplicable).Select(c => c.CriterionName) ?? new string[0];
             }
         }
 
@@ -91,13 +94,14 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                yield break;
+                return StabilityRuleUtilities.GetStabilityRules(null, null).Select(l => l.Id);
             }
         }
 
         public StabilityCriterionDefinition CriterionDefinition
         {
-            get { return null; }
+            // The criterion of that name in the chosen criteria list.
+            get { return StabilityRuleUtilities.GetRuleSet(stabilityCriteriaList)?.Rule.GetCriterion(stabilityCriterionDefinition); }
         }
 
         private void OnStabilityCriteriaListChanged(string oldValue, string value)
@@ -111,7 +115,7 @@ namespace GALDALOR.HydroD.Analysis
         [Scriptable(true)]
         public string StabilityCriterionDefinition
         {
-            get { return null; }
+            get { return stabilityCriterionDefinition; }
             set
             {
                 // A null assignment is ignored and the previous definition is kept, so the

@@ -23,13 +23,22 @@ namespace GALDALOR.HydroD.Analysis
         { }
 
         public StabilityCriterionParameter(IStabilityCriterionParameter parameter)
-        { }
+        {
+            parameterName = parameter.Name;
+            parameterValue = defaultValue = parameter.DefaultValue;
+            description = parameter.Description;
+            quantityType = parameter.QuantityType;
+            unit = GetUnit(quantityType);
+        }
 
         /// <summary>
         /// Also takes the name of the criterion the parameter belongs to.
         /// </summary>
         public StabilityCriterionParameter(IStabilityCriterionParameter parameter, string criterion)
-        { }
+            : this(parameter)
+        {
+            StabilityCriteria.Add(criterion);
+        }
 
         /// <summary>
         /// Scriptable list of criterion names; it has no DataMember attribute, so it is not part of
@@ -38,7 +47,7 @@ namespace GALDALOR.HydroD.Analysis
         [Scriptable(true)]
         public ScriptableList<string> StabilityCriteria
         {
-            get { return null; }
+            get { return stabilityCriteria ??= new ScriptableList<string>(this, nameof(StabilityCriteria)); }
         }
 
         /// <summary>
@@ -46,7 +55,7 @@ namespace GALDALOR.HydroD.Analysis
         /// </summary>
         public IStabilityCriterionParameter ToParameter()
         {
-            return null;
+            return new GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.StabilityCriterionParameter(parameterName, description, defaultValue, quantityType);
         }
 
         /// <summary>
@@ -54,7 +63,12 @@ namespace GALDALOR.HydroD.Analysis
         /// </summary>
         public string GetUnit(string quantityType)
         {
-            return null;
+            // The units the rules take their values in (angles in degrees, lever areas in metre radians).
+            return quantityType switch
+            {
+                "Angle" => "deg", "Length" => "m", "Area" => "m2", "LengthArea" => "m rad", "Pressure" => "Pa", "Mass" => "kg",
+                "Moment" => "N m", "Time" => "s", _ => null
+            };
         }
 
         /// <summary>
@@ -64,8 +78,8 @@ namespace GALDALOR.HydroD.Analysis
         [Scriptable(true)]
         public string ParameterName
         {
-            get { return null; }
-            set { }
+            get { return parameterName; }
+            set { parameterName = value; }
         }
 
         /// <summary>
@@ -75,40 +89,40 @@ namespace GALDALOR.HydroD.Analysis
         [Scriptable(true)]
         public double ParameterValue
         {
-            get { return 0; }
-            set { }
+            get { return parameterValue; }
+            set { parameterValue = value; }
         }
 
         [Scriptable(true)]
         [DataMember]
         public double DefaultValue
         {
-            get { return 0; }
-            set { }
+            get { return defaultValue; }
+            set { defaultValue = value; }
         }
 
         [DataMember]
         [Scriptable(true)]
         public string Unit
         {
-            get { return null; }
-            set { }
+            get { return unit; }
+            set { unit = value; }
         }
 
         [DataMember]
         [Scriptable(true)]
         public string Description
         {
-            get { return null; }
-            set { }
+            get { return description; }
+            set { description = value; }
         }
 
         [DataMember]
         [Scriptable(true)]
         public string QuantityType
         {
-            get { return null; }
-            set { }
+            get { return quantityType; }
+            set { quantityType = value; }
         }
     }
 }

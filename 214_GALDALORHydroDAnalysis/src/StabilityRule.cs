@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Linq;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using System.Threading;
@@ -24,6 +25,8 @@ namespace GALDALOR.HydroD.Analysis
 
         public StabilityRule(CompositeConcept parent, string name) : base(parent, name)
         {
+            _stabilityCriteria = new RelationalList<StabilityCriterion>(this, nameof(StabilityCriteria));
+            _stabilityCriterionParameters = new RelationalList<StabilityCriterionParameter>(this, nameof(StabilityCriterionParameters));
         }
 
         /// <summary>
@@ -31,6 +34,8 @@ namespace GALDALOR.HydroD.Analysis
         /// </summary>
         public StabilityRule()
         {
+            _stabilityCriteria = new RelationalList<StabilityCriterion>(this, nameof(StabilityCriteria));
+            _stabilityCriterionParameters = new RelationalList<StabilityCriterionParameter>(this, nameof(StabilityCriterionParameters));
         }
 
         [DataMember]
@@ -41,8 +46,7 @@ namespace GALDALOR.HydroD.Analysis
             { return this._stabilityRuleCategory; }
 
             set
-            {
-            }
+            { this._stabilityRuleCategory = value; }
         }
 
         [Scriptable(true)]
@@ -62,7 +66,7 @@ namespace GALDALOR.HydroD.Analysis
         /// </summary>
         [Browsable(false)]
         [XmlIgnore]
-        public IEnumerable<StabilityCriteriaList> StabilityCriteriaLists => null;
+        public IEnumerable<StabilityCriteriaList> StabilityCriteriaLists => StabilityRuleUtilities.GetStabilityRules(null, null, StabilityRuleCategory);
 
         /// <summary>
         /// Enabled only when UsePredefinedCriteria is true, and re-evaluated when
@@ -92,7 +96,7 @@ namespace GALDALOR.HydroD.Analysis
         [AddClearCollectionScript]
         [NoDuplicateStabilityCriterion]
         [EnableBy(nameof(UseCustomCriteria))]
-        public RelationalList<StabilityCriterion> StabilityCriteria => null;
+        public RelationalList<StabilityCriterion> StabilityCriteria => _stabilityCriteria;
 
         /// <summary>
         /// Editable only when UseCustomCriteria is true and re-evaluated when CriteriaList changes.
@@ -101,7 +105,7 @@ namespace GALDALOR.HydroD.Analysis
         [DependsOn(nameof(CriteriaList))]
         [AddClearCollectionScript]
         [EnableBy(nameof(UseCustomCriteria))]
-        public RelationalList<StabilityCriterionParameter> StabilityCriterionParameters => null;
+        public RelationalList<StabilityCriterionParameter> StabilityCriterionParameters => _stabilityCriterionParameters;
 
         /// <summary>
         /// This flag and UsePredefinedCriteria drive the EnableBy and VisibleBy attributes on the
@@ -109,16 +113,30 @@ namespace GALDALOR.HydroD.Analysis
         /// </summary>
         [XmlIgnore]
         [Browsable(false)]
-        public bool UseCustomCriteria => true;
+        public bool UseCustomCriteria => CriteriaSource == CriteriaSource.CustomCriteria;
 
         [XmlIgnore]
         [Browsable(false)]
-        public bool UsePredefinedCriteria => true;
+        public bool UsePredefinedCriteria => CriteriaSource == CriteriaSource.PredefinedCriteria;
 
         public GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.StabilityRule GetStabilityRule()
         {
-            // The predefined rule of the chosen criteria list (custom criteria build none yet).
-            return CriteriaSource == CriteriaSource.PredefinedCriteria ? this._criteriaList?.Rule : null;
+            // The predefined rule of the chosen criteria list, or a rule of the chosen library criteria.
+            if (CriteriaSource == CriteriaSource.PredefinedCriteria)
+            {
+                return this._criteriaList?.Rule;
+            }
+            var rule = new GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.StabilityRule
+            {
+                RuleId = Name, Description = Name, Reference = StabilityRuleReference,
+                Category = (GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.StabilityRuleCategory)StabilityRuleCategory,
+                RequiresDamagedLoadCase = StabilityRuleCategory == StabilityRuleCategory.Damage
+            };
+            foreach (var criterion in _stabilityCriteria.Select(c => c.CriterionDefinition).Where(c => c != null))
+            {
+                rule.AddCriterion(criterion);
+            }
+            return rule;
         }
 
         /// <summary>
@@ -126,7 +144,13 @@ namespace GALDALOR.HydroD.Analysis
         /// </summary>
         public GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.CriterionParameterValues GetCriterionParameterValues()
         {
-            return null; // Default behaviour is to return null
+            // The values given to the rule's criterion parameters (the others keep their defaults).
+            var values = new GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.CriterionParameterValues();
+            foreach (var parameter in _stabilityCriterionParameters)
+            {
+                values.SetParameterValue(parameter.ToParameter(), parameter.ParameterValue);
+            }
+            return values;
         }
 
         void IUpdatable.Invalidate()
@@ -155,7 +179,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return _criteriaList?.Reference;
             }
         }
 
@@ -163,7 +187,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return UseCustomCriteria ? StabilityRuleReference : StabilityRuleReferencePredefined;
             }
         }
 
@@ -208,11 +232,10 @@ namespace GALDALOR.HydroD.Analysis
         public string StabilityRuleReference
         {
             get
-            { return null; }
+            { return stabilityRuleReference; }
 
             set
-            {
-            }
+            { stabilityRuleReference = value; }
         }
 
         private void OnStabilityCriteriaChange(object sender, NotifyCollectionChangedEventArgs args)

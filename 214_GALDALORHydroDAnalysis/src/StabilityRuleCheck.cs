@@ -327,7 +327,7 @@ namespace GALDALOR.HydroD.Analysis
             var criteria = rule.EvaluateCriteria(context).Where(r => r != null)
                 .Select(r => new StabilityRuleCheckCriterionResult(null, r as IStabilityCriterionInfo, r, moduType)).ToList();
             // The rule concept (intact or damage) the rule is taken from.
-            var ruleConcept = new[] { IntactStabilityRule.Value, DamageStabilityRule.Value }.FirstOrDefault(r => r != null && r.GetStabilityRule() == rule);
+            var ruleConcept = new[] { IntactStabilityRule.Value, DamageStabilityRule.Value }.FirstOrDefault(r => r != null && r.GetStabilityRule()?.RuleId == rule.RuleId);
             return new StabilityRuleCheckLoadCaseResults(null, criteria, loadCaseResults, ruleConcept, context.GetRecordedValues());
         }
 

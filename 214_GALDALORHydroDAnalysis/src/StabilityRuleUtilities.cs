@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using GALDALOR.HydroD.Core;
 using GALDALOR.Sesam.Commons.ApplicationCore;
@@ -29,7 +31,7 @@ namespace GALDALOR.HydroD.Analysis
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static IEnumerable<PlanarConstraint> GetConstraintsForDomains(ConstraintDomain domains)
         {
-            return default(IEnumerable<PlanarConstraint>);
+            return Library.GetConstraintsForDomains((GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.ConstraintDomain)domains);
         }
         
         /// <summary>
@@ -39,7 +41,7 @@ namespace GALDALOR.HydroD.Analysis
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static StabilityCriteriaList GetRuleSet(string ruleSetId)
         {
-            return default(StabilityCriteriaList);
+            return GetStabilityRulesCore(null).FirstOrDefault(r => r.Id == ruleSetId);
         }
 
         /// <summary>
@@ -51,7 +53,7 @@ namespace GALDALOR.HydroD.Analysis
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static IEnumerable<string> GetFilesRecursive(string folder, string searchPattern)
         {
-            return default(IEnumerable<string>);
+            return Directory.Exists(folder) ? Directory.GetFiles(folder, searchPattern, SearchOption.AllDirectories) : new string[0];
         }
         /// <summary>
         /// Retrieves the lines to use for statility checks. 
@@ -65,7 +67,7 @@ namespace GALDALOR.HydroD.Analysis
                                                                     IApplicationPreferences applicationPreferences,
                                                                     Action<Exception> exceptionHandler = default(Action<Exception>))
         {
-            return default(List<StabilityCriteriaList>);
+            return GetStabilityRulesCore(exceptionHandler).ToList();
         }
 
         /// <summary>
@@ -77,12 +79,28 @@ namespace GALDALOR.HydroD.Analysis
                                                                     StabilityRuleCategory stabilityRuleCategory,
                                                                     Action<Exception> exceptionHandler = default(Action<Exception>))
         {
-            return default(List<StabilityCriteriaList>);
+            return GetStabilityRulesCore(exceptionHandler).Where(r => (int)r.Rule.Category == (int)stabilityRuleCategory).ToList();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static IEnumerable<StabilityCriteriaList> GetStabilityRulesCore(Action<Exception> exceptionHandler)
         {
-            return default(IEnumerable<StabilityCriteriaList>);
+            // The library's own rules and those of the rule assemblies under AppDir/StabilityRules (a file that does not
+            // load goes to the handler); one list per rule, by its id.
+            lock (Library)
+            {
+                foreach (var file in GetFilesRecursive(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StabilityRules"), "*.dll"))
+                {
+                    try
+                    {
+                        Library.LoadRules(Assembly.LoadFrom(file));
+                    }
+                    catch (Exception e) when (exceptionHandler != null)
+                    {
+                        exceptionHandler(e);
+                    }
+                }
+                return Library.StabilityRules.Select(r => new StabilityCriteriaList(r) { Id = r.RuleId }).ToList();
+            }
         }
     }
 }

@@ -388,5 +388,20 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                             return comp.mirrorCSISCompID;
             return -1;
         }
+
+        /// <summary>The ship's dry cargo strength notation (HC(A), HC(B) ...); the FE bulk dialogs pick the class notation from it.</summary>
+        public GALDALOR.Nauticus.Hull.CsisModel.Enums.DryCargoStrengthNotations.Types DryCargoStrengthNotation => SelectedShip.ShipData.GetDryCargoStrength();
+
+        /// <summary>The ore carrier notation is set.</summary>
+        public bool ClassNotationOreCarrier => !Notations.IsmOreNull() && Notations.mOre;
+
+        /// <summary>The society's IACS-harmonised rules apply (the FE editor then shows displacement and water plane area).</summary>
+        public bool IsIACS => ShipHM.ApplicableRules?.IsMelvenix_IACS == true;
+
+        /// <summary>The FE analysis model is a bulk data (.bdf) file, not a GeniE model; set by the host with the analysis.</summary>
+        public bool IsBdf { get; set; }
+
+        /// <summary>The workspace's message window the FE tools report to; set by the host, may be null.</summary>
+        public GALDALOR.Common.IPluginWorkspaceMessageWindow MessageWindow { get; set; }
     }
 }

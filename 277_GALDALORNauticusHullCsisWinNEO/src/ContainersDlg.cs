@@ -4,6 +4,7 @@ using System.Xml;
 using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisCompWinControlsNEO;
 using GALDALOR.Nauticus.Hull.CsisModel;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {
 	/// <summary>
@@ -44,7 +45,6 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             // vessel, cross-section and path from the caller's controller.
             _ctrl = (EditCompartmentController)_containerControl.Controller;
             _ctrl.SelectedShip = ctrl.Ship;
-            _ctrl.SelectedVesselId = ctrl.SelectedVesselId;
             _ctrl.CrossSectionComponent = ctrl.CrossSectionComponent;
             _ctrl.SkipLoadCSComponent = true;
             _ctrl.NEOAnalaysisPath = ctrl.NEOAnalaysisPath;
@@ -85,7 +85,6 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             _containerControl.HatchCoverArrId = hatchCoverArr?.C_OID;
             _ctrl = (EditCompartmentController)_containerControl.Controller;
             _ctrl.SelectedShip = ctrl.Ship;
-            _ctrl.SelectedVesselId = ctrl.SelectedVesselId;
             _ctrl.CrossSectionComponent = ctrl.CrossSectionComponent;
             _ctrl.SkipLoadCSComponent = true; 
             _ctrl.NEOAnalaysisPath = ctrl.NEOAnalaysisPath;

@@ -3,7 +3,6 @@ using System.Data;
 using GALDALOR.Nauticus.Hull.CsisCompWinControlsNEO;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.CommonLcGui.CsisLCWin;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {

@@ -4,23 +4,17 @@ using System.Collections.Generic;
 using System.Drawing;
 
 using System.Windows.Forms;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisWinNEO.DesignLoads;
 using GALDALOR.Nauticus.Hull.CsisWinNEO.RV5;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.GALRETO;
-using NCLocDB;
 using Font = System.Drawing.Font;
 using System.Xml.Serialization;
-using GALDALOR.Nauticus.Hull.CsisModel.UserSelectionDS;
-using GALDALOR.ShipRules.GALRETO.Commands;
-using GALDALOR.ShipRules.GALRETO.Hulltress;
-using GALDALOR.ShipRules.GALRETO.Tools;
 using static GALDALOR.ShipRules.Common.FEMCommands_LoadConditions;
 using PageSetupDialog = System.Windows.Forms.PageSetupDialog;
-using UIService = GALDALOR.Nauticus.Hull.CsisModel.UIService;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {
@@ -126,10 +120,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     loadCondModel.GetPressurePoNormalOperationTanks();
                 double pVSetBallastTank =
                     loadCondModel.GetPressureValveSettingBallastTanks();
-                // An empty target position string is passed for the LiqGasMidCyl region, which
+                // An empty target position string is passed for the midship region, which
                 // never asks the model for one.
                 var targetPos = "";
-                if (cargoRegion != CargoRegionEnum.LiqGasMidCyl)
+                if (cargoRegion != CargoRegionEnum.MidshipCargoArea)
                 {
                     targetPos = loadCondModel.GetTargetPositions();
                 }
@@ -174,7 +168,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
                     // Sagging runs before hogging for every pattern, which sets the order of the
                     // prefix numbers and of the conditions in the list.
-                    var loopHogSag = new HSRHogSagEnum[] { HSRHogSagEnum.SAGGING, HSRHogSagEnum.HOGGING };
+                    var loopHogSag = new HSRHogSagEnum[] { HSRHogSagEnum.Sag, HSRHogSagEnum.Hog };
                     foreach (var hogSag in loopHogSag)
                     {
                         for (var lcCellRow = 1;
@@ -185,7 +179,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                 lcCellRow, hogSag))
                             {
                                 MelvenixRv5CommandLoad.SetLoadCase((short)loadCondModel.GetLoadCase(lcdrow, lcCellRow));
-                                MelvenixRv5CommandLoad.SetIsHoggingCondition(hogSag == HSRHogSagEnum.HOGGING);
+                                MelvenixRv5CommandLoad.SetIsHoggingCondition(hogSag == HSRHogSagEnum.Hog);
 
                                 //loading scenario
                                 var lsType = loadCondModel.GetLoadScenario(lcdrow, lcCellRow);
@@ -281,7 +275,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                         // applied only for a collision additional load. The gas
                                         // tanker patterns checked below can turn it off again.
                                         if (cargoRow == 2 &&
-                                            additionalLoad.LoadType == AdditionalDesignLoadTypeEnum.COLLISION)
+                                            additionalLoad.LoadType == AdditionalDesignLoadTypeEnum.Collision)
                                         {
                                             liqLoadOnTransverseBulkheads = true;
                                         }
@@ -314,7 +308,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                                 MelvenixRv5CommandLoad.CreateCSISLiquidLoad(
                                                     loadingCondition,
                                                     comp,
-                                                    CompLoadTypeEnum.CARGO,
+                                                    CompLoadTypeEnum.Liquid,
                                                     ballastDensity,
                                                     0,
                                                     tmFillingHeight);
@@ -334,7 +328,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                                     MelvenixRv5CommandLoad.CreateCSISLiquidLoad(
                                                         loadingCondition,
                                                         comp,
-                                                        CompLoadTypeEnum.CARGO,
+                                                        CompLoadTypeEnum.Liquid,
                                                         ballastDensity,
                                                         0,
                                                         tmFillingHeight);
@@ -349,7 +343,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                             // any other answer adds nothing.
                                             var type = loadCondModel.GetSpaceAroundIndependentTankContent(lcdrow, cargoRow);
                                             
-                                            if (type == CompLoadTypeEnum.CARGO)
+                                            if (type == CompLoadTypeEnum.Liquid)
                                             {
                                                 foreach (var comp in cargoSpaceComps[cargoRow - 1])
                                                 {
@@ -375,7 +369,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                         {
                                             var contentType = loadCondModel.GetCargoTankContent(lcdrow, cargoRow, cgRow);
                                             
-                                            if (isLiquidifiedGasType && contentType == CompLoadTypeEnum.CARGO)
+                                            if (isLiquidifiedGasType && contentType == CompLoadTypeEnum.Liquid)
                                             {
                                                 // For gas tankers a CARGO cell fills the cargo-space
                                                 // compartments of this row, and only for the first
@@ -388,21 +382,21 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                                         MelvenixRv5CommandLoad.CreateCSISLiquidLoad(
                                                             loadingCondition,
                                                             comp,
-                                                            CompLoadTypeEnum.CARGO,
+                                                            CompLoadTypeEnum.Liquid,
                                                             ballastDensity,
                                                             0,
                                                             tmFillingHeight);
                                                     }
                                                 }
                                             }
-                                            else if (contentType != CompLoadTypeEnum.EMPTY)
+                                            else if (contentType != CompLoadTypeEnum.EmptyHold)
                                             {
                                                 CCompartment comp = cmCargo[cgRow - 1];
                                                 if (comp != null)
                                                 {
-                                                    var fillingHeight = this.GetFillingHeight(comp);
+                                                    var fillingHeight = GetFillingHeight(comp);
                                                     var density = cargoDensity;
-                                                    if (contentType == CompLoadTypeEnum.BALLAST)
+                                                    if (contentType == CompLoadTypeEnum.WB)
                                                     {
                                                         density = ballastDensity;
                                                     }
@@ -410,17 +404,17 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                                     // OIL is kept as oil only for a compartment whose
                                                     // CSR type code is 3; any other compartment is
                                                     // loaded as FUELOIL.
-                                                    if (contentType == CompLoadTypeEnum.OIL &&
+                                                    if (contentType == CompLoadTypeEnum.Oil &&
                                                         FEMCommands_Compartments.GetCSISCompartmentCSRType(comp) != 3)
                                                     {
-                                                        contentType = CompLoadTypeEnum.FUELOIL;
+                                                        contentType = CompLoadTypeEnum.FuelOil;
                                                     }
 
                                                     // The valve setting pressure applies by default. The
                                                     // normal operation pressure is used only for harbour
                                                     // scenarios on ships that are not gas tankers.
                                                     var pressure = pVSetCargoTankRV5;
-                                                    if (lsType == HSRLoadScenarioEnum.HARBOUR &&
+                                                    if (lsType == HSRLoadScenarioEnum.Harbour_S &&
                                                         !isLiquidifiedGasType)
                                                     {
                                                         pressure = pCargoTankRV5;
@@ -458,7 +452,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
                                         var ballastType =
                                             loadCondModel.GetBallastTankContent(lcdrow, ballRow);
-                                        if (ballastType != CompLoadTypeEnum.EMPTY)
+                                        if (ballastType != CompLoadTypeEnum.EmptyHold)
                                         {
                                             foreach (var comp in cmBallast)
                                             {
@@ -497,7 +491,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                         // Fuel oil loads take the ballast valve setting and the
                                         // ballast density, not a fuel oil value.
                                         var pVOilSet = pVSetBallastTank;
-                                        if (oilType != CompLoadTypeEnum.EMPTY)
+                                        if (oilType != CompLoadTypeEnum.EmptyHold)
                                         {
                                             foreach (var comp in cmOil)
                                             {

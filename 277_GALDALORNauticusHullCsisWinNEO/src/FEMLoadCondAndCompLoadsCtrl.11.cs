@@ -5,6 +5,7 @@ using GALDALOR.Nauticus.Hull.Basis;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.GALRETO;
+using Enums = GALDALOR.Nauticus.Hull.CsisModel.Enums;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO;
 
@@ -58,7 +59,7 @@ public partial class FEMLoadCondAndCompLoadsCtrl: LoadCondAndCompLoadsCtrl
 					break;
 				}
 
-				case Enums.CargoRegionEnum.AftMost:
+				case Enums.CargoRegionEnum.AftmostCargoHold:
 				{
 					if (bulkCargoHolds.Count < 2)
 					{
@@ -81,7 +82,7 @@ public partial class FEMLoadCondAndCompLoadsCtrl: LoadCondAndCompLoadsCtrl
 					break;
 				}
 
-				case Enums.CargoRegionEnum.ForeMost:
+				case Enums.CargoRegionEnum.ForemostCargoHold:
 				{
 					if (bulkCargoHolds.Count < 2)
 					{
@@ -143,23 +144,23 @@ public partial class FEMLoadCondAndCompLoadsCtrl: LoadCondAndCompLoadsCtrl
 		// Create and initialize MELVENIX-RV5 parent load condition dialog
 		HSR_ParentLCDialogBulk? dialog = null;
 
-		var classNotation = EnumClassNotationsBulk._NOT_DEFINED_;
+		var classNotation = EnumClassNotationsBulk.none;
 
 		if (designLoadConditions)
 		{
 			switch (_ctrl.DryCargoStrengthNotation)
 			{
 				case Enums.DryCargoStrengthNotations.Types.ESP:
-					classNotation = EnumClassNotationsBulk.ESP_DESIGN_BCA;
+					classNotation = EnumClassNotationsBulk.BULKCARRIER_BC_A;
 
 					if (midHoldIsEmptyHold)
 					{
 						switch (cargoRegion)
 						{
-							case Enums.CargoRegionEnum.AftMost:
+							case Enums.CargoRegionEnum.AftmostCargoHold:
 								dialog = new HSR_Design_Bulk_BCA_MidHoldEmpty_AftMost();
 								break;
-							case Enums.CargoRegionEnum.ForeMost:
+							case Enums.CargoRegionEnum.ForemostCargoHold:
 								dialog = new HSR_Design_Bulk_BCA_MidHoldEmpty_ForeMost();
 								break;
 							default:
@@ -171,10 +172,10 @@ public partial class FEMLoadCondAndCompLoadsCtrl: LoadCondAndCompLoadsCtrl
 					{
 						switch (cargoRegion)
 						{
-							case Enums.CargoRegionEnum.AftMost:
+							case Enums.CargoRegionEnum.AftmostCargoHold:
 								dialog = new HSR_Design_Bulk_BCA_MidHoldLoaded_AftMost();
 								break;
-							case Enums.CargoRegionEnum.ForeMost:
+							case Enums.CargoRegionEnum.ForemostCargoHold:
 								dialog = new HSR_Design_Bulk_BCA_MidHoldLoaded_ForeMost();
 								break;
 							default:
@@ -184,14 +185,14 @@ public partial class FEMLoadCondAndCompLoadsCtrl: LoadCondAndCompLoadsCtrl
 					}
 					break;
 
-				case Enums.DryCargoStrengthNotations.Types.CSR:
-				case Enums.DryCargoStrengthNotations.Types.SOC:
+				case Enums.DryCargoStrengthNotations.Types.BC_C:
+				case Enums.DryCargoStrengthNotations.Types.BC_B:
 					switch (cargoRegion)
 					{
-						case Enums.CargoRegionEnum.AftMost:
+						case Enums.CargoRegionEnum.AftmostCargoHold:
 							dialog = new HSR_Design_Bulk_BCB_BCC_AftMost();
 							break;
-						case Enums.CargoRegionEnum.ForeMost:
+						case Enums.CargoRegionEnum.ForemostCargoHold:
 							dialog = new HSR_Design_Bulk_BCB_BCC_ForeMost();
 							break;
 						default:
@@ -201,7 +202,7 @@ public partial class FEMLoadCondAndCompLoadsCtrl: LoadCondAndCompLoadsCtrl
 
 					// CSR maps to the BCC notation and SOC maps to the BCB notation. Both share
 					// the same dialog classes.
-					classNotation = _ctrl.DryCargoStrengthNotation == Enums.DryCargoStrengthNotations.Types.CSR ? EnumClassNotationsBulk.ESP_DESIGN_BCC : EnumClassNotationsBulk.ESP_DESIGN_BCB;
+					classNotation = _ctrl.DryCargoStrengthNotation == Enums.DryCargoStrengthNotations.Types.BC_C ? EnumClassNotationsBulk.BULKCARRIER_BC_C : EnumClassNotationsBulk.BULKCARRIER_BC_B;
 					break;
 
 				default:
@@ -215,15 +216,15 @@ public partial class FEMLoadCondAndCompLoadsCtrl: LoadCondAndCompLoadsCtrl
 			switch (_ctrl.DryCargoStrengthNotation)
 			{
 				case Enums.DryCargoStrengthNotations.Types.ESP:
-					classNotation = EnumClassNotationsBulk.ESP_DESIGN_BCA;
+					classNotation = EnumClassNotationsBulk.BULKCARRIER_BC_A;
 					break;
 
-				case Enums.DryCargoStrengthNotations.Types.CSR:
-					classNotation = EnumClassNotationsBulk.ESP_DESIGN_BCC;
+				case Enums.DryCargoStrengthNotations.Types.BC_C:
+					classNotation = EnumClassNotationsBulk.BULKCARRIER_BC_C;
 					break;
 
-				case Enums.DryCargoStrengthNotations.Types.SOC:
-					classNotation = EnumClassNotationsBulk.ESP_DESIGN_BCB;
+				case Enums.DryCargoStrengthNotations.Types.BC_B:
+					classNotation = EnumClassNotationsBulk.BULKCARRIER_BC_B;
 					break;
 
 				case Enums.DryCargoStrengthNotations.Types.NewCSR:
@@ -232,11 +233,11 @@ public partial class FEMLoadCondAndCompLoadsCtrl: LoadCondAndCompLoadsCtrl
 					// used.
 					if (emptyHolds.Count > 0)
 					{
-						classNotation = EnumClassNotationsBulk.ESP_DESIGN_BCA;
+						classNotation = EnumClassNotationsBulk.BULKCARRIER_BC_A;
 					}
 					else
 					{
-						classNotation = EnumClassNotationsBulk.ESP_DESIGN_BCB;
+						classNotation = EnumClassNotationsBulk.BULKCARRIER_BC_B;
 					}
 					break;
 
@@ -252,11 +253,11 @@ public partial class FEMLoadCondAndCompLoadsCtrl: LoadCondAndCompLoadsCtrl
 			{
 				switch (cargoRegion)
 				{
-					case Enums.CargoRegionEnum.AftMost:
+					case Enums.CargoRegionEnum.AftmostCargoHold:
 						dialog = new HSR_Fatigue_Bulk_AftMost();
 						break;
 
-					case Enums.CargoRegionEnum.ForeMost:
+					case Enums.CargoRegionEnum.ForemostCargoHold:
 						dialog = new HSR_Fatigue_Bulk_ForeMost();
 						break;
 
@@ -319,7 +320,7 @@ public partial class FEMLoadCondAndCompLoadsCtrl: LoadCondAndCompLoadsCtrl
 				var holdNo = FEMCommands_Compartments.GetCSISCompartmentHoldNo(hold);
 				if (ballastHolds.Contains(holdNo))
 				{
-					bulkHoldType[bulkHoldNo] = CompartmentTypeEnum.BallastHold;
+					bulkHoldType[bulkHoldNo] = CompartmentTypeEnum.BulcCargoWBHold;
 				}
 				else
 				{
@@ -372,7 +373,7 @@ public partial class FEMLoadCondAndCompLoadsCtrl: LoadCondAndCompLoadsCtrl
 			var targetPositions = "";
 			// Target positions come from the dialog only for the end regions. For the mid-hold
 			// region the empty string is passed on.
-			if (cargoRegion != Enums.CargoRegionEnum.MidHold)
+			if (cargoRegion != Enums.CargoRegionEnum.MidshipCargoArea)
 			{
 				targetPositions = dialog.GetTargetPositions();
 			}
@@ -409,19 +410,19 @@ public partial class FEMLoadCondAndCompLoadsCtrl: LoadCondAndCompLoadsCtrl
 				{
 					// Design conditions use the 10^-8 probability level and fatigue conditions use
 					// 10^-4. Every load condition created below takes this level.
-					MelvenixRv5CommandLoad.SetProbLevel(ProbLevel.LL10E8);
+					MelvenixRv5CommandLoad.SetProbLevel((short)ProbLevel.LL10E8);
 				}
 				else
 				{
-					MelvenixRv5CommandLoad.SetProbLevel(ProbLevel.LL10E4);
+					MelvenixRv5CommandLoad.SetProbLevel((short)ProbLevel.LL10E4);
 				}
 				// for HSR dialog hogging/sagging
 				for (int i00 = 1; i00 <= 2; i00++)
 				{
-					Enums.HSRHogSagEnum hogSag = Enums.HSRHogSagEnum.HOGGING;
+					Enums.HSRHogSagEnum hogSag = Enums.HSRHogSagEnum.Hog;
 					if (i00 != 1)
 					{
-						hogSag = Enums.HSRHogSagEnum.SAGGING;
+						hogSag = Enums.HSRHogSagEnum.Sag;
 					}
 
 					// For HSR dialog selected LC
@@ -436,18 +437,18 @@ public partial class FEMLoadCondAndCompLoadsCtrl: LoadCondAndCompLoadsCtrl
 							Enums.HSRShearForceCorrectionEnum TSFCorr = dialog.GetVSFCorrection(index, LC000, hogSag);
 							Enums.HSRMomentCorrectionEnum HBMCorr = dialog.GetHBMCorrection(index, LC000);
 							Enums.HSRMomentCorrectionEnum TMCorr = dialog.GetTMCorrection(index, LC000);
-							Enums.HSRLoadScenarioEnum loadscen = Enums.HSRLoadScenarioEnum.BASIC;
+							Enums.HSRLoadScenarioEnum loadscen = Enums.HSRLoadScenarioEnum.Seagoing_Ex;
 							// Hull girder load case
 							if (designLoadConditions) // Design
 							{
 								if (dialog.GetLoadCase(index, LC000) == Enums.HSRLoadCaseEnum.FIRST_OPERATIONAL_LOAD_CASE)
 								{
-									loadscen = Enums.HSRLoadScenarioEnum.FIRST_OPERATIONAL;
+									loadscen = Enums.HSRLoadScenarioEnum.Operating_SD;
 								}
 							}
 							else // Fatigue
 							{
-								loadscen = Enums.HSRLoadScenarioEnum.FATIGUE;
+								loadscen = Enums.HSRLoadScenarioEnum.Fatigue;
 							}
 
 							// Get load condition type
@@ -500,10 +501,10 @@ public partial class FEMLoadCondAndCompLoadsCtrl: LoadCondAndCompLoadsCtrl
 
 									switch (cargoType)
 									{
-										case (int) CompLoadTypeEnum.BULKlight:
-										case (int) CompLoadTypeEnum.BULKheavy:
+										case (int) CompLoadTypeEnum.Bulk:
+										case (int) CompLoadTypeEnum.HeavyBulk:
 										case (int) CompLoadTypeEnum.BULKheavyInnerHoldInBallastCondition:
-										case (int) CompLoadTypeEnum.RORO:
+										case (int) CompLoadTypeEnum.Vehicle:
 										case (int) CompLoadTypeEnum.BULKlightInnerHoldInBallastCondition:
 										case (int) CompLoadTypeEnum.RORONoCargo:
 										{
@@ -524,7 +525,7 @@ public partial class FEMLoadCondAndCompLoadsCtrl: LoadCondAndCompLoadsCtrl
 											{
 												(int) CompLoadTypeEnum.RORONoCargo or (int) CompLoadTypeEnum.BULKheavyInnerHoldInBallastCondition
 													or (int) CompLoadTypeEnum.BULKheavyOrLightInnerHoldsInBallastCondition => 0.0,
-												(int) CompLoadTypeEnum.RORO or  (int) CompLoadTypeEnum.BULKlightInnerHoldInBallastCondition => 30.0,
+												(int) CompLoadTypeEnum.Vehicle or  (int) CompLoadTypeEnum.BULKlightInnerHoldInBallastCondition => 30.0,
 												_ => 35.0
 											};
 
@@ -536,7 +537,7 @@ public partial class FEMLoadCondAndCompLoadsCtrl: LoadCondAndCompLoadsCtrl
 											break;
 										}
 
-										case (int) CompLoadTypeEnum.TANK:
+										case (int) CompLoadTypeEnum.Liquid:
 										{
 											// Free-floodable
 											const double densityFr = DensitySw;

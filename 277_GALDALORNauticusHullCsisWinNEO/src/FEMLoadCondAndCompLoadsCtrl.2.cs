@@ -106,7 +106,7 @@ public partial class FEMLoadCondAndCompLoadsCtrl : LoadCondAndCompLoadsCtrl
       // reads ApplicableRules.IsContainerCarrier. These are two separate flags, so the heel column
       // and the additional-load columns can appear independently of each other. Unlike the line
       // above, this line has no null-conditional on ShipHM or ApplicableRules.
-      if ((_ctrl.ShipHM.ApplicableRules.IsTankerForLiquefiedGas || _ctrl.ClassNotationContainerCarrier || isIgcLoadsToBeIncluded) && colHeelAngle == null)
+      if ((_ctrl.ShipHM.ApplicableRules.IsTankerForLiquefiedGasSubnotation || _ctrl.ClassNotationContainerCarrier || isIgcLoadsToBeIncluded) && colHeelAngle == null)
       {
          colHeelAngle = new DataGridViewTextBoxColumn();
          LoadCondAndCompLoadsCtrl.SetDataGridViewTextBoxColumnProperties(colHeelAngle, "colHeelAngle", "Heel\nangle\n(deg)", "Heel angle", "mHeelAngle", 50);
@@ -123,7 +123,7 @@ public partial class FEMLoadCondAndCompLoadsCtrl : LoadCondAndCompLoadsCtrl
          // torsional-moment application position columns.
          colPosAftTargetBhd = new DataGridViewFrameNoColumn();
          colPosAftTargetBhd.FrameTable = _ctrl.Ship.FrameTable;
-         colPosAftTargetBhd.DSFormat = FrameNoDataSetFormat.WithoutNumber;
+         colPosAftTargetBhd.DSFormat = GALDALOR.Nauticus.Hull.CsisModel.FrameNoDataSetFormat.dsm;
          LoadCondAndCompLoadsCtrl.SetDataGridViewFrameNoColumnProperties(colPosAftTargetBhd, "colPosAftTargetBhd", "Aft\ntarget\nbhd\n(#)", desc2, "mPosAftTargetBhd", 50);
          dataGridViewLoadingConditions.Columns.Add(colPosAftTargetBhd);
       }
@@ -135,7 +135,7 @@ public partial class FEMLoadCondAndCompLoadsCtrl : LoadCondAndCompLoadsCtrl
          desc3 += "\nSee MELVENIX-CG-0127, Sec3, [6.3]";
          colPosFwdTargetBhd = new DataGridViewFrameNoColumn();
          colPosFwdTargetBhd.FrameTable = _ctrl.Ship.FrameTable;
-         colPosFwdTargetBhd.DSFormat = FrameNoDataSetFormat.WithoutNumber;
+         colPosFwdTargetBhd.DSFormat = GALDALOR.Nauticus.Hull.CsisModel.FrameNoDataSetFormat.dsm;
          LoadCondAndCompLoadsCtrl.SetDataGridViewFrameNoColumnProperties(colPosFwdTargetBhd, "colPosFwdTargetBhd", "Fwd\ntarget\nbhd\n(#)", desc3, "mPosFwdTargetBhd", 50);
          dataGridViewLoadingConditions.Columns.Add(colPosFwdTargetBhd);
       }
@@ -365,7 +365,7 @@ public partial class FEMLoadCondAndCompLoadsCtrl : LoadCondAndCompLoadsCtrl
          desc24 += "\nSee MELVENIX-CG-0127, Sec3, [6.2.4]";
          colTargetAppPosTM = new DataGridViewFrameNoColumn();
          colTargetAppPosTM.FrameTable = _ctrl.Ship.FrameTable;
-         colTargetAppPosTM.DSFormat = FrameNoDataSetFormat.WithoutNumber;
+         colTargetAppPosTM.DSFormat = GALDALOR.Nauticus.Hull.CsisModel.FrameNoDataSetFormat.dsm;
          LoadCondAndCompLoadsCtrl.SetDataGridViewFrameNoColumnProperties(colTargetAppPosTM, "colTargetAppPosTM", "Application\nposition\nTM\n(#)", desc24, "mTargetAppPosTM", 85);
          dataGridViewLoadingConditions.Columns.Add(colTargetAppPosTM);
       }
@@ -373,7 +373,7 @@ public partial class FEMLoadCondAndCompLoadsCtrl : LoadCondAndCompLoadsCtrl
       // Gas carriers, container carriers and ships with IGC loads included get both the
       // additional-load type column and the collision acceleration column. The acceleration is
       // entered as a fraction of gravity.
-      if (_ctrl.ShipHM.ApplicableRules.IsTankerForLiquefiedGas || _ctrl.ShipHM.ApplicableRules.IsContainerCarrier || isIgcLoadsToBeIncluded)
+      if (_ctrl.ShipHM.ApplicableRules.IsTankerForLiquefiedGasSubnotation || _ctrl.ShipHM.ApplicableRules.IsContainerCarrier || isIgcLoadsToBeIncluded)
       {
          if (colAdditionalLoadType == null)
          {

@@ -5,13 +5,9 @@ using System.Data;
 using System.Windows.Forms;
 
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.CtrlExtensions;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.TableColumns;
-using GALDALOR.Nauticus.Hull.Model.HullDesign;
-using GALDALOR.Nauticus.Hull.Model.Loads;
-using GALDALOR.Nauticus.Hull.Model.Resources;
+using static GALDALOR.Nauticus.Hull.Model.Loads;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {
@@ -155,11 +151,11 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
         {
             switch (_ctrl.RuleCategory)
             {
-                case (int)RuleCategoryEnum.MelvenixRv5Rules:
-                case (int)RuleCategoryEnum.MelvenixRu:
+                case (int)CategoryEnum.GALRETO_1996:
+                case (int)CategoryEnum.MELVENIX_RV_2004_July:
                     SetComboBoxColumnsDataSourceGalreTo();
                     break;
-                case (int)RuleCategoryEnum.CsrH:
+                case (int)CategoryEnum.CsrSideShell:
                     SetComboBoxColumnsDataSourceCsrH();
                     break;
             }
@@ -179,17 +175,17 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     if (list != null)
                     {
                         // Insert new items before the last one (None)
-                        list.Insert(list.Count - 1, new CompLoadTypeEntry((int)CompLoadTypeEnum.CompLoadTypeIncFpPressureLoads,
-                            CompLoadType.ShortText(CompLoadTypeEnum.CompLoadTypeIncFpPressureLoads)));
+                        list.Insert(list.Count - 1, new CompLoadTypeEntry((int)CompLoadTypeEnum.BCLiquidAny,
+                            CompLoadType.ShortText(CompLoadTypeEnum.BCLiquidAny)));
                         // Category 2 adds two more load types on top of the one added for all bulk
                         // liquid cargo rules. Each Insert goes in at Count - 1, so the last entry
                         // stays at the end of the list.
                         if (_ctrl.ShipHM?.ApplicableRules?.IsBCLIQCat2 == true)
                         {
-                            list.Insert(list.Count - 1, new CompLoadTypeEntry((int)CompLoadTypeEnum.CompLoadTypeArr2FFp,
-                                CompLoadType.ShortText(CompLoadTypeEnum.CompLoadTypeArr2FFp)));
-                            list.Insert(list.Count - 1, new CompLoadTypeEntry((int)CompLoadTypeEnum.CompLoadTypeArr1FC,
-                                CompLoadType.ShortText(CompLoadTypeEnum.CompLoadTypeArr1FC)));
+                            list.Insert(list.Count - 1, new CompLoadTypeEntry((int)CompLoadTypeEnum.BCLiquidCatIILow,
+                                CompLoadType.ShortText(CompLoadTypeEnum.BCLiquidCatIILow)));
+                            list.Insert(list.Count - 1, new CompLoadTypeEntry((int)CompLoadTypeEnum.BCLiquidCatIIHigh,
+                                CompLoadType.ShortText(CompLoadTypeEnum.BCLiquidCatIIHigh)));
                         }
 
                         // The same list is assigned again after being changed in place, so that
@@ -437,7 +433,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                             colLoadScenario.DataSource = HSRLoadScenario.DataSourceOBBEBEXOffshoreGeneral;
                         }
                     }
-                    else if (_ctrl.ShipHM.ApplicableRules.IsTankerForLiquefiedGas)
+                    else if (_ctrl.ShipHM.ApplicableRules.IsTankerForLiquefiedGasSubnotation)
                     {
                         // For gas carriers and for the default RV5 list, the scenario list depends
                         // on the gas flag. The flag is passed on as it is and may be null.

@@ -6,7 +6,6 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using GALDALOR.Nauticus.Hull.Model;
-using static GALDALOR.Nauticus.Hull.CsisWinNEO.DLCAndDLCLoadsCtrlUtilities;
 using GALDALOR.ShipRules.Common;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
@@ -319,7 +318,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 // liquefied gas tankers get colFactorWvBm. In every branch the collision
                 // acceleration and heel angle columns are added together with the additional load
                 // type.
-                if (_ctrl.ShipHM.ApplicableRules.IsTankerForLiquefiedGas)
+                if (_ctrl.ShipHM.ApplicableRules.IsTankerForLiquefiedGasSubnotation)
                 {
                     relevantColumns.Add(colFactorWvBm.Name);
                     relevantColumns.Add(colAdditionalLoadType.Name);
@@ -735,7 +734,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 DataGridColumnDisableManager cm = new DataGridColumnDisableManager();
                 colLoadCase.Tag = cm;
                 // In a homogeneous seagoing load case, the Kr and GM columns are disabled.
-                cm.AddDisableColumns(new object[] { (int)EnumLoadingCondition.EL_SEAGOING_HOMO }, new string[] { colKrFEA.Name, colGMFEA.Name });
+                cm.AddDisableColumns(new object[] { (int)LoadingTypeEnum.Homogenous }, new string[] { colKrFEA.Name, colGMFEA.Name });
             }
 
             //
@@ -745,7 +744,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             {
                 DataGridColumnDisableManager cm = new DataGridColumnDisableManager();
                 colLoadingConditionLC.Tag = cm;
-                cm.AddDisableColumns(new object[] { (int)EnumLoadingCondition.EL_SEAGOING_HOMO }, new string[] { colDensityFactor.Name });
+                cm.AddDisableColumns(new object[] { (int)LoadingTypeEnum.Homogenous }, new string[] { colDensityFactor.Name });
             }
 
             // 
@@ -759,7 +758,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 // The "!" prefix means the rule applies for every value except the one given. Here
                 // the pressure valve setting is disabled unless the condition is an emergency one,
                 // and this only applies outside fatigue.
-                cm.AddDisableColumns(new object[] { "!" + ((int)EnumLoadingConditionType.EL_EMERGENCY).ToString() }, new string[] { colPressureValveSettingFEA.Name });
+                cm.AddDisableColumns(new object[] { "!" + ((int)ConditionTypeEnum.Flooding).ToString() }, new string[] { colPressureValveSettingFEA.Name });
             }
 
             //
@@ -770,7 +769,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 DataGridColumnDisableManager cm = new DataGridColumnDisableManager();
                 colBMCorrection.Tag = cm;
                 // A zero correction disables all vertical bending moment target inputs.
-                cm.AddDisableColumns(new object[] { (int)EnumCorrectionType.ECT_ZERO }, new string[] { colTargetCalcPosVBM.Name, colHogSag.Name, colFactorSwvBm.Name, colTargetVbmStr.Name });
+                cm.AddDisableColumns(new object[] { (int)HSRMomentCorrectionEnum.No }, new string[] { colTargetCalcPosVBM.Name, colHogSag.Name, colFactorSwvBm.Name, colTargetVbmStr.Name });
             }
 
             //
@@ -780,10 +779,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             {
                 DataGridColumnDisableManager cm = new DataGridColumnDisableManager();
                 colSFCorrection.Tag = cm;
-                cm.AddDisableColumns(new object[] { (int)EnumCorrectionType.ECT_ZERO }, new string[] { colFactorSwvSf.Name, colSFCorrectionAft.Name, colSFCorrectionFwd.Name, colTargetVSFAftPos.Name, colTargetVSFAftNeg.Name, colTargetVSFFwdPos.Name, colTargetVSFFwdNeg.Name });
+                cm.AddDisableColumns(new object[] { (int)HSRMomentCorrectionEnum.No }, new string[] { colFactorSwvSf.Name, colSFCorrectionAft.Name, colSFCorrectionFwd.Name, colTargetVSFAftPos.Name, colTargetVSFAftNeg.Name, colTargetVSFFwdPos.Name, colTargetVSFFwdNeg.Name });
                 // The target bulkhead column stays enabled only for a calculated shear force
                 // correction.
-                cm.AddDisableColumns(new object[] { "!" + ((int)EnumCorrectionType.ECT_CALCULATED).ToString() }, new string[] { colTargetSFBulkhead.Name });
+                cm.AddDisableColumns(new object[] { "!" + ((int)HSRMomentCorrectionEnum.Yes).ToString() }, new string[] { colTargetSFBulkhead.Name });
             }
 
             //
@@ -793,7 +792,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             {
                 DataGridColumnDisableManager cm = new DataGridColumnDisableManager();
                 colHBMCorrection.Tag = cm;
-                cm.AddDisableColumns(new object[] { (int)EnumCorrectionType.ECT_ZERO }, new string[] { colTargetCalcPosHBM.Name, colTargetHbmStr.Name });
+                cm.AddDisableColumns(new object[] { (int)HSRMomentCorrectionEnum.No }, new string[] { colTargetCalcPosHBM.Name, colTargetHbmStr.Name });
             }
 
             //
@@ -803,7 +802,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             {
                 DataGridColumnDisableManager cm = new DataGridColumnDisableManager();
                 colTMCorrection.Tag = cm;
-                cm.AddDisableColumns(new object[] { (int)EnumCorrectionType.ECT_ZERO }, new string[] { colTargetCalcPosTM.Name, colTargetTmStr.Name, colTargetAppPosTM.Name });
+                cm.AddDisableColumns(new object[] { (int)HSRMomentCorrectionEnum.No }, new string[] { colTargetCalcPosTM.Name, colTargetTmStr.Name, colTargetAppPosTM.Name });
             }
 
             //
@@ -874,33 +873,33 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 // density factor columns. The trigger values here are enum members and not ints,
                 // unlike the loading condition rules above, so they must match the type of the
                 // cell value.
-                cm.AddDisableColumns(new object[] { EnumLoadType.ELT_EMPTY },
+                cm.AddDisableColumns(new object[] { CompLoadTypeEnum.EmptyHold },
                                      new string[] {
                                                     colDensity.Name, colFillCalculationUsed.Name, colBulkCargoMass.Name, colAngleOfRepose.Name, colPressureValveSettingFEA.Name, colDensityFactor.Name
                                                   });
-                cm.AddDisableColumns(new object[] { EnumLoadType.ELT_DOUBLE_BOTTOM,  EnumLoadType.ELT_DEEP_TANK },
+                cm.AddDisableColumns(new object[] { CompLoadTypeEnum.DOUBLE_BOTTOM_TANK,  CompLoadTypeEnum.DeepTank },
                                      new string[] {
                                                     colPressureValveSettingFEA.Name, colDensityFactor.Name, colRefPointCalculationUsed.Name, colReferencePointX.Name, colReferencePointY.Name, colReferencePointZ.Name
                                                   });
                 // Peak tanks and reserve feed water use the double bottom and deep tank rule, and
                 // also disable the angle of repose.
-                cm.AddDisableColumns(new object[] { EnumLoadType.ELT_FORE_PEAK_TANK,  EnumLoadType.ELT_AFT_PEAK_TANK, EnumLoadType.ELT_RESERVE_FEED_WATER },
+                cm.AddDisableColumns(new object[] { CompLoadTypeEnum.PEAK_FORE,  CompLoadTypeEnum.PEAK_AFT, CompLoadTypeEnum.FreshWater },
                                      new string[] {
                                                     colPressureValveSettingFEA.Name, colDensityFactor.Name, colRefPointCalculationUsed.Name, colReferencePointX.Name, colReferencePointY.Name, colReferencePointZ.Name, colAngleOfRepose.Name
                                                   });
-                cm.AddDisableColumns(new object[] { EnumLoadType.ELT_BALLAST_WATER, EnumLoadType.ELT_FILLED_WITH_SEA_WATER },
+                cm.AddDisableColumns(new object[] { CompLoadTypeEnum.BALLAST_WATER, CompLoadTypeEnum.Sea },
                                      new string[] {
                                                     colRefPointCalculationUsed.Name, colReferencePointX.Name, colReferencePointY.Name, colReferencePointZ.Name
                                                   });
-                cm.AddDisableColumns(new object[] { EnumLoadType.ELT_CAPESIZE_LIKE },
+                cm.AddDisableColumns(new object[] { CompLoadTypeEnum.CapesizeLike },
                                      new string[] { colFillCalculationUsed.Name, colBulkCargoMass.Name, colAngleOfRepose.Name, colPressureValveSettingFEA.Name });
-                cm.AddDisableColumns(new object[] { EnumLoadType.ELT_BULK, EnumLoadType.ELT_REEFER, EnumLoadType.ELT_COMPOUND_ORE,
-                                                    EnumLoadType.ELT_FORWARD_REEFER, EnumLoadType.ELT_AFT_REEFER, EnumLoadType.ELT_FORWARD_AFT_REEFER, EnumLoadType.ELT_WELL_TANK,
-                                                    EnumLoadType.ELT_WATER
+                cm.AddDisableColumns(new object[] { CompLoadTypeEnum.Bulk, CompLoadTypeEnum.Reefer, CompLoadTypeEnum.Ore,
+                                                    CompLoadTypeEnum.ForwardReefer, CompLoadTypeEnum.AftReefer, CompLoadTypeEnum.ForwardAftReefer, CompLoadTypeEnum.WellTank,
+                                                    CompLoadTypeEnum.UniformWater
                                                   },
                                      new string[] { colFillCalculationUsed.Name, colBulkCargoMass.Name, colAngleOfRepose.Name });
                 // The alternate loading types disable only the reference point calculation choice.
-                cm.AddDisableColumns(new object[] { EnumLoadType.ELT_BULK_CARRIER_ALTERNATE_LOADING1, EnumLoadType.ELT_BULK_CARRIER_ALTERNATE_LOADING2 },
+                cm.AddDisableColumns(new object[] { CompLoadTypeEnum.BulkCarrierAlternateLoading1, CompLoadTypeEnum.BulkCarrierAlternateLoading2 },
                                      new string[] { colRefPointCalculationUsed.Name });
             }
             //
@@ -914,9 +913,9 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 // When the filling is calculated, the height is shown read-only. With no filling
                 // calculation it is disabled, and the bulk cargo mass option disables the mass
                 // column.
-                cm.AddReadOnlyColumns(new object[] { EnumFillCalculationUsed.EFC_YES }, new string[] { colFillingHeight.Name });
-                cm.AddDisableColumns(new object[] { EnumFillCalculationUsed.EFC_NO }, new string[] { colFillingHeight.Name });
-                cm.AddDisableColumns(new object[] { EnumFillCalculationUsed.EFC_BULK_CARGO_MASS }, new string[] { colBulkCargoMass.Name });
+                cm.AddReadOnlyColumns(new object[] { HsrFillingHeightCalcEnum.NhDefault }, new string[] { colFillingHeight.Name });
+                cm.AddDisableColumns(new object[] { HsrFillingHeightCalcEnum.GenieCalc }, new string[] { colFillingHeight.Name });
+                cm.AddDisableColumns(new object[] { HsrFillingHeightCalcEnum.Specified }, new string[] { colBulkCargoMass.Name });
             }
 
             //
@@ -929,8 +928,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 dgvc_RefPointCalc.Tag = cm;
                 // Reference points given by the rules or by the tank type cannot be entered, so X,
                 // Y and Z are disabled.
-                cm.AddDisableColumns(new object[] { EnumReferencePointCalculationUsed.ERPCU_OBBEBEX,
-                                                    EnumReferencePointCalculationUsed.ERPCU_FROM_TANKTYPE },
+                cm.AddDisableColumns(new object[] { HsrReferencePointCalcEnum.NhDefault,
+                                                    HsrReferencePointCalcEnum.AverageInTank },
                                      new string[] { colReferencePointX.Name, colReferencePointY.Name, colReferencePointZ.Name });
             }
 

@@ -1,16 +1,8 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using GALDALOR.Nauticus.Hull.Basis.Core;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.DataViewLookup;
-using GALDALOR.Nauticus.Hull.CsisModel.POCO;
-using GALDALOR.Nauticus.Hull.CsisModel.POCO.FEM;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.Dialogs;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.Helpers;
-using GALDALOR.Nauticus.Hull.HullModel;
-using GALDALOR.Nauticus.Hull.HullModel.Defines;
-using GALDALOR.ShipRules.Common.FEMCommands;
+using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {
@@ -29,47 +21,47 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             if (colLoadCase != null)
             {
                 // When the load case is Unevaluated, the Kr and GM FEA inputs are disabled.
-                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { (int)MelvenixRv5LoadCaseEnum.Unevaluated }, new string[] { "colKrFEA", "colGMFEA" }); colLoadCase.Tag = columnTag;
+                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { (int)HSRLoadCaseEnum.Undefined }, new string[] { "colKrFEA", "colGMFEA" }); colLoadCase.Tag = columnTag;
             }
             if (colLoadScenario != null)
             {
                 // The "!" prefix plus the enum's integer as text is a different entry form from
                 // the plain enum values used elsewhere, and the manager reads it differently. Heel
                 // angle and additional load type are tied to the Heel scenario here.
-                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { "!" + ((int)MelvenixRv5LoadScenarioTypeEnum.Heel).ToString() }, new string[] { "colHeelAngle", "colAdditionalLoadType" }); colLoadScenario.Tag = columnTag;
+                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { "!" + ((int)HSRLoadScenarioEnum.Flooding_S).ToString() }, new string[] { "colHeelAngle", "colAdditionalLoadType" }); colLoadScenario.Tag = columnTag;
             }
             if (colBMCorrection != null)
             {
                 // The value 0 of the correction enum switches off every VBM target and factor
                 // column. The HBM and TM blocks below follow the same pattern.
-                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { (MelvenixRv5BmShearForceCorrectionEnum)0 }, new string[] { "colTargetCalcPosVBM", "colHogSag", "colFactorSwvBm", "colFactorWvBm", "colTargetVbmStr" }); colBMCorrection.Tag = columnTag;
+                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { (HSRShearForceCorrectionEnum)0 }, new string[] { "colTargetCalcPosVBM", "colHogSag", "colFactorSwvBm", "colFactorWvBm", "colTargetVbmStr" }); colBMCorrection.Tag = columnTag;
             }
             if (colSFCorrection != null)
             {
                 // Tag is set before the second AddDisableColumns call. This still works because
                 // Tag holds the same manager object, so rules added afterwards also apply. The
                 // bulkhead target column is keyed to the Target correction through the "!" form.
-                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { (MelvenixRv5BmShearForceCorrectionEnum)0 }, new string[] { "colFactorSwvSf", "colSFCorrectionAft", "colSFCorrectionFwd", "colTargetVSFAftPos", "colTargetVSFAftNeg", "colTargetVSFFwdPos", "colTargetVSFFwdNeg" }); colSFCorrection.Tag = columnTag; columnTag.AddDisableColumns(new[] { "!" + ((int)MelvenixRv5BmShearForceCorrectionEnum.Target).ToString() }, new string[] { "colTargetSFBulkhead" });
+                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { (HSRShearForceCorrectionEnum)0 }, new string[] { "colFactorSwvSf", "colSFCorrectionAft", "colSFCorrectionFwd", "colTargetVSFAftPos", "colTargetVSFAftNeg", "colTargetVSFFwdPos", "colTargetVSFFwdNeg" }); colSFCorrection.Tag = columnTag; columnTag.AddDisableColumns(new[] { "!" + ((int)HSRShearForceCorrectionEnum.OnlyIfTargetExceeded).ToString() }, new string[] { "colTargetSFBulkhead" });
             }
             if (colHBMCorrection != null)
             {
-                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { (MelvenixRv5BmShearForceCorrectionEnum)0 }, new string[] { "colTargetCalcPosHBM", "colTargetHbmStr" }); colHBMCorrection.Tag = columnTag;
+                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { (HSRShearForceCorrectionEnum)0 }, new string[] { "colTargetCalcPosHBM", "colTargetHbmStr" }); colHBMCorrection.Tag = columnTag;
             }
             if (colTMCorrection != null)
             {
-                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { (MelvenixRv5BmShearForceCorrectionEnum)0 }, new string[] { "colTargetCalcPosTM", "colTargetTmStr", "colTargetAppPosTM" }); colTMCorrection.Tag = columnTag;
+                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { (HSRShearForceCorrectionEnum)0 }, new string[] { "colTargetCalcPosTM", "colTargetTmStr", "colTargetAppPosTM" }); colTMCorrection.Tag = columnTag;
             }
             if (colTargetCalcPosTM != null)
             {
                 // The application position is disabled only when the calculation position is Fr1.
-                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { MelvenixRv5MomentTargetTypeEnum.Fr1 }, new string[] { "colTargetAppPosTM" }); colTargetCalcPosTM.Tag = columnTag;
+                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { TargetTMPositionEnum.AftBhd }, new string[] { "colTargetAppPosTM" }); colTargetCalcPosTM.Tag = columnTag;
             }
             if (colAdditionalLoadType != null)
             {
                 // Collision acceleration and heel angle are each keyed through the "!" form, to
                 // Collision and to Heel respectively. This is the second place where colHeelAngle
                 // is tied to a value, after the load scenario column.
-                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new[] { "!" + ((int)MelvenixRv5AdditionalLoadTypeEnum.Collision).ToString() }, new string[] { "colCollisionLongitudinalAcceleration" }); colAdditionalLoadType.Tag = columnTag; columnTag.AddDisableColumns(new[] { "!" + ((int)MelvenixRv5AdditionalLoadTypeEnum.Heel).ToString() }, new string[] { "colHeelAngle" });
+                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new[] { "!" + ((int)AdditionalDesignLoadTypeEnum.Collision).ToString() }, new string[] { "colCollisionLongitudinalAcceleration" }); colAdditionalLoadType.Tag = columnTag; columnTag.AddDisableColumns(new[] { "!" + ((int)AdditionalDesignLoadTypeEnum.HeeledDamage).ToString() }, new string[] { "colHeelAngle" });
             }
 
             if (colTargetVbmStr != null)
@@ -90,7 +82,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
             if (colLoadingConditionLC != null)
             {
-                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { (int)MelvenixRv5LoadCaseEnum.Unevaluated }, new string[] { "colDensityFactor" }); colLoadingConditionLC.Tag = columnTag;
+                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { (int)HSRLoadCaseEnum.Undefined }, new string[] { "colDensityFactor" }); colLoadingConditionLC.Tag = columnTag;
             }
 
             if (colPressureValveEnabled != null)
@@ -109,7 +101,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 // GRAIN gets a separate, shorter list that leaves colPressureValveSettingFEA out,
                 // so a grain compartment keeps its pressure valve setting enabled while filling
                 // height and temperature link are disabled.
-                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { (int)eV.COMPARTMENT.EMPTY, (int)eV.COMPARTMENT.BALLAST, (int)eV.COMPARTMENT.DIESELOIL, (int)eV.COMPARTMENT.FRESHWATER, (int)eV.COMPARTMENT.FUELOIL, (int)eV.COMPARTMENT.LIQUID_MUD, (int)eV.COMPARTMENT.LUBOIL, (int)eV.COMPARTMENT.MOLASSES, (int)eV.COMPARTMENT.SLUDGE, (int)eV.COMPARTMENT.LNG, (int)eV.COMPARTMENT.LPG, (int)eV.COMPARTMENT.CARGO }, new string[] { "colFillingHeight", "colPressureValveSettingFEA", "colCLTemperatureLink" }); colCompartmentType.Tag = columnTag; columnTag.AddDisableColumns(new object[] { (int)eV.COMPARTMENT.GRAIN }, new string[] { "colFillingHeight", "colCLTemperatureLink" });
+                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { (int)CompLoadTypeEnum.EmptyHold, (int)CompLoadTypeEnum.WB, (int)CompLoadTypeEnum.DIESEL_OIL, (int)CompLoadTypeEnum.FreshWater, (int)CompLoadTypeEnum.FuelOil, (int)CompLoadTypeEnum.LiquidMud, (int)CompLoadTypeEnum.LubeOil, (int)CompLoadTypeEnum.Molasses, (int)CompLoadTypeEnum.Sludge, (int)CompLoadTypeEnum.GasCargo, (int)CompLoadTypeEnum.GasCargo, (int)CompLoadTypeEnum.Cargo }, new string[] { "colFillingHeight", "colPressureValveSettingFEA", "colCLTemperatureLink" }); colCompartmentType.Tag = columnTag; columnTag.AddDisableColumns(new object[] { (int)CompLoadTypeEnum.BulkGrain }, new string[] { "colFillingHeight", "colCLTemperatureLink" });
             }
 
 
@@ -122,30 +114,30 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 // One AddDisableColumns call per group of load types. A load type not listed, if
                 // any exist, disables nothing. When editing, keep each list in step with the
                 // inputs that load type really uses.
-                columnTag.AddDisableColumns(new object[] { MelvenixRv5CompartmentLoadTypeEnum.Liquid }
+                columnTag.AddDisableColumns(new object[] { CompLoadTypeEnum.Liquid }
                 , new string[] { "colDensity", "colBulkCargoMass", "colAngleOfRepose", "colFillCalculationUsed", "colFillingHeight", "colPressureValveSettingFEA", "colCLTemperatureLink", "colDensityFactor", "colContainerBay", "colContainersInBay" });
-                columnTag.AddDisableColumns(new object[] { MelvenixRv5CompartmentLoadTypeEnum.Uniform, MelvenixRv5CompartmentLoadTypeEnum.SpecifiedPressure }
+                columnTag.AddDisableColumns(new object[] { CompLoadTypeEnum.DryUniformLoad, CompLoadTypeEnum.pressure }
                 , new string[] { "colPressureValveSettingFEA", "colCLTemperatureLink", "colDensityFactor", "colContainerBay", "colContainersInBay", "colRefPointCalculationUsed", "colReferencePointX", "colReferencePointY", "colReferencePointZ" });
-                columnTag.AddDisableColumns(new object[] { MelvenixRv5CompartmentLoadTypeEnum.MinGrooveWithContainer, MelvenixRv5CompartmentLoadTypeEnum.FullWithContainer, MelvenixRv5CompartmentLoadTypeEnum.MinGroove }
+                columnTag.AddDisableColumns(new object[] { CompLoadTypeEnum.MinGrooveWithContainer, CompLoadTypeEnum.FullWithContainer, CompLoadTypeEnum.MinGroove }
                 , new string[] { "colPressureValveSettingFEA", "colCLTemperatureLink", "colDensityFactor", "colContainerBay", "colContainersInBay", "colRefPointCalculationUsed", "colReferencePointX", "colReferencePointY", "colReferencePointZ", "colAngleOfRepose" });
-                columnTag.AddDisableColumns(new object[] { MelvenixRv5CompartmentLoadTypeEnum.ElevatedBulkCargo, MelvenixRv5CompartmentLoadTypeEnum.HalfFullBulkCargo, MelvenixRv5CompartmentLoadTypeEnum.FullBulkCargo, MelvenixRv5CompartmentLoadTypeEnum.PartlyFilledBulkCargo, MelvenixRv5CompartmentLoadTypeEnum.StandardBulkCargo }
+                columnTag.AddDisableColumns(new object[] { CompLoadTypeEnum.ElevatedBulkCargo, CompLoadTypeEnum.HalfFullBulkCargo, CompLoadTypeEnum.FilledBulkHold, CompLoadTypeEnum.HeavyBulk, CompLoadTypeEnum.Bulk }
                 , new string[] { "colBulkCargoMass", "colAngleOfRepose", "colFillCalculationUsed", "colFillingHeight", "colCLTemperatureLink",  "colContainerBay", "colContainersInBay" });
-                columnTag.AddDisableColumns(new object[] { MelvenixRv5CompartmentLoadTypeEnum.Standard }
+                columnTag.AddDisableColumns(new object[] { CompLoadTypeEnum.Default }
                 , new string[] { "colFillCalculationUsed", "colFillingHeight", "colPressureValveSettingFEA", "colCLTemperatureLink", "colBulkCargoMass", "colAngleOfRepose", "colContainerBay", "colContainersInBay" });
-                columnTag.AddDisableColumns(new object[] { MelvenixRv5CompartmentLoadTypeEnum.Ignore, MelvenixRv5CompartmentLoadTypeEnum.Empty }
+                columnTag.AddDisableColumns(new object[] { CompLoadTypeEnum.ctNoLoad, CompLoadTypeEnum.EmptyHold }
                 , new string[] { "colFillCalculationUsed", "colFillingHeight", "colBulkCargoMass", "colAngleOfRepose", "colContainerBay", "colContainersInBay" });
                 // Some names here come from the designer fields' .Name instead of literals. These
                 // entries need colRefPointCalculationUsed and the reference point fields to be
                 // non-null at this point, unlike the null-guarded lookups around them.
-                columnTag.AddDisableColumns(new object[] { MelvenixRv5CompartmentLoadTypeEnum.SpaceNotFavorable }
+                columnTag.AddDisableColumns(new object[] { CompLoadTypeEnum.SpaceNotFavorable }
                 , new string[] { "colDensity", "colFillCalculationUsed", "colFillingHeight", "colBulkCargoMass", "colAngleOfRepose", "colContainerBay", "colContainersInBay", "colCLTemperatureLink", colRefPointCalculationUsed.Name });
-                columnTag.AddDisableColumns(new object[] { MelvenixRv5CompartmentLoadTypeEnum.VoidSpace }
+                columnTag.AddDisableColumns(new object[] { CompLoadTypeEnum.VoidSpace }
                 , new string[] { "colFillCalculationUsed", "colBulkCargoMass", "colAngleOfRepose", "colContainerBay", "colContainersInBay", colRefPointCalculationUsed.Name, colReferencePointX.Name, colReferencePointY.Name, colReferencePointZ.Name });
-                columnTag.AddDisableColumns(new object[] { MelvenixRv5CompartmentLoadTypeEnum.Gas }
+                columnTag.AddDisableColumns(new object[] { CompLoadTypeEnum.GasCargo }
                 , new string[] { "colFillCalculationUsed", "colFillingHeight", "colCLTemperatureLink", "colBulkCargoMass", "colAngleOfRepose", "colContainerBay", "colContainersInBay" });
-                columnTag.AddDisableColumns(new object[] { MelvenixRv5CompartmentLoadTypeEnum.FduContainer }
+                columnTag.AddDisableColumns(new object[] { CompLoadTypeEnum.FduContainer }
                 , new string[] { "colFillCalculationUsed", "colFillingHeight", "colPressureValveSettingFEA", "colCLTemperatureLink", "colBulkCargoMass", "colAngleOfRepose", "colContainerBay", "colContainersInBay", colRefPointCalculationUsed.Name });
-                columnTag.AddDisableColumns(new object[] { MelvenixRv5CompartmentLoadTypeEnum.Container }
+                columnTag.AddDisableColumns(new object[] { CompLoadTypeEnum.ContainerLoad }
                 , new string[] { "colDensity", "colBulkCargoMass", "colAngleOfRepose", "colFillCalculationUsed", "colFillingHeight", "colPressureValveSettingFEA", "colCLTemperatureLink", "colDensityFactor", "colRefPointCalculationUsed", "colReferencePointX", "colReferencePointY", "colReferencePointZ" });
 
                 // ShipData, Ship and ApplicableRules are dereferenced without null checks, so they
@@ -153,7 +145,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 // height is additionally tied to StandardBulkCargo through the "!" form.
                 if (this.ShipData.Ship.ApplicableRules.IsOreCarrier && !this.ShipData.Ship.ApplicableRules.IsBCLIQ)
                 {
-                    columnTag.AddDisableColumns(new[] { "!" + ((int)MelvenixRv5CompartmentLoadTypeEnum.StandardBulkCargo).ToString() }, new string[] { "colFillingHeight" });
+                    columnTag.AddDisableColumns(new[] { "!" + ((int)CompLoadTypeEnum.Bulk).ToString() }, new string[] { "colFillingHeight" });
                 }
             }
 
@@ -165,9 +157,9 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 // With Fill, the filling height stays visible but read-only, because it is
                 // calculated. With None it is disabled outright, and with Density the cargo mass
                 // is disabled instead.
-                columnTag.AddReadOnlyColumns(new object[] { MelvenixRv5CompartmentLoadFillCalculationUsedEnum.Fill }, new string[] { "colFillingHeight" });
-                columnTag.AddDisableColumns(new object[] { MelvenixRv5CompartmentLoadFillCalculationUsedEnum.None }, new string[] { "colFillingHeight" });
-                columnTag.AddDisableColumns(new object[] { MelvenixRv5CompartmentLoadFillCalculationUsedEnum.Density }, new string[] { "colBulkCargoMass" });
+                columnTag.AddReadOnlyColumns(new object[] { HsrFillingHeightCalcEnum.NhDefault }, new string[] { "colFillingHeight" });
+                columnTag.AddDisableColumns(new object[] { HsrFillingHeightCalcEnum.GenieCalc }, new string[] { "colFillingHeight" });
+                columnTag.AddDisableColumns(new object[] { HsrFillingHeightCalcEnum.Specified }, new string[] { "colBulkCargoMass" });
             }
 
             if (colContainersInBay != null)
@@ -181,7 +173,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 columnTag = new DataGridColumnDisableManager(); colRefPointCalcUsed.Tag = columnTag;
                 // With Filling or Neglect the reference point is not entered by hand, so X, Y and
                 // Z are disabled.
-                columnTag.AddDisableColumns(new object[] { MelvenixRv5CompartmentLoadRefPointCalculationUsedEnum.Filling, MelvenixRv5CompartmentLoadRefPointCalculationUsedEnum.Neglect }, new string[] { "colReferencePointX", "colReferencePointY", "colReferencePointZ" });
+                columnTag.AddDisableColumns(new object[] { HsrReferencePointCalcEnum.NhDefault, HsrReferencePointCalcEnum.GenieCalc }, new string[] { "colReferencePointX", "colReferencePointY", "colReferencePointZ" });
             }
 
 
@@ -198,7 +190,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
             if (colLoadTypeOnHatchCovers != null)
             {
-                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { MelvenixRvLoadTypeOnHatchCoversEnum.Cargo }, new string[] { "colBlockLoadsOnHatchCovers", "colUdlForBlockLoadOnHatchCovers", "colCogForBlockLoadOnHatchCovers", "colUseEnvelopeAccelerationOnHatchCovers" }); columnTag.AddDisableColumns(new object[] { MelvenixRvLoadTypeOnHatchCoversEnum.Containers }, new string[] { "colContainersOnHatchCovers" }); colLoadTypeOnHatchCovers.Tag = columnTag;
+                columnTag = new DataGridColumnDisableManager(); columnTag.AddDisableColumns(new object[] { LoadTypeOnHatchCoversEnum.UDL }, new string[] { "colBlockLoadsOnHatchCovers", "colUdlForBlockLoadOnHatchCovers", "colCogForBlockLoadOnHatchCovers", "colUseEnvelopeAccelerationOnHatchCovers" }); columnTag.AddDisableColumns(new object[] { LoadTypeOnHatchCoversEnum.ContainerLoad }, new string[] { "colContainersOnHatchCovers" }); colLoadTypeOnHatchCovers.Tag = columnTag;
             }
             if (colContainersOnDeck != null)
             {
@@ -245,7 +237,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             {
                 // A negative CurrentMidHoldNo means no mid-hold restriction in every category.
                 // Example: with mid-hold 2 the clause becomes " AND mMidHoldNo = '2'".
-                case RuleCategoryEnum.GALRETO:
+                case CategoryEnum.GALRETO_1996:
                     {
                         if (CurrentMidHoldNo >= 0)
                         {
@@ -254,7 +246,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                         // The break inside the braces leaves the switch, not just the if.
                         if (IsFatigue)
                         {
-                            str = str + " AND mAssessmenProc = '" + Convert.ToString((int)NauticusLoadConditionAssessProcEnum.MelvenixRv5Fatigue) + "'";
+                            str = str + " AND mAssessmenProc = '" + Convert.ToString((int)HSRLoadScenarioEnum.Fatigue) + "'";
                             break;
                         }
                         else
@@ -262,14 +254,14 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                             // The parentheses keep the OR group from binding with the AND clauses
                             // before it.
                             str += " AND (";
-                            str = str + "mAssessmenProc = '" + Convert.ToString((int)NauticusLoadConditionAssessProcEnum.MelvenixRv5Static) + "' OR ";
-                            str = str + "mAssessmenProc = '" + Convert.ToString((int)NauticusLoadConditionAssessProcEnum.MelvenixRv5Due) + "' OR ";
-                            str = str + "mAssessmenProc = '" + Convert.ToString((int)NauticusLoadConditionAssessProcEnum.MelvenixRv5Stf) + "' OR ";
-                            str = str + "mAssessmenProc = '" + Convert.ToString((int)NauticusLoadConditionAssessProcEnum.MelvenixRv5Special) + "')";
+                            str = str + "mAssessmenProc = '" + Convert.ToString((int)HSRLoadScenarioEnum.Harbour_S) + "' OR ";
+                            str = str + "mAssessmenProc = '" + Convert.ToString((int)HSRLoadScenarioEnum.Seagoing_Ex) + "' OR ";
+                            str = str + "mAssessmenProc = '" + Convert.ToString((int)HSRLoadScenarioEnum.Seagoing_Wb) + "' OR ";
+                            str = str + "mAssessmenProc = '" + Convert.ToString((int)HSRLoadScenarioEnum.SpecialOperation_S) + "')";
                             break;
                         }
                     }
-                case RuleCategoryEnum.HSR:
+                case CategoryEnum.HSR:
                     {
                         if (CurrentMidHoldNo >= 0)
                         {
@@ -279,34 +271,34 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                         {
                             // HSR filters on the analysis type column, while GALRETO filters on the
                             // assessment procedure.
-                            str = str + " AND mAnalysisType = '" + Convert.ToString((int)NauticusLoadCondAnalysisTypeEnum.AtFatigueLimstate) + "'";
+                            str = str + " AND mAnalysisType = '" + Convert.ToString((int)HSRLoadScenarioEnum.Fatigue) + "'";
                             break;
                         }
                         else
                         {
                             str += " AND (";
-                            str = str + "mAnalysisType = '" + Convert.ToString((int)NauticusLoadCondAnalysisTypeEnum.StrengthBalanced) + "' OR ";
-                            str = str + "mAnalysisType = '" + Convert.ToString((int)NauticusLoadCondAnalysisTypeEnum.StrengthUnbalanced) + "')";
+                            str = str + "mAnalysisType = '" + Convert.ToString((int)HSRLoadScenarioEnum.Seagoing_Ex) + "' OR ";
+                            str = str + "mAnalysisType = '" + Convert.ToString((int)HSRLoadScenarioEnum.Seagoing_Wb) + "')";
                             break;
                         }
                     }
                 // For these categories only the mid-hold is filtered, with no split between
                 // fatigue and strength. Categories not listed keep just the type and analysis
                 // clauses.
-                case RuleCategoryEnum.CommonStructure:
+                case (int)RuleCategories.CSR:
                     if (CurrentMidHoldNo >= 0)
                     {
                         str = str + " AND mMidHoldNo = '" + CurrentMidHoldNo.ToString() + "'";
                     }
                     break;
-                case RuleCategoryEnum.IACSBulkCarrier:
+                case CategoryEnum.CsrBulkCarrier:
                     if (CurrentMidHoldNo >= 0)
                     {
                         str = str + " AND mMidHoldNo = '" + CurrentMidHoldNo.ToString() + "'";
                     }
                     break;
-                case RuleCategoryEnum.CssFinite:
-                case RuleCategoryEnum.CCR:
+                case CategoryEnum.CsrTanker:
+                case CategoryEnum.CsrSideShell:
                     if (CurrentMidHoldNo >= 0)
                     {
                         str = str + " AND mMidHoldNo = '" + CurrentMidHoldNo.ToString() + "'";
@@ -335,8 +327,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
         {
             // HSR and CommonStructure take no action when the loading condition selection changes.
             // _ctrl is used without a null check here.
-            if (_ctrl.RuleCategory == RuleCategoryEnum.GALRETO || _ctrl.RuleCategory == RuleCategoryEnum.IACSBulkCarrier ||
-                _ctrl.RuleCategory == RuleCategoryEnum.CssFinite || _ctrl.RuleCategory == RuleCategoryEnum.CCR)
+            if (_ctrl.RuleCategory == CategoryEnum.GALRETO_1996 || _ctrl.RuleCategory == CategoryEnum.CsrBulkCarrier ||
+                _ctrl.RuleCategory == CategoryEnum.CsrTanker || _ctrl.RuleCategory == CategoryEnum.CsrSideShell)
             {
                 // Temporary column attributes are updated before cell enabling, and the buttons
                 // are updated last.

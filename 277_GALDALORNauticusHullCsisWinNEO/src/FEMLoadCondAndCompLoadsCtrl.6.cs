@@ -4,14 +4,12 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisCompWinControlsNEO;
 using GALDALOR.Nauticus.Hull.CsisWinNEO.Models;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisModel.Interfaces;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
-using static GALDALOR.Nauticus.Hull.CsisWinNEO.CompartmentLoadStudy;
+using static GALDALOR.Nauticus.Hull.CsisModel.ShipDataDS;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {
@@ -393,7 +391,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
                         // Under C205 only the rule accelerations are computed, and the envelope
                         // values stay at zero. Other categories compute both.
-                        if (_ctrl.RuleCategory == (int)RuleCategoryEnum.MelveNix_RP_C205)
+                        if (_ctrl.RuleCategory == (int)CategoryEnum.HSR)
                         {
                             HsrCommandLoad.GetAccelerationsRuleLoad(lc, pX, pY, pZ, ref xA, ref yA, ref zA);
                         }
@@ -472,13 +470,13 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     // the current list.
                     switch (loadScenario)
                     {
-                        case HSRLoadScenarioEnum.HSRC_LoadScenario:
-                        case HSRLoadScenarioEnum.HSRC_LoadScenarioC:
-                        case HSRLoadScenarioEnum.HSRC_LoadScenarioE:
-                        case HSRLoadScenarioEnum.HSRC_LoadScenarioG:
+                        case HSRLoadScenarioEnum.Harbour_S:
+                        case HSRLoadScenarioEnum.Flooding_S:
+                        case HSRLoadScenarioEnum.Testing:
+                        case HSRLoadScenarioEnum.SpecialOperation_S:
                             comboBox.DataSource = HSRLoadCase.DataSourceStatic;
                             break;
-                        case HSRLoadScenarioEnum.HSRC_LoadScenarioB:
+                        case HSRLoadScenarioEnum.Seagoing_Ex:
                             comboBox.DataSource = HSRLoadCase.DataSourceDynamic;
                             break;
                         default:
@@ -492,7 +490,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
         {
             // The bay list is rebuilt for the current compartment load each time the editor opens,
             // because the bays offered depend on that row.
-            if ((_ctrl.RuleCategory == (int)RuleCategoryEnum.MelveNix_RP_C206_LDS) &&
+            if ((_ctrl.RuleCategory == (int)CategoryEnum.GALRETO_1996) &&
                 dataGridViewCompartmentLoads.CurrentCell != null &&
                 dataGridViewCompartmentLoads.CurrentCell.OwningColumn == colContainerBay &&
                 dataGridViewCompartmentLoads.EditingControl != null)//bay column
@@ -500,7 +498,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 DataGridViewComboBoxEditingControl comboBox = (DataGridViewComboBoxEditingControl)dataGridViewCompartmentLoads.EditingControl;
 
                 CCompLoadAttr currCLA = GetCurrentCompartmentLoadAttr();
-                DataTable dataSource = CreateContainerBaysDataSource(currCLA);
+                var dataSource = CreateContainerBaysDataSource(currCLA);
                 comboBox.DataSource = dataSource;
             }
         }
@@ -519,7 +517,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                         DataGridViewComboBoxCell comboCell = (DataGridViewComboBoxCell)cell;
                         CCompLoadAttr currCLA = (CCompLoadAttr)drv.Row;
                         
-                        DataTable dataSource = CreateContainerBaysDataSource(currCLA);
+                        var dataSource = CreateContainerBaysDataSource(currCLA);
                         comboCell.DataSource = dataSource;
                     }
                 }
@@ -596,7 +594,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     // Other condition types do nothing.
                     switch (ConditionType)
                     {
-                        case ConditionTypeEnum.ConditionTypeCargo:
+                        case ConditionTypeEnum.Intact:
                             if (cell.OwningColumn == colStillWaterVerticalMomentButton)
                             {
                                 // Only the hogging, minimum hogging and ballast curves may be
@@ -621,7 +619,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                             }
 
                             break;
-                        case ConditionTypeEnum.ConditionTypeFatigue:
+                        case ConditionTypeEnum.Fatigue:
 
                             if (cell.OwningColumn == colStillWaterVerticalMomentButton)
                             {
@@ -712,7 +710,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
         {
             bool pressureUpdateAllowed = true;
             // Check to see whether the pressure can be calculated.
-            if (_shipData?.CsisShip?.ShipData?.IsSpecialOperationsApplicable ?? false) 
+            if (ShipData?.CsisShip?.ShipData?.IsSpecialOperationsApplicable ?? false) 
             {
                 return pressureUpdateAllowed;
             }
@@ -741,7 +739,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             StopUpdate();
 
             CLoadCondition lc = csisCompAndLoadsDSF.CreateLoadCondition(cDS, Guid.NewGuid(), _ctrl.SelectedVesselId,
-                _loadConditionType, "New_LC", (int)(LoadMethodEnum.LoadMethodByDesign));
+                _loadConditionType, "New_LC", _currentDataVersion);
             
             if (lc != null)
             {
@@ -752,15 +750,15 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 // condition keeps the values from CreateLoadCondition.
                 switch (ruleCategory)
                 {
-                    case (int)RuleCategoryEnum.MelveNix_RP_C205:
+                    case (int)CategoryEnum.HSR:
                     {
                         HsrCommandLoad.SetDefaultLoadingConditionData(lc, _currentMidHoldNo, IsFatigue);
                     }
                         break;
-                    case (int)RuleCategoryEnum.Rv11: 
-                    case (int)RuleCategoryEnum.Rv10:
+                    case (int)CategoryEnum.MELVENIX_RV_2004_July: 
+                    case (int)CategoryEnum.GALRETO_1996:
                     {
-                        MelvenixRv5CommandLoad.SetDefaultLoadingConditionData(lc, _currentMidHoldNo, IsFatigue);
+                        HsrCommandLoad.SetDefaultLoadingConditionData(lc, _currentMidHoldNo, IsFatigue);
                     }
                         break;
                     default:
@@ -805,7 +803,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                         // A duplicate that comes back null is left out of the selection. The
                         // others keep their original order.
                         CLoadCondition newLC = LoadConditionDSF.DuplicateLoadingCondition(lc, cDS, _ctrl.SelectedVesselId,
-                            (int)(LoadMethodEnum.LoadMethodByDesign), newName, _ctrl.HeavyUnitLoadSupportPointsDialog);
+                            _currentDataVersion, newName, _ctrl.HeavyUnitLoadSupportPointsDialog);
                         if (newLC != null)
                         {
                             newLCs.Add(newLC);

@@ -2,22 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using GALDALOR.Common.ExportTables;
-using GALDALOR.Common.MessageHandler;
-using GALDALOR.Nauticus.Hull.Basis.Core;
-using GALDALOR.Nauticus.Hull.CrossSectionComponent;
-using GALDALOR.Nauticus.Hull.CsisLCWinControlsNEO.Properties;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisWinNEO.Models;
-using GALDALOR.Nauticus.Hull.CsisPWCaseWinControlsNEO;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.Nauticus.Hull.Oxml.ShipData;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.FEMCommands;
-using GALDALOR.ShipRules.GALRETO.Commands;
-using GALDALOR.ShipRules.HSR.FEMCommands;
 using DialogResult = System.Windows.Forms.DialogResult;
 using MessageBox = System.Windows.Forms.MessageBox;
 using MessageBoxButtons = System.Windows.Forms.MessageBoxButtons;
@@ -200,14 +189,14 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             // still refreshed.
             switch (_ctrl.RuleCategory)
             {
-                case (int)RuleCategory.HSR:
+                case (int)CategoryEnum.HSR:
                     foreach (CLoadCondition lc in LCToCalc)
                     {
                         HsrCommandLoad.GetTargetHullGirderLoads(lc);
                     }
                     break;
-                case (int)RuleCategory.GalreTo:
-                case (int)RuleCategory.MelveNix_OBO_I:
+                case (int)CategoryEnum.GALRETO_1996:
+                case (int)CategoryEnum.MelvenixRv5BulkCarrier:
                     foreach (CLoadCondition lc in LCToCalc)
                     {
                         MelvenixRv5CommandLoad.GetTargetHullGirderLoads(lc);
@@ -240,11 +229,11 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             {
                 switch (_ctrl.RuleCategory)
                 {
-                    case (int)RuleCategory.HSR:
+                    case (int)CategoryEnum.HSR:
                         HsrCommandLoad.CreateNewCompartmentLoadsForMultiSelectedLoadConditions(listLC, IsFatigue, compartments, newCompLoads);
                         break;
-                    case (int)RuleCategory.GalreTo:
-                    case (int)RuleCategory.MelveNix_OBO_I:
+                    case (int)CategoryEnum.GALRETO_1996:
+                    case (int)CategoryEnum.MelvenixRv5BulkCarrier:
                         MelvenixRv5CommandLoad.CreateNewCompartmentLoadsForMultiSelectedLoadConditions(listLC, IsFatigue, compartments, newCompLoads);
                         break;
                 }
@@ -253,11 +242,11 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             {
                 switch (_ctrl.RuleCategory)
                 {
-                    case (int)RuleCategory.HSR:
+                    case (int)CategoryEnum.HSR:
                         HsrCommandLoad.CreateNewCompartmentLoads(_currentLoadCondition, IsFatigue, compartments, newCompLoads);
                         break;
-                    case (int)RuleCategory.GalreTo:
-                    case (int)RuleCategory.MelveNix_OBO_I:
+                    case (int)CategoryEnum.GALRETO_1996:
+                    case (int)CategoryEnum.MelvenixRv5BulkCarrier:
                         MelvenixRv5CommandLoad.CreateNewCompartmentLoads(_currentLoadCondition, IsFatigue, compartments, newCompLoads);
                         break;
                 }
@@ -393,11 +382,11 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             // Rule categories not listed here leave the compartment load in place.
             switch (_ctrl.RuleCategory)
             {
-                case (int)RuleCategory.HSR:
+                case (int)CategoryEnum.HSR:
                     HsrCommandLoad.DeleteCSISCompartmentLoad(compLoad);
                     break;
-                case (int)RuleCategory.GalreTo:
-                case (int)RuleCategory.MelveNix_OBO_I:
+                case (int)CategoryEnum.GALRETO_1996:
+                case (int)CategoryEnum.MelvenixRv5BulkCarrier:
                     MelvenixRv5CommandLoad.DeleteCSISCompartmentLoad(compLoad);
                     break;
             }
@@ -450,7 +439,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             GetLoadingConditionDataGridViewRowsWhereCellsSelected(cellsSelectedRows, false);
 
             toolStripLCCreateStandard.Enabled = true;
-            if (_ctrl.RuleCategory == (int)RuleCategory.GalreTo)
+            if (_ctrl.RuleCategory == (int)CategoryEnum.GALRETO_1996)
             {
                 bool isIgcLoadsToBeIncluded = ShipHm.ApplicableRules.IsIgcLoadsToBeIncluded;
                 // For this rule category the standard conditions can be created for dry cargo
@@ -467,11 +456,11 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             toolStripLCRecalcTargets.Enabled = selectedLCRows.Count > 0;
             // Only these rule categories re-evaluate the recalculate button against the target
             // loads; other categories keep the plain selection-count rule.
-            if (_ctrl.RuleCategory == (int)RuleCategory.CSR_OT ||
-                _ctrl.RuleCategory == (int)RuleCategory.CSR_BC ||
-                _ctrl.RuleCategory == (int)RuleCategory.HSR ||
-                _ctrl.RuleCategory == (int)RuleCategory.GalreTo ||
-                _ctrl.RuleCategory == (int)RuleCategory.MelveNix_OBO_I)
+            if (_ctrl.RuleCategory == (int)CategoryEnum.CsrTanker ||
+                _ctrl.RuleCategory == (int)CategoryEnum.CsrBulkCarrier ||
+                _ctrl.RuleCategory == (int)CategoryEnum.HSR ||
+                _ctrl.RuleCategory == (int)CategoryEnum.GALRETO_1996 ||
+                _ctrl.RuleCategory == (int)CategoryEnum.MelvenixRv5BulkCarrier)
             {
                 bool cAndLDataValid = true;
                 List<CLoadCondition> selectedLC = new List<CLoadCondition>();
@@ -482,15 +471,15 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     string errorString = "";
                     switch (_ctrl.RuleCategory)
                     {
-                        case (int)RuleCategory.HSR:
-                            if (!HsrCommandLoad.HasRuleTargetHullGirderLoads(lc, ref errorString))
+                        case (int)CategoryEnum.HSR:
+                            if (!HsrCommandLoad.HasRuleTargetHullGirderLoads(lc, out errorString))
                             {
                                 isValid = true;
                             }
                             break;
-                        case (int)RuleCategory.GalreTo:
-                        case (int)RuleCategory.MelveNix_OBO_I:
-                            if (!MelvenixRv5CommandLoad.HasRuleTargetHullGirderLoads(lc, ref errorString))
+                        case (int)CategoryEnum.GALRETO_1996:
+                        case (int)CategoryEnum.MelvenixRv5BulkCarrier:
+                            if (!MelvenixRv5CommandLoad.HasRuleTargetHullGirderLoads(lc, out errorString))
                             {
                                 isValid = true;
                             }
@@ -551,8 +540,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 // These rule categories ask the rule code whether a new load is allowed; all
                 // others allow a new load only for compartments that have none in the current
                 // condition yet.
-                if (_ctrl.RuleCategory == (int)RuleCategory.GalreTo ||
-                    _ctrl.RuleCategory == (int)RuleCategory.MelveNix_OBO_I   )
+                if (_ctrl.RuleCategory == (int)CategoryEnum.GALRETO_1996 ||
+                    _ctrl.RuleCategory == (int)CategoryEnum.MelvenixRv5BulkCarrier   )
                 {
                     if (MelvenixRv5CommandLoad.NewCompartmentLoadAllowed(_currentLoadCondition, selectedCompartments[i]))
                     {

@@ -1,14 +1,8 @@
 using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
-using GALDALOR.Nauticus.Hull.Csis;
-using GALDALOR.Nauticus.Hull.CsisCompWinControlsNEO;
-using GALDALOR.Nauticus.Hull.CsisLCWinControlsNEO.CSportal;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisWinNEO;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.CSportal;
-using GALDALOR.Nauticus.Hull.DesignRules;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.GALRETO;
@@ -43,14 +37,13 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
          switch (_ctrl.RuleCategory)
          {
-            case RulesVersionEnum.HSR_CSR:
+            case CategoryEnum.HSR:
                {
                   CreateStandardLoadConditionsHsr(designLoadConditions, loadingConditions, createTankLoadForCombinationCarrier);
                   return;
                }
 
-            case RulesVersionEnum.GALRETO:
-            case RulesVersionEnum.DNVRV5GBS:
+            case CategoryEnum.GALRETO_1996:
                {
                   CreateStandardLoadConditionsGalreTo(designLoadConditions, loadingConditions);
                   return;
@@ -95,7 +88,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                var dlg = new MidHoldDialog();
 
                // The option to mark the mid hold as empty is only shown for the BCH notation.
-               if (_ctrl.ClassNotationBulkCarrier == (int)BulkCarrierFlagEnum.BCH)
+               if (_ctrl.ClassNotationBulkCarrier == (int)EnumClassNotationsBulk.BULKCARRIER_BC_A)
                {
                   dlg.SetMidHoldIsEmptyHoldVisible(true);
                }
@@ -255,7 +248,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             // checks the forward region against the mid region, FWD checks the aft region against
             // the mid region, and every other region checks both. A mismatch stops creation before
             // any dialog opens.
-            if (cargoRegion == CargoRegionEnum.AFT)
+            if (cargoRegion == CargoRegionEnum.AftRegion)
             {
                if (nrOfCargoTanksFwd != nrOfCargoTanksMid)
                {
@@ -268,7 +261,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                   return;
                }
             }
-            else if (cargoRegion == CargoRegionEnum.FWD)
+            else if (cargoRegion == CargoRegionEnum.ForwardRegion)
             {
                if (nrOfCargoTanksAft != nrOfCargoTanksMid)
                {
@@ -321,21 +314,19 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                //Compartment setup wiht 1 center-line bulkhead
                switch (cargoRegion)
                {
-                  case CargoRegionEnum.MID:
-                  case CargoRegionEnum.AHEAD_MID:
-                  case CargoRegionEnum.ASTERN_MID:
+                  case CargoRegionEnum.MidshipCargoArea:
                      {
                         dlg = new HSR_Design_Tank_B();
                      }
                      break;
 
-                  case CargoRegionEnum.FWD:
+                  case CargoRegionEnum.ForwardRegion:
                      {
                         dlg = new HSR_Design_Tank_B_ForeMost();
                      }
                      break;
 
-                  case CargoRegionEnum.AFT:
+                  case CargoRegionEnum.AftRegion:
                      {
                         dlg = new HSR_Design_Tank_B_AftMost();
                      }
@@ -347,21 +338,19 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                //Compartment setup with double oil-tight longitudinal bulkheads
                switch (cargoRegion)
                {
-                  case CargoRegionEnum.MID:
-                  case CargoRegionEnum.AHEAD_MID:
-                  case CargoRegionEnum.ASTERN_MID:
+                  case CargoRegionEnum.MidshipCargoArea:
                      {
                         dlg = new HSR_Design_Tank_A();
                      }
                      break;
 
-                  case CargoRegionEnum.FWD:
+                  case CargoRegionEnum.ForwardRegion:
                      {
                         dlg = new HSR_Design_Tank_A_ForeMost();
                      }
                      break;
 
-                  case CargoRegionEnum.AFT:
+                  case CargoRegionEnum.AftRegion:
                      {
                         dlg = new HSR_Design_Tank_A_AftMost();
                      }
@@ -435,7 +424,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
             // Target positions are only read from the dialog for regions other than MID. For MID,
             // bmTargetApp keeps its initial value.
-            if (cargoRegion != CargoRegionEnum.MID)
+            if (cargoRegion != CargoRegionEnum.MidshipCargoArea)
             {
                //Longitudinal positions for calculation of shear force correction and global hull girder loads (included on_CL Only)
                //as well as for reporting target values
@@ -467,11 +456,11 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
                if (designLoadConditions)
                {
-                  ((FEMCommands_LoadConditions)HsrCommandLoad).SetProbLevel((short)CommonLcLib.ProbLevel.P_Max);
+                  ((FEMCommands_LoadConditions)HsrCommandLoad).SetProbLevel((short)ProbLevel.LL10E8);
                }
                else
                {
-                  ((FEMCommands_LoadConditions)HsrCommandLoad).SetProbLevel((short)CommonLcLib.ProbLevel.P_1_10000);
+                  ((FEMCommands_LoadConditions)HsrCommandLoad).SetProbLevel((short)ProbLevel.LL10E4);
                }
 
 
@@ -480,10 +469,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                //Hogging, Sagging
                for (int hs = 2; hs >= 1; hs--)
                {
-                  HSRHogSagEnum hogSagEnum = HSRHogSagEnum.SAG;
+                  HSRHogSagEnum hogSagEnum = HSRHogSagEnum.Sag;
                   if (hs == 2)
                   {
-                     hogSagEnum = HSRHogSagEnum.HOG;
+                     hogSagEnum = HSRHogSagEnum.Hog;
                   }
 
                   //Load combinations
@@ -544,7 +533,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                  targetBMSagPosLs, targetBMHogPosLs,
                                  targetTM, bendingMomentFactor, shearForceFactor,
                                  targetSFToExlude[k], bmTargetApp, bmTargetApp, targetTMAppPos,
-                                 aftBulkheadRuleSF);
+                                 aftBulkheadRuleSF, _currentDataVersion);
                            }
                            else //Fatigue
                            {
@@ -554,7 +543,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                  targetBMSagPosLs, targetBMHogPosLs,
                                  targetTM, bendingMomentFactor, shearForceFactor,
                                  targetSFToExlude[k], bmTargetApp, bmTargetApp, targetTMAppPos,
-                                 aftBulkheadRuleSF);
+                                 aftBulkheadRuleSF, _currentDataVersion);
                            }
 
                            // The condition is added to the caller's list before its tank loads and
@@ -594,7 +583,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                     var prt = dlg.GetCargoTankContent(i, reg, posNo);
 
                                     //Check for EMPTY
-                                    if (prt != CompLoadTypeEnum.EMPTY)
+                                    if (prt != CompLoadTypeEnum.EmptyHold)
                                     {
                                        CCompartment compartment = cargoList[posNo - 1];
                                        if (compartment != null)
@@ -610,7 +599,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                           // Only FULL cargo tanks use the cargo density. Every
                                           // other non-empty content type is filled with ballast
                                           // density.
-                                          if (prt != CompLoadTypeEnum.FULL)
+                                          if (prt != CompLoadTypeEnum.Oil)
                                           {
                                              rho = ballastDensity;
                                           }
@@ -646,7 +635,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                               }
 
                               var bType = dlg.GetBallastTankContent(i, i1);
-                              if (bType != CompLoadTypeEnum.EMPTY)
+                              if (bType != CompLoadTypeEnum.EmptyHold)
                               {
                                  // Unlike cargo, ballast is applied to every compartment in the
                                  // list with one content type per region, taken from the pattern.

@@ -3,19 +3,14 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 
-using GALDALOR.Common.MessageHandler;
-using GALDALOR.Nauticus.CoreSys;
-using GALDALOR.Nauticus.CoreSys_NEO;
+using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDSTableAdapters;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisWin;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.Common;
 using GALDALOR.ShipRules.HSR;
 
-using CMongooseMFCApplication7;
 
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
@@ -44,7 +39,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             // and the list is used exactly as the lookup returned it.
             if (!_testMode)
             {
-                if (cargoRegion == CargoRegionEnum.PreMidHold)
+                if (cargoRegion == CargoRegionEnum.AftRegion)
                 {
                     if (loadingCompartments.Count < 2)
                     {
@@ -82,7 +77,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                         loadingCompartments.Insert(0, null);
                     }
                 }
-                else if (cargoRegion == CargoRegionEnum.PostMidHold)
+                else if (cargoRegion == CargoRegionEnum.ForwardRegion)
                 {
                     if (loadingCompartments.Count < 2)
                     {
@@ -193,10 +188,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     case 12:
                         switch (cargoRegion)
                         {
-                            case CargoRegionEnum.PreMidHold:
+                            case CargoRegionEnum.AftRegion:
                                 dialog = new HSR_Design_Bulk_BCB_BCC_AftMost();
                                 break;
-                            case CargoRegionEnum.PostMidHold:
+                            case CargoRegionEnum.ForwardRegion:
                                 dialog = new HSR_Design_Bulk_BCB_BCC_ForeMost();
                                 break;
                             default:
@@ -209,10 +204,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                         {
                             switch (cargoRegion)
                             {
-                                case CargoRegionEnum.PreMidHold:
+                                case CargoRegionEnum.AftRegion:
                                     dialog = new HSR_Design_Bulk_BCA_MidHoldEmpty_AftMost();
                                     break;
-                                case CargoRegionEnum.PostMidHold:
+                                case CargoRegionEnum.ForwardRegion:
                                     dialog = new HSR_Design_Bulk_BCA_MidHoldEmpty_ForeMost();
                                     break;
                                 default:
@@ -224,10 +219,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                         {
                             switch (cargoRegion)
                             {
-                                case CargoRegionEnum.PreMidHold:
+                                case CargoRegionEnum.AftRegion:
                                     dialog = new HSR_Design_Bulk_BCA_MidHoldLoaded_AftMost();
                                     break;
-                                case CargoRegionEnum.PostMidHold:
+                                case CargoRegionEnum.ForwardRegion:
                                     dialog = new HSR_Design_Bulk_BCA_MidHoldLoaded_ForeMost();
                                     break;
                                 default:
@@ -246,10 +241,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             {
                 switch (cargoRegion)
                 {
-                    case CargoRegionEnum.PreMidHold:
+                    case CargoRegionEnum.AftRegion:
                         dialog = new HSR_Fatigue_Bulk_AftMost();
                         break;
-                    case CargoRegionEnum.PostMidHold:
+                    case CargoRegionEnum.ForwardRegion:
                         dialog = new HSR_Fatigue_Bulk_ForeMost();
                         break;
                     default:
@@ -309,7 +304,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     var holdNo = FEMCommands_Compartments.GetCSISCompartmentHoldNo(ccomp);
                     if (assignedBallastHoldNo.Contains(holdNo))
                     {
-                        holdType[count] = CompartmentTypeEnum.RmInnerBottomHopperTank;
+                        holdType[count] = CompartmentTypeEnum.HopperTank;
                     }
                     else
                     {
@@ -365,7 +360,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             var calcPosSF = "";
             // Only end-of-region models get shear force target positions from the dialog. For the
             // mid hold the string stays empty.
-            if (cargoRegion != CargoRegionEnum.MidHold)
+            if (cargoRegion != CargoRegionEnum.MidshipCargoArea)
             {
                 calcPosSF = dialog.GetTargetPositions();
             }
@@ -413,7 +408,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             var ziShipProperties = new List<CLoadCondition>();
             HsrCommandLoad.GetCSISLoadingConditionsPrescr(IsFatigue, ziShipProperties);
 
-            var targetAppPosTM = AftBulkheadForAdjustmentOfSFEnum.Unspecified;
+            var targetAppPosTM = AftBulkheadForAdjustmentOfSFEnum.NA;
 
             // The bound is read again on every pass, and together with the decrement below, the
             // loop can visit the same pattern more than once.
@@ -442,10 +437,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 // so the same load case can produce conditions in both.
                 for (var hogSagInt = 1; hogSagInt <= 2; hogSagInt++) //First Sagging then Hogging
                 {
-                    var hogSag = HSRHogSagEnum.Sagging;
+                    var hogSag = HSRHogSagEnum.Sag;
                     if (hogSagInt != 1) //Second pass is Hogging
                     {
-                        hogSag = HSRHogSagEnum.Hogging;
+                        hogSag = HSRHogSagEnum.Hog;
                     }
 
                     for (var loadCase = 1; loadCase <= dialog.GetLoadCaseCount(loadPattern); loadCase++)

@@ -67,6 +67,19 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             get { return _melvenixRv5CommandComp ?? (_melvenixRv5CommandComp = Prepared(new GALRETOFEMCommands_Compartments(_ctrl.Ship))); }
         }
 
+        private FEMCommands_Containers _cmdContainers;
+        private FEMCommands_HatchCovers _cmdHatchCovers;
+
+        internal FEMCommands_Containers CmdContainers
+        {
+            get { return _cmdContainers ?? (_cmdContainers = Prepared(new FEMCommands_Containers(_ctrl.Ship))); }
+        }
+
+        internal FEMCommands_HatchCovers CmdHatchCovers
+        {
+            get { return _cmdHatchCovers ?? (_cmdHatchCovers = Prepared(new FEMCommands_HatchCovers(_ctrl.Ship))); }
+        }
+
         /// <summary>The load commands of the ship's rules, for the loads both rule sets keep alike.</summary>
         private FEMCommands_LoadConditions _cmdLoad
         {

@@ -1,16 +1,5 @@
-using GALDALOR.Nauticus.Hull.CsisCompWinControlsNEO;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.BasisDS;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.VTPresentation;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.FEMCommands;
-using GALDALOR.ShipRules.GalreTo.FEMCommands;
-using GALDALOR.ShipRules.GalreTo.FEMModels;
-using GALDALOR.ShipRules.GALRETO.Commands;
-using GALDALOR.ShipRules.GalreTo.Wrapper;
-using GALDALOR.ShipRules.HSR.FEMCommands;
-using GALDALOR.ShipRules.HSR.FEMModels;
-using GALDALOR.ShipRules.HSR.dsRefData;
 using System;
 using System.Windows.Forms;
 
@@ -38,22 +27,22 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             if (csisComp != null && loadingCondition != null)
             {
                 //In order to get commands consistent with the code used in the corresponding dialog, we do as in LoadPointsGetDefaultPosition
-                double xmin;
-                double ymin;
-                double zmin;
-                double xmax;
-                double ymax;
-                double zmax;
+                double xmin = 0;
+                double ymin = 0;
+                double zmin = 0;
+                double xmax = 0;
+                double ymax = 0;
+                double zmax = 0;
                 // The bounding box supplies both the fallback centre and the faces that are chosen
                 // as reference points further down.
-                CompartmentsDSF.GetCSISCompartmentBoundingBox(csisComp, out xmin, out ymin, out zmin, out xmax, out ymax, out zmax);
+                CompartmentsDSF.GetCSISCompartmentBoundingBox(csisComp, ref xmin, ref ymin, ref zmin, ref xmax, ref ymax, ref zmax);
 
-                double xpos;
-                double ypos;
-                double zpos;
+                double xpos = 0;
+                double ypos = 0;
+                double zpos = 0;
                 // This CG is also the point where the accelerations are evaluated below, so the
                 // fallback just after this must run before the acceleration call.
-                FEMCommands_Compartments.GetCSISCompartmentCentreOfGravity(csisComp, out xpos, out ypos, out zpos);
+                FEMCommands_Compartments.GetCSISCompartmentCentreOfGravity(csisComp, ref xpos, ref ypos, ref zpos);
 
                 // A centre-of-gravity z within 0.001 of zero is taken as "not found", so a
                 // compartment whose real CG lies at z = 0 also falls back to the bounding-box
@@ -66,20 +55,20 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     zpos = (zmin + zmax) / 2;
                 }
 
-                double xAcc;
-                double yAcc;
-                double zAcc;
+                double xAcc = 0;
+                double yAcc = 0;
+                double zAcc = 0;
 
                 // Only CSR_Harmonised uses the HSR acceleration routine. Every other rule
                 // category, including ones that SetLoadingConditionType maps to -1, goes through
                 // the MELVENIX Rv5 routine.
-                if (_ctrl.RuleCategory == RuleProcessing.CSR_Harmonised)
+                if (_ctrl.RuleCategory == CategoryEnum.HSR)
                 {
-                    HsrCommandLoad.GetAccelerationsRuleLoad(loadingCondition, xpos, ypos, zpos, out xAcc, out yAcc, out zAcc);
+                    HsrCommandLoad.GetAccelerationsRuleLoad(loadingCondition, xpos, ypos, zpos, ref xAcc, ref yAcc, ref zAcc);
                 }
                 else
                 {
-                    MelvenixRv5CommandLoad.GetAccelerationsRuleLoad(loadingCondition, xpos, ypos, zpos, out xAcc, out yAcc, out zAcc);
+                    MelvenixRv5CommandLoad.GetAccelerationsRuleLoad(loadingCondition, xpos, ypos, zpos, ref xAcc, ref yAcc, ref zAcc);
                 }
 
                 // The reference point is put on the box face opposite to the acceleration. A
@@ -141,12 +130,11 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             {
                 // Each rule set uses a pair of type codes, and the fatigue variant is the
                 // non-fatigue code plus one: 20/21 for CSR_Harmonised, 25/26 for MELVENIX Rv5.
-                case RuleProcessing.CSR_Harmonised:
+                case CategoryEnum.HSR:
                     _loadConditionType = IsFatigue ? 21 : 20;
                     break;
                 // The plain and the Class variant of MELVENIX Rv5 share the same type codes.
-                case RuleProcessing.GALRETO:
-                case RuleProcessing.GALRETO_Class:
+                case CategoryEnum.GALRETO_1996:
                     _loadConditionType = IsFatigue ? 26 : 25;
                     break;
                 default:
@@ -165,11 +153,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             {
                 // A rule category that is not listed here adds no columns at all. _ctrl must be
                 // non-null, because it is dereferenced without a check.
-                case RuleProcessing.CSR_Harmonised:
+                case CategoryEnum.HSR:
                     CreateNewLoadingConditionColumnsCsrH();
                     break;
-                case RuleProcessing.GALRETO:
-                case RuleProcessing.GALRETO_Class:
+                case CategoryEnum.GALRETO_1996:
                     CreateNewLoadingConditionColumnsGalreTo();
                     break;
             }
@@ -290,7 +277,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 // Frame-number columns need the ship's frame table, so _ctrl.Ship must be set
                 // before this method runs.
                 colPosAftTargetBhd.FrameTable = _ctrl.Ship.FrameTable;
-                colPosAftTargetBhd.DSFormat = FrameNoDataSetFormat.ModelID;
+                colPosAftTargetBhd.DSFormat = GALDALOR.Nauticus.Hull.CsisModel.FrameNoDataSetFormat.dsFrameNo;
                 SetDataGridViewFrameNoColumnProperties(colPosAftTargetBhd, "colPosAftTargetBhd", "Aft\ntarget\nbhd\n(#)", toolTipText, "mPosAftTargetBhd", 50);
                 dataGridViewLoadingConditions.Columns.Add(colPosAftTargetBhd);
             }
@@ -302,7 +289,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 toolTipText += "\nSee Pt1, Ch7, Sec3, [4.4]";
                 colPosFwdTargetBhd = new DataGridViewFrameNoColumn();
                 colPosFwdTargetBhd.FrameTable = _ctrl.Ship.FrameTable;
-                colPosFwdTargetBhd.DSFormat = FrameNoDataSetFormat.ModelID;
+                colPosFwdTargetBhd.DSFormat = GALDALOR.Nauticus.Hull.CsisModel.FrameNoDataSetFormat.dsFrameNo;
                 SetDataGridViewFrameNoColumnProperties(colPosFwdTargetBhd, "colPosFwdTargetBhd", "Fwd\ntarget\nbhd\n(#)", toolTipText, "mPosFwdTargetBhd", 50);
                 dataGridViewLoadingConditions.Columns.Add(colPosFwdTargetBhd);
             }
@@ -510,7 +497,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 toolTipText += "\nSee Pt1, Ch7, Sec 2, [4.3.5]";
                 colTargetAppPosTM = new DataGridViewFrameNoColumn();
                 colTargetAppPosTM.FrameTable = _ctrl.Ship.FrameTable;
-                colTargetAppPosTM.DSFormat = FrameNoDataSetFormat.ModelID;
+                colTargetAppPosTM.DSFormat = GALDALOR.Nauticus.Hull.CsisModel.FrameNoDataSetFormat.dsFrameNo;
                 SetDataGridViewFrameNoColumnProperties(colTargetAppPosTM, "colTargetAppPosTM", "Application\nposition\nTM\n(#)", toolTipText, "mTargetAppPosTM", 70);
                 dataGridViewLoadingConditions.Columns.Add(colTargetAppPosTM);
             }

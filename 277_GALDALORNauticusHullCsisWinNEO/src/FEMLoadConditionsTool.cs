@@ -10,9 +10,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
     /// </summary>
     public class FEMLoadConditionsTool : CtrlToolBase
     {
-        // the FE editor FEMLoadCondAndCompLoadsCtrl is left out (see the csproj): until it builds, the tool holds the
-        // load condition and compartment loads editor it derives from
-        protected readonly LoadCondAndCompLoadsCtrl LoadsCtrl = new LoadCondAndCompLoadsCtrl { Dock = DockStyle.Fill, UsedFromDialog = true };
+        protected readonly FEMLoadCondAndCompLoadsCtrl LoadsCtrl = new FEMLoadCondAndCompLoadsCtrl { Dock = DockStyle.Fill, UsedFromDialog = true };
 
         public FEMLoadConditionsTool()
         {
@@ -29,6 +27,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
         {
             FeAnalysisName = name;
             FeAnalysisId = id;
+            LoadsCtrl.FeAnalysisId = id;
             if (reEnter && Enabled)
             {
                 EnterTool();

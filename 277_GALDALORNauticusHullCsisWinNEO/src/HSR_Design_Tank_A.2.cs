@@ -136,6 +136,13 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             return maxSFLC.Count;
         }
 
+        public override int GetMaxSFLC(int loadingPattern, int loadCase, HSRHogSagEnum hogsag, System.Collections.Generic.List<Boolean> maxSFLC, System.Collections.Generic.List<TargetSFBulkheadEnum> targetSFBhd)
+        {
+            return _cargoRegion == CargoRegionEnum.ForwardRegion
+                ? GetMaxSFLCForwardCargoRegion(loadingPattern, loadCase, hogsag, maxSFLC, targetSFBhd)
+                : base.GetMaxSFLC(loadingPattern, loadCase, hogsag, maxSFLC, targetSFBhd);
+        }
+
         protected bool ReadSettings()
         {
             // This is the same path WriteSettings uses, so a saved file is the one read back.

@@ -32,7 +32,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 		protected virtual string GetDefaultLoadCasesAftRegion(int loadingPattern) { return GetDefaultLoadCasesMidshipCargoRegion(loadingPattern); }
 		protected virtual string GetDefaultLoadCasesForwardRegion(int loadingPattern) { return GetDefaultLoadCasesMidshipCargoRegion(loadingPattern); }
 		protected virtual bool isHarbourCondition(int loadingPattern) { return false; }
-		protected virtual string GetLoadingPatternID(int loadingPattern) { return loadingPattern.ToString("00"); }
+		protected virtual string GetLoadingPatternID(int loadingPattern) { return loadingPattern >= 1 && loadingPattern <= _plainPatternIds.Count ? _plainPatternIds[loadingPattern - 1] : loadingPattern.ToString("00"); }
 		protected virtual bool IsTanker { get { return false; } }
 		public virtual HSRLoadScenarioEnum GetLoadScenario(int lp, int lc) { return HSRLoadScenarioEnum.Undefined; }
 		public virtual int GetTransversePositionCount() { return 1; }
@@ -193,10 +193,215 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 					yield return child;
 			}
 		}
-	}
+	
+		protected double _scantlingDraught, _minimumBallastDraught, _normalBallastDraught, _heavyBallastDraught, _mouldedBreadth;
+
+		/// <summary>The vessel's folder.</summary>
+		public string DataDirectory { get; set; } = "";
+		public void SetScantlingDraught(double t) { _scantlingDraught = t; }
+		public void SetMinimumBallastDraught(double t) { _minimumBallastDraught = t; }
+		public void SetNormalBallastDraught(double t) { _normalBallastDraught = t; }
+		public void SetHeavyBallastDraught(double t) { _heavyBallastDraught = t; }
+		public void SetMouldedBreadth(double b) { _mouldedBreadth = b; }
+		public string GetTargetPositions() { return _targetPositions; }
+
+		public double GetDraught(int lp) { return Evaluate(ControlText("textDraught" + GetLoadingPatternID(lp))); }
+		public double GetGM(int lp) { return Evaluate(ControlText("textGM" + GetLoadingPatternID(lp))); }
+		public double Getkr(int lp) { return Evaluate(ControlText("textkr" + GetLoadingPatternID(lp))); }
+
+		public int GetLoadCaseCount(int lp) { return LoadCaseManager.GetNames(GetSelectedLoadCases(lp)).Count; }
+
+		/// <summary>The load case at position loadCase (from 1) is ticked for hog or sag ("name,hog,sag").</summary>
+		public bool IsLoadCombinationSelected(int lp, int loadCase, HSRHogSagEnum hogSag)
+		{
+			string[] entries = GetSelectedLoadCases(lp).Split(';');
+			if (loadCase < 1 || loadCase > entries.Length)
+				return false;
+			string[] fields = entries[loadCase - 1].Split(',');
+			return fields.Length == 3 && bool.TryParse(fields[hogSag == HSRHogSagEnum.Hog ? 1 : 2], out bool selected) && selected;
+		}
+
+		public double GetBendingMomentFactor(int lp, int loadCase, HSRHogSagEnum hogSag) { return Factor(GetBendingMomentFactors(lp, hogSag), loadCase); }
+		public double GetShearForceFactor(int lp, int loadCase, HSRHogSagEnum hogSag) { return Factor(GetShearForceFactors(lp, hogSag), loadCase); }
+
+		/// <summary>The loading condition of the pattern (fatigue patterns: full load, ballast ...) from its condition list, if the dialog has one.</summary>
+		public LoadingTypeEnum GetCondition(int lp)
+		{
+			return Enum.TryParse(ControlText("comboCondition" + GetLoadingPatternID(lp)), out LoadingTypeEnum condition) ? condition : LoadingTypeEnum.Undefined;
+		}
+
+		/// <summary>The hull girder corrections of a load combination: vertical bending moment and shear force corrected, horizontal and torsional not.</summary>
+		public HSRMomentCorrectionEnum GetBendingMomentCorrectionType(int lp) { return HSRMomentCorrectionEnum.Yes; }
+		public HSRShearForceCorrectionEnum GetShearForceCorrectionType(int lp, int loadCase, HSRHogSagEnum hogSag) { return HSRShearForceCorrectionEnum.Yes; }
+		public HSRMomentCorrectionEnum GetHorizontalBendingMomentCorrectionType(int lp, int loadCase) { return HSRMomentCorrectionEnum.No; }
+		public HSRMomentCorrectionEnum GetTorsionalMomentCorrectionType(int lp, int loadCase) { return HSRMomentCorrectionEnum.No; }
+		public AftBulkheadForAdjustmentOfSFEnum GetAftBulkheadForAdjustmentOfSF(int lp) { return AftBulkheadForAdjustmentOfSFEnum.NA; }
+
+		/// <summary>Adds, per load condition to create for the combination, whether it is a maximum shear force condition and its
+		/// target bulkhead; returns the number of conditions. Plainly one condition, not at maximum shear force.</summary>
+		public virtual int GetMaxSFLC(int lp, int loadCase, HSRHogSagEnum hogSag, List<bool> maxSFLC, List<TargetSFBulkheadEnum> targetSFBhd)
+		{
+			maxSFLC.Add(false);
+			targetSFBhd.Add(TargetSFBulkheadEnum.Omt16);
+			return maxSFLC.Count;
+		}
+
+		/// <summary>"NNN_pattern_case_HogSag", the shear force target bulkhead appended when the combination gives more than one condition.</summary>
+		public string GetLoadCombinationName(int lp, int loadCase, HSRHogSagEnum hogSag, int prefixNumber, int count, TargetSFBulkheadEnum targetSFBhd)
+		{
+			return prefixNumber.ToString("000") + "_" + GetLoadingPatternID(lp) + "_" + LoadCaseManager.Name(GetLoadCase(lp, loadCase)) + "_" + hogSag + (count > 1 ? "_" + targetSFBhd : "");
+		}
+
+		// the still-water factor of the case (';'-separated, from 1); 1 where none is given
+		private static double Factor(string factors, int loadCase)
+		{
+			string[] values = factors.Split(';');
+			return loadCase >= 1 && loadCase <= values.Length && values[loadCase - 1].Trim().Length > 0 ? ConvertString.ToDouble(values[loadCase - 1]) : 1.0;
+		}
+
+		// "0.9Tsc", "0.35B", "TBA" or a number (see CheckExpressions); empty reads 0
+		private double Evaluate(string text)
+		{
+			Match m = Regex.Match(text ?? "", @"^\s*([0-9]*[.,]?[0-9]+)?\s*(Tsc|TBA|D|B|L)?\s*$");
+			if (!m.Success || (m.Groups[1].Value.Length == 0 && m.Groups[2].Value.Length == 0))
+				return 0.0;
+			double factor = m.Groups[1].Value.Length > 0 ? ConvertString.ToDouble(m.Groups[1].Value) : 1.0;
+			switch (m.Groups[2].Value)
+			{
+				case "Tsc": return factor * _scantlingDraught;
+				case "TBA": return factor * _normalBallastDraught;
+				case "B": return factor * _mouldedBreadth;
+				case "D": return factor * _shipHullModel.MainDimensions.D;
+				case "L": return factor * _shipHullModel.MainDimensions.L;
+				default: return factor;
+			}
+		}
+
+		protected string ControlText(string name)
+		{
+			Control[] found = Controls.Find(name, true);
+			return found.Length > 0 ? found[0].Text : "";
+		}
+
+		private readonly List<string> _plainPatternIds = new List<string>();
+		private FlowLayoutPanel _plainPatterns;
+		private string _plainContentsHint = "";
+		private bool _plainWithCondition;
+
+		/// <summary>
+		/// Plain dialogs (no pattern sketches): the title, the dialog's inputs ("name|label|default"), the loading pattern rows the
+		/// user adds (no rule defaults: each pattern's draught, GM, kr, tank contents and load cases are entered), OK and Cancel.
+		/// </summary>
+		protected void BuildPlainDialog(string title, string patternPrefix, string contentsHint, bool withCondition, params string[] inputs)
+		{
+			_plainContentsHint = contentsHint;
+			_plainWithCondition = withCondition;
+			Text = title;
+			Size = new Size(820, 520);
+			StartPosition = FormStartPosition.CenterParent;
+			FlowLayoutPanel main = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, AutoScroll = true, WrapContents = false };
+			foreach (string input in inputs)
+			{
+				string[] parts = input.Split('|');
+				FlowLayoutPanel row = new FlowLayoutPanel { AutoSize = true, WrapContents = false };
+				row.Controls.Add(new Label { Text = parts[1], Width = 220 });
+				row.Controls.Add(new TextBox { Name = parts[0], Text = parts[2], Width = 80 });
+				main.Controls.Add(row);
+			}
+			main.Controls.Add(new Label { Text = "Pattern, draught (m), GM (m), kr (m), contents" + (withCondition ? ", condition" : ""), AutoSize = true });
+			_plainPatterns = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, WrapContents = false };
+			main.Controls.Add(_plainPatterns);
+			Button add = new Button { Name = "buttonAddPattern", Text = "Add pattern", AutoSize = true };
+			add.Click += (sender, e) => AddPlainPattern(patternPrefix + (_plainPatternIds.Count + 1));
+			Button ok = new Button { Name = "buttonOK", Text = "OK", DialogResult = DialogResult.OK };
+			Button cancel = new Button { Name = "buttonCancel", Text = "Cancel", DialogResult = DialogResult.Cancel };
+			FlowLayoutPanel buttons = new FlowLayoutPanel { AutoSize = true };
+			buttons.Controls.AddRange(new Control[] { add, ok, cancel });
+			main.Controls.Add(buttons);
+			Controls.Add(main);
+			AcceptButton = ok;
+			CancelButton = cancel;
+		}
+
+		/// <summary>Plain dialogs: adds a loading pattern with the given ID (its inputs empty).</summary>
+		public void AddPlainPattern(string id)
+		{
+			_plainPatternIds.Add(id);
+			_lpCount = _plainPatternIds.Count;
+			AddPatternRow(_plainPatterns, _lpCount, _plainContentsHint, _plainWithCondition);
+		}
+
+		/// <summary>Plain dialogs: adds the input row of pattern lp (ID, draught, GM, kr, tank contents, condition, load cases) to the panel.</summary>
+		protected void AddPatternRow(Control panel, int lp, string contentsHint, bool withCondition)
+		{
+			string id = GetLoadingPatternID(lp);
+			FlowLayoutPanel row = new FlowLayoutPanel { AutoSize = true, WrapContents = false, Name = "row" + id };
+			row.Controls.Add(new Label { Name = "label" + id, Text = id, Width = 50 });
+			foreach (string name in new[] { "textDraught", "textGM", "textkr" })
+				row.Controls.Add(new TextBox { Name = name + id, Width = 60 });
+			TextBox contents = new TextBox { Name = "textContents" + id, Width = 120 };
+			ToolTip?.SetToolTip(contents, contentsHint);
+			row.Controls.Add(contents);
+			if (withCondition)
+			{
+				ComboBox condition = new ComboBox { Name = "comboCondition" + id, DropDownStyle = ComboBoxStyle.DropDownList, Width = 100 };
+				condition.Items.AddRange(new object[] { LoadingTypeEnum.Full.ToString(), LoadingTypeEnum.Ballast.ToString(), LoadingTypeEnum.HeavyBallast.ToString(), LoadingTypeEnum.Alternate.ToString() });
+				condition.SelectedIndex = 0;
+				row.Controls.Add(condition);
+			}
+			Button button = new Button { Name = "buttonLC" + id, Text = "Load cases", AutoSize = true };
+			button.Click += (sender, e) => SetLoadCasesAndSWFactors(lp);
+			row.Controls.Add(button);
+			panel.Controls.Add(row);
+		}
+}
 
 	public class HSR_ParentLCDialogTank : HSR_ParentLCDialog
 	{
 		protected override bool IsTanker { get { return true; } }
+
+		protected GALDALOR.Nauticus.Hull.CrossSection.CrossSectionComponent _crossSectionComponent;
+
+		public void SetCrossSectionComponent(GALDALOR.Nauticus.Hull.CrossSection.CrossSectionComponent component) { _crossSectionComponent = component; }
+
+		public double GetCargoDensity() { return ConvertString.ToDouble(ControlText("textCargoDensity")); }
+		public double GetBallastDensity() { return ConvertString.ToDouble(ControlText("textBallastDensity")); }
+		public double GetPressureValveSettingCargoTanks() { return ConvertString.ToDouble(ControlText("textSettingPressureCargo")); }
+		public double GetPressureValveSettingBallastTanks() { return ConvertString.ToDouble(ControlText("textSettingPressureBallast")); }
+
+		public int GetMaxSFLC(int lp, int loadCase, HSRHogSagEnum hogSag, out List<bool> maxSFLC, out List<TargetSFBulkheadEnum> targetSFBhd)
+		{
+			maxSFLC = new List<bool>();
+			targetSFBhd = new List<TargetSFBulkheadEnum>();
+			return GetMaxSFLC(lp, loadCase, hogSag, maxSFLC, targetSFBhd);
+		}
+
+		/// <summary>The tank contents of the pattern, "port/centre/starboard cargo tanks (aft, mid, fore);port centre starboard ballast",
+		/// O oil cargo, B ballast, E (or nothing) empty, e.g. "OEO/EOE/OEO;EBE".</summary>
+		public const string ContentsHint = "Cargo tanks port/centre/starboard (aft, mid, fore); ballast port, centre, starboard. O oil, B ballast, E empty, e.g. OEO/EOE/OEO;EBE";
+
+		public CompLoadTypeEnum GetCargoTankContent(int lp, int region, int position)
+		{
+			string[] regions = ControlText("textContents" + GetLoadingPatternID(lp)).Split(';')[0].Split('/');
+			return region <= regions.Length ? Content(regions[region - 1].Trim(), position) : CompLoadTypeEnum.EmptyHold;
+		}
+
+		public CompLoadTypeEnum GetBallastTankContent(int lp, int side)
+		{
+			string[] parts = ControlText("textContents" + GetLoadingPatternID(lp)).Split(';');
+			return parts.Length > 1 ? Content(parts[1].Trim(), side) : CompLoadTypeEnum.EmptyHold;
+		}
+
+		private static CompLoadTypeEnum Content(string codes, int position)
+		{
+			if (position < 1 || position > codes.Length)
+				return CompLoadTypeEnum.EmptyHold;
+			switch (char.ToUpperInvariant(codes[position - 1]))
+			{
+				case 'O': return CompLoadTypeEnum.Oil;
+				case 'B': return CompLoadTypeEnum.WB;
+				default: return CompLoadTypeEnum.EmptyHold;
+			}
+		}
 	}
 }

@@ -51,6 +51,10 @@ namespace ActiproSoftware.Windows.Controls.Grids.PropertyData
         /// <summary>Whether the parent property is read again when this property's value changes.</summary>
         public virtual bool ShouldNotifyParentOnValueChange => false;
 
+        /// <summary>The template (a DataTemplate) that shows the property's value in the grid; typed object so the model loads
+        /// without WPF.</summary>
+        public object ValueTemplate { get; set; }
+
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
         protected virtual void OnPropertyChanged(System.ComponentModel.PropertyChangedEventArgs e)

@@ -122,8 +122,9 @@ namespace GALDALORSesamCommonsHydroStabili.Tests
             public IHeightCurve MinimumUnprotectedOpeningHeightCurve { get; set; }
             public IHeightCurve MinimumIntactUnprotectedOpeningHeightCurve { get; set; }
             public IHeightCurve DeckHeightCurve { get; set; }
-            public int OpeningsCount { get; set; }
-            public IHeightCurve GetHeightCurveForOpening(int openingNumber) => null;
+            public System.Collections.Generic.List<IHeightCurve> Openings { get; } = new System.Collections.Generic.List<IHeightCurve>();
+            public int OpeningsCount => Openings.Count;
+            public IHeightCurve GetHeightCurveForOpening(int openingNumber) => Openings[openingNumber - 1];
             public IAngularCurve GetComputedCurve(Func<double, double> function, double fromAngle, double toAngle) => null;
             public bool HasFloodableOpenings { get; set; }
             public bool HasUnprotectedOpenings { get; set; }

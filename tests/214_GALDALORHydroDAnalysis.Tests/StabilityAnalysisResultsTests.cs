@@ -125,6 +125,103 @@ namespace GALDALOR.HydroD.Analysis.Tests
             Assert.False(judged.AreStabilityCriteriaFulfilled);
         }
 
+        [Fact]
+        public void AWindHeelingMomentOfTheModelGivesEachHeelRowItsArmAndMeetsTheRightingArm()
+        {
+            // The box above with a constant user-defined wind heeling moment of 0.02 m x 82000 kg x g (rotation axis x): by
+            // hand the wall-sided arm sin(heel) (1/6 + tan^2(heel)/3) is 0.02 m at 6.71 degrees.
+            var moment = 0.02 * 82000 * 9.80665 * Torque.NewtonMetre;
+            var heelingForceModel = new GALDALOR.HydroD.HydroModeling.HeelingForceModel { Name = "Wind" };
+            var wind = new GALDALOR.HydroD.HydroModeling.UserDefinedWindHeelingMoments(heelingForceModel, "UserWind")
+            {
+                Type = GALDALOR.HydroD.HydroModeling.UserDefinedWindHeelingMomentsType.Azimuth
+            };
+            var table = new GALDALOR.HydroD.HydroModeling.UserDefinedWindHeelingMomentTable(wind, "Azimuth0") { RotationAxisAzimuthAngle = 0 * Angle.Degree };
+            wind.WaterlineZs.Add(-1 * Length.Metre);
+            wind.WaterlineZs.Add(1 * Length.Metre);
+            wind.HeelAngles.Add(0 * Angle.Degree);
+            wind.HeelAngles.Add(20 * Angle.Degree);
+            // Waterlines down, heel angles across (the table takes the lists' sizes once it is in a workspace).
+            table.ItemsAzimuth.AddRow();
+            table.ItemsAzimuth.AddRow();
+            table.ItemsAzimuth.AddColumn();
+            table.ItemsAzimuth.AddColumn();
+            for (int i = 0; i < 2; i++)
+                for (int j = 0; j < 2; j++)
+                    table.ItemsAzimuth[i][j] = moment;
+
+            var heelAngles = new GALDALOR.HydroD.HydroModeling.HeelAngles();
+            heelAngles.Items.Add(new GALDALOR.HydroD.HydroModeling.HeelAngleInterval(0 * Angle.Degree, 10 * Angle.Degree, 2 * Angle.Degree));
+            var windAngles = new GALDALOR.HydroD.HydroModeling.HeelAngles();
+            windAngles.Items.Add(new GALDALOR.HydroD.HydroModeling.HeelAngleInterval(0 * Angle.Degree, 10 * Angle.Degree, 5 * Angle.Degree));
+            var analysis = new RunAnalysis { Name = "Stab1", HeelAngles = heelAngles, FreeTrim = true, HeelingForceModel = heelingForceModel, HeelingForceAngles = windAngles };
+            var loadCase = new LoadCase
+            {
+                Id = "LC1", Name = "LC1", Directory = folder, PanelModel = new PanelModel { FileName = "BoxT1.FEM" },
+                DryMass = 82000 * Mass.Kilogram, DryCenterOfGravity = new Point3D(5, 0, -0.5).ToPosition3D(Length.Metre)
+            };
+            var context = analysis.GetExecutionContext(new StabilityAnalysisLoadCase { LoadCase = loadCase, Intact = loadCase }, true);
+            Assert.Equal(new[] { 0.0, 5, 10 }, context.WindHeelAngles.Select(a => Math.Round(a.ConvertTo(Angle.Degree), 6)));
+            var heelingForce = Assert.Single(context.HeelingForces);
+            Assert.Equal(moment.ConvertTo(Torque.NewtonMetre), ((UserDefinedWindHeelingMomentsContext)heelingForce.WindHeelingMomentsContext)
+                .Calculate(0 * Angle.Degree, 0 * Length.Metre, 3 * Angle.Degree).ConvertTo(Torque.NewtonMetre), 6);
+            // The wind's structure model is the hull (the model's element model, which the heeling force model reads from file).
+            heelingForce.StructureModel = new StructureModel(loadCase.PanelModel.GetModel());
+            var task = new StabilityAnalysisTask();
+            task.Execute(new GALDALOR.BRIX.TaskExecution.ExecutionModel.Scope(task, context), context);
+            analysis.Completed(new CompositeMessageContext<StabilityAnalysisContext> { context });
+
+            var results = analysis.Results.LoadCaseResults.Single();
+            Assert.Equal(3, results.WindHeelingResults.Count);
+            Assert.All(results.Results, r => Assert.Equal(0.02, r.HeelingArm.ConvertTo(Length.Metre), 4));
+            Assert.Equal(6.7, Assert.Single(results.MomentInterceptions).ConvertTo(Angle.Degree), 1);
+        }
+
+        [Fact]
+        public void AUserDefinedRuleJudgesTheBoxByTheChosenLibraryCriteriaWithItsParameterValues()
+        {
+            // The box's GM is 1/6 m: a required GM of 0.2 m fails it, 0.1 m passes it.
+            var heelAngles = new GALDALOR.HydroD.HydroModeling.HeelAngles();
+            heelAngles.Items.Add(new GALDALOR.HydroD.HydroModeling.HeelAngleInterval(0 * Angle.Degree, 2 * Angle.Degree, 1 * Angle.Degree));
+            var analysis = new RunAnalysis { Name = "Stab1", HeelAngles = heelAngles, FreeTrim = true };
+            var loadCase = new LoadCase
+            {
+                Id = "LC1", Name = "LC1", Directory = folder, PanelModel = new PanelModel { FileName = "BoxT1.FEM" },
+                DryMass = 82000 * Mass.Kilogram, DryCenterOfGravity = new Point3D(5, 0, -0.5).ToPosition3D(Length.Metre)
+            };
+            var stabilityLoadCase = new StabilityAnalysisLoadCase { LoadCase = loadCase, Intact = loadCase };
+            var context = analysis.GetExecutionContext(stabilityLoadCase, true);
+            var task = new StabilityAnalysisTask();
+            task.Execute(new GALDALOR.BRIX.TaskExecution.ExecutionModel.Scope(task, context), context);
+            analysis.Completed(new CompositeMessageContext<StabilityAnalysisContext> { context });
+            var loadCaseResults = analysis.Results.LoadCaseResults.Single();
+
+            var userRule = new StabilityRule { Name = "MyRule", CriteriaSource = CriteriaSource.CustomCriteria, StabilityRuleReference = "Owner's rule 1" };
+            userRule.StabilityCriteria.Add(new StabilityCriterion("IMOGeneralRule", "CheckInitialMetacentricHeight"));
+            var requiredGm = new StabilityCriterionParameter(GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Parameters.ParameterSelctor.P19, "CheckInitialMetacentricHeight") { ParameterValue = 0.2 };
+            userRule.StabilityCriterionParameters.Add(requiredGm);
+            Assert.Equal("m", requiredGm.Unit);
+            Assert.Equal("Owner's rule 1", userRule.RuleReference);
+            var ruleCheck = new StabilityRuleCheck { IntactStabilityRule = userRule };
+
+            GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.IStabilityCriterionResult Judge()
+            {
+                var rule = userRule.GetStabilityRule();
+                Assert.Equal("MyRule", rule.RuleId);
+                var ruleContext = StabilityRuleCheck.CreateLoadCaseContext(stabilityLoadCase, loadCaseResults);
+                ruleContext.CriterionParameterValues = userRule.GetCriterionParameterValues();
+                var judged = ruleCheck.EvaluateLoadCase(ruleContext, loadCaseResults, rule);
+                Assert.Same(userRule, judged.Rule);
+                return Assert.Single(rule.EvaluateCriteria(ruleContext));
+            }
+
+            var failed = Judge();
+            Assert.Equal(GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.ComparisonResult.Bad, failed.CriterionResult);
+            Assert.Equal(0.2, failed.RequiredValue.Value.Value, 9);
+            requiredGm.ParameterValue = 0.1;
+            Assert.Equal(GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.ComparisonResult.Good, Judge().CriterionResult);
+        }
+
         // The analysis as the program completes its execution.
         private class RunAnalysis : StabilityAnalysis
         {

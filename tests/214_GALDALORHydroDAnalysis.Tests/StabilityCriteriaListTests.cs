@@ -33,5 +33,22 @@ namespace GALDALOR.HydroD.Analysis.Tests
             chosen.ResolveCriteria(settings);
             Assert.Null(chosen.Rule);
         }
+
+        [Fact]
+        public void TheLibrarysRulesAreListedByIdAndCategoryAndTheirCriteriaCanBeChosenByName()
+        {
+            var imo = StabilityRuleUtilities.GetRuleSet("IMOGeneralRule");
+            Assert.IsType<GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.IMO.IMOGeneralRule>(imo.Rule);
+            Assert.Contains(StabilityRuleUtilities.GetStabilityRules(null, null), l => l.Id == "IMOGeneralRule");
+            Assert.Contains(new StabilityRule { StabilityRuleCategory = StabilityRuleCategory.Intact }.StabilityCriteriaLists, l => l.Id == "IMOGeneralRule");
+            Assert.DoesNotContain(StabilityRuleUtilities.GetStabilityRules(null, null, StabilityRuleCategory.Damage), l => l.Id == "IMOGeneralRule");
+            Assert.Null(StabilityRuleUtilities.GetRuleSet("NoSuchRule"));
+
+            var criterion = new StabilityCriterion("IMOGeneralRule", "CheckInitialMetacentricHeight");
+            Assert.Contains("CheckInitialMetacentricHeight", criterion.StabilityCriteria);
+            Assert.Same(imo.Rule.GetCriterion("CheckInitialMetacentricHeight"), criterion.CriterionDefinition);
+            Assert.Equal("2.2.4", criterion.DocumentReference);
+            Assert.Empty(new StabilityCriterion("NoSuchRule", "CheckInitialMetacentricHeight").StabilityCriteria);
+        }
     }
 }

@@ -18,24 +18,15 @@ namespace GALDALORNauticusHullCsisWinNEO.Tests
         }
 
         /// <summary>
-        /// Job: the FE plugin's loads tool shows the ship's loading conditions for the FE analysis, and is locked while
-        /// the compartments and loads are shared and not checked out.
+        /// Job: the FE plugin's loads tool edits the loading conditions of the FE analysis it is given, and is locked while
+        /// the compartments and loads are shared and not checked out. (Entering it reads the rule still-water curves, which
+        /// need the rule base files no test has: the editor's list and commands are tested in FEMLoadCondAndCompLoadsCtrlTests.)
         /// </summary>
         [Fact]
-        public void TheFELoadsToolShowsTheLoadingConditionsAndCanBeLocked()
+        public void TheFELoadsToolEditsTheAnalysisConditionsAndCanBeLocked()
         {
             var ship = new CsisShip("V1");
-            CompAndLoadsDS ds = ship.CompAndLoads.DataSet;
-            csisCompAndLoadsDSF.CreateLoadCondition(ds, Guid.NewGuid(), "V1", (int)LoadingConditionType.WeightData, "Full", 2);
-            // a CSR-H ship with a still water bending moment curve of its own: no rule defaults are read
-            ship.ShipData.CVesselClassNotationsAttr.mRuleCategory = (int)RuleCategories.CSR_H;
-            var curve = (ShipDataDS.CMomentAndShearForceCurves)ship.ShipData.DataSet.CMomentAndShearForceCurvesTable.NewRow();
-            curve.C_OID = Guid.NewGuid().ToString();
-            curve.mShipType = (string)CSRCurveShipType.GALRETO;
-            curve.mBendingOrShear = (string)CSRCurveBendingOrShear.Bending;
-            curve.mStillWaterOrWave = (string)CSRCurveStillwaterOrWave.Stillwater;
-            curve.mCondition = (string)CSRCurveCondition.Seagoing;
-            ship.ShipData.DataSet.CMomentAndShearForceCurvesTable.Rows.Add(curve);
+            ship.ShipData.CVesselClassNotationsAttr.mRuleCategory = CategoryEnum.HSR;
             var ctrl = new EditCompartmentController { SelectedShip = ship, CrossSectionComponent = new CrossSectionComponent { Ship = ship }, SkipLoadCSComponent = true };
             Assert.True(ctrl.BeforeEnter());
             using (var tool = new FEMLoadConditionsTool())
@@ -45,11 +36,11 @@ namespace GALDALORNauticusHullCsisWinNEO.Tests
                 form.Controls.Add(tool);
                 form.Show();
                 var analysis = Guid.NewGuid();
-                tool.SetCurrentFeAnalysis("Hold3", analysis, true);
-                DataGridView conditions = tool.Controls.Find("dataGridViewLoadingConditions", true).OfType<DataGridView>().Single();
-                Assert.Equal("Full", conditions.Rows[0].Cells["colName"].Value);
+                tool.SetCurrentFeAnalysis("Hold3", analysis, false);
                 Assert.Equal(analysis, tool.FeAnalysisId);
+                Assert.Equal(analysis, tool.Controls.OfType<FEMLoadCondAndCompLoadsCtrl>().Single().FeAnalysisId);
 
+                DataGridView conditions = tool.Controls.Find("dataGridViewLoadingConditions", true).OfType<DataGridView>().Single();
                 tool.SetReadOnly(true);
                 Assert.True(conditions.ReadOnly);
                 tool.SetReadOnly(false);

@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisWinNEO;
 using GALDALOR.Nauticus.Hull.Model;
@@ -117,6 +119,40 @@ namespace GALDALORNauticusHullCsisWinNEO277.Tests
                 Assert.True(dlg.CheckFormat(""));
                 Assert.True(dlg.CheckFormat("80.5;120"));
                 Assert.False(dlg.CheckFormat("80.5,1"));
+            }
+        }
+
+        /// <summary>
+        /// A B-series tank pattern the user enters is read back as the FE editor reads it: draughts as factors of the
+        /// scantling draught, the tank contents code per cargo region and side, the load cases ticked for hog and sag, and
+        /// the condition names numbered on from the prefix.
+        /// </summary>
+        [Fact]
+        public void TankPatternEnteredInThePlainDialogIsReadBackAsTheEditorReadsIt()
+        {
+            using (var dlg = SetUp(new HSR_Design_Tank_B(), Path.GetTempPath()))
+            {
+                dlg.SetScantlingDraught(20);
+                dlg.AddPlainPattern("B1");
+                Find<TextBox>(dlg, "textDraughtB1").Text = "0.9 Tsc";
+                Find<TextBox>(dlg, "textContentsB1").Text = "OEO/EOE/OEO;EBE";
+                dlg.SetSelectedLoadCases(1, LoadCaseManager.CreateLoadCaseString(
+                    new List<HSRLoadCaseEnum> { HSRLoadCaseEnum.HSM_1 },
+                    new List<HSRLoadCaseEnum> { HSRLoadCaseEnum.HSM_1, HSRLoadCaseEnum.FSM_1 }, false));
+
+                Assert.Equal(18.0, dlg.GetDraught(1), 6);
+                Assert.Equal(CompLoadTypeEnum.Oil, dlg.GetCargoTankContent(1, 1, 1));
+                Assert.Equal(CompLoadTypeEnum.EmptyHold, dlg.GetCargoTankContent(1, 1, 2));
+                Assert.Equal(CompLoadTypeEnum.Oil, dlg.GetCargoTankContent(1, 2, 2));
+                Assert.Equal(CompLoadTypeEnum.WB, dlg.GetBallastTankContent(1, 2));
+                Assert.Equal(CompLoadTypeEnum.EmptyHold, dlg.GetBallastTankContent(1, 3));
+
+                Assert.Equal(2, dlg.GetLoadCaseCount(1));
+                Assert.Equal(HSRLoadCaseEnum.FSM_1, dlg.GetLoadCase(1, 2));
+                Assert.True(dlg.IsLoadCombinationSelected(1, 1, HSRHogSagEnum.Hog));
+                Assert.False(dlg.IsLoadCombinationSelected(1, 2, HSRHogSagEnum.Hog));
+                Assert.True(dlg.IsLoadCombinationSelected(1, 2, HSRHogSagEnum.Sag));
+                Assert.Equal("007_B1_FSM-1_Sag", dlg.GetLoadCombinationName(1, 2, HSRHogSagEnum.Sag, 7, 1, TargetSFBulkheadEnum.Aft));
             }
         }
     }

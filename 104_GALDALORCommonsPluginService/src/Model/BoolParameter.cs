@@ -67,6 +67,9 @@ namespace GALDALOR.Commons.Plugin.Service.Model
             return val is bool || val is BoolParameter;
         }
 
+        /// <summary>The expression that gives <paramref name="value"/>.</summary>
+        public static string ConvertToExpression(bool value) => value ? "true" : "false";
+
         public static implicit operator BoolParameter(bool value)
         {
             return new BoolParameter(value);

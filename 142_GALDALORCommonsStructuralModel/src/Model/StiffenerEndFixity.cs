@@ -33,5 +33,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
         // names the transverse bulkhead plugin (206) uses
         EndFixed,
         Free,
+        // the end fixity choices of the scantlings stiffener page (189): a sniped end, and an end continuous over its support
+        Sniped,
+        Continuous,
     }
 }

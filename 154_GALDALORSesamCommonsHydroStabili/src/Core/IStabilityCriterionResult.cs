@@ -24,6 +24,10 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
         IEnumerable<ValueRecord> Values { get; }
         double ComparisonValue { get; }
         /// <summary>
+        /// The computed value, if any.
+        /// </summary>
+        double? ActualValue { get; }
+        /// <summary>
         /// Looks up a value stored with RecordValue, RecordAngle or RecordMomentArea by its name.
         /// </summary>
         ValueRecord GetRecordedValue(string name);

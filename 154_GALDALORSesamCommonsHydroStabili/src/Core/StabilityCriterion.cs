@@ -63,6 +63,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
             }
         }
 
+		public double? ActualValue => this.ComputedValue?.Value;
+
 		public ValueRecord RequiredValue { get; private set; }
 
 		public bool IsRelevant { get; private set; } = true;

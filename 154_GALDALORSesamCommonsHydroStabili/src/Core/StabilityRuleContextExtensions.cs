@@ -25,6 +25,24 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
         public static IEnumerable<CapsizingResult> GetCapsizingResults(this IStabilityRuleContext context) =>
             new[] { new CapsizingResult(context.StabilityAnalysis) };
 
+        public static IEnumerable<CapsizingResult> GetCapsizingResults(this IStabilityRuleContext context, System.Func<CapsizingResult, bool> filter) =>
+            context.GetCapsizingResults().Where(filter);
+
+        /// <summary>
+        /// The range of positive righting arm from the heel at rest, or null if the arm never falls through zero.
+        /// </summary>
+        public static double? GetStabilityLimit(this IStabilityRulesInput input)
+        {
+            var range = new CapsizingResult(input).FullStabilityRange;
+            return double.IsInfinity(range.Max) ? (double?)null : range.Max - range.Min;
+        }
+
+        /// <summary>
+        /// The values a result was judged on.
+        /// </summary>
+        public static IEnumerable<ValueRecord> GetPartialResults(this IStabilityCriterionResult result) =>
+            result.ComputedValue == null ? Enumerable.Empty<ValueRecord>() : new[] { result.ComputedValue };
+
         public static IEnumerable<CapsizingResult> GetCapsizingResultsWithoutDamage(this IStabilityRuleContext context) =>
             context.StabilityAnalysis.IsDamagedLoadCase ? Enumerable.Empty<CapsizingResult>() : context.GetCapsizingResults();
 
@@ -47,11 +65,14 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
         }
 
         /// <summary>
-        /// The criterion's result: a computed value judged against its required value (and the angles it was taken at), the
-        /// required values alone (nothing could be computed: the verdict stays unknown), or nothing.
+        /// The criterion's result: a computed value judged against its required value (and the angles it was taken at), a
+        /// margin (met when not negative), the required values alone (nothing could be computed: the verdict stays unknown), or
+        /// nothing.
         /// </summary>
         public static IStabilityCriterionResult CreateResult(this IStabilityCriterion criterion, object value, double? angle = null, IEnumerable<double> angles = null)
         {
+            if (value is double || value is float)
+                value = new CriterionValue { Name = "Margin", Actual = System.Convert.ToDouble(value) };
             if (angle != null)
                 criterion.RecordAngle("Angle", angle.Value);
             var i = 0;

@@ -118,5 +118,13 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
                 && Math.Abs(properties.FlangeBreadth.ValueInMillimeter - profile.Dimension.FlangeWidthInMillimeter) < toleranceInMillimeter
                 && Math.Abs(properties.FlangeThickness.ValueInMillimeter - profile.Dimension.FlangeThicknessInMillimeter) < toleranceInMillimeter;
         }
+
+        /// <summary>Lets the user pick a profile in the stiffener library: the picked profile's name, "_Cancel_" when none was picked.</summary>
+        public static string GetNewProfile()
+        {
+            var library = new StiffenerLibrary();
+            library.SelectNewStiffenerFromLibrary();
+            return library.SelectedStiffener == null ? "_Cancel_" : StiffenerProfileUtilities.CreateProfileName(library.SelectedStiffener);
+        }
     }
 }

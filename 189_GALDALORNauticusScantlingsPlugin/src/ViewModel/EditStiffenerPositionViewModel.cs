@@ -23,6 +23,15 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
         public UVNode SelectedNode { get; private set; }
 
+        /// <summary>The node the stiffener's position is measured from (its start's, else its end's); null when none.</summary>
+        public UVNode GetOriginalNodeReferenced()
+        {
+            var path = Stiffener?.Path as PathPositions;
+            var start = path?.StartPosition?.StructureReference.ReferenceNode;
+            var end = path?.EndPosition?.StructureReference.ReferenceNode;
+            return start?.HasValue == true ? start.Value.Value : end?.HasValue == true ? end.Value.Value : null;
+        }
+
         public void UpdateSelectedNode(Panel panel, UVNode node, string index)
         {
             SelectedNode = node;

@@ -7,7 +7,6 @@ using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Commons.SurfaceGeometryGraphics;
 using GALDALOR.Nauticus.Hull.CommonModels;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 
@@ -71,11 +70,11 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 					// shares them.
 					bool isKeyHole = Connection.CurrentPrimarySlotType() == PrimarySlotTypes.KeyHole;
 					var attType = Connection.CurrentStiffenerAttachment();
-					bool isFlipped = Connection.CurrentWSTBOrientation() == StiffenerAttachmentOrientatations.Flipped;
+					bool isFlipped = Connection.CurrentWSTBOrientation() == StiffenerAttachmentOrientatations.Head;
 
 					Vector3D geomStiDir, geomWebDir;
 
-					if ((attType == StiffenerAttachmentTypes.ToeBracket) || Connection.IsTerminated)
+					if ((attType == StiffenerAttachmentTypes.WebStiff) || Connection.IsTerminated)
 					{
 						var backingBracket = Connection.CurrentBackingBracket();
 						var toeBracket = Connection.CurrentToeBracket();
@@ -106,7 +105,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 								buffer1 = webStiffenerTf;
 
 							}
-							else if (Connection.WebStiffener != null)
+							else if (Connection.WebStiffener.HasValue)
 							{
 								var webStiffenerH = Connection.WebStiffener.Value.ProfilePropertyEntries[0].Properties.WebHeight.ValueInMillimeter;
 								var webStiffenerTf = Connection.WebStiffener.Value.ProfilePropertyEntries[0].Properties.FlangeThickness.ValueInMillimeter;
@@ -165,7 +164,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 						MakeGraphics_BackBracket(outlines, dashlines, divider, endLineY, valY, backingBracket, buffer1, (isFlipped));
 
 					}
-					else if (attType == StiffenerAttachmentTypes.TrippingBracket)
+					else if (attType == StiffenerAttachmentTypes.TripBracket)
 					{
 						var backingBracket = Connection.CurrentBackingBracket();
 						var toeBracket = Connection.CurrentToeBracket();
@@ -223,7 +222,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 						MakeGraphics_BackBracket(outlines, dashlines, divider, endLineY, valY, backingBracket, t, (isFlipped));
 
 					}
-					else if (attType == StiffenerAttachmentTypes.FlatBar)
+					else if (attType == StiffenerAttachmentTypes.None)
 					{
 						double hw = Connection.ParentStiffener.ProfilePropertyEntries[0].Properties.WebHeight.ValueInMillimeter;
 						double tp = Connection.ParentStiffener.ProfilePropertyEntries[0].Properties.FlangeThickness.ValueInMillimeter;

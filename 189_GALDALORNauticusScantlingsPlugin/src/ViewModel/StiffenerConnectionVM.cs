@@ -1,46 +1,23 @@
-using GALDALOR.Common.MessageHandler;
-using GALDALOR.Commons.DataFlowLibrary;
-using GALDALOR.Commons.LogicalDataModelInterface.LogicalModel;
-using GALDALOR.Commons.LogicalDataModelInterface.StiffenerSynchronizerModel;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Helpers;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.Plugin.UserControls;
-using GALDALOR.Common.Utils.DataTypes;
-using GALDALOR.Commons.Plugin.ViewModels;
 using GALDALOR.Commons.SurfaceGeometry;
 using GALDALOR.Nauticus.Hull.CommonModels;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.Geometry;
-using GALDALOR.Nauticus.Libraries.Plugin.Services;
 using GALDALOR.Nauticus.Libraries.Plugin.ViewModels;
 using GALDALOR.Nauticus.Libraries.Plugin.UserControls;
-using GALDALOR.Nauticus.Scantlings.Plugin.Commands;
-using GALDALOR.Nauticus.Scantlings.Plugin.Common;
-using GALDALOR.Nauticus.Scantlings.Plugin.Graphics;
 using GALDALOR.Nauticus.Scantlings.Plugin.Helpers;
 using GALDALOR.Nauticus.Scantlings.Plugin.Model;
-using GALDALOR.Nauticus.Scantlings.Plugin.PsmChecks;
-using GALDALOR.Nauticus.Scantlings.Plugin.Service;
-using GALDALOR.Nauticus.Scantlings.Plugin.Utils;
-using OBBEBEX.Common.Utils.Normalizer;
-using GALDALOR.Nauticus.Commons.PresentationCore.Behaviors;
-using GALDALOR.Nauticus.Commons.PresentationCore.ViewModelHelpers;
 using GALDALOR.Nauticus.CrossSection.Plugin.Helpers;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.ProfileLibrary;
 using GALDALOR.Nauticus.Hull.ProfileWindows;
-using GALDALOR.Nauticus.LocalStressModel;
-using GALDALOR.Nauticus.PluginInterface.Model.DataModel;
-using GALDALOR.Nauticus.ScantlingModel.GraphComponents;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
-using GALDALOR.Nauticus.ShipData.Plugin.Model.ViewModel;
 using GALDALOR.Nauticus.ShipData.Plugin.UserControls;
 using GALDALOR.Nauticus.ShipData.Plugin.Utils;
 using OBBEBEX.Sigma.ApplicationCore;
 using OBBEBEX.Sigma.ModelCore;
-using PannelPlugins.PlanarBulkheads;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -49,17 +26,16 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
-using GALDALOR.Nauticus.Scantlings.Plugin.Info;
 using GALDALOR.Commons.Plugin.Messages;
+using EnumMultiUserAction = GALDALOR.Commons.Plugin.Messages.EnumMultiUserAction;
 using GALDALOR.Commons.StructuralModel;
 using static GALDALOR.Commons.StructuralModel.StiffenerConnectionConcept;
 using System.Linq;
 using Microsoft.Win32;
 using System.Windows.Controls;
 using GALDALOR.Nauticus.Libraries.Plugin;
+using TextResources = GALDALOR.Nauticus.Libraries.Plugin.TextResources;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Nauticus.Commons.PresentationCore.ViewModel;
-using GALDALOR.Nauticus.Plugin.ViewModels;
 using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
@@ -174,16 +150,16 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 PossibleItems = StaticEnumLists.ListOfStiffenerAttachmentTypes_AsString
             };
 
-            WSTB_Orientation = new RuleAndOverrideValueEntry<Overrideables>(this, Overrideables.WSTB_Orientation)
+            WSTB_Orientation = new RuleAndOverrideValueEntry<Overrideables>(this, Overrideables.WebStifTripBr_Orientation)
             {
                 RuleValueDescription = "Web stiffener/TB orientation relative to the direction of the continuous stiffener.\nPositive: Web stiffener/TB oriented in same direction as the continuous stiffener.\nNegative: Web stiffener/TB oriented in opposite direction of the continuous stiffener.",
                 PossibleItems = StaticEnumLists.ListOfAttachmentOrientatations_AsString,
             };
-            WSTB_Profile = new RuleAndOverrideValueEntry<Overrideables>(this, Overrideables.WSTB_Profile)
+            WSTB_Profile = new RuleAndOverrideValueEntry<Overrideables>(this, Overrideables.WebStifTripBr_Profile)
             {
                 RuleValueDescription = "Web stiffener / TB profile",
             };
-            WSTB_Material = new RuleAndOverrideValueEntry<Overrideables>(this, Overrideables.WSTB_Material)
+            WSTB_Material = new RuleAndOverrideValueEntry<Overrideables>(this, Overrideables.WebStifTripBr_Material)
             {
                 RuleValueDescription = "Web stiff / TB material",
             };
@@ -193,7 +169,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 RuleValueDescription = "Web stiffener /TB detail connection design"
             };
-            Bracket_BackingBracket = new RuleAndOverrideValueEntry<Overrideables>(this, Overrideables.Bracket_BackingBracket)
+            Bracket_BackingBracket = new RuleAndOverrideValueEntry<Overrideables>(this, Overrideables.Bracket_Backing)
             {
                 RuleValueDescription = "Backing bracket detail design"
             }; 
@@ -349,7 +325,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             if (_connections.Skip(1).Any(x => x.CurrentStiffenerAttachment() != attachment))
                 attachment = default;
 
-            if (attachment == StiffenerAttachmentTypes.StiffenerWeb)
+            if (attachment == StiffenerAttachmentTypes.WebStiff)
             {
                 // Web Stiffener Profile
                 var webStiffProfile = _connections.First().WebStiffener.Value?.ProfilePropertyEntries?.FirstOrDefault()?.Properties.ProfileName;
@@ -381,7 +357,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                     HaveAttachment = true;
                 }
-                else if (attachment == StiffenerAttachmentTypes.TrippingBracket)
+                else if (attachment == StiffenerAttachmentTypes.TripBracket)
                 {
                     // TB Profile
                     var tbProfile = _connections.Select(x => x.CurrentTrippingBracket()).Distinct().ToList().Count > 1 ? TXT_MultiVariants : _connections.First().DefaultTrippingBracket()?.mName;
@@ -423,9 +399,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             List<KeyValuePair<string, string>> portToes = null;
             // Terminated connections and web-stiffener attachments share the web-stiffener toe
             // list.
-            if (IsAllBracket || attachment == StiffenerAttachmentTypes.StiffenerWeb)
+            if (IsAllBracket || attachment == StiffenerAttachmentTypes.WebStiff)
                 portToes = _sd?.BracketTemplates.SelectionListStr_WebStiffToes;
-            else if (attachment == StiffenerAttachmentTypes.TrippingBracket)
+            else if (attachment == StiffenerAttachmentTypes.TripBracket)
                 portToes = _sd?.BracketTemplates.SelectionListStr_TrippingBracketToes;
             // The key is "Get more profiles..." even though the label reads "connections";
             // SetUserValue matches on the key.
@@ -524,7 +500,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             #endregion
 
             // Without one common template, every slot dimension row is hidden.
-            UpdateSlotProp(template?.SlotType ?? SlotTypes.None);
+            UpdateSlotProp(template?.SlotType ?? SlotTypes.Unknown);
 
             RaisePropertyChanged(nameof(ShowSlots));
             RaisePropertyChanged(nameof(ShowSlotsDetails));
@@ -566,7 +542,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     bool ecIsForwardOrientation = EndConnectionConverter.IsEcForwardOrientation(conn);
                     if (csis != null)
                     {
-                        var ws = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IWorkspaceService>();
+                        var ws = ServiceContainer.Current.Resolve<IWorkspaceService>();
                         // Nothing is computed without an open workspace.
                         if (ws?.CurrentWorkspace != null)
                         {
@@ -602,7 +578,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             // again.
             Bracket_WeldLegLength.Visible = HaveAttachment;
 
-            if (typ == SlotTypes.CollarPlateFwd)
+            if (typ == SlotTypes.ID1)
             {
                 D1.Visible = true;
                 D2.Visible = true;
@@ -618,7 +594,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 D2.UserValueDescription = "User override of " + TextResources.EndConTexts.Slot_mRTop;
                 D3.RuleValueDescription = D3.UserValueDescription = D4.RuleValueDescription = D4.UserValueDescription = D5.RuleValueDescription = D5.UserValueDescription = string.Empty;
             }
-            else if (typ == SlotTypes.CollarPlateAft)
+            else if (typ == SlotTypes.ID2)
             {
                 D1.Visible = true;
                 D2.Visible = true;
@@ -636,7 +612,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 D2.UserValueDescription = "User override of " + TextResources.EndConTexts.Slot_mRTopAsym;
                 D3.RuleValueDescription = D3.UserValueDescription = D4.RuleValueDescription = D4.UserValueDescription = D5.RuleValueDescription = D5.UserValueDescription = string.Empty;
             }
-            else if (typ == SlotTypes.LongStiffLug_HS)
+            else if (typ == SlotTypes.ID3)
             {
                 D1.Visible = true;
                 D2.Visible = true;
@@ -658,7 +634,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 D5.RuleValueDescription = TextResources.EndConTexts.Slot_mWidthCollarPlateMinusFlange;
                 D5.UserValueDescription = "User override of " + TextResources.EndConTexts.Slot_mWidthCollarPlateMinusFlange;
             }
-            else if (typ == SlotTypes.LongStiffLug_HSAsym)
+            else if (typ == SlotTypes.ID4)
             {
                 D1.Visible = true;
                 D2.Visible = true;
@@ -679,7 +655,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 D5.RuleValueDescription = TextResources.EndConTexts.Slot_mWidthCollarPlateMinusFlange;
                 D5.UserValueDescription = "User override of " + TextResources.EndConTexts.Slot_mWidthCollarPlateMinusFlange;
             }
-            else if (typ == SlotTypes.LongStiffLug_BP)
+            else if (typ == SlotTypes.ID5)
             {
                 D1.Visible = true;
                 D2.Visible = true;
@@ -695,7 +671,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 D2.UserValueDescription = "User override of " + TextResources.EndConTexts.Slot_mPos2HTop;
                 D3.RuleValueDescription = D3.UserValueDescription = D4.RuleValueDescription = D4.UserValueDescription = D5.RuleValueDescription = D5.UserValueDescription = string.Empty;
             }
-            else if (typ == SlotTypes.LongStiffLug_BPAsym)
+            else if (typ == SlotTypes.ID6)
             {
                 D1.Visible = true;
                 D2.Visible = true;
@@ -713,7 +689,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 D3.UserValueDescription = "User override of " + TextResources.EndConTexts.Slot_mWidthCollarPlateMinusFlange;
                 D4.RuleValueDescription = D4.UserValueDescription = D5.RuleValueDescription = D5.UserValueDescription = string.Empty;
             }
-            else if (typ == SlotTypes.TransverseFlangePortion0)
+            else if (typ == SlotTypes.ID7)
             {
                 D1.Visible = true;
                 D2.Visible = true;
@@ -729,7 +705,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 D2.UserValueDescription = "User override of " + TextResources.EndConTexts.Slot_mRTop;
                 D3.RuleValueDescription = D3.UserValueDescription = D4.RuleValueDescription = D4.UserValueDescription = D5.RuleValueDescription = D5.UserValueDescription = string.Empty;
             }
-            else if (typ == SlotTypes.TransverseFlangePortion0Asym)
+            else if (typ == SlotTypes.ID8)
             {
                 D1.Visible = true;
                 D2.Visible = true;
@@ -809,7 +785,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
         public bool Show_FatigueDetail => _connections.Any(s => s.ParentStiffener?.IsLongitudinal == true && !s.IsTerminated);
 
-        public bool Show_ConstructionType => _connections.All(c => c.CurrentStiffenerAttachment() == StiffenerAttachmentTypes.StiffenerWeb && !c.IsTerminated);
+        public bool Show_ConstructionType => _connections.All(c => c.CurrentStiffenerAttachment() == StiffenerAttachmentTypes.WebStiff && !c.IsTerminated);
 
         /// <summary>
         /// ParentVM has to be set before the view reads this, or this throws.
@@ -982,7 +958,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         ClearUserValues_ToeBrackets();
                         ClearUserValues_BackingBrackets();
                         break;
-                    case Overrideables.WSTB_Profile:
+                    case Overrideables.WebStifTripBr_Profile:
                         #region add new profile
                         if (value == "Get more profiles...")
                         {
@@ -991,14 +967,14 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                             Mouse.OverrideCursor = null;
 
                             if (_connections.All(
-                                    s => s.CurrentStiffenerAttachment() == StiffenerAttachmentTypes.StiffenerWeb || s.IsTerminated))
+                                    s => s.CurrentStiffenerAttachment() == StiffenerAttachmentTypes.WebStiff || s.IsTerminated))
                             {
                             	var newEntry = StiffenerProfileUtils.GetNewProfile();
 								value = newEntry;
                             }
-                            else if (_connections.All(s => s.CurrentStiffenerAttachment() == StiffenerAttachmentTypes.TrippingBracket))
+                            else if (_connections.All(s => s.CurrentStiffenerAttachment() == StiffenerAttachmentTypes.TripBracket))
                             {
-                                value = GetNewBracket(StiffenerAttachmentTypes.TrippingBracket, BracketTypes.TrippingBracket);
+                                value = GetNewBracket(StiffenerAttachmentTypes.TripBracket, BracketTypes.TrippingBracket);
                             }
                             else
                             {
@@ -1043,15 +1019,15 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                             Mouse.OverrideCursor = null;
 
                             if (_connections.All(
-                                    s => s.CurrentStiffenerAttachment() == StiffenerAttachmentTypes.StiffenerWeb ||
+                                    s => s.CurrentStiffenerAttachment() == StiffenerAttachmentTypes.WebStiff ||
                                          s.IsTerminated))
                             {
-                                value = GetNewBracket(StiffenerAttachmentTypes.StiffenerWeb, BracketTypes.StiffenerToe);
+                                value = GetNewBracket(StiffenerAttachmentTypes.WebStiff, BracketTypes.StiffenerToe);
                             }
                             else if (_connections.All(s =>
-                                            s.CurrentStiffenerAttachment() == StiffenerAttachmentTypes.TrippingBracket))
+                                            s.CurrentStiffenerAttachment() == StiffenerAttachmentTypes.TripBracket))
                             {
-                                value = GetNewBracket(StiffenerAttachmentTypes.TrippingBracket, BracketTypes.StiffenerToe);
+                                value = GetNewBracket(StiffenerAttachmentTypes.TripBracket, BracketTypes.StiffenerToe);
                             }
                             else
                             {
@@ -1074,7 +1050,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         #endregion
                         ClearUserValues_ToeBrackets();
                         break;
-                    case Overrideables.Bracket_BackingBracket:
+                    case Overrideables.Bracket_Backing:
                         #region Add new brackets
                         if (value == "Get more profiles...")
                         {
@@ -1104,8 +1080,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     case Overrideables.SlotType:
                         ClearUserValues_Slots();
                         break;
-                    case Overrideables.WSTB_Orientation:
-                    case Overrideables.WSTB_Material:
+                    case Overrideables.WebStifTripBr_Orientation:
+                    case Overrideables.WebStifTripBr_Material:
                     default:
                         break;
                 }
@@ -1136,12 +1112,12 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                 // StiffenerAttachment is matched here first, so its appearance in the next
                 // condition is never reached.
-                if (propertyType is Overrideables.StiffenerAttachment or Overrideables.PsmMaterial or Overrideables.WSTB_Profile)
+                if (propertyType is Overrideables.StiffenerAttachment or Overrideables.PsmMaterial or Overrideables.WebStifTripBr_Profile)
                 {
                     RefreshAll();
                     RefreshConnectionProperties();
                 }
-                else if (propertyType is Overrideables.SlotType or Overrideables.StiffenerAttachment or Overrideables.Bracket_Toe or Overrideables.Bracket_BackingBracket or Overrideables.PsmThickness)
+                else if (propertyType is Overrideables.SlotType or Overrideables.StiffenerAttachment or Overrideables.Bracket_Toe or Overrideables.Bracket_Backing or Overrideables.PsmThickness)
                 {
                     RefreshSlotDetails();
                     RefreshConnectionProperties();
@@ -1150,7 +1126,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                 if (ParentVM != null)
                 {
-                    if (propertyType is Overrideables.StiffenerAttachment or Overrideables.WSTB_Profile or Overrideables.Bracket_Toe or Overrideables.Bracket_BackingBracket or Overrideables.WSTB_Orientation or Overrideables.ConstructionType)
+                    if (propertyType is Overrideables.StiffenerAttachment or Overrideables.WebStifTripBr_Profile or Overrideables.Bracket_Toe or Overrideables.Bracket_Backing or Overrideables.WebStifTripBr_Orientation or Overrideables.ConstructionType)
                     {
                         foreach (var c in _connections)
                         {
@@ -1201,9 +1177,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             BracketsViewModel bracketsViewModel = new BracketsViewModel
             {
                 ShowBackingBrackets = attType == StiffenerAttachmentTypes.BackingBracket,
-                ShowTrippingBrackets = attType == StiffenerAttachmentTypes.TrippingBracket && brType == BracketTypes.TrippingBracket,
-                ShowTrippingDetails = attType == StiffenerAttachmentTypes.TrippingBracket && brType != BracketTypes.TrippingBracket,
-                ShowWebStiffBrackets = attType == StiffenerAttachmentTypes.StiffenerWeb,
+                ShowTrippingBrackets = attType == StiffenerAttachmentTypes.TripBracket && brType == BracketTypes.TrippingBracket,
+                ShowTrippingDetails = attType == StiffenerAttachmentTypes.TripBracket && brType != BracketTypes.TrippingBracket,
+                ShowWebStiffBrackets = attType == StiffenerAttachmentTypes.WebStiff,
 
                 Brackets = _sd.BracketTemplates,
             };
@@ -1283,7 +1259,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     bracketView.SetReadOnly(false);
                     btnUnlock.IsEnabled = false;
                     var aggregator = ServiceContainer.Current.Resolve<GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator>();
-                    aggregator.Publish(new MultiUserMessage { Action = EnumMultiUserAction.CheckOut, ItemGroup = sharedItems });
+                    aggregator.Publish(new MultiUserMessage { Action = EnumMultiUserAction.CheckedOut, ItemGroup = sharedItems });
                 };
                 okCancelPanel.Children.Add(btnUnlock);
             }
@@ -1367,16 +1343,16 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         conn.User_StiffenerAttachment = null;
                     break;
 
-                case Overrideables.WSTB_Orientation:
+                case Overrideables.WebStifTripBr_Orientation:
                     if (Enum.TryParse<StiffenerAttachmentOrientatations>(value, out var atpo))
                         conn.User_WSTBOrientation = atpo;
                     else
                         conn.User_WSTBOrientation = null;
                     break;
-                case Overrideables.WSTB_Profile:
+                case Overrideables.WebStifTripBr_Profile:
                     conn.User_WSTBProfile = value;
                     break;
-                case Overrideables.WSTB_Material:
+                case Overrideables.WebStifTripBr_Material:
                     if (int.TryParse(value, out var material_wstb_p))
                     {
                         if (Materials.IsMaterialIdDefined(material_wstb_p))
@@ -1431,7 +1407,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 case Overrideables.Bracket_Toe:
                     conn.User_Bracket_Toe = value;
                     break;
-                case Overrideables.Bracket_BackingBracket:
+                case Overrideables.Bracket_Backing:
                     conn.User_Bracket_Backing = value;
                     break;
                 case Overrideables.Bracket_WeldLegLength:
@@ -1439,7 +1415,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     break;
 
                 // None is never a valid target.
-                case Overrideables.None:
+                case Overrideables.Undefined:
                     throw new ArgumentOutOfRangeException(nameof(propertyType));
                 default:
                     #region general properties
@@ -1504,7 +1480,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 if (aggregator != null)
                 {
-                    var msg = new CrossSectionChanged(CrossSectionChangeAction.PartChanged, CrossSectionChangeMode.ChangeIncident, csPart, info);
+                    var msg = new CrossSectionChanged(CrossSectionChangeAction.PartChanged, CrossSectionChangeMode.Property, csPart, info);
                     aggregator.Publish(msg);
                 }
             }
@@ -1512,7 +1488,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 if (aggregator != null)
                 {
-                    var msg = new WorkspaceChanged(WorkspaceChangeAction.AnyChange, GALDALOR.Commons.Plugin.Model.PluginWorkspace.CurrentInstance(), EnumWorkspaceChangedItem.None, ChangeIncidents.WorkspaceItemChanged, info);
+                    var msg = new WorkspaceChanged(WorkspaceChangeAction.Changed, GALDALOR.Commons.Plugin.Model.PluginWorkspace.CurrentInstance(), EnumWorkspaceChangedItem.None, ChangeIncidents.Custom, info);
                     aggregator.Publish(msg);
                 }
             }

@@ -7,24 +7,17 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls;
+using StackPanel = System.Windows.Controls.StackPanel;
+using Button = System.Windows.Controls.Button;
+using EnumMultiUserAction = GALDALOR.Commons.Plugin.Messages.EnumMultiUserAction;
 using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Commons.Plugin.Model.Global;
 using GALDALOR.Commons.Plugin.Service;
-using GALDALOR.Commons.Plugin.UserControls;
-using GALDALOR.Commons.Plugin.ViewModels;
-using GALDALOR.Commons.Plugin.ViewModels.Global;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
-using GALDALOR.Sesam.Commons.ApplicationCore.Generic.Services;
-using GALDALOR.Sesam.Commons.ApplicationCore.Services;
-using GALDALOR.Sesam.Commons.ApplicationCore.UI;
-using GALDALOR.Sesam.Commons.Localization;
-using GALDALOR.Sesam.Commons.UIServices.WorkSpaces;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model;
-using GALDALOR.Nauticus.HullGeometry.Plugin.Model;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Nauticus.Hull.CommonModels;
@@ -39,7 +32,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         private readonly StiffenerPropertyViewModel _stiffenerPropertyViewModel;
         private readonly IWorkspaceService _workspaceService;
         private readonly IUndoRedoService _undoRedoService;
-        private readonly IEventAggregator _eventAggregator = OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IEventAggregator>();
+        private readonly IEventAggregator _eventAggregator = ServiceContainer.Current.Resolve<IEventAggregator>();
 
         public StiffenerPropertySlotsViewModel(StiffenerPropertyViewModel stiffenerPropertyViewModel
             , IWorkspaceService workspaceService
@@ -159,7 +152,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             if (stiffener != null)
             {
                 CrossSectionPart pa = stiffener.Panel.StructuralPart as CrossSectionPart;
-                _eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Update, CrossSectionChangeMode.Needed, pa));
+                _eventAggregator.Publish(new CrossSectionChanged(CrossSectionChangeAction.Updated, CrossSectionChangeMode.Update, pa));
             }
         }
 
@@ -288,7 +281,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     btnAdd.IsEnabled = true;
                     // Other listeners are told which items were unlocked so they can update their
                     // own state.
-                    OBBEBEX.Sigma.ApplicationCore.ServiceContainer.Current.Resolve<IEventAggregator>().Publish(new MultiUserMessage() { Action = EnumMultiUserAction.Unlock, ItemGroup = unlocked });
+                    ServiceContainer.Current.Resolve<IEventAggregator>().Publish(new MultiUserMessage() { Action = EnumMultiUserAction.CheckedOut, ItemGroup = unlocked });
                 };
                 wrapperPanel.Children.Add(btnUnlock);
             }

@@ -15,8 +15,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         static List<KeyValuePair<PanelSides, string>> normFwd =
             new List<KeyValuePair<PanelSides, string>>()
             {
-                new KeyValuePair<PanelSides, string>(PanelSides.PanelSideFwd, "Forward"),
-                new KeyValuePair<PanelSides, string>(PanelSides.PanelSideAft, "Aftward"),
+                new KeyValuePair<PanelSides, string>(PanelSides.Fore, "Forward"),
+                new KeyValuePair<PanelSides, string>(PanelSides.Aft, "Aftward"),
             };
 
         /// <summary>
@@ -27,8 +27,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         static List<KeyValuePair<PanelSides, string>> normAft =
             new List<KeyValuePair<PanelSides, string>>()
             {
-                new KeyValuePair<PanelSides, string>(PanelSides.PanelSideAft, "Forward"),
-                new KeyValuePair<PanelSides, string>(PanelSides.PanelSideFwd, "Aftward"),
+                new KeyValuePair<PanelSides, string>(PanelSides.Aft, "Forward"),
+                new KeyValuePair<PanelSides, string>(PanelSides.Fore, "Aftward"),
             };
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// </summary>
         private static List<KeyValuePair<StiffenerEndFixity, string>> EndFixityListOBBEBEX = new List<KeyValuePair<StiffenerEndFixity, string>>()
         {
-            new KeyValuePair<StiffenerEndFixity, string>(StiffenerEndFixity.Fixed, StiffenerEndFixity.Fixed.ToName()),
+            new KeyValuePair<StiffenerEndFixity, string>(StiffenerEndFixity.EndFixed, StiffenerEndFixity.EndFixed.ToName()),
             new KeyValuePair<StiffenerEndFixity, string>(StiffenerEndFixity.Free, StiffenerEndFixity.Free.ToName()),
             new KeyValuePair<StiffenerEndFixity, string>(StiffenerEndFixity.Sniped, StiffenerEndFixity.Sniped.ToName()),
         };
@@ -47,7 +47,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// </summary>
         private static List<KeyValuePair<StiffenerEndFixity, string>> EndFixityListCSR = new List<KeyValuePair<StiffenerEndFixity, string>>()
         {
-            new KeyValuePair<StiffenerEndFixity, string>(StiffenerEndFixity.Fixed, StiffenerEndFixity.Fixed.ToName()),
+            new KeyValuePair<StiffenerEndFixity, string>(StiffenerEndFixity.EndFixed, StiffenerEndFixity.EndFixed.ToName()),
             new KeyValuePair<StiffenerEndFixity, string>(StiffenerEndFixity.Continuous, StiffenerEndFixity.Continuous.ToName()),
         };
     }

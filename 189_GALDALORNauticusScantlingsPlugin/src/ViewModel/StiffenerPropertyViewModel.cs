@@ -1,11 +1,7 @@
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service.Model;
-using GALDALOR.Commons.StructuralModel.ConceptModel;
-using GALDALOR.Commons.StructuralModel.Interfaces;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.StructuralModel.Services;
 using GALDALOR.Commons.SurfaceGeometry;
-using GALDALOR.Nauticus.Scantlings.Plugin.Extensions;
 using GALDALOR.Nauticus.Scantlings.Plugin.Helpers;
 using GALDALOR.Nauticus.Scantlings.Plugin.Model.Span;
 using QuantityTypes;
@@ -228,7 +224,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 {
                     Hull.ProfileLibrary.ObjectModel.StiffenerProfile stiffenerProfile = StiffenerProfileUtils.GetStiffenerProfile(this._selectedStiffeners.First<Stiffener>());
 
-                    if (stiffenerProfile == null || stiffenerProfile.Category != Hull.ProfileLibrary.ObjectModel.ProfileCategory.TeBar)
+                    if (stiffenerProfile == null || stiffenerProfile.Category != Hull.ProfileLibrary.ObjectModel.ProfileCategory.TprofilesCategory)
                         return true;
 
                     if (this._selectedStiffeners.Count >= 1)
@@ -237,7 +233,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         {
                             Hull.ProfileLibrary.ObjectModel.StiffenerProfile stiffenerProfile2 = StiffenerProfileUtils.GetStiffenerProfile(selectedStiffener);
 
-                            if (stiffenerProfile2 != null && stiffenerProfile2.Category != Hull.ProfileLibrary.ObjectModel.ProfileCategory.TeBar)
+                            if (stiffenerProfile2 != null && stiffenerProfile2.Category != Hull.ProfileLibrary.ObjectModel.ProfileCategory.TprofilesCategory)
                                 return true;
                         }
                     }
@@ -261,7 +257,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     Hull.ProfileLibrary.ObjectModel.StiffenerProfile stiffenerProfile = StiffenerProfileUtils.GetStiffenerProfile(this._selectedStiffeners.First<Stiffener>());
                     if (stiffenerProfile == null)
                         return true;
-                    if (stiffenerProfile.Category != Hull.ProfileLibrary.ObjectModel.ProfileCategory.TeBar && stiffenerProfile.Category != Hull.ProfileLibrary.ObjectModel.ProfileCategory.AngleBar)
+                    if (stiffenerProfile.Category != Hull.ProfileLibrary.ObjectModel.ProfileCategory.TprofilesCategory && stiffenerProfile.Category != Hull.ProfileLibrary.ObjectModel.ProfileCategory.LprofilesCategory)
                         return true;
 
                     if (this._selectedStiffeners.Count >= 1)
@@ -270,7 +266,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         {
                             Hull.ProfileLibrary.ObjectModel.StiffenerProfile stiffenerProfile2 = StiffenerProfileUtils.GetStiffenerProfile(selectedStiffener);
 
-                            if (stiffenerProfile2 != null && stiffenerProfile2.Category != Hull.ProfileLibrary.ObjectModel.ProfileCategory.TeBar && stiffenerProfile2.Category != Hull.ProfileLibrary.ObjectModel.ProfileCategory.AngleBar)
+                            if (stiffenerProfile2 != null && stiffenerProfile2.Category != Hull.ProfileLibrary.ObjectModel.ProfileCategory.TprofilesCategory && stiffenerProfile2.Category != Hull.ProfileLibrary.ObjectModel.ProfileCategory.LprofilesCategory)
                                 return true;
                         }
                     }
@@ -312,7 +308,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 // any stored value that conflicts with the model is overwritten. The
                 // Enable...Input properties read this field, so they stay correct only after this
                 // getter has run.
-                this._mainFrameUpperWebHeightSelectedOption = !this.CalculateUpperBracketWebHeight ? MainFrameWebHeightOptions.DirectInput : MainFrameWebHeightOptions.SeeSP8;
+                this._mainFrameUpperWebHeightSelectedOption = !this.CalculateUpperBracketWebHeight ? MainFrameWebHeightOptions.UserOverrideValueUsed : MainFrameWebHeightOptions.CalculateFromGeometry;
                 return this._mainFrameUpperWebHeightSelectedOption;
             }
             set
@@ -320,7 +316,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 this._mainFrameUpperWebHeightSelectedOption = value;
                 // Selecting SeeSP8 turns on calculation of the web height, and DirectInput turns
                 // it off. The input field's enabled state then follows the chosen option.
-                this.CalculateUpperBracketWebHeight = value == MainFrameWebHeightOptions.SeeSP8;
+                this.CalculateUpperBracketWebHeight = value == MainFrameWebHeightOptions.CalculateFromGeometry;
                 this.RaisePropertyChanged("EnableUpperBracketWebHeightInput");
             }
         }
@@ -329,13 +325,13 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         {
             get
             {
-                this._mainFrameLowerWebHeightSelectedOption = !this.CalculateLowerBracketWebHeight ? MainFrameWebHeightOptions.DirectInput : MainFrameWebHeightOptions.SeeSP8;
+                this._mainFrameLowerWebHeightSelectedOption = !this.CalculateLowerBracketWebHeight ? MainFrameWebHeightOptions.UserOverrideValueUsed : MainFrameWebHeightOptions.CalculateFromGeometry;
                 return this._mainFrameLowerWebHeightSelectedOption;
             }
             set
             {
                 this._mainFrameLowerWebHeightSelectedOption = value;
-                this.CalculateLowerBracketWebHeight = value == MainFrameWebHeightOptions.SeeSP8;
+                this.CalculateLowerBracketWebHeight = value == MainFrameWebHeightOptions.CalculateFromGeometry;
                 this.RaisePropertyChanged("EnableLowerBracketWebHeightInput");
             }
         }
@@ -390,9 +386,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             }
         }
 
-        public bool EnableUpperBracketWebHeightInput => this._mainFrameUpperWebHeightSelectedOption == MainFrameWebHeightOptions.DirectInput;
+        public bool EnableUpperBracketWebHeightInput => this._mainFrameUpperWebHeightSelectedOption == MainFrameWebHeightOptions.UserOverrideValueUsed;
 
-        public bool EnableLowerBracketWebHeightInput => this._mainFrameLowerWebHeightSelectedOption == MainFrameWebHeightOptions.DirectInput;
+        public bool EnableLowerBracketWebHeightInput => this._mainFrameLowerWebHeightSelectedOption == MainFrameWebHeightOptions.UserOverrideValueUsed;
 
         /// <summary>
         /// Bracket values are edited as expression strings. An empty string is returned when

@@ -93,7 +93,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Views
                 _eventAggregator.Publish(new NodeMarkModeChanged()
                 {
                     Node = oNode,
-                    Mode = NodeMarkMode.NONE
+                    Mode = NodeMarkMode.Unmark
                 });
             }
         }
@@ -136,9 +136,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Views
                 "PSM Positions",
                 Size.Empty,
                 new Point(Application.Current.MainWindow.ActualWidth / 2 - 300,
-                    Application.Current.MainWindow.ActualHeight / 2 - 200),
-                showMaxRestoreButton: false,
-                showCloseButton: false);
+                    Application.Current.MainWindow.ActualHeight / 2 - 200));
 
             _dialogPsmPos.Unloaded += DlgPSM_Unloaded;
             _dialogPsmPos.OnClose += DlgPSM_OnClose;

@@ -253,7 +253,7 @@ namespace GALDALOR.Commons.Plugin.Messages
     WorkspaceLoaded,
     // the rules calculations plugin (106): a rules part was added or renamed
     ChildrenChanged,
-    // the scantlings plugin's global commands (189): the selection was reset after stiffener connections were made
+    // the scantlings plugin (189): the selection changed (its global commands reset it after making stiffener connections)
     SelectionChanged,
   }
 }

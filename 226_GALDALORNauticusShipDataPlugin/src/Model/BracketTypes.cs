@@ -37,6 +37,10 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         [Description("Straight toe, straight bracket")]
         StraightStraightStraight = 0x20 + 0x80,
         [Description("Soft toe, straight bracket")]
-        SoftStraightStraight = 0x10 + 0x80
+        SoftStraightStraight = 0x10 + 0x80,
+        // the kind of bracket the scantlings connection page (189) asks the bracket library for: a toe bracket of a
+        // web stiffener or tripping bracket, or the tripping bracket itself
+        StiffenerToe = 0x100,
+        TrippingBracket = 0x200
     }
 }

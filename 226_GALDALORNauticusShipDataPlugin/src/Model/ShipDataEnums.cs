@@ -46,7 +46,9 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         D,
         DL,
         LL,
-        S
+        S,
+        // a key-hole slot, drawn by the scantlings connection preview (189)
+        KeyHole
     }
 
     /// <summary>How a bracket template attaches to the stiffener (mAttachmentType).</summary>

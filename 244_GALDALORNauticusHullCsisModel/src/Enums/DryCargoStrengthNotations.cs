@@ -48,7 +48,10 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Enums
             DRY_D = 19,
             BC_A = 20,
             BC_B = 21,
-            DRY_B = 22
+            DRY_B = 22,
+            // The new CSR notation the FE load-condition editor (277) names, numbered on from the last code.
+            [Description("CSR")]
+            NewCSR = 23
         }
 
         private static readonly EnumDescriptionProvider _descriptionProvider;

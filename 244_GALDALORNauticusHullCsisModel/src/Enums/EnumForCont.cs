@@ -247,6 +247,8 @@ public enum TargetCalculationPositionEnumHBM
     Omt16 = 4,
     Umt17 = 5,
     Cmt18 = 6,
+    // The middle of the mid tank, where the RV5 tank dialogs (277) target a shear force that is no maximum.
+    Middle = 7,
 };
 
     /// <summary>
@@ -319,6 +321,8 @@ public enum TargetCalculationPositionEnumHBM
         /// </summary>
         Hog = 0,
         Sag = 1,
+        // Neither: a load case of the RV5 membrane tank dialog (277) taken without a bending moment shape.
+        NA = 2,
     }
 
     /// <summary>
@@ -666,7 +670,32 @@ public enum TargetCalculationPositionEnumHBM
         SWBMHog = 70,
         AP = 71,
         FP = 72,
-        fF = 73
+        fF = 73,
+        // Load cases of the FE load-condition editor (277), numbered on from the last code.
+        FIRST_OPERATIONAL_LOAD_CASE = 74,
+        FullLoadAndBallastPostSect = 75,
+        HOR_BM = 76,
+        // Load cases of the RV5 tank load combination dialogs (277), numbered on from the last code.
+        HDT = 77,
+        HDA = 78,
+        SBT = 79,
+        SBA = 80,
+        Sign1 = 81,
+        Sign2 = 82,
+        Positive45 = 83,
+        Negative45 = 84,
+        PortFull = 85,
+        PortEmpty = 86,
+        StarboardFull = 87,
+        StarboardEmpty = 88,
+        FULL_CARGO_HOLD = 89,
+        HALF_HOLD_FULL_HEEL = 90,
+        LIGHT_HOLD = 91,
+        MIN_HOGSAG = 92,
+        SW_MPS_PORT_HOGGING = 93,
+        SW_MPS_PORT_SAGGING = 94,
+        SW_MPS_STBD_HOGGING = 95,
+        SW_MPS_STBD_SAGGING = 96
     }
     
     /// <summary>
@@ -715,7 +744,11 @@ public enum TargetCalculationPositionEnumHBM
         // Scenarios of the FPSO design dialog (277), numbered on from the last code.
         IACS_StillWater = 34,
         IACS_StillWaterUserDefined = 35,
-        IACS_HullGirderFatigue = 36
+        IACS_HullGirderFatigue = 36,
+        // Sloshing scenarios of the RV5 membrane tank dialog (277), numbered on from the last code.
+        ScenarioDot68h = 37,
+        ScenarioLiquidizationH = 38,
+        ScenarioDot86h = 39
     }
     
     /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisWinNEO.DesignLoads;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.LCRV5;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 {
@@ -23,7 +22,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 		/// </summary>
 		private readonly Dictionary<int, AdditionalLoad> _additionalLoads = new()
 		{
-			{7, new AdditionalLoad {LoadType = AdditionalDesignLoadTypeEnum.SuperimposedDynamicLoad, CollisionLongitudinalAccelerationFactor = 0.5}},
+			{7, new AdditionalLoad {LoadType = AdditionalDesignLoadTypeEnum.Collision, CollisionLongitudinalAccelerationFactor = 0.5}},
 		};
 
 		public LoadCombinationForAftMembraneTankModel()
@@ -76,7 +75,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 				// Pattern 1 is only a maximum shear-force case when hogging with load case HDT or
 				// SBT.
 				case 1:
-					if (hogsag == HSRHogSagEnum.Hogging && (loadCase == HSRLoadCaseEnum.HDT || loadCase == HSRLoadCaseEnum.SBT))
+					if (hogsag == HSRHogSagEnum.Hog && (loadCase == HSRLoadCaseEnum.HDT || loadCase == HSRLoadCaseEnum.SBT))
 					{
 						maxSFLC.Add(true);
 						targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
@@ -89,12 +88,12 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 					break;
 				case 2:
 				case 3:
-					if (hogsag == HSRHogSagEnum.Sagging && (loadCase == HSRLoadCaseEnum.HDA || loadCase == HSRLoadCaseEnum.SBA))
+					if (hogsag == HSRHogSagEnum.Sag && (loadCase == HSRLoadCaseEnum.HDA || loadCase == HSRLoadCaseEnum.SBA))
 					{
 						maxSFLC.Add(true);
 						targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
 					}
-					else if (hogsag == HSRHogSagEnum.Hogging && (loadCase == HSRLoadCaseEnum.HDT || loadCase == HSRLoadCaseEnum.SBT))
+					else if (hogsag == HSRHogSagEnum.Hog && (loadCase == HSRLoadCaseEnum.HDT || loadCase == HSRLoadCaseEnum.SBT))
 					{
 						maxSFLC.Add(true);
 						targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
@@ -108,7 +107,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 				// Pattern 4 targets the aft bulkhead only when hogging; otherwise it falls back to
 				// the middle bulkhead as a non-maximum case.
 				case 4:
-					if (hogsag == HSRHogSagEnum.Hogging)
+					if (hogsag == HSRHogSagEnum.Hog)
 					{
 						maxSFLC.Add(true);
 						targetSFBhd.Add(TargetSFBulkheadEnum.Aft);
@@ -121,12 +120,12 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 					break;
 				case 5:
 				case 6:
-					if (hogsag == HSRHogSagEnum.Sagging)
+					if (hogsag == HSRHogSagEnum.Sag)
 					{
 						maxSFLC.Add(true);
 						targetSFBhd.Add(TargetSFBulkheadEnum.Aft);
 						maxSFLC.Add(true);
-						targetSFBhd.Add(TargetSFBulkheadEnum.Fwd);
+						targetSFBhd.Add(TargetSFBulkheadEnum.Forward);
 					}
 					else
 					{
@@ -145,22 +144,22 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 
 		public override LoadingTypeEnum GetCondition(int lp)
 		{
-			return LoadingTypeEnum.Standard;
+			return LoadingTypeEnum.Design;
 		}
 		
 		public override HSRMomentCorrectionEnum GetBendingMomentCorrectionType(int lp)
 		{
-			return HSRMomentCorrectionEnum.MultiplySagging;
+			return HSRMomentCorrectionEnum.Yes;
 		}
 
 		public override HSRMomentCorrectionEnum GetHorizontalBendingMomentCorrectionType(int lp, int lc)
 		{
-			return HSRMomentCorrectionEnum.MultiplySagging;
+			return HSRMomentCorrectionEnum.Yes;
 		}
 
 		public override HSRMomentCorrectionEnum GetTorsionalMomentCorrectionType(int lp, int lc)
 		{
-			return HSRMomentCorrectionEnum.MultiplySagging;
+			return HSRMomentCorrectionEnum.Yes;
 		}
 
 		public override bool IsDynamicCondition(int lp)
@@ -182,7 +181,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 		public override AdditionalLoad GetAdditionalLoad(int lp)
 		{
 			if (!_additionalLoads.ContainsKey(lp))
-				return new AdditionalLoad { LoadType = AdditionalDesignLoadTypeEnum.None };
+				return new AdditionalLoad { LoadType = AdditionalDesignLoadTypeEnum.Undefined };
 			return _additionalLoads[lp];
 		}
 
@@ -191,21 +190,21 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 		/// </summary>
 		public override HSRLoadScenarioEnum GetLoadScenario(int lp, int lc)
 		{
-			var rtn = HSRLoadScenarioEnum.UnDefined;
+			var rtn = HSRLoadScenarioEnum.Undefined;
 			switch (lp)
 			{
 				case 1:
 				case 2:
 				case 3:
-					rtn = HSRLoadScenarioEnum.HighSpeedLoadScenario;
+					rtn = HSRLoadScenarioEnum.Seagoing_Ex;
 					break;
 				case 4:
 				case 5:
 				case 6:
-					rtn = HSRLoadScenarioEnum.HeavyLoadScenario;
+					rtn = HSRLoadScenarioEnum.Seagoing_Ex;
 					break;
 				case 7:
-					rtn = HSRLoadScenarioEnum.CollisionLoadScenario;
+					rtn = HSRLoadScenarioEnum.Flooding_S;
 					break;
 			}
 			return rtn;

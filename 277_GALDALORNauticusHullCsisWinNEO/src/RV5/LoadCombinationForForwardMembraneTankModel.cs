@@ -9,7 +9,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
     /// <summary>
     /// 前方船倉トータルデザインロードケース設定モデルクラス
     /// </summary>
-    public class LoadCombinationForForwardMembraneTankModel : LoadCombinationForTankModel
+    public partial class LoadCombinationForForwardMembraneTankModel : LoadCombinationForTankModel
     {
         #region Properties
         /// <summary>
@@ -41,7 +41,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
             {
                 8, new AdditionalLoad
                 {
-                    LoadType = AdditionalDesignLoadTypeEnum.SliddingPanel,
+                    LoadType = AdditionalDesignLoadTypeEnum.Collision,
                     CollisionLongitudinalAccelerationFactor = 0.5
                 }
             }
@@ -170,12 +170,12 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                         ))
                     {
                         maxSFLC.Add(true);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.C);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
                     else
                     {
                         maxSFLC.Add(false);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.C);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
 
                     break;
@@ -188,12 +188,12 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                         ))
                     {
                         maxSFLC.Add(true);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.C);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
                     else
                     {
                         maxSFLC.Add(false);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.C);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
 
                     break;
@@ -211,12 +211,12 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                         ))
                     {
                         maxSFLC.Add(true);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.C);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
                     else
                     {
                         maxSFLC.Add(false);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.C);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
 
                     break;
@@ -227,12 +227,12 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                     if (hogsag == HSRHogSagEnum.Hog)
                     {
                         maxSFLC.Add(true);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.B);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Forward);
                     }
                     else
                     {
                         maxSFLC.Add(false);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.C);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
 
                     break;
@@ -243,14 +243,14 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                     if (hogsag == HSRHogSagEnum.Hog)
                     {
                         maxSFLC.Add(true);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.A);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Aft);
                         maxSFLC.Add(true);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.B);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Forward);
                     }
                     else
                     {
                         maxSFLC.Add(false);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.C);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
 
                     break;
@@ -260,14 +260,14 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                     if (hogsag == HSRHogSagEnum.Sag)
                     {
                         maxSFLC.Add(true);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.A);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Aft);
                         maxSFLC.Add(true);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.B);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Forward);
                     }
                     else
                     {
                         maxSFLC.Add(false);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.C);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
 
                     break;
@@ -275,7 +275,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                 case 8:
                     // Pattern 8 never governs shear force.
                     maxSFLC.Add(false);
-                    targetSFBhd.Add(TargetSFBulkheadEnum.C);
+                    targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
                     break;
             }
             #endregion targetSFBhdの割り振り
@@ -291,7 +291,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
         public override LoadingTypeEnum GetCondition(int lp)
         {
             // 与条件は静穏時で良いらしい。
-            return LoadingTypeEnum.Static;
+            return LoadingTypeEnum.Design;
         }
 
         /// <summary>
@@ -303,7 +303,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
         public override HSRMomentCorrectionEnum GetBendingMomentCorrectionType(int lp)
         {
             // 屈曲モーメントは常時部分積付状態として設定するらしい。
-            return HSRMomentCorrectionEnum.Partial;
+            return HSRMomentCorrectionEnum.Yes;
         }
 
         /// <summary>
@@ -319,12 +319,12 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
             if (IsDynamicCondition(lp) == false)
             {
                 // 静穏時は補正なしで出力される為、補正なし
-                return HSRMomentCorrectionEnum.Off;
+                return HSRMomentCorrectionEnum.No;
             }
             else
             {
                 // 動揺時はGIへの入力に合わせて補正あり
-                return HSRMomentCorrectionEnum.Partial;
+                return HSRMomentCorrectionEnum.Yes;
             }
         }
 
@@ -338,7 +338,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
         public override HSRMomentCorrectionEnum GetTorsionalMomentCorrectionType(int lp, int lc)
         {
             // 捩りモーメントは常時部分積付状態として設定するらしい。
-            return HSRMomentCorrectionEnum.Partial;
+            return HSRMomentCorrectionEnum.Yes;
         }
 
         public override bool IsDynamicCondition(int lp)
@@ -366,7 +366,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
             {
                 return new AdditionalLoad
                 {
-                    LoadType = AdditionalDesignLoadTypeEnum.None
+                    LoadType = AdditionalDesignLoadTypeEnum.Undefined
                 };
             }
 
@@ -384,22 +384,22 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
         public override HSRLoadScenarioEnum GetLoadScenario(int lp, int lc)
         {
             // TheCurve is returned for any pattern outside 1 to 8.
-            var val = HSRLoadScenarioEnum.TheCurve;
+            var val = HSRLoadScenarioEnum.Undefined;
             switch (lp)
             {
                 case 1:
                 case 2:
                 case 3:
                 case 4:
-                    val = HSRLoadScenarioEnum.Hog;
+                    val = HSRLoadScenarioEnum.Seagoing_Ex;
                     break;
                 case 5:
                 case 6:
                 case 7:
-                    val = HSRLoadScenarioEnum.Sag;
+                    val = HSRLoadScenarioEnum.Seagoing_Ex;
                     break;
                 case 8:
-                    val = HSRLoadScenarioEnum.AlphaF;
+                    val = HSRLoadScenarioEnum.Flooding_S;
                     break;
             }
 

@@ -1,7 +1,6 @@
 using System.Linq;
 
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.AppCommon.DesignCondition;
 using GALDALOR.Nauticus.Hull.CsisWinNEO.DesignLoads;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5

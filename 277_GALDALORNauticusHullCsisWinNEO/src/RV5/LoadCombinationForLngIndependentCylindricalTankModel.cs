@@ -11,7 +11,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 	/// shear-force targets for independent cylindrical cargo tanks, keyed by loading pattern number
 	/// (lp) and load case number (lc).
 	/// </summary>
-	public class LoadCombinationForLngIndependentCylindricalTankModel : LoadCombinationForTankModel
+	public partial class LoadCombinationForLngIndependentCylindricalTankModel : LoadCombinationForTankModel
 	{
 		public bool IsAtMidship { get; set; }
 		public Enums.CargoRegionEnum CargoRegion { get; set; }
@@ -23,11 +23,11 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 		/// </summary>
 		private readonly Dictionary<int, AdditionalLoad> _additionalLoads = new Dictionary<int, AdditionalLoad>()
 		{
-			{ 7, new AdditionalLoad() { LoadType = Enums.AdditionalDesignLoadTypeEnum.Double } },
-			{ 8, new AdditionalLoad() { LoadType = Enums.AdditionalDesignLoadTypeEnum.Double } },
-			{ 9, new AdditionalLoad() { LoadType = Enums.AdditionalDesignLoadTypeEnum.Head_on, CollisionLongitudinalAccelerationFactor = 0.5} },
-			{ 10, new AdditionalLoad() { LoadType = Enums.AdditionalDesignLoadTypeEnum.Head_on, CollisionLongitudinalAccelerationFactor = -0.25 } },
-			{ 12, new AdditionalLoad() { LoadType = Enums.AdditionalDesignLoadTypeEnum.Double } },
+			{ 7, new AdditionalLoad() { LoadType = Enums.AdditionalDesignLoadTypeEnum.Collision } },
+			{ 8, new AdditionalLoad() { LoadType = Enums.AdditionalDesignLoadTypeEnum.Collision } },
+			{ 9, new AdditionalLoad() { LoadType = Enums.AdditionalDesignLoadTypeEnum.Collision, CollisionLongitudinalAccelerationFactor = 0.5} },
+			{ 10, new AdditionalLoad() { LoadType = Enums.AdditionalDesignLoadTypeEnum.Collision, CollisionLongitudinalAccelerationFactor = -0.25 } },
+			{ 12, new AdditionalLoad() { LoadType = Enums.AdditionalDesignLoadTypeEnum.Collision } },
 		};
 
 		/// <summary>
@@ -80,7 +80,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 		/// </summary>
 		public override Enums.LoadingTypeEnum GetCondition(int lp)
 		{
-			var condition = Enums.LoadingTypeEnum.NORMAL;
+			var condition = Enums.LoadingTypeEnum.Design;
 			return condition;
 		}
 
@@ -117,8 +117,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 		public override Enums.HSRMomentCorrectionEnum GetBendingMomentCorrectionType(int lp)
 		{
 			if (lp == 7 || lp == 8 || lp == 9 || lp == 10 || lp == 11 || lp == 12)
-				return Enums.HSRMomentCorrectionEnum.Without;
-			return Enums.HSRMomentCorrectionEnum.Girder_Loads;
+				return Enums.HSRMomentCorrectionEnum.No;
+			return Enums.HSRMomentCorrectionEnum.Yes;
 		}
 
 		/// <summary>
@@ -128,8 +128,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 		public override Enums.HSRMomentCorrectionEnum GetHorizontalBendingMomentCorrectionType(int lp, int lc)
 		{
 			if ((new int[] {1, 2, 3, 7, 8, 9, 10, 11, 12}).Contains(lp))
-				return Enums.HSRMomentCorrectionEnum.Without;
-			return Enums.HSRMomentCorrectionEnum.Girder_Loads;
+				return Enums.HSRMomentCorrectionEnum.No;
+			return Enums.HSRMomentCorrectionEnum.Yes;
 		}
 
 		/// <summary>
@@ -138,8 +138,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 		public override Enums.HSRMomentCorrectionEnum GetTorsionalMomentCorrectionType(int lp, int lc)
 		{
 			if (lp == 13)
-				return Enums.HSRMomentCorrectionEnum.Without;
-			return Enums.HSRMomentCorrectionEnum.Girder_Loads;
+				return Enums.HSRMomentCorrectionEnum.No;
+			return Enums.HSRMomentCorrectionEnum.Yes;
 		}
 
 		/// <summary>
@@ -174,9 +174,9 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 			maxSfLc = new List<bool>();
 			targetSfBhd = new List<Enums.TargetSFBulkheadEnum>();
 			
-			if (CargoRegion == Enums.CargoRegionEnum.AFT)
+			if (CargoRegion == Enums.CargoRegionEnum.AftRegion)
 				GetMaxSfLcAft(lp, lc, hogsag, maxSfLc, targetSfBhd);
-			else if (CargoRegion == Enums.CargoRegionEnum.FORWARD)
+			else if (CargoRegion == Enums.CargoRegionEnum.ForwardRegion)
 				GetMaxSfLcFwd(lp, lc, hogsag, maxSfLc, targetSfBhd);
 			else // Midship or not specified
 				GetMaxSfLcMid(lp, lc, hogsag, maxSfLc, targetSfBhd);
@@ -197,24 +197,24 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 				case 2: // HO
 					if (hogsag == Enums.HSRHogSagEnum.Hog)
 					{
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft_Bhd);
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward_Bhd);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward);
 					}
 					else
 					{
-						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.At_Amidships);
+						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Middle);
 					}
 
 					break;
 				case 3: // TF
 					if (hogsag == Enums.HSRHogSagEnum.Hog)
 					{
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft_Bhd);
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward_Bhd);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward);
 					}
 					else
 					{
-						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.At_Amidships);
+						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Middle);
 					}
 
 					break;
@@ -224,12 +224,12 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 						 loadCase == Enums.HSRLoadCaseEnum.FULL_CARGO_HOLD ||
 						 loadCase == Enums.HSRLoadCaseEnum.HALF_HOLD_FULL_HEEL))
 					{
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft_Bhd);
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward_Bhd);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward);
 					}
 					else
 					{
-						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.At_Amidships);
+						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Middle);
 					}
 
 					break;
@@ -237,18 +237,18 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 					if ((loadCase == Enums.HSRLoadCaseEnum.MIN_HOGSAG || loadCase == Enums.HSRLoadCaseEnum.LIGHT_HOLD || loadCase == Enums.HSRLoadCaseEnum.FULL_CARGO_HOLD ||
 						 loadCase == Enums.HSRLoadCaseEnum.HALF_HOLD_FULL_HEEL))
 					{
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft_Bhd);
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward_Bhd);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward);
 					}
 					else
 					{
-						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.At_Amidships);
+						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Middle);
 					}
 
 					break;
 				default:
 					maxSfLc.Add(false); 
-					targetSfBhd.Add(Enums.TargetSFBulkheadEnum.At_Amidships);
+					targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Middle);
 					break;
 			}
 		}
@@ -266,24 +266,24 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 				case 2: // HO
 					if (hogsag == Enums.HSRHogSagEnum.Hog)
 					{
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft_Bhd);
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward_Bhd);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward);
 					}
 					else
 					{
-						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.At_Amidships);
+						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Middle);
 					}
 
 					break;
 				case 3: // TF
 					if (hogsag == Enums.HSRHogSagEnum.Sag)
 					{
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft_Bhd);
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward_Bhd);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward);
 					}
 					else
 					{
-						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.At_Amidships);
+						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Middle);
 					}
 
 					break;
@@ -296,22 +296,22 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 							// amidships.
 							if (IsAtMidship)
 							{
-								maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft_Bhd);
-								maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward_Bhd);
+								maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft);
+								maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward);
 							}
 							else
 							{
-								maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.At_Amidships);
+								maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Middle);
 							}
 						}
 						else
 						{
-							maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.At_Amidships);
+							maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Middle);
 						}
 					}
 					else
 					{
-						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.At_Amidships);
+						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Middle);
 					}
 
 					break;
@@ -322,27 +322,27 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 						{
 							if (IsAtMidship)
 							{
-								maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft_Bhd);
-								maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward_Bhd);
+								maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft);
+								maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward);
 							}
 							else
 							{
-								maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.At_Amidships);
+								maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Middle);
 							}
 						}
 						else
 						{
-							maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.At_Amidships);
+							maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Middle);
 						}
 					}
 					else
 					{
-						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.At_Amidships);
+						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Middle);
 					}
 
 					break;
 				default:
-					maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.At_Amidships);
+					maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Middle);
 					break;
 			}
 		}
@@ -359,24 +359,24 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 				case 2: // HO
 					if (hogsag == Enums.HSRHogSagEnum.Sag)
 					{
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft_Bhd);
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward_Bhd);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward);
 					}
 					else
 					{
-						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.At_Amidships);
+						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Middle);
 					}
 
 					break;
 				case 3: // TF
 					if (hogsag == Enums.HSRHogSagEnum.Hog)
 					{
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft_Bhd);
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward_Bhd);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward);
 					}
 					else
 					{
-						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.At_Amidships);
+						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Middle);
 					}
 
 					break;
@@ -385,12 +385,12 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 						 loadCase == Enums.HSRLoadCaseEnum.FULL_CARGO_HOLD ||
 						 loadCase == Enums.HSRLoadCaseEnum.HALF_HOLD_FULL_HEEL))
 					{
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft_Bhd);
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward_Bhd);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward);
 					}
 					else
 					{
-						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.At_Amidships);
+						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Middle);
 					}
 
 					break;
@@ -399,17 +399,17 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 						 loadCase == Enums.HSRLoadCaseEnum.FULL_CARGO_HOLD ||
 						 loadCase == Enums.HSRLoadCaseEnum.HALF_HOLD_FULL_HEEL))
 					{
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft_Bhd);
-						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward_Bhd);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Aft);
+						maxSfLc.Add(true); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Forward);
 					}
 					else
 					{
-						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.At_Amidships);
+						maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Middle);
 					}
 
 					break;
 				default:
-					maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.At_Amidships);
+					maxSfLc.Add(false); targetSfBhd.Add(Enums.TargetSFBulkheadEnum.Middle);
 					break;
 			}
 		}
@@ -425,7 +425,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 			{
 				return additionalLoad;
 			}
-			return new AdditionalLoad() {LoadType = Enums.AdditionalDesignLoadTypeEnum.None};
+			return new AdditionalLoad() {LoadType = Enums.AdditionalDesignLoadTypeEnum.Undefined};
 		}
 
 		public override double GetHeelAngle(int lp)
@@ -439,18 +439,18 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 		/// </summary>
 		public override Enums.HSRLoadScenarioEnum GetLoadScenario(int lp, int lc)
 		{
-			var loadScenario = Enums.HSRLoadScenarioEnum.HARBOUR_CONDITION;
+			var loadScenario = Enums.HSRLoadScenarioEnum.Harbour_S;
 			switch (lp)
 			{
 				case 1: // HA
 				case 2: // HO
 				case 3: // TF
-					loadScenario = Enums.HSRLoadScenarioEnum.WAVE_CONDITION;
+					loadScenario = Enums.HSRLoadScenarioEnum.Seagoing_Ex;
 					break;
 				case 4: // SO WC
 				case 5: // NOR WC
 				case 6: // DAM WC
-					loadScenario = Enums.HSRLoadScenarioEnum.DYNAMIC_BALLAST;
+					loadScenario = Enums.HSRLoadScenarioEnum.Seagoing_Ex;
 					break;
 				case 7: // SO ST
 				case 8: // HO ST
@@ -458,7 +458,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 				case 10: // TA
 				case 11: // PS
 				case 12: // SB
-					loadScenario = Enums.HSRLoadScenarioEnum.LEVEL_BALLAST;
+					loadScenario = Enums.HSRLoadScenarioEnum.Seagoing_Ex;
 					break;
 			} // end switch
 

@@ -55,7 +55,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 			Model.PressurePoNormalOperationTank = 25.0;
 
 			// Target positions can only be edited outside the midship region.
-			if (CargoRegion != Enums.CargoRegionEnum.MIDSHIP)
+			if (CargoRegion != Enums.CargoRegionEnum.MidshipCargoArea)
 			{
 				View.TargetPositionsControl.Activate(GetEditCompartmentController);
 			}

@@ -140,7 +140,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
         {
             switch (CargoRegion)
             {
-                case CargoRegionEnum.TankPV:
+                case CargoRegionEnum.AftRegion:
                     pictureBox1.Image = pictureBox1A.Image;
                     pictureBox2.Image = pictureBox2A.Image;
                     pictureBox3.Image = pictureBox3A.Image;
@@ -154,7 +154,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                     pictureBox11.Image = pictureBox11A.Image;
                     pictureBox12.Image = pictureBox12A.Image;
                     break;
-                case CargoRegionEnum.VoidSpace:
+                case CargoRegionEnum.ForwardRegion:
                     pictureBox1.Image = pictureBox1F.Image;
                     pictureBox2.Image = pictureBox2F.Image;
                     pictureBox3.Image = pictureBox3F.Image;

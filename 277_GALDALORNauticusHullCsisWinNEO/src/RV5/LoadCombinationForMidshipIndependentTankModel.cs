@@ -26,13 +26,13 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
             },
             {10, new AdditionalLoad
                 {
-                    LoadType = AdditionalDesignLoadTypeEnum.Sloshing,
+                    LoadType = AdditionalDesignLoadTypeEnum.Collision,
                     CollisionLongitudinalAccelerationFactor = 0.5
                 }
             },
             {11,new AdditionalLoad
                 {
-                    LoadType = AdditionalDesignLoadTypeEnum.Sloshing,
+                    LoadType = AdditionalDesignLoadTypeEnum.Collision,
                     CollisionLongitudinalAccelerationFactor = -0.25
                 }
             },
@@ -101,9 +101,9 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
             // through to the midship patterns.
             switch (CargoRegion)
             {
-                case CargoRegionEnum.Aft:
+                case CargoRegionEnum.AftRegion:
                     return this.DefaultLoadingPatternAft202009(mouldedBreadth, scantlingDraught, maximumTa3, damagedDraught);
-                case CargoRegionEnum.Forward:
+                case CargoRegionEnum.ForwardRegion:
                     return this.DefaultLoadingPatternFwd202009(mouldedBreadth, scantlingDraught, maximumTa3, damagedDraught);
                 default:
                     return this.DefaultLoadingPatternMid202009(mouldedBreadth, scantlingDraught, maximumTa3, damagedDraught);
@@ -114,7 +114,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
         /// </summary>
         public override LoadingTypeEnum GetCondition(int lp)
         {
-            return LoadingTypeEnum.None;
+            return LoadingTypeEnum.Undefined;
         }
 
 
@@ -142,8 +142,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
         {
             // Pattern 7 is corrected here even though it has no additional load or heel.
             return lp is 7 or 8 or 9 or 10 or 11 or 12 or 13
-                ? HSRMomentCorrectionEnum.CorrectedBM
-                : HSRMomentCorrectionEnum.Uncorrected;
+                ? HSRMomentCorrectionEnum.Yes
+                : HSRMomentCorrectionEnum.No;
 
         }
 
@@ -152,20 +152,20 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
             // The horizontal moment correction also covers the static patterns 1 to 3. Only the
             // dynamic patterns 4 to 6 stay uncorrected.
             return new[] { 1, 2, 3, 7, 8, 9, 10, 11, 12, 13 }.Contains(lp)
-                ? HSRMomentCorrectionEnum.CorrectedBM
-                : HSRMomentCorrectionEnum.Uncorrected;
+                ? HSRMomentCorrectionEnum.Yes
+                : HSRMomentCorrectionEnum.No;
         }
 
         public override HSRMomentCorrectionEnum GetTorsionalMomentCorrectionType(int lp, int lc)
         {
-            return lp is 13 ? HSRMomentCorrectionEnum.CorrectedBM : HSRMomentCorrectionEnum.Uncorrected;
+            return lp is 13 ? HSRMomentCorrectionEnum.Yes : HSRMomentCorrectionEnum.No;
 
         }
         public override HSRShearForceCorrectionEnum GetShearForceCorrectionType(int lp, int lc, HSRHogSagEnum hogsag)
         {
             // Only pattern 13 uses the harmony-curve correction. Every other pattern keeps the
             // base rule.
-            return lp is 13 ? HSRShearForceCorrectionEnum.CorrectedByHarmonyCurve : base.GetShearForceCorrectionType(lp, lc, hogsag);
+            return lp is 13 ? HSRShearForceCorrectionEnum.Yes : base.GetShearForceCorrectionType(lp, lc, hogsag);
 
         }
 
@@ -201,10 +201,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
             targetSfBhd = new List<TargetSFBulkheadEnum>();
             switch (this.CargoRegion)
             {
-                case CargoRegionEnum.Aft:
+                case CargoRegionEnum.AftRegion:
                     this.GetMaxSfLcAft(lp, lc, hogsag, maxSfLc, targetSfBhd);
                     break;
-                case CargoRegionEnum.Forward:
+                case CargoRegionEnum.ForwardRegion:
                     this.GetMaxSfLcFwd(lp, lc, hogsag, maxSfLc, targetSfBhd);
                     break;
                 default:
@@ -227,28 +227,28 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                     if (hogsag == HSRHogSagEnum.Hog)
                     {
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdFP);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Forward);
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdAR);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Aft);
                     }
                     else
                     {
                         maxSfLc.Add(false);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdOther);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
                     break;
                 case 3:
                     if (hogsag == HSRHogSagEnum.Hog)
                     {
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdFP);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Forward);
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdAR);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Aft);
                     }
                     else
                     {
                         maxSfLc.Add(false);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdOther);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
                     break;
                 // Patterns 5 and 6 ignore hog and sag here. The load case alone decides.
@@ -257,14 +257,14 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                         HSRLoadCaseEnum.Sign1 or HSRLoadCaseEnum.Sign2)
                     {
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdFP);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Forward);
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdAR);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Aft);
                     }
                     else
                     {
                         maxSfLc.Add(false);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdOther);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
                     break;
                 case 6:
@@ -272,19 +272,19 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                         HSRLoadCaseEnum.Sign1 or HSRLoadCaseEnum.Sign2)
                     {
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdFP);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Forward);
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdAR);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Aft);
                     }
                     else
                     {
                         maxSfLc.Add(false);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdOther);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
                     break;
                 default:
                     maxSfLc.Add(false);
-                    targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdOther);
+                    targetSfBhd.Add(TargetSFBulkheadEnum.Middle);
                     break;
             }
         }
@@ -299,14 +299,14 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                     if (hogsag == HSRHogSagEnum.Hog)
                     {
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdFP);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Forward);
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdAR);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Aft);
                     }
                     else
                     {
                         maxSfLc.Add(false);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdOther);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
                     break;
                 // Unlike the aft and forward regions, the midship region takes pattern 2 in hog
@@ -315,14 +315,14 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                     if (hogsag == HSRHogSagEnum.Sag)
                     {
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdFP);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Forward);
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdAR);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Aft);
                     }
                     else
                     {
                         maxSfLc.Add(false);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdOther);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
                     break;
                 case 5:
@@ -336,14 +336,14 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                             if (this.IsAtMidship)
                             {
                                 maxSfLc.Add(true);
-                                targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdFP);
+                                targetSfBhd.Add(TargetSFBulkheadEnum.Forward);
                                 maxSfLc.Add(true);
-                                targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdAR);
+                                targetSfBhd.Add(TargetSFBulkheadEnum.Aft);
                             }
                             else
                             {
                                 maxSfLc.Add(true);
-                                targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdOther);
+                                targetSfBhd.Add(TargetSFBulkheadEnum.Middle);
 
                             }
                             // This break leaves the switch, so the Sign1/Sign2 check below never
@@ -361,13 +361,13 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                         if (!this.IsAtMidship)
                         {
                             maxSfLc.Add(true);
-                            targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdOther);
+                            targetSfBhd.Add(TargetSFBulkheadEnum.Middle);
                         }
                     }
                     else
                     {
                         maxSfLc.Add(false);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdOther);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
                     break;
                 case 6:
@@ -380,14 +380,14 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                             if (this.IsAtMidship)
                             {
                                 maxSfLc.Add(true);
-                                targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdFP);
+                                targetSfBhd.Add(TargetSFBulkheadEnum.Forward);
                                 maxSfLc.Add(true);
-                                targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdAR);
+                                targetSfBhd.Add(TargetSFBulkheadEnum.Aft);
                             }
                             else
                             {
                                 maxSfLc.Add(true);
-                                targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdOther);
+                                targetSfBhd.Add(TargetSFBulkheadEnum.Middle);
 
                             }
                             break;
@@ -399,18 +399,18 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                         if (!this.IsAtMidship)
                         {
                             maxSfLc.Add(true);
-                            targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdOther);
+                            targetSfBhd.Add(TargetSFBulkheadEnum.Middle);
                         }
                     }
                     else
                     {
                         maxSfLc.Add(false);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdOther);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
                     break;
                 default:
                     maxSfLc.Add(false);
-                    targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdOther);
+                    targetSfBhd.Add(TargetSFBulkheadEnum.Middle);
                     break;
             }
         }
@@ -428,28 +428,28 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                     if (hogsag == HSRHogSagEnum.Sag)
                     {
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdFP);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Forward);
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdAR);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Aft);
                     }
                     else
                     {
                         maxSfLc.Add(false);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdOther);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
                     break;
                 case 3:
                     if (hogsag == HSRHogSagEnum.Hog)
                     {
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdFP);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Forward);
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdAR);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Aft);
                     }
                     else
                     {
                         maxSfLc.Add(false);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdOther);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
                     break;
                 case 5:
@@ -457,14 +457,14 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                         HSRLoadCaseEnum.Sign1 or HSRLoadCaseEnum.Sign2)
                     {
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdFP);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Forward);
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdAR);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Aft);
                     }
                     else
                     {
                         maxSfLc.Add(false);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdOther);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
                     break;
                 case 6:
@@ -472,19 +472,19 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                         HSRLoadCaseEnum.Sign1 or HSRLoadCaseEnum.Sign2)
                     {
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdFP);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Forward);
                         maxSfLc.Add(true);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdAR);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Aft);
                     }
                     else
                     {
                         maxSfLc.Add(false);
-                        targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdOther);
+                        targetSfBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
                     break;
                 default:
                     maxSfLc.Add(false);
-                    targetSfBhd.Add(TargetSFBulkheadEnum.SFBhdOther);
+                    targetSfBhd.Add(TargetSFBulkheadEnum.Middle);
                     break;
             }
         }
@@ -492,7 +492,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
         {
             // This returns a new None instance on every miss, so callers never receive null. The
             // table entries themselves are shared, and a change to a returned entry persists.
-            return _additionalLoads.ContainsKey(lp) ? _additionalLoads[lp] : new AdditionalLoad { LoadType = AdditionalDesignLoadTypeEnum.None };
+            return _additionalLoads.ContainsKey(lp) ? _additionalLoads[lp] : new AdditionalLoad { LoadType = AdditionalDesignLoadTypeEnum.Undefined };
         }
 
         public override double GetHeelAngle(int lp)
@@ -505,18 +505,18 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
         /// </summary>
         public override HSRLoadScenarioEnum GetLoadScenario(int lp, int lc)
         {
-            var result = HSRLoadScenarioEnum.Unspecified;
+            var result = HSRLoadScenarioEnum.Undefined;
             switch (lp)
             {
                 case 1:
                 case 2:
                 case 3:
-                    result = HSRLoadScenarioEnum.StaticAlternateLoadCondition;
+                    result = HSRLoadScenarioEnum.Seagoing_Ex;
                     break;
                 case 4:
                 case 5:
                 case 6:
-                    result = HSRLoadScenarioEnum.GlobalLoadsOnly;
+                    result = HSRLoadScenarioEnum.Seagoing_Ex;
                     break;
                 case 7:
                 case 8:
@@ -525,7 +525,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                 case 11:
                 case 12:
                 case 13:
-                    result = HSRLoadScenarioEnum.PartialLoadCaseWithTorsion;
+                    result = HSRLoadScenarioEnum.Seagoing_Ex;
                     break;
             }
             return result;

@@ -59,7 +59,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 
             // Target positions are only edited when the cargo region is not the full length of the
             // ship.
-            if (CargoRegion != CargoRegionEnum.FULL_LENGTH)
+            if (CargoRegion != CargoRegionEnum.MidshipCargoArea)
             {
                 View.TargetPositionsControl.Activate(GetEditCompartmentController);
             }

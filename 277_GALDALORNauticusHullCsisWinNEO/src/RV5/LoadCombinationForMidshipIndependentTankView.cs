@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using GALDALOR.Nauticus.Hull.CsisWinNEO.Controls;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.Helpers;
 
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 
@@ -273,7 +272,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
         {
             switch (this.CargoRegion)
             {
-                case CargoRegionEnum.ForeOfMidship:
+                case CargoRegionEnum.ForwardRegion:
                     this.pictureBox1.Image = this.pictureBox1F.Image;
                     this.pictureBox2.Image = this.pictureBox2F.Image;
                     this.pictureBox3.Image = this.pictureBox3F.Image;
@@ -289,7 +288,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                     this.pictureBox12.Image = this.pictureBox12F.Image;
                     this.pictureBox13.Image = this.pictureBox13F.Image;
                     break;
-                case CargoRegionEnum.AftOfMidship:
+                case CargoRegionEnum.AftRegion:
                     this.pictureBox1.Image = this.pictureBox1A.Image;
                     this.pictureBox2.Image = this.pictureBox2A.Image;
                     this.pictureBox3.Image = this.pictureBox3A.Image;

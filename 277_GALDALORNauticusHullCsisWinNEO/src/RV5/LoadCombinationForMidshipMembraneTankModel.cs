@@ -122,7 +122,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
             int lp)
         {
             // Every pattern is treated as seagoing, whatever the number.
-            return LoadingTypeEnum.Seagoing;
+            return LoadingTypeEnum.SeagoingCondition;
         }
         /// <summary>
         /// Gets the sagging bending moment correction type for the specified lp
@@ -132,7 +132,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
         public override HSRMomentCorrectionEnum
             GetBendingMomentCorrectionType(int lp)
         {
-            return HSRMomentCorrectionEnum.ApplicableWithReducedAreaSheerStrength;
+            return HSRMomentCorrectionEnum.Yes;
         }
         /// <summary>
         /// Gets the horizontal bending moment correction type 
@@ -146,7 +146,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                 int lp,
                 int lc)
         {
-            return HSRMomentCorrectionEnum.ApplicableWithReducedAreaSheerStrength;
+            return HSRMomentCorrectionEnum.Yes;
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
         /// <returns></returns>
         public override HSRMomentCorrectionEnum GetTorsionalMomentCorrectionType(int lp, int lc)
         {
-            return HSRMomentCorrectionEnum.ApplicableWithReducedAreaSheerStrength;
+            return HSRMomentCorrectionEnum.Yes;
         }
 
 
@@ -248,20 +248,20 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                         if (IsAtMidship)
                         {
                             maxSFLC.Add(true);
-                            targetSFBhd.Add(TargetSFBulkheadEnum.A_BULKHEAD);
+                            targetSFBhd.Add(TargetSFBulkheadEnum.Aft);
                             maxSFLC.Add(true);
-                            targetSFBhd.Add(TargetSFBulkheadEnum.B_BULKHEAD);
+                            targetSFBhd.Add(TargetSFBulkheadEnum.Forward);
                         }
                         else
                         {
                             maxSFLC.Add(true);
-                            targetSFBhd.Add(TargetSFBulkheadEnum.C_BULKHEAD);
+                            targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
                         }
                     }
                     // Hogging Static - SW_MPS_ST > Lower valuse 
                     // between MSF2 and MSF3 in static condition
                     // Hogging Dynamic - SW_MPS_WH > MSF 3
-                    else if (hogsag == HSRHogSagEnum.HOGGING
+                    else if (hogsag == HSRHogSagEnum.Hog
                         && (loadCase
                         == HSRLoadCaseEnum.SW_MPS_STBD_HOGGING
                         || loadCase
@@ -275,7 +275,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                         else
                         {
                             maxSFLC.Add(true);
-                            targetSFBhd.Add(TargetSFBulkheadEnum.C_BULKHEAD);
+                            targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
                         }
                     }
                     else
@@ -283,26 +283,26 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                         // Every other combination gets one fixed location at C without searching
                         // for the maximum.
                         maxSFLC.Add(false);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.C_BULKHEAD);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
                     break;
                 case 2: //---- LPLPBAL ----------
                         // Hogging / Seagoing / Full Ballast / StaticWithMorison
-                    if (hogsag == HSRHogSagEnum.HOGGING
+                    if (hogsag == HSRHogSagEnum.Hog
                         && (loadCase == HSRLoadCaseEnum.SW_MPS_STBD_HOGGING
                         || loadCase == HSRLoadCaseEnum.SW_MPS_PORT_HOGGING))
                     {
                         if (IsAtMidship)
                         {
                             maxSFLC.Add(true);
-                            targetSFBhd.Add(TargetSFBulkheadEnum.A_BULKHEAD);
+                            targetSFBhd.Add(TargetSFBulkheadEnum.Aft);
                             maxSFLC.Add(true);
-                            targetSFBhd.Add(TargetSFBulkheadEnum.B_BULKHEAD);
+                            targetSFBhd.Add(TargetSFBulkheadEnum.Forward);
                         }
                         else
                         {
                             maxSFLC.Add(true);
-                            targetSFBhd.Add(TargetSFBulkheadEnum.C_BULKHEAD);
+                            targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
                         }
                     }
                     else if (hogsag == HSRHogSagEnum.NA
@@ -317,30 +317,30 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                         else
                         {
                             maxSFLC.Add(true);
-                            targetSFBhd.Add(TargetSFBulkheadEnum.C_BULKHEAD);
+                            targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
                         }
                     }
                     else
                     {
                         maxSFLC.Add(false);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.C_BULKHEAD);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
                     break;
                 case 3: //---- LPLD_UPM ----------
                         // Hogging / Seagoing / StaticWithMorison
-                    if (hogsag == HSRHogSagEnum.HOGGING)
+                    if (hogsag == HSRHogSagEnum.Hog)
                     {
                         // Pattern 3 uses A and B for hogging whatever the midship flag or load
                         // case is.
                         maxSFLC.Add(true);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.A_BULKHEAD);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Aft);
                         maxSFLC.Add(true);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.B_BULKHEAD);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Forward);
                     }
                     else
                     {
                         maxSFLC.Add(false);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.C_BULKHEAD);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
                     break;
                 case 4: //---- LPLD_ADL ----------
@@ -350,20 +350,20 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                         // Pattern 4 uses A and B when no hog or sag is specified, whatever the
                         // midship flag is.
                         maxSFLC.Add(true);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.A_BULKHEAD);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Aft);
                         maxSFLC.Add(true);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.B_BULKHEAD);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Forward);
                     }
                     else
                     {
                         maxSFLC.Add(false);
-                        targetSFBhd.Add(TargetSFBulkheadEnum.C_BULKHEAD);
+                        targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
                     }
                     break;
                 case 5: // ---- LPLD_COLISSION ----------
                         // SAGGING / Seagoing / Static
                     maxSFLC.Add(false);
-                    targetSFBhd.Add(TargetSFBulkheadEnum.C_BULKHEAD);
+                    targetSFBhd.Add(TargetSFBulkheadEnum.Middle);
                     break;
                 // An unknown pattern leaves both lists empty and the method returns 0.
                 default:
@@ -391,7 +391,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
             {
                 return new AdditionalLoad()
                 {
-                    LoadType = AdditionalDesignLoadTypeEnum.NotApplicable,
+                    LoadType = AdditionalDesignLoadTypeEnum.Undefined,
                 };
             }
 
@@ -406,7 +406,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
         public override HSRLoadScenarioEnum GetLoadScenario(int lp, int lc)
         {
             // Patterns outside 1 to 5 keep NA, which means sloshing is not considered.
-            HSRLoadScenarioEnum res = HSRLoadScenarioEnum.NA;
+            HSRLoadScenarioEnum res = HSRLoadScenarioEnum.Undefined;
             // Only when calculate Sloshing impact load pressure ph
             // NA: Will not consider Sloshing
 

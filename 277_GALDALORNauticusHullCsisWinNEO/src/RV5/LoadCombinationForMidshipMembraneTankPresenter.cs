@@ -58,7 +58,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
             }
 
             // RV5 Sec 4.3.1.4
-            if (CargoRegion != CargoRegionEnum.Midship)
+            if (CargoRegion != CargoRegionEnum.MidshipCargoArea)
             {
                 // The target position editor is enabled only outside the midship cargo region.
                 View.TargetPositionsControl.Activate(GetEditCompartmentController);

@@ -15,11 +15,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5;
 [KnownType(typeof(LoadCombinationForMidshipMembraneTankModel))]
 [KnownType(typeof(LoadCombinationForForwardMembraneTankModel))]
 [KnownType(typeof(LoadCombinationForMidshipIndependentTankModel))]
-[KnownType(typeof(LoadCombinationForAftOreHoldModel))]
-[KnownType(typeof(LoadCombinationForMidshipOreHoldModel))]
-[KnownType(typeof(LoadCombinationForForwardOreHoldModel))]
-[KnownType(typeof(FatigueLoadCombinationForMidshipOreHoldModel))]
-[KnownType(typeof(LoadCombinationModelForMpvHold))]
+// (the ore hold and MPV models, left out of this build with LoadCombinationForMidshipOreHoldModel and
+// FatigueLoadCombinationForMidshipOreHoldModel that no file holds, are listed here again when they come in)
 public abstract class LoadCombinationModel
 {
     public string TargetPositions { get; set; }

@@ -67,6 +67,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Parameters
         public static readonly StabilityCriterionParameter P28A = new StabilityCriterionParameter(
             "P28A", "The minimum positive stability range for self-elevating units.", 7.0, QuantityTypes.Angle);
 
+        public static readonly StabilityCriterionParameter P29 = new StabilityCriterionParameter(
+            "P29", "The factor on the static inclination added to the required positive stability range.", 1.5, QuantityTypes.Ratio);
+
         public static readonly StabilityCriterionParameter P30 = new StabilityCriterionParameter(
             "P30", "The limit inclination of the righting arm area when no flooding angle comes first.", 40.0, QuantityTypes.Angle);
 

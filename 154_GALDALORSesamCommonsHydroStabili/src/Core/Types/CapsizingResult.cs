@@ -45,9 +45,10 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Types
         public ILeverCurve GetRightingArmCurve() => input.RightingArmCurve;
 
         /// <summary>
-        /// The heel beyond the heel at rest that puts the opening under water (infinite if it never goes under).
+        /// The heel beyond the heel at rest that puts the opening under water, found from upright (negative for an opening
+        /// under water at rest, infinite if it never goes under).
         /// </summary>
-        public double GetHeelingMargin(CapsizingOpening opening) => opening.HeightCurve.GetHeightCrossing(0, InclinationAngle, 180) - InclinationAngle;
+        public double GetHeelingMargin(CapsizingOpening opening) => opening.HeightCurve.GetHeightCrossing(0, Math.Min(0, InclinationAngle), 180) - InclinationAngle;
 
         /// <summary>
         /// The angles of the peaks of the righting arm (every degree from the heel at rest to the end of the range; an end

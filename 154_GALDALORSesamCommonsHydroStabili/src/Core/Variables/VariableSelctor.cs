@@ -5,7 +5,7 @@ using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Wind;
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Variables
 {
     /// <summary>
-    /// The numbered catalogue of variables the rule library reads (V.V51...), each computed from the rule context. V51 to V58
+    /// The numbered catalogue of variables the rule library reads (V.V47...), each computed from the rule context. V51 to V58
     /// are the terms of the severe wind and rolling criterion of the IMO Intact Stability Code 2008 (part A, 2.3), over the
     /// load case's hull figures (mean moulded draught d, moulded breadth B, waterline length L, block coefficient Cb, bilge
     /// keel area Ak, vertical centre of gravity KG) and the IMO coefficient tables.
@@ -13,6 +13,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Variables
     public static class VariableSelctor
     {
         private static readonly WindHeelingCoefficients Imo = WindHeelingCoefficients.IMOCoefficients;
+
+        public static readonly DerivedVariable V47 = new ComputedVariable("V47",
+            "The weathertight integrity limit angle: the first heel beyond rest at which a weathertight opening goes under water.", QuantityTypes.Angle,
+            c => c.StabilityAnalysis.HasWeathertightOpenings
+                ? c.StabilityAnalysis.MinimumWeathertightOpeningHeightCurve.GetHeightCrossing(0, c.StabilityAnalysis.EquilibriumInclinationAngle, 180)
+                : double.PositiveInfinity);
 
         public static readonly DerivedVariable V51 = new ComputedVariable("V51",
             "theta0: the angle of heel under steady wind (the first intercept of the righting and wind heeling arms).", QuantityTypes.Angle,

@@ -3,6 +3,7 @@ using System.Linq;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Types;
 using P = GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Parameters.ParameterSelctor;
+using V = GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Variables.VariableSelctor;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common
 {
@@ -70,5 +71,58 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common
         public static IStabilityCriterionResult EvaluateMargin(this StabilityCriterionDefinition definition, IStabilityCriterion criterion,
             IStabilityRuleContext context, CapsizingResult result, System.Func<StabilityCriterionMargin, double?> margin, IEnumerable<double> angles) =>
             criterion.CreateResult(new[] { margin(new StabilityCriterionMargin(result, context)) ?? double.NaN }, new[] { 0.0 }, angles);
+
+        /// <summary>
+        /// The value the selector takes from the result's margins against its limit: the margin limit - value is met when not
+        /// negative; the value is recorded.
+        /// </summary>
+        public static IStabilityCriterionResult EvaluateStabilityMargin(this StabilityCriterionDefinition definition, IStabilityCriterion criterion,
+            IStabilityRuleContext context, CapsizingResult result, System.Func<StabilityCriterionMargin, double?> value, double limit)
+        {
+            var actual = value(new StabilityCriterionMargin(result, context)) ?? double.NaN;
+            criterion.RecordAngle("Angle", actual);
+            return criterion.CreateResult(new CriterionValue { Name = "Margin", Required = 0, Actual = limit - actual, QuantityType = QuantityTypes.Angle });
+        }
+
+        public static IStabilityCriterionResult EvaluateStabilityMargin(this StabilityCriterionDefinition definition, IStabilityCriterion criterion,
+            IStabilityRuleContext context, CapsizingResult result, System.Func<StabilityCriterionMargin, double> value, double limit) =>
+            definition.EvaluateStabilityMargin(criterion, context, result, m => (double?)value(m), limit);
+
+        /// <summary>
+        /// The smallest heeling margin the selector gives over the results, met when not negative.
+        /// </summary>
+        public static IStabilityCriterionResult EvaluateHeelingMargin(this StabilityCriterionDefinition definition, IStabilityCriterion criterion,
+            IStabilityRuleContext context, IEnumerable<CapsizingResult> results, System.Func<CapsizingResult, double> margin) =>
+            criterion.CreateResult(new CriterionValue { Name = "HeelingMargin", Required = 0, Actual = results.Select(margin).DefaultIfEmpty(double.NaN).Min(), QuantityType = QuantityTypes.Angle });
+
+        /// <summary>
+        /// The righting moment area over the heeling moment area from the heel at rest to the second intercept or the
+        /// weathertight integrity limit angle (V47), whichever comes first, against the required ratio (P51).
+        /// </summary>
+        public static RelativeHeelingMargin EvaluateRelativeHeeling(this StabilityCriterionDefinition definition, IStabilityCriterion criterion,
+            IStabilityRuleContext context, CapsizingResult result)
+        {
+            var limits = new[] { result.RightingMomentCurve.GetSecondIntercept(result.HeelingMomentCurve), context.GetVariableValue(V.V47) };
+            var end = limits.Min();
+            var ratio = result.RightingMomentCurve.Integrate(result.InclinationAngle, end) / result.HeelingMomentCurve.Integrate(result.InclinationAngle, end);
+            var judged = criterion.CreateResult(new CriterionValue { Name = "AreaRatio", Required = context.GetParameterValue(P.P51), Actual = ratio, QuantityType = QuantityTypes.Ratio }, end);
+            return new RelativeHeelingMargin(result, context, judged, limits);
+        }
+
+        /// <summary>
+        /// Gives the result the values and verdict of the margin, if any.
+        /// </summary>
+        public static void SetMargin(this IStabilityCriterionResult result, StabilityCriterionMargin margin)
+        {
+            if (!(margin is RelativeHeelingMargin m) || !(result is IStabilityCriterion criterion))
+                return;
+            criterion.CreateResult(new CriterionValue { Name = m.ComputedValue.Name, Required = m.RequiredValue.Value.Value, Actual = m.ComparisonValue, QuantityType = m.QuantityType });
+        }
+
+        /// <summary>
+        /// The result judged from its heel at rest, or null if it has no equilibrium.
+        /// </summary>
+        public static CapsizingResult GetZeroDegreeEvaluation(this StabilityCriterionDefinition definition, CapsizingResult result) =>
+            result.HasEquilibriumCondition ? result : null;
 }
 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
-using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Extensions;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.IBC

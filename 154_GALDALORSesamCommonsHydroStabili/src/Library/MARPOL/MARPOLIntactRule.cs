@@ -1,6 +1,5 @@
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
-using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Extensions;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.MARPOL
 {

@@ -106,14 +106,14 @@ namespace GALDALOR.BRIX.Workflow.Win.Editor {
 				return;
 			GALDALOR.BRIX.Workflow.DSWorkflow.CResourceTool resourceTool = dataRowView.Row as GALDALOR.BRIX.Workflow.DSWorkflow.CResourceTool;
 			// A type outside the four known values leaves every radio button unchecked.
-			this.radioButtonModal.Checked = resourceTool.mType == (int)GALDALOR.BRIX.Workflow.DSWorkflow.NToolType.eModal || 
-				resourceTool.mType == (int)GALDALOR.BRIX.Workflow.DSWorkflow.NToolType.eModalForm;
-			this.radioButtonModeless.Checked = resourceTool.mType == (int)GALDALOR.BRIX.Workflow.DSWorkflow.NToolType.ePersistent || 
-				resourceTool.mType == (int)GALDALOR.BRIX.Workflow.DSWorkflow.NToolType.ePersistentForm;
-			this.radioButtonIsTool.Checked = resourceTool.mType == (int)GALDALOR.BRIX.Workflow.DSWorkflow.NToolType.ePersistent || 
-				resourceTool.mType == (int)GALDALOR.BRIX.Workflow.DSWorkflow.NToolType.eModal;
-			this.radioButtonForm.Checked = resourceTool.mType == (int)GALDALOR.BRIX.Workflow.DSWorkflow.NToolType.ePersistentForm || 
-				resourceTool.mType == (int)GALDALOR.BRIX.Workflow.DSWorkflow.NToolType.eModalForm;
+			this.radioButtonModal.Checked = resourceTool.mType == (int)ResourceToolTypeEnum.ModalControl || 
+				resourceTool.mType == (int)ResourceToolTypeEnum.ModalForm;
+			this.radioButtonModeless.Checked = resourceTool.mType == (int)ResourceToolTypeEnum.ModelessControl || 
+				resourceTool.mType == (int)ResourceToolTypeEnum.ModelessForm;
+			this.radioButtonIsTool.Checked = resourceTool.mType == (int)ResourceToolTypeEnum.ModelessControl || 
+				resourceTool.mType == (int)ResourceToolTypeEnum.ModalControl;
+			this.radioButtonForm.Checked = resourceTool.mType == (int)ResourceToolTypeEnum.ModelessForm || 
+				resourceTool.mType == (int)ResourceToolTypeEnum.ModalForm;
 			_updateData = false;
 		}
 
@@ -154,15 +154,15 @@ namespace GALDALOR.BRIX.Workflow.Win.Editor {
 			// radio groups. The four combinations map to the four tool types, e.g. Modeless + Form
 			// gives ePersistentForm. If either group has nothing checked, eNONE is written.
 			if(radioButtonModal.Checked && radioButtonForm.Checked)
-				resourceTool.mType = (int)GALDALOR.BRIX.Workflow.DSWorkflow.NToolType.eModalForm;
+				resourceTool.mType = (int)ResourceToolTypeEnum.ModalForm;
 			else if(radioButtonModal.Checked && radioButtonIsTool.Checked)
-				resourceTool.mType = (int)DSWorkflow.NToolType.eModal;
+				resourceTool.mType = (int)ResourceToolTypeEnum.ModalControl;
 			else if(radioButtonModeless.Checked && radioButtonForm.Checked)
-				resourceTool.mType = (int)DSWorkflow.NToolType.ePersistentForm;
+				resourceTool.mType = (int)ResourceToolTypeEnum.ModelessForm;
 			else if(radioButtonModeless.Checked && radioButtonIsTool.Checked)
-				resourceTool.mType = (int)DSWorkflow.NToolType.ePersistent;
+				resourceTool.mType = (int)ResourceToolTypeEnum.ModelessControl;
 			else
-				resourceTool.mType = (int)DSWorkflow.NToolType.eNONE;		
+				resourceTool.mType = (int)ResourceToolTypeEnum.Unknown;		
 		}
 
 		#region Component Designer generated code

@@ -1,12 +1,5 @@
-using GALDALOR.Sesam.Commons.Hydro.Analysis.Stability.EnvironmentLoads;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
-using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.DataComponents;
-using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.MELVENIX.Code;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.IMO.MODU;
-using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.IMO.Utils;
-using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.IMO.Intact;
-using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Utils;
-using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.ABS.SideStub;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.ABS.MODU
 {

@@ -1,8 +1,4 @@
-using GALDALOR.Sesam.Commons.Hydro.Analysis.Stability.PhysicalSolution;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
-using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.DataComponents;
-using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.IMO.Utils;
-using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Utils;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.IMO.MODU;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.ABS.MODU
@@ -28,8 +24,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.ABS.MODU
 
         protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion, IStabilityRuleContext context)
         {
-            // Always returns null in the shown body, so callers must handle a missing result.
-            return null;
+            return this.EvaluateMaxRelativeRightingHeelingMoment(criterion, context);
         }
     }
 

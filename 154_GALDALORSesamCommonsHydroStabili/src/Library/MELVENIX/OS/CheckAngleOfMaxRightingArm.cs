@@ -1,4 +1,5 @@
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.MELVENIX.OS
 {
@@ -23,7 +24,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.MELVENIX.OS
     }
 
     protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion,
-      IStabilityRuleContext context) => 
-        null;
+      IStabilityRuleContext context) =>
+        this.EvaluateMaxGzAngle(criterion, context, context.GetCapsizingResultsWithoutDamage(), context.GetParameterValue(requiredInclinationMaxGz));
   }
 }

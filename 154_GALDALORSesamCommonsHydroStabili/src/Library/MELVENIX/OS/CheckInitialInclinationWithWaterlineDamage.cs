@@ -13,7 +13,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.MELVENIX.OS
     /// Overrides the IMO MODU evaluation; the inherited limits stay as the base class defines them.
     /// </summary>
     protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion,
-      IStabilityRuleContext context) => 
-        null;
+      IStabilityRuleContext context) =>
+        this.EvaluateInitialInclination(criterion, context);
   }
 }

@@ -11,6 +11,6 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.MELVENIX.OS
   {
     protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion,
       IStabilityRuleContext context) =>
-        null;
+        base.Evaluate(criterion, context);
   }
 }

@@ -10,6 +10,6 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.MELVENIX.OS
   {
     protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion,
       IStabilityRuleContext context) =>
-      null;
+      base.Evaluate(criterion, context);
   }
 }

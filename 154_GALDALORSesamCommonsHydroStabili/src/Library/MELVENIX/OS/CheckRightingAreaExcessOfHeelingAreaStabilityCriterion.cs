@@ -1,4 +1,5 @@
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Types;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.MELVENIX.OS
 {
@@ -31,7 +32,15 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.MELVENIX.OS
     }
 
     protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion,
-      IStabilityRuleContext context) =>
-        null;
+      IStabilityRuleContext context)
+    {
+      // The righting moment area over the heeling moment area, less one, from upright to the second intercept or the
+      // flooding of an opening, whichever comes first.
+      var input = context.StabilityAnalysis;
+      var end = System.Math.Min(input.RightingMomentCurve.GetSecondIntercept(input.HeelingMomentCurve), context.EvaluateFloodingAngle() ?? double.PositiveInfinity);
+      var excess = input.RightingMomentCurve.Integrate(0, end) / input.HeelingMomentCurve.Integrate(0, end) - 1;
+      var required = input.MobileOffshoreDrillingUnitType == MobileOffshoreDrillingUnitTypes.ColumnStabilizedUnit ? requiredAreaMarginForColumnStabilizedUnit : requiredAreaMarginForOther;
+      return criterion.CreateResult(new CriterionValue { Name = required.Name, Required = context.GetParameterValue(required), Actual = excess, QuantityType = QuantityTypes.Ratio });
+    }
   }
 }

@@ -1,4 +1,5 @@
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Types;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.MELVENIX.OS
 {
@@ -36,7 +37,13 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.MELVENIX.OS
     }
 
     protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion,
-      IStabilityRuleContext context) =>
-        null;
+      IStabilityRuleContext context)
+    {
+      // The righting arm area between the bounds, in metre radians.
+      var lower = context.GetParameterValue(lowerInclinationBound);
+      var upper = context.GetParameterValue(upperInclinationBound);
+      var area = context.StabilityAnalysis.RightingArmCurve.Integrate(lower, upper) * System.Math.PI / 180;
+      return criterion.CreateResult(new CriterionValue { Name = requiredGzArea.Name, Required = context.GetParameterValue(requiredGzArea), Actual = area, QuantityType = QuantityTypes.LengthArea }, null, new[] { lower, upper });
+    }
   }
 }

@@ -1,20 +1,12 @@
 using System.Windows;
 using ActiproSoftware.Windows.Controls.Grids.PropertyData;
 using ActiproSoftware.Windows.Data.Filtering;
-using GALDALOR.Obrezo.Scantlings.Plugin.ViewModel;
 
 namespace GALDALOR.Obrezo.Scantlings.Plugin.Views
 {
     public class PillarDataFilter : DataFilterBase
     {
-        // Using a DependencyProperty as the backing store for DataContext.
-        public static readonly DependencyProperty DataContextProperty =
-            DependencyProperty.Register("DataContext", typeof(object), typeof(PillarDataFilter));
-        public object DataContext
-        {
-            get => GetValue(DataContextProperty);
-            set => SetValue(DataContextProperty, value);
-        }
+        public object DataContext { get; set; }
 
 
         /// <summary>
@@ -25,10 +17,10 @@ namespace GALDALOR.Obrezo.Scantlings.Plugin.Views
         {
             if (item is CategoryModel)
             {
-                return DataFilterResult.Exclude;
+                return DataFilterResult.Excluded;
             }
             else
-                return DataFilterResult.Exclude;
+                return DataFilterResult.Excluded;
         }
     }
 }

@@ -3,8 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ActiproSoftware.Windows.Controls.Grids.PropertyData;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Obrezo.Commons.PresentationCore.Helpers;
-using GALDALOR.Obrezo.Scantlings.Plugin.ViewModel;
+using GALDALOR.Nauticus.Scantlings.Plugin.ViewModel;
 
 namespace GALDALOR.Obrezo.Scantlings.Plugin.Views
 {
