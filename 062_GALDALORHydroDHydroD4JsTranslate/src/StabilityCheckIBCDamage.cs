@@ -26,32 +26,32 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
 {0} = new StabilityRule(Rules, ""{0}"");
 {0}.StabilityRuleCategory = StabilityRuleCategory.Damage;
 {0}.CriteriaSource = CriteriaSource.PredefinedCriteria;
-{0}.CriteriaList =  StabilityRuleUtilities.GetRuleSet(""IBC-2007.Damaged-StabilityRule"");
+{0}.CriteriaList =  StabilityRuleUtilities.GetRuleSet(""IBCDamagedRule"");
 {0}.StabilityRuleReference = ""IBC Code 2007 Edition"";
 {0}.StabilityCriteria.Clear();
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IBC-2007.Damaged-StabilityRule"", ""Common.CheckHeightOfFloodableOpeningAtEquilibriumAngle""));
-{0}.StabilityCriteria[0].StabilityCriteriaList = ""IBC-2007.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IBCDamagedRule"", ""Common.CheckHeightOfFloodableOpeningAtEquilibriumAngle""));
+{0}.StabilityCriteria[0].StabilityCriteriaList = ""IBCDamagedRule"";
 {0}.StabilityCriteria[0].StabilityCriterionDefinition = ""Common.CheckHeightOfFloodableOpeningAtEquilibriumAngle"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IBC-2007.Damaged-StabilityRule"", ""Common.CheckInitialInclination""));
-{0}.StabilityCriteria[1].StabilityCriteriaList = ""IBC-2007.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IBCDamagedRule"", ""Common.CheckInitialInclination""));
+{0}.StabilityCriteria[1].StabilityCriteriaList = ""IBCDamagedRule"";
 {0}.StabilityCriteria[1].StabilityCriterionDefinition = ""Common.CheckInitialInclination"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IBC-2007.Damaged-StabilityRule"", ""Common.CheckRangeOfPositiveStability""));
-{0}.StabilityCriteria[2].StabilityCriteriaList = ""IBC-2007.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IBCDamagedRule"", ""Common.CheckRangeOfPositiveStability""));
+{0}.StabilityCriteria[2].StabilityCriteriaList = ""IBCDamagedRule"";
 {0}.StabilityCriteria[2].StabilityCriterionDefinition = ""Common.CheckRangeOfPositiveStability"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IBC-2007.Damaged-StabilityRule"", ""Common.CheckMaxGz""));
-{0}.StabilityCriteria[3].StabilityCriteriaList = ""IBC-2007.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IBCDamagedRule"", ""Common.CheckMaxGz""));
+{0}.StabilityCriteria[3].StabilityCriteriaList = ""IBCDamagedRule"";
 {0}.StabilityCriteria[3].StabilityCriterionDefinition = ""Common.CheckMaxGz"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IBC-2007.Damaged-StabilityRule"", ""Common.CheckGzArea""));
-{0}.StabilityCriteria[4].StabilityCriteriaList = ""IBC-2007.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IBCDamagedRule"", ""Common.CheckGzArea""));
+{0}.StabilityCriteria[4].StabilityCriteriaList = ""IBCDamagedRule"";
 {0}.StabilityCriteria[4].StabilityCriterionDefinition = ""Common.CheckGzArea"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IBC-2007.Damaged-StabilityRule"", ""Common.CheckIntactNonWeathertightFloodingAngle""));
-{0}.StabilityCriteria[5].StabilityCriteriaList = ""IBC-2007.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IBCDamagedRule"", ""Common.CheckIntactNonWeathertightFloodingAngle""));
+{0}.StabilityCriteria[5].StabilityCriteriaList = ""IBCDamagedRule"";
 {0}.StabilityCriteria[5].StabilityCriterionDefinition = ""Common.CheckIntactNonWeathertightFloodingAngle"";
 {0}.StabilityCriterionParameters.Clear();
 //

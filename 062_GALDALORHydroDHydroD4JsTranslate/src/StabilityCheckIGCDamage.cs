@@ -28,32 +28,32 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
 {0} = new StabilityRule(Rules, ""{0}"");
 {0}.StabilityRuleCategory = StabilityRuleCategory.Damage;
 {0}.CriteriaSource = CriteriaSource.PredefinedCriteria;
-{0}.CriteriaList =  StabilityRuleUtilities.GetRuleSet(""IGC-1993.Damaged-StabilityRule"");
+{0}.CriteriaList =  StabilityRuleUtilities.GetRuleSet(""IGCDamagedRule"");
 {0}.StabilityRuleReference = ""IGC Code 1993 Edition"";
 {0}.StabilityCriteria.Clear();
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IGC-1993.Damaged-StabilityRule"", ""Common.CheckHeightOfFloodableOpeningAtEquilibriumAngle""));
-{0}.StabilityCriteria[0].StabilityCriteriaList = ""IGC-1993.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IGCDamagedRule"", ""Common.CheckHeightOfFloodableOpeningAtEquilibriumAngle""));
+{0}.StabilityCriteria[0].StabilityCriteriaList = ""IGCDamagedRule"";
 {0}.StabilityCriteria[0].StabilityCriterionDefinition = ""Common.CheckHeightOfFloodableOpeningAtEquilibriumAngle"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IGC-1993.Damaged-StabilityRule"", ""IGC.CheckInitialInclination""));
-{0}.StabilityCriteria[1].StabilityCriteriaList = ""IGC-1993.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IGCDamagedRule"", ""IGC.CheckInitialInclination""));
+{0}.StabilityCriteria[1].StabilityCriteriaList = ""IGCDamagedRule"";
 {0}.StabilityCriteria[1].StabilityCriterionDefinition = ""IGC.CheckInitialInclination"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IGC-1993.Damaged-StabilityRule"", ""Common.CheckRangeOfPositiveStability""));
-{0}.StabilityCriteria[2].StabilityCriteriaList = ""IGC-1993.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IGCDamagedRule"", ""Common.CheckRangeOfPositiveStability""));
+{0}.StabilityCriteria[2].StabilityCriteriaList = ""IGCDamagedRule"";
 {0}.StabilityCriteria[2].StabilityCriterionDefinition = ""Common.CheckRangeOfPositiveStability"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IGC-1993.Damaged-StabilityRule"", ""Common.CheckMaxGz""));
-{0}.StabilityCriteria[3].StabilityCriteriaList = ""IGC-1993.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IGCDamagedRule"", ""Common.CheckMaxGz""));
+{0}.StabilityCriteria[3].StabilityCriteriaList = ""IGCDamagedRule"";
 {0}.StabilityCriteria[3].StabilityCriterionDefinition = ""Common.CheckMaxGz"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IGC-1993.Damaged-StabilityRule"", ""Common.CheckGzArea""));
-{0}.StabilityCriteria[4].StabilityCriteriaList = ""IGC-1993.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IGCDamagedRule"", ""Common.CheckGzArea""));
+{0}.StabilityCriteria[4].StabilityCriteriaList = ""IGCDamagedRule"";
 {0}.StabilityCriteria[4].StabilityCriterionDefinition = ""Common.CheckGzArea"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IGC-1993.Damaged-StabilityRule"", ""Common.CheckIntactNonWeathertightFloodingAngle""));
-{0}.StabilityCriteria[5].StabilityCriteriaList = ""IGC-1993.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IGCDamagedRule"", ""Common.CheckIntactNonWeathertightFloodingAngle""));
+{0}.StabilityCriteria[5].StabilityCriteriaList = ""IGCDamagedRule"";
 {0}.StabilityCriteria[5].StabilityCriterionDefinition = ""Common.CheckIntactNonWeathertightFloodingAngle"";
 {0}.StabilityCriterionParameters.Clear();
 //

@@ -28,36 +28,36 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
 {0} = new StabilityRule(Rules, ""{0}"");
 {0}.StabilityRuleCategory = StabilityRuleCategory.Intact;
 {0}.CriteriaSource = CriteriaSource.PredefinedCriteria;
-{0}.CriteriaList =  StabilityRuleUtilities.GetRuleSet(""IMO-General-StabilityRule"");
+{0}.CriteriaList =  StabilityRuleUtilities.GetRuleSet(""IMOGeneralRule"");
 {0}.StabilityRuleReference = ""IMO resolution A.749(18) chapters 3.1 and 3.2"";
 {0}.StabilityCriteria.Clear();
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IMO-General-StabilityRule"", ""IMO.General.CheckRightingArmAreaBelowAngleLimit""));
-{0}.StabilityCriteria[0].StabilityCriteriaList = ""IMO-General-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IMOGeneralRule"", ""IMO.General.CheckRightingArmAreaBelowAngleLimit""));
+{0}.StabilityCriteria[0].StabilityCriteriaList = ""IMOGeneralRule"";
 {0}.StabilityCriteria[0].StabilityCriterionDefinition = ""IMO.General.CheckRightingArmAreaBelowAngleLimit"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IMO-General-StabilityRule"", ""IMO.General.CheckRightingArmAreaBelowAngleLimitOrFlooding""));
-{0}.StabilityCriteria[1].StabilityCriteriaList = ""IMO-General-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IMOGeneralRule"", ""IMO.General.CheckRightingArmAreaBelowAngleLimitOrFlooding""));
+{0}.StabilityCriteria[1].StabilityCriteriaList = ""IMOGeneralRule"";
 {0}.StabilityCriteria[1].StabilityCriterionDefinition = ""IMO.General.CheckRightingArmAreaBelowAngleLimitOrFlooding"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IMO-General-StabilityRule"", ""IMO.General.CheckRightingArmAreaAboveAngleLimit""));
-{0}.StabilityCriteria[2].StabilityCriteriaList = ""IMO-General-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IMOGeneralRule"", ""IMO.General.CheckRightingArmAreaAboveAngleLimit""));
+{0}.StabilityCriteria[2].StabilityCriteriaList = ""IMOGeneralRule"";
 {0}.StabilityCriteria[2].StabilityCriterionDefinition = ""IMO.General.CheckRightingArmAreaAboveAngleLimit"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IMO-General-StabilityRule"", ""IMO.General.CheckMaxRightingArmAboveAngleLimit""));
-{0}.StabilityCriteria[3].StabilityCriteriaList = ""IMO-General-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IMOGeneralRule"", ""IMO.General.CheckMaxRightingArmAboveAngleLimit""));
+{0}.StabilityCriteria[3].StabilityCriteriaList = ""IMOGeneralRule"";
 {0}.StabilityCriteria[3].StabilityCriterionDefinition = ""IMO.General.CheckMaxRightingArmAboveAngleLimit"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IMO-General-StabilityRule"", ""IMO.General.CheckAngleOfMaxRightingArm""));
-{0}.StabilityCriteria[4].StabilityCriteriaList = ""IMO-General-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IMOGeneralRule"", ""IMO.General.CheckAngleOfMaxRightingArm""));
+{0}.StabilityCriteria[4].StabilityCriteriaList = ""IMOGeneralRule"";
 {0}.StabilityCriteria[4].StabilityCriterionDefinition = ""IMO.General.CheckAngleOfMaxRightingArm"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IMO-General-StabilityRule"", ""IMO.General.CheckInitialMetacentricHeight""));
-{0}.StabilityCriteria[5].StabilityCriteriaList = ""IMO-General-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IMOGeneralRule"", ""IMO.General.CheckInitialMetacentricHeight""));
+{0}.StabilityCriteria[5].StabilityCriteriaList = ""IMOGeneralRule"";
 {0}.StabilityCriteria[5].StabilityCriterionDefinition = ""IMO.General.CheckInitialMetacentricHeight"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IMO-General-StabilityRule"", ""IMO.General.CheckSevereWindAndRolling""));
-{0}.StabilityCriteria[6].StabilityCriteriaList = ""IMO-General-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IMOGeneralRule"", ""IMO.General.CheckSevereWindAndRolling""));
+{0}.StabilityCriteria[6].StabilityCriteriaList = ""IMOGeneralRule"";
 {0}.StabilityCriteria[6].StabilityCriterionDefinition = ""IMO.General.CheckSevereWindAndRolling"";
 {0}.StabilityCriterionParameters.Clear();
 //

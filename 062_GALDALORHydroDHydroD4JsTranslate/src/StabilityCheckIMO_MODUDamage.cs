@@ -26,40 +26,40 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
 {0} = new StabilityRule(Rules, ""{0}"");
 {0}.StabilityRuleCategory = StabilityRuleCategory.Damage;
 {0}.CriteriaSource = CriteriaSource.PredefinedCriteria;
-{0}.CriteriaList =  StabilityRuleUtilities.GetRuleSet(""IMO-MODU.Damaged-StabilityRule"");
+{0}.CriteriaList =  StabilityRuleUtilities.GetRuleSet(""IMOMODUDamagedRule"");
 {0}.StabilityRuleReference = ""IMO MODU code - 2009 Edition - Section 3.4"";
 {0}.StabilityCriteria.Clear();
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IMO-MODU.Damaged-StabilityRule"", ""IMO.MODU.CheckHeightOfFloodableOpeningAtFirstInterceptAngle""));
-{0}.StabilityCriteria[0].StabilityCriteriaList = ""IMO-MODU.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IMOMODUDamagedRule"", ""IMO.MODU.CheckHeightOfFloodableOpeningAtFirstInterceptAngle""));
+{0}.StabilityCriteria[0].StabilityCriteriaList = ""IMOMODUDamagedRule"";
 {0}.StabilityCriteria[0].StabilityCriterionDefinition = ""IMO.MODU.CheckHeightOfFloodableOpeningAtFirstInterceptAngle"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IMO-MODU.Damaged-StabilityRule"", ""Common.CheckHeightOfFloodableOpeningAtEquilibriumAngle""));
-{0}.StabilityCriteria[1].StabilityCriteriaList = ""IMO-MODU.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IMOMODUDamagedRule"", ""Common.CheckHeightOfFloodableOpeningAtEquilibriumAngle""));
+{0}.StabilityCriteria[1].StabilityCriteriaList = ""IMOMODUDamagedRule"";
 {0}.StabilityCriteria[1].StabilityCriterionDefinition = ""Common.CheckHeightOfFloodableOpeningAtEquilibriumAngle"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IMO-MODU.Damaged-StabilityRule"", ""IMO.MODU.CheckInitialInclination""));
-{0}.StabilityCriteria[2].StabilityCriteriaList = ""IMO-MODU.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IMOMODUDamagedRule"", ""IMO.MODU.CheckInitialInclination""));
+{0}.StabilityCriteria[2].StabilityCriteriaList = ""IMOMODUDamagedRule"";
 {0}.StabilityCriteria[2].StabilityCriterionDefinition = ""IMO.MODU.CheckInitialInclination"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IMO-MODU.Damaged-StabilityRule"", ""IMO.MODU.CheckInitialInclinationWithWaterlineDamage""));
-{0}.StabilityCriteria[3].StabilityCriteriaList = ""IMO-MODU.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IMOMODUDamagedRule"", ""IMO.MODU.CheckInitialInclinationWithWaterlineDamage""));
+{0}.StabilityCriteria[3].StabilityCriteriaList = ""IMOMODUDamagedRule"";
 {0}.StabilityCriteria[3].StabilityCriterionDefinition = ""IMO.MODU.CheckInitialInclinationWithWaterlineDamage"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IMO-MODU.Damaged-StabilityRule"", ""IMO.MODU.CheckDistanceToUnprotectedOpening""));
-{0}.StabilityCriteria[4].StabilityCriteriaList = ""IMO-MODU.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IMOMODUDamagedRule"", ""IMO.MODU.CheckDistanceToUnprotectedOpening""));
+{0}.StabilityCriteria[4].StabilityCriteriaList = ""IMOMODUDamagedRule"";
 {0}.StabilityCriteria[4].StabilityCriterionDefinition = ""IMO.MODU.CheckDistanceToUnprotectedOpening"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IMO-MODU.Damaged-StabilityRule"", ""IMO.MODU.CheckMaxRelativeRightingHeelingMoment""));
-{0}.StabilityCriteria[5].StabilityCriteriaList = ""IMO-MODU.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IMOMODUDamagedRule"", ""IMO.MODU.CheckMaxRelativeRightingHeelingMoment""));
+{0}.StabilityCriteria[5].StabilityCriteriaList = ""IMOMODUDamagedRule"";
 {0}.StabilityCriteria[5].StabilityCriterionDefinition = ""IMO.MODU.CheckMaxRelativeRightingHeelingMoment"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IMO-MODU.Damaged-StabilityRule"", ""IMO.MODU.CheckRangeOfPositiveStability""));
-{0}.StabilityCriteria[6].StabilityCriteriaList = ""IMO-MODU.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IMOMODUDamagedRule"", ""IMO.MODU.CheckRangeOfPositiveStability""));
+{0}.StabilityCriteria[6].StabilityCriteriaList = ""IMOMODUDamagedRule"";
 {0}.StabilityCriteria[6].StabilityCriterionDefinition = ""IMO.MODU.CheckRangeOfPositiveStability"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IMO-MODU.Damaged-StabilityRule"", ""IMO.MODU.CheckRangeOfStabilityWithWaterlineDamage""));
-{0}.StabilityCriteria[7].StabilityCriteriaList = ""IMO-MODU.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IMOMODUDamagedRule"", ""IMO.MODU.CheckRangeOfStabilityWithWaterlineDamage""));
+{0}.StabilityCriteria[7].StabilityCriteriaList = ""IMOMODUDamagedRule"";
 {0}.StabilityCriteria[7].StabilityCriterionDefinition = ""IMO.MODU.CheckRangeOfStabilityWithWaterlineDamage"";
 {0}.StabilityCriterionParameters.Clear();
 //

@@ -21,16 +21,16 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
 {0} = new StabilityRule(Rules, ""{0}"");
 {0}.StabilityRuleCategory = StabilityRuleCategory.Intact;
 {0}.CriteriaSource = CriteriaSource.PredefinedCriteria;
-{0}.CriteriaList =  StabilityRuleUtilities.GetRuleSet(""IMO-MODU.Intact-StabilityRule"");
+{0}.CriteriaList =  StabilityRuleUtilities.GetRuleSet(""IMOMODUIntactRule"");
 {0}.StabilityRuleReference = ""IMO MODU code - 2009 Edition - Section 3.3"";
 {0}.StabilityCriteria.Clear();
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IMO-MODU.Intact-StabilityRule"", ""Common.CheckPositiveRightingMomentStabilityCriterion""));
-{0}.StabilityCriteria[0].StabilityCriteriaList = ""IMO-MODU.Intact-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IMOMODUIntactRule"", ""Common.CheckPositiveRightingMomentStabilityCriterion""));
+{0}.StabilityCriteria[0].StabilityCriteriaList = ""IMOMODUIntactRule"";
 {0}.StabilityCriteria[0].StabilityCriterionDefinition = ""Common.CheckPositiveRightingMomentStabilityCriterion"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""IMO-MODU.Intact-StabilityRule"", ""Common.CheckRightingAreaExcessOfHeelingAreaStabilityCriterion""));
-{0}.StabilityCriteria[1].StabilityCriteriaList = ""IMO-MODU.Intact-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""IMOMODUIntactRule"", ""Common.CheckRightingAreaExcessOfHeelingAreaStabilityCriterion""));
+{0}.StabilityCriteria[1].StabilityCriteriaList = ""IMOMODUIntactRule"";
 {0}.StabilityCriteria[1].StabilityCriterionDefinition = ""Common.CheckRightingAreaExcessOfHeelingAreaStabilityCriterion"";
 {0}.StabilityCriterionParameters.Clear();
 //

@@ -24,32 +24,32 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
 {0} = new StabilityRule(Rules, ""{0}"");
 {0}.StabilityRuleCategory = StabilityRuleCategory.Damage;
 {0}.CriteriaSource = CriteriaSource.PredefinedCriteria;
-{0}.CriteriaList =  StabilityRuleUtilities.GetRuleSet(""MARPOL-2006.Damaged-StabilityRule"");
+{0}.CriteriaList =  StabilityRuleUtilities.GetRuleSet(""MARPOLDamagedRule"");
 {0}.StabilityRuleReference = ""MARPOL Consolidated Edition 2006"";
 {0}.StabilityCriteria.Clear();
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOL-2006.Damaged-StabilityRule"", ""Common.CheckHeightOfFloodableOpeningAtEquilibriumAngle""));
-{0}.StabilityCriteria[0].StabilityCriteriaList = ""MARPOL-2006.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOLDamagedRule"", ""Common.CheckHeightOfFloodableOpeningAtEquilibriumAngle""));
+{0}.StabilityCriteria[0].StabilityCriteriaList = ""MARPOLDamagedRule"";
 {0}.StabilityCriteria[0].StabilityCriterionDefinition = ""Common.CheckHeightOfFloodableOpeningAtEquilibriumAngle"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOL-2006.Damaged-StabilityRule"", ""Common.CheckInitialInclination""));
-{0}.StabilityCriteria[1].StabilityCriteriaList = ""MARPOL-2006.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOLDamagedRule"", ""Common.CheckInitialInclination""));
+{0}.StabilityCriteria[1].StabilityCriteriaList = ""MARPOLDamagedRule"";
 {0}.StabilityCriteria[1].StabilityCriterionDefinition = ""Common.CheckInitialInclination"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOL-2006.Damaged-StabilityRule"", ""Common.CheckRangeOfPositiveStability""));
-{0}.StabilityCriteria[2].StabilityCriteriaList = ""MARPOL-2006.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOLDamagedRule"", ""Common.CheckRangeOfPositiveStability""));
+{0}.StabilityCriteria[2].StabilityCriteriaList = ""MARPOLDamagedRule"";
 {0}.StabilityCriteria[2].StabilityCriterionDefinition = ""Common.CheckRangeOfPositiveStability"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOL-2006.Damaged-StabilityRule"", ""Common.CheckMaxGz""));
-{0}.StabilityCriteria[3].StabilityCriteriaList = ""MARPOL-2006.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOLDamagedRule"", ""Common.CheckMaxGz""));
+{0}.StabilityCriteria[3].StabilityCriteriaList = ""MARPOLDamagedRule"";
 {0}.StabilityCriteria[3].StabilityCriterionDefinition = ""Common.CheckMaxGz"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOL-2006.Damaged-StabilityRule"", ""Common.CheckGzArea""));
-{0}.StabilityCriteria[4].StabilityCriteriaList = ""MARPOL-2006.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOLDamagedRule"", ""Common.CheckGzArea""));
+{0}.StabilityCriteria[4].StabilityCriteriaList = ""MARPOLDamagedRule"";
 {0}.StabilityCriteria[4].StabilityCriterionDefinition = ""Common.CheckGzArea"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOL-2006.Damaged-StabilityRule"", ""Common.CheckIntactNonWeathertightFloodingAngle""));
-{0}.StabilityCriteria[5].StabilityCriteriaList = ""MARPOL-2006.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOLDamagedRule"", ""Common.CheckIntactNonWeathertightFloodingAngle""));
+{0}.StabilityCriteria[5].StabilityCriteriaList = ""MARPOLDamagedRule"";
 {0}.StabilityCriteria[5].StabilityCriterionDefinition = ""Common.CheckIntactNonWeathertightFloodingAngle"";
 {0}.StabilityCriterionParameters.Clear();
 //

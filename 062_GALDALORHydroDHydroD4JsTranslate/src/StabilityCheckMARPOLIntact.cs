@@ -24,32 +24,32 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
 {0} = new StabilityRule(Rules, ""{0}"");
 {0}.StabilityRuleCategory = StabilityRuleCategory.Intact;
 {0}.CriteriaSource = CriteriaSource.PredefinedCriteria;
-{0}.CriteriaList =  StabilityRuleUtilities.GetRuleSet(""MARPOL-2006.Intact-StabilityRule"");
+{0}.CriteriaList =  StabilityRuleUtilities.GetRuleSet(""MARPOLIntactRule"");
 {0}.StabilityRuleReference = ""MARPOL Consolidated Edition 2006"";
 {0}.StabilityCriteria.Clear();
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOL-2006.Intact-StabilityRule"", ""MARPOL.CheckRightingArmAreaBelowAngleLimit""));
-{0}.StabilityCriteria[0].StabilityCriteriaList = ""MARPOL-2006.Intact-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOLIntactRule"", ""MARPOL.CheckRightingArmAreaBelowAngleLimit""));
+{0}.StabilityCriteria[0].StabilityCriteriaList = ""MARPOLIntactRule"";
 {0}.StabilityCriteria[0].StabilityCriterionDefinition = ""MARPOL.CheckRightingArmAreaBelowAngleLimit"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOL-2006.Intact-StabilityRule"", ""MARPOL.CheckRightingArmAreaBelowAngleLimitOrFlooding""));
-{0}.StabilityCriteria[1].StabilityCriteriaList = ""MARPOL-2006.Intact-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOLIntactRule"", ""MARPOL.CheckRightingArmAreaBelowAngleLimitOrFlooding""));
+{0}.StabilityCriteria[1].StabilityCriteriaList = ""MARPOLIntactRule"";
 {0}.StabilityCriteria[1].StabilityCriterionDefinition = ""MARPOL.CheckRightingArmAreaBelowAngleLimitOrFlooding"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOL-2006.Intact-StabilityRule"", ""Common.CheckRightingArmAreaAboveAngleLimit""));
-{0}.StabilityCriteria[2].StabilityCriteriaList = ""MARPOL-2006.Intact-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOLIntactRule"", ""Common.CheckRightingArmAreaAboveAngleLimit""));
+{0}.StabilityCriteria[2].StabilityCriteriaList = ""MARPOLIntactRule"";
 {0}.StabilityCriteria[2].StabilityCriterionDefinition = ""Common.CheckRightingArmAreaAboveAngleLimit"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOL-2006.Intact-StabilityRule"", ""MARPOL.CheckMaxRightingArmAboveAngleLimit""));
-{0}.StabilityCriteria[3].StabilityCriteriaList = ""MARPOL-2006.Intact-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOLIntactRule"", ""MARPOL.CheckMaxRightingArmAboveAngleLimit""));
+{0}.StabilityCriteria[3].StabilityCriteriaList = ""MARPOLIntactRule"";
 {0}.StabilityCriteria[3].StabilityCriterionDefinition = ""MARPOL.CheckMaxRightingArmAboveAngleLimit"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOL-2006.Intact-StabilityRule"", ""MARPOL.CheckAngleOfMaxRightingArm""));
-{0}.StabilityCriteria[4].StabilityCriteriaList = ""MARPOL-2006.Intact-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOLIntactRule"", ""MARPOL.CheckAngleOfMaxRightingArm""));
+{0}.StabilityCriteria[4].StabilityCriteriaList = ""MARPOLIntactRule"";
 {0}.StabilityCriteria[4].StabilityCriterionDefinition = ""MARPOL.CheckAngleOfMaxRightingArm"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOL-2006.Intact-StabilityRule"", ""Common.CheckInitialMetacentricHeight""));
-{0}.StabilityCriteria[5].StabilityCriteriaList = ""MARPOL-2006.Intact-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""MARPOLIntactRule"", ""Common.CheckInitialMetacentricHeight""));
+{0}.StabilityCriteria[5].StabilityCriteriaList = ""MARPOLIntactRule"";
 {0}.StabilityCriteria[5].StabilityCriterionDefinition = ""Common.CheckInitialMetacentricHeight"";
 {0}.StabilityCriterionParameters.Clear();
 //

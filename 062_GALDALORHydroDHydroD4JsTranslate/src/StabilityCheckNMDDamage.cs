@@ -26,40 +26,40 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
 {0} = new StabilityRule(Rules, ""{0}"");
 {0}.StabilityRuleCategory = StabilityRuleCategory.Damage;
 {0}.CriteriaSource = CriteriaSource.PredefinedCriteria;
-{0}.CriteriaList =  StabilityRuleUtilities.GetRuleSet(""NMA-MODU.Damaged-StabilityRule"");
+{0}.CriteriaList =  StabilityRuleUtilities.GetRuleSet(""NMADamagedRule"");
 {0}.StabilityRuleReference = ""Norwegian Maritime Authority - Regulations for Mobile Offshore Units (2003 Edition) - General Regulations V1-3-878/91-p20"";
 {0}.StabilityCriteria.Clear();
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""NMA-MODU.Damaged-StabilityRule"", ""Common.CheckHeightOfFloodableOpeningAtFirstInterceptAngle""));
-{0}.StabilityCriteria[0].StabilityCriteriaList = ""NMA-MODU.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""NMADamagedRule"", ""Common.CheckHeightOfFloodableOpeningAtFirstInterceptAngle""));
+{0}.StabilityCriteria[0].StabilityCriteriaList = ""NMADamagedRule"";
 {0}.StabilityCriteria[0].StabilityCriterionDefinition = ""Common.CheckHeightOfFloodableOpeningAtFirstInterceptAngle"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""NMA-MODU.Damaged-StabilityRule"", ""Common.CheckEquilibriumInclinationAngleWithWind""));
-{0}.StabilityCriteria[1].StabilityCriteriaList = ""NMA-MODU.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""NMADamagedRule"", ""Common.CheckEquilibriumInclinationAngleWithWind""));
+{0}.StabilityCriteria[1].StabilityCriteriaList = ""NMADamagedRule"";
 {0}.StabilityCriteria[1].StabilityCriterionDefinition = ""Common.CheckEquilibriumInclinationAngleWithWind"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""NMA-MODU.Damaged-StabilityRule"", ""NMA.CheckRightingHeelingMomentAreaToSecondIntercept""));
-{0}.StabilityCriteria[2].StabilityCriteriaList = ""NMA-MODU.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""NMADamagedRule"", ""NMA.CheckRightingHeelingMomentAreaToSecondIntercept""));
+{0}.StabilityCriteria[2].StabilityCriteriaList = ""NMADamagedRule"";
 {0}.StabilityCriteria[2].StabilityCriterionDefinition = ""NMA.CheckRightingHeelingMomentAreaToSecondIntercept"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""NMA-MODU.Damaged-StabilityRule"", ""Common.CheckAngleDifferenceBetweenFirstAndSecondIntercepts""));
-{0}.StabilityCriteria[3].StabilityCriteriaList = ""NMA-MODU.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""NMADamagedRule"", ""Common.CheckAngleDifferenceBetweenFirstAndSecondIntercepts""));
+{0}.StabilityCriteria[3].StabilityCriteriaList = ""NMADamagedRule"";
 {0}.StabilityCriteria[3].StabilityCriterionDefinition = ""Common.CheckAngleDifferenceBetweenFirstAndSecondIntercepts"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""NMA-MODU.Damaged-StabilityRule"", ""NMA.CheckSecondInterceptGreaterThanThetaWA""));
-{0}.StabilityCriteria[4].StabilityCriteriaList = ""NMA-MODU.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""NMADamagedRule"", ""NMA.CheckSecondInterceptGreaterThanThetaWA""));
+{0}.StabilityCriteria[4].StabilityCriteriaList = ""NMADamagedRule"";
 {0}.StabilityCriteria[4].StabilityCriterionDefinition = ""NMA.CheckSecondInterceptGreaterThanThetaWA"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""NMA-MODU.Damaged-StabilityRule"", ""NMA.CheckDownfloodingAngleGreaterThanThetaWA""));
-{0}.StabilityCriteria[5].StabilityCriteriaList = ""NMA-MODU.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""NMADamagedRule"", ""NMA.CheckDownfloodingAngleGreaterThanThetaWA""));
+{0}.StabilityCriteria[5].StabilityCriteriaList = ""NMADamagedRule"";
 {0}.StabilityCriteria[5].StabilityCriterionDefinition = ""NMA.CheckDownfloodingAngleGreaterThanThetaWA"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""NMA-MODU.Damaged-StabilityRule"", ""NMA.CheckNonWeathertightFloodingAngle""));
-{0}.StabilityCriteria[6].StabilityCriteriaList = ""NMA-MODU.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""NMADamagedRule"", ""NMA.CheckNonWeathertightFloodingAngle""));
+{0}.StabilityCriteria[6].StabilityCriteriaList = ""NMADamagedRule"";
 {0}.StabilityCriteria[6].StabilityCriterionDefinition = ""NMA.CheckNonWeathertightFloodingAngle"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""NMA-MODU.Damaged-StabilityRule"", ""NMA.CheckRightingOverHeelingMomentAfterFlooding""));
-{0}.StabilityCriteria[7].StabilityCriteriaList = ""NMA-MODU.Damaged-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""NMADamagedRule"", ""NMA.CheckRightingOverHeelingMomentAfterFlooding""));
+{0}.StabilityCriteria[7].StabilityCriteriaList = ""NMADamagedRule"";
 {0}.StabilityCriteria[7].StabilityCriterionDefinition = ""NMA.CheckRightingOverHeelingMomentAfterFlooding"";
 {0}.StabilityCriterionParameters.Clear();
 //

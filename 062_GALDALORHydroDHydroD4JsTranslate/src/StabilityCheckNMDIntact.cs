@@ -21,28 +21,28 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
 {0} = new StabilityRule(Rules, ""{0}"");
 {0}.StabilityRuleCategory = StabilityRuleCategory.Intact;
 {0}.CriteriaSource = CriteriaSource.PredefinedCriteria;
-{0}.CriteriaList =  StabilityRuleUtilities.GetRuleSet(""NMA-MODU.Intact-StabilityRule"");
+{0}.CriteriaList =  StabilityRuleUtilities.GetRuleSet(""NMAIntactRule"");
 {0}.StabilityRuleReference = ""Norwegian Maritime Authority - Regulations for Mobile Offshore Units (2003 Edition) - General Regulations V1-3-878/91-p20"";
 {0}.StabilityCriteria.Clear();
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""NMA-MODU.Intact-StabilityRule"", ""Common.CheckEquilibriumInclinationAngleWithWind""));
-{0}.StabilityCriteria[0].StabilityCriteriaList = ""NMA-MODU.Intact-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""NMAIntactRule"", ""Common.CheckEquilibriumInclinationAngleWithWind""));
+{0}.StabilityCriteria[0].StabilityCriteriaList = ""NMAIntactRule"";
 {0}.StabilityCriteria[0].StabilityCriterionDefinition = ""Common.CheckEquilibriumInclinationAngleWithWind"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""NMA-MODU.Intact-StabilityRule"", ""NMA.CheckSecondRightingHeelingIntercept""));
-{0}.StabilityCriteria[1].StabilityCriteriaList = ""NMA-MODU.Intact-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""NMAIntactRule"", ""NMA.CheckSecondRightingHeelingIntercept""));
+{0}.StabilityCriteria[1].StabilityCriteriaList = ""NMAIntactRule"";
 {0}.StabilityCriteria[1].StabilityCriterionDefinition = ""NMA.CheckSecondRightingHeelingIntercept"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""NMA-MODU.Intact-StabilityRule"", ""Common.CheckPositiveRightingMomentStabilityCriterion""));
-{0}.StabilityCriteria[2].StabilityCriteriaList = ""NMA-MODU.Intact-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""NMAIntactRule"", ""Common.CheckPositiveRightingMomentStabilityCriterion""));
+{0}.StabilityCriteria[2].StabilityCriteriaList = ""NMAIntactRule"";
 {0}.StabilityCriteria[2].StabilityCriterionDefinition = ""Common.CheckPositiveRightingMomentStabilityCriterion"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""NMA-MODU.Intact-StabilityRule"", ""NMA.CheckMetaCentricHeight""));
-{0}.StabilityCriteria[3].StabilityCriteriaList = ""NMA-MODU.Intact-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""NMAIntactRule"", ""NMA.CheckMetaCentricHeight""));
+{0}.StabilityCriteria[3].StabilityCriteriaList = ""NMAIntactRule"";
 {0}.StabilityCriteria[3].StabilityCriterionDefinition = ""NMA.CheckMetaCentricHeight"";
 //
-{0}.StabilityCriteria.Add(new StabilityCriterion(""NMA-MODU.Intact-StabilityRule"", ""Common.CheckRightingAreaExcessOfHeelingAreaStabilityCriterion""));
-{0}.StabilityCriteria[4].StabilityCriteriaList = ""NMA-MODU.Intact-StabilityRule"";
+{0}.StabilityCriteria.Add(new StabilityCriterion(""NMAIntactRule"", ""Common.CheckRightingAreaExcessOfHeelingAreaStabilityCriterion""));
+{0}.StabilityCriteria[4].StabilityCriteriaList = ""NMAIntactRule"";
 {0}.StabilityCriteria[4].StabilityCriterionDefinition = ""Common.CheckRightingAreaExcessOfHeelingAreaStabilityCriterion"";
 {0}.StabilityCriterionParameters.Clear();
 //

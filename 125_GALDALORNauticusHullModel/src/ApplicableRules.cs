@@ -173,6 +173,11 @@ namespace GALDALOR.Nauticus.Hull.Model
         public bool IsBulkCarrier => Data.IsBulkCarrier();
         public bool IsDryCargo => Data.IsDryCargo();
         public bool IsOreCarrier => !Notations.IsmOreNull() && Notations.mOre;
+        /// <summary>Holds may be empty (the empty holds notation is chosen).</summary>
+        public bool HoldsMayBeEmpty => !Notations.IsmEmptyHoldsOptNull() && Notations.mEmptyHoldsOpt;
+        /// <summary>The hold is one of the notation's empty holds ("2,4" or "Hold 2, H4": the digits of each item).</summary>
+        public bool IsEmptyHold(int holdNumber) => !Notations.IsmEmptyHoldsNull() &&
+            System.Array.Exists(Notations.mEmptyHolds.Split(','), h => new string(System.Array.FindAll(h.ToCharArray(), char.IsDigit)) == holdNumber.ToString());
         public GrabLoadingIBxTypes.Types GrabLoadingNotation => Notations.IsmGrabLoadingIBxNull() ? GrabLoadingIBxTypes.Types.undefined : (GrabLoadingIBxTypes.Types)Notations.mGrabLoadingIBx;
         public DryCargoStrengthNotations.Types DryCargoStrengthEnum => Data.GetDryCargoStrength();
     }

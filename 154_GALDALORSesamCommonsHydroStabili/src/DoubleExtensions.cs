@@ -22,5 +22,15 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules
         {
             return value >= Math.Min(bound1, bound2) && value <= Math.Max(bound1, bound2);
         }
+
+        /// <summary>
+        /// A length in metres, the unit the rules input gives lengths in (the value as it is).
+        /// </summary>
+        public static double InMeter(this double value) => value;
+
+        /// <summary>
+        /// An angle given in radians, in the degrees the rules input gives angles in.
+        /// </summary>
+        public static double InRadians(this double value) => value * 180 / Math.PI;
     }
 }

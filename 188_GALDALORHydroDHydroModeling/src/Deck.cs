@@ -86,7 +86,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool ShowDeckEdgePoints
         {
             get => this.showDeckEdgePoints;
-            set => this.SetValue(ref this.showDeckEdgePoints, value, PropertyChangedFlags.Graphics, nameof(this.ShowDeckEdgePoints));
+            set => this.SetValue(ref this.showDeckEdgePoints, value, PropertyChangedFlags.AffectsRender, nameof(this.ShowDeckEdgePoints));
         }
 
         /// <summary>

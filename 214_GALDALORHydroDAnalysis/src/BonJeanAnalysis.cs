@@ -6,13 +6,11 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Xml.Serialization;
 using GALDALOR.HydroD.Core;
-using GALDALOR.HydroD.GraphicsModel;
 using GALDALOR.HydroD.HydroModeling;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
 using GALDALOR.Sesam.Commons.IO;
 using GALDALOR.Sesam.Commons.Quantities;
-using GALDALOR.Sesam.Commons.Table.ExecutionModel;
 using GALDALOR.Commons.ModelCore;
 using QuantityTypes;
 
@@ -24,8 +22,8 @@ namespace GALDALOR.HydroD.Analysis
     /// </summary>
     [RequiredParent(typeof(AnalysesFolder))]
     [ConceptMultiplicity(0, 0)]
-    [ConceptIndex(ConceptIndex.BonJean)]
-    public class BonJeanAnalysis : ResultsConcept, IDataSourceProvider
+    [ConceptIndex(23)]
+    public class BonJeanAnalysis : ResultsConcept, IDataSourceProvider, IInputOutputFileProvider
     {
         private List<BonJeanResult> results;
 
@@ -35,18 +33,18 @@ namespace GALDALOR.HydroD.Analysis
 
         public BonJeanAnalysis()
         {
-            waterlineList = new ScriptableList<Length>();
+            waterlineList = new ScriptableList<Length>(this, nameof(Waterlines));
         }
 
         public BonJeanAnalysis(CompositeConcept parent, string name)
             : base(parent, name)
         {
-            waterlineList = new ScriptableList<Length>();
+            waterlineList = new ScriptableList<Length>(this, nameof(Waterlines));
         }
 
         /// <summary>
-        /// Setting a different reference goes through BeginResultsChange so that existing results
-        /// are treated as affected. Assigning the same reference does nothing.
+        /// Setting a different reference leaves the existing results out of date. Assigning the same reference does
+        /// nothing.
         /// </summary>
         [DataMember]
         [Scriptable(true)]
@@ -59,12 +57,9 @@ namespace GALDALOR.HydroD.Analysis
             }
             set
             {
-                if (loadingCondition != value)
+                if (!Equals(loadingCondition, value))
                 {
-                    using (BeginResultsChange("Changing loadingCondition for Bon Jean analysis"))
-                    {
-                        loadingCondition = value;
-                    }
+                    SetValue(ref loadingCondition, value, PropertyChangedFlags.AffectsResults, nameof(LoadingCondition));
                 }
             }
         }
@@ -77,6 +72,7 @@ namespace GALDALOR.HydroD.Analysis
         /// </summary>
         [DataMember]
         [Scriptable(true)]
+        [System.ComponentModel.Category("Plane")]
         public SectionPlaneType SectionPlaneType
         {
             get
@@ -87,10 +83,7 @@ namespace GALDALOR.HydroD.Analysis
             {
                 if (sectionPlaneType != value)
                 {
-                    using (BeginResultsChange("Changing SectionPlaneType for Bon Jean analysis"))
-                    {
-                        sectionPlaneType = value;
-                    }
+                    SetValue(ref sectionPlaneType, value, PropertyChangedFlags.AffectsResults, nameof(SectionPlaneType));
                 }
             }
         }
@@ -112,10 +105,7 @@ namespace GALDALOR.HydroD.Analysis
             {
                 if (integrationSide != value)
                 {
-                    using (BeginResultsChange("Changing IntegrationSide for Bon Jean analysis"))
-                    {
-                        integrationSide = value;
-                    }
+                    SetValue(ref integrationSide, value, PropertyChangedFlags.AffectsResults, nameof(IntegrationSide));
                 }
             }
         }
@@ -135,10 +125,7 @@ namespace GALDALOR.HydroD.Analysis
             {
                 if (results != value)
                 {
-                    using (BeginAffect(() => IsUpToDate))
-                    {
-                        results = value;
-                    }
+                    results = value;
                 }
             }
         }
@@ -158,11 +145,7 @@ namespace GALDALOR.HydroD.Analysis
         /// <inheritdoc />
         public IEnumerable<DataSource> GetDataSources()
         {
-            // Must name the same file as GetOutputFiles, so the data source and the declared
-            // output stay in step.
-            string resultsFolder = Generated.OutputFolder.PathName;
-            string bonJeanResultsFileName = Path.Combine(resultsFolder, "results.bonjean.txt");
-            yield return new DataSource(this, () => Results, url: bonJeanResultsFileName);
+            yield return new DataSource { Name = "Results", Title = "Bon Jean results", Items = Results };
         }
 
         /// <inheritdoc />
@@ -175,13 +158,13 @@ namespace GALDALOR.HydroD.Analysis
         /// <inheritdoc />
         public IEnumerable<string> GetOutputFiles()
         {
-            string resultsFolder = Generated.OutputFolder.PathName;
+            string resultsFolder = GetPhysicalPath();
             string bonJeanResultsFileName = Path.Combine(resultsFolder, "results.bonjean.txt");
             yield return bonJeanResultsFileName;
         }
 
         /// <inheritdoc />
-        public override void OnReferenceStateChanged(WorkspaceObject source)
+        public override void OnReferenceStateChanged(Concept source)
         {
             base.OnReferenceStateChanged(source);
         }
@@ -190,7 +173,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             // The folder is created only when a path is given. A null path skips creation and
             // still runs the update.
-            string resultsFolder = Generated.OutputFolder.PathName;
+            string resultsFolder = GetPhysicalPath();
 
             if (resultsFolder != null && !Directory.Exists(resultsFolder))
             {
@@ -208,45 +191,31 @@ namespace GALDALOR.HydroD.Analysis
                 return;
             }
 
-            var lc = this.FindReferencedObject(x => x.LoadingCondition);
-            if (lc == null)
+            var lc = LoadingCondition.Value;
+            var hydroModel = lc?.GetHydroModel();
+            var panelModel = hydroModel?.GetPanelModel();
+            if (panelModel?.GetModel() == null)
             {
                 return;
             }
 
             Results.Clear();
-            var defaultParameterMap = new Dictionary<ParameterData, string>
-                                          {
-                                                  { IntersectionParameterData.AssociatedLoadingCondition, lc.Name }
-                                          };
+            // The hull: the panels of the hydro model's panel model where the load case's hull is (moved by its
+            // translation), cut at each of the model's load cross sections of the plane type (vertical planes).
+            var hull = GALDALOR.Sesam.Commons.ElementModel.SuperElementModelUtilities.GetPanelMesh(panelModel.GetModel(),
+                new GALDALOR.Sesam.Commons.ElementModel.SuperElementModelUtilities.ModelOptions { LoadCase = 1, SymmetryXZ = panelModel.SymmetryXZ, SymmetryYZ = panelModel.SymmetryYZ });
+            var translation = panelModel.Translation.ToTranslationMatrix3D(Length.Metre);
+            hull = new GALDALOR.Sesam.Commons.Geometry.Evaluation.TriangularMesh3D(hull.Positions.Select(p => translation.Transform(p)), hull.TriangleIndices);
+            var sections = hydroModel.CrossSectionPlanes.Where(s => s.PlaneType == SectionPlaneType && s.PlaneType != SectionPlaneType.XY).ToList();
             foreach (var q in waterlines)
             {
-                // The default map is copied for each waterline. Dictionary.Add throws on a
-                // duplicate key, so adding WaterLineZ to a shared map would fail on the second
-                // waterline.
-                var parameterMap = new Dictionary<ParameterData, string>(defaultParameterMap);
-                // The waterline is stored in its string form, including its unit text from
-                // ToString.
-                parameterMap.Add(IntersectionParameterData.WaterLineZ, q.ToString());
-                parameterMap.Add(IntersectionParameterData.IntegrationSide, integrationSide.ToString());
-                String parameters = new AnalysisOptions().DerivedAnalyses.UpdateIntersectionParameters(Environment, SectionPlaneType, parameterMap);
-                // Every IntersectionAnalysis in the workspace has its parameters overwritten and
-                // is rescheduled. This must happen before ExecuteLoadCase so the run sees this
-                // waterline's parameters.
-                foreach (var cs in Environment.Object.FindParentOfType<Workspace>().FindOwnedConcepts<IntersectionAnalysis>())
+                // One result per waterline and section, waterlines in list order.
+                foreach (var section in sections)
                 {
-                    cs.UnderlyingModel.Attributes[IntersectionAnalysis.ParametersFileMetaData.Name] = parameters;
-                    cs.Invalidate().TrySchedule(ConceptTask.ScheduleUpdate(cs).LongRunning());
+                    var normal = section.PlaneType == SectionPlaneType.YZ ? OBBEBEX.One.Geometry.Vector3D.UnitX : OBBEBEX.One.Geometry.Vector3D.UnitY;
+                    var area = Helpers.SectionAreaIntegrator.GetAreaBelowWaterline(hull, section.Position3D.ToPoint3D(Length.Metre), normal, q.ConvertTo(Length.Metre));
+                    Results.Add(new BonJeanResult(section.SectionName ?? section.CrossSectionName, section.Position3D, area * Area.SquareMetre, q));
                 }
-
-                // Runs once per waterline. For example, three waterlines give three executions and
-                // three results, in list order.
-                LoadCaseOperationOutput output = ExecuteLoadCase(cancellationToken, checkinResults: true, m => m.TestInclude(this));
-
-                // The dictionary indexer throws KeyNotFoundException if the output holds no entry
-                // for this loading condition.
-                LoadCaseResults lcr = output.Results.Results[lc];
-                Results.Add(new BonJeanResult(lcr, lc));
             }
         }
 
@@ -254,29 +223,8 @@ namespace GALDALOR.HydroD.Analysis
         {
         }
 
-        static BonJeanAnalysis()
-        {
-            // Registers the display texts under the keys of the LocalizationKeys enum below.
-            LocalizationKeys.Results.Initialize("Results", "Bon Jean results");
-            LocalizationKeys.ResultsFormatString.Initialize("ResultsFormatString", "Executed {0} times, last at sample {1} out of {2} at {3}, running at {4}, last sample interval = {5}");
-            LocalizationKeys.RefreshResults.Initialize("RefreshResults", "Refresh results");
-
-            // Builds the property model once per type. The Plane category is created with
-            // mergeExisting set to false, and Results is shown read-only.
-            new PropertyModelBuilder<BonJeanAnalysis>().ExtendType()
-                                                       .AddPropertyForProperty(x => x.LoadingCondition, self => self.LoadingCondition)
-                                                       .AddPropertyForProperty(x => x.SectionPlaneType, self => self.SectionPlaneType)
-                                                       .AddPropertyForProperty(x => x.IntegrationSide, self => self.IntegrationSide)
-                                                       .AddCategory("Plane", builder => builder.AddPropertyForProperty(x => x.SectionPlaneType, self => self.SectionPlaneType), mergeExisting: false)
-                                                       .AddReadOnlyProperty(x => x.Results, self => self.Results)
-                                                       .UpdateCategoryProperties()
-                                                       .CreatePropertyGroup()
-                                                       .Configure(conceptConfig => conceptConfig.AttachToScriptingObserver().WithImplicitDependencyCreation(builder => builder.CreateComponentDependenciesOnly()));
-        }
-
         /// <summary>
-        /// The numeric values are the keys used for the localized texts registered in the static
-        /// constructor.
+        /// The keys of the analysis's display texts (the results' title is "Bon Jean results").
         /// </summary>
         private enum LocalizationKeys
         {

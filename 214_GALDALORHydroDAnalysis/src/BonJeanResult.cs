@@ -106,5 +106,16 @@ namespace GALDALOR.HydroD.Analysis
         public BonJeanResult(LoadCaseResults lcr, LoadingCondition lc)
         {
         }
+
+        /// <summary>
+        /// One section's area below one waterline.
+        /// </summary>
+        public BonJeanResult(string sectionName, Position3D sectionPosition, Area sectionalWaterlineArea, Length waterlineZ)
+        {
+            SectionName = sectionName;
+            SectionPosition = sectionPosition;
+            SectionalWaterlineArea = sectionalWaterlineArea;
+            WaterlineZ = waterlineZ;
+        }
     }
 }

@@ -11,6 +11,7 @@ using GALDALOR.HydroD.HydroModeling;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
+using GALDALOR.Sesam.Commons.Quantities;
 using QuantityTypes;
 using Color = GALDALOR.Commons.Graphics.Color;
 
@@ -418,6 +419,7 @@ namespace GALDALOR.HydroD.Analysis {
                 WindHeelAngles = HeelingForceAngles.Value?.GenerateDistinctAngles().OrderBy(a => a.ConvertTo(Angle.Degree)).ToList(),
                 LoadCase = loadCase
             };
+            PopulateDeckEdgePoints(context);
             return context;
         }
 
@@ -425,6 +427,8 @@ namespace GALDALOR.HydroD.Analysis {
         }
 
         private void PopulateDeckEdgePoints(StabilityAnalysisContext context) {
+            // The deck edge points of the hydro model's deck, of which the task takes the deck height at each heel.
+            context.DeckEdgePoints = GetDeck();
         }
 
         private IEnumerable<HeelAngleInterval> GetHeelAngleIntervals() {
@@ -440,7 +444,17 @@ namespace GALDALOR.HydroD.Analysis {
         }
 
         private List<OBBEBEX.One.Geometry.Point3D> GetDeck() {
-            return null;
+            // The points of the hydro model's deck (found anew when out of date), moved as the load case's hull is by the
+            // panel model's translation, which the deck keeps them without.
+            var deck = HydroModel.Value?.GetChildren().OfType<Deck>().FirstOrDefault();
+            if (deck == null) {
+                return null;
+            }
+            if (deck.DeckEdgePoints == null || !deck.AreResultsUpToDate) {
+                ((GALDALOR.Commons.ModelCore.IUpdatable)deck).Update(new GALDALOR.Commons.ModelCore.IChangeable[0], System.Threading.CancellationToken.None);
+            }
+            var translation = deck.GetPanelModel()?.Translation.ToTranslationMatrix3D(Length.Metre) ?? OBBEBEX.One.Geometry.Matrix3D.Identity;
+            return deck.DeckEdgePoints?.Select(p => translation.Transform(p.ToPoint3D(Length.Metre))).ToList();
         }
 
         void IRenderable.Render(GALDALOR.Commons.Graphics.IGraphicsFactory factory, RenderContext context, RenderOptions options) {

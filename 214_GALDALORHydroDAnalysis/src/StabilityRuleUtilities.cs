@@ -85,7 +85,8 @@ namespace GALDALOR.HydroD.Analysis
         private static IEnumerable<StabilityCriteriaList> GetStabilityRulesCore(Action<Exception> exceptionHandler)
         {
             // The library's own rules and those of the rule assemblies under AppDir/StabilityRules (a file that does not
-            // load goes to the handler); one list per rule, by its id.
+            // load goes to the handler); one list per rule, by its id (a rule that names none goes by its class name, as the
+            // library names it).
             lock (Library)
             {
                 foreach (var file in GetFilesRecursive(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StabilityRules"), "*.dll"))
@@ -99,7 +100,7 @@ namespace GALDALOR.HydroD.Analysis
                         exceptionHandler(e);
                     }
                 }
-                return Library.StabilityRules.Select(r => new StabilityCriteriaList(r) { Id = r.RuleId }).ToList();
+                return Library.StabilityRules.Select(r => new StabilityCriteriaList(r) { Id = r.RuleId ??= r.GetType().Name }).ToList();
             }
         }
     }

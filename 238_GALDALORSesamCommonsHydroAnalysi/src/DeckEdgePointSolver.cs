@@ -5,6 +5,9 @@ using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using GALDALOR.Sesam.Commons.ElementModel;
 using static GALDALOR.Sesam.Commons.ElementModel.SuperElementModelUtilities;
+using Point = GALDALOR.Sesam.Commons.Hydro.Analysis.Planar.Point;
+using Rectangle = GALDALOR.Sesam.Commons.Hydro.Analysis.Planar.Rectangle;
+using Vector = GALDALOR.Sesam.Commons.Hydro.Analysis.Planar.Vector;
 
 namespace GALDALOR.Sesam.Commons.Hydro.Analysis
 {
@@ -26,6 +29,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         private readonly Dictionary<int, List<CellIndex>> triangleCells = new Dictionary<int, List<CellIndex>>();
         private readonly IList<int> deckTriangles;
         private readonly TriangularMesh3D mesh;
+        private readonly GALDALOR.Commons.Geometry.Triangle3D[] faces;
 
         private int cellNumberX;
         private int cellNumberY;
@@ -42,20 +46,15 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public DeckEdgePointSolver(SuperElementModel superElementModel, ModelOptions option = null, double horizontalAngleLimit = 30)
         {
-            // A null option falls back to the shared default options.
-            if (option == null) option = DefaultModelOptions;
+            // A null option falls back to the default options (every panel, no mirror images).
+            if (option == null) option = new ModelOptions();
 
             this.superElementModel = superElementModel;
             HorizontalAngleLimit = horizontalAngleLimit;
 
-            Mesh hydroMesh = superElementModel.Mesh;
-            BuildMeshKeeper meshKeeper = superElementModel.BuildMeshKeeper;
-
-            mesh = MeshConstructionHelper.Create(hydroMesh.VertexBuffer, hydroMesh.FaceIndexBuffer, new BuildMeshKey
-            {
-                FluidEnvironment = option.FluidEnvironmentOption,
-                ExtensionLevel = option.ExtensionLevelOption
-            }, meshKeeper.Builders);
+            // The panels of the model as one triangle mesh, and its triangles.
+            mesh = GetPanelMesh(superElementModel, option);
+            faces = Enumerable.Range(0, mesh.TriangleCount()).Select(i => { mesh.GetTriangle(i, out var a, out var b, out var c); return new GALDALOR.Commons.Geometry.Triangle3D(a, b, c); }).ToArray();
 
             // Degrees to radians, e.g. the default 30 gives about 0.5236.
             double horizontalAngleLimitRadian = horizontalAngleLimit / 180.0 * Math.PI;
@@ -63,9 +62,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             // Acos of the normal's Z is the tilt from vertical up, which assumes the face normals
             // are unit length; downward-facing faces give angles above 90 degrees and are never
             // deck.
-            IList<bool> meshNormalLimits = mesh.FacesNormals.Select(m => Math.Acos(m.Z) <= horizontalAngleLimitRadian).ToList();
+            IList<bool> meshNormalLimits = faces.Select(f => f.Normal().Normalized()).Select(m => Math.Acos(m.Z) <= horizontalAngleLimitRadian).ToList();
 
-            deckTriangles = Enumerable.Range(0, mesh.FacesArray.Count())
+            deckTriangles = Enumerable.Range(0, faces.Length)
                 .Where(m => meshNormalLimits[m])
                 .ToList();
         }
@@ -83,16 +82,13 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             double resultValue = double.PositiveInfinity;
             foreach (Point3D point in points)
             {
-                var values = point.V;
+                var values = point.ToArray();
                 var x = values[0];
                 var y = values[1];
                 var z = values[2];
                 // Row 2 of the transform maps a point to its height, e.g. row (0, 0, 1, -5) puts z
                 // = 12 at 7.
-                resultValue = Math.Min(transform[2, 0] * x +
-                    transform[2, 1] * y +
-                    transform[2, 2] * z +
-                    transform[2, 3], resultValue);
+                resultValue = Math.Min(transform.Transform(new Point3D(x, y, z)).Z, resultValue);
             }
             return resultValue;
         }
@@ -112,12 +108,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             Dictionary<Edge, int> triangleIndicesByEdge = new Dictionary<Edge, int>();
             TraverseMeshes((m, t) =>
             {
-                foreach (int index in Enumerable.Range(0, m.FacesArray.Count()))
+                foreach (int index in Enumerable.Range(0, faces.Length))
                 {
-                    var face = m.FacesArray[index];
-                    triangleIndicesByEdge[new Edge(face.A, face.B)] = index;
-                    triangleIndicesByEdge[new Edge(face.B, face.C)] = index;
-                    triangleIndicesByEdge[new Edge(face.C, face.A)] = index;
+                    var face = faces[index];
+                    triangleIndicesByEdge[new Edge(face.Point1, face.Point2)] = index;
+                    triangleIndicesByEdge[new Edge(face.Point2, face.Point3)] = index;
+                    triangleIndicesByEdge[new Edge(face.Point3, face.Point1)] = index;
                 }
             });
             // Keeps a directed edge only when its reversed edge belongs to a different triangle.
@@ -149,11 +145,11 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
                     // of the transform.
                     double HeightAboveWaterline(Point3D p)
                     {
-                        double[] v = p.V;
+                        double[] v = p.ToArray();
                         double x = v[0];
                         double y = v[1];
                         double z = v[2];
-                        return transform[2, 0] * x + transform[2, 1] * y + transform[2, 2] * z + transform[2, 3];
+                        return transform.Transform(new Point3D(x, y, z)).Z;
                     }
 
                     //A part of the edge is above the lower limit of the deck height.
@@ -171,7 +167,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             // so a face whose stored normal disagrees with its winding is not deck.
             return
                 deckTriangles.Contains(index) &&
-                TriangleIsCloseToHorizontal(new List<Point3D> { mesh.FacesArray[index].A, mesh.FacesArray[index].B, mesh.FacesArray[index].C });
+                TriangleIsCloseToHorizontal(new List<Point3D> { faces[index].Point1, faces[index].Point2, faces[index].Point3 });
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private bool TriangleIsCloseToHorizontal(IList<Point3D> triangle)
@@ -182,7 +178,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
 
             Vector3D u = b - a;
             Vector3D v = c - a;
-            Vector3D normalVector = u ^ v;
+            Vector3D normalVector = Vector3D.CrossProduct(u, v);
 
             // Uses the unnormalized cross product and divides by its length; a degenerate triangle
             // gives zero length and NaN, which compares false.
@@ -191,12 +187,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void Project(int indice)
         {
-            var face = mesh.FacesArray[indice];
-            IList<Point3D> vertices = new List<Point3D> { face.A, face.B, face.C };
+            var face = faces[indice];
+            IList<Point3D> vertices = new List<Point3D> { face.Point1, face.Point2, face.Point3 };
             Triangle triangle = new Triangle(
-                new Point(new Vector(face.A.x, face.A.y, 0)),
-                new Point(new Vector(face.B.x, face.B.y, 0)),
-                new Point(new Vector(face.C.x, face.C.y, 0)));
+                new Point(new Vector(face.Point1.x, face.Point1.y, 0)),
+                new Point(new Vector(face.Point2.x, face.Point2.y, 0)),
+                new Point(new Vector(face.Point3.x, face.Point3.y, 0)));
 
             // Replaces any earlier cell list for this triangle; cellTriangles is only appended to.
             triangleCells[indice] = new List<CellIndex>();
@@ -269,9 +265,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void GetTriangleIndexBounds(IList<Point3D> triangle, out CellIndex minIndex, out CellIndex maxIndex)
         {
-            Rect3D rect = Rect3D.FromPoints(triangle);
-            minIndex = GetCellIndex(rect.min);
-            maxIndex = GetCellIndex(rect.max);
+            Rect3D rect = Rect3D.Union(triangle);
+            minIndex = GetCellIndex(rect.P1);
+            maxIndex = GetCellIndex(rect.P2);
             // Reorders after clamping so the min index is never greater than the max index.
             int minX = Math.Min(minIndex.XIndex, maxIndex.XIndex);
             int maxX = Math.Max(minIndex.XIndex, maxIndex.XIndex);
@@ -291,7 +287,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         private void TraverseMeshes(Action<TriangularMesh3D, Matrix3D> action)
         {
             // Only the single mesh with the identity transform is visited.
-            action(mesh, GetIdentity());
+            action(mesh, Matrix3D.Identity);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private bool TrianglesIntersect(Triangle baseTriangle, Triangle triangle)
@@ -424,11 +420,11 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
 
             if (Parallelize)
             {
-                gzResultSet.ForEachParallel(i => Sample(i, point3Ds));
+                System.Threading.Tasks.Parallel.ForEach(gzResultSet.Results, i => Sample(i, point3Ds));
             }
             else
             {
-                gzResultSet.ForEach(i => Sample(i, point3Ds));
+                Array.ForEach(gzResultSet.Results, i => Sample(i, point3Ds));
 
             }
         }

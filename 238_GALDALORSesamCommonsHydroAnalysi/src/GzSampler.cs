@@ -151,6 +151,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             public double DeckHeight { get; set; }
 
             /// <summary>
+            /// The deck height in waterline coordinates, as DeckHeightSampler leaves it (it reads the height to subtract
+            /// from the lowest deck point here first).
+            /// </summary>
+            public double WaterlineCoordinateDeckHeight { get; set; }
+
+            /// <summary>
             /// Double formatted output
             /// </summary>
             /// <returns></returns>

@@ -1,4 +1,7 @@
 using OBBEBEX.One.Geometry;
+using Point = GALDALOR.Sesam.Commons.Hydro.Analysis.Planar.Point;
+using Rectangle = GALDALOR.Sesam.Commons.Hydro.Analysis.Planar.Rectangle;
+using Vector = GALDALOR.Sesam.Commons.Hydro.Analysis.Planar.Vector;
 
 namespace GALDALOR.Sesam.Commons.Hydro.Analysis
 {

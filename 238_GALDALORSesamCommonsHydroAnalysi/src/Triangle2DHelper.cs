@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBEBEX.One.Geometry;
+using Point = GALDALOR.Sesam.Commons.Hydro.Analysis.Planar.Point;
+using Rectangle = GALDALOR.Sesam.Commons.Hydro.Analysis.Planar.Rectangle;
+using Vector = GALDALOR.Sesam.Commons.Hydro.Analysis.Planar.Vector;
 
 namespace GALDALOR.Sesam.Commons.Hydro.Analysis
 {

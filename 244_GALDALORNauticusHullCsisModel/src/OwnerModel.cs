@@ -856,6 +856,10 @@ public enum CompLoadTypeEnum
     BULKheavyOrLightInnerHoldsInBallastCondition = 248,
     BULKlightInnerHoldInBallastCondition = 249,
     RORONoCargo = 250,
+    // Names the RV5 ore/container FE load conditions (277) use, numbered on from the last code.
+    CARGOLOADPOSSVS = 251,
+    NewBuildBallast = 252,
+    LiquidLoadLiquefiedPetroleumGasRPlus25 = 253,
 }
 /// <summary>
 /// Implicit numbering from PartOf = 0. Append new relations at the end, because inserting one

@@ -1,5 +1,5 @@
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisWinNEO.DesignLoads;
 using GALDALOR.Nauticus.Hull.CsisWinNEO.RV5;
@@ -38,7 +38,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             var bcLicCat2 = isBcLiq && shipData.Ship.ApplicableRules.IsBCLIQCat2;
 
             var targetPositionBhds = model.TargetPositions;
-            if (cargoRegion == CargoRegionEnum.MIDSHIP)
+            if (cargoRegion == CargoRegionEnum.MidshipCargoArea)
             {
                 // A middle hold inside the midship region is run with no target bulkhead
                 // positions. Otherwise the region is moved to forward or aft ship here, before the
@@ -46,9 +46,9 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 if (holdData.IsMiddleCargoHoldWithinMidshipRegion())
                     targetPositionBhds = "";
                 else if (holdData.IsCargoHoldForwardOfMidship())
-                    cargoRegion = CargoRegionEnum.FWDSHIP;
+                    cargoRegion = CargoRegionEnum.ForwardRegion;
                 else
-                    cargoRegion = CargoRegionEnum.AFTSHIP;
+                    cargoRegion = CargoRegionEnum.AftRegion;
             }
 
             //BEGIN INITIAL LOADS
@@ -87,7 +87,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     // Load case and hog/sag state are set on the command object before the module
                     // code and xLCG lookups, and before the conditions for this design load are
                     // created.
-                    MelvenixRv5CommandLoad.SetIsHoggingCondition(design.BendingMomentShape == HSRHogSagEnum.HOG);
+                    MelvenixRv5CommandLoad.SetIsHoggingCondition(design.BendingMomentShape == HSRHogSagEnum.Hog);
 
                     var moduleCode = MelvenixRv5CommandLoad.GetTargetCalcPosTM(cargoRegion, midHoldNo, design.LoadCase);
                     var xLcgPosition = MelvenixRv5CommandLoad.GetDefaultTargetAppPosTM(cargoRegion, midHoldNo, design.LoadCase);
@@ -105,9 +105,9 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                         var combinationName = model.GetLoadCombinationName(combination.Name, design.LoadCase,
                             design.BendingMomentShape, maxNamePrefixNumber, shearForceAdjustment);
 
-                        var spfMAmidSports = HSRMomentCorrectionEnum.NO;
-                        var spfMAportMstbd = HSRMomentCorrectionEnum.NO;
-                        var mAtransMbotton = HSRMomentCorrectionEnum.NO;
+                        var spfMAmidSports = HSRMomentCorrectionEnum.No;
+                        var spfMAportMstbd = HSRMomentCorrectionEnum.No;
+                        var mAtransMbotton = HSRMomentCorrectionEnum.No;
 
                         var spfQcorrection = model.ShearForceCorrection(shearForceAdjustment);
                         var spfXBhdPosCorrection = model.TargeShearForceCorrectionBulkhead(shearForceAdjustment);
@@ -115,13 +115,13 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                         CLoadCondition loadCond;
                         // Any scenario other than operations-and-fatigue gives a design condition;
                         // fatigue conditions take the loading type from the combination.
-                        if (combination.LoadScenario != HSRLoadScenarioEnum.OPERATIONSANDFATIGUE)
+                        if (combination.LoadScenario != HSRLoadScenarioEnum.Fatigue)
                         {
                             loadCond = MelvenixRv5CommandLoad.CreateCSISDesignLoadCondition(combinationName, midHoldNo,
                                 combination.LoadScenario, 0d, spfMAmidSports, spfQcorrection, spfMAportMstbd, mAtransMbotton, calcPointVBM,
                                 calcPointHBM, moduleCode, design.BendingMomentFactor, design.ShearForceFactor,
                                 1d /* vertical pressure */, spfXBhdPosCorrection,
-                                targetPositionBhds, targetPositionBhds, xLcgPosition, "" /* No mass name */);
+                                targetPositionBhds, targetPositionBhds, xLcgPosition, "" /* No mass name */, 2);
                         }
                         else
                         {
@@ -129,7 +129,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                             loadCond = MelvenixRv5CommandLoad.CreateCSISFatigueLoadCondition(combinationName, midHoldNo, loadingType,
                                 spfMAmidSports, spfQcorrection, spfMAportMstbd, mAtransMbotton, calcPointVBM, calcPointHBM,
                                 moduleCode, design.BendingMomentFactor, design.ShearForceFactor, spfXBhdPosCorrection,
-                                targetPositionBhds, targetPositionBhds, xLcgPosition);
+                                targetPositionBhds, targetPositionBhds, xLcgPosition, 2);
                         }
 
                         loadConditions.Add(loadCond);
@@ -144,7 +144,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
                         // BC-LIQ variants are added only for design scenarios, and only for
                         // combinations the model marks as relevant for the cargo region.
-                        if (isBcLiq && combination.LoadScenario != HSRLoadScenarioEnum.OPERATIONSANDFATIGUE)
+                        if (isBcLiq && combination.LoadScenario != HSRLoadScenarioEnum.Fatigue)
                         {
                             // The Cat1 density is read but not passed anywhere in this method.
                             var density = model.DensityForBcLiqCat1Loads;
@@ -152,7 +152,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                             if (model.IsLoadCombinationRlevantForBcLicNotation(combination.Name, cargoRegion))
                             {
                                 var loadTypeSuffix = "_Cat1";
-                                var cargoLoadType = CompLoadTypeEnum.HFOLOAD;
+                                var cargoLoadType = CompLoadTypeEnum.HeavyFuelOil;
                                 // Each BC-LIQ variant takes a new prefix number as well as the
                                 // suffix, so a Cat1 condition never shares its number with the
                                 // base condition it was copied from.
@@ -165,7 +165,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                 loadCond = MelvenixRv5CommandLoad.CreateCSISDesignLoadCondition(newName, midHoldNo, combination.LoadScenario, 0d, spfMAmidSports, spfQcorrection,
                                     spfMAportMstbd, mAtransMbotton, calcPointVBM, calcPointHBM, moduleCode, design.BendingMomentFactor,
                                     design.ShearForceFactor, 1f /* vertical pressure */, spfXBhdPosCorrection,
-                                    targetPositionBhds, targetPositionBhds, xLcgPosition, "" /* No mass name */);
+                                    targetPositionBhds, targetPositionBhds, xLcgPosition, "" /* No mass name */, 2);
 
                                 // The copy shares DesignLoads with the original combination but
                                 // gets a new pattern, so changing cargo positions here leaves the
@@ -188,7 +188,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                     // Only cargo positions (CARGOLOAD and CARGOLOADPOSSVS) are
                                     // swapped for the liquid cargo load type; every other position
                                     // keeps its value.
-                                    var cargoLoad = (position.Value == CompLoadTypeEnum.CARGOLOAD) ||
+                                    var cargoLoad = (position.Value == CompLoadTypeEnum.FilledBulkHold) ||
                                         (position.Value == CompLoadTypeEnum.CARGOLOADPOSSVS)
                                       ? cargoLoadType : position.Value;
                                     newCombination.Pattern.Positions[position.Key] = cargoLoad;
@@ -208,12 +208,12 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                     density = model.DensityForBcLiqCat2Loads;
                                     if (density > 0)
                                     {
-                                        cargoLoadType = CompLoadTypeEnum.HFOLEVEL;
+                                        cargoLoadType = CompLoadTypeEnum.BCLIQ2_R;
                                         loadTypeSuffix = "_Cat2R";
                                     }
                                     else
                                     {
-                                        cargoLoadType = CompLoadTypeEnum.HFOTOP;
+                                        cargoLoadType = CompLoadTypeEnum.BCLIQ2;
                                         loadTypeSuffix = "_Cat2";
                                     }
 
@@ -226,7 +226,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                     loadCond = MelvenixRv5CommandLoad.CreateCSISDesignLoadCondition(newName, midHoldNo, combination.LoadScenario, 0d, spfMAmidSports,
                                         spfQcorrection, spfMAportMstbd, mAtransMbotton, calcPointVBM, calcPointHBM, moduleCode,
                                         design.BendingMomentFactor, design.ShearForceFactor, 1f /* vertical pressure*/,
-                                        spfXBhdPosCorrection, targetPositionBhds, targetPositionBhds, xLcgPosition, "" /* No mass name */);
+                                        spfXBhdPosCorrection, targetPositionBhds, targetPositionBhds, xLcgPosition, "" /* No mass name */, 2);
 
                                     newCombination = new LoadCombinationForOre
                                     {
@@ -243,7 +243,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
                                     foreach (var position in combination.Pattern.Positions)
                                     {
-                                        var cargoLoad = (position.Value == CompLoadTypeEnum.CARGOLOAD) ||
+                                        var cargoLoad = (position.Value == CompLoadTypeEnum.FilledBulkHold) ||
                                             (position.Value == CompLoadTypeEnum.CARGOLOADPOSSVS)
                                           ? cargoLoadType : position.Value;
                                         newCombination.Pattern.Positions[position.Key] = cargoLoad;
@@ -341,7 +341,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     foreach (var design in combination.DesignLoads)
                     {
                         MelvenixRv5CommandLoad.SetLoadCase((short)design.LoadCase);
-                        MelvenixRv5CommandLoad.SetIsHoggingCondition(design.BendingMomentShape == HSRHogSagEnum.HOG);
+                        MelvenixRv5CommandLoad.SetIsHoggingCondition(design.BendingMomentShape == HSRHogSagEnum.Hog);
 
                         var moduleCode = MelvenixRv5CommandLoad.GetTargetCalcPosTM(cargoRegion, midHoldNo, design.LoadCase);
                         var xLcgPosition = MelvenixRv5CommandLoad.GetDefaultTargetAppPosTM(cargoRegion, midHoldNo, design.LoadCase);
@@ -353,40 +353,40 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                             var combinationName = model.GetLoadCombinationName(combination.Name, design.LoadCase,
                                 design.BendingMomentShape, maxNamePrefixNumber, shearForceAdjustment);
 
-                            var spfMAmidSports = HSRMomentCorrectionEnum.NO;
-                            var spfMAportMstbd = HSRMomentCorrectionEnum.NO;
-                            var mAtransMbotton = HSRMomentCorrectionEnum.NO;
+                            var spfMAmidSports = HSRMomentCorrectionEnum.No;
+                            var spfMAportMstbd = HSRMomentCorrectionEnum.No;
+                            var mAtransMbotton = HSRMomentCorrectionEnum.No;
 
                             // Static combinations set transverse and port/starboard moment
                             // corrections to FALSE instead of NO.
                             if (combination.IsStatic())
                             {
-                                mAtransMbotton = HSRMomentCorrectionEnum.FALSE;
-                                spfMAportMstbd = HSRMomentCorrectionEnum.FALSE;
+                                mAtransMbotton = HSRMomentCorrectionEnum.No;
+                                spfMAportMstbd = HSRMomentCorrectionEnum.No;
                             }
 
                             var spfQcorrection = model.ShearForceCorrection(shearForceAdjustment);
                             var spfXBhdPosCorrection = model.TargeShearForceCorrectionBulkhead(shearForceAdjustment);
 
                             CLoadCondition loadCond;
-                            if (combination.LoadScenario != HSRLoadScenarioEnum.OPERATIONSANDFATIGUE)
+                            if (combination.LoadScenario != HSRLoadScenarioEnum.Fatigue)
                             {
                                 loadCond = MelvenixRv5CommandLoad.CreateCSISDesignLoadCondition(combinationName, midHoldNo,
                                     combination.LoadScenario, 0d, spfMAmidSports, spfQcorrection, spfMAportMstbd, mAtransMbotton, calcPointVBM,
                                     calcPointHBM, moduleCode, design.BendingMomentFactor, design.ShearForceFactor,
                                     1d /* vertical pressure */, spfXBhdPosCorrection,
-                                    targetPositionBhds, targetPositionBhds, xLcgPosition, "" /* No mass name */);
+                                    targetPositionBhds, targetPositionBhds, xLcgPosition, "" /* No mass name */, 2);
                             }
                             else
                             {
                                 // MPV fatigue conditions are always created with static loading
                                 // type, not the combination's own loading type.
-                                var loadingType = LoadingTypeEnum.STATIC;
+                                var loadingType = LoadingTypeEnum.Design;
                                 loadCond = MelvenixRv5CommandLoad.CreateCSISFatigueLoadCondition(combinationName,
                                     midHoldNo, loadingType, spfMAmidSports, spfQcorrection, spfMAportMstbd, mAtransMbotton, calcPointVBM,
                                     calcPointHBM, moduleCode, design.BendingMomentFactor,
                                     design.ShearForceFactor, spfXBhdPosCorrection,
-                                    targetPositionBhds, targetPositionBhds, xLcgPosition);
+                                    targetPositionBhds, targetPositionBhds, xLcgPosition, 2);
                             }
 
                             loadConditions.Add(loadCond);
@@ -395,9 +395,9 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
                             // Cargo and water ballast hold contents take priority; crane loads are
                             // created only when the hold holds neither.
-                            if (holdContents == CompLoadTypeEnum.CARGOLOAD)
+                            if (holdContents == CompLoadTypeEnum.FilledBulkHold)
                                 holdData.View.Presenter.CreateCargoLoadInCsis(MelvenixRv5CommandLoad, loadCond);
-                            else if (holdContents == CompLoadTypeEnum.WATERBALLAST)
+                            else if (holdContents == CompLoadTypeEnum.WB)
                                 holdData.View.Presenter.CreateWaterBallastLoadInCsis(MelvenixRv5CommandLoad, loadCond);
                             else if (combination.CraneLoading)
                                 holdData.View.Presenter.CreateCraneLoadsInCsis(combination.Name, MelvenixRv5CommandLoad, loadCond);
@@ -486,7 +486,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             // to forward range; other ships use only the middle hold.
             if ((fuelOilDeepTankStructure || fuelGasLngTankStructure))
             {
-                if (!ship.MelvenixRv5CommandComp.GetContainerHoldCompartments(aftHoldNo, fwdHoldNo, contCargoHold, ref msg))
+                if (!MelvenixRv5CommandComp.GetContainerHoldCompartments(aftHoldNo, fwdHoldNo, contCargoHold, ref msg))
                 {
                     // Message boxes appear only outside test mode, and each failure stops the run
                     // before any conditions are added.
@@ -497,7 +497,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             }
             else
             {
-                if (!ship.MelvenixRv5CommandComp.GetContainerHoldCompartments(midHoldNo, contCargoHold, ref msg))
+                if (!MelvenixRv5CommandComp.GetContainerHoldCompartments(midHoldNo, contCargoHold, ref msg))
                 {
                     if (!_testMode)
                         MessageBox.Show(msg, "Create standard loading conditions", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -510,10 +510,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
             // This fills the lateral bulkhead list and condFuelFs, which are passed to the bay
             // lookup and to the variant methods below.
-            ship.MelvenixRv5CommandComp.GetCsisFuelOilAndFuelGasCompartmentsBetweenHolds(contCargoHold, contLateralBhd, out condFuelFs);
+            MelvenixRv5CommandComp.GetCsisFuelOilAndFuelGasCompartmentsBetweenHolds(contCargoHold, contLateralBhd, out condFuelFs);
 
             var contContainerBay = new List<CContainerBay>();
-            if (!ship.MelvenixRv5CommandComp.GetContainerBays(contCargoHold, (fuelOilDeepTankStructure || fuelGasLngTankStructure), condFuelFs, contContainerBay, ref msg))
+            if (!MelvenixRv5CommandComp.GetContainerBays(contCargoHold, (fuelOilDeepTankStructure || fuelGasLngTankStructure), condFuelFs, contContainerBay, ref msg))
             {
                 if (!_testMode)
                     MessageBox.Show(msg, "Create standard loading conditions", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -521,7 +521,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             }
 
             var contHatchCoverArr = new List<CHatchCoverArr>();
-            if (!ship.CmdHatchCovers.GetHatchCoverArrangements(contContainerBay, contHatchCoverArr, ref msg))
+            if (!CmdHatchCovers.GetHatchCoverArrangements(contContainerBay, contHatchCoverArr, ref msg))
             {
                 if (!_testMode)
                     MessageBox.Show(msg, "Create standard loading conditions", MessageBoxButtons.OK, MessageBoxIcon.Error);

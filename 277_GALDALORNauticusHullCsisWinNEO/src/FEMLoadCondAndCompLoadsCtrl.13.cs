@@ -4,16 +4,12 @@ using System.Linq;
 using System.Windows.Forms;
 using GALDALOR.Common;
 using GALDALOR.Nauticus.Hull.CrossSection;
-using GALDALOR.Nauticus.Hull.CsisCompWinControlsNEO;
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisWinNEO.DesignLoads;
-using GALDALOR.Nauticus.Hull.HullModel;
 using GALDALOR.ShipRules.Common;
-using GALDALOR.ShipRules.Common.FEMCommands;
 using GALDALOR.ShipRules.GALRETO;
-using GALDALOR.ShipRules.HSR.FEMCommands;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {
@@ -135,10 +131,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             // Both searches use the X range from the aft end of the first hold to the forward end
             // of the last, after any swap above. The ballast search keeps only WaterBallast tanks
             // and the fuel search keeps only BallastFuelOilTanks.
-            MelvenixRv5CommandComp.GetCSISCompartments(cswbCompartments, (int) CompartmentCSRTypeEnum.WaterBallast, minX, fwdMaxY);
+            MelvenixRv5CommandComp.GetCSISCompartments(cswbCompartments, (int) GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank, minX, fwdMaxY);
             List<CCompartment> ballastFuelOilTanksFwd = new List<CCompartment>();
             MelvenixRv5CommandComp.GetCSISCompartments(
-                ballastFuelOilTanksFwd, (int) CompartmentCSRTypeEnum.BallastFuelOilTanks, minX, fwdMaxY);
+                ballastFuelOilTanksFwd, (int) GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastFuelOilTanks, minX, fwdMaxY);
 
             // Specify the target calculation positions:
             TargetCalculationPositionEnum targetCalcPos =
@@ -332,7 +328,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                     this.MelvenixRv5CommandLoad.GetDefaultTargetAppPosTM(cargoRegion, midHoldNo,
                                         dlg.GetLoadCase(p, loadCaseIndex));
                             }
-                            else if (additionalLoad.LoadType == AdditionalDesignLoadTypeEnum.Acc_AccTransverse)
+                            else if (additionalLoad.LoadType == AdditionalDesignLoadTypeEnum.HeeledDamage)
                             {
                                 // Only the transverse acceleration load gets a heel angle outside
                                 // the plain container page: the LNG design page angle if there is
@@ -365,7 +361,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                             }
                             else
                             {
-                                LoadingTypeEnum loadingType = LoadingTypeEnum.AllFilledWeatherDesign;
+                                LoadingTypeEnum loadingType = LoadingTypeEnum.Full;
                                 newLoadCondition = MelvenixRv5CommandLoad.CreateCSISFatigueLoadCondition(name, midHoldNo,
                                     loadingType, VBM_Correction, VSF_Correction, HBM_Correction,
                                     TM_Correction, targetCalcPos, targetCalcPos2, targetCalculationTM,
@@ -586,7 +582,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                     // the same breadth get the same index (1 to n).
                                     int yIndex =
                                         GetFuelOilTankTransversePosition(fuelOilCompartments, p2);             // 1 to n
-                                    CompLoadTypeEnum contentFuelOil = CompLoadTypeEnum.SeaWater;
+                                    CompLoadTypeEnum contentFuelOil = CompLoadTypeEnum.WB;
                                     double vapourPresFo = fuelVapour;
                                     bool isLFL = ShipHm.ApplicableRules.IsLFL;                                 // Light fuel load case
                                     if (designHfo != null)
@@ -613,12 +609,12 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                         {
                                             // A fuel fill in an H2 void space is turned into sea
                                             // water with no vapour pressure.
-                                            if (contentFuelOil == CompLoadTypeEnum.Fueloil &&
+                                            if (contentFuelOil == CompLoadTypeEnum.FuelOil &&
                                                 FEMCommands_Compartments.GetCSISCompartmentCSRType(csisComp) ==
-                                                (int) CompartmentCSRTypeEnum.H2VoidSpace)
+                                                (int) GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.VoidSpace)
                                             {
                                                 // H2 Void space: Sea water filling at panamax sharp bow from v6.7.
-                                                contentFuelOil = CompLoadTypeEnum.SeaWater;
+                                                contentFuelOil = CompLoadTypeEnum.WB;
                                                 density = DensitySw;
                                                 vapourPresFo = 0.0;
                                             }
@@ -883,23 +879,6 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 // A new y-position in the list:
                 yPositions.Add(y);
             }
-        }
-
-
-        /// <summary>
-        /// Analyze the bounding box of the csis compartment and return the filling height in [m]:
-        /// </summary>
-        /// <param name="csisComp">The compartment</param>
-        /// <returns>The filling height in [m].</returns>
-        private static double GetFillingHeight(CCompartment csisComp)
-        {
-            var minPoint = new Nauticus.Hull.Basis.Trigonometry.Vector();
-            var maxPoint = new Nauticus.Hull.Basis.Trigonometry.Vector();
-            FEMCommands_Compartments.GetCSISCompartmentBoundingBox(csisComp, minPoint, maxPoint);
-
-            // Only the top z of the bounding box is returned, so this gives the height of a fill
-            // up to the compartment top.
-            return maxPoint.z;
         }
 
 

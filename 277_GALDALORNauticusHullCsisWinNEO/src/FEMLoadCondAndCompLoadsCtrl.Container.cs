@@ -1,15 +1,9 @@
  using System;
  using System.Collections.Generic;
  using GALDALOR.Nauticus.Hull.CsisModel;
- using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
- using GALDALOR.Nauticus.Hull.CsisModel.CritLds;
+ using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
  using GALDALOR.Nauticus.Hull.CsisModel.Enums;
  using GALDALOR.ShipRules.Common;
- using GALDALOR.ShipRules.Common.FEMCommands;
- using GALDALOR.ShipRules.Common.FEMCommands_RuleFactory;
- using GALDALOR.ShipRules.GalreTo.FEMCommands;
- using GALDALOR.ShipRules.HSR.FEMCommands;
- using GALDALOR.Nauticus.Hull.CsisModel.Solution.Enums;
 
  namespace GALDALOR.Nauticus.Hull.CsisWinNEO
  {
@@ -145,10 +139,10 @@
             var compartmentCsrType = FEMCommands_Compartments.GetCSISCompartmentCSRType(fuelGasCompartment);
             switch (compartmentCsrType)
             {
-               case CSRCompTypeEnum.FUEL_GAS_TANK_FWD_BULKHEAD:
+               case (int)GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.FUEL_GAS_TANK_FWD_BULKHEAD:
                   containsFuelGasTankFwdBulkhead = true;
                   break;
-               case CSRCompTypeEnum.FUEL_GAS_TANK_AFT_BULKHEAD:
+               case (int)GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.FUEL_GAS_TANK_AFT_BULKHEAD:
                   containsFuelGasTankAftBulkhead = true;
                   break;
             }

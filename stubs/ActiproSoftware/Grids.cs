@@ -21,6 +21,13 @@ namespace ActiproSoftware.Windows.Controls.Grids
 
         public PropertyExpandability PropertyExpandability { get; set; }
 
+        /// <summary>The factory that lists the entries of DataObject.</summary>
+        public DataFactoryBase DataFactory { get; set; }
+
+        /// <summary>Picks the template (a DataTemplateSelector) that shows each entry's value; typed object so the grid's
+        /// callers load without WPF.</summary>
+        public object ValueTemplateSelector { get; set; }
+
         /// <summary>Entries given in the view itself, listed besides those of DataObject.</summary>
         public System.Collections.ObjectModel.ObservableCollection<object> Items { get; } = new System.Collections.ObjectModel.ObservableCollection<object>();
     }

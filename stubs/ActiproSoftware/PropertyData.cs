@@ -104,6 +104,23 @@ namespace ActiproSoftware.Windows.Controls.Grids.PropertyData
         public string DisplayName { get; set; }
 
         public int SortOrder { get; set; }
+
+        private bool isExpanded = true;
+
+        /// <summary>Whether the grid shows the category's entries; a change is told through PropertyChanged.</summary>
+        public bool IsExpanded
+        {
+            get { return isExpanded; }
+            set
+            {
+                if (isExpanded == value)
+                    return;
+                isExpanded = value;
+                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(IsExpanded)));
+            }
+        }
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
     }
 
     /// <summary>Builds the data models of the requested objects from their type descriptors.</summary>

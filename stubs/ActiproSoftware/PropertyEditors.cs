@@ -10,6 +10,12 @@ namespace ActiproSoftware.Windows.Controls.Grids.PropertyEditors
         {
             get { return null; }
         }
+
+        /// <summary>The name of the property the editor is for.</summary>
+        public string PropertyName { get; set; }
+
+        /// <summary>The template (a DataTemplate) that shows the value; typed object so the editor loads without WPF.</summary>
+        public object ValueTemplate { get; set; }
     }
 
     /// <summary>A text editor that offers only the standard values of the property's type converter.</summary>

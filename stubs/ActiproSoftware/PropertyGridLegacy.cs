@@ -17,6 +17,11 @@ namespace ActiproSoftware.Windows.Controls.PropertyGrid
 
         /// <summary>The order in which the grid lists the entries.</summary>
         public System.Collections.IComparer SortComparer { get; set; }
+
+        /// <summary>Reads SelectedObject's entries again; the stand-in grid draws nothing, so there is nothing to redraw.</summary>
+        public void Refresh()
+        {
+        }
     }
 }
 
@@ -39,5 +44,17 @@ namespace ActiproSoftware.Windows.Controls.PropertyGrid.Primitives
         public bool IsEnabled { get; set; } = true;
 
         public abstract bool Filter(IDataAccessor dataAccessor);
+    }
+}
+
+namespace ActiproSoftware.Windows.Controls.PropertyGrid.Primitives
+{
+    public static class PropertyDataAccessorExtensions
+    {
+        extension(IPropertyDataAccessor propertyDataAccessor)
+        {
+            /// <summary>The name of the property the entry shows (its descriptor's name); null for an entry without descriptor.</summary>
+            public string ValueName => (propertyDataAccessor as PropertyDescriptorDataAccessor)?.PropertyDescriptor.Name;
+        }
     }
 }

@@ -116,6 +116,25 @@ namespace GALDALORHydroDHydroD4JsTranslate.Tests
             Assert.Contains("Morison1.Sections[0].Morison2DProperty = null;", lines);
         }
 
+        [Fact]
+        public void Translate_StabilityChecksNameRulesTheRuleLibraryHolds()
+        {
+            // Every rule id a translated stability check names (its criteria list and each criterion's list) is one the
+            // workspace's rule lookup finds.
+            var checks = new[] { "StabilityCheckIMOGeneral", "StabilityCheckIMO_MODUIntact", "StabilityCheckIMO_MODUDamage",
+                "StabilityCheckABS_MODU_Intact", "StabilityCheckABS_MODU_Damage", "StabilityCheckNMDIntact", "StabilityCheckNMDDamage",
+                "StabilityCheckMARPOLIntact", "StabilityCheckMARPOLDamage", "StabilityCheckIBCDamage", "StabilityCheckIGCDamage" };
+            var blocks = checks.SelectMany((c, i) => new[] { ConceptBlock.Seperator, "Check" + i + " = " + c + "();" });
+            var result = Translate(new[] { Header }.Concat(blocks).ToArray());
+
+            Assert.Null(result.ErrorMessage);
+            var ids = System.Text.RegularExpressions.Regex.Matches(result.HydroD5Scripts, "(GetRuleSet\\(|StabilityCriterion\\(|StabilityCriteriaList = )\"([^\"]+)\"")
+                .Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[2].Value).Distinct().ToList();
+            Assert.Equal(11, ids.Count);
+            Assert.All(ids, id => Assert.True(GALDALOR.HydroD.Analysis.StabilityRuleUtilities.GetRuleSet(id)?.Rule != null, id));
+            Assert.Contains("StabilityCheckIMOGeneral.CriteriaList =  StabilityRuleUtilities.GetRuleSet(\"IMOGeneralRule\");", Lines(result.HydroD5Scripts));
+        }
+
         private static string Card(string ident, params double[] fields)
         {
             var text = new System.Text.StringBuilder(ident.PadRight(8));

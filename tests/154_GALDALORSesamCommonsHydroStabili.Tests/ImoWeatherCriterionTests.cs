@@ -110,6 +110,7 @@ namespace GALDALORSesamCommonsHydroStabili.Tests
             public bool IsRemoteFlooding { get; set; }
             public bool HasEquilibriumCondition { get; set; } = true;
             public double MetacentricHeight { get; set; }
+            public double GravityToBuoyancyHeight { get; set; }
             public IMomentCurve RightingMomentCurve { get; set; }
             public IMomentCurve HeelingMomentCurve { get; set; }
             public ILeverCurve RightingArmCurve { get; set; }

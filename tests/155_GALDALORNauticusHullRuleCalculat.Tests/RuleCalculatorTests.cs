@@ -241,5 +241,92 @@ namespace GALDALORNauticusHullRuleCalculat.Tests
             Assert.False(grillage.Export3DBeamXML(Path.Combine(_vesselDir, "loads.xml"), loadCases, null));
             Assert.Equal(OrientationStiffeners.Longitudinal, grillage.Stiffening);
         }
+
+        // the result view's columns, which the program (CommandsViewModel, a WPF type that does not load here) puts on the
+        // GrillagePSM table while a file is open
+        private const string ResultViewColumns = "DeltaP_s DeltaP_e LineLoad_s LineLoad_e VBM_s VBM_e Sig_hg_s_1 Sig_hg_s_2 Sig_hg_e_1 " +
+            "Sig_hg_e_2 Fu Cs1 Cs2 Ctau Cs_1 Cs_2 MaxPosYield_1 Sig_My_1 Sig_My_All_1 Sig_My_rat_1 Sig_Nx Sig_hg_1 Sig_1 Sig_All_1 Sig_rat_1 " +
+            "MaxPosYield_2 Sig_My_2 Sig_My_All_2 Sig_My_rat_2 Sig_hg_2 Sig_2 Sig_All_2 Sig_rat_2 YieldOK MaxPosShear Tau Tau_All Tau_rat " +
+            "ShearOK MaxPosBuckling Sig_xb Sig_hg Sig_yb Sig_x Sig_y Eta_Rel Eta_All t_Act_gr t_Buc_gr PoissonCorSig_hg BucklingOK SPBT";
+
+        // a grillage of two deck beams with the loads of design load set DLS1 in load case HSM-2 (and one of DLS2), as the
+        // grillage calculation stores them
+        private GrillagePSMViewModel GrillageWithLoads(out PressCalcDS.GrillagePSMRow loaded, out PressCalcDS.GrillagePSMRow unloaded)
+        {
+            MainViewModel vm = OpenForTabs();
+            foreach (string name in ResultViewColumns.Split(' '))
+                vm.Dataset.GrillagePSM.Columns.Add("mTemp" + name, name.StartsWith("MaxPos") || name.EndsWith("OK") || name == "SPBT" ? typeof(string)
+                    : name == "PoissonCorSig_hg" ? typeof(bool) : typeof(double));
+            var grillage = new GrillagePSMViewModel(vm);
+            loaded = vm.Dataset.GrillagePSM.NewGrillagePSMRow();
+            loaded.mLoadBreadth = 2.5;
+            vm.Dataset.GrillagePSM.AddGrillagePSMRow(loaded);
+            unloaded = vm.Dataset.GrillagePSM.NewGrillagePSMRow();
+            vm.Dataset.GrillagePSM.AddGrillagePSMRow(unloaded);
+            loaded.AddResult("DLS1", CSRHLoadCaseEnum.HSM_2, ResultTypesPSMGrillage.PDelta_s, 10.0);
+            loaded.AddResult("DLS1", CSRHLoadCaseEnum.HSM_2, ResultTypesPSMGrillage.PDelta_e, 12.0);
+            loaded.AddResult("DLS1", CSRHLoadCaseEnum.HSM_2, ResultTypesPSMGrillage.LineLoad_s, 25.0);
+            loaded.AddResult("DLS1", CSRHLoadCaseEnum.HSM_2, ResultTypesPSMGrillage.LineLoad_e, 30.0);
+            loaded.AddResult("DLS1", CSRHLoadCaseEnum.HSM_2, ResultTypesPSMGrillage.VBM_s, 5.0);
+            loaded.AddResult("DLS1", CSRHLoadCaseEnum.HSM_2, ResultTypesPSMGrillage.Sig_hg_s_1, -80.0);
+            loaded.AddResult("DLS1", CSRHLoadCaseEnum.HSM_2, ResultTypesPSMGrillage.Point_load, 7.0);
+            loaded.AddResult("DLS2", CSRHLoadCaseEnum.HSM_2, ResultTypesPSMGrillage.PDelta_s, 99.0);
+            unloaded.AddResult("DLS1", CSRHLoadCaseEnum.HSM_2, ResultTypesPSMGrillage.PDelta_s, 40.0);
+            unloaded.AddResult("DLS1", CSRHLoadCaseEnum.HSM_2, ResultTypesPSMGrillage.VBM_e, 3.0);
+            return grillage;
+        }
+
+        [Fact]
+        public void GrillageResultViewShowsTheLoadsOfTheChosenDesignLoadSetAndLoadCase()
+        {
+            GrillagePSMViewModel grillage = GrillageWithLoads(out var beam, out _);
+
+            grillage.SelectedLoadSet = "DLS1";
+            grillage.SelectedLoadCase = CSRHLoadCaseEnum.HSM_2;
+
+            Assert.Equal(new[] { "DLS1", "DLS2" }, grillage.GetDesignLoadSets());
+            Assert.Equal(10.0, beam["mTempDeltaP_s"]);
+            Assert.Equal(12.0, beam["mTempDeltaP_e"]);
+            Assert.Equal(25.0, beam["mTempLineLoad_s"]);
+            Assert.Equal(30.0, beam["mTempLineLoad_e"]);
+            Assert.Equal(5.0, beam["mTempVBM_s"]);
+            Assert.Equal(-80.0, beam["mTempSig_hg_s_1"]);
+            Assert.Equal(7.0, beam["mTempFu"]);
+            Assert.Equal(DBNull.Value, beam["mTempVBM_e"]);
+        }
+
+        [Fact]
+        public void GrillageResultViewShowsPressuresOnlyOnALoadBreadthAndEmptiesOnAnotherChoice()
+        {
+            GrillagePSMViewModel grillage = GrillageWithLoads(out var beam, out var noBreadth);
+            grillage.SelectedLoadSet = "DLS1";
+            grillage.SelectedLoadCase = CSRHLoadCaseEnum.HSM_2;
+
+            // a beam without a load breadth carries no pressure, but its hull girder values show
+            Assert.Equal(DBNull.Value, noBreadth["mTempDeltaP_s"]);
+            Assert.Equal(3.0, noBreadth["mTempVBM_e"]);
+
+            // another design load set, a load case without loads, the results view without a response case: each shows anew
+            grillage.SelectedLoadSet = "DLS2";
+            Assert.Equal(99.0, beam["mTempDeltaP_s"]);
+            Assert.Equal(DBNull.Value, beam["mTempVBM_s"]);
+            grillage.SelectedLoadCase = CSRHLoadCaseEnum.HSM_1;
+            Assert.Equal(DBNull.Value, beam["mTempDeltaP_s"]);
+            grillage.SelectedLoadCase = CSRHLoadCaseEnum.HSM_2;
+            grillage.SelectedGridView = ViewCase.Results;
+            Assert.Equal(DBNull.Value, beam["mTempDeltaP_s"]);
+            Assert.Equal(DBNull.Value, beam["mTempYieldOK"]);
+        }
+
+        [Fact]
+        public void GrillageTabIsOnlyForAnRv5VesselWithCompartmentLoads()
+        {
+            MainViewModel vm = OpenForTabs();
+
+            Assert.False(RV5GrillagePSM.CanOpen(null, out string info));
+            Assert.Equal("Vessel is undefined.", info);
+            Assert.False(RV5GrillagePSM.CanOpen(vm.Ship, out info));
+            Assert.Equal(vm.Ship.ShipData.IsGALRETO() ? "Vessel has no compartment loads." : "Vessel is not MELVENIX RV5.", info);
+        }
     }
 }

@@ -55,6 +55,46 @@ namespace GALDALOR.HydroD.Analysis.Tests
             public PlacedCrossCurvesAnalysis(CompositeConcept parent, string name) : base(parent, name) { }
         }
 
+        [ConceptMultiplicity(0, 1)]
+        private class PlacedBonJeanAnalysis : BonJeanAnalysis
+        {
+            public PlacedBonJeanAnalysis(CompositeConcept parent, string name) : base(parent, name) { }
+        }
+
+        [Fact]
+        public void ABonJeanAnalysisOfABoxGivesEachSectionItsBreadthTimesTheDraught()
+        {
+            var workspace = new Workspace { Name = "WS" };
+            ((IWorkspace)workspace).SetFileName(Path.Combine(folder, "WS.hyd"));
+            var hydro = new HydroModel(new HydroModelsFolder(workspace, "HydroModels"), "Hydro");
+            var box = new ElementModel { Name = "Box", FileName = Path.Combine(folder, "BoxT1.FEM") };
+            ((ICompositeConcept)new ModelsFolder(workspace, "Models")).Add(box);
+            new PanelModel(hydro, "Panels") { ElementModel = box };
+            var sections = new LoadCrossSections(hydro, "Sections") { SectionPlaneType = SectionPlaneType.YZ };
+            sections.Sections.Add(new LoadCrossSectionsInterval(2 * Length.Metre, 8 * Length.Metre, 3 * Length.Metre));
+            ((IWorkspace)workspace).InitializeWorkspace(new MessagesOnly());
+            box.Load();
+            var condition = new LoadingCondition(new LoadingConditions(hydro, "LoadingConditions"), "LC");
+            var analysis = new PlacedBonJeanAnalysis(new AnalysesFolder(workspace, "Analyses"), "BJ") { LoadingCondition = condition, SectionPlaneType = SectionPlaneType.YZ };
+            analysis.Waterlines.Add(1 * Length.Metre);
+            analysis.Waterlines.Add(2.5 * Length.Metre);
+
+            ((IUpdatable)analysis).Update(new IChangeable[0], CancellationToken.None);
+
+            // Breadth 4 m: area = 4 T at each of the sections x = 2, 5 and 8 m.
+            Assert.Equal(6, analysis.Results.Count);
+            foreach (var result in analysis.Results)
+                Assert.Equal(4 * result.WaterlineZ.ConvertTo(Length.Metre), result.SectionalWaterlineArea.ConvertTo(Area.SquareMetre), 9);
+            Assert.Equal(new[] { 2.0, 5, 8, 2, 5, 8 }, analysis.Results.Select(r => r.SectionPositionX.ConvertTo(Length.Metre)));
+            Assert.Equal("SECL101", analysis.Results[0].SectionName);
+            // Above the deck the whole section (4 m x 4 m) counts; below the keel none.
+            analysis.Waterlines.Clear();
+            analysis.Waterlines.Add(6 * Length.Metre);
+            analysis.Waterlines.Add(-1 * Length.Metre);
+            ((IUpdatable)analysis).Update(new IChangeable[0], CancellationToken.None);
+            Assert.Equal(new[] { 16.0, 16, 16, 0, 0, 0 }, analysis.Results.Select(r => Math.Round(r.SectionalWaterlineArea.ConvertTo(Area.SquareMetre), 9)));
+        }
+
         private class MessagesOnly : GALDALOR.Commons.ComponentModel.IContainerFacade
         {
             private readonly EventAggregator messages = new EventAggregator();

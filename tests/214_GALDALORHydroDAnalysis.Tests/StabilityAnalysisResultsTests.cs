@@ -222,6 +222,64 @@ namespace GALDALOR.HydroD.Analysis.Tests
             Assert.Equal(GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.ComparisonResult.Good, Judge().CriterionResult);
         }
 
+        [Fact]
+        public void TheDeckOfTheHydroModelGivesTheAnalysisItsEdgeAndTheDeckImmersionAngle()
+        {
+            // The box's deck (z = 1) meets its sides along its four top edges. Floating at draught 2 m (waterline z = 0,
+            // freeboard 1 m) the lowest deck edge stands (1 cos(heel) - 2 sin(heel)) m above the water while the box is
+            // wall-sided, and dips at atan(1/2) = 26.57 degrees.
+            var workspace = new GALDALOR.Sesam.Commons.ConceptCore.Workspace { Name = "WS" };
+            ((GALDALOR.Sesam.Commons.ApplicationCore.IWorkspace)workspace).SetFileName(Path.Combine(folder, "WS.hyd"));
+            var hydro = new GALDALOR.HydroD.HydroModeling.HydroModel(new GALDALOR.HydroD.HydroModeling.HydroModelsFolder(workspace, "HydroModels"), "Hydro");
+            var box = new GALDALOR.HydroD.HydroModeling.ElementModel { Name = "Box", FileName = Path.Combine(folder, "BoxT1.FEM") };
+            ((GALDALOR.Sesam.Commons.ApplicationCore.ICompositeConcept)new GALDALOR.HydroD.HydroModeling.ModelsFolder(workspace, "Models")).Add(box);
+            new GALDALOR.HydroD.HydroModeling.PanelModel(hydro, "Panels") { ElementModel = box };
+            var deck = new GALDALOR.HydroD.HydroModeling.Deck(hydro, "Deck") { MinimumZ = -10 * Length.Metre, DeckHeightLowerLimit = -10 * Length.Metre };
+            ((GALDALOR.Sesam.Commons.ApplicationCore.IWorkspace)workspace).InitializeWorkspace(new MessagesAndRendering());
+            box.Load();
+
+            var heelAngles = new GALDALOR.HydroD.HydroModeling.HeelAngles();
+            heelAngles.Items.Add(new GALDALOR.HydroD.HydroModeling.HeelAngleInterval(0 * Angle.Degree, 30 * Angle.Degree, 1 * Angle.Degree));
+            var analysis = new RunAnalysis { Name = "Stab1", HeelAngles = heelAngles, FreeTrim = true, HydroModel = hydro };
+            var loadCase = new LoadCase
+            {
+                Id = "LC1", Name = "LC1", Directory = folder, PanelModel = new PanelModel { FileName = "BoxT1.FEM" },
+                DryMass = 82000 * Mass.Kilogram, DryCenterOfGravity = new Point3D(5, 0, -1.5).ToPosition3D(Length.Metre)
+            };
+            var stabilityLoadCase = new StabilityAnalysisLoadCase { LoadCase = loadCase, Intact = loadCase };
+            var context = analysis.GetExecutionContext(stabilityLoadCase, true);
+            Assert.Equal(new[] { "0,-2,1", "0,2,1", "10,-2,1", "10,2,1" },
+                context.DeckEdgePoints.Select(p => $"{p.X:0.###},{p.Y:0.###},{p.Z:0.###}").Distinct().OrderBy(p => p, StringComparer.Ordinal));
+            Assert.Equal(context.DeckEdgePoints.Count, deck.DeckEdgePoints.Count);
+
+            var task = new StabilityAnalysisTask();
+            task.Execute(new GALDALOR.BRIX.TaskExecution.ExecutionModel.Scope(task, context), context);
+            analysis.Completed(new CompositeMessageContext<StabilityAnalysisContext> { context });
+            var loadCaseResults = analysis.Results.LoadCaseResults.Single();
+            foreach (var row in loadCaseResults.Results.Where(r => r.RotationAngle.ConvertTo(Angle.Degree) < 26))
+            {
+                var heel = row.RotationAngle.ConvertTo(Angle.Radian);
+                Assert.Equal(Math.Cos(heel) - 2 * Math.Sin(heel), row.DeckHeight.ConvertTo(Length.Metre), 3);
+            }
+            var rulesInput = StabilityRuleCheck.CreateLoadCaseContext(stabilityLoadCase, loadCaseResults).StabilityAnalysis;
+            Assert.Equal(Math.Atan(0.5) * 180 / Math.PI, rulesInput.DeckHeightCurve.GetHeightCrossing(0, rulesInput.EquilibriumInclinationAngle, 180), 1);
+        }
+
+        private class MessagesAndRendering : GALDALOR.Commons.ComponentModel.IContainerFacade
+        {
+            // Its messages and the rendering service publishing on them (the deck is drawn once it is updated).
+            private readonly GALDALOR.Sesam.Commons.ApplicationCore.EventAggregator messages = new GALDALOR.Sesam.Commons.ApplicationCore.EventAggregator();
+            public T Resolve<T>() where T : class => messages as T ?? new GALDALOR.Sesam.Commons.ConceptCore.RenderingService(messages) as T;
+            public object Resolve(Type interfaceType) => null;
+            public T TryResolve<T>() where T : class => null;
+            public object TryResolve(Type interfaceType) => null;
+            public T Resolve<T>(object serviceLifeTimeID) where T : class => null;
+            public object Resolve(Type interfaceType, object serviceLifeTimeID) => null;
+            public T TryResolve<T>(object serviceLifeTimeID) where T : class => null;
+            public object TryResolve(Type interfaceType, object serviceLifeTimeID) => null;
+            public void ReleaseServiceLifeTimeScope(object serviceLifeTimeID) { }
+        }
+
         // The analysis as the program completes its execution.
         private class RunAnalysis : StabilityAnalysis
         {

@@ -19,6 +19,11 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
         double MetacentricHeight { get; }
 
         /// <summary>
+        /// The height of the centre of gravity above the centre of buoyancy at rest.
+        /// </summary>
+        double GravityToBuoyancyHeight { get; }
+
+        /// <summary>
         /// Moment curves and lever curves are exposed separately, so criteria can use either form.
         /// </summary>
         IMomentCurve RightingMomentCurve { get; }

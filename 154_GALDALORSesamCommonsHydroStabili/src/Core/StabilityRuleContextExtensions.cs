@@ -47,6 +47,30 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
             context.StabilityAnalysis.IsDamagedLoadCase ? Enumerable.Empty<CapsizingResult>() : context.GetCapsizingResults();
 
         /// <summary>
+        /// The righting arm at the heel (degrees).
+        /// </summary>
+        public static double GetArm(this ILeverCurve curve, double angle) => curve.GetValue(angle);
+
+        /// <summary>
+        /// The metacentric height the righting arm gives at the heel (degrees): GZ / sin(heel), the initial metacentric height
+        /// for a small heel.
+        /// </summary>
+        public static double RestoringStrength(this ILeverCurve curve, double angle) => curve.GetValue(angle) / System.Math.Sin(angle * System.Math.PI / 180);
+
+        /// <summary>
+        /// Judges the result on the heel it reached (degrees) against the limit: the margin limit - heel is met when not
+        /// negative (unknown for a heel of NaN); the righting arm upright and the heel are recorded.
+        /// </summary>
+        public static void SetGzMargin(this IStabilityCriterionResult result, double arm, double angle, double limit)
+        {
+            if (!(result is IStabilityCriterion criterion))
+                return;
+            criterion.RecordValue("Arm", arm, QuantityTypes.Length);
+            criterion.RecordAngle("Angle", angle);
+            criterion.CreateResult(new CriterionValue { Name = "Margin", Required = 0, Actual = limit - angle, QuantityType = QuantityTypes.Angle });
+        }
+
+        /// <summary>
         /// The first angle at which an unprotected opening goes under water, or null.
         /// </summary>
         public static double? EvaluateFloodingAngle(this IStabilityRuleContext context) =>

@@ -12,9 +12,14 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library
     {
         private readonly StabilityCriterionParameter angleValue;
 
+        public FixedAngle()
+        {
+            angleValue = AddParameter("FixedAngle", "The heel angle the criterion is taken at, the same for every loading case.", 0.0, QuantityTypes.Angle);
+        }
+
         public override double Compute(IStabilityRuleContext ruleContext)
         {
-            return angleValue.Value;
+            return ruleContext.GetParameterValue(angleValue);
         }
     }
 }

@@ -15,6 +15,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library
         private readonly StabilityCriterionParameter requiredAreaMarginForColumnStabilizedUnit;
         private readonly StabilityCriterionParameter requiredAreaMarginForOther;
 
+        public RightingOverHeelingMomentAreaExcessAngle()
+        {
+            requiredAreaMarginForColumnStabilizedUnit = AddParameter(Library.Parameters.AreaMargin_IfColumnStabUnit);
+            requiredAreaMarginForOther = AddParameter(Library.Parameters.AreaMargin_AnyUnit);
+        }
+
         public override double Compute(IStabilityRuleContext context)
         {
             IStabilityRulesInput sa = context.RuleInput;
@@ -22,7 +28,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library
 
             double angleOfBalance = stabilityResult.StabilityAngle;
 
-            double areaExcessLimit = requiredAreaMarginForOther.Value;
+            double areaExcessLimit = context.GetParameterValue(sa.IsColumnStabilizedUnit ? requiredAreaMarginForColumnStabilizedUnit : requiredAreaMarginForOther);
 
             // Zero when the area from equilibrium up to angle a equals the limit, so the root is
             // the angle where the margin is met.

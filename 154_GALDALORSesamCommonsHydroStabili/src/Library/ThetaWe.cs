@@ -12,11 +12,16 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library
     {
         private readonly StabilityCriterionParameter weathertightMargin;
 
+        public ThetaWe()
+        {
+            weathertightMargin = AddParameter("WeathertightMargin", "The height above the water of the weathertight openings at the angle thetaWe.", 0.0, QuantityTypes.Length);
+        }
+
         public override double Compute(IStabilityRuleContext context)
         {
             HydrostaticResults hydrostaticResults = HydrostaticsUtility.GetProcessedHydrostaticResults(context);
 
-            double weathertightHeight = weathertightMargin.Value;
+            double weathertightHeight = context.GetParameterValue(weathertightMargin);
 
             // The search starts from an angle of zero.
             hydrostaticResults.GetIntermediateAngleFromIntersection(0, out double angleAtWeathertightHeight, weathertightHeight);

@@ -26,6 +26,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
             var input = mainViewModel.Dataset.InputXMLGrillagePSM;
             while (input.Rows.Count < 2)
                 input.Rows.Add(input.NewRow());
+            input.AcceptChanges(); // empty rows are no edit of the file
         }
 
         private RV5GrillagePSM Grillage => (RV5GrillagePSM)CalcBase;
@@ -48,11 +49,28 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
         public List<KeyValuePair<string, ResultPos>> GrillageResultPosData { get; } = Enum.GetValues(typeof(ResultPos)).Cast<ResultPos>()
             .Select(p => new KeyValuePair<string, ResultPos>(p.ToString(), p)).ToList();
 
-        public ViewCase SelectedGridView { get; set; } = ViewCase.Loads;
-        public string SelectedLoadSet { get; set; }
-        public CSRHLoadCaseEnum SelectedLoadCase { get; set; } = CSRHLoadCaseEnum.HSM_1;
-        public string SelectedResultCaseID { get; set; }
-        public ResultPos SelectedResultPos { get; set; } = ResultPos.Start;
+        private ViewCase _selectedGridView = ViewCase.Loads;
+        private string _selectedLoadSet;
+        private CSRHLoadCaseEnum _selectedLoadCase = CSRHLoadCaseEnum.HSM_1;
+        private string _selectedResultCaseID;
+        private ResultPos _selectedResultPos = ResultPos.Start;
+
+        // each choice of the result view fills the beams' result view columns (mTemp...) anew
+        public ViewCase SelectedGridView { get => _selectedGridView; set { _selectedGridView = value; UpdateSelected(); } }
+        public string SelectedLoadSet { get => _selectedLoadSet; set { _selectedLoadSet = value; UpdateSelected(); } }
+        public CSRHLoadCaseEnum SelectedLoadCase { get => _selectedLoadCase; set { _selectedLoadCase = value; UpdateSelected(); } }
+        public string SelectedResultCaseID { get => _selectedResultCaseID; set { _selectedResultCaseID = value; UpdateSelected(); } }
+        public ResultPos SelectedResultPos { get => _selectedResultPos; set { _selectedResultPos = value; UpdateSelected(); } }
+
+        /// <summary>
+        /// The result view: the loads of the selected design load set and load case, or 3D-Beam's response case checked at the
+        /// selected position, in the beams' result view columns, which the program keeps on the table while a file is open.
+        /// </summary>
+        private void UpdateSelected()
+        {
+            Grillage.UpdateSelected(SelectedGridView, SelectedLoadSet, SelectedLoadCase, SelectedResultCaseID, SelectedResultPos, Dataset, out _);
+            OnPropertyChanged("Calculations");
+        }
 
         /// <summary>Set by the grid after an edit or paste: the rows are shown anew.</summary>
         public bool RefreshNeeded

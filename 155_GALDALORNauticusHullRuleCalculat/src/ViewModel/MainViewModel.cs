@@ -93,6 +93,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
         public CorrBhdFloodedViewModel CorrBhdFloodedViewModel { get; private set; }
         public CorrBhdViewModel CorrBhdViewModel { get; private set; }
         public FloodedTBHDViewModel FloodedTBHDViewModel { get; private set; }
+        public GrillagePSMViewModel GrillagePSMViewModel { get; private set; }
 
         /// <summary>The pressure tab (CalcGeneral): the PressCalc table calculated by the vessel's rules.</summary>
         public PressCalcViewModel PressCalcViewModel { get; private set; }
@@ -195,6 +196,9 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
             CorrBhdViewModel = new CorrBhdViewModel(this);
             if (!IsHSLC)
                 FloodedTBHDViewModel = new FloodedTBHDViewModel(this);
+            // the grillage PSM tab for a vessel whose rules and compartment loads the grillage calculation needs
+            if (RV5GrillagePSM.CanOpen(Ship, out _))
+                GrillagePSMViewModel = new GrillagePSMViewModel(this);
             if (IsHSLC)
                 HSLC_ReqCalcLSMViewModel = new HSLC_ReqCalcLSMViewModel(this);
             else

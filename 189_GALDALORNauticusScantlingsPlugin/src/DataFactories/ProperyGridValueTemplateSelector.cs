@@ -45,7 +45,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.DataFactories
                 // choice.
                 if (cp.ValuePropertyEditor != null)
                 {
-                    return cp.ValuePropertyEditor.ValueTemplate;
+                    return cp.ValuePropertyEditor.ValueTemplate as DataTemplate;
                 }
 
                 //Handle SCVM properties
@@ -68,7 +68,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.DataFactories
 
                 // For a row whose target is not a StiffenerConnectionVM, the row's own template is
                 // used.
-                return cp.ValueTemplate;
+                return cp.ValueTemplate as DataTemplate;
             }
 
             //CLASS PROPERTIES
@@ -84,7 +84,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.DataFactories
                     if (tp.Value is RuleAndOverrideValueEntry<StiffenerConnectionConcept.Overrideables>) return RuleAndOverrideKeyValTemplate;
                     else if (tp.Value is string) return primitive;
                 }
-                return tp.ValueTemplate;
+                return tp.ValueTemplate as DataTemplate;
             }
             return null;
         }

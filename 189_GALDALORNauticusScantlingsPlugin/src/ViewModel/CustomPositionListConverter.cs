@@ -1,8 +1,6 @@
 using ActiproSoftware.Windows.Controls.PropertyGrid.Primitives;
-using GALDALOR.Commons.Plugin.Service.Model.InternalView;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
-using GALDALOR.Commons.StructuralModel.StructuralPieces;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 {
@@ -29,8 +27,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             var position = stiffenerPositions.CreatePosition(stiffenerPath.Stiffener.Name + "_position" + (stiffenerPositions.Positions.Count-2));
             // The new distance is the second-to-last position's distance plus 2 metres, written as
             // an expression in metres; e.g. 4.5 becomes "6.5m".
-            position.DistanceValue.Expression = (stiffenerPositions.Positions[stiffenerPositions.Positions.Count-2].DistanceValue.ValueInMeter+2).ToString()+"m";
-            position.DistanceReference.Value = EnumDistRef.END1;
+            position.DistanceValue.Expression = (stiffenerPositions.Positions[stiffenerPositions.Positions.IndexOf(position)-1].DistanceValue.ValueInMeter+2).ToString()+"m";
+            position.DistanceReference.Value = EnumDistRef.DISTCURVE;
             return position;
         }
 

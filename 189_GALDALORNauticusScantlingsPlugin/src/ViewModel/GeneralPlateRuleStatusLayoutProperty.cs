@@ -108,7 +108,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         {
             // Only model creation and flavor changes refresh every binding; other workspace
             // changes are ignored.
-            if (workspaceChanged.ChangeInfo == ChangeIncidents.ModelCreated || workspaceChanged.ChangeInfo == ChangeIncidents.FlavorChanged)
+            if (workspaceChanged.ChangeInfo == ChangeIncidents.CreateShip || workspaceChanged.ChangeInfo == ChangeIncidents.FlavorChanged)
             {
                 RaisePropertyChange();
             }
@@ -770,11 +770,11 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 {
                     // A container ship type alone is not enough here; the rules must also mark the
                     // ship as a container carrier.
-                    bool isContainerCarrier = (shipData.ApplicableRules.ShipTypeRv5 == ShipTypeRv5.Container ||
-                        shipData.ApplicableRules.ShipTypeRv5 == ShipTypeRv5.ContainerBulk) &&
+                    bool isContainerCarrier = (shipData.ApplicableRules.ShipTypeRv5 == ShipTypeRv5.ContainerShip ||
+                        shipData.ApplicableRules.ShipTypeRv5 == ShipTypeRv5.ContainerShipWithoutS11A) &&
                         (shipData.ApplicableRules.IsContainerCarrier);
 
-                    bool isDryCargo = shipData.ApplicableRules.ShipTypeRv5 == ShipTypeRv5.RoRoCar;
+                    bool isDryCargo = shipData.ApplicableRules.ShipTypeRv5 is ShipTypeRv5.ROROShip or ShipTypeRv5.CarCarrier;
 
                     // The rule set must be the one this check targets, and the ship type must be
                     // either a container carrier or a roro car carrier.

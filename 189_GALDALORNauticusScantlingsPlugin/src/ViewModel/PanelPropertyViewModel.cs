@@ -52,7 +52,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 				return;
 			}
 
-			if (wrkCh.ChangeInfo == ChangeIncidents.Structure)
+			if (wrkCh.ChangeInfo == ChangeIncidents.StructureChange)
 			{
 				RaisePropertyChange();
 			}

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using GALDALOR.Nauticus.Hull.ExportImportHMX;
 using QuantityTypes;
-using QuantityTypes.UnitClasses;
 using GALDALOR.Nauticus.Commons.PresentationCore;
 using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Service;
@@ -97,7 +96,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         {
             // After a new or loaded workspace, both subscriptions end, so this instance stops
             // following selection.
-            if (message.Action == WorkspaceChangeAction.New || message.Action == WorkspaceChangeAction.Loaded)
+            if (message.Action == WorkspaceChangeAction.New || message.Action == WorkspaceChangeAction.Opened)
             {
                 _eventAggregator.Unsubscribe(_selChangedToken);
                 _eventAggregator.Unsubscribe(_workspaceChangedToken);

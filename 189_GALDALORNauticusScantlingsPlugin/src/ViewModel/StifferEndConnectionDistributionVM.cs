@@ -235,7 +235,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             }
 
             
-            var wnd = new EndConnectionTemplatesDialog(tempEndConn, prof) {Title = "Add End Connection", Owner = Application.Current.MainWindow};
+            var wnd = new EndConnectionsWizard(tempEndConn) {Title = "Add End Connection", Owner = Application.Current.MainWindow};
 
             var res = wnd.ShowDialog();
             if (res == true)

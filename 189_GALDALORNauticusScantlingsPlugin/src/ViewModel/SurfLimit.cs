@@ -21,9 +21,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         private string _info;
         internal List<PointInput> AllPoints { get; } = new();
         public event EventHandler ValueChanged;
-        private HullExpression X = new() { Direction = GALDALOR.Commons.SurfaceGeometry.EnumCoordinate.x };
-        private HullExpression Y = new() { Direction = GALDALOR.Commons.SurfaceGeometry.EnumCoordinate.y };
-        private HullExpression Z = new() { Direction = GALDALOR.Commons.SurfaceGeometry.EnumCoordinate.z };
+        private HullExpression X = new() { Direction = GALDALOR.Commons.SurfaceGeometry.EnumCoordinate.X };
+        private HullExpression Y = new() { Direction = GALDALOR.Commons.SurfaceGeometry.EnumCoordinate.Y };
+        private HullExpression Z = new() { Direction = GALDALOR.Commons.SurfaceGeometry.EnumCoordinate.Z };
         public SurfLimit()
         {
             // _pointDef starts as null, so this assignment still runs TryParse. An empty text
@@ -34,9 +34,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         public SurfLimit(PointInput pt)
         {
             AllPoints = new();
-            X = new() { Direction = GALDALOR.Commons.SurfaceGeometry.EnumCoordinate.x };
-            Y = new() { Direction = GALDALOR.Commons.SurfaceGeometry.EnumCoordinate.y };
-            Z = new() { Direction = GALDALOR.Commons.SurfaceGeometry.EnumCoordinate.z };
+            X = new() { Direction = GALDALOR.Commons.SurfaceGeometry.EnumCoordinate.X };
+            Y = new() { Direction = GALDALOR.Commons.SurfaceGeometry.EnumCoordinate.Y };
+            Z = new() { Direction = GALDALOR.Commons.SurfaceGeometry.EnumCoordinate.Z };
             if (pt.PointConcept != null)
             {
                 PointDef = pt.PointConcept.ScriptableName;
@@ -238,7 +238,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     }
                     else
                     {
-                        double d = ptc.DistanceTo(new(item.X.ValueInMeter, item.Y.ValueInMeter, item.Z.ValueInMeter));
+                        double d = ptc.DistanceTo(new OBBEBEX.One.Geometry.Point3D(item.X.ValueInMeter, item.Y.ValueInMeter, item.Z.ValueInMeter));
                         if (d < min)
                             min = d;
                     }

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ActiproSoftware.Windows.Controls.Grids.PropertyData;
 using ActiproSoftware.Windows.Data.Filtering;
-using ActiproSoftware.Windows.Data.Filtering.Extended;
 using GALDALOR.Nauticus.Scantlings.Plugin.ViewModel;
 using DataModelCollection = System.Collections.ObjectModel.Collection<ActiproSoftware.Windows.Controls.Grids.PropertyData.IDataModel>;
 
@@ -43,21 +42,21 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Views
 
         public override DataFilterResult Filter(object item, object context)
         {
-            var result = DataFilterResult.Include;
+            var result = DataFilterResult.Included;
 
             if (item is ICategoryModel category)
             {
                 // Only the Misc category is hidden; other categories pass whatever their children
                 // do.
                 if (category.Name == "Misc")
-                    result = DataFilterResult.Exclude;
+                    result = DataFilterResult.Excluded;
             }
             else
             {
                 var property = item as IDataModel;
                 // Matches on the property name, not the display name.
                 if (property != null && ViewModel.FilterPropertiesForPosition(property.Name))
-                    result = DataFilterResult.Exclude;
+                    result = DataFilterResult.Excluded;
             }
         
             return result;

@@ -35,6 +35,8 @@ namespace GALDALOR.Commons.Plugin.Messages
     CallSelectionChanged,
     // the scantlings 2D editor (189): a calculation, a child of a cross-section part, a panel split, a group change
     Calculate, CrossSectionPartChild, PanelSplit, GroupChange,
+    // the scantlings plugin's general plate properties (189): a property edit that toggles no view mode
+    IgnoreToggle,
   }
 
   public enum EnumMultiUserAction

@@ -40,6 +40,8 @@ namespace GALDALOR.Commons.Plugin.Messages
         Unit, Part, AreaClass, Range, LowerHullGirder,
         // the scantlings plugin's pillar properties (189): only the display style of the model changed
         Styling,
+        // the scantlings plugin's general plate properties (189): the rule flavour changed; a plate's properties were edited
+        FlavorChanged, PropertiesChanged,
     }
 
     /// <summary>

@@ -581,6 +581,8 @@ public enum TargetCalculationPositionEnumHBM
         AFTER = 8,
         Uniform70 = 9,
         Uniform90 = 10,
+        // The tank region the RV5 container FE load conditions (277) tell apart; appended.
+        Tank = 11,
     }
 
     /// <summary>
@@ -695,7 +697,19 @@ public enum TargetCalculationPositionEnumHBM
         SW_MPS_PORT_HOGGING = 93,
         SW_MPS_PORT_SAGGING = 94,
         SW_MPS_STBD_HOGGING = 95,
-        SW_MPS_STBD_SAGGING = 96
+        SW_MPS_STBD_SAGGING = 96,
+        // RV5 ore hold and MPV load cases (277), numbered on from the last code.
+        Head = 97,
+        Root = 98,
+        EmptyHold = 99,
+        HarbourFull = 100,
+        HarbourEmpty = 101,
+        ALLENGINES_FULL_SPEED_AHEAD = 102,
+        ALLENGINES_HALF_SPEED_AHEAD = 103,
+        ONE_ENGINE_FULL_SPEED_START_ASTERN = 104,
+        ONE_ENGINE_HALF_SPEED_START_ASTERN = 105,
+        FULL_SCANTLING_DRAUGHTS = 106,
+        BALLAST_WATER_DRAUGHTS = 107
     }
     
     /// <summary>

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
+using GALDALOR.Nauticus.Hull.CsisWinNEO.RV5;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO.DesignLoads
 {

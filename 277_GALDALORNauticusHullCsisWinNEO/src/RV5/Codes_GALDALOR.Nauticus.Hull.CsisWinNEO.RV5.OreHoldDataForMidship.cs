@@ -1,5 +1,4 @@
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.FEMCommands.CompLib;
 using GALDALOR.Nauticus.Hull.CsisWinNEO.DesignLoads;
 using GALDALOR.Nauticus.Hull.Model;
 using GALDALOR.ShipRules.GALRETO;
@@ -22,17 +21,17 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 
 		protected void InitializeCompartments()
 		{
-			DNVRV5CompartmentData[] array = CompartmentsCommands.GetCompartmentsWhere((DNVRV5CompartmentData compartment) => compartment.Type == GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.CSR_BULK_CARRIER_CARGO_HOLD).ToArray();
+			DNVRV5CompartmentData[] array = CompartmentsCommands.GetCompartmentsWhere((DNVRV5CompartmentData compartment) => compartment.Type == GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.CargoHold).ToArray();
 			// Port and starboard are split by the sign of Y. A ballast tank spanning Y = 0 falls
 			// into neither group.
-			DNVRV5CompartmentData[] array2 = CompartmentsCommands.GetCompartmentsWhere((DNVRV5CompartmentData compartment) => compartment.Type == GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.CSR_BULK_CARRIER_BALLAST_HOLD && compartment.MinY > 0.0).ToArray();
-			DNVRV5CompartmentData[] array3 = CompartmentsCommands.GetCompartmentsWhere((DNVRV5CompartmentData compartment) => compartment.Type == GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.CSR_BULK_CARRIER_BALLAST_HOLD && compartment.MaxY < 0.0).ToArray();
+			DNVRV5CompartmentData[] array2 = CompartmentsCommands.GetCompartmentsWhere((DNVRV5CompartmentData compartment) => compartment.Type == GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank && compartment.MinY > 0.0).ToArray();
+			DNVRV5CompartmentData[] array3 = CompartmentsCommands.GetCompartmentsWhere((DNVRV5CompartmentData compartment) => compartment.Type == GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank && compartment.MaxY < 0.0).ToArray();
 			// A compartment may land in several positions, or in none, depending on how IsAtAft,
 			// IsAtMiddle and IsAtForward judge it.
-			base.Compartments = new Pattern<DNVRV5CompartmentData[]>().AddPatternFor(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.CSR_BULK_CARRIER_CARGO_HOLD, Side.Center, array.Where(IsAtAft).ToArray(), array.Where(IsAtMiddle).ToArray(), array.Where(IsAtForward).ToArray()).AddPatternFor(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.CSR_BULK_CARRIER_BALLAST_HOLD, Side.Port, array2.Where(IsAtAft).ToArray(), array2.Where(IsAtMiddle).ToArray(), array2.Where(IsAtForward).ToArray()).AddPatternFor(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.CSR_BULK_CARRIER_BALLAST_HOLD, Side.Starboard, array3.Where(IsAtAft).ToArray(), array3.Where(IsAtMiddle).ToArray(), array3.Where(IsAtForward).ToArray());
+			base.Compartments = new Pattern<DNVRV5CompartmentData[]>().AddPatternFor(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.CargoHold, Side.Center, array.Where(IsAtAft).ToArray(), array.Where(IsAtMiddle).ToArray(), array.Where(IsAtForward).ToArray()).AddPatternFor(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank, Side.Port, array2.Where(IsAtAft).ToArray(), array2.Where(IsAtMiddle).ToArray(), array2.Where(IsAtForward).ToArray()).AddPatternFor(GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.BallastWaterTank, Side.Starboard, array3.Where(IsAtAft).ToArray(), array3.Where(IsAtMiddle).ToArray(), array3.Where(IsAtForward).ToArray());
 			// If more than one cargo hold counts as middle, the first one is used. If none does,
 			// First throws during construction.
-			base.MiddleCargoHold = base.Compartments.GetPosition(Side.Center, LongitudinalPosition.Middle, GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.CSR_BULK_CARRIER_CARGO_HOLD).First();
+			base.MiddleCargoHold = base.Compartments.GetPosition(Side.Center, LongitudinalPosition.Middle, GALDALOR.Nauticus.Hull.Basis.CSRCompartmentTypeEnum.CargoHold).First();
 		}
 
 		public override bool IsValid()

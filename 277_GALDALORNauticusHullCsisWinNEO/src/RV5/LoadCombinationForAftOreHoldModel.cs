@@ -6,7 +6,7 @@ using GALDALOR.Nauticus.Hull.CsisWinNEO.DesignLoads;
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 {
   [Serializable]
-  public class LoadCombinationForAftOreHoldModel : LoadCombinationForOreHoldModel
+  public partial class LoadCombinationForAftOreHoldModel : LoadCombinationForOreHoldModel
     {
     public LoadCombinationForAftOreHoldModel(
       bool isEmptyHoldInAlternateCondition,
@@ -110,7 +110,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
           if (designLoad.BendingMomentShape == HSRHogSagEnum.Sag)
             {
             //Sagging
-            if (designLoad.LoadCase == HSRLoadCaseEnum.FilledHold || designLoad.LoadCase == HSRLoadCaseEnum.Head)
+            if (designLoad.LoadCase == HSRLoadCaseEnum.FULL_CARGO_HOLD || designLoad.LoadCase == HSRLoadCaseEnum.Head)
               {
               return new ShearForceAdjustment[]
                 {
@@ -131,7 +131,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
         case "LC7":
         case "LC15F":
         case "LC15E":
-          if (designLoad.BendingMomentShape == HSRHogSagEnum.Hogging)
+          if (designLoad.BendingMomentShape == HSRHogSagEnum.Hog)
             {
             //Hogging
             if (designLoad.LoadCase == HSRLoadCaseEnum.Root || designLoad.LoadCase == HSRLoadCaseEnum.EmptyHold)
@@ -146,7 +146,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
           if (designLoad.BendingMomentShape == HSRHogSagEnum.Sag)
             {
             //Sagging
-            if (designLoad.LoadCase == HSRLoadCaseEnum.FilledHold || designLoad.LoadCase == HSRLoadCaseEnum.Head)
+            if (designLoad.LoadCase == HSRLoadCaseEnum.FULL_CARGO_HOLD || designLoad.LoadCase == HSRLoadCaseEnum.Head)
               {
               return new ShearForceAdjustment[]
                 {

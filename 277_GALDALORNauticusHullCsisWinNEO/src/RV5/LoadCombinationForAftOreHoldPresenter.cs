@@ -1,5 +1,4 @@
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
-using GALDALOR.Nauticus.Hull.CsisModel.State;
 using GALDALOR.Nauticus.Hull.CsisWinNEO.DesignLoads;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5

@@ -7,7 +7,7 @@ using GALDALOR.Nauticus.Hull.CsisWinNEO.DesignLoads;
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 {
     [Serializable]
-    internal class LoadCombinationForForwardOreHoldModel : LoadCombinationForOreHoldModel
+    internal partial class LoadCombinationForForwardOreHoldModel : LoadCombinationForOreHoldModel
     {
         public LoadCombinationForForwardOreHoldModel()
         {
@@ -73,9 +73,9 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                 case "LC2":
                     // Only a sagging design load in harbour full or ballast condition gets the
                     // maximum calculated adjustment.
-                    if (designLoad.BendingMomentShape == HSRHogSagEnum.HSRforSaggingBendingMoments)
+                    if (designLoad.BendingMomentShape == HSRHogSagEnum.Sag)
                     {
-                        if (designLoad.LoadCase == HSRLoadCaseEnum.HarbourFull || designLoad.LoadCase == HSRLoadCaseEnum.Ballast) return new[] { ShearForceAdjustment.MaxCalculate };
+                        if (designLoad.LoadCase == HSRLoadCaseEnum.HarbourFull || designLoad.LoadCase == HSRLoadCaseEnum.BALLAST_WATER_DRAUGHTS) return new[] { ShearForceAdjustment.MaxCalculate };
                     }
                     return new [] { ShearForceAdjustment.OnlyIfTargetExceeded };
                 case "LC4":
@@ -86,13 +86,13 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                     // Hogging in harbour empty or full draught, or sagging in harbour full or
                     // ballast, gets the maximum calculated adjustment, and every other pairing
                     // falls through.
-                    if (designLoad.BendingMomentShape == HSRHogSagEnum.HSRforHoggingBendingMoments)
+                    if (designLoad.BendingMomentShape == HSRHogSagEnum.Hog)
                     {
-                        if (designLoad.LoadCase == HSRLoadCaseEnum.HarbourEmpty || designLoad.LoadCase == HSRLoadCaseEnum.Fulldraught) return new[] { ShearForceAdjustment.MaxCalculate };
+                        if (designLoad.LoadCase == HSRLoadCaseEnum.HarbourEmpty || designLoad.LoadCase == HSRLoadCaseEnum.FULL_SCANTLING_DRAUGHTS) return new[] { ShearForceAdjustment.MaxCalculate };
                     }
-                    if (designLoad.BendingMomentShape == HSRHogSagEnum.HSRforSaggingBendingMoments)
+                    if (designLoad.BendingMomentShape == HSRHogSagEnum.Sag)
                     {
-                        if (designLoad.LoadCase == HSRLoadCaseEnum.HarbourFull || designLoad.LoadCase == HSRLoadCaseEnum.Ballast) return new[] { ShearForceAdjustment.MaxCalculate };
+                        if (designLoad.LoadCase == HSRLoadCaseEnum.HarbourFull || designLoad.LoadCase == HSRLoadCaseEnum.BALLAST_WATER_DRAUGHTS) return new[] { ShearForceAdjustment.MaxCalculate };
                     }
                     return new [] { ShearForceAdjustment.OnlyIfTargetExceeded };
                 case "LC8":

@@ -1,4 +1,3 @@
-using GALDALOR.Nauticus.Hull.CsisLCWinControlsNEO.RV5.LoadCombinationViews.OreHold;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 {

@@ -38,13 +38,13 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                 case ShearForceAdjustment.MaxAft:
                 case ShearForceAdjustment.MaxCalculate:
                 case ShearForceAdjustment.MaxForward:
-                    return HSRShearForceCorrectionEnum.Alternate;
+                    return HSRShearForceCorrectionEnum.Yes;
                 case ShearForceAdjustment.OnlyIfTargetExceeded:
                     return HSRShearForceCorrectionEnum.OnlyIfTargetExceeded;
             }
             // Any adjustment not listed above, including future enum members, falls back to
             // Ordinary.
-            return HSRShearForceCorrectionEnum.Ordinary;
+            return HSRShearForceCorrectionEnum.No;
         }
 
         public TargetSFBulkheadEnum TargeShearForceCorrectionBulkhead(ShearForceAdjustment shearForceAdjustment)
@@ -52,13 +52,13 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
             switch (shearForceAdjustment)
             {
                 case ShearForceAdjustment.MaxAft:
-                    return TargetSFBulkheadEnum.AFT_PEAK;
+                    return TargetSFBulkheadEnum.Aft;
                 case ShearForceAdjustment.MaxForward:
-                    return TargetSFBulkheadEnum.FWD_PEAK;
+                    return TargetSFBulkheadEnum.Forward;
                 case ShearForceAdjustment.MaxCalculate:
-                    return TargetSFBulkheadEnum.CALCULATE;
+                    return TargetSFBulkheadEnum.Calculate;
                 default:
-                    return TargetSFBulkheadEnum.NONE;
+                    return TargetSFBulkheadEnum.Undefined;
             }
         }
 
@@ -70,9 +70,9 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
         {
             switch (cargoRegion)
             {
-                case CargoRegionEnum.AftMostHold:
+                case CargoRegionEnum.AftmostCargoHold:
                     return IsLoadCombinationRlevantForBcLicNotationForAftMostHold(loadCombinationName);
-                case CargoRegionEnum.ForeMostHold:
+                case CargoRegionEnum.ForemostCargoHold:
                     return IsLoadCombinationRlevantForBcLicNotationForForeMostHold(loadCombinationName);
                 default:
                     // Middle holds and every region other than aft-most and fore-most use this

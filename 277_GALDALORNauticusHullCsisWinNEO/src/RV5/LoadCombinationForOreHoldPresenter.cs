@@ -1,14 +1,8 @@
-using CsisWinNEO.Actions;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.Actions;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.CompWinControls.DetachTabPage;
 using GALDALOR.Nauticus.Hull.CsisWinNEO.Controls;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.Data;
 using System;
 using System.Linq;
 using System.Windows.Forms;
 using GALDALOR.Nauticus.Hull.CsisWinNEO.DesignLoads;
-using GALDALOR.Nauticus.Hull.CsisWinNEO.Rules.RUG.NEO;
-using Nauticus.GaugingCalculator;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 {

@@ -1,5 +1,5 @@
 using GALDALOR.Nauticus.Hull.CsisModel;
-using GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
+using static GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisWinNEO.DesignLoads;
 using GALDALOR.ShipRules.GALRETO;
@@ -52,30 +52,30 @@ public class LoadCombinationGenerator
     {
         switch (compartment.Type)
         {
-            case CSRCompartmentTypeEnum.HOLD:
+            case CSRCompartmentTypeEnum.CargoHold:
                 switch (compartmentLoad)
                 {
-                    case CompLoadTypeEnum.OreCargoHold:
-                    case CompLoadTypeEnum.CargoHoldFilled:
+                    case CompLoadTypeEnum.Ore:
+                    case CompLoadTypeEnum.FilledBulkHold:
                         // Ore and filled cargo go through the cargo load path with 0.0 in place of
                         // a density, unlike the bulk categories below.
                         loadCommand.CreateCSISOreCargoLoad(csisLoadCondition, compartment, compartmentLoad, 0.0);
                         break;
-                    case CompLoadTypeEnum.LiquidLoadBallast:
+                    case CompLoadTypeEnum.WB:
                         // Coordinates are in millimetres and CSIS takes metres, so MaxZ / 1000
                         // puts the liquid surface at the top of the compartment, e.g. 18500 mm
                         // gives 18.5 m.
                         loadCommand.CreateCSISLiquidLoad(csisLoadCondition, compartment.CsisComp, compartmentLoad, 1.025,
                             0.0, compartment.MaxZ / 1000);
                         break;
-                    case CompLoadTypeEnum.FreighterBulkCatA:
+                    case CompLoadTypeEnum.BCLIQ1:
                         loadCommand.CreateCSISOreCargoLoad(csisLoadCondition, compartment, compartmentLoad, model.DensityForBcLiqCat1Loads);
                         break;
-                    case CompLoadTypeEnum.FreighterBulkCatB:
+                    case CompLoadTypeEnum.BCLIQ2:
                         loadCommand.CreateCSISLiquidLoad(csisLoadCondition, compartment.CsisComp, compartmentLoad, model.DensityForBcLiqCat2Loads,
                             0.0, compartment.MaxZ / 1000);
                         break;
-                    case CompLoadTypeEnum.FreighterBulkCatBHoldToBrim:
+                    case CompLoadTypeEnum.BCLIQ2_R:
                         var compAndLoad = loadCommand.CreateCSISLiquidLoad(csisLoadCondition, compartment.CsisComp, compartmentLoad, model.DensityForBcLiqCat2Loads,
                             0.0, compartment.MaxZ / 1000);
                         // The creator can return null, and the filling height is only reset when a
@@ -93,14 +93,14 @@ public class LoadCombinationGenerator
                 }
 
                 break;
-            case CSRCompartmentTypeEnum.DB:
+            case CSRCompartmentTypeEnum.DoubleBottom:
                 switch (compartmentLoad)
                 {
-                    case CompLoadTypeEnum.WaterBallast:
+                    case CompLoadTypeEnum.WB:
                         loadCommand.CreateCSISLiquidLoad(csisLoadCondition, compartment.CsisComp, compartmentLoad,
                             1.025, 0, compartment.MaxZ / 1000);
                         break;
-                    case CompLoadTypeEnum.LiquidLoadDBBallast:
+                    case CompLoadTypeEnum.DOUBLE_BOTTOM_LIQUID:
                         // Full or empty double bottom: the surface is at the top or bottom of the
                         // tank, chosen by one model-wide flag.
                         double waterlevel = model.IsWaterBallastTankAcrossEmptyHoldFull ? compartment.MaxZ : compartment.MinZ;
@@ -111,13 +111,13 @@ public class LoadCombinationGenerator
 
                 break;
             // Peak tanks never get a load from this generator.
-            case CSRCompartmentTypeEnum.FPT:
-            case CSRCompartmentTypeEnum.APT:
+            case CSRCompartmentTypeEnum.ForepeakTank:
+            case CSRCompartmentTypeEnum.AftPeak:
                 break;
-            case CSRCompartmentTypeEnum.TANK_LIQCA4:
+            case CSRCompartmentTypeEnum.LiquefiedGasTank:
                 switch (compartmentLoad)
                 {
-                    case CompLoadTypeEnum.LiquidLoadLiquefiedPetroleumGas:
+                    case CompLoadTypeEnum.GasCargo:
                         loadCommand.CreateCSISLiquidLoad(csisLoadCondition, compartment.CsisComp, compartmentLoad, 1.025,
                             0.0, compartment.MaxZ / 1000);
                         break;
@@ -127,17 +127,17 @@ public class LoadCombinationGenerator
                         loadCommand.CreateCSISLiquidLoad(csisLoadCondition, compartment.CsisComp, compartmentLoad, 0.8,
                             25.0, compartment.MaxZ / 1000);
                         break;
-                    case CompLoadTypeEnum.LiquidLoadBallast:
+                    case CompLoadTypeEnum.WB:
                         loadCommand.CreateCSISLiquidLoad(csisLoadCondition, compartment.CsisComp, compartmentLoad, 1.025,
                             0.0, compartment.MaxZ / 1000);
                         break;
                 }
                 break;
-            case CSRCompartmentTypeEnum.TANK_BWH1:
-            case CSRCompartmentTypeEnum.TANK_SWH:
+            case CSRCompartmentTypeEnum.BallastWaterTank:
+            case CSRCompartmentTypeEnum.WingBallast:
                 switch (compartmentLoad)
                 {
-                    case CompLoadTypeEnum.LiquidLoadBallast:
+                    case CompLoadTypeEnum.WB:
                         loadCommand.CreateCSISLiquidLoad(csisLoadCondition, compartment.CsisComp, compartmentLoad, 1.025,
                             0.0, compartment.MaxZ / 1000);
                         break;

@@ -15,8 +15,11 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5;
 [KnownType(typeof(LoadCombinationForMidshipMembraneTankModel))]
 [KnownType(typeof(LoadCombinationForForwardMembraneTankModel))]
 [KnownType(typeof(LoadCombinationForMidshipIndependentTankModel))]
-// (the ore hold and MPV models, left out of this build with LoadCombinationForMidshipOreHoldModel and
-// FatigueLoadCombinationForMidshipOreHoldModel that no file holds, are listed here again when they come in)
+[KnownType(typeof(LoadCombinationForAftOreHoldModel))]
+[KnownType(typeof(LoadCombinationForMidshipOreHoldModel))]
+[KnownType(typeof(LoadCombinationForForwardOreHoldModel))]
+// (FatigueLoadCombinationForMidshipOreHoldModel stands in no file and nothing builds it)
+[KnownType(typeof(LoadCombinationModelForMpvHold))]
 public abstract class LoadCombinationModel
 {
     public string TargetPositions { get; set; }

@@ -60,10 +60,10 @@ public partial class LoadCombinationModelForMpvHold : LoadCombinationModel
     {
         return shearForceAdjustment switch
         {
-            ShearForceAdjustment.None => HSRShearForceCorrectionEnum.NO,
-            ShearForceAdjustment.MaxAft or ShearForceAdjustment.MaxForward or ShearForceAdjustment.MaxCalculate => HSRShearForceCorrectionEnum.YES,
-            ShearForceAdjustment.OnlyIfTargetExceeded => HSRShearForceCorrectionEnum.YES_Only_If_Targets_Exceeded,
-            _ => HSRShearForceCorrectionEnum.NO
+            ShearForceAdjustment.None => HSRShearForceCorrectionEnum.No,
+            ShearForceAdjustment.MaxAft or ShearForceAdjustment.MaxForward or ShearForceAdjustment.MaxCalculate => HSRShearForceCorrectionEnum.Yes,
+            ShearForceAdjustment.OnlyIfTargetExceeded => HSRShearForceCorrectionEnum.OnlyIfTargetExceeded,
+            _ => HSRShearForceCorrectionEnum.No
         };
     }
 
@@ -75,10 +75,10 @@ public partial class LoadCombinationModelForMpvHold : LoadCombinationModel
     {
         return shearForceAdjustment switch
         {
-            ShearForceAdjustment.MaxAft => TargetSFBulkheadEnum.MAXAFT,
-            ShearForceAdjustment.MaxForward => TargetSFBulkheadEnum.MAXFWD,
-            ShearForceAdjustment.MaxCalculate => TargetSFBulkheadEnum.MAXCAL,
-            _ => TargetSFBulkheadEnum.NOT_DEFINED
+            ShearForceAdjustment.MaxAft => TargetSFBulkheadEnum.Aft,
+            ShearForceAdjustment.MaxForward => TargetSFBulkheadEnum.Forward,
+            ShearForceAdjustment.MaxCalculate => TargetSFBulkheadEnum.Calculate,
+            _ => TargetSFBulkheadEnum.Undefined
         };
     }
     
@@ -159,10 +159,10 @@ public partial class LoadCombinationModelForMpvHold : LoadCombinationModel
     {
         return shearForceAdjustment switch
         {
-            ShearForceAdjustment.MaxAft => TargetSFBulkheadEnum.MAXAFT,
-            ShearForceAdjustment.MaxForward => TargetSFBulkheadEnum.MAXFWD,
-            ShearForceAdjustment.MaxCalculate => TargetSFBulkheadEnum.MAXCAL,
-            _ => TargetSFBulkheadEnum.NOT_DEFINED
+            ShearForceAdjustment.MaxAft => TargetSFBulkheadEnum.Aft,
+            ShearForceAdjustment.MaxForward => TargetSFBulkheadEnum.Forward,
+            ShearForceAdjustment.MaxCalculate => TargetSFBulkheadEnum.Calculate,
+            _ => TargetSFBulkheadEnum.Undefined
         };
     }
 
@@ -173,22 +173,22 @@ public partial class LoadCombinationModelForMpvHold : LoadCombinationModel
     {
         return loadCombinationName switch
         {
-            "LC1" => CompLoadTypeEnum.CargoHoldEmpty,
-            "LC2" => CompLoadTypeEnum.CargoHoldEmpty,
-            "LC3" => CompLoadTypeEnum.CargoHoldEmpty,
-            "LC4" => CompLoadTypeEnum.CargoHoldEmpty,
-            "LC5" => CompLoadTypeEnum.CargoHoldFilled,
-            "LC6" => CompLoadTypeEnum.CargoHoldEmpty,
-            "LC7" => CompLoadTypeEnum.WaterBallast,
-            "LC8" => CompLoadTypeEnum.CargoHoldEmpty,
-            "LC9" => CompLoadTypeEnum.CargoHoldEmpty,
-            "LC10" => CompLoadTypeEnum.NullLoad,
-            "LC11" => CompLoadTypeEnum.NullLoad,
-            "LC12" => CompLoadTypeEnum.NullLoad,
-            "LC13" => CompLoadTypeEnum.NullLoad,
-            "LC14" => CompLoadTypeEnum.NullLoad,
-            "LC15" => CompLoadTypeEnum.NullLoad,
-            _ => CompLoadTypeEnum.NullLoad,
+            "LC1" => CompLoadTypeEnum.EmptyHold,
+            "LC2" => CompLoadTypeEnum.EmptyHold,
+            "LC3" => CompLoadTypeEnum.EmptyHold,
+            "LC4" => CompLoadTypeEnum.EmptyHold,
+            "LC5" => CompLoadTypeEnum.FilledBulkHold,
+            "LC6" => CompLoadTypeEnum.EmptyHold,
+            "LC7" => CompLoadTypeEnum.WB,
+            "LC8" => CompLoadTypeEnum.EmptyHold,
+            "LC9" => CompLoadTypeEnum.EmptyHold,
+            "LC10" => CompLoadTypeEnum.ctNoLoad,
+            "LC11" => CompLoadTypeEnum.ctNoLoad,
+            "LC12" => CompLoadTypeEnum.ctNoLoad,
+            "LC13" => CompLoadTypeEnum.ctNoLoad,
+            "LC14" => CompLoadTypeEnum.ctNoLoad,
+            "LC15" => CompLoadTypeEnum.ctNoLoad,
+            _ => CompLoadTypeEnum.ctNoLoad,
         };
     }
     

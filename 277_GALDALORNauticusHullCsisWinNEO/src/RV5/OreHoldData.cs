@@ -106,7 +106,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 
     public virtual bool HasVoidSpace()
     {
-      return CompartmentsCommands.GetCompartmentsWhere(compartment => compartment.Type == Basis.CSRCompartmentTypeEnum.Void && compartment.HoldNo == MidHoldNumber).Any();
+      return CompartmentsCommands.GetCompartmentsWhere(compartment => compartment.Type == Basis.CSRCompartmentTypeEnum.VoidSpace && compartment.HoldNo == MidHoldNumber).Any();
     }
 
     public double MaximumEmptySeaDraught()
@@ -155,12 +155,12 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
           Warnings.AppendLine(string.Format("Cargo hold not found at {0} position. Please check 'HoldNo' in the Compartment and Loads tool.", longipos));
         }
 
-        if (!Compartments.GetPosition(Side.Port, longipos, Basis.CSRCompartmentTypeEnum.BallastTank).Any())
+        if (!Compartments.GetPosition(Side.Port, longipos, Basis.CSRCompartmentTypeEnum.BallastWaterTank).Any())
         {
           Warnings.AppendLine(string.Format("Ballast tank not found at {0} Port position. Please check 'HoldNo' in the Compartment and Loads tool.", longipos));
         }
 
-        if (!Compartments.GetPosition(Side.Starboard, longipos, Basis.CSRCompartmentTypeEnum.BallastTank).Any())
+        if (!Compartments.GetPosition(Side.Starboard, longipos, Basis.CSRCompartmentTypeEnum.BallastWaterTank).Any())
         {
           Warnings.AppendLine(string.Format("Ballast tank not found at {0} Starboard position. Please check 'HoldNo' in the Compartment and Loads tool.", longipos));
         }

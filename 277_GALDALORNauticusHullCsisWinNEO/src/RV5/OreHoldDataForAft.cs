@@ -39,13 +39,13 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
       var cargoholdCompartments = CompartmentsCommands.GetCompartmentsWhere(compartment => compartment.Type == Basis.CSRCompartmentTypeEnum.CargoHold).ToArray();
       // The Y sign splits port from starboard. A tank that crosses the centreline fits neither
       // group.
-      var portBallastTankCompartments = CompartmentsCommands.GetCompartmentsWhere(compartment => compartment.Type == Basis.CSRCompartmentTypeEnum.BallastTank && compartment.MinY > 0.0).ToArray();
-      var stbdBallastTankCompartments = CompartmentsCommands.GetCompartmentsWhere(compartment => compartment.Type == Basis.CSRCompartmentTypeEnum.BallastTank && compartment.MaxY < 0.0).ToArray();
+      var portBallastTankCompartments = CompartmentsCommands.GetCompartmentsWhere(compartment => compartment.Type == Basis.CSRCompartmentTypeEnum.BallastWaterTank && compartment.MinY > 0.0).ToArray();
+      var stbdBallastTankCompartments = CompartmentsCommands.GetCompartmentsWhere(compartment => compartment.Type == Basis.CSRCompartmentTypeEnum.BallastWaterTank && compartment.MaxY < 0.0).ToArray();
 
       // D is scaled by 1000 to match compartment Z. Topside tanks reaching above half depth count
       // as upper wing tanks; the lower ones, taken only from the aft hold, are used as hoppers.
       double halfShipsHeight = 1000 * ShipData.Ship.MainDimensions.D / 2;
-      var topsideTanks = CompartmentsCommands.GetCompartmentsWhere(compartment => compartment.Type == Basis.CSRCompartmentTypeEnum.TopsideTank 
+      var topsideTanks = CompartmentsCommands.GetCompartmentsWhere(compartment => compartment.Type == Basis.CSRCompartmentTypeEnum.TopSiteTank 
       && compartment.MaxZ > halfShipsHeight).OrderBy(compartment => compartment.MinX).ToArray();
 
       // After sorting by MinX, the tanks are taken in groups of four: the first two go to port and
@@ -54,25 +54,25 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
       var topsideTankPortCompartment = topsideTanks.Where((_, index) => index % 4 < 2).ToArray();
       var topsideTankStbdCompartment = topsideTanks.Where((_, index) => index % 4 >= 2).ToArray();
 
-      var hoppersAtAft = CompartmentsCommands.GetCompartmentsWhere(compartment => compartment.Type == Basis.CSRCompartmentTypeEnum.TopsideTank
+      var hoppersAtAft = CompartmentsCommands.GetCompartmentsWhere(compartment => compartment.Type == Basis.CSRCompartmentTypeEnum.TopSiteTank
        && compartment.MaxZ <= halfShipsHeight && IsAtAft(compartment)).ToArray();
 
-      var enginerRoomCompartments = CompartmentsCommands.GetCompartmentsWhere(compartment => compartment.Type == Basis.CSRCompartmentTypeEnum.EngineRoom).ToArray();
+      var enginerRoomCompartments = CompartmentsCommands.GetCompartmentsWhere(compartment => compartment.Type == Basis.CSRCompartmentTypeEnum.MachinerySpace).ToArray();
 
       Compartments = new Pattern<DNVRV5CompartmentData[]>()
         .AddPatternFor(Basis.CSRCompartmentTypeEnum.CargoHold,
           Side.Center,
           new DNVRV5CompartmentData[][] { new DNVRV5CompartmentData[] { }, cargoholdCompartments.Where(IsAtMiddle).ToArray(), cargoholdCompartments.Where(IsAtForward).ToArray() })
-        .AddPatternFor(Basis.CSRCompartmentTypeEnum.BallastTank,
+        .AddPatternFor(Basis.CSRCompartmentTypeEnum.BallastWaterTank,
           Side.Port,
           new DNVRV5CompartmentData[][] { new DNVRV5CompartmentData[] { }, portBallastTankCompartments.Where(IsAtMiddle).ToArray(), portBallastTankCompartments.Where(IsAtForward).ToArray() })
-        .AddPatternFor(Basis.CSRCompartmentTypeEnum.BallastTank,
+        .AddPatternFor(Basis.CSRCompartmentTypeEnum.BallastWaterTank,
           Side.Starboard,
           new DNVRV5CompartmentData[][] { new DNVRV5CompartmentData[] { }, stbdBallastTankCompartments.Where(IsAtMiddle).ToArray(), stbdBallastTankCompartments.Where(IsAtForward).ToArray() })
-        .AddPatternFor(Basis.CSRCompartmentTypeEnum.TopsideTank,
+        .AddPatternFor(Basis.CSRCompartmentTypeEnum.TopSiteTank,
           Side.Center,
           new DNVRV5CompartmentData[][] { topsideTankPortCompartment, hoppersAtAft, topsideTankStbdCompartment })
-        .AddPosition(Basis.CSRCompartmentTypeEnum.EngineRoom,
+        .AddPosition(Basis.CSRCompartmentTypeEnum.MachinerySpace,
           Side.Center,
           LongitudinalPosition.Aft,
           enginerRoomCompartments);
@@ -87,8 +87,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
       CheckIfCargoHoldAndBallastTankCompartmentsExist(LongitudinalPosition.Middle, LongitudinalPosition.Forward);
       // Topside tanks are excluded because their pattern places port, hopper and starboard groups
       // in the aft, middle and forward slots, not by position.
-      CheckAftCompartmentsLongitudinalPosition(Basis.CSRCompartmentTypeEnum.TopsideTank);
-      CheckForwardCompartmentsLongitudinalPositon(Basis.CSRCompartmentTypeEnum.TopsideTank);
+      CheckAftCompartmentsLongitudinalPosition(Basis.CSRCompartmentTypeEnum.TopSiteTank);
+      CheckForwardCompartmentsLongitudinalPositon(Basis.CSRCompartmentTypeEnum.TopSiteTank);
 
       return base.IsValid();
     }

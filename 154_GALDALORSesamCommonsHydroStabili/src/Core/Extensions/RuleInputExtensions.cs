@@ -19,6 +19,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Extensions
             public IStabilityRulesInput RuleInput => context.StabilityAnalysis;
         }
 
+        extension(IStabilityRulesInput input)
+        {
+            /// <summary>Whether the unit is column-stabilized.</summary>
+            public bool IsColumnStabilizedUnit => input.MobileOffshoreDrillingUnitType == MobileOffshoreDrillingUnitTypes.ColumnStabilizedUnit;
+        }
+
         /// <summary>
         /// The stability at the named angle (VariableNameStatics); an angle the curves never reach is infinite.
         /// </summary>
@@ -35,6 +41,13 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Extensions
             };
             return new StabilityResult { StabilityAngle = angle, InitialMetacentricHeight = input.MetacentricHeight };
         }
+
+        /// <summary>
+        /// The excess of the righting moment area over the heeling moment area between the angles, as a ratio of the heeling
+        /// moment area (0.4 for a righting area 40 % larger).
+        /// </summary>
+        public static double GetAreaBetweenAngles(this IStabilityRulesInput input, double fromAngle, double toAngle) =>
+            input.RightingMomentCurve.Integrate(fromAngle, toAngle) / input.HeelingMomentCurve.Integrate(fromAngle, toAngle) - 1;
 
         /// <summary>
         /// The one instance of the variable that every criterion judging this rules input shares.

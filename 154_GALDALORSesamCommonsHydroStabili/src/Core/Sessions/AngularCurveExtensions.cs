@@ -10,10 +10,11 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Sessions
     public static class AngularCurveExtensions
     {
         /// <summary>
-        /// The area up to one angle from upright, or between two angles, against the parameter's required area.
+        /// The area up to one angle from upright, or between two angles, against the parameter's required area (the value the
+        /// context gives for it).
         /// </summary>
-        public static CriterionValue ElementAt(this IAngularCurve curve, StabilityCriterionParameter required, string name, params double[] angles) =>
-            curve.Area(required.DefaultValue, string.IsNullOrEmpty(name) ? required.Name : name, angles.Length > 1 ? angles[0] : 0, angles.Last());
+        public static CriterionValue ElementAt(this IAngularCurve curve, StabilityCriterionParameter required, IStabilityRuleContext context, string name, params double[] angles) =>
+            curve.Area(context.GetParameterValue(required), string.IsNullOrEmpty(name) ? required.Name : name, angles.Length > 1 ? angles[0] : 0, angles.Last());
 
         /// <summary>
         /// The area from upright up to the angle, if there is one, against the required area.

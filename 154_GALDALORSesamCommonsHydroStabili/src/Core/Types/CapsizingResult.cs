@@ -24,6 +24,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Types
             StabilityAssessment = new StabilityAssessment
             {
                 StabilityArmHeight = input.MetacentricHeight,
+                CenterOfGravityZ = input.GravityToBuoyancyHeight,
                 FirstAngle = input.HeelingArmCurve == null ? InclinationAngle : gz.GetFirstIntercept(input.HeelingArmCurve),
                 ExtremumAreas = new ExtremumAreas { Angles = GetMaximumAngles(gz, InclinationAngle, Math.Min(FullStabilityRange.Max, 180)) }
             };
@@ -65,6 +66,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Types
         public bool IsRemoteFlooding => input.IsRemoteFlooding;
         public bool HasEquilibriumCondition => input.HasEquilibriumCondition;
         public double MetacentricHeight => input.MetacentricHeight;
+        public double GravityToBuoyancyHeight => input.GravityToBuoyancyHeight;
         public IMomentCurve RightingMomentCurve => input.RightingMomentCurve;
         public IMomentCurve HeelingMomentCurve => input.HeelingMomentCurve;
         public ILeverCurve RightingArmCurve => input.RightingArmCurve;
@@ -93,6 +95,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Types
     {
         /// <summary>The initial metacentric height.</summary>
         public double StabilityArmHeight { get; set; }
+
+        /// <summary>The height of the centre of gravity at rest, measured from the centre of buoyancy.</summary>
+        public double CenterOfGravityZ { get; set; }
+
+        /// <summary>The height of the centre of buoyancy at rest, from which the heights are measured (so 0).</summary>
+        public double CenterOfBouyancyZ { get; set; }
 
         /// <summary>The first angle where the righting arm meets the heeling arm.</summary>
         public double FirstAngle { get; set; }

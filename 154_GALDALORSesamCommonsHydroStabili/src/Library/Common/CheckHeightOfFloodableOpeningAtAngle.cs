@@ -1,4 +1,8 @@
+using System.Collections.Generic;
+using System.Linq;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Types;
+using P = GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Parameters.ParameterSelctor;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common
 {
@@ -8,14 +12,37 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.Common
   public class CheckHeightOfFloodableOpeningAtAngle<T> : StabilityCriterionDefinition
     where T : AngularVariable, new()
   {
-    private readonly StabilityCriterionParameter requiredMinOpeningHeight;
+    private readonly StabilityCriterionParameter requiredMinOpeningHeight = P.P1M;
 
     private readonly VariableDefinition limitAngleVariable;
 
-    protected override string GetCriterionName() => null;
+    public CheckHeightOfFloodableOpeningAtAngle()
+    {
+      limitAngleVariable = UseVariable<T>();
+    }
+
+    protected override string GetCriterionName() =>
+      GetType().IsGenericType ? "CheckHeightOfFloodableOpeningAt" + typeof(T).Name : base.GetCriterionName();
 
     protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion,
-      IStabilityRuleContext context) => 
-        null;
+      IStabilityRuleContext context)
+    {
+      var results = context.GetCapsizingResults().ToList();
+      return EvaluateAtIntercept(criterion, context, results.First(), results);
+    }
+
+    /// <summary>
+    /// The height of the lowest floodable opening above the water at the angle T gives, less the required height (met when
+    /// not negative; NaN without openings); the angle is recorded. The result's own curves give the heights at any angle, so
+    /// the results it stands among are not searched.
+    /// </summary>
+    protected IStabilityCriterionResult EvaluateAtIntercept(IStabilityCriterion criterion, IStabilityRuleContext context,
+      CapsizingResult result, IEnumerable<CapsizingResult> results)
+    {
+      var angle = context.GetVariableValue(limitAngleVariable);
+      var lowest = result.G.GetOpenings().Select(o => o.HeightCurve.GetValue(angle)).DefaultIfEmpty(double.NaN).Min();
+      return criterion.CreateResult(new CriterionValue { Name = "OpeningHeightMargin", Required = 0,
+        Actual = lowest - context.GetParameterValue(requiredMinOpeningHeight), QuantityType = QuantityTypes.Length }, angle);
+    }
   }
 }

@@ -1,4 +1,3 @@
-using GALDALOR.Sesam.Commons.Hydro.Loadcase;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Extensions;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Hydrostatics;
@@ -14,6 +13,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.NMA
     {
         private readonly StabilityCriterionParameter requiredMinGmColumnStabililizedUnit;
         private readonly StabilityCriterionParameter requiredMinGmNoneColumnStabililizedUnit;
+
+        public CheckMetaCentricHeight()
+        {
+            requiredMinGmColumnStabililizedUnit = AddParameter("NMA-required-min-gm-column-stabilized-unit", "The required minimum initial metacentric height of a column-stabilized unit.", 1.0, QuantityTypes.Length);
+            requiredMinGmNoneColumnStabililizedUnit = AddParameter(Core.Parameters.ParameterSelctor.P19);
+        }
         
         protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion, IStabilityRuleContext context)
         {
@@ -22,9 +27,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.NMA
 
             // The unit type decides the minimum: a column-stabilized unit has its own value, and
             // any other unit uses the second value.
-            double limit = context.RuleInput.IsColumnStabilizedUnit ? requiredMinGmColumnStabililizedUnit.Value : requiredMinGmNoneColumnStabililizedUnit.Value;
+            double limit = context.RuleInput.IsColumnStabilizedUnit ? context.GetParameterValue(requiredMinGmColumnStabililizedUnit) : context.GetParameterValue(requiredMinGmNoneColumnStabililizedUnit);
 
-            return criterion.CreateResult(initialGm, limit);
+            return criterion.CreateResult(limit, initialGm);
         }
     }
 }

@@ -1,4 +1,3 @@
-using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Extensions;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Hydrostatics;
@@ -14,6 +13,11 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.NMA
     {
         private readonly ThetaWe thetaWeVariable;
         private readonly StabilityCriterionParameter inclinationMargin;
+
+        public CheckNonWeathertightFloodingAngle()
+        {
+            thetaWeVariable = UseVariable<ThetaWe>();
+        }
         
         protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion, IStabilityRuleContext context)
         {
@@ -25,7 +29,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.NMA
             // Uses this criterion's own ThetaWe instance, not the cached one.
             double thetaWe = thetaWeVariable.Compute(context);
             
-            return criterion.CreateResult(thetaWe, dashTheta);
+            return criterion.CreateResult(dashTheta, thetaWe);
         }
     }
 }

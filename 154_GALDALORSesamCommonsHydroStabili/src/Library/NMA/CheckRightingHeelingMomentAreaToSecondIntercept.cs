@@ -1,7 +1,5 @@
-using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Extensions;
-using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Moments;
 using StabilityResult = GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.StabilityResult;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.NMA
@@ -18,7 +16,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.NMA
             
             double stab = context.RuleInput.GetCachedStabilityRuleVariable<Inclination<RightingOverHeelingMomentAreaExcessAngle>>().Compute(context);
 
-            return criterion.CreateResult(maxStab, stab);
+            return criterion.CreateResult(stab, maxStab);
         }
     }
 }

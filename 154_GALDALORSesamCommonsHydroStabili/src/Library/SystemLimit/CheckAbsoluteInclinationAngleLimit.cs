@@ -1,5 +1,4 @@
 using System;
-using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Extensions;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Hydrostatics;
@@ -13,7 +12,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.SystemLimit
     /// </summary>
     public class CheckAbsoluteInclinationAngleLimit : StabilityCriterionDefinition
     {
-        private readonly StabilityCriterionParameter requiredEquilibriumInclination;
+        private readonly StabilityCriterionParameter requiredEquilibriumInclination = Core.Parameters.ParameterSelctor.P26;
         
         protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion, IStabilityRuleContext context)
         {
@@ -25,11 +24,11 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.SystemLimit
             double stab2 = Math.Abs(worstEquilibrium);
 
             // Picks whichever end of the range heels more; for (2, -5) the value is -5.
-            double equilibriumAngle = stab1 > stab2 ? worstEquilibrium : equilibrium;
+            double equilibriumAngle = stab1 < stab2 ? worstEquilibrium : equilibrium;
 
             // Taking the magnitude of the limit means that a limit entered as negative still
             // bounds the heel size.
-            double requiredLimit = Math.Abs(requiredEquilibriumInclination.Value);
+            double requiredLimit = Math.Abs(context.GetParameterValue(requiredEquilibriumInclination));
 
             return criterion.CreateResult(Math.Abs(equilibriumAngle), requiredLimit);
         }

@@ -1,5 +1,4 @@
 using System;
-using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Hydrostatics;
 using StabilityResult = GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.StabilityResult;
@@ -21,7 +20,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.SystemLimit
             double stab2 = Math.Abs(worstEquilbrium);
 
             // Picks the end of the range with the larger magnitude; for (3, -1) the value is 3.
-            double eqAngle = stab1 > stab2 ? worstEquilbrium : equilibrium;
+            double eqAngle = stab1 < stab2 ? worstEquilbrium : equilibrium;
 
             return criterion.CreateResult(eqAngle, 0);
         }

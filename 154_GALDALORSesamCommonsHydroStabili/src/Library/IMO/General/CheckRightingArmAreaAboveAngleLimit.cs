@@ -28,7 +28,7 @@ public class CheckRightingArmAreaAboveAngleLimit : StabilityCriterionDefinition
         var angles = new[] { context.GetParameterValue(this.startInclinationRange), context.GetParameterValue(this.endInclinationRange) };
         var res = gzCurveEvaluation?
                  .GetRightingArmCurve()
-                 .ElementAt(this.requiredGzArea, "", angles);
+                 .ElementAt(this.requiredGzArea, context, "", angles);
         // A null area occurs when there are no undamaged results or the curve gives no value.
         if (res == null)
         {

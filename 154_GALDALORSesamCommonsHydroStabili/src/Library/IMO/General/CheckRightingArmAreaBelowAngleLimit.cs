@@ -22,7 +22,7 @@ public class
         var angle = context.GetParameterValue(this.inclinationAngle);
         var res = gzCurveEvaluation?
                  .GetRightingArmCurve()
-                 .ElementAt(this.requiredGzArea, "", angle);
+                 .ElementAt(this.requiredGzArea, context, "", angle);
 
         if (res == null)
         {

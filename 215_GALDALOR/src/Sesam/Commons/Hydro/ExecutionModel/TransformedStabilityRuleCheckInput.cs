@@ -78,6 +78,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         double IStabilityRulesInput.MetacentricHeight =>
             results.OrderBy(r => Math.Abs(GetHeelAngle(r))).Select(r => r.MetacentricHeight.ConvertTo(Length.Metre) - deltaVcg).FirstOrDefault();
 
+        /// <summary>
+        /// The height of the centre of gravity above the centre of buoyancy at the heel nearest upright, raised by deltaVcg.
+        /// </summary>
+        double IStabilityRulesInput.GravityToBuoyancyHeight =>
+            results.OrderBy(r => Math.Abs(GetHeelAngle(r))).Select(r => r.GravityToBuoyancyHeight.ConvertTo(Length.Metre) + deltaVcg).FirstOrDefault();
+
         IMomentCurve IStabilityRulesInput.RightingMomentCurve => rightingMomentCurve;
 
         IMomentCurve IStabilityRulesInput.HeelingMomentCurve => heelingMomentCurve;

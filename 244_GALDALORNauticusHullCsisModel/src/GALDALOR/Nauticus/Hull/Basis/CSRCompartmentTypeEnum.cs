@@ -234,5 +234,9 @@ namespace GALDALOR.Nauticus.Hull.Basis
         HATCOV = 207,
         SideExternal = 208,
         O1 = 209,
+        // Names the RV5 container FE load conditions (277) use; no evidence for their codes: appended.
+        BallastFuelOilTanks = 210,
+        FUEL_GAS_TANK_FWD_BULKHEAD = 211,
+        FUEL_GAS_TANK_AFT_BULKHEAD = 212,
     };
 }
