@@ -135,6 +135,7 @@ namespace GALDALOR.HydroD.Analysis
     AxisX = 0,
     AxisY = 1,
     AxisZ = 2,
+    Custom = 3,
   }
 
   public enum WaveSpectrumType

@@ -696,7 +696,7 @@ namespace GALDALOR.HydroD.Analysis
         /// <summary>
         /// Quantities are written as their values in the base units; an unlimited maximum KG as Infinity.
         /// </summary>
-        private static readonly JsonSerializerOptions ResultsFileOptions = new()
+        internal static readonly JsonSerializerOptions ResultsFileOptions = new()
         {
             NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals,
             Converters = { new QuantityConverter() }

@@ -23,19 +23,11 @@ namespace GALDALOR.HydroD.Analysis
         [Browsable(false)]
         public Length PositionX
         {
-            // Converts the scalar Position into a point using the owning analysis's Y-axis local
-            // axis; the Y and Z getters repeat the same steps.
             get
             {
-                // Returns null when no rule connection exists, so this getter then fails on the
-                // next line.
+                // The point that lies Position along the owning analysis's range axis.
                 var strengthAnalysis = GetStrengthAnalysis();
-                var localAxisStrengthAnalysis = strengthAnalysis.YAxisLocalAxis;
-                var transformedStrengthAnalysis = localAxisStrengthAnalysis.Transform();
-                // Scaling the transformed axis by Position gives the point that lies Position
-                // along that axis.
-                var denormalizedLocalAxis = Position * transformedStrengthAnalysis;
-                return denormalizedLocalAxis.XCoordinate;
+                return strengthAnalysis.StrengthAnalysisRangeAxis == StrengthAnalysisRangeAxis.AxisX ? Position : 0 * Length.Metre;
             }
         }
 
@@ -45,11 +37,9 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
+                // The point that lies Position along the owning analysis's range axis.
                 var strengthAnalysis = GetStrengthAnalysis();
-                var localAxisStrengthAnalysis = strengthAnalysis.YAxisLocalAxis;
-                var transformedStrengthAnalysis = localAxisStrengthAnalysis.Transform();
-                var denormalizedLocalAxis = Position * transformedStrengthAnalysis;
-                return denormalizedLocalAxis.YCoordinate;
+                return strengthAnalysis.StrengthAnalysisRangeAxis == StrengthAnalysisRangeAxis.AxisY ? Position : 0 * Length.Metre;
             }
         }
 
@@ -59,11 +49,9 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
+                // The point that lies Position along the owning analysis's range axis.
                 var strengthAnalysis = GetStrengthAnalysis();
-                var localAxisStrengthAnalysis = strengthAnalysis.YAxisLocalAxis;
-                var transformedStrengthAnalysis = localAxisStrengthAnalysis.Transform();
-                var denormalizedLocalAxis = Position * transformedStrengthAnalysis;
-                return denormalizedLocalAxis.ZCoordinate;
+                return strengthAnalysis.StrengthAnalysisRangeAxis == StrengthAnalysisRangeAxis.AxisZ ? Position : 0 * Length.Metre;
             }
         }
 
@@ -73,11 +61,8 @@ namespace GALDALOR.HydroD.Analysis
         /// </summary>
         private StrengthAnalysis GetStrengthAnalysis()
         {
-            // FirstOrDefault yields null when no connection matches; only the first match is used.
-            var rules = (from r in ((IUnderlyingObjectHelper)this).Connections where r.Connection.EntityType == TypePool.Model.ConceptRuleScriptable select r.Other).FirstOrDefault();
-
-            var obj = rules == null ? null : rules.ProcessedObject as StrengthAnalysis;
-            return obj;
+            // The analysis whose range list holds this range (null outside one).
+            return ((IRelationalObject)this).GetParent() as StrengthAnalysis;
         }
 
         [DataMember]

@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.NMA;
@@ -50,6 +53,17 @@ namespace GALDALORSesamCommonsHydroStabili.Tests
         }
 
         [Fact]
+        public void TheNmaSecondInterceptMustReachTheMinimumTheUserSets()
+        {
+            // The second intercept lies between 43 and 44 degrees: a 40 degree minimum is met, 45 is not.
+            var met = Judge<CheckSecondRightingHeelingIntercept>(Context(Input(), "NMA-min-second-intercept", 40));
+            Assert.Equal(40, met.RequiredValue.Value.Value);
+            Assert.InRange(met.ComputedValue.Value.Value, 43, 44);
+            Assert.Equal(ComparisonResult.Good, met.CriterionResult);
+            Assert.Equal(ComparisonResult.Bad, Judge<CheckSecondRightingHeelingIntercept>(Context(Input(), "NMA-min-second-intercept", 45)).CriterionResult);
+        }
+
+        [Fact]
         public void TheSystemLimitsTakeTheWorseOfTheHeelAtRestAndUnderTheHeelingMoment()
         {
             // At rest at 2 degrees, driven to 20 by the heeling arm: 20 degrees against the 17 allowed fails; given 25 it passes.
@@ -67,6 +81,45 @@ namespace GALDALORSesamCommonsHydroStabili.Tests
             Assert.Equal(2, Judge<CheckAbsoluteInclinationAngleLimit>(Context(input)).RequiredValue.Value.Value, 6);
             Assert.Equal(ComparisonResult.Good, Judge<CheckAbsoluteInclinationAngleLimit>(Context(input)).CriterionResult);
             Assert.Equal(ComparisonResult.Good, Judge<CheckEquilibriumCondition>(Context(input)).CriterionResult);
+        }
+    }
+
+    public class MetacentricHeightLimitTests
+    {
+        // A unit with GM -0.2 m upright whose metacentric height (GZ / sin heel) rises 0.02 m a degree: it lolls to 10 degrees.
+        private static ImoWeatherCriterionTests.RulesInput Lolling()
+        {
+            var input = Input();
+            input.MetacentricHeight = -0.2;
+            input.RightingArmCurve = new LeverCurve<double[]>(Enumerable.Range(0, 31).Select(a => new[] { a, Math.Sin(a * Math.PI / 180) * (-0.2 + 0.02 * a) }).ToArray(), p => p[0], p => p[1]);
+            return input;
+        }
+
+        [Fact]
+        public void AUnitWithANegativeMetacentricHeightFloatsUprightAtItsAngleOfLoll()
+        {
+            Assert.Equal(10, new Upright().Compute(Context(Lolling())), 6);
+            // A positive initial metacentric height keeps the unit upright.
+            Assert.Equal(0, new Upright().Compute(Context(Input())));
+        }
+
+        [Fact]
+        public void TheSystemLimitJudgesTheMetacentricHeightBeyondTheHeelWhereItReachesTheRequiredOne()
+        {
+            // 0.15 m is reached at 17.5 degrees; 18 degrees has 0.16 m.
+            var met = Judge<CheckMetacentricHeight>(Context(Lolling()));
+            Assert.Equal(0.15, met.RequiredValue.Value.Value);
+            Assert.Equal(0.16, met.ComputedValue.Value.Value, 6);
+            Assert.Equal(ComparisonResult.Good, met.CriterionResult);
+
+            // 2 m is never reached: the last heel's 0.4 m fails it.
+            var never = Judge<CheckMetacentricHeight>(Context(Lolling(), "P19", 2));
+            Assert.Equal(0.4, never.ComputedValue.Value.Value, 6);
+            Assert.Equal(ComparisonResult.Bad, never.CriterionResult);
+
+            // Upright GM 1 m reaches 0.6 m at once; 1 degree's 0.01 m / sin 1 (0.573 m) falls short of it.
+            Assert.Equal(ComparisonResult.Bad, Judge<CheckMetacentricHeight>(Context(Input(), "P19", 0.6)).CriterionResult);
+            Assert.Equal(ComparisonResult.Good, Judge<CheckMetacentricHeight>(Context(Input(), "P19", 0.5)).CriterionResult);
         }
     }
 

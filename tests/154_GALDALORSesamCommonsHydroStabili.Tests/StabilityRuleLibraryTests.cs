@@ -44,5 +44,17 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Tests
 
             Assert.Null(library.LoadRule(assembly, "Plugin-Intact-StabilityRule"));
         }
+
+        [Fact]
+        public void TheLibraryListsTheDamagedRulesUnderDamageAndTheOthersUnderIntact()
+        {
+            var rules = new StabilityRuleLibrary().StabilityRules.ToList();
+
+            Assert.Equal(
+                new[] { "ABSMODUDamagedRule", "DNVOSDamagedRule", "IBCDamagedRule", "IGCDamagedRule", "IMOMODUDamagedRule", "MARPOLDamagedRule", "NMADamagedRule" },
+                rules.Where(r => r.Category == StabilityRuleCategory.Damage).Select(r => r.GetType().Name).OrderBy(n => n, System.StringComparer.Ordinal));
+            Assert.Contains(rules, r => r.GetType().Name == "IMOMODUIntactRule" && r.Category == StabilityRuleCategory.Intact);
+            Assert.DoesNotContain(rules, r => r.GetType().Name.Contains("Damaged") != (r.Category == StabilityRuleCategory.Damage));
+        }
     }
 }

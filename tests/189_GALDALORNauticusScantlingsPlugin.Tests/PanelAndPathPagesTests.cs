@@ -103,6 +103,23 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Tests
         }
 
         /// <summary>
+        /// The general plate page's grid leaves out both fatigue categories with their entries while plate fatigue does not
+        /// apply (a plate of unknown effectiveness), and keeps the effectiveness category outside a transverse bulkhead.
+        /// </summary>
+        [Fact]
+        public void GeneralPlatePageHidesFatigueWhereItDoesNotApply()
+        {
+            var page = new GeneralPlateRuleStatusLayoutProperty();
+            workspace.SelectionContext.SelectedObjects = new List<object> { new Plate { Name = "P1" } };
+            page.SelectionChanged(new SelectionChanged());
+            var filter = new GeneralPlateDataFilter { DataContext = page };
+            Assert.Equal(DataFilterResult.ExcludedWithDescendants, filter.Filter(new CategoryModel { Name = "Local plate bending fatigue" }, null));
+            Assert.Equal(DataFilterResult.ExcludedWithDescendants,
+                         filter.Filter(new CategoryModel { Name = "Fatigue of welded details in upper part of hull girder" }, null));
+            Assert.Equal(DataFilterResult.Included, filter.Filter(new CategoryModel { Name = "Effectiveness" }, null));
+        }
+
+        /// <summary>
         /// The plate seam page's grid leaves out the Misc category and the view's own Dispatcher property, and lists the
         /// seam's other entries.
         /// </summary>

@@ -95,7 +95,7 @@ namespace GALDALOR.HydroD.Analysis.Tests
             Assert.Equal(new[] { 16.0, 16, 16, 0, 0, 0 }, analysis.Results.Select(r => Math.Round(r.SectionalWaterlineArea.ConvertTo(Area.SquareMetre), 9)));
         }
 
-        private class MessagesOnly : GALDALOR.Commons.ComponentModel.IContainerFacade
+        internal class MessagesOnly : GALDALOR.Commons.ComponentModel.IContainerFacade
         {
             private readonly EventAggregator messages = new EventAggregator();
             public T Resolve<T>() where T : class => messages as T;

@@ -34,6 +34,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
         // the path dialogs' local axes of a deck, and a distance from the path's bounding box
         X_LOCAL_Deck, Y_LOCAL_Deck, Z_LOCAL_Deck, BoundingBox,
         // the 2D add-stiffener dialog (189): main frames placed from the previous frame
-        DistanceFromPreviousFrame
+        DistanceFromPreviousFrame,
+        // the plate page's seam dialog (189): a plate's width, between its seams 1 and 2
+        entBetween1And2
     }
 }

@@ -29,7 +29,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
     /// </summary>
     public class GeneralPlateRuleStatusLayoutProperty : ParentControlSubItemViewModelBase, IObservableGrid
     {
-        private readonly List<Plate> _selectedPlates;
+        protected readonly List<Plate> _selectedPlates;
         private readonly IUndoRedoService _undoRedoService;
         private readonly IEventAggregator _eventAggregator;
         private readonly GALDALOR.Commons.Plugin.Service.IWorkspaceService workspaceService;
@@ -118,7 +118,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// Edits inside a cross section are announced as a cross section change. Any other edit is
         /// announced as a general workspace property change.
         /// </summary>
-        private void PublishModelModified()
+        protected void PublishModelModified()
         {
             if (_csPart != null)
             {
@@ -415,7 +415,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         /// The part is taken from the first plate only, so a selection across several parts is
         /// treated as the first plate's part.
         /// </summary>
-        private ICrossSectionPart _csPart
+        protected ICrossSectionPart _csPart
         {
             get
             {

@@ -1,9 +1,7 @@
 using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Commons.Plugin.Messages;
-using GALDALOR.Commons.Plugin.Service.Enums;
 using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
-using GALDALOR.Sesam.Commons.UIElements.Controls;
 using DynamicGeometry;
 using log4net;
 using System.Windows.Controls;

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using ActiproSoftware.Windows.Controls.Grids.PropertyData;
 using ActiproSoftware.Windows.Data.Filtering;
-using ActiproSoftware.Windows.Data.Filtering.Extended;
 using GALDALOR.Nauticus.Scantlings.Plugin.ViewModel;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.Views
@@ -21,23 +20,23 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Views
             if (item is ICategoryModel category)
             {
                 if (FilterCategories(category.Name))
-                    return DataFilterResult.Exclude;
+                    return DataFilterResult.Excluded;
 
                 // A category stays visible only if at least one child passes, so an empty category
                 // is hidden.
                 foreach (var child in category.Children)
                 {
-                    if (Filter(child, context) != DataFilterResult.Exclude)
-                        return DataFilterResult.Include;
+                    if (Filter(child, context) != DataFilterResult.Excluded)
+                        return DataFilterResult.Included;
                 }
 
-                return DataFilterResult.Exclude;
+                return DataFilterResult.Excluded;
             }
 
             if (item is IDataModel property && FilterProperties(property.DisplayName))
-                return DataFilterResult.Exclude;
+                return DataFilterResult.Excluded;
 
-            return DataFilterResult.Include;
+            return DataFilterResult.Included;
         }
 
         /// <summary>

@@ -1,22 +1,9 @@
-using MELVENIX.One.Quantities;
-using OBBEBEX.One.Geometry.Evaluation;
-using OBBEBEX.One.Graphics;
-using OBBEBEX.One.TaskExecution.ExecutionModel;
-using OBBEBEX.Sesam.Commons.ElementModel;
-using OBBEBEX.Sesam.Commons.Geometry.Evaluation;
-using OBBEBEX.Sesam.Commons.IO;
-using OBBEBEX.Sesam.Commons.IO.NET;
-using OBBEBEX.Sesam.Commons.Quantities;
-using GALDALOR.HydroD.Analysis.Stability.Common;
-using GALDALOR.HydroD.Analysis.StructuralCode;
-using GALDALOR.HydroD.Commands.Preprocess;
-using GALDALOR.HydroD.Core.EnvironmentModel;
+using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 using GALDALOR.HydroD.HydroModeling;
-using GALDALOR.HydroD.StructuralModel;
-using GALDALOR.Sesam.Commons.Hydro.Analysis;
+using GALDALOR.Sesam.Commons.ElementModel;
 using GALDALOR.Sesam.Commons.Quantities;
+using OBBEBEX.One.Geometry;
 using QuantityTypes;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -24,119 +11,82 @@ using System.Linq;
 namespace GALDALOR.HydroD.Analysis.Stability
 {
     /// <summary>
-    /// Restores the load case, forces it into equilibrium, then computes and lists sectional loads
-    /// and applies the strength criterion.
+    /// Computes the still-water sectional loads of the load case at each vertical load cross section of its hydro model:
+    /// the buoyancy and the weight of the part aft of the section, with their moments about the section's point.
     /// </summary>
     public class StrengthAnalysisTask : ExecutableTaskBase<StrengthAnalysisContext>
     {
+        /// <summary>Strips the hull is cut into between its aft end and a section (the buoyancy aft of it).</summary>
+        private const int Strips = 200;
+
         protected override void ExecuteTask(IScope scope, StrengthAnalysisContext context)
         {
-            var loadCase = context.LoadCase.Restore(context.LoadingCondition, context.DamageCase);
-            // Must run before the loads are computed, because it scales the weights in place and
-            // throws if no equilibrium is reached.
-            CoerceEquilibrium(loadCase);
             var results = new List<LoadCrossSectionResult>();
-            // The results are written and assessed inside this block, so the listing output is
-            // complete before the writer is disposed.
-            using (var lis = new LisWriter())
-            {
-                   results.AddRange(CalculateSectionalLoads(scope, context, lis));
-                    CalculateDistribution(results, context);
-                    SaveResults(lis, results);
-                    results.ApplyStrengthAssessmentCriterion(scope, context);
-            }
+            results.AddRange(CalculateSectionalLoads(scope, context));
+            CalculateDistribution(results, context);
             // Results are published only after every step above has succeeded.
-            context.Results = new StrengthAnalysisResults() { Data = results };
-        }
-
-        /// <summary>
-        /// Scales all four load components by 0.9 per attempt. With the one retry the loop allows,
-        /// an out-of-balance case ends at 0.9 × 0.9 = 0.81 of its weights before the exception.
-        /// </summary>
-        private static void CoerceEquilibrium(ILoadCase loadCase)
-        {
-            var state = loadCase.GetLoadCaseState();
-            if (state != LoadCaseState.IsInEquilibrium)
-            {
-                loadCase.LightshipWeight *= 0.9;
-                loadCase.TankWeight *= 0.9;
-                loadCase.CargoLoad *= 0.9;
-                loadCase.CargoWeight *= 0.9;
-                LoadCaseUtility.UpdateLoadCaseWithSurgeSwayPitchRequirement(loadCase);
-            }
-            state = loadCase.GetLoadCaseState();
-            var numberOfTriedCoercion = 0;
-            // The bound of 1 allows a single retry, so the inner check against 3 is always true
-            // here.
-            while (state != LoadCaseState.IsInEquilibrium && numberOfTriedCoercion < 1)
-            {
-                loadCase.LightshipWeight *= 0.9;
-                loadCase.TankWeight *= 0.9;
-                loadCase.CargoLoad *= 0.9;
-                loadCase.CargoWeight *= 0.9;
-                if (numberOfTriedCoercion < 3)
-                {
-                    LoadCaseUtility.UpdateLoadCaseWithSurgeSwayPitchRequirement(loadCase);
-                }
-                state = loadCase.GetLoadCaseState();
-                numberOfTriedCoercion++;
-            }
-
-            if (state != LoadCaseState.IsInEquilibrium)
-                throw new ApplicationException($"Could not make load case '{loadCase.Name}' in equilibrium.");
-            // Damping factors are calculated only for a load case that has reached equilibrium.
-            loadCase.CalculateForAllDampingFactors();
+            context.Results = new StrengthAnalysisResults() { LoadCrossSectionResults = results };
         }
 
         private void CalculateDistribution(List<LoadCrossSectionResult> results, StrengthAnalysisContext context)
         {
         }
 
-        private void SaveResults(LisWriter lis, IEnumerable<LoadCrossSectionResult> results)
-        {
-            lis.IncreaseIndentation();
-            results.ToList().ForEach(p => p.Output(lis));
-            lis.DecreaseIndentation();
-        }
-
-        private IEnumerable<LoadCrossSectionResult> CalculateSectionalLoads(IScope scope, StrengthAnalysisContext context, LisWriter lis)
+        private IEnumerable<LoadCrossSectionResult> CalculateSectionalLoads(IScope scope, StrengthAnalysisContext context)
         {
             var loadCase = context.LoadCase;
-            var loadingCondition = context.LoadingCondition;
-
-            // Gravity is switched on before reading the acceleration and the gravitation load for
-            // each section.
-            loadCase.GravitationStatus = BodyForceStatusTypes.Gravitational;
-            var acc = loadCase.DimensionalAcceleration;
-
-            var baseIndex = 0;
-            var i = 0;
-            var lengthUnit = Ulen.metres;
-            const string format = "Calculating section loads for load case {0}, section {1}";
-            OBBEBEX.One.Geometry.Matrix3D transformation;
-
-            foreach (var section in context.CrossSections)
+            var hydroModel = context.LoadingCondition.GetHydroModel();
+            var panelModel = hydroModel.GetPanelModel();
+            var g = loadCase.Gravity.ConvertTo(Acceleration.MetrePerSecondSquared);
+            var rhoG = loadCase.WaterDensity.ConvertTo(Density.KilogramPerCubicMetre) * g;
+            var zw = loadCase.WaterlineZ.ConvertTo(Length.Metre);
+            // The hull: the panels of the panel model where the load case's hull is (moved by its translation), upright.
+            var hull = SuperElementModelUtilities.GetPanelMesh(panelModel.GetModel(),
+                new SuperElementModelUtilities.ModelOptions { LoadCase = 1, SymmetryXZ = panelModel.SymmetryXZ, SymmetryYZ = panelModel.SymmetryYZ });
+            var translation = panelModel.Translation.ToTranslationMatrix3D(Length.Metre);
+            hull = new GALDALOR.Sesam.Commons.Geometry.Evaluation.TriangularMesh3D(hull.Positions.Select(p => translation.Transform(p)), hull.TriangleIndices);
+            var aftEnd = hull.Positions.Min(p => p.x);
+            foreach (var section in hydroModel.CrossSectionPlanes.Where(s => s.PlaneType == SectionPlaneType.YZ).OrderBy(s => s.Position3D.X.ConvertTo(Length.Metre)))
             {
-                scope.ReportProgress(format, loadCase.Name, section.Name);
-                lis.WriteLine($"Loadcase = {loadCase.Name} Condition = {loadingCondition.Name} Section = {section.Name} TransOrigoToFPx={section.CrossSectionAftEndGlobalXValue} {lengthUnit}");
-                var g = loadCase.GravitationCode.GetLoad(lengthUnit);
-                var cog = new Position3D(g.CenterOfGravity.X,g.CenterOfGravity.Y,g.CenterOfGravity.Z);
-                // Adds the section's aft-end global X value to the Z coordinate of the centre of
-                // gravity, not to X.
-                var pos2M = cog.WithZValue(cog.Z + section.CrossSectionAftEndGlobalXValue);
-
-
-                // A translation by minus pos2M, so the curves below are expressed relative to that
-                // point.
-                transformation = new OBBEBEX.One.Geometry.Matrix3D(new [] { 1.0, 0.0, 0.0, -pos2M.X.Value, 0.0, 1.0, 0.0, -pos2M.Y.Value, 0.0, 0.0, 1.0, -pos2M.Z.Value });
-                foreach (var line in section.FaceNodesAlongShell.SelectMany(part => part.Split(after: null).ToEnumerable()))
+                var point = section.Position3D.ToPoint3D(Length.Metre);
+                // Buoyancy aft of the section: the Bon-Jean areas integrated strip by strip (midpoints).
+                double fb = 0, mb = 0;
+                var dx = (point.x - aftEnd) / Strips;
+                for (int i = 0; i < Strips && dx > 0; i++)
                 {
-                    var baseName = line.GetAttribute("name").Replace(" ", "");
-                    // Splits each shell line into 10 m pieces, with a 10 m skip. Names are
-                    // numbered from 1 across all sections through the shared baseIndex.
-                    foreach (var modifiedLine in line.Split(Length.Zero.WithValue(10.0, lengthUnit), skip: Length.Zero.WithValue(10.0, lengthUnit)))
-                        yield return new LoadCrossSectionResult(context.CrossSections, modifiedLine.CreateParametricCurve().Transform(transformation) as OBBEBEX.One.Geometry.ParametricCurve, ++baseIndex);
+                    var x = aftEnd + (i + 0.5) * dx;
+                    var f = rhoG * dx * Helpers.SectionAreaIntegrator.GetAreaBelowWaterline(hull, new Point3D(x, point.y, point.z), Vector3D.UnitX, zw);
+                    fb += f;
+                    mb += (point.x - x) * f;
                 }
+                // Weight aft of the section: the hull's and the loading condition's mass models on the plane's negative side.
+                var plane = new Plane(point, Vector3D.UnitX);
+                var mass = hydroModel.GetDryMassMatrixIncludingMooringForce(loadCase.Gravity, plane);
+                foreach (var massModel in context.LoadingCondition.GetDescendants<MassModel>())
+                {
+                    var own = massModel.GetMassMatrix(plane);
+                    if (own != null)
+                        mass.Add(own);
+                }
+                var fm = -mass.Mass * g;
+                var mm = mass.Mass == 0 ? 0 : (point.x - mass.Center.x) * fm;
+                yield return new LoadCrossSectionResult
+                {
+                    SectionName = section.SectionName ?? section.CrossSectionName,
+                    Name = section.CrossSectionName,
+                    Position = section.PositionLength,
+                    PositionX = section.Position3D.X,
+                    PositionY = section.Position3D.Y,
+                    PositionZ = section.Position3D.Z,
+                    PlaneType = section.PlaneType,
+                    Side = section.IntegrationSide,
+                    BuoyancyForceZ = fb * Force.Newton,
+                    BuoyancyMomentY = mb * Torque.NewtonMetre,
+                    MassForceZ = fm * Force.Newton,
+                    MassMomentY = mm * Torque.NewtonMetre,
+                    TotalForceZ = (fb + fm) * Force.Newton,
+                    TotalMomentY = (mb + mm) * Torque.NewtonMetre,
+                };
             }
         }
     }

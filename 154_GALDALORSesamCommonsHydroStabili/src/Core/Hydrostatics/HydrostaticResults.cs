@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Hydrostatics
 {
     /// <summary>
@@ -29,6 +32,34 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Hydrostatics
             angle = WeathertightOpeningHeightCurve?.GetHeightCrossing(height, fromAngle, 180) ?? double.PositiveInfinity;
             return !double.IsInfinity(angle);
         }
+
+        /// <summary>The metacentric height the righting arm gives (GZ / sin heel) at each whole degree of heel of its curve.</summary>
+        public List<AngleValue> MetacentricHeights { get; set; } = new List<AngleValue>();
+
+        /// <summary>
+        /// The heel at which the metacentric height, the initial one upright, comes up to the required one (also given out):
+        /// upright when the initial one reaches it, else interpolated in MetacentricHeights (infinite if it never does).
+        /// </summary>
+        public double GetAngleFromGm(double requiredGm, double initialGm, out double angle)
+        {
+            angle = initialGm >= requiredGm ? 0 : double.PositiveInfinity;
+            for (int i = 0; double.IsInfinity(angle) && i < MetacentricHeights.Count; i++)
+            {
+                var previous = i == 0 ? new AngleValue(0, initialGm) : MetacentricHeights[i - 1];
+                var gm = MetacentricHeights[i];
+                if (gm.Value >= requiredGm)
+                    angle = previous.Angle + (requiredGm - previous.Value) * (gm.Angle - previous.Angle) / (gm.Value - previous.Value);
+            }
+
+            return angle;
+        }
+    }
+
+    /// <summary>A value at a heel (degrees).</summary>
+    public class AngleValue(double angle, double value)
+    {
+        public double Angle => angle;
+        public double Value => value;
     }
 
     public static class HydrostaticsUtility
@@ -39,7 +70,10 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Hydrostatics
                 FloodingAngle = context.EvaluateFloodingAngle() ?? double.PositiveInfinity,
                 EquilibriumAngle = context.StabilityAnalysis.EquilibriumInclinationAngle,
                 WorstEquilibriumAngle = new Types.CapsizingResult(context.StabilityAnalysis).StabilityAssessment.FirstAngle,
-                WeathertightOpeningHeightCurve = context.StabilityAnalysis.HasWeathertightOpenings ? context.StabilityAnalysis.MinimumWeathertightOpeningHeightCurve : null
+                WeathertightOpeningHeightCurve = context.StabilityAnalysis.HasWeathertightOpenings ? context.StabilityAnalysis.MinimumWeathertightOpeningHeightCurve : null,
+                MetacentricHeights = context.StabilityAnalysis.RightingArmCurve is { } gz
+                    ? Enumerable.Range(1, (int)gz.GetLastAngle()).Select(a => new AngleValue(a, gz.RestoringStrength(a))).ToList()
+                    : new List<AngleValue>()
             };
     }
 }

@@ -13,6 +13,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.IBC
     {
         public IBCDamagedRule()
         {
+            Category = StabilityRuleCategory.Damage;
             // Criterion List - HSC 1994
             // https://puc.overheid.nl/doc/PUC_242683_14/1/
 

@@ -6,4 +6,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.IGC;
 /// <summary>
 /// IGC damaged rule type.
 /// </summary>
-public class IGCDamagedRule : StabilityRule;
+public class IGCDamagedRule : StabilityRule
+{
+    public IGCDamagedRule() => Category = StabilityRuleCategory.Damage;
+}

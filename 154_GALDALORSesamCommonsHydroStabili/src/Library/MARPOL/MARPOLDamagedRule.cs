@@ -9,6 +9,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.MARPOL
     {
         public MARPOLDamagedRule()
         {
+            Category = StabilityRuleCategory.Damage;
         }
     }
 }

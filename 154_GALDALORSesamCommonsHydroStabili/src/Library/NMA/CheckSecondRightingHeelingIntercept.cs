@@ -1,7 +1,6 @@
 using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Extensions;
-using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.Moments;
 using StabilityResult = GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core.StabilityResult;
 
 namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.NMA
@@ -12,14 +11,19 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.NMA
     public class CheckSecondRightingHeelingIntercept : StabilityCriterionDefinition
     {
         private readonly StabilityCriterionParameter minSecondIntercept;
+
+        public CheckSecondRightingHeelingIntercept()
+        {
+            minSecondIntercept = AddParameter("NMA-min-second-intercept", "The smallest second intercept of the righting and heeling moments, set by the user.", 0.0, QuantityTypes.Angle);
+        }
         
         protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion, IStabilityRuleContext context)
         {
-            double maxStab = minSecondIntercept.Value;
+            double maxStab = context.GetParameterValue(minSecondIntercept);
             
             double stab = context.RuleInput.GetCachedStabilityRuleVariable<Inclination<SecondInterceptAngle>>().Compute(context);
 
-            return criterion.CreateResult(stab, maxStab);
+            return criterion.CreateResult(maxStab, stab);
         }
     }
 }

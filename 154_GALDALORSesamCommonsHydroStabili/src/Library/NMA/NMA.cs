@@ -8,6 +8,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.NMA;
 /// </summary>
 public class NMADamagedRule : StabilityRule
 {
+    public NMADamagedRule() => Category = StabilityRuleCategory.Damage;
+
     /// <summary>
     /// Always passes, so no context is rejected before its criteria run.
     /// </summary>

@@ -14,6 +14,11 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.SystemLimit
     public class CheckMetacentricHeight : StabilityCriterionDefinition
     {
         private readonly StabilityCriterionParameter requiredGm;
+
+        public CheckMetacentricHeight()
+        {
+            requiredGm = AddParameter(Core.Parameters.ParameterSelctor.P19);
+        }
         
         protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion, IStabilityRuleContext context)
         {
@@ -21,12 +26,13 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.SystemLimit
 
             HydrostaticResults hydrostaticResults = HydrostaticsUtility.GetProcessedHydrostaticResults(context);
 
-            hydrostaticResults.GetAngleFromGm(requiredGm.Value, stabilityResult.InitialMetacentricHeight, out double angle);
+            double required = context.GetParameterValue(requiredGm);
+            hydrostaticResults.GetAngleFromGm(required, stabilityResult.InitialMetacentricHeight, out double angle);
 
             // If no tabulated angle lies beyond it, the last entry is used.
             var metaCentricHeight = hydrostaticResults.MetacentricHeights.FirstOrDefault(p => p.Angle > angle) ?? hydrostaticResults.MetacentricHeights.Last();
 
-            return criterion.CreateResult(metaCentricHeight.Value, requiredGm.Value);
+            return criterion.CreateResult(required, metaCentricHeight.Value);
         }
     }
 }

@@ -25,6 +25,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.ABS.MODU
     {
         public ABSMODUDamagedRule()
         {
+            Category = StabilityRuleCategory.Damage;
         }
     }
 }

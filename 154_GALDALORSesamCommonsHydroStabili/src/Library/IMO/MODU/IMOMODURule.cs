@@ -9,7 +9,10 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.IMO.MODU;
 /// <summary>
 /// MODU damaged rule type.
 /// </summary>
-public class IMOMODUDamagedRule : StabilityRule;
+public class IMOMODUDamagedRule : StabilityRule
+{
+    public IMOMODUDamagedRule() => Category = StabilityRuleCategory.Damage;
+}
 
 /// <summary>
 /// MODU intact rule type.

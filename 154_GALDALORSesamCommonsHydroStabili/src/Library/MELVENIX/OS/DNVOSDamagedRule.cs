@@ -7,6 +7,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Library.MELVENIX.OS
   /// </summary>
   public class DNVOSDamagedRule : Core.StabilityRule
   {
+    public DNVOSDamagedRule() => Category = Core.StabilityRuleCategory.Damage;
+
     protected override bool Validate(Core.IStabilityRuleContext c) =>
       true;
   }

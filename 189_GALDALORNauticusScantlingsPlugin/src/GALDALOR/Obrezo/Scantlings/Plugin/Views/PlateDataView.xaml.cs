@@ -4,8 +4,8 @@ using System.Windows.Controls;
 using ActiproSoftware.Windows.Controls.Grids;
 using ActiproSoftware.Windows.Controls.Grids.PropertyData;
 using GALDALOR.Commons.Plugin.Interfaces;
-using GALDALOR.Obrezo.Commons.PresentationCore.Helpers;
-using GALDALOR.Obrezo.Scantlings.Plugin.ViewModel;
+using GALDALOR.Nauticus.Scantlings.Plugin.ViewModel;
+using GALDALOR.Nauticus.Scantlings.Plugin.Views;
 using Microsoft.Win32;
 
 namespace GALDALOR.Obrezo.Scantlings.Plugin.Views
