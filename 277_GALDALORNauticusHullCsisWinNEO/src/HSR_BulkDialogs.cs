@@ -29,52 +29,34 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 		}
 	}
 
-	public class HSR_Design_Bulk_BCA_MidHoldEmpty : HSR_BulkPlainDialog
-	{
-		public HSR_Design_Bulk_BCA_MidHoldEmpty() : this(CargoRegionEnum.MidshipCargoArea) { }
-		protected HSR_Design_Bulk_BCA_MidHoldEmpty(CargoRegionEnum region) : base("Design loading combinations BC-A, mid hold empty", "E", false, region) { }
-	}
-
 	public class HSR_Design_Bulk_BCA_MidHoldEmpty_AftMost : HSR_Design_Bulk_BCA_MidHoldEmpty
 	{
-		public HSR_Design_Bulk_BCA_MidHoldEmpty_AftMost() : base(CargoRegionEnum.AftRegion) { }
+		public HSR_Design_Bulk_BCA_MidHoldEmpty_AftMost() { CargoRegion = CargoRegionEnum.AftRegion; }
 	}
 
 	public class HSR_Design_Bulk_BCA_MidHoldEmpty_ForeMost : HSR_Design_Bulk_BCA_MidHoldEmpty
 	{
-		public HSR_Design_Bulk_BCA_MidHoldEmpty_ForeMost() : base(CargoRegionEnum.ForwardRegion) { }
-	}
-
-	public class HSR_Design_Bulk_BCA_MidHoldLoaded : HSR_BulkPlainDialog
-	{
-		public HSR_Design_Bulk_BCA_MidHoldLoaded() : this(CargoRegionEnum.MidshipCargoArea) { }
-		protected HSR_Design_Bulk_BCA_MidHoldLoaded(CargoRegionEnum region) : base("Design loading combinations BC-A, mid hold loaded", "L", false, region) { }
+		public HSR_Design_Bulk_BCA_MidHoldEmpty_ForeMost() { CargoRegion = CargoRegionEnum.ForwardRegion; }
 	}
 
 	public class HSR_Design_Bulk_BCA_MidHoldLoaded_AftMost : HSR_Design_Bulk_BCA_MidHoldLoaded
 	{
-		public HSR_Design_Bulk_BCA_MidHoldLoaded_AftMost() : base(CargoRegionEnum.AftRegion) { }
+		public HSR_Design_Bulk_BCA_MidHoldLoaded_AftMost() { CargoRegion = CargoRegionEnum.AftRegion; }
 	}
 
 	public class HSR_Design_Bulk_BCA_MidHoldLoaded_ForeMost : HSR_Design_Bulk_BCA_MidHoldLoaded
 	{
-		public HSR_Design_Bulk_BCA_MidHoldLoaded_ForeMost() : base(CargoRegionEnum.ForwardRegion) { }
-	}
-
-	public class HSR_Design_Bulk_BCB_BCC : HSR_BulkPlainDialog
-	{
-		public HSR_Design_Bulk_BCB_BCC() : this(CargoRegionEnum.MidshipCargoArea) { }
-		protected HSR_Design_Bulk_BCB_BCC(CargoRegionEnum region) : base("Design loading combinations BC-B and BC-C", "P", false, region) { }
+		public HSR_Design_Bulk_BCA_MidHoldLoaded_ForeMost() { CargoRegion = CargoRegionEnum.ForwardRegion; }
 	}
 
 	public class HSR_Design_Bulk_BCB_BCC_AftMost : HSR_Design_Bulk_BCB_BCC
 	{
-		public HSR_Design_Bulk_BCB_BCC_AftMost() : base(CargoRegionEnum.AftRegion) { }
+		public HSR_Design_Bulk_BCB_BCC_AftMost() { CargoRegion = CargoRegionEnum.AftRegion; }
 	}
 
 	public class HSR_Design_Bulk_BCB_BCC_ForeMost : HSR_Design_Bulk_BCB_BCC
 	{
-		public HSR_Design_Bulk_BCB_BCC_ForeMost() : base(CargoRegionEnum.ForwardRegion) { }
+		public HSR_Design_Bulk_BCB_BCC_ForeMost() { CargoRegion = CargoRegionEnum.ForwardRegion; }
 	}
 
 	/// <summary>The bulk carrier fatigue dialog: fatigue patterns with their condition (full load, ballast ...).</summary>

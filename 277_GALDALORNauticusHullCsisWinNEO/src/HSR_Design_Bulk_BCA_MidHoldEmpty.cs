@@ -3,8 +3,8 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.CsisGUIBase;
 using GALDALOR.Nauticus.Hull.CsisModel;
+using Enums = GALDALOR.Nauticus.Hull.CsisModel.Enums;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {
@@ -245,7 +245,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 			// region's short text.
 			this.Text = this.Text.Replace("<CargoRegion>", Enums.CargoRegion.ShortText(_cargoRegion));
 			//Not for midshipCargo
-			if(_cargoRegion == Enums.CargoRegionEnum.Forward || _cargoRegion == Enums.CargoRegionEnum.Aft)
+			if(_cargoRegion == Enums.CargoRegionEnum.ForwardRegion || _cargoRegion == Enums.CargoRegionEnum.AftRegion)
 			{
 				// Patterns 14 and 15 are hidden in the forward and aft regions. Only their
 				// visibility changes here; DefaultSettings has already decided whether they are
@@ -265,7 +265,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
 			// The BM target positions button is shown only outside the mid hold region, with its
 			// tooltip refreshed from the current target positions.
-			if(_cargoRegion != Enums.CargoRegionEnum.MidHold)
+			if(_cargoRegion != Enums.CargoRegionEnum.MidshipCargoArea)
 			{
 				buttonBMTargets.Visible = true;
 				UpdateBMTargetPositionsToolTipText(buttonBMTargets, toolTip1);
@@ -312,23 +312,23 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 			// Patterns 14 and 15 depend on the same hold-type test as pattern 5 below. When hold 1
 			// is an open hold structure, 14 and 15 stay enabled and 5 is disabled; otherwise 14
 			// and 15 are disabled and 5 stays enabled.
-			if(GetCargoHoldType(1) != CompartmentTypeEnum.OpenHoldStructure)
+			if(GetCargoHoldType(1) != CompartmentTypeEnum.BulcCargoWBHold)
 			{
 				EnableLoadingPattern(14, false);
 				EnableLoadingPattern(15, false);
 			}
             //LC5 Midship cargo Empty, if wing tank is open hold type
-			if(GetCargoHoldType(1) == CompartmentTypeEnum.OpenHoldStructure)
+			if(GetCargoHoldType(1) == CompartmentTypeEnum.BulcCargoWBHold)
 			{
 				EnableLoadingPattern(5, false);
 			}
 
-			if(GetCargoHoldType(0) == CompartmentTypeEnum.OpenHoldStructure)
+			if(GetCargoHoldType(0) == CompartmentTypeEnum.BulcCargoWBHold)
 			{
 				// RotateFlip mirrors the Image object in place rather than returning a copy. Each
 				// run of this method therefore flips it again, so two runs restore the original
 				// orientation.
-				picture05_Long.Image.RotateFlip(System.Drawing.RotateFlipType.RotateNoneFlipX);
+				picture05_Long.Image?.RotateFlip(System.Drawing.RotateFlipType.RotateNoneFlipX);
 				// The aft and forward pictures are swapped through temporaries so the two end
 				// views match the mirrored long view.
 				System.Drawing.Image tempImage	= picture05_Aft.Image;
@@ -337,16 +337,16 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 				picture05_For.Image				= tempImage;
 			}
 			else if(
-				GetCargoHoldType(0) != CompartmentTypeEnum.OpenHoldStructure &&
-				GetCargoHoldType(1) != CompartmentTypeEnum.OpenHoldStructure &&
-				GetCargoHoldType(2) != CompartmentTypeEnum.OpenHoldStructure)
+				GetCargoHoldType(0) != CompartmentTypeEnum.BulcCargoWBHold &&
+				GetCargoHoldType(1) != CompartmentTypeEnum.BulcCargoWBHold &&
+				GetCargoHoldType(2) != CompartmentTypeEnum.BulcCargoWBHold)
 			{
 				// All three boxes now share one Image instance, so a change to that image shows in
 				// all of them.
 				picture05_Mid.Image = picture05_Aft.Image;
 				picture05_For.Image = picture05_Aft.Image;
-				int x = picture05_Long.Image.Width;
-				int y = picture05_Long.Image.Height;
+				int x = picture05_Long.Image?.Width ?? 0;
+				int y = picture05_Long.Image?.Height ?? 0;
 				// The fill point is at 5/6 of the width and half the height. For a 120 x 60 image
 				// that is (100, 30).
 				Int32 xInt32 = Convert.ToInt32(x * 0.8333333333333334d);
@@ -370,10 +370,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 				// GetDefaultSWFactors goes to the matching setter. That is bending moment and
 				// shear force, each for HSO and HOG.
 				this.GetDefaultSWFactors(i, out sogHSO, out sogHOG, out soscHSO, out soscHOG);
-				this.SetBendingMomentFactors(i, sogHSO, Enums.HSRHogSagEnum.HSO);
-				this.SetBendingMomentFactors(i, sogHOG, Enums.HSRHogSagEnum.HOG);
-				this.SetShearForceFactors(i, soscHSO, Enums.HSRHogSagEnum.HSO);
-				this.SetShearForceFactors(i, soscHOG, Enums.HSRHogSagEnum.HOG);
+				this.SetBendingMomentFactors(i, sogHSO, Enums.HSRHogSagEnum.Hog);
+				this.SetBendingMomentFactors(i, sogHOG, Enums.HSRHogSagEnum.Sag);
+				this.SetShearForceFactors(i, soscHSO, Enums.HSRHogSagEnum.Hog);
+				this.SetShearForceFactors(i, soscHOG, Enums.HSRHogSagEnum.Sag);
 			}
 			//Initialise Selected Load Cases
 			for(int i = 1; i <= this.GetLoadingPatternCount(); i++)
@@ -417,9 +417,9 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 				case 5:
 					// Pattern 5 gets harbour cases only when at least one of holds 0, 1 and 2 is
 					// an open hold structure. Its normal cases are always added.
-					if(GetCargoHoldType(0) == CompartmentTypeEnum.OpenHoldStructure || 
-						GetCargoHoldType(1) == CompartmentTypeEnum.OpenHoldStructure || 
-						GetCargoHoldType(2) == CompartmentTypeEnum.OpenHoldStructure)
+					if(GetCargoHoldType(0) == CompartmentTypeEnum.BulcCargoWBHold || 
+						GetCargoHoldType(1) == CompartmentTypeEnum.BulcCargoWBHold || 
+						GetCargoHoldType(2) == CompartmentTypeEnum.BulcCargoWBHold)
 					{
 						harbour.Add(Enums.HSRLoadCaseEnum.DryMidHoldEmptyBallastSea);
 						harbour.Add(Enums.HSRLoadCaseEnum.DryMidHoldEmptyBallastRep);					
@@ -557,7 +557,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 			}
 			// isHarbourCondition for this pattern decides how CreateLoadCaseString uses the normal
 			// and harbour lists.
-			return CreateLoadCaseString(normal, harbour, this.isHarbourCondition(loadingPattern));
+			return LoadCaseManager.CreateLoadCaseString(normal, harbour, this.isHarbourCondition(loadingPattern));
 		}
 		protected override string GetDefaultLoadCasesAftAndForwardRegion(int loadingPattern)
 		{
@@ -566,11 +566,11 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 			// empty string.
 			switch(GetCargoRegion())
 			{
-				case Enums.CargoRegionEnum.Aft:
-					defaultLCCases = GetDefaultLoadCasesAft(loadingPattern);
+				case Enums.CargoRegionEnum.AftRegion:
+					defaultLCCases = GetDefaultLoadCasesAftRegion(loadingPattern);
 					break;
-				case Enums.CargoRegionEnum.Forward:
-					defaultLCCases = GetDefaultLoadCasesForward(loadingPattern);
+				case Enums.CargoRegionEnum.ForwardRegion:
+					defaultLCCases = GetDefaultLoadCasesForwardRegion(loadingPattern);
 					break;
 				default:
 					break;

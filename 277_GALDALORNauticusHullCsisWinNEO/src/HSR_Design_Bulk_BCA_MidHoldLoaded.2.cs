@@ -1,7 +1,7 @@
 using System;
+using GALDALOR.Nauticus.Hull.CsisModel;
 using System.Xml;
 using System.Windows.Forms;
-using GALDALOR.Nauticus.Hull.CsisDictionary;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using System.Collections.Generic;
 
@@ -31,12 +31,12 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             switch(loadingPattern)
             {
                 case (5):
-                    if ((CaseSelect == HSRLoadCaseEnum.Loaded_HeavyCargo) && (hogsag == HSRHogSagEnum.Hogging))
+                    if ((CaseSelect == HSRLoadCaseEnum.Loaded_HeavyCargo) && (hogsag == HSRHogSagEnum.Hog))
                     {
                         maxSFLC.Add(true);
                         targetSFBhd.Add(TargetSFBulkheadEnum.Cargo_Region_Both);
                     }
-                    else if ((CaseSelect == HSRLoadCaseEnum.Loaded_LightCargo) && (hogsag == HSRHogSagEnum.Sagging))
+                    else if ((CaseSelect == HSRLoadCaseEnum.Loaded_LightCargo) && (hogsag == HSRHogSagEnum.Sag))
                     {
                         maxSFLC.Add(true);
                         targetSFBhd.Add(TargetSFBulkheadEnum.Cargo_Region_Both);
@@ -50,7 +50,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 case (10):
                     if ((CaseSelect == HSRLoadCaseEnum.Loaded_HeavyCargo) || (CaseSelect == HSRLoadCaseEnum.Ballasted_LightCargo))
                     {
-                        if ((hogsag == HSRHogSagEnum.Hogging))
+                        if ((hogsag == HSRHogSagEnum.Hog))
                         {
                             maxSFLC.Add(true);
                             targetSFBhd.Add(TargetSFBulkheadEnum.Cargo_Region_Both);
@@ -63,7 +63,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     }
                     else if ((CaseSelect == HSRLoadCaseEnum.Loaded_LightCargo) || (CaseSelect == HSRLoadCaseEnum.Ballasted_HeavyCargo))
                     {
-                        if (hogsag == HSRHogSagEnum.Sagging)
+                        if (hogsag == HSRHogSagEnum.Sag)
                         {
                             maxSFLC.Add(true);
                             targetSFBhd.Add(TargetSFBulkheadEnum.Cargo_Region_Both);
@@ -81,12 +81,12 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     }
                     break;
                 case (11):
-                    if ((CaseSelect == HSRLoadCaseEnum.Loaded_HeavyCargo) && (hogsag == HSRHogSagEnum.Hogging))
+                    if ((CaseSelect == HSRLoadCaseEnum.Loaded_HeavyCargo) && (hogsag == HSRHogSagEnum.Hog))
                     {
                         maxSFLC.Add(true);
                         targetSFBhd.Add(TargetSFBulkheadEnum.Cargo_Region_Both);
                     }
-                    else if ((CaseSelect == HSRLoadCaseEnum.Loaded_LightCargo) && (hogsag == HSRHogSagEnum.Sagging))
+                    else if ((CaseSelect == HSRLoadCaseEnum.Loaded_LightCargo) && (hogsag == HSRHogSagEnum.Sag))
                     {
                         maxSFLC.Add(true);
                         targetSFBhd.Add(TargetSFBulkheadEnum.Cargo_Region_Both);
@@ -101,9 +101,9 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 // whatever the load case or hog/sag state.
                 case (16):
                     maxSFLC.Add(true);
-                    targetSFBhd.Add(TargetSFBulkheadEnum.Cargo_Region_Aft);
+                    targetSFBhd.Add(TargetSFBulkheadEnum.Aft);
                     maxSFLC.Add(true);
-                    targetSFBhd.Add(TargetSFBulkheadEnum.Cargo_Region_Forward);
+                    targetSFBhd.Add(TargetSFBulkheadEnum.Forward);
                     break;
                 default:
                     maxSFLC.Add(false);
@@ -136,12 +136,12 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             switch(loadingPattern)
             {
                 case (10):
-                    if ((CaseSelect == HSRLoadCaseEnum.Ballasted_LightCargo) && (hogsag == HSRHogSagEnum.Hogging))
+                    if ((CaseSelect == HSRLoadCaseEnum.Ballasted_LightCargo) && (hogsag == HSRHogSagEnum.Hog))
                     {
                         maxSFLC.Add(true);
                         targetSFBhd.Add(TargetSFBulkheadEnum.Cargo_Region_Both);
                     }
-                    else if ((CaseSelect == HSRLoadCaseEnum.Loaded_LightCargo) && (hogsag == HSRHogSagEnum.Sagging))
+                    else if ((CaseSelect == HSRLoadCaseEnum.Loaded_LightCargo) && (hogsag == HSRHogSagEnum.Sag))
                     {
                         maxSFLC.Add(true);
                         targetSFBhd.Add(TargetSFBulkheadEnum.Cargo_Region_Both);
@@ -155,7 +155,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 case (11):
                     if ((CaseSelect == HSRLoadCaseEnum.Loaded_HeavyCargo) || (CaseSelect == HSRLoadCaseEnum.Ballasted_LightCargo))
                     {
-                        if ((hogsag == HSRHogSagEnum.Hogging))
+                        if ((hogsag == HSRHogSagEnum.Hog))
                         {
                             maxSFLC.Add(true);
                             targetSFBhd.Add(TargetSFBulkheadEnum.Cargo_Region_Both);
@@ -168,7 +168,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     }
                     else if ((CaseSelect == HSRLoadCaseEnum.Loaded_LightCargo))
                     {
-                        if(hogsag == HSRHogSagEnum.Sagging)
+                        if(hogsag == HSRHogSagEnum.Sag)
                         {
                         maxSFLC.Add(true);
                         targetSFBhd.Add(TargetSFBulkheadEnum.Cargo_Region_Both);
@@ -187,9 +187,9 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     break;
                 case (16):
                     maxSFLC.Add(true);
-                    targetSFBhd.Add(TargetSFBulkheadEnum.Cargo_Region_Aft);
+                    targetSFBhd.Add(TargetSFBulkheadEnum.Aft);
                     maxSFLC.Add(true);
-                    targetSFBhd.Add(TargetSFBulkheadEnum.Cargo_Region_Forward);
+                    targetSFBhd.Add(TargetSFBulkheadEnum.Forward);
                     break;
                 default:
                     maxSFLC.Add(false);
@@ -250,8 +250,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             {
                 str += "\t\t<StillWaterBendingMomentFactorsLP";
                 str += " LoadingPattern = " + "\"" + lp.ToString() + "\"";
-                str += " FactorsBMHog = " + "\"" + GetBendingMomentFactors(lp, HSRHogSagEnum.Hogging) + "\"";
-                str += " FactorsBMSag = " + "\"" + GetBendingMomentFactors(lp, HSRHogSagEnum.Sagging) + "\"";
+                str += " FactorsBMHog = " + "\"" + GetBendingMomentFactors(lp, HSRHogSagEnum.Hog) + "\"";
+                str += " FactorsBMSag = " + "\"" + GetBendingMomentFactors(lp, HSRHogSagEnum.Sag) + "\"";
                 str += "></StillWaterBendingMomentFactorsLP>\n";
             }
             str += "\t</StillWaterBendingMomentFactors>\n";
@@ -261,8 +261,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             {
                 str += "\t\t<StillWaterShearForceFactorsLP";
                 str += " LoadingPattern = " + "\"" + lp.ToString() + "\"";
-                str += " FactorsSFHog = " + "\"" + GetShearForceFactors(lp, HSRHogSagEnum.Hogging) + "\"";
-                str += " FactorsSFSag = " + "\"" + GetShearForceFactors(lp, HSRHogSagEnum.Sagging) + "\"";
+                str += " FactorsSFHog = " + "\"" + GetShearForceFactors(lp, HSRHogSagEnum.Hog) + "\"";
+                str += " FactorsSFSag = " + "\"" + GetShearForceFactors(lp, HSRHogSagEnum.Sag) + "\"";
                 str += "></StillWaterShearForceFactorsLP>\n";
             }
             str += "\t</StillWaterShearForceFactors>\n";
@@ -403,7 +403,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     {
                         lpfactors = Node.Value;
                     }
-                    SetBendingMomentFactors(lp, lpfactors, HSRHogSagEnum.Hogging);
+                    SetBendingMomentFactors(lp, lpfactors, HSRHogSagEnum.Hog);
                     // Reset so that a missing FactorsBMSag passes an empty string instead of the
                     // hogging factors read just above.
                     lpfactors = "";
@@ -412,7 +412,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     {
                         lpfactors = Node.Value;
                     }
-                    SetBendingMomentFactors(lp, lpfactors, HSRHogSagEnum.Sagging);
+                    SetBendingMomentFactors(lp, lpfactors, HSRHogSagEnum.Sag);
                 }
             }
 
@@ -437,7 +437,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     {
                         lpfactors = Node.Value;
                     }
-                    SetShearForceFactors(lp, lpfactors, HSRHogSagEnum.Hogging);
+                    SetShearForceFactors(lp, lpfactors, HSRHogSagEnum.Hog);
                     // Reset so that a missing FactorsSFSag passes an empty string instead of the
                     // hogging factors read just above.
                     lpfactors = "";
@@ -446,7 +446,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     {
                         lpfactors = Node.Value;
                     }
-                    SetShearForceFactors(lp, lpfactors, HSRHogSagEnum.Sagging);
+                    SetShearForceFactors(lp, lpfactors, HSRHogSagEnum.Sag);
                 }
             }
 
@@ -538,7 +538,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
         {
             // All four checks run even after one fails. Any failure sets None, which stops the
             // form closing with OK.
-            if (!CheckDraughts())
+            if (!CheckDraught())
                 this.DialogResult = DialogResult.None;
 
             if(!Checkkr())
@@ -709,18 +709,18 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
         {
             // Every pattern is ballasted unless listed: 4, 14 and 15 are loaded, and 10 and 11 are
             // half loaded.
-            LoadingTypeEnum retVal = LoadingTypeEnum.Ballasted;
+            LoadingTypeEnum retVal = LoadingTypeEnum.Ballast;
 
             switch (loadingPattern)
             {
                 case 4:
                 case 14:
                 case 15:
-                    retVal = LoadingTypeEnum.Loaded;
+                    retVal = LoadingTypeEnum.Full;
                     break;
                 case 10:
                 case 11:
-                    retVal = LoadingTypeEnum.HalfLoaded;
+                    retVal = LoadingTypeEnum.Partial;
                     break;
             }
             return retVal;

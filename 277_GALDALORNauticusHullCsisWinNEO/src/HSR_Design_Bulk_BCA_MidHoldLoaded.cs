@@ -4,19 +4,10 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.IO;
-using ChartComponents;
-using CSIS_WinCommon;
-using GALDALOR.Common.MessageHandler;
 using GALDALOR.Nauticus.Hull.Basis;
-using GALDALOR.Nauticus.Hull.CSIS.Lc;
-using GALDALOR.Nauticus.Hull.CsisCompWinControls;
+using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.Model;
-using GALDALOR.ShipRules.Common.Commands;
-using GALDALOR.ShipRules.Common.FEMCommands;
-using GALDALOR.ShipRules.GALRETO.Commands;
-using GALDALOR.ShipRules.GalreTo.FEMCommands;
-using GALDALOR.ShipRules.HSR.FEMCommands;
 
 namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 {
@@ -315,9 +306,9 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
             // The designer title carries a "<CargoRegion>" placeholder. If the placeholder is not
             // in the title, Replace leaves the title unchanged.
-            this.Text = this.Text.Replace("<CargoRegion>", CargoRegion.ShortText(_cargoRegion));
+            this.Text = this.Text.Replace("<CargoRegion>", GALDALOR.Nauticus.Hull.CsisModel.Enums.CargoRegion.ShortText(_cargoRegion));
 
-            if ((_cargoRegion == CargoRegionEnum.Aft || _cargoRegion == CargoRegionEnum.Forward))
+            if ((_cargoRegion == CargoRegionEnum.AftRegion || _cargoRegion == CargoRegionEnum.ForwardRegion))
             {
                 // remove LPs 14,15
                 ShowLoadingPattern(14, false);
@@ -337,7 +328,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 this.labelLC22.Text = "20";
             }
 
-            if (_cargoRegion != CargoRegionEnum.MidShip)
+            if (_cargoRegion != CargoRegionEnum.MidshipCargoArea)
             {
                 // The bending-moment target button appears only outside midship, and its tooltip
                 // is refreshed from the current target positions.
@@ -391,23 +382,23 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             }
 
             // Disable LC14 & LC15 if CH and FPT for empty hold
-            if (GetCargoHoldType(1) != CompartmentTypeEnum.FPT)
+            if (GetCargoHoldType(1) != CompartmentTypeEnum.BulcCargoWBHold)
             {
                 EnableLoadingPattern(14, false);
                 EnableLoadingPattern(15, false);
             }
 
             // Disable LC04 if FPT for cargo hold
-            if (GetCargoHoldType(1) == CompartmentTypeEnum.FPT)
+            if (GetCargoHoldType(1) == CompartmentTypeEnum.BulcCargoWBHold)
             {
                 EnableLoadingPattern(04, false);
             }
 
-            if (GetCargoHoldType(0) == CompartmentTypeEnum.FPT)
+            if (GetCargoHoldType(0) == CompartmentTypeEnum.BulcCargoWBHold)
             {
                 // RotateFlip changes the Image object in place, so every other reference to this
                 // same image also shows it mirrored.
-                picture04_Long.Image.RotateFlip(RotateFlipType.Rotate180FlipY);
+                picture04_Long.Image?.RotateFlip(RotateFlipType.Rotate180FlipY);
 
                 // The aft and forward pictures are swapped so that they match the mirrored
                 // longitudinal view.
@@ -416,7 +407,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 picture04_Aft.Image = myImageFore;
                 picture04_For.Image = myImageAft;
             }
-            else if (GetCargoHoldType(0) != CompartmentTypeEnum.FPT && GetCargoHoldType(1) != CompartmentTypeEnum.FPT && GetCargoHoldType(2) != CompartmentTypeEnum.FPT)
+            else if (GetCargoHoldType(0) != CompartmentTypeEnum.BulcCargoWBHold && GetCargoHoldType(1) != CompartmentTypeEnum.BulcCargoWBHold && GetCargoHoldType(2) != CompartmentTypeEnum.BulcCargoWBHold)
             {
                 // After these two assignments all three section pictures share one Image instance,
                 // so changing it later shows up in all three.
@@ -425,8 +416,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
                 int picHigh;
                 int picWide;
-                picWide = picture04_Long.Image.Width;
-                picHigh = picture04_Long.Image.Height;
+                picWide = picture04_Long.Image?.Width ?? 0;
+                picHigh = picture04_Long.Image?.Height ?? 0;
 
                 int x;
                 int y;
@@ -452,10 +443,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 string b_factor_For, b_factor_Mid, f_factor_For, f_factor_Mid;
                 GetDefaultSWFactors(i, out b_factor_For, out b_factor_Mid, out f_factor_For, out f_factor_Mid);
 
-                SetBendingMomentFactors(i, b_factor_For, HSRHogSagEnum.Hogging);
-                SetBendingMomentFactors(i, b_factor_Mid, HSRHogSagEnum.Sagging);
-                SetShearForceFactors(i, f_factor_For, HSRHogSagEnum.Hogging);
-                SetShearForceFactors(i, f_factor_Mid, HSRHogSagEnum.Sagging);
+                SetBendingMomentFactors(i, b_factor_For, HSRHogSagEnum.Hog);
+                SetBendingMomentFactors(i, b_factor_Mid, HSRHogSagEnum.Sag);
+                SetShearForceFactors(i, f_factor_For, HSRHogSagEnum.Hog);
+                SetShearForceFactors(i, f_factor_Mid, HSRHogSagEnum.Sag);
             }
 
             for (int i = 1; i <= GetLoadingPatternCount(); i++)
@@ -507,7 +498,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     loadCaseIndependentList.Add(HSRLoadCaseEnum.FSH_3_MODERATE);
                     // Harbour load cases for pattern 4 are added only when one of compartments 0,
                     // 1 or 2 is FPT. Otherwise the harbour list stays empty.
-                    if (GetCargoHoldType(0) == CompartmentTypeEnum.FPT || GetCargoHoldType(1) == CompartmentTypeEnum.FPT || GetCargoHoldType(2) == CompartmentTypeEnum.FPT)
+                    if (GetCargoHoldType(0) == CompartmentTypeEnum.BulcCargoWBHold || GetCargoHoldType(1) == CompartmentTypeEnum.BulcCargoWBHold || GetCargoHoldType(2) == CompartmentTypeEnum.BulcCargoWBHold)
                     {
                         loadCaseIndependentHarbourCondition.Add(HSRLoadCaseEnum.FL2_Mid);
                         loadCaseIndependentHarbourCondition.Add(HSRLoadCaseEnum.FL2_Aft);
@@ -621,12 +612,12 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 case 21:
                 case 22:
                     // Patterns 16..22 all default to LOADCASE_23 in both conditions.
-                    loadCaseIndependentList.Add(HSRLoadCaseEnum.LOADCASE_23);
-                    loadCaseIndependentHarbourCondition.Add(HSRLoadCaseEnum.LOADCASE_23);
+                    loadCaseIndependentList.Add(HSRLoadCaseEnum.LCInport);
+                    loadCaseIndependentHarbourCondition.Add(HSRLoadCaseEnum.LCInport);
                     break;
             }
 
-            return CreateLoadCaseString(loadCaseIndependentList, loadCaseIndependentHarbourCondition,
+            return LoadCaseManager.CreateLoadCaseString(loadCaseIndependentList, loadCaseIndependentHarbourCondition,
                                         isHarbourCondition(loadingPattern));
         }
 
@@ -639,11 +630,11 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             string loadCases = "";
             switch (GetCargoRegion())
             {
-                case (CargoRegionEnum.Aft):
+                case (CargoRegionEnum.AftRegion):
                     loadCases = GetDefaultLoadCasesAftRegion(loadingPattern);
                     break;
 
-                case (CargoRegionEnum.Forward):
+                case (CargoRegionEnum.ForwardRegion):
                     loadCases = GetDefaultLoadCasesForwardRegion(loadingPattern);
                     break;
             }

@@ -248,10 +248,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
             // The placeholder is replaced after the notation edits; the title must contain
             // "<CargoRegion>" for the region to show.
-            this.Text = this.Text.Replace("<CargoRegion>", CargoRegion.ShortText(_cargoRegion));
+            this.Text = this.Text.Replace("<CargoRegion>", GALDALOR.Nauticus.Hull.CsisModel.Enums.CargoRegion.ShortText(_cargoRegion));
             // Patterns 10 and 11 are hidden for aft and forward regions, so the labels of the rows
             // after them are renumbered 10 to 14 to stay consecutive.
-            if(_cargoRegion == CargoRegionEnum.Aft || _cargoRegion == CargoRegionEnum.Forward )
+            if(_cargoRegion == CargoRegionEnum.AftRegion || _cargoRegion == CargoRegionEnum.ForwardRegion )
             {
                 ShowLoadingPattern(10, false);
                 ShowLoadingPattern(11, false);
@@ -265,7 +265,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
             // Bending moment target positions apply only outside the midship region; the button is
             // hidden for midship.
-            if(_cargoRegion != CargoRegionEnum.Midship)
+            if(_cargoRegion != CargoRegionEnum.MidshipCargoArea)
             {
                 this.buttonBMTargets.Visible = true;
                 this.UpdateBMTargetPositionsToolTipText(buttonBMTargets, toolTip1); ;
@@ -312,12 +312,12 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
             // Hold type at index 1 decides between two sets of patterns: a non-void hold disables
             // 10 and 11, a void hold disables 4, so exactly one of these always applies.
-            if (GetCargoHoldType(1) != CompartmentTypeEnum.Void)
+            if (GetCargoHoldType(1) != CompartmentTypeEnum.BulcCargoWBHold)
             {
                 this.EnableLoadingPattern(10, false);
                 this.EnableLoadingPattern(11, false);
             }
-            if (GetCargoHoldType(1) == CompartmentTypeEnum.Void)
+            if (GetCargoHoldType(1) == CompartmentTypeEnum.BulcCargoWBHold)
             {
                 this.EnableLoadingPattern(4, false);
             }
@@ -325,10 +325,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             // With a void hold at index 0, the long view of pattern 4 is mirrored and its aft and
             // forward pictures swapped so the sketch matches the hold layout. RotateFlip changes
             // the shared Image in place.
-            if (GetCargoHoldType(0) == CompartmentTypeEnum.Void)
+            if (GetCargoHoldType(0) == CompartmentTypeEnum.BulcCargoWBHold)
             {
                 // use void hold symbology
-                picture04_Long.Image.RotateFlip(RotateFlipType.RotateNoneFlipX);
+                picture04_Long.Image?.RotateFlip(RotateFlipType.RotateNoneFlipX);
                 Image imageAft = picture04_Aft.Image;
                 Image imageFor = picture04_For.Image;
                 picture04_Aft.Image = imageFor;
@@ -338,9 +338,9 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             {
                 // This inner check repeats the index 0 test already settled by the else branch;
                 // effectively it requires holds 1 and 2 to be non-void as well.
-                if (GetCargoHoldType(0) != CompartmentTypeEnum.Void &&
-                    GetCargoHoldType(1) != CompartmentTypeEnum.Void &&
-                    GetCargoHoldType(2) != CompartmentTypeEnum.Void)
+                if (GetCargoHoldType(0) != CompartmentTypeEnum.BulcCargoWBHold &&
+                    GetCargoHoldType(1) != CompartmentTypeEnum.BulcCargoWBHold &&
+                    GetCargoHoldType(2) != CompartmentTypeEnum.BulcCargoWBHold)
                 {
                     // With no void holds, the mid and forward pictures reuse the aft image, so all
                     // three show the same symbol.
@@ -348,8 +348,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     picture04_For.Image = picture04_Aft.Image;
 
 
-                    int width = picture04_Long.Image.Width;
-                    int height = picture04_Long.Image.Height;
+                    int width = picture04_Long.Image?.Width ?? 0;
+                    int height = picture04_Long.Image?.Height ?? 0;
 
                     // Points are taken as fractions of the image size; for a 120 by 40 image, the
                     // white fill starts at (100, 20) and the brown fill at (60, 38).
@@ -432,7 +432,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     holdLC.Add(HSRLoadCaseEnum.Hold18Loaded);                    
 
                     // BWT conditions
-                    if (GetCargoHoldType(0) == CompartmentTypeEnum.Void || GetCargoHoldType(1) == CompartmentTypeEnum.Void || GetCargoHoldType(2) == CompartmentTypeEnum.Void)
+                    if (GetCargoHoldType(0) == CompartmentTypeEnum.BulcCargoWBHold || GetCargoHoldType(1) == CompartmentTypeEnum.BulcCargoWBHold || GetCargoHoldType(2) == CompartmentTypeEnum.BulcCargoWBHold)
                     {
                         // for ships with void hold
                         bwtLC.Add(HSRLoadCaseEnum.WaterBallast_ConditionA);
@@ -517,14 +517,14 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 case 14:
                 case 15:
                 case 16:
-                    holdLC.Add(HSRLoadCaseEnum.FPSO_ConditionO);
-                    bwtLC.Add(HSRLoadCaseEnum.FPSO_ConditionO);
+                    holdLC.Add(HSRLoadCaseEnum.LCInport);
+                    bwtLC.Add(HSRLoadCaseEnum.LCInport);
                     break;
             }
 
             // The harbour flag for the pattern is passed along with both lists when building the
             // load case string.
-            return CreateLoadCaseString(holdLC, bwtLC, isHarbourCondition( loadingPattern));
+            return LoadCaseManager.CreateLoadCaseString(holdLC, bwtLC, isHarbourCondition( loadingPattern));
         }
 
         /// <summary>
@@ -536,10 +536,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             string strLoadCases = "";
             switch (GetCargoRegion())
             {
-                case CargoRegionEnum.Aft:
+                case CargoRegionEnum.AftRegion:
                     strLoadCases = this.GetDefaultLoadCasesAftRegion(loadingPattern);
                     break;
-                case CargoRegionEnum.Forward:
+                case CargoRegionEnum.ForwardRegion:
                     strLoadCases = this.GetDefaultLoadCasesForwardRegion(loadingPattern);
                     break;
             }

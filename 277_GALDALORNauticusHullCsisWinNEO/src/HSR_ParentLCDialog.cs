@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -48,6 +49,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 		public int GetLoadingPatternCount() { return _lpCount; }
 		/// <summary>The design dialogs serve strength conditions; a fatigue dialog says otherwise.</summary>
 		protected virtual bool isFatigueCondition() { return false; }
+		public virtual string GetXMLString() { return ""; }
+		public virtual void SetXMLString(string xml) { }
 
 		/// <summary>Mid hold length over the rule length.</summary>
 		protected double CargoTankLengthOnRuleLengthFactor
@@ -62,6 +65,16 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 			{
 				double half = 0.2 * _shipHullModel.MainDimensions.L;
 				return _xAftBulkhead < _xMidship - half || _xForeBulkhead > _xMidship + half;
+			}
+		}
+
+		/// <summary>True when midship, 0.5L from the aft perpendicular (bulkhead positions in mm, L in m), lies outside the mid hold.</summary>
+		protected bool Is05LOutsideMidHold
+		{
+			get
+			{
+				double x05L = 500.0 * _ctrl.ShipHM.MainDimensions.L;
+				return x05L < _xAftBulkhead || x05L > _xForeBulkhead;
 			}
 		}
 
@@ -134,12 +147,21 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 		/// <summary>Enables or disables every control of the pattern (text boxes, button, label, pictures).</summary>
 		protected void EnableLoadingPattern(int lp, bool enable)
 		{
-			Regex own = new Regex("^(textDraught|textGM|textkr|buttonLC|label|pictureBox)" + Regex.Escape(GetLoadingPatternID(lp)) + "(Sec|Plan)?$");
-			foreach (Control c in AllControls(this))
-			{
-				if (own.IsMatch(c.Name))
-					c.Enabled = enable;
-			}
+			foreach (Control c in PatternControls(lp))
+				c.Enabled = enable;
+		}
+
+		/// <summary>Shows or hides every control of the pattern.</summary>
+		protected void ShowLoadingPattern(int lp, bool show)
+		{
+			foreach (Control c in PatternControls(lp))
+				c.Visible = show;
+		}
+
+		private List<Control> PatternControls(int lp)
+		{
+			Regex own = new Regex("^(textDraught|textGM|textkr|buttonLC|labelLC|label|pictureBox|picture)" + Regex.Escape(GetLoadingPatternID(lp)) + "(Sec|Plan|_Long|_Aft|_Mid|_For)?$");
+			return AllControls(this).Where(c => own.IsMatch(c.Name)).ToList();
 		}
 
 		protected void UpdateBMTargetPositionsToolTipText(Button button, ToolTip toolTip)
@@ -206,8 +228,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 		public string GetTargetPositions() { return _targetPositions; }
 
 		public double GetDraught(int lp) { return Evaluate(ControlText("textDraught" + GetLoadingPatternID(lp))); }
-		public double GetGM(int lp) { return Evaluate(ControlText("textGM" + GetLoadingPatternID(lp))); }
-		public double Getkr(int lp) { return Evaluate(ControlText("textkr" + GetLoadingPatternID(lp))); }
+		/// <summary>A dialog without GM and kr per pattern takes the ship's (_GM, _kr) for every pattern.</summary>
+		protected double _kr, _GM;
+		public double GetGM(int lp) { return FindControl("textGM" + GetLoadingPatternID(lp)) == null ? _GM : Evaluate(ControlText("textGM" + GetLoadingPatternID(lp))); }
+		public double Getkr(int lp) { return FindControl("textkr" + GetLoadingPatternID(lp)) == null ? _kr : Evaluate(ControlText("textkr" + GetLoadingPatternID(lp))); }
 
 		public int GetLoadCaseCount(int lp) { return LoadCaseManager.GetNames(GetSelectedLoadCases(lp)).Count; }
 
@@ -225,7 +249,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 		public double GetShearForceFactor(int lp, int loadCase, HSRHogSagEnum hogSag) { return Factor(GetShearForceFactors(lp, hogSag), loadCase); }
 
 		/// <summary>The loading condition of the pattern (fatigue patterns: full load, ballast ...) from its condition list, if the dialog has one.</summary>
-		public LoadingTypeEnum GetCondition(int lp)
+		public virtual LoadingTypeEnum GetCondition(int lp)
 		{
 			return Enum.TryParse(ControlText("comboCondition" + GetLoadingPatternID(lp)), out LoadingTypeEnum condition) ? condition : LoadingTypeEnum.Undefined;
 		}

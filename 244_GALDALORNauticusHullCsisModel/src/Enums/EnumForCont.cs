@@ -249,6 +249,8 @@ public enum TargetCalculationPositionEnumHBM
     Cmt18 = 6,
     // The middle of the mid tank, where the RV5 tank dialogs (277) target a shear force that is no maximum.
     Middle = 7,
+    // Both bulkheads of the hold, where the HSR bulk design dialogs (277) target the shear force; appended.
+    Cargo_Region_Both = 8,
 };
 
     /// <summary>
@@ -709,7 +711,48 @@ public enum TargetCalculationPositionEnumHBM
         ONE_ENGINE_FULL_SPEED_START_ASTERN = 104,
         ONE_ENGINE_HALF_SPEED_START_ASTERN = 105,
         FULL_SCANTLING_DRAUGHTS = 106,
-        BALLAST_WATER_DRAUGHTS = 107
+        BALLAST_WATER_DRAUGHTS = 107,
+        // Load cases of the HSR bulk carrier design dialogs (277: BC-A mid hold empty, BC-A mid hold loaded, BC-B/BC-C),
+        // numbered on from the last code; the in-port case of each dialog is LCInport.
+        DryMidHoldEmpty = 108,
+        DryMidHoldEmptyBallastSea = 109,
+        DryMidHoldEmptyBallastRep = 110,
+        DryMidHoldEmptyBallastSeaBW = 111,
+        DryMidHoldEmptyBallastRepBW = 112,
+        DryMidHoldEmptyLoadedSea = 113,
+        DryMidHoldEmptyLoadedRep = 114,
+        DryMidHoldEmptyLoadedSeaBW = 115,
+        DryMidHoldEmptyLoadedRepBW = 116,
+        DryMidHoldEmptyMidHold = 117,
+        DryMidHoldEmptyGZero = 118,
+        LCInport = 119,
+        FL2_Mid = 120,
+        FL2_Aft = 121,
+        FL2_For = 122,
+        RL3 = 123,
+        MPD_Mid_0_5L = 124,
+        MPD_Mid_0_25L = 125,
+        MPB_Mid_0_5L = 126,
+        MPB_Mid_0_25L = 127,
+        FSD_3_MODERATE = 128,
+        FSH_3_MODERATE = 129,
+        LOADCASE_5 = 130,
+        MPS = 131,
+        Loaded_HeavyCargo = 132,
+        Loaded_LightCargo = 133,
+        Ballasted_HeavyCargo = 134,
+        Ballasted_LightCargo = 135,
+        WaterBallast_ConditionA = 136,
+        WaterBallast_ConditionB = 137,
+        WaterBallast_ConditionC = 138,
+        WaterBallast_ConditionE = 139,
+        WaterBallast_ConditionG = 140,
+        Hold2Loaded = 141,
+        Hold6Loaded = 142,
+        Hold7Loaded = 143,
+        Hold9Loaded = 144,
+        Hold16Loaded = 145,
+        Hold18Loaded = 146
     }
     
     /// <summary>
