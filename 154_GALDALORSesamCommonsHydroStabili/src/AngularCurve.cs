@@ -242,21 +242,18 @@ public class AngularCurve<TData> : IAngularCurve
     public double GetDerivative(double angleDeg)
     {
         AngularDataSet<TData> data = this.Interpolation;
-        double closestAngle = 10000000;
         TData lastPoint = default!;
         double derivative = 0;
 
+        // The slope of the segment that holds the angle (the end segments outside the data).
         foreach (var point in data)
         {
-            var diff = Math.Abs(angleDeg - this.xSelector(point));
-
-            if (diff < closestAngle)
+            if (lastPoint is not null && this.xSelector(point) > this.xSelector(lastPoint))
             {
-                closestAngle = diff;
-
-                if (lastPoint is not null)
+                derivative = (this.ySelector(point) - this.ySelector(lastPoint)) / (this.xSelector(point) - this.xSelector(lastPoint));
+                if (angleDeg <= this.xSelector(point))
                 {
-                    derivative = (this.ySelector(point) - this.ySelector(lastPoint)) / (this.xSelector(point) - this.xSelector(lastPoint));
+                    break;
                 }
             }
 

@@ -254,7 +254,7 @@ namespace GALDALOR.HydroD.HydroModeling
         /// Azimuth of the weak axis, the axis about which the hull is least stable.
         /// </summary>
         [XmlIgnore, Browsable(false)]
-        public Angle? CriticalAzimuth => this.results == null ? (Angle?)null : Math.Atan2(this.results.WeakAxis.Y, this.results.WeakAxis.X) * 180 / Math.PI * Angle.Degree;
+        public Angle? CriticalAzimuth => this.results == null ? (Angle?)null : this.results.WeakAxis.ToAzimuthAngle();
 
         [XmlIgnore, Browsable(false)] public Length? LongitudinalCenterOfBuoyancy => Along(CenterOfBuoyancy, (h, p) => h.GetLongitudinal(p));
         [XmlIgnore, Browsable(false)] public Length? TransverseCenterOfBuoyancy => Along(CenterOfBuoyancy, (h, p) => h.GetTransverse(p));
@@ -535,8 +535,10 @@ namespace GALDALOR.HydroD.HydroModeling
                 return null;
             }
 
-            // Level waterline at z = WaterLineZ, tilted by the trim (stem down positive) about the input origin.
-            return this.waterLineZ.Value - hydroModel.BaselineZ.Value + (Math.Tan(this.trimAngle.Value.ConvertTo(Angle.Radian)) * x.Value);
+            // The hull is heeled, then trimmed (stem down positive) about the input origin and lowered by WaterLineZ, so
+            // on the centre line the water reaches z = (WaterLineZ + x sin trim) / (cos heel cos trim).
+            var trim = this.trimAngle.Value.ConvertTo(Angle.Radian);
+            return ((this.waterLineZ.Value + (Math.Sin(trim) * x.Value)) / (Math.Cos((this.heelAngle ?? 0.0 * Angle.Degree).ConvertTo(Angle.Radian)) * Math.Cos(trim))) - hydroModel.BaselineZ.Value;
         }
 
         private Length? GetWaterLineZFromDrafts()
@@ -548,8 +550,9 @@ namespace GALDALOR.HydroD.HydroModeling
                 return null;
             }
 
-            // The draft line through the aft draft, taken at the input origin.
-            return hydroModel.BaselineZ.Value + this.draftAft.Value - (Math.Tan(trim.Value.ConvertTo(Angle.Radian)) * hydroModel.APx.Value);
+            // The inverse of GetDraftAt at the aft perpendicular.
+            var t = trim.Value.ConvertTo(Angle.Radian);
+            return (Math.Cos((this.heelAngle ?? 0.0 * Angle.Degree).ConvertTo(Angle.Radian)) * Math.Cos(t) * (hydroModel.BaselineZ.Value + this.draftAft.Value)) - (Math.Sin(t) * hydroModel.APx.Value);
         }
 
         private Angle? GetTrimAngleFromDrafts()
@@ -560,7 +563,8 @@ namespace GALDALOR.HydroD.HydroModeling
                 return null;
             }
 
-            return Math.Atan((this.draftFore.Value - this.draftAft.Value) / length.Value) * Angle.Radian;
+            // The heel steepens the trim seen along the centre line by 1 / cos heel (see GetDraftAt).
+            return Math.Atan(Math.Cos((this.heelAngle ?? 0.0 * Angle.Degree).ConvertTo(Angle.Radian)) * (this.draftFore.Value - this.draftAft.Value) / length.Value) * Angle.Radian;
         }
     }
 }

@@ -231,7 +231,12 @@ namespace GALDALOR.HydroD.HydroModeling
                             return null;
                         }
 
-                        result = result.Transform(lc.GetGlobalToInputTransform());
+                        // The inertia is about the global origin: turned into input axes about the centre of gravity, then
+                        // taken about the input origin (as for user-specified global radii).
+                        var cog = lc.GetGlobalToInputTransform().Transform(result.CenterOfGravity);
+                        var rotated = ToCenter(result).Transform(lc.GetGlobalToInputTransform());
+                        rotated.Center = Point3D.Origin;
+                        result = Moved(rotated, 1, 1, cog - Point3D.Origin);
                     }
 
                     result = Moved(result, 1, 1, this.translation.ToVector3D(Length.Metre));

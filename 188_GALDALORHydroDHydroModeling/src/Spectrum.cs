@@ -191,9 +191,9 @@ namespace GALDALOR.HydroD.HydroModeling
             const int maxIteration = 30; // maximum number of iterations allowed
             FunctionIntegrator integrator = new FunctionIntegrator();
             double value = integrator.Integrate(czi, firstOmega, lastOmega);
-            // Target is sqrt(Hs/4) and is compared with the integral of the density; the band
-            // widens until the relative shortfall is at most 1e-8 or 30 rounds have passed.
-            double target = Math.Sqrt(0.25 * hs);
+            // Target is the area under the spectrum, m0 = (Hs/4)^2, and is compared with the integral of the density;
+            // the band widens until the relative shortfall is at most 1e-8 or 30 rounds have passed.
+            double target = (0.25 * hs) * (0.25 * hs);
             double prevFirst = firstOmega, prevLast = lastOmega;
             double prevValue = value;
             int iter = 0;

@@ -59,7 +59,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 return;
             }
 
-            SetTableDimensions(this.heelingForceItemsAzimuth, Parent.WaterlineZs, Parent.HeelAngles);
+            SetTableDimensions(this.HeelingForceItemsAzimuth, Parent.WaterlineZs, Parent.HeelAngles);
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 return;
             }
 
-            this.SetTableDimensions(this.heelingForceItemsWaterlineZ, Parent.Azimuths, Parent.HeelAngles);
+            this.SetTableDimensions(this.HeelingForceItemsWaterlineZ, Parent.Azimuths, Parent.HeelAngles);
         }
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 return;
             }
 
-            this.SetTableDimensions(this.heelingForceItemsHeelAngle, Parent.WaterlineZs, Parent.Azimuths);
+            this.SetTableDimensions(this.HeelingForceItemsHeelAngle, Parent.WaterlineZs, Parent.Azimuths);
         }
 
         private void SetHeelingForceCenterZItemsAzimuthDimensions()
@@ -97,7 +97,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 return;
             }
 
-            this.SetTableDimensions(this.heelingForceCenterZItemsAzimuth, Parent.WaterlineZs, Parent.HeelAngles);
+            this.SetTableDimensions(this.HeelingForceCenterZItemsAzimuth, Parent.WaterlineZs, Parent.HeelAngles);
         }
 
         private void SetHeelingForceCenterZItemsWaterlineZDimensions()
@@ -107,7 +107,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 return;
             }
 
-            this.SetTableDimensions(this.heelingForceCenterZItemsWaterlineZ, Parent.Azimuths, Parent.HeelAngles);
+            this.SetTableDimensions(this.HeelingForceCenterZItemsWaterlineZ, Parent.Azimuths, Parent.HeelAngles);
         }
 
         private void SetHeelingForceCenterZItemsHeelAngleDimensions()
@@ -117,7 +117,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 return;
             }
 
-            this.SetTableDimensions(this.heelingForceCenterZItemsHeelAngle, Parent.WaterlineZs, Parent.Azimuths);
+            this.SetTableDimensions(this.HeelingForceCenterZItemsHeelAngle, Parent.WaterlineZs, Parent.Azimuths);
         }
 
         /// <summary>

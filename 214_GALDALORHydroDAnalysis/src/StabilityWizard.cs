@@ -197,6 +197,7 @@ namespace GALDALOR.HydroD.Analysis
 			CreateConcept(wm, wizardStep, null);
 			if (wizardStep.Concept.HasValue && wizardStep.Concept.Value is StrengthAnalysis analysis)
 			{
+				analysis.HydroModel = GetStepConcept<HydroModel>(wm);
 				analysis.LoadingCondition = GetStepConcept<LoadingCondition>(wm);
 			}
 		}

@@ -1058,7 +1058,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             double rotationalStiffnessEps)
         {
             // The tensor holds the moment about the plane's x axis first ([0,0], of the y
-            // coordinates) and about its y axis last ([1,1]).
+            // coordinates), about its y axis last ([1,1]) and minus the product moment of x and y between.
             var t = secondMomentOfFlotationAreaTensor;
             secondMomentOfArea = new Matrix(new[,] { { t[0, 0], t[0, 1] }, { t[1, 0], t[1, 1] } });
             transverseSecondMomentOfFlotationArea = t[0, 0];
@@ -1066,7 +1066,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             // Principal moments and axes of the waterplane.
             var mean = (t[0, 0] + t[1, 1]) / 2;
             var radius = Math.Sqrt((t[0, 0] - t[1, 1]) * (t[0, 0] - t[1, 1]) / 4 + t[0, 1] * t[0, 1]);
-            var angle = 0.5 * Math.Atan2(2 * t[0, 1], t[1, 1] - t[0, 0]);
+            var angle = 0.5 * Math.Atan2(-2 * t[0, 1], t[1, 1] - t[0, 0]);
             strongSecondMomentOfFlotationArea = mean + radius;
             weakSecondMomentOfFlotationArea = mean - radius;
             weakAxis = (Math.Cos(angle) * nx + Math.Sin(angle) * ny).Normalized();
@@ -1078,7 +1078,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
                 if (fs == null)
                     return 0;
                 var a = new[] { Vector3D.DotProduct(axis, nx), Vector3D.DotProduct(axis, ny) };
-                return a[1] * a[1] * fs[0, 0] + 2 * a[0] * a[1] * fs[0, 1] + a[0] * a[0] * fs[1, 1];
+                return a[0] * a[0] * fs[0, 0] + 2 * a[0] * a[1] * fs[0, 1] + a[1] * a[1] * fs[1, 1];
             }
 
             transverseSecondMomentOfAreaFs = transverseSecondMomentOfFlotationArea - (fs == null ? 0 : fs[0, 0]);
@@ -1191,7 +1191,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             }
 
             // The waterplane moments were taken about the intact centre of flotation; a lost waterplane
-            // moves it, so they are carried to the new centre (parallel axes, diagonal terms).
+            // moves it, so they are carried to the new centre (parallel axes; [0,1] is minus the product moment).
             var moments = volumeResults.SecondMomentOfArea;
             if (moments != null && waterlineArea > 0 && !Point3D.IsUndefined(intactCenterOfFlotation) && !Point3D.IsUndefined(centerOfFlotation))
             {
@@ -1199,6 +1199,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
                 var d = toPlane.Transform(centerOfFlotation) - toPlane.Transform(intactCenterOfFlotation);
                 moments[0, 0] -= waterlineArea * d.Y * d.Y;
                 moments[1, 1] -= waterlineArea * d.X * d.X;
+                moments[0, 1] += waterlineArea * d.X * d.Y;
+                moments[1, 0] += waterlineArea * d.X * d.Y;
             }
 
             freeSurfaceCorrection = new Matrix(new[,] { { -freeSurface[0, 0], -freeSurface[0, 1] }, { -freeSurface[1, 0], -freeSurface[1, 1] } });

@@ -37,9 +37,8 @@ public class RangeOfStabilityFinder
 
     private static double FindPotentialMaximum(ILoadCase loadCase, Vector3D rotationVector, Matrix3D initialTransform, double startAngle)
     {
-        // Returns a forward-difference slope of the potential energy with a 1 degree step. The
-        // reference position is always 1 degree back from the initial frame, and the trial angle
-        // is applied on top of it.
+        // Returns the forward-difference slope of the potential energy with a 1 degree step, negated,
+        // over the same step as the minimum search (so both stationary points carry the same offset).
         double FindMaximumEnergyConfiguration(double angleInRad)
         {
             // Calculate potential by the angle step
@@ -57,7 +56,7 @@ public class RangeOfStabilityFinder
             double oldPotentialEnergy = -loadCase.Gravity * (loadCase.WaterDensity * buoyancyVolume) * buoyancyPos.Z;
 
             // Calculate potential energy for the angle step
-            AxisRotation rotation = AxisRotation.FromAxisAngleRotation(rotationVector, -RadianAngle.DegToRad(1));
+            AxisRotation rotation = AxisRotation.FromAxisAngleRotation(rotationVector, RadianAngle.DegToRad(1));
             FloatingPosition tildedPosition = FloatingPosition.Create(rotation, oldPosition.Transform);
 
             loadCase.Trim = tildedPosition.Trim;
@@ -67,7 +66,7 @@ public class RangeOfStabilityFinder
             double tildedPotentialEnergy = -loadCase.Gravity * (loadCase.WaterDensity * tildedBuoyancyVolume) * tildedBuoyancyPos.Z;
 
             // Calculate the derivative of the potential energy
-            double pMinimumDerived = (tildedPotentialEnergy - oldPotentialEnergy) / RadianAngle.DegToRad(1);
+            double pMinimumDerived = (oldPotentialEnergy - tildedPotentialEnergy) / RadianAngle.DegToRad(1);
             return pMinimumDerived;
         }
 
@@ -86,8 +85,7 @@ public class RangeOfStabilityFinder
 
     private static double FindPotentialMinimum(ILoadCase loadCase, Vector3D rotationVector, Matrix3D initialTransform, double startAngle)
     {
-        // Same slope as in the maximum search, except the reference position here is the trial
-        // angle and the second position is 1 degree beyond it.
+        // The slope of the maximum search, not negated: from the trial angle to 1 degree beyond it.
         double FindMinimumEnergyConfiguration(double angleInRad)
         {
             // Calculate potential by the angle step

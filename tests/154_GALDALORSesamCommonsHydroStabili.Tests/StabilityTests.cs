@@ -70,6 +70,19 @@ namespace GALDALORSesamCommonsHydroStabili.Tests
             Assert.Equal(double.PositiveInfinity, height.GetHeightCrossing(9, 0, 60));
         }
 
+        [Fact]
+        public void AMomentCurveFindsItsSecondInterceptJustPastASample()
+        {
+            // The righting moment passes 145 going up between 10 and 20 degrees (100, 150) and going down between 20 and 30
+            // degrees (150, 120), just past the sample at 20 degrees, where the curve falls at -3 a degree.
+            var righting = new MomentCurve<Sample>(Samples(0, 0, 10, 100, 20, 150, 30, 120, 40, 50, 50, -20), s => s.Angle, s => s.Value);
+            var heeling = new MomentCurve<Sample>(Samples(-10, 145, 90, 145), s => s.Angle, s => s.Value);
+
+            Assert.InRange(righting.GetFirstIntercept(heeling), 10, 20);
+            Assert.InRange(righting.GetSecondIntercept(heeling), 20, 30);
+            Assert.Equal(-3, righting.GetDerivative(21.7), 9);
+        }
+
         class Passing : StabilityCriterionDefinition
         {
             protected override IStabilityCriterionResult Evaluate(IStabilityCriterion criterion, IStabilityRuleContext context)

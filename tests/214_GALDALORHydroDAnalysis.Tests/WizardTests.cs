@@ -55,6 +55,22 @@ namespace GALDALOR.HydroD.Analysis.Tests
         }
 
         [Fact]
+        public void TheStabilityWizardsStrengthAnalysisIsOfTheHydroModelAndItsLoadingConditionAndCanRun()
+        {
+            var wizard = new StabilityWizard(wizards, "Stability")
+            {
+                MorisonModel = false, Compartments = false, Openings = false, HeelingForceModel = false, StrengthAnalysis = true
+            };
+
+            RunSteps(wizard.WizardModel, hydro);
+
+            var strength = Assert.Single(workspace.GetDescendants<StrengthAnalysis>());
+            Assert.Same(hydro, strength.HydroModel.Value);
+            Assert.Same(hydro, strength.LoadingCondition.Value.GetParent().GetParent());
+            Assert.True(strength.CanExecute());
+        }
+
+        [Fact]
         public void TheWadamWizardCreatesAWadamAnalysisOfTheHydroModelAndAConditionAtTheLocationWithTheChosenOptions()
         {
             // 183's environment folder and location take no parent in their constructors: they are added

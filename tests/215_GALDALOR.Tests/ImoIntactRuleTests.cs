@@ -55,6 +55,7 @@ namespace _215_GALDALOR.Tests
             Assert.Equal(0.055, results["CheckRightingArmAreaBelowAngleLimit"].RequiredValue.Value.Value, 9);
             Assert.Equal(8.2 * Math.PI / 180, results["CheckRightingArmAreaBelowAngleLimitOrFlooding"].ComputedValue.Value.Value, 9);
             Assert.Equal(3.4 * Math.PI / 180, results["CheckRightingArmAreaAboveAngleLimit"].ComputedValue.Value.Value, 9);
+            Assert.Equal(40, results["CheckRightingArmAreaAboveAngleLimit"].GetRecordedValue("Angle").Value.Value, 9);
             // The largest arm from 30 degrees is 0.36 m at 40 degrees, in a range of positive arm that ends between 70 and 80 degrees.
             Assert.Equal(0.36, results["CheckMaxRightingArmAboveAngleLimit"].ComputedValue.Value.Value, 9);
             Assert.InRange(results["CheckMaxRightingArmAboveAngleLimit"].GetRecordedValue("Angle").Value.Value, 70, 80);

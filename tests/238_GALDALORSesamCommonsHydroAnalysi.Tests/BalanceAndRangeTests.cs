@@ -92,8 +92,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.Tests
 
             var range = new RangeOfStabilityFinder().FindRangeOfStability(new BoxLoadCase(82, new Point3D(5, 0, -0.4)), Vector3D.UnitX);
 
-            // The finder takes the slope of the potential over a degree on either side, so it may end up to a degree off.
-            Assert.InRange(range, vanishing - 1.1, vanishing + 1.1);
+            // The finder takes the slope of the potential over the same one-degree step at both ends, so the step does not
+            // show in the range.
+            Assert.Equal(vanishing, range, 2);
         }
     }
 }

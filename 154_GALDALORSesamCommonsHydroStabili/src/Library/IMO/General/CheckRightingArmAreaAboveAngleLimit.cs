@@ -23,8 +23,7 @@ public class CheckRightingArmAreaAboveAngleLimit : StabilityCriterionDefinition
              .GetCapsizingResultsWithoutDamage()
              .OrderBy(r => r.InclinationAngle)
              .FirstOrDefault();
-        // The second value passed to the result is the sum of the two angles, not the width of the
-        // range.
+        // The end angle of the range is the angle recorded with the result.
         var angles = new[] { context.GetParameterValue(this.startInclinationRange), context.GetParameterValue(this.endInclinationRange) };
         var res = gzCurveEvaluation?
                  .GetRightingArmCurve()
@@ -32,9 +31,9 @@ public class CheckRightingArmAreaAboveAngleLimit : StabilityCriterionDefinition
         // A null area occurs when there are no undamaged results or the curve gives no value.
         if (res == null)
         {
-            return criterion.CreateResult(null, angles.Sum());
+            return criterion.CreateResult(null, angles[1]);
         }
 
-        return criterion.CreateResult(res, angles.Sum());
+        return criterion.CreateResult(res, angles[1]);
     }
 }

@@ -370,8 +370,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             public LoadCaseInfo Evaluate()
             {
                 InitialFloatingPosition = new FloatingPosition(Heel, Trim, Yaw, WaterlineZ);
-                NeedsUpdate = true;
-                Update();
+                // The righting arm is taken about the load case's rotation axis (Update takes it about y).
+                UpdateBuoyancyBody(InitialFloatingPosition, LoadCase.RotationAxis);
+                NeedsUpdate = false;
                 return (LoadCaseInfo)GetLoadCaseInfo();
             }
 

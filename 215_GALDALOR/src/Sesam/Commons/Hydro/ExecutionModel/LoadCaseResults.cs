@@ -848,7 +848,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             yAlignmentError = i.AlignmentError.Y * lengthUnit;
             relativeXAlignmentError = i.RelativeAlignmentError.X;
             relativeYAlignmentError = i.RelativeAlignmentError.Y;
-            gravityToBuoyancyHeight = (i.CenterOfBuoyancy - i.CenterOfGravity).Length * lengthUnit;
+            gravityToBuoyancyHeight = i.GravityToBuoyancyHeight * lengthUnit;
             transverseMetacenter = P(i.Metacenter);
             transverseMetacentricHeight = i.MetacentricHeight * lengthUnit;
             longitudinalMetacenter = P(i.LongitudinalMetacenter);

@@ -81,7 +81,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             {
                 AngleOfRotation = heelAngle,
                 HeelingMoment = moment,
-                // Weights in newtons (kilograms and metres) give the arm in metres.
+                // The weight in newtons gives the arm in metres.
                 HeelingArm = moment.ConvertTo(Torque.NewtonMetre) / displacementWeight * Length.Metre,
                 CenterOfAreaBelow = area.CenterOfAreaBelow.ToPosition3D(lengthUnit),
                 CenterOfLateralResistanceGlobal = lateralResistance,
@@ -186,7 +186,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             var zwl = Interpolation.Create(gzResults, r => r.AngleOfRotation, r => r.Zwl);
             var integrator = new SuperElementModelProjectedAreaIntegrator(structureModel.GetModel(), resolution);
             var angles = heelAngles.ToArray();
-            HeelingMomentResult SampleAt(Angle angle) => Sample(integrator, heel, trim, yaw, zwl, gzResults[0].DisplacementWeight, rotationAxisAzimuthAngle,
+            // The displacement weight in newtons: the model's force unit is its torque unit over its length unit.
+            var displacementWeight = gzResults[0].DisplacementWeight * torqueUnit.ConvertTo(Torque.NewtonMetre) / lengthUnit.ConvertTo(Length.Metre);
+            HeelingMomentResult SampleAt(Angle angle) => Sample(integrator, heel, trim, yaw, zwl, displacementWeight, rotationAxisAzimuthAngle,
                 callback, gzResultSet.Zwl0Heel, angle, lengthUnit);
             return parallelize ? angles.AsParallel().AsOrdered().Select(SampleAt).ToArray() : angles.Select(SampleAt).ToArray();
         }
