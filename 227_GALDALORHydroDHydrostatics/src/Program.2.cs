@@ -279,6 +279,34 @@ namespace GALDALOR.HydroD.Hydrostatics
             Console.WriteLine(@"Calculating GZ-curve");
             Console.WriteLine(@"--------------------");
             Console.WriteLine();
+
+            // The load case is heeled about its rotation axis from upright to 90 degrees in 5 degree steps and
+            // balanced at each angle (free to trim); the righting arm is in the load case's length unit.
+            var sampler = new GzSampler {RotationAxis = loadCase.RotationAxis};
+            var sw = Stopwatch.StartNew();
+            var resultSet = sampler.Sample(loadCase.AnalysisLoadCase, 0, 90, 5);
+
+            var table = new Table<GzSampler.Result>(resultSet.Results);
+            table.AddColumn("Angle", "The angle of rotation about the rotation axis", r => r.AngleOfRotation, "[deg]", "0.0");
+            table.AddColumn("Heel", "The heel angle", r => r.Heel, "[deg]", "0.000");
+            table.AddColumn("Trim", "The trim angle", r => r.Trim, "[deg]", "0.000");
+            table.AddColumn("Zwl", "The waterline z-coordinate", r => (r.Zwl*loadCase.LengthUnit).ConvertTo(Length.Metre),
+                "[m]", "0.0000");
+            table.AddColumn("GZ", "The righting arm", r => (r.RightingArm*loadCase.LengthUnit).ConvertTo(Length.Metre),
+                "[m]", "0.0000");
+            table.AddColumn("Moment", "The righting moment",
+                r => (r.RightingMoment*loadCase.TorqueUnit).ConvertTo(Torque.NewtonMetre), "[Nm]", "0.0");
+            Console.WriteLine(table.ToString());
+
+            // For example, case.xml gives case.GzResults.csv, written as the balancing results are.
+            var tableFilePath = Path.ChangeExtension(loadCaseFile, ".GzResults.csv");
+            using (var stream = File.Create(tableFilePath))
+                table.WriteCsv(stream, ";");
+
+            Console.WriteLine();
+            Console.WriteLine(@"  The GZ-curve is written to: {0}", tableFilePath);
+            Console.WriteLine();
+            Console.WriteLine(@"  GZ-curve calculated (in {0} ms).", sw.ElapsedMilliseconds);
         }
 
         /// <summary>

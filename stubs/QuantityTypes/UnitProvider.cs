@@ -120,12 +120,19 @@ namespace QuantityTypes
         }
 
         /// <summary>
-        /// The number in the display unit, then the unit's name (none for an empty name).
+        /// The number in the display unit, then the unit's name (none for an empty name); a format that ends in a unit's
+        /// name ("0.### deg") gives the number in that unit.
         /// </summary>
         public string Format<T>(string format, IFormatProvider provider, T quantity) where T : IQuantity<T>
         {
             IQuantity unit;
             string name;
+            var space = format?.LastIndexOf(' ') ?? -1;
+            if (space >= 0 && TryGetUnit(typeof(T), format.Substring(space + 1), out unit))
+            {
+                return quantity.ConvertTo((T)unit).ToString(format.Substring(0, space), provider ?? Culture) + format.Substring(space);
+            }
+
             if (!TryGetDisplayUnit(typeof(T), out unit, out name))
             {
                 throw new InvalidOperationException("No display unit for " + typeof(T).Name + ".");

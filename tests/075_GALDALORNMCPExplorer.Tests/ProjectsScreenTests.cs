@@ -7,8 +7,9 @@ namespace GALDALORNMCPExplorer.Tests
 {
     /// <summary>
     /// The projects-and-calculations screen's start-up configuration dialog (the screen's panels are WPF and can't load
-    /// under Mono).
+    /// under Mono). In the collection of the tests whose workflow manager saves its own settings to the same user.config.
     /// </summary>
+    [Collection("ServiceContainer")]
     public class ProjectsScreenTests : IDisposable
     {
         private readonly bool[] _saved = { Settings.Default.ShowProject, Settings.Default.ShowFunctionTree, Settings.Default.ShowDrawing, Settings.Default.ShowConfigDialog };

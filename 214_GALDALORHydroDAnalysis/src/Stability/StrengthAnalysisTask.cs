@@ -31,36 +31,6 @@ namespace GALDALOR.HydroD.Analysis.Stability
             context.Results = new StrengthAnalysisResults() { LoadCrossSectionResults = results };
         }
 
-        /// <summary>
-        /// A compartment of the damage case, open to the sea: the hydrostatics take its volume below the waterline from the
-        /// displacement (lost buoyancy).
-        /// </summary>
-        private class FloodedCompartment : ICompartment
-        {
-            private readonly IVolumeIntegrator volume;
-            public FloodedCompartment(IVolumeIntegrator volume) { this.volume = volume; }
-            public double IntactFillingFraction { get; set; }
-            public double FillingFraction { get; set; }
-            public double FluidDensity => 0;
-            public double Volume => volume.Integrate(null, new VolumeIntegrationOptions()).Volume;
-            public Point3D CenterOfVolume => Point3D.Undefined;
-            public bool IsDamaged { get; set; } = true;
-            public bool HasFreeSurface { get; set; }
-            public bool IsFloodedByOpening { get; set; }
-            public bool IsDeckTank => false;
-            public IEnumerable<IOpening> Openings => new IOpening[0];
-            public double FloodedPermeability { get; set; }
-            public double IntactPermeability { get; set; }
-            public bool PlateThicknessCorrection => false;
-            public Point3D FluidCenterOfGravity => Point3D.Undefined;
-            public int Id { get; set; }
-            public IVolumeIntegrator GetVolumeIntegrator() => volume;
-            public IVolumeIntegrator GetPartVolumeIntegrator(Plane crossSection) => throw new System.NotSupportedException();
-            public ISurfaceIntegrator<SectionSurfaceIntegrationInput, SectionSurfaceIntegrationResults> GetPartSurfaceIntegrator(Plane crossSection, bool integratePositiveSide, bool pressureIsOnPositiveSide = true) => throw new System.NotSupportedException();
-            public ICompartment Clone() => (ICompartment)MemberwiseClone();
-            public void Initialize(ILoadCase loadCase) { }
-        }
-
         private void CalculateDistribution(List<LoadCrossSectionResult> results, StrengthAnalysisContext context)
         {
         }
@@ -76,15 +46,14 @@ namespace GALDALOR.HydroD.Analysis.Stability
                 loadCase.Initialize();
             var analysis = loadCase.AnalysisLoadCase;
             var unit = loadCase.LengthUnit.ConvertTo(Length.Metre);
-            // The damage case's flooded compartments (lost buoyancy, in the model's units) are counted in the balance.
+            // The damage case's flooded compartments (lost buoyancy in each section, in the model's units); the analysis load case
+            // holds them, with the other compartments, for the balance.
             var flooded = new List<(GALDALOR.Sesam.Commons.Geometry.Evaluation.TriangularMesh3D Mesh, double Permeability)>();
             foreach (var compartment in loadCase.Compartments.Where(c => c.IsDamaged))
             {
                 var (model, shift) = (loadCase.CompartmentModel.GetModel(), loadCase.CompartmentModel.GetTranslation());
                 var mesh = SuperElementModelUtilities.GetPanelMesh(model, new SuperElementModelUtilities.ModelOptions { LoadCase = compartment.Id });
                 flooded.Add((new GALDALOR.Sesam.Commons.Geometry.Evaluation.TriangularMesh3D(mesh.Positions.Select(p => p + shift), mesh.TriangleIndices), compartment.IntactPermeability.Value));
-                analysis.Compartments.Add(new FloodedCompartment(new PanelModelVolumeIntegrator(model, compartment.Id, false, false, shift))
-                    { Id = compartment.Id, IntactPermeability = compartment.IntactPermeability.Value, FloodedPermeability = compartment.FloodedPermeability.Value });
             }
             // The floating position: balanced by the compartments where they hold fluid, else the hull's free equilibrium.
             if (!new CompartmentBalanceSolver().Balance(analysis, new int[0]))

@@ -3,11 +3,13 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Serialization;
 
 using OBBEBEX.One.Geometry;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
+using GALDALOR.Sesam.Commons.ElementModel;
 
 using QuantityTypes;
 
@@ -38,7 +40,11 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// Gets/sets damaged fluid density as a string. Only to be used by serialization
         /// </summary>
         [XmlAttribute("DamagedFluidDensity")]
-        public string DamagedFluidDensityX { get; set; }
+        public string DamagedFluidDensityX
+        {
+            get => DamagedFluidDensity.ToString("R", CultureInfo.InvariantCulture);
+            set => DamagedFluidDensity = Density.Parse(value, CultureInfo.InvariantCulture);
+        }
 
         /// <summary>
         /// Sets the filling fraction in the intact state.
@@ -56,7 +62,11 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// Gets/sets filling fraction as a string. Only to be used by serialization
         /// </summary>
         [XmlAttribute("FillingFration")]
-        public string FillingFractionX { get; set; }
+        public string FillingFractionX
+        {
+            get => FillingFraction.ToString("R", CultureInfo.InvariantCulture);
+            set => FillingFraction = Fraction.Parse(value, CultureInfo.InvariantCulture);
+        }
 
         /// <summary>
         /// Gets or sets the unique identifier.
@@ -75,7 +85,11 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// Gets/sets intact fluid density as a string. Only to be used by serialization
         /// </summary>
         [XmlAttribute("IntactFluidDensity")]
-        public string IntactFluidDensityX { get; set; }
+        public string IntactFluidDensityX
+        {
+            get => IntactFluidDensity.ToString("R", CultureInfo.InvariantCulture);
+            set => IntactFluidDensity = Density.Parse(value, CultureInfo.InvariantCulture);
+        }
         
         /// <summary>
         /// Indicates whether this instance is damaged.
@@ -127,12 +141,34 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// <summary>
         /// Sets the flooded permeability.
         /// </summary>
+        [XmlIgnore]
         public Fraction FloodedPermeability { get; set; }
 
         /// <summary>
-        /// Sets the intact permeability of the compartment.
+        /// Gets/sets flooded permeability as a string. Only to be used by serialization
         /// </summary>
-        public Fraction IntactPermeability { get; set; }
+        [XmlElement("FloodedPermeability")]
+        public string FloodedPermeabilityX
+        {
+            get => FloodedPermeability.ToString("R", CultureInfo.InvariantCulture);
+            set => FloodedPermeability = Fraction.Parse(value, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Sets the intact permeability of the compartment (all of it holds fluid unless set).
+        /// </summary>
+        [XmlIgnore]
+        public Fraction IntactPermeability { get; set; } = Fraction.Frac;
+
+        /// <summary>
+        /// Gets/sets intact permeability as a string. Only to be used by serialization
+        /// </summary>
+        [XmlElement("IntactPermeability")]
+        public string IntactPermeabilityX
+        {
+            get => IntactPermeability.ToString("R", CultureInfo.InvariantCulture);
+            set => IntactPermeability = Fraction.Parse(value, CultureInfo.InvariantCulture);
+        }
         
         /// <summary>
         /// Determines whether to use plate thickness correction when computing hydrostatic properties.
@@ -289,6 +325,40 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// <param name="lc">load case to initialize for</param>
         internal void Initialize(LoadCase lc)
         {
+            // The analysis compartment holds the settings in the load case's model units (densities in its mass unit
+            // per its length unit cubed, as the analysis load case takes the water's); the current fill starts at the
+            // intact one unless a fill is given.
+            loadCase = lc;
+            var lengthScale = lc.LengthUnit.ConvertTo(Length.Metre);
+            var densityUnit = lc.MassUnit.ConvertTo(Mass.Kilogram) / (lengthScale * lengthScale * lengthScale);
+            analysisCompartment = new AnalysisCompartment
+            {
+                Id = Id,
+                IntactPermeability = IntactPermeability.Value,
+                FloodedPermeability = FloodedPermeability.Value,
+                PlateThicknessCorrection = PlateThicknessCorrection,
+                IntactFillingFraction = IntactFillingFraction.Value,
+                FillingFraction = (FillingFraction.Value > 0 ? FillingFraction : IntactFillingFraction).Value,
+                IntactFluidDensity = IntactFluidDensity.ConvertTo(Density.KilogramPerCubicMetre) / densityUnit,
+                DamagedFluidDensity = DamagedFluidDensity.ConvertTo(Density.KilogramPerCubicMetre) / densityUnit,
+                IsDamaged = IsDamaged,
+                HasFreeSurface = HasFreeSurface,
+                IsFloodedByOpening = IsFloodedByOpening,
+                IsDeckTank = IsDeckTank
+            };
+
+            // The geometry is the closed mesh of the compartment model's panels in the load case numbered as this
+            // compartment (less the dipole elements), placed by the model's translation in the load case's units; the
+            // identity transformation has the analysis compartment take its centre of volume.
+            var model = lc.CompartmentModel?.GetModel();
+            var geometry = model == null ? null : SuperElementModelUtilities.CreateCompartmentGeometries(model, Id, lc.CompartmentModel.DipoleElements);
+            if (geometry == null)
+                return;
+            var scale = lc.CompartmentModel.LengthUnit.ConvertTo(lc.LengthUnit);
+            var translation = lc.CompartmentModel.GetTranslation();
+            analysisCompartment.Transformation = Matrix3D.Identity;
+            analysisCompartment.SetGeometry((TriangularMesh3D)geometry.Transform(Matrix3D.Scaling(scale, scale, scale) *
+                Matrix3D.Translation(translation.X * scale, translation.Y * scale, translation.Z * scale)));
         }
 
         #endregion

@@ -71,6 +71,27 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public CompartmentResult(ICompartmentInfo ci, Mass massUnit, Length lengthUnit, Matrix3D inputToGlobal, 
             Vector3D rotationAxis)
         {
+            // The compartment and its fluid as the analysis evaluated them, in the model units given; the fluid
+            // density there is in the mass unit per the length unit cubed.
+            var c = ci.Compartment;
+            var metres = lengthUnit.ConvertTo(Length.Metre);
+            Position3D P(Point3D p) => Point3D.IsUndefined(p) ? Position3D.Undefined : p.ToPosition3D(lengthUnit);
+            this.id = c.Id;
+            this.fillingFraction = c.FillingFraction;
+            this.volume = c.Volume * metres * metres * metres * Volume.CubicMetre;
+            this.centerOfVolume = P(c.CenterOfVolume);
+            this.fluidVolume = ci.FluidVolume * metres * metres * metres * Volume.CubicMetre;
+            this.fluidDensity = c.FluidDensity * massUnit.ConvertTo(Mass.Kilogram) / (metres * metres * metres) * Density.KilogramPerCubicMetre;
+            this.fluidMass = ci.FluidVolume * c.FluidDensity * massUnit;
+            this.fluidCenterOfGravity = P(ci.FluidCenterOfGravity);
+            this.freeSurfaceArea = ci.FreeSurfaceArea * metres * metres * Area.SquareMetre;
+            this.freeSurfaceCenter = P(ci.FreeSurfaceCenter);
+            // The free surface is level in global coordinates; locally it is taken above the centre of volume.
+            this.globalFreeSurfaceZ = ci.FreeSurfaceZ * lengthUnit;
+            var above = inputToGlobal.Transform(c.CenterOfVolume);
+            this.freeSurfaceZ = Matrix3D.Inverse(inputToGlobal).Transform(new Point3D(above.X, above.Y, ci.FreeSurfaceZ)).Z * lengthUnit;
+            this.isDamaged = c.IsDamaged;
+            this.isFloodedByOpening = c.IsFloodedByOpening;
         }
 
         /// <summary>
@@ -92,7 +113,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public double FillingFraction
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return 0.0; }
+            get { return this.fillingFraction; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set { }
         }
@@ -256,7 +277,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public int Id
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return 0; }
+            get { return this.id; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set { }
         }
@@ -267,7 +288,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public bool IsDamaged
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return true; }
+            get { return this.isDamaged; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set { }
         }
@@ -294,7 +315,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         public bool IsFloodedByOpening
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return true; }
+            get { return this.isFloodedByOpening; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set { }
         }

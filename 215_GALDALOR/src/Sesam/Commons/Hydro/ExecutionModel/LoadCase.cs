@@ -337,6 +337,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
                 {
                     Position = o.Position.ToPoint3D(lengthUnit), IsWeathertight = o.IsWeathertight, IsConnectedToIntactCompartment = o.IsConnectedToIntactCompartment
                 }));
+                // The compartments that have a geometry are evaluated with the body (their fluid, free surfaces and flooding).
+                foreach (var compartment in loadCase.Compartments.Select(c => c.GetAnalysisCompartment()).Where(c => c?.GetGeometry() != null))
+                {
+                    compartment.Initialize(this);
+                    Compartments.Add(compartment);
+                }
                 SetLoadCaseInfo(new LoadCaseInfo(this));
                 Initialize();
             }

@@ -52,10 +52,6 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         private Length longitudinalDryMetacentricHeight;
         private Length rightingArm;
         private Vector3D rightingMoment;
-        /// <summary>
-        /// This field is separate from the constructor's rotationAxis parameter. The parameter is
-        /// never copied here, so the RotationAxis property returns the field's default value.
-        /// </summary>
         private Vector3D rotationAxis;
         private Matrix rotationalStiffness;
         private Matrix secondMomentOfArea;
@@ -841,6 +837,8 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             hydrostaticPotential = i.HydrostaticPotential;
             mass = i.Mass * massUnit;
             dryMass = i.DryMass * massUnit;
+            compartmentContentMass = (i.Mass - i.DryMass) * massUnit;
+            this.rotationAxis = rotationAxis;
             dryCenterOfGravity = P(i.DryCenterOfGravity);
             massBalanceError = i.MassBalanceError * massUnit;
             relativeMassBalanceError = i.RelativeMassBalanceError;
@@ -857,6 +855,15 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             strongMetacentricHeight = i.StrongMetacentricHeight * lengthUnit;
             weakMetacenter = P(i.WeakMetacenter);
             weakMetacentricHeight = i.WeakMetacentricHeight * lengthUnit;
+            // The metacentric heights above are those with the free surface correction; the dry ones are those before it.
+            freeSurfaceCorrection = i.TransverseFreeSurfaceCorrection * lengthUnit;
+            longitudinalFreeSurfaceCorrection = i.LongitudinalFreeSurfaceCorrection * lengthUnit;
+            strongFreeSurfaceCorrection = i.StrongFreeSurfaceCorrection * lengthUnit;
+            weakFreeSurfaceCorrection = i.WeakFreeSurfaceCorrection * lengthUnit;
+            transverseDryMetacentricHeight = transverseMetacentricHeight + freeSurfaceCorrection;
+            longitudinalDryMetacentricHeight = longitudinalMetacentricHeight + longitudinalFreeSurfaceCorrection;
+            strongDryMetacentricHeight = strongMetacentricHeight + strongFreeSurfaceCorrection;
+            weakDryMetacentricHeight = weakMetacentricHeight + weakFreeSurfaceCorrection;
             strongAxis = i.StrongAxis;
             weakAxis = i.WeakAxis;
             strongRotationalStiffness = i.StrongRotationalStiffness;

@@ -3,6 +3,7 @@ using System.Runtime.CompilerServices;
 using GALDALOR.Sesam.Commons.Hydro.Analysis;
 using GALDALOR.Sesam.Commons.Hydro.StabilityRules;
 using GALDALOR.Sesam.Commons.Quantities;
+using OBBEBEX.One.Geometry;
 using QuantityTypes;
 using Result = GALDALOR.Sesam.Commons.Hydro.Analysis.GzSampler.Result;
 using ResultSet = GALDALOR.Sesam.Commons.Hydro.Analysis.GzSampler.ResultSet;
@@ -108,6 +109,13 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             waterlineZ = result.Zwl * lengthUnit;
             rightingArm = result.RightingArm * lengthUnit;
             rightingArmWithoutDeckTanks = result.RightingArmWithoutDeckTanks * lengthUnit;
+            // The lateral trim turns the body about the horizontal axis square to the rotation axis (z x axis), which tips the axis down by it.
+            lateralTrim = -System.Math.Asin(result.AxisOfBalance.Z) * Angle.Radian;
+            // The fluids shift the centre of gravity from where it stands in the initial condition; the righting arm with them
+            // held there (as if solid) differs from the righting arm by the arm of that shift about the rotation axis.
+            var move = TransformationHelper.CreateInputToGlobalTransform(result.Heel, result.Trim, result.Yaw, 0)
+                .Transform(resultSet.InitialCondition.CenterOfGravity - result.CenterOfGravity);
+            freeSurfaceRightingArmCorrection = Vector3D.DotProduct(Vector3D.CrossProduct(move, Vector3D.UnitZ), result.AxisOfBalance) * lengthUnit;
             metacentricHeight = result.MetacentricHeight * lengthUnit;
             rightingMoment = result.RightingMoment * torqueUnit;
             deckHeight = result.DeckHeight * lengthUnit;
