@@ -91,6 +91,94 @@ namespace GALDALOR.HydroD.Analysis.Tests
             Assert.Equal(-5000.0, double.Parse(rows[2][7], CultureInfo.InvariantCulture));
         }
 
+        private static string Card(string ident, params double[] fields)
+        {
+            var text = new System.Text.StringBuilder(ident.PadRight(8));
+            for (int i = 0; i < fields.Length; i++)
+                text.Append(i > 0 && i % 4 == 0 ? System.Environment.NewLine + new string(' ', 8) : "").Append(fields[i].ToString("E8", CultureInfo.InvariantCulture).PadLeft(16));
+            return text.AppendLine().ToString();
+        }
+
+        // The loading condition's own hydrostatic update, as the workspace runs it (without its render request).
+        private class EvaluatedCondition : LoadingCondition
+        {
+            public EvaluatedCondition(CompositeConcept parent, string name) : base(parent, name) { }
+
+            public void Evaluate() => Update(System.Threading.CancellationToken.None);
+        }
+
+        // A box of quadrilateral panels, x0 to x1 long, 4 m wide (y = -2 to 2), from z = 0 to 4, as load case 1.
+        private string WriteBox(string file, double x0, double x1)
+        {
+            var fem = new System.Text.StringBuilder(Card("IDENT", 1, 1, 3));
+            for (int i = 0; i < 8; i++)
+                fem.Append(Card("GNODE", i + 1, i + 1, 6, 123456)).Append(Card("GCOORD", i + 1, i % 4 == 0 || i % 4 == 3 ? x0 : x1, i % 4 < 2 ? -2 : 2, i < 4 ? 0 : 4));
+            var faces = new[] { new[] { 1, 4, 3, 2 }, new[] { 5, 6, 7, 8 }, new[] { 1, 2, 6, 5 }, new[] { 2, 3, 7, 6 }, new[] { 3, 4, 8, 7 }, new[] { 4, 1, 5, 8 } };
+            for (int i = 0; i < faces.Length; i++)
+                fem.Append(Card("GELMNT1", 100 + i, i + 1, 24, 0, faces[i][0], faces[i][1], faces[i][2], faces[i][3]))
+                   .Append(Card("BEUSLO", 1, 3, 0, 0, i + 1, 1, 0, 1, 1.0));
+            var path = Path.Combine(folder, file);
+            File.WriteAllText(path, fem.ToString());
+            return path;
+        }
+
+        [Fact]
+        public void APartlyFilledTankGetsAHydtdensCardWithItsFreeSurfaceAndTheStaticGradientOfTheLocationsGravity()
+        {
+            // A box hull 10 x 4 x 4 m floating at z = 1 (global z = input z - 1) with a tank x = 4 to 6 (16 m3) half
+            // filled with 800 kg/m3 oil: its free surface at input z = 2, global z = 1, above the tank's centre (5, 0);
+            // with the fluid's dynamics left out, the static gradient -rho g = -800 x 9.81 = -7848 along z.
+            Directory.CreateDirectory(folder);
+            var workspace = new Workspace { Name = "WS" };
+            ((IWorkspace)workspace).SetFileName(Path.Combine(folder, "WS.hyd"));
+            var hydro = new HydroModel(new HydroModelsFolder(workspace, "HydroModels"), "Hydro");
+            var models = new ModelsFolder(workspace, "Models");
+            var hull = new ElementModel { Name = "Box", FileName = WriteBox("BoxT1.FEM", 0, 10) };
+            var tank = new ElementModel { Name = "Tank", FileName = WriteBox("TankT1.FEM", 4, 6) };
+            ((ICompositeConcept)models).Add(hull);
+            ((ICompositeConcept)models).Add(tank);
+            new PanelModel(hydro, "Panels") { ElementModel = hull };
+            var compartments = new CompartmentModel(hydro, "Compartments") { ElementModel = tank };
+            compartments.Compartments.Add(new Compartment { LoadCaseNumber = 1, CompartmentName = "Tank" });
+            var location = new Location { Gravity = 9.81 * Acceleration.MetrePerSecondSquared, WaterDepth = 100 * Length.Metre, WaterDensity = 1025 * Density.KilogramPerCubicMetre, AirDensity = 1.2 * Density.KilogramPerCubicMetre };
+            var condition = new EvaluatedCondition(new LoadingConditions(hydro, "LoadingConditions"), "LC")
+            {
+                Location = location, WaterLineZ = 1 * Length.Metre, HeelAngle = 0 * Angle.Degree, TrimAngle = 0 * Angle.Degree
+            };
+            var content = new CompartmentContent { LoadCaseNumber = 1 };
+            new CompartmentContents(condition, "Contents").Contents.Add(content);
+            content.ActualFillingFraction = 50 * Fraction.Percent;
+            content.ActualFluidDensity = 800 * Density.KilogramPerCubicMetre;
+            var frequencies = new FrequencySet { Type = FrequencySetType.Period };
+            frequencies.WavePeriodItems.Add(new TimeInterval(5 * Time.Second, 10 * Time.Second, 5 * Time.Second));
+            var directions = new DirectionSet();
+            directions.Items.Add(new AngleInterval(0 * Angle.Degree, 90 * Angle.Degree, 45 * Angle.Degree));
+            var analysis = new PreparedWadamAnalysis(new AnalysesFolder(workspace, "Analyses"), "Wadam1")
+            {
+                LoadingCondition = condition, EnvironmentCondition = new FrequencyDomainCondition { FrequencySet = frequencies, DirectionSet = directions },
+                DataPreparation = true, ExecuteAnalysis = false, DataCheckOnly = true, IncludeDynamicsOfInternalFluid = false
+            };
+            // (The workspace's services come after the analysis: with them its attachment validates it, and a subclass of it
+            // finds no private validation method.)
+            ((IWorkspace)workspace).InitializeWorkspace(new CrossCurvesAnalysisTests.MessagesOnly());
+            hull.Load();
+            tank.Load();
+            condition.Evaluate();
+
+            analysis.Prepare();
+
+            var lines = File.ReadAllLines(Path.Combine(analysis.GetPhysicalPath(), "WADAM1.FEM"));
+            var start = Array.FindIndex(lines, l => l.StartsWith("HYDTDENS"));
+            Assert.True(start >= 0);
+            var card = lines.Skip(start).Take(3).SelectMany(l => Enumerable.Range(0, 4).Select(k => double.Parse(l.Substring(8 + 16 * k, 16), CultureInfo.InvariantCulture))).ToArray();
+            // Tank 1, partly filled (2), 800 kg/m3; static (0), zero pressure at (5, 0, 1); gradient (0, 0, -7848).
+            Assert.Equal(new double[] { 1, 2, 800, 0 }, card.Take(4));
+            Assert.Equal(new double[] { 5, 0, 1 }, card.Skip(4).Take(3).Select(v => Math.Round(v, 6)));
+            Assert.Equal(new double[] { 0, 0, -7848 }, card.Skip(7).Take(3).Select(v => Math.Round(v, 6)));
+            // The same gravity as the file's environment card.
+            Assert.Contains(lines, l => l.StartsWith("WADAMA2") && Math.Abs(double.Parse(l.Substring(40, 16), CultureInfo.InvariantCulture) - 9.81) < 1e-9);
+        }
+
         [Fact]
         public void ARunThatPreparesNoInputAndRunsNothingOrRunsWadamWithoutAnInputFileIsRefused()
         {

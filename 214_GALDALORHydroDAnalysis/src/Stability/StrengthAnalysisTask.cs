@@ -58,10 +58,20 @@ namespace GALDALOR.HydroD.Analysis.Stability
             // The floating position: balanced by the compartments where they hold fluid, else the hull's free equilibrium.
             if (!new CompartmentBalanceSolver().Balance(analysis, new int[0]))
                 new DynamicHydrostaticSolver().FindEquilibrium(analysis, false);
-            // The waterline height at x (metres) along the centre plane of the hull where it floats.
+            // The fluid of the intact compartments where the balance leaves it: below its free surface (level in global
+            // coordinates; a full one to its top), in kilograms per model unit of volume with its permeability.
+            var kilograms = loadCase.MassUnit.ConvertTo(Mass.Kilogram);
+            var tanks = analysis.Evaluate().Compartments.Where(c => !c.Compartment.IsDamaged && c.FluidVolume > 0).Select(c => (Mesh: ((CompartmentBase)c.Compartment).GetGeometry(),
+                Density: c.Compartment.FluidDensity * c.Compartment.IntactPermeability * kilograms, Full: c.Compartment.FillingFraction >= 1, Level: c.FreeSurfaceZ)).ToList();
+            // The height (metres) at x, along the centre plane of the hull where it floats, of the waterline (or of the level h
+            // in global coordinates, in model units).
             var toInput = analysis.InputToGlobalTransform.Inverse();
-            var (origin, normal) = (toInput.Transform(Point3D.Origin), toInput.Transform(Vector3D.UnitZ));
-            double Zw(double x) => unit * (origin.z - (normal.x * (x / unit - origin.x) - normal.y * origin.y) / normal.z);
+            var normal = toInput.Transform(Vector3D.UnitZ);
+            double Zw(double x, double h = 0)
+            {
+                var origin = toInput.Transform(new Point3D(0, 0, h));
+                return unit * (origin.z - (normal.x * (x / unit - origin.x) - normal.y * origin.y) / normal.z);
+            }
             // The hull: the panels of the panel model where the load case's hull is (moved by its translation), upright.
             var hull = SuperElementModelUtilities.GetPanelMesh(panelModel.GetModel(),
                 new SuperElementModelUtilities.ModelOptions { LoadCase = 1, SymmetryXZ = panelModel.SymmetryXZ, SymmetryYZ = panelModel.SymmetryYZ });
@@ -72,7 +82,7 @@ namespace GALDALOR.HydroD.Analysis.Stability
             {
                 var point = section.Position3D.ToPoint3D(Length.Metre);
                 // Buoyancy aft of the section: the Bon-Jean areas integrated strip by strip (midpoints).
-                double fb = 0, mb = 0;
+                double fb = 0, mb = 0, fw = 0, mw = 0;
                 var dx = (point.x - aftEnd) / Strips;
                 for (int i = 0; i < Strips && dx > 0; i++)
                 {
@@ -81,6 +91,10 @@ namespace GALDALOR.HydroD.Analysis.Stability
                         - flooded.Sum(c => c.Permeability * unit * unit * Helpers.SectionAreaIntegrator.GetAreaBelowWaterline(c.Mesh, new Point3D(x / unit, point.y / unit, point.z / unit), Vector3D.UnitX, Zw(x) / unit)));
                     fb += f;
                     mb += (point.x - x) * f;
+                    var w = g * dx * tanks.Sum(t => t.Density / unit * Helpers.SectionAreaIntegrator.GetAreaBelowWaterline(t.Mesh,
+                        new Point3D(x / unit, point.y / unit, point.z / unit), Vector3D.UnitX, t.Full ? double.PositiveInfinity : Zw(x, t.Level) / unit));
+                    fw += w;
+                    mw += (point.x - x) * w;
                 }
                 // Weight aft of the section: the hull's and the loading condition's mass models on the plane's negative side.
                 var plane = new Plane(point, Vector3D.UnitX);
@@ -91,8 +105,8 @@ namespace GALDALOR.HydroD.Analysis.Stability
                     if (own != null)
                         mass.Add(own);
                 }
-                var fm = -mass.Mass * g;
-                var mm = mass.Mass == 0 ? 0 : (point.x - mass.Center.x) * fm;
+                var fm = -mass.Mass * g - fw;
+                var mm = (mass.Mass == 0 ? 0 : (point.x - mass.Center.x) * -mass.Mass * g) - mw;
                 yield return new LoadCrossSectionResult
                 {
                     SectionName = section.SectionName ?? section.CrossSectionName,

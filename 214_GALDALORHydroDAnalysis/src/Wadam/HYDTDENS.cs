@@ -30,7 +30,7 @@ public class HYDTDENS
             var computeFluidDynamic = wadamAnalysis.IncludeDynamicsOfInternalFluid && fill == Fill.Partial && cr.HasFreeSurface;
             var values = new List<double> { i + 1, (int)fill, cr.FluidDensity.ConvertTo(databaseUnits.DensityUnit) };
             ComputeZeroPressurePoint(values, cr, cr.Compartment, lc, computeFluidDynamic, databaseUnits);
-            ComputeGradientPressurePoint(values, cr, cr.Compartment, computeFluidDynamic, databaseUnits);
+            ComputeGradientPressurePoint(values, cr, cr.Compartment, computeFluidDynamic, databaseUnits, wadamAnalysis.GetGravity().GetValueOrDefault());
             sb.Append(Formatters.Card(CardName, values.ToArray()));
         }
         return sb.ToString();
@@ -58,10 +58,10 @@ public class HYDTDENS
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static void ComputeGradientPressurePoint(List<double> values, CompartmentResult cr, Compartment cp, bool computeFluidDynamic,
-        DatabaseUnits databaseUnits)
+        DatabaseUnits databaseUnits, QuantityTypes.Acceleration gravity)
     {
-        // Static pressure grows downwards by density times gravity; a tank whose fluid moves gets none here.
-        var gravity = QuantityTypes.Acceleration.StandardGravity;
+        // Static pressure grows downwards by density times the location's gravity (as the WADAMA2 card writes it); a
+        // tank whose fluid moves gets none here.
         var gradient = computeFluidDynamic ? 0 : cr.FluidDensity.ConvertTo(databaseUnits.DensityUnit) * gravity.ConvertTo(databaseUnits.AccelerationUnit);
         values.Add(0);
         values.Add(0);
