@@ -16,6 +16,7 @@ namespace QuantityTypes
         public static Angle Radian { get { return new Angle(1); } }
 
         [Unit("deg")]
+        [Unit("°")]
         public static Angle Degree { get { return new Angle(Math.PI / 180); } }
 
         public double Value

@@ -78,7 +78,7 @@ namespace QuantityTypes
     /// Names a unit on a static property of a quantity type that returns one of that unit; the default
     /// unit is the one quantities are shown in.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Property)]
+    [AttributeUsage(AttributeTargets.Property, AllowMultiple = true)]
     public class UnitAttribute : Attribute
     {
         public UnitAttribute(string name, bool isDefault = false)

@@ -60,8 +60,7 @@ namespace QuantityTypes
             {
                 foreach (var property in type.GetProperties(BindingFlags.Public | BindingFlags.Static))
                 {
-                    var attribute = (UnitAttribute)Attribute.GetCustomAttribute(property, typeof(UnitAttribute));
-                    if (attribute != null)
+                    foreach (UnitAttribute attribute in Attribute.GetCustomAttributes(property, typeof(UnitAttribute)))
                     {
                         RegisterUnit((IQuantity)property.GetValue(null), attribute.Name);
                         if (attribute.IsDefault)

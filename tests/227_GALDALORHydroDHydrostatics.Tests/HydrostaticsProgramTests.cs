@@ -84,8 +84,9 @@ namespace GALDALOR.HydroD.Hydrostatics.Tests
             var listing = File.ReadAllText(Path.ChangeExtension(file, ".lis"));
             Assert.Contains("Displacement Volume: 80 m^3", listing);
             Assert.Contains("Waterline Area: 40 m^2", listing);
-            // The input angles are printed in the degrees their format names.
+            // The input angles are printed in the degrees their format names, the results in the program's display unit (°).
             Assert.Matches(@"Heel: 0 deg\r?\n", listing);
+            Assert.Matches(@"Heel: 0 °\r?\n", listing);
         }
 
         [Fact]

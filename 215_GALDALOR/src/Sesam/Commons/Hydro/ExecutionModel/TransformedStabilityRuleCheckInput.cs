@@ -2,6 +2,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
 {
     using System;
     using System.Linq;
+    using GALDALOR.Sesam.Commons.Hydro.Analysis;
     using GALDALOR.Sesam.Commons.Hydro.StabilityRules;
     using GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core;
     using QuantityTypes;
@@ -119,9 +120,19 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         bool IStabilityRulesInput.HasWeathertightOpenings => Openings.Any(o => o.IsWeathertight);
 
         /// <summary>
-        /// The heel of the load case's floating position, the equilibrium the analysis starts from.
+        /// The heel at which the hull rests: where the righting arm (as the rules read it) crosses zero nearest upright on
+        /// the curve through the heel results; upright when they hold no such crossing.
         /// </summary>
-        double IStabilityRulesInput.EquilibriumInclinationAngle => stabilityAnalysisContext.LoadCase?.Heel.ConvertTo(Angle.Degree) ?? 0;
+        double IStabilityRulesInput.EquilibriumInclinationAngle
+        {
+            get
+            {
+                if (results.Length < 2)
+                    return 0;
+                var gz = new AngularDataSet<StabilityAnalysisHeelResults>(results, GetHeelAngle, rightingArmCurve.GetValue);
+                return gz.GetZeroCrossingAngles(GetHeelAngle(results[0]), GetHeelAngle(results[results.Length - 1])).OrderBy(Math.Abs).DefaultIfEmpty(0).First();
+            }
+        }
 
         double IStabilityRulesInput.UprightAngle => 0;
 
