@@ -540,7 +540,7 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
         public string TranslateMethod_driftByPressureIntegration(string conceptName, string dataInfo, string cleanJsFilePath, string workspaceFolderPath)
         {
             StringBuilder script = new StringBuilder();
-            script.AppendLine(conceptName + ".PressureIntegration = " + dataInfo + ";");
+            script.AppendLine(conceptName + ".PressureOrControlSurfaceIntegration = " + dataInfo + ";");
             return script.ToString();
         }
 

@@ -75,8 +75,8 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
                 // The pairs alternate angle, value; for "Array(0, 5, 10, 8)" the angles are 0 and
                 // 10 and the values are 5 and 8. A trailing unpaired entry is dropped by the
                 // integer division.
-                HelleAngle[i] = curveItems[i * 2];
-                ElementValue[i] = curveItems[i * 2 + 1];
+                HelleAngle[i] = UnitTranslator.Translate(curveItems[i * 2]);
+                ElementValue[i] = UnitTranslator.Translate(curveItems[i * 2 + 1]);
             }
 
             // The hydro model is rebound by reference so the heeling force model can be created

@@ -100,7 +100,7 @@ namespace GALDALOR.HydroD.Analysis
 
         [Browsable(false)]
         [XmlIgnore]
-        public bool AreStabilityCriteriaFulfilled { get; }
+        public bool AreStabilityCriteriaFulfilled => Results.Values.All(loadCases => loadCases.All(r => r.AreStabilityCriteriaFulfilled));
         /// <summary>
         /// Null when no intact rule is referenced.
         /// </summary>

@@ -253,6 +253,42 @@ namespace GALDALORHydroDHydroD4JsTranslate.Tests
             Assert.Contains("WadamRun2.NonlinearDragMethod = NonlinearDragMethod.ToLinearizedSurface;", lines);
         }
 
+        [Fact]
+        public void Translate_WadamRunsDriftByPressureIntegrationSetsAPropertyTheWadamAnalysisHas()
+        {
+            var lines = Lines(Translate(
+                Header,
+                ConceptBlock.Seperator,
+                "WadamRun1 = WadamRun();",
+                "WadamRun1.driftByPressureIntegration(false);").HydroD5Scripts);
+
+            // the old switch turns off the pressure (or control surface) integration of the drift forces
+            var line = Assert.Single(lines, l => l.StartsWith("WadamRun1.") && l.EndsWith(" = false;"));
+            var property = line.Substring("WadamRun1.".Length, line.IndexOf(' ') - "WadamRun1.".Length);
+            Assert.Equal(typeof(bool), typeof(GALDALOR.HydroD.Analysis.WadamAnalysis).GetProperty(property)?.PropertyType);
+        }
+
+        [Fact]
+        public void Translate_WindHeelingMomentCurveWritesItsMomentsInTheNewUnits()
+        {
+            var lines = Lines(Translate(
+                Header,
+                ConceptBlock.Seperator,
+                "HydroModel1 = HydroModel(HydroModelFloating);",
+                ConceptBlock.Seperator,
+                "LoadingCondition1 = LoadingCondition(HydroModel1, 10 m, 0 deg, 0 deg);",
+                ConceptBlock.Seperator,
+                "Stability1 = HydroStaticAnalysis(LoadingCondition1, Direction1, Vector3d(1,0,0), true);",
+                ConceptBlock.Seperator,
+                "Wind1 = WindHeelingMomentCurve(Stability1, WindHeelingMomentUserDefined);",
+                "Wind1.curve = Array(0 deg, 500 kNm, 10 °, 1000 kNm);").HydroD5Scripts);
+
+            // as for a GZ curve, the old units (kNm, °) are written as the new script spells them (kN*m, deg)
+            Assert.Contains("UserDefinedWindHeelingMoments1.HeelAngles.Add(10 deg);", lines);
+            Assert.Contains("UserDefinedWindHeelingMomentTable1.ItemsAzimuth[0][0] = 500 kN*m;", lines);
+            Assert.Contains("UserDefinedWindHeelingMomentTable1.ItemsAzimuth[0][1] = 1000 kN*m;", lines);
+        }
+
         private TranslationResult Translate(params string[] lines)
         {
             return new Translator(Write("export.js", lines), folder).Translate();

@@ -103,12 +103,15 @@ namespace GALDALOR.BRIX.Rules.Expressions
 							}
 							else
 							{
-                                var error = "Unable to add objects of types " + objType.Name + " to " + lhsType.Name;
-                                LogUtility.Error(error, null, LogEventTypes.OtherEvent);
-								throw new ApplicationException(error);
+								obj = Arithmetic.Apply(_assignmentType, lhsVal, obj);
 							}
                         }
                     }
+                break;
+                case AssignmentType.Minus_Equals:
+                case AssignmentType.Multiply_Equals:
+                case AssignmentType.Divide_Equals:
+                    obj = Arithmetic.Apply(_assignmentType, lhs.Evaluate(context, null), obj);
                 break;
             }
             // Assign runs after any += work, so the left side always receives the combined or
@@ -146,5 +149,22 @@ namespace GALDALOR.BRIX.Rules.Expressions
         }
 
         private AssignmentType _assignmentType;
+
+        /// <summary>The binary operators' run-time arithmetic, so "a op= b" computes as "a op b".</summary>
+        private class Arithmetic : BinaryOperatorElement
+        {
+            private Arithmetic() : base(null, BinaryOperator.Plus) { }
+
+            internal static object Apply(AssignmentType type, object v1, object v2)
+            {
+                switch (type)
+                {
+                    case AssignmentType.Plus_Equals: return _Plus(v1, v2);
+                    case AssignmentType.Minus_Equals: return _Diff(v1, v2);
+                    case AssignmentType.Multiply_Equals: return new Arithmetic()._Times(v1, v2);
+                    default: return _Div(v1, v2);
+                }
+            }
+        }
     }
 }

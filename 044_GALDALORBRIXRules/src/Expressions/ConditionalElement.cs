@@ -41,6 +41,14 @@ namespace GALDALOR.BRIX.Rules.Expressions
             }
         }
 
+        /// <summary>For a grammar whose rule holds the condition and branches at other token indices.</summary>
+        public ConditionalElement(NonterminalToken token, int condition, int then, int otherwise) : base(token)
+        {
+            this._conditionElement = token.Tokens[condition].UserObject as Element;
+            this._thenElement = token.Tokens[then].UserObject as Element;
+            this._elseElement = token.Tokens[otherwise].UserObject as Element;
+        }
+
         public override System.Object Evaluate(IContext context, object input) 
         {
             // When there is no else-branch and the condition is false, the input is returned

@@ -352,6 +352,8 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                     e = new BinaryOperatorElement(token, BinaryOperator.And); break;
                 case RuleConstants.RULE_LOGICALOREXPRESSION_PIPEPIPE:
                     e = new BinaryOperatorElement(token, BinaryOperator.Or); break;
+                case RuleConstants.RULE_CONDITIONALEXPRESSION_QUESTION_COLON:
+                    e = new ConditionalElement(token, 0, 2, 4); break;
                 case RuleConstants.RULE_CONDITIONALEXPRESSION_QUOTE_LPARAN_RPARAN:
                     e = new SymbolicExpression(token); break;
                 case RuleConstants.RULE_ASSIGNMENTEXPRESSION2:

@@ -33,6 +33,9 @@ namespace GALDALOR.HydroD.UI.Extenders
             browserViewFactory.RegisterConceptViewModelExtender(typeof(WasimSetupAnalysis), typeof(WasimSetupAnalysisConceptViewModelExtender), typeof(WasimSetupAnalysisConceptViewModelExtenderView));
 
 			browserViewFactory.RegisterConceptViewModelExtender(typeof(SectionModel), typeof(SectionModelConceptViewModelExtender), typeof(SectionModelConceptViewModelExtenderView));
+			// The heeling force angles extender marks an analysis whose heeling force angles do not cover its GZ curve.
+			browserViewFactory.RegisterConceptViewModelExtender(typeof(StabilityAnalysis), typeof(HeelingForceAnglesConceptViewModelExtender), typeof(HeelingForceAnglesConceptViewModelExtenderView));
+			browserViewFactory.RegisterConceptViewModelExtender(typeof(MaximumKgAnalysis), typeof(HeelingForceAnglesConceptViewModelExtender), typeof(HeelingForceAnglesConceptViewModelExtenderView));
 
 
 			// Each of these folder types shares one visibility extender and its view.

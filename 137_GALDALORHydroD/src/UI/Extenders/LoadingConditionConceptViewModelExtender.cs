@@ -45,8 +45,8 @@ namespace GALDALOR.HydroD.UI.Extenders
 		public override void HandleConceptPropertyChanged(PropertyChangedMessage message)
 		{
 			// Matching is by the literal property name, so renaming the model property would
-			// silently stop updates.
-			if (message.Arguments.PropertyName.Equals("IsInEquilibrium"))
+			// silently stop updates; an empty name (the condition's evaluation) tells that all changed.
+			if (string.IsNullOrEmpty(message.Arguments.PropertyName) || message.Arguments.PropertyName.Equals("IsInEquilibrium"))
 			{
 				RaisePropertyChanged("IsInEquilibrium");
 			}
