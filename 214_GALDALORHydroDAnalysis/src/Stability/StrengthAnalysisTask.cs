@@ -46,23 +46,18 @@ namespace GALDALOR.HydroD.Analysis.Stability
                 loadCase.Initialize();
             var analysis = loadCase.AnalysisLoadCase;
             var unit = loadCase.LengthUnit.ConvertTo(Length.Metre);
-            // The damage case's flooded compartments (lost buoyancy in each section, in the model's units); the analysis load case
-            // holds them, with the other compartments, for the balance.
-            var flooded = new List<(GALDALOR.Sesam.Commons.Geometry.Evaluation.TriangularMesh3D Mesh, double Permeability)>();
-            foreach (var compartment in loadCase.Compartments.Where(c => c.IsDamaged))
-            {
-                var (model, shift) = (loadCase.CompartmentModel.GetModel(), loadCase.CompartmentModel.GetTranslation());
-                var mesh = SuperElementModelUtilities.GetPanelMesh(model, new SuperElementModelUtilities.ModelOptions { LoadCase = compartment.Id });
-                flooded.Add((new GALDALOR.Sesam.Commons.Geometry.Evaluation.TriangularMesh3D(mesh.Positions.Select(p => p + shift), mesh.TriangleIndices), compartment.IntactPermeability.Value));
-            }
             // The floating position: balanced by the compartments where they hold fluid, else the hull's free equilibrium.
             if (!new CompartmentBalanceSolver().Balance(analysis, new int[0]))
                 new DynamicHydrostaticSolver().FindEquilibrium(analysis, false);
             // The fluid of the intact compartments where the balance leaves it: below its free surface (level in global
             // coordinates; a full one to its top), in kilograms per model unit of volume with its permeability.
             var kilograms = loadCase.MassUnit.ConvertTo(Mass.Kilogram);
-            var tanks = analysis.Evaluate().Compartments.Where(c => !c.Compartment.IsDamaged && c.FluidVolume > 0).Select(c => (Mesh: ((CompartmentBase)c.Compartment).GetGeometry(),
+            var compartments = analysis.Evaluate().Compartments;
+            var tanks = compartments.Where(c => !c.Compartment.IsDamaged && c.FluidVolume > 0).Select(c => (Mesh: ((CompartmentBase)c.Compartment).GetGeometry(),
                 Density: c.Compartment.FluidDensity * c.Compartment.IntactPermeability * kilograms, Full: c.Compartment.FillingFraction >= 1, Level: c.FreeSurfaceZ)).ToList();
+            // The damage case's flooded compartments: lost buoyancy in each section (in the model's units).
+            var flooded = compartments.Where(c => c.Compartment.IsDamaged)
+                .Select(c => (Mesh: ((CompartmentBase)c.Compartment).GetGeometry(), Permeability: c.Compartment.IntactPermeability)).ToList();
             // The height (metres) at x, along the centre plane of the hull where it floats, of the waterline (or of the level h
             // in global coordinates, in model units).
             var toInput = analysis.InputToGlobalTransform.Inverse();
