@@ -906,7 +906,8 @@ public class PDFCanvas : PDFCanvasSerialize, INotifyPropertyChanged
     {
         // Selected paths are replaced by their lines before the bundle is formed, so the bundle
         // holds lines and the remaining non-path selection.
-        removedPathList = UISelectedElementList.Where(e=>e is Path).Cast<Path>().ToList();
+        removedPathList.Clear();
+        removedPathList.AddRange(UISelectedElementList.Where(e=>e is Path).Cast<Path>());
         addedLinesList.Clear();
 
         foreach (Path pathToRemove in removedPathList) {
