@@ -102,6 +102,11 @@ namespace GALDALOR.Sesam.Hull.Translator
                     ActiproSoftware.Windows.Themes.ThemeManager.CurrentTheme = ThemeName.MetroDark.ToString();
                 }
 
+                // The docking view starts the plugins only when the program is named so; the ship folders below are
+                // read from the settings as the 64-bit project does.
+                GALDALOR.Commons.Plugin.Model.PluginWorkspace.ActiveProgramName = "Nauticus Hull";
+                Misc.ProjectRunningType = EnumMiscProjectRunningType.NauticusHullProject64;
+
                 // Initialize the container and IoC services
                 var bootstrapper = new Bootstrapper();
                 // The container must be built here, before ServiceContainer.Current resolves the
