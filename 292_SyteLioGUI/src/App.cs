@@ -11,7 +11,14 @@ namespace SyteLio.GUI
         [STAThread]
         public static void Main()
         {
-            new App().Run(new MainWindow());
+            var app = new App();
+            var window = new MainWindow();
+            // A refused licence closes the window while its view model is made (it leaves the
+            // application's windows), and a closed window can't be shown.
+            if (app.Windows.Count > 0)
+            {
+                app.Run(window);
+            }
         }
     }
 }

@@ -4,13 +4,13 @@ using SyteLio.GUI.ViewModels;
 namespace SyteLio.GUI
 {
     /// <summary>
-    /// The application window; its view model drives the model, the tabs and the message list.
+    /// The application window (MainWindow.xaml); its view model drives the model, the tabs and the message list.
     /// </summary>
-    public class MainWindow : Window
+    public partial class MainWindow : Window
     {
         public MainWindow()
         {
-            Title = "SyteLio";
+            InitializeComponent();
             DataContext = new MainWindowViewModel(this);
         }
     }

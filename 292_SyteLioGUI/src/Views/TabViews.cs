@@ -2,21 +2,36 @@ using System.Windows.Controls;
 
 namespace SyteLio.GUI.Views
 {
-    // The tab views have no markup here; each shows its view model through WPF's default
-    // presentation of its DataContext.
-    public class GeometryTabView : UserControl
+    // The tab views' markup is in their .xaml files; each is made by its tab view model, its DataContext.
+    public partial class GeometryTabView : UserControl
     {
+        public GeometryTabView()
+        {
+            InitializeComponent();
+        }
     }
 
-    public class SolverTabView : UserControl
+    public partial class SolverTabView : UserControl
     {
+        public SolverTabView()
+        {
+            InitializeComponent();
+        }
     }
 
-    public class MaterialsTabView : UserControl
+    public partial class MaterialsTabView : UserControl
     {
+        public MaterialsTabView()
+        {
+            InitializeComponent();
+        }
     }
 
-    public class IccpTabView : UserControl
+    public partial class IccpTabView : UserControl
     {
+        public IccpTabView()
+        {
+            InitializeComponent();
+        }
     }
 }

@@ -1,5 +1,6 @@
 using FrazerNash.Utilities.Wpf.MvvM;
 using SyteLio.GUI.Model.ModelEnvironment;
+using SyteLio.GUI.Utilities.Messaging;
 
 namespace SyteLio.GUI.ViewModels.Environment
 {
@@ -14,5 +15,20 @@ namespace SyteLio.GUI.ViewModels.Environment
         }
 
         public ModelEnvironment ModelObject { get; private set; }
+
+        /// <summary>
+        /// Written to the model, which the .dat file takes it from; the change is published as
+        /// "Environment Changed", like the materials' changes.
+        /// </summary>
+        public double Conductivity
+        {
+            get { return ModelObject.Conductivity; }
+            set
+            {
+                ModelObject.Conductivity = value;
+                OnPropertyChanged(() => Conductivity);
+                MessageBus.Instance.Publish(new MessageBusMsgArgs(this, "Environment Changed"));
+            }
+        }
     }
 }
