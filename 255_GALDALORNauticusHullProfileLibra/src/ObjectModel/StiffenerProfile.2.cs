@@ -152,8 +152,12 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
         UseOldSectScantCode = 0,
         UseNewVbCode = 1,
         UseCircureferentialCode = 2,
-        Default, UsePraacinCode, UseDefaultCalculations, UseRapidCalculations, UseNativeCode, UsePrelimCode,
-        OnlyUsedOnNewVbMethodForAngleAndLFlipFlat, UseAlternateCode, ShouldNotHappen, UseOriginalCode, UseStandardCode,
+        // Other versions' names of the two options above, as the I, C, hollow-box, tube, corrugated and U calculations name them.
+        Default = UseNewVbCode, UseDefaultCalculations = UseNewVbCode, UseNativeCode = UseNewVbCode, UsePrelimCode = UseNewVbCode,
+        UseAlternateCode = UseNewVbCode, UseOriginalCode = UseNewVbCode,
+        UsePraacinCode = UseOldSectScantCode, UseRapidCalculations = UseOldSectScantCode, ShouldNotHappen = UseOldSectScantCode,
+        UseStandardCode = UseOldSectScantCode,
+        OnlyUsedOnNewVbMethodForAngleAndLFlipFlat = 3,
         // Options the profile test form (152) sets to compare the calculation codes.
         SectionScantling, VbAndCsharp, Fortran,
         // Option the profile editor's properties panel (123) sets before reading the results.
