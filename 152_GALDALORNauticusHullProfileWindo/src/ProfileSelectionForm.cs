@@ -1,46 +1,45 @@
+using System;
+using System.ComponentModel;
 using System.Windows;
-using System.Windows.Controls;
+using System.Windows.Interop;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
+using GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel;
 
 namespace GALDALOR.Nauticus.Hull.ProfileWindows
 {
     /// <summary>
-    /// Lets the user pick a stiffener from the profile library. OK returns the picked profile in
-    /// SelectedStiffener; Cancel or closing leaves the stiffener the caller preset.
+    /// Lets the user pick a stiffener from the profile library through the selection control's view model (also the
+    /// ProfSelect start-up window, whose file exchange the view model does). OK returns the picked profile in
+    /// SelectedStiffener; Cancel or closing leaves it null.
     /// </summary>
-    public class ProfileSelectionForm : Window
+    public partial class ProfileSelectionForm : Window
     {
-        private readonly ListBox _profiles = new ListBox { Height = 350 };
-
         public ProfileSelectionForm()
         {
-            Title = "Profile selection";
-            Width = 400;
-            SizeToContent = SizeToContent.Height;
-            var library = GALDALOR.Nauticus.Hull.ProfileLibrary.Library.CreateLibraryFromFiles();
-            if (library.AllProfiles != null)
-            {
-                foreach (StiffenerProfile profile in library.AllProfiles)
-                {
-                    _profiles.Items.Add(profile);
-                }
-            }
-            var ok = new Button { Content = "OK", Width = 75, Margin = new Thickness(5), IsDefault = true };
-            var cancel = new Button { Content = "Cancel", Width = 75, Margin = new Thickness(5), IsCancel = true };
-            ok.Click += (sender, e) =>
-            {
-                if (_profiles.SelectedItem is StiffenerProfile picked) SelectedStiffener = picked;
-                DialogResult = true;
-            };
-            var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right };
-            buttons.Children.Add(ok);
-            buttons.Children.Add(cancel);
-            var root = new StackPanel { Margin = new Thickness(5) };
-            root.Children.Add(_profiles);
-            root.Children.Add(buttons);
-            Content = root;
+            InitializeComponent();
+            ProfSelectControl.ViewModel.OnButtonClick += ViewModelOnButtonClick;
         }
 
-        public StiffenerProfile SelectedStiffener { get; set; }
+        public StiffenerProfile SelectedStiffener
+        {
+            get { return ProfSelectControl.ViewModel.SelectedStiffener; }
+            set { ProfSelectControl.ViewModel.SelectedStiffener = value; }
+        }
+
+        /// <summary>
+        /// OK or Cancel in the view model: a dialog returns which, the start-up window closes.
+        /// </summary>
+        private void ViewModelOnButtonClick(object sender, EventArgs args)
+        {
+            if (ComponentDispatcher.IsThreadModal)
+                DialogResult = ((MyControlEventArgs)args).IsOkPressed;
+            else
+                Close();
+        }
+
+        private void FormClosing(object sender, CancelEventArgs e)
+        {
+            ProfSelectControl.ViewModel.OnClosingForm();
+        }
     }
 }
