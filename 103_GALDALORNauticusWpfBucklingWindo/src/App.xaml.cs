@@ -32,8 +32,10 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
             }
 
             // The window builds its layout in code (no BucklingWindow.xaml), so it is opened here
-            // once the arguments are stored.
-            new BucklingWindow().Show();
+            // once the arguments are stored. In export mode it has written its file and closed itself.
+            var window = new BucklingWindow();
+            if (ExportRuleEditions) Shutdown();
+            else window.Show();
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using GALDALOR.Nauticus.Hull.ProfileWindows.ProfileSelector;
 using GALDALOR.Nauticus.WpfBucklingWindows.UserControls;
 
@@ -33,6 +34,8 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
                 CreateMaterialInput(),
                 CreateLoadInput(),
                 CreateBoundaryInput()));
+
+            BindRuleVersion();
 
             ResultBorder = NewBorder(nameof(ResultBorder), CreateResults());
 
@@ -85,6 +88,17 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
                     AC_III = NewItem(nameof(AC_III))),
                 RuleVersion = NewComboBox(nameof(RuleVersion), RuleVersion_SelectionChanged),
                 InfoPlot = NewImage(nameof(InfoPlot)));
+        }
+
+        /// <summary>
+        /// The rule version selector lists the view model's rule editions by name, and its selection is the edition the
+        /// calculation uses (BucklingViewModel.SelectedRuleEdition).
+        /// </summary>
+        private void BindRuleVersion()
+        {
+            RuleVersion.DisplayMemberPath = nameof(RuleEditionComboBoxValue.Name);
+            RuleVersion.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(BucklingViewModel.AllRuleEditions)) { Source = _viewModel });
+            RuleVersion.SetBinding(Selector.SelectedItemProperty, new Binding(nameof(BucklingViewModel.SelectedRuleEdition)) { Source = _viewModel });
         }
 
         /// <summary>

@@ -191,7 +191,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
             // the list is used.
             if (string.IsNullOrEmpty(RuleVersion.Text))
             {
-                RuleVersion.SelectedItem = _viewModel.AllRuleEditions[0].Name;
+                RuleVersion.SelectedItem = _viewModel.AllRuleEditions[0];
             }
 
             SetShearPanelVisibility();

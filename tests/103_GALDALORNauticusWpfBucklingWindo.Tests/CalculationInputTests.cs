@@ -25,7 +25,11 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows.Tests
             var material = new RunBucklingCalc.MaterialData { ElasticityEmodule = 206000, PoissonCoeff = 0.3, PlateYieldStress = 235 };
             var load = new RunBucklingCalc.StressData { LoadCaseId = "LC1", P1EdgeStressX1InMPa = 100, P1EdgeStressX2InMPa = 50, AllowUsagePlate = 1, SafetyFactorPlate = 1 };
 
-            var workDir = RunBucklingCalc.RunHsrCalculation(new BucklingViewModel().NewestRuleCsr, panel,
+            // The window's rule version list is the view model's editions; with nothing saved it selects the first.
+            var viewModel = new BucklingViewModel();
+            viewModel.SelectedRuleEdition = viewModel.AllRuleEditions[0];
+
+            var workDir = RunBucklingCalc.RunHsrCalculation(viewModel.SelectedRuleEdition, panel,
                 new RunBucklingCalc.StiffenerGeometry(), new RunBucklingCalc.StiffenerGeometry(), material, bounds, load,
                 out var plate, out _, out _, out _, out _);
 
@@ -37,6 +41,8 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows.Tests
             try
             {
                 var commands = StartUpXML.ReadXML(script, out _).AppCommands.ToDictionary(c => c.command, c => c.attribute);
+                Assert.Equal("Exported\\CalculateCSR-H_BucklingForPlateArray_Startup", commands["RunService"]);
+                Assert.Equal(viewModel.AllRuleEditions[0].RuleEdition.ToString(), commands["AddContext(rev, int)"]);
                 Assert.Equal("0", commands["AddContext(numberOfStiffeners, int)"]);
                 Assert.Equal(prefix.Replace("\\", "/") + "_PanelInput.txt", commands["AddContext(arrayInputTextFile, string)"].Replace("\\", "/"));
 
