@@ -832,9 +832,9 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
         }
 
         /// <summary>
-        /// Starts the panel buckling tool with the vessel id, or brings it to front if it is still
-        /// running. The same Process object is started again after the tool exits, reusing the
-        /// arguments set on first launch.
+        /// Starts the panel buckling tool with the vessel id (for a calculation row, with a settings
+        /// file written from the row), or brings it to front if it is still running. The same Process
+        /// object is started again after the tool exits, reusing the arguments set last.
         /// </summary>
         public void OpenSinglePanelBuckling(object parameter)
         {
@@ -850,6 +850,14 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
                 {
                     SetForegroundWindow(_proPanelBuckling.MainWindowHandle.ToInt32());
                     return;
+                }
+
+                // A calculation row opens the tool on a settings file written from it.
+                if (parameter is DataRow row)
+                {
+                    var dataFile = Path.Combine(Path.GetTempPath(), row.Table.TableName + (row.Table.Rows.IndexOf(row) + 1) + ".xml");
+                    PanelBucklingHelper.MakeDataFile(dataFile, row, MainViewModel.Ship);
+                    _proPanelBuckling.StartInfo.Arguments = "\"" + dataFile + "\"";
                 }
 
                 // After start, the UI thread waits up to 3.5 s with a wait cursor. It then polls
