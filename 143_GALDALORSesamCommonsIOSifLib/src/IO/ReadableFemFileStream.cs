@@ -24,20 +24,17 @@ namespace GALDALOR.Sesam.Commons.IO.SifLib.IO
         }
 
         /// <summary>
-        /// Copies every card type of this library that the file holds, type by type.
+        /// Copies every record of the file into the file of the given write stream.
         /// </summary>
         public void CopyTo(IWriteStream writeStreamToCopyTo)
         {
-            var readAll = GetType().GetMethod("ReadAll");
-            var cardTypes = typeof(Card).Assembly.GetTypes()
-                .Where(t => t.IsSubclassOf(typeof(Card)) && !t.IsAbstract && t.GetProperty("Name").DeclaringType != typeof(LoadCard) && t.GetConstructor(Type.EmptyTypes) != null);
-            foreach (var cardType in cardTypes)
+            CheckPermission();
+            if (!writeStreamToCopyTo.IsGranted)
             {
-                foreach (Card card in (Card[])readAll.MakeGenericMethod(cardType).Invoke(this, null))
-                {
-                    writeStreamToCopyTo.SaveCard(card);
-                }
+                throw new PermissionNotGrantedException("Stream of " + writeStreamToCopyTo.File.Path + " has no permission.");
             }
+            SIFTool.Copy(File.Id, writeStreamToCopyTo.File.Id);
+            writeStreamToCopyTo.NotifyChanged();
         }
 
         public int CountAll<T>() where T : Card, new()

@@ -1,11 +1,13 @@
 using System.Collections.Generic;
 using System.IO;
+using GALDALOR.Sesam.Commons.SifTool;
 
 namespace GALDALOR.Sesam.Commons.IO.SifLib.IO
 {
     /// <summary>
-    /// Opens and creates SIF files and hands out their streams: any number of readers of an open
-    /// file, and one writer at a time of a file that is not read-only.
+    /// Opens and creates SIF files through the SIF toolkit and hands out their streams: any number of
+    /// readers of an open file, and one writer at a time of a file that is not read-only. A stream
+    /// whose right is checked selects its file in the toolkit, which reads and writes one file at a time.
     /// </summary>
     public class SifStreamFactory
     {
@@ -78,12 +80,18 @@ namespace GALDALOR.Sesam.Commons.IO.SifLib.IO
         public bool CheckWritePermission(IFemStream stream)
         {
             return granted.Contains(stream) && stream.File.CurrentStatus == FileStatus.Opened
-                && writers.TryGetValue(stream.File, out var writer) && writer == stream;
+                && writers.TryGetValue(stream.File, out var writer) && writer == stream && Select(stream.File);
         }
 
         internal bool CheckReadPermission(IFemStream stream)
         {
-            return granted.Contains(stream) && stream.File.CurrentStatus == FileStatus.Opened;
+            return granted.Contains(stream) && stream.File.CurrentStatus == FileStatus.Opened && Select(stream.File);
+        }
+
+        private static bool Select(SifFile file)
+        {
+            SIFTool.Select(file.Id);
+            return true;
         }
 
         internal void Release(IFemStream stream)
@@ -114,6 +122,7 @@ namespace GALDALOR.Sesam.Commons.IO.SifLib.IO
 
         private static T Open<T>(T file) where T : SifFile
         {
+            SIFTool.Open(file.Id, file.Path, file is DirectAccessFile);
             file.Init();
             file.CurrentStatus = FileStatus.Opened;
             return file;
