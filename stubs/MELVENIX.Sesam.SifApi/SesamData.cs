@@ -2,6 +2,7 @@
 // over the formatted SIF text of SifFormat.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using MELVENIX.Sesam.SifApi.Core;
@@ -48,7 +49,7 @@ namespace MELVENIX.Sesam.SifApi.IO
         void Write(string cardName, double[] data);
         void WriteData(string cardName, List<ISifData> data);
         void WriteText(string cardName, long id, List<string> text);
-        void WriteDate(string date, string time, string user);
+        void WriteDate(string programName, string programVersion, string programReleaseDate);
         void WriteSifFile(string path);
         void Close();
     }
@@ -152,7 +153,7 @@ namespace MELVENIX.Sesam.SifApi.IO
         public void WriteData(string cardName, List<ISifData> data) => Tab(cardName).AddRange(data);
 
         /// <summary>
-        /// A TD record: the first line is the name, the rest the text lines.
+        /// A TD record: NFIELD, the reference, CODNAM and CODTXT; the first line is the name, the rest the text lines.
         /// </summary>
         public void WriteText(string cardName, long id, List<string> text)
         {
@@ -162,12 +163,19 @@ namespace MELVENIX.Sesam.SifApi.IO
             Tab(cardName).Add(new SifData(new double[] { 4, id, 100 + name.Length, codtxt }, text.ToList()));
         }
 
-        public void WriteDate(string date, string time, string user)
+        /// <summary>
+        /// The DATE record of the program that writes the file: the date and time of writing, the program's name and
+        /// version (with its release date), the computer and the user, each line after 8 blank columns.
+        /// </summary>
+        public void WriteDate(string programName, string programVersion, string programReleaseDate)
         {
+            var now = DateTime.Now;
             var text = new List<string>
             {
-                "DATE:     " + date + "         TIME:          " + time,
-                "USER:     " + user
+                "        DATE:     " + now.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture).PadRight(20) + "TIME:         " + now.ToString("HH:mm:ss", CultureInfo.InvariantCulture),
+                "        PROGRAM:  " + programName.PadRight(20) + "VERSION:      " + (programVersion.Trim().PadRight(9) + programReleaseDate.Trim()).Trim(),
+                "        COMPUTER: " + Environment.OSVersion.Platform.ToString().PadRight(20) + "INSTALLATION: " + Environment.MachineName,
+                "        USER:     " + Environment.UserName.PadRight(20) + "ACCOUNT:      " + Environment.UserDomainName
             };
             Tab("DATE").Add(new SifData(new double[] { 5, 1, 0, text.Count, 72 }, text));
         }

@@ -1,13 +1,16 @@
 // Stand-in for the Sesam SIF API (MELVENIX.Sesam.SifApi): reads and writes formatted SIF files.
 // A record is the card name in columns 1-8 and up to four 16-wide numbers a line, continued on
-// lines with a blank name. TD* (and TSCATTER/TSLAYER/TSOILPRF) records are followed by their name
-// and text lines (CODNAM/CODTXT: 100 * lines + width); DATE and TEXT by NRECS text lines.
+// lines with a blank name; NFIELD stands first only in the types that store it (254's length-first
+// types: TD*, GSETMEMB, the RD*/RV* results, ...). TD* (and TSCATTER/TSLAYER/TSOILPRF) records,
+// NFIELD, reference, CODNAM, CODTXT, are followed by their name and text lines after 8 blank columns
+// (CODNAM/CODTXT: 100 * lines + width); DATE and TEXT by NRECS text lines.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using MELVENIX.Sesam.SifApi.Core;
+using OBBEBEX.Sesam.SifApi.Core;
 
 namespace MELVENIX.Sesam.SifApi.IO
 {
@@ -19,6 +22,10 @@ namespace MELVENIX.Sesam.SifApi.IO
             name.StartsWith("TD", StringComparison.Ordinal) || name == "TSCATTER" || name == "TSLAYER" || name == "TSOILPRF";
 
         internal static bool IsBasicText(string name) => name == "DATE" || name == "TEXT";
+
+        internal static bool IsLengthFirst(string name) => IsTdText(name) || CoreDefinitions.IsLengthFirstDataType(name);
+
+        private const string TextIndent = "        ";
 
         /// <summary>
         /// Fields (positions in Data) that key a record: load cards by load case and
@@ -49,14 +56,15 @@ namespace MELVENIX.Sesam.SifApi.IO
                 while (i < lines.Length && IsContinuation(lines[i]) && !IsTdText(name) && !IsBasicText(name))
                     values.AddRange(Numbers(lines[i++]));
                 var textLines = 0;
-                if (IsTdText(name) && values.Count >= 3)
-                    textLines = (int)values[1] / 100 + (int)values[2] / 100;
+                if (IsTdText(name) && values.Count >= 4)
+                    textLines = (int)values[2] / 100 + (int)values[3] / 100;
                 else if (IsBasicText(name) && values.Count >= 3)
                     textLines = (int)values[2];
                 var text = new List<string>();
-                for (var t = 0; t < textLines && i < lines.Length; t++)
-                    text.Add(lines[i++]);
-                values.Insert(0, values.Count + 1);
+                for (var t = 0; t < textLines && i < lines.Length; t++, i++)
+                    text.Add(!IsTdText(name) ? lines[i] : lines[i].Length > TextIndent.Length ? lines[i].Substring(TextIndent.Length) : string.Empty);
+                if (!IsLengthFirst(name))
+                    values.Insert(0, values.Count + 1);
                 if (!cards.TryGetValue(name, out var list))
                     cards[name] = list = new List<ISifData>();
                 list.Add(new SifData(values.ToArray(), text));
@@ -78,11 +86,11 @@ namespace MELVENIX.Sesam.SifApi.IO
         }
 
         /// <summary>
-        /// Writes one record: the fields after NFIELD, four a line, then its text lines.
+        /// Writes one record: its fields (NFIELD only for the types that store it), four a line, then its text lines.
         /// </summary>
         internal static void Write(TextWriter writer, string name, ISifData record)
         {
-            var fields = record.Data.Skip(1).ToArray();
+            var fields = IsLengthFirst(name) ? record.Data : record.Data.Skip(1).ToArray();
             var line = name.PadRight(8);
             if (fields.Length == 0)
                 writer.WriteLine(line);
@@ -96,7 +104,7 @@ namespace MELVENIX.Sesam.SifApi.IO
                 }
             }
             foreach (var text in record.TextList ?? new List<string>())
-                writer.WriteLine(text);
+                writer.WriteLine(IsTdText(name) ? TextIndent + text : text);
         }
     }
 }

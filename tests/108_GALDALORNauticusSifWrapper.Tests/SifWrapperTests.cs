@@ -37,7 +37,7 @@ namespace GALDALORNauticusSifWrapper.Tests
 
         /// <summary>
         /// One node with a nodal load, one beam with a line load, a load case name and forces at two
-        /// result points of element 10.
+        /// result points of element 10. The types that store NFIELD (TDLOAD, the RD*/RV* results) have it first.
         /// </summary>
         private string WriteModel()
         {
@@ -48,13 +48,13 @@ namespace GALDALORNauticusSifWrapper.Tests
                 Line("GNODE", 1, 1, 6, 123456),
                 Line("BNLOAD", 1, 0, 0, 0, 1, 3, 100, 200, 300),
                 Line("BELOAD1", 1, 2, 0, 0, 10, 0, 0, 3, 0, 5, 6, 7),
-                Line("TDLOAD", 1, 111, 0),
+                Line("TDLOAD", 4, 1, 111, 0),
                 "        LC1",
-                Line("RDFORCES", 1, 2, 1, 2),
-                Line("RDPOINTS", 1, 10, 0, 15, 2, 102, 0, 0, 1, -1, 0, 0, 2, 1, 0, 0),
-                Line("RDSTRESS", 1, 2, 1, 2),
-                Line("RVSTRESS", 1, 10, 1, 1, 110, 120, 210, 220),
-                Line("RVFORCES", 1, 10, 1, 1, 11, 12, 21, 22),
+                Line("RDFORCES", 5, 1, 2, 1, 2),
+                Line("RDPOINTS", 17, 1, 10, 0, 15, 2, 102, 0, 0, 1, -1, 0, 0, 2, 1, 0, 0),
+                Line("RDSTRESS", 5, 1, 2, 1, 2),
+                Line("RVSTRESS", 9, 1, 10, 1, 1, 110, 120, 210, 220),
+                Line("RVFORCES", 9, 1, 10, 1, 1, 11, 12, 21, 22),
                 Line("IEND", 0, 0, 0, 0),
             });
             return path;

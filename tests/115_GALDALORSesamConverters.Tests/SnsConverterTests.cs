@@ -59,6 +59,34 @@ namespace GALDALORSesamConverters.Tests
         }
 
         [Fact]
+        public void FemReader_ReadsTheLoadCaseNameOfATdRecordTheSifApiWriterWrote()
+        {
+            var dir = Files.NewDirectory();
+            var reference = Path.Combine(dir, "reference.FEM");
+            File.WriteAllLines(reference, new[]
+            {
+                "IDENT     1.00000000E+00  1.00000000E+00  3.00000000E+00  0.00000000E+00",
+                "GCOORD    1.00000000E+00  2.50000000E+00 -1.00000000E+00  0.00000000E+00",
+                "IEND      0.00000000E+00  0.00000000E+00  0.00000000E+00  0.00000000E+00",
+            });
+            var fem = Path.Combine(dir, "written.FEM");
+            // A load case name as the programs pass it on: the name first among the text lines.
+            var tdload = new OBBEBEX.Sesam.SifApi.DataTypes.Tdload(7, "WAVE_HOG", "") { Gstext = new System.Collections.Generic.List<string> { "WAVE_HOG" } };
+            using (var writer = new GALDALOR.Nauticus.SifWrapper.SifApiWriter(reference, fem, false))
+            {
+                writer.WriteCards(new System.Collections.Generic.List<OBBEBEX.Sesam.SifApi.DataTypes.Card> { tdload });
+                writer.WriteToFEM();
+            }
+
+            var som = new SesamObjectModel();
+            Assert.True(new SesamFemReader(som).LoadFEMData(fem, new Progress(), new RecordingLogger()));
+
+            var read = som._arTDLOAD.Single();
+            Assert.Equal(7, read.LID);
+            Assert.Equal("WAVE_HOG", read.NAME.Trim());
+        }
+
+        [Fact]
         public void MainConvertClass_RefusedLicenceStopsBothDirectionsBeforeWriting()
         {
             var dir = Files.NewDirectory();

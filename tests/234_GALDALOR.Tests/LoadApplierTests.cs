@@ -47,14 +47,16 @@ namespace GALDALOR.Nauticus.Hull.LMLA.Tests
         /// Global model: two 1 x 1 quads side by side in z = 0 (nodes 1-6), load case 1 with the
         /// given cards. Local model: the first quad meshed 2 x 2 (nodes 101-109), shifted in z.
         /// </summary>
-        private List<Card> Apply(string globalLoads, double localZ = 0.0, bool distribute = true, string globalModel = "", string localModel = "", string supportSet = "")
+        private LoadApplier _applier;
+
+        private List<Card> Apply(string globalLoads, double localZ = 0.0, bool distribute = true, string globalModel = "", string localModel = "", string supportSet = "", List<string> identification = null)
         {
             var coords = new[] { new[] { 0.0, 0, 0 }, new[] { 1.0, 0, 0 }, new[] { 1.0, 1, 0 }, new[] { 0.0, 1, 0 }, new[] { 2.0, 0, 0 }, new[] { 2.0, 1, 0 } };
             var global = new StringBuilder();
             for (var n = 1; n <= 6; n++)
                 global.Append(Rec("GCOORD", n, coords[n - 1][0], coords[n - 1][1], coords[n - 1][2]));
             global.Append(Rec("GELMNT1", 1, 1, 24, 0, 1, 2, 3, 4)).Append(Rec("GELMNT1", 2, 2, 24, 0, 2, 5, 6, 3));
-            global.Append(globalModel).Append(Rec("TDLOAD", 1, 103, 0)).AppendLine("LC1").Append(globalLoads).AppendLine("IEND");
+            global.Append(globalModel).Append(Rec("TDLOAD", 4, 1, 103, 0)).AppendLine("        LC1").Append(globalLoads).AppendLine("IEND");
             var local = new StringBuilder();
             for (var j = 0; j < 3; j++)
                 for (var i = 0; i < 3; i++)
@@ -72,7 +74,7 @@ namespace GALDALOR.Nauticus.Hull.LMLA.Tests
             File.WriteAllText(sin, global.ToString());
             File.WriteAllText(fem, local.ToString());
 
-            var applier = new LoadApplier(new List<string> { "test" }, 0.01, 20.0, new Vector(), distribute, 500.0, false, supportSet != "", supportSet, "FLS", "vertical", 0.0, "", false);
+            var applier = _applier = new LoadApplier(identification ?? new List<string> { "test" }, 0.01, 20.0, new Vector(), distribute, 500.0, false, supportSet != "", supportSet, "FLS", "vertical", 0.0, "", false);
             using (var localReader = new SifApiReader(fem, true))
             using (var globalReader = new SifApiReader(sin, true))
             {
@@ -96,6 +98,24 @@ namespace GALDALOR.Nauticus.Hull.LMLA.Tests
             // The plane through the corners 10, 20 and 30 gives 10 + 10 x + 10 y.
             Assert.Equal(new[] { 10.0, 15, 20, 15 }, pressures[201]);
             Assert.Equal(new[] { 20.0, 25, 30, 25 }, pressures[204]);
+        }
+
+        [Fact]
+        public void ResultFileDatesTheRunAndNamesTheProgram()
+        {
+            var identification = (List<string>)typeof(LoadApplier).Assembly.GetType("GALDALOR.Obrezo.Hull.LMLA.Program")
+                .GetMethod("GetProgramIdentificationStrings").Invoke(null, null);
+            Apply(Rec("BEUSLO", 1, 1, 0, 0, 1, 4, 0, 1, 10, 20, 30, 40), identification: identification);
+            var result = Path.Combine(_dir, "result.fem");
+            using (var writer = new SifApiWriter(Path.Combine(_dir, "local.fem"), result, false))
+                _applier.WriteResultingFemFile(writer);
+
+            var lines = File.ReadAllLines(result);
+            var date = Array.FindIndex(lines, l => l.StartsWith("DATE"));
+            Assert.StartsWith("        DATE:     ", lines[date + 1]);
+            Assert.DoesNotContain("LMLA", lines[date + 1]);
+            Assert.StartsWith("        PROGRAM:  LMLA", lines[date + 2]);
+            Assert.StartsWith("        USER:     " + Environment.UserName, lines[date + 4]);
         }
 
         [Fact]
@@ -127,8 +147,8 @@ namespace GALDALOR.Nauticus.Hull.LMLA.Tests
         {
             // Truss 3 stands below the middle of the local patch and carries -1000 in LC 1.
             var globalModel = Rec("GCOORD", 7, 0.5, 0.5, 0) + Rec("GCOORD", 8, 0.5, 0.5, -1) + Rec("GELMNT1", 3, 3, 10, 0, 7, 8) +
-                              Rec("RVFORCES", 1, 3, 1, 1, -1000);
-            var localModel = Rec("TDSETNAM", 1, 107, 0) + "SUPPORT" + Environment.NewLine + Rec("GSETMEMB", 1, 1, 2, 0, 201, 202, 203, 204);
+                              Rec("RVFORCES", 6, 1, 3, 1, 1, -1000);
+            var localModel = Rec("TDSETNAM", 4, 1, 107, 0) + "        SUPPORT" + Environment.NewLine + Rec("GSETMEMB", 9, 1, 1, 2, 0, 201, 202, 203, 204);
 
             var cards = Apply("", globalModel: globalModel, localModel: localModel, supportSet: "SUPPORT");
 
