@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using OBBEBEX.Sesam.Sif.Decoder;
 using OBBEBEX.Sesam.SifApi.Core;
 
 namespace GALDALOR.Sesam.Commons.SifTool
@@ -51,7 +50,7 @@ namespace GALDALOR.Sesam.Commons.SifTool
         {
             var stem = Path.Combine(path.TrimEnd('\\', '/'), fileName);
             var file = new[] { ".SIN", ".sin", ".SIF", ".sif" }.Select(e => stem + e).FirstOrDefault(File.Exists) ?? stem + ".SIN";
-            var superElements = ResultFileReaderFactory.Create(file).Read(false, true);
+            var superElements = SIFTool.ReadResultFile(file, true);
             for (int i = 0; i < superElements.Count; i++)
                 _superElements[i + 1] = superElements[i];
         }

@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using OBBEBEX.Sesam.Sif.Decoder;
 using OBBEBEX.Sesam.SifApi.Core;
 
 namespace GALDALOR.Sesam.Commons.SifTool
@@ -41,7 +40,7 @@ namespace GALDALOR.Sesam.Commons.SifTool
         {
             if (!File.Exists(pathFileName))
                 throw new FileNotFoundException("The result file is not found.", pathFileName);
-            _cards = ResultFileReaderFactory.Create(pathFileName).Read(false, true).SelectMany(c => c).ToList();
+            _cards = SIFTool.ReadResultFile(pathFileName, false).SelectMany(c => c).ToList();
         }
 
         private IEnumerable<double[]> Cards(string ident) => _cards.Where(c => c.Ident.Trim() == ident).Select(c => c.Data);

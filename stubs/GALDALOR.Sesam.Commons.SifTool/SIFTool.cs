@@ -185,6 +185,19 @@ namespace GALDALOR.Sesam.Commons.SifTool
 
         private static string Key(string name) => name.Trim().ToUpperInvariant();
 
+        /// <summary>
+        /// The cards of a result file (134's reader) with their fields as a formatted file holds them: for a SIN, whose
+        /// reader gives NFIELD first for every type, NFIELD is dropped from the types that do not store it.
+        /// </summary>
+        internal static List<List<ISifCard>> ReadResultFile(string path, bool resultReader)
+        {
+            var superElements = ResultFileReaderFactory.Create(path).Read(false, resultReader);
+            if (!TextExtensions.Contains(Path.GetExtension(path).ToUpperInvariant()))
+                foreach (var card in superElements.SelectMany(c => c).Where(c => !CoreDefinitions.IsLengthFirstDataType(Key(c.Ident)) && c.Data.Length > 0))
+                    card.SetData(card.Data.Skip(1));
+            return superElements;
+        }
+
         private static void Add(Record record)
         {
             _selected.Records.Add(record);
