@@ -51,10 +51,10 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             // line can still show the usage text.
             if (!result.ShowHelp)
             {
-                // A /workspace value wins over the unnamed argument. If neither is given this is
-                // null, and GetWorkspaceFolderAndWorkspaceName dereferences it.
+                // A /workspace value wins over the unnamed argument. If neither is given (switches
+                // only), the workspace name stays empty and the folder is the working directory.
                 var workspaceArgument = commandLineValues.GetValue(WorkspaceArgument, defaultValue: null) ?? standaloneArguments.FirstOrDefault();
-                var workspaceFolderAndName = GetWorkspaceFolderAndWorkspaceName(workingDirectory, workspaceArgument);
+                var workspaceFolderAndName = GetWorkspaceFolderAndWorkspaceName(workingDirectory, workspaceArgument ?? string.Empty);
                 result.WorkspaceFolder = workspaceFolderAndName.Item1;
                 result.WorkspaceName = workspaceFolderAndName.Item2;
                 result.IsNewWorkspace = commandLineValues.GetValue(NewWorkspaceArgument, defaultValue: false);

@@ -109,6 +109,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
 			Container.RegisterTypeIfMissing<IViewModelFactory, ViewModelFactory>();
 			Container.RegisterTypeIfMissing<IViewManager, ViewManager>();
 			Container.RegisterTypeIfMissing<IConceptTemplateService, ConceptTemplateService>();
+			Container.RegisterTypeIfMissing<OBBEBEX.Sigma.ApplicationCore.IExceptionService, OBBEBEX.Sigma.ApplicationCore.ExceptionService>();
 
 			// Register the preference services and preferences.
 			var preferencesService = new PreferencesService();
@@ -444,15 +445,24 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
 			string templateFile = SelectTemplateFile(workspaceHelper, commandLineResult);
 
 			// Get the currently selected unit file from the preference service.
-			string unitFile = preferencesService.Get<string>("Metric (m, kg)", (string)null);
+			string unitFile = preferencesService.Get<string>(PreferenceKeys.DefaultInputUnitDefinitionFile, (string)null);
 
 			if (commandLineResult.IsNewWorkspace)
 			{
-				workspaceService.Create(applicationConstants.WorkspaceType, commandLineResult.WorkspaceFolder, string.Empty, commandLineResult.WorkspaceName,
+				// Switches only (no workspace named): the next free new workspace name in the working directory.
+				string workspaceName = string.IsNullOrEmpty(commandLineResult.WorkspaceName)
+					? workspaceHelper.GetNextFreeNewWorkspaceName(commandLineResult.WorkspaceFolder) : commandLineResult.WorkspaceName;
+				workspaceService.Create(applicationConstants.WorkspaceType, commandLineResult.WorkspaceFolder, string.Empty, workspaceName,
 					templateFile, unitFile, applicationConstants.WorkspaceExtension, null);
 
 				// Saving a created workspace is needed in order to create the worksapce folder and initialize the concept catalog
 				workspaceService.Save();
+			}
+			else if (string.IsNullOrEmpty(commandLineResult.WorkspaceName))
+			{
+				// Switches only (no workspace named): the start action of the preferences opens the workspace.
+				ProcessStartupAction(preferencesService, workspaceService, Container.Resolve<IPresentationWorkspaceService>(),
+					Container.Resolve<IRecentWorkspacesService>());
 			}
 			else
 			{
@@ -506,7 +516,8 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
 			{
 				templateFile = workspaceHelper.GetDefaultTemplate();
 			}
-			return templateFile;
+			// No template found (the helper answers an empty path): an empty workspace is created.
+			return string.IsNullOrEmpty(templateFile) ? null : templateFile;
 		}
 
 		/// <summary>

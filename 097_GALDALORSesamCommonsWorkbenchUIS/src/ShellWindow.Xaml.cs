@@ -111,9 +111,10 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
         {
             var viewModel = (ShellViewModel)e.NewValue;
             // Every new data context receives the dock site and this window as its binding
-            // updater. The window size is then taken from it.
+            // updater, and its command bindings go to this window. The window size is then taken from it.
             viewModel.Attach(this.DockSite);
             viewModel.AttachBindingUpdater(this);
+            CommandBindings.AddRange(viewModel.CommandBindings);
 
             this.Width = viewModel.Width;
             this.Height = viewModel.Height;
