@@ -9,7 +9,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
 {
 	/// <summary>
 	/// Reads tool definitions from MachineryToolVersions.config under DataPath on the system drive
-	/// root.
+	/// root (the file system's root where the runtime names no system folder, as Mono does).
 	/// </summary>
 	public static class MachineryService
 	{
@@ -26,7 +26,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
 
 			try
 			{
-				string moduleSettingsFileName = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), VersionService.DataPath + @"\MachineryToolVersions.config");
+				string moduleSettingsFileName = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar), VersionService.DataPath + @"\MachineryToolVersions.config");
 				moduleSettings.Load(moduleSettingsFileName);
 				moduleSettings.Load(moduleSettingsFileName);
 				XmlNodeList nodes = moduleSettings.SelectNodes(@"NMCP/Module");
@@ -84,7 +84,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
 
 			try
 			{
-				string moduleSettingsFileName = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), VersionService.DataPath + @"\MachineryToolVersions.config");
+				string moduleSettingsFileName = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar), VersionService.DataPath + @"\MachineryToolVersions.config");
 				moduleSettings.Load(moduleSettingsFileName);
 				
 				// The name is spliced into the XPath, so a name containing an apostrophe breaks
