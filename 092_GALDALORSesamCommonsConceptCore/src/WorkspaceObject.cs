@@ -218,6 +218,9 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         protected virtual void OnAttached()
         {
             Validate();
+            var eventAggregator = this.GetEventAggregator();
+            if (eventAggregator != null)
+                eventAggregator.Publish(new WorkspaceObjectAttachedMessage(this));
         }
 
         protected virtual void OnDetached(IWorkspaceObject oldParent)
