@@ -54,7 +54,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel
             element.ExternalElementNumber = (int)card[0];
             element.ElementNumber = (int)card[1];
             element.ElementType = type;
-            element.NodeIndices = Enumerable.Range(4, card.Length - 4).Select(i => (int)card[i] - 1).ToArray();
+            element.NodeIndices = Enumerable.Range(4, card.Length - 4).Select(i => (int)card[i] - 1).TakeWhile(i => i >= 0).ToArray();
             return element;
         }
     }
