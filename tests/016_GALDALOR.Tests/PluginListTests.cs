@@ -47,6 +47,24 @@ namespace GALDALOR.Nauticus.Hull.Tests
             }
         }
 
+        /// <summary>
+        /// The callers (the -t start argument, the application menu after New workspace and Save as, the script's
+        /// CreateWorkspace) publish a category's Name; the main docking view hands it to SetCurrentCategory.
+        /// </summary>
+        [Fact]
+        public void ShippedList_EachCategoryIsFoundUnderTheNameItsCallersPublish()
+        {
+            var service = new PluginService(null);
+            service.OpenConfig();
+
+            Assert.NotEmpty(service.Categories);
+            foreach (var category in service.Categories)
+            {
+                service.SetCurrentCategory(category.Name);
+                Assert.Same(category, service.CurrentCategory);
+            }
+        }
+
         [Fact]
         public void ListNamingAMissingType_FailsWhenTheComponentsAreCreated()
         {

@@ -177,6 +177,7 @@ namespace GALDALOR.Commons.Plugin.Service.Services
                     workspace.RelativePath = Path.Combine(vesselsFolder, name);
 
                     RegisterWorkspaceChildrenInScriptingService();
+                    PublishWorkspaceChangedMessage(WorkspaceChangeAction.Created);
                 }
                 // The journal records the creation only after the workspace is set up. Failures
                 // above reach the catch and are written to the console only.
@@ -246,6 +247,7 @@ namespace GALDALOR.Commons.Plugin.Service.Services
                         {
                             isRuleCheck = true;
                         }
+                        PublishWorkspaceChangedMessage(WorkspaceChangeAction.Opened);
                         PublishWorkspaceChangedMessage(WorkspaceChangeAction.New);
                         if (isRuleCheck)
                         {
@@ -288,6 +290,7 @@ namespace GALDALOR.Commons.Plugin.Service.Services
                 var success = OpenInternal(path, progressFunc);
                 if (success)
                 {
+                    PublishWorkspaceChangedMessage(WorkspaceChangeAction.Opened);
                     PublishWorkspaceChangedMessage(WorkspaceChangeAction.New);
                     // Messages are only published when RunGenericControlTest is empty. Unlike
                     // OpenAsync, this always selects "CrossSections" and ignores the rule-check
@@ -470,8 +473,8 @@ namespace GALDALOR.Commons.Plugin.Service.Services
             ((PluginWorkspace)CurrentWorkspace).NotifyMessageListChanged();
 
             // Close is published while CurrentWorkspace is still set, so subscribers can still
-            // read the closing workspace. CloseComplete below is published after it is nulled and
-            // carries a null workspace.
+            // read the closing workspace. CloseComplete and Closed below are published after it is
+            // nulled and carry a null workspace.
             PublishWorkspaceChangedMessage(WorkspaceChangeAction.Close);
 
             // The journal is closed here before its file is deleted below.
@@ -498,6 +501,7 @@ namespace GALDALOR.Commons.Plugin.Service.Services
             CurrentWorkspace = null;
 
             PublishWorkspaceChangedMessage(WorkspaceChangeAction.CloseComplete);
+            PublishWorkspaceChangedMessage(WorkspaceChangeAction.Closed);
 
             // Without forceClearAll, the CrossSectionChanged and ApplicationExiting subscriptions
             // made in the constructors survive. FrameTableChanged is in the list, so this
