@@ -19,7 +19,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCheckAnalysesPlugin.Model
     public class RuleCheckAnalyses : CompositeConcept, IConceptCategory
     {
         public const string CategoryName = "RuleCheckAnalyses";
-        private const string Icon = "pack://application:,,,/GALDALOR.Obrezo.Commons.PresentationCore;component/Icons/32x32/TableBrowser32.png";
+        private const string Icon = "pack://application:,,,/GALDALOR.Nauticus.Commons.PresentationCore;component/Icons/32x32/TableBrowser32.png";
 
         private SingleAnalysis _selectedAnalysis;
         private bool _hasChanged;

@@ -47,9 +47,9 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
 		};
 
 		private readonly List<BillboardTextItem> textItems = new List<BillboardTextItem>();
-		private const string ICON_STD = "pack://application:,,,/GALDALOR.Obrezo.LongitudinalStrengthPlugin;component/ResourceFolder/Category/bullet32.png";
-		private const string ICON_UNLOCKED = "pack://application:,,,/GALDALOR.Obrezo.Commons.PresentationCore;component/Icons/16x16/bullet_lock_open16.png";
-		private const string ICON_LOCKED = "pack://application:,,,/GALDALOR.Obrezo.Commons.PresentationCore;component/Icons/16x16/bullet_lock_closed16.png";
+		private const string ICON_STD = "pack://application:,,,/GALDALOR.Nauticus.LongitudinalStrengthPlugin;component/ResourceFolder/Category/bullet32.png";
+		private const string ICON_UNLOCKED = "pack://application:,,,/GALDALOR.Nauticus.Commons.PresentationCore;component/Icons/16x16/bullet_lock_open16.png";
+		private const string ICON_LOCKED = "pack://application:,,,/GALDALOR.Nauticus.Commons.PresentationCore;component/Icons/16x16/bullet_lock_closed16.png";
 		private const string SternIdentificationText = "Stern";
 		private const double UnassignedDouble = 4294967295d;
 		private const double UnassignedDoubleThreshold = 1e-8;
@@ -121,7 +121,7 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
 
 		public void GetBrowserView(IBrowserNode parentNode)
 		{
-			parentNode.ImageUri = "pack://application:,,,/GALDALOR.Obrezo.Commons.PresentationCore;component/Icons/32x32/TableBrowser32.png";
+			parentNode.ImageUri = "pack://application:,,,/GALDALOR.Nauticus.Commons.PresentationCore;component/Icons/32x32/TableBrowser32.png";
 			PluginWorkspace workspace =
 				ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
 			string owner;
