@@ -63,5 +63,50 @@ namespace GALDALOR.Commons.GenericDataControl.Tests
             Assert.Contains("themes/generic.baml", ResourceNames(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GALDALOR.Commons.GenericDataControl.dll")));
             Assert.Contains("ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)", File.ReadAllText(Path.Combine(part, "Properties", "AssemblyInfo.cs")));
         }
+
+        [Fact]
+        public void EveryPackUriAndStartupUriNamesAResourceOfTheBuiltAssemblyItNames()
+        {
+            // each part's assembly name (AssemblyName, else the project's name) and its folder
+            var assemblies = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            var partAssembly = new Dictionary<string, string>();
+            foreach (string project in Directory.GetDirectories(Root).Where(d => !d.EndsWith("/tests") && !d.EndsWith("/stubs"))
+                .SelectMany(d => Directory.GetFiles(d, "*.csproj")))
+            {
+                Match m = Regex.Match(File.ReadAllText(project), "<AssemblyName>([^<]+)</AssemblyName>");
+                string name = m.Success ? m.Groups[1].Value : Path.GetFileNameWithoutExtension(project);
+                assemblies[name] = Path.GetDirectoryName(project);
+                partAssembly[Path.GetDirectoryName(project)] = name;
+            }
+
+            // (assembly, resource) pairs named by literal pack URIs in the parts' code and XAML, and by StartupUri
+            var named = new List<Tuple<string, string, string>>();
+            foreach (string part in partAssembly.Keys.Where(p => Directory.Exists(Path.Combine(p, "src"))))
+                foreach (string file in Directory.GetFiles(Path.Combine(part, "src"), "*.*", SearchOption.AllDirectories).Where(f => f.EndsWith(".cs") || f.EndsWith(".xaml")))
+                    foreach (string line in File.ReadLines(file).Where(l => !l.TrimStart().StartsWith("//")))
+                    {
+                        string text = Regex.Replace(line, "\"\\s*\\+\\s*@?\"", "");
+                        foreach (Match m in Regex.Matches(text, "/([\\w.]+);component/([^\"'<>\\s]+)"))
+                            if (!m.Groups[2].Value.EndsWith("/") && !m.Groups[2].Value.Contains("{")) named.Add(Tuple.Create(m.Groups[1].Value, m.Groups[2].Value, file));
+                        foreach (Match m in Regex.Matches(text, "StartupUri=\"([^\"]+)\""))
+                            named.Add(Tuple.Create(partAssembly[part], Path.GetDirectoryName(file).Substring(part.Length + 4).TrimStart('/') + "/" + m.Groups[1].Value, file));
+                    }
+            Assert.True(named.Count > 150, named.Count + " URIs found");
+
+            var missing = new List<string>();
+            foreach (var byAssembly in named.GroupBy(n => n.Item1, StringComparer.OrdinalIgnoreCase))
+            {
+                string dir, built = null;
+                if (assemblies.TryGetValue(byAssembly.Key, out dir))
+                    built = new[] { ".dll", ".exe" }.Select(e => Path.Combine(dir, "bin", "Debug", "net48", byAssembly.Key + e)).FirstOrDefault(File.Exists);
+                var resources = built == null ? new HashSet<string>() : ResourceNames(built);
+                foreach (var n in byAssembly)
+                {
+                    string key = Regex.Replace(n.Item2.TrimStart('/').ToLowerInvariant(), "\\.xaml$", ".baml");
+                    if (!resources.Contains(key)) missing.Add(n.Item1 + ";component/" + n.Item2 + (built == null ? " (no built assembly)" : "") + " in " + n.Item3.Substring(Root.Length));
+                }
+            }
+            Assert.True(missing.Count == 0, string.Join("\n", missing.Distinct()));
+        }
     }
 }
