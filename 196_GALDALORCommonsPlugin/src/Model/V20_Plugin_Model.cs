@@ -96,8 +96,8 @@ namespace GALDALOR.Commons.Plugin.Model
     AllGeometries,
     PartialGeometry,
     Import,
-    // a global 3D model (OCX, IGES, 3DM files) imported from the application menu (180)
-    Global3DModel
+    // the global 3D model (OCX, IGES, 3DM files) that the application menu (180) imports into
+    Global3DModel = GlobalModel
   }
 
   public enum LabelVisisbilityMode
