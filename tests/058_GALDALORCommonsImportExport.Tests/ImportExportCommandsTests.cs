@@ -43,7 +43,7 @@ namespace GALDALOR.Commons.ImportExport.Tests
             commands.AddImportContract(new Import3DmEntry());
             var part = CreateGeometryPartCommand.Create("Hull form");
 
-            var result = commands.ImportFile(WriteDeck3Dm(), ImportType.AllGeometries, part, false);
+            var result = commands.ImportFile(WriteDeck3Dm(), ImportType.Resources, part, false);
 
             Assert.Same(part, result);
             Assert.Single(part.Surfaces, s => s.Name == "HULL");
@@ -57,7 +57,7 @@ namespace GALDALOR.Commons.ImportExport.Tests
             commands.AddImportContract(new Import3DmEntry());
             var part = CreateGeometryPartCommand.Create("Hull form");
 
-            var e = Assert.Throws<Exception>(() => commands.ImportFile(Path.Combine(workspace.Root, "hull.xyz"), ImportType.AllGeometries, part, false));
+            var e = Assert.Throws<Exception>(() => commands.ImportFile(Path.Combine(workspace.Root, "hull.xyz"), ImportType.Resources, part, false));
             Assert.Equal("Can't import file with extension .xyz.", e.Message);
         }
 

@@ -28,7 +28,7 @@ namespace GALDALOR.Commons.ImportExport.Model
         {
            get 
            { 
-             return new List<ImportType>() { ImportType.AllGeometries, ImportType.PartialGeometry }; 
+             return new List<ImportType>() { ImportType.GlobalModel, ImportType.Resources }; 
            }
         }
     }

@@ -25,6 +25,6 @@ namespace ImportExportIgesPlugin.Model
 
         public bool GeometryOnly => true;
 
-        public IEnumerable<ImportType> SupportedImportTypes => new List<ImportType> { ImportType.AllGeometries, ImportType.PartialGeometry };
+        public IEnumerable<ImportType> SupportedImportTypes => new List<ImportType> { ImportType.GlobalModel, ImportType.Resources };
     }
 }

@@ -48,7 +48,7 @@ namespace GALDALOR.Commons.ImportExport.Model
 
 		public IEnumerable<ImportType> SupportedImportTypes
 		{
-			get { return new List<ImportType>() { ImportType.Import }; }
+			get { return new List<ImportType>() { ImportType.Resources }; }
 		}
 	}
 }
