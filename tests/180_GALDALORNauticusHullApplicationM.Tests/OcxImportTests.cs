@@ -11,9 +11,13 @@ using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Storage;
 using GALDALOR.Commons.Plugin.Storage.Interfaces;
 using GALDALOR.Commons.StructuralModel;
+using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.StructuralModelConcept;
 using GALDALOR.Commons.StructuralModelConcept.Commands;
 using ImportExportIgesPlugin.Model;
+using Rhino;
+using Rhino.FileIO;
+using Rhino.Geometry;
 using Xunit;
 using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
 
@@ -75,6 +79,16 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.Tests
   </unitsml:UnitSet></unitsml:UnitsML>
 </ocx:ocxXML>";
 
+        /// <summary>The menu's ImportOcxFileAsync: its three entries, the global 3D model, on a worker thread.</summary>
+        private static GeometryPartConceptModel ImportAsTheMenu(string file, PluginWorkspace workspace)
+        {
+            var ieServices = new ImportExportCommands();
+            ieServices.AddImportContract(new ImportOcxEntry { DoImportValidation = false });
+            ieServices.AddImportContract(new ImportIgesEntry());
+            ieServices.AddImportContract(new Import3DmEntry());
+            return Task.Run(() => ieServices.ImportFile(file, ImportType.Global3DModel, workspace.Current3DModel as StructuralPart, false, false)).Result;
+        }
+
         [Fact]
         public void MenuOcxImportRunsIntoTheGlobal3DModelAndJournalsImport3DModel()
         {
@@ -87,17 +101,30 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.Tests
             var journal = container.Resolve<IJournalService>();
             journal.Clear();
 
-            var ieServices = new ImportExportCommands();
-            ieServices.AddImportContract(new ImportOcxEntry { DoImportValidation = false });
-            ieServices.AddImportContract(new ImportIgesEntry());
-            ieServices.AddImportContract(new Import3DmEntry());
-            // the menu imports on a worker thread
-            var part = Task.Run(() => ieServices.ImportFile(file, ImportType.Global3DModel, workspace.Current3DModel as StructuralPart, false, false)).Result;
+            var part = ImportAsTheMenu(file, workspace);
 
             Assert.Same(workspace.Current3DModel, part);
             Assert.Equal(new[] { "D2" }, ((StructuralPartModel)part).GetPanels().Select(x => x.ExternalReference?.ID));
             Assert.Contains($"Import3DModel(\"{file}\", false, false);", journal.Journal);
             Assert.DoesNotContain("Import(", journal.Journal);
+        }
+
+        [Fact]
+        public void A3DmFilePickedInTheMenuIsAddedToTheGlobal3DModel()
+        {
+            var container = ProgramContainer.Get();
+            var file3Dm = new File3dm();
+            file3Dm.Settings.ModelUnitSystem = UnitSystem.Meters;
+            file3Dm.Objects.AddBrep(Brep.CreateFromSurface(new PlaneSurface(new Plane(new Point3d(0, 0, 10), Vector3d.ZAxis), new Interval(0, 20), new Interval(0, 8))));
+            var file = Path.Combine(root, "hull.3dm");
+            Assert.True(file3Dm.Write(file, 7));
+            StructuralModelCommands.Create3DModelPart();
+            var workspace = (PluginWorkspace)container.Resolve<IWorkspaceService>().CurrentWorkspace;
+
+            var part = ImportAsTheMenu(file, workspace);
+
+            Assert.Same(workspace.Current3DModel, part);
+            Assert.Contains(part.Surfaces, x => x.Name == "HULL");
         }
     }
 }
