@@ -6,7 +6,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
     public partial class SaveAndSendControl : System.Windows.Controls.UserControl
     {
         /// <summary>
-        /// Only builds the XAML; the buttons have no handlers here.
+        /// Only builds the XAML; the buttons run the commands of the DataContext (the menu's ApplicationMenuCommands).
         /// </summary>
         public SaveAndSendControl()
         {
