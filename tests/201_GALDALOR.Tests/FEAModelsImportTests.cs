@@ -130,10 +130,7 @@ namespace FEAModelsImport.Tests
             var workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
             var part = (FemTargetPart)workspaceService.CreateConcept<FemTargetPart>((CompositeConcept)workspaceService.CurrentWorkspace, "FEM model");
 
-            // As the program runs an importer (122's ImportExportCommands): inside an initialization scope, which holds the
-            // geometry service's background data-flow rebuilds back while the importer builds its curves.
-            using (new InitializationScope(false, false))
-                Assert.True(new ImportFEAModelsEntry().Import(WriteBoxHull(), part).Result);
+            Assert.True(new ImportFEAModelsEntry().Import(WriteBoxHull(), part).Result);
 
             var surfaces = part.Surfaces.ToDictionary(s => s.Name == "iplane" ? s.Name + s.GetHashCode() : s.Name);
             Assert.Equal(EnumSurfaceFunctionType.OUTERSHELL, surfaces["Hull"].FunctionType);
