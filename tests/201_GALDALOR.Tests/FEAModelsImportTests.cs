@@ -130,7 +130,15 @@ namespace FEAModelsImport.Tests
             var workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
             var part = (FemTargetPart)workspaceService.CreateConcept<FemTargetPart>((CompositeConcept)workspaceService.CurrentWorkspace, "FEM model");
 
-            Assert.True(new ImportFEAModelsEntry().Import(WriteBoxHull(), part).Result);
+            // As the program runs a resource importer (122's ImportExportCommands.RunImportEntryImporter): inside an
+            // initialization scope, with the part's registration blocked. Outside it a curve's DoSortCurvePoints set by the
+            // importer starts a data-flow update, whose CurveConcept.PerformAction rebuilds that curve on a pool thread
+            // while the importer builds it.
+            using (new InitializationScope(true, false))
+            {
+                part.BlockRegistrationToScriptingAndDataFlow = true;
+                Assert.True(new ImportFEAModelsEntry().Import(WriteBoxHull(), part).Result);
+            }
 
             var surfaces = part.Surfaces.ToDictionary(s => s.Name == "iplane" ? s.Name + s.GetHashCode() : s.Name);
             Assert.Equal(EnumSurfaceFunctionType.OUTERSHELL, surfaces["Hull"].FunctionType);
