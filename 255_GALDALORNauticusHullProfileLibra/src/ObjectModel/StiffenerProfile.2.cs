@@ -160,10 +160,11 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
         OnlyUsedOnNewVbMethodForAngleAndLFlipFlat = 3,
         // Options the profile test form (152) sets to compare the calculation codes.
         SectionScantling, VbAndCsharp, Fortran,
-        // Option the profile editor's properties panel (123) sets before reading the results.
-        Simple,
         // Option the FE cargo block loading (265) sets for the hatch-cover beam profiles.
-        Analytical
+        Analytical,
+        // Option the profile editor's properties panel (123) sets before reading the results: another name of the
+        // default new VB code its UpdateProfile has just computed with.
+        Simple = UseNewVbCode
     }
 
     /// <summary>
