@@ -2,16 +2,20 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Commons.Plugin.Container;
 using GALDALOR.Commons.Plugin.Container.Helpers;
+using GALDALOR.Commons.Plugin.Container.ViewModels;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Services;
 using GALDALOR.Commons.Plugin.Storage;
+using GALDALOR.Commons.Plugin.Storage.Interfaces;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using Xunit;
 using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
@@ -54,24 +58,9 @@ namespace GALDALOR.Nauticus.Hull.Tests
         {
             var root = Path.Combine(Path.GetTempPath(), "hullsessions-" + Guid.NewGuid().ToString("N"));
             var list = Path.GetTempFileName();
-            var config = PluginServiceConfig.OpenConfiguration();
-            config.StorageServiceConfig.ClientRoot = root;
-            config.StorageServiceConfig.ServerRoot = Path.Combine(root, "_NHServer");
-            config.CommonCategory.ComponentTypes.Clear();
-            config.Categories = new[] { typeof(SessionRecorder), typeof(SecondSessionRecorder) }.Select(type =>
-            {
-                var category = new PluginCategory { Name = type.Name, Category = type.Name, ModelTree = new BrowserNode { Name = type.Name } };
-                category.ComponentTypes.Add(new ComponentTypeEntry(type.Name, type.FullName, Path.GetFileName(type.Assembly.Location)));
-                return category;
-            }).ToList();
-            PluginServiceConfig.SpecificConfigFile = list;
             try
             {
-                config.SaveConfiguration();
-                new TestBootstrapper().Run();
-                ComponentsHelper.LoadComponents();
-                // the single-user check-out on open is a WPF dialog, which Mono lacks: open as in multi-user mode
-                PluginStorageService.IsMultiUserEnabled = true;
+                Start(root, list, typeof(SessionRecorder), typeof(SecondSessionRecorder));
                 var recorders = ((PluginService)ServiceContainer.Current.Resolve<IPluginService>()).Categories
                     .SelectMany(c => c.ComponentTypes).Select(e => (SessionRecorder)e.Component).ToList();
                 var workspaces = (WorkspaceService)ServiceContainer.Current.Resolve<IWorkspaceService>();
@@ -99,6 +88,108 @@ namespace GALDALOR.Nauticus.Hull.Tests
                 File.Delete(list);
                 if (Directory.Exists(root)) Directory.Delete(root, true);
             }
+        }
+
+        [Fact]
+        public async Task NewAndOpenedWorkspace_BuildTheProjectBrowsersTree_WithANodeForEachPart()
+        {
+            var root = Path.Combine(Path.GetTempPath(), "hullbrowser-" + Guid.NewGuid().ToString("N"));
+            var list = Path.GetTempFileName();
+            try
+            {
+                Start(root, list, typeof(SessionRecorder));
+                var browser = NewProjectBrowserView();
+                var workspaces = (WorkspaceService)ServiceContainer.Current.Resolve<IWorkspaceService>();
+
+                workspaces.Create("Hull", "V1");
+                var category = Assert.Single(browser.RootModel.Children);
+                Assert.Equal(("SessionRecorder", 0), (category.Name, category.Children.Count));
+                foreach (var name in new[] { "Deck", "Bottom" })
+                    ((PluginWorkspace)workspaces.CurrentWorkspace).Items.Add(new Part { Name = name, ScriptableName = name });
+                workspaces.Save();
+                workspaces.Close();
+
+                Assert.True(await workspaces.OpenAsync(Path.Combine(root, "Vessels", "V1", "Hull", "Hull.nhx")));
+                category = Assert.Single(browser.RootModel.Children);
+                Assert.Equal(new[] { "Deck", "Bottom" }, category.Children.Select(n => n.Name));
+                Assert.All(category.Children, n => Assert.Same(n.Object, n.WorkspaceItem));
+            }
+            finally
+            {
+                PluginServiceConfig.SpecificConfigFile = null;
+                PluginStorageService.IsMultiUserEnabled = false;
+                File.Delete(list);
+                if (Directory.Exists(root)) Directory.Delete(root, true);
+            }
+        }
+
+        /// <summary>
+        /// A workspace part of the test's own, in the category of the test's plugin list, with no content of its own.
+        /// </summary>
+        public class Part : IWorkspaceItem, IModelFacade
+        {
+            public Guid NpsId { get; set; }
+            public Guid Id { get; } = Guid.NewGuid();
+            public string Name { get; set; }
+            public string ScriptableName { get; set; }
+            public string ImageUri { get; set; }
+            public string Category => "SessionRecorder";
+            public string RelativePath => "";
+            public StorageLevel StorageLevel { get; set; }
+            public string FileName { get; set; }
+            public IModelFacade ModelFacade => this;
+            public IEnumerable<PanelViewModeEnum> SupportedModes => new PanelViewModeEnum[0];
+            public PanelViewModeEnum DefaultMode => default;
+            public DateTime LastTimeActivated { get; set; }
+            public bool IsSupportingLateLoading { get; set; }
+            public void Initialize() { }
+            public void Save(Stream stream) { }
+            public void Open(Stream stream) { }
+            public bool IsModeSupported(PanelViewModeEnum mode) => false;
+            public void GetBrowserView(IBrowserNode parentNode, IWorkspaceItem wsItem) { }
+        }
+
+        /// <summary>
+        /// The program's container with a plugin list of the test's own (one category for each component type) whose
+        /// storage root is the given folder, and its components loaded as the main docking view loads them.
+        /// </summary>
+        private static void Start(string root, string list, params Type[] components)
+        {
+            var config = PluginServiceConfig.OpenConfiguration();
+            config.StorageServiceConfig.ClientRoot = root;
+            config.StorageServiceConfig.ServerRoot = Path.Combine(root, "_NHServer");
+            config.CommonCategory.ComponentTypes.Clear();
+            config.Categories = components.Select(type =>
+            {
+                var category = new PluginCategory { Name = type.Name, Category = type.Name, ModelTree = new BrowserNode { Name = type.Name, IsItemsContainer = true } };
+                category.ComponentTypes.Add(new ComponentTypeEntry(type.Name, type.FullName, Path.GetFileName(type.Assembly.Location)));
+                return category;
+            }).ToList();
+            PluginServiceConfig.SpecificConfigFile = list;
+            config.SaveConfiguration();
+            new TestBootstrapper().Run();
+            ComponentsHelper.LoadComponents();
+            // the single-user check-out on open is a WPF dialog, which Mono lacks: open as in multi-user mode
+            PluginStorageService.IsMultiUserEnabled = true;
+        }
+
+        /// <summary>
+        /// The project browser's view model as the browser control creates it. Its constructor ends in a class command
+        /// binding on WPF's Window, which Mono lacks, so the view is made without it: with the services its constructor
+        /// resolves and its workspace handler subscribed, as the constructor does.
+        /// </summary>
+        private static ProjectBrowserView NewProjectBrowserView()
+        {
+            var view = (ProjectBrowserView)FormatterServices.GetUninitializedObject(typeof(ProjectBrowserView));
+            var container = ServiceContainer.Current;
+            var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+            typeof(ProjectBrowserView).GetField("workspaceService", flags).SetValue(view, container.Resolve<IWorkspaceService>());
+            typeof(ProjectBrowserView).GetField("pluginStorageService", flags).SetValue(view, container.Resolve<IPluginStorageService>());
+            typeof(ProjectBrowserView).GetField("pluginService", flags).SetValue(view, container.Resolve<IPluginService>());
+            view.RootModel = new BrowserNode();
+            var handler = typeof(ProjectBrowserView).GetMethod("WorkspaceChanged", flags);
+            container.Resolve<IEventAggregator>().Subscribe((Action<WorkspaceChanged>)Delegate.CreateDelegate(typeof(Action<WorkspaceChanged>), view, handler));
+            return view;
         }
 
         private class TestBootstrapper : BootstrapperApp

@@ -1310,7 +1310,7 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
 
             switch (workspaceChanged.Action)
             {
-                case WorkspaceChangeAction.Created:
+                case WorkspaceChangeAction.Created when !PluginServiceConfig.UseComplexTreeNeo:
                     ResetChildren();
                     return;
 
@@ -1321,7 +1321,7 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
                     else
                     {
                         // With the NEO tree, the OpenWorkspace change kinds do not rebuild here.
-                        // ProjectOpened triggers the rebuild instead.
+                        // Opened triggers the rebuild instead.
                         if (workspaceChanged.ChangeInfo == ChangeIncidents.OpenWorkspaceX
                             || workspaceChanged.ChangeInfo == ChangeIncidents.OpenWorkspaceY
                             || workspaceChanged.ChangeInfo == ChangeIncidents.OpenWorkspaceZ
@@ -1332,8 +1332,11 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
                     }
                     return;
 
-                case WorkspaceChangeAction.ProjectCreated:
-                case WorkspaceChangeAction.ProjectOpened:
+                // 104's workspace service publishes Created for a new workspace and Opened after an
+                // open (nothing publishes ProjectCreated or ProjectOpened); the plugin service, which
+                // subscribed first, has started the sessions by then.
+                case WorkspaceChangeAction.Created:
+                case WorkspaceChangeAction.Opened:
                     if (PluginServiceConfig.UseComplexTreeNeo)
                         RegenerateTreeNEO();
                     return;
