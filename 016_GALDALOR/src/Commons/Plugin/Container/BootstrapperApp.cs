@@ -145,6 +145,9 @@ namespace GALDALOR.Commons.Plugin.Container
             }
 
             NauticusHullUndoRedoService.Service = ServiceContainer.Current.Resolve<IUndoRedoService>();
+            V20MessageBox.Implementation = new Nauticus.Commons.PresentationCore.Model.V20MessageBoxImplementation();
+            V20TranslateTransform.V20TransformFactory = new Nauticus.Commons.PresentationCore.Model.V20TransformFactory();
+            V20RotateTransform.V20TransformFactory = new Nauticus.Commons.PresentationCore.Model.V20TransformFactory();
 
             var pluginStorage = ServiceContainer.Current.Resolve<IPluginStorageService>();
             // Both storage roots are reset to empty on every start-up.
