@@ -65,6 +65,22 @@ namespace GALDALOR.Nauticus.Hull.Tests
             }
         }
 
+        /// <summary>
+        /// The main docking view shows the main views of the current category's components; after an open with nothing
+        /// selected the workspace service switches to CrossSections. The categories the 3D viewer serves (the main view
+        /// model's CanSwitchBackground, the 3D view's selection and colour coding of transverse bulkheads) take their
+        /// view from the surface geometry component.
+        /// </summary>
+        [Fact]
+        public void ShippedList_CategoriesThe3DViewerServes_GiveTheSurfaceGeometry3DView()
+        {
+            var config = PluginServiceConfig.OpenConfiguration();
+
+            foreach (var name in new[] { "Geometry", "Scantlings", "CrossSections", "TransverseBulkheads" })
+                Assert.Contains(config.Categories.Single(c => c.Category == name).ComponentTypes,
+                    e => e.FullTypeName == "GALDALOR.Commons.SurfaceGeometry.SurfaceGeometryPlugin" && e.MainViewName == "3D view");
+        }
+
         [Fact]
         public void ListNamingAMissingType_FailsWhenTheComponentsAreCreated()
         {
