@@ -1,8 +1,12 @@
+using System.IO;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using GALDALOR.Commons.ComponentModel;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Services;
+using GALDALOR.Commons.Plugin.Storage;
+using GALDALOR.Commons.Plugin.Storage.Interfaces;
 using Sesam.Hullshape.Translator.ApplicationMenu.ViewModel;
 
 namespace Sesam.Hullshape.Translator.ApplicationMenu
@@ -50,8 +54,26 @@ namespace Sesam.Hullshape.Translator.ApplicationMenu
                 ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>() is WorkspaceService workspaceService)
             {
                 e.Handled = true;
-                await workspaceService.OpenAsync(file);
+                await Open(workspaceService, file);
             }
+        }
+
+        /// <summary>
+        /// Opens the project from the storage roots its own path gives, as the Nauticus Hull window sets them before it
+        /// opens (root\vessels folder\vessel\project\file; in single-user mode the server store is the vessels folder's
+        /// _NHServer): the plugin list's fixed roots would hold only projects under them.
+        /// </summary>
+        public static Task<bool> Open(WorkspaceService workspaceService, string file)
+        {
+            var vesselsFolder = new FileInfo(file).Directory.Parent.Parent;
+            var storageService = ServiceContainer.Current.Resolve<IPluginStorageService>();
+            WorkspaceService.VesselsDirectoryName = vesselsFolder.Name;
+            storageService.ClientRoot = vesselsFolder.Parent.FullName;
+            if (!PluginStorageService.IsMultiUserEnabled)
+            {
+                storageService.ServerRoot = Path.Combine(vesselsFolder.FullName, "_NHServer");
+            }
+            return workspaceService.OpenAsync(file);
         }
     }
 }
