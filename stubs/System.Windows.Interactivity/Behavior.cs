@@ -1,11 +1,13 @@
 // Stand-in for the Blend SDK's System.Windows.Interactivity (not served by a registry):
 // behaviors attached to a dependency object, with only the members the callers use.
-using System.Collections.ObjectModel;
+// Behaviors and their collection are freezables held by the element, so they take part in its inheritance context:
+// bindings on a behavior (ElementName, DataContext) resolve through the element they are attached to.
+using System.Collections.Specialized;
 
 namespace System.Windows.Interactivity
 {
     /// <summary>A behavior attached to one object; OnAttached/OnDetaching run on attach and detach.</summary>
-    public abstract class Behavior : DependencyObject
+    public abstract class Behavior : Freezable
     {
         protected DependencyObject AssociatedObjectBase { get; private set; }
 
@@ -32,6 +34,11 @@ namespace System.Windows.Interactivity
         protected virtual void OnDetaching()
         {
         }
+
+        protected override Freezable CreateInstanceCore()
+        {
+            return (Freezable)Activator.CreateInstance(GetType());
+        }
     }
 
     /// <summary>A behavior for objects of type T.</summary>
@@ -44,25 +51,29 @@ namespace System.Windows.Interactivity
     }
 
     /// <summary>The behaviors of one object: adding attaches, removing detaches.</summary>
-    public sealed class BehaviorCollection : Collection<Behavior>
+    public sealed class BehaviorCollection : FreezableCollection<Behavior>
     {
         private readonly DependencyObject owner;
 
         internal BehaviorCollection(DependencyObject owner)
         {
             this.owner = owner;
+            ((INotifyCollectionChanged)this).CollectionChanged += OnCollectionChanged;
         }
 
-        protected override void InsertItem(int index, Behavior item)
+        private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            base.InsertItem(index, item);
-            item.Attach(owner);
+            if (e.OldItems != null)
+                foreach (Behavior item in e.OldItems)
+                    item.Detach();
+            if (e.NewItems != null)
+                foreach (Behavior item in e.NewItems)
+                    item.Attach(owner);
         }
 
-        protected override void RemoveItem(int index)
+        protected override Freezable CreateInstanceCore()
         {
-            this[index].Detach();
-            base.RemoveItem(index);
+            return new BehaviorCollection(owner);
         }
     }
 
