@@ -1,0 +1,87 @@
+namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
+{
+    using System.Windows;
+    using System.Windows.Controls;
+
+    using PropertyTools.Wpf;
+
+    /// <summary>
+    /// The property grid of the properties and results panels: one tab per tab that the item factory builds for the selected
+    /// object, its groups one below the other, each property named beside the control that the control factory makes for it,
+    /// bound to the object.
+    /// </summary>
+    public class ConceptPropertyGrid : ContentControl
+    {
+        public static readonly DependencyProperty SelectedObjectProperty = DependencyProperty.Register(
+            "SelectedObject", typeof(object), typeof(ConceptPropertyGrid), new PropertyMetadata(null, Rebuild));
+
+        public static readonly DependencyProperty PropertyItemFactoryProperty = DependencyProperty.Register(
+            "PropertyItemFactory", typeof(DefaultPropertyItemFactory), typeof(ConceptPropertyGrid), new PropertyMetadata(null, Rebuild));
+
+        public static readonly DependencyProperty PropertyControlFactoryProperty = DependencyProperty.Register(
+            "PropertyControlFactory", typeof(DefaultPropertyControlFactory), typeof(ConceptPropertyGrid), new PropertyMetadata(null, Rebuild));
+
+        public object SelectedObject
+        {
+            get { return this.GetValue(SelectedObjectProperty); }
+            set { this.SetValue(SelectedObjectProperty, value); }
+        }
+
+        public DefaultPropertyItemFactory PropertyItemFactory
+        {
+            get { return (DefaultPropertyItemFactory)this.GetValue(PropertyItemFactoryProperty); }
+            set { this.SetValue(PropertyItemFactoryProperty, value); }
+        }
+
+        public DefaultPropertyControlFactory PropertyControlFactory
+        {
+            get { return (DefaultPropertyControlFactory)this.GetValue(PropertyControlFactoryProperty); }
+            set { this.SetValue(PropertyControlFactoryProperty, value); }
+        }
+
+        private static void Rebuild(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var grid = (ConceptPropertyGrid)d;
+            var instance = grid.SelectedObject;
+            var tabs = instance == null || grid.PropertyItemFactory == null || grid.PropertyControlFactory == null
+                ? null : grid.PropertyItemFactory.CreateModel(instance, false, null);
+            if (tabs == null)
+            {
+                grid.Content = null;
+                return;
+            }
+
+            // The controls bind to the object's properties by name, so the object is their data context.
+            var tabControl = new TabControl { DataContext = instance };
+            foreach (var tab in tabs)
+            {
+                var groups = new StackPanel();
+                foreach (var group in tab.Groups)
+                {
+                    var table = new Grid();
+                    table.ColumnDefinitions.Add(new System.Windows.Controls.ColumnDefinition { Width = GridLength.Auto });
+                    table.ColumnDefinitions.Add(new System.Windows.Controls.ColumnDefinition());
+                    foreach (var item in group.Properties)
+                    {
+                        var label = new TextBlock { Text = item.DisplayName, ToolTip = item.Description, Margin = new Thickness(2) };
+                        var control = grid.PropertyControlFactory.CreateControl(item, new PropertyControlFactoryOptions());
+                        control.Margin = new Thickness(2);
+                        table.RowDefinitions.Add(new System.Windows.Controls.RowDefinition { Height = GridLength.Auto });
+                        Grid.SetRow(label, table.RowDefinitions.Count - 1);
+                        Grid.SetRow(control, table.RowDefinitions.Count - 1);
+                        Grid.SetColumn(control, 1);
+                        table.Children.Add(label);
+                        table.Children.Add(control);
+                    }
+
+                    groups.Children.Add(new GroupBox { Header = group.Header, Content = table });
+                }
+
+                tabControl.Items.Add(new TabItem { Header = tab.Header, Content = new ScrollViewer { Content = groups } });
+            }
+
+            tabControl.SelectedIndex = 0;
+            grid.Content = tabControl;
+        }
+    }
+}
