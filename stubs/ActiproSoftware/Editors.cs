@@ -62,11 +62,21 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
         public string Label { get; set; }
     }
 
-    /// <summary>A button whose main part raises Click and whose popup part shows the menu in PopupContent.</summary>
+    /// <summary>
+    /// A button whose main part (a left click) raises Click and runs the Command, and whose popup part (a right
+    /// click) shows the menu in PopupContent below it after PopupOpening, which can cancel.
+    /// </summary>
     [ContentProperty("PopupContent")]
     public class SplitButton : ButtonBase
     {
         public static readonly DependencyProperty PopupContentProperty = DependencyProperty.Register("PopupContent", typeof(object), typeof(SplitButton));
+        public static readonly DependencyProperty IsPopupOpenProperty = DependencyProperty.Register("IsPopupOpen", typeof(bool), typeof(SplitButton),
+            new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        static SplitButton()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(SplitButton), new FrameworkPropertyMetadata(typeof(SplitButton)));
+        }
 
         public event EventHandler<ExecuteRoutedEventArgs> Click;
 
@@ -78,10 +88,11 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
             set { SetValue(PopupContentProperty, value); }
         }
 
-        public ImageSource ImageSourceSmall
+        /// <summary>Whether the popup shows.</summary>
+        public bool IsPopupOpen
         {
-            get { return (ImageSource)GetValue(ImageSourceSmallProperty); }
-            set { SetValue(ImageSourceSmallProperty, value); }
+            get { return (bool)GetValue(IsPopupOpenProperty); }
+            set { SetValue(IsPopupOpenProperty, value); }
         }
 
         public Size ImageSourceSmallSize { get; set; }
@@ -90,12 +101,15 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
         {
             base.OnMouseLeftButtonUp(e);
             Click?.Invoke(this, new ExecuteRoutedEventArgs());
+            ExecuteCommand();
         }
 
         protected override void OnMouseRightButtonUp(MouseButtonEventArgs e)
         {
             base.OnMouseRightButtonUp(e);
-            PopupOpening?.Invoke(this, new CancelRoutedEventArgs());
+            var args = new CancelRoutedEventArgs();
+            PopupOpening?.Invoke(this, args);
+            IsPopupOpen = !args.Cancel;
         }
     }
 

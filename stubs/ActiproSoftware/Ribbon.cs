@@ -1,8 +1,10 @@
-// Stand-in for ActiproSoftware's WPF Ribbon (not served by a registry): the ribbon, its window,
-// its commands and its custom strings, only the members callers use.
+// Stand-in for ActiproSoftware's WPF Ribbon (not served by a registry): the ribbon (shown by the plain template of
+// Themes/Generic.xaml), its window, its commands and its custom strings, only the members callers use.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -34,11 +36,28 @@ namespace ActiproSoftware.Windows.Controls.Ribbon
 
     /// <summary>
     /// The ribbon: its tabs, contextual tab groups, tab panel items, application menu and quick
-    /// access toolbar.
+    /// access toolbar. It shows a row with the application (File) button, a header for each active tab
+    /// and the tab panel items; below it the open application menu, else the selected tab's groups.
     /// </summary>
     [System.Windows.Markup.ContentProperty("Tabs")]
     public class Ribbon : Control
     {
+        public static readonly DependencyProperty IsApplicationMenuOpenProperty = DependencyProperty.Register("IsApplicationMenuOpen", typeof(bool), typeof(Ribbon),
+            new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((Ribbon)d).UpdateView()));
+
+        private FrameworkElement applicationMenu;
+        private Tab selectedTab;
+        private bool isMinimized;
+        private Panel tabRow;
+        private ContentControl applicationButton;
+        private ContentPresenter applicationMenuPresenter;
+        private ContentPresenter selectedTabPresenter;
+
+        static Ribbon()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(Ribbon), new FrameworkPropertyMetadata(typeof(Ribbon)));
+        }
+
         public Ribbon()
         {
             Tabs = new TabCollection();
@@ -46,6 +65,9 @@ namespace ActiproSoftware.Windows.Controls.Ribbon
             TabPanelItems = new ObservableCollection<object>();
             QuickAccessToolBarCommonItems = new ObservableCollection<object>();
             QuickAccessToolBarItems = new ObservableCollection<object>();
+            Tabs.CollectionChanged += (sender, e) => UpdateView();
+            TabPanelItems.CollectionChanged += (sender, e) => UpdateView();
+            ContextualTabGroups.CollectionChanged += OnContextualTabGroupsChanged;
         }
 
         public TabCollection Tabs { get; }
@@ -58,12 +80,42 @@ namespace ActiproSoftware.Windows.Controls.Ribbon
 
         public ObservableCollection<object> QuickAccessToolBarItems { get; private set; }
 
-        public FrameworkElement ApplicationMenu { get; set; }
+        /// <summary>The application menu (a logical child of the ribbon), opened by the application button.</summary>
+        public FrameworkElement ApplicationMenu
+        {
+            get { return applicationMenu; }
+            set
+            {
+                if (applicationMenu != null)
+                    RemoveLogicalChild(applicationMenu);
+                applicationMenu = value;
+                if (value != null)
+                    AddLogicalChild(value);
+                UpdateView();
+            }
+        }
 
-        public Tab SelectedTab { get; set; }
+        /// <summary>The tab whose groups show; when it is none of the active tabs, the first visible one is selected.</summary>
+        public Tab SelectedTab
+        {
+            get { return selectedTab; }
+            set
+            {
+                if (value == selectedTab)
+                    return;
+                Tab old = selectedTab;
+                selectedTab = value;
+                SelectedTabChanged?.Invoke(this, new PropertyChangedRoutedEventArgs<Tab>(old, value));
+                UpdateView();
+            }
+        }
 
         /// <summary>Whether the application menu (the backstage) is open.</summary>
-        public bool IsApplicationMenuOpen { get; set; }
+        public bool IsApplicationMenuOpen
+        {
+            get { return (bool)GetValue(IsApplicationMenuOpenProperty); }
+            set { SetValue(IsApplicationMenuOpenProperty, value); }
+        }
 
         /// <summary>The tabs that show: the ribbon's own, then those of the active contextual tab groups.</summary>
         public IEnumerable<Tab> ActiveTabs
@@ -71,11 +123,85 @@ namespace ActiproSoftware.Windows.Controls.Ribbon
             get { return Tabs.Concat(ContextualTabGroups.Where(g => (bool)g.GetValue(ContextualTabGroup.IsActiveProperty)).SelectMany(g => g.Items.OfType<Tab>())); }
         }
 
-        /// <summary>Raised when the user selects another tab (this stand-in draws no tabs, so it is never raised).</summary>
+        /// <summary>Raised when another tab is selected.</summary>
         public event EventHandler<PropertyChangedRoutedEventArgs<Tab>> SelectedTabChanged;
 
         /// <summary>Whether only the tab row shows, the groups being hidden.</summary>
-        public bool IsMinimized { get; set; }
+        public bool IsMinimized
+        {
+            get { return isMinimized; }
+            set
+            {
+                isMinimized = value;
+                UpdateView();
+            }
+        }
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            tabRow = GetTemplateChild("PART_TabRow") as Panel;
+            applicationButton = GetTemplateChild("PART_ApplicationButton") as ContentControl;
+            if (applicationButton != null)
+                applicationButton.Content = ActiproSoftware.Products.Ribbon.SR.GetString(ActiproSoftware.Products.Ribbon.SRName.ApplicationButtonLabel, "File");
+            applicationMenuPresenter = GetTemplateChild("PART_ApplicationMenu") as ContentPresenter;
+            selectedTabPresenter = GetTemplateChild("PART_SelectedTab") as ContentPresenter;
+            UpdateView();
+        }
+
+        protected override System.Collections.IEnumerator LogicalChildren
+        {
+            get { return (applicationMenu == null ? new object[0] : new object[] { applicationMenu }).GetEnumerator(); }
+        }
+
+        /// <summary>The tabs of a contextual group show while it is active.</summary>
+        private void OnContextualTabGroupsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            var isActive = DependencyPropertyDescriptor.FromProperty(ContextualTabGroup.IsActiveProperty, typeof(ContextualTabGroup));
+            foreach (ContextualTabGroup group in e.NewItems ?? new ContextualTabGroup[0])
+            {
+                isActive.AddValueChanged(group, (s, args) => UpdateView());
+                ((INotifyCollectionChanged)group.Items).CollectionChanged += (s, args) => UpdateView();
+            }
+            UpdateView();
+        }
+
+        /// <summary>Rebuilds the tab row and shows the open application menu, else the selected tab unless minimized.</summary>
+        private void UpdateView()
+        {
+            if (tabRow == null)
+                return;
+            List<Tab> tabs = ActiveTabs.ToList();
+            if (selectedTab == null || !tabs.Contains(selectedTab) || selectedTab.Visibility != Visibility.Visible)
+            {
+                Tab first = tabs.FirstOrDefault(t => t.Visibility == Visibility.Visible);
+                if (first != selectedTab)
+                {
+                    SelectedTab = first;
+                    return;
+                }
+            }
+            applicationButton.Visibility = applicationMenu == null ? Visibility.Collapsed : Visibility.Visible;
+            tabRow.Children.Clear();
+            foreach (Tab tab in tabs)
+            {
+                tab.IsSelected = tab == selectedTab;
+                var header = new System.Windows.Controls.Primitives.ToggleButton { IsChecked = tab.IsSelected, Padding = new Thickness(8, 2, 8, 2) };
+                header.SetBinding(ContentControl.ContentProperty, new System.Windows.Data.Binding("Label") { Source = tab });
+                header.SetBinding(VisibilityProperty, new System.Windows.Data.Binding("Visibility") { Source = tab });
+                header.Click += (sender, e) =>
+                {
+                    IsApplicationMenuOpen = false;
+                    SelectedTab = tab;
+                    UpdateView();
+                };
+                tabRow.Children.Add(header);
+            }
+            foreach (UIElement item in TabPanelItems.OfType<UIElement>())
+                tabRow.Children.Add(item);
+            applicationMenuPresenter.Content = IsApplicationMenuOpen ? applicationMenu : null;
+            selectedTabPresenter.Content = IsApplicationMenuOpen || isMinimized ? null : selectedTab;
+        }
 
         public bool IsQuickAccessToolBarCustomizeButtonVisible { get; set; }
 
@@ -192,6 +318,13 @@ namespace ActiproSoftware.Products.Ribbon
         public static void SetCustomString(string name, string value)
         {
             customStrings[name] = value;
+        }
+
+        /// <summary>The custom string of the name, else the built-in text.</summary>
+        public static string GetString(SRName name, string builtIn)
+        {
+            string value;
+            return customStrings.TryGetValue(name.ToString(), out value) ? value : builtIn;
         }
     }
 }
