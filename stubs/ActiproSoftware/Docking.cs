@@ -1,6 +1,7 @@
 // Stand-in for ActiproSoftware's WPF Docking (not served by a registry): a dock site holding tool
-// and document windows in tabbed containers laid out by split containers, windows that float in
-// their own WPF window and dock back, their events and a layout serializer, only the members callers use.
+// and document windows in tabbed containers laid out by split containers (made in the site when its layout
+// declares none), windows that float in their own WPF window and dock back, their events and a layout
+// serializer, only the members callers use.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -162,7 +163,7 @@ namespace ActiproSoftware.Windows.Controls.Docking
             }
         }
 
-        /// <summary>Shows the window: back in its last container, else in the first container of its kind in the site.</summary>
+        /// <summary>Shows the window: back in its last container, else in the first container of its kind in the site (made when it has none).</summary>
         public void Open()
         {
             if (!isOpen && floatingWindow == null && ParentContainer == null)
@@ -662,10 +663,29 @@ namespace ActiproSoftware.Windows.Controls.Docking
             }
         }
 
-        /// <summary>The first container in the layout that takes this kind of window.</summary>
+        /// <summary>
+        /// The first container in the layout that takes this kind of window. A site that has none gets one
+        /// in its own content, beside what it holds, as the site docks such windows in itself.
+        /// </summary>
         internal DockingWindowContainer DefaultContainerFor(DockingWindow window)
         {
-            return FindContainer(this, window is DocumentWindow);
+            bool forDocument = window is DocumentWindow;
+            DockingWindowContainer container = FindContainer(this, forDocument);
+            if (container == null)
+            {
+                container = forDocument ? (DockingWindowContainer)new TabbedMdiContainer() : new ToolWindowContainer();
+                var split = Content as SplitContainer;
+                if (split == null)
+                {
+                    var held = Content as UIElement;
+                    split = new SplitContainer();
+                    Content = split;
+                    if (held != null)
+                        split.Children.Add(held);
+                }
+                split.Children.Add(container);
+            }
+            return container;
         }
 
         private static DockingWindowContainer FindContainer(DependencyObject element, bool forDocument)
