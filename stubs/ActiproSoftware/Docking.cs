@@ -1,8 +1,9 @@
 // Stand-in for ActiproSoftware's WPF Docking (not served by a registry): a dock site holding tool
 // and document windows in tabbed containers laid out by split containers (made in the site when its layout
 // declares none), windows that float in their own WPF window and dock back, their events and a layout
-// serializer, only the members callers use.
+// serializer that remakes windows from the site's tool and document items, only the members callers use.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
@@ -588,6 +589,44 @@ namespace ActiproSoftware.Windows.Controls.Docking
             return (DockSite)element;
         }
 
+        public static readonly DependencyProperty ToolItemsSourceProperty = DependencyProperty.Register(
+            "ToolItemsSource", typeof(IEnumerable), typeof(DockSite), new PropertyMetadata(null, OnItemsSourceChanged));
+
+        public static readonly DependencyProperty DocumentItemsSourceProperty = DependencyProperty.Register(
+            "DocumentItemsSource", typeof(IEnumerable), typeof(DockSite), new PropertyMetadata(null, OnItemsSourceChanged));
+
+        /// <summary>The items a tool window is made for (by ContainerFromToolItem or a layout).</summary>
+        public IEnumerable ToolItemsSource
+        {
+            get { return (IEnumerable)GetValue(ToolItemsSourceProperty); }
+            set { SetValue(ToolItemsSourceProperty, value); }
+        }
+
+        /// <summary>The items a document window is made for (by ContainerFromDocumentItem or a layout).</summary>
+        public IEnumerable DocumentItemsSource
+        {
+            get { return (IEnumerable)GetValue(DocumentItemsSourceProperty); }
+            set { SetValue(DocumentItemsSourceProperty, value); }
+        }
+
+        private static void OnItemsSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var site = (DockSite)d;
+            if (e.OldValue is INotifyCollectionChanged oldItems)
+                oldItems.CollectionChanged -= site.OnItemsChanged;
+            if (e.NewValue is INotifyCollectionChanged newItems)
+                newItems.CollectionChanged += site.OnItemsChanged;
+        }
+
+        /// <summary>The window made for an item that leaves its items source closes.</summary>
+        private void OnItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (e.OldItems == null)
+                return;
+            foreach (DockingWindow window in AllWindows.Where(w => w.IsContainerForItem && e.OldItems.Contains(w.DataContext)).ToList())
+                window.Close();
+        }
+
         public ToolWindow ContainerFromToolItem(object item)
         {
             return (ToolWindow)ContainerFromItem(item, () => new ToolWindow(true));
@@ -822,7 +861,7 @@ namespace ActiproSoftware.Windows.Controls.Docking.Serialization
                 if (SerializationBehavior == DockSiteSerializationBehavior.ToolWindowsOnly && element.Name != "ToolWindow")
                     continue;
                 string name = (string)element.Attribute("Name");
-                DockingWindow window = dockSite.Windows.FirstOrDefault(w => w.Name == name);
+                DockingWindow window = dockSite.Windows.FirstOrDefault(w => w.Name == name) ?? Recreate(element, dockSite, name);
                 if (window == null)
                     continue;
                 if ((bool)element.Attribute("IsOpen"))
@@ -830,6 +869,27 @@ namespace ActiproSoftware.Windows.Controls.Docking.Serialization
                 else
                     window.Close();
             }
+        }
+
+        /// <summary>
+        /// Where the behaviour for its kind says so, a window the site does not hold is made for the items
+        /// of the site's tool or document items source in turn, until one is made under the name.
+        /// </summary>
+        private DockingWindow Recreate(XElement element, DockSite dockSite, string name)
+        {
+            bool tool = element.Name == "ToolWindow";
+            IEnumerable items = tool
+                ? (ToolWindowDeserializationBehavior == DockingWindowDeserializationBehavior.RecreateContentFromToolItem ? dockSite.ToolItemsSource : null)
+                : (DocumentWindowDeserializationBehavior == DockingWindowDeserializationBehavior.RecreateContentFromDocumentItem ? dockSite.DocumentItemsSource : null);
+            if (items == null)
+                return null;
+            foreach (object item in items)
+            {
+                DockingWindow window = tool ? (DockingWindow)dockSite.ContainerFromToolItem(item) : dockSite.ContainerFromDocumentItem(item);
+                if (window != null && window.Name == name)
+                    return window;
+            }
+            return null;
         }
     }
 }
