@@ -1,8 +1,12 @@
 // Stand-in for AvalonEdit's editing area (AvalonEdit is not served by a registry for net48 here):
-// the caret, the selection and typed text input, with only the members the script editor parts call.
+// the caret, the selection and typed text input, with only the members the script editor parts call; it draws its document's
+// lines and the caret, takes focus on a click, and Backspace, Delete, Left and Right edit at and move the caret.
 using System;
+using System.Globalization;
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Media;
 using ICSharpCode.AvalonEdit.Document;
 
 namespace ICSharpCode.AvalonEdit.Editing
@@ -97,8 +101,13 @@ namespace ICSharpCode.AvalonEdit.Editing
             get { return document; }
             set
             {
+                if (document != null)
+                    document.TextChanged -= OnDocumentTextChanged;
                 document = value;
                 caretOffset = 0;
+                if (document != null)
+                    document.TextChanged += OnDocumentTextChanged;
+                OnDocumentTextChanged(this, EventArgs.Empty);
             }
         }
 
@@ -112,7 +121,103 @@ namespace ICSharpCode.AvalonEdit.Editing
         public int CaretOffset
         {
             get { return Math.Min(caretOffset, document.TextLength); }
-            set { caretOffset = Math.Max(0, Math.Min(value, document.TextLength)); }
+            set
+            {
+                caretOffset = Math.Max(0, Math.Min(value, document.TextLength));
+                InvalidateVisual();
+            }
+        }
+
+        /// <summary>The document's lines, each without its line break.</summary>
+        private string[] Lines
+        {
+            get { return document.Text.Split('\n'); }
+        }
+
+        private double LineHeight
+        {
+            get { return FontFamily.LineSpacing * FontSize; }
+        }
+
+        private FormattedText Format(string text)
+        {
+            return new FormattedText(text.TrimEnd('\r'), CultureInfo.CurrentCulture, FlowDirection, new Typeface(FontFamily, FontStyle, FontWeight, FontStretch),
+                                     FontSize, Foreground, VisualTreeHelper.GetDpi(this).PixelsPerDip);
+        }
+
+        private void OnDocumentTextChanged(object sender, EventArgs e)
+        {
+            InvalidateMeasure();
+            InvalidateVisual();
+        }
+
+        /// <summary>The widest line and all lines' height, and room for the caret.</summary>
+        protected override Size MeasureOverride(Size constraint)
+        {
+            string[] lines = Lines;
+            double width = 0;
+            foreach (string line in lines)
+                width = Math.Max(width, Format(line).WidthIncludingTrailingWhitespace);
+            return new Size(width + 1, lines.Length * LineHeight);
+        }
+
+        /// <summary>Draws each line of the text below the one before, and the caret while the area has the keyboard focus.</summary>
+        protected override void OnRender(DrawingContext drawingContext)
+        {
+            drawingContext.DrawRectangle(Brushes.Transparent, null, new Rect(RenderSize));
+            string[] lines = Lines;
+            for (int i = 0; i < lines.Length; i++)
+                drawingContext.DrawText(Format(lines[i]), new Point(0, i * LineHeight));
+            if (!IsKeyboardFocused)
+                return;
+            DocumentLine caretLine = document.GetLineByOffset(CaretOffset);
+            double x = Format(document.GetText(caretLine.Offset, CaretOffset - caretLine.Offset)).WidthIncludingTrailingWhitespace;
+            double y = document.GetText(0, caretLine.Offset).Split('\n').Length - 1;
+            drawingContext.DrawLine(new Pen(Foreground, 1), new Point(x, y * LineHeight), new Point(x, (y + 1) * LineHeight));
+        }
+
+        protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonDown(e);
+            Focus();
+            e.Handled = true;
+        }
+
+        protected override void OnGotKeyboardFocus(KeyboardFocusChangedEventArgs e)
+        {
+            base.OnGotKeyboardFocus(e);
+            InvalidateVisual();
+        }
+
+        protected override void OnLostKeyboardFocus(KeyboardFocusChangedEventArgs e)
+        {
+            base.OnLostKeyboardFocus(e);
+            InvalidateVisual();
+        }
+
+        /// <summary>Backspace and Delete remove the selection or the character before or after the caret; Left and Right move the caret.</summary>
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            if (e.Handled)
+                return;
+            if (e.Key == Key.Left || e.Key == Key.Right)
+                CaretOffset += e.Key == Key.Left ? -1 : 1;
+            else if ((e.Key == Key.Back || e.Key == Key.Delete) && !ReadOnly)
+            {
+                if (Selection.IsEmpty)
+                {
+                    int start = e.Key == Key.Back ? CaretOffset - 1 : CaretOffset;
+                    if (start < 0 || start >= document.TextLength)
+                        return;
+                    Selection.StartOffset = start;
+                    Selection.EndOffset = start + 1;
+                }
+                Selection.ReplaceSelectionWithText(string.Empty);
+            }
+            else
+                return;
+            e.Handled = true;
         }
 
         protected override void OnTextInput(TextCompositionEventArgs e)
