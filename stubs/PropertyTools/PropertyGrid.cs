@@ -1,25 +1,24 @@
-namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
+// Stand-in for the PropertyTools library (PropertyTools.Wpf.PropertyGrid): the property grid of the workbench's properties and
+// results panels (032), built from the item and control factories of PropertyGridFactories.cs.
+namespace PropertyTools.Wpf
 {
     using System.Windows;
     using System.Windows.Controls;
 
-    using PropertyTools.Wpf;
-
     /// <summary>
-    /// The property grid of the properties and results panels: one tab per tab that the item factory builds for the selected
-    /// object, its groups one below the other, each property named beside the control that the control factory makes for it,
-    /// bound to the object.
+    /// One tab per tab that the item factory builds for the selected object, its groups one below the other, each property
+    /// named beside the control that the control factory makes for it, bound to the object.
     /// </summary>
-    public class ConceptPropertyGrid : ContentControl
+    public class PropertyGrid : ContentControl
     {
         public static readonly DependencyProperty SelectedObjectProperty = DependencyProperty.Register(
-            "SelectedObject", typeof(object), typeof(ConceptPropertyGrid), new PropertyMetadata(null, Rebuild));
+            "SelectedObject", typeof(object), typeof(PropertyGrid), new PropertyMetadata(null, Rebuild));
 
         public static readonly DependencyProperty PropertyItemFactoryProperty = DependencyProperty.Register(
-            "PropertyItemFactory", typeof(DefaultPropertyItemFactory), typeof(ConceptPropertyGrid), new PropertyMetadata(null, Rebuild));
+            "PropertyItemFactory", typeof(DefaultPropertyItemFactory), typeof(PropertyGrid), new PropertyMetadata(null, Rebuild));
 
         public static readonly DependencyProperty PropertyControlFactoryProperty = DependencyProperty.Register(
-            "PropertyControlFactory", typeof(DefaultPropertyControlFactory), typeof(ConceptPropertyGrid), new PropertyMetadata(null, Rebuild));
+            "PropertyControlFactory", typeof(DefaultPropertyControlFactory), typeof(PropertyGrid), new PropertyMetadata(null, Rebuild));
 
         public object SelectedObject
         {
@@ -41,7 +40,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
 
         private static void Rebuild(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var grid = (ConceptPropertyGrid)d;
+            var grid = (PropertyGrid)d;
             var instance = grid.SelectedObject;
             var tabs = instance == null || grid.PropertyItemFactory == null || grid.PropertyControlFactory == null
                 ? null : grid.PropertyItemFactory.CreateModel(instance, false, null);
