@@ -35,13 +35,14 @@ namespace GALDALORSesamCommonsWorkbenchUIS.Tests
                 }
 
             // the view models the shell hands the view manager: the ribbon's ShowTool, the tools the bootstrapper registers and
-            // the documents it configures for OpenDocument, named as the compiler finds them (enclosing namespaces, then usings)
+            // the documents it configures for OpenDocument, and the one the ribbon makes the backstage's Recent tab content,
+            // named as the compiler finds them (enclosing namespaces, then usings)
             var opened = new HashSet<string>();
             foreach (string code in new[] { "RibbonViewModel.cs", "Bootstrapper.cs" }.Select(f => File.ReadAllText(Path.Combine(Shell, f))))
             {
                 var usings = Regex.Matches(code, @"^\s*using ([\w.]+);", RegexOptions.Multiline).Cast<Match>().Select(m => m.Groups[1].Value);
                 var scopes = new[] { "GALDALOR.Sesam.Commons.Workbench.UI.Shell", "GALDALOR.Sesam.Commons.Workbench.UI", "GALDALOR.Sesam.Commons.Workbench" }.Concat(usings).ToList();
-                foreach (Match m in Regex.Matches(code, @"(?:ShowTool|RegisterToolViewModel)<([\w.]+)>\(\)|Configure\(typeof\([\w.]+\), typeof\(([\w.]+)\)\)"))
+                foreach (Match m in Regex.Matches(code, @"(?:ShowTool|RegisterToolViewModel|this\.viewModelFactory\.CreateViewModel)<([\w.]+)>\(\)|Configure\(typeof\([\w.]+\), typeof\(([\w.]+)\)\)"))
                 {
                     string name = m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value;
                     string type = scopes.Select(s => s + "." + name).FirstOrDefault(t => built.Any(b => b.EndsWith(":" + t)));
@@ -49,7 +50,7 @@ namespace GALDALORSesamCommonsWorkbenchUIS.Tests
                     opened.Add(built.Single(b => b.EndsWith(":" + type)));
                 }
             }
-            Assert.Equal(12, opened.Count); // nine tools, three documents
+            Assert.Equal(13, opened.Count); // nine tools, three documents, the Recent page
 
             // the dictionary the application merges, its templates as "assembly:type" of the view model and of the view
             Assert.Equal("/097_GALDALORSesamCommonsWorkbenchUIS;component/Views.xaml",
@@ -62,12 +63,12 @@ namespace GALDALORSesamCommonsWorkbenchUIS.Tests
             Assert.True(missing.Count == 0, "no built view for " + string.Join(", ", missing));
         }
 
-        /// <summary>"assembly:namespace.type" of a XAML type name (a prefix, or a namespace, and the type).</summary>
+        /// <summary>"assembly:namespace.type" of a XAML type name (a prefix, or a namespace, and the type; no assembly: the shell's own).</summary>
         private static string TypeOf(XElement element, Match name)
         {
             string xmlns = name.Groups[1].Value.StartsWith("clr-namespace:") ? name.Groups[1].Value : element.GetNamespaceOfPrefix(name.Groups[1].Value).NamespaceName;
-            Match clr = Regex.Match(xmlns, @"^clr-namespace:([\w.]+);assembly=([\w.]+)$");
-            return clr.Groups[2].Value + ":" + clr.Groups[1].Value + "." + name.Groups[2].Value;
+            Match clr = Regex.Match(xmlns, @"^clr-namespace:([\w.]+)(?:;assembly=([\w.]+))?$");
+            return (clr.Groups[2].Success ? clr.Groups[2].Value : "097_GALDALORSesamCommonsWorkbenchUIS") + ":" + clr.Groups[1].Value + "." + name.Groups[2].Value;
         }
 
         private static string FindRoot(string dir)
