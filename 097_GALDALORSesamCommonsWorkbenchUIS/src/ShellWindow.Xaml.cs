@@ -111,10 +111,13 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
         {
             var viewModel = (ShellViewModel)e.NewValue;
             // Every new data context receives the dock site and this window as its binding
-            // updater, and its command bindings go to this window. The window size is then taken from it.
+            // updater, and its command bindings go to this window, with the browser's (applied at
+            // the application level). The window size is then taken from it.
             viewModel.Attach(this.DockSite);
             viewModel.AttachBindingUpdater(this);
             CommandBindings.AddRange(viewModel.CommandBindings);
+            foreach (var browserViewModel in ((ViewManager)viewModel.ViewManager).GetTools().OfType<Views.BrowserViewModel>())
+                CommandBindings.AddRange(browserViewModel.CommandBindings);
 
             this.Width = viewModel.Width;
             this.Height = viewModel.Height;
