@@ -55,7 +55,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
             IPluginService pluginService = ServiceContainer.Current.Resolve<IPluginService>();
             _workspace = pluginService.Workspace as PluginWorkspace;
 
-            // The bindings in the XAML, such as VesselFolder, WorkspaceInfos and getFilesInDepot,
+            // The bindings in the XAML, such as VesselFolder, RecentWorkspaces and getFilesInDepot,
             // resolve against appView.
             DataContext = appView;
 
