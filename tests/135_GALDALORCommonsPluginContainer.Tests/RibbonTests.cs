@@ -184,7 +184,7 @@ namespace GALDALOR.Commons.Plugin.Container.Tests
             .GroupBy(t => t.Md.GetString(t.Type.Namespace) + "." + t.Md.GetString(t.Type.Name))
             .ToDictionary(g => g.Key, g => g.First());
 
-        private static string FindRoot(string dir)
+        internal static string FindRoot(string dir)
         {
             return File.Exists(Path.Combine(dir, "ScientificComputing.slnx")) ? dir : FindRoot(Path.GetDirectoryName(dir.TrimEnd('/')));
         }
