@@ -50,5 +50,54 @@ namespace GALDALOR.Commons.Plugin.Container.Tests
             Assert.Equal("ApplicationCommands.Delete", items["Delete"]);
             Assert.Equal(bound.OrderBy(c => c), items.Values.OrderBy(c => c));
         }
+
+        /// <summary>
+        /// Both programs' Messages window holds the messages view, whose list shows its view model's messages: a message
+        /// logged in the open workspace is listed once the window's dispatcher has run.
+        /// </summary>
+        [Fact]
+        public void MessageLoggedInTheWorkspaceIsListedInTheMessagesWindow()
+        {
+            foreach (string window in new[] { Path.Combine("135_GALDALORCommonsPluginContainer", "src", "UserControls"), Path.Combine("014_MELVENIXGeneralCrossSectionApp", "src") })
+            {
+                var tool = XDocument.Load(Path.Combine(Root, window, "MainDockingViewControl.xaml")).Descendants()
+                                    .Single(e => (string)e.Attribute(Xaml + "Name") == "MessagesToolWindow");
+                var view = Assert.Single(tool.Elements());
+                Assert.Equal("MessagesViewControl", view.Name.LocalName);
+                Assert.Matches(@"^clr-namespace:GALDALOR\.Commons\.Plugin\.Container(;assembly=GALDALOR\.Commons\.PluginContainer)?$", view.Name.NamespaceName);
+            }
+            var list = XDocument.Load(Path.Combine(Root, "135_GALDALORCommonsPluginContainer", "src", "MessagesViewControl.xaml")).Root.Elements().Single();
+            Assert.Equal("{Binding MessageCollection}", (string)list.Attribute("ItemsSource"));
+            Assert.Equal("{Binding SelectedMessage}", (string)list.Attribute("SelectedItem"));
+
+            var events = fixture.Container.Resolve<IEventAggregator>();
+            var storage = (PluginStorageService)fixture.Container.Resolve<IPluginStorageService>();
+            var workspaces = fixture.Container.Resolve<IWorkspaceService>();
+            string clientRoot = storage.ClientRoot;
+            string root = Path.Combine(Path.GetTempPath(), "messages-" + Guid.NewGuid().ToString("N"));
+            var viewModel = new MessagesViewModel(Dispatcher.CurrentDispatcher);
+            // Mono's dispatcher lacks the BeginInvoke(Delegate) the view model queues its update with: it leaves the shared
+            // event aggregator, and its queued update is run here as the window's dispatcher would run it
+            events.Unsubscribe(events.GetSubscriptions<MessagesListChanged>().Last());
+            events.Unsubscribe(events.GetSubscriptions<SelectionChanged>().Last());
+            try
+            {
+                storage.ClientRoot = root;
+                workspaces.Create("Hull", "V1");
+                LogService.WarningMessage("Frame table", "Frame spacing is missing", false);
+                typeof(MessagesViewModel).GetMethod("MessagesListChangedDispatched", BindingFlags.NonPublic | BindingFlags.Instance)
+                                         .Invoke(viewModel, new object[] { new MessagesListChanged() });
+
+                var message = Assert.Single(viewModel.MessageCollection);
+                Assert.Equal("Frame spacing is missing", message.Text);
+                Assert.Equal(MessageType.Warning, message.Type);
+            }
+            finally
+            {
+                workspaces.Close();
+                storage.ClientRoot = clientRoot;
+                if (Directory.Exists(root)) Directory.Delete(root, true);
+            }
+        }
     }
 }
