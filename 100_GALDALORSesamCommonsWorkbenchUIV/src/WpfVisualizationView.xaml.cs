@@ -43,12 +43,14 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Visualization.Wpf {
         private void Visualization3DViewDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             // The cast throws if DataContext is set to anything but this view model; a null
-            // context is skipped.
+            // context is skipped. The view model's command bindings go to this view, so they run
+            // while it has focus, before the window's.
             var model = (GALDALOR.Sesam.Commons.Workbench.UI.Visualization.Wpf.WpfVisualizationViewModel)DataContext;
             if (model != null)
             {
                 model.VisualizationControl = VisualizationControl1;
                 VisualizationControl1.DefaultCamera = model.DefaultCamera;
+                CommandBindings.AddRange(model.CommandBindings);
             }
         }
     }
