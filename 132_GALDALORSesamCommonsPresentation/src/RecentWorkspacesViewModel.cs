@@ -49,7 +49,7 @@ namespace GALDALOR.Sesam.Commons.PresentationCore.Actipro
         public IList<MenuItemViewModel> ContextMenuItems
         {
             // Built on every read so the pin or unpin text follows the current selection;
-            // SelectedItem must be set before this is read.
+            // SelectedItem must be set before this is read, and announces it when it changes.
             get { return CreateContextMenuItems(); }
         }
 
@@ -76,7 +76,7 @@ namespace GALDALOR.Sesam.Commons.PresentationCore.Actipro
         public RecentWorkspaceItemViewModel SelectedItem
         {
             get { return selectedItem; }
-            set { SetValue(ref selectedItem, value, () => SelectedItem); }
+            set { if (SetValue(ref selectedItem, value, () => SelectedItem)) RaisePropertyChanged(() => ContextMenuItems); }
         }
 
         public bool ShowSeparator
