@@ -193,6 +193,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
                 // Icon and name are derived from the selection and must be refreshed with it.
                 this.RaisePropertyChanged("ConceptIcon");
                 this.RaisePropertyChanged("ConceptName");
+                this.RaisePropertyChanged("SelectedConcept");
                 this.OnSelectedConceptsChanged();
             }
         }
