@@ -127,19 +127,19 @@ namespace PropertyTools.Wpf
 
     public class DefaultPropertyControlFactory
     {
-        /// <summary>Picks the control for the item: a grid for lists, a combo box for items with choices,
-        /// radio buttons for enums, a check box for booleans, else a text box.</summary>
+        /// <summary>Picks the control for the item: a combo box for items with choices (a list chosen from its items source
+        /// among them), a grid for other lists, radio buttons for enums, a check box for booleans, else a text box.</summary>
         public virtual FrameworkElement CreateControl(PropertyItem property, PropertyControlFactoryOptions options)
         {
             var type = property.ActualPropertyType;
-            if (property.Columns.Count > 0 || (type != typeof(string) && typeof(IList).IsAssignableFrom(type)))
-            {
-                return this.CreateGridControl(property);
-            }
-
             if (property.ItemsSource != null || property.ItemsSourceDescriptor != null)
             {
                 return this.CreateComboBoxControl(property);
+            }
+
+            if (property.Columns.Count > 0 || (type != typeof(string) && typeof(IList).IsAssignableFrom(type)))
+            {
+                return this.CreateGridControl(property);
             }
 
             if (type.IsEnum)
