@@ -23,7 +23,7 @@ using GALDALOR.Sesam.Commons.ApplicationCore;
 
 namespace GALDALOR.Commons.SurfaceConcepts;
 
-public abstract partial class GeometryPartConceptModel : CompositeConcept, IGeometryPartConcept
+public abstract partial class GeometryPartConceptModel : CompositeConcept, IGeometryPartConcept, IDeletable
 {
     #region Methods related Geometry Delete
 
