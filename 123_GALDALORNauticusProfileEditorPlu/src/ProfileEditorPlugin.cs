@@ -17,6 +17,7 @@ namespace GALDALOR.Nauticus.ProfileEditor.Plugin
     public class ProfileEditorPlugin : IPluginComponent , IWinMDIGuiProvider
     {
         private ProfileGridView mainView;
+        private ProfileProperties profilePropView;
 
         #region IProfileEditor Members
 
@@ -70,7 +71,7 @@ namespace GALDALOR.Nauticus.ProfileEditor.Plugin
         {
             EditViewEntries = new List<IControlEntry>();
             PropertyControlEntries = new List<IControlEntry>();
-            ProfileProperties profilePropView = new ProfileProperties();
+            profilePropView = new ProfileProperties { Name = "ProfileProperties" };
             // Binds the properties panel to StiffenerProfile, and the same instance is reused as
             // the only property tab.
             PropertyControlEntries.Add(new ControlEntry(typeof(StiffenerProfile), profilePropView));
@@ -93,7 +94,7 @@ namespace GALDALOR.Nauticus.ProfileEditor.Plugin
         {
             // Replaces the grid view on every project load, so state from the previous session is
             // dropped with the old view.
-            mainView = new ProfileGridView();
+            mainView = new ProfileGridView { ProfilePropertiesView = profilePropView };
         }
 
         #endregion
