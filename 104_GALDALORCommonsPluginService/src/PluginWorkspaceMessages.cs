@@ -27,10 +27,15 @@ namespace GALDALOR.Commons.Plugin.Model
         }
 
         /// <summary>
-        /// Tells the views that the selection is now the given object (null: nothing selected).
+        /// Selects the given object in the workspace's selection context (null: nothing selected) and tells the views,
+        /// whose handlers read the selection from the context.
         /// </summary>
         public static void PublishSelectionChanged(this PluginWorkspace workspace, object selected, object sender)
         {
+            if (selected == null)
+                workspace.SelectionContext.Reset();
+            else
+                workspace.SelectionContext.SetSelected(selected);
             workspace.GetEventAggregator()?.Publish(new SelectionChanged { Sender = sender, Selected = selected, Item = workspace.CurrentItem });
         }
     }
