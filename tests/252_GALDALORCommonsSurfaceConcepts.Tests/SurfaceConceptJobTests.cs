@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using GALDALOR.Commons.Plugin.Interfaces;
+using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Storage;
 using GALDALOR.Commons.Plugin.Storage.Interfaces;
@@ -67,6 +69,39 @@ namespace GALDALOR.Commons.SurfaceConcepts.Tests
 
             Assert.Contains("Less than 3 points", error.Message);
             Assert.DoesNotContain(part.Surfaces, s => s.Name == "Deck");
+        }
+
+        private class AnswerYes : IV20MessageBox
+        {
+            public V20MessageBoxResult Show(string message, string caption, V20MessageBoxButton button, V20MessageBoxImage image) => V20MessageBoxResult.Yes;
+        }
+
+        [Fact]
+        public void SurfaceOfAGeometryPart_DeletedAsTheBrowserDeletesItsNode()
+        {
+            var part = CreateGeometryPartCommand.Create("Hull form");
+            var deck = CreatePolygonCommand.Create(part, "Deck", new[] { new PointInput(0, 0, 10), new PointInput(20, 0, 10), new PointInput(20, 8, 10) }.ToList());
+            V20MessageBox.Implementation = new AnswerYes();
+
+            // 135's ProjectBrowserView: the node's object (the surface) is not IDeletable, so its workspace item is asked
+            var deletable = Assert.IsAssignableFrom<IDeletable>(part);
+            Assert.True(deletable.CanDelete(this, deck));
+            Assert.True(deletable.Delete(this, deck));
+
+            Assert.DoesNotContain(deck, part.Surfaces);
+        }
+
+        [Fact]
+        public void CreatedGeneralPanel_SelectedInTheWorkspaceWhenTheSelectionIsPublished()
+        {
+            var part = CreateGeometryPartCommand.Create("Cross section");
+            var panel = new GeneralPanel3D(part, "General Panel 0");
+
+            new GeometryScriptCommands().Select(panel);
+
+            var selection = PluginWorkspace.CurrentInstance().SelectionContext;
+            Assert.Same(panel, selection.Selected);
+            Assert.Equal(new object[] { panel }, selection.SelectedObjects);
         }
     }
 }
