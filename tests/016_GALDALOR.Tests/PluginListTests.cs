@@ -76,9 +76,26 @@ namespace GALDALOR.Nauticus.Hull.Tests
         {
             var config = PluginServiceConfig.OpenConfiguration();
 
-            foreach (var name in new[] { "Geometry", "Scantlings", "CrossSections", "TransverseBulkheads" })
+            foreach (var name in new[] { "Geometry", "Scantlings", "CrossSections", "TransverseBulkheads", "DrawingCheck" })
                 Assert.Contains(config.Categories.Single(c => c.Category == name).ComponentTypes,
                     e => e.FullTypeName == "GALDALOR.Commons.SurfaceGeometry.SurfaceGeometryPlugin" && e.MainViewName == "3D view");
+        }
+
+        /// <summary>
+        /// A category's main views get their documents under 104's GetMainViewsWithName (the entry's MainViewName, else its
+        /// Name); selecting an item sets its view under GetMainView's name (the MainViewName alone), and drawing check's
+        /// help contexts 7_3_ activate "Analyses". So each component that gives a main view names it in the list.
+        /// </summary>
+        [Fact]
+        public void ShippedList_EachMainViewIsNamedAsTheSelectionLooksItUp()
+        {
+            var noMainView = new[] { "BitmapPlugin", "ImportExportPlugin", "ImportExport3DmPlugin", "ImportFEAModelsPlugin", "ImportOcxPlugin",
+                "ImportAvevaPlugin", "ImportResultsTreeViewPlugin", "CrossSectionPlugin", "CrossSectionAnalysesPlugin", "ResultsTreeViewPlugin", "TransverseBulkheadPlugin" };
+            var config = PluginServiceConfig.OpenConfiguration();
+
+            foreach (var entry in config.Categories.SelectMany(c => c.ComponentTypes).Where(e => !noMainView.Contains(e.Name)))
+                Assert.False(string.IsNullOrWhiteSpace(entry.MainViewName), entry.Name + " names no main view");
+            Assert.Equal("Analyses", config.Categories.Single(c => c.Category == "DrawingCheck").ComponentTypes.Single(e => e.Name == "DrawingCheckPlugin").MainViewName);
         }
 
         [Fact]
