@@ -19,7 +19,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.Tests
             File.Exists(Path.Combine(dir, "ScientificComputing.slnx")) ? dir : FindRoot(Path.GetDirectoryName(dir.TrimEnd('/')));
 
         /// <summary>
-        /// Open lists the vessels the Filter box leaves (its code-behind reads them as strings); Recent lists the recent
+        /// Open lists the vessels the Filter box leaves, and in multi-user mode the depot's (its code-behind reads them as strings); Recent lists the recent
         /// workspaces (its code-behind opens the selected WorkspaceInfo).
         /// </summary>
         [Fact]
@@ -30,6 +30,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.Tests
                 .Single(e => (string)e.Attribute(XName.Get("Name", "http://schemas.microsoft.com/winfx/2006/xaml")) == list).Attribute("ItemsSource");
 
             Assert.Equal("{Binding FilteredVesselCollection}", ItemsSource("OpenControl.xaml", "lstViewVessels"));
+            Assert.Equal("{Binding VesselCollectionServer}", ItemsSource("OpenControl.xaml", "lstViewServerVessels"));
             Assert.Equal("{Binding RecentWorkspaces}", ItemsSource("ApplicationMenuRibbon.xaml", "lstViewFiles"));
             Assert.True(typeof(IEnumerable<string>).IsAssignableFrom(typeof(ApplicationMenuViewModel).GetProperty("FilteredVesselCollection").PropertyType));
             Assert.Equal(typeof(WorkspaceInfo).FullName, typeof(ApplicationMenuViewModel).GetProperty("RecentWorkspaces").PropertyType.GetGenericArguments().Single().FullName);
