@@ -1,28 +1,72 @@
 // Stand-in for ActiproSoftware's WPF Grids (not served by a registry): the property grid that views place in
-// XAML, with the object it shows and the filter it applies, and the data filter contract; it draws nothing itself.
+// XAML, with the object it shows and the filter it applies (drawn by the plain template of Themes/Generic.xaml), and the
+// data filter contract.
 using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using ActiproSoftware.Windows.Controls.Grids.PropertyData;
+using ActiproSoftware.Windows.Controls.Grids.PropertyEditors;
 using ActiproSoftware.Windows.Data.Filtering;
 
 [assembly: XmlnsDefinition("http://schemas.actiprosoftware.com/winfx/xaml/grids", "ActiproSoftware.Windows.Controls.Grids")]
 
 namespace ActiproSoftware.Windows.Controls.Grids
 {
-    /// <summary>Shows the properties of DataObject, filtered by DataFilter while IsFilterActive.</summary>
+    /// <summary>
+    /// Shows the properties of DataObject (else of its DataContext) as DataFactory lists them (a TypeDescriptorFactory when
+    /// none is set), those that DataFilter excludes left out while IsFilterActive, then the entries of Items that have a name
+    /// or a value template; the entries are read again when one of these changes.
+    /// </summary>
     public class PropertyGrid : Control
     {
-        public object DataObject { get; set; }
+        public static readonly DependencyProperty DataObjectProperty = DependencyProperty.Register("DataObject", typeof(object), typeof(PropertyGrid),
+            new PropertyMetadata(null, (d, e) => ((PropertyGrid)d).ReadEntries()));
 
-        public IDataFilter DataFilter { get; set; }
+        private IDataFilter dataFilter;
+        private bool isFilterActive;
+        private DataFactoryBase dataFactory;
+        private Panel entries;
+        private bool isReading;
 
-        public bool IsFilterActive { get; set; }
+        static PropertyGrid()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(PropertyGrid), new FrameworkPropertyMetadata(typeof(PropertyGrid)));
+        }
+
+        public PropertyGrid()
+        {
+            DataContextChanged += (sender, e) => ReadEntries();
+            Items.CollectionChanged += (sender, e) => ReadEntries();
+        }
+
+        public object DataObject
+        {
+            get { return GetValue(DataObjectProperty); }
+            set { SetValue(DataObjectProperty, value); }
+        }
+
+        public IDataFilter DataFilter
+        {
+            get { return dataFilter; }
+            set { dataFilter = value; ReadEntries(); }
+        }
+
+        public bool IsFilterActive
+        {
+            get { return isFilterActive; }
+            set { isFilterActive = value; ReadEntries(); }
+        }
 
         public PropertyExpandability PropertyExpandability { get; set; }
 
         /// <summary>The factory that lists the entries of DataObject.</summary>
-        public DataFactoryBase DataFactory { get; set; }
+        public DataFactoryBase DataFactory
+        {
+            get { return dataFactory; }
+            set { dataFactory = value; ReadEntries(); }
+        }
 
         /// <summary>Picks the template (a DataTemplateSelector) that shows each entry's value; typed object so the grid's
         /// callers load without WPF.</summary>
@@ -30,15 +74,77 @@ namespace ActiproSoftware.Windows.Controls.Grids
 
         /// <summary>Entries given in the view itself, listed besides those of DataObject.</summary>
         public System.Collections.ObjectModel.ObservableCollection<object> Items { get; } = new System.Collections.ObjectModel.ObservableCollection<object>();
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            entries = GetTemplateChild("PART_Entries") as Panel;
+            ReadEntries();
+        }
+
+        /// <summary>Lists the entries anew; a factory that sets the filter while it lists does not start another listing.</summary>
+        private void ReadEntries()
+        {
+            if (entries == null || isReading)
+                return;
+            isReading = true;
+            try
+            {
+                entries.Children.Clear();
+                object dataObject = DataObject ?? DataContext;
+                if (dataObject != null)
+                {
+                    var request = new DataFactoryRequest { DataObjects = new List<object> { dataObject }, Source = this };
+                    foreach (IDataModel model in (DataFactory ?? new TypeDescriptorFactory()).GetDataModels(request) ?? new List<IDataModel>())
+                        Add(entries, model);
+                }
+                foreach (PropertyModel model in Items.OfType<PropertyModel>().Where(m => m.DisplayName != null || m.ValueTemplate != null))
+                    Add(entries, model);
+            }
+            finally
+            {
+                isReading = false;
+            }
+        }
+
+        /// <summary>A category with the entries it keeps, or a property with its value in the template the value template
+        /// selector picks (else the default editor).</summary>
+        private void Add(Panel panel, IDataModel model)
+        {
+            if (IsFilterActive && DataFilter != null && (DataFilter as DataFilterBase)?.IsEnabled != false
+                && DataFilter.Filter(model, this) != DataFilterResult.Included)
+                return;
+            var category = model as ICategoryModel;
+            if (category != null)
+            {
+                var children = new StackPanel();
+                foreach (IDataModel child in category.Children)
+                    Add(children, child);
+                if (children.Children.Count > 0)
+                    panel.Children.Add(PropertyGridEntries.Category(category.DisplayName, children, category));
+                return;
+            }
+            var property = model as PropertyModel;
+            if (property == null)
+                return;
+            var template = (ValueTemplateSelector as DataTemplateSelector ?? new PropertyGridValueTemplateSelector()).SelectTemplate(property, this);
+            var descriptorModel = property as PropertyDescriptorPropertyModel;
+            panel.Children.Add(template != null || descriptorModel?.PropertyDescriptor == null
+                ? PropertyGridEntries.Property(property.DisplayName ?? property.Name, new ContentPresenter { Content = property, ContentTemplate = template })
+                : PropertyGridEntries.Property(property.DisplayName ?? property.Name, descriptorModel.Target, descriptorModel.PropertyDescriptor,
+                    property.IsValueReadOnly, PropertyExpandability == PropertyExpandability.AutoExpandWhenLeaf));
+        }
     }
 }
 
 namespace ActiproSoftware.Windows.Controls.Grids.PropertyData
 {
-    /// <summary>When the grid expands a property's children.</summary>
+    /// <summary>When the grid expands a property's children (the sub-properties its type converter gives).</summary>
     public enum PropertyExpandability
     {
+        // shown collapsed
         Default,
+        // shown expanded when none of them has children of its own
         AutoExpandWhenLeaf
     }
 

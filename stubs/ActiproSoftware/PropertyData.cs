@@ -33,7 +33,7 @@ namespace ActiproSoftware.Windows.Controls.Grids.PropertyData
     }
 
     /// <summary>A property shown in a property grid.</summary>
-    public class PropertyModel : DependencyObject, IDataModel
+    public class PropertyModel : DependencyObject, IDataModel, System.ComponentModel.INotifyPropertyChanged
     {
         public string Name { get; set; }
 
@@ -92,12 +92,21 @@ namespace ActiproSoftware.Windows.Controls.Grids.PropertyData
 
         public System.ComponentModel.PropertyDescriptor PropertyDescriptor { get; set; }
 
-        /// <summary>The property's value on its target.</summary>
-        public object Value => PropertyDescriptor?.GetValue(Target);
+        /// <summary>The property's value on its target; a text given for a property of another type is read by the property's
+        /// type converter.</summary>
+        public object Value
+        {
+            get { return PropertyDescriptor?.GetValue(Target); }
+            set
+            {
+                PropertyDescriptor.SetValue(Target, value is string text && !PropertyDescriptor.PropertyType.IsInstanceOfType(text)
+                    ? PropertyDescriptor.Converter.ConvertFromInvariantString(text) : value);
+            }
+        }
     }
 
     /// <summary>A category grouping properties.</summary>
-    public class CategoryModel : IDataModel
+    public class CategoryModel : IDataModel, System.ComponentModel.INotifyPropertyChanged
     {
         public string Name { get; set; }
 
@@ -123,16 +132,12 @@ namespace ActiproSoftware.Windows.Controls.Grids.PropertyData
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
     }
 
-    /// <summary>Builds the data models of the requested objects from their type descriptors.</summary>
-    public class TypeDescriptorFactory
+    /// <summary>Builds the data models of the requested objects from their type descriptors (the factory of a grid that
+    /// names none).</summary>
+    public class TypeDescriptorFactory : DataFactoryBase
     {
-        protected virtual IList<IDataModel> SortDataModels(IList<IDataModel> models, IDataFactoryRequest request, DataModelSortComparer sortComparer)
-        {
-            return models.OrderBy(m => m, sortComparer).ToList();
-        }
-
         /// <summary>A model for each browsable property of <paramref name="dataObject"/>.</summary>
-        protected virtual IList<IPropertyModel> GetPropertyModels(object dataObject, IDataFactoryRequest request)
+        protected override IList<IPropertyModel> GetPropertyModels(object dataObject, IDataFactoryRequest request)
         {
             return System.ComponentModel.TypeDescriptor.GetProperties(dataObject).Cast<System.ComponentModel.PropertyDescriptor>()
                 .Where(p => p.IsBrowsable).Select(p => CreatePropertyModel(dataObject, p, request)).ToList();

@@ -1,5 +1,13 @@
 // Stand-in for ActiproSoftware's WPF property editors (not served by a registry): the editor types that view
-// models name in their [Editor] attributes; the stand-in property grid draws no editor.
+// models name in their [Editor] attributes, and the entries and default value editor that both property grids show.
+using System;
+using System.ComponentModel;
+using System.Globalization;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+
 namespace ActiproSoftware.Windows.Controls.Grids.PropertyEditors
 {
     /// <summary>The editor of one property in the grid.</summary>
@@ -21,5 +29,115 @@ namespace ActiproSoftware.Windows.Controls.Grids.PropertyEditors
     /// <summary>A text editor that offers only the standard values of the property's type converter.</summary>
     public class LimitedStringPropertyEditor : PropertyEditor
     {
+    }
+
+    /// <summary>
+    /// The entries of a property grid: a category's name over its entries, a property's name beside its value (and, where
+    /// its type converter gives sub-properties, those below it), and the default editor of a value.
+    /// </summary>
+    internal static class PropertyGridEntries
+    {
+        /// <summary>A category, expanded while its model (if any) says so.</summary>
+        internal static FrameworkElement Category(string name, Panel entries, object model)
+        {
+            var expander = new Expander { Header = new TextBlock { Text = name, FontWeight = FontWeights.Bold }, Content = entries, IsExpanded = true };
+            if (model != null)
+                expander.SetBinding(Expander.IsExpandedProperty, new Binding("IsExpanded") { Source = model, Mode = BindingMode.TwoWay });
+            return expander;
+        }
+
+        /// <summary>A row: the name, and beside it the value.</summary>
+        internal static FrameworkElement Property(string name, FrameworkElement value)
+        {
+            var row = new Grid();
+            row.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto, SharedSizeGroup = "Name" });
+            row.ColumnDefinitions.Add(new ColumnDefinition());
+            row.Children.Add(new TextBlock { Text = name, Margin = new Thickness(4, 2, 8, 2), VerticalAlignment = VerticalAlignment.Center });
+            Grid.SetColumn(value, 1);
+            row.Children.Add(value);
+            return row;
+        }
+
+        /// <summary>
+        /// A property of <paramref name="target"/> in the default editor; when its type converter gives sub-properties of
+        /// its value, it expands into them (read when first expanded), at once if <paramref name="expandLeaves"/> and none
+        /// of them has sub-properties of its own.
+        /// </summary>
+        internal static FrameworkElement Property(string name, object target, PropertyDescriptor descriptor, bool isReadOnly, bool expandLeaves)
+        {
+            FrameworkElement row = Property(name, Editor(target, descriptor, isReadOnly));
+            TypeConverter converter = descriptor.Converter;
+            object value = converter.GetPropertiesSupported() ? descriptor.GetValue(target) : null;
+            if (value == null)
+                return row;
+            var children = new StackPanel { Margin = new Thickness(12, 0, 0, 0) };
+            var expander = new Expander { Header = row, Content = children, HorizontalContentAlignment = HorizontalAlignment.Stretch };
+            expander.Expanded += (sender, e) =>
+            {
+                if (children.Children.Count == 0)
+                    foreach (PropertyDescriptor child in converter.GetProperties(value) ?? PropertyDescriptorCollection.Empty)
+                        children.Children.Add(Property(child.DisplayName, value, child, child.IsReadOnly, expandLeaves));
+            };
+            expander.IsExpanded = expandLeaves
+                && (converter.GetProperties(value) ?? PropertyDescriptorCollection.Empty).Cast<PropertyDescriptor>().All(c => !c.Converter.GetPropertiesSupported());
+            return expander;
+        }
+
+        /// <summary>
+        /// The value as its type converter writes it: read only where the property can't be set or the converter reads no
+        /// text, else picked from the converter's standard values where these are the only ones, else typed.
+        /// </summary>
+        internal static FrameworkElement Editor(object target, PropertyDescriptor descriptor, bool isReadOnly)
+        {
+            TypeConverter converter = descriptor.Converter;
+            isReadOnly = isReadOnly || !converter.CanConvertFrom(typeof(string));
+            var binding = new Binding
+            {
+                Path = new PropertyPath("(0)", descriptor),
+                Source = target,
+                Converter = new TextConverter(converter),
+                Mode = isReadOnly ? BindingMode.OneWay : BindingMode.TwoWay,
+                ValidatesOnExceptions = true
+            };
+            if (isReadOnly)
+            {
+                var text = new TextBlock { Margin = new Thickness(2), TextWrapping = TextWrapping.Wrap };
+                text.SetBinding(TextBlock.TextProperty, binding);
+                return text;
+            }
+            if (converter.GetStandardValuesSupported() && converter.GetStandardValuesExclusive())
+            {
+                var box = new ComboBox { IsEditable = true, IsReadOnly = true };
+                box.DropDownOpened += (sender, e) => box.ItemsSource = converter.GetStandardValues()?.Cast<object>()
+                    .Select(v => v as string ?? converter.ConvertToString(v)).ToList();
+                binding.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
+                box.SetBinding(ComboBox.TextProperty, binding);
+                return box;
+            }
+            var textBox = new TextBox();
+            textBox.SetBinding(TextBox.TextProperty, binding);
+            return textBox;
+        }
+
+        /// <summary>Writes a value as text and reads it back through a type converter.</summary>
+        private sealed class TextConverter : IValueConverter
+        {
+            private readonly TypeConverter converter;
+
+            public TextConverter(TypeConverter converter)
+            {
+                this.converter = converter;
+            }
+
+            public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+            {
+                return value == null ? string.Empty : converter.ConvertToString(null, culture, value);
+            }
+
+            public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+            {
+                return converter.ConvertFromString(null, culture, (string)value);
+            }
+        }
     }
 }
