@@ -98,7 +98,8 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
     {
     }
 
-    /// <summary>A ribbon tab: its groups side by side, shown by the ribbon while the tab is selected.</summary>
+    /// <summary>A ribbon tab: its groups side by side (scrolled sideways where wider than the ribbon), shown by the ribbon
+    /// while the tab is selected.</summary>
     public class Tab : ItemsControlBase
     {
         static Tab()
@@ -110,7 +111,7 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
         public bool IsSelected { get; set; }
     }
 
-    /// <summary>A ribbon group: its controls side by side above its label.</summary>
+    /// <summary>A ribbon group: its controls in columns above its label.</summary>
     public class Group : ItemsControlBase
     {
         static Group()
