@@ -36,8 +36,9 @@ namespace ActiproSoftware.Windows.Controls.Ribbon
 
     /// <summary>
     /// The ribbon: its tabs, contextual tab groups, tab panel items, application menu and quick
-    /// access toolbar. It shows a row with the application (File) button, a header for each active tab
-    /// and the tab panel items; below it the open application menu, else the selected tab's groups.
+    /// access toolbar. It shows a row with the application (File) button, the quick access toolbar items,
+    /// a header for each active tab and the tab panel items; below it the open application menu, else the
+    /// selected tab's groups.
     /// </summary>
     [System.Windows.Markup.ContentProperty("Tabs")]
     public class Ribbon : Control
