@@ -17,7 +17,8 @@ namespace ActiproSoftware.Windows.Controls.Grids
     /// <summary>
     /// Shows the properties of DataObject (else of its DataContext) as DataFactory lists them (a TypeDescriptorFactory when
     /// none is set), those that DataFilter excludes left out while IsFilterActive, then the entries of Items that have a name
-    /// or a value template; the entries are read again when one of these changes.
+    /// or a value template. The entries are listed again when the object, the factory or Items change, and filtered again
+    /// when the filter or IsFilterActive change.
     /// </summary>
     public class PropertyGrid : Control
     {
@@ -27,6 +28,7 @@ namespace ActiproSoftware.Windows.Controls.Grids
         private IDataFilter dataFilter;
         private bool isFilterActive;
         private DataFactoryBase dataFactory;
+        private IList<IDataModel> models = new List<IDataModel>();
         private Panel entries;
         private bool isReading;
 
@@ -38,7 +40,7 @@ namespace ActiproSoftware.Windows.Controls.Grids
         public PropertyGrid()
         {
             DataContextChanged += (sender, e) => ReadEntries();
-            Items.CollectionChanged += (sender, e) => ReadEntries();
+            Items.CollectionChanged += (sender, e) => ShowEntries();
         }
 
         public object DataObject
@@ -50,13 +52,13 @@ namespace ActiproSoftware.Windows.Controls.Grids
         public IDataFilter DataFilter
         {
             get { return dataFilter; }
-            set { dataFilter = value; ReadEntries(); }
+            set { dataFilter = value; ShowEntries(); }
         }
 
         public bool IsFilterActive
         {
             get { return isFilterActive; }
-            set { isFilterActive = value; ReadEntries(); }
+            set { isFilterActive = value; ShowEntries(); }
         }
 
         public PropertyExpandability PropertyExpandability { get; set; }
@@ -90,21 +92,27 @@ namespace ActiproSoftware.Windows.Controls.Grids
             isReading = true;
             try
             {
-                entries.Children.Clear();
                 object dataObject = DataObject ?? DataContext;
-                if (dataObject != null)
-                {
-                    var request = new DataFactoryRequest { DataObjects = new List<object> { dataObject }, Source = this };
-                    foreach (IDataModel model in (DataFactory ?? new TypeDescriptorFactory()).GetDataModels(request) ?? new List<IDataModel>())
-                        Add(entries, model);
-                }
-                foreach (PropertyModel model in Items.OfType<PropertyModel>().Where(m => m.DisplayName != null || m.ValueTemplate != null))
-                    Add(entries, model);
+                models = dataObject == null ? null : (DataFactory ?? new TypeDescriptorFactory())
+                    .GetDataModels(new DataFactoryRequest { DataObjects = new List<object> { dataObject }, Source = this });
             }
             finally
             {
                 isReading = false;
             }
+            ShowEntries();
+        }
+
+        /// <summary>Shows the listed entries that the filter keeps, then those of Items.</summary>
+        private void ShowEntries()
+        {
+            if (entries == null || isReading)
+                return;
+            entries.Children.Clear();
+            foreach (IDataModel model in models ?? new List<IDataModel>())
+                Add(entries, model);
+            foreach (PropertyModel model in Items.OfType<PropertyModel>().Where(m => m.DisplayName != null || m.ValueTemplate != null))
+                Add(entries, model);
         }
 
         /// <summary>A category with the entries it keeps, or a property with its value in the template the value template
