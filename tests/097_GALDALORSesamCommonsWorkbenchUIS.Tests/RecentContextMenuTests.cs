@@ -11,36 +11,41 @@ namespace GALDALORSesamCommonsWorkbenchUIS.Tests
 {
     /// <summary>
     /// The backstage's Recent page (132's view of the shell's RecentWorkspacesViewModel) opens the view model's context menu
-    /// (open, pin or unpin, remove from list) on a right-click. WPF does not run and Mono can't load the view model: the
-    /// shipped XAML is read as text, the properties it binds from the built assemblies' metadata.
+    /// (open, pin or unpin, remove from list) on a right-click, and so does the 3D view (100's view of WpfVisualizationViewModel:
+    /// show, hide and select entries). WPF does not run and Mono can't load the view models: the shipped XAML is read as text,
+    /// the properties it binds from the built assemblies' metadata.
     /// </summary>
     public class RecentContextMenuTests
     {
         private static readonly XNamespace Wpf = "http://schemas.microsoft.com/winfx/2006/xaml/presentation";
 
         [Fact]
-        public void TheRecentPageContextMenuRunsTheViewModelsEntries()
+        public void TheRecentPageAnd3DViewContextMenusRunTheViewModelsEntries()
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "ScientificComputing.slnx"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
-            XElement menu = XDocument.Load(Path.Combine(root, "132_GALDALORSesamCommonsPresentation", "src", "RecentWorkspacesView.xaml"))
-                .Descendants(Wpf + "ContextMenu").Single();
-            var setters = menu.Descendants(Wpf + "Setter").ToDictionary(s => (string)s.Attribute("Property"), s => (string)s.Attribute("Value"));
-
-            // the menu lists the page's ContextMenuItems, each item running its entry's command with the entry's parameter
-            Assert.Equal("{Binding ContextMenuItems}", (string)menu.Attribute("ItemsSource"));
-            Assert.Contains("ContextMenuItems", Properties("GALDALOR.Sesam.Commons.PresentationCore.Actipro.RecentWorkspacesViewModel"));
-            foreach (string property in new[] { "Header", "Command", "CommandParameter" })
+            foreach (var view in new[] {
+                new[] { "132_GALDALORSesamCommonsPresentation/src/RecentWorkspacesView.xaml", "GALDALOR.Sesam.Commons.PresentationCore.Actipro.RecentWorkspacesViewModel" },
+                new[] { "100_GALDALORSesamCommonsWorkbenchUIV/src/WpfVisualizationView.xaml", "GALDALOR.Sesam.Commons.Workbench.UI.Visualization.Wpf.WpfVisualizationViewModel" } })
             {
-                Assert.Equal("{Binding " + property + "}", setters[property]);
-                Assert.Contains(property, Properties("GALDALOR.Sesam.Commons.PresentationCore.MenuItemViewModel"));
+                XElement menu = XDocument.Load(Path.Combine(root, view[0])).Descendants(Wpf + "ContextMenu").Single();
+                var setters = menu.Descendants(Wpf + "Setter").ToDictionary(s => (string)s.Attribute("Property"), s => (string)s.Attribute("Value"));
+
+                // the menu lists the view model's ContextMenuItems, each item running its entry's command with the entry's parameter
+                Assert.Equal("{Binding ContextMenuItems}", (string)menu.Attribute("ItemsSource"));
+                Assert.Contains("ContextMenuItems", Properties(view[1]));
+                foreach (string property in new[] { "Header", "Command", "CommandParameter" })
+                {
+                    Assert.Equal("{Binding " + property + "}", setters[property]);
+                    Assert.Contains(property, Properties("GALDALOR.Sesam.Commons.PresentationCore.MenuItemViewModel"));
+                }
             }
         }
 
         /// <summary>The property names of a type of the built assemblies beside the tests.</summary>
         private static IEnumerable<string> Properties(string fullName)
         {
-            foreach (string file in new[] { "132_GALDALORSesamCommonsPresentation.dll", "095_GALDALORSesamCommonsPresentation.dll" })
+            foreach (string file in new[] { "132_GALDALORSesamCommonsPresentation.dll", "095_GALDALORSesamCommonsPresentation.dll", "100_GALDALORSesamCommonsWorkbenchUIV.dll" })
                 using (var pe = new PEReader(File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file))))
                 {
                     MetadataReader md = pe.GetMetadataReader();
