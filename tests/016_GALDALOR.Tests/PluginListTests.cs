@@ -85,7 +85,8 @@ namespace GALDALOR.Nauticus.Hull.Tests
         /// A category's main views get their documents under 104's GetMainViewsWithName (the entry's MainViewName, else its
         /// Name); selecting an item sets its view under GetMainView's name (the MainViewName alone), and drawing check's
         /// help contexts 7_3_ activate "Analyses". So each component that gives a main view names it in the list. A
-        /// selected cross section is drawn by 189's 2D editor, which CrossSections gives as Scantlings does: "2D view".
+        /// selected cross section, and in Geometry a mapped bitmap (135 shows its "2D view" for the 8_1 help contexts), are
+        /// drawn by 189's 2D editor, which both categories give as Scantlings does: "2D view".
         /// </summary>
         [Fact]
         public void ShippedList_EachMainViewIsNamedAsTheSelectionLooksItUp()
@@ -97,7 +98,8 @@ namespace GALDALOR.Nauticus.Hull.Tests
             foreach (var entry in config.Categories.SelectMany(c => c.ComponentTypes).Where(e => !noMainView.Contains(e.Name)))
                 Assert.False(string.IsNullOrWhiteSpace(entry.MainViewName), entry.Name + " names no main view");
             Assert.Equal("Analyses", config.Categories.Single(c => c.Category == "DrawingCheck").ComponentTypes.Single(e => e.Name == "DrawingCheckPlugin").MainViewName);
-            Assert.Equal("2D view", config.Categories.Single(c => c.Category == "CrossSections").ComponentTypes.Single(e => e.Name == "ScantlingsPlugin").MainViewName);
+            foreach (string category in new[] { "Geometry", "CrossSections" })
+                Assert.Equal("2D view", config.Categories.Single(c => c.Category == category).ComponentTypes.Single(e => e.Name == "ScantlingsPlugin").MainViewName);
         }
 
         [Fact]
