@@ -38,7 +38,8 @@ namespace ActiproSoftware.Windows.Controls.Ribbon
     /// The ribbon: its tabs, contextual tab groups, tab panel items, application menu and quick
     /// access toolbar. It shows a row with the application (File) button, the quick access toolbar items,
     /// a header for each active tab and the tab panel items; below it the open application menu, else the
-    /// selected tab's groups.
+    /// selected tab's groups. It is a focus scope, as WPF's toolbars and menus are: a routed command that its controls raise
+    /// and nothing in it handles goes on from the window's focused element.
     /// </summary>
     [System.Windows.Markup.ContentProperty("Tabs")]
     public class Ribbon : Control
@@ -57,6 +58,7 @@ namespace ActiproSoftware.Windows.Controls.Ribbon
         static Ribbon()
         {
             DefaultStyleKeyProperty.OverrideMetadata(typeof(Ribbon), new FrameworkPropertyMetadata(typeof(Ribbon)));
+            FocusManager.IsFocusScopeProperty.OverrideMetadata(typeof(Ribbon), new FrameworkPropertyMetadata(true));
         }
 
         public Ribbon()
