@@ -179,26 +179,12 @@ namespace ActiproSoftware.Windows.Data.Filtering
         DataFilterResult Filter(object item, object context);
     }
 
-    public abstract class DataFilterBase : IDataFilter
+    /// <summary>A filter's own properties are dependency properties, so views can bind them.</summary>
+    public abstract class DataFilterBase : DependencyObject, IDataFilter
     {
         public abstract DataFilterResult Filter(object item, object context);
 
         /// <summary>Whether the filter is applied; a grid lists every entry past a disabled filter.</summary>
         public bool IsEnabled { get; set; } = true;
-
-        private readonly Dictionary<object, object> values = new Dictionary<object, object>();
-
-        /// <summary>The value a filter keeps under one of its own dependency properties (null until set); the property is
-        /// typed object so the filter base loads without WPF.</summary>
-        public object GetValue(object property)
-        {
-            object value;
-            return values.TryGetValue(property, out value) ? value : null;
-        }
-
-        public void SetValue(object property, object value)
-        {
-            values[property] = value;
-        }
     }
 }
