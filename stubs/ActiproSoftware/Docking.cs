@@ -88,19 +88,23 @@ namespace ActiproSoftware.Windows.Controls.Docking
         /// <summary>True when the window was made by the site for an item of its tool or document list.</summary>
         public bool IsContainerForItem { get; internal set; }
 
+        /// <summary>Shown on the window's tab and floating window; a dependency property, so the site binds it to its item's.</summary>
+        public static readonly DependencyProperty TitleProperty = DependencyProperty.Register("Title", typeof(string), typeof(DockingWindow),
+            new PropertyMetadata(null, (d, e) => ((DockingWindow)d).OnTitleChanged((string)e.NewValue)));
+
         public string Title
         {
-            get { return title; }
-            set
-            {
-                title = value;
-                if (ParentContainer != null)
-                    ParentContainer.UpdateHeader(this);
-                if (floatingWindow != null)
-                    floatingWindow.Title = value;
-            }
+            get { return (string)GetValue(TitleProperty); }
+            set { SetValue(TitleProperty, value); }
         }
-        private string title;
+
+        private void OnTitleChanged(string value)
+        {
+            if (ParentContainer != null)
+                ParentContainer.UpdateHeader(this);
+            if (floatingWindow != null)
+                floatingWindow.Title = value;
+        }
 
         public Color TabTintColor { get; set; }
 
@@ -534,7 +538,7 @@ namespace ActiproSoftware.Windows.Controls.Docking
 
     /// <summary>
     /// Holds tool and document windows: those declared in its layout, those added to its lists and
-    /// one made for each item of ToolItemsSource and DocumentItemsSource when asked for it.
+    /// one made for each item of ToolItemsSource and DocumentItemsSource when asked for it (its title bound to the item's Title).
     /// </summary>
     public class DockSite : ContentControl
     {
@@ -647,6 +651,8 @@ namespace ActiproSoftware.Windows.Controls.Docking
                 window = create();
                 window.DataContext = item;
                 window.Content = item;
+                if (item.GetType().GetProperty("Title") != null)
+                    window.SetBinding(DockingWindow.TitleProperty, new System.Windows.Data.Binding("Title"));
                 Register(window);
             }
             return window;
