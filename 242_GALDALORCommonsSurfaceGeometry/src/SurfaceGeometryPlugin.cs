@@ -7,6 +7,7 @@ using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry.Commands;
+using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using GALDALOR.Commons.SurfaceGeometry.UserControls;
 using GALDALOR.Commons.SurfaceGeometry.ViewModels;
 using GALDALOR.Nauticus.Commons.PresentationCore;
@@ -19,7 +20,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 {
     /// <summary>
     /// The surface geometry plugin: the 3D view of the workspace's geometry (its main view, with the camera and
-    /// selection commands bound to it and the geometry commands), the property grid of the selected surfaces, and the import of SOLDEMEX macro files offered to
+    /// selection commands bound to it and the geometry commands), the property grids of the selected surfaces, points, curves and faces, and the import of SOLDEMEX macro files offered to
     /// the import provider.
     /// </summary>
     public class SurfaceGeometryPlugin : IPluginComponent, IWinMDIGuiProvider, IContractClient
@@ -87,6 +88,10 @@ namespace GALDALOR.Commons.SurfaceGeometry
             CameraRoutedCommands.BindVisualizationCommands(MainView);
             SelectionRoutedCommands.BindVisualizationCommands(MainView, view);
             PropertyControlEntries.Add(new ControlEntry(typeof(SurfaceConceptBase), new SurfaceConceptBaseProperties(new SurfaceConceptBasePropertiesViewModel())));
+            // a picked point or curve is its concept; a face picked in face mode is its mesh model
+            PropertyControlEntries.Add(new ControlEntry(typeof(IPointConcept), new PointProperties()));
+            PropertyControlEntries.Add(new ControlEntry(typeof(ICurveConcept), new CurveProperties()));
+            PropertyControlEntries.Add(new ControlEntry(typeof(MeshGeometryModel), new FaceProperties()));
         }
 
         public bool CanOffer(string contractName)
