@@ -1,4 +1,6 @@
+using System.ComponentModel;
 using System.Linq;
+using GALDALOR.Commons.DataFlow;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Commands;
@@ -22,11 +24,16 @@ namespace GALDALOR.Commons.SurfaceGeometry.Tests
             workspace.PublishSelectionChanged(selected, null);
         }
 
+        private static PolygonSurfaceConcept Deck()
+        {
+            var corners = new[] { (0.0, 0.0), (20.0, 0.0), (20.0, 8.0), (0.0, 8.0) }.Select(c => new PointInput(c.Item1, c.Item2, 10.0)).ToArray();
+            return CreatePolygonCommand.Create(CreateGeometryPartCommand.Create("Hull form"), "Main deck", corners);
+        }
+
         [Fact]
         public void SelectedFaceCurveAndPoint_ShowTheirNamesSizesAndCoordinates()
         {
-            var corners = new[] { (0.0, 0.0), (20.0, 0.0), (20.0, 8.0), (0.0, 8.0) }.Select(c => new PointInput(c.Item1, c.Item2, 10.0)).ToArray();
-            var deck = CreatePolygonCommand.Create(CreateGeometryPartCommand.Create("Hull form"), "Main deck", corners);
+            var deck = Deck();
             var face = deck.Surface.Faces.Single();
             var curve = face.Edges.Select(e => e.Curve).First(c => c.CurvePoints.Count > 1);
             var faceView = new FacePropertiesViewModel();
@@ -48,6 +55,24 @@ namespace GALDALOR.Commons.SurfaceGeometry.Tests
             Select(deck.Points[2]);
             Assert.Equal((20.0, 8.0, 10.0), (pointView.X, pointView.Y, pointView.Z));
             Assert.Equal(string.Empty, faceView.Name);
+        }
+
+        [Fact]
+        public void XGivenInThePointPanel_IsTheSelectedPointConceptsNewX()
+        {
+            var deck = Deck();
+            var pointView = new PointPropertiesViewModel();
+            Select(deck.Points[2]);
+            var x = TypeDescriptor.GetProperties(pointView)[nameof(pointView.X)];
+
+            Assert.False(x.IsReadOnly);
+            x.SetValue(pointView, 25.0);
+            DataFlowService.AwaitDataFlowUpdate();
+            Assert.Equal(25.0, deck.Points[2].X.ValueInMeter);
+
+            // the point rebuilt from its coordinates, as the data flow's action on it does
+            deck.Points[2].BuildGeometry();
+            Assert.Equal((25.0, 8.0, 10.0), (pointView.X, pointView.Y, pointView.Z));
         }
     }
 }

@@ -1,16 +1,18 @@
 using System.ComponentModel;
 using System.Globalization;
+using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceGeometry.Interfaces;
 using OBBEBEX.One.Geometry;
 
 namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 {
     /// <summary>
-    /// The point property panel: name and coordinates of the selected point (a point concept's point, or a curve point).
+    /// The point property panel: name and coordinates of the selected point concept; a coordinate given (in metres) is
+    /// set on the point concept's coordinate parameter, whose data flow update moves the point.
     /// </summary>
-    public class PointPropertiesViewModel : SelectionPropertiesViewModel<PointObject>
+    public class PointPropertiesViewModel : SelectionPropertiesViewModel<IPointConcept>
     {
-        protected override PointObject Take(object selected) => selected as PointObject ?? (selected as IPointConcept)?.Point;
+        protected override IPointConcept Take(object selected) => selected as IPointConcept;
 
         [Category("General")]
         [ReadOnly(true)]
@@ -18,19 +20,31 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
         public string Name => Selected?.Name ?? string.Empty;
 
         [Category("Coordinates")]
-        [ReadOnly(true)]
+        [ReadOnly(false)]
         [Description("X coordinate")]
-        public double X => Selected?.Point3D.X ?? 0;
+        public double X
+        {
+            get => Selected?.Point.Point3D.X ?? 0;
+            set { if (Selected is PointConcept point) point.X.ValueInMeter = value; }
+        }
 
         [Category("Coordinates")]
-        [ReadOnly(true)]
+        [ReadOnly(false)]
         [Description("Y coordinate")]
-        public double Y => Selected?.Point3D.Y ?? 0;
+        public double Y
+        {
+            get => Selected?.Point.Point3D.Y ?? 0;
+            set { if (Selected is PointConcept point) point.Y.ValueInMeter = value; }
+        }
 
         [Category("Coordinates")]
-        [ReadOnly(true)]
+        [ReadOnly(false)]
         [Description("Z coordinate")]
-        public double Z => Selected?.Point3D.Z ?? 0;
+        public double Z
+        {
+            get => Selected?.Point.Point3D.Z ?? 0;
+            set { if (Selected is PointConcept point) point.Z.ValueInMeter = value; }
+        }
 
         internal static string Text(Point3D p) => string.Format(CultureInfo.CurrentCulture, "({0:0.###}; {1:0.###}; {2:0.###})", p.X, p.Y, p.Z);
     }
