@@ -3,10 +3,10 @@ using GALDALOR.Commons.DataFlow;
 namespace GALDALOR.Commons.SurfaceConcepts
 {
     /// <summary>
-    /// Graphics-only data flow source: it performs no action of its own and exists so that graphics
-    /// changes can be signalled through the model's data flow.
+    /// Graphics-only data flow source and target (the surfaces and panels add it as their reference): it performs
+    /// no action of its own and exists so that graphics changes can be signalled through the model's data flow.
     /// </summary>
-    public class SurfaceConceptGraphicsContainer : IDataFlowSource
+    public class SurfaceConceptGraphicsContainer : IDataFlowSource, IDataFlowTarget
     {
         public SurfaceConceptGraphicsContainer()
         { 

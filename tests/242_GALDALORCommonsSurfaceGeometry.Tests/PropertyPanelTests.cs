@@ -69,9 +69,6 @@ namespace GALDALOR.Commons.SurfaceGeometry.Tests
             x.SetValue(pointView, 25.0);
             DataFlowService.AwaitDataFlowUpdate();
             Assert.Equal(25.0, deck.Points[2].X.ValueInMeter);
-
-            // the point rebuilt from its coordinates, as the data flow's action on it does
-            deck.Points[2].BuildGeometry();
             Assert.Equal((25.0, 8.0, 10.0), (pointView.X, pointView.Y, pointView.Z));
         }
     }
