@@ -1,6 +1,8 @@
 // Stand-in for ActiproSoftware's WPF Grids (not served by a registry): the property grid that views place in
-// XAML, with the object it shows and the filter it applies (drawn by the plain template of Themes/Generic.xaml), and the
-// data filter contract.
+// XAML, with the object it shows and the filter it applies (drawn by the plain template of Themes/Generic.xaml), the
+// entry it selects and the children it adds to or removes from a collection entry, and the data filter contract.
+using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
@@ -18,7 +20,8 @@ namespace ActiproSoftware.Windows.Controls.Grids
     /// Shows the properties of DataObject (else of its DataContext) as DataFactory lists them (a TypeDescriptorFactory when
     /// none is set), those that DataFilter excludes left out while IsFilterActive, then the entries of Items that have a name
     /// or a value template. The entries are listed again when the object, the factory or Items change, and filtered again
-    /// when the filter or IsFilterActive change.
+    /// when the filter or IsFilterActive change. A click on an entry selects it; a collection entry's children can be added
+    /// and removed, each step told before (cancelable) and a removal after.
     /// </summary>
     public class PropertyGrid : Control
     {
@@ -31,6 +34,7 @@ namespace ActiproSoftware.Windows.Controls.Grids
         private IList<IDataModel> models = new List<IDataModel>();
         private Panel entries;
         private bool isReading;
+        private object selectedItem;
 
         static PropertyGrid()
         {
@@ -76,6 +80,53 @@ namespace ActiproSoftware.Windows.Controls.Grids
 
         /// <summary>Entries given in the view itself, listed besides those of DataObject.</summary>
         public System.Collections.ObjectModel.ObservableCollection<object> Items { get; } = new System.Collections.ObjectModel.ObservableCollection<object>();
+
+        /// <summary>Raised before a child is added to a collection entry; a handler may cancel it.</summary>
+        public event EventHandler<PropertyModelChildChangeEventArgs> ChildPropertyAdding;
+
+        /// <summary>Raised before a child is removed from a collection entry; a handler may cancel it.</summary>
+        public event EventHandler<PropertyModelChildChangeEventArgs> ChildPropertyRemoving;
+
+        /// <summary>Raised after a child was removed from a collection entry.</summary>
+        public event EventHandler<PropertyModelChildChangeEventArgs> ChildPropertyRemoved;
+
+        /// <summary>Raised when another entry is selected: its model in AddedItems, the one selected before in RemovedItems.</summary>
+        public event SelectionChangedEventHandler SelectionChanged;
+
+        /// <summary>Selects the entry of <paramref name="model"/>.</summary>
+        internal void Select(object model)
+        {
+            if (model == selectedItem)
+                return;
+            var removed = selectedItem == null ? new object[0] : new[] { selectedItem };
+            selectedItem = model;
+            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(System.Windows.Controls.Primitives.Selector.SelectionChangedEvent, removed, new[] { model }));
+        }
+
+        /// <summary>Adds an item that <paramref name="converter"/> creates to the collection of <paramref name="parent"/>, unless a
+        /// ChildPropertyAdding handler cancels.</summary>
+        internal void AddChild(IPropertyModel parent, ExpandableCollectionConverter converter)
+        {
+            var args = new PropertyModelChildChangeEventArgs(parent, null);
+            ChildPropertyAdding?.Invoke(this, args);
+            if (args.Cancel)
+                return;
+            object item = converter.CreateItem(parent);
+            if (item != null)
+                converter.AddItem(parent, item);
+        }
+
+        /// <summary>Removes the value of <paramref name="child"/> from the collection of <paramref name="parent"/>, unless a
+        /// ChildPropertyRemoving handler cancels, then tells ChildPropertyRemoved.</summary>
+        internal void RemoveChild(IPropertyModel parent, IPropertyModel child)
+        {
+            var args = new PropertyModelChildChangeEventArgs(parent, child);
+            ChildPropertyRemoving?.Invoke(this, args);
+            if (args.Cancel)
+                return;
+            ((IList)parent.Value).Remove(child.Value);
+            ChildPropertyRemoved?.Invoke(this, new PropertyModelChildChangeEventArgs(parent, child));
+        }
 
         public override void OnApplyTemplate()
         {
@@ -138,9 +189,10 @@ namespace ActiproSoftware.Windows.Controls.Grids
             var template = (ValueTemplateSelector as DataTemplateSelector ?? new PropertyGridValueTemplateSelector()).SelectTemplate(property, this);
             var descriptorModel = property as PropertyDescriptorPropertyModel;
             panel.Children.Add(template != null || descriptorModel?.PropertyDescriptor == null
-                ? PropertyGridEntries.Property(property.DisplayName ?? property.Name, new ContentPresenter { Content = property, ContentTemplate = template })
+                ? PropertyGridEntries.Selectable(PropertyGridEntries.Property(property.DisplayName ?? property.Name,
+                    new ContentPresenter { Content = property, ContentTemplate = template }), this, property)
                 : PropertyGridEntries.Property(property.DisplayName ?? property.Name, descriptorModel.Target, descriptorModel.PropertyDescriptor,
-                    property.IsValueReadOnly, PropertyExpandability == PropertyExpandability.AutoExpandWhenLeaf));
+                    property.IsValueReadOnly, PropertyExpandability == PropertyExpandability.AutoExpandWhenLeaf, this, descriptorModel));
         }
     }
 }

@@ -69,7 +69,7 @@ namespace ActiproSoftware.Windows.Controls.Grids.PropertyData
     }
 
     /// <summary>A property read through a property descriptor of its target object.</summary>
-    public class PropertyDescriptorPropertyModel : PropertyModel
+    public class PropertyDescriptorPropertyModel : PropertyModel, IPropertyModel
     {
         public PropertyDescriptorPropertyModel()
         {

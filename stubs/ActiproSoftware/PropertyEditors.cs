@@ -1,12 +1,14 @@
 // Stand-in for ActiproSoftware's WPF property editors (not served by a registry): the editor types that view
 // models name in their [Editor] attributes, and the entries and default value editor that both property grids show.
 using System;
+using System.Collections;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using ActiproSoftware.Windows.Controls.Grids.PropertyData;
 
 namespace ActiproSoftware.Windows.Controls.Grids.PropertyEditors
 {
@@ -61,26 +63,79 @@ namespace ActiproSoftware.Windows.Controls.Grids.PropertyEditors
         /// <summary>
         /// A property of <paramref name="target"/> in the default editor; when its type converter gives sub-properties of
         /// its value, it expands into them (read when first expanded), at once if <paramref name="expandLeaves"/> and none
-        /// of them has sub-properties of its own.
+        /// of them has sub-properties of its own. In a Grids <paramref name="grid"/> a click selects the entry's
+        /// <paramref name="model"/>, and a collection entry whose converter is an ExpandableCollectionConverter lists its
+        /// items again when its value changes, offers Add where the converter can add an item, and Delete on each item where
+        /// its collection can lose one.
         /// </summary>
-        internal static FrameworkElement Property(string name, object target, PropertyDescriptor descriptor, bool isReadOnly, bool expandLeaves)
+        internal static FrameworkElement Property(string name, object target, PropertyDescriptor descriptor, bool isReadOnly, bool expandLeaves,
+            Grids.PropertyGrid grid = null, IPropertyModel model = null)
         {
-            FrameworkElement row = Property(name, Editor(target, descriptor, isReadOnly));
+            FrameworkElement row = Selectable(Property(name, Editor(target, descriptor, isReadOnly)), grid, model);
             TypeConverter converter = descriptor.Converter;
             object value = converter.GetPropertiesSupported() ? descriptor.GetValue(target) : null;
             if (value == null)
                 return row;
             var children = new StackPanel { Margin = new Thickness(12, 0, 0, 0) };
             var expander = new Expander { Header = row, Content = children, HorizontalContentAlignment = HorizontalAlignment.Stretch };
+            var collection = grid == null ? null : converter as ExpandableCollectionConverter;
+            Action fill = null;
+            fill = () =>
+            {
+                children.Children.Clear();
+                value = descriptor.GetValue(target);
+                foreach (PropertyDescriptor child in (value == null ? null : converter.GetProperties(value)) ?? PropertyDescriptorCollection.Empty)
+                {
+                    var childModel = grid == null ? null : new PropertyDescriptorPropertyModel(value, child);
+                    FrameworkElement childRow = Property(child.DisplayName, value, child, child.IsReadOnly, expandLeaves, grid, childModel);
+                    if (collection != null && !collection.IsCollectionReadOnly && value is IList list && !list.IsReadOnly && !list.IsFixedSize)
+                        childRow = WithButton(childRow, "Delete", () => { grid.RemoveChild(model, childModel); fill(); });
+                    children.Children.Add(childRow);
+                }
+            };
             expander.Expanded += (sender, e) =>
             {
                 if (children.Children.Count == 0)
-                    foreach (PropertyDescriptor child in converter.GetProperties(value) ?? PropertyDescriptorCollection.Empty)
-                        children.Children.Add(Property(child.DisplayName, value, child, child.IsReadOnly, expandLeaves));
+                    fill();
             };
+            if (collection != null)
+            {
+                EventHandler changed = (sender, e) =>
+                {
+                    if (expander.IsExpanded)
+                        fill();
+                    else
+                        children.Children.Clear();
+                };
+                expander.Loaded += (sender, e) => descriptor.AddValueChanged(target, changed);
+                expander.Unloaded += (sender, e) => descriptor.RemoveValueChanged(target, changed);
+                if (collection.CanAddItem(model))
+                    expander.Header = WithButton(row, "Add", () => { grid.AddChild(model, collection); fill(); });
+            }
             expander.IsExpanded = expandLeaves
                 && (converter.GetProperties(value) ?? PropertyDescriptorCollection.Empty).Cast<PropertyDescriptor>().All(c => !c.Converter.GetPropertiesSupported());
             return expander;
+        }
+
+        /// <summary>The entry <paramref name="row"/>, whose click selects <paramref name="model"/> in a Grids
+        /// <paramref name="grid"/>.</summary>
+        internal static FrameworkElement Selectable(FrameworkElement row, Grids.PropertyGrid grid, object model)
+        {
+            if (grid != null)
+                row.PreviewMouseLeftButtonDown += (sender, e) => grid.Select(model);
+            return row;
+        }
+
+        /// <summary>The entry <paramref name="row"/> with a button at its right that runs <paramref name="click"/>.</summary>
+        private static FrameworkElement WithButton(FrameworkElement row, string label, Action click)
+        {
+            var button = new Button { Content = label, Margin = new Thickness(2), Padding = new Thickness(4, 0, 4, 0) };
+            button.Click += (sender, e) => click();
+            var line = new DockPanel();
+            DockPanel.SetDock(button, Dock.Right);
+            line.Children.Add(button);
+            line.Children.Add(row);
+            return line;
         }
 
         /// <summary>
