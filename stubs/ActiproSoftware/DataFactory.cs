@@ -7,12 +7,15 @@ using System.Windows.Controls;
 
 namespace ActiproSoftware.Windows.Controls.Grids
 {
-    /// <summary>The grid's default choice of a value template: the entry's own template, else the grid's default (none).</summary>
+    /// <summary>The grid's default choice of a value template: the entry's own template, else that of the grid's first
+    /// PropertyEditors entry whose PropertyType the entry's property is of, else the grid's default (none).</summary>
     public class PropertyGridValueTemplateSelector : DataTemplateSelector
     {
         public override System.Windows.DataTemplate SelectTemplate(object item, System.Windows.DependencyObject container)
         {
-            return (item as PropertyData.PropertyModel)?.ValueTemplate as System.Windows.DataTemplate;
+            var type = (item as PropertyData.PropertyDescriptorPropertyModel)?.PropertyDescriptor?.PropertyType;
+            return ((item as PropertyData.PropertyModel)?.ValueTemplate ?? (type == null ? null : (container as PropertyGrid)?.PropertyEditors
+                .FirstOrDefault(e => e.PropertyType != null && e.PropertyType.IsAssignableFrom(type))?.ValueTemplate)) as System.Windows.DataTemplate;
         }
     }
 }

@@ -19,9 +19,10 @@ namespace ActiproSoftware.Windows.Controls.Grids
     /// <summary>
     /// Shows the properties of DataObject (else of its DataContext) as DataFactory lists them (a TypeDescriptorFactory when
     /// none is set), those that DataFilter excludes left out while IsFilterActive, then the entries of Items that have a name
-    /// or a value template. The entries are listed again when the object, the factory or Items change, and filtered again
-    /// when the filter or IsFilterActive change. A click on an entry selects it; a collection entry's children can be added
-    /// and removed, each step told before (cancelable) and a removal after.
+    /// or a value template; a value is shown in the template that ValueTemplateSelector (else the entry's own template or a
+    /// PropertyEditors entry for its property type) picks, where there is one. The entries are listed again when the object,
+    /// the factory or Items change, and filtered again when the filter or IsFilterActive change. A click on an entry selects
+    /// it; a collection entry's children can be added and removed, each step told before (cancelable) and a removal after.
     /// </summary>
     public class PropertyGrid : Control
     {
@@ -81,6 +82,9 @@ namespace ActiproSoftware.Windows.Controls.Grids
         /// <summary>Entries given in the view itself, listed besides those of DataObject.</summary>
         public System.Collections.ObjectModel.ObservableCollection<object> Items { get; } = new System.Collections.ObjectModel.ObservableCollection<object>();
 
+        /// <summary>Editors that give the value template of the entries whose property type they name.</summary>
+        public System.Collections.ObjectModel.Collection<PropertyEditor> PropertyEditors { get; } = new System.Collections.ObjectModel.Collection<PropertyEditor>();
+
         /// <summary>Raised before a child is added to a collection entry; a handler may cancel it.</summary>
         public event EventHandler<PropertyModelChildChangeEventArgs> ChildPropertyAdding;
 
@@ -92,6 +96,13 @@ namespace ActiproSoftware.Windows.Controls.Grids
 
         /// <summary>Raised when another entry is selected: its model in AddedItems, the one selected before in RemovedItems.</summary>
         public event SelectionChangedEventHandler SelectionChanged;
+
+        /// <summary>The template that ValueTemplateSelector (else the grid's default choice) picks for the value of
+        /// <paramref name="model"/>; null for the default editor.</summary>
+        internal DataTemplate SelectValueTemplate(PropertyModel model)
+        {
+            return (ValueTemplateSelector as DataTemplateSelector ?? new PropertyGridValueTemplateSelector()).SelectTemplate(model, this);
+        }
 
         /// <summary>Selects the entry of <paramref name="model"/>.</summary>
         internal void Select(object model)
@@ -186,7 +197,7 @@ namespace ActiproSoftware.Windows.Controls.Grids
             var property = model as PropertyModel;
             if (property == null)
                 return;
-            var template = (ValueTemplateSelector as DataTemplateSelector ?? new PropertyGridValueTemplateSelector()).SelectTemplate(property, this);
+            var template = SelectValueTemplate(property);
             var descriptorModel = property as PropertyDescriptorPropertyModel;
             panel.Children.Add(template != null || descriptorModel?.PropertyDescriptor == null
                 ? PropertyGridEntries.Selectable(PropertyGridEntries.Property(property.DisplayName ?? property.Name,

@@ -1,5 +1,6 @@
 // Stand-in for ActiproSoftware's WPF property editors (not served by a registry): the editor types that view
-// models name in their [Editor] attributes, and the entries and default value editor that both property grids show.
+// models name in their [Editor] attributes and views list by property type, and the entries and default value editor
+// that both property grids show.
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -23,6 +24,10 @@ namespace ActiproSoftware.Windows.Controls.Grids.PropertyEditors
 
         /// <summary>The name of the property the editor is for.</summary>
         public string PropertyName { get; set; }
+
+        /// <summary>The type of the properties the editor is for, in a grid's PropertyEditors: a property of this type (or one
+        /// derived from it) shows its value in ValueTemplate.</summary>
+        public Type PropertyType { get; set; }
 
         /// <summary>The template (a DataTemplate) that shows the value; typed object so the editor loads without WPF.</summary>
         public object ValueTemplate { get; set; }
@@ -63,15 +68,17 @@ namespace ActiproSoftware.Windows.Controls.Grids.PropertyEditors
         /// <summary>
         /// A property of <paramref name="target"/> in the default editor; when its type converter gives sub-properties of
         /// its value, it expands into them (read when first expanded), at once if <paramref name="expandLeaves"/> and none
-        /// of them has sub-properties of its own. In a Grids <paramref name="grid"/> a click selects the entry's
-        /// <paramref name="model"/>, and a collection entry whose converter is an ExpandableCollectionConverter lists its
-        /// items again when its value changes, offers Add where the converter can add an item, and Delete on each item where
-        /// its collection can lose one.
+        /// of them has sub-properties of its own. In a Grids <paramref name="grid"/> the value is shown in the template the
+        /// grid picks for the entry's <paramref name="model"/> where there is one, a click selects the model, and a collection
+        /// entry whose converter is an ExpandableCollectionConverter lists its items again when its value changes, offers Add
+        /// where the converter can add an item, and Delete on each item where its collection can lose one.
         /// </summary>
         internal static FrameworkElement Property(string name, object target, PropertyDescriptor descriptor, bool isReadOnly, bool expandLeaves,
             Grids.PropertyGrid grid = null, IPropertyModel model = null)
         {
-            FrameworkElement row = Selectable(Property(name, Editor(target, descriptor, isReadOnly)), grid, model);
+            var template = grid?.SelectValueTemplate(model as PropertyModel);
+            FrameworkElement row = Selectable(Property(name, template == null ? Editor(target, descriptor, isReadOnly)
+                : new ContentPresenter { Content = model, ContentTemplate = template }), grid, model);
             TypeConverter converter = descriptor.Converter;
             object value = converter.GetPropertiesSupported() ? descriptor.GetValue(target) : null;
             if (value == null)
