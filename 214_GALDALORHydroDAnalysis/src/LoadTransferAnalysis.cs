@@ -307,22 +307,48 @@ namespace GALDALOR.HydroD.Analysis
         /// </summary>
         protected override bool IsDeleteFilesBeforeExecution() => false;
 
+        /// <summary>
+        /// Executing the analysis takes the snapshots of the solve's time series first (when they are the transfer asked
+        /// for), then transfers the loads onto the structure model: two Wasim steps, the composite handing context i to
+        /// task i. Without Execute Analysis nothing is run.
+        /// </summary>
         public override void GetExecutionModel(out IExecutableTask task, out object context, bool throwException = true)
         {
-            task = null;
-            context = null;
+            var tasks = new CompositeExecutableTask();
+            var contexts = new CompositeMessageContext<object>();
+            if (ExecuteLoadTransfer)
+            {
+                if (IsUsingSnapshotsLoadTransfer)
+                {
+                    tasks.AddSubTask(new WasimOperationTask(new WasimCommandSetup(x => { })));
+                    contexts.Add(GetWasimSnapshotContext());
+                }
+
+                tasks.AddSubTask(new WasimOperationTask(new WasimCommandSetup(x => { })));
+                contexts.Add(GetWasimStruContext());
+            }
+
+            task = tasks;
+            context = contexts;
         }
 
-        public string InputFileName => null;
+        public string InputFileName => WasimFileNames.StruInputFile;
 
-        private string InputFilePath => null;
+        private string InputFilePath => Path.Combine(GetPhysicalPath(), InputFileName);
 
+        /// <summary>
+        /// The snapshots are taken in the load transfer's folder, from its snapshot input.
+        /// </summary>
         public WasimSnapshotContext GetWasimSnapshotContext(IParameterContext parameterContext = null)
         {
-            return null;
+            return new WasimSnapshotContext
+            {
+                Name = Name, WorkingDirectory = GetPhysicalPath(), Arguments = SnapshotsInputFileName, SnapshotFileName = SnapshotsInputFileName,
+                UsingTimeDomainSnapshots = IsUsingSnapshotsLoadTransfer, GenerateInputFile = DataPreparation, ExecuteWasimSnapshot = ExecuteLoadTransfer
+            };
         }
 
-        private string SnapshotsInputFileName => null;
+        private string SnapshotsInputFileName => WasimFileNames.SnapshotsInputFile;
 
         private void CheckInputData()
         {
@@ -330,7 +356,7 @@ namespace GALDALOR.HydroD.Analysis
 
         #region Output structure
 
-        public string OutputStruFolder { get => null; set { } }
+        public string OutputStruFolder { get => outputStruFolder; set => outputStruFolder = value; }
 
         public string GetOutputStruFolderForWorkflow()
         {
@@ -345,9 +371,17 @@ namespace GALDALOR.HydroD.Analysis
             }
         }
 
+        /// <summary>
+        /// The loads are written onto the structure model in the output folder typed, else in the StruFEM folder of the
+        /// load transfer's, from the input in the load transfer's folder.
+        /// </summary>
         public WasimStruContext GetWasimStruContext(IParameterContext parameterContext = null)
         {
-            return null;
+            return new WasimStruContext
+            {
+                Name = Name, WorkingDirectory = string.IsNullOrEmpty(OutputStruFolder) ? Path.Combine(GetPhysicalPath(), FemFolderName) : OutputStruFolder,
+                Arguments = InputFilePath
+            };
         }
 
         #endregion Output structure

@@ -4,6 +4,7 @@ using System.ComponentModel.DataAnnotations;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.HydroModeling;
 using GALDALOR.Sesam.Commons.ConceptCore;
@@ -35,6 +36,9 @@ namespace GALDALOR.HydroD.Analysis
         public string GetRunDirectory() => GetPhysicalPath();
 
         public string GetInputFilePath() => Path.Combine(GetRunDirectory(), WasimFileNames.InputFile);
+
+        // The run's task and context, as its solve analysis runs it among its runs.
+        internal void GetRunExecutionModel(out IExecutableTask task, out object context, bool throwException) => GetExecutionModel(out task, out context, throwException);
 
         private string GetDatabasePath() => Path.Combine(GetRunDirectory(), WasimFileNames.DatabaseFile);
 

@@ -642,7 +642,11 @@ namespace GALDALOR.HydroD.Analysis
         {
             var solveAnalysis = GetWasimSolveAnalysis();
             var input = this.CreateSolveInput(solveAnalysis, parameterContext);
-            return new WasimSolveContext(this, input, overrideExecutionOfRun);
+            // The run is solved in its own folder, from its input there, where its results are read.
+            return new WasimSolveContext(this, input, overrideExecutionOfRun)
+            {
+                Name = Name, WorkingDirectory = GetRunDirectory(), SolveFileName = InputFileName, Arguments = InputFileName
+            };
         }
 
         /// <summary>

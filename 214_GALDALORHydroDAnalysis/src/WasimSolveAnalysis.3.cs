@@ -458,10 +458,36 @@ namespace GALDALOR.HydroD.Analysis
 		/// forces the user to run Update before retrieving the execution model. Defaults to true.</param>
 		public override void GetExecutionModel(out IExecutableTask task, out object context, bool throwException = true)
 		{
-			// Both out parameters must be assigned on every path before the method returns, as C#
-			// requires for out parameters.
-			task = null;
-			context = null;
+			// A frequency-domain solve runs each of its runs (its own task on its own context), then Fourier over their
+			// results; any other solve is its one run. The composite hands context i to task i; each solve writes its
+			// result files under the analysis's prefix, to its result directory.
+			var tasks = new CompositeExecutableTask();
+			var contexts = new CompositeMessageContext<object>();
+			if (IsFrequencyDomainAnalysis)
+			{
+				foreach (var run in this.GetDescendants<WasimRun>())
+				{
+					run.GetRunExecutionModel(out var runTask, out var runContext, throwException);
+					tasks.AddSubTask(runTask);
+					contexts.Add(runContext);
+				}
+
+				if (ExecuteWasimFourier)
+				{
+					tasks.AddSubTask(new WasimOperationTask(new WasimCommandSetup(x => { })));
+					contexts.Add(GetWasimFourierContext());
+				}
+			}
+			else
+			{
+				tasks.AddSubTask(new WasimOperationTask(new WasimCommandSetup(x => { })));
+				contexts.Add(GetWasimSolveContext());
+			}
+
+			foreach (var solveContext in contexts.OfType<WasimSolveContext>())
+				solveContext.SetOutputFileSettings(GlobalResponseFilesPrefix, GlobalResponseFilesPrefix, GetGlobalResponseFilesDir(), OutputFileOperationType.ToString());
+			task = tasks;
+			context = contexts;
 		}
 
 		/// <summary>
@@ -653,7 +679,11 @@ namespace GALDALOR.HydroD.Analysis
 		/// <returns></returns>
 		public WasimSolveContext GetWasimSolveContext(IParameterContext parameterContext = null)
 		{
-			return null;
+			// The solve is its own run: its input in its folder.
+			return new WasimSolveContext(this, CreateSolveInput(parameterContext), null)
+			{
+				Name = Name, WorkingDirectory = DirectoryPath, SolveFileName = InputFileName, Arguments = InputFileName
+			};
 		}
 
 		/// <summary>
@@ -675,7 +705,14 @@ namespace GALDALOR.HydroD.Analysis
 		/// <returns></returns>
 		public WasimFourierContext GetWasimFourierContext(bool executeWasimFourierOnly = false, IParameterContext parameterContext = null)
 		{
-			return null;
+			// Fourier works in the solve's folder over its runs' inputs (run alone, whether or not the solve runs it).
+			return new WasimFourierContext
+			{
+				Name = Name, WorkingDirectory = DirectoryPath, Arguments = WasimFourierInputFileName,
+				FourierInputFileName = WasimFourierInputFileName, FourierRunsInputFileName = WasimFourierRunsInputFileName,
+				WasimRunsInputPaths = this.GetDescendants<WasimRun>().Select(run => run.GetInputFilePath()).ToList(),
+				ExecuteWasimFourier = ExecuteWasimFourier || executeWasimFourierOnly
+			};
 		}
 
 		/// <summary>

@@ -93,34 +93,39 @@ namespace GALDALOR.HydroD.Analysis {
 		{
 		}
 
+		private bool executeWasimFourier = true;
+
+		// Whether Fourier runs over the results of a frequency-domain solve's runs once they are solved.
 		public bool ExecuteWasimFourier
 		{
-			get => true;
-			set
-			{
-			}
+			get => executeWasimFourier;
+			set => executeWasimFourier = value;
 		}
 
-		public string InputFileName { get => null;  }
-		public string LoadTransferFileName { get => null;  }
-		public string MorisonLoadTransferFileName { get => null;  }
+		// The solve's files in its folder (a frequency-domain solve's runs keep theirs in their own folders).
+		public string InputFileName { get => WasimFileNames.InputFile;  }
+		public string LoadTransferFileName { get => WasimFileNames.LoadTransferFile;  }
+		public string MorisonLoadTransferFileName { get => WasimFileNames.MorisonLoadTransferFile;  }
 
-		private string FourierLoadG1FileName { get => null;  }
+		private string FourierLoadG1FileName { get => WasimFileNames.FourierLoadG1File;  }
 
-		public string InputFilePath { get => null;  }
-		public string LoadTransferFilePath { get => null;  }
-		public string MorisonLoadTransferFilePath { get => null;  }
+		public string InputFilePath { get => Path.Combine(DirectoryPath, InputFileName);  }
+		public string LoadTransferFilePath { get => Path.Combine(DirectoryPath, LoadTransferFileName);  }
+		public string MorisonLoadTransferFilePath { get => Path.Combine(DirectoryPath, MorisonLoadTransferFileName);  }
 
+		// The loads a load transfer takes: Fourier's of a frequency-domain solve, else the solve's own (its Morison ones
+		// when it computes only those).
 		public string GetLoadTransferFilePath()
 		{
-			return null;
+			return IsFrequencyDomainAnalysis ? FourierLoadG1FilePath
+				: LoadCalculationType == WasimAnalysisOptions.LoadCalculationType.MorisonLoadsOnly ? MorisonLoadTransferFilePath : LoadTransferFilePath;
 		}
 
-		public string FourierLoadG1FilePath { get => null;  }
+		public string FourierLoadG1FilePath { get => Path.Combine(DirectoryPath, FourierLoadG1FileName);  }
 
-		public string WasimFourierInputFileName { get => null; }
+		public string WasimFourierInputFileName { get => WasimFileNames.FourierInputFile; }
 
-		public string WasimFourierRunsInputFileName { get => null; }
+		public string WasimFourierRunsInputFileName { get => WasimFileNames.FourierRunsInputFile; }
 
 		public override bool CanExecute()
 		{
@@ -166,12 +171,53 @@ namespace GALDALOR.HydroD.Analysis {
 
 		public IActivity ExecuteAsync()
 		{
-			return null;
+			return StartExecution(false);
 		}
 
 		public IActivity ExecuteOnlyWasimFourierAsync()
 		{
-			return null;
+			return StartExecution(true);
+		}
+
+		// Runs in the background behind the licence check as Execute runs in the foreground: recorded in the script, the
+		// model (the whole solve, or Fourier alone over the results the runs hold) is started, and once it has run the
+		// analysis takes up its results.
+		private IActivity StartExecution(bool onlyWasimFourier)
+		{
+			using (var undoScope = this.BeginUndoScope(this.GetScriptBuilder().InvokeMethod(null, this, onlyWasimFourier ? nameof(ExecuteOnlyWasimFourierAsync) : nameof(Execute))))
+			{
+				undoScope.Complete();
+			}
+
+			try
+			{
+				ExecutionRequiresLicenceAttribute.Demand(this);
+				IExecutableTask task;
+				object context;
+				if (onlyWasimFourier)
+				{
+					task = new WasimOperationTask(new WasimCommandSetup(x => { }));
+					context = GetWasimFourierContext(true);
+				}
+				else
+				{
+					GetExecutionModel(out task, out context);
+				}
+
+				ExecutionStarting(context);
+				return TaskExecutionService.ExecuteTask(this, task, context, completed =>
+				{
+					ExecutionCompleted(completed);
+					Executed = true;
+					ExecutionModelHashCode = ComputeExecutionModelHashCode();
+					RequestUpdate();
+				}, faulted => this.TraceException(faulted.Exception));
+			}
+			catch (Exception e)
+			{
+				this.TraceException(e);
+				return null;
+			}
 		}
 
 		public bool ExecuteOnlyWasimFourier()
@@ -232,11 +278,13 @@ namespace GALDALOR.HydroD.Analysis {
 
 		public bool IsPrefixEnabled => true;
 
-		private string GlobalResponseFilesPrefix { get => null;  }
+		// The result files are named after the analysis, or with the prefix typed,
+		private string GlobalResponseFilesPrefix { get => UseAnalysisNameAsPrefix ? Name : Prefix;  }
 
+		// and go to the directory typed, else stay in the analysis's folder.
 		private string GetGlobalResponseFilesDir()
 		{
-			return null;
+			return string.IsNullOrEmpty(Directory) ? DirectoryPath : Directory;
 		}
 
 		private void MoveGlobalResponseFiles(WasimSolveContext context)

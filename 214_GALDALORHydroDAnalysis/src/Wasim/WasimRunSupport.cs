@@ -15,13 +15,19 @@ namespace GALDALOR.HydroD.Analysis
     // The Wasim support pieces a Wasim run is written against, written from its calls.
 
     /// <summary>
-    /// The files of a Wasim run directory.
+    /// The files of a Wasim run directory, of a Wasim-solve analysis's folder and of a load transfer's.
     /// </summary>
     public static class WasimFileNames
     {
         public const string InputFile = "WasimSetup.inp";
         public const string DatabaseFile = "WasimRun.log";
         public const string LoadTransferFile = "WasimLoadTransfer.g62";
+        public const string MorisonLoadTransferFile = "WasimMorisonLoadTransfer.g62";
+        public const string FourierInputFile = "WasimFourier.inp";
+        public const string FourierRunsInputFile = "WasimFourierRuns.inp";
+        public const string FourierLoadG1File = "WasimFourierG1.SIF";
+        public const string StruInputFile = "WasimStru.inp";
+        public const string SnapshotsInputFile = "snapshot.inp";
         public const string WasimLoadXResultFileName = "sectional_x.res";
         public const string WasimLoadYResultFileName = "sectional_y.res";
         public const string WasimLoadZResultFileName = "sectional_z.res";
