@@ -184,7 +184,7 @@ namespace GALDALOR.HydroD.Analysis {
 		// analysis takes up its results.
 		private IActivity StartExecution(bool onlyWasimFourier)
 		{
-			using (var undoScope = this.BeginUndoScope(this.GetScriptBuilder().InvokeMethod(null, this, onlyWasimFourier ? nameof(ExecuteOnlyWasimFourierAsync) : nameof(Execute))))
+			using (var undoScope = this.BeginUndoScope(this.GetScriptBuilder().InvokeMethod(null, this, onlyWasimFourier ? nameof(ExecuteOnlyWasimFourier) : nameof(Execute))))
 			{
 				undoScope.Complete();
 			}
@@ -220,9 +220,29 @@ namespace GALDALOR.HydroD.Analysis {
 			}
 		}
 
+		// Fourier alone over the results the runs hold, in the foreground, as the script replays it.
 		public bool ExecuteOnlyWasimFourier()
 		{
-			return true;
+			using (var undoScope = this.BeginUndoScope(this.GetScriptBuilder().InvokeMethod(null, this, nameof(ExecuteOnlyWasimFourier))))
+			{
+				undoScope.Complete();
+			}
+
+			try
+			{
+				ExecutionRequiresLicenceAttribute.Demand(this);
+				var context = GetWasimFourierContext(true);
+				var task = new WasimOperationTask(new WasimCommandSetup(x => { }));
+				ExecutionStarting(context);
+				task.Execute(new Scope(task, context), context);
+				ExecutionCompleted(context);
+				return true;
+			}
+			catch (Exception e)
+			{
+				this.TraceException(e);
+				return false;
+			}
 		}
 
 		public bool CanExecuteWasimFourierOnly()
