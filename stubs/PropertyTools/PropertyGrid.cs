@@ -1,13 +1,15 @@
 // Stand-in for the PropertyTools library (PropertyTools.Wpf.PropertyGrid): the property grid of the workbench's properties and
-// results panels (032), built from the item and control factories of PropertyGridFactories.cs.
+// results panels (032), built from the item and control factories of PropertyGridFactories.cs; its selected tab's id.
 namespace PropertyTools.Wpf
 {
+    using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
 
     /// <summary>
     /// One tab per tab that the item factory builds for the selected object, its groups one below the other, each property
-    /// named beside the control that the control factory makes for it, bound to the object.
+    /// named beside the control that the control factory makes for it, bound to the object. SelectedTabId is the id of the
+    /// tab shown: setting it shows the tab of that id, and choosing a tab sets it.
     /// </summary>
     public class PropertyGrid : ContentControl
     {
@@ -19,6 +21,9 @@ namespace PropertyTools.Wpf
 
         public static readonly DependencyProperty PropertyControlFactoryProperty = DependencyProperty.Register(
             "PropertyControlFactory", typeof(DefaultPropertyControlFactory), typeof(PropertyGrid), new PropertyMetadata(null, Rebuild));
+
+        public static readonly DependencyProperty SelectedTabIdProperty = DependencyProperty.Register(
+            "SelectedTabId", typeof(string), typeof(PropertyGrid), new PropertyMetadata(null, SelectTab));
 
         public object SelectedObject
         {
@@ -36,6 +41,22 @@ namespace PropertyTools.Wpf
         {
             get { return (DefaultPropertyControlFactory)this.GetValue(PropertyControlFactoryProperty); }
             set { this.SetValue(PropertyControlFactoryProperty, value); }
+        }
+
+        public string SelectedTabId
+        {
+            get { return (string)this.GetValue(SelectedTabIdProperty); }
+            set { this.SetValue(SelectedTabIdProperty, value); }
+        }
+
+        private static void SelectTab(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var tabControl = ((PropertyGrid)d).Content as TabControl;
+            var tab = tabControl?.Items.OfType<TabItem>().FirstOrDefault(t => e.NewValue != null && Equals(t.Tag, e.NewValue));
+            if (tab != null)
+            {
+                tabControl.SelectedItem = tab;
+            }
         }
 
         private static void Rebuild(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -76,11 +97,22 @@ namespace PropertyTools.Wpf
                     groups.Children.Add(new GroupBox { Header = group.Header, Content = table });
                 }
 
-                tabControl.Items.Add(new TabItem { Header = tab.Header, Content = new ScrollViewer { Content = groups } });
+                tabControl.Items.Add(new TabItem { Header = tab.Header, Tag = tab.Id, Content = new ScrollViewer { Content = groups } });
             }
 
-            tabControl.SelectedIndex = 0;
+            // The tab shown first is the tab of the id held, else the first; the tab shown, and each tab chosen after, gives
+            // its id (as the current value, so that a binding of it stays).
             grid.Content = tabControl;
+            tabControl.SelectedItem = tabControl.Items.OfType<TabItem>().FirstOrDefault(t => grid.SelectedTabId != null && Equals(t.Tag, grid.SelectedTabId))
+                ?? tabControl.Items.OfType<TabItem>().FirstOrDefault();
+            grid.SetCurrentValue(SelectedTabIdProperty, (tabControl.SelectedItem as TabItem)?.Tag);
+            tabControl.SelectionChanged += (s, e) =>
+            {
+                if (e.OriginalSource == tabControl)
+                {
+                    grid.SetCurrentValue(SelectedTabIdProperty, (tabControl.SelectedItem as TabItem)?.Tag);
+                }
+            };
         }
     }
 }
