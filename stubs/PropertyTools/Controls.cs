@@ -10,11 +10,12 @@ using System.Windows.Media;
 
 namespace PropertyTools.Wpf
 {
-    /// <summary>A list of an enum's values; holds the selected value and the converter for the values' descriptions.</summary>
+    /// <summary>A list of an enum's values, one radio button each (its text through the description converter); the button of
+    /// the value held is checked, and checking a button sets the value.</summary>
     public class RadioButtonList : ItemsControl
     {
         public static readonly DependencyProperty ValueProperty = DependencyProperty.Register(
-            "Value", typeof(object), typeof(RadioButtonList), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+            "Value", typeof(object), typeof(RadioButtonList), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((RadioButtonList)d).CheckValue()));
 
         private Type enumType;
 
@@ -35,6 +36,31 @@ namespace PropertyTools.Wpf
         }
 
         public IValueConverter DescriptionConverter { get; set; }
+
+        protected override DependencyObject GetContainerForItemOverride()
+        {
+            return new RadioButton { Margin = new Thickness(0, 1, 0, 1) };
+        }
+
+        protected override void PrepareContainerForItemOverride(DependencyObject element, object item)
+        {
+            var button = (RadioButton)element;
+            button.Content = this.DescriptionConverter != null ? this.DescriptionConverter.Convert(item, typeof(string), null, CultureInfo.CurrentCulture) : item;
+            button.IsChecked = Equals(item, this.Value);
+            button.Checked += (s, e) => this.SetCurrentValue(ValueProperty, item);
+        }
+
+        private void CheckValue()
+        {
+            foreach (var item in this.Items)
+            {
+                var button = this.ItemContainerGenerator.ContainerFromItem(item) as RadioButton;
+                if (button != null)
+                {
+                    button.IsChecked = Equals(item, this.Value);
+                }
+            }
+        }
     }
 
     [ValueConversion(typeof(Color), typeof(Brush))]

@@ -57,10 +57,14 @@ namespace PropertyTools.Wpf
         /// <summary>The descriptor of the property in the grid's item type, set when the grid gets its items.</summary>
         public PropertyDescriptor Descriptor { get; set; }
 
+        /// <summary>The type of the property; for a definition of the item itself, the type of the grid's items.</summary>
         public Type PropertyType
         {
-            get { return this.Descriptor != null ? this.Descriptor.PropertyType : null; }
+            get { return this.Descriptor != null ? this.Descriptor.PropertyType : this.ItemType; }
         }
+
+        /// <summary>The grid's item type, set when the grid gets its items.</summary>
+        internal Type ItemType { get; set; }
 
         public Binding CreateBinding(string bindingPath, UpdateSourceTrigger trigger)
         {
