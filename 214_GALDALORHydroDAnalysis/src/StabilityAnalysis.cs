@@ -84,7 +84,7 @@ namespace GALDALOR.HydroD.Analysis {
         static StabilityAnalysis() {
             // Registers the execute command for this concept type once per process, which is why
             // it is done in the static constructor.
-            ConceptAction.Register<StabilityAnalysis>(LocalizationKeys.ExecuteCommand, x => { }, x => true, true, null, true);
+            ConceptAction.Register<StabilityAnalysis>(LocalizationKeys.ExecuteCommand, x => x.Execute(), x => true, true, null, true);
         }
 
         public StabilityAnalysis() {
@@ -95,9 +95,10 @@ namespace GALDALOR.HydroD.Analysis {
             azimuthAngles = new ScriptableList<Angle>(this, nameof(AzimuthAngles));
         }
 
-        public IEnumerable<Angle> AllHeelAngles => null;
+        // The heel angles and azimuths the analysis covers, of which the floating position shows one.
+        public IEnumerable<Angle> AllHeelAngles => HeelAngles.Value?.GenerateDistinctAngles().OrderBy(a => a.ConvertTo(Angle.Degree)).ToList() ?? [];
 
-        public IEnumerable<Angle> AllAzimuthAngles => null;
+        public IEnumerable<Angle> AllAzimuthAngles => AzimuthAngles;
 
         /// <summary>
         /// Every other model-dependent reference is validated against this model as its parent, so
@@ -126,7 +127,8 @@ namespace GALDALOR.HydroD.Analysis {
 
         [XmlIgnore]
         [Browsable(false)]
-        public IEnumerable<Angle?> HeelingForceAzimuthList => null;
+        public IEnumerable<Angle?> HeelingForceAzimuthList => new Angle?[] { null }.Concat(HeelingForceModel.Value?.GetWindHeelingMoments().OfType<UserDefinedWindHeelingBase>()
+            .SelectMany(w => w.Azimuths).Distinct().Select(a => (Angle?)a) ?? []);
 
         /// <summary>
         /// Duplicate azimuths are rejected only while a rotation axis must be specified. That is
@@ -142,13 +144,13 @@ namespace GALDALOR.HydroD.Analysis {
         public bool HasSpecifiedHeelingForceModel => true;
 
         [Browsable(false)]
-        public IEnumerable<HeelingForceModel> HeelingForceModelList => null;
+        public IEnumerable<HeelingForceModel> HeelingForceModelList => HydroModel.Value?.GetChildren().OfType<HeelingForceModel>() ?? [];
 
         [Browsable(false)]
-        public IEnumerable<DamageCases> DamageCasesList => null;
+        public IEnumerable<DamageCases> DamageCasesList => HydroModel.Value?.GetChildren().OfType<DamageCases>() ?? [];
 
         [Browsable(false)]
-        public IEnumerable<string> DamageCaseNames => null;
+        public IEnumerable<string> DamageCaseNames => DamageCases.Value?.GetDamageCases().Select(d => d.Name) ?? [];
 
         public bool HasSpecifiedHydroModel => true;
 
@@ -157,13 +159,13 @@ namespace GALDALOR.HydroD.Analysis {
         public bool LoadCaseDefinitionIsLoadingConditions => true;
 
         [Browsable(false)]
-        public IEnumerable<LoadingCondition> LoadingConditionList => null;
+        public IEnumerable<LoadingCondition> LoadingConditionList => HydroModel.Value?.GetDescendants<LoadingCondition>() ?? [];
 
         [Browsable(false)]
-        public IEnumerable<string> LoadingConditionNames => null;
+        public IEnumerable<string> LoadingConditionNames => GetLoadingConditions().Select(lc => lc.Name);
 
         [Browsable(false)]
-        public IEnumerable<LoadingConditions> LoadingConditionsList => null;
+        public IEnumerable<LoadingConditions> LoadingConditionsList => HydroModel.Value?.GetDescendants<LoadingConditions>() ?? [];
 
         [Browsable(false)]
         public bool IsHeelingForceAnglesCoverGzCurve => HeelingForceModel.Value == null || HeelingForceAngles.Value == null || HeelAngles.Value == null
@@ -183,17 +185,29 @@ namespace GALDALOR.HydroD.Analysis {
 
         public ReportWizardModel CreateReportWizardModel() => null;
 
-        public IEnumerable<string> GetArchiveFiles() => null;
+        // The model files the analysis reads its hull from go into the archive with it.
+        public IEnumerable<string> GetArchiveFiles() => GetInputFiles();
 
-        public IEnumerable<string> GetInputFiles() => null;
+        public IEnumerable<string> GetInputFiles() => GetInputFileInfo().Select(f => f.FilePath);
 
-        IEnumerable<FileConceptInfo> IInputFileProvider.GetInputFiles() => null;
+        IEnumerable<FileConceptInfo> IInputFileProvider.GetInputFiles() => GetInputFileInfo();
 
-        private IEnumerable<FileConceptInfo> GetInputFileInfo() => null;
+        private IEnumerable<FileConceptInfo> GetInputFileInfo() {
+            // The files of the element models that the hydro model's panel, Morison, compartment... models are made of.
+            var files = new List<FileConceptInfo>();
+            var elementModels = HydroModel.Value?.GetDescendants().OfType<ICombinableElementModelBasedConcept>().Select(m => m.GetElementModel()).Where(m => m != null).Distinct();
+            foreach (var elementModel in elementModels ?? []) {
+                CollectElementModelFiles(elementModel, files);
+            }
+            return files;
+        }
 
-        private void CollectElementModelFiles(IElementModelConcept elementModel, List<FileConceptInfo> files) {}
+        private void CollectElementModelFiles(IElementModelConcept elementModel, List<FileConceptInfo> files) {
+            files.AddRange(elementModel.GetFiles().Where(f => files.All(x => x.FilePath != f)).Select(f => new FileConceptInfo { FilePath = f, SourceConcept = elementModel }));
+        }
 
-        public IEnumerable<string> GetOutputFiles() => null;
+        // The results stay in memory: the run writes no files.
+        public IEnumerable<string> GetOutputFiles() => [];
 
         /// <summary>
         /// Resolves the wind direction used for a load case. The result may be null when neither an
@@ -266,7 +280,8 @@ namespace GALDALOR.HydroD.Analysis {
         private void OnHeelAnglesReferenceStateChanged(WorkspaceObject source) {
         }
 
-        IEnumerable<ResultSet> IResultsProvider.GetResults() => null;
+        // One set per load case, titled by its name, under which GetDataSourcesByTab finds its grids.
+        IEnumerable<ResultSet> IResultsProvider.GetResults() => Results?.LoadCaseResults.Select(lcr => new ResultSet(lcr, lcr.Name)) ?? Enumerable.Empty<ResultSet>();
 
         internal string GetResultsFilePath(string ext = ".json") => null;
 
@@ -313,7 +328,7 @@ namespace GALDALOR.HydroD.Analysis {
         protected override void ExecutionFaulted(FaultedEventArgs args) {
         }
 
-        public IEnumerable<DataSource> GetPlottableDataSources() => null;
+        public IEnumerable<DataSource> GetPlottableDataSources() => GetDataSources().Where(d => d.CanPlot);
 
         public DataSource GetDataSourcesByTab(string tabId, string resultSet, string subResultSetTitle) {
             // The GZ grid of the load case named by the result set; the other tabs have no grid yet.
@@ -344,7 +359,9 @@ namespace GALDALOR.HydroD.Analysis {
         }
 
         protected override long ComputeContextHashCode(object context) {
-            return 0L;
+            // The load cases of the run (their mass and centre of gravity) and the settings each is analysed with.
+            return ((IEnumerable<StabilityAnalysisContext>)context).Aggregate(17L, (hash, c) => hash * 31
+                + $"{c.LoadCase.Id}|{c.LoadCase.DryMass.Value}|{c.LoadCase.DryCenterOfGravity}|{c.FreeTrim}|{c.CutOff}|{c.InitialConditionChoice}|{c.RotationAxis}|{c.HeelingForceAzimuth?.Value}|{string.Join(";", c.HeelAngles.Select(a => a.Value))}|{string.Join(";", c.WindHeelAngles?.Select(a => a.Value) ?? [])}|{c.HeelingForces?.Count}".GetHashCode());
         }
 
         protected override void GetExecutionModel(out IExecutableTask task, out object context, bool throwException = true) {
@@ -557,8 +574,8 @@ namespace GALDALOR.HydroD.Analysis {
         [Scriptable]
         [DataMember]
         public bool AutoDetectRotationAxis {
-            get => true;
-            set { }
+            get => autoDetectRotationAxis;
+            set => SetValue(ref autoDetectRotationAxis, value, false);
         }
 
         /// <summary>
@@ -569,7 +586,7 @@ namespace GALDALOR.HydroD.Analysis {
         [EnableBy(nameof(AutoDetectRotationAxis))]
         public DamageCaseRotationAxis DamageCaseRotationAxis {
             get => damageCaseRotationAxis;
-            set { }
+            set => SetValue(ref damageCaseRotationAxis, value, false);
         }
 
         /// <summary>
@@ -618,14 +635,14 @@ namespace GALDALOR.HydroD.Analysis {
         [DataMember]
         public Color Color {
             get => color;
-            set { }
+            set => SetValue(ref color, value, false);
         }
 
         [Scriptable]
         [DataMember]
         public bool ShowRotationAxis {
-            get => true;
-            set { }
+            get => showRotationAxis;
+            set => SetValue(ref showRotationAxis, value, false);
         }
 
         /// <summary>
@@ -638,7 +655,7 @@ namespace GALDALOR.HydroD.Analysis {
         [GreaterThanZero]
         public Length AxisLength {
             get => axisLength;
-            set { }
+            set => SetValue(ref axisLength, value, false);
         }
 
         [Scriptable]
@@ -647,14 +664,14 @@ namespace GALDALOR.HydroD.Analysis {
         [GreaterThanZero]
         public Length AxisDiameter {
             get => axisDiameter;
-            set { }
+            set => SetValue(ref axisDiameter, value, false);
         }
 
         [Scriptable]
         [DataMember]
         public bool ShowWindArrows {
-            get => true;
-            set { }
+            get => showWindArrows;
+            set => SetValue(ref showWindArrows, value, false);
         }
 
         /// <summary>
@@ -677,7 +694,7 @@ namespace GALDALOR.HydroD.Analysis {
         [ValidNumber]
         public Length WindArrowLength {
             get => windArrowLength;
-            set { }
+            set => SetValue(ref windArrowLength, value, false);
         }
 
         /// <summary>
@@ -688,7 +705,7 @@ namespace GALDALOR.HydroD.Analysis {
         [ValidNumber]
         public Length WindArrowDistance {
             get => windArrowDistance;
-            set { }
+            set => SetValue(ref windArrowDistance, value, false);
         }
 
         [Scriptable]
@@ -697,7 +714,7 @@ namespace GALDALOR.HydroD.Analysis {
         [ValidNumber]
         public Length WindArrowDiameter {
             get => windArrowDiameter;
-            set { }
+            set => SetValue(ref windArrowDiameter, value, false);
         }
 
         /// <summary>
@@ -709,14 +726,14 @@ namespace GALDALOR.HydroD.Analysis {
         [ValidNumber]
         public Length WindArrowZ {
             get => windArrowZ;
-            set { }
+            set => SetValue(ref windArrowZ, value, false);
         }
 
         [Scriptable]
         [DataMember]
         public bool ShowFloatingPosition {
-            get => true;
-            set { }
+            get => showFloatingPosition;
+            set => SetValue(ref showFloatingPosition, value, false);
         }
 
         [Scriptable]
@@ -724,15 +741,15 @@ namespace GALDALOR.HydroD.Analysis {
         [EnableBy(nameof(ShowFloatingPosition))]
         public FloatingPositionModelOption FloatingPositionModelOption {
             get => floatingPositionModelOption;
-            set { }
+            set => SetValue(ref floatingPositionModelOption, value, false);
         }
 
         [Scriptable]
         [DataMember]
         [EnableBy(nameof(ShowFloatingPosition))]
         public bool ShowFloatingPositionOpenings {
-            get => true;
-            set { }
+            get => showFloatingPositionOpenings;
+            set => SetValue(ref showFloatingPositionOpenings, value, false);
         }
 
         /// <summary>
@@ -744,8 +761,8 @@ namespace GALDALOR.HydroD.Analysis {
         [EnableBy(nameof(ShowFloatingPosition))]
         [ItemsSourceProperty(nameof(LoadingConditionNames))]
         public string FloatingPositionLoadingCondition {
-            get => null;
-            set { }
+            get => floatingPositionLoadingCondition;
+            set => SetValue(ref floatingPositionLoadingCondition, value, false);
         }
 
         [Scriptable]
@@ -753,8 +770,8 @@ namespace GALDALOR.HydroD.Analysis {
         [EnableBy(nameof(ShowFloatingPosition))]
         [ItemsSourceProperty(nameof(DamageCaseNames))]
         public string FloatingPositionDamageCase {
-            get => null;
-            set { }
+            get => floatingPositionDamageCase;
+            set => SetValue(ref floatingPositionDamageCase, value, false);
         }
 
         /// <summary>
@@ -767,7 +784,7 @@ namespace GALDALOR.HydroD.Analysis {
         [ItemsSourceProperty(nameof(AllAzimuthAngles))]
         public Angle FloatingPositionAzimuth {
             get => floatingPositionAzimuth;
-            set { }
+            set => SetValue(ref floatingPositionAzimuth, value, false);
         }
 
         [Scriptable]
@@ -776,7 +793,7 @@ namespace GALDALOR.HydroD.Analysis {
         [ItemsSourceProperty(nameof(AllHeelAngles))]
         public Angle FloatingPositionHeelAngle {
             get => floatingPositionHeelAngle;
-            set { }
+            set => SetValue(ref floatingPositionHeelAngle, value, false);
         }
 
         bool CheckHeelingForceAzimuth(Angle? hf) {

@@ -126,25 +126,25 @@ namespace GALDALOR.HydroD.Analysis
         public List<StabilityRuleCheckLoadCaseResults> StabilityRuleCheckStabilityAnalysisResults { get; }
 
         /// <summary>
-        /// Starts as true.
+        /// Whether every referenced analysis has results to check (as UpdateCore reads them).
         /// </summary>
-        public bool IsReferencedAnalysisExecuted { get; } = true;
+        public bool IsReferencedAnalysisExecuted => StabilityAnalyses.Select(r => r.Value).Where(a => a != null).All(a => a.Results != null);
 
         /// <summary>
-        /// Starts as null, so the selection lists must be tolerated as empty.
+        /// The rules and stability analyses of the workspace.
         /// </summary>
         [Browsable(false)]
         [XmlIgnore]
-        public IEnumerable<StabilityRule> IntactStabilityRuleList { get; } = null;
+        public IEnumerable<StabilityRule> IntactStabilityRuleList => this.GetRoot().GetDescendants<StabilityRule>().Where(r => r.StabilityRuleCategory == StabilityRuleCategory.Intact);
 
         [Browsable(false)]
         [XmlIgnore]
-        public IEnumerable<StabilityRule> DamageStabilityRuleList { get; } = null;
+        public IEnumerable<StabilityRule> DamageStabilityRuleList => this.GetRoot().GetDescendants<StabilityRule>().Where(r => r.StabilityRuleCategory == StabilityRuleCategory.Damage);
 
 
         [Browsable(false)]
         [XmlIgnore]
-        public IEnumerable<Reference<StabilityAnalysis>> StabilityAnalysisList { get; } = null;
+        public IEnumerable<Reference<StabilityAnalysis>> StabilityAnalysisList => this.GetRoot().GetDescendants<StabilityAnalysis>().Select(sa => new Reference<StabilityAnalysis>(sa));
 
         private Reference<StabilityRule> intactStabilityRule;
 
@@ -246,7 +246,8 @@ namespace GALDALOR.HydroD.Analysis
 
         protected override bool GetResultStatus()
         {
-            return true;
+            // Up to date while the check has followed its last change and every analysis it checks is up to date.
+            return base.GetResultStatus() && StabilityAnalyses.Select(r => r.Value).Where(a => a != null).All(a => a.AreResultsUpToDate);
         }
 
         protected override void UpdateCore(CancellationToken cancellationToken)

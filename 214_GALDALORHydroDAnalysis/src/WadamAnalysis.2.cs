@@ -72,14 +72,13 @@ public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
     [ScriptableAttribute(false)]
     public bool EnableShrinkPlates
     {
-        // The getter always reports true and the setter discards the assigned value. A serialized
-        // or scripted false therefore does not survive a round trip.
         get
         {
-            return true;
+            return enableShrinkPlates;
         }
         set
         {
+            enableShrinkPlates = value;
         }
     }
 
@@ -125,13 +124,16 @@ public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
     public bool IsStructureModelSymmetryXz => false;
 
     [Browsable(false)]
-    public IEnumerable<LoadingCondition> LoadingConditionList => null;
+    public IEnumerable<LoadingCondition> LoadingConditionList => GetHydroModel()?.GetDescendants<LoadingCondition>() ?? [];
+
+    /// <summary>
+    /// The sea states and environment conditions of the loading condition's location.
+    /// </summary>
+    [Browsable(false)]
+    public IEnumerable<SeaState> SeaStateList => GetLocation()?.GetChildren().OfType<SeaState>() ?? [];
 
     [Browsable(false)]
-    public IEnumerable<SeaState> SeaStateList => null;
-
-    [Browsable(false)]
-    public IEnumerable<IEnvironmentCondition> EnvironmentConditionList => null;
+    public IEnumerable<IEnvironmentCondition> EnvironmentConditionList => GetLocation()?.GetChildren().OfType<IEnvironmentCondition>() ?? [];
 
     #endregion
 
