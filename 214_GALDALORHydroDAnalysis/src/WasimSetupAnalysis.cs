@@ -38,11 +38,12 @@ namespace GALDALOR.HydroD.Analysis
     [RequiredParent(new[] { typeof(AnalysesFolder), typeof(CompositeActivity) })]
     public partial class WasimSetupAnalysis : ExecutableConcept, IExecutableByCommand, IInputOutputFileProvider, IRenderable
     {
+        // The setup reads its input in its folder.
         public string WasimSetupInputFileName
         {
             get
             {
-                return null;
+                return WasimFileNames.InputFile;
             }
         }
 
@@ -78,9 +79,9 @@ namespace GALDALOR.HydroD.Analysis
 
         static WasimSetupAnalysis()
         {
-            // Three user actions are registered once per type. The execute action has an empty
-            // body and is always enabled.
-            ConceptAction.Register<WasimSetupAnalysis>(LocalizationKeys.ExecuteCommand, x => { }, x => true, true, null, true);
+            // Three user actions are registered once per type. The execute action starts the analysis
+            // in the background (behind its licence check) and is always enabled.
+            ConceptAction.Register<WasimSetupAnalysis>(LocalizationKeys.ExecuteCommand, x => x.ExecuteAsync(), x => true, true, null, true);
             // This overload gets the whole selection, so both the enabled check and the action run
             // over every selected concept, not only the one clicked.
             ConceptAction.Register<WasimSetupAnalysis>(LocalizationKeys.CreateMesh, (a, c) => { CreateMesh(c); }, (x, c) => x.CanCreateMesh(c), true, null, true, false);
@@ -155,7 +156,7 @@ namespace GALDALOR.HydroD.Analysis
         {
         }
 
-        public WasimSetupAnalysis(CompositeConcept parent, string name)
+        public WasimSetupAnalysis(CompositeConcept parent, string name) : base(parent, name)
         {
         }
 
@@ -766,9 +767,22 @@ return default(HullMeshContext);        }
         {
 return default(FreeSurfaceMeshContext);        }
 
+        // The setup runs in the analysis's folder from its input there, with the mesh settings the analysis holds; its
+        // input's card layout stands in no file, so none is written.
         public WasimSetupContext GetWasimSetupContext(bool creatingControlSurfaceOnly = false)
         {
-return default(WasimSetupContext);        }
+            return new WasimSetupContext
+            {
+                Name = Name, WorkingDirectory = GetPhysicalPath(), Arguments = WasimSetupInputFileName, FileName = WasimSetupInputFileName,
+                GenerateInputFile = DataPreparation, ExecuteWasimSetup = ExecuteWasimSetup, PatchContinuity = PatchContinuity,
+                DepthType = (WasimSetupDepthType)DepthType, Depth = Depth, MinimumAspectRatio = MinimumAspectRatio,
+                WasimSetupGlobalOrigin = (WasimSetupGlobalOriginType)GlobalOriginType, Ap = GlobalOriginAp, Fp = GlobalOriginFp,
+                WaterlineZ = ZWaterline, HeelAngle = HeelAngle, TrimAngle = TrimAngle, GenerateFreeSurfaceMesh = IsUsingParametricFreeSurfaceMeshing,
+                ExtensionOfWaterline = ExtensionOfWaterline, AspectRatioRadialGrid = AspectRatioRadialGrid, TotalMeshRadius = TotalMeshRadius,
+                MinimumNumberOfPanelsAcrossWakeSheet = MinimumNumberOfPanelsAcrossWakeSheet, EnforceWakeSheet = EnforceWakeSheet,
+                ApplyKuttaConditionsForWakeSheet = ApplyKuttaConditions, MinimumNumberOfPanelsBetweenHulls = MinimumNumberOfPanelsBetweenHulls
+            };
+        }
 
         public bool HasSpecifiedOffbodyPoints => true;
 
@@ -795,10 +809,11 @@ return default(BodyMotionPoints);        }
         {
         }
 
+        // The setup is one Wasim step on its context; without Execute Wasim setup the engine is not started.
         protected override void GetExecutionModel(out IExecutableTask task, out object context, bool throwException = true)
         {
-            task = null;
-            context = null;
+            context = GetWasimSetupContext();
+            task = ExecuteWasimSetup ? new WasimOperationTask(new WasimCommandSetup(x => { })) : new CompositeExecutableTask();
         }
 
         protected override void ExecutionCompleted(object context)
