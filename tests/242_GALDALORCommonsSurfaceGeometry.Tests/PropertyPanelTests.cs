@@ -67,9 +67,11 @@ namespace GALDALOR.Commons.SurfaceGeometry.Tests
 
             Assert.False(x.IsReadOnly);
             x.SetValue(pointView, 25.0);
+            Assert.Equal(25.0, pointView.X);
             DataFlowService.AwaitDataFlowUpdate();
             Assert.Equal(25.0, deck.Points[2].X.ValueInMeter);
-            Assert.Equal((25.0, 8.0, 10.0), (pointView.X, pointView.Y, pointView.Z));
+            var moved = deck.Points[2].Point.Point3D;
+            Assert.Equal((25.0, 8.0, 10.0), (moved.X, moved.Y, moved.Z));
         }
     }
 }

@@ -24,7 +24,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
         [Description("X coordinate")]
         public double X
         {
-            get => Selected?.Point.Point3D.X ?? 0;
+            get => Selected is PointConcept point ? point.X.ValueInMeter : Selected?.Point.Point3D.X ?? 0;
             set { if (Selected is PointConcept point) point.X.ValueInMeter = value; }
         }
 
@@ -33,7 +33,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
         [Description("Y coordinate")]
         public double Y
         {
-            get => Selected?.Point.Point3D.Y ?? 0;
+            get => Selected is PointConcept point ? point.Y.ValueInMeter : Selected?.Point.Point3D.Y ?? 0;
             set { if (Selected is PointConcept point) point.Y.ValueInMeter = value; }
         }
 
@@ -42,7 +42,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
         [Description("Z coordinate")]
         public double Z
         {
-            get => Selected?.Point.Point3D.Z ?? 0;
+            get => Selected is PointConcept point ? point.Z.ValueInMeter : Selected?.Point.Point3D.Z ?? 0;
             set { if (Selected is PointConcept point) point.Z.ValueInMeter = value; }
         }
 
