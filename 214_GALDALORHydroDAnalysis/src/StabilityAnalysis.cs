@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
@@ -141,7 +142,7 @@ namespace GALDALOR.HydroD.Analysis {
 
         [Browsable(false)]
         [XmlIgnore]
-        public bool HasSpecifiedHeelingForceModel => true;
+        public bool HasSpecifiedHeelingForceModel => HeelingForceModel.HasValue;
 
         [Browsable(false)]
         public IEnumerable<HeelingForceModel> HeelingForceModelList => HydroModel.Value?.GetChildren().OfType<HeelingForceModel>() ?? [];
@@ -152,11 +153,11 @@ namespace GALDALOR.HydroD.Analysis {
         [Browsable(false)]
         public IEnumerable<string> DamageCaseNames => DamageCases.Value?.GetDamageCases().Select(d => d.Name) ?? [];
 
-        public bool HasSpecifiedHydroModel => true;
+        public bool HasSpecifiedHydroModel => HydroModel.HasValue;
 
-        public bool LoadCaseDefinitionIsLoadingCondition => true;
+        public bool LoadCaseDefinitionIsLoadingCondition => LoadCaseDefinition == LoadCaseDefinition.LoadingCondition;
 
-        public bool LoadCaseDefinitionIsLoadingConditions => true;
+        public bool LoadCaseDefinitionIsLoadingConditions => LoadCaseDefinition == LoadCaseDefinition.LoadingConditions;
 
         [Browsable(false)]
         public IEnumerable<LoadingCondition> LoadingConditionList => HydroModel.Value?.GetDescendants<LoadingCondition>() ?? [];
@@ -185,8 +186,8 @@ namespace GALDALOR.HydroD.Analysis {
 
         public ReportWizardModel CreateReportWizardModel() => null;
 
-        // The model files the analysis reads its hull from go into the archive with it.
-        public IEnumerable<string> GetArchiveFiles() => GetInputFiles();
+        // The model files the analysis reads its hull from, and its results file, go into the archive with it.
+        public IEnumerable<string> GetArchiveFiles() => GetInputFiles().Concat(GetOutputFiles());
 
         public IEnumerable<string> GetInputFiles() => GetInputFileInfo().Select(f => f.FilePath);
 
@@ -206,8 +207,8 @@ namespace GALDALOR.HydroD.Analysis {
             files.AddRange(elementModel.GetFiles().Where(f => files.All(x => x.FilePath != f)).Select(f => new FileConceptInfo { FilePath = f, SourceConcept = elementModel }));
         }
 
-        // The results stay in memory: the run writes no files.
-        public IEnumerable<string> GetOutputFiles() => [];
+        // The results file the run writes.
+        public IEnumerable<string> GetOutputFiles() => Results == null ? [] : [GetResultsFilePath()];
 
         /// <summary>
         /// Resolves the wind direction used for a load case. The result may be null when neither an
@@ -283,7 +284,11 @@ namespace GALDALOR.HydroD.Analysis {
         // One set per load case, titled by its name, under which GetDataSourcesByTab finds its grids.
         IEnumerable<ResultSet> IResultsProvider.GetResults() => Results?.LoadCaseResults.Select(lcr => new ResultSet(lcr, lcr.Name)) ?? Enumerable.Empty<ResultSet>();
 
-        internal string GetResultsFilePath(string ext = ".json") => null;
+        internal string GetResultsFilePath(string ext = ".json") {
+            var folder = GetPhysicalPath();
+            Directory.CreateDirectory(folder);
+            return Path.Combine(folder, "stability" + ext);
+        }
 
         protected void OnHydroModelChanged(Reference<HydroModel> oldValue, Reference<HydroModel> newValue) {
         }
@@ -356,6 +361,9 @@ namespace GALDALOR.HydroD.Analysis {
         protected override void ExecutionCompleted(object context) {
             executionContexts = context as CompositeMessageContext<StabilityAnalysisContext>;
             LoadResults();
+            // Kept in the results file, from which a reopened workspace reads them.
+            using var stream = File.Create(GetResultsFilePath());
+            System.Text.Json.JsonSerializer.Serialize(stream, Results, MaximumKgAnalysis.ResultsFileOptions);
         }
 
         protected override long ComputeContextHashCode(object context) {
@@ -383,6 +391,13 @@ namespace GALDALOR.HydroD.Analysis {
         }
 
         protected override void LoadResultsFromFile() {
+            // Before the first run there is no results file to read.
+            var resultsFilePath = GetResultsFilePath();
+            if (!File.Exists(resultsFilePath)) {
+                return;
+            }
+            using var stream = File.OpenRead(resultsFilePath);
+            Results = System.Text.Json.JsonSerializer.Deserialize<StabilityAnalysisResults>(stream, MaximumKgAnalysis.ResultsFileOptions);
         }
 
         private void CreateMasterListingFile(IEnumerable<string> files) {}

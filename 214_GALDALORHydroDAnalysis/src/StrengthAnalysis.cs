@@ -198,7 +198,8 @@ namespace GALDALOR.HydroD.Analysis
         
         public DataSource GetDataSourcesByTab(string tabId, string resultSet, string subResultSetTitle)
         {
-            return null;
+            // The loads of the result set shown (titled by its load case) on the Loads tab.
+            return Enum.TryParse(tabId, out Tabs tab) && tab == Tabs.Loads ? GetDataSources().FirstOrDefault(d => d.Title == resultSet) : null;
         }
 
         #endregion IDataSourceProvider

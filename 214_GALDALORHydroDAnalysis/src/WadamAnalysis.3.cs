@@ -106,17 +106,10 @@ namespace GALDALOR.HydroD.Analysis
         public Reference<IElementModelConcept> StructureModel
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get
-            {
-                // Always returns null, so callers reading StructureModel must handle a missing
-                // reference. Any value assigned through the setter is dropped.
-                return null;
-            }
+            get { return structureModel; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set
-            {
-            }
+            set { structureModel = value; }
         }
 
         /// <summary>

@@ -115,6 +115,16 @@ namespace GALDALOR.HydroD.Analysis
             return ValidationResult.Success;
         }
 
+        /// <summary>
+        /// The structure model the loads are transferred to is optional; one chosen must hold its (loaded) element model.
+        /// </summary>
+        private ValidationResult ValidateStructureModel(string propertyName, object value)
+        {
+            if (LoadTransfer && StructureModel.Value is { } model && model.GetModel() == null)
+                return Error(LocalizationKeys.InvalidElementModel);
+            return ValidationResult.Success;
+        }
+
         private ValidationResult ValidateDiscardMorisonModel(string propertyName, object value)
         {
             if (DiscardMorisonModel && HydroModel.HasValue && !HasMorisonModel())
@@ -218,5 +228,71 @@ namespace GALDALOR.HydroD.Analysis
                 return Error(LocalizationKeys.SeaStateNotSpecified);
             return ValidationResult.Success;
         }
+
+        private ValidationResult Check(bool refused, LocalizationKeys key) => refused ? Error(key) : ValidationResult.Success;
+
+        // The drag linearisation (stochastic or by wave heights) iterates until its motions change less than these.
+        private bool IsDragLinearized => UseMorisonModel && (DragMethod == Wadam.DragMethod.Stochastic || DragMethod == Wadam.DragMethod.WaveHeight);
+
+        private ValidationResult ValidateTranslationalConvergenceCriteria(string propertyName, object value) =>
+            Check(IsDragLinearized && TranslationalConvergenceCriteria.Value <= 0, LocalizationKeys.ValueShouldGreaterThanZero);
+
+        private ValidationResult ValidateRotationalConvergenceCriteria(string propertyName, object value) =>
+            Check(IsDragLinearized && RotationalConvergenceCriteria.Value <= 0, LocalizationKeys.ValueShouldGreaterThanZero);
+
+        // The load transfer's settings count only while the loads are transferred.
+        private ValidationResult ValidateLoadTransferPanelPlateValues(string propertyName, object value) =>
+            Check(LoadTransfer && (PanelPlateOutOfPlaneTolerance.Value < 0 || PanelToPlateAngularDifference.Value < 0), LocalizationKeys.ValueShouldNotBeNegative);
+
+        // Beam and composite models take the loads of the Morison model's beams.
+        private ValidationResult ValidateLoadTransferStructuralModelType(string propertyName, object value) =>
+            Check(LoadTransfer && LoadTransferStructuralModelType != LoadTransferStructuralModelType.ShellSolid && !HasMorisonModel(), LocalizationKeys.BeamAndCompositeLoadTransferRequiresMorisonModel);
+
+        // Which model types take the static gravity load is not told by the code: nothing to check here.
+        private ValidationResult ValidateStaticGravityWithModelTypes(string propertyName, object value) => ValidationResult.Success;
+
+        // The detailed options' show toggles only show or hide their rows.
+        private ValidationResult ValidateShowDetailStaticLoad(string propertyName, object value) => ValidationResult.Success;
+
+        private ValidationResult ValidateLoadTransferDynamicShowDetailedOptions(string propertyName, object value) => ValidationResult.Success;
+
+        private ValidationResult ValidateWaveStretchingWithModelTypes(string propertyName, object value) =>
+            Check(LoadTransfer && LoadTransferIncludeWaveStretching && LoadTransferStructuralModelType == LoadTransferStructuralModelType.Composite && HydroModelBoundaryType != BoundaryType.Fixed,
+                LocalizationKeys.CompositeNonFixedModelForWaveStretching);
+
+        private ValidationResult ValidateIncludeInertiaWithModelTypes(string propertyName, object value) =>
+            Check(LoadTransfer && !LoadTransferIncludeInertia && LoadTransferStructuralModelType != LoadTransferStructuralModelType.ShellSolid, LocalizationKeys.InertiaAlwaysOnIfBeamOrCompositeModel);
+
+        private ValidationResult ValidateLoadTransferPressureReductionZoneExtension(string propertyName, object value) =>
+            Check(LoadTransfer && PressureReductionZone && LoadTransferPressureReductionZoneExtension.Value < 0, LocalizationKeys.ValueShouldNotBeNegative);
+
+        // The pressure is tapered from Xmin to Xmax.
+        private ValidationResult ValidateLoadTransferPressureReductionXmin(string propertyName, object value) =>
+            Check(LoadTransfer && PressureReductionZone && LoadTransferPressureReduction && LoadTransferPressureReductionXmin.Value >= LoadTransferPressureReductionXmax.Value, LocalizationKeys.XminGreaterOrEqualToXmax);
+
+        private ValidationResult ValidateLoadTransferPressureReductionXmax(string propertyName, object value) => ValidateLoadTransferPressureReductionXmin(propertyName, value);
+
+        // The index of the first load case to create, counted from 1.
+        private ValidationResult ValidateLoadTransferFirstLoadCase(string propertyName, object value) =>
+            Check(LoadTransfer && LoadTransferSpecifyFirstLoadCase && LoadTransferFirstLoadCase < 1, LocalizationKeys.ValueShouldNoLessThanOne);
+
+        // The refinement of the mesh near the free surface is made for one body's panel model.
+        private ValidationResult ValidateUseMeshRefinementNearFreeSurface(string propertyName, object value) =>
+            Check(UseMeshRefinementNearFreeSurface && IsMultiBodyModel, LocalizationKeys.MeshRefinementNearSurfaceCannotBeUsedWithMultibody);
+
+        private ValidationResult ValidateMeshRefinementZoneExtension(string propertyName, object value) =>
+            Check(UseMeshRefinementNearFreeSurface && MeshRefinementZoneExtension <= 0, LocalizationKeys.ValueShouldGreaterThanZero);
+
+        private ValidationResult ValidateMeshRefinementGrowthRatio(string propertyName, object value) =>
+            Check(UseMeshRefinementNearFreeSurface && MeshRefinementGrowthRatio <= 0, LocalizationKeys.ValueShouldGreaterThanZero);
+
+        private ValidationResult ValidateNumberOfElementsInMeshRefinementZone(string propertyName, object value) =>
+            Check(UseMeshRefinementNearFreeSurface && NumberOfElementsInMeshRefinementZone < 1, LocalizationKeys.ValueShouldNoLessThanOne);
+
+        private ValidationResult ValidateMeshSmoothing(string propertyName, object value) =>
+            Check(UseMeshRefinementNearFreeSurface && MeshRefinementSmoothing < 0, LocalizationKeys.ValueShouldNotBeNegative);
+
+        private ValidationResult ValidateMeshSplitNumber(string propertyName, object value) =>
+            Check(UseMeshRefinementNearFreeSurface && NumberOfElementsSplitInMeshRefinement >= NumberOfElementsInMeshRefinementZone, LocalizationKeys.SplitElementsShouldBeSmallerThanTotalElements);
     }
 }

@@ -30,9 +30,10 @@ namespace GALDALOR.HydroD.Analysis
         }
 
         /// <summary>
-        /// The load case results this result belongs to.
+        /// The load case results this result belongs to (left out of the results file, which holds it around this result).
         /// </summary>
         [Browsable(false)]
+        [System.Text.Json.Serialization.JsonIgnore]
         public StabilityAnalysisLoadCaseResults ParentLoadCaseResult { get; set; }
 
         /// <summary>

@@ -108,6 +108,18 @@ namespace GALDALOR.HydroD.Analysis.Tests
             public long Hash() => ComputeExecutionModelHashCode();
         }
 
+        private class RunStrength : StrengthAnalysis
+        {
+            public RunStrength(CompositeConcept parent, string name) : base(parent, name) { }
+
+            public void Run()
+            {
+                GetExecutionModel(out var task, out var context);
+                task.Execute(new Scope(task, context), context);
+                ExecutionCompleted(context);
+            }
+        }
+
         [Fact]
         public void TheExecuteActionRunsExecuteUpToItsLicenceCheck()
         {
@@ -147,7 +159,10 @@ namespace GALDALOR.HydroD.Analysis.Tests
             Assert.Equal(new[] { damageCases }, analysis.DamageCasesList);
             Assert.Equal(new[] { "DC1" }, analysis.DamageCaseNames);
             Assert.Equal(new[] { wind }, analysis.HeelingForceModelList);
+            // The rows its hydro model and one loading condition enable, and those a heeling force model enables.
+            Assert.Equal(new[] { true, true, false, false }, new[] { analysis.HasSpecifiedHydroModel, analysis.LoadCaseDefinitionIsLoadingCondition, analysis.LoadCaseDefinitionIsLoadingConditions, analysis.HasSpecifiedHeelingForceModel });
             analysis.HeelingForceModel = userWind;
+            Assert.True(analysis.HasSpecifiedHeelingForceModel);
             Assert.Equal(new double?[] { null, 30 }, analysis.HeelingForceAzimuthList.Select(a => a.HasValue ? Math.Round(a.Value.ConvertTo(Angle.Degree), 6) : (double?)null));
             Assert.Equal(new[] { 0.0, 2, 4 }, analysis.AllHeelAngles.Select(a => Math.Round(a.ConvertTo(Angle.Degree), 6)));
             Assert.Equal(90, analysis.AllAzimuthAngles.Single().ConvertTo(Angle.Degree), 9);
@@ -208,6 +223,44 @@ namespace GALDALOR.HydroD.Analysis.Tests
             Assert.NotEqual(hash, analysis.Hash());
             ((IUpdatable)analysis).Update(new IChangeable[0], System.Threading.CancellationToken.None);
             Assert.False(ruleCheck.AreResultsUpToDate);
+        }
+
+        [Fact]
+        public void ARunsResultsAreReadBackFromItsFileWhenItsWorkspaceIsOpenedAgain()
+        {
+            var analysis = new RunAnalysis(new AnalysesFolder(workspace, "Analyses"), "Stab1") { HydroModel = condition.GetHydroModel(), LoadingCondition = condition, HeelAngles = heelAngles };
+
+            analysis.Run();
+
+            var file = Path.Combine(analysis.GetPhysicalPath(), "stability.json");
+            Assert.Equal(new[] { file }, analysis.GetOutputFiles());
+            Assert.Contains(file, analysis.GetArchiveFiles());
+            // Opened again, the workspace's script makes the analysis anew, which reads its results from the file.
+            var reopened = new Workspace { Name = "WS" };
+            ((IWorkspace)reopened).SetFileName(Path.Combine(folder, "WS.hyd"));
+            ((IWorkspace)reopened).InitializeWorkspace(new Services());
+            var again = new StabilityAnalysis(new AnalysesFolder(reopened, "Analyses"), "Stab1");
+            var run = analysis.Results.LoadCaseResults.Single();
+            var read = Assert.Single(again.Results.LoadCaseResults);
+            Assert.Equal(run.Name, read.Name);
+            Assert.Equal(run.Results.Select(r => r.RightingArm.ConvertTo(Length.Metre)), read.Results.Select(r => r.RightingArm.ConvertTo(Length.Metre)));
+            Assert.Same(read.Results, again.GetDataSourcesByTab("Results", Assert.Single(((IResultsProvider)again).GetResults()).Title, null).Items);
+        }
+
+        [Fact]
+        public void TheResultsPanelsGenerateTableFindsTheLoadsOfTheStrengthResultSetShownOnItsLoadsTab()
+        {
+            var hydro = condition.GetHydroModel();
+            new LoadCrossSections(hydro, "Sections") { SectionPlaneType = SectionPlaneType.YZ }.Sections.Add(new LoadCrossSectionsInterval(5 * Length.Metre, 5 * Length.Metre, 1 * Length.Metre));
+            var strength = new RunStrength(new AnalysesFolder(workspace, "Analyses"), "Strength") { HydroModel = hydro, LoadingCondition = condition };
+            strength.Run();
+
+            // As the panel asks: the id of the tab shown, and the titles of the result set and sub-set shown.
+            var set = Assert.Single(((IResultsProvider)strength).GetResults());
+            var source = strength.GetDataSourcesByTab("Loads", set.Title, null);
+            Assert.Same(((StrengthAnalysisResults)set.Results).LoadCrossSectionResults, source.Items);
+            Assert.Equal(strength.GetDataSources().Single().Name, source.Name);
+            Assert.Null(strength.GetDataSourcesByTab(null, set.Title, null));
         }
     }
 }

@@ -91,7 +91,7 @@ namespace GALDALOR.HydroD.Analysis.Tests
             // against a right-hand positive heel).
             var heelAngles = new GALDALOR.HydroD.HydroModeling.HeelAngles();
             heelAngles.Items.Add(new GALDALOR.HydroD.HydroModeling.HeelAngleInterval(0 * Angle.Degree, 2 * Angle.Degree, 1 * Angle.Degree));
-            var analysis = new RunAnalysis { Name = "Stab1", HeelAngles = heelAngles, FreeTrim = true };
+            var analysis = new RunAnalysis(folder) { HeelAngles = heelAngles, FreeTrim = true };
             var loadCase = new LoadCase
             {
                 Id = "LC1-", Name = "LC1-", Directory = folder, PanelModel = new PanelModel { FileName = "BoxT1.FEM" },
@@ -154,7 +154,7 @@ namespace GALDALOR.HydroD.Analysis.Tests
             heelAngles.Items.Add(new GALDALOR.HydroD.HydroModeling.HeelAngleInterval(0 * Angle.Degree, 10 * Angle.Degree, 2 * Angle.Degree));
             var windAngles = new GALDALOR.HydroD.HydroModeling.HeelAngles();
             windAngles.Items.Add(new GALDALOR.HydroD.HydroModeling.HeelAngleInterval(0 * Angle.Degree, 10 * Angle.Degree, 5 * Angle.Degree));
-            var analysis = new RunAnalysis { Name = "Stab1", HeelAngles = heelAngles, FreeTrim = true, HeelingForceModel = heelingForceModel, HeelingForceAngles = windAngles };
+            var analysis = new RunAnalysis(folder) { HeelAngles = heelAngles, FreeTrim = true, HeelingForceModel = heelingForceModel, HeelingForceAngles = windAngles };
             var loadCase = new LoadCase
             {
                 Id = "LC1", Name = "LC1", Directory = folder, PanelModel = new PanelModel { FileName = "BoxT1.FEM" },
@@ -183,7 +183,7 @@ namespace GALDALOR.HydroD.Analysis.Tests
             // The box's GM is 1/6 m: a required GM of 0.2 m fails it, 0.1 m passes it.
             var heelAngles = new GALDALOR.HydroD.HydroModeling.HeelAngles();
             heelAngles.Items.Add(new GALDALOR.HydroD.HydroModeling.HeelAngleInterval(0 * Angle.Degree, 2 * Angle.Degree, 1 * Angle.Degree));
-            var analysis = new RunAnalysis { Name = "Stab1", HeelAngles = heelAngles, FreeTrim = true };
+            var analysis = new RunAnalysis(folder) { HeelAngles = heelAngles, FreeTrim = true };
             var loadCase = new LoadCase
             {
                 Id = "LC1", Name = "LC1", Directory = folder, PanelModel = new PanelModel { FileName = "BoxT1.FEM" },
@@ -240,7 +240,7 @@ namespace GALDALOR.HydroD.Analysis.Tests
 
             var heelAngles = new GALDALOR.HydroD.HydroModeling.HeelAngles();
             heelAngles.Items.Add(new GALDALOR.HydroD.HydroModeling.HeelAngleInterval(0 * Angle.Degree, 30 * Angle.Degree, 1 * Angle.Degree));
-            var analysis = new RunAnalysis { Name = "Stab1", HeelAngles = heelAngles, FreeTrim = true, HydroModel = hydro };
+            var analysis = new RunAnalysis(folder) { HeelAngles = heelAngles, FreeTrim = true, HydroModel = hydro };
             var loadCase = new LoadCase
             {
                 Id = "LC1", Name = "LC1", Directory = folder, PanelModel = new PanelModel { FileName = "BoxT1.FEM" },
@@ -280,9 +280,18 @@ namespace GALDALOR.HydroD.Analysis.Tests
             public void ReleaseServiceLifeTimeScope(object serviceLifeTimeID) { }
         }
 
-        // The analysis as the program completes its execution.
+        // The analysis as the program completes its execution, in a workspace in the test's folder (where it writes its results).
         private class RunAnalysis : StabilityAnalysis
         {
+            public RunAnalysis(string folder) : base(new AnalysesFolder(Workspace(folder), "Analyses"), "Stab1") { }
+
+            private static GALDALOR.Sesam.Commons.ConceptCore.Workspace Workspace(string folder)
+            {
+                var workspace = new GALDALOR.Sesam.Commons.ConceptCore.Workspace { Name = "WS" };
+                ((GALDALOR.Sesam.Commons.ApplicationCore.IWorkspace)workspace).SetFileName(Path.Combine(folder, "WS.hyd"));
+                return workspace;
+            }
+
             public void Completed(object context) => ExecutionCompleted(context);
         }
 

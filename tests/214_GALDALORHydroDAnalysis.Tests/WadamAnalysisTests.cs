@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using GALDALOR.BRIX.TaskExecution.ExecutionModel;
+using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Analysis.Wadam;
 using GALDALOR.HydroD.Environment;
 using GALDALOR.HydroD.HydroModeling;
@@ -200,6 +201,25 @@ namespace GALDALOR.HydroD.Analysis.Tests
             var value = typeof(WadamAnalysis).GetProperty(property).GetValue(analysis);
             Validator.TryValidateProperty(value, new ValidationContext(analysis) { MemberName = property }, results);
             return results.Select(r => r.ErrorMessage).FirstOrDefault(m => !m.Contains("Required"));
+        }
+
+        [Fact]
+        public void AWadamAnalysisMadeInAWorkspaceWithItsServicesKeepsItsStructureModelWhichMustBeLoaded()
+        {
+            Directory.CreateDirectory(folder);
+            var workspace = new Workspace { Name = "WS" };
+            ((IWorkspace)workspace).SetFileName(Path.Combine(folder, "WS.hyd"));
+            var structure = new ElementModel { Name = "Structure", FileName = WriteBox("StructureT1.FEM", 0, 10) };
+            ((ICompositeConcept)new ModelsFolder(workspace, "Models")).Add(structure);
+            ((IWorkspace)workspace).InitializeWorkspace(new CrossCurvesAnalysisTests.MessagesOnly());
+
+            // Made as the Command window's script makes it: attached, it is validated.
+            var analysis = new WadamAnalysis(new AnalysesFolder(workspace, "Analyses"), "Wadam1") { StructureModel = new Reference<IElementModelConcept>(structure) };
+
+            Assert.Same(structure, analysis.StructureModel.Value);
+            Assert.Contains("InvalidElementModel", Error(analysis, nameof(WadamAnalysis.StructureModel)));
+            structure.Load();
+            Assert.Null(Error(analysis, nameof(WadamAnalysis.StructureModel)));
         }
 
         [Fact]
