@@ -365,10 +365,8 @@ namespace GALDALOR.HydroD.Analysis
 
         public int StruSteps
         {
-            get => 0;
-            set
-            {
-            }
+            get => struSteps;
+            set => SetValue(ref struSteps, value, false);
         }
 
         /// <summary>
@@ -396,7 +394,7 @@ namespace GALDALOR.HydroD.Analysis
             return null;
         }
 
-        public bool IsPrefixEnabled => true;
+        public bool IsPrefixEnabled => !UseAnalysisNameAsPrefix;
 
         private string GetLoadTransferFilesPrefix()
         {
@@ -672,7 +670,7 @@ namespace GALDALOR.HydroD.Analysis
         [ValidationMethod(nameof(ValidateStructureModel))]
         [DataMember]
         [RequiredReference]
-        public Reference<IElementModelConcept> StructureModel { get { return structureModel; } set { } }
+        public Reference<IElementModelConcept> StructureModel { get { return structureModel; } set { SetReference(ref structureModel, value, false); } }
 
         /// <summary>
         /// StartTime is shown only for standalone time-domain transfer and edited only under the
@@ -715,7 +713,7 @@ namespace GALDALOR.HydroD.Analysis
 
         [DataMember]
         [Scriptable]
-        public WasimAnalysisOptions.OutputLoadInterfaceFileType OutputLoadInterfaceFileType { get { return outputLoadInterfaceFileType; } set { } }
+        public WasimAnalysisOptions.OutputLoadInterfaceFileType OutputLoadInterfaceFileType { get { return outputLoadInterfaceFileType; } set { SetValue(ref outputLoadInterfaceFileType, value, false); } }
 
 
         /// <summary>
@@ -724,7 +722,7 @@ namespace GALDALOR.HydroD.Analysis
         [DataMember]
         [GreaterThanZero]
         [Scriptable]
-        public Fraction PanelPlateOutOfPlaneTolerance { get { return panelPlateOutOfPlaneTolerance; } set { } }
+        public Fraction PanelPlateOutOfPlaneTolerance { get { return panelPlateOutOfPlaneTolerance; } set { SetValue(ref panelPlateOutOfPlaneTolerance, value, false); } }
 
         /// <summary>
         /// The angular difference must be strictly greater than zero.
@@ -732,12 +730,12 @@ namespace GALDALOR.HydroD.Analysis
         [DataMember]
         [GreaterThanZero]
         [Scriptable]
-        public Angle PanelToPlateAngularDifference { get { return panelToPlateAngularDifference; } set { } }
+        public Angle PanelToPlateAngularDifference { get { return panelToPlateAngularDifference; } set { SetValue(ref panelToPlateAngularDifference, value, false); } }
 
         [Scriptable]
         [EnableBy(nameof(IsUsingFrequencyDomainCondition))]
         [DataMember]
-        public WasimAnalysisOptions.LoadTransferWaterlinePressureType LoadTransferWaterlinePressureType { get { return loadTransferWaterlinePressureType; } set { } }
+        public WasimAnalysisOptions.LoadTransferWaterlinePressureType LoadTransferWaterlinePressureType { get { return loadTransferWaterlinePressureType; } set { SetValue(ref loadTransferWaterlinePressureType, value, false); } }
 
         [DataMember]
         [Scriptable]
@@ -752,7 +750,7 @@ namespace GALDALOR.HydroD.Analysis
         [EnableBy(nameof(IsUsingFrequencyDomainConditionAndPressureReductionZone))]
         [EnabledAndGreaterThanZero(nameof(IsUsingFrequencyDomainConditionAndPressureReductionZone))]
         [Scriptable]
-        public Length ZoneExtension { get { return zoneExtension; } set { } }
+        public Length ZoneExtension { get { return zoneExtension; } set { SetValue(ref zoneExtension, value, false); } }
 
         [Scriptable]
         [EnableBy(nameof(IsUsingFrequencyDomainConditionAndPressureReductionZone))]
@@ -790,15 +788,15 @@ namespace GALDALOR.HydroD.Analysis
         [Scriptable]
         [DataMember]
         [EnableBy(nameof(IsPrefixEnabled))]
-        public string Prefix { get { return null; } set { } }
+        public string Prefix { get { return prefix; } set { SetValue(ref prefix, value, false); } }
 
         [Scriptable]
         [DataMember]
-        public bool UseAnalysisNameAsPrefix { get { return true; } set { } }
+        public bool UseAnalysisNameAsPrefix { get { return useAnalysisNameAsPrefix; } set { SetValue(ref useAnalysisNameAsPrefix, value, false); } }
 
         [Scriptable]
         [DataMember]
-        public OutputFileOperationType OutputFileOperationType { get { return outputFileOperationType; } set { } }
+        public OutputFileOperationType OutputFileOperationType { get { return outputFileOperationType; } set { SetValue(ref outputFileOperationType, value, false); } }
 
         [DataMember]
         [Scriptable]
@@ -807,7 +805,7 @@ namespace GALDALOR.HydroD.Analysis
 
         [DataMember]
         [Scriptable]
-        public bool EnableExtraParameters { get { return true; } set { } }
+        public bool EnableExtraParameters { get { return enableExtraParameters; } set { SetValue(ref enableExtraParameters, value, false); } }
 
         /// <summary>
         /// ExtraParameters is shown only while EnableExtraParameters is set.
@@ -815,11 +813,11 @@ namespace GALDALOR.HydroD.Analysis
         [DataMember]
         [Scriptable]
         [VisibleBy(nameof(EnableExtraParameters))]
-        public string ExtraParameters { get { return null; } set { } }
+        public string ExtraParameters { get { return extraParameters; } set { SetValue(ref extraParameters, value, false); } }
 
         [DataMember]
         [Scriptable]
-        public bool ShowStructureModel { get { return true; } set { } }
+        public bool ShowStructureModel { get { return showStructureModel; } set { SetValue(ref showStructureModel, value, true); } }
 
         private bool executeLoadTransfer;
 
@@ -861,17 +859,17 @@ namespace GALDALOR.HydroD.Analysis
 
         private string prefix;
 
-        private bool useAnalysisNameAsPrefix;
+        private bool useAnalysisNameAsPrefix = true;
 
         private OutputFileOperationType outputFileOperationType;
 
         private WasimAnalysisOptions.SestraAnalysisType sestraAnalysisType;
 
-        private bool enableExtraParameters;
+        private bool enableExtraParameters = true;
 
         private string extraParameters;
 
-        private bool showStructureModel;
+        private bool showStructureModel = true;
 
         #endregion Public Properties
     }

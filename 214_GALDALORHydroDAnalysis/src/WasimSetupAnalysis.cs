@@ -114,11 +114,11 @@ namespace GALDALOR.HydroD.Analysis
         private long? meshHashCode;
         private long? meshHashCodeWaterline;
         private RelationalList<MeshSetting> meshSettings;
-        private bool executeWasimSetup;
-        private bool dataPreparation;
-        private bool patchContinuity;
+        private bool executeWasimSetup = true;
+        private bool dataPreparation = true;
+        private bool patchContinuity = true;
         private WasimAnalysisOptions.DepthType depthType;
-        private bool createControlSurface;
+        private bool createControlSurface = true;
         private double distanceFromHull;
         private double waterlineElementSpacingFactor;
         private double circumferentialMeshMethod;
@@ -132,25 +132,31 @@ namespace GALDALOR.HydroD.Analysis
         private Position3D referencePointHeaveCorrection;
         private WasimAnalysisOptions.GlobalOriginType globalOriginType;
         private WasimAnalysisOptions.FreeSurfaceMeshGenerationType freeSurfaceMeshGenerationType;
-        private bool applyKuttaConditions;
+        private bool applyKuttaConditions = true;
         private double? extensionOfWaterline;
         private double aspectRatioRadialGrid;
         private double totalMeshRadius;
         private int? numberOfElementsAlongWaterline;
         private int minimumNumberOfPanelsAcrossWakeSheet;
-        private bool enforceWakeSheet;
+        private bool enforceWakeSheet = true;
         private int minimumNumberOfPanelsBetweenHulls;
-        private bool meshRefinementRegionNearHull;
+        private bool meshRefinementRegionNearHull = true;
         private double sizeOfRefinedRegion;
         private int? numberOfElementsInRefinedRegion;
-        private bool enableExtraParameters;
+        private bool enableExtraParameters = true;
         private string extraParameters;
-        private bool showSymmetricParts;
-        private bool showHull;
-        private bool showFreeSurface;
-        private bool showControlSurface;
-        private bool showEdges;
-        private bool showHydroPressureArrows;
+        private bool showSymmetricParts = true;
+        private bool showHull = true;
+        private bool showFreeSurface = true;
+        private bool showControlSurface = true;
+        private bool showEdges = true;
+        private bool showHydroPressureArrows = true;
+        private double xLengthFactor;
+        private double yLengthFactor;
+        private double verticalGrowthRatio;
+        private WasimAnalysisOptions.ModelToRender modelToRender = WasimAnalysisOptions.ModelToRender.None;
+        private bool calculateWaveAddedResistance = true;
+        private int radialElementNumber = 1;
 
         public WasimSetupAnalysis()
         {
@@ -426,12 +432,8 @@ return default(SectionModel);        }
         [FilterProperty(nameof(FileNameFilter))]
         public string HydroMeshDatabaseFileName
         {
-            get
-            {
-return default(string);            }
-            set
-            {
-            }
+            get => hydroMeshDatabaseFileName;
+            set => SetValue(ref hydroMeshDatabaseFileName, value, false);
         }
 
         private string AbsolutePathHydroMeshDatabaseFile
@@ -459,11 +461,13 @@ return default(string);            }
         [ValidationMethod(nameof(ValidateHydroModel))]
         public Reference<HydroModel> HydroModelWithMeshSettings
         {
-            get
-            {
-return default(Reference<HydroModel>);            }
+            get => hydroModel;
             set
             {
+                // Picking the model here also reads the mesh settings of its section model.
+                HydroModel = value;
+                ReadMeshSettingsFromSectionModel();
+                RaisePropertyChanged(nameof(HydroModelWithMeshSettings));
             }
         }
 
@@ -477,12 +481,8 @@ return default(Reference<HydroModel>);            }
         [DataMember]
         public Reference<LoadingCondition> LoadingCondition
         {
-            get
-            {
-return default(Reference<LoadingCondition>);            }
-            set
-            {
-            }
+            get => loadingCondition;
+            set => SetReference(ref loadingCondition, value, false);
         }
 
         [Scriptable(false)]
@@ -602,7 +602,7 @@ return default(long?);            }
 return default(string);            }
         }
 
-        private bool isCheckedInWorkflow;
+        private bool isCheckedInWorkflow = true;
 
         // There is no setter; callers edit the list in place, and ValidateMeshSettings checks the
         // contents.
@@ -621,12 +621,7 @@ return default(RelationalList<MeshSetting>);            }
         }
 
         [Browsable(false)]
-        public IEnumerable<LoadingCondition> LoadingConditionList
-        {
-            get
-            {
-return default(IEnumerable<LoadingCondition>);            }
-        }
+        public IEnumerable<LoadingCondition> LoadingConditionList => HydroModel.Value?.GetDescendants<LoadingCondition>() ?? [];
       
         public override void OnReferenceStateChanged(WorkspaceObject source)
         {
@@ -646,7 +641,7 @@ return default(PanelModel);        }
 return default(LoadingCondition);        }
 
         [XmlIgnore]
-        public bool IsDepthVisible => true;
+        public bool IsDepthVisible => DepthType == WasimAnalysisOptions.DepthType.SpecifiedInLocation;
 
         [XmlIgnore]
         [VisibleBy(nameof(IsDepthVisible))]
@@ -680,7 +675,7 @@ return default(LoadingCondition);        }
         [XmlIgnore]
         public bool IsGlobalOriginMidship
         {
-            get { return true; }
+            get { return GlobalOriginType == WasimAnalysisOptions.GlobalOriginType.Midship; }
         }
 
         [XmlIgnore]
@@ -742,9 +737,9 @@ return default(string);            }
 return default(string);            }
         }
 
-        public bool IsUsingParametricFreeSurfaceMeshing => true;
+        public bool IsUsingParametricFreeSurfaceMeshing => FreeSurfaceMeshGenerationType == WasimAnalysisOptions.FreeSurfaceMeshGenerationType.ParametricFreeSurfaceMesh;
 
-        public bool IsUsingUserDefinedFreeSurfaceMeshing => true;
+        public bool IsUsingUserDefinedFreeSurfaceMeshing => FreeSurfaceMeshGenerationType == WasimAnalysisOptions.FreeSurfaceMeshGenerationType.InteractiveFreeSurfaceMesh;
 
         private bool MeshParametersHaveErrors => true;
 
@@ -826,11 +821,15 @@ return default(long);        }
 
         protected override long ComputeContextHashCode(object context)
         {
-return default(long);        }
+            return ComputeWasimSetupContextHashCode(context);
+        }
 
+        // The settings the setup runs with, so its results go out of date when one changes.
         public long ComputeWasimSetupContextHashCode(object context)
         {
-return default(long);        }
+            var c = (WasimSetupContext)context;
+            return $"{c.GenerateInputFile}|{c.ExecuteWasimSetup}|{c.PatchContinuity}|{c.DepthType}|{c.Depth.Value}|{c.MinimumAspectRatio}|{c.WasimSetupGlobalOrigin}|{c.Ap?.Value}|{c.Fp?.Value}|{c.WaterlineZ?.Value}|{c.HeelAngle?.Value}|{c.TrimAngle?.Value}|{c.GenerateFreeSurfaceMesh}|{c.ExtensionOfWaterline}|{c.AspectRatioRadialGrid}|{c.TotalMeshRadius}|{c.MinimumNumberOfPanelsAcrossWakeSheet}|{c.EnforceWakeSheet}|{c.ApplyKuttaConditionsForWakeSheet}|{c.MinimumNumberOfPanelsBetweenHulls}".GetHashCode();
+        }
 
         public IEnumerable<string> GetInputFiles()
         {
@@ -941,17 +940,17 @@ return default(ValidationResult);        }
         {
 return default(ValidationResult);        }
 
-        public double XLengthFactor { get => default(double); set { } }
+        public double XLengthFactor { get => xLengthFactor; set => SetValue(ref xLengthFactor, value, false); }
 
-        public double YLengthFactor { get => default(double); set { } }
+        public double YLengthFactor { get => yLengthFactor; set => SetValue(ref yLengthFactor, value, false); }
 
-        public double VerticalGrowthRatio { get => default(double); set { } }
+        public double VerticalGrowthRatio { get => verticalGrowthRatio; set => SetValue(ref verticalGrowthRatio, value, false); }
 
-        public WasimAnalysisOptions.ModelToRender ModelToRender { get => WasimAnalysisOptions.ModelToRender.None; set { } }
+        public WasimAnalysisOptions.ModelToRender ModelToRender { get => modelToRender; set => SetValue(ref modelToRender, value, true); }
 
-        public bool CalculateWaveAddedResistance { get => true; set { } }
+        public bool CalculateWaveAddedResistance { get => calculateWaveAddedResistance; set => SetValue(ref calculateWaveAddedResistance, value, false); }
 
-        public int RadialElementNumber { get => 1; set { } }
+        public int RadialElementNumber { get => radialElementNumber; set => SetValue(ref radialElementNumber, value, false); }
 
         public IExecutableCommand GetCommand()
         {
@@ -968,20 +967,20 @@ return default(object);        }
         [DataMember]
         [ValidationMethod(nameof(ValidateExecuteWasimSetupAnalysis))]
         [Scriptable(true)]
-        public bool ExecuteWasimSetup { get => true; set { } }
+        public bool ExecuteWasimSetup { get => executeWasimSetup; set => SetValue(ref executeWasimSetup, value, false); }
     [DataMember]
         [Scriptable(true)]
-        public bool DataPreparation { get => true; set { } }
+        public bool DataPreparation { get => dataPreparation; set => SetValue(ref dataPreparation, value, false); }
     [DataMember]
         [Scriptable(true)]
-        public bool PatchContinuity { get => true; set { } }
+        public bool PatchContinuity { get => patchContinuity; set => SetValue(ref patchContinuity, value, false); }
 
 [DataMember]
         [Scriptable(true)]
-        public WasimAnalysisOptions.DepthType DepthType { get => depthType; set { } }
+        public WasimAnalysisOptions.DepthType DepthType { get => depthType; set => SetValue(ref depthType, value, false); }
 [DataMember]
         [Scriptable(true)]
-        public bool CreateControlSurface { get => true; set { } }
+        public bool CreateControlSurface { get => createControlSurface; set => SetValue(ref createControlSurface, value, false); }
     // This control-surface setting is visible only when CreateControlSurface is on, and its range
     // is checked in ValidateDistanceFromHull.
     [DataMember]
@@ -989,66 +988,66 @@ return default(object);        }
         [VisibleBy(nameof(CreateControlSurface))]
         [ValidationMethod(nameof(ValidateDistanceFromHull))]
 
-        public double DistanceFromHull { get => 0; set { } }
+        public double DistanceFromHull { get => distanceFromHull; set => SetValue(ref distanceFromHull, value, false); }
 [DataMember]
         [Scriptable(true)]
         [ValidationMethod(nameof(ValidateWaterlineElementSpacingFactor))]
         [VisibleBy(nameof(CreateControlSurface))]
-        public double WaterlineElementSpacingFactor { get => 0; set { } }
+        public double WaterlineElementSpacingFactor { get => waterlineElementSpacingFactor; set => SetValue(ref waterlineElementSpacingFactor, value, false); }
 [DataMember]
         [Scriptable(true)]
         [VisibleBy(nameof(CreateControlSurface))]
-        public double CircumferentialMeshMethod { get => 0; set { } }
+        public double CircumferentialMeshMethod { get => circumferentialMeshMethod; set => SetValue(ref circumferentialMeshMethod, value, false); }
 // The lower bound of 1.0 is enforced only while CreateControlSurface is on. With no control
 // surface, any value passes.
 [DataMember]
         [GreaterThanOrEqualTo(1.0, nameof(CreateControlSurface))]
         [Scriptable(true)]
         [VisibleBy(nameof(CreateControlSurface))]
-        public double ZLengthFactor { get => 0; set { } }
+        public double ZLengthFactor { get => zLengthFactor; set => SetValue(ref zLengthFactor, value, false); }
 [DataMember]
         [Scriptable(true)]
         [VisibleBy(nameof(CreateControlSurface))]
         [ValidationMethod(nameof(ValidateVerticalGrowthFactor))]
-        public double VerticalGrowthFactor { get => 0; set { } }
+        public double VerticalGrowthFactor { get => verticalGrowthFactor; set => SetValue(ref verticalGrowthFactor, value, false); }
 // Must be at least 0, checked only while CreateControlSurface is on.
 [DataMember]
         [Scriptable(true)]
         [VisibleBy(nameof(CreateControlSurface))]
         [GreaterThanOrEqualTo(0.0, nameof(CreateControlSurface))]
-        public int CircumferentialElementNumber { get => 0; set { } }
+        public int CircumferentialElementNumber { get => circumferentialElementNumber; set => SetValue(ref circumferentialElementNumber, value, false); }
 [DataMember]
         [GreaterThanOrEqualTo(0.0, nameof(CreateControlSurface))]
         [Scriptable(true)]
         [VisibleBy(nameof(CreateControlSurface))]
-        public int VerticalElementNumber { get => 0; set { } }
+        public int VerticalElementNumber { get => verticalElementNumber; set => SetValue(ref verticalElementNumber, value, false); }
 // Must be greater than zero, enforced only when parametric free-surface meshing is in use.
 [DataMember]
         [Scriptable(true)]
         [EnabledAndGreaterThanZero(nameof(IsUsingParametricFreeSurfaceMeshing))]
-        public double MinimumAspectRatio { get => 0; set { } }
+        public double MinimumAspectRatio { get => minimumAspectRatio; set => SetValue(ref minimumAspectRatio, value, false); }
 [DataMember]
         [Scriptable(true)]
-        public Length AddHeave { get => addHeave; set { } }
+        public Length AddHeave { get => addHeave; set => SetValue(ref addHeave, value, false); }
 [DataMember]
         [Scriptable(true)]
-        public Angle AddPitch { get => addPitch; set { } }
+        public Angle AddPitch { get => addPitch; set => SetValue(ref addPitch, value, false); }
 // This is checked against the wave elevation point setup by
 // ValidateReferencePointForHeaveCorrection.
 [DataMember]
         [Scriptable(true)]
         [ValidationMethod(nameof(ValidateReferencePointForHeaveCorrection))]
-        public Position3D ReferencePointHeaveCorrection { get => referencePointHeaveCorrection; set { } }
+        public Position3D ReferencePointHeaveCorrection { get => referencePointHeaveCorrection; set => SetValue(ref referencePointHeaveCorrection, value, false); }
 [DataMember]
         [Scriptable(true)]
-        public WasimAnalysisOptions.GlobalOriginType GlobalOriginType { get => globalOriginType; set { } }
+        public WasimAnalysisOptions.GlobalOriginType GlobalOriginType { get => globalOriginType; set => SetValue(ref globalOriginType, value, false); }
 [DataMember]
         [Scriptable(true)]
-        public WasimAnalysisOptions.FreeSurfaceMeshGenerationType FreeSurfaceMeshGenerationType { get => freeSurfaceMeshGenerationType; set { } }
+        public WasimAnalysisOptions.FreeSurfaceMeshGenerationType FreeSurfaceMeshGenerationType { get => freeSurfaceMeshGenerationType; set => SetValue(ref freeSurfaceMeshGenerationType, value, false); }
 [DataMember]
         [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
         [Scriptable(true)]
-        public bool ApplyKuttaConditions { get => true; set { } }
+        public bool ApplyKuttaConditions { get => applyKuttaConditions; set => SetValue(ref applyKuttaConditions, value, false); }
         // This is optional, so null is allowed and means no value is given. Non-null values go
         // through ValidateExtensionOfWaterline.
         [DataMember]
@@ -1056,42 +1055,42 @@ return default(object);        }
         [Scriptable(true)]
         [ValidationMethod(nameof(ValidateExtensionOfWaterline))]
         [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
-        public double? ExtensionOfWaterline { get => default(double?); set { } }
+        public double? ExtensionOfWaterline { get => extensionOfWaterline; set => SetValue(ref extensionOfWaterline, value, false); }
         [DataMember]
         [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
         [EnabledAndGreaterThanZero(nameof(IsUsingParametricFreeSurfaceMeshing))]
         [Scriptable(true)]
-        public double AspectRatioRadialGrid { get => 0; set { } }
+        public double AspectRatioRadialGrid { get => aspectRatioRadialGrid; set => SetValue(ref aspectRatioRadialGrid, value, false); }
         [DataMember]
         [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
         [Scriptable(true)]
         [EnabledAndGreaterThanZero(nameof(IsUsingParametricFreeSurfaceMeshing))]
-        public double TotalMeshRadius { get => 0; set { } }
+        public double TotalMeshRadius { get => totalMeshRadius; set => SetValue(ref totalMeshRadius, value, false); }
         // Null is allowed. A given value must be at least 0 when parametric meshing is on.
         [DataMember]
         [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
         [Scriptable(true)]
         [Optional]
         [GreaterThanOrEqualTo(0.0, nameof(IsUsingParametricFreeSurfaceMeshing))]
-        public int? NumberOfElementsAlongWaterline { get => default(int?); set { } }
+        public int? NumberOfElementsAlongWaterline { get => numberOfElementsAlongWaterline; set => SetValue(ref numberOfElementsAlongWaterline, value, false); }
         [DataMember]
         [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
         [EnabledAndGreaterThanZero(nameof(IsUsingParametricFreeSurfaceMeshing))]
         [Scriptable(true)]
-        public int MinimumNumberOfPanelsAcrossWakeSheet { get => 0; set { } }
+        public int MinimumNumberOfPanelsAcrossWakeSheet { get => minimumNumberOfPanelsAcrossWakeSheet; set => SetValue(ref minimumNumberOfPanelsAcrossWakeSheet, value, false); }
 [DataMember]
         [Scriptable(true)]
         [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
-        public bool EnforceWakeSheet { get => true; set { } }
+        public bool EnforceWakeSheet { get => enforceWakeSheet; set => SetValue(ref enforceWakeSheet, value, false); }
 [DataMember]
         [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
         [EnabledAndGreaterThanZero(nameof(IsUsingParametricFreeSurfaceMeshing))]
         [Scriptable(true)]
-        public int MinimumNumberOfPanelsBetweenHulls { get => 0; set { } }
+        public int MinimumNumberOfPanelsBetweenHulls { get => minimumNumberOfPanelsBetweenHulls; set => SetValue(ref minimumNumberOfPanelsBetweenHulls, value, false); }
 [DataMember]
         [Scriptable(true)]
         [VisibleBy(nameof(IsUsingParametricFreeSurfaceMeshing))]
-        public bool MeshRefinementRegionNearHull { get => true; set { } }
+        public bool MeshRefinementRegionNearHull { get => meshRefinementRegionNearHull; set => SetValue(ref meshRefinementRegionNearHull, value, false); }
 // This is editable only when MeshRefinementRegionNearHull is on. Its lower bound is checked in
 // ValidateSizeOfRefinedRegion.
 [DataMember]
@@ -1099,7 +1098,7 @@ return default(object);        }
         [EnableBy(nameof(MeshRefinementRegionNearHull))]
         [Scriptable(true)]
         [ValidationMethod(nameof(ValidateSizeOfRefinedRegion))]
-        public double SizeOfRefinedRegion { get => 0; set { } }
+        public double SizeOfRefinedRegion { get => sizeOfRefinedRegion; set => SetValue(ref sizeOfRefinedRegion, value, false); }
 // This is optional and editable only with refinement on. A given value must then be at least 1, so
 // 0 elements is rejected.
 [DataMember]
@@ -1108,36 +1107,36 @@ return default(object);        }
         [Scriptable(true)]
         [EnableBy(nameof(MeshRefinementRegionNearHull))]
         [GreaterThanOrEqualTo(1, nameof(MeshRefinementRegionNearHull))]
-        public int? NumberOfElementsInRefinedRegion { get => default(int?); set { } }
+        public int? NumberOfElementsInRefinedRegion { get => numberOfElementsInRefinedRegion; set => SetValue(ref numberOfElementsInRefinedRegion, value, false); }
 [DataMember]
         [Scriptable(true)]
-        public bool EnableExtraParameters { get => true; set { } }
+        public bool EnableExtraParameters { get => enableExtraParameters; set => SetValue(ref enableExtraParameters, value, false); }
 // This is shown only when EnableExtraParameters is on. The text is kept even when the flag is off.
 [DataMember]
         [VisibleBy(nameof(EnableExtraParameters))]
         [Scriptable(true)]
-        public string ExtraParameters { get => default(string); set { } }
+        public string ExtraParameters { get => extraParameters; set => SetValue(ref extraParameters, value, false); }
 [DataMember]
         [Scriptable(true)]
-        public bool ShowSymmetricParts { get => true; set { } }
+        public bool ShowSymmetricParts { get => showSymmetricParts; set => SetValue(ref showSymmetricParts, value, true); }
 [DataMember]
         [Scriptable(true)]
-        public bool ShowHull { get => true; set { } }
+        public bool ShowHull { get => showHull; set => SetValue(ref showHull, value, true); }
 [DataMember]
         [Scriptable(true)]
-        public bool ShowFreeSurface { get => true; set { } }
+        public bool ShowFreeSurface { get => showFreeSurface; set => SetValue(ref showFreeSurface, value, true); }
 [DataMember]
         [Scriptable(true)]
-        public bool ShowControlSurface { get => true; set { } }
+        public bool ShowControlSurface { get => showControlSurface; set => SetValue(ref showControlSurface, value, true); }
 [DataMember]
         [Scriptable(true)]
-        public bool ShowEdges { get => true; set { } }
+        public bool ShowEdges { get => showEdges; set => SetValue(ref showEdges, value, true); }
 [DataMember]
         [Scriptable(true)]
-        public bool ShowHydroPressureArrows { get => true; set { } }
+        public bool ShowHydroPressureArrows { get => showHydroPressureArrows; set => SetValue(ref showHydroPressureArrows, value, true); }
 [DataMember]
         [Scriptable(true)]
-        public bool IsCheckedInWorkflow { get => true; set { } }
+        public bool IsCheckedInWorkflow { get => isCheckedInWorkflow; set => SetValue(ref isCheckedInWorkflow, value, false); }
 
         private PanelStyle GetHullPanelStyle(HydroViewSetting v)
         {
