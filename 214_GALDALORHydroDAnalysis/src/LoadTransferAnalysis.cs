@@ -819,9 +819,10 @@ namespace GALDALOR.HydroD.Analysis
         [Scriptable]
         public bool ShowStructureModel { get { return showStructureModel; } set { SetValue(ref showStructureModel, value, true); } }
 
-        private bool executeLoadTransfer;
+        // A new load transfer prepares its input and runs, as the solve's own ExecuteLoadTransfer starts on.
+        private bool executeLoadTransfer = true;
 
-        private bool dataPreparation;
+        private bool dataPreparation = true;
 
         /// <summary>
         /// Created at construction so the StructureModel property never hands out a null reference

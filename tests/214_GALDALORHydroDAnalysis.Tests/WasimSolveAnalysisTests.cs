@@ -194,6 +194,8 @@ namespace GALDALOR.HydroD.Analysis.Tests
             solve.WasimSolveType = Options.WasimSolveType.FrequencyDomainCondition;
             Assert.Equal(new[] { "SestraAnalysisTypeMustBeQuasiStaticWithFrequencyDomainCondition" }, Refusals(loadTransfer, nameof(LoadTransferAnalysis.SestraAnalysisType)));
 
+            Assert.Empty(Refusals(loadTransfer, nameof(LoadTransferAnalysis.ExecuteLoadTransfer)));
+            loadTransfer.DataPreparation = loadTransfer.ExecuteLoadTransfer = false;
             Assert.Equal(new[] { "LoadTransferDataPreparationAndExecuteAnalysisBothOff" }, Refusals(loadTransfer, nameof(LoadTransferAnalysis.ExecuteLoadTransfer)));
             loadTransfer.ExecuteLoadTransfer = true;
             solve.SimulationAnalysisType = Options.SimulationAnalysisType.ForcedOscillations;
