@@ -143,7 +143,7 @@ public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
 
     public bool IsUseThreeLayerFreeSurfaceEnabled => true;
 
-    public bool IsSpecifyFreeModes => true;
+    public bool IsSpecifyFreeModes => HydroModelBoundaryType == BoundaryType.SpecifyFreeModes;
 
     public bool IsControlSurfaceVerticalDriftEnabled => true;
 
@@ -163,25 +163,27 @@ public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
 
     public bool IsFarFieldIntegrationEnabled => true;
 
-    public bool IsPressureReductionZoneChecked => true;
+    public bool IsPressureReductionZoneChecked => IsLoadTransferToCompositeOrShellSolid && PressureReductionZone;
 
-    public bool IsLoadTransferPressureReductionChecked => true;
-    public bool IsLoadTransferSpecifyFirstLoadCaseChecked => true;
-    public bool IsTranslationalConvergenceCriteriaEnabled => true;
+    public bool IsLoadTransferPressureReductionChecked => IsPressureReductionZoneChecked && LoadTransferPressureReduction;
+    public bool IsLoadTransferSpecifyFirstLoadCaseChecked => IsLoadTransferToCompositeOrShellSolid && LoadTransferSpecifyFirstLoadCase;
+    // The drag linearisation iterates to the translational and rotational criteria, the linear roll damping to the
+    // rotational ones; both up to the most linearisation iterations.
+    public bool IsTranslationalConvergenceCriteriaEnabled => IsDragLinearized;
 
-    public bool IsLinearizationParameterEnabled => true;
+    public bool IsLinearizationParameterEnabled => IsDragLinearized || UseRollDamping;
 
-    public bool IsDragVelocityEnabled => true;
-
-
-    public bool IsSelectedSumChecked => true;
-
-    public bool IsSelectedDiffChecked => true;
+    public bool IsDragVelocityEnabled => DragMethod == Wadam.DragMethod.DragVelocity;
 
 
-    public bool IsSelectedSumEnabled => true;
+    public bool IsSelectedSumChecked => CombiSumType == CombinationSumType.Selected;
 
-    public bool IsSelectedDiffEnabled => true;
+    public bool IsSelectedDiffChecked => CombiDiffType == CombinationDiffType.Selected;
+
+
+    public bool IsSelectedSumEnabled => IsSumFrequenciesChecked && IsSelectedSumChecked;
+
+    public bool IsSelectedDiffEnabled => IsDiffFrequenciesChecked && IsSelectedDiffChecked;
 
     #endregion
 

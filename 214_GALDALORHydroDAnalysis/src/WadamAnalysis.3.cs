@@ -196,8 +196,6 @@ namespace GALDALOR.HydroD.Analysis
         [DataMember]
         public BoundaryType HydroModelBoundaryType
         {
-            // Reads the backing field hydroModelBoundaryType. The setter below never writes it, so
-            // the value stays whatever the field already holds.
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.hydroModelBoundaryType; }
 
@@ -305,13 +303,11 @@ namespace GALDALOR.HydroD.Analysis
         public QuantityTypes.Fraction ToleranceWaterline
         {
             // GreaterThanZero and ValidNumber apply to the value read from toleranceWaterline.
-            // Because the setter is empty, that field keeps its existing value, so these checks
-            // only ever see it.
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.toleranceWaterline; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { this.toleranceWaterline = value; }
         }
 
         /// <summary>
@@ -324,12 +320,12 @@ namespace GALDALOR.HydroD.Analysis
         public QuantityTypes.Fraction ToleranceCOG
         {
             // Same rule as ToleranceWaterline. The COG tolerance must be a valid number above
-            // zero, and the empty setter leaves the field unchanged.
+            // zero.
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.toleranceCOG; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { this.toleranceCOG = value; }
         }
 
         /// <summary>
@@ -341,12 +337,12 @@ namespace GALDALOR.HydroD.Analysis
         [DataMember]
         public QuantityTypes.Length CharacteristicLength
         {
-            // Must be a valid length above zero. Assignment does not alter the backing field.
+            // Must be a valid length above zero.
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.characteristicLength; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { this.characteristicLength = value; }
         }
 
         /// <summary>
@@ -364,7 +360,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.motionReferencePointType; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { this.motionReferencePointType = value; }
         }
 
         /// <summary>
@@ -375,13 +371,12 @@ namespace GALDALOR.HydroD.Analysis
         [DataMember]
         public Position3D MotionReferencePoint
         {
-            // Only enabled when MotionReferencePointType equals InputSystemCoordinates. It returns
-            // the backing field, and the setter leaves that field unchanged.
+            // Only enabled when MotionReferencePointType equals InputSystemCoordinates.
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.motionReferencePoint; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { this.motionReferencePoint = value; }
         }
 
         /// <summary>
@@ -408,12 +403,12 @@ namespace GALDALOR.HydroD.Analysis
         [DataMember]
         public DragMethod DragMethod
         {
-            // Visible only while UseMorisonModel is true, which it always is here.
+            // Visible only while UseMorisonModel is true.
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.dragMethod; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { this.dragMethod = value; }
         }
 
         /// <summary>
@@ -429,7 +424,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.nonlinearDragMethod; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { this.nonlinearDragMethod = value; }
         }
 
         /// <summary>
@@ -446,7 +441,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.dragVelocity; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { this.dragVelocity = value; }
         }
 
         /// <summary>
@@ -459,13 +454,12 @@ namespace GALDALOR.HydroD.Analysis
         public QuantityTypes.Frequency MinFreqSum
         {
             // The second-order sum limits MinFreqSum and MaxDirSum are enabled together by
-            // IsSelectedSumEnabled. Each returns its own backing field, and neither setter stores
-            // anything.
+            // IsSelectedSumEnabled.
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.minFreqSum; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { this.minFreqSum = value; }
         }
 
         /// <summary>
@@ -481,7 +475,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.maxDirSum; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { this.maxDirSum = value; }
         }
 
         /// <summary>
@@ -494,12 +488,12 @@ namespace GALDALOR.HydroD.Analysis
         public QuantityTypes.Frequency MaxFreqDiff
         {
             // The difference limits MaxFreqDiff and MaxDirDiff share the IsSelectedDiffEnabled
-            // switch. Their setters leave the fields unchanged.
+            // switch.
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.maxFreqDiff; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { this.maxFreqDiff = value; }
         }
 
         /// <summary>
@@ -515,7 +509,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.maxDirDiff; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { this.maxDirDiff = value; }
         }
 
         /// <summary>
@@ -535,7 +529,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.translationalConvergenceCriteria; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { this.translationalConvergenceCriteria = value; }
         }
 
         /// <summary>
@@ -551,7 +545,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.rotationalConvergenceCriteria; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { this.rotationalConvergenceCriteria = value; }
         }
 
         /// <summary>

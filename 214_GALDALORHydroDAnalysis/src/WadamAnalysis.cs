@@ -834,9 +834,9 @@ namespace GALDALOR.HydroD.Analysis
             // end up false whatever SetInitialValues assigns.
             this.SetInitialValues();
             // Starts with the detailed dynamic load transfer options collapsed.
-            loadTransferDynamicShowDetailedOptions = false;
+            LoadTransferDynamicShowDetailedOptions = false;
             // Starts with the detailed static load transfer options collapsed.
-            loadTransferStaticShowDetailedOptions = false;
+            LoadTransferStaticShowDetailedOptions = false;
         }
 
         /// <summary>
@@ -851,6 +851,8 @@ namespace GALDALOR.HydroD.Analysis
         /// </summary>
         private void SetInitialValues()
         {
+            // The first load case to create is counted from 1; by default all load cases are created.
+            LoadTransferFirstLoadCase = 1;
         }
         #endregion
 
@@ -1103,16 +1105,14 @@ namespace GALDALOR.HydroD.Analysis
         [DataMember]
         public ReferentialList<WadamAnalysis> WadamAnalysesPostrespDatabaseIsCreatedFor
         {
-            // Always returns null and never reads postrespDatabaseAnalyses.
             get
             {
-                return null;
+                return postrespDatabaseAnalyses ??= new ReferentialList<WadamAnalysis>(this, nameof(WadamAnalysesPostrespDatabaseIsCreatedFor));
             }
 
-            // Discards the assigned value, so the list does not survive a deserialization round
-            // trip.
             set
             {
+                postrespDatabaseAnalyses = value;
             }
         }
 
@@ -1125,10 +1125,9 @@ namespace GALDALOR.HydroD.Analysis
         [Scriptable(true)]
         public RelationalList<MaximumRollAngleItem> MaximumRollAngleItems
         {
-            // Always returns null. The UI binding must handle the case where the list is missing.
             get
             {
-                return null;
+                return maximumRollAngleItems ??= new RelationalList<MaximumRollAngleItem>(this, nameof(MaximumRollAngleItems));
             }
         }
 
@@ -1138,22 +1137,20 @@ namespace GALDALOR.HydroD.Analysis
         /// </summary>
         public int MassMatrixNumber
         {
-            // Always returns 0 and never reads massMatrixNumber.
             get
             {
-                return 0;
+                return massMatrixNumber;
             }
 
-            // Discards the assigned index.
-            set { }
+            set { massMatrixNumber = value; }
         }
 
         /// <summary>
-        /// Always true, so the nonlinear drag method stays enabled whatever drag method is chosen.
+        /// The nonlinear drag method applies to nonlinear drag.
         /// </summary>
         public bool IsNonlinearDragMethodEnabled
         {
-            get { return true; }
+            get { return DragMethod == Wadam.DragMethod.NonLinearDrag; }
         }
 
         /// <summary>
@@ -1165,11 +1162,11 @@ namespace GALDALOR.HydroD.Analysis
         }
 
         /// <summary>
-        /// Always true, whatever useAnalysisNameAsPrefix is set to.
+        /// A prefix is typed where the analysis name is not used as the prefix.
         /// </summary>
         public bool IsPrefixEnabled
         {
-            get { return true; }
+            get { return IsOutputResultFiles && !UseAnalysisNameAsPrefix; }
         }
 
         /// <summary>
@@ -1405,20 +1402,16 @@ namespace GALDALOR.HydroD.Analysis
         }
 
         /// <summary>
-        /// Always true. Together with IsLoadTransferToCompositeOrShellSolid this reports both
-        /// target kinds at once.
+        /// The load transfer's target kind: a beam model, or (IsLoadTransferToCompositeOrShellSolid) the others.
         /// </summary>
         public bool IsLoadTransferToBeam
         {
-            get { return true; }
+            get { return LoadTransfer && LoadTransferStructuralModelType == LoadTransferStructuralModelType.Beam; }
         }
 
-        /// <summary>
-        /// Always true.
-        /// </summary>
         public bool IsLoadTransferToCompositeOrShellSolid
         {
-            get { return true; }
+            get { return LoadTransfer && LoadTransferStructuralModelType != LoadTransferStructuralModelType.Beam; }
         }
 
 
@@ -1431,11 +1424,11 @@ namespace GALDALOR.HydroD.Analysis
         }
 
         /// <summary>
-        /// Always true.
+        /// The static load's detailed options (its gravity) count while the static load is transferred.
         /// </summary>
         public bool IsStaticDetailedOptionEnabled
         {
-            get { return true; }
+            get { return LoadTransfer && LoadTransferIncludeStaticLoad; }
         }
 
         /// <summary>
@@ -1455,27 +1448,21 @@ namespace GALDALOR.HydroD.Analysis
         }
 
         /// <summary>
-        /// Always true.
+        /// The detailed static and dynamic options show while their show toggles are on.
         /// </summary>
         public bool IsStaticGravityVisible
         {
-            get { return true; }
+            get { return LoadTransferStaticShowDetailedOptions; }
         }
 
-        /// <summary>
-        /// Always true.
-        /// </summary>
         public bool IsDynamicLoadChildOptionsVisible
         {
-            get { return true; }
+            get { return LoadTransferDynamicShowDetailedOptions; }
         }
 
-        /// <summary>
-        /// Always true.
-        /// </summary>
         public bool IsStaticGravityEnabled
         {
-            get { return true; }
+            get { return IsStaticDetailedOptionEnabled; }
         }
 
         /// <summary>
@@ -1511,21 +1498,15 @@ namespace GALDALOR.HydroD.Analysis
         }
 
         /// <summary>
-        /// Always true, whatever sumFrequencies and differenceFrequencies hold.
+        /// Whether sum or difference frequencies (a second order analysis) are asked for.
         /// </summary>
         public bool IsSumDiffFrequenciesChecked
         {
-            get { return true; }
+            get { return SumFrequencies || DifferenceFrequencies; }
         }
 
-        /// <summary>
-        /// Always true and never reads differenceFrequencies.
-        /// </summary>
-        public bool IsDiffFrequenciesChecked { get { return true; } }
+        public bool IsDiffFrequenciesChecked { get { return DifferenceFrequencies; } }
 
-        /// <summary>
-        /// Always true and never reads sumFrequencies.
-        /// </summary>
-        public bool IsSumFrequenciesChecked { get { return true; } }
+        public bool IsSumFrequenciesChecked { get { return SumFrequencies; } }
     }
 }

@@ -223,6 +223,29 @@ namespace GALDALOR.HydroD.Analysis.Tests
         }
 
         [Fact]
+        public void AWadamAnalysisKeepsItsDragLinearisationSettingsAndANewOneCreatesAllLoadCasesFromTheFirst()
+        {
+            var workspace = new Workspace { Name = "WS" };
+            ((IWorkspace)workspace).SetFileName(Path.Combine(folder, "WS.hyd"));
+            ((IWorkspace)workspace).InitializeWorkspace(new CrossCurvesAnalysisTests.MessagesOnly());
+
+            var analysis = new WadamAnalysis(new AnalysesFolder(workspace, "Analyses"), "Wadam1")
+            {
+                UseMorisonModel = true, DragMethod = DragMethod.Stochastic, MotionReferencePointType = MotionReferencePointType.InputSystemCoordinates
+            };
+
+            // The stochastic drag linearisation iterates to its convergence criteria, which must be above zero.
+            Assert.True(analysis.IsTranslationalConvergenceCriteriaEnabled && !analysis.IsDragVelocityEnabled);
+            Assert.Contains("ValueShouldGreaterThanZero", Error(analysis, nameof(WadamAnalysis.TranslationalConvergenceCriteria)));
+            analysis.TranslationalConvergenceCriteria = 1 * Fraction.Percent;
+            Assert.Null(Error(analysis, nameof(WadamAnalysis.TranslationalConvergenceCriteria)));
+            Assert.Equal(MotionReferencePointType.InputSystemCoordinates, analysis.MotionReferencePointType);
+            // The load transfer starts from load case 1 with its detailed options collapsed.
+            Assert.Null(Error(analysis, nameof(WadamAnalysis.LoadTransferFirstLoadCase)));
+            Assert.False(analysis.IsStaticGravityVisible || analysis.IsDynamicLoadChildOptionsVisible);
+        }
+
+        [Fact]
         public void WadamLiteRefusesWhatItCannotRunAndRollDampingNeedsAFreeRoll()
         {
             var lite = new WadamAnalysis { UseWadamLite = true, UseMorisonModel = false, IncludeBiDirectionalWaves = false, WaveDriftDamping = false, IncludeForwardSpeed = false, LoadTransfer = true };
