@@ -432,12 +432,14 @@ namespace GALDALOR.HydroD.Analysis
         /// </summary>
         protected override long ComputeContextHashCode(object context)
         {
-            return 0;            
+            // The steps that run (the snapshots, the transfer), the transfer with the settings it runs with.
+            return ((IEnumerable<object>)context).Aggregate(17L, (hash, c) => hash * 31 + (c is WasimStruContext stru ? ComputeWasimStruHash(stru) : c.GetType().Name.GetHashCode()));
         }
 
+        // The transfer's context names its folders only; the load transfer's own settings decide the rest of its run.
         private long ComputeWasimStruHash(WasimStruContext struContext)
         {
-            return 0;
+            return $"{struContext.WorkingDirectory}|{struContext.Arguments}|{StructureModel.Id}|{DataPreparation}|{TimeDomainLoadTransferType}|{StartTime.Value}|{EndTime?.Value}|{Step.Value}|{string.Join(";", Snapshots.Select(s => s.SnapshotTime.Value))}|{OutputLoadInterfaceFileType}|{PanelPlateOutOfPlaneTolerance.Value}|{PanelToPlateAngularDifference.Value}|{LoadTransferWaterlinePressureType}|{UsePressureReductionZone}|{ZoneExtension.Value}|{SpecifyRangeForZoneExtension}|{ZoneExtensionXMin.Value}|{ZoneExtensionXMax.Value}|{SestraAnalysisType}|{Directory}|{(UseAnalysisNameAsPrefix ? Name : Prefix)}|{OutputFileOperationType}|{(EnableExtraParameters ? ExtraParameters : null)}".GetHashCode();
         }
 
         #endregion

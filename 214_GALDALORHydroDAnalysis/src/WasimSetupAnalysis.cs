@@ -636,9 +636,7 @@ return default(RelationalList<MeshSetting>);            }
         {
 return default(PanelModel);        }
 
-        public LoadingCondition GetLoadingCondition()
-        {
-return default(LoadingCondition);        }
+        public LoadingCondition GetLoadingCondition() => LoadingCondition.Value;
 
         [XmlIgnore]
         public bool IsDepthVisible => DepthType == WasimAnalysisOptions.DepthType.SpecifiedInLocation;
@@ -647,13 +645,15 @@ return default(LoadingCondition);        }
         [VisibleBy(nameof(IsDepthVisible))]
         public Length Depth
         {
-            get { return default(Length); }
+            // The water depth of the loading condition's location.
+            get { return GetLocation()?.WaterDepth ?? default(Length); }
         }
 
+        // The floating position (waterline, heel and trim) is the loading condition's.
         [XmlIgnore]
         public Length? ZWaterline
         {
-            get { return default(Length?); }
+            get { return GetLoadingCondition()?.WaterLineZ; }
         }
 
         [ValidationMethod(nameof(ValidateHeelAngle))]
@@ -662,14 +662,14 @@ return default(LoadingCondition);        }
         {
             get
             {
-                return default(Angle?);
+                return GetLoadingCondition()?.HeelAngle;
             }
         }
 
         [XmlIgnore]
         public Angle? TrimAngle
         {
-            get { return default(Angle?); }
+            get { return GetLoadingCondition()?.TrimAngle; }
         }
 
         [XmlIgnore]
@@ -678,23 +678,22 @@ return default(LoadingCondition);        }
             get { return GlobalOriginType == WasimAnalysisOptions.GlobalOriginType.Midship; }
         }
 
+        // The midship origin lies between the hydro model's perpendiculars.
         [XmlIgnore]
         [VisibleBy(nameof(IsGlobalOriginMidship))]
         public Length? GlobalOriginAp
         {
-            get { return default(Length?); }
+            get { return GetHydroModel()?.APx; }
         }
 
         [VisibleBy(nameof(IsGlobalOriginMidship))]
         [XmlIgnore]
         public Length? GlobalOriginFp
         {
-            get { return default(Length?); }
+            get { return GetHydroModel()?.FPx; }
         }
 
-        public Location GetLocation()
-        {
-return default(Location);        }
+        public Location GetLocation() => GetLoadingCondition()?.GetLocation();
 
         [XmlIgnore]
         [Scriptable(false)]
