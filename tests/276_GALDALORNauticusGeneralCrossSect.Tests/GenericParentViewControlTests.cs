@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
@@ -10,6 +11,7 @@ using GALDALOR.Commons.Plugin.Storage.Interfaces;
 using GALDALOR.Nauticus.CrossSection.Plugin.Commands;
 using GALDALOR.Nauticus.GeneralCrossSection.Plugin.Commands;
 using GALDALOR.Nauticus.GeneralCrossSection.Plugin.ViewModels;
+using GALDALOR.Sesam.Commons.ApplicationCore;
 using Xunit;
 using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
 
@@ -53,10 +55,24 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Tests
             // what the ribbon's Create General Panel runs (its commands object holds WPF view models, which Mono can't load)
             workspace.PublishSelectionChanged(CreateGeneralPanel.InitializeCustomGeneralPanel(section, "General Panel 0", false, false), new object());
 
-            Assert.True(new GeneralPanelPropertiesViewModel_GeneralCrossSection().IsMatchingSelection(workspace.SelectionContext));
+            // the view model subscribes to the program's messages, and its handlers load WPF: it leaves them again after the check
+            var events = container.Resolve<IEventAggregator>();
+            var before = Subscriptions(events).Select(t => t.Id).ToList();
+            try
+            {
+                Assert.True(new GeneralPanelPropertiesViewModel_GeneralCrossSection().IsMatchingSelection(workspace.SelectionContext));
+            }
+            finally
+            {
+                foreach (var token in Subscriptions(events).Where(t => !before.Contains(t.Id))) events.Unsubscribe(token);
+            }
             var xaml = XDocument.Load(Path.Combine(Path.GetDirectoryName(typeof(GenericParentViewControlTests).Assembly.Location), "GenericParentViewControl.xaml"));
             var content = xaml.Root.Elements().Single();
             Assert.Equal(("ContentControl", "{Binding}"), (content.Name.LocalName, (string)content.Attribute("Content")));
         }
+
+        private static SubscriptionToken[] Subscriptions(IEventAggregator events) =>
+            events.GetSubscriptions<SelectionChanged>().Concat(events.GetSubscriptions<WorkspaceChanged>())
+                .Concat(events.GetSubscriptions<CrossSectionChanged>()).Concat(events.GetSubscriptions<AddNodeModeChanged>()).ToArray();
     }
 }
