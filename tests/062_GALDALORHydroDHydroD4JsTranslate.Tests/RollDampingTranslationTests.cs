@@ -5,9 +5,6 @@ using System.Text.RegularExpressions;
 using GALDALOR.HydroD.HydroD4JsTranslate;
 using Xunit;
 
-// the translator keeps what it learns in static state, so this class and TranslatorTests must not run side by side
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace GALDALORHydroDHydroD4JsTranslate.Tests
 {
     public class RollDampingTranslationTests : IDisposable

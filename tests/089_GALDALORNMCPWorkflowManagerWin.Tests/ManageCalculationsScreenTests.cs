@@ -12,9 +12,6 @@ using GALDALOR.NMCP.WorkflowManager.BL;
 using GALDALOR.NMCP.WorkflowManager.Sqlite;
 using Xunit;
 
-// The screen test sets the service container and the database folder, which other tests also use.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace GALDALOR.NMCP.WorkflowManager.Win.Tests
 {
     public class ManageCalculationsScreenTests

@@ -11,9 +11,6 @@ using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.Workbench.UI.Shell;
 using Xunit;
 
-// The bootstrapper's run publishes its container (ServiceContainer.Current), which BootstrapperTests' run sets too.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace GALDALORSesamCommonsWorkbenchUIS.Tests
 {
     /// <summary>

@@ -4,9 +4,6 @@ using System.Linq;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
 using Xunit;
 
-// HDF5 is a serial (not thread-safe) library and HDF5File.Close shuts it down (H5close): one test at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace GALDALOR.Nauticus.Hull.Basis.ResultDB.Tests
 {
     public class ResultFileTests : IDisposable

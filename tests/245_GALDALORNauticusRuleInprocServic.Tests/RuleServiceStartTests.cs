@@ -6,9 +6,6 @@ using GALDALOR.Nauticus.RuleCalculations;
 using GALDALOR.Nauticus.RuleInprocService.Commands;
 using Xunit;
 
-// the program's container is one for the whole test run: the tests that touch it run one after another
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace GALDALOR.Nauticus.RuleInprocService.Tests
 {
     public class RuleServiceStartTests

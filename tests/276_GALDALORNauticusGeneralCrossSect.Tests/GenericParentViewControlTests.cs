@@ -15,9 +15,6 @@ using GALDALOR.Sesam.Commons.ApplicationCore;
 using Xunit;
 using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
 
-// the tests of this assembly share the program's container and workspace
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Tests
 {
     public class GenericParentViewControlTests : IDisposable

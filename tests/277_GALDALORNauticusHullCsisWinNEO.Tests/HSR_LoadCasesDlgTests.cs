@@ -4,9 +4,6 @@ using GALDALOR.Nauticus.Hull.CsisModel.Enums;
 using GALDALOR.Nauticus.Hull.CsisWinNEO;
 using Xunit;
 
-// the dialogs and controls of these tests are made on the test threads: one at a time, as Mono's window system wants
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace GALDALORNauticusHullCsisWinNEO277.Tests
 {
     public class HSR_LoadCasesDlgTests
