@@ -9,6 +9,7 @@ using OcxReader300.OcxSchemaReader;
 using OcxReader300.OcxSchemaReader.EquipmentReaders;
 using OcxReader300.OcxSchemaReader.ModelStripper;
 using GALDALOR.Commons.Plugin.Model;
+using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModelConcept;
 using GALDALOR.Commons.SurfaceGeometry;
@@ -103,7 +104,12 @@ namespace OcxImport
 
             // The vessel must be set on the factory before the converter is created from it.
             DexConverterFactory.SetData(Vessel);
-            DexConverterFactory.Create<VesselConverter>(_filtering).Convert();
+            // The converters set parameters of curves already in the data flow; suspended, the data flow starts no update
+            // that rebuilds those curves on another thread while the converters still build them.
+            using (new SuspendDataFlowServiceScope())
+            {
+                DexConverterFactory.Create<VesselConverter>(_filtering).Convert();
+            }
 
             if (ImportOptions.GenerateSiInput)
             {
