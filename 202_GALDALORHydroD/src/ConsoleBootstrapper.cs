@@ -27,9 +27,6 @@ namespace GALDALOR.HydroD
         /// </summary>
         protected override void RunCore()
         {
-            // the base sets up localization, serialization, scripting and the licence checker first.
-            base.RunCore();
-
             // by resolving the console controller we trigger the creation of all the
             // components in the application, and we are in a position to respond immediately to keyboard input.
             var controller = Container.Resolve<ConsoleController>();
