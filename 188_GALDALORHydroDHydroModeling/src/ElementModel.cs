@@ -211,7 +211,6 @@ namespace GALDALOR.HydroD.HydroModeling
 
             using (var transaction = BeginTransaction())
             {
-                const string processName = "HydroMesh";
                 var superElementIdentifer = $".fem {ElementNumberPrefix}";
                 // Patches whose mesh setting is excluded are passed on so that they are left out
                 // of the generated pln file.
@@ -238,21 +237,7 @@ namespace GALDALOR.HydroD.HydroModeling
                     meshExtraOption: superElementIdentifer,
                     meshExtraCards: "");
 
-                // Input or output generation failures are reported as path errors. Other
-                // non-success codes are reported as a general failure, and success with warning
-                // gets its own message.
-                if (meshExitCode is HydroMeshExitCode.OutputGenerationFailed or HydroMeshExitCode.InputGenerationFailed)
-                {
-                    this.TraceLocalizedLine(typeof(ElementModel), LocalizationKeys.GenerateMeshPathError, Name, processName);
-                }
-                else if (meshExitCode is not (HydroMeshExitCode.Success or HydroMeshExitCode.MeshSuccessWithWarning))
-                {
-                    this.TraceLocalizedLine(typeof(ElementModel), LocalizationKeys.GenerateMeshFailed, Name, processName);
-                }
-                else if (meshExitCode == HydroMeshExitCode.MeshSuccessWithWarning)
-                {
-                    this.TraceLocalizedLine(typeof(ElementModel), LocalizationKeys.GenerateMeshWithWarning, Name, processName);
-                }
+                TraceMeshExitCode(this, meshExitCode);
 
                 if (meshExitCode == HydroMeshExitCode.Success || meshExitCode == HydroMeshExitCode.MeshSuccessWithWarning)
                 {
@@ -280,6 +265,28 @@ namespace GALDALOR.HydroD.HydroModeling
             }
 
             undoScope.Complete();
+        }
+
+        /// <summary>
+        /// Reports how a mesh run of the concept ended (the Wasim setup's mesh runs report the same way).
+        /// </summary>
+        public static void TraceMeshExitCode(Concept concept, HydroMeshExitCode meshExitCode, string processName = "HydroMesh")
+        {
+            // Input or output generation failures are reported as path errors. Other
+            // non-success codes are reported as a general failure, and success with warning
+            // gets its own message.
+            if (meshExitCode is HydroMeshExitCode.OutputGenerationFailed or HydroMeshExitCode.InputGenerationFailed)
+            {
+                concept.TraceLocalizedLine(typeof(ElementModel), LocalizationKeys.GenerateMeshPathError, concept.Name, processName);
+            }
+            else if (meshExitCode is not (HydroMeshExitCode.Success or HydroMeshExitCode.MeshSuccessWithWarning))
+            {
+                concept.TraceLocalizedLine(typeof(ElementModel), LocalizationKeys.GenerateMeshFailed, concept.Name, processName);
+            }
+            else if (meshExitCode == HydroMeshExitCode.MeshSuccessWithWarning)
+            {
+                concept.TraceLocalizedLine(typeof(ElementModel), LocalizationKeys.GenerateMeshWithWarning, concept.Name, processName);
+            }
         }
 
         internal bool CanGenerateMesh()
@@ -1769,21 +1776,35 @@ namespace GALDALOR.HydroD.HydroModeling
         {
             using var undoScope = BeginInvokeMethodUndoScope(null, this, nameof(ReadMeshSettingsFromSectionModel));
             using var transaction = BeginTransaction();
-            MeshSettings.Clear();
-            var ofSectionModel = SectionModel.Value;
+            if (!ReadMeshSettingsFromSectionModel(SectionModel.Value, MeshSettings))
+            {
+                return;
+            }
+
+            transaction.Complete();
+            undoScope.Complete();
+        }
+
+        /// <summary>
+        /// Fills the mesh settings with one setting per patch of the section model (the Wasim setup reads its own the same
+        /// way); false when there is no section model.
+        /// </summary>
+        public static bool ReadMeshSettingsFromSectionModel(SectionModel ofSectionModel, RelationalList<MeshSetting> meshSettings)
+        {
+            meshSettings.Clear();
 
             // MeshSettings is cleared before this check, so a missing section model leaves the
             // list empty.
             if (ofSectionModel == null)
             {
-                return;
+                return false;
             }
 
             foreach (var patch in ofSectionModel.Patches)
             {
                 MeshSetting newMeshSetting = new();
                 // The setting is added to the list before its properties are set.
-                MeshSettings.Add(newMeshSetting);
+                meshSettings.Add(newMeshSetting);
                 newMeshSetting.Index = patch.Index;
                 newMeshSetting.PatchName = patch.Name;
                 newMeshSetting.Include = true;
@@ -1795,8 +1816,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 newMeshSetting.CurveIntersection = patch.CurveIntersection;
             }
 
-            transaction.Complete();
-            undoScope.Complete();
+            return true;
         }
 
         /// <summary>
@@ -1897,16 +1917,21 @@ namespace GALDALOR.HydroD.HydroModeling
         /// <summary>
         /// Computes the meshSetting hash code.
         /// </summary>
-        public long ComputeMeshSettingsHash()
+        public long ComputeMeshSettingsHash() => ComputeMeshSettingsHash(MeshSettings);
+
+        /// <summary>
+        /// Computes the hash code of the mesh settings given (the Wasim setup hashes its own the same way).
+        /// </summary>
+        public static long ComputeMeshSettingsHash(RelationalList<MeshSetting> meshSettings)
         {
             XmlAttributeOverrides attributeOverrides = new();
             XmlAttributes ignoreAttribute = new() { XmlIgnore = true };
             ignoreAttribute.XmlElements.Add(new XmlElementAttribute("Id"));
             attributeOverrides.Add(typeof(RelationalObject), "Id", ignoreAttribute);
 
-            var serializer = new XmlSerializer(MeshSettings.GetType(), attributeOverrides);
+            var serializer = new XmlSerializer(meshSettings.GetType(), attributeOverrides);
             var writer = new StringWriter();
-            serializer.Serialize(writer, MeshSettings);
+            serializer.Serialize(writer, meshSettings);
 
             // Ids are excluded from the XML so that identical settings with new ids hash the same.
             // The string hash is taken with the flag true.
