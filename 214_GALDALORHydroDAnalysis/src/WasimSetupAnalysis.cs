@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using OBBEBEX.One.Geometry;
@@ -177,7 +178,7 @@ namespace GALDALOR.HydroD.Analysis
 
         internal bool CanImportMeshSettings()
         {
-            return true;
+            return GetSectionModel() != null;
         }
 
         // The mesh settings are imported from the section model's patches.
@@ -198,26 +199,36 @@ namespace GALDALOR.HydroD.Analysis
             return true;
         }
 
+        // One mesh setting per patch of the section model, read as the element model reads its own.
         public void ReadMeshSettingsFromSectionModel()
         {
+            using var undoScope = BeginInvokeMethodUndoScope(null, this, nameof(ReadMeshSettingsFromSectionModel));
+            using var transaction = BeginTransaction();
+            if (ElementModel.ReadMeshSettingsFromSectionModel(GetSectionModel(), MeshSettings))
+            {
+                transaction.Complete();
+                undoScope.Complete();
+            }
         }
 
         // This and the old-database variant share one signature. By default they block until the
         // mesher exits. With runSynchronously false, the result arrives through
-        // processExitCallback instead.
+        // processExitCallback instead. HydroMeshSetup runs in the analysis's folder on the pln and defaults written there;
+        // a new database first removes the old one of the prefix's name.
         public HydroMeshExitCode StartHydroMeshSetupWithNewDatabase(bool silent, bool runSynchronously = true, HydroMeshHelper.ProcessExitCallback processExitCallback = null)
         {
-            return default(HydroMeshExitCode);
+            return HydroMeshHelper.StartHydroMeshForSectionModel(GetWorkspace()?.GetProcessService(), GetPhysicalPath(), true, true, "", GetPrefixForDefaults(), runSynchronously, processExitCallback);
         }
 
         public HydroMeshExitCode StartHydroMeshSetupWithOldDatabase(bool silent, bool runSynchronously = true, HydroMeshHelper.ProcessExitCallback processExitCallback = null)
         {
-            return default(HydroMeshExitCode);
+            return HydroMeshHelper.StartHydroMeshForSectionModel(GetWorkspace()?.GetProcessService(), GetPhysicalPath(), true, false, "", GetPrefixForDefaults(), runSynchronously, processExitCallback);
         }
 
+        // A mesh is made of the section model's patches by their mesh settings, at the loading condition's floating position.
         public bool CanCreateMesh()
         {
-            return true;
+            return GetLoadingCondition() != null && GetSectionModel()?.Patches.Any() == true && MeshSettings.Any();
         }
 
         public bool IsGenerateMeshExportable => true;
@@ -238,13 +249,21 @@ namespace GALDALOR.HydroD.Analysis
         {
 return default(WasimSetupAnalysis);        }
 
+        // Each setup meshes in its folder; a user-defined free surface goes on in the database there when there is one.
         private static void CreateMesh(IEnumerable<Concept> concepts)
         {
+            foreach (var analysis in concepts.OfType<WasimSetupAnalysis>())
+            {
+                analysis.GenerateMeshFromGui(!analysis.DoesOldDatabaseExists());
+            }
         }
 
+        // The defaults' prefix names HydroMesh's database <prefix>_fs.xml: the chosen database's, else the analysis's name.
         private string GetPrefixForDefaults()
         {
-return default(string);        }
+            var database = Path.GetFileName(HydroMeshDatabaseFileName ?? "");
+            return database.EndsWith("_fs.xml", StringComparison.OrdinalIgnoreCase) ? database.Substring(0, database.Length - "_fs.xml".Length) : Name;
+        }
 
         private string GenerateHydroMeshDatabaseNamePrefix()
         {
@@ -254,7 +273,7 @@ return default(string);        }
         // distinct from the parameterless public CanCreateMesh.
         private bool CanCreateMesh(IEnumerable<Concept> concepts)
         {
-            return true;
+            return concepts.OfType<WasimSetupAnalysis>().All(a => a.CanCreateMesh());
         }
 
         private void OnGenerateMeshFromGuiComplete(bool parametricMeshCreated, bool userDefinedMeshCreated)
@@ -269,9 +288,14 @@ return default(string);        }
         {
         }
 
+        // The section model's pln and the defaults HydroMesh reads go into the analysis's folder; HydroMesh (a parametric free
+        // surface) or HydroMeshSetup (a user-defined one) then runs there in the background.
         private bool GenerateMeshFromGui(bool isNewDatabase)
         {
-            return true;
+            CreateDirectory();
+            CreatePlnFile(GetPhysicalPath());
+            CreateDefaults(GetPhysicalPath(), GetSectionModel().Name + ".pln", GetPrefixForDefaults());
+            return IsUsingParametricFreeSurfaceMeshing ? CreateParametricMeshAsync() : CreateUserDefinedMeshAsync(isNewDatabase, false);
         }
 
         private void ExecuteWasimSetupControlSurface()
@@ -287,18 +311,32 @@ return default(string);        }
             return true;
         }
 
+        // The run is reported as the element model's mesh runs are; a mesh made marks the mesh of its kind created, with the
+        // hash of what it was made from.
         private bool HandleHydroMeshCompletion(HydroMeshExitCode hydroMeshExitCode)
         {
-            return true;
+            TraceFailedMeshResults(hydroMeshExitCode, IsUsingUserDefinedFreeSurfaceMeshing);
+            var created = hydroMeshExitCode is HydroMeshExitCode.Success or HydroMeshExitCode.MeshSuccessWithWarning;
+            if (IsUsingParametricFreeSurfaceMeshing)
+                IsParametricMeshCreated = created;
+            else
+                IsUserDefinedMeshCreated = created;
+            MeshHashCode = created ? ComputeGeneratedMeshHash() : null;
+            RaisePropertyChanged(nameof(IsMeshCreatedAndExists));
+            RaisePropertyChanged(nameof(IsMeshUpToDate));
+            return created;
         }
 
+        // HydroMesh meshes the hull and the free surface by the defaults; a run that could not start is handled at once.
         private bool CreateParametricMeshAsync()
         {
-            return true;
+            var exitCode = HydroMeshHelper.StartHydroMeshForSectionModel(GetWorkspace()?.GetProcessService(), GetPhysicalPath(), arguments: "-defaults", processExitCallback: code => HandleHydroMeshCompletion(code));
+            return exitCode == HydroMeshExitCode.Pending || HandleHydroMeshCompletion(exitCode);
         }
 
         private void TraceFailedMeshResults(HydroMeshExitCode meshResult, bool isHydroMeshSetup = false)
         {
+            ElementModel.TraceMeshExitCode(this, meshResult, isHydroMeshSetup ? "HydroMeshSetup" : "HydroMesh");
         }
 
         private bool TryCreatePlnAndDefaultsForHydroMesh(bool isNewDatabase)
@@ -334,14 +372,15 @@ return default(string);        }
 
         private bool CreateUserDefinedMeshAsync(bool isNewDatabase, bool silent)
         {
-            return true;
+            return CreateUserDefinedMeshCore(isNewDatabase, silent, false, code => HandleHydroMeshCompletion(code));
         }
 
         // This is the shared worker behind the synchronous and asynchronous user-defined mesh
         // paths. The callback only matters when runSynchronously is false.
         private bool CreateUserDefinedMeshCore(bool isNewDatabase, bool silent, bool runSynchronously, HydroMeshHelper.ProcessExitCallback processExitCallback)
         {
-            return true;
+            var exitCode = isNewDatabase ? StartHydroMeshSetupWithNewDatabase(silent, runSynchronously, processExitCallback) : StartHydroMeshSetupWithOldDatabase(silent, runSynchronously, processExitCallback);
+            return exitCode == HydroMeshExitCode.Pending || HandleHydroMeshCompletion(exitCode);
         }
 
         private void OnHydroMeshingFinished(bool isNewDatabase, HydroMeshExitCode hydroMeshExitCode)
@@ -366,8 +405,15 @@ return default(string);        }
         {
         }
 
+        // The defaults: the floating position, the patches' mesh settings, the symmetry planes and, for a parametric free
+        // surface, its settings (a and c as HydroMesh's defaults for a loading condition give them).
         private void CreateDefaults(string path, string namePath, string prefix = null)
         {
+            PrepareInputForHydroMesh(GetLoadingCondition(), out var z, out var zCorrection, out var trim, out var heel, out var dx, out var dy);
+            HydroMeshHelper.CreateDefaultsFile(path, namePath, trim, heel, z + zCorrection, MinimumAspectRatio, MeshSettings, prefix, dx, dy, IsUsingParametricFreeSurfaceMeshing,
+                TotalMeshRadius, MinimumNumberOfPanelsAcrossWakeSheet, MinimumNumberOfPanelsBetweenHulls, MeshRefinementRegionNearHull ? SizeOfRefinedRegion : 0,
+                NumberOfElementsInRefinedRegion ?? 0, ExtensionOfWaterline ?? 0, AspectRatioRadialGrid, 100, 0.5, NumberOfElementsAlongWaterline ?? 0,
+                ApplyKuttaConditions ? 1 : 0, HasSectionModelXzSymmetry, HasSectionModelYzSymmetry);
         }
 
         private void LoadFemFilesHydroMesh()
@@ -393,7 +439,8 @@ return default(string);        }
         private string PathToControlSurfaceModel => default(string);
 
         // All six outputs are zeroed at entry so they are assigned on every path, as C# requires
-        // of out parameters.
+        // of out parameters. The waterline (metres), trim and heel (degrees) are the loading condition's, as HydroMesh takes
+        // them for a loading condition.
         public void PrepareInputForHydroMesh(LoadingCondition lc, out double z, out double zCorrection, out double trim, out double heel, out double dx, out double dy)
         {
             z = 0;
@@ -402,23 +449,33 @@ return default(string);        }
             heel = 0;
             dx = 0;
             dy = 0;
+            if (lc == null)
+                return;
+            z = lc.WaterLineZ.ConvertTo(Length.Metre);
+            trim = lc.TrimAngle.ConvertTo(Angle.Degree);
+            heel = lc.HeelAngle.ConvertTo(Angle.Degree);
         }
 
+        // The section model of the hydro model's geometry model.
         public SectionModel GetSectionModel()
         {
-return default(SectionModel);        }
+            return GetHydroModel()?.GetGeometryModel()?.GetSectionModel();
+        }
 
-        public bool HasSectionModelXzSymmetry => true;
+        // A section model of one side (read as symmetric, or sliced keeping one half) is mirrored by HydroMesh.
+        public bool HasSectionModelXzSymmetry => GetSectionModel() is { } sectionModel && (sectionModel.IsSymmetric || sectionModel.EnforceSymmetryAboutXZ);
 
-        public bool HasSectionModelYzSymmetry => true;
+        public bool HasSectionModelYzSymmetry => GetSectionModel()?.EnforceSymmetryAboutYZ == true;
 
+        // The patches whose mesh setting is excluded are left out of the pln, as the element model leaves them out.
         private void CreatePlnFile(string path)
         {
+            GetSectionModel().CreatePlnFile(path, MeshSettings.Where(ms => !ms.Include).Select(ms => ms.PatchName).ToList());
         }
 
         private bool DoesOldDatabaseExists()
         {
-            return true;
+            return File.Exists(Path.Combine(GetPhysicalPath(), GetPrefixForDefaults() + "_fs.xml"));
         }
 
         // This is shown only when parametric free-surface meshing is off. The file chooser takes
@@ -491,10 +548,11 @@ return default(string);            }
         {
             get
             {
-                return true;
+                return isUserDefinedMeshCreated;
             }
             set
             {
+                SetValue(ref isUserDefinedMeshCreated, value, false);
             }
         }
 
@@ -504,10 +562,11 @@ return default(string);            }
         {
             get
             {
-                return true;
+                return isParametricMeshCreated;
             }
             set
             {
+                SetValue(ref isParametricMeshCreated, value, false);
             }
         }
 
@@ -517,17 +576,18 @@ return default(string);            }
         {
             get
             {
-                return true;
+                return IsUsingParametricFreeSurfaceMeshing ? IsParametricMeshCreated : IsUserDefinedMeshCreated;
             }
         }
 
+        // The mesh files HydroMesh writes are FEM files in the analysis's folder.
         [XmlIgnore]
         [Scriptable(false)]
         public bool IsMeshCreatedAndExists
         {
             get
             {
-                return true;
+                return IsMeshCreated && Directory.Exists(GetPhysicalPath()) && Directory.GetFiles(GetPhysicalPath(), "*.FEM").Any();
             }
         }
 
@@ -537,7 +597,7 @@ return default(string);            }
         {
             get
             {
-                return true;
+                return MeshHashCode == ComputeGeneratedMeshHash();
             }
         }
 
@@ -561,9 +621,13 @@ return default(long);        }
         {
 return default(long);        }
 
+        // What the mesh is made from: the section model, the patches' mesh settings and the defaults' settings.
         public long ComputeGeneratedMeshHash()
         {
-return default(long);        }
+            PrepareInputForHydroMesh(GetLoadingCondition(), out var z, out _, out var trim, out var heel, out _, out _);
+            var settings = FormattableString.Invariant($"{FreeSurfaceMeshGenerationType}|{z}|{trim}|{heel}|{MinimumAspectRatio}|{TotalMeshRadius}|{MinimumNumberOfPanelsAcrossWakeSheet}|{MinimumNumberOfPanelsBetweenHulls}|{MeshRefinementRegionNearHull}|{SizeOfRefinedRegion}|{NumberOfElementsInRefinedRegion}|{ExtensionOfWaterline}|{AspectRatioRadialGrid}|{NumberOfElementsAlongWaterline}|{ApplyKuttaConditions}|{HasSectionModelXzSymmetry}|{HasSectionModelYzSymmetry}");
+            return HashCodeBuilder.GetHashCode(new List<long> { GetSectionModel()?.ComputeSectionModelContextHash() ?? 0, ElementModel.ComputeMeshSettingsHash(MeshSettings), settings.GetHashCode(true).Long });
+        }
 
         public long ComputeGeneratedMeshHash_OnlyWaterlineChange()
         {
@@ -576,9 +640,11 @@ return default(long);        }
         {
             get
             {
-return default(long?);            }
+                return meshHashCode;
+            }
             set
             {
+                SetValue(ref meshHashCode, value, false);
             }
         }
 
@@ -613,7 +679,8 @@ return default(string);            }
         {
             get
             {
-return default(RelationalList<MeshSetting>);            }
+                return meshSettings ??= new RelationalList<MeshSetting>(this, nameof(MeshSettings));
+            }
         }
 
         private void OnHydroModelChanged(Reference<HydroModel> oldValue, Reference<HydroModel> newValue)
