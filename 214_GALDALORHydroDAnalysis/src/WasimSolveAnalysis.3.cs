@@ -460,12 +460,13 @@ namespace GALDALOR.HydroD.Analysis
 		{
 			// A frequency-domain solve runs each of its runs (its own task on its own context), then Fourier over their
 			// results; any other solve is its one run. The composite hands context i to task i; each solve writes its
-			// result files under the analysis's prefix, to its result directory.
+			// result files under the analysis's prefix, to its result directory. A restart solves only the runs that
+			// its last solve left without results.
 			var tasks = new CompositeExecutableTask();
 			var contexts = new CompositeMessageContext<object>();
 			if (IsFrequencyDomainAnalysis)
 			{
-				foreach (var run in this.GetDescendants<WasimRun>())
+				foreach (var run in this.GetDescendants<WasimRun>().Where(run => !RestartMode || !run.MotionResultsFileExists))
 				{
 					run.GetRunExecutionModel(out var runTask, out var runContext, throwException);
 					tasks.AddSubTask(runTask);
@@ -790,7 +791,8 @@ namespace GALDALOR.HydroD.Analysis
 		/// <returns>Enumerable list of plottable data sources</returns>
 		public IEnumerable<DataSource> GetPlottableDataSources()
 		{
-			return null;
+			// Its sectional loads, then its runs' sources (a run's are offered through its solve); none before it has run.
+			return GetDataSourcesForLoadCrossSectionResults().Concat(this.GetDescendants<WasimRun>().SelectMany(run => run.GetPlottableDataSources()));
 		}
 
 		/// <summary>
@@ -799,7 +801,11 @@ namespace GALDALOR.HydroD.Analysis
 		/// <returns></returns>
 		private IEnumerable<DataSource> GetDataSourcesForLoadCrossSectionResults()
 		{
-			return null;
+			// One source per section along each axis the solve holds sectional loads for: the section's loads over time.
+			var axes = new[] { ("X", SectionalXResultForPlotting), ("Y", SectionalYResultForPlotting), ("Z", SectionalZResultForPlotting) };
+			foreach (var (axis, results) in axes.Where(a => a.Item2?.Count > 0))
+				for (int i = 0; i < results[0].SectionForces.Count; i++)
+					yield return new DataSource { Name = $"Section{axis}{i + 1}", Title = $"{this.Name} section {axis}{i + 1}", Items = GetResultsPerSection(results, i).ToList(), CanPlot = true };
 		}
 
 		/// <summary>
@@ -809,9 +815,12 @@ namespace GALDALOR.HydroD.Analysis
 		/// <param name="position"></param>
 		/// <returns>Returns a list of the results for a given position.</returns>
 		private static IEnumerable<PlottableSectionForcesResult> GetResultsPerSection(List<WasimSectionalLoadsResults> sectionalResults, int position)
-		{
-			return null;
-		}
+			=> sectionalResults.Select(s => new PlottableSectionForcesResult
+			{
+				Time = s.Time, ForceX = s.SectionForces[position].SurgeForce, ForceY = s.SectionForces[position].SwayForce,
+				ForceZ = s.SectionForces[position].HeaveForce, MomentX = s.SectionForces[position].RollForce,
+				MomentY = s.SectionForces[position].PitchForce, MomentZ = s.SectionForces[position].YawForce
+			});
 
 		/// <summary>
 		/// <see cref="IPlottableDataSourceProvider.HasSubSource"/> Tells whether this concept has subsources or not.

@@ -155,18 +155,45 @@ namespace GALDALOR.HydroD.Analysis {
 			return true;
 		}
 
+		// The restart in the foreground, as the script replays it: the solve run in restart mode behind its licence check.
 		public bool Restart()
 		{
-			return true;
+			using (var undoScope = this.BeginUndoScope(this.GetScriptBuilder().InvokeMethod(null, this, nameof(Restart))))
+			{
+				undoScope.Complete();
+			}
+
+			try
+			{
+				ExecutionRequiresLicenceAttribute.Demand(this);
+				RestartMode = true;
+				GetExecutionModel(out var task, out var context);
+				ExecutionStarting(context);
+				task.Execute(new Scope(task, context), context);
+				RestartCompleted(context);
+				return true;
+			}
+			catch (Exception e)
+			{
+				RestartMode = false;
+				this.TraceException(e);
+				return false;
+			}
 		}
 
 		public IActivity RestartAsync()
 		{
-			return null;
+			return StartExecution(false, true);
 		}
 
+		// A restart leaves restart mode, then completes as a run does: the results taken up and the run recorded.
 		private void RestartCompleted(object context)
 		{
+			RestartMode = false;
+			ExecutionCompleted(context);
+			Executed = true;
+			ExecutionModelHashCode = ComputeExecutionModelHashCode();
+			RequestUpdate();
 		}
 
 		public IActivity ExecuteAsync()
@@ -180,11 +207,11 @@ namespace GALDALOR.HydroD.Analysis {
 		}
 
 		// Runs in the background behind the licence check as Execute runs in the foreground: recorded in the script, the
-		// model (the whole solve, or Fourier alone over the results the runs hold) is started, and once it has run the
-		// analysis takes up its results.
-		private IActivity StartExecution(bool onlyWasimFourier)
+		// model (the whole solve, in restart mode for a restart, or Fourier alone over the results the runs hold) is
+		// started, and once it has run the analysis takes up its results.
+		private IActivity StartExecution(bool onlyWasimFourier, bool restart = false)
 		{
-			using (var undoScope = this.BeginUndoScope(this.GetScriptBuilder().InvokeMethod(null, this, onlyWasimFourier ? nameof(ExecuteOnlyWasimFourier) : nameof(Execute))))
+			using (var undoScope = this.BeginUndoScope(this.GetScriptBuilder().InvokeMethod(null, this, restart ? nameof(Restart) : onlyWasimFourier ? nameof(ExecuteOnlyWasimFourier) : nameof(Execute))))
 			{
 				undoScope.Complete();
 			}
@@ -192,6 +219,7 @@ namespace GALDALOR.HydroD.Analysis {
 			try
 			{
 				ExecutionRequiresLicenceAttribute.Demand(this);
+				RestartMode = restart;
 				IExecutableTask task;
 				object context;
 				if (onlyWasimFourier)
@@ -207,14 +235,25 @@ namespace GALDALOR.HydroD.Analysis {
 				ExecutionStarting(context);
 				return TaskExecutionService.ExecuteTask(this, task, context, completed =>
 				{
+					if (restart)
+					{
+						RestartCompleted(completed);
+						return;
+					}
+
 					ExecutionCompleted(completed);
 					Executed = true;
 					ExecutionModelHashCode = ComputeExecutionModelHashCode();
 					RequestUpdate();
-				}, faulted => this.TraceException(faulted.Exception));
+				}, faulted =>
+				{
+					RestartMode = false;
+					this.TraceException(faulted.Exception);
+				});
 			}
 			catch (Exception e)
 			{
+				RestartMode = false;
 				this.TraceException(e);
 				return null;
 			}
@@ -255,14 +294,15 @@ namespace GALDALOR.HydroD.Analysis {
 			return true;
 		}
 
+		private bool restartMode;
+
+		// Set while a restart runs: the solve continues from where its last run stopped (see GetExecutionModel).
 		// XmlIgnore keeps this flag out of XML serialization, so it is not restored when a
 		// workspace is loaded.
 		[XmlIgnore] public bool RestartMode
 		{
-			get => true;
-			set
-			{
-			}
+			get => restartMode;
+			set => restartMode = value;
 		}
 
 		public static bool AreSameCondition(List<WasimSolveAnalysis> analyses)
