@@ -649,9 +649,14 @@ public partial class WadamAnalysis : ExecutableConcept, IInputOutputFileProvider
     [MethodImpl(MethodImplOptions.NoInlining)]
     protected override long ComputeContextHashCode(object context)
     {
-        // Returning a constant hash means every context hashes the same. Any comparison by this
-        // value always sees contexts as equal.
-        return 0;
+        // The input the run writes and whether it prepares and runs it, with the settings Wadam takes beside its cards:
+        // one changed puts the results out of date.
+        var wadam = (WadamAnalysisContext)context;
+        return string.Join("|", wadam.WorkingDirectory, wadam.Wadam1FemContentData, wadam.GenerateInputFile, wadam.ExecuteWadam, UseWadamLite,
+            StructureModel.Id, SeaState.Id, DiscardMorisonModel, HydroModelBoundaryType, FreeSurge, FreeSway, FreeHeave, FreeRoll, FreePitch, FreeYaw,
+            ToleranceWaterline, ToleranceCOG, CharacteristicLength, MotionReferencePointType, MotionReferencePoint, UseMorisonModel, DragMethod,
+            NonlinearDragMethod, DragVelocity, MinFreqSum, MaxDirSum, MaxFreqDiff, MaxDirDiff, TranslationalConvergenceCriteria,
+            RotationalConvergenceCriteria).GetHashCode();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -35,7 +35,7 @@ namespace GALDALOR.HydroD.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                dataPreparation = value;
+                SetValue(ref dataPreparation, value, false);
             }
         }
 
@@ -56,7 +56,7 @@ namespace GALDALOR.HydroD.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                dataCheckOnly = value;
+                SetValue(ref dataCheckOnly, value, false);
             }
         }
 
@@ -77,7 +77,7 @@ namespace GALDALOR.HydroD.Analysis
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                executeAnalysis = value;
+                SetValue(ref executeAnalysis, value, false);
             }
         }
 
@@ -93,7 +93,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.useWadamLite; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.useWadamLite = value; }
+            set { SetValue(ref this.useWadamLite, value, false); }
         }
 
         /// <summary>
@@ -109,7 +109,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return structureModel; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { structureModel = value; }
+            set { SetReference(ref structureModel, value, false); }
         }
 
         /// <summary>
@@ -128,7 +128,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return seaState; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { seaState = value; }
+            set { SetReference(ref seaState, value, false); }
         }
 
         /// <summary>
@@ -143,7 +143,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.discardMorisonModel; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.discardMorisonModel = value; }
+            set { SetValue(ref this.discardMorisonModel, value, false); }
         }
 
         /// <summary>
@@ -200,7 +200,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.hydroModelBoundaryType; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.hydroModelBoundaryType = value; }
+            set { SetValue(ref this.hydroModelBoundaryType, value, false); }
         }
 
         /// <summary>
@@ -215,7 +215,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.freeSurge; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.freeSurge = value; }
+            set { SetValue(ref this.freeSurge, value, false); }
         }
 
         /// <summary>
@@ -230,7 +230,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.freeSway; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.freeSway = value; }
+            set { SetValue(ref this.freeSway, value, false); }
         }
 
         /// <summary>
@@ -245,7 +245,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.freeHeave; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.freeHeave = value; }
+            set { SetValue(ref this.freeHeave, value, false); }
         }
 
         /// <summary>
@@ -260,7 +260,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.freeRoll; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.freeRoll = value; }
+            set { SetValue(ref this.freeRoll, value, false); }
         }
 
         /// <summary>
@@ -275,7 +275,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.freePitch; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.freePitch = value; }
+            set { SetValue(ref this.freePitch, value, false); }
         }
 
         /// <summary>
@@ -290,7 +290,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.freeYaw; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.freeYaw = value; }
+            set { SetValue(ref this.freeYaw, value, false); }
         }
 
         /// <summary>
@@ -307,7 +307,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.toleranceWaterline; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.toleranceWaterline = value; }
+            set { SetValue(ref this.toleranceWaterline, value, false); }
         }
 
         /// <summary>
@@ -325,7 +325,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.toleranceCOG; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.toleranceCOG = value; }
+            set { SetValue(ref this.toleranceCOG, value, false); }
         }
 
         /// <summary>
@@ -342,7 +342,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.characteristicLength; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.characteristicLength = value; }
+            set { SetValue(ref this.characteristicLength, value, false); }
         }
 
         /// <summary>
@@ -360,7 +360,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.motionReferencePointType; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.motionReferencePointType = value; }
+            set { SetValue(ref this.motionReferencePointType, value, false); }
         }
 
         /// <summary>
@@ -376,7 +376,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.motionReferencePoint; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.motionReferencePoint = value; }
+            set { SetValue(ref this.motionReferencePoint, value, false); }
         }
 
         /// <summary>
@@ -391,7 +391,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.useMorisonModel; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.useMorisonModel = value; }
+            set { SetValue(ref this.useMorisonModel, value, false); }
         }
 
         /// <summary>
@@ -408,7 +408,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.dragMethod; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.dragMethod = value; }
+            set { SetValue(ref this.dragMethod, value, false); }
         }
 
         /// <summary>
@@ -424,7 +424,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.nonlinearDragMethod; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.nonlinearDragMethod = value; }
+            set { SetValue(ref this.nonlinearDragMethod, value, false); }
         }
 
         /// <summary>
@@ -441,7 +441,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.dragVelocity; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.dragVelocity = value; }
+            set { SetValue(ref this.dragVelocity, value, false); }
         }
 
         /// <summary>
@@ -459,7 +459,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.minFreqSum; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.minFreqSum = value; }
+            set { SetValue(ref this.minFreqSum, value, false); }
         }
 
         /// <summary>
@@ -475,7 +475,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.maxDirSum; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.maxDirSum = value; }
+            set { SetValue(ref this.maxDirSum, value, false); }
         }
 
         /// <summary>
@@ -493,7 +493,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.maxFreqDiff; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.maxFreqDiff = value; }
+            set { SetValue(ref this.maxFreqDiff, value, false); }
         }
 
         /// <summary>
@@ -509,7 +509,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.maxDirDiff; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.maxDirDiff = value; }
+            set { SetValue(ref this.maxDirDiff, value, false); }
         }
 
         /// <summary>
@@ -529,7 +529,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.translationalConvergenceCriteria; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.translationalConvergenceCriteria = value; }
+            set { SetValue(ref this.translationalConvergenceCriteria, value, false); }
         }
 
         /// <summary>
@@ -545,7 +545,7 @@ namespace GALDALOR.HydroD.Analysis
             get { return this.rotationalConvergenceCriteria; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { this.rotationalConvergenceCriteria = value; }
+            set { SetValue(ref this.rotationalConvergenceCriteria, value, false); }
         }
 
         /// <summary>

@@ -45,7 +45,8 @@ namespace GALDALOR.HydroD.Analysis
         /// </summary>
         private RelationalList<MaximumRollAngleItem> maximumRollAngleItems;
 
-        private bool enableShrinkPlates;
+        // A new analysis allows shrinking its plates, as a panel model showing its plates does.
+        private bool enableShrinkPlates = true;
 
         /// <summary>
         /// Generated FEM model from WADAM
@@ -84,11 +85,12 @@ namespace GALDALOR.HydroD.Analysis
         private FrequencySetType? frequencySetType;
 
         /// <summary>
-        /// Flags for how far a run goes: data preparation only, data check only, or full execution.
+        /// Flags for how far a run goes: data preparation only, data check only, or full execution. A new analysis
+        /// prepares its input and runs Wadam on it.
         /// </summary>
-        private bool dataPreparation;
+        private bool dataPreparation = true;
         private bool dataCheckOnly;
-        private bool executeAnalysis;
+        private bool executeAnalysis = true;
 
         /// <summary>
         /// Chooses the lighter solver variant when set.

@@ -4,6 +4,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using GALDALOR.BRIX.TaskExecution.ExecutionModel;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.HydroD.Analysis.Wadam;
@@ -26,17 +27,14 @@ namespace GALDALOR.HydroD.Analysis.Tests
                 Directory.Delete(folder, true);
         }
 
-        // Runs the analysis's own execution model as Execute does, past the licence gate (which refuses here).
-        private class PreparedWadamAnalysis : WadamAnalysis
+        // Runs the analysis's own execution model as Execute does, past the licence gate (which refuses here); through
+        // reflection, as a subclass finds no private validation method when its settings change.
+        internal static void Prepare(WadamAnalysis analysis)
         {
-            public PreparedWadamAnalysis(CompositeConcept parent, string name) : base(parent, name) { }
-
-            public void Prepare()
-            {
-                GetExecutionModel(out var task, out var context);
-                ExecutionStarting(context);
-                task.Execute(new Scope(task, context), context);
-            }
+            var model = new object[] { null, null, true };
+            typeof(WadamAnalysis).GetMethod("GetExecutionModel", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(analysis, model);
+            typeof(WadamAnalysis).GetMethod("ExecutionStarting", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(analysis, new[] { model[1] });
+            ((IExecutableTask)model[0]).Execute(new Scope((IExecutableTask)model[0], model[1]), model[1]);
         }
 
         [Fact]
@@ -56,14 +54,14 @@ namespace GALDALOR.HydroD.Analysis.Tests
             var directions = new DirectionSet();
             directions.Items.Add(new AngleInterval(0 * Angle.Degree, 90 * Angle.Degree, 45 * Angle.Degree));
             var environment = new FrequencyDomainCondition { FrequencySet = frequencies, DirectionSet = directions };
-            var analysis = new PreparedWadamAnalysis(new AnalysesFolder(workspace, "Analyses"), "Wadam1")
+            var analysis = new WadamAnalysis(new AnalysesFolder(workspace, "Analyses"), "Wadam1")
             {
                 LoadingCondition = condition, EnvironmentCondition = environment, DataPreparation = true, ExecuteAnalysis = false,
                 DataCheckOnly = true, UseSaveRestart = false, LoadTransfer = false, WaveDriftDamping = false, CalculateDriftForces = true,
                 UseRollDamping = true, UseStochasticLinearization = true, GlobalResponseFiles = false
             };
 
-            analysis.Prepare();
+            Prepare(analysis);
 
             var input = Path.Combine(analysis.GetPhysicalPath(), "WADAM1.FEM");
             Assert.Equal(new[] { input }, analysis.GetInputFiles());
@@ -154,19 +152,17 @@ namespace GALDALOR.HydroD.Analysis.Tests
             frequencies.WavePeriodItems.Add(new TimeInterval(5 * Time.Second, 10 * Time.Second, 5 * Time.Second));
             var directions = new DirectionSet();
             directions.Items.Add(new AngleInterval(0 * Angle.Degree, 90 * Angle.Degree, 45 * Angle.Degree));
-            var analysis = new PreparedWadamAnalysis(new AnalysesFolder(workspace, "Analyses"), "Wadam1")
+            var analysis = new WadamAnalysis(new AnalysesFolder(workspace, "Analyses"), "Wadam1")
             {
                 LoadingCondition = condition, EnvironmentCondition = new FrequencyDomainCondition { FrequencySet = frequencies, DirectionSet = directions },
                 DataPreparation = true, ExecuteAnalysis = false, DataCheckOnly = true, IncludeDynamicsOfInternalFluid = false
             };
-            // (The workspace's services come after the analysis: with them its attachment validates it, and a subclass of it
-            // finds no private validation method.)
             ((IWorkspace)workspace).InitializeWorkspace(new CrossCurvesAnalysisTests.MessagesOnly());
             hull.Load();
             tank.Load();
             condition.Evaluate();
 
-            analysis.Prepare();
+            Prepare(analysis);
 
             var lines = File.ReadAllLines(Path.Combine(analysis.GetPhysicalPath(), "WADAM1.FEM"));
             var start = Array.FindIndex(lines, l => l.StartsWith("HYDTDENS"));
@@ -190,8 +186,9 @@ namespace GALDALOR.HydroD.Analysis.Tests
                 return results.SingleOrDefault()?.ErrorMessage;
             }
 
-            Assert.Contains("BothOff", Error(new WadamAnalysis()));
-            Assert.Contains("NoInputFiles", Error(new WadamAnalysis { ExecuteAnalysis = true }));
+            Assert.Null(Error(new WadamAnalysis()));
+            Assert.Contains("BothOff", Error(new WadamAnalysis { DataPreparation = false, ExecuteAnalysis = false }));
+            Assert.Contains("NoInputFiles", Error(new WadamAnalysis { DataPreparation = false }));
             Assert.Null(Error(new WadamAnalysis { DataPreparation = true, ExecuteAnalysis = true }));
         }
 

@@ -138,5 +138,55 @@ namespace GALDALOR.HydroD.Analysis.Tests
             Assert.Equal(new[] { 2.0, 4 }, sources[1].Items.Cast<PlottableSectionForcesResult>().Select(r => r.ForceX.Value));
             Assert.Equal(new[] { 0.0, 1 }, sources[1].Items.Cast<PlottableSectionForcesResult>().Select(r => r.Time.Value));
         }
+
+        // A Wadam analysis of a loading condition with a point mass, in waves of one period and heading.
+        private WadamAnalysis Wadam()
+        {
+            var condition = new LoadingCondition { Location = location };
+            new MassModel(condition, "Mass1")
+            {
+                MassModelType = MassModelType.UserSpecified, UserSpecifiedMass = 1000 * Mass.Kilogram,
+                UserSpecifiedCenterOfGravityX = 0 * Length.Metre, UserSpecifiedCenterOfGravityY = 0 * Length.Metre, UserSpecifiedCenterOfGravityZ = 0 * Length.Metre
+            };
+            var frequencies = new FrequencySet { Type = FrequencySetType.Period };
+            frequencies.WavePeriodItems.Add(new TimeInterval(5 * Time.Second, 5 * Time.Second, 5 * Time.Second));
+            var directions = new DirectionSet();
+            directions.Items.Add(new AngleInterval(0 * Angle.Degree, 0 * Angle.Degree, 45 * Angle.Degree));
+            return new WadamAnalysis(analyses, "Wadam1") { LoadingCondition = condition, EnvironmentCondition = new FrequencyDomainCondition { FrequencySet = frequencies, DirectionSet = directions } };
+        }
+
+        [Fact]
+        public void AWadamSettingChangedThroughItsSetterIsNoticedPutsTheResultsOutOfDateAndIsUndone()
+        {
+            var wadam = Wadam();
+            long Hash() => (long)typeof(ExecutableConcept).GetMethod("ComputeExecutionModelHashCode", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wadam, null);
+            var hash = Hash();
+            var noticed = new List<string>();
+            ((INotifyPropertyChanged)wadam).PropertyChanged += (s, e) => noticed.Add(e.PropertyName);
+
+            wadam.DragMethod = DragMethod.NonLinearDrag;
+
+            Assert.Contains(nameof(WadamAnalysis.DragMethod), noticed);
+            Assert.Equal(new[] { false, true }, new[] { wadam.IsDragVelocityEnabled, wadam.IsNonlinearDragMethodEnabled });
+            Assert.NotEqual(hash, Hash());
+            undo.Undo();
+            Assert.Equal(DragMethod.DragVelocity, wadam.DragMethod);
+            Assert.Equal(hash, Hash());
+        }
+
+        [Fact]
+        public void ANewWadamAnalysisIsRefusedWithoutALicenceAndBehindItWritesItsInputAndStartsWadam()
+        {
+            var wadam = Wadam();
+            Assert.Equal(new[] { true, true, true }, new[] { wadam.DataPreparation, wadam.ExecuteAnalysis, wadam.EnableShrinkPlates });
+            var execute = ConceptAction.GetConceptActions(typeof(WadamAnalysis)).Single(a => a.Name == "ExecuteCommand");
+            Assert.Contains("License for HydroD missing.", Traced(() => execute.Action.DynamicInvoke(wadam)));
+
+            // Wadam is a program of its own, absent here: its task looks for it and says so
+            var started = Assert.ThrowsAny<Exception>(() => WadamAnalysisTests.Prepare(wadam));
+
+            Assert.True(File.Exists(Path.Combine(wadam.GetPhysicalPath(), "WADAM1.FEM")));
+            Assert.Equal("Can not find the application with name 'Wadam'", started.InnerException.Message);
+        }
     }
 }
