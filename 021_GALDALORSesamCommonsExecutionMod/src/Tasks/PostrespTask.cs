@@ -18,7 +18,10 @@ namespace GALDALOR.Sesam.Commons.ExecutionModel.Tasks {
         public static readonly string ArgumentOldDatabase;
         public static readonly string ResultFileName;
 
-        public PostrespTask() { }
+        public PostrespTask()
+        {
+            Application = ApplicationName;
+        }
 
         static PostrespTask()
         {

@@ -14,7 +14,10 @@ namespace GALDALOR.Sesam.Commons.ExecutionModel.Tasks {
         public static readonly string ApplicationName;
         public static readonly string InputFileName;
 
-        public SestraTask() { }
+        public SestraTask()
+        {
+            Application = ApplicationName;
+        }
 
         static SestraTask()
         {

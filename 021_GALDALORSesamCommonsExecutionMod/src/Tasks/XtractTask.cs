@@ -16,7 +16,10 @@ namespace GALDALOR.Sesam.Commons.ExecutionModel.Tasks {
         public static readonly string LogFileName;
         public static readonly string ResultFileName;
 
-        public XtractTask() { }
+        public XtractTask()
+        {
+            Application = ApplicationName;
+        }
 
         static XtractTask()
         {
