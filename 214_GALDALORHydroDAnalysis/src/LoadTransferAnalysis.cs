@@ -17,6 +17,8 @@ namespace GALDALOR.HydroD.Analysis
     using GALDALOR.HydroD.HydroModeling;
     using GALDALOR.Sesam.Commons.ApplicationCore;
     using GALDALOR.Sesam.Commons.ConceptCore;
+    using GALDALOR.Sesam.Commons.ExecutionModel;
+    using GALDALOR.Sesam.Commons.ExecutionModel.Tasks;
     using GALDALOR.Sesam.Commons.Hydro.ExecutionModel;
     using GALDALOR.Sesam.Commons.Hydro.ExecutionModel.Contexts;
     using GALDALOR.Sesam.Commons.Quantities;
@@ -201,7 +203,16 @@ namespace GALDALOR.HydroD.Analysis
 
         public IActivity StartSestra()
         {
-            return null;
+            return SesamProgramStarter.Start(this, GetSestraActivity);
+        }
+
+        /// <summary>
+        /// Sestra solves the structure model from its input in the folder the loads were transferred into.
+        /// </summary>
+        private IActivity GetSestraActivity()
+        {
+            var context = new SesamExecutableContext { Name = Name, WorkingDirectory = GetWasimStruContext().WorkingDirectory, Arguments = SestraTask.InputFileName };
+            return TaskExecutionService.ExecuteTask(this, new SestraTask(), context, null, faulted => TraceException(faulted.Exception));
         }
 
         public bool CanStartSestra()
@@ -211,7 +222,7 @@ namespace GALDALOR.HydroD.Analysis
 
         public IActivity StartXtractDatabase()
         {
-            return null;
+            return SesamProgramStarter.Start(this, GetXtractActivity);
         }
 
         public bool CanStartXtract()
@@ -219,9 +230,13 @@ namespace GALDALOR.HydroD.Analysis
             return true;
         }
 
+        /// <summary>
+        /// Xtract opens in the folder the loads were transferred into, where Sestra writes its results.
+        /// </summary>
         private IActivity GetXtractActivity()
         {
-            return null;
+            var context = new SesamExecutableContext { Name = Name, WorkingDirectory = GetWasimStruContext().WorkingDirectory };
+            return TaskExecutionService.ExecuteTask(this, new XtractTask(), context, null, faulted => TraceException(faulted.Exception));
         }
 
         private int GetStructureModelSuperElementNumber()

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Threading;
 using System.Xml.Serialization;
@@ -9,6 +11,8 @@ using GALDALOR.HydroD.HydroModeling;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
 using GALDALOR.Sesam.Commons.ElementModel;
+using GALDALOR.Sesam.Commons.ExecutionModel;
+using GALDALOR.Sesam.Commons.ExecutionModel.Tasks;
 using GALDALOR.Sesam.Commons.Quantities;
 using QuantityTypes;
 
@@ -868,9 +872,7 @@ namespace GALDALOR.HydroD.Analysis
         /// </returns>
         internal bool CanStartPostrespNewDatabase(IEnumerable<Concept> concepts)
         {
-            // Always returns true, so the new-database action is offered for any selection,
-            // including an empty one.
-            return true;
+            return concepts.OfType<WadamAnalysis>().All(HasPostrespResultFile);
         }
 
         /// <summary>
@@ -882,8 +884,8 @@ namespace GALDALOR.HydroD.Analysis
         /// </returns>
         private static bool HasPostrespResultFile(WadamAnalysis wadamAnalysis)
         {
-            // Always returns true for any analysis passed in.
-            return true;
+            // The result interface file Wadam writes in the analysis's folder.
+            return wadamAnalysis.GetPhysicalPath() is string folder && File.Exists(Path.Combine(folder, ResultFileName));
         }
 
         /// <summary>
@@ -903,8 +905,7 @@ namespace GALDALOR.HydroD.Analysis
         /// <returns><c>true</c> if results has been already been calculated; otherwise returns <c>false</c>.</returns>
         internal bool CanStartPostrespOldDatabase(IEnumerable<Concept> concepts)
         {
-            // Always returns true, so the old-database action is offered for any selection.
-            return true;
+            return CanStartPostrespNewDatabase(concepts);
         }
 
         /// <summary>
@@ -914,8 +915,8 @@ namespace GALDALOR.HydroD.Analysis
         /// <returns>Postrespond working directory from selected analysis.</returns>
         private string GetPostrespWorkingDirectory(IReadOnlyCollection<Concept> conceptList)
         {
-            // Always returns null. Callers must handle the case where no directory is available.
-            return null;
+            // The folder of the first analysis selected, where Wadam wrote its results.
+            return conceptList.OfType<WadamAnalysis>().First().GetPhysicalPath();
         }
 
         /// <summary>
@@ -924,6 +925,7 @@ namespace GALDALOR.HydroD.Analysis
         /// <param name="concepts">The concepts.</param>
         private void StartPostrespNewDatabase(IEnumerable<Concept> concepts)
         {
+            SesamProgramStarter.Start(this, () => GetPostrespActivity(true, concepts.OfType<WadamAnalysis>().ToList()));
         }
 
         /// <summary>
@@ -932,6 +934,7 @@ namespace GALDALOR.HydroD.Analysis
         /// <param name="concepts">The concepts.</param>
         private void StartPostrespOldDatabase(IEnumerable<Concept> concepts)
         {
+            SesamProgramStarter.Start(this, () => GetPostrespActivity(false, concepts.OfType<WadamAnalysis>().ToList()));
         }
 
         /// <summary>
@@ -941,6 +944,13 @@ namespace GALDALOR.HydroD.Analysis
         /// <param name="analyses">List of selected analysis.</param>
         private void GetPostrespActivity(bool newDatabase, List<WadamAnalysis> analyses)
         {
+            // Postresp makes its database in the working directory (running its start journal there) or opens the one there.
+            var context = new SesamExecutableContext
+            {
+                Name = Name, WorkingDirectory = GetPostrespWorkingDirectory(analyses),
+                Arguments = newDatabase ? PostrespTask.ArgumentNewDatabase : PostrespTask.ArgumentOldDatabase
+            };
+            TaskExecutionService.ExecuteTask(this, new PostrespTask(), context, null, faulted => TraceException(faulted.Exception));
         }
 
         /// <summary>
@@ -972,8 +982,7 @@ namespace GALDALOR.HydroD.Analysis
         /// <returns>True if can start Xtract otherwise false</returns>
         private bool CanStartXtract()
         {
-            // Always returns true, so the extraction action is always enabled.
-            return true;
+            return HasPostrespResultFile(this);
         }
 
         /// <summary>
@@ -982,8 +991,7 @@ namespace GALDALOR.HydroD.Analysis
         /// <returns>Xtract activity.</returns>
         public IActivity StartXtractDatabase()
         {
-            // Always returns null rather than an activity.
-            return null;
+            return SesamProgramStarter.Start(this, () => GetXtractActivity(true));
         }
 
         /// <summary>
@@ -993,8 +1001,9 @@ namespace GALDALOR.HydroD.Analysis
         /// <returns>Activity to be executed.</returns>
         private IActivity GetXtractActivity(bool newDatabase)
         {
-            // Always returns null for both values of newDatabase.
-            return null;
+            // Xtract opens the result file Wadam wrote in the analysis's folder (its command journals stand in no file).
+            var context = new SesamExecutableContext { Name = Name, WorkingDirectory = GetPhysicalPath(), Arguments = "\"" + Path.Combine(GetPhysicalPath(), ResultFileName) + "\"" };
+            return TaskExecutionService.ExecuteTask(this, new XtractTask(), context, null, faulted => TraceException(faulted.Exception));
         }
 
         /// <summary>
@@ -1044,8 +1053,16 @@ namespace GALDALOR.HydroD.Analysis
         /// <returns>Sestra activity.</returns>
         public IActivity StartSestra()
         {
-            // Always returns null rather than an activity.
-            return null;
+            return SesamProgramStarter.Start(this, GetSestraActivity);
+        }
+
+        /// <summary>
+        /// Sestra solves the structure model from its input in the analysis's folder, where Wadam transferred its loads.
+        /// </summary>
+        private IActivity GetSestraActivity()
+        {
+            var context = new SesamExecutableContext { Name = Name, WorkingDirectory = GetPhysicalPath(), Arguments = SestraTask.InputFileName };
+            return TaskExecutionService.ExecuteTask(this, new SestraTask(), context, null, faulted => TraceException(faulted.Exception));
         }
 
         /// <summary>

@@ -8,11 +8,14 @@ using GALDALOR.HydroD.Analysis.Wasim;
 using GALDALOR.HydroD.HydroModeling;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
+using GALDALOR.Sesam.Commons.ExecutionModel;
+using GALDALOR.Sesam.Commons.ExecutionModel.Tasks;
 using GALDALOR.Sesam.Commons.Hydro.ExecutionModel.Contexts;
 using OxyPlot;
 using QuantityTypes;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
 using System.Threading;
@@ -906,8 +909,9 @@ namespace GALDALOR.HydroD.Analysis
 		/// <summary>
 		/// Initiates a PostrespNewDatabase instance.
 		/// </summary>
-		private void StartPostrespNewDatabase(IEnumerable<Concept> concepts)
+		internal void StartPostrespNewDatabase(IEnumerable<Concept> concepts)
 		{
+			SesamProgramStarter.Start(this, () => GetPostrespActivity(true, concepts.OfType<WasimSolveAnalysis>().ToList()));
 		}
 
 		/// <summary>
@@ -923,13 +927,15 @@ namespace GALDALOR.HydroD.Analysis
 		/// <summary>
 		/// Initiates a PostrespOldDatabase instance.
 		/// </summary>
-		private void StartPostrespOldDatabase(IEnumerable<Concept> concepts)
+		internal void StartPostrespOldDatabase(IEnumerable<Concept> concepts)
 		{
+			SesamProgramStarter.Start(this, () => GetPostrespActivity(false, concepts.OfType<WasimSolveAnalysis>().ToList()));
 		}
 
+		// The folder of the first solve selected (else this one's).
 		private string GetPostrespWorkingDirectory(IReadOnlyCollection<Concept> conceptList)
 		{
-			return null;
+			return (conceptList.OfType<WasimSolveAnalysis>().FirstOrDefault() ?? this).DirectoryPath;
 		}
 
 		/// <summary>
@@ -978,6 +984,13 @@ namespace GALDALOR.HydroD.Analysis
 		/// <param name="analyses">Analyses that the command should be created from.</param>
 		private void GetPostrespActivity(bool newDatabase, List<WasimSolveAnalysis> analyses)
 		{
+			// Postresp makes its database in the working directory (running its start journal there) or opens the one there.
+			var context = new SesamExecutableContext
+			{
+				Name = Name, WorkingDirectory = GetPostrespWorkingDirectory(analyses),
+				Arguments = newDatabase ? PostrespTask.ArgumentNewDatabase : PostrespTask.ArgumentOldDatabase
+			};
+			TaskExecutionService.ExecuteTask(this, new PostrespTask(), context, null, faulted => TraceException(faulted.Exception));
 		}
 
 		/// <summary>
@@ -996,7 +1009,7 @@ namespace GALDALOR.HydroD.Analysis
 		/// </summary>
 		public IActivity StartXtractDatabase()
 		{
-			return null;
+			return SesamProgramStarter.Start(this, GetXtractActivity);
 		}
 
 		/// <summary>
@@ -1005,7 +1018,9 @@ namespace GALDALOR.HydroD.Analysis
 		/// <returns>XtractPostprocessingActivity</returns>
 		private IActivity GetXtractActivity()
 		{
-			return null;
+			// Xtract opens in the solve's folder.
+			var context = new SesamExecutableContext { Name = Name, WorkingDirectory = DirectoryPath };
+			return TaskExecutionService.ExecuteTask(this, new XtractTask(), context, null, faulted => TraceException(faulted.Exception));
 		}
 
 		/// <summary>

@@ -1,5 +1,5 @@
+using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using GALDALOR.Sesam.Commons.ConceptCore;
@@ -14,22 +14,43 @@ namespace GALDALOR.HydroD.Analysis
         public static bool HasLoadTransferAnalyses(IEnumerable<Concept> concepts) => concepts.OfType<LoadTransferAnalysis>().Any();
     }
 
-    // Stand-in for starting the Sesam post-processors (Xtract, Postresp) on an analysis's results: they are programs of
-    // their own that no part holds, so nothing is started and the command says so (the Wadam analysis's starters do nothing).
+    // Starts a Sesam program (Postresp, Xtract, Sestra) on an analysis's files as the analysis's Execute starts its model:
+    // behind its licence check, the analysis runs the program's task on its folder in the background; a refusal, or a
+    // fault of the task (the program is not installed), is traced.
+    internal static class SesamProgramStarter
+    {
+        public static IActivity Start(Concept analysis, Func<IActivity> activity)
+        {
+            try
+            {
+                ExecutionRequiresLicenceAttribute.Demand(analysis);
+                return activity();
+            }
+            catch (Exception e)
+            {
+                analysis.TraceException(e);
+                return null;
+            }
+        }
+
+        public static void Start(Concept analysis, Action activity) => Start(analysis, () => { activity(); return null; });
+    }
+
+    // The Wasim solve's post-processor starts: its own (a load transfer's, its solve's database).
     internal static class XtractDatabaseHelper
     {
-        public static IActivity StartXtract(Concept analysis)
-        {
-            Trace.WriteLine($"Xtract is not installed: the results of {analysis.Name} are not opened.");
-            return null;
-        }
+        public static IActivity StartXtract(WasimSolveAnalysis analysis) => analysis.StartXtractDatabase();
     }
 
     internal static class PostrespDatabaseHelper
     {
         public static void StartPostrespDatabase(Concept analysis, IEnumerable<Concept> selectedConcepts, bool isNew)
         {
-            Trace.WriteLine($"Postresp is not installed: no {(isNew ? "new" : "existing")} database is opened for {analysis.Name}.");
+            var solve = analysis as WasimSolveAnalysis ?? ((LoadTransferAnalysis)analysis).GetWasimSolveAnalysis();
+            if (isNew)
+                solve.StartPostrespNewDatabase(selectedConcepts);
+            else
+                solve.StartPostrespOldDatabase(selectedConcepts);
         }
     }
 }
