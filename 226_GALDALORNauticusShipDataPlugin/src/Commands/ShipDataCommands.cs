@@ -23,8 +23,8 @@ using GALDALOR.Nauticus.ShipData.Plugin.Model;
 namespace GALDALOR.Nauticus.ShipData.Plugin.Commands
 {
     /// <summary>
-    /// Holds the commands that create ship data in the current workspace and import it from an XML
-    /// file, either whole or by section; imports run inside an undo transaction.
+    /// Holds the commands that create ship data in the current workspace, import it from an XML
+    /// file, either whole or by section, and export it to one; imports run inside an undo transaction.
     /// </summary>
     public class ShipDataCommands
     {
@@ -550,6 +550,13 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Commands
 
         private void ExportShipData()
         {
+            var shipData = _workspaceService.CurrentWorkspace.GetDescendants<Model.ShipData>().FirstOrDefault();
+            var saveFileDialog = new SaveFileDialog { Filter = "XML Files (*.xml)|*.xml|All Files (*.*)|*.*", FileName = "ShipData.xml" };
+            if(shipData != null && saveFileDialog.ShowDialog(Application.Current.MainWindow) == true)
+            {
+                shipData.Save(saveFileDialog.FileName);
+                Console.WriteLine("Ship data was exported to \"" + saveFileDialog.FileName + "\".");
+            }
         }
 
         private bool CanExportShipData()
