@@ -24,7 +24,7 @@ using GALDALOR.Nauticus.DesignParameters.Plugin.Model;
 namespace GALDALOR.Nauticus.DesignParameters.Plugin.Commands
 {
     /// <summary>
-    /// Backs the New and Import design-parameters commands and validates the proposed name through
+    /// Backs the New, Import and Export design-parameters commands and validates the proposed name through
     /// IDataErrorInfo.
     /// </summary>
     public class DesignParametersCommands : Observable, IDataErrorInfo
@@ -233,6 +233,17 @@ namespace GALDALOR.Nauticus.DesignParameters.Plugin.Commands
 
         private void ExportDesignParameters()
         {
+            var designParameters = _workspaceService.CurrentWorkspace.CurrentItem as Model.DesignParameters ??
+                                   _workspaceService.CurrentWorkspace.Items.OfType<Model.DesignParameters>().FirstOrDefault();
+            var saveFileDialog = new SaveFileDialog { FileName = designParameters?.FileName };
+            if (designParameters != null && saveFileDialog.ShowDialog(Application.Current.MainWindow) == true)
+            {
+                using (var stream = File.Create(saveFileDialog.FileName))
+                {
+                    designParameters.Save(stream);
+                }
+                Console.WriteLine("Part \"" + designParameters.Name + "\" was exported to \"" + saveFileDialog.FileName + "\".");
+            }
         }
 
         private bool HasValidWorkspace()
