@@ -365,7 +365,16 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Commands
 
         private void Export()
         {
-
+            var girders = _workspaceService.CurrentWorkspace.GetDescendants<GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads>().FirstOrDefault();
+            var saveFileDialog = new SaveFileDialog { Filter = "XML Files (*.xml)|*.xml|All Files (*.*)|*.*", FileName = girders?.FileName };
+            if (girders != null && (saveFileDialog.ShowDialog(Application.Current.MainWindow) ?? false))
+            {
+                using (var stream = File.Create(saveFileDialog.FileName))
+                {
+                    girders.Save(stream);
+                }
+                Console.WriteLine($@"Part ""{girders.Name}"" was exported to ""{saveFileDialog.FileName}"".");
+            }
         }
 
         private bool HasValidWorkspace()
