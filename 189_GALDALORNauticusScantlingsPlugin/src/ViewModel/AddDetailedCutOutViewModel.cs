@@ -1,4 +1,5 @@
 using GALDALOR.Commons.ModelCore;
+using GALDALOR.Commons.Plugin.Commands;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Service.Model;
@@ -174,9 +175,16 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             }
         }
 
+        /// <summary>
+        /// The dialog's Add: the cut-out on the selected panel, its reference point at the panel's origin moved by the
+        /// offsets (a click in the 2D view places it at the click instead).
+        /// </summary>
+        public DelegateCommand NewObjectCommand { get; }
+
         public AddDetailedCutOutViewModel(Commands scantlingsCommands)
         {
             _scantlingsCommands = scantlingsCommands;
+            NewObjectCommand = new DelegateCommand(() => SetSelection(Panel, 0, 0), Validate);
             _referencePointsStandard.Add(Enum.GetName(typeof(OpeningReferencePointTypes), OpeningReferencePointTypes.Center));
             _referencePointsStandard.Add(Enum.GetName(typeof(OpeningReferencePointTypes), OpeningReferencePointTypes.TopLeft));
             _referencePointsStandard.Add(Enum.GetName(typeof(OpeningReferencePointTypes), OpeningReferencePointTypes.TopCenter));

@@ -25,6 +25,7 @@ using GALDALOR.Commons.Plugin.Interfaces;
 
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.Scantlings.Plugin.Views;
+using GALDALOR.Obrezo.Scantlings.Plugin.Views;
 using GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
 using GALDALOR.Nauticus.CrossSection.Plugin.UserControls;

@@ -22,6 +22,7 @@ using GALDALOR.Nauticus.HullGeometry.Figures;
 using GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands;
 using GALDALOR.Nauticus.Scantlings.Plugin.ViewModel;
 using GALDALOR.Nauticus.Scantlings.Plugin.Views;
+using GALDALOR.Obrezo.Scantlings.Plugin.Views;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using GALDALOR.Sesam.Commons.ApplicationCore;
 using Constants = GALDALOR.Commons.Plugin.Service.Model.Constants;

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using GALDALOR.Obrezo.Scantlings.Plugin.ViewModel;
+using GALDALOR.Nauticus.Scantlings.Plugin.ViewModel;
 namespace GALDALOR.Obrezo.Scantlings.Plugin.Views
 {
     /// <summary>

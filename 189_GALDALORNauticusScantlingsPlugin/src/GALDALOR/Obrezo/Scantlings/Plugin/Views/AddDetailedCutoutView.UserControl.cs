@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 using GALDALOR.Commons.Plugin.Model;
-using GALDALOR.Obrezo.Scantlings.Plugin.ViewModel;
+using GALDALOR.Nauticus.Scantlings.Plugin.ViewModel;
 
 namespace GALDALOR.Obrezo.Scantlings.Plugin.Views
 {
