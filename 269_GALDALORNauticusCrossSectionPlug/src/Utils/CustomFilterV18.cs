@@ -12,7 +12,18 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Utils
 {
   public class CustomFilterV18 : DataFilterBase
   {
-    public object DataContext { get; set; }
+    public static readonly DependencyProperty DataContextProperty = DependencyProperty.Register("DataContext", typeof(object), typeof(CustomFilterV18));
+    public object DataContext
+    {
+      get
+      {
+        return GetValue(DataContextProperty);
+      }
+      set
+      {
+        SetValue(DataContextProperty, value);
+      }
+    }
 
     /// <summary>
     /// The first rule that matches hides the item; anything no rule hides is returned as Included.
