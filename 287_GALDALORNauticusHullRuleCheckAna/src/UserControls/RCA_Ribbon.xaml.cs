@@ -42,8 +42,13 @@ namespace GALDALOR.Nauticus.Hull.RuleCheckAnalysesPlugin.UserControls
             e.Handled = true;
         }
 
+        /// <summary>
+        /// Cancel closes the popup, as a double click does, and adds nothing.
+        /// </summary>
         private void Cancel_Click(object sender, RoutedEventArgs e)
         {
+            btnNew.IsPopupOpen = false;
+            e.Handled = true;
         }
 
         /// <summary>
