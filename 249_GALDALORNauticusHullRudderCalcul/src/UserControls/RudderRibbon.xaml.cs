@@ -11,8 +11,8 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.UserControls
     public partial class RudderRibbon : UserControl, GALDALOR.Commons.Plugin.Interfaces.IUserControl
     {
         /// <summary>
-        /// Ribbon for the rudder plugin. The ReportGroup panel is declared empty in XAML, so any
-        /// buttons in it are added from outside this class.
+        /// Ribbon for the rudder plugin: its buttons bind to the RudderCommands the plugin sets as
+        /// DataContext, the report ones stacked in the ReportGroup panel.
         /// </summary>
         public RudderRibbon()
         {
