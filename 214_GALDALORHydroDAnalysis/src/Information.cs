@@ -34,7 +34,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.DisplacementVolume;
             }
         }
 
@@ -49,7 +49,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.BeamDisplacementVolume;
             }
         }
 
@@ -60,7 +60,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.Displacement;
             }
         }
 
@@ -71,7 +71,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.BeamDisplacement;
             }
         }
 
@@ -86,7 +86,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.TotalMass;
             }
         }
 
@@ -97,7 +97,7 @@ namespace GALDALOR.HydroD.Analysis
         { 
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.DryMass;
             }
         }
 
@@ -108,7 +108,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.CompartmentContentMass;
             }
         }
 
@@ -122,7 +122,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.EquilibriumStatus;
             }
         }
 
@@ -132,7 +132,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.MassBalanceError;
             }
         }
 
@@ -146,7 +146,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.RelativeMassBalanceError;
             }
         }
 
@@ -156,7 +156,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.XAlignmentError;
             }
         }
 
@@ -166,7 +166,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.YAlignmentError;
             }
         }
 
@@ -176,7 +176,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.RelativeXAlignmentError;
             }
         }
 
@@ -186,7 +186,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.RelativeYAlignmentError;
             }
         }
 
@@ -196,7 +196,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.EquilibriumWaterlineZ;
             }
         }
 
@@ -206,7 +206,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.EquilibriumHeel;
             }
         }
 
@@ -216,7 +216,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.EquilibriumTrim;
             }
         }
 
@@ -226,7 +226,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.EquilibriumFirstInterceptionAngle;
             }
         }
 
@@ -236,7 +236,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.EquilibriumSecondInterceptionAngle;
             }
         }
 
@@ -247,7 +247,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.WaterlineArea;
             }
         }
 
@@ -258,7 +258,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.CenterOfFlotationX;
             }
         }
 
@@ -269,7 +269,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.CenterOfFlotationY;
             }
         }
 
@@ -280,7 +280,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.CenterOfFlotationZ;
             }
         }
 
@@ -295,7 +295,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.WeakAxis;
             }
         }
 
@@ -309,7 +309,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.WeakRotationalStiffness;
             }
         }
 
@@ -319,7 +319,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.WeakSecondMomentOfAreaWithFreeSurfaceCorrection;
             }
         }
 
@@ -329,7 +329,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.WeakSecondMomentOfFlotationArea;
             }
         }
 
@@ -339,7 +339,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.StrongAxis;
             }
         }
 
@@ -349,7 +349,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.StrongRotationalStiffness;
             }
         }
 
@@ -359,7 +359,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.StrongDryMetacentricHeight;
             }
         }
 
@@ -369,7 +369,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.StrongMetacenterX;
             }
         }
 
@@ -379,7 +379,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.StrongMetacenterY;
             }
         }
 
@@ -389,7 +389,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.StrongMetacenterZ;
             }
         }
 
@@ -399,7 +399,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.StrongFreeSurfaceCorrection;
             }
         }
 
@@ -409,7 +409,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.StrongSecondMomentOfAreaWithFreeSurfaceCorrection;
             }
         }
 
@@ -419,7 +419,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.StrongSecondMomentOfFlotationArea;
             }
         }
 
@@ -434,7 +434,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.RotationAxisAzimuthAngle;
             }
         }
 
@@ -444,7 +444,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.RotationAxisAltitudeAngle;
             }
         }
 
@@ -454,7 +454,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.RotationAxis;
             }
         }
 
@@ -469,7 +469,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.MetacentricHeight;
             }
         }
 
@@ -480,7 +480,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.DryMetacentricHeight;
             }
         }
 
@@ -490,7 +490,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.MetacenterX;
             }
         }
 
@@ -500,7 +500,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.MetacenterY;
             }
         }
 
@@ -510,7 +510,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.MetacenterZ;
             }
         }
 
@@ -521,7 +521,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.FreeSurfaceCorrection;
             }
         }
 
@@ -536,7 +536,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.CenterOfBuoyancyX;
             }
         }
 
@@ -547,7 +547,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.CenterOfBuoyancyY;
             }
         }
 
@@ -558,7 +558,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.CenterOfBuoyancyZ;
             }
         }
 
@@ -573,7 +573,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.LongitudinalCenterOfBuoyancy;
             }
         }
 
@@ -584,7 +584,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.TransverseCenterOfBuoyancy;
             }
         }
 
@@ -595,7 +595,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.VerticalCenterOfBuoyancy;
             }
         }
 
@@ -609,7 +609,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.KeelToCenterOfBuoyancy;
             }
         }
 
@@ -620,7 +620,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.CenterOfGravityX;
             }
         }
 
@@ -631,7 +631,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.CenterOfGravityY;
             }
         }
 
@@ -642,7 +642,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.CenterOfGravityZ;
             }
         }
 
@@ -657,7 +657,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.DryCenterOfGravityX;
             }
         }
 
@@ -668,7 +668,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.DryCenterOfGravityY;
             }
         }
 
@@ -679,7 +679,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.DryCenterOfGravityZ;
             }
         }
 
@@ -690,7 +690,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.LongitudinalCenterOfGravity;
             }
         }
 
@@ -701,7 +701,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.TransverseCenterOfGravity;
             }
         }
 
@@ -712,7 +712,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.VerticalCenterOfGravity;
             }
         }
 
@@ -723,7 +723,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.StabilityAnalysisLoadCaseResults.KeelToCenterOfGravity;
             }
         }
     }

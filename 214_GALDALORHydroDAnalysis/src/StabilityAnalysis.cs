@@ -336,23 +336,39 @@ namespace GALDALOR.HydroD.Analysis {
         public IEnumerable<DataSource> GetPlottableDataSources() => GetDataSources().Where(d => d.CanPlot);
 
         public DataSource GetDataSourcesByTab(string tabId, string resultSet, string subResultSetTitle) {
-            // The GZ grid of the load case named by the result set; the other tabs have no grid yet.
-            return (Tabs)Enum.Parse(typeof(Tabs), tabId) == Tabs.Results ? GetDataSources().FirstOrDefault(d => d.Name == "Results/" + resultSet) : null;
+            // The grid of the tab for the load case named by the result set (its openings' grid holds one per opening).
+            var key = (Tabs)Enum.Parse(typeof(Tabs), tabId) switch {
+                Tabs.Information => LocalizationKeys.Information,
+                Tabs.WindHeeling => LocalizationKeys.WindHeelingResults,
+                Tabs.Interceptions => LocalizationKeys.MomentInterceptions,
+                Tabs.Openings => LocalizationKeys.OpeningResults,
+                _ => LocalizationKeys.Results
+            };
+            return GetDataSources().FirstOrDefault(d => d.Name == key + "/" + resultSet);
         }
 
-        public IEnumerable<DataSource> GetDataSources() => Results?.LoadCaseResults.Select(GetGzResultsDataSource) ?? Enumerable.Empty<DataSource>();
+        public IEnumerable<DataSource> GetDataSources() => Results?.LoadCaseResults.SelectMany(r => new[] {
+            GetInformationDataSource(r), GetGzResultsDataSource(r), GetWindHeelingDataSource(r), GetMomentInterceptionsDataSource(r),
+            new DataSource { Name = LocalizationKeys.OpeningResults + "/" + r.Name, Title = r.Name + OpeningHeightCurveSuffix, Items = r.OpeningResults, GroupItems = GetOpeningResultsDataSources(r).ToList() }
+        }) ?? Enumerable.Empty<DataSource>();
 
-        private DataSource GetInformationDataSource(StabilityAnalysisLoadCaseResults result) => null;
+        private DataSource GetInformationDataSource(StabilityAnalysisLoadCaseResults result) =>
+            new DataSource { Name = LocalizationKeys.Information + "/" + result.Name, Title = result.Name, Items = new List<Information> { new Information(result) } };
 
         private DataSource GetDamagedCompartmentsDataSource(StabilityAnalysisLoadCaseResults result, StabilityAnalysisLoadCase loadCase) => null;
 
         private DataSource GetGzResultsDataSource(StabilityAnalysisLoadCaseResults result) =>
             new DataSource { Name = "Results/" + result.Name, Title = result.Name, Items = result.Results, CanPlot = true };
 
-        private DataSource GetWindHeelingDataSource(StabilityAnalysisLoadCaseResults result) => null;
-        private IEnumerable<DataSource> GetOpeningResultsDataSources(StabilityAnalysisLoadCaseResults result) => null;
+        private DataSource GetWindHeelingDataSource(StabilityAnalysisLoadCaseResults result) =>
+            new DataSource { Name = LocalizationKeys.WindHeelingResults + "/" + result.Name, Title = result.Name + WindHeelingSuffix, Items = result.WindHeelingResults };
 
-        private DataSource GetMomentInterceptionsDataSource(StabilityAnalysisLoadCaseResults result) => null;
+        // One grid per opening: where it stands at each heel angle.
+        private IEnumerable<DataSource> GetOpeningResultsDataSources(StabilityAnalysisLoadCaseResults result) =>
+            result.OpeningResults?.Select(o => new DataSource { Name = o.Name, Title = o.Name, Items = o.Results }) ?? [];
+
+        private DataSource GetMomentInterceptionsDataSource(StabilityAnalysisLoadCaseResults result) =>
+            new DataSource { Name = LocalizationKeys.MomentInterceptions + "/" + result.Name, Title = result.Name + MomentInterceptionsSuffix, Items = result.MomentInterceptions?.Select(a => new MomentInterceptionResult(a)).ToList() };
 
         protected override void UpdateCore(System.Threading.CancellationToken ct) {
             LoadResults();

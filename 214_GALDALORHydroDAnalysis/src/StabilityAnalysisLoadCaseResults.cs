@@ -1131,6 +1131,18 @@ namespace GALDALOR.HydroD.Analysis
       // The raw heel results are kept beside the wrapped ones so that RestoreGzResults can rebuild
       // Results later. This is assigned even when they are null.
       r._gzResults = sac.Results;
+      // Each opening of the load case at the floating position of each heel row (its Z is its height above the water).
+      Length unit = sac.LoadCase.LengthUnit;
+      r.OpeningResults = sac.LoadCase.Openings.Select(o => new StabilityAnalysisOpeningCurve
+      {
+        Name = o.Name,
+        Results = (sac.Results ?? []).Select(h => new StabilityAnalysisOpeningResult
+        {
+          RotationAngle = h.RotationAngle,
+          Position = GALDALOR.Sesam.Commons.TransformationHelper.CreateInputToGlobalTransform(h.Heel.ConvertTo(Angle.Degree), h.Trim.ConvertTo(Angle.Degree), h.Yaw.ConvertTo(Angle.Degree), h.WaterlineZ.ConvertTo(unit))
+            .Transform(o.Position.ToPoint3D(unit)).ToPosition3D(unit)
+        }).ToList()
+      }).ToList();
       r.MomentInterceptions = sac.RightingHeelingMomentIntercepts;
       // Each wind heeling result is linked back to this object. The method list is rebuilt from
       // the context once per wind result, so with several results it is replaced several times but
@@ -1216,11 +1228,36 @@ namespace GALDALOR.HydroD.Analysis
     /// The hull figures of the load case at its floating position that the severe wind and rolling criterion reads:
     /// moulded breadth, waterline length, mean moulded draught and block coefficient (displaced volume over
     /// Lwl B T) of its waterplane, the KG of its mass above the keel, and the bilge of the hydro model (none when
-    /// no hydro model or bilge is given).
+    /// no hydro model or bilge is given); and the figures its Information tab shows there: its masses, displacement,
+    /// centres of gravity, buoyancy and flotation, metacentric heights and free surface correction, waterplane and
+    /// balance errors.
     /// </summary>
     internal void SetHullFigures(GALDALOR.Sesam.Commons.Hydro.ExecutionModel.LoadCase loadCase, HydroModel hydroModel)
     {
       LoadCaseResults results = loadCase.GetResults();
+      this._totalMass = results.Mass;
+      this._dryMass = results.DryMass;
+      this._compartmentContentMass = results.CompartmentContentMass;
+      this._displacement = results.Displacement;
+      this._displacementVolume = results.DisplacementVolume;
+      this._beamDisplacement = results.BeamDisplacement;
+      this._beamDisplacementVolume = results.BeamDisplacementVolume;
+      this._centerOfGravity = results.CenterOfGravity;
+      this._dryCenterOfGravity = results.DryCenterOfGravity;
+      this._centerOfBuoyancy = results.CenterOfBuoyancy;
+      this._centerOfFlotation = results.CenterOfFlotation;
+      this._keelToCenterOfBuoyancy = results.CenterOfBuoyancy.Z - loadCase.AnalysisLoadCase.BaselineZ * loadCase.LengthUnit;
+      this._metacenter = results.TransverseMetacenter;
+      this._metacentricHeight = results.TransverseMetacentricHeight;
+      this._dryMetacentricHeight = results.TransverseDryMetacentricHeight;
+      this._freeSurfaceCorrection = results.FreeSurfaceCorrection;
+      this._waterlineArea = results.WaterlineArea;
+      this._massBalanceError = results.MassBalanceError;
+      this._relativeMassBalanceError = results.RelativeMassBalanceError;
+      this._xAlignmentError = results.XAlignmentError;
+      this._yAlignmentError = results.YAlignmentError;
+      this._relativeXAlignmentError = results.RelativeXAlignmentError;
+      this._relativeYAlignmentError = results.RelativeYAlignmentError;
       this._mouldedBreadth = results.MouldedBreadth;
       this._waterlineLength = results.WaterlineLength;
       this._meanMouldedDraft = results.MeanMouldedDraft;

@@ -53,10 +53,11 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.results;
             }
             set
             {
+                this.results = value;
             }
         }
 
@@ -72,10 +73,11 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return null;
+                return this.name;
             }
             set
             {
+                this.name = value;
             }
         }
 

@@ -33,7 +33,7 @@ namespace GALDALOR.HydroD.Analysis
             // three plain Length columns, while the composite Position stays hidden.
             get
             {
-                return default(Length);
+                return this.position.X;
             }
         }
 
@@ -47,7 +47,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return default(Length);
+                return this.position.Y;
             }
         }
 
@@ -61,7 +61,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return default(Length);
+                return this.position.Z;
             }
         }
 
@@ -82,6 +82,7 @@ namespace GALDALOR.HydroD.Analysis
             }
             set
             {
+                this.position = value;
             }
         }
 
@@ -99,6 +100,7 @@ namespace GALDALOR.HydroD.Analysis
             }
             set
             {
+                this.rotationAngle = value;
             }
         }
     }

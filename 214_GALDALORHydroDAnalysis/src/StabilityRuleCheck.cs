@@ -20,7 +20,7 @@ namespace GALDALOR.HydroD.Analysis
     /// </summary>
     [ConceptIndex(12)]
     [RequiredParent(typeof(AnalysesFolder))]
-    public class StabilityRuleCheck : ResultsConcept, IInputOutputFileProvider, ITabDataSourcesMap
+    public class StabilityRuleCheck : ResultsConcept, IInputOutputFileProvider, ITabDataSourcesMap, IResultsProvider, IDataSourceProvider
     {
         private enum LocalizationKeys
         {
@@ -237,7 +237,8 @@ namespace GALDALOR.HydroD.Analysis
 
         public IEnumerable<ResultSet> GetResults()
         {
-            yield break;
+            // One set per checked analysis, titled by its path, under which GetDataSourcesByTab finds its grid; each shows the check.
+            return Results.Keys.Select(analysis => new ResultSet(this, analysis.GetConceptPath()));
         }
 
         public override void OnReferenceStateChanged(WorkspaceObject source)
