@@ -1,5 +1,5 @@
 // Stand-in for the Eflib native wave library's .NET entry points (OBBEBEX.Sesam.Eflib.Net.APIDLL): the wave spectra
-// the spectrum concepts ask for, computed here with the standard formulas; a spectrum it does not compute reports an
+// the spectrum concepts ask for, computed here with their published formulas; input a formula does not take reports an
 // error code, as the native library does for input it rejects.
 using System;
 
@@ -65,12 +65,61 @@ namespace OBBEBEX.Sesam.Eflib.Net.APIDLL
         }
 
         /// <summary>
-        /// The two-peak Torsethaugen spectrum is not computed by this stand-in: ierr is 1.
+        /// Two-peak Torsethaugen spectrum from Hs and the peak frequency wp = 2 pi / Tp, in the simplified form of Torsethaugen
+        /// and Haver (2004) that DNV-RP-C205 (3.5.7) gives: a primary and a secondary sea, each (3.26/16) Hj^2 wj^3 w^-4
+        /// exp(-(wj/w)^4) (wj = 2 pi / Tpj), the primary one raised by gamma^exp(-(w - w1)^2 / (2 sigma^2 w1^2)) (sigma 0.07 up
+        /// to its peak, 0.09 above) and scaled by (1 + 1.1 (ln gamma)^1.19) / gamma. Tf = 6.6 Hs^(1/3) parts the sea states:
+        /// up to it the wind sea is primary (H1 = rw Hs, rw = 0.7 + 0.3 exp(-(el/0.5)^2), el = (Tf - Tp) / (Tf - 2 sqrt(Hs))
+        /// at most 1, gamma = 35 (2 pi H1 / (g Tp^2))^0.857) and the swell peaks at Tf + 2 s; above it the swell is (H1 = rs Hs,
+        /// rs = 0.6 + 0.4 exp(-(eu/0.3)^2), eu = (Tp - Tf) / (25 - Tf) at most 1, gamma = 35 (2 pi Hs / (g Tf^2))^0.857
+        /// (1 + 6 eu)) and the wind sea peaks at 6.6 H2^(1/3); H2 = sqrt(1 - r^2) Hs (none when r is 1). A gamma under 1 is
+        /// taken as 1 (no peak). ierr is 0, or 1 for input that is not positive.
         /// </summary>
         public static float[] CalculateTorsethaugenSpectrum(float[] frequencies, float hs, float omegap, float g, out int ierr)
         {
-            ierr = 1;
-            return new float[frequencies.Length];
+            var result = new float[frequencies.Length];
+            ierr = hs <= 0 || omegap <= 0 ? 1 : 0;
+            if (ierr != 0)
+            {
+                return result;
+            }
+
+            var tp = 2 * Math.PI / omegap;
+            var tf = 6.6 * Math.Pow(hs, 1.0 / 3);
+            double r, gamma, tp2;
+            if (tp <= tf)
+            {
+                r = 0.7 + 0.3 * Math.Exp(-Math.Pow(Math.Min(1, (tf - tp) / (tf - 2 * Math.Sqrt(hs))) / 0.5, 2));
+                gamma = 35 * Math.Pow(2 * Math.PI * r * hs / (g * tp * tp), 0.857);
+                tp2 = tf + 2;
+            }
+            else
+            {
+                var eu = Math.Min(1, (tp - tf) / (25 - tf));
+                r = 0.6 + 0.4 * Math.Exp(-Math.Pow(eu / 0.3, 2));
+                gamma = 35 * Math.Pow(2 * Math.PI * hs / (g * tf * tf), 0.857) * (1 + 6 * eu);
+                tp2 = 6.6 * Math.Pow(Math.Sqrt(1 - r * r) * hs, 1.0 / 3);
+            }
+
+            gamma = Math.Max(1, gamma);
+            var normalization = (1 + 1.1 * Math.Pow(Math.Log(gamma), 1.19)) / gamma;
+            double Sea(double h, double wj, double w) => h == 0 ? 0 : 3.26 / 16 * h * h * Math.Pow(wj, 3) / Math.Pow(w, 4) * Math.Exp(-Math.Pow(wj / w, 4));
+            var w1 = (double)omegap;
+            var w2 = 2 * Math.PI / tp2;
+            for (var i = 0; i < frequencies.Length; i++)
+            {
+                double w = frequencies[i];
+                if (w <= 0)
+                {
+                    continue;
+                }
+
+                var sigma = w <= w1 ? 0.07 : 0.09;
+                var peak = Math.Pow(gamma, Math.Exp(-0.5 * Math.Pow((w - w1) / (sigma * w1), 2)));
+                result[i] = (float)(normalization * Sea(r * hs, w1, w) * peak + Sea(Math.Sqrt(1 - r * r) * hs, w2, w));
+            }
+
+            return result;
         }
     }
 }
