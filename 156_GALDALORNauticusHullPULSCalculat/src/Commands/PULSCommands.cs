@@ -272,10 +272,52 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Commands
 			}
 		}
 
+		/// <summary>
+		/// Asks, in the rules plugin's report dialog, which views (rows, as built for rule set 0) go
+		/// into the report for which rule set (columns). Null when there is no workspace, the dialog
+		/// is cancelled or an exception is logged.
+		/// </summary>
 		private DataTable ConfigRulesReport()
 		{
 			DataTable dataTable = null;
 			GALDALOR.Commons.Plugin.Model.PluginWorkspace pluginWorkspace = this._workspaceService.CurrentWorkspace as GALDALOR.Commons.Plugin.Model.PluginWorkspace;
+			if (pluginWorkspace == null)
+			{
+				return dataTable;
+			}
+			try
+			{
+				using (GALDALOR.Commons.ModelCore.UndoTransactionScope undoTransactionScope = pluginWorkspace.BeginUndoScope(null, null))
+				{
+					PULSPart pULSPart = pluginWorkspace.CurrentItem as PULSPart;
+					List<int> ruleSetIndexList = null;
+					List<string> viewNames = new List<string>();
+					using (ListOfAllItems listOfAllItems = new ListOfAllItems(true))
+					{
+						List<FrameworkElement> list = this.CreateListOfAllItems(pluginWorkspace, 0, ref ruleSetIndexList);
+						listOfAllItems.AddRange(list);
+						foreach (FrameworkElement item in list)
+						{
+							viewNames.Add((item.DataContext as GALDALOR.Commons.GenericDataControl.Interface.IGenericGlobalDataBaseViewModel)?.TopTitle);
+						}
+					}
+					List<string> dataSets = pULSPart.RulesDataChild.RuleSetEntryList.Select((PULSSetEntry p) => p.Name).ToList<string>();
+					var viewModel = new GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels.RulesReportConfigViewModel("Select data to include in report", dataSets, viewNames);
+					var window = new GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.UserControls.RulesReportConfigWindow();
+					window.DataContext = viewModel;
+					window.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+					window.Owner = Application.Current.MainWindow;
+					if (window.ShowDialog().GetValueOrDefault())
+					{
+						dataTable = viewModel.ConfigDataTable;
+					}
+					undoTransactionScope.Complete();
+				}
+			}
+			catch (Exception ex)
+			{
+				LogService.Error(ex.Message, true, false);
+			}
 			return dataTable;
 		}
 
@@ -380,9 +422,18 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Commands
 			pULSPart.RulesDataChild.PULSSetEntry = pULSPart.RulesDataChild.RuleSetEntryList[0];
 		}
 
+		/// <summary>
+		/// Prints the chosen views as one document through the generic data control's bulk print (the
+		/// rules plugin's reads rules parts only). It switches no rule set between pages, so every view
+		/// prints the rule set loaded (0, which CreateRulesReport loads), whichever column ticked it.
+		/// </summary>
 		private void ReportGeneration(PULSCommands context, List<FrameworkElement> itemsToPrint, List<int> ruleSetIndex)
 		{
-			_ = itemsToPrint.Count;
+			if (itemsToPrint.Count == 0)
+			{
+				return;
+			}
+			ServiceContainer.Current.Resolve<IEventAggregator>().Publish<GenericDataControlBulkPrint>(new GenericDataControlBulkPrint(itemsToPrint, new GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.UserControls.RulesReportCoverPage()));
 		}
 
 		public GALDALOR.Commons.Plugin.Commands.DelegateCommand RulesPrintCommand { get; }
