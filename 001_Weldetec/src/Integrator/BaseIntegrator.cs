@@ -86,14 +86,14 @@ namespace Weldetec.Integrator
         protected void PolynomialInterpolation(double[] xa, double[] ya, int kStart, int n, double x,
             ref double y, ref double dy)
         {
-            int ns = 1;
-            // The tableau arrays are made once, at the first n given. They are indexed by
+            int ns = kStart;
+            // The tableau arrays are made again whenever they are too small. They are indexed by
             // kStart+i, so they must hold kStart+n entries.
-            if (_c == null)
-                _c = new double[n];
+            if (_c == null || _c.Length < kStart + n)
+                _c = new double[kStart + n];
 
-            if (_d == null)
-                _d = new double[n];
+            if (_d == null || _d.Length < kStart + n)
+                _d = new double[kStart + n];
 
             double ho, hp, w;
             double den, dif, dift;
@@ -145,7 +145,7 @@ namespace Weldetec.Integrator
 
                 // Takes the path that keeps the walk closest to the middle of the tableau. The
                 // last dy is the error estimate.
-                if (2 * ns < n - m)
+                if (2 * (ns - kStart + 1) < n - m)
                     dy = _c[ns+1];
                 else
                 {
