@@ -213,14 +213,14 @@ namespace Weldetec.Integrator
 				}
 				_epsold = eps;
 				// Stops at the first order whose extra work outweighs its expected gain. _kmax is
-				// assigned only on iterations that do not break.
+				// the order at which the loop stops.
 				for (iq = 2; iq < KMAXX; iq++)
 				{
 					_kopt = iq;
 					if (_a[iq+1] > _a[iq]*_alf[iq-1,iq])
 						break;
-					_kmax = iq;
 				}
+				_kmax = iq;
 			}
 
 			h = htry;
@@ -252,7 +252,7 @@ namespace Weldetec.Integrator
 					_ModifiedMidPointMethod(_ysav, _dydx, _n, xx, h, _nseq[k], ref _yseq,
 						derivs, values);
 					// Extrapolation abscissa for row k, derived from the substep size h/_nseq[k].
-					xest = Math.Sqrt(h/_nseq[k]);
+					xest = (h/_nseq[k])*(h/_nseq[k]);
 					_PolynomialExtrapolation(k, xest, _yseq, ref y, ref _yerr);
 					if (k != 1)
 					{
