@@ -92,7 +92,7 @@ namespace Weldetec.Integrator
 				}
 				// The relative test alone never passes when both estimates are exactly zero, so
 				// that case is accepted separately.
-				if (Math.Abs(s[k] - s[k - 1]) < eps * Math.Abs(s[k - 1]) || (s[k] == 0.0 && s[k - 1] == 0.0))
+				if (k > 1 && (Math.Abs(s[k] - s[k - 1]) < eps * Math.Abs(s[k - 1]) || (s[k] == 0.0 && s[k - 1] == 0.0)))
 					return s[k];
 			}
 			throw new WeldetecException("Too many steps in routine RombergIntegrator.Integrate (default implementation)");
