@@ -303,10 +303,10 @@ namespace Weldetec.Integrator
 
             if (!dervisCalledSuccessfully)
             {
-                // The first stage passes the start point y, not _ytemp, to values, so computed
-                // components come from the unadvanced state.
+                // The first stage passes the advanced point _ytemp to values, like the later
+                // stages, so computed components match the stage-2 point.
                 if (values != null)
-                    dervisCalledSuccessfully = values(x, y, ref _yComputed, _integrated, ref _computed);
+                    dervisCalledSuccessfully = values(x, _ytemp, ref _yComputed, _integrated, ref _computed);
             }
 
             // Components not integrated by this stage take the value supplied by values, but only
