@@ -180,6 +180,7 @@ namespace Weldetec.Mathlib
             b = ax > cx ? ax : cx;
             x = w = v = a1;
             fw = fv = fx = f(x);
+            dw = dv = dx = df(x);
 
             for (iter = 0; iter < BrentFunctionMinimizationMethod.ITMAX; iter++)
             {
