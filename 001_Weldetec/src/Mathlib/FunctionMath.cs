@@ -104,6 +104,8 @@ namespace Weldetec.Mathlib
 			foreach(BesselFunctionLibraryContext context in contexts) {
 				// Wait for all tasks to complete
 				context.Wait();
+				if(context.BesselSpline == null)
+					throw new ArgumentException(String.Format("The function library contains no entry for Bessel function with l={0}", context.l));
 				// Add to function library
 				_besselLibrary.AddSplineData(context.l.ToString(), context.BesselSpline);
 			}
@@ -152,14 +154,25 @@ namespace Weldetec.Mathlib
 			// Load the file from disk and save it in the library context
 			string fileLocationTemplate = "{0}\\{1}.bdat";
 			string actualFileLocation = String.Format(fileLocationTemplate, libraryContext.BesselFileLocation, libraryContext.l);
-			if(Instance.FileStreamProvider == null)
+			try
 			{
-				throw new System.InvalidOperationException(string.Format("Unable to access file {0} because no file provider is given", actualFileLocation));
+				if(Instance.FileStreamProvider == null)
+				{
+					throw new System.InvalidOperationException(string.Format("Unable to access file {0} because no file provider is given", actualFileLocation));
+				}
+				else
+				{
+					Stream stream = Instance.FileStreamProvider.OpenReadableFile(actualFileLocation);
+					libraryContext.BesselSpline = FunctionSerializer.Deserialize(stream, true);
+				}
 			}
-			else
+			catch(Exception)
 			{
-				Stream stream = Instance.FileStreamProvider.OpenReadableFile(actualFileLocation);
-				libraryContext.BesselSpline = FunctionSerializer.Deserialize(stream, true);
+				// A missing spline is reported to the invoker by the null result
+				libraryContext.BesselSpline = null;
+			}
+			finally
+			{
 				libraryContext.Complete();
 				// Signal the invoker that we are finished
 			}
