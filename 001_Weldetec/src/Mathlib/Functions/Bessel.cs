@@ -53,6 +53,7 @@ namespace Weldetec.Mathlib.Functions
 					sphbes(n, x);
 				else if(x == 0)
 				{
+					sphno = -9999;
 					if (n == 0)
 						sphjo = 1.0;
 					else
