@@ -165,6 +165,7 @@ namespace Weldetec.Mathlib
 			PredicatorTolerances = tolerances;
 			_minPos = new double[Dimension];
 			StandardDeviation = new double[Dimension];
+			lock (_chainMinima) Array.Clear(_chainMinima, 0, _chainMinima.Length);
 
 			var tasks = new List<Task>();
 			for (int i = 0; i < NumberOfChains; i++)
