@@ -140,7 +140,7 @@ namespace Weldetec.Mathlib
                     var temp1 = rts;
                     rts = rts - dx;
                     // A Newton step too small to change rts counts as converged.
-                    if (temp1.Equals(rts))
+                    if (temp1 == rts)
                     {
                         NumIterations = j;
                         root = rts;
@@ -317,8 +317,8 @@ namespace Weldetec.Mathlib
         /// <returns>A boolean flag.</returns>
         public bool FindRoot(VectorMap f, VectorMatrixMap jacobian, double[] x, ref double[] root)
         {
-            // Comparing to NaN with == is always false, so this check never triggers.
-            if (_toleranceX == double.NaN || _toleranceF == double.NaN)
+            // At least one criterion needs either a scalar tolerance or a tolerance array.
+            if ((double.IsNaN(_toleranceX) && XTolerances == null) && (double.IsNaN(_toleranceF) && FTolerances == null))
             {
                 ErrorHandler.Error("Convergence criteria have not been set");
             }
