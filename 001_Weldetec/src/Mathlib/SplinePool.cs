@@ -79,33 +79,35 @@ namespace Weldetec.Mathlib {
         public Spline Checkout(string key) {
             Spline aspline;
 
-            if (_xDataDictionary.ContainsKey(key)) {
-                aspline = null;
-                lock (_xDataDictionary[key]) {
-                    if (_splinePools[key].Count > 0)
-                        aspline = _splinePools[key].Pop();
-                }
-
-                if (aspline == null) {
-                    var uValues = _uDataDictionary.ContainsKey(key) ? _uDataDictionary[key] : null;
-                    var dy2Values = _dy2DataDictionary.ContainsKey(key) ? _dy2DataDictionary[key] : null;
-                    if (uValues != null && dy2Values != null) {
-                        aspline = new Spline(_xDataDictionary[key], _yDataDictionary[key],
-                            _uDataDictionary[key], _dy2DataDictionary[key]);
-                    } else {
-                        // Data added without u and dy2 gets a cubic spline built once. Its arrays
-                        // are then stored so later builds reuse them.
-                        aspline = new Spline(_xDataDictionary[key], _yDataDictionary[key]);
-                        _uDataDictionary.Add(key, aspline.u);
-                        _dy2DataDictionary.Add(key, aspline.dy2);
+            lock (_xDataDictionary) {
+                if (_xDataDictionary.ContainsKey(key)) {
+                    aspline = null;
+                    lock (_xDataDictionary[key]) {
+                        if (_splinePools[key].Count > 0)
+                            aspline = _splinePools[key].Pop();
                     }
 
+                    if (aspline == null) {
+                        var uValues = _uDataDictionary.ContainsKey(key) ? _uDataDictionary[key] : null;
+                        var dy2Values = _dy2DataDictionary.ContainsKey(key) ? _dy2DataDictionary[key] : null;
+                        if (uValues != null && dy2Values != null) {
+                            aspline = new Spline(_xDataDictionary[key], _yDataDictionary[key],
+                                _uDataDictionary[key], _dy2DataDictionary[key]);
+                        } else {
+                            // Data added without u and dy2 gets a cubic spline built once. Its arrays
+                            // are then stored so later builds reuse them.
+                            aspline = new Spline(_xDataDictionary[key], _yDataDictionary[key]);
+                            _uDataDictionary.Add(key, aspline.u);
+                            _dy2DataDictionary.Add(key, aspline.dy2);
+                        }
+
+                    }
+
+
+
+
+                    return aspline;
                 }
-
-
-
-
-                return aspline;
             }
 
             throw new ArgumentException(String.Format("SplinePool contains no entry with key {0}", key));
@@ -116,12 +118,14 @@ namespace Weldetec.Mathlib {
         /// null spline is ignored.
         /// </summary>
         public void Checkin(string key, Spline spline) {
-            if (_xDataDictionary.ContainsKey(key) && spline != null) {
-                lock (_xDataDictionary[key]) {
-                    _splinePools[key].Push(spline);
+            lock (_xDataDictionary) {
+                if (_xDataDictionary.ContainsKey(key) && spline != null) {
+                    lock (_xDataDictionary[key]) {
+                        _splinePools[key].Push(spline);
+                    }
+                } else if (spline != null) {
+                    AddSplineData(key, spline);
                 }
-            } else if (spline != null) {
-                AddSplineData(key, spline);
             }
 
         }
