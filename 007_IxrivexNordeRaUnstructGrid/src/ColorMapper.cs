@@ -134,9 +134,8 @@ namespace Ixrivex.NordeRa.UnstructGrid {
           get {
             IntPtr cPtr = SytavelUnstructGrid_modulePINVOKE.ColorMapper_FilledContoursColors_get(swigCPtr);
             // A zero native pointer gives null instead of an empty array. Otherwise every read
-            // builds a separate owning wrapper, so two reads give two objects, each to be
-            // disposed.
-            Color3fArr ret = (cPtr == IntPtr.Zero) ? null : new Color3fArr(cPtr, true);
+            // builds a separate wrapper that refers to the mapper's array without owning it.
+            Color3fArr ret = (cPtr == IntPtr.Zero) ? null : new Color3fArr(cPtr, false);
             if (SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Pending) throw SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Retrieve();
             return ret;
           } 
@@ -145,9 +144,9 @@ namespace Ixrivex.NordeRa.UnstructGrid {
         public DoubleArr FilledContoursLevelValues { 
           get {
             IntPtr cPtr = SytavelUnstructGrid_modulePINVOKE.ColorMapper_FilledContoursLevelValues_get(swigCPtr);
-            // Same rule as FilledContoursColors: null for a zero pointer, otherwise a new owning
+            // Same rule as FilledContoursColors: null for a zero pointer, otherwise a new non-owning
             // wrapper on every read.
-            DoubleArr ret = (cPtr == IntPtr.Zero) ? null : new DoubleArr(cPtr, true);
+            DoubleArr ret = (cPtr == IntPtr.Zero) ? null : new DoubleArr(cPtr, false);
             if (SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Pending) throw SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Retrieve();
             return ret;
           } 
@@ -156,7 +155,7 @@ namespace Ixrivex.NordeRa.UnstructGrid {
         public DoubleArr CustomContinuousValues { 
           get {
             IntPtr cPtr = SytavelUnstructGrid_modulePINVOKE.ColorMapper_CustomContinuousValues_get(swigCPtr);
-            DoubleArr ret = (cPtr == IntPtr.Zero) ? null : new DoubleArr(cPtr, true);
+            DoubleArr ret = (cPtr == IntPtr.Zero) ? null : new DoubleArr(cPtr, false);
             if (SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Pending) throw SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Retrieve();
             return ret;
           } 
@@ -165,7 +164,7 @@ namespace Ixrivex.NordeRa.UnstructGrid {
         public Color3fArr CustomContinuousColors { 
           get {
             IntPtr cPtr = SytavelUnstructGrid_modulePINVOKE.ColorMapper_CustomContinuousColors_get(swigCPtr);
-            Color3fArr ret = (cPtr == IntPtr.Zero) ? null : new Color3fArr(cPtr, true);
+            Color3fArr ret = (cPtr == IntPtr.Zero) ? null : new Color3fArr(cPtr, false);
             if (SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Pending) throw SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Retrieve();
             return ret;
           } 
@@ -178,9 +177,9 @@ namespace Ixrivex.NordeRa.UnstructGrid {
           } 
           get {
             IntPtr cPtr = SytavelUnstructGrid_modulePINVOKE.ColorMapper_AboveRangeColor_get(swigCPtr);
-            // Every read returns a new Color3f that owns its native memory. A null result means
-            // the native getter returned a zero pointer.
-            Color3f ret = (cPtr == IntPtr.Zero) ? null : new Color3f(cPtr, true);
+            // Every read returns a new Color3f that refers to the mapper's native member without
+            // owning it. A null result means the native getter returned a zero pointer.
+            Color3f ret = (cPtr == IntPtr.Zero) ? null : new Color3f(cPtr, false);
             if (SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Pending) throw SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Retrieve();
             return ret;
           } 
@@ -193,7 +192,7 @@ namespace Ixrivex.NordeRa.UnstructGrid {
           } 
           get {
             IntPtr cPtr = SytavelUnstructGrid_modulePINVOKE.ColorMapper_BelowRangeColor_get(swigCPtr);
-            Color3f ret = (cPtr == IntPtr.Zero) ? null : new Color3f(cPtr, true);
+            Color3f ret = (cPtr == IntPtr.Zero) ? null : new Color3f(cPtr, false);
             if (SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Pending) throw SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Retrieve();
             return ret;
           } 
@@ -206,7 +205,7 @@ namespace Ixrivex.NordeRa.UnstructGrid {
           } 
           get {
             IntPtr cPtr = SytavelUnstructGrid_modulePINVOKE.ColorMapper_UndefinedColor_get(swigCPtr);
-            Color3f ret = (cPtr == IntPtr.Zero) ? null : new Color3f(cPtr, true);
+            Color3f ret = (cPtr == IntPtr.Zero) ? null : new Color3f(cPtr, false);
             if (SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Pending) throw SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Retrieve();
             return ret;
           } 
