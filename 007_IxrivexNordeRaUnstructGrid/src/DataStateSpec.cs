@@ -112,13 +112,13 @@ public class DataStateSpec : IDisposable {
     }
 
     /// <summary>
-    /// Returns null when the native pointer is zero. Each read builds a new wrapper marked as
-    /// owner, and the pending-exception check runs after the wrapping.
+    /// Returns null when the native pointer is zero. Each read builds a new wrapper that does not
+    /// own the array, and the pending-exception check runs after the wrapping.
     /// </summary>
     public IntArr ScalarResultIds {
         get {
             nint cPtr = SytavelUnstructGrid_modulePINVOKE.DataStateSpec_ScalarResultIds_get(swigCPtr);
-            IntArr ret = (cPtr == IntPtr.Zero) ? null : new IntArr(cPtr, true);
+            IntArr ret = (cPtr == IntPtr.Zero) ? null : new IntArr(cPtr, false);
             if (SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Pending) throw SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Retrieve();
             return ret;
         }
@@ -127,7 +127,7 @@ public class DataStateSpec : IDisposable {
     public IntArr VectorResultIds {
         get {
             nint cPtr = SytavelUnstructGrid_modulePINVOKE.DataStateSpec_VectorResultIds_get(swigCPtr);
-            IntArr ret = (cPtr == IntPtr.Zero) ? null : new IntArr(cPtr, true);
+            IntArr ret = (cPtr == IntPtr.Zero) ? null : new IntArr(cPtr, false);
             if (SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Pending) throw SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Retrieve();
             return ret;
         }
@@ -136,7 +136,7 @@ public class DataStateSpec : IDisposable {
     public IntArr DisplacementResultIds {
         get {
             nint cPtr = SytavelUnstructGrid_modulePINVOKE.DataStateSpec_DisplacementResultIds_get(swigCPtr);
-            IntArr ret = (cPtr == IntPtr.Zero) ? null : new IntArr(cPtr, true);
+            IntArr ret = (cPtr == IntPtr.Zero) ? null : new IntArr(cPtr, false);
             if (SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Pending) throw SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Retrieve();
             return ret;
         }
