@@ -190,10 +190,10 @@ public override string ToString() {
       if (SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Pending) throw SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Retrieve();
     } 
     get {
-      // Each get builds a new wrapper that owns the returned pointer.
+      // Each get builds a new wrapper over the returned pointer; the native isosurface keeps ownership.
       IntPtr cPtr = SytavelUnstructGrid_modulePINVOKE.Isosurface_SurfaceColor_get(swigCPtr);
       // A zero pointer gives null rather than a wrapper around nothing.
-      Color3f ret = (cPtr == IntPtr.Zero) ? null : new Color3f(cPtr, true);
+      Color3f ret = (cPtr == IntPtr.Zero) ? null : new Color3f(cPtr, false);
       if (SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Pending) throw SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Retrieve();
       return ret;
     } 
