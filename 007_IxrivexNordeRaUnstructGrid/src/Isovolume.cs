@@ -177,9 +177,9 @@ public class Isovolume : RefCountedObject {
     } 
     get {
       IntPtr cPtr = SytavelUnstructGrid_modulePINVOKE.Isovolume_VolumeColor_get(swigCPtr);
-      // A zero pointer becomes null. Otherwise the returned wrapper owns the native colour and
-      // deletes it when disposed.
-      Color3f ret = (cPtr == IntPtr.Zero) ? null : new Color3f(cPtr, true);
+      // A zero pointer becomes null. Otherwise the returned wrapper refers to the native colour
+      // held by this isovolume and never deletes it.
+      Color3f ret = (cPtr == IntPtr.Zero) ? null : new Color3f(cPtr, false);
       if (SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Pending) throw SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Retrieve();
       return ret;
     } 
@@ -279,7 +279,7 @@ public class Isovolume : RefCountedObject {
     } 
     get {
       IntPtr cPtr = SytavelUnstructGrid_modulePINVOKE.Isovolume_TextureImage_get(swigCPtr);
-      // Unlike VolumeColor, this wrapper does not own the image, so disposing it never deletes the
+      // Like VolumeColor, this wrapper does not own the image, so disposing it never deletes the
       // native image.
       Image ret = (cPtr == IntPtr.Zero) ? null : new Image(cPtr, false);
       if (SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Pending) throw SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Retrieve();
