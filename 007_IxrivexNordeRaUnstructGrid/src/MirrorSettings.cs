@@ -96,9 +96,9 @@ public class MirrorSettings : IDisposable {
     } 
     get {
       IntPtr cPtr = SytavelUnstructGrid_modulePINVOKE.MirrorSettings_FirstPlane_get(swigCPtr);
-      // A zero pointer yields null. Otherwise the returned Plane owns its native object and
-      // deletes it when disposed. SecondPlane and MasterPlane behave the same way.
-      Plane ret = (cPtr == IntPtr.Zero) ? null : new Plane(cPtr, true);
+      // A zero pointer yields null. Otherwise the returned Plane refers to the plane held by these
+      // settings and does not delete it when disposed. SecondPlane and MasterPlane behave the same way.
+      Plane ret = (cPtr == IntPtr.Zero) ? null : new Plane(cPtr, false);
       if (SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Pending) throw SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Retrieve();
       return ret;
     } 
@@ -111,7 +111,7 @@ public class MirrorSettings : IDisposable {
     } 
     get {
       IntPtr cPtr = SytavelUnstructGrid_modulePINVOKE.MirrorSettings_SecondPlane_get(swigCPtr);
-      Plane ret = (cPtr == IntPtr.Zero) ? null : new Plane(cPtr, true);
+      Plane ret = (cPtr == IntPtr.Zero) ? null : new Plane(cPtr, false);
       if (SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Pending) throw SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Retrieve();
       return ret;
     } 
@@ -124,7 +124,7 @@ public class MirrorSettings : IDisposable {
     } 
     get {
       IntPtr cPtr = SytavelUnstructGrid_modulePINVOKE.MirrorSettings_MasterPlane_get(swigCPtr);
-      Plane ret = (cPtr == IntPtr.Zero) ? null : new Plane(cPtr, true);
+      Plane ret = (cPtr == IntPtr.Zero) ? null : new Plane(cPtr, false);
       if (SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Pending) throw SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Retrieve();
       return ret;
     } 
