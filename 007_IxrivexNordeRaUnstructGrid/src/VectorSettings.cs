@@ -185,9 +185,9 @@ public class VectorSettings : RefCountedObject {
     } 
     get {
       global::System.IntPtr cPtr = SytavelUnstructGrid_modulePINVOKE.VectorSettings_SingleVectorColor_get(swigCPtr);
-      // Each get builds a new Color3f that owns the returned native colour. Dispose each one
-      // separately; changing it does not go through this setter.
-      Color3f ret = (cPtr == global::System.IntPtr.Zero) ? null : new Color3f(cPtr, true);
+      // Each get builds a new Color3f that refers to the colour held by this settings object and
+      // does not own it; changing it does not go through this setter.
+      Color3f ret = (cPtr == global::System.IntPtr.Zero) ? null : new Color3f(cPtr, false);
       if (SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Pending) throw SytavelUnstructGrid_modulePINVOKE.SWIGPendingException.Retrieve();
       return ret;
     } 
