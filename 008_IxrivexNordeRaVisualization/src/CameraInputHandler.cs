@@ -135,7 +135,7 @@ public class CameraInputHandler : RefCountedObject {
   }
 
   public virtual NavigationType navigationTypeFromInputState(int mouseButtons, int keyboardModifiers) {
-    NavigationType ret = (NavigationType)SytavelVisualization_modulePINVOKE.CameraInputHandler_navigationTypeFromInputState(swigCPtr, mouseButtons, keyboardModifiers);
+    NavigationType ret = (NavigationType)((SwigDerivedClassHasMethod("navigationTypeFromInputState", swigMethodTypes6)) ? SytavelVisualization_modulePINVOKE.CameraInputHandler_navigationTypeFromInputStateSwigExplicitCameraInputHandler(swigCPtr, mouseButtons, keyboardModifiers) : SytavelVisualization_modulePINVOKE.CameraInputHandler_navigationTypeFromInputState(swigCPtr, mouseButtons, keyboardModifiers));
     if (SytavelVisualization_modulePINVOKE.SWIGPendingException.Pending) throw SytavelVisualization_modulePINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }

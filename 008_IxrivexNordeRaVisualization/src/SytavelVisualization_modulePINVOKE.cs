@@ -149,6 +149,9 @@ public partial class SytavelVisualization_modulePINVOKE {
   [DllImport("ceevisualization", EntryPoint="CSharp_SytavelVisualization_module_CameraInputHandler_navigationTypeFromInputState")]
   public static extern int CameraInputHandler_navigationTypeFromInputState(HandleRef jarg1, int jarg2, int jarg3);
 
+  [DllImport("ceevisualization", EntryPoint="CSharp_SytavelVisualization_module_CameraInputHandler_navigationTypeFromInputStateSwigExplicitCameraInputHandler")]
+  public static extern int CameraInputHandler_navigationTypeFromInputStateSwigExplicitCameraInputHandler(HandleRef jarg1, int jarg2, int jarg3);
+
   [DllImport("ceevisualization", EntryPoint="CSharp_SytavelVisualization_module_CameraInputHandler_reverseZoom")]
   [return: MarshalAs(UnmanagedType.U1)]
   public static extern bool CameraInputHandler_reverseZoom(HandleRef jarg1);

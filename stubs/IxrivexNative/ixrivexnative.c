@@ -1913,6 +1913,7 @@ long CSharp_SytavelVisualization_module_CameraInputHandler_mousePressEventSwigEx
 long CSharp_SytavelVisualization_module_CameraInputHandler_mouseReleaseEvent(void) { return 0; }
 long CSharp_SytavelVisualization_module_CameraInputHandler_mouseReleaseEventSwigExplicitCameraInputHandler(void) { return 0; }
 long CSharp_SytavelVisualization_module_CameraInputHandler_navigationTypeFromInputState(void) { return 0; }
+long CSharp_SytavelVisualization_module_CameraInputHandler_navigationTypeFromInputStateSwigExplicitCameraInputHandler(void) { return 0; }
 long CSharp_SytavelVisualization_module_CameraInputHandler_reverseZoom(void) { return 0; }
 long CSharp_SytavelVisualization_module_CameraInputHandler_reverseZoomSwigExplicitCameraInputHandler(void) { return 0; }
 long CSharp_SytavelVisualization_module_CameraInputHandler_rotationPoint(void) { return 0; }
