@@ -56,7 +56,7 @@ public class Model : RefCountedObject {
     } 
     get {
       IntPtr cPtr = SytavelVisualization_modulePINVOKE.Model_Name_get(swigCPtr);
-      Str ret = (cPtr == IntPtr.Zero) ? null : new Str(cPtr, true);
+      Str ret = (cPtr == IntPtr.Zero) ? null : new Str(cPtr, false);
       if (SytavelVisualization_modulePINVOKE.SWIGPendingException.Pending) throw SytavelVisualization_modulePINVOKE.SWIGPendingException.Retrieve();
       return ret;
     } 
