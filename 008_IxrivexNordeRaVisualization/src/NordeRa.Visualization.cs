@@ -506,8 +506,8 @@ public class OverlayAxisCross : OverlayItem {
     } 
     get {
       IntPtr cPtr = SytavelVisualization_modulePINVOKE.OverlayAxisCross_TextColor_get(swigCPtr);
-      // The getter returns an owning Color3f wrapper, or null for a zero pointer.
-      Color3f ret = (cPtr == IntPtr.Zero) ? null : new Color3f(cPtr, true);
+      // The getter returns a non-owning Color3f wrapper over the member, or null for a zero pointer.
+      Color3f ret = (cPtr == IntPtr.Zero) ? null : new Color3f(cPtr, false);
       if (SytavelVisualization_modulePINVOKE.SWIGPendingException.Pending) throw SytavelVisualization_modulePINVOKE.SWIGPendingException.Retrieve();
       return ret;
     } 
