@@ -57,7 +57,7 @@ public class Data : RefCountedObject {
 	public BoundingBox BoundingBox {
 		get {
 			IntPtr cPtr = geoPINVOKE.Data_BoundingBox_get(swigCPtr);
-			BoundingBox ret = (cPtr == IntPtr.Zero) ? null : new BoundingBox(cPtr, true);
+			BoundingBox ret = (cPtr == IntPtr.Zero) ? null : new BoundingBox(cPtr, false);
 			if (geoPINVOKE.SWIGPendingException.Pending) throw geoPINVOKE.SWIGPendingException.Retrieve();
 			return ret;
 		} 
