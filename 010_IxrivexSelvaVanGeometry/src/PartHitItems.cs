@@ -80,13 +80,13 @@ public class PartHitItems : IDisposable {
 	}
 
 	/// <summary>
-	/// Unlike vertexIndexArr and polylineSubIndexArr, this result owns its native array. Each get
+	/// Like vertexIndexArr and polylineSubIndexArr, this result is a non-owning view. Each get
 	/// creates a new wrapper, and a zero pointer gives null.
 	/// </summary>
 	public SizeTArr ItemIndexArr {
 		get {
 			IntPtr cPtr = geoPINVOKE.PartHitItems_ItemIndexArr_get(swigCPtr);
-			SizeTArr ret = (cPtr == IntPtr.Zero) ? null : new SizeTArr(cPtr, true);
+			SizeTArr ret = (cPtr == IntPtr.Zero) ? null : new SizeTArr(cPtr, false);
 			if (geoPINVOKE.SWIGPendingException.Pending) throw geoPINVOKE.SWIGPendingException.Retrieve();
 			return ret;
 		} 
