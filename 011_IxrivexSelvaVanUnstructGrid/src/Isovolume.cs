@@ -161,9 +161,9 @@ public class Isovolume : RefCountedObject {
     } 
     get {
       IntPtr cPtr = ugPINVOKE.Isovolume_VolumeColor_get(swigCPtr);
-      // A zero pointer yields null. Otherwise the Color3f wrapper is created as owner, unlike
-      // TextureImage below.
-      Color3f ret = (cPtr == IntPtr.Zero) ? null : new Color3f(cPtr, true);
+      // A zero pointer yields null. Otherwise the Color3f wrapper is created without ownership,
+      // like TextureImage below.
+      Color3f ret = (cPtr == IntPtr.Zero) ? null : new Color3f(cPtr, false);
       if (ugPINVOKE.SWIGPendingException.Pending) throw ugPINVOKE.SWIGPendingException.Retrieve();
       return ret;
     } 
