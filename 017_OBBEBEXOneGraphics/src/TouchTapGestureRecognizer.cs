@@ -14,6 +14,11 @@ namespace OBBEBEX.One.Graphics
         private Point touchDownPosition;
 
         /// <summary>
+        /// The latest position of the touch while it is held.
+        /// </summary>
+        private Point touchPosition;
+
+        /// <summary>
         /// The stopwatch used for timing the gesture.
         /// </summary>
         private readonly Stopwatch stopwatch = new Stopwatch();
@@ -28,6 +33,7 @@ namespace OBBEBEX.One.Graphics
 
             this.MinimumDuration = 0;
             this.MaximumDuration = 500;
+            this.MaximumDistance = 5;
         }
 
         /// <summary>
@@ -77,7 +83,9 @@ namespace OBBEBEX.One.Graphics
                     if (this.stopwatch.IsRunning)
                     {
                         this.stopwatch.Stop();
-                        var centroid = touchArgs.GetTouchCentroid();
+                        // Lifting the last finger leaves no touches, so the latest held position
+                        // stands for where it was lifted.
+                        var centroid = touchArgs.NumberOfTouches > 0 ? touchArgs.GetTouchCentroid() : this.touchPosition;
                         var distance = (centroid - this.touchDownPosition).Length;
                         if (this.stopwatch.ElapsedMilliseconds > this.MinimumDuration
                             && this.stopwatch.ElapsedMilliseconds < this.MaximumDuration
@@ -94,13 +102,17 @@ namespace OBBEBEX.One.Graphics
                     return false;
                 }
 
-                // Later events while the touch is held are not handled and return false.
+                // Later events while the touch is held only note its position; they are not
+                // handled and return false.
                 if (!this.stopwatch.IsRunning)
                 {
                     this.stopwatch.Restart();
                     this.touchDownPosition = touchArgs.GetTouchCentroid();
+                    this.touchPosition = this.touchDownPosition;
                     return true;
                 }
+
+                this.touchPosition = touchArgs.GetTouchCentroid();
             }
 
             return false;
