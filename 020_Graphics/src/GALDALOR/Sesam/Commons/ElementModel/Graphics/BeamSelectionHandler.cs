@@ -20,13 +20,12 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
 
         /// <summary>
         /// A set, so a node shared by several beams is stored once; duplicates passed to
-        /// AddBeamNode are dropped here but still appended to nodeIndices.
+        /// AddBeamNode are dropped here and not appended to nodeIndices.
         /// </summary>
         private readonly HashSet<Point3D> nodePositions = new HashSet<Point3D>();
 
         /// <summary>
-        /// Filled in step with nodePositions, so the two stay aligned only while no duplicate point
-        /// is added.
+        /// Filled in step with nodePositions, so the two stay aligned.
         /// </summary>
         private readonly List<int> nodeIndices = new List<int>();
 
@@ -57,8 +56,10 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
 
         internal void AddBeamNode(Point3D point, int nodeIdx)
         {
-            nodePositions.Add(point);
-            nodeIndices.Add(nodeIdx);
+            if (nodePositions.Add(point))
+            {
+                nodeIndices.Add(nodeIdx);
+            }
         }
 
         internal void AddPart(MeshGeometryModel model, IList<int> triangleIndices)
@@ -161,6 +162,11 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
 
             public void ClearSelection()
             {
+                if (pointModel != null)
+                {
+                    pointModel.FormVisibility = false;
+                }
+
                 pointModel = null;
                 selectedCuboidModel = null;
             }
@@ -172,6 +178,19 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
             internal static Rect3D GetCuboidModelRectangle(Point3D point, double delta = 0.0)
             {
                 return new Rect3D(point - new Point3D(delta, delta, delta), point + new Point3D(delta, delta, delta));
+            }
+
+            private void SetSelectedCuboid(Point3D point)
+            {
+                if (selectedCuboidModel == null)
+                {
+                    selectedCuboidModel = factory.CreateCuboidFromRect(GetCuboidModelRectangle(point, 0.2), true);
+                    selectedCuboidModel.FormVisibility = false;
+                }
+                else
+                {
+                    selectedCuboidModel.Position = point;
+                }
             }
 
             /// <summary>
@@ -192,6 +211,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
                 {
                     pointModel = factory.CreateCuboid(point, 0.4, 0.4, 0.4, matColor);
                     pointModel.FormVisibility = true;
+                    SetSelectedCuboid(point);
                     return pointModel;
                 }
 
@@ -208,6 +228,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
                 {
                     pointModel.Position = point;
                     pointModel.FormVisibility = true;
+                    SetSelectedCuboid(point);
                     return pointModel;
                 }
 
@@ -338,8 +359,8 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
             /// </param>
             private int GetSelectedBeamIndex(IReadOnlyCollection<int> vertexIndices)
             {
-                // Each hit vertex votes for every part that holds it, weighted by that part's
-                // size; the largest part wins and the earliest registered breaks ties. Max throws
+                // Each hit vertex votes for every part that holds it; the part holding the most
+                // hit vertices wins and the earliest registered breaks ties. First throws
                 // when no part holds any hit vertex.
                 var l = new List<Tuple<int, int>>();
                 foreach (var vertex in vertexIndices)
@@ -356,9 +377,8 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
                     }
                 }
 
-                var maxCount = l.Max(c => c.Item1);
-                var max = l.First(c => c.Item1 == maxCount);
-                return max.Item2;
+                var max = l.GroupBy(c => c.Item2).OrderByDescending(g => g.Count()).ThenBy(g => g.Key).First();
+                return max.Key;
             }
 
             /// <summary>
@@ -394,7 +414,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
                 switch (modifier)
                 {
                     // None makes the hit part the only selection: every other selected part goes
-                    // back to unselected with its full indices restored and its map entry emptied.
+                    // back to unselected with the indices of its map entry restored to its mesh.
                     case SelectionModifier.None:
                         UnselectedParts.Remove(model);
                         SelectedParts.Remove(model);
@@ -402,8 +422,9 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
                         {
                             SelectedParts.Remove(partModel);
                             UnselectedParts.Add(partModel);
-                            partModel.Indices = ModelIndicesMap[partModel].ToList();
-                            ModelIndicesMap[partModel] = Array.Empty<int>();
+                            var partIndices = ModelIndicesMap[partModel].ToList();
+                            partModel.Indices = partIndices;
+                            ModelIndicesMap[partModel] = new SortedSet<int>(partIndices);
                         }
 
                         SelectedParts.Add(model);
@@ -413,9 +434,9 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
                         SelectedParts.Add(model);
                         foreach (var i in beamTriangleIndices)
                         {
-                            // Only indices above the current largest one are appended, which keeps
-                            // the list ascending; Last throws if the list is empty.
-                            if (indices.Contains(i) || indices.Last() >= i)
+                            // Indices not yet present are appended; the list is sorted afterwards
+                            // to stay ascending.
+                            if (indices.Contains(i))
                             {
                                 continue;
                             }
@@ -423,15 +444,17 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
                             indices.Add(i);
                         }
 
+                        indices.Sort();
                         break;
                     case SelectionModifier.Subtract:
                         UnselectedParts.Remove(model);
                         SelectedParts.Remove(model);
-                        // Removing a whole beam empties its entry and skips the model index update
-                        // below, though the event is still raised.
+                        // Removing a whole beam empties its entry and the indices passed to the
+                        // model index update below.
                         if (modifier == SelectionModifier.Subtract && beamTriangleIndices.Count == indices.Count)
                         {
                             ModelIndicesMap[model] = Array.Empty<int>();
+                            indices.Clear();
                             break;
                         }
 
@@ -472,17 +495,18 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
                     case SelectionModifier.Intersection:
                         UnselectedParts.Remove(model);
                         SelectedParts.Add(model);
-                        foreach (var i in beamTriangleIndices)
+                        foreach (var i in indices.ToList())
                         {
-                            if (indices.Contains(i) || indices.Last() < i)
+                            if (!beamTriangleIndices.Contains(i))
                             {
                                 indices.Remove(i);
                             }
                         }
-                        // A part left with no indices also goes back into the unselected list
-                        // while still being in the selected list.
+                        // A part left with no indices goes back into the unselected list
+                        // and leaves the selected list.
                         if (modifier == SelectionModifier.Intersection && indices.Count == 0)
                         {
+                            SelectedParts.Remove(model);
                             UnselectedParts.Add(model);
                         }
 
@@ -494,7 +518,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
 
             /// <summary>
             /// Picks the largest index that is also a node index, then publishes it with the part's
-            /// selection state; if none matches, nodeIndex stays -1 and the IndexOf lookup throws.
+            /// selection state; if none matches, nodeIndex stays -1 and nothing is published.
             /// </summary>
             private void AdjustModelVertexIndicesImpl(MeshGeometryModel model, IList<int> indices)
             {
@@ -519,12 +543,15 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
                     AddToModelIndicesMap(model, indices);
                 }
 
-                factory.EventProvider.OnNext(new
-                    SelectionObject<int>
-                    {
-                        SelectedObject = handler.nodeIndices[nodes.IndexOf(nodeIndex)],
-                        IsSelected = SelectedParts.Contains(model)
-                    });
+                if (nodes.Contains(nodeIndex))
+                {
+                    factory.EventProvider.OnNext(new
+                        SelectionObject<int>
+                        {
+                            SelectedObject = handler.nodeIndices[nodes.IndexOf(nodeIndex)],
+                            IsSelected = SelectedParts.Contains(model)
+                        });
+                }
             }
 
             private void AddToModelIndicesMap(MeshGeometryModel model, IList<int> indices)
