@@ -320,6 +320,10 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
                 AddSuperElement(hn, hn.SuperElement, Matrix3D.Identity);
             }
 
+            // Beam-node labels cover all super elements, so they are added once after all are registered.
+            if (ShowNodes && ShowOnlyNodesConnectedToBeams)
+                AddBeamNodeLabels(NodeStyle.Default);
+
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -450,11 +454,11 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
         private void SetupBeamNodePositions(SuperElementHierarchyNode hn, SuperElement se, Matrix3D transform)
         {
             // Collects both end nodes of every visible beam, with positions taken from the super
-            // element's own, untransformed node list.
+            // element's own node list and transformed into place.
             var f = from be in GetElementsOfType<Beam>(hn, se)
                 where !ExcludedElementNumbers.Contains(be.ElementNumber) && ElementFilter(hn, se, be)
                 from nn in new[] { be.EndNode1Index, be.EndNode2Index }
-                select (Key: nn, Value: se.NodePositions[nn]);
+                select (Key: nn, Value: transform * se.NodePositions[nn]);
 
             // When a node is shared by several beams, it is grouped by node number and the first
             // position is kept. Writing into the shared dictionary lets later super elements
@@ -529,10 +533,10 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
                 // A null name from the selector hides the label for that element only.
                 if (name == null) continue;
 
-                // Both points are multiplied by transform again, and AddTextItems also applies
-                // transform to the model as a whole.
-                var facingPosition = transform * b.GetBillboardOrigin(nodePositions, se.Properties);
-                var labelPosition = transform * b.GetLabelPosition(nodePositions, se.Properties);
+                // Both points are already in transformed space, so the text models get the
+                // identity transform.
+                var facingPosition = b.GetBillboardOrigin(nodePositions, se.Properties);
+                var labelPosition = b.GetLabelPosition(nodePositions, se.Properties);
 
                 var textItem = new BillboardTextItem() 
                 {
@@ -544,7 +548,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
                 labelItems.Add(textItem);
             }
 
-            AddTextItems(labelItems, transform, style.ELementLabelStyle);
+            AddTextItems(labelItems, Matrix3D.Identity, style.ELementLabelStyle);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -572,7 +576,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
                 }
             }
 
-            AddTextItems(labelItems, transform, style.ELementLabelStyle);
+            AddTextItems(labelItems, Matrix3D.Identity, style.ELementLabelStyle);
         }
 
         /// <summary>
@@ -673,8 +677,8 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
             if (style?.NodeLabelStyle == null) return;
 
             var labelItems = new List<BillboardTextItem>();
-            // Reads the positions registered by SetupBeamNodePositions, which are untransformed.
-            // For that reason the identity transform is used below.
+            // Reads the positions registered by SetupBeamNodePositions, which are already
+            // transformed. For that reason the identity transform is used below.
             foreach (var node in NodeModel.PositionsForNodesWithBeams)
             {
                 // The node number is checked against the list of excluded element numbers.
@@ -702,7 +706,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
 
             var labelItems = new List<BillboardTextItem>();
             // Node numbers are one-based positions in NodePositions.
-            foreach (var node in se.NodePositions.Select((p, r) => (Index: r + 1, Position: transform*p)))
+            foreach (var node in se.NodePositions.Select((p, r) => (Index: r + 1, Position: p)))
             {
                 if (ExcludedElementNumbers.Contains(node.Index)) continue;
                 if (!hn.Result.NodeFilter(node.Index)) continue;
@@ -728,11 +732,10 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
 
             var nodePositions = se.NodePositions.Select((p, r) => (Index: r + 1, Position: p));
 
-            // In beam-connected mode only labels for the registered beam nodes are added here. No
-            // node points are drawn.
+            // In beam-connected mode no node points are drawn. Labels for the registered beam
+            // nodes are added once in UpdateModel.
             if (ShowOnlyNodesConnectedToBeams)
             {
-                AddBeamNodeLabels(NodeStyle.Default);
                 return;
             }
 
