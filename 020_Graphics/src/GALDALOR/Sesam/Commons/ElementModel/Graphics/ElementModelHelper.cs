@@ -74,12 +74,12 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
         }
 
         /// <summary>
-        /// Sum of cross terms around the triangle, as in the shoelace formula; it is signed and not
+        /// Sum of cross terms around the triangle, as in the shoelace formula; it is unsigned and not
         /// halved, so the comparison above only holds when both sides are scaled the same way.
         /// </summary>
         private static double GetArea(Point3D p1, Point3D p2, Point3D p3)
         {
-            return (p1 ^ p2) + (p2 ^ p3) + (p3 ^ p1);
+            return global::System.Math.Abs((p1 ^ p2) + (p2 ^ p3) + (p3 ^ p1));
         }
     }
 }
