@@ -128,7 +128,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
             {
                 // An exact coordinate match on the current marker returns the existing selected
                 // cuboid, so picking the same node twice neither rebuilds nor clears it.
-                if (pointModel != null && pointModel.Position.X == point.X && pointModel.Position.Y == point.Y && pointModel.Position.Z == point.Z)
+                if (pointModel != null && selectedCuboidModel != null && pointModel.Position.X == point.X && pointModel.Position.Y == point.Y && pointModel.Position.Z == point.Z)
                 {
                     return selectedCuboidModel;
                 }
