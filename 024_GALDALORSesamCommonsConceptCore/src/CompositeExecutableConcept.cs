@@ -140,9 +140,9 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         /// <returns>True or false indicating whether the concept can be executed.</returns>
         public virtual bool CanExecute()
         {
-            // Execution is refused only while an activity is active and an update is still
-            // pending; either condition alone allows it.
-            if (IsInActiveStatus() && IsUpdatePending())
+            // Execution is refused while an activity is active or an update is still
+            // pending.
+            if (IsInActiveStatus() || IsUpdatePending())
             {
                 return false;
             }
