@@ -16,7 +16,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 		private readonly ISerializationService serializationService;
 		private IConcept clipboardConcept;
 		private int clipboardContentHashCode;
-		private bool isClipboardEmpty;
+		private bool isClipboardEmpty = true;
 
 		#endregion Fields
 
