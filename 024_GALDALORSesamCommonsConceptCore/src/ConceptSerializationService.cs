@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Xml.Serialization;
 
 using GALDALOR.Sesam.Commons.ApplicationCore;
@@ -12,13 +14,23 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
 		protected override XmlSerializer GetXmlSerializer()
 		{
-			var rootAttribute = new XmlRootAttribute(typeof(Concept).Name);
-			// A new serializer is built on every call, so types registered after earlier calls are
+			var knownTypes = KnownTypes.ToArray();
+			// A new serializer is built whenever the known types change, so types registered after earlier calls are
 			// included as known types.
-			this.xmlSerializer = new XmlSerializer(typeof(Concept), new XmlAttributeOverrides(), KnownTypes.ToArray(), rootAttribute, XmlNamespace);
+			if (this.xmlSerializer == null || this.xmlSerializerNamespace != XmlNamespace || !knownTypes.SequenceEqual(this.xmlSerializerKnownTypes))
+			{
+				var rootAttribute = new XmlRootAttribute(typeof(Concept).Name);
+				this.xmlSerializer = new XmlSerializer(typeof(Concept), new XmlAttributeOverrides(), knownTypes, rootAttribute, XmlNamespace);
+				this.xmlSerializerKnownTypes = knownTypes;
+				this.xmlSerializerNamespace = XmlNamespace;
+			}
 			return this.xmlSerializer;
 		}
 
 		private XmlSerializer xmlSerializer;
+
+		private Type[] xmlSerializerKnownTypes;
+
+		private string xmlSerializerNamespace;
 	}
 }
