@@ -128,6 +128,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         {
             // Replaces rather than merges; if Parse throws part way, the list is left holding only
             // the entries parsed so far.
+            packages = packages.ToList();
             Dependencies.Packages.Clear();
             Dependencies.Packages.AddRange(packages.Select(PackageDependency.Parse));
         }
