@@ -48,11 +48,13 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                 return false;
             }
 
-            // The check is a case-insensitive prefix match, so a sibling directory such as
-            // "C:\DataX" would match "C:\Data".
-            return fileDirectory.ToUpper(
-                System.Globalization.CultureInfo.CurrentCulture).StartsWith(
-                    directory.ToUpper(System.Globalization.CultureInfo.CurrentCulture));
+            // The check is a case-insensitive prefix match that ends at a directory separator, so a
+            // sibling directory such as "C:\DataX" does not match "C:\Data".
+            var upperFileDirectory = fileDirectory.ToUpper(System.Globalization.CultureInfo.CurrentCulture);
+            var upperDirectory = directory.ToUpper(System.Globalization.CultureInfo.CurrentCulture)
+                .TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+            return upperFileDirectory == upperDirectory
+                || upperFileDirectory.StartsWith(upperDirectory + Path.DirectorySeparatorChar);
         }
 
         public static string GetRelativePath(string basePath, string filePath)
