@@ -183,7 +183,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             {
                 // Monikers are tried in the order the application lists them; the first existing
                 // folder wins and null means none exists.
-                var path = $@"{packageFolder}\lib\{NetFrameworkMoniker}\{supportedFrameworkMoniker}";
+                var path = $@"{packageFolder}\lib\{supportedFrameworkMoniker}";
                 if (Directory.Exists(path))
                 {
                     return path;
