@@ -55,11 +55,12 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
         protected sealed override void Update(CancellationToken ct)
         {
+            int seenInvalidations = Volatile.Read(ref this.invalidationCount);
             base.Update(ct);
             this.UpdateCore(ct);
 
-            // Reset after UpdateCore, so invalidations that arrive while UpdateCore runs are lost.
-            this.invalidationCount = 0;
+            // Subtract only the invalidations seen before the update, so those that arrive while UpdateCore runs remain counted.
+            Interlocked.Add(ref this.invalidationCount, -seenInvalidations);
             this.RaisePropertyChanged("AreResultsUpToDate");
         }
         #endregion
