@@ -60,10 +60,11 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         protected sealed override void Update(CancellationToken ct)
         {
             base.Update(ct);
+            int seenInvalidations = Interlocked.CompareExchange(ref this.invalidationCount, 0, 0);
             this.UpdateCore(ct);
             
-            // Reset after UpdateCore, so invalidations that arrive while UpdateCore runs are lost.
-            this.invalidationCount = 0;
+            // Only the invalidations seen before UpdateCore are cleared; later ones keep the results out of date.
+            Interlocked.Add(ref this.invalidationCount, -seenInvalidations);
             this.RaisePropertyChanged("AreResultsUpToDate");
         }
 
