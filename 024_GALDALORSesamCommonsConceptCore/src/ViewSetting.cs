@@ -448,14 +448,14 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         }
 
         /// <summary>
-        /// Rejects a look direction whose three components are all below 1e-4, or one that is
-        /// Undefined. The check compares signed values, so any direction with all components
-        /// negative is also rejected. For example, (-1, -1, -1) fails, while (1, 0, 0) passes.
+        /// Rejects a look direction whose three components are all below 1e-4 in magnitude, or one
+        /// that is Undefined. For example, (0, 0, 0) fails, while (1, 0, 0) and (-1, -1, -1) pass.
         /// </summary>
         ValidationResult ValidateLookDirection(string propertyName, object value)
         {
             var epsilon = new Length(0.0001);
-            if ((LookDirection.X < epsilon && LookDirection.Y < epsilon && LookDirection.Z < epsilon) || LookDirection.Equals(Direction3D.Undefined))
+            var eps = epsilon.ConvertTo(Length.Metre);
+            if ((Math.Abs(LookDirection.X.ConvertTo(Length.Metre)) < eps && Math.Abs(LookDirection.Y.ConvertTo(Length.Metre)) < eps && Math.Abs(LookDirection.Z.ConvertTo(Length.Metre)) < eps) || LookDirection.Equals(Direction3D.Undefined))
             {
                 return this.CreateLocalizedValidationResult(LocalizationKeys.InvalidLookDirection);
             }
