@@ -35,7 +35,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             dialog.InitialDirectory = GetPreferencesService().Get(PreferenceKeys.UserTemplatesFolder, string.Empty);
 
             // Creates the user templates folder so the dialog can open in it.
-            if (!Directory.Exists(dialog.InitialDirectory))
+            if (!string.IsNullOrEmpty(dialog.InitialDirectory) && !Directory.Exists(dialog.InitialDirectory))
             {
                 Directory.CreateDirectory(dialog.InitialDirectory);
             }
