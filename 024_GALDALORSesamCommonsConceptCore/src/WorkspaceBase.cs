@@ -1918,7 +1918,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             theUnitProvider.RegisterUnit(MassMomentOfInertia.PoundInchSquared, "lb*in^2");
             theUnitProvider.RegisterUnit(1.0e3*MassMomentOfInertia.PoundFootSquared, "kips*ft^2");
             theUnitProvider.RegisterUnit(1.0e3*MassMomentOfInertia.PoundInchSquared, "kips*in^2");
-            theUnitProvider.RegisterUnit(0.032174049*MassMomentOfInertia.PoundFootSquared, "slug*ft^2");
+            theUnitProvider.RegisterUnit(32.174049*MassMomentOfInertia.PoundFootSquared, "slug*ft^2");
 
             //Length squared time
             theUnitProvider.RegisterUnit(Length.Metre.Value*Length.Metre.Value*Time.Second.Value* LengthSquaredTime.MeterSquaredSecond, "m^2*s");
