@@ -565,7 +565,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             var absoluteFilePath = filePath;
 
             // convert relative path to absolute path
-            if (!Path.IsPathRooted(filePath) && this.GetWorkspace().StartupDirectory != null)
+            if (!Path.IsPathRooted(filePath) && this.GetWorkspace()?.StartupDirectory != null)
             {
                 absoluteFilePath = Path.Combine(this.GetWorkspace().StartupDirectory, filePath);
             }
