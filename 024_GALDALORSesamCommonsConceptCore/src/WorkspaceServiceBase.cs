@@ -762,11 +762,14 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
             try
             {
-                lockPath = Path.ChangeExtension(path, ".lock");
+                var newLockPath = Path.ChangeExtension(path, ".lock");
                 // FileShare.None makes a second open fail with an IOException while the lock is
-                // held, and that failure is how a lock held elsewhere is detected. Lock does not
-                // release an earlier handle first, so the stream it replaces stays open.
-                lockFile = File.Open(lockPath, FileMode.Create, FileAccess.Write, FileShare.None);
+                // held, and that failure is how a lock held elsewhere is detected. An earlier
+                // lock is released only after the new one has been taken.
+                var newLockFile = File.Open(newLockPath, FileMode.Create, FileAccess.Write, FileShare.None);
+                Unlock();
+                lockPath = newLockPath;
+                lockFile = newLockFile;
                 return true;
             }
             catch (IOException)
@@ -808,9 +811,12 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                 return;
 
             // The lock on the new path is taken before the current workspace closes, so a failed
-            // open leaves the current workspace untouched. Close then runs Unlock, which releases
-            // the new lock file as well, so the opened workspace ends up without a lock file.
+            // open leaves the current workspace untouched. The new lock is set aside while Close
+            // runs, so its Unlock does not release the lock file of the opened workspace.
+            var newLockFile = lockFile;
+            lockFile = null;
             Close();
+            lockFile = newLockFile;
 
             this.TraceLine();
             this.TraceLocalizedLine(LocalizationKeys.OpeningWorkspace, path);
