@@ -231,7 +231,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             {
                 // A failed load is not cached, so without createIfMissing every later call tries
                 // to load again and throws.
-                if (!Load(assembly))
+                if (!Load(assembly) || !AssemblyDictionaries.ContainsKey(assembly))
                 {
                     if (createIfMissing)
                     {
@@ -246,7 +246,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
             AssemblyDictionary d;
             // Load can return true without adding an entry when there is no main file and no
-            // resource yields a type dictionary; that case ends here.
+            // resource yields a type dictionary; that case is handled above like a failed load.
             if (AssemblyDictionaries.TryGetValue(assembly, out d))
             {
                 return d;
@@ -290,7 +290,16 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         /// <returns><c>true</c> if the item was found, <c>false</c> otherwise.</returns>
         private bool TryGetItem(Type type, string key, out Item item)
         {
-            TypeDictionary td = GetTypeDictionary(type, false);
+            TypeDictionary td;
+            try
+            {
+                td = GetTypeDictionary(type, false);
+            }
+            catch (FileNotFoundException)
+            {
+                td = null;
+            }
+
             if (td == null)
             {
                 item = null;
