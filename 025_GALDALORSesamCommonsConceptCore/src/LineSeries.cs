@@ -588,10 +588,10 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                 return null;
             }
 
-            var dataSource = this.GetItemsSource();
+            var dataSource = this.GetActualDataSource();
             // GetActualDataSource may return null here, for example when the sub-table is not yet
-            // chosen, while dataSource above is the parent table.
-            var itemsType = this.GetActualDataSource().GetItemsType();
+            // chosen.
+            var itemsType = dataSource?.GetItemsType();
             if (itemsType == null)
             {
                 return null;
