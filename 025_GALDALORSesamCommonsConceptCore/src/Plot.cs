@@ -783,7 +783,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 		/// <summary>
 		/// With no OutputPath, files go to this concept's own physical path.
 		/// </summary>
-		private string OutputFolderPath => this.OutputPath ?? this.GetPhysicalPath();
+		private string OutputFolderPath => this.OutputPath == null ? this.GetPhysicalPath() : (this.FileNameBasePath == null ? this.OutputPath : Path.Combine(this.FileNameBasePath, this.OutputPath));
 
 		private string GetOutputFilePath(string extension)
 		{
@@ -882,9 +882,8 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 			}
 
 			DataSource selectedItemsSource = this.GetItemsSource();
-			// GetActualDataSource may return null here. GetItemsType is called on the result
-			// regardless.
-			Type itemsType = this.GetActualDataSource().GetItemsType();
+			// GetActualDataSource may return null here, in which case there is no items type.
+			Type itemsType = this.GetActualDataSource()?.GetItemsType();
 			if (itemsType == null)
 			{
 				return null;
