@@ -89,7 +89,7 @@ namespace GALDALOR.Sesam.Commons.PresentationCore
             {
                 Text = GetString(text, localized),
                 Description = GetString(description, localized),
-                Icon = GetIcon(icon),
+                Icon = GetIcon(icon, iconPath),
                 DataContext = instance,
                 IsCheckedPath = ExpressionUtilities.GetName(memberAccessExpression),
                 CheckedValue = checkedValue,
