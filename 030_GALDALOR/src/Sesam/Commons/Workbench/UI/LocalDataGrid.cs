@@ -255,7 +255,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI
                 // The value is compared through its text, so any value whose text parses as a
                 // boolean works. If the property is missing or its text does not parse, nothing
                 // counts as selected.
-                return items.Where(x => bool.Parse(pi.GetValue(x, null).ToString()));
+                return items.Where(x => bool.Parse(pi.GetValue(x, null).ToString())).ToList();
             }
             catch (Exception)
             {
