@@ -342,7 +342,10 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI
 
                 // These bindings replace the ItemsSource assigned in the initializer whenever the
                 // data context supplies the named property.
-                multiSelect.SetBinding(MultiSelectComboBox.ItemsSourceProperty, new Binding { Path = new PropertyPath(property.ItemsSourceDescriptor.Name) });
+                if (property.ItemsSourceDescriptor != null)
+                {
+                    multiSelect.SetBinding(MultiSelectComboBox.ItemsSourceProperty, new Binding { Path = new PropertyPath(property.ItemsSourceDescriptor.Name) });
+                }
                 multiSelect.SetBinding(MultiSelectComboBox.SelectedItemsProperty, new Binding { Path = new PropertyPath(property.Descriptor.Name), Mode = BindingMode.TwoWay });
 
                 return multiSelect;
