@@ -118,7 +118,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI
             // A unit list replaces the items source with the current workspace's units for the
             // attribute's unit type. With no current workspace, the base items source stays.
             var unitListAttribute = result.GetAttribute<UnitListAttribute>();
-            if (unitListAttribute != null)
+            if (unitListAttribute != null && WorkspaceService != null)
             {
                 var obbebexWorkspace = (WorkspaceBase)WorkspaceService.GetCurrentWorkspace();
                 if (obbebexWorkspace != null)
