@@ -51,6 +51,8 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI
 
         private LocalColumnDefinition selectedColumn;
 
+        private bool saveSucceeded;
+
         #region Constructors / Destructor
 
         /// <summary>
@@ -368,11 +370,11 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI
 
         /// <summary>
         /// Copies the scratch instance's property value onto every instance as one undoable change.
-        /// Any exception is swallowed, so a failed save gives no feedback and the dialog still
-        /// closes on Save and Close.
+        /// Any exception is reported to the user, and the dialog stays open on Save and Close.
         /// </summary>
         private void Save()
         {
+            this.saveSucceeded = false;
             try
             {
                 var propertyName = SelectedColumn.PropertyName;
@@ -407,9 +409,11 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI
                 {
                     renderingService.RequestRendering(new RenderRequestMessage(renderable).WithPreviousSelectionReserved());
                 }
+                this.saveSucceeded = true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, Title, MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -420,9 +424,12 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI
 
         private void SaveAndClose()
         {
-            // Submit runs even if Save failed, since Save swallows its exceptions.
+            // Submit runs only if Save succeeded.
             Save();
-            Submit();
+            if (this.saveSucceeded)
+            {
+                Submit();
+            }
         }
         #endregion
     }
