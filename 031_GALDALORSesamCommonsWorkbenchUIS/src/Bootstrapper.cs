@@ -889,7 +889,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
             var templateManager = Container.Resolve<ITemplateManager>();
 
             var resultTemplateFile = SelectTemplateFile(templateManager, result);
-            string ulfFile = preferences.Get<string>("Metric (m, kg)", null);
+            string ulfFile = preferences.Get<string>(PreferenceKeys.UnitFilePath, null);
 
             if (result.IsNewWorkspace)
             {
