@@ -104,6 +104,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
                     this.RaisePropertyChanged("SelectedSubResultSet");
                     this.RaisePropertyChanged("SubResultSets");
                     this.RaisePropertyChanged("ShowSubResultSets");
+                    this.RaisePropertyChanged("ShowGenerateTable");
 
                     if (this.selectedResultSet != null)
                     {
@@ -111,6 +112,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
                         {
                             // A set without sub-sets shows its own Results, wrapped in a
                             // one-element array because the view binds to a sequence.
+                            this.SelectedSubResultSet = null;
                             this.Results = new object[] { this.selectedResultSet.Results };
                         }
                         else
@@ -141,6 +143,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
                 {
                     this.selectedSubResultSet = value;
                     this.RaisePropertyChanged("SelectedSubResultSet");
+                    this.RaisePropertyChanged("ShowGenerateTable");
                     // Clearing the sub-set clears Results, even when the parent set had its own
                     // Results.
                     this.Results = this.selectedSubResultSet != null ? new object[] { this.selectedSubResultSet.Results } : null;
@@ -311,6 +314,11 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
                     var resultSet = this.SelectedResultSet != null ? this.SelectedResultSet.Title : null;
                     var subResultSet = this.SelectedSubResultSet != null ? this.SelectedSubResultSet.Title : null;
                     var dataSource = tabDataSourcesMap.GetDataSourcesByTab(this.SelectedTabId, resultSet, subResultSet);
+                    if (dataSource == null)
+                    {
+                        return;
+                    }
+
                     if (dataSource.GroupItems == null)
                     {
                         this.CreateTable(dataSource.Name, null);
