@@ -96,7 +96,12 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
                 }
 
                 Type conceptType = TypeHelper.FindBiggestCommonType(this.SelectedConcepts);
-                // This assumes a common type exists when more than one item is selected.
+                // No common type means no name.
+                if (conceptType == null)
+                {
+                    return null;
+                }
+
                 return this.FormatLocalizedString(LocalizationKeys.MultiSelectionFormatString, this.SelectedConcepts.Count(), conceptType.Name);
             }
 
