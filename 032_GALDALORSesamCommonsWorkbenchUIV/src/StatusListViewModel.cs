@@ -68,9 +68,13 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
                             continue;
                         }
 
-                        // DateTime.Parse throws FormatException on an unreadable date; only
+                        // Entries with an unreadable date are skipped; only
                         // WebException is caught below.
-                        var date = DateTime.Parse(dateNode.InnerText);
+                        DateTime date;
+                        if (!DateTime.TryParse(dateNode.InnerText, out date))
+                        {
+                            continue;
+                        }
                         string title = titleNode != null ? titleNode.InnerText : string.Empty;
                         string description = descriptionNode != null ? descriptionNode.InnerText : string.Empty;
 
