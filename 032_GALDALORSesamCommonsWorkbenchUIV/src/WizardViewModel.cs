@@ -338,7 +338,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
                 viewModel.IsSelected = true;
 
                 // select tab
-                eventAggregator.Publish(new SelectionChangedMessage(viewModel.BrowserViewModel, new List<SelectedTab>
+                eventAggregator?.Publish(new SelectionChangedMessage(viewModel.BrowserViewModel, new List<SelectedTab>
                 {
                     new SelectedTab
                     {
