@@ -1466,7 +1466,7 @@ namespace GALDALOR.Belvara.Commons.Workbench.UI.Visualization
 		private IEnumerable<IGrouping<Concept, WorkspaceObject>> GetSelectedConceptsAndParts()
 		{
 			var selectedObjects =
-				this.SelectionManager.GetSelectedModels().Select(GetTag<WorkspaceObject>).Distinct().
+				this.SelectionManager.GetSelectedModels().Select(GetTag<WorkspaceObject>).Where(x => x != null).Distinct().
 					ToArray();
 			// Each model's WorkspaceObject tag, without duplicates, grouped by its owning Concept.
 			return selectedObjects.GroupBy(
