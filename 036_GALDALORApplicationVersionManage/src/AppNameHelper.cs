@@ -106,8 +106,9 @@ namespace GALDALOR.ApplicationVersionManager.Core
                     return;
                 }
                 // CreateNew throws if the file appears between the existence check and this line.
-                // It is also outside the try, so an exception here, such as a missing folder,
-                // escapes the static constructor and makes the whole type unusable.
+                // It is also outside the try, so an exception here escapes the static constructor
+                // and makes the whole type unusable.
+                Directory.CreateDirectory(ApplicationVersionManagerConfigDir);
                 using (var file = new FileStream(configFile, FileMode.CreateNew))
                 {
                     manifestResourceStream.CopyTo(file);
