@@ -271,6 +271,15 @@ namespace GALDALOR.BRIX.Basis
                     // the wrapper's count and state.
                     _txw.TX.Commit();
                 }
+                catch
+                {
+                    // The wrapper is released below, so a later RollbackTransaction returns early;
+                    // undo the offline session here instead.
+                    if (_offlineSession != null)
+                        _offlineSession.RollbackTransaction();
+
+                    throw;
+                }
                 finally
                 {
                     // Close the cnn
