@@ -60,7 +60,7 @@ namespace GALDALOR.BRIX.Basis
 			BxAssert.ArgNotNull(val, "Context Property Value with key " + key);
 
 			_key = key;
-			_value = val;
+			_value = ValueFromType(val, propertyType);
 			ConvertType(propertyType);
 		}
 		public ContextProperty(string key, object val, PropertyType propertyType, string displayValue) : this(key, val, propertyType)
