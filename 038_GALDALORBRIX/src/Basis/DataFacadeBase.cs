@@ -129,8 +129,17 @@ namespace GALDALOR.BRIX.Basis
 			if (_connectionString == null)
 				throw new ApplicationException("Could not open a connection since the connection string is null");
 
-			_dbConnection = this.CreateConnection();
-			_dbConnection.Open();
+			IDbConnection connection = this.CreateConnection();
+			try
+			{
+				connection.Open();
+			}
+			catch
+			{
+				connection.Dispose();
+				throw;
+			}
+			_dbConnection = connection;
 			return _dbConnection;
 		}
 
