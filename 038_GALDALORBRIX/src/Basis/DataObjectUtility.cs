@@ -41,8 +41,7 @@ namespace GALDALOR.BRIX.Basis
 		/// <returns>A database connection string</returns>
 		public static string GetServiceString(string productRoot, string serviceName, string defaultString)
 		{
-			// The defaultString parameter is never read, so a lookup that finds nothing always
-			// throws.
+			// A lookup that finds nothing returns defaultString, or throws when that is null.
 			string value = serviceName;
 			string s = null;
 
@@ -82,9 +81,13 @@ namespace GALDALOR.BRIX.Basis
 			}
 
 			// Not found in config or registry, and also a null or empty productRoot without a
-			// config entry, ends in an exception.
+			// config entry, gives the default string, or an exception when there is none.
 			if(s == null || s.Length == 0)
+			{
+				if (defaultString != null)
+					return defaultString;
 				throw new ApplicationException("The service string was not found, serviceName='" + serviceName + "'.");
+			}
 
 			return s;
 
@@ -413,7 +416,7 @@ namespace GALDALOR.BRIX.Basis
 				// if date is below minimum so convert date to null.
 				if (inDateTime < (DateTime)SqlDateTime.MinValue) 
 				{
-					value = null; 
+					value = DBNull.Value; 
 				}
 				//if date is above maximum this means an exception
 				if (inDateTime > (DateTime)SqlDateTime.MaxValue) 
