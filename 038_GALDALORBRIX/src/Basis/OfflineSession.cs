@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using GALDALOR.BRIX.Offline;
 
@@ -12,6 +13,7 @@ namespace GALDALOR.BRIX.Basis
 		private DirectoryInfo _transDir = null;
 		private TransactionInfo _currentTrans = null;
 		private TransactionInfo _outermostTrans = null;
+		private Stack _subTransOpStarts = new Stack();
 
 		public OfflineSession(String userName, String sessionId) 
 		{
@@ -73,6 +75,7 @@ namespace GALDALOR.BRIX.Basis
 
 			BxAssert.ValidOp(_outermostTrans != null,"Cannot start a sub-transaction ('"+ description +"')without an outermost transaction.");
 
+			this._subTransOpStarts.Push(_outermostTrans._nOperations);
 			this._currentTrans = new TransactionInfo(_currentTrans,type,description);
 		}
 
@@ -88,6 +91,7 @@ namespace GALDALOR.BRIX.Basis
 			}
 			else 
 			{
+				this._subTransOpStarts.Pop();
 				this._currentTrans = _currentTrans._outerTrans;
 			}
 		}
@@ -105,6 +109,12 @@ namespace GALDALOR.BRIX.Basis
 			}
 			else 
 			{
+				int firstOp = (int)this._subTransOpStarts.Pop();
+				for (int i=firstOp; i<_outermostTrans._nOperations; i++)
+				{
+					File.Delete(Path.Combine(_transDir.FullName,"TXOP" + i.ToString() + ".rec"));
+				}
+				_outermostTrans._nOperations = firstOp;
 				this._currentTrans = _currentTrans._outerTrans;
 			}
 		}
