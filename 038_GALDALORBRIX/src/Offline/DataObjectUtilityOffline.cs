@@ -37,6 +37,7 @@ namespace GALDALOR.BRIX.Offline
         {
             string cs = DataObjectUtility.GetConnectionString(productName + "Offline");
             ConnectionString connectionString = new ConnectionString(cs);
+            connectionString.DataBaseName = "Offline_InvalidDB";
             return connectionString.ToString();
         }
     }
