@@ -207,7 +207,7 @@ namespace GALDALOR.BRIX.Explorer
                 if (name != profile.mName) profile.mName = name;
                 if (version != profile.mVersion) profile.mVersion = version;
                 if (active != profile.mActive) profile.mActive = active;
-                // The group parameter is never applied, so the profile's group stays unchanged.
+                if (group != profile.mGroup) profile.mGroup = group;
                 if (serviceId != profile.mServiceId) profile.mServiceId = serviceId;
                 this.ExplorerDataFacade.CommitChanges(ds);
                 this.CommitTransaction();
