@@ -64,19 +64,19 @@ public static class ProfileDSF {
 	/// one profile are expected, as GetProfile enforces.
 	/// </summary>
 	public static void DeleteProfile(ExplorerDataSet ds){
-		foreach (ExplorerDataSet.RProfileTool_child dr in ds.RProfileTool_childTable) {
+		foreach (ExplorerDataSet.RProfileTool_child dr in ds.RProfileTool_childTable.Select()) {
 			dr.Delete();
 		}
-		foreach (ExplorerDataSet.CResourceTool dr in ds.CResourceToolTable) {
+		foreach (ExplorerDataSet.CResourceTool dr in ds.CResourceToolTable.Select()) {
 			dr.Delete();
 		}
-		foreach (ExplorerDataSet.CProfileTool dr in ds.CProfileToolTable) {
+		foreach (ExplorerDataSet.CProfileTool dr in ds.CProfileToolTable.Select()) {
 			dr.Delete();
 		}
-		foreach (ExplorerDataSet.CProperty dr in ds.CPropertyTable) {
+		foreach (ExplorerDataSet.CProperty dr in ds.CPropertyTable.Select()) {
 			dr.Delete();
 		}
-		foreach (ExplorerDataSet.CProfile dr in ds.CProfileTable) {
+		foreach (ExplorerDataSet.CProfile dr in ds.CProfileTable.Select()) {
 			dr.Delete();
 		}
 	}
