@@ -642,7 +642,7 @@ namespace GALDALOR.BRIX.Workflow.DA.Oracle
         OracleDataReader reader = cmd.ExecuteReader();
         // The counter i is never read. The loop simply reads every row.
         for (int i = 0; reader.Read(); i++)
-          list.Add(reader[0]);
+          list.Add(new Guid(reader[0].ToString()));
 
         reader.Close();
       }
@@ -650,8 +650,7 @@ namespace GALDALOR.BRIX.Workflow.DA.Oracle
       {
         CloseConnection();
       }
-      // The cast requires every first-column value to be a boxed Guid. Any other type, such as a
-      // string, makes ToArray throw an InvalidCastException.
+      // The ids are read as text and parsed above, so every element is a Guid.
       return (Guid[])list.ToArray(typeof(System.Guid));
     }
 
@@ -672,7 +671,7 @@ namespace GALDALOR.BRIX.Workflow.DA.Oracle
 
         OracleDataReader reader = cmd.ExecuteReader();
         for (int i = 0; reader.Read(); i++)
-          list.Add(reader[0]);
+          list.Add(new Guid(reader[0].ToString()));
 
         reader.Close();
       }
