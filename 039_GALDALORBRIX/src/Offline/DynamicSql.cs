@@ -209,7 +209,7 @@ namespace GALDALOR.BRIX.Offline
 			else if (dc.DataType == typeof(Boolean))
 				retval = ((Boolean) dr[dc.Ordinal, version] ? "1" : "0");
 			else
-				retval = dr[dc.Ordinal, version].ToString();
+				retval = Convert.ToString(dr[dc.Ordinal, version], CultureInfo.InvariantCulture);
 			return retval;
 		}
 		#endregion	
