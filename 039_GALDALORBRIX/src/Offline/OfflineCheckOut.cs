@@ -98,6 +98,7 @@ namespace GALDALOR.BRIX.Offline
             do
             {
                 retryRead = false;
+                readOK = true;
 
                 do // while readOK
                 {
