@@ -12,7 +12,7 @@ namespace GALDALOR.BRIX.Offline
   public class OfflineInfoBF : BusinessFacadeBase, IOfflineInfo
   {
     /// <summary>
-    /// Stays null until DataFacade is first read, so GetOfflineTransaction and CommitChanges depend
+    /// Stays null until DataFacade is first read, so CommitChanges depends
     /// on that read having already happened.
     /// </summary>
     private OfflineInfoDF _offlineInfoDF = null;
@@ -65,15 +65,14 @@ namespace GALDALOR.BRIX.Offline
     public DSOffline GetOfflineTransaction(string transId)
     {
 
-        // Reads the field directly rather than through DataFacade, so it is null unless DataFacade
-        // was read earlier on this instance.
-        return _offlineInfoDF.GetOfflineTransaction(transId);
+        // Goes through DataFacade, so the data facade is created on first use.
+        return OfflineDataFacade.GetOfflineTransaction(transId);
       
     }
 
     public void CommitChanges(DSOffline ds)
     {
-      // Uses the same field as GetOfflineTransaction, so the same precondition applies.
+      // Reads the field directly, so it is null unless DataFacade was read earlier on this instance.
       _offlineInfoDF.CommitChanges(ds);
     }
 
