@@ -229,7 +229,7 @@ namespace GALDALOR.BRIX.Preferences {
 				}
 
 				if (contextProperty.HasDisplayValue &&
-					string.Compare(preferenceValue.mDisplayValue, 0, contextProperty.DisplayValue, 0, preferenceValue.mDisplayValue.Length) != 0) {
+					preferenceValue.mDisplayValue != Truncate(contextProperty.DisplayValue, ds.CPreferenceValueTable.Columns["mDisplayValue"].MaxLength)) {
 					int displayValueLength = ds.CPreferenceValueTable.Columns["mDisplayValue"].MaxLength;
 					preferenceValue.mDisplayValue = Truncate(contextProperty.DisplayValue, displayValueLength);
 					changed = true;
