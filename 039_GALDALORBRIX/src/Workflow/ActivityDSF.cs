@@ -877,6 +877,8 @@ namespace GALDALOR.BRIX.Workflow {
 			// false, only those still held by the role's responsible, or with no responsible, are
 			// returned.
 			foreach (DSWorkflow.CActivity activity in ds.CActivityTable) {
+				if (activity.RowState == DataRowState.Deleted)
+					continue;
 				if ((!activity.IsrDefaultRoleNull()) && (activity.rCDefaultRole.C_OID == role.C_OID)) {
 					if (addReassignedActivities || (activity.mResponsibleId == role.mResponsibleId) ||
 						(activity.mResponsibleId.Length == 0)) {
@@ -944,7 +946,7 @@ namespace GALDALOR.BRIX.Workflow {
 		public static Guid[] GetReassignedRoleBasedActivities(DSWorkflow ds) {
 			ArrayList changedItemIds = new ArrayList();
 			foreach (DSWorkflow.CActivity activity in ds.CActivityTable.Rows) {
-				if (activity.rCDefaultRole != null) {
+				if (activity.RowState != DataRowState.Deleted && activity.rCDefaultRole != null) {
 					if (activity.mResponsibleId != activity.rCDefaultRole.mResponsibleId) changedItemIds.Add(activity.C_OID);
 				}
 			}
