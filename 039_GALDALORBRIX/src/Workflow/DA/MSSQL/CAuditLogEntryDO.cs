@@ -30,8 +30,8 @@ namespace GALDALOR.BRIX.Workflow.DA.MSSQL
 
 			SqlParameter par = null;
 
-			// C_OID is sent in and read back so the procedure can hand out the key; callers read
-			// it from this parameter, not from the row.
+			// C_OID is sent in and read back so the procedure can hand out the key; the returned
+			// key is copied into the row.
 			par = DataObjectUtility.AddParameter(cmd, "@C_OID", SqlDbType.UniqueIdentifier, 0, dr.C_OID);
 			// initialize the out parameter
 			par.Direction = ParameterDirection.InputOutput;
@@ -53,6 +53,10 @@ namespace GALDALOR.BRIX.Workflow.DA.MSSQL
 				conn.Open();
             				
 			cmd.ExecuteNonQuery();
+
+			object oid = cmd.Parameters["@C_OID"].Value;
+			if (oid != null && oid != DBNull.Value)
+				dr["C_OID"] = oid;
 
 		}
 
