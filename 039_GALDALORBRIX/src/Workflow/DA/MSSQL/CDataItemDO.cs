@@ -53,6 +53,7 @@ namespace GALDALOR.BRIX.Workflow.DA.MSSQL
 				conn.Open();
             				
 			cmd.ExecuteNonQuery();
+			dr["C_OID"] = cmd.Parameters["@C_OID"].Value;
 
 		}
 
