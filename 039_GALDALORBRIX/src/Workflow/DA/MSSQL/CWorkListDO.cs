@@ -48,6 +48,7 @@ namespace GALDALOR.BRIX.Workflow.DA.MSSQL {
 			// step with the procedure.
 			sp =  DataObjectUtility.AddParameter( sqlCmd, "@C_OID", SqlDbType.UniqueIdentifier, 0, dr.C_OID );
 			sp.Direction = ParameterDirection.InputOutput;
+			SqlParameter spOid = sp;
 			sp =  DataObjectUtility.AddParameter( sqlCmd, "@C_UID", SqlDbType.VarChar, 100, dr.C_UID );
 			// The lengths 130 and 20 must match the procedure's declarations for mResponsibleName
 			// and mResponsibleId.
@@ -57,6 +58,7 @@ namespace GALDALOR.BRIX.Workflow.DA.MSSQL {
 			if ( conn.State != ConnectionState.Open )
 				conn.Open();
 			sqlCmd.ExecuteNonQuery();
+			dr["C_OID"] = spOid.Value;
 		}
 
 		/// <summary>
