@@ -30,6 +30,7 @@ namespace GALDALOR.BRIX.Workflow.DA.Oracle
             // InputOutput so the procedure can hand back the object id it stores, whether or not
             // the row already carried one.
             param.Direction = ParameterDirection.InputOutput;
+            OracleParameter oidParam = param;
             param = DataObjectUtilityOracle.AddParameter(cmd, "p_C_UID", OracleDbType.Varchar2, 100, dr.C_UID);
             param = DataObjectUtilityOracle.AddParameter(cmd, "p_mDescription", OracleDbType.NVarchar2, 1024, dr.mDescription);
             param = DataObjectUtilityOracle.AddParameter(cmd, "p_rWorkList", OracleDbType.Varchar2, 36, dr.rWorkList);
@@ -38,6 +39,9 @@ namespace GALDALOR.BRIX.Workflow.DA.Oracle
             // closed again afterwards, so the caller owns its lifetime.
             if (!(conn.State == ConnectionState.Open)) conn.Open();
             cmd.ExecuteNonQuery();
+            // The id comes back as text; a value that is no id text leaves the row as it is.
+            System.Guid oid;
+            if (System.Guid.TryParse(System.Convert.ToString(oidParam.Value), out oid)) dr.C_OID = oid;
             // Close and Dispose the command.
             cmd.Dispose();
         }
