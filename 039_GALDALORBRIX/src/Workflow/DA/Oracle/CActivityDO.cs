@@ -316,6 +316,7 @@ namespace GALDALOR.BRIX.Workflow.DA.Oracle
             // have been opened just above.
             if (callUpdate)
                 cmd.ExecuteNonQuery();
+            cmd.Dispose();
         }
         internal static void Delete(DSWorkflow.CActivity dr,
             string C_UID, OracleConnection conn, OracleTransaction tx)
