@@ -365,12 +365,19 @@ namespace GALDALOR.BRIX.Workflow.DA.Oracle
          // column: p_UPD_mSentFromName, parameter: p_mSentFromName, data type: NVARCHAR2
          if (DataObjectUtilityOracle.AddUpdateParameter(cmd, "p_mSentFromName", "p_UPD_mSentFromName", OracleDbType.NVarchar2, 130, dr, dr.Table.Columns["mSentFromName"]) != null) changeFlag = true;
 
-         // The connection is opened even when nothing changed and no statement runs.
-         if (conn.State != ConnectionState.Open) conn.Open();
-         // When no column changed, the procedure is never called. In that case no version check
-         // happens and no conflict can be reported, even if the database row was changed or
-         // deleted by someone else.
-         if (changeFlag) cmd.ExecuteNonQuery();
+         try
+         {
+            // The connection is opened even when nothing changed and no statement runs.
+            if (conn.State != ConnectionState.Open) conn.Open();
+            // When no column changed, the procedure is never called. In that case no version check
+            // happens and no conflict can be reported, even if the database row was changed or
+            // deleted by someone else.
+            if (changeFlag) cmd.ExecuteNonQuery();
+         }
+         finally
+         {
+            cmd.Dispose();
+         }
       }
       
       /// <summary>
