@@ -266,7 +266,9 @@ namespace GALDALOR.BRIX.Workflow
       for (int i = 0; i < dataItems.Length; i++)
       {
         // Added, modified and deleted rows all count as changed.
-        if (dataItems[i].RowState != DataRowState.Unchanged)
+        if (dataItems[i].RowState == DataRowState.Deleted)
+          returnAL.Add((Guid)dataItems[i]["C_OID", DataRowVersion.Original]);
+        else if (dataItems[i].RowState != DataRowState.Unchanged)
           returnAL.Add(dataItems[i].C_OID);
       }
 
