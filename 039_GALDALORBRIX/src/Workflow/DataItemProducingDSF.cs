@@ -49,7 +49,7 @@ namespace GALDALOR.BRIX.Workflow
       // Only direct flows count; a path through intermediate activities is not found.
       DSWorkflow ds = (DSWorkflow)dr.Table.DataSet;
       foreach (DSWorkflow.AFlow aflow in ds.AFlowTable)
-        if (aflow.rCPredecessor == dr.rCProducing.rCActivity && aflow.rCSuccessor == dr.rCUsing.rCActivity)
+        if (aflow.RowState != DataRowState.Deleted && aflow.rCPredecessor == dr.rCProducing.rCActivity && aflow.rCSuccessor == dr.rCUsing.rCActivity)
           return true;
       return false;
     }
