@@ -22,7 +22,7 @@ namespace GALDALOR.BRIX.Workflow
 
 			foreach (DSSecurity.CGroup gr in sec.CGroupTable.Rows)
 			{
-				ds.Merge(WorkflowFacade.GetWorklistForResponsible(gr.mName, SecurityBFInternal.GetGroupAlias(gr), false, false));
+				ds.Merge(WorkflowFacade.GetWorklistForResponsible(gr.mName, SecurityBFInternal.GetGroupAlias(gr), create, includeWorkItems));
 			}
 
 			return ds;
