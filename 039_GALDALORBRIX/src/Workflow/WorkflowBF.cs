@@ -73,14 +73,16 @@ namespace GALDALOR.BRIX.Workflow
                                 {
                                     Assembly assem = Assembly.Load("GALDALOR.BRIX.Components.SQLServerDataAccess");
                                     Type type = assem.GetType("GALDALOR.BRIX.Workflow.DA.MSSQL.WorkflowMSSQLDF");
-                                    return Activator.CreateInstance(type, new object[] { ConnectionString }) as DataFacadeBase;
+                                    _workflowDF = Activator.CreateInstance(type, new object[] { ConnectionString }) as IWorkflowDF;
+                                    break;
                                 }
 
                             case "oracle":
 
                                 Assembly oraassem = Assembly.Load("GALDALOR.BRIX.Components.OracleServerDataAccess");
                                 Type oratype = oraassem.GetType("GALDALOR.BRIX.Workflow.DA.Oracle.WorkflowOracleDF");
-                                return Activator.CreateInstance(oratype, new object[] { ConnectionString }) as DataFacadeBase;
+                                _workflowDF = Activator.CreateInstance(oratype, new object[] { ConnectionString }) as IWorkflowDF;
+                                break;
 							default:
 								throw new ApplicationException( "No DB provider provided for Workflow" );
 
