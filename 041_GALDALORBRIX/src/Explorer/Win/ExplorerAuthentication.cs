@@ -489,9 +489,12 @@ namespace GALDALOR.BRIX.Explorer.Win
             }
 
             // 2nd: We read the user info of the user associated with the ticket
+            UserInfo userInfo = null;
+            bool userInfoRead = false;
             try
             {
-                UserInfo userInfo = _security.ValidateUser(_userInfo.UserName);
+                userInfo = _security.ValidateUser(_userInfo.UserName);
+                userInfoRead = true;
                 if (userInfo != null)
                 {
                     _userInfo.CopyUserInfo(userInfo);
@@ -502,7 +505,7 @@ namespace GALDALOR.BRIX.Explorer.Win
                 // There is no need for failing in case the user info cannot be retrieved.
             }
 
-            if (_userInfo == null)
+            if (userInfoRead && userInfo == null)
             {
                 string errorMsg = _userInfo.UserName + " is not a defined user in Brix Security. The application will be closed.";
                 BxLog.LogError("ExplorerAuthentication.LogonUser", errorMsg, _userInfo.UserName, _connectionType);
