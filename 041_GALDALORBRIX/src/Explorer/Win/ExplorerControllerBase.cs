@@ -909,10 +909,10 @@ namespace GALDALOR.BRIX.Explorer.Win
                             lessToolForm.ToolId = resourceTool.C_OID;
 
                             // The instance is registered here because SetToolChild is not routed
-                            // through CreateForm. No close handler is attached, so closing it
-                            // removes nothing from the cache.
-                            if ( !_resourceWindows.ContainsKey( resourceToolId ) )
-                                _resourceWindows.Add( resourceToolId, lessToolForm );
+                            // through CreateForm. Closing it removes it from the cache through
+                            // RemoveWindowFromCache.
+                            _resourceWindows[resourceToolId] = lessToolForm;
+                            lessToolForm.FormClosed += new FormClosedEventHandler( form_FormClosed );
 
                             lessToolForm.Show();
                         }
