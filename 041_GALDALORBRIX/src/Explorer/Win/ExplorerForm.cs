@@ -1271,18 +1271,31 @@ namespace GALDALOR.BRIX.Explorer.Win
             bool tryparse = true;
 
             // Each recognised switch consumes the following argument as its value and advances i
-            // past it. A switch given as the last argument reads past the end of the array and
-            // throws an IndexOutOfRangeException rather than returning false. Unrecognised
+            // past it. A switch given as the last argument has no value, so parsing returns
+            // false with an error message. Unrecognised
             // arguments are skipped one at a time.
             for (int i = 0; i < commandLineArguments.Length; i++)
             {
                 string arg = commandLineArguments[i];
+                if ((arg == "-j" || arg == "-t" || arg == "-a" || arg == "-p") && i + 1 >= commandLineArguments.Length)
+                {
+                    errorMsg = "Missing value for command line switch: " + arg;
+                    return false;
+                }
                 switch (arg)
                 {
                     case "-j":  // Root activity OID
-                        // The value must be a valid Guid string; a malformed one throws a
-                        // FormatException out of the parser rather than setting errorMsg.
-                        rootActivityOid = new Guid(commandLineArguments[++i]);
+                        // The value must be a valid Guid string; a malformed one sets errorMsg
+                        // and parsing returns false.
+                        try
+                        {
+                            rootActivityOid = new Guid(commandLineArguments[++i]);
+                        }
+                        catch (FormatException)
+                        {
+                            errorMsg = "Invalid root activity OID (use -j Guid): " + commandLineArguments[i];
+                            return false;
+                        }
                         break;
 
                     // The value is taken as a tool OID when it parses as a Guid, otherwise as a
