@@ -30,7 +30,7 @@ namespace GALDALOR.BRIX.Explorer.Win
     {
       _desktopController = desktopController;
       _property = property;
-      _preferences = preferences;
+      Preferences = preferences;
 
 
       ContextPropertyCollection context = new ContextPropertyCollection();
@@ -362,7 +362,8 @@ namespace GALDALOR.BRIX.Explorer.Win
       Form parent = ParentForm;
       if (parent != null)
       {
-        parent.AcceptButton = _originalAcceptButton;
+        if ((object)parent.AcceptButton == (object)this.button)
+          parent.AcceptButton = _originalAcceptButton;
         // Cleared so that the next SetAcceptButton captures the form's current default afresh.
         _originalAcceptButton = null;
       }
