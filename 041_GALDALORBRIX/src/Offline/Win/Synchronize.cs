@@ -183,6 +183,7 @@ namespace GALDALOR.BRIX.Offline.Win
       try
       {
         TransactionInfo trans;
+        this._syncException = null;
         this._doSuspend = false;
         this._currentTransIdx = 0;
 
