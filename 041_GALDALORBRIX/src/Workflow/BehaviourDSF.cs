@@ -54,9 +54,9 @@ namespace GALDALOR.BRIX.Workflow
         /// <returns>The behaviour instance.</returns>
         public static IBehaviourClient GetApplicationClientBehaviour(DSWorkflow.CActivity activity, Hashtable behaviourCache)
         {
-            // Unlike the single-argument overload, this one does not check rCProjectInfo for null,
+            // Like the single-argument overload, this one returns null when rCProjectInfo is null,
             // and behaviourCache must not be null.
-            if (activity == null)
+            if (activity == null || activity.rCProjectInfo == null)
                 return null;
 
             string clrType = activity.rCProjectInfo.mClientBehaviourCLRType;
@@ -89,6 +89,9 @@ namespace GALDALOR.BRIX.Workflow
 		{
             if (activity == null)
 				return null;
+
+            if (activity.rCProjectInfo == null)
+                return null;
 
             // This reads the server-side type field, not mClientBehaviourCLRType, and returns null
             // when it is empty.
