@@ -56,8 +56,8 @@ namespace GALDALOR.BRIX.Workflow.Win.Editor
         {
             base.EnterTool();
             // Setting the four checkboxes raises CheckedChanged four times. The flag makes
-            // UpdateFilter skip those calls, so the filter is set in a single step when the user
-            // next changes a box.
+            // UpdateFilter skip those calls, so the filter is set in a single step once all boxes
+            // are set.
             _updatedata = true;
             checkBoxExternalInput.Checked = true;
             checkBoxInternalInput.Checked = true;
@@ -69,6 +69,7 @@ namespace GALDALOR.BRIX.Workflow.Win.Editor
             dataGridView1.AutoGenerateColumns = false;
             dataGridView1.DataSource = bindingSourcedataItems;
             _updatedata = false;
+            UpdateFilter();
         }
         
         public BindingSource BindingSource
