@@ -303,8 +303,6 @@ namespace GALDALOR.BRIX.Workflow.Win.Editor
 			{
 				SaveAs();
 			}
-
-			IsDirty = false;
 		}
 
 		/// <summary>
