@@ -303,27 +303,27 @@ namespace GALDALOR.BRIX.Workflow.Win
 
 		public bool CreateNewWindow(string formCLRType, Guid contentsId, ContextPropertyCollection desktopContext)
 		{
-			if (ParentDesktopController != null) return ParentDesktopController.CreateNewWindow(formCLRType, contentsId, desktopContext);
+			if (_parentDesktopController != null) return _parentDesktopController.CreateNewWindow(formCLRType, contentsId, desktopContext);
 			return false;
 		}
 
 		public void ReInitialiseWindow(Guid contentsId, ContextPropertyCollection desktopContext)
 		{
-			if (ParentDesktopController != null)
+			if (_parentDesktopController != null)
 			{
-				ParentDesktopController.ReInitialiseWindow(contentsId, desktopContext);
+				_parentDesktopController.ReInitialiseWindow(contentsId, desktopContext);
 			}
 		}
 
 		public bool DestroyWindow(Guid contentsId)
 		{
-			if (ParentDesktopController != null) return ParentDesktopController.DestroyWindow(contentsId);
+			if (_parentDesktopController != null) return _parentDesktopController.DestroyWindow(contentsId);
 			return false;
 		}
 
 		public Form GetWindow(Guid contentsId)
 		{
-			if (ParentDesktopController != null) return ParentDesktopController.GetWindow(contentsId);
+			if (_parentDesktopController != null) return _parentDesktopController.GetWindow(contentsId);
 			return null;
 		}
 
