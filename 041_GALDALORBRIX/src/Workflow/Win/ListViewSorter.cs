@@ -19,6 +19,13 @@ namespace GALDALOR.BRIX.Workflow.Win
             _index = i;
             _column = col;
         }
+
+        private string CellText(ListViewItem item)
+        {
+            if (_index < item.SubItems.Count)
+                return item.SubItems[_index].Text;
+            return string.Empty;
+        }
         
         public int Compare(Object x, Object y)
         {
@@ -31,12 +38,14 @@ namespace GALDALOR.BRIX.Workflow.Win
                 // culture.
                 if (_column.DataType == typeof(DateTime))
                 {
-                    DateTime dt1 = DateTime.Parse(item1.SubItems[_index].Text);
-                    DateTime dt2 = DateTime.Parse(item2.SubItems[_index].Text);
+                    DateTime dt1, dt2;
+                    bool ok1 = DateTime.TryParse(CellText(item1), out dt1);
+                    bool ok2 = DateTime.TryParse(CellText(item2), out dt2);
+                    int result = (ok1 && ok2) ? dt1.CompareTo(dt2) : ok1.CompareTo(ok2);
                     if (_column.Sorting == SortingEnum.Ascending)
-                        return dt1.CompareTo(dt2);
+                        return result;
                     else
-                        return dt2.CompareTo(dt1);
+                        return -result;
                 }
                 else if (_column.DataType == typeof(ImageList))
                 {
@@ -49,15 +58,14 @@ namespace GALDALOR.BRIX.Workflow.Win
                 {
                     // sort as strings
                     if (_column.Sorting == SortingEnum.Ascending)
-                        return item1.SubItems[_index].Text.CompareTo(item2.SubItems[_index].Text);
+                        return CellText(item1).CompareTo(CellText(item2));
                     else
-                        return item2.SubItems[_index].Text.CompareTo(item1.SubItems[_index].Text);
+                        return CellText(item2).CompareTo(CellText(item1));
                 }
             }
             catch
             {
-                // Any failure, such as unparsable text or a missing subitem, treats the pair as
-                // equal, so those rows keep no defined order.
+                // Any other failure treats the pair as equal, so those rows keep no defined order.
                 return 0;
             }
         }
