@@ -284,6 +284,7 @@ namespace GALDALOR.BRIX.Workflow.Win
             int[] columnorders = GetDisplayColumnOrders(listview);
             ColumnHeader lvcol;
             ListViewUtilColumnHeader lvheader;
+            bool first = true;
             // Going through display order makes the saved strings follow the user's arrangement
             // rather than the original one.
             foreach (int index in columnorders)
@@ -296,11 +297,12 @@ namespace GALDALOR.BRIX.Workflow.Win
 
                 // The separator goes in before every entry except the first one written, so titles
                 // and expressions stay aligned one to one.
-                if (headers.Length != 0)
+                if (!first)
                 {
                     headers.Append(separator);
                     sb.Append(separator);
                 }
+                first = false;
                 // Every column must be a ListViewUtilColumnHeader or this cast throws.
                 lvheader = (ListViewUtilColumnHeader)lvcol;
                 headers.Append(lvheader.Header);
