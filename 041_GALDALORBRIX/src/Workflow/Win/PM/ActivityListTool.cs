@@ -555,10 +555,10 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 
         public void ReassignProcessResponsibilitySingleProcess()
         {
-            // A null selection means the whole loaded workflow is targeted rather than rows in the
-            // grid.
-            this._ctrl.SelectedActivities = null;
+            // The root activity is selected, so the whole loaded workflow is targeted rather than
+            // rows in the grid.
             DSWorkflow.CActivity rootActivity = ActivityDSF.FindRoot(_ctrl.WorkflowDataSet);
+            this._ctrl.SelectedActivities = new DSWorkflow.CActivity[] { rootActivity };
 
             ReassignTool tool = new ReassignTool();
             tool.ActivitySet = ActivitySetEnum.SelectedActivities;
