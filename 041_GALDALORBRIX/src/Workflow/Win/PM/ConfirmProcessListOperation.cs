@@ -277,11 +277,11 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 
     private void CloseForm()
     {
-      if (ParentForm != null && ParentForm.CancelButton != null && _updateButton != null)
+      if (ParentForm != null && ParentForm.CancelButton != null && _cancelButton != null)
       {
-        _updateButton.Visible = true;
+        _cancelButton.Visible = true;
         // PerformClick does nothing on a hidden button, hence Visible is set first.
-        _updateButton.PerformClick();
+        _cancelButton.PerformClick();
       }
     }
     
