@@ -410,8 +410,8 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 		{
 			get
 			{
-				// Handlers are attached only when the controller is built here. A controller
-				// passed to the setter gets none.
+				// Handlers are attached when the controller is built here, and again each time
+				// the tool is entered.
 				if( _ctrl == null )
 				{
 					_ctrl = new PMOfflineController( this );
@@ -466,6 +466,14 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 			UpdateIconIndices();
 
 			PMOfflineController ctrl = (PMOfflineController)Controller;
+
+			// wire up states again, as AfterLeave unhooks them
+			ctrl.AsynchStateChanged -= new EventHandler(ctrl_AsynchStateChanged);
+			ctrl.AsynchStateChanged += new EventHandler(ctrl_AsynchStateChanged);
+			ctrl.ProgressMessageChanged -= new EventHandler(ctrl_ProgressMessageChanged);
+			ctrl.ProgressMessageChanged += new EventHandler(ctrl_ProgressMessageChanged);
+			ctrl.ProgressChanged -= new EventHandler(ctrl_ProgressChanged);
+			ctrl.ProgressChanged += new EventHandler(ctrl_ProgressChanged);
 
 			// setup binding
 			funDataGrid.SetDataBinding( ctrl.TypedDataSet, "CActivity" );
