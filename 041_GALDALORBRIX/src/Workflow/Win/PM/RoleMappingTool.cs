@@ -808,7 +808,8 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             roleDataGrid.Visible = isReassigningRoles;
             if(!_showActivityList)
             {
-                this.ParentForm.Height -= activitiesPanel.Height;
+                if (roleDataGrid.Dock != DockStyle.Fill && this.ParentForm != null)
+                    this.ParentForm.Height -= activitiesPanel.Height;
                 roleDataGrid.Dock = DockStyle.Fill;
             }
             splitterTop.Visible = (isReassigningRoles&&_showActivityList);
