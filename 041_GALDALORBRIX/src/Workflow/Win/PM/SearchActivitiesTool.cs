@@ -394,18 +394,25 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             
             // Controller is assumed to be a PMActivityListController here, and it is never null
             // through the getter.
-            ctrl.SearchActivities(searchCriteria);
+            try
+            {
+                ctrl.SearchActivities(searchCriteria);
 
-            lblResultString.Text = SearchCriteriaAsString(searchCriteria);
-            SetHits();
+                lblResultString.Text = SearchCriteriaAsString(searchCriteria);
+                SetHits();
 
-            activityListTool1.UpdateGrid(PMActivityListController.TableStyleLayoutEnum.tableStyleSearchActivities.ToString());
-            _loadingData = false;
-            // Runs after _loadingData is cleared so the first row's selection refreshes details
-            // and menus through the normal handler.
-            activityListTool1.SelectFirstItem();
-            DisableEnableMenus();
-            Cursor.Current = previousCursor;
+                activityListTool1.UpdateGrid(PMActivityListController.TableStyleLayoutEnum.tableStyleSearchActivities.ToString());
+                _loadingData = false;
+                // Runs after _loadingData is cleared so the first row's selection refreshes details
+                // and menus through the normal handler.
+                activityListTool1.SelectFirstItem();
+                DisableEnableMenus();
+            }
+            finally
+            {
+                _loadingData = false;
+                Cursor.Current = previousCursor;
+            }
             activityListTool1.UpdateIconIndices(true, true);
 
         }
