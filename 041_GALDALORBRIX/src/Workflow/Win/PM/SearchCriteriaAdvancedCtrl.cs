@@ -87,8 +87,8 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 			this.lblProjectName.Text = nameInListString + ":";
 			this.lblProjectId.Text = _projectInfoNameText + " ID:";
 			chbHistoric.Text = BxContext.GetStringValueFromAppSettings("CompletedStateText", "Historic");
-			// Shortcuts are created on every entry, and each call puts a new Clear item in front
-			// of any items already held.
+			// Shortcuts are created on the first entry only; later entries keep the Clear item
+			// already held.
 			CreateShortcuts();
 			base.EnterTool();
 			BindData();
@@ -774,6 +774,9 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 		/// </summary>
 		private void CreateShortcuts()
 		{
+			if (_shortcutClear != null)
+				return;
+
 			NavigationItem[] shortcutItems = new NavigationItem[1];
 
 			_shortcutClear = NavigationItem.CreateMenuItem("Cl&ear", null);
