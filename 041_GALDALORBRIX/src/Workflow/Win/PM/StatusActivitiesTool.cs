@@ -323,11 +323,10 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
          bool multipleSelection = activityListTool1.MultipleActivitiesSelected;
          bool isOffline = ctrl.IsOffline;
          DSWorkflow.CActivity act = null;
-         // With several rows selected, selection stays false, so Reassign, Change Due-Date and
-         // Edit Comment are disabled; acts still carries every selected row into
-         // GetEnabledOperations.
+         // With several rows selected, selection is true as well; acts carries every selected
+         // row into GetEnabledOperations.
          if(multipleSelection)
-            selection = false;
+            selection = true;
          else
          {
             act = activityListTool1.SelectedActivity;
