@@ -214,10 +214,11 @@ namespace GALDALOR.BRIX.Workflow.Win
 
             foreach (NavigationItem item in itms)
             {
-                // If the item's id is no longer in the table, dr is null and is still passed on to
-                // SetNavigationItemState.
+                // If the item's id is no longer in the table, dr is null and the item keeps its
+                // current state.
                 dr = this._ds.CActivityTable.FindByC_OID(item.ItemId);
-                this.SetNavigationItemState(item, dr);
+                if (dr != null)
+                    this.SetNavigationItemState(item, dr);
             }
         }
 
