@@ -94,7 +94,7 @@ namespace GALDALOR.BRIX.FileHandler.DA
 			par = DataObjectUtility.AddParameter(sqlComm,"@C_UID",SqlDbType.VarChar,100,dr.C_UID);	
 			
 			
-			par = DataObjectUtility.AddParameter(sqlComm,"@mName",SqlDbType.VarChar,80,dr.mName);	
+			par = DataObjectUtility.AddParameter(sqlComm,"@mName",SqlDbType.VarChar,80,dr["mName",DataRowVersion.Original]);	
 			
 			// With the check on, the original timestamp is sent; with it off, MaximumTimeStamp
 			// goes in its place.
