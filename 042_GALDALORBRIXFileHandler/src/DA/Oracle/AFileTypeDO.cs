@@ -53,7 +53,7 @@ namespace GALDALOR.BRIX.FileHandler.DA.Oracle
 			parm = DataObjectUtilityOracle.AddParameter(cmd, "p_C_UID", OracleType.VarChar, 100, dr.C_UID);
 			// C_UID and mName are sent as plain values identifying the type; only mDescription can
 			// be changed by this procedure.
-			parm = DataObjectUtilityOracle.AddParameter(cmd, "p_mName", OracleType.VarChar, 80, dr.mName);
+			parm = DataObjectUtilityOracle.AddParameter(cmd, "p_mName", OracleType.VarChar, 80, dr["mName", DataRowVersion.Original]);
 
 			if (useOptimisticConcurrencyControl)
 				parm = DataObjectUtilityOracle.AddTimeStampParameter(cmd, "p_C_TSTAMP", OracleType.Raw, 8, dr, dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original);
