@@ -50,7 +50,7 @@ namespace GALDALOR.BRIX.FileHandler.DA.Oracle
 			parm = DataObjectUtilityOracle.AddParameter(cmd, "p_C_UID", OracleType.VarChar, 100, dr.C_UID);
 			// C_UID and mName identify the item type; mDescription is the only column this update
 			// can change.
-			parm = DataObjectUtilityOracle.AddParameter(cmd, "p_mName", OracleType.VarChar, 80, dr.mName);
+			parm = DataObjectUtilityOracle.AddParameter(cmd, "p_mName", OracleType.VarChar, 80, dr["mName", DataRowVersion.Original]);
 
 			if (useOptimisticConcurrencyControl)
 				parm = DataObjectUtilityOracle.AddTimeStampParameter(cmd, "p_C_TSTAMP", OracleType.Raw, 8, dr, dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original);
