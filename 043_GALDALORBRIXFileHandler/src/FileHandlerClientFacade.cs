@@ -280,7 +280,7 @@ namespace GALDALOR.BRIX.FileHandler
 			// uncached.
 			string fileNameWoPath = FindCachedFileName(fileOID);
 			bool result = base.ReplaceFileContents(fileOID, fileBlob);
-			if (fileNameWoPath.Length > 0)
+			if (result && fileNameWoPath.Length > 0)
 			{
 				SaveFileInCache(fileBlob, fileNameWoPath);
 			}
