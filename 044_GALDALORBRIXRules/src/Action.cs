@@ -102,24 +102,27 @@ namespace GALDALOR.BRIX.Rules
                 return;
 
             String toParse;
+            IExpression parsed;
 
             switch (expressionSyntax)
             {
                 case ExpressionType.JavaScript:
-                    _expression = new JavaScriptExpression();
+                    parsed = new JavaScriptExpression();
                     // Empty JavaScript is parsed as an empty statement, but the original empty
                     // text is what gets stored.
                     toParse = (String.IsNullOrEmpty(expression)) ? ";" : expression;
-                    _expression.Parse(toParse);
+                    parsed.Parse(toParse);
+                    _expression = parsed;
                     _expressionString = expression;
                     break;
 
                 default:
                 case ExpressionType.RuleExpression:
-                    _expression = new ExpressionParser();
+                    parsed = new ExpressionParser();
                     // _expressionString changes only after a successful parse, so a failed parse
                     // keeps the old text.
-                    _expression.Parse(expression);
+                    parsed.Parse(expression);
+                    _expression = parsed;
                     _expressionString = expression;
                     break;
             }
@@ -162,15 +165,15 @@ namespace GALDALOR.BRIX.Rules
         public bool Validate()
         {
             bool is_expr_valid = true;
-            // Only unparsed text is checked, and always as a rule expression. An action that
-            // already has an expression object is reported as valid.
+            // Only unparsed text is checked, using the syntax set for the action, and a successful
+            // parse is kept. An action that already has an expression object is reported as valid.
             if (_expression == null)
             {
                 // parse the expression
                 ExpressionParser eParser = new ExpressionParser();
                 try
                 {
-                    eParser.Parse(_expressionString, ExpressionType.RuleExpression);
+                    ParseExpression(_expressionString, ExpressionSyntaxUsed);
                 }
                 catch (Exception ex)
                 {
