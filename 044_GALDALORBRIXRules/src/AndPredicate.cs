@@ -108,16 +108,20 @@ namespace GALDALOR.BRIX.Rules
                 // evaluated up to that point, because combining uses a bitwise And rather than a
                 // per-child short-circuit.
                 emitter.ILGenerator.Emit(OpCodes.Brfalse, falseLabel);
+                // Not branching means the pairwise result was true; restore it for the next And.
+                emitter.ILGenerator.Emit(OpCodes.Ldc_I4_1);
             }
 
+            emitter.ILGenerator.Emit(OpCodes.Brfalse, falseLabel);
             emitter.ILGenerator.Emit(OpCodes.Ldc_I4_1);
             emitter.ILGenerator.Emit(OpCodes.Stloc_2);
             emitter.ILGenerator.Emit(OpCodes.Br, recoverLabel);
 
             emitter.ILGenerator.MarkLabel(falseLabel);
-            // On the false path the 0 is left on the stack rather than stored, so the Ldloc_2
-            // below pushes a second value; only the true path goes through the local.
+            // On the false path the 0 is stored in the same local, so both paths reach the
+            // Ldloc_2 below with an empty stack.
             emitter.ILGenerator.Emit(OpCodes.Ldc_I4_0);
+            emitter.ILGenerator.Emit(OpCodes.Stloc_2);
 
             emitter.ILGenerator.MarkLabel(recoverLabel);
             emitter.ILGenerator.Emit(OpCodes.Ldloc_2);
