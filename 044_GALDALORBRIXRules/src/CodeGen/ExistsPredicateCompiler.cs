@@ -88,8 +88,10 @@ namespace GALDALOR.BRIX.Rules.CodeGen
             ilGenerator.Emit(OpCodes.Ldloc, il_coll);
             ilGenerator.EmitCall(OpCodes.Callvirt, miGetEnumerator, null);  // this method does not preturn bool, so no ret value pop
             ilGenerator.Emit(OpCodes.Stloc, il_ienum);
+            ilGenerator.Emit(OpCodes.Ldc_I4_0);
+            ilGenerator.Emit(OpCodes.Stloc_0);
             // Jumping straight to MoveNext means an empty collection runs the body zero times and
-            // returns local 0 unchanged.
+            // returns false.
             ilGenerator.Emit(OpCodes.Br, next1);
 
             // 2. Loop body: invoke the consequent with the varName iteration variable
@@ -112,8 +114,8 @@ namespace GALDALOR.BRIX.Rules.CodeGen
             // 3. put value for the child predicate on the stack
             // 4. or it with whatever value we have in ret_val
             pc.Compile(cgContext, scope, emitter);
-            // Local 0 is taken to be the method's boolean result; OR-ing into it means a result
-            // already true before the loop also exits early.
+            // Local 0 is taken to be the method's boolean result; it is cleared before the loop,
+            // so OR-ing into it reflects only this collection's elements.
             ilGenerator.Emit(OpCodes.Ldloc_0);  // local 0 is known to be the return value.
             ilGenerator.Emit(OpCodes.Or);
             ilGenerator.Emit(OpCodes.Stloc_0);
