@@ -86,8 +86,10 @@ namespace GALDALOR.BRIX.Rules.CodeGen
             ilGenerator.Emit(OpCodes.Ldloc, il_coll);
             ilGenerator.EmitCall(OpCodes.Callvirt, miGetEnumerator, null);  // this method does not preturn bool, so no ret value pop
             ilGenerator.Emit(OpCodes.Stloc, il_ienum);
-            // For an empty collection the loop body never runs and the result is whatever local 0
-            // already held.
+            // For an empty collection the loop body never runs and the result in local 0 stays
+            // true.
+            ilGenerator.Emit(OpCodes.Ldc_I4_1);
+            ilGenerator.Emit(OpCodes.Stloc_0);
             ilGenerator.Emit(OpCodes.Br, next1);
 
             // 2. Loop body: invoke the consequent with the varName iteration variable
