@@ -42,10 +42,10 @@ namespace GALDALOR.BRIX.Rules.CodeGen
                     mangledNameOfPredicate = NamedConsequent.MangleName(namedPredicate.Name, numInSignature, k);
                     if (methods.ContainsKey(mangledNameOfPredicate))
                         methodBuilder = methods[mangledNameOfPredicate] as MethodBuilderCLR;
-                    else
+                    else if (k == namedPredicate.Arguments.Count)
                     {
-                        // The first split whose name is absent ends the search with this
-                        // exception, so later splits are never tried.
+                        // When no split's name is present, the search ends with this
+                        // exception after the last split has been tried.
                         throw new KeyNotFoundException("Key '" + mangledNameOfPredicate + "' was not present in dictionary.");
                     }
 
@@ -126,7 +126,7 @@ namespace GALDALOR.BRIX.Rules.CodeGen
                             // its value is passed directly instead of its address.
                             if (declType.IsAssignableFrom(argType))
                             {
-                                il.Emit(OpCodes.Ldarg, index);
+                                il.Emit(OpCodes.Ldarg, (short)index);
                             }
                             else
                                 throw new RuleException(string.Format("Type mismatch when invoking a named predicate. The named predicate " +
@@ -141,7 +141,7 @@ namespace GALDALOR.BRIX.Rules.CodeGen
                             if (refType.IsAssignableFrom(argType))
                             {
                                 // A by-value caller parameter is passed by taking its address.
-                                il.Emit(OpCodes.Ldarga, index);
+                                il.Emit(OpCodes.Ldarga, (short)index);
                             }
                             else
                                 throw new RuleException(string.Format("Type mismatch when invoking a named predicate. The named predicate " +
