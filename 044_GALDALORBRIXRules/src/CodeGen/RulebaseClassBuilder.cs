@@ -122,7 +122,7 @@ namespace GALDALOR.BRIX.Rules.CodeGen
                 // First, because there might be more than one rule defining a BRIX
                 // consequent, we may get the rules in any old order from RulebaseManager.
                 // Sort the rules so that, within the same revision, higher priority rules come first.
-                rules.Sort((r1, r2) => (r1.RevisionId == r2.RevisionId && r1.Priority < r2.Priority) ? 1 : ((r1.RevisionId == r2.RevisionId && r1.Priority == r2.Priority) ? 0 : -1));
+                rules.Sort((r1, r2) => (r1.RevisionId == r2.RevisionId) ? ((r1.Priority < r2.Priority) ? 1 : ((r1.Priority == r2.Priority) ? 0 : -1)) : Comparer.Default.Compare(r1.RevisionId, r2.RevisionId));
 
                 // Now go get the consequent signature for rule to define the consequent method.
                 // All the rules that match a mangled name should have the same consequent
