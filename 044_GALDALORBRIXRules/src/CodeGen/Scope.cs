@@ -943,7 +943,14 @@ namespace GALDALOR.BRIX.Rules.CodeGen
 
         public static void InitializeNamespaceTypeCache(string ns)
         {
-            _InitializeNamespaceCache(ns);
+            lock (_cacheLock)
+            {
+                if (_usedNamespaceCaches == null)
+                {
+                    _usedNamespaceCaches = new Dictionary<string, ILookup<string, Type>>();
+                }
+                _InitializeNamespaceCache(ns);
+            }
         }
 
         /// <summary>
@@ -1352,7 +1359,7 @@ namespace GALDALOR.BRIX.Rules.CodeGen
                     typeId = "System.Char";
                     break;
                 default:
-                    typeId = typeName;
+                    typeId = typeNamespace;
                     break;
             }
             if (isArray)
