@@ -91,6 +91,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                     if (argListOut is ArgumentListElement)
                     {
                         _nArgs += ((ArgumentListElement)argListOut)._nArgs;
+                        _nOutArgs = ((ArgumentListElement)argListOut)._nOutArgs;
                     }
                     else
                     {
@@ -101,10 +102,9 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                     if (outRef2 == "out")
                     {
                         ((PrimaryExpression)Parameter).Attributes = _paramAttributes = ParameterAttributes.Out;
-                        // This reads the out count of the left part only when this argument is
-                        // 'out', and it casts without checking. If the left part is not an
-                        // ArgumentListElement, the cast throws.
-                        _nOutArgs += ((ArgumentListElement)argListOut)._nOutArgs;
+                        // The out count of the left part was taken above. This adds one for the
+                        // current argument.
+                        _nOutArgs++;
                     }
                     break;
                 case 239: // ArgumentList ::= PrimaryExpression 
@@ -124,6 +124,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                     }
                     Parameter = nterm.Tokens[2].UserObject as PrimaryExpression;
                     break;
+                case 23:   // ArgumentExpression ::= ArgumentExpression ',' AssignmentExpression
                 case 45:   // AssignmentExpression ::= ArgumentList ',' AssignmentExpression 
                     _nArgs = 1;
                     Element argList = nterm.Tokens[0].UserObject as Element;
@@ -140,6 +141,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                     _restElement = argList;
                     _argumentElement = nterm.Tokens[2].UserObject as Element;
                     break;
+                case 24:   // ArgumentExpression ::= AssignmentExpression
                 case 44:   // AssignmentExpression ::= ExtendedAssignmentExpression | AssignmentExpression 
                     _nArgs = 1;
                     _argumentElement = nterm.Tokens[0].UserObject as Element;
@@ -404,11 +406,11 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                     // it on unchanged.
                     if(scope.Parameters[i].ParamAttributes == ParameterAttributes.Out)
                     {
-                        emitter.ILGenerator.Emit(OpCodes.Ldarg, i + inc);
+                        emitter.ILGenerator.Emit(OpCodes.Ldarg, (short)(i + inc));
                     }
                     else
                     {
-                        emitter.ILGenerator.Emit(OpCodes.Ldarga, i);
+                        emitter.ILGenerator.Emit(OpCodes.Ldarga, (short)(i + inc));
                     }
                     emitter.Push();
                 }
@@ -504,11 +506,11 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                     int i = scope.IndexOfParameter(argName);
                     if (scope.Parameters[i].ParamAttributes == ParameterAttributes.Out)
                     {
-                        emitter.ILGenerator.Emit(OpCodes.Ldarg, i + inc);
+                        emitter.ILGenerator.Emit(OpCodes.Ldarg, (short)(i + inc));
                     }
                     else
                     {
-                        emitter.ILGenerator.Emit(OpCodes.Ldarga, i);
+                        emitter.ILGenerator.Emit(OpCodes.Ldarga, (short)(i + inc));
                     }
                     emitter.Push();
                 }
@@ -712,10 +714,11 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
             switch (nterm.Rule.Id)
             {
                 case 45:   // AssignmentExpression ::= ArgumentList ',' AssignmentExpression 
+                case 23:   // ArgumentExpression ::= ArgumentExpression ',' AssignmentExpression
                 {
                     // Pass the parameter information on to the rest of the list.
                     ArgumentListElement e  = nterm.Tokens[0].UserObject as ArgumentListElement;
-                    // Only rule 45 passes the index on down. The other rules stop at this node.
+                    // Only rules 23 and 45 pass the index on down. The other rules stop at this node.
                     e.SetParameterInfo(currentIndex - 1, list, argumentTypes);
                 }
                 break;
@@ -733,6 +736,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
             switch (nterm.Rule.Id)
             {        
                 case 45:   // AssignmentExpression ::= ArgumentList ',' AssignmentExpression 
+                case 23:   // ArgumentExpression ::= ArgumentExpression ',' AssignmentExpression
                     {
                         // Pass the parameter information on to the rest of the list.
                         ArgumentListElement e = nterm.Tokens[0].UserObject as ArgumentListElement;
