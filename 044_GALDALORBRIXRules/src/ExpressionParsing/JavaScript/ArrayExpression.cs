@@ -240,14 +240,14 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript {
             // stays null and the before-callback is not raised.
             MethodInfo itemGet = targetType.GetMethod("get_Item", types);
             if (itemGet != null) {
-               oldValue = itemGet.Invoke(target, actualParams);
+               oldValue = GetOldItem(itemGet, target, actualParams);
                
                callbackContext.BeforeArrayElementAssigned(target, actualParams, oldValue, input);
             }
          } else if (callbackContext != null && callbackContext.OnArrayElementAssigned != null) {
             MethodInfo itemGet = targetType.GetMethod("get_Item", types);
             if (itemGet != null) {
-               oldValue = itemGet.Invoke(target, actualParams);
+               oldValue = GetOldItem(itemGet, target, actualParams);
             }
          }
 
@@ -329,8 +329,8 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript {
             int rank = memberType.GetArrayRank();
             if (rank == 1) {
                Type arrayType = memberType.GetElementType();
-               // Int32, Int64 and Double have dedicated store opcodes. Every other element type
-               // goes through Stelem_Ref.
+               // Int32, Int64 and Double have dedicated store opcodes. Other value types use the
+               // typed Stelem; reference types go through Stelem_Ref.
                if (arrayType == System.Type.GetType("System.Int32")) {
                   OpCode opCode = OpCodes.Stelem_I4;
                   emitter.ILGenerator.Emit(opCode);
@@ -340,6 +340,8 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript {
                } else if (arrayType == System.Type.GetType("System.Double")) {
                   OpCode opCode = OpCodes.Stelem_R8;
                   emitter.ILGenerator.Emit(opCode);
+               } else if (arrayType.IsValueType) {
+                  emitter.ILGenerator.Emit(OpCodes.Stelem, arrayType);
                } else {
                   OpCode opCode = OpCodes.Stelem_Ref;
                   emitter.ILGenerator.Emit(opCode);
@@ -364,8 +366,8 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript {
             var typeList = new List<Type>();
             narg.GetTypeList(scope, null, typeList);
             int paramCount = typeList.Count;
-            // The setter lookup key lists the index types followed by memberType.
-            typeList.Add(memberType);
+            // The setter lookup key lists the index types followed by rhType.
+            typeList.Add(rhType);
             Type[] types = typeList.ToArray();
             MethodInfo itemSetMethodInfo = memberType.GetMethod("set_Item", types);
             emitter.ILGenerator.EmitCall(OpCodes.Call, itemSetMethodInfo, null);
@@ -583,6 +585,21 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript {
          }
 
          return true;
+      }
+
+      /// <summary>
+      /// Reads the current item. A missing key yields null.
+      /// </summary>
+      private static object GetOldItem(MethodInfo itemGet, object target, object[] indices) {
+         try {
+            return itemGet.Invoke(target, indices);
+         } catch (TargetInvocationException e) {
+            if (e.InnerException is KeyNotFoundException) {
+               return null;
+            }
+
+            throw;
+         }
       }
 
       private static bool IsNullable(Type type) {
