@@ -91,7 +91,14 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                 case 020: // ArrayLiteral ::= '[' Elision+ ']'
                     ArgumentListElement el = nterm.Tokens[1].UserObject as ArgumentListElement;
                     List<Type> typeList = new List<Type>();
-                    el.GetTypeList(scope, null, typeList);
+                    if (el != null)
+                    {
+                        el.GetTypeList(scope, null, typeList);
+                    }
+                    else
+                    {
+                        typeList.Add((nterm.Tokens[1].UserObject as Element).ComputeType(scope, null));
+                    }
                     // The element type starts from the first element and widens through the rest.
                     // Int32 with Double gives Double. A supertype replaces a subtype. Any other
                     // mix falls back to Object. For [1, 2.5] the result is Double[].
@@ -103,6 +110,9 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                             if (t.IsAssignableFrom(elemType))
                             {
                                 elemType = t;
+                            }
+                            else if (elemType.IsAssignableFrom(t))
+                            {
                             }
                             else if (elemType.Equals(typeof(Int32)) && t.Equals(typeof(Double)))
                             {
@@ -150,7 +160,14 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
 
             List<Element> elements = new List<Element>();
             // Create a top level arg list containg any arg lists elements.
-            arg.FindElements(elements, (Element e) => e is ArgumentListElement, true, true);
+            if (arg != null)
+            {
+                arg.FindElements(elements, (Element e) => e is ArgumentListElement, true, true);
+            }
+            else
+            {
+                elements.Add(nterm.Tokens[1].UserObject as Element);
+            }
             int n = elements.Count;
 
             LocalBuilder arrayLocal = emitter.ILGenerator.DeclareLocal(arrayType);
@@ -164,14 +181,28 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
 
             int i = 0;
             List<Type> typeList = new List<Type>();
-            arg.GetTypeList(scope, null, typeList);
+            if (arg != null)
+            {
+                arg.GetTypeList(scope, null, typeList);
+            }
+            else
+            {
+                typeList.Add(elements[0].ComputeType(scope, null));
+            }
             foreach (Element e in elements)
             {
                 ArgumentListElement a = e as ArgumentListElement;
                 // push address of argument list on to stack.
                 emitter.ILGenerator.Emit(OpCodes.Ldloc, arrayLocal);
                 emitter.ILGenerator.Emit(OpCodes.Ldc_I4, i);
-                a.CompileSingleArgument(scope, emitter);
+                if (a != null)
+                {
+                    a.CompileSingleArgument(scope, emitter);
+                }
+                else
+                {
+                    e.Compile(scope, emitter);
+                }
                 // typeList and elements are assumed to be in the same order and of the same
                 // length. The i-th type belongs to the i-th compiled element.
                 Type argType = typeList[i];
