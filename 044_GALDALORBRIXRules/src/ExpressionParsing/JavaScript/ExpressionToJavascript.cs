@@ -162,9 +162,9 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
             }
             else if (literal is string)
             {
-                // The string is wrapped in double quotes without escaping, so quotes or
-                // backslashes inside it pass through unchanged.
-                result = "\"" + (string)literal + "\"";
+                // The string is wrapped in double quotes, with backslashes and double quotes
+                // inside it escaped.
+                result = "\"" + ((string)literal).Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
             }
             else if (literal is double)
             {
@@ -349,7 +349,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                     res = "System.DateTime.Now";
                     break;
                 case "currentdate":
-                    res = "System.DateTime.Date";
+                    res = "System.DateTime.Today";
                     break;
                 case "int":
                     res = "System.Convert.ToInt32(" + argList + ")";
