@@ -13,6 +13,7 @@ using System.IO;
 using System.Diagnostics;
 using System.Reflection.Emit;
 using System.Reflection;
+using System.Threading;
 using GALDALOR.BRIX.Rules.Runtime;
 using GALDALOR.BRIX.Rules.Expressions;
 using GALDALOR.BRIX.Rules.CodeGen;
@@ -34,11 +35,10 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript {
     List<string> _usingNamespaces;
 
     /// <summary>
-    /// The context is marked thread-static because an instance of functions may be shared by different runtime
+    /// The context is held per thread because an instance of functions may be shared by different runtime
     /// contexts of the same compiled scripting expression.
     /// </summary>
-    [ThreadStatic]
-    IContext _context;
+    readonly ThreadLocal<IContext> _context = new ThreadLocal<IContext>();
 
 
     static Functions () { 
@@ -72,8 +72,8 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript {
     /// </summary>
     /// <value>The context.</value>
     internal IContext Context {
-      get { return _context; }
-      set { _context = value; }
+      get { return _context.Value; }
+      set { _context.Value = value; }
     }
 
 
@@ -86,6 +86,9 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript {
       // the same namespace.
       if (!this._scope.UsingNamespaces.Contains(ns)) {
         this._scope.UsingNamespaces.Add(ns);
+      }
+      if (this._usingNamespaces == null) {
+        this._usingNamespaces = new List<string>();
       }
       if (!this._usingNamespaces.Contains(ns)) {
         this._usingNamespaces.Add(ns);
@@ -128,8 +131,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript {
       // Relative paths resolve against the static working directory, which is shared by every
       // Functions instance.
       string path = String.IsNullOrEmpty(_WorkingDirectory) ? scriptFilePath : Path.Combine(_WorkingDirectory, scriptFilePath);
-      // A read failure is only logged, and the script then parses as empty text. The null check in
-      // Include and require therefore never fires.
+      // A read failure is logged and null is returned, so Include and require report it.
       try {
         TextReader reader = new StreamReader(path);
         scriptText = reader.ReadToEnd();
@@ -138,6 +140,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript {
         string msg = String.Format("Error when reading script file {0}: {1}", path, ex.Message);
         LogUtility.Error(msg, null, LogEventTypes.OtherEvent);
         Console.WriteLine(msg);
+        return null;
       }
       if (this._usingNamespaces != null) {
         expression = new JavaScriptExpression(this._usingNamespaces);
