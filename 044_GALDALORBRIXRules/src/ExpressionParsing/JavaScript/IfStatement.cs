@@ -53,7 +53,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
             Element condition = this.Condition = nt.Tokens[2].UserObject as Element;
             Element then = this.Then = nt.Tokens[4].UserObject as Element;
 
-            result = condition.Evaluate(context, result);
+            result = condition.Evaluate(context, input);
             // The condition is converted with Convert.ToBoolean, so null counts as false, a
             // non-zero number counts as true, and a string must be "True" or "False" or the
             // conversion throws.
