@@ -332,6 +332,12 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
              * }}
              */
             initialExpression.Compile(scope, emitter);
+            // Unwind the stack if we need to - the initial expression may leave a value behind..
+            while (emitter.StackCounter > 0)
+            {
+                il.Emit(OpCodes.Pop);
+                emitter.Pop();
+            }
             il.Emit(OpCodes.Br, conditionTest);
 
             il.MarkLabel(loopStart);
