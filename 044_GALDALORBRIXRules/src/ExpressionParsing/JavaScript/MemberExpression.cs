@@ -214,12 +214,11 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                             // Want to accept GET_FOO FOO.get_Foo() even if the cases are different
                             if (_options.AcceptJavaScriptMemberNameConventions)
                             {
-                                // Only members that CompareMemberNames accepts count. A
+                                // Only members that CompareMemberNames accepts count, so a
                                 // case-insensitive hit that fails the comparison leaves the array
-                                // non-empty, so the later "members.Length == 0" checks skip the
-                                // static, function and type lookups.
-                                members = instance.GetType().GetMember(_memberName, BindingFlags.IgnoreCase | BindingFlags.Instance | BindingFlags.Public);
-                                if (members.Any(m => ScriptHelper.CompareMemberNames(_memberName, m.Name)))
+                                // empty for the later "members.Length == 0" checks.
+                                members = instance.GetType().GetMember(_memberName, BindingFlags.IgnoreCase | BindingFlags.Instance | BindingFlags.Public).Where(m => ScriptHelper.CompareMemberNames(_memberName, m.Name)).ToArray();
+                                if (members.Length > 0)
                                 {
                                     _memberType = new CLRType(instance.GetType(), _options);
                                     _memberInstance = instance;
