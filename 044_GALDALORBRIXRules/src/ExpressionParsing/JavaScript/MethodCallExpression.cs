@@ -297,7 +297,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                                             // Checked first: a method that takes the raw
                                             // ArgumentListElement receives the unevaluated
                                             // argument list and handles evaluation itself.
-                                            methodInfo = targetType.GetMethod(member, BindingFlags.ExactBinding,
+                                            methodInfo = targetType.GetMethod(member, BindingFlags.Instance | BindingFlags.Public | BindingFlags.ExactBinding,
                                                 null, new Type[] { typeof(ArgumentListElement) }, null);
                                             if (_arglistElement != null && methodInfo != null)
                                             {
@@ -349,7 +349,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                                                     {
                                                         var expression = argumentList.ArgumentElements[i].Expression;
                                                         if (context.HasVariable(expression)
-                                                            && (!context.GetValue(expression).Equals(arguments[i])))
+                                                            && (!object.Equals(context.GetValue(expression), arguments[i])))
                                                             context.BindVariable(expression, arguments[i]);
                                                     }
                                                 }
@@ -469,9 +469,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                                                             // Out parameters, and by-ref parameters (non-array
                                                             // types with an element type), copy values back into
                                                             // the script variable that was passed. Values are
-                                                            // read from the arguments array, so the writes are
-                                                            // visible only when that same array was passed to
-                                                            // Invoke, which happens on the last-try path.
+                                                            // read from the array that was passed to Invoke.
                                                             if (parameterInfos[i].IsOut
                                                                 || (!parameterType.IsArray && parameterType.HasElementType))
                                                             {
@@ -479,7 +477,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                                                                 if (argumentElement.IsVariable)
                                                                 {
                                                                     string variableName = argumentElement.Expression;
-                                                                    context.BindVariable(variableName, arguments[i]);
+                                                                    context.BindVariable(variableName, invokationArguments[i]);
                                                                 }
                                                             }
                                                         }
@@ -579,9 +577,8 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                                         List<Type> argTypes = new List<Type>();
                                         foreach (object arg in arguments.ArgumentValues)
                                         {
-                                            // Every argument must be non-null here, because
-                                            // GetType on a null argument throws before lookup.
-                                            argTypes.Add(arg.GetType());
+                                            // A null argument is matched as object.
+                                            argTypes.Add((arg != null) ? arg.GetType() : typeof(object));
                                         }
                                         Type[] argsTypeArray = argTypes.ToArray();
                                         MethodInfo foundMethod = null;
@@ -596,10 +593,13 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                                                      MemberIsRegisteredScriptFunction)
                                         {
                                             // A registered script function is a delegate, so its
-                                            // Method is invoked on the delegate object itself.
+                                            // Method is invoked on the delegate's own target.
                                             var @delegate = target as Delegate;
                                             if (@delegate != null)
+                                            {
                                                 foundMethod = @delegate.Method;
+                                                target = @delegate.Target;
+                                            }
                                         }
 
                                         if (foundMethod != null)
@@ -824,11 +824,10 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                 }
             }
 
-            // The generated argument code is split on commas to attach "out " modifiers. An
-            // argument whose own code contains a comma, such as a nested call, is split into
-            // several entries. An empty argument list still gives one empty entry, so its count is
-            // 1.
-            var arguments = argumentelementcodeBuilder.ToString().Split(',');
+            // The generated argument code is split on commas to attach "out " modifiers. Commas
+            // inside brackets or string literals do not split an argument. An empty argument list
+            // still gives one empty entry, so its count is 1.
+            var arguments = SplitTopLevelArguments(argumentelementcodeBuilder.ToString());
             for (int i = 0; i < arguments.Length; i++)
             {
                 arguments[i] = arguments[i].Trim();
@@ -954,6 +953,32 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
             // Count() > 1 always pass.
             split[0] = expression;
             return split;
+        }
+
+        private static string[] SplitTopLevelArguments(string code)
+        {
+            var parts = new List<string>();
+            int depth = 0, start = 0;
+            char quote = '\0';
+            for (int i = 0; i < code.Length; i++)
+            {
+                char c = code[i];
+                if (quote != '\0')
+                {
+                    if (c == '\\') i++;
+                    else if (c == quote) quote = '\0';
+                }
+                else if (c == '"' || c == '\'') quote = c;
+                else if (c == '(' || c == '[' || c == '{') depth++;
+                else if (c == ')' || c == ']' || c == '}') depth--;
+                else if (c == ',' && depth == 0)
+                {
+                    parts.Add(code.Substring(start, i - start));
+                    start = i + 1;
+                }
+            }
+            parts.Add(code.Substring(start));
+            return parts.ToArray();
         }
 
         private string ModifyIfArray(string input)
@@ -1258,8 +1283,6 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
 
             if (methodInfo != null)
             {
-                if (numargs > 0)
-                    arglistElement.Compile(scope, emitter);
                 // A by-ref receiver is unwrapped to its element type before boxing and address
                 // decisions are made.
                 if (targetType != null && targetType.IsByRef && targetType.HasElementType && !targetType.IsArray)
@@ -1280,10 +1303,14 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                         emitter.ILGenerator.Emit(OpCodes.Ldloca, local);
                     }
                 }
-                // Callvirt is used for virtual methods, and Call otherwise, which includes methods
-                // on value types.
+                if (numargs > 0)
+                    arglistElement.Compile(scope, emitter);
+                // Callvirt is used for virtual methods, with a constrained prefix for a value-type
+                // receiver address, and Call otherwise.
                 if (methodInfo.IsVirtual)
                 {
+                    if (targetType != null && targetType.IsValueType && !targetType.IsEnum)
+                        emitter.ILGenerator.Emit(OpCodes.Constrained, targetType);
                     emitter.ILGenerator.EmitCall(OpCodes.Callvirt, methodInfo, null);
                 }
                 else
