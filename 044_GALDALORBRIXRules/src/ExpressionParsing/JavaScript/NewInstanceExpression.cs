@@ -88,6 +88,13 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                             Element arrayElement = _arrayExpression.Member;
                             string arrayElementExpr = arrayElement.Expression;
                             Type typ = Scope.TryBindType(_scope, arrayElementExpr);
+                            if (typ == null)
+                            {
+                                string msg = String.Format("Unable to bind array element type {0} in new instance expression {1}. Are you missing a namespace declaration? Line {2}, column {3}",
+                                         arrayElementExpr, this.Expression, this.LineNo, this.ColumnNo);
+                                LogUtility.Error(msg, null, LogEventTypes.OtherEvent);
+                                throw new ScriptException(msg, this.LineNo, this.ColumnNo);
+                            }
                             ArgumentListElement arrayArgsElement = _arrayExpression.ArgumentList;
                             int length = arrayArgsElement.NumberOfArguments;
                             Type arrayType = null;
@@ -223,6 +230,13 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                         Element arrayElement = _arrayExpression.Member;
                         string arrayElementExpr = arrayElement.Expression;
                         Type typ = Scope.TryBindType(scope, arrayElementExpr);
+                        if (typ == null)
+                        {
+                            string msg = String.Format("Unable to bind array element type {0} in new instance expression {1}. Are you missing a namespace declaration? Line {2}, column {3}",
+                                     arrayElementExpr, this.Expression, this.LineNo, this.ColumnNo);
+                            LogUtility.Error(msg, null, LogEventTypes.OtherEvent);
+                            throw new ScriptException(msg, this.LineNo, this.ColumnNo);
+                        }
                         ArgumentListElement arrayArgsElement = _arrayExpression.ArgumentList;
                         int dim = arrayArgsElement.NumberOfArguments;
                         // The same vector versus multidimensional split as in Evaluate, so the
@@ -293,6 +307,13 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                         Element arrayElement = _arrayExpression.Member;
                         string arrayElementExpr = arrayElement.Expression;
                         Type typ = Scope.TryBindType(scope, arrayElementExpr);
+                        if (typ == null)
+                        {
+                            string msg = String.Format("Unable to bind array element type {0} in new instance expression {1}. Are you missing a namespace declaration? Line {2}, column {3}",
+                                     arrayElementExpr, this.Expression, this.LineNo, this.ColumnNo);
+                            LogUtility.Error(msg, null, LogEventTypes.OtherEvent);
+                            throw new ScriptException(msg, this.LineNo, this.ColumnNo);
+                        }
                         ArgumentListElement arrayArgsElement = _arrayExpression.ArgumentList;
                         int length = arrayArgsElement.NumberOfArguments;
                         // The dimension lengths are pushed first, because both newarr and the
