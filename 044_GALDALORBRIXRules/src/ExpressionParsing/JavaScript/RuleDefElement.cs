@@ -47,7 +47,10 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
             {
                 ruleDef.IsPublic = _isPublic;
                 ruleDef.ConsequentName = _consequentName;
-                _bodyElement.Evaluate(context, null);
+                if (_bodyElement != null)
+                {
+                    _bodyElement.Evaluate(context, null);
+                }
             }
             return ruleDef;
         }
