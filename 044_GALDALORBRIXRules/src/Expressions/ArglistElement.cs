@@ -123,11 +123,11 @@ namespace GALDALOR.BRIX.Rules.Expressions
                     // Ldarga.
                     if (scope.Parameters[nIndex].ParamAttributes == ParameterAttributes.Out)
                     {
-                        emitter.ILGenerator.Emit(OpCodes.Ldarg, nIndex);
+                        emitter.ILGenerator.Emit(OpCodes.Ldarg, (short)nIndex);
                     }
                     else
                     {
-                        emitter.ILGenerator.Emit(OpCodes.Ldarga, nIndex);
+                        emitter.ILGenerator.Emit(OpCodes.Ldarga, (short)nIndex);
                     }
                     // Records the one stack slot that was just pushed, so the emitter's stack
                     // depth stays in step with the emitted IL.
@@ -523,9 +523,8 @@ namespace GALDALOR.BRIX.Rules.Expressions
                         break;
                     case 129: // '(' <expr> ', ' <identifier> ')'
                         ArglistElement arglist3 = nonterminalToken.Tokens[0].UserObject as ArglistElement;
-                        // Rule 129 resets the out count to 0 rather than carrying over the nested
-                        // list's out count.
-                        _nOutArgs = 0;
+                        // Rule 129 carries over the nested list's out count.
+                        _nOutArgs = arglist3.NumberOfOutArgs;
                         _nInArgs = 1 + arglist3.NumberOfInArgs;
                         break;
                     default:
