@@ -112,12 +112,12 @@ namespace GALDALOR.BRIX.Rules.Expressions
                 {
                     typeList.Add(obj.GetType());
                 }
-                // add the input's type to the method lookup list
-                typeList.Add(input.GetType());
+                // add the input's type, when known, to the method lookup list
+                if (input != null) typeList.Add(input.GetType());
 
                 Type[] paramTypes = typeList.ToArray();
 
-                MethodInfo method = type.GetMethod("set_Item", paramTypes);
+                MethodInfo method = input != null ? type.GetMethod("set_Item", paramTypes) : type.GetProperty("Item", paramTypes).GetSetMethod();
                 // The value is appended only after the parameter types are collected, so the type
                 // list and the argument list stay the same length.
                 indexList.Add(input);
@@ -182,7 +182,7 @@ namespace GALDALOR.BRIX.Rules.Expressions
                 numIndices = paramTypes.GetLength(0);
                 // if the type has a get_Item, we require the param list
                 MethodInfo method = arrayType.GetMethod("get_Item", paramTypes);
-                emitter.ILGenerator.EmitCall(OpCodes.Call, method, null);
+                emitter.ILGenerator.EmitCall(method.IsVirtual && !arrayType.IsValueType ? OpCodes.Callvirt : OpCodes.Call, method, null);
             }
             // count how many items we have left in the stack
             // any ldelem and indexers which don't return void leaves an item on the stack
@@ -269,8 +269,8 @@ namespace GALDALOR.BRIX.Rules.Expressions
                     Type arrayElementType = targetType.GetElementType();
                     // emit a stelem
                     OpCode opStore = OpCodes.Nop;
-                    // Only int, long and double get typed stelem opcodes. Every other element type
-                    // falls through to Stelem_Ref.
+                    // Int, long and double get their short stelem opcodes, other value types use
+                    // the typed stelem, and references use Stelem_Ref.
                     if (arrayElementType.Equals(System.Type.GetType("System.Int32")))
                     {
                         opStore = OpCodes.Stelem_I4;
@@ -285,6 +285,10 @@ namespace GALDALOR.BRIX.Rules.Expressions
                     {
                         opStore = OpCodes.Stelem_R8;
                         emitter.ILGenerator.Emit(opStore);
+                    }
+                    else if (arrayElementType.IsValueType)
+                    {
+                        emitter.ILGenerator.Emit(OpCodes.Stelem, arrayElementType);
                     }
                     else
                     {
@@ -338,7 +342,7 @@ namespace GALDALOR.BRIX.Rules.Expressions
             MethodInfo method = targetType.GetMethod("set_Item", paramTypes);
             if (method != null)
             {
-                emitter.ILGenerator.EmitCall(OpCodes.Call, method, null);
+                emitter.ILGenerator.EmitCall(method.IsVirtual && !targetType.IsValueType ? OpCodes.Callvirt : OpCodes.Call, method, null);
             }
             else
             {
