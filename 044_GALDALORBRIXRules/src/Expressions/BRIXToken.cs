@@ -110,6 +110,8 @@ namespace GALDALOR.BRIX.Rules.Expressions
                     if (char.IsLetter(c) || c == '_')
                         is_legal = true;
                     first_char = false;
+                    if (!is_legal)
+                        break;
                     continue;
                 }
 
