@@ -186,6 +186,9 @@ namespace GALDALOR.BRIX.Rules.Expressions
 				case BinaryOperator.Or:
 					retObj = _Or(e1, e2, context);
 					break;
+				case BinaryOperator.Like:
+					retObj = new Regex(Convert.ToString(v2)).Match(Convert.ToString(v1)).Success;
+					break;
 				default:
 					const string msg = "Unknown operator used";
 					throw new ApplicationException(msg);
@@ -273,6 +276,17 @@ namespace GALDALOR.BRIX.Rules.Expressions
 						MethodInfo mi = mathType.GetMethod("Pow", BindingFlags.Public | BindingFlags.Static);
 
 						ilgen.Emit(OpCodes.Call, mi);
+
+						Type powType = _ComputeBinaryArithmeticTypeCoercion(scope, lhType, rhType, lhs, rhs, null);
+						if (powType.Equals(typeof(int)) || powType.Equals(typeof(long)))
+						{
+							ilgen.Emit(OpCodes.Call, mathType.GetMethod("Round", new Type[] { typeof(double) }));
+							ilgen.Emit(powType.Equals(typeof(int)) ? OpCodes.Conv_I4 : OpCodes.Conv_I8);
+						}
+						else if (powType.Equals(typeof(float)))
+						{
+							ilgen.Emit(OpCodes.Conv_R4);
+						}
 					}
 					else
 					{
@@ -441,8 +455,7 @@ namespace GALDALOR.BRIX.Rules.Expressions
 						ilgen.Emit(OpCodes.Xor);
 						break;
 					}
-				// ComputeType accepts Like, and so does this method, but Evaluate has no Like case
-				// and falls to its default.
+				// ComputeType, this method and Evaluate all accept Like.
 				case BinaryOperator.Like:
 					{
 						_CompileLikeOp(scope, emitter, lhType, rhType, lhs, rhs);
@@ -1096,6 +1109,14 @@ namespace GALDALOR.BRIX.Rules.Expressions
 					{
 						retval = CastTo<int>(v1) + CastTo<int>(v2);
 					}
+				}
+				else if (v1 is decimal || v2 is decimal)
+				{
+					retval = Convert.ToDecimal(v1) + Convert.ToDecimal(v2);
+				}
+				else
+				{
+					retval = Convert.ToDouble(v1) + Convert.ToDouble(v2);
 				}
 			}
 			else if (v1 is string)
@@ -1844,6 +1865,14 @@ namespace GALDALOR.BRIX.Rules.Expressions
 					{
 						retval = CastTo<int>(v1) == CastTo<int>(v2);
 					}
+				}
+				else if (v1 is decimal || v2 is decimal)
+				{
+					retval = Convert.ToDecimal(v1) == Convert.ToDecimal(v2);
+				}
+				else
+				{
+					retval = Convert.ToDouble(v1) == Convert.ToDouble(v2);
 				}
 			}
 			else if (v1 is string && v2 is string)
