@@ -31,7 +31,7 @@ namespace GALDALOR.BRIX.Rules.Expressions
             // namespaces are converted; unknown types pass through.
             Type targetType = Scope.BindType(null, this._typeId);
             if (targetType != null)
-                returnValue = Convert.ChangeType(val, targetType);
+                returnValue = targetType.IsInstanceOfType(val) ? val : Convert.ChangeType(val, targetType);
             else
                 returnValue = val;
             return returnValue;
