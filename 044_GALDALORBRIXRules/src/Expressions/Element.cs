@@ -799,6 +799,7 @@ namespace GALDALOR.BRIX.Rules.Expressions
                     {
                         throw new ApplicationException(string.Format("Unable to convert from type {0} to type {1}", fromType.Name, formalType.Name));
                     }
+                    ilGen.Emit(OpCodes.Box, localType);
                     ilGen.Emit(OpCodes.Ldtoken, formalType);
                     ilGen.EmitCall(OpCodes.Call, methodFromHandle,null);
                     ilGen.EmitCall(OpCodes.Call, changeType, null);
