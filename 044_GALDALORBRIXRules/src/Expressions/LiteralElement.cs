@@ -95,11 +95,11 @@ namespace GALDALOR.BRIX.Rules.Expressions
         }
 
         /// <summary>
-        /// A null literal makes GetType throw, so a null constant has no computed type.
+        /// A null literal has no runtime type of its own, so its computed type is Object.
         /// </summary>
         public override Type ComputeType(IScope scope, Type inputType)
         {
-            return _literal.GetType();
+            return _literal == null ? typeof(object) : _literal.GetType();
         }
 
         public object Literal 
