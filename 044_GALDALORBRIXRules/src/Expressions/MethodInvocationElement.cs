@@ -209,6 +209,21 @@ namespace GALDALOR.BRIX.Rules.Expressions
 						}
 					}
 				}
+				else
+				{
+					// No argument list: bind to a parameterless method on the target
+					Element methodNameElement = argListToken.Tokens[0].UserObject as Element;
+					string literalValue = methodNameElement.ComputeLiteralValue(null);
+					MethodInfo methodInfo = target.GetType().GetMethod(literalValue, Type.EmptyTypes);
+					if (methodInfo == null)
+					{
+						string expression = ComputeLiteralValue(null);
+						string message = String.Format("Unknown method {0} in expression {1}", _methodName, expression);
+						LogUtility.Error(message, null, LogEventTypes.OtherEvent);
+						throw new ApplicationException(message);
+					}
+					returnValue = methodInfo.Invoke(target, null);
+				}
             }
             else if (_invocationType == InvocationType.InstanceProperty)
             {
@@ -363,6 +378,24 @@ namespace GALDALOR.BRIX.Rules.Expressions
 
                     Element targetElement = nonTerminalToken.Tokens[0].UserObject as Element;
                     targetElement.Compile(scope, emitter);
+
+                    // Generate any code necessary to convert value types to objects
+                    if (targetType != null &&
+                        targetType.IsValueType == true)
+                    {
+                        // Enum targets are boxed instead, so the call binds against the boxed object.
+                        if (targetType.IsEnum == true)
+                        {
+                            emitter.ILGenerator.Emit(OpCodes.Box, targetType);
+                        }
+                        else
+                        {
+                            // We need to turn the type into a pointer, and then push it on the stack...
+                            LocalBuilder b = emitter.ILGenerator.DeclareLocal(targetType);
+                            emitter.ILGenerator.Emit(OpCodes.Stloc, b);
+                            emitter.ILGenerator.Emit(OpCodes.Ldloca, b);
+                        }
+                    }
                 }
 
 				NonterminalToken invocationToken = nonTerminalToken.Tokens[2] as NonterminalToken; 
@@ -388,25 +421,6 @@ namespace GALDALOR.BRIX.Rules.Expressions
 					}
 
 					argList.Compile(scope, emitter); 
-				}
-
-				// Generate any code necessary to convert value types to objects
-				if (targetType != null && 
-					targetType.IsValueType == true)
-				{
-					// Enum targets are boxed instead, so the call binds against the boxed object.
-					if (targetType.IsEnum == true)
-					{
-						emitter.ILGenerator.Emit(OpCodes.Box, targetType); 
-					}
-					else
-					{
-						// We need to turn the type into a pointer, and then push it on the stack...
-
-						LocalBuilder b = emitter.ILGenerator.DeclareLocal(targetType); 
-						emitter.ILGenerator.Emit(OpCodes.Stloc, b);
-						emitter.ILGenerator.Emit(OpCodes.Ldloca, b); 
-					}
 				}
 
 				// Virtual methods are called through Callvirt, which also null-checks the target.
@@ -526,7 +540,6 @@ namespace GALDALOR.BRIX.Rules.Expressions
                     }
                     else
                     {
-                        emitter.ILGenerator.Emit(OpCodes.Ldarg_0);
 					    emitter.ILGenerator.Emit(OpCodes.Ldfld, fieldInfo);
                     }
 				}
@@ -620,7 +633,7 @@ namespace GALDALOR.BRIX.Rules.Expressions
 					_EmitImplicitConversion(fi.FieldType, rhType, emitter);
 				}
 
-				ilGen.Emit(OpCodes.Stfld, fi); 
+				ilGen.Emit(fi.IsStatic ? OpCodes.Stsfld : OpCodes.Stfld, fi); 
 			}
 			else if (_targetMember is PropertyInfo)
 			{
@@ -655,10 +668,10 @@ namespace GALDALOR.BRIX.Rules.Expressions
 					String.Format("Unexpected: Unknown target {0}", Expression)); 
 			}
 
-			// The IL-emit performed a nice pop() on the LHS object and 
+			// The IL-emit performed a nice pop() on the LHS object (instance members only) and 
 			// the RHS expression. Make sure we sync the expression emitter
 			// with that change...
-			emitter.Pop(2); 
+			emitter.Pop(_invocationType == InvocationType.StaticProperty ? 1 : 2); 
 		}
 
 		public override void BuildCode(IScope scope, IEmitter emitter, StringBuilder codeBuilder)
@@ -856,7 +869,7 @@ namespace GALDALOR.BRIX.Rules.Expressions
 					emitter.Push(1);
 				}
 			}
-			else
+			else if (methodInfo == null)
 			{
 				Type[] localArgTypes; 
 				methodInfo = _GetLocalMethod(scope, methodName, new Type[] {}, out localArgTypes); 					
@@ -1153,17 +1166,17 @@ namespace GALDALOR.BRIX.Rules.Expressions
 					mInfo = currTimeProperty.GetGetMethod();
 					break;
 				case "currentdate":
-					PropertyInfo currDateProperty = typeDateTime.GetProperty("Date");
+					PropertyInfo currDateProperty = typeDateTime.GetProperty("Today");
 					mInfo = currDateProperty.GetGetMethod();
 					break;
 				case "int":
-					mInfo = typeConvert.GetMethod("ToInt32");
+					mInfo = typeConvert.GetMethod("ToInt32", types);
 					break;
 				case "double":
-					mInfo = typeConvert.GetMethod("ToDouble");
+					mInfo = typeConvert.GetMethod("ToDouble", types);
 					break;
 				case "string":
-					mInfo = typeConvert.GetMethod("ToString");
+					mInfo = typeConvert.GetMethod("ToString", types);
 					break;
 				#endregion
 
