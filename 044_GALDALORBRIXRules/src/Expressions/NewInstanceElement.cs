@@ -61,7 +61,7 @@ namespace GALDALOR.BRIX.Rules.Expressions
             if (arglist != null)
             {
                 // Arguments are evaluated at run time and their runtime types select the
-                // constructor, so a null argument fails on GetType.
+                // constructor; a null argument matches any reference-type parameter.
                 var actualArgs = arglist.Evaluate(context, null) as List<object>;
                 if (actualArgs != null)
                 {
@@ -69,7 +69,7 @@ namespace GALDALOR.BRIX.Rules.Expressions
                     // GetConstructor needs exact runtime types; an int argument will not match a
                     // constructor taking double.
                     foreach (var anArg in actualArgs)
-                        actualArgsType.Add(anArg.GetType());
+                        actualArgsType.Add(anArg == null ? null : anArg.GetType());
                 }
             }
             // With no argument list the parameterless constructor is looked up and invoked with an
@@ -77,7 +77,8 @@ namespace GALDALOR.BRIX.Rules.Expressions
             if (args == null)
                 args = new object[0];
             var actualArgsTypeList = actualArgsType.ToArray();
-            var targetConstructorInfo =
+            var targetConstructorInfo = actualArgsType.Contains(null) ?
+                _FindConstructor(targetType, actualArgsTypeList) :
                 targetType.GetConstructor(actualArgsTypeList);
             if (targetConstructorInfo == null)
             {
@@ -258,6 +259,29 @@ namespace GALDALOR.BRIX.Rules.Expressions
             var constructorInfo = targetType.GetConstructor(callArgumentTypes);
             argumentTypes = callArgumentTypes;
             return constructorInfo;
+        }
+
+
+        private static System.Reflection.ConstructorInfo
+                _FindConstructor(Type targetType, Type[] argTypes)
+        {
+            foreach (var ctor in targetType.GetConstructors())
+            {
+                var parameters = ctor.GetParameters();
+                if (parameters.Length != argTypes.Length)
+                    continue;
+                var matches = true;
+                for (var i = 0; i < parameters.Length && matches; i++)
+                {
+                    var pType = parameters[i].ParameterType;
+                    matches = argTypes[i] == null ?
+                        (!pType.IsValueType || Nullable.GetUnderlyingType(pType) != null) :
+                        pType.IsAssignableFrom(argTypes[i]);
+                }
+                if (matches)
+                    return ctor;
+            }
+            return null;
         }
 
 
