@@ -28,10 +28,12 @@ namespace GALDALOR.BRIX.Rules.Expressions
             switch (token.Rule.Id)
             {
                 // AttributeTag      
-                case 36 : //<Rule Header> ::= "Public" '<' <Attribute List> '>' ':'
-                // Both forms read Tokens[0] as the attribute root, even though the public form
-                // starts with a keyword and the other with '<'.
-                case 37:  //<Rule Header> ::= '<' <Attribute List> '>' ':'
+                case 36 : //<RuleHeader> ::= <AccessSpecifier> <Attributes> ':'
+                    attributeRootElement = token.Tokens[1].UserObject as Element;
+                    break;
+                // The form with an access specifier starts with that specifier, so the
+                // attributes sit at a different position in each.
+                case 37:  //<RuleHeader> ::= <Attributes> ':'
                     attributeRootElement = token.Tokens[0].UserObject as Element;
                     break;
                 
