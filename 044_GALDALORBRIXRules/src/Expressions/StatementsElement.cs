@@ -38,16 +38,20 @@ namespace GALDALOR.BRIX.Rules.Expressions
 
         }
         /// <summary>
-        /// Unlike Compile, this always reads child 1, so it assumes the sequence has two parts.
+        /// Like Compile, this reads child 1 only when the sequence has more than one part.
         /// </summary>
         public override void BuildCode(IScope scope, IEmitter emitter, StringBuilder codeBuilder)
         {
             NonterminalToken ntToken = Token as NonterminalToken;
             Element left = ntToken.Tokens[0].UserObject as Element;
-            Element right = ntToken.Tokens[1].UserObject as Element;
+            Element right = null;
+            if (ntToken.Tokens.GetLength(0) > 1) right = ntToken.Tokens[1].UserObject as Element;
             left.BuildCode(scope, emitter, codeBuilder);
-            emitter.CodeGenerator.EmitStatementDelimiter(codeBuilder);
-            right.BuildCode(scope, emitter, codeBuilder);
+            if (right != null)
+            {
+                emitter.CodeGenerator.EmitStatementDelimiter(codeBuilder);
+                right.BuildCode(scope, emitter, codeBuilder);
+            }
         }
     }
 }
