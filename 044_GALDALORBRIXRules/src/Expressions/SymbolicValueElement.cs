@@ -22,21 +22,21 @@ namespace GALDALOR.BRIX.Rules.Expressions
         }
 
         /// <summary>
-        /// Leaves one value on the stack and records it with Push(1). A field is loaded by address
-        /// (Ldflda), a property by value through its getter.
+        /// Leaves one value on the stack and records it with Push(1). A field is loaded by value
+        /// (Ldfld), a property by value through its getter.
         /// </summary>
         public override void Compile(IScope scope, IEmitter emitter)
         {
             // Is it an expression field reference
             if (scope.HasField(_symbol))
             {
-                // The name was found by HasField, so a null entry means it was declared without a
-                // field definition.
-                FieldInfo fiDst = (FieldInfo)scope.TypedFieldsList[_symbol];
+                // The name was found by HasField, so a missing FieldInfo means it was declared
+                // without a field definition. The TypedFieldsList entry itself is the field's type.
+                FieldInfo fiDst = (scope as ICLRScope)?.GetFieldInfo(_symbol);
                 if (fiDst != null)
                 {
                     emitter.ILGenerator.Emit(OpCodes.Ldarg_0);  // Load _target
-                    emitter.ILGenerator.Emit(OpCodes.Ldflda, fiDst);  // Load field destination
+                    emitter.ILGenerator.Emit(OpCodes.Ldfld, fiDst);  // Load field value
                     emitter.Push(1);
                     return;
                 }
@@ -80,7 +80,7 @@ namespace GALDALOR.BRIX.Rules.Expressions
                         if (fiDst != null)
                         {
                             emitter.ILGenerator.Emit(OpCodes.Ldarg_0);  // Load _target
-                            emitter.ILGenerator.Emit(OpCodes.Ldflda, fiDst);  // Load field destination
+                            emitter.ILGenerator.Emit(OpCodes.Ldfld, fiDst);  // Load field value
                             emitter.Push(1);
                             return;
                         }
@@ -108,12 +108,15 @@ namespace GALDALOR.BRIX.Rules.Expressions
             // Is it an expression field reference
             if (scope.HasField(_symbol))
             {
-                FieldInfo fiDst = (FieldInfo)scope.TypedFieldsList[_symbol];
+                FieldInfo fiDst = (scope as ICLRScope)?.GetFieldInfo(_symbol);
                 if (fiDst != null)
                 {
-                    // The target is loaded after the value, so the stack holds the value below the
-                    // target at the store.
+                    // The value is held in a local while the target is loaded, so the stack holds the
+                    // target below the value at the store.
+                    LocalBuilder lbValue = emitter.ILGenerator.DeclareLocal(fiDst.FieldType);
+                    emitter.ILGenerator.Emit(OpCodes.Stloc, lbValue);
                     emitter.ILGenerator.Emit(OpCodes.Ldarg_0);  // Load _target
+                    emitter.ILGenerator.Emit(OpCodes.Ldloc, lbValue);
                     emitter.ILGenerator.Emit(OpCodes.Stfld, fiDst);  // Store the value into the destination
                     emitter.Pop(1);
                     return;
@@ -144,7 +147,10 @@ namespace GALDALOR.BRIX.Rules.Expressions
                             throw new ApplicationException("There is no set method available for the member being accessed by the expression " + expr);
                         }
 
+                        LocalBuilder lbValue = emitter.ILGenerator.DeclareLocal(pi.PropertyType);
+                        emitter.ILGenerator.Emit(OpCodes.Stloc, lbValue);
                         emitter.ILGenerator.Emit(OpCodes.Ldarg_0);  // Load _target
+                        emitter.ILGenerator.Emit(OpCodes.Ldloc, lbValue);
                         emitter.ILGenerator.EmitCall(OpCodes.Callvirt, miSetter, null);  // Set the property value
                         emitter.Pop(1);
                         return;
@@ -154,7 +160,10 @@ namespace GALDALOR.BRIX.Rules.Expressions
                         FieldInfo fiDst = type.GetField(_symbol);
                         if (fiDst != null)
                         {
+                            LocalBuilder lbValue = emitter.ILGenerator.DeclareLocal(fiDst.FieldType);
+                            emitter.ILGenerator.Emit(OpCodes.Stloc, lbValue);
                             emitter.ILGenerator.Emit(OpCodes.Ldarg_0);  // Load _target
+                            emitter.ILGenerator.Emit(OpCodes.Ldloc, lbValue);
                             emitter.ILGenerator.Emit(OpCodes.Stfld, fiDst);  // Store the value into the destination
                             emitter.Pop(1);
                             return;
@@ -178,8 +187,8 @@ namespace GALDALOR.BRIX.Rules.Expressions
             // Is it an expression field reference
             if (scope.HasField(_symbol))
             {
-                // The TypedFieldsList entry is cast to Type here, but to FieldInfo in Compile and
-                // CompileAssign.
+                // The TypedFieldsList entry is the field's type; Compile and CompileAssign take the
+                // FieldInfo from the scope's field table.
                 _type = (Type)scope.TypedFieldsList[_symbol];
             }
             else if (scope is ICLRScope)
