@@ -79,11 +79,11 @@ namespace GALDALOR.BRIX.Rules.Expressions
                     {
                         switch (listItem.Rule.Id)
                         {
-                            case 94: // <ArrayDim>> ::= <BoxBrackets>
+                            case 94: // <CommaList> ::= ','
                                 listItem = null;
                                 break;
-                            case 95: // <ArrayDim>> ::= <BoxBrackets> <ArrayDim>
-                                listItem = tok.Tokens[0] as NonterminalToken;
+                            case 95: // <CommaList> ::= <CommaList> ','
+                                listItem = listItem.Tokens[0] as NonterminalToken;
                                 break;
                             default:
                                 throw new NotImplementedException("Parser error: Unexpected token");
