@@ -6,7 +6,7 @@ using com.calitha.goldparser;
 namespace GALDALOR.BRIX.Rules.Expressions
 {
     /// <summary>
-    /// Unary minus. Evaluate handles double and int directly and any other type through a public
+    /// Unary minus. Evaluate handles double, int, long and float directly and any other type through a public
     /// static op_UnaryNegation.
     /// </summary>
     public class UnaryNegationElement : Element
@@ -28,6 +28,10 @@ namespace GALDALOR.BRIX.Rules.Expressions
                 obj = -((double)obj);
             else if (obj is int)
                 obj = -((int)obj);
+            else if (obj is long)
+                obj = -((long)obj);
+            else if (obj is float)
+                obj = -((float)obj);
             else
             {
                 var typeObj = obj.GetType();
