@@ -63,10 +63,14 @@ namespace GALDALOR.BRIX.Rules.Expressions
             var expr = theToken.Tokens[1].UserObject as Element;
             
             expr.Compile(scope, emitter);
-            // Xor with 1 flips a 0 or 1 boolean; Compile emits this for every operator, Minus
-            // included.
-            ilGenerator.Emit(OpCodes.Ldc_I4_1);
-            ilGenerator.Emit(OpCodes.Xor);
+            // Xor with 1 flips a 0 or 1 boolean for Not; Minus emits a negation.
+            if (this._operator == UnaryOperator.Minus)
+                ilGenerator.Emit(OpCodes.Neg);
+            else
+            {
+                ilGenerator.Emit(OpCodes.Ldc_I4_1);
+                ilGenerator.Emit(OpCodes.Xor);
+            }
         }
 
         protected static object _Minus(object val)
@@ -77,12 +81,16 @@ namespace GALDALOR.BRIX.Rules.Expressions
                 throw new ApplicationException(message);
             }
             object returnValue = null;
-            // Only double, long and int are negated; another numeric type passes both checks and
-            // returns null.
+            // Double, float, decimal, long and int are negated; another numeric type passes the
+            // checks and returns null.
             if (_IsNumeric(val))
             {
                 if (val is double)
                     returnValue = -((double)val);
+                else if (val is float)
+                    returnValue = -((float)val);
+                else if (val is decimal)
+                    returnValue = -((decimal)val);
                 else if (_IsIntegral(val))
                 {
                     if (val is long)
