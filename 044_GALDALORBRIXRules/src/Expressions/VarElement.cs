@@ -55,7 +55,7 @@ namespace GALDALOR.BRIX.Rules.Expressions
                 int index = scope.IndexOfParameter(_varName);
                 var thisParam = scope.Parameters[index];
                 var paramType = thisParam.ParamType;
-                ilGenerator.Emit(System.Reflection.Emit.OpCodes.Ldarg, index + argOffset);
+                ilGenerator.Emit(System.Reflection.Emit.OpCodes.Ldarg, (short)(index + argOffset));
                 emitter.Push(1);
                 // By-ref parameters load their address, which must be dereferenced with the
                 // matching indirect load for the element type.
@@ -144,13 +144,13 @@ namespace GALDALOR.BRIX.Rules.Expressions
                 if (thisParam.ParamAttributes == ParameterAttributes.Out)
                 {
                     ilGenerator.Emit(System.Reflection.Emit.OpCodes.Ldarg,
-                                     index + argOffset);
+                                     (short)(index + argOffset));
                     emitter.Push(1);
                 }
                 else if (thisParam.ParamAttributes == ParameterAttributes.In)
                 {
                     ilGenerator.Emit(System.Reflection.Emit.OpCodes.Ldarga,
-                                     index + argOffset);
+                                     (short)(index + argOffset));
                     emitter.Push(1);
                 }
             }
