@@ -225,8 +225,8 @@ namespace GALDALOR.BRIX.Rules
             base.LoadXMLContent(rulebase, ruleObjectElement);
             XmlNode typeNode = ruleObjectElement.SelectSingleNode("type");
             // Type is applied to the consequent after the base load, because the consequents exist
-            // only after that. With no consequent this throws NullReferenceException.
-            if (typeNode != null) Consequent.Type = typeNode.InnerText;
+            // only after that. With no consequent only the stored field is set.
+            if (typeNode != null) { _type = typeNode.InnerText; if (Consequent != null) Consequent.Type = _type; }
 
             XmlNode returnNode = ruleObjectElement.SelectSingleNode("return");
             // Goes through the property setter, so the stored return expression is parsed when it
