@@ -726,7 +726,7 @@ namespace GALDALOR.BRIX.Rules
         {
             // check if it is a variable or an argument so that we can implement the
             // proper logic.
-            if ( Consequent.HasArg(varName) )
+            if ( Consequent != null && Consequent.HasArg(varName) )
             {
 				RenameConsequentArgument(varName, newVarName);
             }
