@@ -188,8 +188,9 @@ namespace GALDALOR.BRIX.Scripting
             // open discards the pending changes without committing them.
             InTransaction = true;
             // The scratch context shares the wrapped context's callbacks, so assignments made in
-            // the transaction still raise change notifications when they happen.
-            _tempContext = new JavaScriptExecutionContext { CallbacksActivated = true, ContextCallbacks = _callback };
+            // the transaction still raise change notifications when they happen. Without a
+            // callback they stay off.
+            _tempContext = new JavaScriptExecutionContext { CallbacksActivated = _callback != null, ContextCallbacks = _callback };
             _deletedVariables = new List<string>();
         }
 
@@ -202,10 +203,10 @@ namespace GALDALOR.BRIX.Scripting
                 return;
 
             // Callbacks are switched off during the commit so that copying values into the wrapped
-            // context does not report each change a second time. This line assumes _callback is
-            // not null.
-            bool callbackActivated = _callback.CallbacksActivated;
-            _callback.CallbacksActivated = false; // De-activate Callbacks temporarily
+            // context does not report each change a second time. Without a callback this reads
+            // false and the writes are ignored.
+            bool callbackActivated = CallbacksActivated;
+            CallbacksActivated = false; // De-activate Callbacks temporarily
 
             // Bindings are applied before deletions. A name cannot be in both lists, because
             // BindVariable clears the deletion mark and UnbindVariable removes the scratch
@@ -227,7 +228,7 @@ namespace GALDALOR.BRIX.Scripting
             InTransaction = false;
 
             // Reactivate if originally true
-            _callback.CallbacksActivated = callbackActivated;
+            CallbacksActivated = callbackActivated;
         }
 
         /// <summary>
