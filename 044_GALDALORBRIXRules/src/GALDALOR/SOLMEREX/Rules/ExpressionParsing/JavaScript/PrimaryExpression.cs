@@ -123,8 +123,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                     }
                 }
 
-                // A name that is only a member of "this" passes the check, but value stays null
-                // here.
+                // A name that is only a member of "this" is read from that object.
                 if (!bindFound)
                 {
                     var thisValue = context.GetValue("this");
@@ -135,6 +134,15 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                             var, LineNo);
                         LogUtility.Error(message);
                         throw new ScriptException(message, LineNo, ColumnNo);
+                    }
+                    MemberInfo member = thisValue.GetType().GetMember(var)[0];
+                    if (member is PropertyInfo)
+                    {
+                        value = ((PropertyInfo)member).GetValue(thisValue, null);
+                    }
+                    else if (member is FieldInfo)
+                    {
+                        value = ((FieldInfo)member).GetValue(thisValue);
                     }
                 }
             }
@@ -298,8 +306,10 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                     PropertyInfo prop = type.GetProperty(_var.VarName);
                     if (prop != null)
                     {
-                        // A matching property sets valueLoaded but emits no load, so no stack slot
-                        // is pushed for it.
+                        // A matching property is read through its getter on "this".
+                        il.Emit(OpCodes.Ldarg_0);
+                        il.Emit(OpCodes.Callvirt, prop.GetGetMethod());
+                        emitter.Push(1);
                         valueLoaded = true;
                     }
                     else
