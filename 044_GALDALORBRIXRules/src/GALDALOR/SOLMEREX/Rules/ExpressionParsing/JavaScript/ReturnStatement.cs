@@ -42,11 +42,15 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
 
         internal override void EvaluateLiteral(IContext context, ref StringBuilder input)
         {
-            // A bare "return" without an expression produces no literal text.
+            // A bare "return" without an expression produces only the keyword.
             if (ReturnExpression != null)
             {
                 input.Append("return ");
                 ReturnExpression.EvaluateLiteral(context, ref input);
+            }
+            else
+            {
+                input.Append("return");
             }
         }
     }
