@@ -409,9 +409,9 @@ namespace Weldetec.Integrator
 					_ytemp[n] = y[n]+h*a[1,0]*dydx[n];
 			}
 			
-			// Compute dependent variables for the orginal passing value of y
+			// Compute dependent variables for the stage-1 estimate _ytemp
 			if (!valuesComputed && values != null)
-				valuesComputed = values(x, y, ref _yComputed, _integrated, ref _computed);
+				valuesComputed = values(x, _ytemp, ref _yComputed, _integrated, ref _computed);
 
 			// Record the completed flags for this step
 			for (int dep = 0; dep < _n; dep++)
