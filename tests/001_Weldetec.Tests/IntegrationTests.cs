@@ -32,5 +32,24 @@ namespace Weldetec.Tests
             Assert.True(errTight < 1e-8);
             Assert.True(errLoose > errTight);
         }
+
+        class Interpolator : TrapezoidalIntegrator
+        {
+            public double At(double[] xa, double[] ya, int kStart, int n, double x)
+            {
+                double y = 0, dy = 0;
+                PolynomialInterpolation(xa, ya, kStart, n, x, ref y, ref dy);
+                return y;
+            }
+        }
+
+        [Fact]
+        public void RombergOfIntegrandZeroAtLimitsAndInterpolationFromKStart()
+        {
+            Assert.Equal(1.0 / 6, new RombergIntegrator().Integrate(x => x * (1 - x), 0, 1), 8);
+            // x^2 through the points 0, 1, 2 at indices 2..4.
+            double[] xa = { -9, -8, 0, 1, 2 }, ya = { 5, 7, 0, 1, 4 };
+            Assert.Equal(2.25, new Interpolator().At(xa, ya, 2, 3, 1.5), 12);
+        }
     }
 }

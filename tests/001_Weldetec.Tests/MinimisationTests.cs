@@ -21,6 +21,14 @@ namespace Weldetec.Tests
         }
 
         [Fact]
+        public void BrentWithDerivativeUsesTheSlopeAtTheStart()
+        {
+            double xmin;
+            new BrentFunctionMinimizationMethod(1e-8).FindMinimum(x => (x - 2) * (x - 2), x => 2 * (x - 2), 0, 4, 1, out xmin);
+            Assert.Equal(2.0, xmin, 6);
+        }
+
+        [Fact]
         public void ConjugateGradientMinimisesQuadratic()
         {
             var cg = new ConjugateGradientMethod(2, p => (p[0] - 1) * (p[0] - 1) + 10 * (p[1] + 2) * (p[1] + 2), 1e-10, new[] { 1e-3, 1e-3 });

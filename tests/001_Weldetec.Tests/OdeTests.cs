@@ -80,6 +80,16 @@ namespace Weldetec.Tests
         }
 
         [Fact]
+        public void BulirschStoerStepAtLooseAccuracy()
+        {
+            var osc = new Oscillator();
+            double x = 0, hdid, hnext;
+            var y = new[] { 0.0, 1.0 };
+            new BulirschStoerIntegrator(2) { Accuracy = 0.2 }.Integrate(ref x, ref y, 0.5, out hdid, out hnext, osc.DyDx, osc.ComputeValues);
+            Assert.Equal(Math.Sin(x), y[0], 1e-3);
+        }
+
+        [Fact]
         public void SolverRejectsEmptyStateAndTooManySteps()
         {
             var osc = new Oscillator();

@@ -26,6 +26,13 @@ namespace Weldetec.Tests
         }
 
         [Fact]
+        public void NewtonRaphsonWithZeroDifferenceStepReportsNoRoot()
+        {
+            double root;
+            Assert.False(new NewtonRaphsonMethod().TryFindRoot(x => x * x - 2, 1.0, 0, 2, 1e-12, out root));
+        }
+
+        [Fact]
         public void NewtonRaphsonSolvesNonlinearSystem()
         {
             // x^2 + y^2 = 4 and x = y: root (sqrt 2, sqrt 2).

@@ -68,6 +68,15 @@ namespace Weldetec.Tests
             Assert.Equal(1.0, bessel.jl(0, 0.0));
         }
 
+        [Fact]
+        public void SphericalBesselAfterZeroArgumentWithSameOrder()
+        {
+            var bessel = new Bessel();
+            double j1 = bessel.jl(1, 2.0);
+            Assert.Equal(0.0, bessel.jl(1, 0.0));
+            Assert.Equal(j1, bessel.jl(1, 2.0));
+        }
+
         class MemoryFiles : IFileStreamProvider
         {
             public readonly Dictionary<string, MemoryStream> Files = new Dictionary<string, MemoryStream>();
@@ -88,6 +97,15 @@ namespace Weldetec.Tests
             var j0 = lib.CheckoutSphericalBesselFunction(0);
             Assert.Equal(Math.Sin(5.0) / 5.0, j0.Value(5.0), 5);
             lib.CheckinSphericalBesselFunction(0, j0);
+        }
+
+        [Fact]
+        public void FunctionLibraryReportsMissingBesselTable()
+        {
+            var lib = FunctionLibrary.Instance;
+            lib.FileStreamProvider = new MemoryFiles();
+            lib.RegisterFunctionLibraryLocation("lib");
+            Assert.Throws<ArgumentException>(() => lib.LoadSphericalBesselFunctions(new[] { 3 }));
         }
 
         [Fact]
