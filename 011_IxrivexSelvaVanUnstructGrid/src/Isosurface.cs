@@ -165,9 +165,9 @@ public class Isosurface : RefCountedObject {
     } 
     get {
       IntPtr cPtr = ugPINVOKE.Isosurface_SurfaceColor_get(swigCPtr);
-      // A zero pointer becomes null. Otherwise the new Color3f is created as owner, unlike the
-      // TextureImage getter on Isovolume.
-      Color3f ret = (cPtr == IntPtr.Zero) ? null : new Color3f(cPtr, true);
+      // A zero pointer becomes null. Otherwise the new Color3f is created without ownership, like
+      // the TextureImage getter on Isovolume.
+      Color3f ret = (cPtr == IntPtr.Zero) ? null : new Color3f(cPtr, false);
       if (ugPINVOKE.SWIGPendingException.Pending) throw ugPINVOKE.SWIGPendingException.Retrieve();
       return ret;
     } 
