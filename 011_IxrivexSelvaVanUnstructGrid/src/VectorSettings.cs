@@ -209,9 +209,9 @@ class VectorSettings : Ixrivex.SelvaVan.RefCountedObject {
 
   public Color3f SingleVectorColor { get {
     IntPtr cPtr = ugPINVOKE.VectorSettings_SingleVectorColor_get(swigCPtr);
-    // A zero pointer gives null. A non-zero pointer is wrapped as owned, so each read returns a
-    // new Color3f whose disposal frees what the getter returned.
-    Color3f ret = (cPtr == IntPtr.Zero) ? null : new Color3f(cPtr, true);
+    // A zero pointer gives null. A non-zero pointer is wrapped without ownership, so each read
+    // returns a new Color3f that refers to the colour held by these settings.
+    Color3f ret = (cPtr == IntPtr.Zero) ? null : new Color3f(cPtr, false);
     if (ugPINVOKE.SWIGPendingException.Pending) throw ugPINVOKE.SWIGPendingException.Retrieve();
     return ret;
   } 
