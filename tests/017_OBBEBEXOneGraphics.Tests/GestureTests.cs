@@ -56,6 +56,26 @@ namespace OBBEBEXOneGraphics.Tests
         }
 
         [Fact]
+        public void TapIsRecognizedOnlyWhenLiftedNearWhereItWentDown()
+        {
+            var handler = new RecordingClickHandler();
+            var recognizer = new TouchTapGestureRecognizer { Handler = handler };
+
+            Assert.True(recognizer.Handle(view, new TouchArgs { Touches = new[] { new Point(10, 10) } }));
+            Thread.Sleep(20);
+            Assert.True(recognizer.Handle(view, new TouchArgs { Touches = new Point[0] }));
+            Assert.Single(handler.Clicks);
+            Assert.Equal(10, handler.Clicks[0].Position.X);
+
+            // Moved 20 pixels before lifting: a drag, not a tap.
+            recognizer.Handle(view, new TouchArgs { Touches = new[] { new Point(10, 10) } });
+            Assert.False(recognizer.Handle(view, new TouchArgs { Touches = new[] { new Point(30, 10) } }));
+            Thread.Sleep(20);
+            Assert.True(recognizer.Handle(view, new TouchArgs { Touches = new Point[0] }));
+            Assert.Single(handler.Clicks);
+        }
+
+        [Fact]
         public void RectangleDragSelectsTheDistinctModelsHit()
         {
             var model = new CompositeModel(new IxrivexGraphicsFactory());
