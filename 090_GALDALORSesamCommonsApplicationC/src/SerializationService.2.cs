@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Xml.Serialization;
 
@@ -9,6 +10,8 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
     public class SerializationService<T> : SerializationService where T : IConcept
     {
         private XmlSerializer xmlSerializer;
+        private Type[] xmlSerializerKnownTypes;
+        private string xmlSerializerNamespace;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="SerializationService{T}"/> class.
@@ -29,9 +32,17 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
             string rootName = typeof (T).Name;
             XmlRootAttribute root = new XmlRootAttribute(rootName);
 
-            // KnownTypes lets derived concept types be serialized. A new serializer is built on
-            // every call and replaces the stored one.
-            xmlSerializer = new XmlSerializer(typeof (T), new XmlAttributeOverrides(), KnownTypes.ToArray(), root, XmlNamespace);
+            // KnownTypes lets derived concept types be serialized. A new serializer is built only
+            // when the known types or the namespace have changed, as each one emits an assembly
+            // that is never unloaded.
+            var knownTypes = KnownTypes.ToArray();
+            if (xmlSerializer == null || xmlSerializerNamespace != XmlNamespace || !knownTypes.SequenceEqual(xmlSerializerKnownTypes))
+            {
+                xmlSerializer = new XmlSerializer(typeof (T), new XmlAttributeOverrides(), knownTypes, root, XmlNamespace);
+                xmlSerializerKnownTypes = knownTypes;
+                xmlSerializerNamespace = XmlNamespace;
+            }
+
             return xmlSerializer;
         }
     }
