@@ -498,20 +498,23 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
         }
 
         /// <summary>
-        /// Returns false when the lock file is held by someone else. The new handle is stored
-        /// without closing any earlier one.
+        /// Returns false when the lock file is held by someone else. An earlier lock is released
+        /// only after the new one has been taken.
         /// </summary>
         private bool Lock(string path)
         {
             try
             {
-                lockPath = Path.ChangeExtension(path, ".lock");
+                var newLockPath = Path.ChangeExtension(path, ".lock");
                 
-                lockFile = File.Open(lockPath, 
+                var newLockFile = File.Open(newLockPath, 
                     FileMode.Create,     // overwrite any existing lock files
                     FileAccess.Write,    // lock file need only allow write access
                     FileShare.None);     // claim exclusive access
                 
+                Unlock();
+                lockPath = newLockPath;
+                lockFile = newLockFile;
                 return true;
             }
             catch (IOException)
@@ -548,8 +551,12 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
             }
 
             // The current workspace is closed only after the new file is locked, so a refused lock
-            // leaves it open.
+            // leaves it open. The new lock is set aside while Close runs, so its Unlock does not
+            // release the lock file of the opened workspace.
+            var newLockFile = lockFile;
+            lockFile = null;
             Close();
+            lockFile = newLockFile;
 
             this.TraceLine();
             this.TraceLocalizedLine<WorkspaceServiceBase>(LocalizationKeys.OpeningWorkspace, path);
