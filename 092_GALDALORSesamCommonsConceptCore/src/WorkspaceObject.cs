@@ -467,9 +467,9 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
             string absolutePath = filePath;
             // A relative path is resolved against the workspace startup directory when that is
-            // set; otherwise it is compared with the base path as given. This also requires the
-            // object to be in a workspace.
-            if (!Path.IsPathRooted(filePath) && GetWorkspace().StartupDirectory != null)
+            // set; otherwise it is compared with the base path as given, as it is for an object
+            // outside a workspace.
+            if (!Path.IsPathRooted(filePath) && GetWorkspace()?.StartupDirectory != null)
             {
                 absolutePath = Path.Combine(GetWorkspace().StartupDirectory, filePath);
             }
