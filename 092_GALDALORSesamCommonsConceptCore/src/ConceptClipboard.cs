@@ -16,7 +16,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
         private IConcept clipboardConcept;
         private int clipboardContentHashCode;
-        private bool isClipboardEmpty;
+        private bool isClipboardEmpty = true;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ConceptClipboard"/> type.
