@@ -605,8 +605,8 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                 return null;
             }
 
-            var itemsSrc = this.GetItemsSource();
-            var type = this.GetActualDataSource().GetItemsType();
+            var itemsSrc = this.GetActualDataSource();
+            var type = itemsSrc.GetItemsType();
             if (type == null)
             {
                 return null;
