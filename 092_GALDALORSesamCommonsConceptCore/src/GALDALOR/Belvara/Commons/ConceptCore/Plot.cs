@@ -1182,9 +1182,9 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
     private string GetOutputFilePath(string extension)
     {
-      // A null OutputPath falls back to this concept's physical path; the file is named after the
-      // concept plus the extension.
-      var rootPath = OutputPath ?? GetPhysicalPath();
+      // A null OutputPath falls back to this concept's physical path; OutputPath is stored relative
+      // to the workspace's physical path. The file is named after the concept plus the extension.
+      var rootPath = OutputPath == null ? GetPhysicalPath() : (FileNameBasePath == null ? OutputPath : Path.Combine(FileNameBasePath, OutputPath));
       var outputFilePath = Path.Combine(rootPath, this.Name);
       return outputFilePath + extension;
     }
@@ -1242,10 +1242,10 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
     {
       if (property == null)
         return null;
-      var dataSource = GetItemsSource();
       // GetActualDataSource can return null, for example when no items source or matching
-      // sub-source exists; the result is dereferenced here as it stands.
-      var itemsType = GetActualDataSource().GetItemsType();
+      // sub-source exists; GetItemsType then gives null.
+      var dataSource = GetActualDataSource();
+      var itemsType = dataSource.GetItemsType();
       if (itemsType == null)
         return null;
       var properties = TypeDescriptor.GetProperties(itemsType);
