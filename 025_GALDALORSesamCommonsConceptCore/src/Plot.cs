@@ -881,9 +881,9 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 				return null;
 			}
 
-			DataSource selectedItemsSource = this.GetItemsSource();
+			DataSource selectedItemsSource = this.GetActualDataSource();
 			// GetActualDataSource may return null here, in which case there is no items type.
-			Type itemsType = this.GetActualDataSource()?.GetItemsType();
+			Type itemsType = selectedItemsSource?.GetItemsType();
 			if (itemsType == null)
 			{
 				return null;
