@@ -195,7 +195,7 @@ namespace GALDALOR.Sesam.Commons.PresentationCore
             {
                 Text = this.GetString(text, localized),
                 Description = this.GetString(description, localized),
-                Icon = this.GetIcon(icon),
+                Icon = this.GetIcon(icon, iconPath),
                 DataContext = instance,
                 IsCheckedPath = ExpressionUtilities.GetName(memberAccessExpression),
                 CheckedValue = checkedValue,
