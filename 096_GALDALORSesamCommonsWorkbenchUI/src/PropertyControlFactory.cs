@@ -123,9 +123,10 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI
                 {
                     ItemsSource = mspi.ItemsSource,
                 };
-                // This binding reads ItemsSourceDescriptor without a null check, so
-                // multiple-selection items must always carry an items source descriptor.
-                multipleSelectComboBox.SetBinding(MultiSelectComboBox.ItemsSourceProperty, new Binding(property.ItemsSourceDescriptor.Name));
+                if (property.ItemsSourceDescriptor != null)
+                {
+                    multipleSelectComboBox.SetBinding(MultiSelectComboBox.ItemsSourceProperty, new Binding(property.ItemsSourceDescriptor.Name));
+                }
                 multipleSelectComboBox.SetBinding(MultiSelectComboBox.SelectedItemsProperty, new Binding(property.Descriptor.Name) { Mode = BindingMode.TwoWay});
                 return multipleSelectComboBox;
             }
