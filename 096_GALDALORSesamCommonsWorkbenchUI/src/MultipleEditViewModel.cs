@@ -28,6 +28,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI {
         private readonly IRenderingService renderingService;
         private readonly IChangeNotificationService changeNotificationService;
         private ColumnDefinition selectedColumn;
+        private bool saveSucceeded;
 
         public MultipleEditViewModel(ILocalizationService localizationService, IPresentationPreferences presentationPreferences, IWorkspaceService workspaceService, IRenderingService renderingService, IChangeNotificationService changeNotificationService, bool includeCancelCommand = true) : base(localizationService, presentationPreferences, includeCancelCommand) {
             quantityConverter = new QuantityConverter();
@@ -241,6 +242,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI {
         }
 
         private void Save() {
+            saveSucceeded = false;
             try {
                 string propertyName = SelectedColumn.PropertyName;
                 // The value is read once and the same value is assigned to every instance.
@@ -268,19 +270,23 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI {
                 if (rootConcept != null) {
                     this.renderingService.RequestRendering(new RenderRequestMessage(rootConcept).WithPreviousSelectionReserved());
                 }
+                saveSucceeded = true;
             }
-            catch (Exception) {
+            catch (Exception ex) {
+                MessageBox.Show(ex.Message, Title, MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
         private bool CanSaveAndClose() { return CanSave(); }
 
         /// <summary>
-        /// Saves first, then submits the dialog.
+        /// Saves first, then submits the dialog if the save succeeded.
         /// </summary>
         private void SaveAndClose() {
             Save();
-            Submit();
+            if (saveSucceeded) {
+                Submit();
+            }
         }
     }
 }
