@@ -96,6 +96,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
 					base.RaisePropertyChanged<ResultSet>(() => this.SelectedSubResultSet);
 					base.RaisePropertyChanged<IList<ResultSet>>(() => this.SubResultSets);
 					base.RaisePropertyChanged<bool>(() => this.ShowSubResultSets);
+					base.RaisePropertyChanged<bool>(() => this.ShowGenerateTable);
 					if (this.selectedResultSet == null)
 					{
 						this.Results = null;
@@ -105,6 +106,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
 					// because Results is bound as a sequence.
 					if (this.selectedResultSet.SubResultSets == null)
 					{
+						this.SelectedSubResultSet = null;
 						this.Results = new object[]
 						{
 							this.selectedResultSet.Results
@@ -130,6 +132,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
 				{
 					this.selectedSubResultSet = value;
 					base.RaisePropertyChanged<ResultSet>(() => this.SelectedSubResultSet);
+					base.RaisePropertyChanged<bool>(() => this.ShowGenerateTable);
 					this.Results = ((this.selectedSubResultSet == null) ? null : new object[]
 					{
 						this.selectedSubResultSet.Results
@@ -318,6 +321,10 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
 				string resultSetTitle = (this.SelectedResultSet != null) ? this.SelectedResultSet.Title : null;
 				string subResultSetTitle = (this.SelectedSubResultSet != null) ? this.SelectedSubResultSet.Title : null;
 				DataSource dataSourceByTab = tabDataSourcesMap.GetDataSourcesByTab(this.SelectedTabId, resultSetTitle, subResultSetTitle);
+				if (dataSourceByTab == null)
+				{
+					return;
+				}
 				// A data source without group items gives one table; otherwise one table is made
 				// for each group item, named by the item.
 				if (dataSourceByTab.GroupItems == null)
