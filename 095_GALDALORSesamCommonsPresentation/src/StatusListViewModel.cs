@@ -76,14 +76,17 @@ try
 			var titleNode = node.SelectSingleNode("title");
 			var descriptionNode = node.SelectSingleNode("description");
 
-			// Items without pubDate are skipped. DateTime.Parse uses the current culture and
-			// throws on text it cannot read.
+			// Items without pubDate, or with a date the current culture cannot read, are skipped.
 			if (dateNode is null)
 			{
 				continue;
 			}
 
-			var date = DateTime.Parse(dateNode.InnerText);
+			if (!DateTime.TryParse(dateNode.InnerText, out var date))
+			{
+				continue;
+			}
+
 			var title = titleNode is not null ? titleNode.InnerText : string.Empty;
 			var description = descriptionNode is not null ? descriptionNode.InnerText : string.Empty;
 
