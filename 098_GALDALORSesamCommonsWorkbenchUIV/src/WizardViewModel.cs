@@ -311,7 +311,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
                 var browser = conceptViewModel.BrowserViewModel;
                 // The tab is opened through the message, tied to the node's browser; a concept
                 // with no node in the tree is ignored.
-                eventAggregator.Publish(new SelectionChangedMessage(browser, new List<SelectedTab> { new SelectedTab { Concept = conceptViewModel.Concept, TabId = tabId } }));
+                eventAggregator?.Publish(new SelectionChangedMessage(browser, new List<SelectedTab> { new SelectedTab { Concept = conceptViewModel.Concept, TabId = tabId } }));
             }
         }
 
