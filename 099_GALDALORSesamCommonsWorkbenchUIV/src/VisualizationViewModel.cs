@@ -1529,9 +1529,8 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Visualization
             // distinct concepts is somewhat more efficient than finding the selected concepts with
             // distinct and then iterating over each concept to find the workspace object on it.
             var selectedModels = SelectionManager.GetSelectedModels();
-            // Models whose parent chain has no WorkspaceObject tag give null here. GroupBy would
-            // then call GetAncestor on null, so every selected model must be tagged.
-            var selectedParts = selectedModels.Select(GetTag<WorkspaceObject>).Distinct().ToArray();
+            // Models whose parent chain has no WorkspaceObject tag give null here and are left out.
+            var selectedParts = selectedModels.Select(GetTag<WorkspaceObject>).Where(x => x != null).Distinct().ToArray();
             var selectedConceptsAndParts = selectedParts.GroupBy(x => x.GetAncestor<Concept>(true));
             return selectedConceptsAndParts;
         }
