@@ -204,10 +204,9 @@ namespace GALDALOR.BRIX.Basis
         /// <returns>New database connection string</returns>
 		public static string GetOfflineConnectionStringInvalidDB(string productName)
 		{
-			// The stored database name is kept unchanged rather than replaced by a session
-			// database.
 			string connString = GetConnectionString(productName + "Offline");
 			ConnectionString connStringWrapper = new ConnectionString(connString);
+			connStringWrapper.DataBaseName = "Offline_InvalidDB";
 			return connStringWrapper.ToString();
 		}
 		
