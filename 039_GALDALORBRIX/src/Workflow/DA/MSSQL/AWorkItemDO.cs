@@ -49,6 +49,7 @@ namespace GALDALOR.BRIX.Workflow.DA.MSSQL {
 			// type breaks the contract with the insert procedure.
 			sp =  DataObjectUtility.AddParameter( sqlCmd, "@C_OID", SqlDbType.UniqueIdentifier, 0, dr.C_OID );
 			sp.Direction = ParameterDirection.InputOutput;
+			SqlParameter spOid = sp;
 			// The sizes given here (100, 1024) must match the procedure's parameter declarations,
 			// or longer values may be cut off or rejected.
 			sp =  DataObjectUtility.AddParameter( sqlCmd, "@C_UID", SqlDbType.VarChar, 100, dr.C_UID );
@@ -62,6 +63,7 @@ namespace GALDALOR.BRIX.Workflow.DA.MSSQL {
 			if ( conn.State != ConnectionState.Open )
 				conn.Open();
 			sqlCmd.ExecuteNonQuery();
+			dr["C_OID"] = spOid.Value;
 		}
 
 		/// <summary>
