@@ -30,9 +30,10 @@ namespace GALDALOR.BRIX.Workflow.DA.Oracle
 
             // Add all the parameters for the INSERT.
             param = DataObjectUtilityOracle.AddParameter(cmd, "p_C_OID",                OracleDbType.Varchar2,      36, dr.C_OID);
-            // C_OID is input-output so the procedure can return the identifier it stores. The row
-            // itself is not updated here.
+            // C_OID is input-output so the procedure can return the identifier it stores; the
+            // returned value is copied back into the row.
             param.Direction = ParameterDirection.InputOutput;
+            OracleParameter oidParam = param;
             param = DataObjectUtilityOracle.AddParameter(cmd, "p_C_UID",                OracleDbType.Varchar2,     100, dr.C_UID);
             param = DataObjectUtilityOracle.AddParameter(cmd, "p_mName",                OracleDbType.NVarchar2,    255, dr.mName);
             param = DataObjectUtilityOracle.AddParameter(cmd, "p_mDescription",         OracleDbType.NVarchar2,   2047, dr.mDescription);
@@ -52,6 +53,9 @@ namespace GALDALOR.BRIX.Workflow.DA.Oracle
             if (conn.State != ConnectionState.Open)
                 conn.Open();
             cmd.ExecuteNonQuery();
+            // The id comes back as text; a value that is no id text leaves the row as it is.
+            System.Guid oid;
+            if (System.Guid.TryParse(System.Convert.ToString(oidParam.Value), out oid)) dr.C_OID = oid;
 
             cmd.Dispose();
         } // End of Insert(..) {}
