@@ -28,6 +28,7 @@ namespace GALDALOR.BRIX.Workflow.DA.Oracle
             // InputOutput so the procedure can return the object id it stores for the new work
             // list.
             param.Direction = ParameterDirection.InputOutput;
+            OracleParameter oidParam = param;
             param = DataObjectUtilityOracle.AddParameter(cmd, "p_C_UID", OracleDbType.Varchar2, 100, dr.C_UID);
             // NVarchar2 keeps Unicode names; 130 and 20 are the declared sizes of the procedure
             // parameters.
@@ -37,6 +38,9 @@ namespace GALDALOR.BRIX.Workflow.DA.Oracle
             // ends.
             if (!(conn.State == ConnectionState.Open)) conn.Open();
             cmd.ExecuteNonQuery();
+            // The id comes back as text; a value that is no id text leaves the row as it is.
+            System.Guid oid;
+            if (System.Guid.TryParse(System.Convert.ToString(oidParam.Value), out oid)) dr.C_OID = oid;
             // Close and Dispose the command.
             cmd.Dispose();
         }
