@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.IO;
 using GALDALOR.BRIX.Basis;
 using GALDALOR.BRIX.Basis.Logging;
@@ -90,6 +91,22 @@ namespace GALDALORBRIX.Tests
             Assert.Single(log.GetMessagesLevelOnly(LoggingLevel.Warning));
             log.Reset();
             Assert.Empty(log.GetMessages());
+        }
+
+        [Fact]
+        public void StringPropertyConvertsItsValue()
+        {
+            var prop = new ContextProperty("Zoom", 3, PropertyType.String);
+            Assert.Equal("3", prop.Value);
+            Assert.False(prop.IsValueEmpty());
+        }
+
+        [Fact]
+        public void DataObjectUtilityFallsBackForMissingValues()
+        {
+            SqlParameter p = DataObjectUtility.AddParameter(new SqlCommand(), "@d", SqlDbType.DateTime, 0, DateTime.MinValue);
+            Assert.Equal(DBNull.Value, p.Value);
+            Assert.Equal("http://localhost/BRIXWeb", DataObjectUtility.GetServiceString("NoSuchService", "http://localhost/BRIXWeb"));
         }
 
         [Fact]
