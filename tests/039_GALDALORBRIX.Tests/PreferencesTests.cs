@@ -28,5 +28,14 @@ namespace _039_GALDALORBRIX.Tests
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void DisplayValueIsSavedForAnExistingValue()
+        {
+            var prefs = new FilePreferences("Set", "anna", Path.Combine(Path.GetTempPath(), "brix-prefs-" + Guid.NewGuid() + ".xml"));
+            prefs.AddPreference("owner", new ContextProperty("Zoom", "3"), 5);
+            Assert.True(prefs.SetPreferenceValue("owner", new ContextProperty("Zoom", "3", "three"), 5));
+            Assert.Equal("three", prefs.GetPreference("owner", "Zoom").DisplayValue);
+        }
     }
 }

@@ -90,6 +90,37 @@ namespace _039_GALDALORBRIX.Tests
             Assert.Same(produced, ds.RDataItem_producingTable.FindByrUsing(used.C_OID).rCProducing);
         }
 
+        [Fact]
+        public void DeletedRowsAreSkipped()
+        {
+            var ds = new DSWorkflow();
+            DSWorkflow.CActivity root = NewProcess(ds);
+            DSWorkflow.CActivity b = ActivityDSF.Create(ds, root, null);
+            DSWorkflow.CActivity gone = ActivityDSF.Create(ds, root, null);
+            DSWorkflow.CRole role = RoleDSF.Create(ds, "r", "", "", "", false, root.rCProjectInfo);
+            b.rDefaultRole = role.C_OID;
+            gone.rDefaultRole = role.C_OID;
+            DSWorkflow.CDataItem kept = NewItem(ds, b, "in", UsageTypeEnum.In, "i");
+            DSWorkflow.CDataItem dropped = NewItem(ds, b, "old", UsageTypeEnum.In, "i");
+            Guid droppedId = dropped.C_OID;
+            ds.AcceptChanges();
+            gone.Delete();
+            dropped.Delete();
+
+            Assert.Equal(new[] { b.C_OID }, ActivityDSF.FindActivitiesUsingRole(ds, role, true));
+            Assert.Equal(new[] { droppedId }, DataItemDSF.GetChangedDataItemIds(new[] { kept, dropped }));
+        }
+
+        [Fact]
+        public void DeletingANewProfileRemovesItsRows()
+        {
+            var ds = new ExplorerDataSet();
+            ExplorerDataSet.CProfile profile = ProfileDSF.CreateProfile(ds, "p", "1");
+            PropertyDSF.CreateProperty(ds, "k", "s", profile);
+            ProfileDSF.DeleteProfile(ds);
+            Assert.Equal(0, ds.CProfileTable.Rows.Count + ds.CPropertyTable.Rows.Count);
+        }
+
         private static DSWorkflow.CDataItem NewItem(DSWorkflow ds, DSWorkflow.CActivity activity, string name, UsageTypeEnum usage, string type)
         {
             DSWorkflow.CDataItem item = ds.CDataItemTable.NewCDataItem();
