@@ -78,7 +78,7 @@ namespace GALDALOR.BRIX.FileHandler.DA.MSSQL
 			// sent.
 			bool isNotEmpty = false;
 			para = DataObjectUtility.AddParameter( cmd, "@C_UID", SqlDbType.VarChar, 100, dr.C_UID );
-			para = DataObjectUtility.AddParameter( cmd, "@mName", SqlDbType.VarChar, 80, dr.mName );
+			para = DataObjectUtility.AddParameter( cmd, "@mName", SqlDbType.VarChar, 80, dr[ "mName", DataRowVersion.Original ] );
 			// The original timestamp lets the procedure detect a concurrent change.
 			// MaximumTimeStamp is passed in its place when the check is off.
 			if( useOptimisticConcurrencyControl )
