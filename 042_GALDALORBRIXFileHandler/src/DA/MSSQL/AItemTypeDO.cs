@@ -76,7 +76,7 @@ namespace GALDALOR.BRIX.FileHandler.DA.MSSQL
 			// True only when the mDescription parameter is added.
 			bool isNotEmpty = false;
 			para = DataObjectUtility.AddParameter( cmd, "@C_UID", SqlDbType.VarChar, 100, dr.C_UID );
-			para = DataObjectUtility.AddParameter( cmd, "@mName", SqlDbType.VarChar, 80, dr.mName );
+			para = DataObjectUtility.AddParameter( cmd, "@mName", SqlDbType.VarChar, 80, dr[ "mName", DataRowVersion.Original ] );
 			// Original timestamp for the concurrency check, or MaximumTimeStamp in its place.
 			if( useOptimisticConcurrencyControl )
 				para = DataObjectUtility.AddTimeStampParameter( cmd, "@C_TSTAMP", SqlDbType.Timestamp, 8, dr, dr.Table.Columns[ "C_TSTAMP" ], DataRowVersion.Original );
