@@ -72,5 +72,32 @@ namespace GALDALOR.BRIX.FileHandler.Tests
                 Directory.Delete(temp, true);
             }
         }
+
+        [Fact]
+        public void ReplacementRejectedByTheStore_LeavesTheCachedFileAsItWas()
+        {
+            string temp = Path.Combine(Path.GetTempPath(), "fh-cache-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(temp);
+            string oldTemp = Environment.GetEnvironmentVariable("temp");
+            Environment.SetEnvironmentVariable("temp", temp);
+            try
+            {
+                Guid oid = Guid.NewGuid();
+                IFileHandler backend = Substitute.For<IFileHandler>();
+                backend.GetFile(oid).Returns(new File { guid = oid, group = Guid.NewGuid(), fileExtension = "txt", content = new byte[] { 1, 2, 3 } });
+                backend.ReplaceFileContents(oid, Arg.Any<byte[]>()).Returns(false);
+                ClientFacade cf = new ClientFacade(backend);
+                cf.DownloadFile(oid);
+
+                Assert.False(cf.ReplaceFileContents(oid, new byte[] { 9 }));
+
+                Assert.Equal(new byte[] { 1, 2, 3 }, cf.GetFile(oid).content);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("temp", oldTemp);
+                Directory.Delete(temp, true);
+            }
+        }
     }
 }
