@@ -118,16 +118,19 @@ namespace GALDALOR.BRIX.Rules.Expressions
                 if (scope.HasParameter(sVariable))
                 {
                     int nIndex = scope.IndexOfParameter(sVariable);
+                    // Instance methods keep argument 0 for this, so script parameters start at 1;
+                    // static methods start at 0.
+                    int argOffset = ((emitter.MethodAttributes & MethodAttributes.Static) != 0) ? 0 : 1;
                     // A parameter that is already Out holds a managed pointer, so Ldarg passes it
                     // through as it is. Any other parameter needs its own address taken with
                     // Ldarga.
                     if (scope.Parameters[nIndex].ParamAttributes == ParameterAttributes.Out)
                     {
-                        emitter.ILGenerator.Emit(OpCodes.Ldarg, (short)nIndex);
+                        emitter.ILGenerator.Emit(OpCodes.Ldarg, (short)(nIndex + argOffset));
                     }
                     else
                     {
-                        emitter.ILGenerator.Emit(OpCodes.Ldarga, (short)nIndex);
+                        emitter.ILGenerator.Emit(OpCodes.Ldarga, (short)(nIndex + argOffset));
                     }
                     // Records the one stack slot that was just pushed, so the emitter's stack
                     // depth stays in step with the emitted IL.
