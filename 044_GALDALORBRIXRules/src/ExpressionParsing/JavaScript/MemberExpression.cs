@@ -244,8 +244,8 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                                 // Want to accept GET_FOO Rule.Foo() even if the cases are different
                                 if (_options.AcceptJavaScriptMemberNameConventions)
                                 {
-                                    members = type.GetMember(_memberName, BindingFlags.IgnoreCase | BindingFlags.Static | BindingFlags.Public);
-                                    if (members.Any(m => ScriptHelper.CompareMemberNames(_memberName, m.Name)))
+                                    members = type.GetMember(_memberName, BindingFlags.IgnoreCase | BindingFlags.Static | BindingFlags.Public).Where(m => ScriptHelper.CompareMemberNames(_memberName, m.Name)).ToArray();
+                                    if (members.Length > 0)
                                     {
                                         _memberType = new CLRType(type, _options);
                                         _expressionType = MemberExpressionType.StaticCommand;
