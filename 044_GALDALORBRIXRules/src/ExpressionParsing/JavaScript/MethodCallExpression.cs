@@ -663,7 +663,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                                 // ArgumentListElement comes first, then an exact type match, then
                                 // IDynamicObject, then object[], then a delegate field, then a
                                 // property getter.
-                                methodInfo = targetType.GetMethod(memberName, BindingFlags.ExactBinding,
+                                methodInfo = targetType.GetMethod(memberName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.ExactBinding,
                                     null, new Type[] { typeof(ArgumentListElement) }, null);
                                 if (_arglistElement != null && methodInfo != null)
                                 {
