@@ -221,7 +221,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                 ParameterDeclaration par = scope.Parameters[index];
                 Type type = par.ParamType;
                 // For parameters, it is assumed that they are present on the stack
-                il.Emit(OpCodes.Ldarg, index + offset);
+                il.Emit(OpCodes.Ldarg, (short)(index + offset));
                 emitter.Push(1);
 
                 // But they may require to be dereferenced if they were passed by reference
@@ -362,12 +362,12 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                 ParameterDeclaration par = scope.Parameters[index];
                 if (par.ParamAttributes == ParameterAttributes.Out)
                 {
-                    il.Emit(OpCodes.Ldarg, index + offset);
+                    il.Emit(OpCodes.Ldarg, (short)(index + offset));
                     emitter.Push(1);
                 }
                 else if (par.ParamAttributes == ParameterAttributes.In)
                 {
-                    il.Emit(OpCodes.Ldarga, index + offset);
+                    il.Emit(OpCodes.Ldarga, (short)(index + offset));
                     emitter.Push(1);
                 }
             }
