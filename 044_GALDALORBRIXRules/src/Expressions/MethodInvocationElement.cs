@@ -971,7 +971,7 @@ namespace GALDALOR.BRIX.Rules.Expressions
 							il.Emit(OpCodes.Ldc_I4, i); 
 							// Argument slot 0 of the generated method holds 'this', so rule
 							// parameter i is read from slot i + 1.
-							il.Emit(OpCodes.Ldarg, i + 1); 
+							il.Emit(OpCodes.Ldarg, (short)(i + 1)); 
 							// Stelem_Ref stores object references only, so value-type parameters
 							// must be boxed before the store.
 							if (argType.IsValueType)
