@@ -78,7 +78,7 @@ namespace GALDALOR.BRIX.Rules.CodeGen
 
                 // For a by-ref parameter this loads the address; the code below then loads the
                 // value through it.
-                generator.Emit(OpCodes.Ldarg, index + offset);
+                generator.Emit(OpCodes.Ldarg, (short)(index + offset));
 
                 // dereference by-ref parameter
                 if (parameterType.Equals(typeof(int).MakeByRefType()))
