@@ -17,7 +17,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	{
 		/// <summary>
 		/// The config file comes first, then HKLM under productRoot\Services. An empty value counts
-		/// as missing, and it throws if neither source has one. defaultString is never used.
+		/// as missing; if neither source has one it gives defaultString, or throws when that is null.
 		/// </summary>
 		public static string GetServiceString (string productRoot, string serviceName, string defaultString)
 		{
@@ -58,7 +58,11 @@ namespace GALDALOR.BRIX.Security.Internal
 			}
 
 			if (serviceString == null || serviceString.Length == 0)
+			{
+				if (defaultString != null)
+					return defaultString;
 				throw new ApplicationException ("The service string was not found, serviceName='" + serviceName + "'.");
+			}
 
 			return serviceString;
 		}
@@ -150,6 +154,7 @@ namespace GALDALOR.BRIX.Security.Internal
 			string conStr = GetConnectionString (connectStrName);
 			// The string is parsed and rebuilt, so only server, credentials and database are kept.
 			GALDALOR.BRIX.Basis.ConnectionString con = new GALDALOR.BRIX.Basis.ConnectionString (conStr);
+			con.DataBaseName = "Offline_InvalidDB";
 			return con.ToString ();
 		}
 
@@ -291,10 +296,10 @@ namespace GALDALOR.BRIX.Security.Internal
 			if (valueType == typeof (DateTime))
 			{
 				DateTime t = (DateTime) value;
-				// Dates before the SQL minimum are sent as null rather than failing. Dates past
-				// the maximum throw.
+				// Dates before the SQL minimum are sent as a database null rather than failing.
+				// Dates past the maximum throw.
 				if (t < (DateTime)SqlDateTime.MinValue)
-					value = null;
+					value = DBNull.Value;
 				if (t > (DateTime)SqlDateTime.MaxValue)
 					throw new OverflowException (paramName + ": DateTime value too large.");
 			}
