@@ -158,7 +158,7 @@ public class SectionLoadInfo
 
         // The moment of the buoyancy about momentOrigin is added to the moment returned by the
         // integrator.
-        Vector3D integratedLiquidsMoment = (magBuoyancy).Cross(sectionIntegrals.BuoyancyCenter - momentOrigin);
+        Vector3D integratedLiquidsMoment = (magBuoyancy).Cross(momentOrigin - sectionIntegrals.BuoyancyCenter);
 
         SectionBuoyancyForce = magBuoyancy;
         SectionBuoyancyMoment = sectionIntegrals.Moment + integratedLiquidsMoment;
