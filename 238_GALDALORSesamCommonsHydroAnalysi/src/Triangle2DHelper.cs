@@ -92,14 +92,28 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             Vector vector = FindLineIntersection(vectors[0], vectors[1], vectors[2], vectors[0]);
             Vector vector2 = FindLineIntersection(vectors[1], vectors[2], vectors[2], vectors[0]);
             Vector vector3 = FindLineIntersection(vectors[0], vectors[1], vectors[2], vectors[1]);
-            // The argument order swaps the inside and outside lists between the first three and
-            // last three splits.
-            Split(triangle, vectors[0], vectors[1], outside, inside);
-            Split(triangle, vectors[1], vectors[2], outside, inside);
-            Split(triangle, vectors[2], vectors[0], outside, inside);
-            Split(triangle, vector, vector2, inside, outside);
-            Split(triangle, vector2, vector3, inside, outside);
-            Split(triangle, vector3, vector, inside, outside);
+            // The corners are walked counter-clockwise; a clockwise base uses the shared corners
+            // in reverse order.
+            double orientation = (vectors[1].X - vectors[0].X) * (vectors[2].Y - vectors[0].Y) - (vectors[1].Y - vectors[0].Y) * (vectors[2].X - vectors[0].X);
+            Clip(triangle, orientation > 0.0 ? vectors : new[] { vector, vector2, vector3 }, inside, outside);
+        }
+
+        /// <summary>
+        /// Clips the triangle against each side of a counter-clockwise polygon in turn.
+        /// </summary>
+        private static void Clip(Triangle triangle, Vector[] corners, List<Triangle> inside, List<Triangle> outside)
+        {
+            var remaining = new List<Triangle> { triangle };
+            for (int i = 0; i < corners.Length; i++)
+            {
+                var kept = new List<Triangle>();
+                foreach (Triangle piece in remaining)
+                {
+                    Split(piece, corners[i], corners[(i + 1) % corners.Length], outside, kept);
+                }
+                remaining = kept;
+            }
+            inside.AddRange(remaining);
         }
 
         /// <summary>
