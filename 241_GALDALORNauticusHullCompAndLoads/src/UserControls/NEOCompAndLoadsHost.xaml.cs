@@ -111,9 +111,12 @@ namespace GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.UserControls
                         controller.UpdateOriginalTables();
                     }
 
-                    _compLoadsTool.Controller.Leave();
+                    if (_compLoadsTool.Controller != null)
+                    {
+                        _compLoadsTool.Controller.Leave();
+                    }
 
-                    if (_compLoadsTool.Enabled && controller != null && controller.Ship != null)
+                    if (!Canceled && _compLoadsTool.Enabled && controller != null && controller.Ship != null)
                     {
                         // Check if special vessel folder is used
                         if (!Nauticus.Hull.Basis.HullPath.SpecialVesselFolder_IsDefined(controller.Ship.VesselID))
@@ -121,13 +124,13 @@ namespace GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.UserControls
                             // If Not, create it
                             Model.CompAndLoads.CurrentInstance().SetSpecialVesselFolder();
                         }
-                        // Changes are saved even on cancel; the rollback below only restores the
-                        // in-memory data set afterwards.
+                        // Changes are saved only when not cancelled; on cancel the rollback below
+                        // restores the in-memory data set.
                         controller.Ship.SaveAll(true);
                     }
-                    // The rollback dereferences controller without a null check; any exception
+                    // The rollback runs only when a controller was set; any exception
                     // here lands in the catch and shows a message box.
-                    if (Canceled)
+                    if (Canceled && controller != null)
                     {
                         controller.Ship.CompAndLoads.DataSet.Clear();
                         // Clear then Merge restores the copy taken on load, throwing away all
