@@ -244,7 +244,7 @@ namespace GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.UserControls
                     {
                         // Matches either by script id against the geometry part name or by display
                         // name. If several extents match, the last match wins.
-                        if (crossSectionExtent.ScriptId == geoPart.Name || crossSectionExtent.Name == name)
+                        if ((geoPart != null && crossSectionExtent.ScriptId == geoPart.Name) || crossSectionExtent.Name == name)
                             _csc.Commands.CurrentCrossSectionExtent = crossSectionExtent;
                     }
                 }
