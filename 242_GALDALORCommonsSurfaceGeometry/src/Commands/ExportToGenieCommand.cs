@@ -161,9 +161,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                 var p2Name = "Point_e" + ((PluginModelBase)gp).ScriptableName + i.ToString();
 
                 // Y and Z are rounded to 3 decimals, rounding away from zero, for example 1.2345
-                // becomes 1.235. X is written unrounded. ToString uses the current culture.
-                txtStream.WriteLine(p1Name + " = Point(" + p1.X.ToString() + " m, " + Math.Round(p1.Y, 3, MidpointRounding.AwayFromZero).ToString() + " m," + Math.Round(p1.Z, 3, MidpointRounding.AwayFromZero).ToString() + " m);");
-                txtStream.WriteLine(p2Name + " = Point(" + p2.X.ToString() + " m, " + Math.Round(p2.Y, 3, MidpointRounding.AwayFromZero).ToString() + " m," + Math.Round(p2.Z, 3, MidpointRounding.AwayFromZero).ToString() + " m);");
+                // becomes 1.235. X is written unrounded. ToString uses the invariant culture.
+                txtStream.WriteLine(p1Name + " = Point(" + p1.X.ToString(CultureInfo.InvariantCulture) + " m, " + Math.Round(p1.Y, 3, MidpointRounding.AwayFromZero).ToString(CultureInfo.InvariantCulture) + " m," + Math.Round(p1.Z, 3, MidpointRounding.AwayFromZero).ToString(CultureInfo.InvariantCulture) + " m);");
+                txtStream.WriteLine(p2Name + " = Point(" + p2.X.ToString(CultureInfo.InvariantCulture) + " m, " + Math.Round(p2.Y, 3, MidpointRounding.AwayFromZero).ToString(CultureInfo.InvariantCulture) + " m," + Math.Round(p2.Z, 3, MidpointRounding.AwayFromZero).ToString(CultureInfo.InvariantCulture) + " m);");
                 Point1List.Add(p1Name);
                 Point2List.Add(p2Name);
             }
@@ -344,8 +344,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                         string p1Name = "Point_s_" + name + n.ToString();
                         string p2Name = "Point_e_" + name + n.ToString();
 
-                        txtStream.WriteLine(p1Name + " = Point(" + bhdPoints[i][0].X.ToString() + " m, " + Math.Round(bhdPoints[i][0].Y, 3, MidpointRounding.AwayFromZero).ToString() + " m," + Math.Round(bhdPoints[i][0].Z, 3, MidpointRounding.AwayFromZero).ToString() + " m);");
-                        txtStream.WriteLine(p2Name + " = Point(" + bhdPoints[i][1].X.ToString() + " m, " + Math.Round(bhdPoints[i][1].Y, 3, MidpointRounding.AwayFromZero).ToString() + " m," + Math.Round(bhdPoints[i][1].Z, 3, MidpointRounding.AwayFromZero).ToString() + " m);");
+                        txtStream.WriteLine(p1Name + " = Point(" + bhdPoints[i][0].X.ToString(CultureInfo.InvariantCulture) + " m, " + Math.Round(bhdPoints[i][0].Y, 3, MidpointRounding.AwayFromZero).ToString(CultureInfo.InvariantCulture) + " m," + Math.Round(bhdPoints[i][0].Z, 3, MidpointRounding.AwayFromZero).ToString(CultureInfo.InvariantCulture) + " m);");
+                        txtStream.WriteLine(p2Name + " = Point(" + bhdPoints[i][1].X.ToString(CultureInfo.InvariantCulture) + " m, " + Math.Round(bhdPoints[i][1].Y, 3, MidpointRounding.AwayFromZero).ToString(CultureInfo.InvariantCulture) + " m," + Math.Round(bhdPoints[i][1].Z, 3, MidpointRounding.AwayFromZero).ToString(CultureInfo.InvariantCulture) + " m);");
                         List<string> list = new List<string>();
                         list.Add(p1Name);
                         list.Add(p2Name);
@@ -371,7 +371,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
         /// <summary>
         /// Advances currX by one step of a four-step cycle. Steps 1 and 2 sit at the upper Y,
         /// yc+corrHeight/2. Steps 3 and 4 sit at the lower Y. Projection and flange widths
-        /// alternate. Both points of every step take their Z range from minZPo and maxZPo.
+        /// alternate. Steps 1 and 2 take their Z range from minZPo and maxZPo, steps 3 and 4
+        /// from minZSb and maxZSb.
         /// </summary>
         private static List<Point3D> GetNextCorrBhdPoints(double yc, double corrHeight, double flangeWidth, double projWidth, double minZSb, double minZPo, double maxZSb, double maxZPo, ref double currX, ref int step)
         {
@@ -395,13 +396,13 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                     break;
                 case 3:
                     currX = currX + projWidth;
-                    pointList.Add(new Point3D(currX, yl, minZPo));
-                    pointList.Add(new Point3D(currX, yl, maxZPo));
+                    pointList.Add(new Point3D(currX, yl, minZSb));
+                    pointList.Add(new Point3D(currX, yl, maxZSb));
                     break;
                 case 4:
                     currX = currX + flangeWidth;
-                    pointList.Add(new Point3D(currX, yl, minZPo));
-                    pointList.Add(new Point3D(currX, yl, maxZPo));
+                    pointList.Add(new Point3D(currX, yl, minZSb));
+                    pointList.Add(new Point3D(currX, yl, maxZSb));
                     break;
             }
             return pointList;
