@@ -34,8 +34,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                 }
                 txtStream.WriteLine("//");
                 txtStream.WriteLine("// Export from Neo");
-                // Export of the grid and surface sits inside this try, so any failure there is
-                // also written out as a version info failure and the file is still closed.
+                // Only the version lookup sits inside this try; a failure in the grid or surface
+                // export is passed on to the caller and the file is still closed.
                 try
                 {
                     String ver = VerNum.HullBuildNo();
@@ -43,18 +43,22 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                     {
                         txtStream.WriteLine("// Version number: " + ver);
                     }
-
-                    ExportPointGrid(pointGrid, prefix, guidecurve, txtStream);
-                    ExportShapePreservingSurfaceToJS(pointGrid, prefix, txtStream, contType);
-
                 }
                 catch (Exception ex)
                 {
                     txtStream.WriteLine("// Failed to get version info: " + ex.Message);
                 }
 
-                txtStream.Flush();
-                txtStream.Dispose();
+                try
+                {
+                    ExportPointGrid(pointGrid, prefix, guidecurve, txtStream);
+                    ExportShapePreservingSurfaceToJS(pointGrid, prefix, txtStream, contType);
+                }
+                finally
+                {
+                    txtStream.Flush();
+                    txtStream.Dispose();
+                }
             }
             else
             {
@@ -145,7 +149,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                 for (int k = 0; k < KnucklePointList.Count; k++)
                 {
                     string curveName = generalCurveName + "_" + k;
-                    curveList += curveName + ",";
+                    curveList += (k > 0 ? "," : "") + curveName;
                     txtStream.WriteLine("");
                     txtStream.WriteLine("// Poly Curve " + k);
                     txtStream.WriteLine(curveName + " = CreateHermiteCubicSpline(Array(");
