@@ -136,6 +136,13 @@ namespace GALDALOR.Commons.SurfaceGeometry.GraphicsModel
 
         public void ShowAll()
         {
+            if (IsVisibleModelActive)
+            {
+                foreach (var item in visibleModelActive)
+                {
+                    item.SetVisibilityIncludingChildren(true);
+                }
+            }
             foreach (var item in visibleModelInactive)
             {
                 item.SetVisibilityIncludingChildren(true);
