@@ -704,7 +704,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
                             }
                         }
-                        else if (firstToken.CommandType.Type == EnumCommandType.GTMP)
+                        else if (firstToken.CommandType.Type == EnumCommandType.GTMP && stmt.Tokens.Count > 1)
                         {
                             // GMTP needs a second token. The word "spline" in any letter case
                             // selects cubic splines, and any other word selects Hermite. A later
@@ -1003,7 +1003,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 scurve.CurvePlane = projection;
                 // ParentCurve is set only when a curve with the same name was found above. A TGF
                 // line must therefore follow the curve it belongs to.
-                if (tf.ParentCurve.ProjectionPlane == EnumProjection.LocalTangent)
+                if (tf.ParentCurve != null && tf.ParentCurve.ProjectionPlane == EnumProjection.LocalTangent)
                 {
                     ParseProjectionPlane(tf, next);
                 }
@@ -1268,6 +1268,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 if (!CurrentGeometry.FindCurve(cyl_name + "_BaseCurve", out baseCurve))
                     return ret;
             }
+            if (baseCurve == null)
+                return ret;
             ret = next;
             next = GetNextStatement(def,next);
             cyl.SetBaseCurve(baseCurve);
@@ -1490,6 +1492,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 return ret;
             first.Tokens[1].TokenType = EnumTokenType.Variable;
             string cname = first.Tokens[1].Value;
+            if (first.Tokens.Count <= 2)
+                return ret;
             Token intersectToken = first.Tokens[2];
             if (intersectToken.TokenType == EnumTokenType.Intersection)
             {                
@@ -1511,7 +1515,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                         {
                             PlaneObject plane = null;
                             rs = CurrentGeometry.FindPlane(intersectToken.RefToken2.Value, out plane);
-                            surface.IntersectPlane(curve, plane, 16);
+                            if (rs)
+                                surface.IntersectPlane(curve, plane, 16);
                         }
                     }
                     else
@@ -1668,8 +1673,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 }
                 else if(token.TokenType == EnumTokenType.Plane)
                 {                    
-                    if(token.RefToken != null)
-                        CurrentGeometry.FindPlane(token.RefToken.Value, out plane);
+                    PlaneObject namedPlane = null;
+                    if(token.RefToken != null && CurrentGeometry.FindPlane(token.RefToken.Value, out namedPlane))
+                        plane = namedPlane;
                 }
             }
             // Whatever plane was collected is turned into the curve's projection plane, even if
@@ -1989,7 +1995,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     {
                         spoint = new CurvePoint(refPoint);                        
                     }
-                    if (spoint != null)
+                    if (r && spoint != null)
                     {
                         if (commandToken != null)
                         {
@@ -2048,6 +2054,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             for (int i = 1; i < next.Tokens.Count; i++)
             {
                 Token token = next.Tokens[i];
+                fpoint = null;
                 if (token.DoubleList != null)
                 {
                     if(token.DoubleList.Count >= 3)
@@ -2122,8 +2129,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                         }
                     }
                 }
-                // fpoint is not reset between tokens. A token that yields no new point adds the
-                // previous point again.
+                // fpoint is reset for each token, so a token that yields no point adds nothing.
                 if (fpoint != null)
                 {
                     points.Add(fpoint);
