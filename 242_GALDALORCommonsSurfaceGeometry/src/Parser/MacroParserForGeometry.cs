@@ -229,6 +229,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
                 // A tangent function reads its points according to the projection of its parent
                 // curve; ParentCurve is set only when a curve with the same name already exists.
+                if (tfGenerator.ParentCurve is null)
+                    return scurve;
                 if (tfGenerator.ParentCurve.ProjectionPlane == EnumProjection.GENERAL)
                     ParseProjectionPlane(tfGenerator, next);
                 else
@@ -643,7 +645,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             if (next is null)
                 return scurve;
 
-            if (next.Tokens[0].CommandType.Type == EnumCommandType.OUTSIDE)
+            if (next.Tokens[0].CommandType.Type == EnumCommandType.OUTSIDE && next.Tokens.Count >= 2)
             {
                 cylinder.Outside = (Vector3DS)SetOutsideVectorFromCommand(next.Tokens[1].CommandType);
             }
@@ -706,7 +708,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
 
             var newSurface = CurrentGeometry.CreateFacetSurface(fctsurfid);
 
-            if (next.Tokens[0].CommandType.Type == EnumCommandType.OUTSIDE)
+            if (next.Tokens[0].CommandType.Type == EnumCommandType.OUTSIDE && next.Tokens.Count >= 2)
             {
                 newSurface.Outside = (Vector3DS)SetOutsideVectorFromCommand(next.Tokens[1].CommandType);
             }
@@ -780,7 +782,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             // FacetSurface type check.
             var newSurface = CurrentGeometry.CreateFacetSurface(scurveid);
 
-            if (next.Tokens[0].CommandType.Type == EnumCommandType.OUTSIDE)
+            if (next.Tokens[0].CommandType.Type == EnumCommandType.OUTSIDE && next.Tokens.Count >= 2)
             {
                 newSurface.Outside = (Vector3DS)SetOutsideVectorFromCommand(next.Tokens[1].CommandType);
             }
@@ -1213,7 +1215,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 }
                 else if (token.TokenType == EnumTokenType.Plane)
                     if (token.RefToken is object)
-                        this.CurrentGeometry.FindPlane(token.RefToken.Value, out plane);
+                        if (this.CurrentGeometry.FindPlane(token.RefToken.Value, out PlaneObject refPlane))
+                            plane = refPlane;
             }
 
             // Runs after all tokens so the three defining points come from the final set, whatever
@@ -1280,7 +1283,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 // CHANGE copies all points of another curve and projects them onto this curve; it
                 // is used only for curve points, and a projection-point statement with CHANGE adds
                 // nothing.
-                if (!(CurrentGeometry.FindCurve(next.Tokens[2].Value, out Curve secondCurve)) ||
+                if (next.Tokens.Count <= 2 ||
+                    !(CurrentGeometry.FindCurve(next.Tokens[2].Value, out Curve secondCurve)) ||
                     !bAddToCurvePoints)
                     return;
 
@@ -1549,11 +1553,12 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 {
                     if (CurrentGeometry.FindPoint(tokenI1.Value, out PointObject pointObj))
                     {
-                        // newCurvePoint is not cleared when the lookup fails, so an unknown point
-                        // name can re-apply the pending modifiers to the previous point and add it
-                        // again.
+                        // newCurvePoint is cleared when the lookup fails, so an unknown point
+                        // name adds nothing.
                         newCurvePoint = new CurvePoint(pointObj);
                     }
+                    else
+                        newCurvePoint = null;
 
                     if (newCurvePoint is object)
                     {
