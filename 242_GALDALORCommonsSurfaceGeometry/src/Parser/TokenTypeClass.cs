@@ -74,7 +74,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             List<double> doubleList;
             TransformationData transData;
 
-            var token = tokenParam.Split("=".ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries)[0];
+            var token = tokenParam.Split("=".ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries).FirstOrDefault();
+            if (token == null)
+                return EnumTokenType.Undefined;
 
             // Quick parse only tells commands from plain numbers. Points, frame numbers and names
             // come back Undefined, and isUsingFrameNumbers stays false.
@@ -106,7 +108,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             }
             if (token[0] == '*')
             {
-                if (token.Contains('='))
+                if (tokenParam.Contains('='))
                     return EnumTokenType.SideCodeTangent;
                 else
                     return EnumTokenType.SkipSorting;
@@ -264,7 +266,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 }
                 else if (items.Length == 2)
                 {
-                    if (double.TryParse(items[0], System.Globalization.NumberStyles.Any, CultureInfo.InvariantCulture, out frameNo) &&
+                    if (double.TryParse((token[0] == '-' ? "-" : "") + items[0], System.Globalization.NumberStyles.Any, CultureInfo.InvariantCulture, out frameNo) &&
                         double.TryParse(items[1], System.Globalization.NumberStyles.Any, CultureInfo.InvariantCulture, out doubleResult))
                     {
                         stat = true;
