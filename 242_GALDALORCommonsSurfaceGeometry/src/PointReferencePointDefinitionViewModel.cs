@@ -7,7 +7,7 @@ using GALDALOR.Commons.SurfaceConcepts;
 namespace GALDALOR.Commons.SurfaceGeometry
 {
     /// <summary>
-    /// Refers to an existing point; the point list starts empty and is never filled in this class.
+    /// Refers to an existing point; the point list is filled from the current workspace.
     /// </summary>
     public class PointReferencePointDefinitionViewModel : ViewModelBase, IPointDefinitionViewModel
     {
@@ -22,8 +22,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
             this.workspaceService = workspaceService;
             var curves = workspaceService.CurrentWorkspace.GetDescendants<CurveConcept>(false);
             this.curves = new ObservableCollection<CurveConcept>(curves);
-            // Left empty, so Point can only be set through the property or CopyFrom.
-            this.points = new ObservableCollection<PointConcept>();
+            // Filled with the points of the current workspace.
+            this.points = new ObservableCollection<PointConcept>(workspaceService.CurrentWorkspace.GetDescendants<PointConcept>(false));
         }
         
         public CurveConcept Curve
