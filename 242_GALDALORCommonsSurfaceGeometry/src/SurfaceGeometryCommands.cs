@@ -228,6 +228,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
             {
                 Console.WriteLine(ex.Message);
                 Log.Error(ex);
+                Mouse.OverrideCursor = null;
+                MessageBox.Show("Failed to import geometry: " + ex.Message, "Error", MessageBoxButton.OK,
+                    MessageBoxImage.Error, MessageBoxResult.OK);
             }
             Mouse.OverrideCursor = null;
         }
