@@ -109,11 +109,17 @@ namespace GALDALOR.Commons.SurfaceGeometry.UserControls
                     girderPositionsWindow.ListIsChanged == true)
                 {
                     // Journaling is suspended so that adding bulkheads is not recorded step by
-                    // step. An exception in AddBulkheadsDialog skips EndSuspend, which leaves
-                    // journaling suspended.
+                    // step. EndSuspend runs even when AddBulkheadsDialog throws, so journaling
+                    // is always resumed.
                     journalService.BeginSuspend();
-                    _compartmentPropertiesView.AddBulkheadsDialog();
-                    journalService.EndSuspend();
+                    try
+                    {
+                        _compartmentPropertiesView.AddBulkheadsDialog();
+                    }
+                    finally
+                    {
+                        journalService.EndSuspend();
+                    }
                 }
             }
             catch (Exception ex)
