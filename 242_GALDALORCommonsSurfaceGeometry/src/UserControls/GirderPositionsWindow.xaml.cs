@@ -63,7 +63,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.UserControls
                 _girdersNBulkheads =
                     _workspaceService.CurrentWorkspace.Children.OfType<GirdersAndBulkheads>().FirstOrDefault();
 
-                _clViewSourceTransBulks.Source = _girdersNBulkheads.GirderPositions.LocationList;
+                _clViewSourceTransBulks.Source = _girdersNBulkheads?.GirderPositions.LocationList;
                 // Rows are shown sorted by frame number, so the grid order can differ from the
                 // order of the underlying location list.
                 _clViewSourceTransBulks.SortDescriptions.Add(new SortDescription("FrameNo", ListSortDirection.Ascending));
@@ -78,6 +78,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.UserControls
         /// </summary>
         private void ParameterGrid_OnCellEditEnding(object sender, DataGridCellEditEndingEventArgs e)
         {
+            bool undoOpen = false;
 
             try
             {
@@ -90,9 +91,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.UserControls
                 if (e.EditAction == DataGridEditAction.Commit)
                 {
                     // The transaction is opened before the column switch, so both columns and the
-                    // no-op breaks still end it below; the early return on an unchanged name skips
-                    // the end.
+                    // no-op breaks still end it below; an exception ends it in the catch.
                     _undoRedoService.BeginUndoTransaction("");
+                    undoOpen = true;
                     switch (e.Column.Header)
                     {
                         case "Pos (#)":
@@ -113,7 +114,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.UserControls
                             // Compares the typed position with the row's name, not its current
                             // position.
                             if (curRow.DynamicName == stringValue)
-                                return;
+                                break;
                             if (!stringValue.StartsWith("#"))
                             {
                                 stringValue = "#" + stringValue;
@@ -155,6 +156,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.UserControls
                     // Set for every committed edit, including ones that were rejected or changed
                     // nothing.
                     ListIsChanged = true;
+                    undoOpen = false;
                     _undoRedoService.EndUndoTransaction();
                 }
 
@@ -162,12 +164,17 @@ namespace GALDALOR.Commons.SurfaceGeometry.UserControls
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                if (undoOpen)
+                {
+                    undoOpen = false;
+                    _undoRedoService.EndUndoTransaction();
+                }
             }
         }
 
         /// <summary>
-        /// On Enter the current row always receives a fresh generated name, whether or not its
-        /// position needed the "#" prefix.
+        /// On Enter a row without a name receives a fresh generated one; a row that already has a
+        /// name keeps it.
         /// </summary>
         private void ParameterGrid_OnPreviewKeyDown(object sender, KeyEventArgs e)
         {
@@ -182,12 +189,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.UserControls
                         if (!gItem.XPosition.StartsWith("#"))
                         {
                             gItem.XPosition = "#" + gItem.XPosition;
-
-                            string genName = DynamicObject.SuggestNewElementName("TrvBhd",
-                                _girdersNBulkheads.GirderPositions.LocationList);
-                            gItem.DynamicName = genName;
                         }
-                        else
+                        if (string.IsNullOrEmpty(gItem.DynamicName))
                         {
                             string genName = DynamicObject.SuggestNewElementName("TrvBhd",
                                 _girdersNBulkheads.GirderPositions.LocationList);
