@@ -15,17 +15,18 @@ namespace GALDALOR.Commons.SurfaceGeometry.UserControls
         public override DataFilterResult Filter(object item, object context)
         {
             DataFilterResult filterResult = DataFilterResult.Included;
-            // A category stays only when every child is included. One excluded child hides the
-            // whole category, and an empty category stays.
+            // A category stays when at least one child is included. A category whose children are
+            // all excluded is hidden, and an empty category stays.
             if (item is ICategoryModel)
             {
                 foreach (IDataModel model in ((ICategoryModel) item).Children)
                 {
-                    if (Filter(model, context) != DataFilterResult.Included)
+                    if (Filter(model, context) == DataFilterResult.Included)
                     {
-                        filterResult = DataFilterResult.Excluded;
+                        filterResult = DataFilterResult.Included;
                         break;
                     }
+                    filterResult = DataFilterResult.Excluded;
                 }
             }
             else if (item is IDataModel)
