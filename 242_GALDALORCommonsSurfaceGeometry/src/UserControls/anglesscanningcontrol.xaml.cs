@@ -40,8 +40,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.UserControls
         public AnglesScanningControl()
         {
             InitializeComponent();
-            // The wait cursor stays until loading finishes; if an exception is caught in the
-            // Loaded handler it is never reset.
+            // The wait cursor stays until loading finishes or fails in the Loaded handler.
             Mouse.OverrideCursor = Cursors.Wait;
         }
 
@@ -70,6 +69,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.UserControls
             }
             catch (Exception ex)
             {
+                Mouse.OverrideCursor = null;
                 LogService.ErrorMessage("Bow impact", ex.Message, true);
             }
         }
@@ -145,6 +145,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.UserControls
                     // get cell from DataGrid
                     var aTextBlock =
                         datagridPositions.Columns[1 + (ae.Column - 1) * 3].GetCellContent(datagridPositions.Items[ae.Row]) as TextBlock;
+                    if (aTextBlock == null)
+                    {
+                        continue;
+                    }
                     ((DataGridCell)aTextBlock.Parent).HorizontalAlignment = HorizontalAlignment.Stretch;
                     // Stretching both the cell and the text block lets the background fill the
                     // whole cell while the number stays right-aligned.
@@ -270,9 +274,13 @@ namespace GALDALOR.Commons.SurfaceGeometry.UserControls
                 var parent = (ContextMenu) ((MenuItem) sender).Parent;
                 var datagrid = (DataGrid) parent.PlacementTarget;
 
-                // The row comes from the first selected cell but the point from the current cell,
-                // so the two can point at different cells.
-                var entry = (AnglesScanningViewModel.AngleScanningEntry) datagrid.SelectedCells[0].Item;
+                // The row and the point both come from the current cell; the first column holds no
+                // point.
+                if (datagrid.CurrentCell.Column == null || datagrid.CurrentCell.Column.DisplayIndex <= 0)
+                {
+                    return;
+                }
+                var entry = (AnglesScanningViewModel.AngleScanningEntry) datagrid.CurrentCell.Item;
                 var colIdx = (datagrid.CurrentCell.Column.DisplayIndex - 1) / 3;
                 var bi = entry.BiPoints[colIdx];
 
