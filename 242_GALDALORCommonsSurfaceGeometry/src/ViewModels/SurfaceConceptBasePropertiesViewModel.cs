@@ -111,6 +111,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 if (value == Name) return;
                 if (_selectedSurfacesWithPanels?.Count != 1)
                     return;
+                if (_selectedSurfacesWithPanels[0].Item1 is null)
+                    return;
 
                 var selectedSurface = _selectedSurfacesWithPanels[0].Item1;
 
@@ -197,7 +199,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 var outerShell = _selectedSurfacesWithPanels[0].Item1.OuterShell;
                 // A mixed selection reads as false, because this property is a plain bool and has
                 // no mixed state.
-                if (SelectedSurfaces.Any(s => s.OuterShell != outerShell))
+                if (SelectedSurfaces.Any(s => s?.OuterShell != outerShell))
                 {
                     return false;
                 }
@@ -275,7 +277,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 var functionType = _selectedSurfacesWithPanels[0].Item1.FunctionType;
                 // Mixed function types across the selection read as null. So does a function type
                 // that has no position code.
-                if (SelectedSurfaces.Any(s => s.FunctionType != functionType))
+                if (SelectedSurfaces.Any(s => s?.FunctionType != functionType))
                 {
                     return null;
                 }
@@ -354,7 +356,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 
                 var functionTypeLevel2 = _selectedSurfacesWithPanels[0].Item1.FunctionTypeLevel2;
 
-                if (SelectedSurfaces.Any(s => s.FunctionTypeLevel2 != functionTypeLevel2))
+                if (SelectedSurfaces.Any(s => s?.FunctionTypeLevel2 != functionTypeLevel2))
                 {
                     return null;
                 }
@@ -430,7 +432,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                     return false;
 
                 var isWaterTight = _selectedSurfacesWithPanels[0].Item1.IsWaterTight.Value;
-                if (SelectedSurfaces.Any(s => s.IsWaterTight.Value != isWaterTight))
+                if (SelectedSurfaces.Any(s => s?.IsWaterTight.Value != isWaterTight))
                 {
                     return null;
                 }
@@ -499,8 +501,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 
                 // A missing RuleParameters reads as false, so surfaces without parameters count as
                 // not exposed.
-                var isExposed = _selectedSurfacesWithPanels[0].Item1.RuleParameters?.IsExposedPartOfMachineryCasing ?? false;
-                if (SelectedSurfaces.Any(s => (s.RuleParameters?.IsExposedPartOfMachineryCasing ?? false) != isExposed))
+                var isExposed = _selectedSurfacesWithPanels[0].Item1?.RuleParameters?.IsExposedPartOfMachineryCasing ?? false;
+                if (SelectedSurfaces.Any(s => (s?.RuleParameters?.IsExposedPartOfMachineryCasing ?? false) != isExposed))
                 {
                     return null;
                 }
@@ -895,7 +897,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 if (_selectedSurfacesWithPanels[0].Item1 is null)
                     return false;
 
-                return SelectedSurfaces.Any(s => s.CanUseIsExposedPartOfMachineryCasing);
+                return SelectedSurfaces.Any(s => s?.CanUseIsExposedPartOfMachineryCasing == true);
             }
         }
 
@@ -905,7 +907,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
             {
                 // The check only applies when the current item is a transverse bulkhead part. It
                 // is true if any selected surface qualifies.
-                if (surfaceItem != null && Workspace.CurrentItem is ITransverseBulkheadPart && IsTransverse(surfaceItem.Item1.Surface.BoundingBox))
+                if (surfaceItem?.Item1 != null && Workspace.CurrentItem is ITransverseBulkheadPart && IsTransverse(surfaceItem.Item1.Surface.BoundingBox))
                 {
                     return true;
                 }
@@ -926,8 +928,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
             if (_selectedSurfacesWithPanels[0].Item1 is null)
                 return false;
 
-            // Requires every entry to be combined. Only entry 0 is checked for a null surface.
-            return _selectedSurfacesWithPanels?.All(s => s.Item1.IsCombined()) ?? false;
+            // Requires every entry to be combined; an entry without a surface is not combined.
+            return _selectedSurfacesWithPanels?.All(s => s.Item1?.IsCombined() == true) ?? false;
         }
 
         /// <summary>
