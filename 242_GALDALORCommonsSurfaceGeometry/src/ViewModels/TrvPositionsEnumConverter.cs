@@ -26,9 +26,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                 ArrayList objList = new ArrayList();
 
                 PluginWorkspace workspace = ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
-                // Single throws unless the workspace holds exactly one ShipData child, and
-                // workspace is dereferenced here before the null-conditional checks below.
-                var shipData = workspace.Children.OfType<ShipData>().Single();
+                // The ShipData child is used only when the workspace holds exactly one;
+                // otherwise shipData stays null.
+                var shipDataItems = workspace?.Children.OfType<ShipData>().ToList();
+                var shipData = shipDataItems?.Count == 1 ? shipDataItems[0] : null;
 
                 if (underlayingType == typeof(PositionCodes))
                 {
