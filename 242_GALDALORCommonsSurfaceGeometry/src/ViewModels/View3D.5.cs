@@ -719,10 +719,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
             string legendLocation, bool legendFrame, string legendBackgroundColor, string legendName, Collection<LegendItem> legendRows,
             int actualNoOfPages, int actualPage)
         {
-            // The location string picks the corner: a location containing "Top" aligns left and
-            // "Left" aligns to the top; any other string falls to right and bottom.
-            var horizontalLayout = legendLocation.Contains("Top") ? LayoutHorizontal.Left : LayoutHorizontal.Right;
-            var verticalLayout = legendLocation.Contains("Left")
+            // The location string picks the corner: a location containing "Left" aligns left and
+            // "Top" aligns to the top; any other string falls to right and bottom.
+            var horizontalLayout = legendLocation.Contains("Left") ? LayoutHorizontal.Left : LayoutHorizontal.Right;
+            var verticalLayout = legendLocation.Contains("Top")
                                      ? LayoutVertical.Top
                                      : LayoutVertical.Bottom;
 
