@@ -508,7 +508,7 @@ public partial class View3D : GALDALOR.Commons.Plugin.Model.Observable,
 
     /// <summary>
     /// Does nothing unless the view uses a CustomGestureManager. In that case the hover handler
-    /// stays null, and SuspendHovering relies on it having been created.
+    /// stays null, and SuspendHovering then does nothing.
     /// </summary>
     private void SetMouseHoveringMode(bool on)
     {
@@ -551,6 +551,6 @@ public partial class View3D : GALDALOR.Commons.Plugin.Model.Observable,
     {
       if (!_isMouseHoveringEnabled)
         return;
-      _mouseHoverHandler.SuspendHovering(suspend);
+      _mouseHoverHandler?.SuspendHovering(suspend);
     }
 }
