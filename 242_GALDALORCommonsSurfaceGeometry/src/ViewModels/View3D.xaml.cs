@@ -436,7 +436,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                                 Root?.Add(newModel);
                                 // Frame tables and drawings do not count as added models, so on
                                 // their own they do not trigger a view-case graphics update.
-                                hasModelAdded = item.Name != "FrameTable" && item.Name != "Drawings";
+                                hasModelAdded |= item.Name != "FrameTable" && item.Name != "Drawings";
                                 if (updateCompartments)
                                 {
                                     model?.GetCompartmentGraphics(model3D.GraphicModel as GGeometryPart, factory, Workspace.DisplayContext.ViewCases);
