@@ -76,7 +76,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
           AppendNoMP(shipData, strNotation);
           AppendGRAB(shipData, strNotation);
         }
-        // AppendIceClass reads mIceCode without a null check and prints only the IceClassPAX1
+        // AppendIceClass skips a null mIceCode and prints only the IceClassPAX1
         // codes it lists; any other value adds nothing.
         AppendIceClass(shipData, strNotation);
       }
@@ -405,6 +405,10 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 
     private static void AppendIceClass(CsisShipData shipData, StringBuilder notation)
     {
+      if (shipData.CVesselClassNotationsAttr.IsmIceCodeNull())
+      {
+        return;
+      }
       switch (shipData.CVesselClassNotationsAttr.mIceCode)
       {
         case (int)IceClassPAX1.Ice01PC01:   notation.Append("Ice-C "); break;
