@@ -2173,10 +2173,10 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
         public static CompAndLoadsDS.CCompartment GetCompartmentParent(
             CompAndLoadsDS.CCompartment comp)
         {
-            if (comp != null && comp.CCompartment_Id != -1)
+            if (comp != null && !comp.IsmCompParentC_OIDNull() && comp.mCompParentC_OID != "")
             {
                 CompAndLoadsDS ds = (CompAndLoadsDS)comp.Table.DataSet;
-                return GetCompartmentByCCompartment_Id(ds, comp.CCompartment_Id);
+                return GetCompartmentByOID(ds, comp.mCompParentC_OID);
             }
 
             return null;
@@ -3652,9 +3652,9 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
                 return;
 
             CompAndLoadsDS.CCompGeometryAttr crtGeometryAttr = geomAttrRows[0];
-            // Computed points never overwrite points entered by the user. Reading the flag throws
-            // if it is null.
-            if (!crtGeometryAttr.mUseMaxPointHeel) // if the flag is not set, we will assign the values computed from geometry.
+            // Computed points never overwrite points entered by the user. A null flag counts as
+            // not set.
+            if (crtGeometryAttr.IsNull("mUseMaxPointHeel") || !crtGeometryAttr.mUseMaxPointHeel) // if the flag is not set, we will assign the values computed from geometry.
             {
                 crtGeometryAttr.mMaxPointInHeelAft_X = Math.Round(xAft * 1000.0, 0, MidpointRounding.AwayFromZero);
                 crtGeometryAttr.mMaxPointInHeelPort_Y = Math.Round(yPoAft * 1000.0, 0, MidpointRounding.AwayFromZero);
