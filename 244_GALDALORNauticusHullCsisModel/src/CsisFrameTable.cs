@@ -358,9 +358,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
                     {
                         return _ds.CoordinateGrid[0];
                     }
-                    // This branch depends on the frame table's row count, not on the coordinate
-                    // grid's.
-                    if (_ds.CFrametableTable.Count > 1)
+                    if (_ds.CoordinateGrid.Count > 1)
                     {
                         return (FrameTableDS.CoordinateGridRow) Misc.FindSingleRow(_ds.CoordinateGrid, "mShipID",
                             _vesselId);
@@ -809,7 +807,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
                 // Invariant culture is tried first so that '.' works as the decimal separator. If
                 // that fails, the current culture is tried, so input like "12,5" is still accepted
                 // where ',' is the decimal separator.
-                if (!double.TryParse(frame, NumberStyles.Any, CultureInfo.InvariantCulture, out xfrme))
+                if (!double.TryParse(frame, NumberStyles.Float, CultureInfo.InvariantCulture, out xfrme))
                 {
                     if (!double.TryParse(frame, out xfrme))
                     {
@@ -822,7 +820,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
             {
                 frame = frame.Substring(0, frame.Length - 1);
 
-                if (!double.TryParse(frame, NumberStyles.Any, CultureInfo.InvariantCulture, out xfrme))
+                if (!double.TryParse(frame, NumberStyles.Float, CultureInfo.InvariantCulture, out xfrme))
                 {
                     if (!double.TryParse(frame, out xfrme))
                     {
@@ -834,7 +832,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
                 // Metres are converted to millimetres, so "12.5m" gives 12500.
                 xfrme *= 1000;
             }
-            else if (double.TryParse(frame, NumberStyles.Any, CultureInfo.InvariantCulture, out xfrme) ||
+            else if (double.TryParse(frame, NumberStyles.Float, CultureInfo.InvariantCulture, out xfrme) ||
                      double.TryParse(frame, out xfrme))
             {
                 // A plain number below 1000 with a fractional part is read as metres and scaled to
