@@ -433,7 +433,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 			if (iWebStiffenerRadiusHeel == 0.0)
 				return 0.0;
 			if (iTriBracketBottom < iTriBracketTop)
-				return iTriBracketBottom - 2 * iWebStiffenerRadiusHeel - iWebStiffenerRadiusHeel;
+				return iTriBracketBottom - 2 * iWebStiffenerRadiusHeel - iWebStiffenerHeightHeel;
 			//Continue if iTriBracketBottom > iTriBracketTop
 			Vector2Dnet lHeel = new Vector2Dnet(iWebStiffenerHeightHeel + iWebStiffenerRadiusHeel, HEEL_HEIGHT_MULTIPLIER * iWebStiffenerRadiusHeel + iWebStiffenerHeightHeel);
 			Vector2Dnet lTop = new Vector2Dnet(iTriBracketBottom, 0);
@@ -684,7 +684,9 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 			if (!ec.mHasCollarPlate)
 				return EndConTypes.Unknown;
 
-			// mSupportStiffener is read here without a null test.
+			// A null support stiffener is classed the same as NOWEBSTIFF, giving ID31.
+			if (ec.IsmSupportStiffenerNull())
+				return EndConTypes.ID31;
 			switch ((ShipDataDS.ESuppStiffener)ec.mSupportStiffener)
 			{
 				case ShipDataDS.ESuppStiffener.NOWEBSTIFF:
