@@ -32,7 +32,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 		}
 		public object EnumFromIndex(int iIndex)
 		{
-			return ((int[])Enum.GetValues(_enumType))[iIndex];	
+			return Enum.GetValues(_enumType).GetValue(iIndex);	
 		}
 
 		/// <summary>
