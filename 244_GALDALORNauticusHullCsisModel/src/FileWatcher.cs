@@ -13,12 +13,17 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 		}
 
 		/// <summary>
-		/// This only detaches the handler. The watcher and the timer are not disposed.
+		/// This detaches the handler and disposes the watcher and the timer.
 		/// </summary>
 		public void Dispose()
 		{
 			if (_watcher != null)
+			{
 				_watcher.Changed -= new FileSystemEventHandler(OnChanged);
+				_watcher.Dispose();
+			}
+			if (timer != null)
+				timer.Dispose();
 		}
 
 		public void WatchFile(string file)
