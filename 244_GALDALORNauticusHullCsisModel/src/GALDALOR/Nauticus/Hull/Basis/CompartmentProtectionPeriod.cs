@@ -61,15 +61,15 @@ namespace GALDALOR.Nauticus.Hull.Basis
     }
    
     /// <summary>
-    /// Applies the same offsets to the rule code as RuleCodeFromIndex applies to an index, so for
-    /// example code 2 returns 4.
+    /// Removes the offsets that RuleCodeFromIndex applies to an index, so for
+    /// example code 2 returns 1.
     /// </summary>
     public static int IndexFromType(CompartmentProtectionPeriodTypeEnum type)
     {
       var iRuleCode = (int)type;
 
-      if( ( iRuleCode > 0 ) && ( iRuleCode < 2 ) ) return (iRuleCode + 1);
-      if( ( iRuleCode > 1 ) ) return (iRuleCode + 2);
+      if( ( iRuleCode > 0 ) && ( iRuleCode < 3 ) ) return (iRuleCode - 1);
+      if( ( iRuleCode > 2 ) ) return (iRuleCode - 2);
 
       return iRuleCode;
     }
