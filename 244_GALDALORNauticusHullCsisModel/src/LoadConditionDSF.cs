@@ -834,6 +834,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
                 // CPointLoad
                 CompAndLoadsDS.CPointLoad[] oldPointLoadArray = sourceLoadCond.GetCPointLoadRows();
                 // Unlike the other child arrays this one is not null-checked before use.
+                HashSet<CompAndLoadsDS.CLoadObject> copiedLoadObjects = new HashSet<CompAndLoadsDS.CLoadObject>();
                 foreach (CompAndLoadsDS.CPointLoad source in oldPointLoadArray)
                 {
                     // Skips point loads that are detached or deleted, since their related rows
@@ -843,7 +844,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 
                         CompAndLoadsDS.CLoadObject sourceLoadObj = source.CPoint?.CLoadObject;
 
-                        if (sourceLoadObj != null)
+                        if (sourceLoadObj != null && copiedLoadObjects.Add(sourceLoadObj))
                         {
                             CompAndLoadsDS.CLoadObject newLoadObj = csisDSCompAndLoads.CLoadObjectTable.NewCLoadObject();
                             newLoadObj.C_OID = Guid.NewGuid().ToString();
