@@ -34,15 +34,14 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
         {
             bulkheads.Clear();
 
-            // Any parse failure is only written to the console; bulkheads read before the failure
-            // are kept.
+            // Any parse failure is written to the console and then passed on to the caller.
             try
             {
                 using (var reader = XmlReader.Create(file))
                 {
-                    // If no GirderPosition exists, the loop body still runs once; the reads fail
-                    // and the catch ends the load.
-                    reader.ReadToFollowing("GirderPosition");
+                    // If no GirderPosition exists, nothing is read and the dictionary stays empty.
+                    if (!reader.ReadToFollowing("GirderPosition"))
+                        return;
 
                     do
                     {
@@ -80,6 +79,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
             catch (Exception e)
             {
                 Console.WriteLine(e.ToString());
+                throw;
             }
         }
 
