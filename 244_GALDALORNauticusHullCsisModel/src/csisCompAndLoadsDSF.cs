@@ -304,6 +304,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
         private static bool SetDynamicAttribute(CompAndLoadsDS ds, string ownerId, string attrName, int attrId, DynAttrType attrType, object val)
         {
             bool ret = true;
+            bool isNew = false;
             CompAndLoadsDS.CDynamicAttributes attr = null;
             // The lookup matches on owner, name and id only. An existing row keeps the type it was
             // created with, even if the name's prefix now maps to a different type.
@@ -323,6 +324,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
                 attr.mAttributeId = attrId;
                 attr.mAttributeType = (int)attrType;
                 ds.CDynamicAttributesTable.AddCDynamicAttributes(attr);
+                isNew = true;
             }
 
             try 
@@ -360,9 +362,12 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
             }
             catch (Exception e)
             {
-                // Delete is called on the row that was found or just added. A row added in this
-                // call is removed from the table by it.
-                attr.Delete();
+                // Delete is called only on a row added in this call, which removes it from the
+                // table. A row that was found keeps its stored value.
+                if (isNew)
+                {
+                    attr.Delete();
+                }
                 // Only the message of the original exception is carried over into the new one.
                 throw new Exception("Unable to set dynamic attribute '" + attrName + "'. " + e.Message);
             }
