@@ -232,6 +232,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 
 					do 
 					{
+						if (secNo <= 1) break;
 						secNo--;
 						extentSecAft = GetFrameSectionExtent(frmTbl, FrameSections, secNo);
 						xPosRel = xPosRel + extentSecAft;
