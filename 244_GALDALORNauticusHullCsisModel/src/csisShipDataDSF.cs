@@ -129,12 +129,13 @@ public class csisShipDataDSF
 	/// Finds the row by ship id, name and id, and creates one with the given type if none exists.
 	/// The value is then stored according to the row's own stored type, not attrType, so an
 	/// existing row keeps its original type. A cast failure, such as an int given for a Double
-	/// attribute or a boxed long for Long, deletes the row, including a row that already existed,
+	/// attribute or a boxed long for Long, deletes a row created by this call, keeps one that already existed,
 	/// and rethrows with the attribute name.
 	/// </summary>
 	public static bool SetDynamicAttribute(ShipDataDS ds, String shipId, String attrName, int attrId, DynAttrType attrType, Object val)
 	{
 	  bool bRet = true;
+	  bool bNewRow = false;
 	  ShipDataDS.CDynamicAttributes row = null;
 
 	  ShipDataDS.CDynamicAttributes[] rows = (ShipDataDS.CDynamicAttributes[])
@@ -160,6 +161,7 @@ public class csisShipDataDSF
 		row.mAttributeId = attrId;
 		row.mAttributeType = (int)attrType;
 		ds.CDynamicAttributesTable.AddCDynamicAttributes(row);
+		bNewRow = true;
 	  }
 
 
@@ -186,7 +188,7 @@ public class csisShipDataDSF
 			row.mBstrVal = (String)val;
 			break;
 		  // The exception thrown here is caught by the catch below, which calls Delete a second
-		  // time and wraps the message.
+		  // time for a row added in this call and wraps the message.
 		  default:
 			bRet = false;
 			row.Delete();
@@ -196,7 +198,8 @@ public class csisShipDataDSF
 	  }
 	  catch(System.Exception e)
 	  {
-		row.Delete();
+		if (bNewRow)
+		  row.Delete();
 		throw new System.Exception("Unable to set dynamic attribute '" + attrName + "'. " + e.Message);
 	  }
 	  // True on every path that returns; every failure throws instead.
