@@ -39,11 +39,11 @@ namespace GALDALOR.Nauticus.RuleInprocService.Calculations
                         // dangling ": " suffix.
                         if (string.IsNullOrWhiteSpace(msg.Description))
                         {
-                            pluginworkspace.AddMessage(msg.Type, "Rule Calculations", msg.Text, msg.RelatedException, msg.ReferenceObject);
+                            pluginworkspace?.AddMessage(msg.Type, "Rule Calculations", msg.Text, msg.RelatedException, msg.ReferenceObject);
                         }                        
                         else
                         {
-                            pluginworkspace.AddMessage(msg.Type, "Rule Calculations", msg.Text + ": " + msg.Description, msg.RelatedException, msg.ReferenceObject);
+                            pluginworkspace?.AddMessage(msg.Type, "Rule Calculations", msg.Text + ": " + msg.Description, msg.RelatedException, msg.ReferenceObject);
                         }
 
                         // Errors also go to the log service; every other message type is written
@@ -61,7 +61,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Calculations
             }
             // Raised once after all sources, so listeners refresh a single time even when many
             // messages were added.
-            pluginworkspace.NotifyMessageListChanged();
+            pluginworkspace?.NotifyMessageListChanged();
         }
 
         public override void PerformActionOnException(IDataFlowSource[] sourceArray)
