@@ -44,21 +44,19 @@ namespace GALDALOR.Nauticus.RuleInprocService.Calculations
 
             var isAnyFatigueResults = false;
             var isAnyPrescriptiveRes = false;
-            // Reset for each cross-section analyses, so the value passed on comes from the last
-            // one visited, not from any of them.
+            // Set when any cross-section analyses with fatigue selected requests the factors.
             var calcKaKbFactors = false;
             foreach (var analyses in this.StructuralObject.Analyses)
             {
                 if (analyses is GALDALOR.Commons.StructuralModel.Analyses.CrossSectionAnalyses)
                 {
                     var csAnalyses = (GALDALOR.Commons.StructuralModel.Analyses.CrossSectionAnalyses)analyses;
-                    calcKaKbFactors = false;
                     if (csAnalyses.FatigueAnalysis.IsSelected)
                     {
                         // The flag is read only when present; a missing key keeps false, and a
                         // non-bool value throws on the cast.
                         if (csAnalyses.FatigueAnalysis.Properties.ContainsKey("Calculate_Ka_Kb_Factors"))
-                            calcKaKbFactors = (bool)csAnalyses.FatigueAnalysis.Properties["Calculate_Ka_Kb_Factors"];
+                            calcKaKbFactors |= (bool)csAnalyses.FatigueAnalysis.Properties["Calculate_Ka_Kb_Factors"];
                         isAnyFatigueResults = true;
                     }
                     if (csAnalyses.PrescriptiveAnalysis.IsSelected)
