@@ -171,7 +171,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
       return Calculations.TaskModelHelper.RunTaskModel(AggregationClient, "CCSRH_Aggregation_SummaryMetaData",
         new object[]
         {
-          path, ship, true, anyFatigueResults, anyPrescriptiveResults, false
+          path, ship, true, anyFatigueResults, anyPrescriptiveResults, calcKaKbFactors
         }, messageLog);
     }
 
