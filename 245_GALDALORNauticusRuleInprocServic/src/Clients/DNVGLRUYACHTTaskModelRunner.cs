@@ -89,6 +89,12 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
             RuYachtRuleClient = RuleCalculationsClientBase.GetRuleInprocClient(RulebasePathMELVENIX, ruleEdition, "GALRETO_RUYACHT.ruleproj",
                 "Exported\\CalculateGALRETO_RUYACHT_Startup.jsx",
                 "Exported\\CalculateGALRETO_RUYACHT_TaskModel.jsx");
+            AggregationClient = RuleCalculationsClientBase.GetRuleInprocClient(RulebasePath, ruleEdition, "RUYACHT_Aggregation.ruleproj",
+                "Exported\\AggregateRUYACHT_Startup.jsx",
+                "Exported\\AggregateRUYACHT_TaskModel.jsx");
+            UltimateStrengthClient = RuleCalculationsClientBase.GetRuleInprocClient(RulebasePathMELVENIX, ruleEdition, "GALRETO_HGUltimateStrength.ruleproj",
+                "Exported\\CalculateGALRETO_HGUltimateStrength_Startup.jsx",
+                "Exported\\CalculateGALRETO_HGUltimateStrength_TaskModel.jsx");
             RefreshWorkspace();
         }
 
@@ -113,8 +119,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Clients
             MessageLog messageLog)
         {
             IsRUYACHT();
-            // AggregationClient is never assigned in this class, so this call depends on how
-            // RunTaskModel handles a null client.
+            // AggregationClient is the RU_YACHT aggregation client loaded in the constructor.
             return Calculations.TaskModelHelper.RunTaskModel(AggregationClient, "CRUYACHT_Aggregation_AggreagateScantlingTaskModel",
                 new object[]
                 {
