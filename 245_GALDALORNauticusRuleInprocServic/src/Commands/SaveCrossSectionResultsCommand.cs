@@ -61,8 +61,10 @@ namespace GALDALOR.Nauticus.RuleInprocService.Commands
                     ResultDBStorage resultStorage = new ResultDBStorage(saveDlg.FileName);
                     foreach (var result in _calculationResults)
                     {
-                        // Execute does not skip calculations whose Results is null, although
+                        // Calculations whose Results is null are skipped, since
                         // CanExecute only requires one to be non-null.
+                        if (result.Results == null)
+                            continue;
                         foreach (var group in result.Results)
                         {
                             foreach (var ds in group)
