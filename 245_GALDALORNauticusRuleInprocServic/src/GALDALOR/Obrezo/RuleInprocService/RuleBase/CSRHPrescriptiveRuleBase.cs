@@ -33,7 +33,7 @@ namespace GALDALOR.Obrezo.RuleInprocService.RuleBase
             qwvRules.dist_AP = idist_AP;
             qwvRules.rlsdef = HullGirder;
             qwvRules.HSRDesignLoads = HSRDesignLoads;
-            qwvRules.assessment = 0;
+            qwvRules.assessment = iIsStrengthAssessment ? 0 : 1;
 
             // The dynamic result is cast explicitly because the rule engine is bound at runtime.
             return (double)(qwvRules.QwvLC);
