@@ -40,6 +40,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.MetaData
 
         public TableMetaDataImport()
         {
+            _columnsMetaData = new IColumnMetaData[] { };
         }
     }
 }
