@@ -94,7 +94,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
         public void ClearResults()
         {
             var prCrossSection =
-                CrossSection?.AnalysisObjects.First();
+                CrossSection?.AnalysisObjects.OfType<PrCrossSection>().FirstOrDefault();
             if ((object)prCrossSection is PrCrossSection)
             {
                 ((PrCrossSection)prCrossSection).ClearResults();
