@@ -44,8 +44,8 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
         rules.HSRDesignLoads = hSRDesignLoads;
         // A false flag selects the fatigue assessment type, a true flag the strength type.
         rules.assessment = (!iIsStrengthAssessment
-          ? CSRHTaskModelRunner.PrescritiveRuleClient.Enums.Fatigue.AssessmentType
-          : CSRHTaskModelRunner.PrescritiveRuleClient.Enums.Strength.AssessmentType);
+          ? CSRHTaskModelRunner.PrescritiveRuleClient.Enums.AssessmentType.Fatigue
+          : CSRHTaskModelRunner.PrescritiveRuleClient.Enums.AssessmentType.Strength);
         // This cast throws if the engine returns a value that cannot convert to double.
         value = (double)rules.CZP;
       }
