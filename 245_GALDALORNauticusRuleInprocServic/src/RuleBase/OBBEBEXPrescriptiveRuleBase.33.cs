@@ -7,11 +7,17 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
     public static partial class OBBEBEXPrescriptiveRuleBase
     {
         /// <summary>
-        /// Always returns true; the result comes only through pW, which is read from the rule
+        /// Returns false when no rule client is set, otherwise true; the result comes only through pW, which is read from the rule
         /// engine after all its inputs are set.
         /// </summary>
         public static bool pW_OK(Ship shipHM, double iTLC, double iDisplLC, double iAwLC, double iKr, double iGM, double x_dist, double y_l, double z_l, bool isStrengthAssessment, out double pW)
         {
+            if (OBBEBEXTaskModelRunner.PrescritiveRuleClient == null)
+            {
+                pW = default(double);
+                return false;
+            }
+
             var cHSRCommon = RuleInterfaceHelperOBBEBEX.GetHSRCommon(OBBEBEXTaskModelRunner.PrescritiveRuleClient);
 
             var cHSRDesignLoads = RuleInterfaceHelperOBBEBEX.GetHSRDesignLoads(OBBEBEXTaskModelRunner.PrescritiveRuleClient, 0, 0);
