@@ -49,7 +49,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 
             // The rule object is bound dynamically, so a misspelled or renamed member compiles and
             // fails only at run time.
-            dynamic rule = DNVGLRUNAVTaskModelRunner.RuNavalRuleClient.Rules.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_2_4_2_tnetplate();
+            dynamic rule = DNVGLRUNAVTaskModelRunner.RuNavalRuleClient.Rules.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_2_4_2_tnetplate;
 
             // All inputs, including the message log, are set before any output is read, so a
             // result can never be taken from a half-filled rule.
