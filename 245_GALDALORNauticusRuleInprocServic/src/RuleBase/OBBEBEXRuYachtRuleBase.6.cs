@@ -61,6 +61,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
             alpha = ret.alpha;
             gamma = ret.gamma;
             gammaT = ret.gammaT;
+            oNumErr = ret.oNumErr;
             return true;
         }
     }
