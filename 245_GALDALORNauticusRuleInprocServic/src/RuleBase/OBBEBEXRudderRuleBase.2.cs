@@ -26,6 +26,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
             dynamic rules = Clients.OBBEBEXTaskModelRunner.RudderClient.Rules.OBBEBEX_Pt3_Ch14_Sec1_2_1_1_K2;
             rules.iMode = 1;
             rules.iProfType = iProfType;
+            rules.iIceClass = iIceClass;
             rules.iIsAhead = iIsAhead;
             rules.iK2 = iK2;
             rules.uMessageLog = uMessageLog;
