@@ -19,7 +19,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
             if (OBBEBEXTaskModelRunner.RudderClient == null)
                 return false;
 
-            var R = OBBEBEXTaskModelRunner.RudderClient.Rules;
+            var R = OBBEBEXTaskModelRunner.RudderClient.Rules.OBBEBEX_Pt3_Ch14_Sec1_9_2_3_t;
             R.iMode = 1;
             R.iL = iL;
             R.ik = ik;
