@@ -44,7 +44,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase {
 			if (OBBEBEXTaskModelRunner.RudderClient == null) { return false; }
 
 			var rule = OBBEBEXTaskModelRunner.RudderClient.Rules.OBBEBEX_Pt3_Ch14_Sec1_1_6_2_k;
-			rule.iMode         = 1;
+			rule.iMode         = iMode;
 			rule.iReH          = iReH;
 			rule.uMessageLog   = uMessageLog;
 
