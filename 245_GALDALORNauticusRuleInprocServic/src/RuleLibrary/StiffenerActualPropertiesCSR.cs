@@ -139,8 +139,8 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
             b_buc.E = E;
             b_buc.nu = 0.3;
 
-            // At this point b_buc.t_p has not been assigned yet (it is set on line 138 and again
-            // on 165), so these net properties use whatever t_p the buckling object starts with.
+            // b_buc.t_p is set to the plate net thickness here, so these net properties use it.
+            b_buc.t_p = prStiffener.PlateNetThickness;
             dynamic Z_buc_est = prStiffener.GetNetPropertiesWithPlate(b_buc.t_p, b_buc.b_eff, anglePlateWebInDegrees, false);
 
             // Net areas come back in cm2; multiplying by 100 gives mm2, e.g. 12.5 cm2 becomes 1250
@@ -154,9 +154,8 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
             b_buc.t_p = prStiffener.AttacedPlating.NetThickness;
             b_buc.R_eH_stiff = prStiffener.Yield;
             // Plate yield is the plain mean of the two attached plate panels, e.g. 235 and 315
-            // give 275. Both panels from GetAttachedEPPs are used here without a null check,
-            // unlike line 174.
-            b_buc.R_eH_plate = (psp_AftEPP.Yield + psp_FwdEPP.Yield) / 2;
+            // give 275. When only one attached panel exists, its yield is used alone.
+            b_buc.R_eH_plate = (object)psp_AftEPP == null ? psp_FwdEPP.Yield : (object)psp_FwdEPP == null ? psp_AftEPP.Yield : (psp_AftEPP.Yield + psp_FwdEPP.Yield) / 2;
             b_buc.sigma_x = sigma_x;
             b_buc.sigma_x_cor = sigma_x;
             b_buc.psi = 1;
