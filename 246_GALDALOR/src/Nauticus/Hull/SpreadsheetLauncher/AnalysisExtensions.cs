@@ -177,10 +177,11 @@ namespace GALDALOR.Nauticus.Hull.SpreadsheetLauncher
                 {
                     for (int i = 0; i < newCalc.Compartments.Compartment.Length; i++)
                     {
-                        // A changed item count is reported but does not set isEqual to false; only
-                        // value differences within equal-length compartments do.
+                        // A changed item count is reported and sets isEqual to false, as do value
+                        // differences within equal-length compartments.
                         if (newCalc.Compartments.Compartment[i].Item.Length != oldCalc.Compartments.Compartment[i].Item.Length)
                         {
+                            isEqual = false;
                             diffMessages.Append("Requested number of compartment data has changed from "
                                 + oldCalc.Compartments.Compartment[i].Item.Length + " to " + newCalc.Compartments.Compartment[i].Item.Length + "\n");
                         }
