@@ -204,7 +204,7 @@ namespace GALDALOR.Nauticus.Hull.SpreadsheetLauncher
                                 variable.Value = !shipData.CVesselClassNotationsAttr.IsmDryCargoNull() ? ((DryCargoNotationsEnum)shipData.CVesselClassNotationsAttr.mDryCargo).ToString() : string.Empty;
                                 break;
                             case Ship.Dll:
-                                variable.Value = !shipData.CVesselPrincipleDataAttr.IsmDllNull() ? shipData.CVesselPrincipleDataAttr.mDll.ToString() : string.Empty;
+                                variable.Value = !shipData.CVesselPrincipleDataAttr.IsmDllNull() ? shipData.CVesselPrincipleDataAttr.mDll.ToString(CultureInfo.InvariantCulture.NumberFormat) : string.Empty;
                                 break;
                             case Ship.ShipTypeRV5:
                                 // The RV5 ship type is given only when the rules are MELVENIX RV5. For
