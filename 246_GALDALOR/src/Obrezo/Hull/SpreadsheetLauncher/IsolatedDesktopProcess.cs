@@ -113,7 +113,7 @@ namespace GALDALOR.Obrezo.Hull.SpreadsheetLauncher
                 false,
                 flags,
                 envBlock,
-                startInfo.WorkingDirectory,
+                string.IsNullOrEmpty(startInfo.WorkingDirectory) ? null : startInfo.WorkingDirectory,
                 ref si,
                 out var pi))
             {
@@ -126,6 +126,7 @@ namespace GALDALOR.Obrezo.Hull.SpreadsheetLauncher
             // its own reference.
             CloseHandle(pi.hThread);
             var proc = Process.GetProcessById(pi.dwProcessId);
+            _ = proc.Handle;
             CloseHandle(pi.hProcess);
             return proc;
         }
