@@ -62,8 +62,10 @@ public class AutoCompletionUtil
     {
         List<ICompletionData> list = new List<ICompletionData>();
         // Empty parts are dropped, so "a..b" is treated as "a.b". An empty or all-dot string
-        // leaves no parts, and variStrs[0] then throws.
+        // leaves no parts and gives null.
         string[] variStrs = str.Split(new char[1] { '.' }, StringSplitOptions.RemoveEmptyEntries);
+        if (variStrs.Length == 0)
+            return null;
         AutoCompletionData data = GetEntry(variStrs[0]);
         // If the first part is not a known variable, it is treated as a type or namespace name and
         // its members are listed directly.
