@@ -37,9 +37,9 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         /// <param name="e">ExecutedRoutedEventArgs - source is DataTypesControl too</param>
         private void Delete_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            // The command source must be this control type; the delete key acts on the selected
+            // The control owning the binding must be this control type; the delete key acts on the selected
             // diagram node and removes the whole type, not a grid row.
-            var control = e.Source as DataTypesControl;
+            var control = sender as DataTypesControl;
             if (control == null) return;
 
             var node = control.diagram1.SelectedNode;
