@@ -134,7 +134,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                     var prop = RuleClass.AllProperties[MemberIndex];
                     if (prop.VarName != value)
                     {
-                        var duplicate = RuleClass.Properties.Keys.Any(prop => prop.Equals(value));
+                        var duplicate = RuleClass.Properties.Keys.Any(key => key.Equals(value));
                         var oldName = prop.VarName;
                         if (!duplicate)
                         {
@@ -432,7 +432,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
 
         private double AsDouble(string digit)
         {
-            return double.Parse(digit);
+            return double.Parse(digit, NumberStyles.Any, CultureInfo.InvariantCulture);
         }
 
         public string Value
