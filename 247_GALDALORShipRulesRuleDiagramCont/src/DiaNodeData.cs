@@ -1398,6 +1398,10 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             }
             // Assigning through the setter hooks the delete handler onto the clone's own list.
             d.Items = newItems;
+            // The clone gets its own port ellipses so changes to its ports or task do not reach this node.
+            d._ellipseStart = new DiaEllipseAttributes { IsStart = true, IsPortVisible = _ellipseStart.IsPortVisible };
+            d._ellipseComplete = new DiaEllipseAttributes { IsPortVisible = _ellipseComplete.IsPortVisible };
+            d.TaskItem = TaskItem;
             return d;
         }
 
