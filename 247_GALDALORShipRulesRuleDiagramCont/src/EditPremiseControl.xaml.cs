@@ -141,15 +141,15 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 ParentCtrl._selectedPremise.Predicate = p;
 
                 //Update picture
+                var picture = textBoxPictureSource.Text != "" ? new System.Drawing.Bitmap(textBoxPictureSource.Text) : null;
                 ParentCtrl.Picturestring = "";
                 ParentCtrl.Picturestring = textBoxPictureSource.Text;
                 ParentCtrl._selectedPremise.CellRange.PictureFile = textBoxPictureSource.Text;
 
                 if (ParentCtrl.Picturestring != "")
                 {
-                    // The file is loaded from the text box path, so an edited path that does not
-                    // exist throws outside the catch.
-                    ParentCtrl._selectedPremise.CellRange.Picture = new System.Drawing.Bitmap(textBoxPictureSource.Text);
+                    // The file was loaded from the text box path before the picture fields changed.
+                    ParentCtrl._selectedPremise.CellRange.Picture = picture;
                     ParentCtrl._selectedPremise.CellRange.PictureFile = ParentCtrl.Picturestring;
                 }
                 else if (ParentCtrl.Picturestring == "")
@@ -169,6 +169,10 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 var icon = MessageBoxImage.Error;
                 MessageBox.Show(messageBoxText, caption, button, icon);
             }
+            catch (ArgumentException ex)
+            {
+                MessageBox.Show(ex.Message, "Picture", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         private void btnCancel_Click(object sender, RoutedEventArgs e)
@@ -185,11 +189,12 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         private void listValues_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             //The the items are loaded through the XML file
-            if (TreeView1.SelectedValue.ToString() != "System.Windows.Controls.TreeViewItem Header:Variables Items.Count:" + ParentCtrl.Table.Variables.Count)
+            var item = TreeView1.SelectedValue;
+            if (item != null && item.ToString() != "System.Windows.Controls.TreeViewItem Header:Variables Items.Count:" + ParentCtrl.Table.Variables.Count)
             {
                 // The check skips the root "Variables" node by comparing its ToString text, which
                 // includes the variable count.
-                textBoxPremise.Text += " " + TreeView1.SelectedValue.ToString() + " ";
+                textBoxPremise.Text += " " + item.ToString() + " ";
             }
         }
     }
