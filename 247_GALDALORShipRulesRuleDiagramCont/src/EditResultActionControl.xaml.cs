@@ -178,7 +178,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         private void listValues_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             //The the items from the list are added through the XML file
-            if (TreeView1.SelectedValue.ToString() != "System.Windows.Controls.TreeViewItem Header:Variables Items.Count:" + ParentCtrl.Table.Variables.Count)
+            if (TreeView1.SelectedValue != null && TreeView1.SelectedValue.ToString() != "System.Windows.Controls.TreeViewItem Header:Variables Items.Count:" + ParentCtrl.Table.Variables.Count)
             {
                 textBoxResultAction.Text += " " + TreeView1.SelectedValue.ToString() + " ";
             }
