@@ -74,10 +74,10 @@ public partial class EditRuleControl : UserControl, IDisposable
 
         private void Paste_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            RuleNode ruleNode = listView.SelectedItem as RuleNode;
+            string copiedName = _copyRuleItem.RuleName;
 
             // make name
-            string newName = "Copy1Of" + ruleNode.Name;
+            string newName = "Copy1Of" + copiedName;
 
             // Find the first free name. For rule "X": "Copy1OfX", then "Copy2OfX", "Copy3OfX", and
             // so on until GetRule returns null.
@@ -87,15 +87,15 @@ public partial class EditRuleControl : UserControl, IDisposable
                 int idx = 2;
                 while (found != null)
                 {
-                    newName = "Copy" + idx + "Of" + ruleNode.Name;
+                    newName = "Copy" + idx + "Of" + copiedName;
                     found = Rulebase.GetRule(newName);
                     ++idx;
                 }
             }
 
-            // The copy is taken from the selected node's name, then added under the new unique
+            // The copy is taken from the copied rule's name, then added under the new unique
             // name.
-            Rule newRule = Rulebase.CopyRule(ruleNode.Name, newName);
+            Rule newRule = Rulebase.CopyRule(copiedName, newName);
             Rulebase.AddRule(newRule);
             UpdateListView();
         }
