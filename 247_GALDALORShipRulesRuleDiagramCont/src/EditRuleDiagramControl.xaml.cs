@@ -169,7 +169,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 List<FunctionalObject> childRules = RuleBaseManager.GetRuleDependencies(ruleItem);
 
                 // Each row steps 40 to the right per node. Two parents give x at 100 and 140 on y
-                // 90; the centre node reuses the last parent's point.
+                // 90; the centre node goes one row below, under the last parent.
                 double x = 100;
                 double y = 40;
                 
@@ -191,9 +191,10 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
 
                 RuleNode childNode = new RuleNode(this.Rulebase, ruleItem);
                 childNode.Key = ruleItem.Name;
-                // p is still the last parent's point, or (100,40) when there are no parents, so
-                // the centre node overlaps the last parent.
-                childNode.Location = p;
+                // The centre node sits in its own row 50 below the parents, under the last
+                // parent's x, or x 100 when there are no parents.
+                y += 50.0;
+                childNode.Location = new Point(p.X, y);
                 nodes.Add(childNode);
 
                 // add links from parents to child
@@ -203,8 +204,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                     links.Add(new UniversalLinkData { To = childNode.Name, From = nodeData.Name, Category = "Child" });
                 }
 
-                // The child row sits 50 below the parents at y 140, and x keeps counting on from
-                // where the parent row stopped.
+                // The child row sits 50 below the centre node at y 190, and x keeps counting on
+                // from where the parent row stopped.
                 y += 50.0;
                 nodeData = null;
 
