@@ -115,6 +115,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         /// </summary>
         private void InitComboOptimizeType()
         {
+            comboOptimizeType.Items.Clear();
             int index = 0;
             var item = new ComboBoxItem();
             var block = new TextBlock() { Text = "Minimize" };
@@ -138,6 +139,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         /// </summary>
         private void InitComboOptimizeMethod()
         {
+            comboOptimizeMethod.Items.Clear();
             int index = 0;
             var item = new ComboBoxItem();
             var block = new TextBlock() { Text = "Differential Evolution" };
@@ -247,7 +249,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             if (popup != null)
                 popup.Visible = false;
 
-            if (_taskmodels == null) return;
+            if (_taskmodels == null || _data == null) return;
             if (_taskmodels.Count <= 0) return;
 
             if (comboOptimizeType.SelectedIndex == 0)
@@ -279,7 +281,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         /// Shows the option fields that apply to the selected method: index 0 shows an evolution
         /// count, 1 shows max iterations, 2 shows no count, and 3 and 4 show an iteration count and
         /// hide the type combo. With optimisation off, everything is hidden, including the
-        /// result-set field, which only this branch changes.
+        /// result-set field, which is shown again when optimisation is on.
         /// </summary>
         private void UpdateVisible()
         {
@@ -287,6 +289,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             // must already be set by then.
             if (_data.OptimizeResult)
             {
+                txtResultSet.Visibility = Visibility.Visible;
+                lblResultSet.Visibility = Visibility.Visible;
                 if (comboOptimizeMethod.SelectedIndex == 0)
                 {
                     comboOptimizeType.Visibility = Visibility.Visible;
