@@ -141,6 +141,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
 
             // Types that declare input properties show only those, labelled with their UI name;
             // otherwise every public property not excluded by IsValidProperty is listed.
+            inputGrid.Children.Clear();
             if (properties.Count > 0)
             {
                 for (i = 0; i < properties.Count; i++)
@@ -164,8 +165,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                     Grid.SetColumn(txtBox, 1);
                     inputGrid.Children.Add(txtBox);
                 }
-                // This branch does not clear inputGrid first, so switching between two such types
-                // stacks the new controls over the old ones.
+                // inputGrid is cleared before this branch, so switching between two such types
+                // replaces the old controls.
                 return;
             }
 
