@@ -11,7 +11,7 @@ namespace GALDALOR.ShipRules.Common
     /// <summary>
     /// The ViewModel class.
     /// </summary>
-    public class ViewModel
+    public class ViewModel : INotifyPropertyChanged
     {
         /// <summary>
         /// Occurs when a property value changes.
