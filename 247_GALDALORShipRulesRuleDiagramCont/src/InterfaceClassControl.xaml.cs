@@ -77,7 +77,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             // MemberIndex assumes AddProperty and AddValue append at the end; with 3 properties
             // before the add, the new row gets index 3.
             if (data.RuleClass != null)
-                attrib.MemberIndex = data.RuleClass.Properties.Count - 1;
+                attrib.MemberIndex = data.RuleClass.AllProperties.Count - 1;
             else if (data.RuleEnum != null)
                 attrib.MemberIndex = data.RuleEnum.Symbols.Count - 1;
 
