@@ -40,9 +40,13 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 return true;
             }
             bool ret = base.ComputePoints();
-            // The flag is static and is cleared by the first route that recomputes, so one node
-            // move lets only the next ComputePoints call recompute.
-            DoUpdatePoints = false;
+            // The flag is static and stays set until the layout pass has run, so every link of a
+            // moved node recomputes; a stored route is replaced by the recomputed points so the
+            // new shape is kept.
+            if (ret && _linkData.Route.Count > 0)
+                UpdateRoute();
+            if (DoUpdatePoints)
+                Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new System.Action(() => DoUpdatePoints = false));
             return ret;
         }
 
