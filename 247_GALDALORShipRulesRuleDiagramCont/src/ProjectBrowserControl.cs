@@ -1055,7 +1055,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                     //Add the new node
                     TreeViewItem nodeTaskDiagram = this.nodeItemsAdd(selectedItem, fileName);
                     nodeTaskDiagram.ToolTip = fileNameAndPath;
-                    nodeTaskDiagram.Tag = GetTagNameFromParent((string)selectedItem.Tag);
+                    nodeTaskDiagram.Tag = tag;
                     nodeTaskDiagram.Name = NameFromFileName(fileName);
 
                     nodeTaskDiagram.ContextMenu = AddMenuItemsFile(CreateContextMenu());
@@ -1280,7 +1280,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             else if (tag == InterfacesTagName)
             {
                 RuleInterface ruleInterface = registry.RuleInterfaceManager.CreateInterface(fileName, filePath);
-                ruleInterface.CreateInterfaceClass("MyClass", new Guid().ToString()).Namespace = "Scripting";
+                ruleInterface.CreateInterfaceClass("MyClass", Guid.NewGuid().ToString()).Namespace = "Scripting";
 
                 registry.SaveAllChanges(false, out messageBoxResult, true);
                 registry.RuleProjectManager.CurrentProject.AddFile("interface", filePath);
@@ -1579,7 +1579,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
 
                 Registry registry = Registry.GetInstance();
 
-                if ((string)treeViewItem.Tag == TaskModelTagName)
+                if ((string)treeViewItem.Tag == TaskModelTagName || (string)treeViewItem.Tag == TaskModelTagNameTrue || (string)treeViewItem.Tag == TaskModelTagNameFalse)
                 {
                     registry.TaskModelManager.RemoveSessionByFileName((string)parentTreeViewItem.ToolTip, fileNameAndPath);
                 }
@@ -1681,6 +1681,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             {
                 Console.WriteLine("Error Run task model" + ": " + ex.Message);
                 this.Cursor = Cursors.Arrow;
+                MessageBox.Show("Error Run task model" + ": " + ex.Message, "Error", MessageBoxButton.OK);
             }
         }
 
