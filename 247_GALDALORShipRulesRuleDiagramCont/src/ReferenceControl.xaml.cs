@@ -62,15 +62,26 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             if (dlgOpenFile.ShowDialog() == true)
             {
                 string fileName = System.IO.Path.GetFileName(dlgOpenFile.FileName);
+                List<string> foundNamespaces;
+                try
+                {
+                    // The full path is needed here because the assembly must be loaded from disk
+                    // to read its types.
+                    foundNamespaces = FindNameSpaces(dlgOpenFile.FileName);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                    return;
+                }
+
                 // Only the bare file name is stored, so the directory chosen in the dialog is not
                 // kept in the model.
                 _model.AddReference(fileName);
 
                 listReferences.DataContext = _model.References;
 
-                // The full path is still needed here because the assembly must be loaded from disk
-                // to read its types.
-                _model.AddNamespaces(FindNameSpaces(dlgOpenFile.FileName));
+                _model.AddNamespaces(foundNamespaces);
 
                 listNamespaces.DataContext = _model.Namespaces;
 
