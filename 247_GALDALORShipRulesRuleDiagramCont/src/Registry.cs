@@ -495,7 +495,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             GetRulebaseFromFilenameComplete(resultItem);
 
             //Process next item in queue if we have one
-            if (_ruleLoadQueue.Count > 0)
+            while (_ruleLoadQueue.Count > 0)
             {
                 RuleLoadQueueItem deQueueItem = _ruleLoadQueue.Dequeue();
                 // A queued file may have been loaded meanwhile, for example as a dependency of the
@@ -513,6 +513,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                     // Starting again here cannot be queued, because the worker is no longer busy
                     // once it reports completion.
                     GetRulebaseFromFilenameStart(deQueueItem.Filename, deQueueItem.ActionType, deQueueItem.ExpandedTreeNode);
+                    break;
                 }
             }
         }
