@@ -317,9 +317,9 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls.Revisions
 			}
 
 			PercentProgress = percentProgress;
-			// userState must not be null; the one-argument overload passes InfoText, which stays
+			// userState may be null; the one-argument overload passes InfoText, which stays
 			// null until first set.
-			InfoText = userState.ToString();
+			InfoText = userState == null ? null : userState.ToString();
 		}
 
 		public bool CancellationPending
