@@ -30,7 +30,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         public override void Write(object o)
         {
             base.Write(o); 
-            OnMessageWritten((o != null) ? o.ToString() : string.Empty); 
+            if (o == null) OnMessageWritten(string.Empty); 
         }
 
         public override void Write(string message)
@@ -42,21 +42,18 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         public override void WriteLine(object o)
         {
             base.WriteLine(o); 
-            OnMessageWritten((o != null) ? o.ToString() : string.Empty); 
         }
         /// <summary>
-        /// The category is passed to the base listener only; handlers get the message without it.
+        /// The category is passed to the base listener, which prefixes it to the text that handlers receive.
         /// </summary>
         public override void Write(string message, string category)
         {
             base.Write(message, category);
-            OnMessageWritten(message);
         }
 
         public override void Write(object o, string category)
         {
             base.Write(o, category);
-            OnMessageWritten((o != null) ? o.ToString() : string.Empty);
         }
 
         public override void WriteLine(string message)
@@ -68,13 +65,11 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         public override void WriteLine(string message, string category)
         {
             base.WriteLine(message, category);
-            OnMessageWritten(message);
         }
 
         public override void WriteLine(object o, string category)
         {
             base.WriteLine(o, category);
-            OnMessageWritten((o != null) ? o.ToString() : string.Empty);
         }
 
         public class MessageWrittenEventArgs
