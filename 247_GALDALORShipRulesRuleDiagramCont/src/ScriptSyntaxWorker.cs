@@ -99,6 +99,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 _xamlFileSet = new MemoryStream();
                 TextRange al = new TextRange(document.ContentStart, document.ContentEnd);
                 al.Save(_xamlFileSet, DataFormats.Xaml);
+                _xamlFileSet.Position = 0;
                 _timeSet = DateTime.UtcNow;
             }
         }
@@ -211,6 +212,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                                 _xamlFileGet = new MemoryStream();
                                 TextRange al = new TextRange(_flowDocument.ContentStart, _flowDocument.ContentEnd);
                                 al.Save(_xamlFileGet, DataFormats.Xaml);
+                                _xamlFileGet.Position = 0;
                                 _timeFinish = DateTime.UtcNow;
                             }
                         }
