@@ -11,14 +11,14 @@ using GALDALOR.BRIX.Rules.Scripting;
 namespace GALDALOR.ShipRules.RuleDiagram.Controls
 {
     /// <summary>
-    /// Orders tree vertices for a layout by always reporting the first argument as smaller, so no
-    /// vertex is ever treated as equal to another.
+    /// Orders tree vertices for a layout by reporting every pair as equal, so no
+    /// vertex is ever ranked above another.
     /// </summary>
     public class SimpleComparer : IComparer<TreeVertex>
     {
         public int Compare(TreeVertex x, TreeVertex y)
         {
-            return -1;
+            return 0;
         }
     }
 }
