@@ -231,7 +231,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 if (!string.IsNullOrEmpty(imageRow))
                 {
                     imageBrushLRow = new ImageBrush();
-                    imageBrushLRow.ImageSource = new BitmapImage(new Uri(fileRow, UriKind.Relative));
+                    imageBrushLRow.ImageSource = new BitmapImage(new Uri(fileRow, UriKind.RelativeOrAbsolute));
                 }
 
 
@@ -285,7 +285,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 if (!string.IsNullOrEmpty(imageCell))
                 {
                     imageBrushLCell = new ImageBrush();
-                    imageBrushLCell.ImageSource = new BitmapImage(new Uri(fileCell, UriKind.Relative));
+                    imageBrushLCell.ImageSource = new BitmapImage(new Uri(fileCell, UriKind.RelativeOrAbsolute));
                 }
                 if (boxCell.Text == "")
                 {
@@ -540,7 +540,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 if (!string.IsNullOrEmpty(imageRow))
                 {
                     imageBrushLRow = new ImageBrush();
-                    imageBrushLRow.ImageSource = new BitmapImage(new Uri(abFileNameAndPath, UriKind.Relative));
+                    imageBrushLRow.ImageSource = new BitmapImage(new Uri(abFileNameAndPath, UriKind.RelativeOrAbsolute));
                 }
 
 
@@ -592,7 +592,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 if (!string.IsNullOrEmpty(imageCell))
                 {
                     imageBrushLCell = new ImageBrush();
-                    imageBrushLCell.ImageSource = new BitmapImage(new Uri(abFileNameAndPath, UriKind.Relative));
+                    imageBrushLCell.ImageSource = new BitmapImage(new Uri(abFileNameAndPath, UriKind.RelativeOrAbsolute));
                     // Cells with a picture get their border set here, and again below whether or
                     // not they have text.
                     boxCell.BorderThickness = new Thickness(0.5);
