@@ -39,6 +39,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             if (e.LeftButton == MouseButtonState.Pressed && _isDraging)
             {
                 Point currDragPosition = e.GetPosition(this);
+                currDragPosition.Offset(this.Left, this.Top);
                 double canvasMoveX = currDragPosition.X - _position.X;
                 double canvasMoveY = currDragPosition.Y - _position.Y;
                 if (Math.Abs(canvasMoveX) + Math.Abs(canvasMoveY) > 10)
@@ -58,6 +59,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         {
             // Captures the press point and the current window origin as the base for offsets.
             _position = e.GetPosition(this);
+            _position.Offset(this.Left, this.Top);
             _isDraging = true;
             _left = this.Left;
             _top = this.Top;
