@@ -273,12 +273,11 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls.Utilities
             if (MessageBox.Show("Du er gal!", "SINNSYK OPERASJON!", MessageBoxButton.YesNo) == MessageBoxResult.Yes) return;
 
             // Each call clears the output and asks for its own confirmation, so only the last
-            // call's log stays visible. The HSRPlating pair is applied twice.
+            // call's log stays visible.
             modCount += AddParamter("bucklinginf.", "bucklinginf:HSR_Ch6_Sc3_Buckling_Interface");
             modCount += AddParamter("HSRPlating.", "HSRPlating:HSRPlatingType");
             modCount += AddParamter("stiffener.", "stiffener:RULEST");
             modCount += AddParamter("HSRStiffener.", "HSRStiffener:HSRStiffenerType");
-            modCount += AddParamter("HSRPlating.", "HSRPlating:HSRPlatingType");
             modCount += AddParamter("HSRDesignLoads.", "HSRDesignLoads:HSRDesignLoadsType");
             modCount += AddParamter("ruleSS.", "ruleSS:RuleSectionScantlings");
             modCount += AddParamter("rhullgir.", "rhullgir:RHULLGIR");
@@ -485,9 +484,9 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls.Utilities
                 {
                     foreach (Rule r in rulesFound)
                     {
-                        // The pattern uses \b boundaries but is not escaped, matching the search
-                        // used to find these rules.
-                        string newRuleDef = Regex.Replace(r.RuleDefinition, @"\b" + searchString + @"\b", replaceString);
+                        // The pattern uses \b boundaries around the escaped word, matching the
+                        // search used to find these rules.
+                        string newRuleDef = Regex.Replace(r.RuleDefinition, @"\b" + Regex.Escape(searchString) + @"\b", replaceString);
 
                         if (r.RuleDefinition != newRuleDef)
                         {
@@ -648,8 +647,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls.Utilities
                 if (rule.RuleExpressionSyntax == ExpressionType.JavaScript)
                 {
                     // The plain IndexOf is a cheap pre-filter before the regex. The search word is
-                    // not escaped, so "." or "(" in it act as pattern syntax.
-                    if (rule.RuleDefinition.IndexOf(searchString) >= 0 && System.Text.RegularExpressions.Regex.IsMatch(rule.RuleDefinition, @"\b" + searchString + @"\b"))
+                    // escaped, so "." or "(" in it are matched literally.
+                    if (rule.RuleDefinition.IndexOf(searchString) >= 0 && System.Text.RegularExpressions.Regex.IsMatch(rule.RuleDefinition, @"\b" + System.Text.RegularExpressions.Regex.Escape(searchString) + @"\b"))
                     {
                         if (!result.Contains(rule))
                         {
@@ -842,9 +841,9 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls.Utilities
             StringBuilder newpara = new StringBuilder();
             foreach (string part in partsOfPara)
             {
-                // Matching is by substring. For example, a definition of "a:T" drops both "a:T"
-                // and "xa:T", and an empty definition drops every part.
-                if (!part.Contains(parameterDef))
+                // Matching is by the whole trimmed part, so a definition of "a:T" drops "a:T"
+                // but not "xa:T".
+                if (part.Trim() != parameterDef.Trim())
                     newpara.Append(part.Trim() + ", ");
             }
             string replacePara = "";
@@ -853,9 +852,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls.Utilities
             if (newpara.Length > 0)
                 replacePara = newpara.Remove(newpara.Length - 2, 2).ToString();
 
-            // Replaces every occurrence of the old parameter text in the whole definition, not
-            // only the occurrence between these brackets.
-            string rbDef = ruleDef.Replace(presentParam, replacePara);
+            // Replaces only the parameter text between these brackets.
+            string rbDef = ruleDef.Substring(0, startBracket + 1) + replacePara + ruleDef.Substring(endBracket);
 
             // Moves the caller's index just past the rewritten parameter list, so a repeated call
             // scanning from this index starts after the list it just edited.
@@ -918,15 +916,14 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls.Utilities
             string ruleDefinition = rule.RuleDefinition;
             int funcStart = GetIndexOfFunctionDefinition(rule);
 
-            // The function name is inserted into the pattern without escaping, so regex
-            // metacharacters in it act as pattern syntax.
-            MatchCollection mc = Regex.Matches(ruleDefinition, @"\b" + functionName + @"\b");
+            // The function name is escaped, so "." or "(" in it are matched literally.
+            MatchCollection mc = Regex.Matches(ruleDefinition, @"\b" + Regex.Escape(functionName) + @"\b");
             for (int i = 0; i < mc.Count; i++)
             {
                 // Re-runs the match on the edited text on each pass, because earlier removals
                 // shift the positions of later calls. The loop still runs the count from the
                 // unedited text.
-                int next = Regex.Matches(ruleDefinition, @"\b" + functionName + @"\b")[i].Index;
+                int next = Regex.Matches(ruleDefinition, @"\b" + Regex.Escape(functionName) + @"\b")[i].Index;
                 ruleDefinition = RemoveParameter(ruleDefinition, variableName, ref next);
                 count++;
 
