@@ -31,7 +31,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls.Utilities
             int indexStart = strRuleDef.IndexOf("//");
             int indexEnd = 0;
             int strLen = strRuleDef.Length;
-            while (indexEnd >= 0 && indexStart > indexEnd)
+            while (indexEnd >= 0 && indexStart >= indexEnd)
             {
                 // add the slice
                 string slice = strRuleDef.Substring(indexEnd, indexStart - indexEnd).Trim();
@@ -40,7 +40,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls.Utilities
                     def.AppendLine(slice);
                 }
                 indexEnd = strRuleDef.IndexOf("\n", indexStart);
-                indexStart = strRuleDef.IndexOf("//", indexEnd);
+                indexStart = indexEnd >= 0 ? strRuleDef.IndexOf("//", indexEnd) : -1;
             }
             if (indexEnd >= 0)
             {
@@ -140,7 +140,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls.Utilities
         internal bool IsPublic()
         {
             // check for the isPublic attribute to be true
-            MatchCollection mc = Regex.Matches( _ruleDef, @"IsPublic\b=\btrue" );
+            MatchCollection mc = Regex.Matches( _ruleDef, @"IsPublic\s*=\s*true" );
             return ( mc.Count > 0 );
         }
 
