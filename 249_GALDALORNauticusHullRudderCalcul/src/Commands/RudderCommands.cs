@@ -449,7 +449,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Commands
 
         private void Command_RudderPrint(object sender, ExecutedRoutedEventArgs e)
         {
-            RudderReport();
+            RudderPrint();
         }
 
         /// <summary>
