@@ -38,10 +38,13 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Extensions
         /// <param name="value">value</param>
         public static void SetValue(TextBlock textBlock, string value)
         {
-            // Storing the value raises the change callback, which calls this method again with the
-            // same string. The second store changes nothing, so no further callback fires and the
-            // recursion stops after one extra pass.
-            textBlock.SetValue(ValueProperty, value);
+            // The value is stored only when it differs from the current one. Storing it raises the
+            // change callback, which calls this method again with the same string; that call skips
+            // the store, so a binding on the property stays in place and the recursion stops.
+            if (GetValue(textBlock) != value)
+            {
+                textBlock.SetValue(ValueProperty, value);
+            }
 
             // The old inlines are removed first, so a null or empty value leaves the block blank
             // rather than showing stale text.
