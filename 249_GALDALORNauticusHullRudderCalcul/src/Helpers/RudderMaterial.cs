@@ -80,7 +80,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers
 			var shipData = GetShipData();
 			// With no grade set, the first ship material becomes the grade. The handler attached
 			// above may already react to this assignment.
-			if (string.IsNullOrEmpty(MaterialGrade) && shipData.Materials.MaterialList.Count > 0) { MaterialGrade = shipData.Materials.MaterialList.First().Name; }
+			if (string.IsNullOrEmpty(MaterialGrade) && shipData != null && shipData.Materials.MaterialList.Count > 0) { MaterialGrade = shipData.Materials.MaterialList.First().Name; }
 
 			// A grade found in the ship's materials fixes REH to its yield and K to the rule
 			// value. Otherwise the stored REH and K are kept.
@@ -254,7 +254,10 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Helpers
 			// Infinity marks "not found". Callers use REH and K only when the method returns true.
 			REH = double.PositiveInfinity;
 			K = double.PositiveInfinity;
-			foreach (var material in GetShipData().Materials.MaterialList)
+			var shipData = GetShipData();
+			if (shipData == null)
+				return false;
+			foreach (var material in shipData.Materials.MaterialList)
 			{
 				// The first exact, case-sensitive name match wins.
 				if (material.Name == materialName)
