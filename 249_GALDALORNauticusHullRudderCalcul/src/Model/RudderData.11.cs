@@ -929,16 +929,17 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
         }
         // {% endid %}
 
+        private double _coneMc0Value;
+
         // {% id='_cone_do-to_mc' scope='object' label='Axial pull moment on coupling' %}
         public double ConeMc0
         {
-            // The getter and setter use the same backing field as ConeMb0. Writing either property
-            // changes what both return, and the notification raised names only ConeMc0.
-            get { return _coneMb0; }
+            // The getter and setter use their own backing field, separate from ConeMb0.
+            get { return _coneMc0Value; }
             set
             {
-                if (value.Equals(_coneMb0)) return;
-                SetValue(ref _coneMb0, value, () => ConeMc0);
+                if (value.Equals(_coneMc0Value)) return;
+                SetValue(ref _coneMc0Value, value, () => ConeMc0);
             }
         }
         // {% endid %}
