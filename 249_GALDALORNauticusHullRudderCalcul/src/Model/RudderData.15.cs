@@ -120,8 +120,8 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             CMaterialData cmd = new CMaterialData()
             {
                 Item = "Rudder Stock",
-                Material = StockYield,
-                Descr = StockOption,
+                Material = ShaftYield,
+                Descr = ShaftOption,
                 ReH = rdReH.PropertyDecimals == null ? ShaftREH.ToString() : String.Format(rdReH.StringFormat, ShaftREH),
                 k = rdK.PropertyDecimals == null ? ShaftF1.ToString() : String.Format(rdK.StringFormat, ShaftF1)
             };
