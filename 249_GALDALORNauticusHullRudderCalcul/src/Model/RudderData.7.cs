@@ -773,6 +773,11 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             else
             {
                 endsc = GeometryHornList.Count;
+                if (endsc == 0)
+                {
+                    oIstat = 2;
+                    return;
+                }
             }
 
             double[] x1 = new double[endsc];
