@@ -126,8 +126,8 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
 			}
 
 			// Search for minimum
-			l = 0;
-			j = 0;
+			l = ktrC[0];
+			j = ktrC[0];
 			for (i = 0; i < p; i++)
 			{
 				if (y[ktrC[i]] < y[l])
