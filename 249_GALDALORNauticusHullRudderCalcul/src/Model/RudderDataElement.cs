@@ -77,7 +77,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
                 // and 1.5 give "1.50".
                 if (PropertyDecimals != null)
                 {
-                    result = string.Format(StringFormat, result);
+                    result = string.Format(CultureInfo.InvariantCulture, StringFormat, result);
                 }
                 return result;
             }
@@ -206,8 +206,8 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
 
         public override int GetHashCode()
         {
-            // Throws when PropertyName is null, which is the case for names unknown to RudderData.
-            return PropertyName.GetHashCode();
+            // PropertyName is null for names unknown to RudderData; those elements hash to 0.
+            return PropertyName?.GetHashCode() ?? 0;
         }
     }
 }
