@@ -511,7 +511,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
         }
 
         /// <summary>
-        /// Asks the user first. Returns true only on Yes, after the child has been removed.
+        /// Asks the user first. Returns true only on Yes, after the rudder has been removed.
         /// </summary>
         protected bool Delete(RudderPart rud)
         {
@@ -535,7 +535,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
         {
             using (UndoTransactionScope scope = BeginUndoScope())
             {
-                Children.Remove(rud);
+                GetWorkspace().Items.Remove(rud);
                 scope.Complete();
             }
         }
