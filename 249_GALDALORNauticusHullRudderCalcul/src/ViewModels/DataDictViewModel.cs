@@ -24,8 +24,8 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
         {
             get
             {
-                // ToList takes a snapshot on first read, so records added later to the Items array
-                // are not in this list.
+                // ToList takes a snapshot on first read; Add clears it, so the next read takes a new
+                // one with the added record.
                 if (_DataDict == null)
                     _DataDict = (from item in _RudderModel.RudderData.Items where item.GetType() == typeof(RudderDataModelDataDict)
                                  select (RudderDataModelDataDict)item).ToList();
@@ -59,8 +59,9 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
 
             _RudderModel.RudderData.Items = _RudderModel.RudderData.Items.Concat(newArray).ToArray();
 
-            // The cached _DataDict is not rebuilt here, so bindings that re-read DataDict still
-            // get the earlier snapshot.
+            // The cached _DataDict is cleared here, so bindings that re-read DataDict get a
+            // fresh snapshot.
+            _DataDict = null;
             RaisePropertyChanged("DataDict");
         }
 
