@@ -26,8 +26,12 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             {
                 // The query is cached on first read, and ToList re-runs it on every read.
                 if (_rudderHornCrossSection == null)
+                {
+                    if (_rudderModel.RudderData == null)
+                        return new List<RudderDataModelRudderHornCrossSectionData>();
                     _rudderHornCrossSection = from item in _rudderModel.RudderData.Items where item.GetType() == typeof(RudderDataModelRudderHornCrossSectionData)
                                               select (RudderDataModelRudderHornCrossSectionData)item;
+                }
                 return _rudderHornCrossSection.ToList();
             }
             set
