@@ -261,7 +261,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
                             }
                             else
                             {
-                                bookmark = bookmark.Substring(0, ind4);
+                                bookmark = bookmark.Substring(0, ind4 >= 0 ? ind4 : ind3);
                             }
                         }
                         if (bookmark.Length > 0)
