@@ -237,7 +237,7 @@ namespace GALDALOR.BRIX.Win.Toolbox
 
 		private void comboBox_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			FilterOnItem(comboBox.SelectedValue.ToString());
+			FilterOnItem(Convert.ToString(comboBox.SelectedValue));
 		}
 
 		public string SelectedFilterItem
@@ -246,10 +246,10 @@ namespace GALDALOR.BRIX.Win.Toolbox
 			{
 				// Mirrors the blank and placeholder rules in FilterOnItem, so both return an empty
 				// string.
-				if (comboBox.SelectedValue.ToString().Length == 0 || comboBox.SelectedValue.ToString() == FirstItem)
+				if (Convert.ToString(comboBox.SelectedValue).Length == 0 || Convert.ToString(comboBox.SelectedValue) == FirstItem)
 					return String.Empty;
 				else
-				return comboBox.SelectedValue.ToString();
+				return Convert.ToString(comboBox.SelectedValue);
 			}
 		}
 	}
