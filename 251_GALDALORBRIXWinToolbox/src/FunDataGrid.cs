@@ -133,7 +133,7 @@ namespace GALDALOR.BRIX.Win.Toolbox
             // throwing.
             if (tableStyle >= TableStyles.Count)
             {
-                tTableStyle = new DataGridTableStyle();
+                tTableStyle = new FunDataGridTableStyle();
                 TableStyles.Add(tTableStyle);
             }
             else
@@ -544,7 +544,7 @@ namespace GALDALOR.BRIX.Win.Toolbox
             HitTestInfo hTest = HitTest(e.X, e.Y);
             try
             {
-                if (hTest.Type == HitTestType.Cell)
+                if (hTest.Type == HitTestType.Cell && TableStyles.Count > 0)
                 {
                     // Check the current column's calendar type
                     DataGridTableStyle tableStyle = TableStyles[0];
