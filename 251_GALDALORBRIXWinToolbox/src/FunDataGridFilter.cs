@@ -222,7 +222,7 @@ namespace GALDALOR.BRIX.Win.Toolbox
         {
             if (filterToAdd.Length > 0)
             {
-                if (filter.Length > 0) filter = filter + " AND " + filterToAdd;
+                if (filter.Length > 0) filter = "(" + filter + ") AND (" + filterToAdd + ")";
                 else filter = filterToAdd;
             }
         }
