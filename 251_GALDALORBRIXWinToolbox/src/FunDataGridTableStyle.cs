@@ -108,7 +108,7 @@ namespace GALDALOR.BRIX.Win.Toolbox
             // A column index at or past the styles count gives null. A column style not in the
             // collection gives index -1, which passes this test, so the indexer is then called
             // with -1.
-            if(GridColumnStyles.Count > column)
+            if(mToolTipCallbacks != null && GridColumnStyles.Count > column)
                 return((CellToolTipHandler)mToolTipCallbacks[GridColumnStyles[column]]);
             else
                 return(null);
