@@ -261,8 +261,8 @@ namespace GALDALOR.BRIX.Win.Toolbox
                             if (l != null)
                             {
                                 // A Tag of "H1" or "H2", in any letter case, marks a label as a
-                                // heading; a Tag that is not a string throws on this cast.
-                                string s = (string)l.Tag;
+                                // heading; a Tag that is not a string is ignored.
+                                string s = l.Tag as string;
                                 if (s != null)
                                 {
                                     if (s.ToUpper().Equals("H1") && l.Font != FunGuiStandard.HeaderFont1) l.Font = FunGuiStandard.HeaderFont1;
