@@ -72,6 +72,7 @@ namespace GALDALOR.BRIX.Win.Toolbox
         protected override void Abort(int rowNum)
         {
             this.isEditing = false;
+            this.columnUserControl.Bounds = Rectangle.Empty;
             this.columnUserControl.ColumnValueChanged -= new ColumnValueEventHandler(columnUserControl_ColumnValueChanged);
             this.Invalidate();
         }
