@@ -205,9 +205,10 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                         {
                             foreach (var surf in combinedGroup.Item2)
                             {
-                                // The out parameter is reassigned on each pass, so after the loop
-                                // copies holds only the last sub-surface's splits.
-                                CopySurfaces_PureCopy(input, part, surf, out copies);
+                                // Each sub-surface's splits are added, so after the loop copies
+                                // holds the splits of all sub-surfaces.
+                                CopySurfaces_PureCopy(input, part, surf, out var surfCopies);
+                                copies.AddRange(surfCopies);
                             }
                         }
                         var combinedCopy = CreateCombinedSurfaceCommand.Create(part, combinedGroup.Item1.Name, copies);
@@ -376,9 +377,8 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                     copies.AddRange(copiesOfCurrent);
                     if (mergeNewSplitsIntoCombinedPanel)
                     {
-                        // copies also holds earlier surfaces' results, so wizard properties from
-                        // this original are set on all copies gathered so far.
-                        SetWizardPropertiesOnCopy(surf, null, copies, copyInput, copyMap);
+                        // Wizard properties from this original are set only on its own copies.
+                        SetWizardPropertiesOnCopy(surf, null, copiesOfCurrent, copyInput, copyMap);
                     }
                 }
             }
@@ -570,9 +570,9 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
         {
             var transformInfo = input.CreateTransformationInfo();
 
-            // Only planes at a constant X, Y or Z can be rebuilt; any other plane returns null and
-            // the caller falls back to a direct copy.
-            if (plane.HasConstantCoordinateValue(out var axis, out var value))
+            // Only planes at a constant X, Y or Z can be rebuilt; any other plane, or no plane,
+            // returns null and the caller falls back to a direct copy.
+            if (plane != null && plane.HasConstantCoordinateValue(out var axis, out var value))
             {
                 var posStr = SurfaceGeometryConceptsCommands.GetStringFromDouble(
                     transformInfo.TransformCoordinate(value, axis), axis.ToEnumCoordinate());
@@ -759,7 +759,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 
                 if (TryGetPlane(surface, out var currentPlane))
                 {
-                    var samePlaneGroup = planesToSurface.FirstOrDefault(p => p.Item1.IsSamePlaneAs(currentPlane));
+                    var samePlaneGroup = planesToSurface.FirstOrDefault(p => p.Item1 != null && p.Item1.IsSamePlaneAs(currentPlane));
                     if (samePlaneGroup != null)
                     {
                         samePlaneGroup.Item2.Add(surface);
@@ -897,12 +897,12 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                 else if (surface.TryGetCombinedSurface(out var combined))
                 {
                     var group = combinedToSurfaces.FirstOrDefault(g => g.Item1 == combined);
-                    // When the group is missing, or already holds this surface, a new group is
-                    // added for the same combined surface, so one combined surface can end up in
-                    // more than one group.
-                    if (group != null && !group.Item2.Contains(surface))
+                    // A new group is added only when none exists for this combined surface; a
+                    // surface the group already holds is not added again.
+                    if (group != null)
                     {
-                        group.Item2.Add(surface);
+                        if (!group.Item2.Contains(surface))
+                            group.Item2.Add(surface);
                     }
                     else
                     {
