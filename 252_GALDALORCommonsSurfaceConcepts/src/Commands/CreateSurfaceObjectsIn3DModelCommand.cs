@@ -997,10 +997,9 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                         localData.SurfacesInThisProcess.UnionWith(allOwners);
                     }
 
-                    // The combined owner is built from the port combined owner, not the mirrored
-                    // one just made. The mirrored owner is only used to fill the set of surfaces
-                    // in this process.
-                    inputOwnerSurfaceMirrored = Global3DModelOwnerSurface.CreateCombinedOwner(combinedOwner);
+                    // The combined owner for the starboard pass is built from the mirrored one
+                    // just made.
+                    inputOwnerSurfaceMirrored = Global3DModelOwnerSurface.CreateCombinedOwner(mirroredCombinedOwner);
                 }
                 else
                 {
