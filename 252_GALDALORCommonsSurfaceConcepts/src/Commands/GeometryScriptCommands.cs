@@ -499,8 +499,8 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 
 		/// <summary>
 		/// Selects the first surface with a matching Name and then the first scantlings panel with
-		/// that name. The panel selection always runs last and clears any surface selection, even
-		/// when no panel matched and the panel is null.
+		/// that name. The panel selection runs last and replaces any surface selection when a panel
+		/// matched.
 		/// </summary>
 		public void SelectByName(string name)
 		{
@@ -515,7 +515,8 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 
 			//Search in scantlings panels
 			var panel = part.Surfaces.Select(s => s.ScantlingsPanel).Where(p => p != null).FirstOrDefault(p => p.Name == name);
-			Select(panel);
+			if (panel != null)
+				Select(panel);
 		}
 
 		public void SelectByScriptableName(string scriptableName)
