@@ -254,6 +254,14 @@ public abstract class GeometryScriptCommandsBase
 
             builder.Append("]");
         }
+        else if (parameter is double doubleValue)
+        {
+            builder.Append(doubleValue.ToString(CultureInfo.InvariantCulture));
+        }
+        else if (parameter is float floatValue)
+        {
+            builder.Append(floatValue.ToString(CultureInfo.InvariantCulture));
+        }
         else
         {
             builder.Append(parameter);
