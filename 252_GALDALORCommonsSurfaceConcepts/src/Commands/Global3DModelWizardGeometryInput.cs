@@ -278,8 +278,8 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
         public LengthParameter V { get; }
 
         /// <summary>
-        /// A straight point is checked first, and the radius branch also needs IsStraight, so the
-        /// radius form is never produced here.
+        /// A straight point is checked first; otherwise a point with a positive radius gets the
+        /// radius form.
         /// </summary>
         public string GetScriptCommand()
         {
@@ -288,7 +288,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
             {
                 return $"Create{knuckleText}PointOnUVCurve_Straight({U.GetExpressionScript()}, {V.GetExpressionScript()})";
             }
-            else if (Radius != null && Radius.ValueInMeter > 0 && IsStraight)
+            else if (Radius != null && Radius.ValueInMeter > 0)
             {
                 return $"CreatePointOnUVCurve_WithRadius({U.GetExpressionScript()}, {V.GetExpressionScript()}, {Radius.GetExpressionScript()})";
             }
