@@ -43,13 +43,13 @@ namespace GALDALOR.Commons.SurfaceConcepts
             switch (coordinate)
             {
                 case EnumCoordinate.X:
-                    expression = ParentPoint?.X.Expression;
+                    expression = ParentPoint?.X?.Expression;
                     break;
                 case EnumCoordinate.Y:
-                    expression = ParentPoint?.Y.Expression;
+                    expression = ParentPoint?.Y?.Expression;
                     break;
                 case EnumCoordinate.Z:
-                    expression = ParentPoint?.Z.Expression;
+                    expression = ParentPoint?.Z?.Expression;
                     break;
             }
 
