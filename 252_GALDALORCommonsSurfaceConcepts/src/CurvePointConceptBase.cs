@@ -173,7 +173,10 @@ namespace GALDALOR.Commons.SurfaceConcepts
             AngleInCode = originalCurvePoint.AngleInCode;
             AngleOutCode = originalCurvePoint.AngleOutCode;
 
-            // DirectionIn and DirectionOut are not copied here.
+            // DirectionIn and DirectionOut are transformed through the copy or mirror like the angles.
+            DirectionIn = transInfo.TransformRelativeVector(originalCurvePoint.DirectionIn);
+            DirectionOut = transInfo.TransformRelativeVector(originalCurvePoint.DirectionOut);
+
             if (originalCurvePoint.RoundRadius != null)
                 RoundRadius = new LengthParameter(originalCurvePoint.RoundRadius.ValueInMeter);
 
