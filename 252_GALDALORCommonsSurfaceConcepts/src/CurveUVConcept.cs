@@ -275,7 +275,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             sb.AppendFormat("\tnew Point3DS({0}, {1}, {2})\n}};\n", lastItem.X.ToString(System.Globalization.CultureInfo.InvariantCulture), lastItem.Y.ToString(System.Globalization.CultureInfo.InvariantCulture), lastItem.Z.ToString(System.Globalization.CultureInfo.InvariantCulture));
             sb.AppendFormat("curve{0}.Create({1}, knots{0}, ctrlPts{0}, weights{0});", this.Name, this.Degree);
 
-            sb.AppendFormat("patch.TrimCurves.Add(curve{0});", this.Name);
+            sb.AppendFormat("patch.TrimCurves.Add(curve{0});\n", this.Name);
 
             sb.AppendFormat("#endregion End {0}\n", this.Name);
         }
