@@ -56,9 +56,9 @@ namespace GALDALOR.Commons.SurfaceConcepts
                             retList.Add(curCurve);
                             curvesUsed.Add(curve);
                             curEndPoint = otherPoint;
-                            // The loop ends when the far end equals the start point exactly, not
-                            // within tolerance.
-                            if (curEndPoint == startPoint && retList.Count > 0)
+                            // The loop ends when the far end meets the start point of the first
+                            // curve within the curves' tolerance.
+                            if ((curEndPoint == startPoint || curves[0].GetOtherPoint(curEndPoint.Value) == curves[0].GetEndPoint()) && retList.Count > 0)
                             {
                                 return retList;
                             }
@@ -94,8 +94,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
             }
             
             int tries = 0;
-            // Passes are capped at the number of curves plus one, because a pass that finds no
-            // loop removes nothing.
+            // Passes are capped at the number of curves plus one; a pass that finds no loop drops
+            // the first leftover curve, which cannot start a loop.
             while (tries <= curves.Count && leftOverCurves.Count > 0)
             {
                 tries++;
@@ -107,6 +107,10 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         leftOverCurves.Remove(curve);
                     }
                     retList.Add(curves2);
+                }
+                else
+                {
+                    leftOverCurves.RemoveAt(0);
                 }
             }
             return retList;
