@@ -177,8 +177,12 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 return true;
             }
 
-            // Limits are compared by index, which assumes this panel has at least as many limits
-            // as the reference panel and in the same order.
+            // Limits are compared by index, in the same order; a panel with more limits than the
+            // reference panel counts as changed.
+            if (OppositeLimits.Count > referencedLimitPanel.OppositeLimits.Count)
+            {
+                return false;
+            }
             for (int i = 0; i < OppositeLimits.Count; i++)
             {
                 GeneralPanelLimit thisLimit = OppositeLimits[i];
