@@ -511,8 +511,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
 				if (updateModel)
 				{
-					// With updateModel true, this requires a NodeSurface.
-					NodeSurface.PreserveOutsideDuringGeometryOperation(() =>
+					// Without a NodeSurface, the action runs directly.
+					PreserveOutsideDuringGeometryOperation(() =>
 					{
 						ParentPart?.OnNodeCreatedOrMoved(node, new HashSet<SurfaceConceptBase>(changedPanels));
 					});
