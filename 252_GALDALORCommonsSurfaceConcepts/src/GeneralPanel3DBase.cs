@@ -406,7 +406,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         if (limitPanel.OppositeLimits.Any(l => l.Surface.Value == this))
                         {
                             panels.Add(otherPanel);
-                            break;
+                            continue;
                         }
                     }
 
