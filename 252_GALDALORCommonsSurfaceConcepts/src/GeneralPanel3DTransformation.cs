@@ -164,8 +164,11 @@ namespace GALDALOR.Commons.SurfaceConcepts
             if (referencePanel is IGeneralPanel3DTransformed &&
                 !referencePanel.UseReferenceSurface.Value)
             {
-                // Panel.Value is read without a HasValue check here, unlike the add branch below.
-                generalPanel.DataFlowEntry.ClearReference(this.Panel.Value);
+                // Panel.Value is read only when a reference is set, as in the add branch below.
+                if (this.Panel.HasValue)
+                {
+                    generalPanel.DataFlowEntry.ClearReference(this.Panel.Value);
+                }
                 generalPanel.DataFlowEntry.ClearReference(this.ValueX);
                 generalPanel.DataFlowEntry.ClearReference(this.ValueY);
                 generalPanel.DataFlowEntry.ClearReference(this.ValueZ);
