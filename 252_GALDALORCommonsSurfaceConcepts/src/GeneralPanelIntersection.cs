@@ -94,7 +94,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             List<UVNode> uvNodes = this.Point2Ds.OfType<UVNode>().ToList();
             // A panel whose parent copies a reference surface never draws its own nodes in 2D,
             // since its nodes come from the reference.
-            if (gp.GetParent() is IGeneralPanel3DTransformed parent &&
+            if (gp?.GetParent() is IGeneralPanel3DTransformed parent &&
                 parent.UseReferenceSurface.Value)
             {
                 return false;
