@@ -68,14 +68,14 @@ namespace GALDALOR.Commons.SurfaceConcepts.GeneralPanels
             }
 
             // When nodes and curve points match one to one, the index is used directly. Example: 4
-            // nodes, start at index 3, needs curve point 4, which does not exist, so null is
-            // returned.
+            // nodes, start at index 3, wraps round to curve point 0 for the closing segment.
             if (parent.UVNodes.Count == parent.Curve.CurvePoints.Count)
             {
                 var startIndex = parent.UVNodes.IndexOf(Segment.StartNode.Value);
-                if (startIndex >= 0 && parent.Curve.CurvePoints.Count > startIndex + 1)
+                if (startIndex >= 0)
                 {
-                    return new Tuple<CurvePoint, CurvePoint>(parent.Curve.CurvePoints[startIndex], parent.Curve.CurvePoints[startIndex + 1]);
+                    var endIndex = (startIndex + 1) % parent.Curve.CurvePoints.Count;
+                    return new Tuple<CurvePoint, CurvePoint>(parent.Curve.CurvePoints[startIndex], parent.Curve.CurvePoints[endIndex]);
                 }
                 return null;
             }
