@@ -285,7 +285,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                     if (surface.GraphicsContainer.DataFlowEntry == null)
                     {
                         DataFlowService.Service?.Register("Geometry",
-                            base.ScriptableName + "GraphicsContainer", surface.GraphicsContainer);
+                            base.ScriptableName + surface.Name + "GraphicsContainer", surface.GraphicsContainer);
                     }
                 }
             }
