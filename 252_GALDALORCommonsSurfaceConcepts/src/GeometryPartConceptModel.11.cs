@@ -176,6 +176,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         public void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             info.AddValue("_classVersion", _classVersion);
+            info.AddValue("StoredCasheFromBinaryFile", StoredCacheFromBinaryFile);
         }
 
         /// <summary>
