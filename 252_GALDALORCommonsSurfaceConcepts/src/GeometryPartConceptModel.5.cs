@@ -34,7 +34,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             if (newMultiPanel != null)
             {
                 var undoRedoAction = new CollectionChangeUndoRedoActionNoCommand(
-                    Surfaces,
+                    CombinedPanels,
                     NotifyCollectionChangedAction.Add,
                     new List<MultiGeneralPanel3D> { newMultiPanel },
                     null,
