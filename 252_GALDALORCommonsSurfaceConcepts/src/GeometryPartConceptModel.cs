@@ -134,6 +134,13 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 tempGeoPart.TryMapCompartments = geometryPart != null && geometryPart.TryMapCompartments;
 
                 SetGeometryPartFromConcepts(tempGeoPart);
+                if (geometryPart != null)
+                {
+                    // The shared surfaces, curves and points keep pointing at the live part.
+                    foreach (var s in tempGeoPart.Surfaces) { s.GeometryPart = geometryPart; }
+                    foreach (var c in tempGeoPart.Curves) { c.GeometryPart = geometryPart; }
+                    foreach (var p in tempGeoPart.Points) { p.GeometryPart = geometryPart; }
+                }
                 return tempGeoPart;
             }
         }
