@@ -1705,6 +1705,11 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                 // For each cross-section, the centre-line point at that section's X nearest its
                 // start point is taken.
                 var candidatePoint = userGivenCurve.IntersectAxisAllSolutions(EnumIntersectPlane.X, x).GetObjectWithMinValue(p => p.DistanceToSquared(xCurvePoint));
+                if (candidatePoint == null)
+                {
+                    error = "Outer shell wizard: User-given centre line curve ignored. The centre line curve does not reach the X position of curve " + cCurve.Name;
+                    return false;
+                }
 
                 //User-given curve intersection point not near the start point on the start curve (or end, next iteration):
                 if (userGivenCurve.IsPointInCurvePoints(candidatePoint.Point3D) && xCurvePoint.DistanceToSquared(candidatePoint) > 0.000001)
