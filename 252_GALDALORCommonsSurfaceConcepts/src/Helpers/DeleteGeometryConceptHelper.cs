@@ -159,8 +159,9 @@ public class DeleteGeometryConceptHelper
                 DeleteConceptsAndDependencies(conceptToDelete, deleteSourcesIfPossible, keepShapeOnTargets);
             }
 
-            // Only targets that were updated and kept are rebuilt. Deleted ones never enter the
-            // set.
+            // Only targets that were updated and kept are rebuilt. Ones deleted later are dropped
+            // from the set first.
+            _surfacesToRebuild.RemoveWhere(s => _conceptsAboutToBeDeleted.Contains(s));
             GeometryPartConceptModel.BuildAllGeometry(null, null, _surfacesToRebuild,
                 GeometryAsyncService.Service, null);
             
