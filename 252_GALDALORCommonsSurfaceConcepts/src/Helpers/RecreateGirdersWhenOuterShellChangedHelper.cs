@@ -160,15 +160,15 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
         {
             List<SurfaceConceptBase> result = new();
 
-            if (!IsSurfaceObject(surface, out _, out _, out SurfaceConceptBase owner))
+            if (!IsSurfaceObject(surface, out _, out _, out SurfaceConceptBase owner) || owner is null)
                 return result;
             
-            // The direct owner is added even when it is null, provided the surface itself has an
+            // The direct owner is added when it is set and the surface itself has an
             // owner-limited definition.
             result.Add(owner);
             while (owner is not null)
             {
-                if (!IsSurfaceObject(owner, out _, out _, out owner))
+                if (!IsSurfaceObject(owner, out _, out _, out owner) || owner is null)
                     break;
                 
                 result.Add(owner);
