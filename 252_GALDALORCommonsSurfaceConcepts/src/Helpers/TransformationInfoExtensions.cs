@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Service.Model;
@@ -75,22 +76,23 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                     if (Math.Abs(info.TransformationValue - oldParameter.ValueInMeter) <= Tolerance.Snap1D)
                         return oldParameter.Expression;
 
-                    // Simple expressions are negated directly instead of wrapped, so they stay
-                    // simple; the plane offset is not added here.
-                    if (oldParameter.ShouldReturnSimplifiedExpression_Reflection(out string simplifiedExpression))
+                    // At a zero plane, simple expressions are negated directly instead of wrapped,
+                    // so they stay simple.
+                    if (Math.Abs(info.TransformationValue) < Tolerance.Snap1D &&
+                        oldParameter.ShouldReturnSimplifiedExpression_Reflection(out string simplifiedExpression))
                         return simplifiedExpression;
                     
                     if (Math.Abs(info.TransformationValue) < Tolerance.Snap1D)
                         return $"({oldParameter.Expression}) * (-1)";
                     
-                    return $"({oldParameter.Expression}) * (-1) + 2 * ({info.TransformationValue} m)";
+                    return $"({oldParameter.Expression}) * (-1) + 2 * ({info.TransformationValue.ToString(CultureInfo.InvariantCulture)} m)";
                 }
 
                 case EnumTransformationType.MoveTo:
                 {
                     return info.Axis != axis.ToEnumIntersectPlane()
                         ? oldParameter.Expression
-                        : $"{info.TransformationValue} m";
+                        : $"{info.TransformationValue.ToString(CultureInfo.InvariantCulture)} m";
                 }
                 
                 case EnumTransformationType.Translation:
@@ -108,9 +110,9 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                     // Negative shifts are written as subtraction, e.g. 0.5 m shift down gives
                     // "expr - 0.5m".
                     if (info.TransformationValue < Tolerance.Snap1D)
-                        return $"{oldParameter.Expression} - {Math.Abs(info.TransformationValue)}m";
+                        return $"{oldParameter.Expression} - {Math.Abs(info.TransformationValue).ToString(CultureInfo.InvariantCulture)}m";
 
-                    return $"{oldParameter.Expression} + {info.TransformationValue}m";
+                    return $"{oldParameter.Expression} + {info.TransformationValue.ToString(CultureInfo.InvariantCulture)}m";
                 }
                 
                 default:
@@ -222,7 +224,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
                 // The simple value is replaced by the shifted value in metres, e.g. 2 m plus 0.5
                 // gives "2.5m".
                 double translatedValue = oldParameter.ValueInMeter + delta;
-                simplifiedExpression = translatedValue + "m";
+                simplifiedExpression = translatedValue.ToString(CultureInfo.InvariantCulture) + "m";
                 return true;
             }
 
