@@ -25,8 +25,11 @@ namespace GALDALOR.Commons.SurfaceConcepts.Interfaces
 					// child's own symmetry decides its reference surface setting.
 					foreach (var transformedPanel in panel.Panels.OfType<IGeneralPanel3DTransformed>())
 					{
-						// Assumes every child has a reference panel holding a value.
-						transformedPanel.ReferencePanel.Panel.Value.Symmetry.Value = value;
+						// Only children with a reference panel holding a value receive it.
+						if (transformedPanel.ReferencePanel != null && transformedPanel.ReferencePanel.Panel.HasValue)
+						{
+							transformedPanel.ReferencePanel.Panel.Value.Symmetry.Value = value;
+						}
 						if (transformedPanel.Symmetry.Value == EnumSymmetry.P)
 						{
 							transformedPanel.UseReferenceSurface.Value = false;
