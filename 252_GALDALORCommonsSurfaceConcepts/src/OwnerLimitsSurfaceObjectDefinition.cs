@@ -106,6 +106,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         // gives separate SurfaceLimit objects named "contour_limit_to_save", which
                         // CreateNewContourLimits tells apart by name from the prepared ones that
                         // follow.
+                        newContourLimitsFromFallbackMethod.Clear();
                         foreach (Curve curve in ParentConcept.OuterContour.CreateCurvesFromContour())
                         {
                             newContourLimitsFromFallbackMethod.Add(new SurfaceLimit(curve, GeometryRestrictions.Undefined, EnumIntersectPlane.Undefined,  "contour_limit_to_save"));
