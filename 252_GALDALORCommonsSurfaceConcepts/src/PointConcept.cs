@@ -194,6 +194,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             if (point == null)
             {
                 IsValid = false;
+                Point.AddRangeIntersectionCurves(intersectionCurves);
                 return;
             }
 
@@ -324,10 +325,10 @@ namespace GALDALOR.Commons.SurfaceConcepts
             var definitionProperty = this.definitionProperty?.Value;
             if (definitionProperty is CoordinatePointDefinition)
             {
-                IEnumerable<ISortableObject> xSources, ySources, zSources;
-                // The non-short-circuit & is needed so all three TryGetSources calls run and every
-                // out variable is assigned.
-                if (!_x.Value.TryGetSources(out xSources) & !_y.Value.TryGetSources(out ySources) & !_z.Value.TryGetSources(out zSources))
+                IEnumerable<ISortableObject> xSources = null, ySources = null, zSources = null;
+                // The non-short-circuit & is needed so all three checks run; missing coordinate
+                // parameters count as having no sources.
+                if (!(_x?.Value != null && _x.Value.TryGetSources(out xSources)) & !(_y?.Value != null && _y.Value.TryGetSources(out ySources)) & !(_z?.Value != null && _z.Value.TryGetSources(out zSources)))
                     return new ISortableObject[0];
 
                 var sources = new List<ISortableObject>();
