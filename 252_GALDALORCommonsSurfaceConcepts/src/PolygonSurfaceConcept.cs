@@ -118,8 +118,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
         /// <summary>
         /// Drops points that lie within Tolerance.Snap of the last kept point. The last point is
         /// compared only with the last kept point, and the chain is closed by adding the first
-        /// point again. Returns true whenever there are at least 3 input points, even if fewer than
-        /// 3 remain and a warning is logged.
+        /// point again. Returns false when there are fewer than 3 input points, or when fewer than
+        /// 3 remain, in which case a warning is logged.
         /// </summary>
         private bool GetValidPoints(out List<PointConcept> validPoints)
         {
@@ -150,6 +150,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 			if (validPoints.Count < 3)
             {
                 LogService.Warning(Constants.LogServiceModellingCategory, $"Failed to build geometry on surface {Name}: Error creating polygon surface: Less than 3 points defined.", null, true, false, true);
+                return false;
             }
             return true;
         }
