@@ -131,13 +131,13 @@ namespace SurfaceGeometryConcepts
         
         private Curve GetBaseCurve1()
         {
-            // An inline curve wins over a linked one when both are set.
-            return BaseCurveInline1?.Curve ?? BaseCurve1.Value?.Curve;
+            // A linked curve wins over an inline one when both are set.
+            return BaseCurve1.Value?.Curve ?? BaseCurveInline1?.Curve;
         }
 
         private Curve GetBaseCurve2()
         {
-            return BaseCurveInline2?.Curve ?? BaseCurve2.Value?.Curve;
+            return BaseCurve2.Value?.Curve ?? BaseCurveInline2?.Curve;
         }
 
         public ConnectionSurfaceConcept(){}
