@@ -235,8 +235,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
             NearestValue.Expression = "0m";
             NearestValue.Expression = exprTmp;
 
-            // Uses the field, so this throws if Surfaces was never read before.
-            this.surfaces.ResolveAll();
+            // Uses the property, so the list is created if Surfaces was never read before.
+            this.Surfaces.ResolveAll();
             UpdateDataFlowRelations();
         }
 
