@@ -561,7 +561,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                     {
                         intersectingPanels.Add(snapPanelU, new SnapPanelComboBoxItem(GetSnapObjectU(), true));
                     }
-                    if (SnapPanelVDefined())
+                    if (SnapPanelVDefined() && !intersectingPanels.ContainsKey(snapPanelV))
                     {
                         intersectingPanels.Add(snapPanelV, new SnapPanelComboBoxItem(GetSnapObjectV(), true));
                     }
@@ -1048,8 +1048,11 @@ namespace GALDALOR.Commons.SurfaceConcepts
                     catch (Exception ex)
                     {
                         LogService.Error(ex);
-                        tempParentPanel.SetParent(null);
                         return false;
+                    }
+                    finally
+                    {
+                        tempParentPanel.SetParent(null);
                     }
                 }
             }
@@ -1178,8 +1181,8 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
             // The normalised strings keep at most one decimal. For example, 1234.56 becomes 1234.6
             // mm.
-            uString = uInMM.ToString("0.# mm");
-            vString = vInMM.ToString("0.# mm");
+            uString = uInMM.ToString("0.# mm", CultureInfo.InvariantCulture);
+            vString = vInMM.ToString("0.# mm", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -3031,7 +3034,10 @@ namespace GALDALOR.Commons.SurfaceConcepts
             // Clearing this node's master first removes it from the old master's slave list, so
             // the list taken over holds only the other slaves.
             MasterNode = null;
-            slaves.AddRange(master.GetSlaves());
+            foreach (UVNode otherSlave in master.GetSlaves())
+            {
+                otherSlave.MasterNode = this;
+            }
             master.ClearSlaves();
 
             master.MasterNode = this;
