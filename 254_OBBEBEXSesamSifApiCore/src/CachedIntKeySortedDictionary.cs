@@ -20,10 +20,10 @@ namespace OBBEBEX.Sesam.SifApi.Core
                 value = _cachedValue;
                 return false;
             }
-            // A matching remembered key answers without searching the tree.
-            if (_cachedKey == key)
+            // A matching remembered key is confirmed against the tree before answering.
+            if (_cachedKey == key && base.TryGetValue(key, out value))
             {
-                value = _cachedValue;
+                _cachedValue = value;
                 return true;
             }
             if (base.TryGetValue(key, out value))
