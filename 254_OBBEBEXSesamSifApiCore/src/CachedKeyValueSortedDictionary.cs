@@ -10,6 +10,7 @@ namespace OBBEBEX.Sesam.SifApi.Core
     {
         private TKey _cachedKey;
         private TValue _cachedValue;
+        private bool _hasCachedKey;
 
         public new bool TryGetValue(TKey key, out TValue value)
         {
@@ -22,7 +23,7 @@ namespace OBBEBEX.Sesam.SifApi.Core
             }
             // A hit on the remembered key skips the tree search entirely, so repeated lookups with
             // one key cost a single equality test.
-            if (Equals(_cachedKey, key))
+            if (_hasCachedKey && Equals(_cachedKey, key))
             {
                 value = _cachedValue;
                 return true;
@@ -31,6 +32,7 @@ namespace OBBEBEX.Sesam.SifApi.Core
             {
                 _cachedKey = key;
                 _cachedValue = value;
+                _hasCachedKey = true;
                 return true;
             }
             return false;
@@ -43,6 +45,30 @@ namespace OBBEBEX.Sesam.SifApi.Core
             base.Add(key, value);
             _cachedKey = key;
             _cachedValue = value;
+            _hasCachedKey = true;
+        }
+
+        public new bool Remove(TKey key)
+        {
+            if (_hasCachedKey && Equals(_cachedKey, key))
+            {
+                _hasCachedKey = false;
+                _cachedKey = default(TKey);
+                _cachedValue = default(TValue);
+            }
+            return base.Remove(key);
+        }
+
+        public new TValue this[TKey key]
+        {
+            get { return base[key]; }
+            set
+            {
+                base[key] = value;
+                _cachedKey = key;
+                _cachedValue = value;
+                _hasCachedKey = true;
+            }
         }
 
         private static bool Equals<T>(T a, T b)
