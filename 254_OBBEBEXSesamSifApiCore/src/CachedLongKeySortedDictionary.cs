@@ -10,6 +10,23 @@ namespace OBBEBEX.Sesam.SifApi.Core
     {
         private long _cachedKey;
         private TValue _cachedValue;
+        private bool _hasCachedKey;
+
+        public new TValue this[long key]
+        {
+            get { return base[key]; }
+            set
+            {
+                base[key] = value;
+                _hasCachedKey = false;
+            }
+        }
+
+        public new bool Remove(long key)
+        {
+            _hasCachedKey = false;
+            return base.Remove(key);
+        }
 
         public new bool TryGetValue(long key, out TValue value)
         {
@@ -21,7 +38,7 @@ namespace OBBEBEX.Sesam.SifApi.Core
                 return false;
             }
             // A matching remembered key answers without searching the tree.
-            if (_cachedKey == key)
+            if (_hasCachedKey && _cachedKey == key)
             {
                 value = _cachedValue;
                 return true;
@@ -30,6 +47,7 @@ namespace OBBEBEX.Sesam.SifApi.Core
             {
                 _cachedKey = key;
                 _cachedValue = value;
+                _hasCachedKey = true;
                 return true;
             }
             return false;
@@ -42,6 +60,7 @@ namespace OBBEBEX.Sesam.SifApi.Core
             base.Add(key, value);
             _cachedKey = key;
             _cachedValue = value;
+            _hasCachedKey = true;
         }
     }
 }
