@@ -22,7 +22,7 @@ namespace OBBEBEX.Sesam.SifApi.Core
             }
             // Only the same key instance hits the cache; an equal but distinct index falls through
             // to the sorted search.
-            if (ReferenceEquals(_cachedKey, key))
+            if (_cachedKey != null && ReferenceEquals(_cachedKey, key))
             {
                 value = _cachedValue;
                 return true;
@@ -43,6 +43,23 @@ namespace OBBEBEX.Sesam.SifApi.Core
             base.Add(key, value);
             _cachedKey = key;
             _cachedValue = value;
+        }
+
+        public new bool Remove(ISifIndex key)
+        {
+            _cachedKey = null;
+            return base.Remove(key);
+        }
+
+        public new TValue this[ISifIndex key]
+        {
+            get { return base[key]; }
+            set
+            {
+                base[key] = value;
+                _cachedKey = key;
+                _cachedValue = value;
+            }
         }
     }
 }
