@@ -44,5 +44,22 @@ namespace OBBEBEX.Sesam.SifApi.Core
             _cachedKey = key;
             _cachedValue = value;
         }
+
+        public new bool Remove(string key)
+        {
+            _cachedKey = null;
+            return base.Remove(key);
+        }
+
+        public new TValue this[string key]
+        {
+            get { return base[key]; }
+            set
+            {
+                base[key] = value;
+                _cachedKey = key;
+                _cachedValue = value;
+            }
+        }
     }
 }
