@@ -76,6 +76,16 @@ namespace OBBEBEX.Sesam.SifApi.Core
                 // at z = 1, both counterclockwise. LHEX and IHEX share these corner positions, but
                 // their ids differ from IHEX's midside ids.
                 case SesamFiniteElementType.IHEX:
+                    // For this element the unit domain is a cube:
+                    return new List<IPoint>(8) { PointFactory.Create(  1 , -1, -1, -1),
+                                                 PointFactory.Create(  3 ,  1, -1, -1),
+                                                 PointFactory.Create(  5 ,  1,  1, -1),
+                                                 PointFactory.Create(  7 , -1,  1, -1),
+                                                 PointFactory.Create( 13 , -1, -1,  1),
+                                                 PointFactory.Create( 15 ,  1, -1,  1),
+                                                 PointFactory.Create( 17 ,  1,  1,  1),
+                                                 PointFactory.Create( 19 , -1,  1,  1) };
+
                 case SesamFiniteElementType.LHEX:
                     // For this element the unit domain is a cube:
                     return new List<IPoint>(8) { PointFactory.Create(  1 , -1, -1, -1),
@@ -90,6 +100,14 @@ namespace OBBEBEX.Sesam.SifApi.Core
                 // The triangle from the corner table is placed at z = -1 for nodes 1 to 3 and at z
                 // = 1 for nodes 4 to 6.
                 case SesamFiniteElementType.IPRI:
+                    // For this element the unit domain is a prism:
+                    return new List<IPoint>(6) { PointFactory.Create(  1 , -1, -1, -1),
+                                                 PointFactory.Create(  3 ,  1, -1, -1),
+                                                 PointFactory.Create(  5 ,  0,  1, -1),
+                                                 PointFactory.Create( 10 , -1, -1,  1),
+                                                 PointFactory.Create( 12 ,  1, -1,  1),
+                                                 PointFactory.Create( 14 ,  0,  1,  1) };
+
                 case SesamFiniteElementType.TPRI:
                     // For this element the unit domain is a prism:
                     return new List<IPoint>(6) { PointFactory.Create(  1 , -1, -1, -1),
@@ -156,8 +174,8 @@ namespace OBBEBEX.Sesam.SifApi.Core
                                                  PointFactory.Create(  8 , -1,  0, 0) };
 
                 // Ids 2, 4 and 6 are the edge midpoints of the bottom triangle at z = -1, and ids
-                // 11, 13 and 15 are those of the top triangle at z = 1. These ids are not the 1 to
-                // 6 used for IPRI in the corner table.
+                // 11, 13 and 15 are those of the top triangle at z = 1. These ids do not overlap
+                // the corner ids used for IPRI in the corner table.
                 case SesamFiniteElementType.IPRI:
                     // For this element the unit domain is a prism:
                     return new List<IPoint>(6) { PointFactory.Create(  2 ,  0, -1, -1),
