@@ -25,7 +25,7 @@ namespace OBBEBEX.Sesam.SifApi.Core
                 case SifIndexTwo indexTwo:
                     return SifIndexFactory.Create(sifIndex.FirstIndex / ((int)indexCodeDivisor * (int)indexCodeDivisor), sifIndex.SecndIndex / (int)indexCodeDivisor);
                 case SifIndexOne indexOne:
-                    return SifIndexFactory.Create(sifIndex.FirstIndex / ((int)indexCodeDivisor * (int)indexCodeDivisor) * (int)indexCodeDivisor);
+                    return SifIndexFactory.Create(sifIndex.FirstIndex / ((int)indexCodeDivisor * (int)indexCodeDivisor * (int)indexCodeDivisor));
                 default:
                     return SifIndexFactory.Create(0, 0, 0);
             }
