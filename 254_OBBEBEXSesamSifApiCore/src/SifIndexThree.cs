@@ -143,11 +143,11 @@ namespace OBBEBEX.Sesam.SifApi.Core
                     {
                         return true;
                     }
-                    else if (otherThreeIndex.SecndIndex > SecndIndex)
+                    else if (otherThreeIndex.FirstIndex == FirstIndex && otherThreeIndex.SecndIndex > SecndIndex)
                     {
                         return true;
                     }
-                    else if (otherThreeIndex.ThirdIndex > ThirdIndex)
+                    else if (otherThreeIndex.FirstIndex == FirstIndex && otherThreeIndex.SecndIndex == SecndIndex && otherThreeIndex.ThirdIndex > ThirdIndex)
                     {
                         return true;
                     }
@@ -198,11 +198,11 @@ namespace OBBEBEX.Sesam.SifApi.Core
                     {
                         UpdateIndices(otherThreeIndex);
                     }
-                    else if (otherThreeIndex.SecndIndex > SecndIndex)
+                    else if (otherThreeIndex.FirstIndex == FirstIndex && otherThreeIndex.SecndIndex > SecndIndex)
                     {
                         UpdateIndices(otherThreeIndex);
                     }
-                    else if (otherThreeIndex.ThirdIndex > ThirdIndex)
+                    else if (otherThreeIndex.FirstIndex == FirstIndex && otherThreeIndex.SecndIndex == SecndIndex && otherThreeIndex.ThirdIndex > ThirdIndex)
                     {
                         UpdateIndices(otherThreeIndex);
                     }
