@@ -884,11 +884,11 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations {
 				double xDiff = tmpx - xTmp;
 				double yDiff = tmpy - yTmp;
 				double diffNorm = Math.Sqrt(xDiff * xDiff + yDiff * yDiff);
-				if (rTmp > 1e-6) {
+				if (Math.Abs(rTmp) > 1e-6) {
 					// Arc length from chord c and radius r is 2r*asin(c/2r). With r=1 and
 					// c=sqrt(2), this gives 2*pi/4 = pi/2. A chord longer than 2r gives NaN.
-					double fi = Math.Asin(diffNorm / 2.0 / rTmp);
-					areaSum += fi * rTmp * 2.0;
+					double fi = Math.Asin(diffNorm / 2.0 / Math.Abs(rTmp));
+					areaSum += fi * Math.Abs(rTmp) * 2.0;
 				}
 				else {
 					areaSum += diffNorm;
