@@ -478,8 +478,8 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
 
                         inertiaIyz = inertiaIyz + oldArea*
                                      (oldYna - yna)*(oldZna - zna) +
-                                     subtractArea*
-                                     (yDist + yf - yna)*(zDist + zd - zna);
+                                     triangleArea*
+                                     (yDist + zc - yna)*(zDist - yd - zna);
                     }
                 }
             }
