@@ -113,10 +113,12 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             long numValues = RemoveDoublePoints(ref xVals, ref yVals, ref rVals);
             if (rVals != null)
             {
-                // The slot after the last kept point is zeroed. This needs rVals to be longer than
-                // the kept point count; if no point was removed the write is past the end and
-                // throws IndexOutOfRangeException.
-                rVals[numValues + 1] = 0.0;
+                // The slot after the last kept point is zeroed when the array has one; if no point
+                // was removed there is no such slot and nothing is written.
+                if (numValues + 1 < rVals.Length)
+                {
+                    rVals[numValues + 1] = 0.0;
+                }
             }
 
             PlottingPoint[] plotPoints = new PlottingPoint[numValues + 1];
