@@ -463,8 +463,8 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             // calculating alpha
             if ((double)zna <= 0.0 && du > 0.0)
             {
-                // alfa is the half angle of the ring part above the neutral axis. When zna = 0,
-                // alfa = pi/2, which is half the ring.
+                // alfa is the half angle of the ring part below the neutral axis, on the side of
+                // the lower plate added below. When zna = 0, alfa = pi/2, which is half the ring.
                 alfa = (Math.PI / 2.0) - Math.Asin(-(double)zna / du);
             }
             else if ((double)zna > 0.0 && du > 0.0)
@@ -494,7 +494,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
 
             // For zna = 0, an outer diameter of 100 and an inner diameter of 80, this gives (100^3
             // - 80^3) / 12 = 40667.
-            snaY = (PfSecModValue)((IFu * (IF2 - (double)zna)) - (IF * (thL - (double)zna)));
+            snaY = (PfSecModValue)((IFu * (IF2 - Math.Abs((double)zna))) - (IF * (thL - Math.Abs((double)zna))));
 
             double tm = ((double)outDia - (double)innDia);
 
