@@ -218,7 +218,6 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
 			PfLengthValue xGrCentre = (PfLengthValue)0.0;
 			PfLengthValue yGrCentre = (PfLengthValue)BendCorrShearCenter((double)totH, (double)totW, (double)wTop, (double)wBot, (double)tTop,
 				(double)tBot, (double)tWeb, (double)outR, (double)innR, webAngle.ValueInDegrees, (double)zna, (double)inertiaIzz);
-			yGrCentre = (PfLengthValue)((double)yGrCentre - (double)zna);
 			var oPropOut = oProf.CalcProp ?? new PropertiesForInternalUse(oProf);
 			oPropOut.CrossSectionArea = area;
 			oPropOut.PaintAreaPerMeter = (PfAreaValue)0.0;
