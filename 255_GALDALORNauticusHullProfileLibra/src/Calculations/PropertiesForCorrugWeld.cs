@@ -315,7 +315,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             double factor2 = moment1*z3 + s3*tWeb*Math.Pow(z3, 2)/2 - tWeb*Math.Sin(angleInDegrees*Math.PI/180)*Math.Pow(z3, 3)/6;
             // A near-zero Izz returns 0 instead of dividing.
             if (Math.Abs(inertiaIzz) > 0.000000001)
-                return (factor1*z1 - factor2*e3)/inertiaIzz - zna;
+                return (factor1*z1 - factor2*e3)/inertiaIzz;
             return 0;
         }
     }
