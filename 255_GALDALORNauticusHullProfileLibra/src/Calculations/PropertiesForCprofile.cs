@@ -584,14 +584,15 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             // of thickness averageT.
             if (yna < tWeb / 2)
             {
+                heightMid = hCprof;
                 snaZ += hCprof * Math.Pow(tWeb / 2.0 + yna, 2) / 2;
             }
             else
             {
                 // heightMid is reused here as the summed flange thickness (2 * averageT) that
                 // carries horizontal shear; plate thicknesses are added below only when their half
-                // width passes the centroid. Outside this branch heightMid still holds the neck
-                // height from above.
+                // width passes the centroid. In the web branch above heightMid is the web height
+                // cut at the centroid.
                 heightMid = averageT * 2.0;
                 snaZ += tWeb * hCprof * yna + heightMid * Math.Pow(yna - tWeb / 2, 2) / 2;
             }
