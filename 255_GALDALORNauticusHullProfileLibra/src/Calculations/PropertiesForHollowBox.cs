@@ -188,12 +188,12 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             // the add plate and the flange and height grow by half of it.
             if (!onlyTopPlate && noPlateTT)
             {
-                hDim = hDim - oProf.CorrosionAdditionWebLengthValue / 2;
+                hDim = hDim - oProf.CorrosionAdditionFlangeLengthValue / 2;
                 tTop = tTop - oProf.CorrosionAdditionFlangeLengthValue / 2;
             }
             else
             {
-                hDim = hDim + oProf.CorrosionAdditionWebLengthValue / 2;
+                hDim = hDim + oProf.CorrosionAdditionFlangeLengthValue / 2;
                 tTop = tTop + oProf.CorrosionAdditionFlangeLengthValue / 2;
                 addTTop = addTTop - oProf.CorrosionAdditionFlangeLengthValue;
             }
@@ -203,13 +203,13 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             bool onlyBottomPlate = (addTBot.ValueInMeter > Tol && addWBot.ValueInMeter >= bDim.ValueInMeter - Tol);
             if (onlyBottomPlate)
             {
-                hDim = hDim + oProf.CorrosionAdditionWebLengthValue / 2;
+                hDim = hDim + oProf.CorrosionAdditionFlangeLengthValue / 2;
                 tBot = tBot + oProf.CorrosionAdditionFlangeLengthValue / 2;
                 addTBot = addTBot - oProf.CorrosionAdditionFlangeLengthValue;
             }
             else
             {
-                hDim = hDim - oProf.CorrosionAdditionWebLengthValue / 2;
+                hDim = hDim - oProf.CorrosionAdditionFlangeLengthValue / 2;
                 tBot = tBot - oProf.CorrosionAdditionFlangeLengthValue / 2;
             }
 
@@ -926,7 +926,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
 
                 inertiaIxx = 4 * Math.Pow(a, 2) / ((h + (tAddU + tAddL - tlFl - tuFl) / 2) / tWeb * 2 + (b - tWeb) /
                                              (tAddU + tuFl) + (b - tWeb) / (tAddL + tlFl));
-                wx = 2 * a * Math.Min(tAddU, Math.Min(tAddL, tWeb));
+                wx = 2 * a * Math.Min(tAddU + tuFl, Math.Min(tAddL + tlFl, tWeb));
 
                 // Fillet corners add torsional stiffness at each web to flange joint, counted for
                 // the inner radius and for an inward outer radius.
