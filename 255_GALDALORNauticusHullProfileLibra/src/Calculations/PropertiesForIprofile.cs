@@ -785,12 +785,12 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
                 snaY = Math.Pow(zna - addPltBot, 2) * tWeb / 2.0 + addPlwBot * addPltBot *
                         ((zna - addPltBot / 2.0)) + (cDimBot * averageTBot + cDimBot * averageTBot) * (zna - addPltBot - averageTBot / 2.0);
             }
-            else if (zna <= downv)
+            else if (zna > downv)
             {
                 // zna  Lies in the top skin area            
                 // Hvis plate
                 snaY = Math.Pow(hCprof, 2) * tWeb / 2.0 + addPlwBot * addPltBot *
-                    ((zna - addPltBot / 2.0)) + 4.0 * cDimBot * averageTBot * (zna - addPltBot - averageTBot / 2.0);
+                    ((zna - addPltBot / 2.0)) + 2.0 * cDimBot * averageTBot * (zna - addPltBot - averageTBot / 2.0);
                 // Det samme som over for hele "T"-tversnitt (web+flangene med tykkelse av nose) eller hvis "T"
 
                 wTemp = 2.0 * cDimBot + tWeb;
