@@ -389,7 +389,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
                 // The profile centroid is placed on the rotated plate axes. The profile's own y is
                 // zero because the section is symmetric about the web.
                 avValue = (PfLengthValue)((double)sri1[0] * cos1);
-                yRotated = -(double)sri1[0] * sin1;
+                yRotated = (double)sri1[0] * sin1;
 
                 MainCalculations.ObsoleteSectScantInertiaIaxis(ix1Net, iy1Net, new PfInertiaValue(0.0), alfa3, out angTemp, out ix, out iy, out iyRot, out iz, out iyz);
 
@@ -432,7 +432,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
 
             // The plate contributes its area times its distance to the neutral axis: the web
             // offset plus half its thickness.
-            wyPlastic1 = (PfSecModValue)((double)wyPlastic1 + (double)((PfSecModValue)((double)wArea * (Math.Abs((double)distanceFromFlangeToNAxis) + (double)plateDimensionB / 2.0))));
+            wyPlastic1 = (PfSecModValue)((double)wyPlastic1 + (double)((PfSecModValue)(wArea1 * (Math.Abs((double)distanceFromFlangeToNAxis) + (double)plateDimensionB / 2.0))));
 
             #endregion
 
