@@ -409,7 +409,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
                 wyPl03 = new PfSecModValue((n1p * n1p + (profileHeight - n1p) * (profileHeight - n1p)) * webThickness * Math.Abs(cosWebToPlate) / 2);
                 for (a = 2; a <= 12; a++)
                 {
-                    wyPl03 = new PfSecModValue(wyPl03 + partArea[a] * Math.Abs(partZ[0] * cosWebToPlate - gravityCentreZ));
+                    wyPl03 = new PfSecModValue(wyPl03 + partArea[a] * Math.Abs(partZ[a] * cosWebToPlate - gravityCentreZ));
                 }
             }
             else
@@ -425,7 +425,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             }
 
             // The plate contribution uses its mid-thickness distance from the neutral axis.
-            wyPl03 = new PfSecModValue(wyPl03 + areaWithPlate * (Math.Abs(mladsLengthValue) + plateBruttoThicknessLengthValue / 2));
+            wyPl03 = new PfSecModValue(wyPl03 + bpla * (Math.Abs(mladsLengthValue) + plateBruttoThicknessLengthValue / 2));
             PropertiesForInternalUse newProps = new PropertiesForInternalUse(oProf);
             // An existing property object on the profile is reused and overwritten, so callers
             // that keep it see the new values.
