@@ -308,9 +308,13 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             }
             else
             {
-                // The pivot is the web centreline at height TBot, where the web meets the plate
+                // The pivot is the web centreline at the height where the web meets the plate
                 // strip. Points 0 to 3 and 36 to 39 are the plate strip and stay untilted.
                 Radi1 = TBot;
+                if (BulbUpwards == false)
+                {
+                    Radi1 = Hweb1 + Hweb2 + TTop;
+                }
                 Top = 0 - WebEccentr;
 
                 if (angleWebToFlange.ValueInDegrees > 180.0)
