@@ -126,7 +126,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
 
             // Bulb 2 repeats the bulb-1 construction mirrored to the right of web 1: w takes the
             // opposite sign and the trailing flags are flipped. If FillRadi2 lies within the
-            // tolerance of zero, r3 and c3 keep the values from bulb 1.
+            // tolerance of zero, r3 and c3 follow the concave formulas, as for bulb 1.
             r2 = NoseRadi2*(1-Math.Cos(Math.PI/2-BulbAngle2));
             c2 = NoseRadi2*Math.Sin(Math.PI/2-BulbAngle2);
             if (FillRadi2 > MainCalculations.IsZeroLengthTolerance)
@@ -135,7 +135,6 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
                 c3 = FillRadi2 * Math.Sin(Math.PI / 2 - BulbAngle2);
             }
             else
-            if (FillRadi2 < -MainCalculations.IsZeroLengthTolerance)
             {
                 r3 = -FillRadi2 * Math.Sin(BulbAngle2);
                 c3 = -FillRadi2 * (1 - Math.Cos(BulbAngle2));
@@ -437,7 +436,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             }
             else
             {
-                t1 = cDim1 + TWeb1 * 0.5 - Math.Abs(Yna);
+                t1 = cDim2 + TWeb1 * 0.5 - Math.Abs(Yna);
                 t2 = TopRadi2 + Nose2 + c2 + alpha * 0.5;
                 SnaZ = SnaZ + t1 * t2 * t1 * 0.5;
             }
