@@ -779,7 +779,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
               }
             }
           }
-          else if (firstToken.CommandType.Type == EnumCommandType.GMTP)
+          else if (firstToken.CommandType.Type == EnumCommandType.GMTP && statement.Tokens.Count > 1)
           {
             // GMTP needs a second token. "spline" (case-insensitive) selects a natural cubic
             // spline, and any other value selects circular arcs.
