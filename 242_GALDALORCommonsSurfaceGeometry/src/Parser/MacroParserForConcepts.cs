@@ -2026,7 +2026,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 if (next == null)
                     return ret;
 
-                if (next.Tokens[0].CommandType.Type == EnumCommandType.Out)
+                if (next.Tokens[0].CommandType.Type == EnumCommandType.Out && next.Tokens.Count >= 2)
                 {
                     cyl.Outside = (Vector3DS)SetOutsideVectorFromCommand(next.Tokens[1].CommandType);
                 }
@@ -2171,7 +2171,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     }
                 }
 
-                if (next.Tokens[0].CommandType.Type == EnumCommandType.Out)
+                if (next.Tokens[0].CommandType.Type == EnumCommandType.Out && next.Tokens.Count >= 2)
                 {
                     facet.Outside = (Vector3DS)SetOutsideVectorFromCommand(next.Tokens[1].CommandType);
                 }
@@ -2231,7 +2231,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     }
                 }
 
-                if (next.Tokens[0].CommandType.Type == EnumCommandType.Out)
+                if (next.Tokens[0].CommandType.Type == EnumCommandType.Out && next.Tokens.Count >= 2)
                 {
                     facet.Outside = (Vector3DS)SetOutsideVectorFromCommand(next.Tokens[1].CommandType);
                 }
