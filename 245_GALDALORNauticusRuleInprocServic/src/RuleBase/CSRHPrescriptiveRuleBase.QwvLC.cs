@@ -7,7 +7,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
     {
         /// <summary>
         /// Vertical wave shear force for one dynamic load case at a position measured from the aft
-        /// end; returns zero when no prescriptive rule client is loaded. As for MwhLC_OK, assessment is always zero.
+        /// end; returns zero when no prescriptive rule client is loaded.
         /// </summary>
         public static double QwvLC_OK(GALDALOR.Nauticus.Hull.Model.Ship iShipHM, double idist_AP,
                                       double iTLC, double iDisplLC, bool iIsStrengthAssessment, int idynLoadCaseNo)
@@ -28,7 +28,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
             lqHSRRules.dist_AP = idist_AP;
             lqHSRRules.rlsdef = lLoadScenario;
             lqHSRRules.HSRDesignLoads = hSRDesignLoads;
-            lqHSRRules.assessment = 0;
+            lqHSRRules.assessment = iIsStrengthAssessment ? CSRHTaskModelRunner.PrescritiveRuleClient.Enums.AssessmentType.Strength : CSRHTaskModelRunner.PrescritiveRuleClient.Enums.AssessmentType.Fatigue;
             double lQwvLC = lqHSRRules.QwvLC;
             return lQwvLC;
         }
