@@ -8,8 +8,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
     {
         /// <summary>
         /// Returns the vertical wave bending moment for one dynamic load case at the given distance
-        /// from the aft perpendicular. Note that iIsStrengthAssessment is not read; assessment is
-        /// always set to zero.
+        /// from the aft perpendicular, for a strength or a fatigue assessment.
         /// </summary>
         public static double MwhLC_OK(GALDALOR.Nauticus.Hull.Model.Ship iShipHM, double idist_AP,
                                                 double iTLC, double iDisplLC, bool iIsStrengthAssessment, int idynLoadCaseNo)
@@ -35,7 +34,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
             lhHSRRules.dist_AP = idist_AP;
             lhHSRRules.rlsdef = lLoadScenario;
             lhHSRRules.HSRDesignLoads = hSRDesignLoads;
-            lhHSRRules.assessment = 0;
+            lhHSRRules.assessment = iIsStrengthAssessment ? CSRHTaskModelRunner.PrescritiveRuleClient.Enums.AssessmentType.Strength : CSRHTaskModelRunner.PrescritiveRuleClient.Enums.AssessmentType.Fatigue;
 
             // Reading MwhLC is what evaluates the rule, so every input must be assigned before
             // this line.
