@@ -12,7 +12,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 
         /// <summary>
         /// Returns the wave bending moment for one loading condition, using the external rule
-        /// client; both draught fields take the same iTLC, and iIsStrengthAssessment is never read.
+        /// client; both draught fields take the same iTLC, and iIsStrengthAssessment selects the assessment type.
         /// </summary>
         public static double MwtLC_OK(Ship iShipHM, double idist_AP, double iTLC, double iDisplLC, double iAwLC, bool iIsStrengthAssessment, int idynLoadCaseNo)
         {
@@ -38,7 +38,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
             rule.dist_AP = idist_AP;
             rule.rlsdef = cls;
             rule.HSRDesignLoads = _HsrDesignLoads;
-            rule.assessment = 0;
+            rule.assessment = iIsStrengthAssessment ? CSRHTaskModelRunner.PrescritiveRuleClient.Enums.AssessmentType.Strength : CSRHTaskModelRunner.PrescritiveRuleClient.Enums.AssessmentType.Fatigue;
 
             // The rule runs when MwtLC is read, so all inputs must be set first.
             return (double)rule.MwtLC;
