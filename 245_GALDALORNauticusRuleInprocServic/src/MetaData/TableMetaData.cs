@@ -88,6 +88,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.MetaData
 
         public TableMetaData()
         {
+            _columnsMetaData = new IColumnMetaData[] { };
         }
 
         public static bool IsColorPlottableForProfilePlot(string displayName)
