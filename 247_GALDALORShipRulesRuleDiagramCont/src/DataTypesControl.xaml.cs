@@ -465,9 +465,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 string counter = autoName + en.ToString();
                 if (!RuleInterface.Types.Keys.Contains(counter))
                 {
-                    // new Guid() is the all-zero Guid, so every class made here gets the same id
-                    // string.
-                    RuleInterface.CreateInterfaceClass(counter, new Guid().ToString()).Namespace = "Scripting";
+                    RuleInterface.CreateInterfaceClass(counter, Guid.NewGuid().ToString()).Namespace = "Scripting";
                     break;
                 }
             }
