@@ -29,7 +29,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                 ShipHM.CsisShip.ShipData.CVesselFlareAttr.mWLArea,
                 ShipHM.CsisShip.ShipData.CVesselFlareAttr.mZDeckFP / 1000,
                 mXdL,
-                (int)OBBEBEXTaskModelRunner.PrescritiveRuleClient.Enums.Strength.AssessmentType,
+                (int)OBBEBEXTaskModelRunner.PrescritiveRuleClient.Enums.AssessmentType.Strength,
                 out double mwHog, out double mwSag, out int errorCode, messageLog);
             // These stored results are the ones computed at position mXdL. The graph loop below
             // does not overwrite them.
@@ -47,7 +47,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                 ShipHM.CsisShip.ShipData.CVesselFlareAttr.mWLArea,
                 ShipHM.CsisShip.ShipData.CVesselFlareAttr.mZDeckFP / 1000,
                 mXdL,
-                (int)OBBEBEXTaskModelRunner.PrescritiveRuleClient.Enums.Strength.AssessmentType,
+                (int)OBBEBEXTaskModelRunner.PrescritiveRuleClient.Enums.AssessmentType.Strength,
                 out qfPos, out qfNeg, out errorCode, messageLog);
             QWVS11Apos = qfPos;
             QWVS11Aneg = qfNeg;
@@ -68,7 +68,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                     ShipHM.CsisShip.ShipData.CVesselFlareAttr.mWLArea,
                     ShipHM.CsisShip.ShipData.CVesselFlareAttr.mZDeckFP / 1000,
                     ((double)i) / ((double)maxPoints),
-                    (int)OBBEBEXTaskModelRunner.PrescritiveRuleClient.Enums.Strength.AssessmentType,
+                    (int)OBBEBEXTaskModelRunner.PrescritiveRuleClient.Enums.AssessmentType.Strength,
                     out double mwNewHog, out double mwNewSag, out errorCode, messageLog);
 
                 // qfPos and qfNeg are passed by ref and carried from one station to the next, so
@@ -83,7 +83,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                     ShipHM.CsisShip.ShipData.CVesselFlareAttr.mWLArea,
                     ShipHM.CsisShip.ShipData.CVesselFlareAttr.mZDeckFP / 1000,
                     ((double)i) / ((double)maxPoints),
-                    (int)OBBEBEXTaskModelRunner.PrescritiveRuleClient.Enums.Strength.AssessmentType,
+                    (int)OBBEBEXTaskModelRunner.PrescritiveRuleClient.Enums.AssessmentType.Strength,
                     out qfPos, out qfNeg,
                     out errorCode, messageLog);
 
@@ -113,7 +113,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                 ShipHM.CsisShip.ShipData.CVesselFlareAttr.mWLArea,
                 ShipHM.CsisShip.ShipData.CVesselFlareAttr.mZDeckFP / 1000,
                 mXdL,
-                (int)OBBEBEXTaskModelRunner.PrescritiveRuleClient.Enums.Strength.AssessmentType,
+                (int)OBBEBEXTaskModelRunner.PrescritiveRuleClient.Enums.AssessmentType.Strength,
                 out double value, out double value2,
                 out int errorCode, messageLog);
             MWVS11Ahog = value;
@@ -145,7 +145,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                 ShipHM.CsisShip.ShipData.CVesselFlareAttr.mWLArea,
                 ShipHM.CsisShip.ShipData.CVesselFlareAttr.mZDeckFP / 1000,
                 mXdL,
-                (int)OBBEBEXTaskModelRunner.PrescritiveRuleClient.Enums.Strength.AssessmentType,
+                (int)OBBEBEXTaskModelRunner.PrescritiveRuleClient.Enums.AssessmentType.Strength,
                 out double value, out double value2,
                 out int errorCode, messageLog);
             MWVS11Ahog = value;
@@ -160,7 +160,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                 ShipHM.CsisShip.ShipData.CVesselFlareAttr.mWLArea,
                 ShipHM.CsisShip.ShipData.CVesselFlareAttr.mZDeckFP / 1000,
                 mXdL,
-                (int)OBBEBEXTaskModelRunner.PrescritiveRuleClient.Enums.Strength.AssessmentType,
+                (int)OBBEBEXTaskModelRunner.PrescritiveRuleClient.Enums.AssessmentType.Strength,
                 out qfPos, out qfNeg, out errorCode, messageLog);
             QWVS11Apos = qfPos;
             QWVS11Aneg = qfNeg;
