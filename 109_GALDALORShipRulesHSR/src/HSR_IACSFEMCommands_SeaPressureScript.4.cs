@@ -25,11 +25,11 @@ namespace GALDALOR.ShipRules.HSR
             // always belong to one assessment.
             if (isForFatigue)
             {
-                b_coefficients.assessment = this.ruleClient.Enums.Fatigue.AssessmentType;
+                b_coefficients.assessment = this.ruleClient.Enums.AssessmentType.Fatigue;
             }
             else
             {
-                b_coefficients.assessment = this.ruleClient.Enums.Strength.AssessmentType;
+                b_coefficients.assessment = this.ruleClient.Enums.AssessmentType.Strength;
             }
             // The coefficients are read only after position, rule definition and assessment type
             // are all set, so any new input has to be assigned above this point.
@@ -53,11 +53,11 @@ namespace GALDALOR.ShipRules.HSR
             CPB_OK.HSRDesignLoads = HSRDesignLoads;
             if (isForFatigue)
             {
-                CPB_OK.assessment = ruleClient.Enums.Fatigue.AssessmentType;
+                CPB_OK.assessment = ruleClient.Enums.AssessmentType.Fatigue;
             }
             else
             {
-                CPB_OK.assessment = ruleClient.Enums.Strength.AssessmentType;
+                CPB_OK.assessment = ruleClient.Enums.AssessmentType.Strength;
             }
 
             CPB = CPB_OK.CPB;
