@@ -30,7 +30,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
     {
       dynamic csrh = _ruleClient.Rules.pInternalPressureStatic_OK;
 
-      csrh.assessment = _ruleClient.Enums.Strength.AssessmentType;
+      csrh.assessment = _ruleClient.Enums.AssessmentType.Strength;
 
       csrh.shipHM = theShip;
       csrh.compartment = csrhCompartment;
