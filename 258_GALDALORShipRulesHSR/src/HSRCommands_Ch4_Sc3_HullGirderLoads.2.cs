@@ -11,10 +11,10 @@ namespace GALDALOR.ShipRules.HSR
             // strength.
             if (probLevel == 1)
             {
-                return RuleClient.Enums.Fatigue.AssessmentType;
+                return RuleClient.Enums.AssessmentType.Fatigue;
             }
 
-            return RuleClient.Enums.Strength.AssessmentType;
+            return RuleClient.Enums.AssessmentType.Strength;
         }
 
         private dynamic Getbucklinginf()
