@@ -123,14 +123,15 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Commands
 
         /// <summary>
         /// Copies every dataset of every result group into one HDF5 file, using the group path as
-        /// its location. A calculation whose Results is null throws here, so callers must filter or
-        /// rely on CanExecute.
+        /// its location. A calculation whose Results is null is skipped.
         /// </summary>
         public static void SaveResultsAsH5(string fileName, List<CalculationResult> calculationResults)
         {
             ResultDBStorage resultDataExportService = new ResultDBStorage(fileName);
             foreach (CalculationResult calculationResult in calculationResults)
             {
+                if (calculationResult.Results == null)
+                    continue;
                 foreach (IGroup group in calculationResult.Results)
                 {
                     foreach (IDataSet res in group)
