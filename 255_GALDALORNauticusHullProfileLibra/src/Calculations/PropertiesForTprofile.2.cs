@@ -418,7 +418,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
                 // Index 1 is left out here because the web is already counted by the s1 term
                 // above.
                 for (i = 2; i < 7; i++)
-                    wyPlastic1 = (PfSecModValue)((double)wyPlastic1 + (double)((PfSecModValue)((double)area[i] * Math.Abs((double)sri1[0] * cos1 - (double)gY))));
+                    wyPlastic1 = (PfSecModValue)((double)wyPlastic1 + (double)((PfSecModValue)((double)area[i] * Math.Abs((double)sri1[i] * cos1 - (double)gY))));
             }
             else
             {
