@@ -22,7 +22,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
 			RudderDataElement k = new RudderDataElement(this, "K");
 			RudderDataElement reh = new RudderDataElement(this, "REH");
 
-			CMaterialData pintHorn = new CMaterialData { Item = Resources.RH_Pintle, Material = PintHornYield, Descr = BearingHornOption };
+			CMaterialData pintHorn = new CMaterialData { Item = Resources.RH_Pintle, Material = PintHornYield, Descr = PintHornOption };
 			// The format string is used only when PropertyDecimals is set. Otherwise ToString()
 			// uses the current culture and gives full precision, so the same value can print as
 			// 235 in one table and 235.00 in another.
@@ -30,9 +30,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
 			pintHorn.k = k.PropertyDecimals != null ? string.Format(k.StringFormat, PintHornK) : PintHornK.ToString();
 			List<CMaterialData> tMaterialList = new List<CMaterialData> { pintHorn };
 
-			// The bearing row takes its description from FlangeOption, not from a bearing-specific
-			// option. Check this before renaming or reusing either property.
-			CMaterialData bearingHorn = new CMaterialData { Item = Resources.RH_Bearing, Material = BearingHornYield, Descr = FlangeOption };
+			CMaterialData bearingHorn = new CMaterialData { Item = Resources.RH_Bearing, Material = BearingHornYield, Descr = BearingHornOption };
 			bearingHorn.ReH = reh.PropertyDecimals != null ? string.Format(reh.StringFormat, BearingHornREH) : BearingHornREH.ToString();
 			bearingHorn.k = k.PropertyDecimals != null ? string.Format(k.StringFormat, BearingHornK) : BearingHornK.ToString();
 			tMaterialList.Add(bearingHorn);
