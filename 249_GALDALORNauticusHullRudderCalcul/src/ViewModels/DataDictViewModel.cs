@@ -27,8 +27,12 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
                 // ToList takes a snapshot on first read; Add clears it, so the next read takes a new
                 // one with the added record.
                 if (_DataDict == null)
+                {
+                    if (_RudderModel.RudderData == null)
+                        return new List<RudderDataModelDataDict>();
                     _DataDict = (from item in _RudderModel.RudderData.Items where item.GetType() == typeof(RudderDataModelDataDict)
                                  select (RudderDataModelDataDict)item).ToList();
+                }
                 return _DataDict;
             }
             set
