@@ -26,8 +26,12 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             {
                 // The query is cached on first read, and ToList re-runs it on every read.
                 if (_RudGeometry == null)
+                {
+                    if (_RudderModel.RudderData == null)
+                        return new List<RudderDataModelRudGeometry>();
                     _RudGeometry = from item in _RudderModel.RudderData.Items where item.GetType() == typeof(RudderDataModelRudGeometry)
                                    select (RudderDataModelRudGeometry)item;
+                }
                 return _RudGeometry.ToList();
             }
             set
