@@ -27,8 +27,12 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
                 // The query is built once and cached; later changes to the Items array are not
                 // picked up unless the setter replaces the cache.
                 if (_CheckList == null)
+                {
+                    if (_RudderModel.RudderData == null)
+                        return new List<RudderDataModelCheckList>();
                     _CheckList = from item in _RudderModel.RudderData.Items where item.GetType() == typeof(RudderDataModelCheckList)
                                  select (RudderDataModelCheckList)item;
+                }
                 // ToList runs the cached query again on every read and hands back a fresh list
                 // each time.
                 return _CheckList.ToList();
