@@ -26,8 +26,12 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
             {
                 // The query is cached on first read and re-run by ToList on every read.
                 if (_HornGeometry == null)
+                {
+                    if (_rudderModel.RudderData == null)
+                        return new List<RudderDataModelHornGeometry>();
                     _HornGeometry = from item in _rudderModel.RudderData.Items where item.GetType() == typeof(RudderDataModelHornGeometry)
                                     select (RudderDataModelHornGeometry)item;
+                }
                 return _HornGeometry.ToList();
             }
             set
