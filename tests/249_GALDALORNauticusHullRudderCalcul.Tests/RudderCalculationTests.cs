@@ -76,6 +76,19 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Tests
             part.FileName = "Fwd.rdpart";
             Assert.Equal("Fwd.rdpart", part.FileName);
         }
+
+        [Fact]
+        public void DeletingAnotherRudder_RemovesItFromTheWorkspace()
+        {
+            var ws = (PluginWorkspace)workspace.Service.CurrentWorkspace;
+            var port = workspace.Service.CreateConcept<RudderPart>(ws, "Port rudder");
+            var starboard = workspace.Service.CreateConcept<RudderPart>(ws, "Starboard rudder");
+
+            port.DeleteRudderCalculations(starboard);
+
+            Assert.DoesNotContain(starboard, workspace.Service.CurrentWorkspace.Items);
+            Assert.Contains(port, workspace.Service.CurrentWorkspace.Items);
+        }
     }
 
     /// <summary>The choices of the input-or-rule value and connection type boxes the pages offer.</summary>
