@@ -905,7 +905,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             // unless Complete is reached.
             using (var undoScope = BeginUndoScope())
             {
-                Children.Remove(rud);
+                GetWorkspace().Items.Remove(rud);
                 undoScope.Complete();
             }
         }
