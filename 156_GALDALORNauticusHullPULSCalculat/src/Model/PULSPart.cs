@@ -382,7 +382,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
         {
             using (var undoScope = base.BeginUndoScope())
             {
-                Children.Remove(rud);
+                GetWorkspace().Items.Remove(rud);
                 undoScope.Complete();
             }
         }
