@@ -399,7 +399,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
         {
             using (UndoTransactionScope scope = BeginUndoScope())
             {
-                Children.Remove(rud);
+                GetWorkspace().Items.Remove(rud);
 
                 scope.Complete();
             }
