@@ -176,14 +176,14 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Model
         }
 
         /// <summary>
-        /// Removes the given window calculation from the children in an undo scope
+        /// Removes the given window calculation from the workspace in an undo scope
         /// </summary>
         public virtual void DeleteWindowCalculations(WindowPart windowCalc)
         {
             // Removal happens inside an undo scope, so it can be undone as one step.
             using (var transactionscope = BeginUndoScope(null, null))
             {
-                this.Children.Remove(windowCalc);
+                GetWorkspace().Items.Remove(windowCalc);
                 transactionscope.Complete();
             }
         }
