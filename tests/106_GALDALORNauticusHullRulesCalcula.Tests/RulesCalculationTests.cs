@@ -116,6 +116,18 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Tests
         }
 
         [Fact]
+        public void DeletingAnotherCalculation_RemovesItFromTheWorkspace()
+        {
+            var r4 = NewRulesCalculation("R4");
+            var r5 = NewRulesCalculation("R5");
+
+            r4.DeleteRulesCalculations(r5);
+
+            Assert.DoesNotContain(r5, workspace.Service.CurrentWorkspace.Items);
+            Assert.Contains(r4, workspace.Service.CurrentWorkspace.Items);
+        }
+
+        [Fact]
         public void NewCalculation_TakesTheShipsDisplacement_WhenTheShipGivesOne()
         {
             workspace.ShipRecord.CVesselShipDataAttr.mDisplacementHSLC = 300.0;
