@@ -88,5 +88,17 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Tests
             Assert.Same(part, ((PluginWorkspace)workspace.Service.CurrentWorkspace).CurrentItem);
             Assert.True(part.CanDelete(null, part));
         }
+
+        [Fact]
+        public void DeletingAnotherTank_RemovesItFromTheWorkspace()
+        {
+            var tank = NewTank();
+            var other = NewTank();
+
+            tank.DeleteCTypeTankCalculations(other);
+
+            Assert.DoesNotContain(other, workspace.Service.CurrentWorkspace.Items);
+            Assert.Contains(tank, workspace.Service.CurrentWorkspace.Items);
+        }
     }
 }
