@@ -99,5 +99,17 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Tests
             Assert.Equal(("Rule Set 1", 5.0, 40.0), (data.RuleSetEntry.Name, data.HN, data.WindowCalcDataList[0].PManual));
             Assert.Equal(2, data.RuleSetEntryList.Count);
         }
+
+        [Fact]
+        public void DeletingAnotherCalculation_RemovesItFromTheWorkspace()
+        {
+            var w3 = NewWindowCalculation("W3");
+            var w4 = NewWindowCalculation("W4");
+
+            w3.DeleteWindowCalculations(w4);
+
+            Assert.DoesNotContain(w4, workspace.Service.CurrentWorkspace.Items);
+            Assert.Contains(w3, workspace.Service.CurrentWorkspace.Items);
+        }
     }
 }
