@@ -41,7 +41,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             //A2 = Asegment
             //y2 = yCentralSegment
             //Itot = ITsegment
-            PfInertiaValue Isegment = (PfInertiaValue)((R * R / 2.0) * (zCentrCirc * zCentrCirc * angle - zCentrCirc * R * (1 - Math.Cos(angle)) - (R * R / 9.0) * Math.Sin(2 * angle)));
+            PfInertiaValue Isegment = (PfInertiaValue)((R * R / 2.0) * ((R * R / 4.0) * angle + zCentrCirc * zCentrCirc * angle - 4.0 / 3.0 * zCentrCirc * R * (1 - Math.Cos(angle)) - (R * R / 8.0) * Math.Sin(2 * angle)));
             PfInertiaValue IsegmentZ = (PfInertiaValue)((R * R / 2.0) * (yCentrCirc * yCentrCirc * angle - yCentrCirc * R * Math.Sin(angle) + (R * R / 9.0) * Math.Sin(2 * angle)));
             //Rigid rom Ieditprofile 018.cpp
             PfInertiaValue IrectangleZ = (PfInertiaValue)(xCentrW * Math.Pow(rCirc, 3) / 36.0);
@@ -185,7 +185,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             // horizontal run; its length is the hypotenuse.
             double bulbTipYtop = bulbTipXtop * Math.Tan(bulbAngle1);
             perimeterLength += hWeb1 - topRadi1 - halfBulbXtop - bulbTipYtop - huelDeltaXtop;
-            perimeterLength += fillRadi1 * (Math.PI / 2 - bulbAngle1);
+            perimeterLength += (double)fillRadi1 < 0 ? -fillRadi1 * (double)bulbAngle1 : fillRadi1 * (Math.PI / 2 - bulbAngle1);
 
             perimeterLength += Math.Sqrt(bulbTipXtop * bulbTipXtop + bulbTipYtop * bulbTipYtop);
 
@@ -219,7 +219,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             double bulbTipYbot = bulbTipXbot * Math.Tan(bulbAngle2);
             // hWeb1 is also used on side 2, so both sides share the same upper web height.
             perimeterLength += hWeb1 - topRadi2 - halfBulbXbot - bulbTipYbot - huelDeltaXbot;
-            perimeterLength += fillRadi2 * (Math.PI / 2 - bulbAngle2);
+            perimeterLength += (double)fillRadi2 < 0 ? -fillRadi2 * (double)bulbAngle2 : fillRadi2 * (Math.PI / 2 - bulbAngle2);
 
             perimeterLength += Math.Sqrt(bulbTipXbot * bulbTipXbot + bulbTipYbot * bulbTipYbot);
 
