@@ -479,7 +479,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
                 double xp = 0.0;
                 double alpha2 = Math.Atan(xp / charw) - phi;
                 double xp2 = -tWeb * Math.Tan(alpha2);
-                double chary = wBot / 2.0 + outR / Math.Tan(beta / 2.0) + charh * Math.Sin(phi) - charw / 2.0 - ((charh + oh) / 4.0) * Math.Sin(phi);
+                double chary = wBot / 2.0 + outR * Math.Tan(beta / 2.0) + charh * Math.Sin(phi) - charw / 2.0 - ((charh + oh) / 4.0) * Math.Sin(phi);
                 double chaRy = totH - xp / 2.0 - ((charh + oh) / 4.0) * Math.Cos(phi);
                 zna = chaRy;
                 PropertiesForCorrugBent.CalcTrapez(
@@ -577,9 +577,9 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             u1Zpl += width * length * bendAngleOfSpring;
 
             //Plate
-            double u1ZplPlate = plateT * plateB * plateB / 2.0;
-            // The plate adds half its width squared times thickness, a first moment about the
-            // vertical symmetry axis.
+            double u1ZplPlate = plateT * (plateB / 2.0) * (plateB / 2.0) / 2.0;
+            // The plate adds the first moment of its half about the vertical symmetry axis: the
+            // half width squared times thickness, halved.
             u1Zpl += u1ZplPlate;
 
             return u1Zpl;
