@@ -50,7 +50,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
                 TWeb1 = mInpDim.WebThicknessLengthValue;
                 Hweb2 = 0.0;
                 Hweb1 = mInpDim.ProfileHeightLengthValue;
-                cDim1 = (mInpDim.FlangeWidthLengthValue - mInpDim.HeadWebThicknessLengthValue) / 2.0;
+                cDim1 = (mInpDim.FlangeWidthLengthValue - mInpDim.WebThicknessLengthValue) / 2.0;
                 cDim2 = cDim1;
                 // The flange nose height is taken at a quarter of the flange width. It is the
                 // flange thickness minus the rise of the neck slope and the nose radius. Too steep
