@@ -349,13 +349,16 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
         }
 
         /// <summary>
-        /// Has no null check, unlike the other section moduli. A missing internal Wz throws
-        /// NullReferenceException rather than returning null.
+        /// Like the other section moduli, a missing internal Wz returns null.
         /// </summary>
         public SectionModulus Wz
         {
             get
             {
+                if (internalProperty.Wz == null)
+                {
+                    return null;
+                }
                 return new SectionModulus(internalProperty.Wz.ValueInCubicMeter);
             }
         }
