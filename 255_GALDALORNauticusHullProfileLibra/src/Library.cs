@@ -31,12 +31,14 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary
             {
                 object result = null;
                 XmlSerializer ser = new XmlSerializer(typeof(StiffenerProfiles));
-                StreamReader reader = new StreamReader(optionalVesselSpecificProfileFile);
-                // Deserialize throws on an empty stream, so an empty file is treated as "no
-                // profiles" and falls through to the folder.
-                if (!reader.EndOfStream)
+                using (StreamReader reader = new StreamReader(optionalVesselSpecificProfileFile))
                 {
-                    result = ser.Deserialize(reader);
+                    // Deserialize throws on an empty stream, so an empty file is treated as "no
+                    // profiles" and falls through to the folder.
+                    if (!reader.EndOfStream)
+                    {
+                        result = ser.Deserialize(reader);
+                    }
                 }
 
                 profLib.AllProfiles = result as StiffenerProfiles;
