@@ -608,7 +608,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
             }
             else if (profileHeightInMilliMeter > 355)
             {
-                cTmm = 43.5; radiTmm = 16.5;
+                cTmm = 53.5; radiTmm = 16.5;
             }
             else if (profileHeightInMilliMeter > 330)
             {
