@@ -120,12 +120,16 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
     /// <returns>A new identical copy of the object</returns>
     public override IDimensionInterface CopyThis()
     {
-      // Copies only the outlines. The inputs, twist angle and scaling factor stay at zero in the
-      // copy.
+      // Copies the outlines, the inputs, twist angle and scaling factor.
       DimensionsForGeneralProfile generalProfile = new DimensionsForGeneralProfile
       {
         OuterCircumferentialPoints = DuplicateListValuesToNewList(OuterCircumferentialPoints),
-        InnerCircumferentialPoints = DuplicateListValuesToNewList(InnerCircumferentialPoints)
+        InnerCircumferentialPoints = DuplicateListValuesToNewList(InnerCircumferentialPoints),
+        CwInputInCm6 = CwInputInCm6,
+        WxInputInCm3 = WxInputInCm3,
+        IxInputInCm4 = IxInputInCm4,
+        TaperedTwistAngle = TaperedTwistAngle,
+        TaperedScalingFactor = TaperedScalingFactor
       };
       return generalProfile;
     }
