@@ -531,15 +531,13 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
 
 		public override IDimensionInterface CopyThis()
 		{
-			// The initializer runs in source order. Height and width are set first, then
-			// overwritten by the section-modulus setters when both moduli of a pair are positive,
-			// and by the ShearAreaY setter when a pair is not both positive. Because Iyy and Izz
-			// are assigned before the moduli, the recomputed height and width use the copied
-			// inertias.
+			// The initializer runs in source order. The section-modulus setters recompute height
+			// and width when both moduli of a pair are positive, and the ShearAreaY setter does so
+			// when a pair is not both positive. Height and width are set last, so the copy keeps
+			// the stored values of this profile. Because Iyy and Izz are assigned before the
+			// moduli, the recomputed height and width use the copied inertias.
 			var newDim = new DimensionsForSpecifiedProperties
 			{
-				ProfileHeightInMillimeter = ProfileHeightLengthValue.ValueInMillimeter,
-				FlangeWidthInMillimeter = FlangeWidthLengthValue.ValueInMillimeter,
 				TableZmoduleWithStandardPlateInCubicMeter = TableZmoduleWithStandardPlateInCubicMeter,
 				CrossSectionAreaInSquareMillimeter = CrossSectionAreaValue.ValueInSquareMilliMeter,
 				ShearAreaYInSquareMillimeter = ShearAreaYValue.ValueInSquareMilliMeter,
@@ -554,7 +552,9 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
 				SecModWzMinusInCubicCentimeter = SecModWzMinusValue.ValueInCubicCentimeter,
 				ShearCenterOffsetYInMillimeter = ShearCenterOffsetYValue.ValueInMillimeter,
 				ShearCenterOffsetZInMillimeter = ShearCenterOffsetZValue.ValueInMillimeter,
-				WarpingConstantCwInCentimeter6 = WarpingCwValue.ValueInCentimeters6
+				WarpingConstantCwInCentimeter6 = WarpingCwValue.ValueInCentimeters6,
+				ProfileHeightInMillimeter = ProfileHeightLengthValue.ValueInMillimeter,
+				FlangeWidthInMillimeter = FlangeWidthLengthValue.ValueInMillimeter
 			};
 
 			return newDim;
