@@ -149,8 +149,8 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
 
         /// <summary>
         /// Setting ThicknessInMillimeter already sets the web thickness. The next line then routes
-        /// through the WebThicknessInMillimeter setter, which overwrites the thickness with the web
-        /// value and doubles it again.
+        /// through the WebThicknessInMillimeter setter, which sets the thickness to half the web
+        /// value.
         /// </summary>
         public override IDimensionInterface CopyThis()
         {
@@ -161,7 +161,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
             copyThis.WebThicknessInMillimeter = WebThicknessLengthValue.ValueInMillimeter;
             copyThis.LowerWidthInMillimeter = LowerWidthLengthValue.ValueInMillimeter;
             copyThis.OutsideCornerRadiusInMillimeter = OutsideCornerRadiusLengthValue.ValueInMillimeter;
-            copyThis.FlangeThicknessInMillimeter = FlangeThicknessLengthValue.ValueInMillimeter;
+            copyThis.FlangeThicknessInMillimeter = FlangeThicknessInMillimeter;
             copyThis.TableZmoduleWithStandardPlateInCubicMeter = TableZmoduleWithStandardPlateValue.ValueInCubicMeter;
 
             return copyThis;
@@ -243,13 +243,13 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
         }
 
         /// <summary>
-        /// The getter and setter both double: the setter stores twice the value and sets the plate
-        /// thickness to the value itself.
+        /// The getter returns twice the plate thickness: the setter stores the value and sets the
+        /// plate thickness to half of it.
         /// </summary>
         public override double WebThicknessInMillimeter
         {
             get { return (2.0 * ThicknessLengthValue.ValueInMillimeter); }
-            set { WebThicknessLengthValue.ValueInMillimeter = 2.0 * value; ThicknessLengthValue.ValueInMillimeter = value; DimensionIsUpdated = true; }
+            set { WebThicknessLengthValue.ValueInMillimeter = value; ThicknessLengthValue.ValueInMillimeter = value / 2.0; DimensionIsUpdated = true; }
         }
 
         /// <summary>
