@@ -176,9 +176,8 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
                 var checkZ = -1.0e+9;
                 var checkX = 1.0e+9;
                 var checkW = -1.0e+9;
-                // The extremes are taken only from the first NumberOfOuterPoints points, and never
-                // from more than 24 of them.
-                for (var iPoint = 0; iPoint < geometryPlot.NumberOfOuterPoints && iPoint < MaxVonMisesPoints; iPoint++)
+                // The extremes are taken only from the first NumberOfOuterPoints points.
+                for (var iPoint = 0; iPoint < geometryPlot.NumberOfOuterPoints; iPoint++)
                 {
                     var p = geometryPlot.OuterCircumferencialPoints[iPoint];
                     aPoint = 100 + iPoint;
@@ -635,7 +634,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
                             pointFlUpp.OneOnWz = pointFlLow.OneOnWz;
                             var webPartArea = profile.NetWebThicknessLengthValue*profile.NetWebHeightLengthValue;
                             var webToMid = pointFlLow.PosZ*dirZsign + profile.NetWebHeightLengthValue/2.0 -
-                                           dim.WebToFlangeRadiusLengthValue;
+                                           dim.WebToFlangeLowerRadiusLengthValue;
                             var neutralAxisStatMoment = webStaticMoment - webPartArea * (webToMid);
                             if (res.IyyInMeter4 * profile.NetWebThicknessLengthValue > 0)
                             {
