@@ -935,7 +935,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
                                 }
 
                                 topArea1 = (wp / 2 + lineDistRN - hwn) * tp;
-                                topArea2 = (wp - hwn) / 2;
+                                topArea2 = (wp - hwn) / 2 * tp;
                                 topArea3 = areaTop - topArea1 - topArea2;
                                 halfAreaRn = areaBot - (lineDistRN - hwn / 2) * tf;
                                 dzRn = (lineDistRN - hwn / 2) * tf;
@@ -1937,8 +1937,8 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
                     (ownerProfile.ProfileType == ProfileType.CorrugBentDiffRandT) )
                 {
                     // Profiles without usable dimensions become a square flat bar of equal area.
-                    // For example, 0.0016 m² gives 0.04 on each side.
-                    var broadSide = Math.Sqrt(ownerProfile.ResultsFromCalculation.CrossSectionAreaInSquareMeter);
+                    // For example, 0.0016 m² gives 40 mm on each side.
+                    var broadSide = Math.Sqrt(ownerProfile.ResultsFromCalculation.CrossSectionAreaInSquareMeter) * 1000.0;
 
                     return new StiffenerProfile(new IdentificationData(ProfileType.FlatBar, "", broadSide, 0, broadSide, 0));                    
                 }
@@ -2430,10 +2430,9 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
                 return;
             }
 
-            // The 1e-18 tests are signed, so a negative Iyz, or Izz not exceeding Iyy, also lands
-            // here: the angle is reported as zero and I1/I2 are just Iyy/Izz, without any
-            // rotation.
-            if ((Iyz < 1e-18) || (Izz - Iyy < 1e-18))
+            // Without coupling (|Iyz| below 1e-18) the angle is reported as zero and I1/I2 are
+            // just Iyy/Izz, without any rotation.
+            if (Math.Abs(Iyz) < 1e-18)
             {
                 primaryAngle = (new PfAngleValue(0));
                 primaryI1 = Iyy;
@@ -2441,9 +2440,10 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
                 return;
             }
 
-            // Standard principal-axis relation tan(2θ) = 2·Iyz/(Izz − Iyy). The guard above keeps
-            // the denominator positive, so Atan stays in (−π/2, π/2) and the angle in (−π/4, π/4).
-            var theta = 2 * Iyz / (Izz - Iyy);
+            // Standard principal-axis relation tan(2θ) = 2·Iyz/(Izz − Iyy), taken by Atan2 on the
+            // branch where turning the axes by θ (as CommonCalculations.RotateAxes does) turns Iyy
+            // into I1, so the angle lies in (−π/2, π/2].
+            var theta = Math.Atan2(-2 * (double)Iyz, (double)Iyy - (double)Izz);
 
             // Mohr's circle radius squared. For example, Iyy=4, Izz=10 and Iyz=4 give 9+16=25, a
             // radius of 5, so I1=12 and I2=2.
@@ -2451,7 +2451,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
             var average = (Iyy + Izz) / 2;
 
             // Calculate the principal axes
-            primaryAngle = (Math.Atan(theta)/2);
+            primaryAngle = (theta/2);
             var sqrtTerm = Math.Sqrt(bracketTerm);
             // I1 is always the larger value, because the square root is non-negative.
             primaryI1 = (average + sqrtTerm);
