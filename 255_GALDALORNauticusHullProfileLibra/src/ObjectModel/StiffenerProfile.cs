@@ -1273,9 +1273,8 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
         /// <summary>
         /// Builds a new profile at relative position taperPos, where 0 is this end and 1 is
         /// TaperedEndProfile. It returns null outside 0..1, when not tapered, without an end
-        /// profile, or while updating. Before building, it clears this profile's recalculation
-        /// flags and plastic moduli as RecalculateProperties does, but runs no calculation on this
-        /// profile.
+        /// profile, or while updating. Before building, it recalculates this profile if its inputs
+        /// changed.
         /// </summary>
         public StiffenerProfile GetTaperedProfileAt(double taperPos = 0)
         {
@@ -1290,10 +1289,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
             }
 
             ReviewPlateAndWebAngles();
-            _inputDimensionsChanged = false;
-            Dimension.DimensionIsUpdated = false;
-            CalcProp.WyPlastic = null;
-            CalcProp.WzPlastic = null;
+            RecalcIfRequired();
 
             // The dimension object interpolates the cross-section. The values below interpolate
             // linearly: a total plate width of 600 here and 800 at the other end gives 650 at
