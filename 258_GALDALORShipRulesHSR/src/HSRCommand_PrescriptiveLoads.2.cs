@@ -154,8 +154,8 @@ namespace GALDALOR.ShipRules.HSR
                     bool undefinedLoad = false;
                     CompLoadTypeEnum loadType = GetDefaultCompartmentLoadType(loadingCondition, compartment, conditionType, ref undefinedLoad);
 
-                    // Types that are not in the dry bulk set, including no load, go to the liquid
-                    // branch here.
+                    // Types that are not in the dry bulk set or plain steel coil, including no load,
+                    // go to the liquid branch here.
                     if ((loadType == CompLoadTypeEnum.ctHSRLightBulk) || (loadType == CompLoadTypeEnum.HeavyBulk) || (loadType == CompLoadTypeEnum.ctHSRHeavyBulkDensity3to5t)
                         || (loadType == CompLoadTypeEnum.ctHSRBulkAlternativeCargoDensity) || (loadType == CompLoadTypeEnum.ctHSRSteelCoilDunnage))
                     {
@@ -163,6 +163,10 @@ namespace GALDALOR.ShipRules.HSR
                             GetDefaultBulkCargoDensity(compartment, loadingCondition, conditionType), GetDefaultBulkCargoMass(compartment, loadingCondition, conditionType),
                             GetDefaultAngleOfRepose(loadType), GetDefaultPermeability(loadType));
                         CheckCargoHoldAttributes(compartment, compartmentLoad, loadType, conditionType);
+                    }
+                    else if (loadType == CompLoadTypeEnum.SteelCoil)
+                    {
+                        compartmentLoad = CreateSteelCoilCompartmentLoad(loadingCondition, compartment);
                     }
                     else
                     {
