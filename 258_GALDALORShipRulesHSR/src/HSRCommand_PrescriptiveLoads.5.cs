@@ -499,6 +499,7 @@ namespace GALDALOR.ShipRules.HSR
             {
                 case CompLoadTypeEnum.BULK_HOLD:
                     {
+                        compAttributes.Add("mPrismaticHold");
                         compAttributes.Add("mMh");
                         compAttributes.Add("mVolume");
                         compAttributes.Add("mTopOfHatch");
@@ -515,6 +516,7 @@ namespace GALDALOR.ShipRules.HSR
                     break;
                 case CompLoadTypeEnum.HOPPER_UPPER_STOOL:
                     {
+                        compAttributes.Add("mPrismaticHold");
                         compAttributes.Add("mMh");
                         compAttributes.Add("mLowerStoolVolume");
                         if (loadingCond == LoadingTypeEnum.Alternate)
@@ -528,6 +530,7 @@ namespace GALDALOR.ShipRules.HSR
                     break;
                 case CompLoadTypeEnum.HOPPER_LOWER_STOOL:
                     {
+                        compAttributes.Add("mPrismaticHold");
                         compAttributes.Add("mMhd");
                         compAttributes.Add("mLowerStoolVolume");
                         if (!calculateCompartmentFillingHeight)
