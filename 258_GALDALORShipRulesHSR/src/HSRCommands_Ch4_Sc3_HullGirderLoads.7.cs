@@ -459,12 +459,12 @@ namespace GALDALOR.ShipRules.HSR
                 && curve.mBendingOrShear == (string)CSRCurveBendingOrShear.Bending
                 && curve.mStillWaterOrWave == (string)CSRCurveStillwaterOrWave.Stillwater)
             {
-                // The filter matches on index and curve type as well, so only the counterpart that
+                // The filter matches on curve type as well, so only the counterpart that
                 // belongs to this curve is selected. Only the first match is updated.
                 string sFilter = "mShipType = '" + (string)CSRCurveShipType.UserCurve
                     + "' AND mCondition = '" + (string)CSRCurveCondition.FloodingSea
                     + "' AND mHogOrSag = '" + curve.mHogOrSag + "' AND mBendingOrShear = '" + curve.mBendingOrShear
-                    + "' AND mCurveType = '" + curve.mCurveType + "' AND mIndex = '" + curve.mIndex
+                    + "' AND mCurveType = '" + curve.mCurveType
                     + "' AND mStillWaterOrWave = '" + curve.mStillWaterOrWave + "'";
                 DataRow[] rows = _csisShip.ShipData.DataSet.CMomentAndShearForceCurvesTable.Select(sFilter);
                 if (rows.Length > 0)
