@@ -8,6 +8,7 @@ namespace GALDALOR.ShipRules.HSR
     public sealed class HSRCommands_EndConnectionProperties : IEndConnectionPropertiesHSRCommands
     {
         private KaKbRuleClient _KaKbProvider;
+        private readonly object _calcLock = new object();
         /// <summary>
         /// Volatile so the unlocked check sees a fully constructed instance.
         /// </summary>
@@ -36,25 +37,28 @@ namespace GALDALOR.ShipRules.HSR
         public EndConnectionProperties GetEndConnectionProperties(Nauticus.Hull.CrossSection.MEndConnection endConnection, int ruleEdition)
         {
             // A different edition replaces the shared calculator, so alternating editions rebuild
-            // it each time and concurrent callers share one mutable calculator.
-            if (ruleEdition != _KaKbProvider.GetRuleRevision())
+            // it each time and concurrent callers share one mutable calculator, so calls are serialized.
+            lock (_calcLock)
             {
-                _KaKbProvider = null;
-                _KaKbProvider = new KaKbRuleClient(ruleEdition);
+                if (ruleEdition != _KaKbProvider.GetRuleRevision())
+                {
+                    _KaKbProvider = null;
+                    _KaKbProvider = new KaKbRuleClient(ruleEdition);
+                }
+                // Calculation fills the factors on the provider itself, so they must be copied out
+                // before another call overwrites them.
+                _KaKbProvider.CalculateEndConnectionProperties(endConnection);
+
+                var result = new EndConnectionProperties()
+                {
+                    Ka_PointA = _KaKbProvider.Ka_PointA,
+                    Kb_PointA = _KaKbProvider.Kb_PointA,
+                    Ka_PointB = _KaKbProvider.Ka_PointB,
+                    Kb_PointB = _KaKbProvider.Kb_PointB
+                };
+
+                return result;
             }
-            // Calculation fills the factors on the provider itself, so they must be copied out
-            // before another call overwrites them.
-            _KaKbProvider.CalculateEndConnectionProperties(endConnection);
-
-            var result = new EndConnectionProperties()
-            {
-                Ka_PointA = _KaKbProvider.Ka_PointA,
-                Kb_PointA = _KaKbProvider.Kb_PointA,
-                Ka_PointB = _KaKbProvider.Ka_PointB,
-                Kb_PointB = _KaKbProvider.Kb_PointB
-            };
-
-            return result;
         }
         private static readonly object InstanceLock = new object();
     }
