@@ -218,7 +218,6 @@ namespace GALDALOR.ShipRules.GALRETO
                         {
                             bRecalculateFillingHeight = true;
                         }
-                        bRecalculateFillingHeight = true;
                         if (compAttributesChanged.Contains("mHopperTankGeometry") || compAttributesChanged.Contains("mTopWingTankGeometry"))
                         {
                             bRecalculateFillingHeight = true;
