@@ -112,8 +112,9 @@ namespace GALDALOR.ShipRules.GALRETO
                 //bilge hopper, asume no sloped outer shell .... 
                 double xHopperStart = 0, zHopperStart = 0;
                 double xHopperEnd = 0, zHopperEnd = 0;
-                if (GetCrossSectionHopperStartPoint(xmid, ref xHopperStart, ref zHopperStart) &&
-                    GetCrossSectionHopperEndPoint(xmid, ref xHopperEnd, ref zHopperEnd))
+                bool hasHopper = GetCrossSectionHopperStartPoint(xmid, ref xHopperStart, ref zHopperStart) &&
+                    GetCrossSectionHopperEndPoint(xmid, ref xHopperEnd, ref zHopperEnd);
+                if (hasHopper)
                 {
                     newDim.ZBotHopper = zHopperStart;
                     newDim.ZTopHopper = zHopperEnd;
@@ -155,10 +156,13 @@ namespace GALDALOR.ShipRules.GALRETO
                 }
 
                 //hold
-                if (hasTopWing)
-                    newDim.bHoldMean = GetCrossSectionHoldBreadth(xmid, (zHopperEnd + zWingLower) / 2);
-                else
-                    newDim.bHoldMean = GetCrossSectionHoldBreadth(xmid, (zHopperEnd + zWingLower) / 2);
+                if (hasHopper)
+                {
+                    if (hasTopWing)
+                        newDim.bHoldMean = GetCrossSectionHoldBreadth(xmid, (zHopperEnd + zWingLower) / 2);
+                    else
+                        newDim.bHoldMean = GetCrossSectionHoldBreadth(xmid, (zHopperEnd + zWingLower) / 2);
+                }
             }
             return newDim;
         }
