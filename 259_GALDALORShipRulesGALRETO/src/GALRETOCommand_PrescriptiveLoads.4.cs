@@ -193,9 +193,9 @@ namespace GALDALOR.ShipRules.GALRETO
                             // A missing heel angle gives a roll angle of zero, replacing the rule
                             // value.
                             double heelAngle = loadingCondition.IsmHeelAngleNull() ? 0.0 : loadingCondition.mHeelAngle;
-                            // The stored roll angle is the heel angle times 9.81, so a heel angle
-                            // of 2 gives 19.62.
-                            acceleration.mRollAngle = 9.81 * heelAngle;
+                            // The stored roll angle is the heel angle itself, so a heel angle
+                            // of 2 gives 2.
+                            acceleration.mRollAngle = heelAngle;
                         }
                     }
 
