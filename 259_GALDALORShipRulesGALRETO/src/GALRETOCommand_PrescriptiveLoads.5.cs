@@ -152,6 +152,25 @@ namespace GALDALOR.ShipRules.GALRETO
                                 densityTypes.Add(HSRDensityTypeEnum.Cargo1p78);
                                 emptyHolds.Add("");
                             }
+                            else if (conditionType == ConditionTypeEnum.VibrationAnalysis)
+                            {
+                                conditions.Add(loadingCondition);
+                                applications.Add(HSRLoadApplicationEnum.Half);
+                                densityTypes.Add(HSRDensityTypeEnum.Cargo1p025);
+                                emptyHolds.Add("");
+
+                                conditions.Add(loadingCondition);
+                                applications.Add(HSRLoadApplicationEnum.Half);
+                                densityTypes.Add(HSRDensityTypeEnum.Cargo1p78);
+                                emptyHolds.Add("");
+                                if (GetAlternateBulkCargoDensityLessThan1p78())
+                                {
+                                    conditions.Add(loadingCondition);
+                                    applications.Add(HSRLoadApplicationEnum.Half);
+                                    densityTypes.Add(HSRDensityTypeEnum.Cargo1p030);
+                                    emptyHolds.Add("");
+                                }
+                            }
                             else
                             {
                                 conditions.Add(loadingCondition);
