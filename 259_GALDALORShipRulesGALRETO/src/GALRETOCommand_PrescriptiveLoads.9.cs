@@ -427,7 +427,7 @@ namespace GALDALOR.ShipRules.GALRETO
                                         // consistent.
                                         defaultDensity = 1.2 * cshipForAltDensity / compVolume;
                                     }
-                                    else if (drycargoenum == DryCargoNotationsEnum.DRY_HOLD_1005)
+                                    else if (drycargoenum == DryCargoNotationsEnum.DRY_HOLD_1005 && cargoStrengthType != DryCargoStrengthNotations.Types.DRY_C)
                                     {
                                         defaultDensity = cshipForHomoDensity / compVolume;
                                     }
