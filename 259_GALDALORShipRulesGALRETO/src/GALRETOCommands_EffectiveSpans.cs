@@ -11,6 +11,7 @@ namespace GALDALOR.ShipRules.GALRETO
     public sealed class GALRETOCommands_EffectiveSpans : IEffectiveSpansCommands
     {
         private static readonly object InstanceLock = new object();
+        private readonly object _bendingSpanLock = new object();
 
         private readonly IEffectiveSpanProvider _bendingSpanProvider;
         private readonly IEffectiveSpanProvider _shearSpanProvider;
@@ -45,13 +46,16 @@ namespace GALDALOR.ShipRules.GALRETO
         {
             // The bending span is computed before reading Xe_HS1 and Xe_HS2 from the same
             // provider, and object initializers run in written order, so keep it first.
-            return new EffectiveSpans
+            lock (_bendingSpanLock)
             {
-                BendingSpan = _bendingSpanProvider.GetEffectiveSpan(stiffener, spacingInMilimeters),
-                Xe_HS1 = _bendingSpanProvider.GetXe_HS1(),
-                Xe_HS2 = _bendingSpanProvider.GetXe_HS2(),
-                ShearSpan = _shearSpanProvider.GetEffectiveSpan(stiffener, spacingInMilimeters)
-            };
+                return new EffectiveSpans
+                {
+                    BendingSpan = _bendingSpanProvider.GetEffectiveSpan(stiffener, spacingInMilimeters),
+                    Xe_HS1 = _bendingSpanProvider.GetXe_HS1(),
+                    Xe_HS2 = _bendingSpanProvider.GetXe_HS2(),
+                    ShearSpan = _shearSpanProvider.GetEffectiveSpan(stiffener, spacingInMilimeters)
+                };
+            }
         }
     }
 }
