@@ -37,6 +37,8 @@ namespace GALDALOR.ShipRules.GALRETO
 
         public EndConnectionProperties GetEndConnectionProperties(MEndConnection endConnection,int ruleEdition)
         {
+            lock (InstanceLock)
+            {
             // A different edition replaces the shared client, so calls alternating between
             // editions rebuild it each time.
             if (ruleEdition != _KaKbProvider.GetRuleRevision())
@@ -56,6 +58,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 Ka_PointB = _KaKbProvider.Ka_PointB,
                 Kb_PointB = _KaKbProvider.Kb_PointB
             };
+            }
         }
     }
 }
