@@ -1469,10 +1469,9 @@ namespace GALDALOR.ShipRules.GALRETO
                 }
             }
 
-            // For w1 smaller than s, the term (w1 − (w1 + s) / 2) is negative, and so is the
-            // result.
+            // The span factor is (S − (w1 + s) / 2) / S, as for the web frame shear area.
             double reqNetEffShearArea_At = 10000 * (hullAreaFactor_AF * peakPressureFactor_PPFs * averageLoadPatchPressure_Pavg)
-                * h1 * w1 * (w1 - (w1 + webFrameSpacing_s) / 2) / (0.577 * yieldStress_ReH * effectiveShearArea * webFrameSpan_S * webAngleFactor);
+                * h1 * w1 * (webFrameSpan_S - (w1 + webFrameSpacing_s) / 2) / (0.577 * yieldStress_ReH * effectiveShearArea * webFrameSpan_S * webAngleFactor);
 
             return reqNetEffShearArea_At;
         }
@@ -1582,8 +1581,8 @@ namespace GALDALOR.ShipRules.GALRETO
                 return 0;
             }
 
-            // Only the web depth above the penetrating stiffener counts.
-            double K = webHeight_hw - penetratingStiffenerHeight_h;
+            // The web depth is reduced by 0.8 of the penetrating stiffener height.
+            double K = webHeight_hw - 0.8 * penetratingStiffenerHeight_h;
 
             // A spacing c2 of 0 makes K / c2 infinite and the requirement 0.
             double reqWebThickness_twn = 0.00263 * K * Math.Sqrt(yieldStress_ReH / (5.34 + 4 * Math.Pow(K / spacingBetweenSupports_c2, 2)));
