@@ -66,6 +66,10 @@ namespace GALDALOR.ShipRules.GALRETO.Tasks
             {
                 this.PointToCheck = "PointToCheck";
             }
+            if (String.IsNullOrEmpty(this.IceBeltRegion))
+            {
+                this.IceBeltRegion = "IceBeltRegion";
+            }
             if (String.IsNullOrEmpty(this.ErrorList))
             {
                 this.ErrorList = "ErrorList";
