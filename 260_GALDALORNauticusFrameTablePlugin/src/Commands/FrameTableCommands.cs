@@ -234,7 +234,7 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Commands
         /// </summary>
         public void SilentImportFrameTableFromFile(string filePath)
         {
-            _undoRedoService = workspaceService.CurrentWorkspace.GetUndoRedoService();
+            _undoRedoService = workspaceService.CurrentWorkspace?.GetUndoRedoService();
             // A transaction is only opened when undo is active and not already inside a
             // transaction, so an outer transaction absorbs this change.
             bool useTransaction = _undoRedoService != null && _undoRedoService.IsSuspended == false && _undoRedoService.IsInUndoTransactionScope == false;
