@@ -666,9 +666,10 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
 		{
 			try
 			{
-				// Parses with the current culture, unlike Convert_FrameToPos, which formats with
+				// Parses with the invariant culture, matching Convert_FrameToPos, which formats with
 				// the invariant culture.
-				if (double.TryParse(pos, System.Globalization.NumberStyles.Any, null, out var xpos))
+				if (double.TryParse(pos, System.Globalization.NumberStyles.Any,
+					System.Globalization.CultureInfo.InvariantCulture, out var xpos))
 				{
 					FrameTableDS.CFrametable fTable = csisFrameTable.CFrametable;
 					return csisFrameTableDSF.GetFrameNoAtPos( fTable, fTable.GetCFrameSectionRows(), xpos);
