@@ -379,9 +379,8 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
                 string str2 = tempStr.Trim();
                 if (0 == count)
                 {
-                    // Parsed in the current culture and throws on bad input, unlike the spacing
-                    // values.
-                    double startPosMM = double.Parse(str2);
+                    // Throws on bad input, unlike the spacing values.
+                    double startPosMM = double.Parse(str2, NumberStyles.Any, CultureInfo.InvariantCulture);
                     csisFrameTable.CFrametable.mFrame0Offset = startPosMM * 1000; // convert m to mm
                     count++;
                     continue;
@@ -423,6 +422,7 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
         {
             // Each entry is added before its ID is computed, so FindNextFrameSectionId already
             // sees the new entry in the list.
+            this.FrameSections.Clear();
             foreach (FrameTableDS.CFrameSection csisFrameSectionRow in csisFrameTable.DataSet.CFrameSectionTable.Rows)
             {
                 var frameSection = new FrameSectionEntry();
