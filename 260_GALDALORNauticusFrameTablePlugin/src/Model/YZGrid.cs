@@ -74,7 +74,7 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
             {
                 if (ts.ID >= id)
                 {
-                    id++;
+                    id = ts.ID + 1;
                 }
             }
             return id;
@@ -87,7 +87,7 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
             {
                 if (ts.ID >= id)
                 {
-                    id++;
+                    id = ts.ID + 1;
                 }
             }
             return id;
