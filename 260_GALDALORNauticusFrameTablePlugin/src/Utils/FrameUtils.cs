@@ -68,12 +68,12 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Utils
             if (!ValidatePosition(position))
                 return 0.0;
 
-            Match match = Regex.Match(position, DistanceRegex);
+            Match match = Regex.Match(position, string.Concat(FrameNoRegex, DistanceRegex, "$"));
             if (!match.Success)
                 return 0.0;
 
             double result;
-            double.TryParse(match.Result("$1"), NumberStyles.Any, CultureInfo.InvariantCulture, out result);
+            double.TryParse(match.Result("$3"), NumberStyles.Any, CultureInfo.InvariantCulture, out result);
             return result;
         }
 
@@ -94,8 +94,8 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Utils
             if (!ValidatePosition(position))
                 return true;
 
-            // If there's no minus '-' it must be with + => forward
-            return !position.Contains(AftSignRegex);
+            // If there's no minus '-' after the frame number it must be with + => forward
+            return !Regex.IsMatch(position, string.Concat(FrameNoRegex, AftSignRegex));
         }
 
         public static string CreateFrameName(int index)
