@@ -179,7 +179,7 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.ViewModels
         // Vertical-scale ticks
         private void MakeFrameTablePlotTicks()
         {
-            this.FrameTable.MakeFrameTablePlotTicks(this.FrameTablePlot, GrLpp, 1);
+            this.FrameTable?.MakeFrameTablePlotTicks(this.FrameTablePlot, GrLpp, 1);
             this.RaisePropertyChanged(nameof(this.FrameTablePlot));
 
             this.RaisePropertyChangedGraphics();
