@@ -265,9 +265,9 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Commands
 
         private bool CanWindowReport()
         {
-            var selectionContext = (_workspaceService.CurrentWorkspace as PluginWorkspace).SelectionContext;
+            var selectionContext = (_workspaceService.CurrentWorkspace as PluginWorkspace)?.SelectionContext;
 
-            var windowCalculation = selectionContext.Selected;
+            var windowCalculation = selectionContext?.Selected;
             if (windowCalculation != null)
             {
                 return true;
@@ -552,7 +552,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Commands
 
         void Command_WindowPrint(object sender, ExecutedRoutedEventArgs e)
         {
-            WindowReport();
+            WindowPrint();
         }
 
 
@@ -619,6 +619,10 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Commands
         public bool CanNewWindowCalc()
         {
             PluginWorkspace? lWorkspace = _workspaceService.CurrentWorkspace as PluginWorkspace;
+            if (lWorkspace == null)
+            {
+                return false;
+            }
 
             var selectionContext = lWorkspace.SelectionContext;
             var lWindowPart = selectionContext.Selected;
