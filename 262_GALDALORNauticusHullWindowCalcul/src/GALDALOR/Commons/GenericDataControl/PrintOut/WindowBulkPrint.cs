@@ -89,13 +89,13 @@ namespace GALDALOR.Commons.GenericDataControl.PrintOut
         public ICommand BulkPrintCommand { get; private set; }
 
         /// <summary>
-        /// Prints once, then unsubscribes, so a later publish reaches this instance only if the
-        /// dialog path below ran.
+        /// Prints once, then unsubscribes, so a later publish does not reach this instance.
         /// </summary>
         public void WBulkPrint(WindowBulkPrint windowBulkPrint)
         {
             if (windowBulkPrint.Ancestors.Count == 0)
             {   // no data to print
+                _eventAggregator.Unsubscribe(subscriptionToken);
                 return;
             }
 
