@@ -156,7 +156,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Model
                 // the number itself.
                 if (this.PropertyDecimals != null && tReturn != null)
                 {
-                    tReturn = string.Format(this.StringFormat, tReturn);
+                    tReturn = string.Format(CultureInfo.InvariantCulture, this.StringFormat, tReturn);
                 }
                 return tReturn;
 
