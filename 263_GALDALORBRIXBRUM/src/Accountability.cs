@@ -272,7 +272,7 @@ namespace GALDALOR.BRIX.BRUM {
 			set {
 				Load();
 				if (IsLoaded) {
-					if (commisioner != null) {
+					if (value != null) {
 						value.CommisionerFor.Data.Add(this);
 					}
 
@@ -465,9 +465,8 @@ namespace GALDALOR.BRIX.BRUM {
 					}
 			}
 			TaskCore core = task is TaskCore ? task as TaskCore : (task as TaskRole).Core;
-			// Without a predicate the flag follows this accountability's reference count, not the
-			// task's own references.
-			core.HasAccountability = hasAccountabilityPredicate == null ? TaskReferences.Count > 0 : hasAccountabilityPredicate(task.AccountabilityReferences);
+			// Without a predicate the flag follows the task's own remaining references.
+			core.HasAccountability = hasAccountabilityPredicate == null ? task.AccountabilityReferences.Count > 0 : hasAccountabilityPredicate(task.AccountabilityReferences);
 		}
 
 		// Recording Functions
