@@ -261,9 +261,9 @@ namespace GALDALOR.BRIX.BRUM {
 				}
 				fs.Close();
 			}
-			// After writing, Path holds the full file path while FileName holds the generated
-			// name, so ToString joins the two.
-			Path = pathName;
+			// After writing, Path holds the folder with its separator while FileName holds the
+			// generated name, so ToString joins the two.
+			Path = pathName.Substring(0, pathName.Length - filename.Length);
 			FileName = filename;
 		}
 
