@@ -144,8 +144,8 @@ namespace GALDALOR.BRIX.BRUM
        /// </summary>
         public double Xmean
         {
-            // This uses the second X pair, not MinX/MaxX.
-            get { return (MaxX2 + MinX2)/2; }
+            // This uses the first X pair, MinX/MaxX.
+            get { return (MaxX + MinX)/2; }
         }
 
         public double Ymean
