@@ -115,12 +115,12 @@ namespace GALDALOR.BRIX.BRUM
             // Loading code can pass false to fill the collection without dirtying the owner.
             if (this.markDirty && this.reference != null) this.reference.markDirty();
 
-            // Both events report the new Count of Items as the position. Because the two lists
-            // grow together, that Count equals the Count of List.
+            // Both events report the new Count of Items minus one as the position. Because the two lists
+            // grow together, that value matches the position in List.
             if (this.items.OnListChanged != null)
-                this.items.OnListChanged(this.items, new ListChangedEventArgs(ListChangedType.ItemAdded, this.items.Count));
+                this.items.OnListChanged(this.items, new ListChangedEventArgs(ListChangedType.ItemAdded, this.items.Count - 1));
             if (this.list.OnListChanged != null)
-                this.list.OnListChanged(this.list, new ListChangedEventArgs(ListChangedType.ItemAdded, this.items.Count));
+                this.list.OnListChanged(this.list, new ListChangedEventArgs(ListChangedType.ItemAdded, this.items.Count - 1));
         }
 
         internal void AddCollection(BusinessObjectList<T> list)
@@ -236,8 +236,8 @@ namespace GALDALOR.BRIX.BRUM
         /// </summary>
         public void Delete()
         {
-            // The owning record's Delete runs once per contained record, and then the dictionary
-            // and Items are cleared.
+            // The owning record's Delete runs once per contained record, and then the dictionary,
+            // Items and List are cleared.
             foreach (KeyValuePair<Guid, T> value in this)
             {
                 if (this.reference != null)
@@ -245,6 +245,7 @@ namespace GALDALOR.BRIX.BRUM
             }
             this.Clear();
             items.Clear();
+            list.Clear();
         }
 
         #endregion
