@@ -227,7 +227,6 @@ namespace GALDALOR.BRIX.BRUM
             {
                 Parts.Add(item);
                 (item as Component).Whole = this;
-                NumberOfChildren += 1;
                 return item;
             }
             else
@@ -270,8 +269,8 @@ namespace GALDALOR.BRIX.BRUM
         /// <returns>List</returns>
         public override List<IBusinessObject> GetParts(ItemType type)
         {
-            // Types other than product types use the base type-index lookup.
-            if (!(type is ProductType))
+            // Product types use the base type-index lookup.
+            if (type is ProductType)
                 return base.GetParts(type);
 
             if (!(type is FunctionType))
