@@ -81,13 +81,13 @@ namespace GALDALOR.BRIX.BRUM
 		}
 
 		/// <summary>
-		/// Reads the field without Load(), so on a not-yet-loaded task this reports no cost even if
-		/// one is stored.
+		/// Calls Load() first, so a stored cost is reported even on a task that was not loaded yet.
 		/// </summary>
 		public bool HasConcludedCost
 		{
 			get
 			{
+				Load();
 				return !(concludedCost == null);
 			}
 		}
@@ -101,7 +101,7 @@ namespace GALDALOR.BRIX.BRUM
 		{
 			ConcludedCost.Amount += cost.Amount;
 			if (core.Parent != null)
-				if (Parent.isConcludedTask())
+				if (Parent.isConcludedTask() && Parent.ConcludedTask.HasConcludedCost)
 					Parent.ConcludedTask.AddConcludedCost(cost);
 		}
 
@@ -134,7 +134,7 @@ namespace GALDALOR.BRIX.BRUM
 				{
 					ConcludedCost = cost;
 					if (Parent != null)
-						if (Parent.isConcludedTask())
+						if (Parent.isConcludedTask() && Parent.ConcludedTask.HasConcludedCost)
 							Parent.ConcludedTask.AddConcludedCost(cost);
 					markDirty();
 				}
