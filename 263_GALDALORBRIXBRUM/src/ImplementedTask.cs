@@ -74,6 +74,7 @@ namespace GALDALOR.BRIX.BRUM
 		{
 			get
 			{
+				Load();
 				return !(implementedCost == null);
 			}
 		}
@@ -93,7 +94,7 @@ namespace GALDALOR.BRIX.BRUM
 
 		/// <summary>
 		/// Only leaf tasks take cost directly. The first cost becomes the stored object itself,
-		/// which is then incremented again, so the first call records double its amount. Units must
+		/// recorded once at its own amount. Units must
 		/// match, and the same cost is added to each implemented ancestor.
 		/// </summary>
 		public void AddImplementedCost(Money cost)
@@ -105,9 +106,10 @@ namespace GALDALOR.BRIX.BRUM
 			if (implementedCost == null)
 				implementedCost = cost;
 			//if different units/currency,
-			if (implementedCost.Unit != cost.Unit)
+			else if (implementedCost.Unit != cost.Unit)
 				throw new Exception("Different currencies");
-			implementedCost.Amount += cost.Amount;
+			else
+				implementedCost.Amount += cost.Amount;
 
 			//update parent costing, only implemented parents
 			if (Parent != null && Parent.isImplemented())
@@ -331,7 +333,7 @@ namespace GALDALOR.BRIX.BRUM
 			//we cant change the implemented manhours just the remaining manhours
 			double initial = ImplementedManHoursTopDown;
 			double finalremain = EstimatedRemainingManhoursTopDown;
-			if(implementedManHoursBottomUp > 0)
+			if(implementedManHoursBottomUp > 0 && percentagecomplete > 0)
 			{
 				//bottom up has priority
 				//change the estimated remaining manhours to a value that
