@@ -54,9 +54,9 @@ namespace GALDALOR.BRIX.BRUM {
 			}
 			set {
 				Load();
-				// This setter never calls markDirty, so changing only the recording concept does
-				// not mark the scope as changed.
+				// Marks the scope as changed so the new recording concept is saved.
 				recordingConcept = value;
+				markDirty();
 			}
 		}
 
