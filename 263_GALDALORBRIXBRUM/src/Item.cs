@@ -669,7 +669,7 @@ namespace GALDALOR.BRIX.BRUM
 
             Item child = GetPart(parsed[0]);
             if (child != null && parsed.Length > 1)
-                return child.GetPart(path.Substring(parsed[0].Length), deliminators);
+                return child.GetPart(String.Join(deliminators[0], parsed, 1, parsed.Length - 1), deliminators);
             return child;
         }
 
