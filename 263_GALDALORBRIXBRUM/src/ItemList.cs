@@ -284,6 +284,7 @@ namespace GALDALOR.BRIX.BRUM {
             DomainObjectComparer<T> cmp = new DomainObjectComparer<T>(property, direction);
             base.Sort(cmp);
             isSorted = true;
+            RaiseListReset();
         }
 
         /// <summary>
@@ -302,6 +303,7 @@ namespace GALDALOR.BRIX.BRUM {
             DomainObjectComparer<T> cmp = new DomainObjectComparer<T>(properties, directions);
             base.Sort(cmp);
             isSorted = true;
+            RaiseListReset();
         }
 
         /// <summary>
@@ -315,6 +317,7 @@ namespace GALDALOR.BRIX.BRUM {
             DomainObjectComparer<T> cmp = new DomainObjectComparer<T>(properties, directions);
             base.Sort(cmp);
             isSorted = true;
+            RaiseListReset();
         }
 
         /// <summary>
@@ -492,8 +495,10 @@ namespace GALDALOR.BRIX.BRUM {
         /// <param name="item">The item to add.</param>
         public void AddUnique(T item) {
             // Contains uses T's default equality and scans the whole list, so each call is linear.
-            if (!this.Contains(item))
+            if (!this.Contains(item)) {
                 this.Add(item);
+                RaiseListReset();
+            }
         }
 
         /// <summary>
@@ -578,6 +583,14 @@ namespace GALDALOR.BRIX.BRUM {
         {
             // Appended items are not sorted into place.
             base.AddRange(addList);
+            RaiseListReset();
+        }
+
+        private void RaiseListReset()
+        {
+            ListChangedEventHandler handler = onListChanged;
+            if (handler != null)
+                handler(this, new ListChangedEventArgs(ListChangedType.Reset, -1));
         }
         #endregion
     }
