@@ -180,9 +180,9 @@ namespace GALDALOR.BRIX.BRUM
         public override void WriteXml(XmlWriter writer)
         {
             writer.WriteStartElement("m");
-            // The amount is written with the current culture's format, while ReadContentAsDecimal
-            // reads the XML number format.
-            writer.WriteAttributeString("a", Amount.ToString());
+            // The amount is written in the XML number format, which ReadContentAsDecimal
+            // reads.
+            writer.WriteAttributeString("a", XmlConvert.ToString(Amount));
             writer.WriteAttributeString("u", UnitSymbol);
             writer.WriteAttributeString("p", PhenomenonTypeCode);
             writer.WriteEndElement();
