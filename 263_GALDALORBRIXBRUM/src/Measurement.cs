@@ -82,7 +82,7 @@ namespace GALDALOR.BRIX.BRUM
 
 		public override string ToString()
 		{
-			return this.PhenomenonType.Name + " " + this.Quantity.ToString();
+			return this.PhenomenonType.Name + " " + this.Quantity;
 		}
 
 		public IMeasurement Invalidate (decimal amount, DateTime validityEndedOn)
