@@ -315,7 +315,7 @@ namespace GALDALOR.BRIX.BRUM
             {
                 BusinessObjectCollection<Party> tmp = new BusinessObjectCollection<Party>();
                 // DeepData is enumerated here, while RemoveCommisionerFor checks Data.
-                foreach (Accountability commisionedFor in this.CommisionerFor.DeepData.Values)
+                foreach (Accountability commisionedFor in this.ResponsibleFor.DeepData.Values)
                     tmp.Add(commisionedFor.Commisioner);
                 return tmp;
             }
@@ -334,7 +334,7 @@ namespace GALDALOR.BRIX.BRUM
             set
             {
                 // Example: "Anna Maria Berg" gives Name1 "Berg" and Name2 "Anna Maria"; a single
-                // word "Berg" sets only Name2 and leaves Name1 as it was.
+                // word "Berg" sets Name2 and clears Name1.
                 string name = value.Trim();
                 // Splitting on single spaces means runs of spaces yield empty words, but those
                 // still count toward the word total.
@@ -345,8 +345,10 @@ namespace GALDALOR.BRIX.BRUM
                     // in Name2 is preserved.
                     Name2 = name.Substring(0, name.Length-Name1.Length).Trim();
                 }
-                else
+                else {
+                    Name1 = string.Empty;
                     Name2 = name;
+                }
             }
         }
 
