@@ -90,16 +90,18 @@ namespace GALDALOR.BRIX.BRUM
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
         }
 
         public static bool operator ==(Point3D lhs, Point3D rhs)
         {
+            if ((object)lhs == null)
+                return (object)rhs == null;
             return lhs.Equals(rhs);
         }
         public static bool operator !=(Point3D lhs, Point3D rhs)
         {
-            return !lhs.Equals(rhs);
+            return !(lhs == rhs);
         }
         /// <summary>
         /// Points have no ordering; both comparison operators always throw.
