@@ -9,7 +9,15 @@ namespace GALDALOR.BRIX.BRUM
 		protected BusinessObjectCollection<ProductType> superTypes;
 		protected ProductType mainSuperType;
 
-		public ProductType() {}
+		public ProductType()
+		{
+			subTypes = new BusinessObjectCollection<ProductType>(
+				new BusinessObjectList<ProductType>(this));
+			subTypes.MarkLoaded();
+			superTypes = new BusinessObjectCollection<ProductType>(
+				new BusinessObjectList<ProductType>(this));
+			superTypes.MarkLoaded();
+		}
 
 		/// <summary>
 		/// For reloading only
