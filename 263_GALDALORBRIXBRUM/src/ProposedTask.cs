@@ -24,6 +24,7 @@ namespace GALDALOR.BRIX.BRUM
 		private BusinessObjectCollection<GALDALOR.BRIX.BRUM.Plan.Reference> references;
 
 		private string proposedByName;
+		private bool aggregatingCost;
 		#endregion Attributes
 		internal ProposedTask(Guid oid, TaskCore aCore, IUnitOfWork unitOfWork) : base(oid, aCore, unitOfWork)
 		{
@@ -588,12 +589,12 @@ namespace GALDALOR.BRIX.BRUM
 
 			// Cost is only set on leaf tasks; aggregated parents receive it through the roll-up
 			// below.
-			if (core.Components.Data.Values.Count > 0) 
+			if (!aggregatingCost && core.Components.Data.Values.Count > 0) 
 				throw new Exception("Can't set cost on aggregated tasks");
 
-			// An existing cost is kept, yet the new cost is still added to the parent.
-			if (proposedCost == null)
-				proposedCost = cost;
+			// The new cost replaces any existing one; the parent receives only the difference.
+			Money previous = proposedCost;
+			proposedCost = cost;
 
 			if (core.Parent != null)
 			{
@@ -601,14 +602,16 @@ namespace GALDALOR.BRIX.BRUM
 				{
 					if (Parent.ProposedTask.ProposedCost == null)
 					{
-						Parent.ProposedTask.SetProposedCost(cost);
+						setAggregatedCost(Parent.ProposedTask, cost);
 					}
 					else if ((object)cost.Unit == (object)Parent.ProposedTask.ProposedCost.Unit)
 					{
 						// Example: a child cost of 100 added to a parent at 250 in the same
 						// currency gives 350, which then climbs further up.
 						Money newValue = new Money(cost.Amount + Parent.ProposedTask.ProposedCost.Amount, cost.Unit as Currency);
-						Parent.ProposedTask.SetProposedCost(newValue);
+						if (previous != null)
+							newValue = new Money(newValue.Amount - previous.Amount, cost.Unit as Currency);
+						setAggregatedCost(Parent.ProposedTask, newValue);
 					}
 					else 
 						throw new Exception("Can't aggregate costs with different currencies yet");
@@ -616,6 +619,20 @@ namespace GALDALOR.BRIX.BRUM
 			}
 
 			markDirty();
+		}
+
+		private static void setAggregatedCost(IProposedTask task, Money cost)
+		{
+			ProposedTask parent = (ProposedTask)task;
+			parent.aggregatingCost = true;
+			try
+			{
+				parent.SetProposedCost(cost);
+			}
+			finally
+			{
+				parent.aggregatingCost = false;
+			}
 		}
 
 		/// <overrides> TaskRole.ImplementedTask </overrides>
