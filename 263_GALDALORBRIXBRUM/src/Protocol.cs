@@ -173,7 +173,7 @@ namespace GALDALOR.BRIX.BRUM
                     return;
                 }
                 // Can't extend possible derived protocol(s)
-                if (value.ExtendsProtocol(this))
+                if (value != null && value.ExtendsProtocol(this))
                 {
                     log.WarnFormat("Can't extend itself, protocol oid:{0}; extends oid{1}", Oid, value.Oid);
                     return;
@@ -232,8 +232,8 @@ namespace GALDALOR.BRIX.BRUM
             }
             set
             {
-                simpleProperties = value;
                 SimplePropertiesXml = value.Serialize();
+                simpleProperties = value;
             }
         }
 
@@ -902,12 +902,17 @@ namespace GALDALOR.BRIX.BRUM
                     c2 += ".0";
                 }
 
-                int len = Math.Max(c1.Length, c2.Length);
-                // Left-pads both codes to the same length so plain string order acts like numeric
-                // order for equal-shaped codes: "2.0" vs "10.0" becomes "02.0" vs "10.0", so 2
-                // sorts before 10. Codes whose parts differ in width can still order by character
-                // position.
-                return c1.PadLeft(len, '0').CompareTo(c2.PadLeft(len, '0'));
+                // Left-pads each dot-separated part to the same length so plain string order acts
+                // like numeric order: "2.0" vs "10.0" compares "02" with "10", so 2 sorts before 10.
+                string[] p1 = c1.Split('.');
+                string[] p2 = c2.Split('.');
+                for (int i = 0; i < Math.Min(p1.Length, p2.Length); i++)
+                {
+                    int len = Math.Max(p1[i].Length, p2[i].Length);
+                    int c = p1[i].PadLeft(len, '0').CompareTo(p2[i].PadLeft(len, '0'));
+                    if (c != 0) return c;
+                }
+                return p1.Length.CompareTo(p2.Length);
             }
 
             return Name.CompareTo(other.Name);
