@@ -353,15 +353,15 @@ namespace GALDALOR.BRIX.BRUM
         }
 		
 		/// <summary>
-		/// Adds OtherSubTypes into the list returned by SubTypes.Data rather than into a fresh
-		/// list.
+		/// Builds a new list on each call: the subtypes first, then the other subtypes.
 		/// </summary>
 		public RecordingConcepts AllSubTypes
 		{
 			get 
 			{
-				RecordingConcepts recordingConcepts = SubTypes.Data as RecordingConcepts;
+				RecordingConcepts recordingConcepts = new RecordingConcepts();
 
+				recordingConcepts.Add(SubTypes.Data);
 				recordingConcepts.Add(OtherSubTypes.Data);
 					 
 				return recordingConcepts;
@@ -648,8 +648,6 @@ namespace GALDALOR.BRIX.BRUM
 		/// </summary>
 		public Phenomenon GetSuperType(BRUM.PhenomenonType pt)
 		{
-			// Only the first supertype is fully explored: when it is not a Phenomenon its branch
-			// is searched and that result is returned, even when null.
 			foreach (RecordingConcept s in SuperTypes.Values)
 			{
 				if (s is Phenomenon)
@@ -659,7 +657,10 @@ namespace GALDALOR.BRIX.BRUM
 				}
 				else
 				{
-					return s.GetSuperType(pt);
+					Phenomenon found = s.GetSuperType(pt);
+
+					if (found != null)
+						return found;
 				}
 			}
 			return null;
@@ -681,7 +682,10 @@ namespace GALDALOR.BRIX.BRUM
 				}
 				else
 				{
-					return s.GetSuperType(phenomenontype);
+					Phenomenon found = s.GetSuperType(phenomenontype);
+
+					if (found != null)
+						return found;
 				}
 			}
 			return null;
