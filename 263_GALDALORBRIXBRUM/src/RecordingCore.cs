@@ -533,7 +533,21 @@ namespace GALDALOR.BRIX.BRUM
                 // Passes whether the new document is the same instance as the current one; what
                 // markDirty does with that flag is defined in the base class.
                 markDirty(properties == value);
+                if (propertiesEventsAdded && properties != null)
+                {
+                    properties.NodeChanged -= new XmlNodeChangedEventHandler(properties_Changed);
+                    properties.NodeInserted -= new XmlNodeChangedEventHandler(properties_Changed);
+                    properties.NodeRemoved -= new XmlNodeChangedEventHandler(properties_Changed);
+                }
                 properties = value;
+                propertiesEventsAdded = false;
+                if (IsLoaded && value != null)
+                {
+                    propertiesEventsAdded = true;
+                    properties.NodeChanged += new XmlNodeChangedEventHandler(properties_Changed);
+                    properties.NodeInserted += new XmlNodeChangedEventHandler(properties_Changed);
+                    properties.NodeRemoved += new XmlNodeChangedEventHandler(properties_Changed);
+                }
             }
         }
 
@@ -665,7 +679,7 @@ namespace GALDALOR.BRIX.BRUM
             // The copy gets a fresh oid before the roles are copied, because every CopyRole call
             // is given that oid. Only the four role kinds listed are carried over; other roles,
             // the location and the description are not copied.
-            var recording = new RecordingCore((IRecordable) Item, UnitOfWork) { Oid = Guid.NewGuid() };
+            var recording = new RecordingCore(Target, UnitOfWork) { Oid = Guid.NewGuid() };
 
             foreach (var role in Roles.Values)
             {
