@@ -170,7 +170,7 @@ namespace GALDALOR.BRIX.BRUM
 
 				// Rejects the assignment when value already derives from this protocol, which
 				// would close an extends cycle.
-				if ( value.ExtendsProtocol( this ) )
+				if ( value != null && value.ExtendsProtocol( this ) )
 				{
 					log.WarnFormat( "Can't extend itself, recordingprotocol oid:{0}; extends oid{1}", Oid, value.Oid );
 					return;
@@ -578,6 +578,7 @@ namespace GALDALOR.BRIX.BRUM
 			if ( !RelevantPartyTypes.Data.ContainsValue( partyType ) )
 			{
 				RelevantPartyTypes.Data.Add( partyType );
+				markDirty();
 			}
 		}
 
@@ -633,8 +634,15 @@ namespace GALDALOR.BRIX.BRUM
 				if ( !s2.Contains( "." ) ) s2 = String.Format( "{0}.0", s2 );
 
 				// Now we need to pad with zeros so the string comparison works like numbers
-				int ml = Math.Max( s1.Length, s2.Length );
-				return s1.PadLeft( ml, '0' ).CompareTo( s2.PadLeft( ml, '0' ) );
+				string[] p1 = s1.Split( '.' );
+				string[] p2 = s2.Split( '.' );
+				for ( int i = 0; i < Math.Min( p1.Length, p2.Length ); i++ )
+				{
+					int ml = Math.Max( p1[i].Length, p2[i].Length );
+					int c = p1[i].PadLeft( ml, '0' ).CompareTo( p2[i].PadLeft( ml, '0' ) );
+					if ( c != 0 ) return c;
+				}
+				return p1.Length.CompareTo( p2.Length );
 			}
 			// Falls back to name order when either code is empty.
 			return Name.CompareTo( other.Name );
