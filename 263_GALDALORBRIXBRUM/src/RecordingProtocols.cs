@@ -57,7 +57,8 @@ namespace GALDALOR.BRIX.BRUM {
 				    else if (pY.GetType().Equals(typeof(QualitativeRecordingProtocol)))
 					    return pX.Name.CompareTo(pY.Name);
 				    else return -1;
-			    } else return pX.Name.CompareTo(pY.Name);
+			    } else if (pY.GetType().Equals(typeof(MeasurementProtocol)) || pY.GetType().Equals(typeof(QualitativeRecordingProtocol))) return 1;
+			    else return pX.Name.CompareTo(pY.Name);
 		    }
 	    }
 
