@@ -145,8 +145,7 @@ namespace GALDALOR.BRIX.BRUM
 					foreach(Compartment block in list)
 					{
 						// A candidate is refused when it partly overlaps a group member in X, Y
-						// and Z together; the Y tests compare absolute values with zero and so
-						// never match.
+						// and Z together.
 						if((
 							(block.MaxPoint.X > checkedcompartment.MinPoint.X && block.MinPoint.X < checkedcompartment.MinPoint.X) ||
 							(block.MinPoint.X < checkedcompartment.MaxPoint.X && block.MaxPoint.X > checkedcompartment.MaxPoint.X) ||
@@ -155,10 +154,10 @@ namespace GALDALOR.BRIX.BRUM
 							)
 							&
 							(
-							(Math.Abs(block.MaxPoint.Y - checkedcompartment.MinPoint.Y) > 0 && Math.Abs(block.MinPoint.Y - checkedcompartment.MinPoint.Y) < 0) ||
-							(Math.Abs(block.MinPoint.Y - checkedcompartment.MaxPoint.Y) < 0 && Math.Abs(block.MaxPoint.Y - checkedcompartment.MaxPoint.Y) > 0) ||
-							(Math.Abs(checkedcompartment.MaxPoint.Y - block.MinPoint.Y) > 0 && Math.Abs(checkedcompartment.MinPoint.Y - block.MinPoint.Y) < 0) ||
-							(Math.Abs(checkedcompartment.MinPoint.Y - block.MaxPoint.Y) < 0 && Math.Abs(checkedcompartment.MaxPoint.Y - block.MaxPoint.Y) > 0)
+							(block.MaxPoint.Y > checkedcompartment.MinPoint.Y && block.MinPoint.Y < checkedcompartment.MinPoint.Y) ||
+							(block.MinPoint.Y < checkedcompartment.MaxPoint.Y && block.MaxPoint.Y > checkedcompartment.MaxPoint.Y) ||
+							(checkedcompartment.MaxPoint.Y > block.MinPoint.Y && checkedcompartment.MinPoint.Y < block.MinPoint.Y) ||
+							(checkedcompartment.MinPoint.Y < block.MaxPoint.Y && checkedcompartment.MaxPoint.Y > block.MaxPoint.Y)
 							)
 							&
 							(
