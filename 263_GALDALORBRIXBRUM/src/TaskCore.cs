@@ -744,8 +744,8 @@ namespace GALDALOR.BRIX.BRUM
 
 		public override void DeleteComponents()
 		{
-			foreach ( ITask child in this.Components.Data.Values )
-				child.Delete();
+			while ( this.Components.Count > 0 )
+				this.Components[ 0 ].Delete();
 
 			this.Components.Data.Clear();
 			AggregateManhours();
@@ -1152,14 +1152,14 @@ namespace GALDALOR.BRIX.BRUM
 				if ( protocol.ProtocolOccurrence.MaxOccurs > 0 )
 					spaceLeft.Add( protocol, protocol.ProtocolOccurrence.MaxOccurs );
 
-			// Each protocol present among the components takes off only one from its remaining
-			// space, however many components use it. A step with MaxOccurs 3 used twice stays
-			// listed with 2 left; a step with MaxOccurs 1 used once is dropped.
+			// Each protocol present among the components takes off the number of components using
+			// it from its remaining space. A step with MaxOccurs 3 used twice stays listed with
+			// 1 left; a step used up to its maximum is dropped.
 			foreach ( Protocol protocol in stepCount.Keys )
 				if ( spaceLeft.ContainsKey( protocol ) )
 				{
-					if ( spaceLeft[ protocol ] > 1 )
-						spaceLeft[ protocol ]--;
+					if ( spaceLeft[ protocol ] > stepCount[ protocol ] )
+						spaceLeft[ protocol ] -= stepCount[ protocol ];
 					else
 						spaceLeft.Remove( protocol );
 				}
