@@ -59,9 +59,8 @@ namespace GALDALOR.BRIX.BRUM
             //Add this to the location items. The rest is done by the call to createPlan.
             if (location != null)
             {
-                // This adds the plan role object to the location, whereas the other location
-                // overloads add the TaskCore itself.
-                location.Tasks.Data.Add(plan);
+                // This adds the TaskCore to the location, as the other location overloads do.
+                location.Tasks.Data.Add(((Plan)plan).Core);
             }
             return plan;
         }
