@@ -196,9 +196,13 @@ namespace GALDALOR.BRIX.BRUM
             try
             {
                 Log2.DebugFormat(@"Saving");
-                // The event starts signalled, so the first Save passes straight through; each Save
-                // signals it again in finally, even when it throws.
-                saveEvent.WaitOne();
+                // The event starts signalled, so the first Save passes straight through and resets it;
+                // each Save signals it again in finally, even when it throws.
+                lock (saveEvent)
+                {
+                    saveEvent.WaitOne();
+                    saveEvent.Reset();
+                }
                 saving = true;
                 DateTime time = System.DateTime.Now;
 		        // The progress total counts all six maps, and each processed object increments it
