@@ -12,8 +12,8 @@ using System.Text;
 namespace GALDALOR.BRIX.BRUM {
     public class XmlPropertyHelper {
         /// <summary>
-        /// These caches are static and shared by all instances and threads; writers take a lock but
-        /// readers do not.
+        /// These caches are static and shared by all instances and threads; readers and writers
+        /// take a lock.
         /// </summary>
         private static Dictionary<string, XPathExpression> xpathExpressions = new Dictionary<string, XPathExpression>();
         private static object xpathassaabloy = new object();
@@ -116,8 +116,10 @@ namespace GALDALOR.BRIX.BRUM {
         }
 
         private XPathExpression GetXPathExpression(string expression) {
-            if (xpathExpressions.ContainsKey(expression)) {
-                return xpathExpressions[expression];
+            lock (xpathassaabloy) {
+                if (xpathExpressions.ContainsKey(expression)) {
+                    return xpathExpressions[expression];
+                }
             }
             XPathExpression xpath = PropertiesNavigator.Compile(expression);
             // If the lock is not obtained within 50 ms the compiled expression is still returned,
@@ -251,7 +253,9 @@ namespace GALDALOR.BRIX.BRUM {
             // The cache key adds two hash codes, so different type and name pairs can collide and
             // return a serializer for the wrong type.
             int hashcode = propertyType.GetHashCode() + propertyTypeName.GetHashCode();
-            if ( xmlSerializers.ContainsKey(hashcode)) return xmlSerializers[hashcode];
+            lock (xmlserializerassaabloy) {
+                if ( xmlSerializers.ContainsKey(hashcode)) return xmlSerializers[hashcode];
+            }
             XmlRootAttribute root = new XmlRootAttribute(propertyTypeName);
             XmlSerializer xmlSerializer = null; 
             xmlSerializer = new XmlSerializer(propertyType, root);
