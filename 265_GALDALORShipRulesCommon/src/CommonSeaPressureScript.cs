@@ -1364,7 +1364,7 @@ namespace GALDALOR.ShipRules.Common
             // wave_period_tr computed in C#, which is passed on as the roll period.
             string returnScript = "k_r = " + kr.ToString("0.0###", NumberFormatInfo.InvariantInfo) + " m;\n";
             returnScript += "g_m = " + gm.ToString("0.0###", NumberFormatInfo.InvariantInfo) + " m;\n";
-            returnScript += "T_r = 2.3 * Math.PI * k_r / Math.Sqrt(g * g_m);\n";
+            returnScript += "T_r = 2.3 * Math.PI * k_r / Math.sqrt(g * g_m);\n";
             return returnScript;
         }
 
