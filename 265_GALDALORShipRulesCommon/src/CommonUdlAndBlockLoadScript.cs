@@ -776,21 +776,14 @@ namespace GALDALOR.ShipRules.Common
 
             try
             {
-                // Any failure from the service leaves every value at zero. The error text is
-                // written into the script as a comment line, so the script still parses.
+                // Any failure from the service is logged and passed on to the caller, so no
+                // script is built from missing accelerations.
                 this.FemLoadCondParent.GetAccelerationsInCog(out surge, out sway, out heave, out pitch, out roll, out pitchAngle, out rollAngle);
             }
             catch (Exception e)
             {
                 Console.WriteLine("Error getting accelerations from rule service: " + e.Message);
-                temp = temp + "// Error getting accelerations from rule service: " + e.Message + "\n";
-                surge = 0;
-                sway = 0;
-                heave = 0;
-                pitch = 0;
-                roll = 0;
-                pitchAngle = 0;
-                rollAngle = 0;
+                throw;
             }
 
             if (isBlockLoading)
