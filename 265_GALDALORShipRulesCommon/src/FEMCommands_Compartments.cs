@@ -348,9 +348,9 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         if (cSISCompartment != null)
         {
             double cSISCompartmentVolume = GetCSISCompartmentVolume(cSISCompartment);
-            // A database volume of zero or less would make the log ratio undefined, so the
-            // rescaling is skipped.
-            if (cSISCompartmentVolume > 0.0)
+            // A database or hull model volume of zero or less would make the log ratio undefined,
+            // so the rescaling is skipped.
+            if (cSISCompartmentVolume > 0.0 && result > 0.0)
             {
                 // If the hull model volume and the compartment database volume differ by a power
                 // of ten, the hull model value is rescaled to the database magnitude. For example,
@@ -3878,6 +3878,7 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return;
         }
+        BoundingBox boundingBox2 = null;
         foreach (MCell cell in compartment.Cells)
         {
             // A mirrored compartment with a symmetric cell, or a centreline segment carrying a
@@ -3909,7 +3910,6 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             }
             BoundingBox boundingBox = new BoundingBox();
             cell.GetBoundingBox(ref boundingBox);
-            BoundingBox boundingBox2 = new BoundingBox();
             if (boundingBox2 == null)
             {
                 boundingBox2 = new BoundingBox();
