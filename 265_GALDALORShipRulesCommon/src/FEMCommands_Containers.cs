@@ -1734,7 +1734,7 @@ namespace GALDALOR.ShipRules.Common
                     maxY.Add(stackPos + cb / 2 + gap);
                     stack.Add(stackNo);
 
-                    if (stackNo == possibleStacks && newPossibleStacks > possibleStacks)
+                    if (stack.Count == possibleStacks && newPossibleStacks > possibleStacks)
                     {
                         // Once the stacks that fitted the base breadth are placed, the extra outer
                         // stacks at this height share what is left of the breadth. Example:
