@@ -530,7 +530,7 @@ namespace GALDALOR.ShipRules.Common
                 {
                     line = "--ship=" + shipData;
                 }
-                else if (GetLineValue(l, _keyFemShort, _keyFemLong, out stringValue))
+                else if (RemoveComments(l).IndexOf("--fem_file") < 0 && GetLineValue(l, _keyFemShort, _keyFemLong, out stringValue))
                 {
                     line = "--fem=" + femFile;
                 }
@@ -599,7 +599,7 @@ namespace GALDALOR.ShipRules.Common
                 {
                     shipDataFile = stringValue;
                 }
-                else if (GetLineValue(line, _keyFemShort, _keyFemLong, out stringValue))
+                else if (RemoveComments(line).IndexOf("--fem_file") < 0 && GetLineValue(line, _keyFemShort, _keyFemLong, out stringValue))
                 {
                     femFile = stringValue;
                 }
