@@ -1304,7 +1304,7 @@ namespace GALDALOR.ShipRules.Common
                 // Only arrangements with zero hatch covers count as deck areas here.
                 // mNoOfHatchCovers is read without a null check, so a row with that field unset
                 // throws from the typed accessor instead of being skipped.
-                if (hatchCoverArrangement.mNoOfHatchCovers == 0)
+                if (hatchCoverArrangement.mNoOfHatchCovers == 0 && !relevantHatchCoverAndDeckAreaArrangements.Contains(hatchCoverArrangement))
                 {
                     // clearedAxialPos is the fwd end of the last non-null entry seen so far. A
                     // deck area may only fill a null slot whose predecessor ends aft of the deck
