@@ -290,7 +290,7 @@ namespace GALDALOR.ShipRules.Common
             {
                 // The tag should be at the beginning of the line. So we search for
                 // the tag from the beginning of the line.
-                keyIndex = line.IndexOf(key);
+                keyIndex = line.IndexOf(key, StringComparison.OrdinalIgnoreCase);
                 if (keyIndex >= 0)
                 {
                     // Let's find the assignment character
