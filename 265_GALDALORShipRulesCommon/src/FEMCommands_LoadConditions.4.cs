@@ -630,7 +630,7 @@ namespace GALDALOR.ShipRules.Common
                             combfy += FEMCommands_Containers.GetContainersFy(containers2) / 2.0;
                         }
                     }
-                    else if (i == hatchPos.Count - 2 && nsIndexUpper.Count > 0)
+                    if (i == hatchPos.Count - 2 && nsIndexUpper.Count > 0)
                     {
                         foreach (int nsiIndex in nsIndexUpper)
                         {
@@ -698,12 +698,19 @@ namespace GALDALOR.ShipRules.Common
                                     }
                                 }
 
-                                // A new point load is made even after a cache hit, because the
-                                // lookup above was on the stopper position and not on the resolved
-                                // point.
-                                pointLoad = new PointLoad(posFirst);
-                                pointLoad.AddForce(loadPerStopper, 0, 0);
-                                AddPointLoad(pointLoad);
+                                // The lookup above was on the stopper position and not on the
+                                // resolved point, so the resolved point is checked as well.
+                                pointLoad = GetPointLoad(posFirst);
+                                if (pointLoad != null)
+                                {
+                                    pointLoad.AddForce(loadPerStopper, 0, 0);
+                                }
+                                else
+                                {
+                                    pointLoad = new PointLoad(posFirst);
+                                    pointLoad.AddForce(loadPerStopper, 0, 0);
+                                    AddPointLoad(pointLoad);
+                                }
                             }
                         }
                     }
@@ -754,9 +761,17 @@ namespace GALDALOR.ShipRules.Common
                                     }
                                 }
 
-                                pointLoad = new PointLoad(posFirst);
-                                pointLoad.AddForce(0, loadPerStopper, 0);
-                                AddPointLoad(pointLoad);
+                                pointLoad = GetPointLoad(posFirst);
+                                if (pointLoad != null)
+                                {
+                                    pointLoad.AddForce(0, loadPerStopper, 0);
+                                }
+                                else
+                                {
+                                    pointLoad = new PointLoad(posFirst);
+                                    pointLoad.AddForce(0, loadPerStopper, 0);
+                                    AddPointLoad(pointLoad);
+                                }
                             }
                         }
                     }
