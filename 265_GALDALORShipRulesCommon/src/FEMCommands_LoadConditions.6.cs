@@ -344,7 +344,7 @@ namespace GALDALOR.ShipRules.Common
                 // create object for the block load
                 GRAPI.SurfacePressureLoadType bl = _xmlCurrentLC.SurfacePressureLoad.Append();
 
-                if (!deckLoad.IsmLoadTypeNull() && deckLoad.mLoadType == 0)
+                if (!isDryCargoMpvWithLongCargoHold && !deckLoad.IsmLoadTypeNull() && deckLoad.mLoadType == 0)
                 {
                     bl.WetSurfaces.Append().WetSurface.Append().WetSurfaceId.Value = "UserSelectedWetSurfaceSetForDeck";
                 }
