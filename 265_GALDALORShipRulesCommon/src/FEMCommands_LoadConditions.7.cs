@@ -239,6 +239,7 @@ namespace GALDALOR.ShipRules.Common
                 if (pointsWithMinY.Count > 2)
                 {
                     CheckAndRemovePointsAtMinMaxY(pointsWithMinY, polygon);
+                    pointsWithMaxY = Enumerable.Range(0, polygon.Count).Where(i => Math.Abs(yMinLoad - polygon[i].y) > IsZeroTolerance && Math.Abs(yMaxLoad - polygon[i].y) < IsZeroTolerance).ToList();
                 }
 
                 if (pointsWithMaxY.Count > 2)
@@ -378,30 +379,16 @@ namespace GALDALOR.ShipRules.Common
 
 
         /// <summary>
-        /// Among the points on one Y limit, this removes the single point that lies farthest from
-        /// any polygon point. Only the largest distance found across all listed indices decides
-        /// which point goes.
+        /// Among the points on one Y limit, this removes a single point that lies strictly between
+        /// the smallest and largest X of the listed points, so the end points of the edge are kept.
         /// </summary>
         private void CheckAndRemovePointsAtMinMaxY(List<int> pointsAtMinOrMaxY, List<Vector> polygon)
         {
-            double maxLength = 0.0;
-            int keepIndex = 0;
-            foreach (int pointWithMin in pointsAtMinOrMaxY)
-            {
-                foreach (Vector v in polygon)
-                {
-                    Vector diff = new Vector(v);
-                    diff.sub(polygon[pointWithMin]);
-                    double length = diff.length();
-                    if (length > maxLength)
-                    {
-                        maxLength = length;
-                        keepIndex = pointWithMin;
-                    }
-                }
-            }
+            double minX = pointsAtMinOrMaxY.Min(i => polygon[i].x);
+            double maxX = pointsAtMinOrMaxY.Max(i => polygon[i].x);
+            int keepIndex = pointsAtMinOrMaxY.FirstOrDefault(i => polygon[i].x > minX && polygon[i].x < maxX);
 
-            // Index 0 is removed if no distance is above zero.
+            // Index 0 is removed if no listed point lies strictly between the others.
             polygon.RemoveAt(keepIndex);
         }
 
