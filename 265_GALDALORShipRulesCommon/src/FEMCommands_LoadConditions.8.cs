@@ -520,7 +520,7 @@ namespace GALDALOR.ShipRules.Common
                     // This value is already in millimetres here and is stored without a further
                     // factor.
                     double yHatch = compData.BreadthOfHatch * 1000.0 / 2.0;
-                    double zHatch = this.CrossSecCmd.GetCrossSectionDeckHeight(midXsel, yHatch);
+                    double zHatch = this.CrossSecCmd.GetCrossSectionDeckHeight(midXsel, yHatch / 1000.0) * 1000.0;
                     csDimensions.YTopsideTop = yHatch;
                     csDimensions.ZTopsideTop = zHatch;
 
