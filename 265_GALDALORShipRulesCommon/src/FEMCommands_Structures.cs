@@ -3477,7 +3477,7 @@ namespace GALDALOR.ShipRules.Common
             {
                 Trigonometry.Vector min = new Trigonometry.Vector(), max = new Trigonometry.Vector();
                 compCmd.GetXMLCompartmentBoundingBox(xmlComp, min, max);
-                if (max.y + min.y < 1.0) // Center compartments
+                if (Math.Abs(max.y + min.y) < 1.0) // Center compartments
                 {
                     double zMaxDeck = crossSecCmd.GetCrossSectionDeckHeight((min.x + max.x) / 2, 0.0);
                     double zMinBotm = crossSecCmd.GetCrossSectionInnerBottomHeight((min.x + max.x) / 2);
