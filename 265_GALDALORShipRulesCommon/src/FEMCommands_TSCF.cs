@@ -73,9 +73,9 @@ namespace GALDALOR.ShipRules.Common
       sw.WriteLine("\t// * {required}");
       sw.WriteLine("\t// * examples:");
       sw.WriteLine("\t//--min_friction=<friction coefficient>");
-      // ToString uses the current culture, so the decimal separator written depends on the
-      // machine's settings.
-      sw.WriteLine(_keyMinFrictionCoeff + "=" + minFrictionCoeff.ToString());
+      // ToString uses the invariant culture, so the decimal separator written is always a dot
+      // whatever the machine's settings.
+      sw.WriteLine(_keyMinFrictionCoeff + "=" + minFrictionCoeff.ToString(CultureInfo.InvariantCulture));
       sw.Close();
       return true;
     }
