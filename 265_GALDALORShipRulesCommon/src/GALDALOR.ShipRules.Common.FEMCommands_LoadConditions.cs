@@ -1026,15 +1026,15 @@ namespace GALDALOR.ShipRules.Common
                     bool isLength20 = (FEMCommands_Containers.GetContainerLengthType(stackBottomContainerFwd) == 1);
 
 
-                    // The forward bottom container's own weight is read from its FzAft value,
-                    // while the tiers above it are read from FzFwd.
-                    if (isLength20) { tempFzFwd += FEMCommands_Containers.GetContainerFzAft(stackBottomContainerFwd); }
+                    // The forward bottom container's own weight and the tiers above it are read
+                    // from FzFwd.
+                    if (isLength20) { tempFzFwd += FEMCommands_Containers.GetContainerFzFwd(stackBottomContainerFwd); }
 
                     else
                     {
-                        tempFzMid2 += (FEMCommands_Containers.GetContainerFzAft(stackBottomContainerFwd) / 2.0);
+                        tempFzMid2 += (FEMCommands_Containers.GetContainerFzFwd(stackBottomContainerFwd) / 2.0);
 
-                        tempFzFwd += (FEMCommands_Containers.GetContainerFzAft(stackBottomContainerFwd) / 2.0);
+                        tempFzFwd += (FEMCommands_Containers.GetContainerFzFwd(stackBottomContainerFwd) / 2.0);
                     }
 
 
