@@ -52,7 +52,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
                                 double k = (value[j + 1] - value[j]) / (_importedCylinderPressureAngleList[j + 1] - _importedCylinderPressureAngleList[j]);
                                 for(int a = _importedCylinderPressureAngleList[j]; a < _importedCylinderPressureAngleList[j + 1];a++)
                                 {
-                                    _digitizedCylinderPressure[i] = k * (i - _importedCylinderPressureAngleList[j]) + value[j];
+                                    _digitizedCylinderPressure[i] = k * (a - _importedCylinderPressureAngleList[j]) + value[j];
                                     i++;
                                     // Stops filling once the last crank angle index is reached, so
                                     // a gap cannot run past the cycle end.
