@@ -144,6 +144,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
                 // The second argument is passed as false here, unlike the other setters; these
                 // flags only follow the project's standard.
                 OnPropertyChanged("IsMELVENIXSelected", false);
+                OnPropertyChanged("IsJournalBearingSurfaceSubScf_MELVENIX", false);
             }
         }
         public bool IsIACSSelected
