@@ -336,7 +336,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
             // none is known, so the upper third of the height range is used instead. For example,
             // with MinZ 2000 and MaxZ 20000 the limit is 14000. The 1 mm slack lets points right
             // at the limit count.
-            if(compData.IsCompartmentBulkCargo) {
+            if(compData != null && compData.IsCompartmentBulkCargo) {
                 if(zTopsideBottomInmm > 0.01) {
                     if(zl > zTopsideBottomInmm - 1) {
                         return true;
