@@ -124,7 +124,7 @@ public class HgPlate : MAnalysisObject
             }
             return corrAdd;
         }
-        else if (ship.ApplicableRules.IsCSR || ship.ApplicableRules.IsCSRTank)
+        else if (ship.ApplicableRules.IsCSR || ship.ApplicableRules.IsCSRTank || ship.ApplicableRules.IsCSRBulk)
         {
             double maxCorrosion = 0;
             foreach (HgPlatePart plPart in HgPlateParts)
