@@ -106,7 +106,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SFObjectModel
                     if (dYSlope > 0.000001)
                         alfa = Math.Atan(dZSlope / dYSlope);
                     else if (dYSlope < -0.000001)
-                        alfa = Math.PI - Math.Atan(dZSlope / dYSlope);
+                        alfa = Math.PI - Math.Atan(dZSlope / Math.Abs(dYSlope));
                     else if (Math.Abs(dZSlope) > 0.000001)
                         alfa = Math.PI / 2.0 * Math.Abs(dZSlope) / dZSlope;
                     if (Math.Abs(alfa) < 0.000001)
