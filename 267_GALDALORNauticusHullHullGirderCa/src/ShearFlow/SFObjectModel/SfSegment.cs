@@ -215,13 +215,17 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SFObjectModel
             foreach (SfPlate plate in Panel.Plates)
             {
                 // A plate counts as on the segment when either its end or its start, taken as end
-                // minus moulded breadth, lies within the segment's curve-distance range.
+                // minus moulded breadth, lies within the segment's curve-distance range, or when it
+                // spans the whole segment.
                 double plateStartCurveDist = plate.EndCurveDistance.ValueInMeter - plate.MouldedBreadth.ValueInMeter;
                 if (plate.EndCurveDistance <= EndCurveDistance &&
                     plate.EndCurveDistance.ValueInMeter >= StartCurveDistance)
                     resultPlates.AddAtTail(plate);
                 else if (plateStartCurveDist >= StartCurveDistance &&
                          plateStartCurveDist <= EndCurveDistance.ValueInMeter)
+                    resultPlates.AddAtTail(plate);
+                else if (plateStartCurveDist <= StartCurveDistance &&
+                         plate.EndCurveDistance.ValueInMeter >= EndCurveDistance.ValueInMeter)
                     resultPlates.AddAtTail(plate);
             }
 
