@@ -85,6 +85,9 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SFObjectModel
                 sortedSegments.Add(existingSegment);
             }
 
+            if (bNotYetInserted)
+                sortedSegments.Add(shearFlowSegment);
+
             _shearFlowSegments = null;
             _shearFlowSegments = sortedSegments;
         }
