@@ -67,9 +67,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SFObjectModel
         public double GetUserSpecValue(out LengthUnit userSpecUnit)
         {
             userSpecUnit = _userSpecUnit;
-            // The user value is scaled as though it were in meters, so a stored 5 with unit
-            // Centimeter comes back as 500.
-            return GetValue(userSpecUnit, LengthValueType.UserSpecified);
+            // The user value is returned as stored, in its own unit.
+            return GetValue(LengthUnit.Meter, LengthValueType.UserSpecified);
         }
 
         public double GetValue()
@@ -144,7 +143,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SFObjectModel
                 return null;
             }
 
-            return new SfLengthValue(Convert.ToDouble(aValue.Substring(0, indx)));
+            return new SfLengthValue(Convert.ToDouble(aValue.Substring(0, indx), System.Globalization.CultureInfo.InvariantCulture));
         }
 
         public override string ToString()
