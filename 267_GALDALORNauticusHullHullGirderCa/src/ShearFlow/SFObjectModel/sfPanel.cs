@@ -28,6 +28,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SFObjectModel
             if (firstSegm != null)
             {
                 Segments.AddAtTail(firstSegm);
+                firstSegm.Panel = this;
             }
             if (firstStiff != null)
             {
