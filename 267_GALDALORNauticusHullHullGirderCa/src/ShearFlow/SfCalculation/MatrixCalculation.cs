@@ -40,7 +40,10 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfCalculation
 
          // Solve matrix on the form Ax = b
          //
-         MatrixDecompose(matrixA, vectorP);
+         if (MatrixDecompose(matrixA, vectorP) < 0)
+         {
+            throw new ArithmeticException("Matrix is singular.");
+         }
          MatrixBacksubs1(matrixA, matrixB, matrixX, vectorP, 0);
 
          return matrixX;
