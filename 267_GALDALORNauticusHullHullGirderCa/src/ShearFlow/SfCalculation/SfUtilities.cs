@@ -129,7 +129,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfCalculation
                      areaUsed = 0.5;
                   }
                   else if (crossSect.IsSymmetricHalfHullModel
-                     && (Math.Abs(currPoint.PosY) <= IsZeroTolerance) && currPoint.StiffAtPoint)
+                     && (Math.Abs(currPoint.PosY) <= IsZeroTolerance) && currPoint.StiffAtPoint
+                     && (currPoint.StepLength <= IsZeroTolerance))
                   {
                      // A stiffener on the centre line is halved here, but areaUsed stays 1.0, so
                      // its self-inertia term below is not halved.
