@@ -47,10 +47,14 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfFacade
             Dictionary<MSegment, SfSegment> segmentMappingArray;
             Dictionary<SfSegment, SfSegment> segmentSplitMapping;
 
-            // Setup can return null when the analysis object is missing. The calculation then
-            // receives a null section.
+            // Setup can return null when the analysis object is missing. The calculation is then
+            // skipped.
             var shearFlowSection = SetUpShearFlowCalc(shipData, crossSection, out segmentMappingArray,
                 out segmentSplitMapping, ref errorList);
+            if (shearFlowSection == null)
+            {
+                return;
+            }
 
             var shearflowCalc = new SfCalculation.SfCalculation();
             shearflowCalc.CalculateShearFlow(ref shearFlowSection, ref errorList);
@@ -1182,6 +1186,10 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfFacade
             var stiffNodeId = mStiff.Properties.IdNo.ToString("0");
             var stiffRootNode = GetOrCreateNode(ref platePanel, sfStiff.RootPositionY, sfStiff.RootPositionZ,
                 sfStiff.CurveDistance, stiffNodeId, ref segmentSplitMapping, ref errorList);
+            if (stiffRootNode == null)
+            {
+                return;
+            }
             var hullModelPlate = mStiff.GetPlate();
 
             // Efficiency defaults to the parent panel's value and is replaced by the attached
@@ -1213,6 +1221,10 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfFacade
             var stiffNodeId = mStiff.Properties.IdNo.ToString("0");
             var stiffRootNode = GetOrCreateNode(ref platePanel, sfStiff.RootPositionY, sfStiff.RootPositionZ,
                 sfStiff.CurveDistance, stiffNodeId, ref segmentSplitMapping, ref errorList);
+            if (stiffRootNode == null)
+            {
+                return;
+            }
             var hullModelPlate = mStiff.GetPlate();
 
             SfFractionValue stiffShearEfficiency = new SfFractionValue(platePanel.ShearEfficiency);
@@ -1341,8 +1353,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfFacade
                 errorList.AddError("Error when replacing large stiffener with plate", "Could not inserting node for large stiffener");
             }
 
-            // Null when no segment could be split. The error is reported, but callers use the
-            // result as the web root node.
+            // Null when no segment could be split. The error is reported, and callers then skip
+            // the stiffener web.
             return rootSfNode;
         }
 
@@ -1603,7 +1615,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfFacade
 
             //fix old panel
             //remove stiffener from back
-            for (var iCnt = oldPanel.Stiffeners.Count() - 1; iCnt > key; iCnt--)
+            for (var iCnt = oldPanel.Stiffeners.Count() - 1; startPlateStiffener != null && iCnt >= key - 1; iCnt--)
             {
                 SfStiffener stiffener = oldPanel.Stiffeners.Item(iCnt);
                 oldPanel.Stiffeners.Remove(stiffener);
