@@ -183,9 +183,9 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
       // Stiffener coordinates are in mm, while IsLowerPart is given metres. Example: z = 2500 mm
       // is passed as 2.5.
       const double mmToM = 1 / 1000d;
-      var lowestZ        = Math.Min(element.StartPoint.Z, element.EndPoint.Z) * mmToM;
+      var highestZ       = Math.Max(element.StartPoint.Z, element.EndPoint.Z) * mmToM;
 
-      return _hgPanel.IsLowerPart(element.StartPoint.Y * mmToM, lowestZ);
+      return _hgPanel.IsLowerPart(element.StartPoint.Y * mmToM, highestZ);
     }
 
     public bool IsLowerPart_LowerBracket()
