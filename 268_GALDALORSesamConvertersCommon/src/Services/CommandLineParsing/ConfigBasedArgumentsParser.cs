@@ -134,6 +134,7 @@ namespace GALDALOR.Sesam.Converters.Common.Services.CommandLineParsing
             if (inpPath != null
                 && !isPathToConfigAloneParam)
             {
+                InputToConfigPath = inpPath;
                 throw new ArgumentException("Path to config file cannot be inputted together with other parameters.Put all parameters to the config file.");
             }
 
