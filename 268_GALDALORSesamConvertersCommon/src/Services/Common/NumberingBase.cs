@@ -17,9 +17,14 @@ namespace GALDALOR.Sesam.Converters.Common.Services.Common
 
       public NumberingBase(IDictionary<int, int> dict)
       {
-         // The map is copied, but MaxSourceId and MaxTargetId start at zero, so CreateNextId can
-         // overwrite entries already in the map.
+         // The map is copied, and MaxSourceId and MaxTargetId start from the largest IDs already
+         // in the map.
          this.SourceToTargetElementMap = new Dictionary<int, int>(dict);
+         foreach (KeyValuePair<int, int> pair in this.SourceToTargetElementMap)
+         {
+            if (pair.Key > this.MaxSourceId) this.MaxSourceId = pair.Key;
+            if (pair.Value > this.MaxTargetId) this.MaxTargetId = pair.Value;
+         }
       }
 
       public virtual int GetTargetId(int sourceId)
