@@ -92,9 +92,8 @@ namespace GALDALOR.Sesam.Converters.Common.Services.Logging.Log4net
          {
             var document = new System.Xml.XmlDocument();
             document.Load(log4NetConfigPath);
-            // Expects the log4net element as the first child of the document's first node. A
-            // leading XML declaration or comment breaks the cast.
-            XmlConfigurator.Configure((System.Xml.XmlElement)(document.FirstChild.FirstChild));
+            // Expects the log4net element as the first child of the document's root element.
+            XmlConfigurator.Configure((System.Xml.XmlElement)(document.DocumentElement.FirstChild));
          }
          finally
          {
