@@ -93,12 +93,13 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
         return true;
 
       List<SurfaceConceptBase> combinedSurfaces;
-      // A combined concept matches only when its own Ref3DSurface is one of its parts' names. Any
+      // A combined concept matches only when the snap panel is one of its parts' names. Any
       // other combined concept returns false here without trying the owner check below.
       if ( intersectionCurve.SurfaceConcept != null && intersectionCurve.SurfaceConcept.IsCombined( out combinedSurfaces ) )
-        return combinedSurfaces.Any( s => intersectionCurve.Ref3DSurface == s.ScriptableName );
+        return combinedSurfaces.Any( s => snapPanel == s.ScriptableName );
 
-      if ( intersectionCurve.SurfaceConcept != null && intersectionCurve.SurfaceConcept is SurfaceObjectConcept )
+      if ( intersectionCurve.SurfaceConcept != null && intersectionCurve.SurfaceConcept is SurfaceObjectConcept
+        && ( intersectionCurve.SurfaceConcept as SurfaceObjectConcept ).GetOwner() != null )
         return ( intersectionCurve.SurfaceConcept as SurfaceObjectConcept ).GetOwner().ScriptableName == snapPanel;
 
       return false;
