@@ -30,7 +30,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             {
                 // Panels with no 2D general panel, or with no plate where they meet the section
                 // plane, are left untouched.
-                if (generalPanel3D.GeneralPanels.Count > 0 && panelInt3D.Plates.Count > 0)
+                if (panelInt3D != null && generalPanel3D.GeneralPanels.Count > 0 && panelInt3D.Plates.Count > 0)
                 {
                     // Only the first general panel mapped to the 3D panel is trimmed.
                     var generalPanel = generalPanel3D.GeneralPanels.FirstOrDefault();
