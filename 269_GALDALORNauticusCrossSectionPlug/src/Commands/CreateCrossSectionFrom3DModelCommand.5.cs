@@ -255,6 +255,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             else if ((Math.Abs(firstPlateEndX - lastPlateEndX) < Tolerance.Default) && (firstPlateEndY > lastPlateEndY + Tolerance.Default))
             {
                 validPlates.Reverse();
+                reversed = true;
             }
         }
 
@@ -292,7 +293,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                         // The new stiffener replaces the stored one only when its web is strictly
                         // higher. The loop breaks after the first match, so each position holds at
                         // most one entry.
-                        if (HasSmallerProfile(stiff2DIntersect.Stiffener, existingStiffener2DIntersect.Stiffener))
+                        if (HasSmallerProfile(existingStiffener2DIntersect.Stiffener, stiff2DIntersect.Stiffener))
                         {
                             stiffenerPositionDictionary.RemoveAt(i);
                         }
