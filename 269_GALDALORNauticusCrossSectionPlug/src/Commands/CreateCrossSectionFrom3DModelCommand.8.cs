@@ -111,7 +111,7 @@ public static partial class CreateCrossSectionFrom3DModelCommand
 
     private static string GetXAftFromPanel(PanelIntersectionCurve curveEntry,  CrossSectionPart csPart)
     {
-        if (IsSurfaceAbuttingFwd(curveEntry.SurfaceConcept, csPart))
+        if (curveEntry.SurfaceConcept != null && IsSurfaceAbuttingFwd(curveEntry.SurfaceConcept, csPart))
         {
             return csPart.ScriptableName + ".Position";
         }
@@ -121,7 +121,7 @@ public static partial class CreateCrossSectionFrom3DModelCommand
 
     private static string GetXFwdFromPanel(PanelIntersectionCurve curveEntry,  CrossSectionPart csPart)
     {
-        if (IsSurfaceAbuttingAft(curveEntry.SurfaceConcept, csPart))
+        if (curveEntry.SurfaceConcept != null && IsSurfaceAbuttingAft(curveEntry.SurfaceConcept, csPart))
         {
             if (csPart is CrossSectionCalculationPart)
             {
