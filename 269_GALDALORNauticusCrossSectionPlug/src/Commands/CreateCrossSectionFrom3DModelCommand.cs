@@ -259,7 +259,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 // check decides.
                 if (surfaceCS.SplitSurfaces.Count <= 0)
                 {    // surfaceCS is NOT a combined surface
-                    if (subSurface3Ds.All(s => s.FunctionType == subSurface3Ds[0].FunctionType) &&
+                    if (subSurface3Ds.Count > 0 &&
+                        subSurface3Ds.All(s => s.FunctionType == subSurface3Ds[0].FunctionType) &&
                         subSurface3Ds.All(s => s.FunctionTypeLevel2 == subSurface3Ds[0].FunctionTypeLevel2) &&
                         subSurface3Ds.All(s => s.IsWaterTight.Value == subSurface3Ds[0].IsWaterTight.Value))
                     {    // surface3D has same functionTypes
@@ -288,7 +289,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             GeneralPanel gp = gp3D?.GeneralPanels.FirstOrDefault();
             // A general panel with fewer than two UV nodes has no segment to compare, so it is
             // always rebuilt.
-            if (gp is null || gp.UVNodes.Count < 2)
+            if (gp is null || gp.UVNodes.Count < 2 || curve is null)
             {
                 return true;
             }
