@@ -153,7 +153,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 // The outer shell only counts as the bottom panel if the same surface limits the
                 // section at both XStart and XEnd.
                 var isMaxMinEqual = panelMax != null && panelMin != null && panelMax == panelMin;
-                var sameOnBothEnds = isMaxMinEqual && panelMax == paramSet.IntersectionPanelBottom.Value;
+                var sameOnBothEnds = isMaxMinEqual;
                 if (intersectionPanelBottom == null && isMaxMinEqual && sameOnBothEnds)
                 {
                     intersectionPanelBottom = panelMax;
@@ -305,7 +305,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             // When the bulkhead is closer to the centre line than one corrugation depth and the
             // first leg heads inward, the top end is placed on the centre line so the corrugation
             // does not cross it.
-            if (paramSet.Corrugations.Count != 0 && paramSet.YPosition.ValueInMeter < paramSet.Corrugations[0].Depth.ValueInMeter + Tolerance.Snap1D &&
+            if (paramSet.Corrugations.Count != 0 && Math.Abs(paramSet.YPosition.ValueInMeter) < paramSet.Corrugations[0].Depth.ValueInMeter + Tolerance.Snap1D &&
                 isFirstInclinedGoingLeft)
             {
                 yAft = 0;
@@ -336,7 +336,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
                 // The top must be above the bottom node. A top intersection at or below zAft would
                 // leave the bulkhead with no height, so node building stops there.
-                masterNode = nodesAft.FirstOrDefault(n => n.VPos.ValueInMeter > zAft);
+                masterNode = nodesAft.Skip(nodesAft.Count - 1).FirstOrDefault(n => n.VPos.ValueInMeter > zAft);
                 if (masterNode == null)
                 {
                     return;
