@@ -436,11 +436,11 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             var part = panel.GetAncestor<CrossSectionPart>(false);
 
             var ibsInner = panel.InnerBottomSideParameters[0];
-            // The fourth argument is YKnuckle1, not YKnuckle2, so the range check here tests
-            // YKnuckle1 twice and applies the stricter rule of greater than zero to it.
-            InputValidation(ibsInner.HeightCentreline, ibsInner.YKnuckle1, ibsInner.ZKnuckle1, ibsInner.YKnuckle1, ibsInner.ZKnuckle2, part);
+            // The fourth argument is YKnuckle2, so the range check here follows the same rules
+            // as on creation.
+            InputValidation(ibsInner.HeightCentreline, ibsInner.YKnuckle1, ibsInner.ZKnuckle1, ibsInner.YKnuckle2, ibsInner.ZKnuckle2, part);
             var ibsOuter = panel.InnerBottomSideParameters[1];
-			InputValidation(ibsOuter.HeightCentreline, ibsOuter.YKnuckle1, ibsOuter.ZKnuckle1, ibsOuter.YKnuckle1, ibsOuter.ZKnuckle2, part);
+			InputValidation(ibsOuter.HeightCentreline, ibsOuter.YKnuckle1, ibsOuter.ZKnuckle1, ibsOuter.YKnuckle2, ibsOuter.ZKnuckle2, part);
 
 			using (new SuspendDataFlowServiceScope(false, false))
             {
