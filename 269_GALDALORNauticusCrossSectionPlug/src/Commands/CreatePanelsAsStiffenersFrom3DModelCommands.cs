@@ -347,16 +347,16 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             // Lengths taken at 10, 50, and 90 % of intersection curve
             var webHeight = IntersectPanelWebHeightAtT(panel, limit.SurfaceLimit.Surface, limit.SurfaceLimit?.IntersectionCurves[0], 0.1, out var vectDir, out var vectPoint);
             var wHatHalf = IntersectPanelWebHeightAtT(panel, limit.SurfaceLimit.Surface, limit.SurfaceLimit?.IntersectionCurves[0], 0.5, out var vAt52, out var pAt52);
-            // Only strictly smaller heights replace the 10 % sample, so a degenerate 0.0 at any
-            // point becomes the final web height here.
-            if (wHatHalf < webHeight)
+            // A degenerate 0.0 sample never replaces a nonzero height, and any nonzero sample
+            // replaces a 0.0 height.
+            if (wHatHalf > 0.0 && (wHatHalf < webHeight || webHeight <= 0.0))
             {
                 webHeight = wHatHalf;
                 vectDir = vAt52;
                 vectPoint = pAt52;
             }
             var wHat909 = IntersectPanelWebHeightAtT(panel, limit.SurfaceLimit.Surface, limit.SurfaceLimit?.IntersectionCurves[0], 0.9, out var vAt909, out var pAt909);
-            if (wHat909 < webHeight)
+            if (wHat909 > 0.0 && (wHat909 < webHeight || webHeight <= 0.0))
             {
                 webHeight = wHat909;
                 vectDir = vAt909;
@@ -377,7 +377,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             stiffener.IsPlateStiffener = true;
             
             var panelPath = stiffener.Path as PathPositions;
-            if (panelPath != null && panelPath.Positions.Count > 1)
+            if (panelPath != null && panelPath.Positions.Count > 1 && surfacePanels2D != null)
             {
                 // Update positions. Should always be 2, but make sure it the first and last of stiffener
                 var pos = panelPath.Positions[0];
@@ -403,6 +403,11 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
         private static void IntersectPlateCreateStiffenerTBHD(Panel panel, Panel stiffenedPanel, double xPosInM, Point3D start, Point3D end)
         {
+            if (!panel.HasPlates())
+            {
+                return;
+            }
+
             // Create a dummy curve for use by the normal routine
             var dummyCurve = CreateDummyTrimCurve(xPosInM, start, end);
 
