@@ -367,10 +367,10 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
         public Stringer3D CreateStringer(CrossSectionPart part, object zPos, bool split, string functionType, string functionType2, bool waterTight)
         {
-            // Axis is Y here as well, even though the position is given as a z value.
+            // Axis is Z here, matching the position given as a z value.
             var stringerEntry = new StringerEntry
             {
-                Axis = EnumIntersectPlane.Y,
+                Axis = EnumIntersectPlane.Z,
                 PositionStartParameter = new DatagridLengthParameter(CoordinateConverter(zPos)),
                 PositionEndParameter = new DatagridLengthParameter(CoordinateConverter(zPos)),
                 WaterTight = new BoolParameter(waterTight),
