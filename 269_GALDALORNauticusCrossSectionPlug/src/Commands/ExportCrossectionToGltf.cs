@@ -152,25 +152,25 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                             // appended to the node list while the loop runs.
                             nodes[plateNodeIndex].Children = plateChildNodeList.ToArray();
                         }
-                        // This loop runs inside the plate-group loop. With several plate groups,
-                        // the panel's stiffeners are generated once per group.
-                        foreach (var stiffener in panel.GetAllValidStiffeners())
+                    }
+                    // This loop runs after the plate-group loop, so the panel's stiffeners
+                    // are generated once.
+                    foreach (var stiffener in panel.GetAllValidStiffeners())
+                    {
+                        var stiffenerNode = new Node()
                         {
-                            var stiffenerNode = new Node()
-                            {
-                                Name = stiffener.Name
-                            };
-                            var stiffenerNodeIndex = AddNode(nodes, stiffenerNode);
-                            panelNodeList.Add(stiffenerNodeIndex);
-                            // Struct type 2 selects the stiffener material.
-                            GenerateStiffener(stiffener, stiffenerNodeIndex, 2, nodes, meshes, buffers, bufferViews, accessors, materials);
-                        }
-                        if (panelNodeList.Count > 0)
-                        {
-                            // A panel with no plates and no stiffeners keeps a null Children array
-                            // rather than an empty one.
-                            nodes[panelNodeIndex].Children = panelNodeList.ToArray();
-                        }
+                            Name = stiffener.Name
+                        };
+                        var stiffenerNodeIndex = AddNode(nodes, stiffenerNode);
+                        panelNodeList.Add(stiffenerNodeIndex);
+                        // Struct type 2 selects the stiffener material.
+                        GenerateStiffener(stiffener, stiffenerNodeIndex, 2, nodes, meshes, buffers, bufferViews, accessors, materials);
+                    }
+                    if (panelNodeList.Count > 0)
+                    {
+                        // A panel with no plates and no stiffeners keeps a null Children array
+                        // rather than an empty one.
+                        nodes[panelNodeIndex].Children = panelNodeList.ToArray();
                     }
                 }
                 // This is reassigned for each structure, but parentNodeList keeps growing across
@@ -288,7 +288,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             if (vertexList.Count > 0 && indices.Count > 0)
             {
                 // Struct type 0 falls into the default material, which is translucent grey.
-                CreateBuffersViewsAccessorsAndMesh(edgeNode, boundingBox, vertexList, normals, indices, 0, nodes, meshes, buffers, bufferViews, accessors, materials, MeshPrimitive.ModeEnum.LINE_LOOP);
+                CreateBuffersViewsAccessorsAndMesh(edgeNode, boundingBox, vertexList, normals, indices, 0, nodes, meshes, buffers, bufferViews, accessors, materials, MeshPrimitive.ModeEnum.LINES);
             }
         }
 
@@ -356,8 +356,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 ComponentType = Accessor.ComponentTypeEnum.FLOAT,
                 Count = vertexList.Count,
                 Type = Accessor.TypeEnum.VEC3,
-                Min = new float[3] { (float)bb.MinPoint.X, (float)bb.MinPoint.Y, (float)bb.MinPoint.Z },
-                Max = new float[3] { (float)bb.MaxPoint.X, (float)bb.MaxPoint.Y, (float)bb.MaxPoint.Z }
+                Min = new float[3] { (float)bb.MinPoint.X, (float)bb.MinPoint.Z, (float)bb.MinPoint.Y },
+                Max = new float[3] { (float)bb.MaxPoint.X, (float)bb.MaxPoint.Z, (float)bb.MaxPoint.Y }
             };
             accessors.Add(accessorVertices);
 
@@ -394,7 +394,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             var accessorIndicesIndex = accessors.Count - 1;
             var materialIndex = GetMaterialStructureType(compType, materials);
             Mesh mesh = null;
-            // Meshes without normals, such as line loops, omit the NORMAL attribute.
+            // Meshes without normals, such as edge lines, omit the NORMAL attribute.
             if (normals.Count <= 0)
             {
 
@@ -450,6 +450,13 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             nodes.Add(compNode);
             var nodeIndex = nodes.Count - 1;
             return nodeIndex;
+        }
+
+        private static void AddTriangleNormal(ICollection<Vector3D> normals, Vector3D normal)
+        {
+            normals.Add(normal);
+            normals.Add(normal);
+            normals.Add(normal);
         }
 
         /// <summary>
@@ -514,20 +521,20 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 var normal = normals[normalsIndex];
 
                 var byteIndexNormal = byteIndex + normalsIndex * byteCountFloat * 3;
-                // Normals are written in X, Y, Z order without the swap used for positions.
+                // Normals are written in X, Z, Y order, with the same swap used for positions.
                 var bytesX = BitConverter.GetBytes((float)normal.X);
                 for (int j = 0; j < bytesX.Length; j++)
                 {
                     bytes[byteIndexNormal] = bytesX[j];
                     byteIndexNormal++;
                 }
-                var bytesY = BitConverter.GetBytes((float)normal.Y);
+                var bytesY = BitConverter.GetBytes((float)normal.Z);
                 for (int j = 0; j < bytesY.Length; j++)
                 {
                     bytes[byteIndexNormal] = bytesY[j];
                     byteIndexNormal++;
                 }
-                var bytesZ = BitConverter.GetBytes((float)normal.Z);
+                var bytesZ = BitConverter.GetBytes((float)normal.Y);
                 for (int j = 0; j < bytesZ.Length; j++)
                 {
                     bytes[byteIndexNormal] = bytesZ[j];
@@ -915,8 +922,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
         }
 
         /// <summary>
-        /// Adds two triangles per bracket, one for each end, and one normal per triangle rather
-        /// than per vertex. Afterwards, the first and last normal vectors are made to point from
+        /// Adds two triangles per bracket, one for each end, and repeats each triangle's normal
+        /// for its three vertices. Afterwards, the first and last normal vectors are made to point from
         /// the curve ends toward the bracket points.
         /// </summary>
         private static void PrepareMainFrameBracketsWeb(MainFrameParameters parameters, ICollection<Point3D> vertexList, ICollection<Vector3D> normals, ICollection<int> indices)
@@ -941,7 +948,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             indices.Add(indexTrippleStart + 1);
             indices.Add(indexTrippleStart + 2);
 
-            normals.Add(Vector3D.CrossProduct(parameters.NormalVectors.First() * parameters.WebFact,
+            AddTriangleNormal(normals, Vector3D.CrossProduct(parameters.NormalVectors.First() * parameters.WebFact,
                 parameters.DirectionVectors.First()));
 
             // Part 2
@@ -953,7 +960,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             indices.Add(indexTrippleStart + 4);
             indices.Add(indexTrippleStart + 5);
 
-            normals.Add(Vector3D.CrossProduct(parameters.NormalVectors.First() * parameters.WebFact,
+            AddTriangleNormal(normals, Vector3D.CrossProduct(parameters.NormalVectors.First() * parameters.WebFact,
                 parameters.DirectionVectors.First()));
 
             // Part 3
@@ -965,7 +972,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             indices.Add(indexTrippleStart + 7);
             indices.Add(indexTrippleStart + 8);
 
-            normals.Add(Vector3D.CrossProduct(parameters.NormalVectors.Last() * parameters.WebFact,
+            AddTriangleNormal(normals, Vector3D.CrossProduct(parameters.NormalVectors.Last() * parameters.WebFact,
                 parameters.DirectionVectors.Last()));
 
             // Part 4
@@ -977,7 +984,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             indices.Add(indexTrippleStart + 10);
             indices.Add(indexTrippleStart + 11);
 
-            normals.Add(Vector3D.CrossProduct(parameters.NormalVectors.Last() * parameters.WebFact,
+            AddTriangleNormal(normals, Vector3D.CrossProduct(parameters.NormalVectors.Last() * parameters.WebFact,
                 parameters.DirectionVectors.Last()));
 
             if (parameters.CurvePointList.Count < 2)
@@ -992,7 +999,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
         /// <summary>
         /// Adds a flange strip of FlangeBreadth width along each bracket edge from PLa to Px,
-        /// centered on that edge. Each strip is two triangles, with one normal per triangle.
+        /// centered on that edge. Each strip is two triangles, each triangle's normal repeated for its three vertices.
         /// </summary>
         private static void PrepareMainFrameBracketsFlange(MainFrameParameters parameters, ICollection<Point3D> vertexList, ICollection<Vector3D> normals, ICollection<int> indices)
         {
@@ -1028,7 +1035,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             indices.Add(indexTrippleStart);
             indices.Add(indexTrippleStart + 1);
             indices.Add(indexTrippleStart + 2);
-            normals.Add(orthogonalA);
+            AddTriangleNormal(normals, orthogonalA);
 
             // Part 3-4-2
 
@@ -1039,7 +1046,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             indices.Add(indexTrippleStart + 3);
             indices.Add(indexTrippleStart + 4);
             indices.Add(indexTrippleStart + 5);
-            normals.Add(orthogonalA);
+            AddTriangleNormal(normals, orthogonalA);
 
             // Flange far end 
 
@@ -1065,7 +1072,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             indices.Add(indexTrippleStart);
             indices.Add(indexTrippleStart + 1);
             indices.Add(indexTrippleStart + 2);
-            normals.Add(orthogonalL);
+            AddTriangleNormal(normals, orthogonalL);
 
             // Part 3-4-2
 
@@ -1076,7 +1083,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             indices.Add(indexTrippleStart + 3);
             indices.Add(indexTrippleStart + 4);
             indices.Add(indexTrippleStart + 5);
-            normals.Add(orthogonalL);
+            AddTriangleNormal(normals, orthogonalL);
         }
 
         /// <summary>
