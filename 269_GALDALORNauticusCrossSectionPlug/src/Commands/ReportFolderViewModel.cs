@@ -87,7 +87,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
         private bool CanOpenReportFolder()
         {
-            if (PluginWorkspace.CurrentInstance() == null)
+            if (PluginWorkspace.CurrentInstance() == null || _reportPath == null)
                 return false;
             // The command is enabled only when the exact Report folder exists, even though opening
             // would fall back to a parent.
