@@ -772,8 +772,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
                 uvNodeRight = generalPanelRight.UVNodes.Last();
                 uvNodeRight.UPos.ValueInMillimeter = yPosition;
-                // Both general panels share the left height expression.
-                uvNodeRight.VPos.Expression = exprHeightLeft;
+                // Each general panel takes its height from its own point reference.
+                uvNodeRight.VPos.Expression = pointRefRightBottom.ScriptableName + ".Point.Z * (1000 mm) + " + paramSet.StoolInnerBottom.HeightRight.ValueInMillimeter + " mm";
 
                 CrossSectionCommandBase.SetStraightSegmentProperties(uvsSegmentLeft, EnumSurfaceFunctionType.VerticallyCorrugatedLongitudinalBulkhead_LowerStoolHorizontal);
             }
