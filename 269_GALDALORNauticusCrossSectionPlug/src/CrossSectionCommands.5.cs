@@ -191,6 +191,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                     // The rule flag is refreshed from the current ship data on every opening,
                     // because the view model is shared between openings.
                     vm.IsOBBEBEXRules = shipData.ApplicableRules.IsGalreTo;
+                    // The shared view model may still be marked for editing from an earlier edit.
+                    vm.IsNewBulkhead = true;
 
                     var dlg = new CreateHorizontallyCorrugatedLongitudinalBulkheadDlg();
                     dlg.DataContext = vm;
