@@ -259,7 +259,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                 {
                     // A tie only moves the pick once a start node exists, so the first node seen
                     // at startZ 0.0 cannot be taken on a tie alone.
-                    if (uvNodeStart != null && node.UPos.ValueInMeter < uvNodeStart.X + Tolerance.Intersect)
+                    if (uvNodeStart != null && node.UPos.ValueInMeter < uvNodeStart.UPos.ValueInMeter + Tolerance.Intersect)
                     {
                         startZ = node.VPos.ValueInMeter;
                         uvNodeStart = node;
