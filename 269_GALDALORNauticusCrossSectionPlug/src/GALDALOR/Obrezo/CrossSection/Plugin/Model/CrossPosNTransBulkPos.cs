@@ -105,9 +105,12 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                     newRow.mName = newItem.Name;
                     newRow.mPosStart = newItem.PosStart;
                     newRow.mPosEnd = newItem.PosEnd;
-                    // Built from the row count before the add: with 3 rows the new row gets
-                    // "CrossSection3".
-                    newRow.mScriptID = "CrossSection" + _crossSectPositionsDataTable.Rows.Count.ToString();
+                    // Starts from the row count before the add (with 3 rows, "CrossSection3") and
+                    // counts up past any ID already in use.
+                    var scriptIndex = _crossSectPositionsDataTable.Rows.Count;
+                    while (_crossSectPositionsDataTable.Any(x => x.mScriptID == "CrossSection" + scriptIndex.ToString()))
+                        scriptIndex++;
+                    newRow.mScriptID = "CrossSection" + scriptIndex.ToString();
                     _crossSectPositionsDataTable.AddCCrossSectPositionsRow(newRow);
                     // The write back into the item is kept out of the journal.
                     using (this.GetJournalService().Suspend())
@@ -139,7 +142,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                     var newRow = _transBulkPositionsDataTable.NewCTransBulkPositionsRow();
                     newRow.mShipID = ShipDataDs.CVesselShipDataAttrTable[0].mShipID;
                     newRow.mName = string.IsNullOrEmpty(newItem.Name) ? string.Empty : newItem.Name;
-                    newRow.mPos = string.IsNullOrEmpty(newItem.Name) ? string.Empty : newItem.Pos;
+                    newRow.mPos = string.IsNullOrEmpty(newItem.Pos) ? string.Empty : newItem.Pos;
                     newRow.mScriptID = string.IsNullOrEmpty(newItem.ScriptId.ToString()) ?
                         _transBulkPositionsDataTable.GetUniqueScriptID("TrvBlkh") : newItem.ScriptId.ToString();
 
