@@ -490,7 +490,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
             CurvePoint point2 = v2.Point;
             // Snapping onto surfaces happens only when both points share the same non-None
             // intersection axes and each has at least one surface to intersect. Otherwise the
-            // curve is left without points.
+            // curve is a straight curve between the two vertices.
             if (point1.ConnectionNodeSurfaceInfo != null && point2.ConnectionNodeSurfaceInfo != null &&
                 point1.ConnectionNodeSurfaceInfo.IntersectionAxis ==
                 point2.ConnectionNodeSurfaceInfo.IntersectionAxis &&
@@ -571,6 +571,10 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin
                 point1.ConnectionNodeSurfaceInfo.IsSnapSuccessful = true;
                 point2.ConnectionNodeSurfaceInfo.IsSnapSuccessful = true;
                 UpdateVertexReferences(curve, v1, v2, point1, point2);
+            }
+            else
+            {
+                CreateCurve(new List<Vertex>() { v1, v2 }, curve, false);
             }
 
         }
