@@ -417,11 +417,11 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
                     if (Vector3D.AngleBetween(surfaceObjectLimit.Surface.Value.Surface.Outside,
                             generalPanel3DBase.Surface.Outside) > 1.0) // Modified outsides within the plugin may differ a tiny bit due to the double mapping
                     {
-                        // The limiting surface is cut by the plane at Y equal to the position, in
+                        // The limiting surface is cut by the plane at X equal to the position, in
                         // metres, to get a point on this section.
                         var limitTransversePart = surfaceObjectLimit.Surface.Value.Surface.IntersectPlane(
                             Curve.CreateIntersectionCurve(),
-                            new PlaneObject(EnumCoordinate.Y, position.ValueInMeter),
+                            new PlaneObject(EnumCoordinate.X, position.ValueInMeter),
                             (int) GeometryResolution.Fine);
 
                         limitTransversePart.Curve.CreateCurveSegments();
