@@ -44,12 +44,13 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Helpers
 
         public void BeforeMergingPanels()
         {
+            segmentsWithScantlings = new List<SegmentWithScantlings>();
             foreach (var pair in oldPanels)
             {
-                segmentsWithScantlings = SplitPanelHelper.GetAllSegmentsWithScantlingsOnPanel(pair.Item1 as GeneralPanel3D, pair.Item2, part, oldPanels.SelectMany(op =>
+                segmentsWithScantlings.AddRange(SplitPanelHelper.GetAllSegmentsWithScantlingsOnPanel(pair.Item1 as GeneralPanel3D, pair.Item2, part, oldPanels.SelectMany(op =>
                 {
                     return op.Item1.GeneralPanels[0].UVSegments;
-                }).ToList())
+                }).ToList()))
                 ;
             }
         }
