@@ -167,7 +167,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model {
 
             // Everything below is recorded in one undo scope; if an exception escapes before
             // Complete, the scope is disposed without completion.
-            using (var _ = BeginUndoScope($"{ScriptableName}.DeleteSegments({panel.GeneralPanelContainer.ScriptableName}, {segmentIndices?.ToString()});"))
+            using (var _ = BeginUndoScope($"{ScriptableName}.DeleteSegments({panel.GeneralPanelContainer.ScriptableName}, [{string.Join(", ", segmentIndices)}]);"))
             {
                 // Scantlings are only adjusted when the panel has a scantlings panel; the node
                 // deletion below runs either way.
