@@ -463,13 +463,13 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
         void EditFileName(string newName)
         {
             var ws      = GetWorkspace();
-            var newFile = "";
+            var newFile = FileName;
             // A file name is generated only on first save; an existing one is never renamed here.
             if (string.IsNullOrEmpty(FileName))
             {
                 
-                // newFile stays empty when FileName was already set, so a newly created
-                // WorkspaceItem then gets an empty FileName.
+                // newFile keeps the existing FileName when it was already set, so a newly created
+                // WorkspaceItem gets that FileName.
                 newFile  = ws.SuggestFileName(newName) + ".cspart";
                 FileName = newFile;
             }
