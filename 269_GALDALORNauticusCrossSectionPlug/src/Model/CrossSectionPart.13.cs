@@ -75,12 +75,12 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                 }
 
                 // Only concepts of the cross-section type count; if other concept types are mixed
-                // in, or there are more than four, the loop stops for every remaining stiffener
-                // too, because this returns instead of continuing.
+                // in, or there are more than four, this stiffener is skipped and the loop moves on
+                // to the next one.
                 var connectionsOnCrossSection = stiffener.StiffenerConnectionConcepts.OfType<StiffenerConnectionConcept_LongitudinalOnCrossSection>().ToList();
                 if (connectionsOnCrossSection.Count != 4)
                 {
-                    return;
+                    continue;
                 }
                 // Slot order is fixed: 0 second aft, 1 aft, 2 forward, 3 second forward.
                 // SetConnectionXPosition uses the same indices.
