@@ -196,6 +196,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
                     // Left-function surfaces whose normal did not change need no flipping.
                     if (!forceFlipSides && surfaceOnSurfaceConcept.FunctionType == EnumSurfaceFunctionType.Left)
                     {
+                        surfaceOnSurfaceConcept.Outside = previousNormal;
+                        surfaceOnPanel.Outside = previousNormal;
                         continue;
                     }
 
