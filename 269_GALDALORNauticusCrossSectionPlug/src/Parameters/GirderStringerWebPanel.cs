@@ -198,15 +198,14 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
         /// <summary>
         /// The copy does not take the original's segment. It maps the start node of that segment to
         /// its copy and picks the segment starting at that copy in the copied panel's first general
-        /// panel. If no start node is mapped, the reference becomes null. mapping is dereferenced,
-        /// so it must not be null here.
+        /// panel. If no start node is mapped, or mapping is null, the reference becomes null.
         /// </summary>
         private void CopySnapSegmentReferenceFrom(GeneralPanel3DBase origPanel, ICopyMappings mapping)
         {
             if (origPanel is not GirderStringerWebPanel gsWeb || !gsWeb.SnapSegmentReference.HasValue || !gsWeb.SnapSegmentReference.Value.StartNode.HasValue)
                 return;
 
-            var nodeAtSegStart = mapping.GetCopies(gsWeb.SnapSegmentReference.Value.StartNode.Value)?.FirstOrDefault();
+            var nodeAtSegStart = mapping?.GetCopies(gsWeb.SnapSegmentReference.Value.StartNode.Value)?.FirstOrDefault();
             SnapSegmentReference = nodeAtSegStart?.ParentPanel3D?.GeneralPanels[0]?.UVSegments.FirstOrDefault(s => s.StartNode.Value == nodeAtSegStart);
         }
 
