@@ -353,8 +353,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
                     return;
                 }
 
-                // transInfo defaults to null, but it is used here without a check, so callers must
-                // always pass it.
+                // transInfo defaults to null; IsReflectionAboutCentreLine gives false for null, so the
+                // plain copy is made.
                 if (transInfo.IsReflectionAboutCentreLine())
                 {
                     // Mirroring about the centre line negates the expression text instead of its
@@ -364,10 +364,10 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
                     // A mirror image also flips the direction of the first inclined part.
                     this.FirstInclindedPartGoesLeft.Value = !hbSource.FirstInclindedPartGoesLeft.Value;
 
-                    // Both source intersection panels must be set here, since each is dereferenced
-                    // with the null-forgiving operator before finding its mirrored surface.
-                    this.IntersectionPanelBottom = hbSource.IntersectionPanelBottom.Value!.FindReflectedSurface();
-                    this.IntersectionPanelTop = hbSource.IntersectionPanelTop.Value!.FindReflectedSurface();
+                    // An unset source intersection panel gives a null panel in the copy; only a set
+                    // panel is used to find its mirrored surface.
+                    this.IntersectionPanelBottom = hbSource.IntersectionPanelBottom.Value?.FindReflectedSurface();
+                    this.IntersectionPanelTop = hbSource.IntersectionPanelTop.Value?.FindReflectedSurface();
                 }
                 else
                 {
