@@ -45,11 +45,11 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
 				return;
 			}
 			
-			// Uses the raw X expression rather than GetExpressionScript, unlike the split flag.
+			// Uses GetExpressionScript for both the split flag and the X expression.
 			// BulkheadParameters must be non-null here.
 			GetUndoRedoService().AddUndoRedoAction(new NewGeneralScantlingsPanel3DUndoRedoAction(csPart, csPart.LongitudinalStructure, this,
 				csPart.Surfaces.Count - 1, ScriptableName, 
-				ScriptableName + " = CreatePlaneTransverseBulkhead(" + csPart.ScriptableName + ", \"" + Name + "\", " + BulkheadParameters.SplitAtInnerStructure.GetExpressionScript() + ", " + BulkheadParameters.XPos.Expression + ");",null));			
+				ScriptableName + " = CreatePlaneTransverseBulkhead(" + csPart.ScriptableName + ", \"" + Name + "\", " + BulkheadParameters.SplitAtInnerStructure.GetExpressionScript() + ", " + BulkheadParameters.XPos.GetExpressionScript() + ");",null));			
 		} 		
 		
 		protected override void CreateParametersCopiesTo(GeneralPanel3DBase panelToCopyTo, TransformationInfo transInfo = null, GALDALOR.Commons.Plugin.Interfaces.ICopyMappings mapping = null)
