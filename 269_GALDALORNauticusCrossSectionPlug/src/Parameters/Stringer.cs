@@ -92,12 +92,14 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
 					return;
 				}
 
-				// transInfo must be non-null. Only position, watertight and the first function
-				// type are copied; the split flag and FunctionType2 keep their current values.
+				// transInfo must be non-null. Position, watertight, the split flag and both function
+				// types are copied.
 				ZPosition.Expression = transInfo.TransformLengthParameterExpression(sourceStr.ZPosition, EnumCoordinate.Z);						
 
 				WaterTight.Value = sourceStr.WaterTight.Value;
 				FunctionType = sourceStr.FunctionType;				
+				SplitAtInnerStructure.Value = sourceStr.SplitAtInnerStructure.Value;
+				FunctionType2 = sourceStr.FunctionType2;
 			}		
 		}
 	}
