@@ -47,7 +47,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
 				CrossSectionPart.Surfaces.Count - 1, ScriptableName, 
 				ScriptableName + " = CreateStringer(" + CrossSectionPart.ScriptableName + ", \"" + Name + "\", " + StringerParameters[0].ZPosition.GetExpressionScript() + 
 				", " + StringerParameters[1].ZPosition.GetExpressionScript() +
-				 ", " + StringerParameters[0].WaterTight.GetExpressionScript() +  ", " + StringerParameters[0].FunctionType.ToString() + "\");",null));			
+				 ", " + StringerParameters[0].WaterTight.GetExpressionScript() +  ", \"" + StringerParameters[0].FunctionType.ToString() + "\");",null));			
 		}
 		protected override void CreateParametersCopiesTo(GeneralPanel3DBase panelToCopyTo, TransformationInfo transInfo = null, GALDALOR.Commons.Plugin.Interfaces.ICopyMappings mapping = null)
 		{
