@@ -208,9 +208,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Parameters
             this.MomentFactor.SetInput(fbdg1, fbdg2, fbdg3);
             this.MomentFactor.Name = "MomentFactors";
             this.IntersectionPanelBottom = intPanelBottom;
-            // This assigns the field directly, so no SetReference bookkeeping or change
-            // notification happens for the top panel, unlike the bottom panel on the line above.
-            this.intersectionPanelTop = intPanelTop;
+            // The top panel is set through its property, like the bottom panel on the line above.
+            this.IntersectionPanelTop = intPanelTop;
             this.CorrugationInCompression = corrugationInCompression;
             this.LoadModel = loadModel;
         }
