@@ -32,7 +32,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
     }
 
     /// <summary>
-    /// Escape cancels and Enter accepts even while OK is disabled, so pressing Enter skips the
+    /// Escape cancels and Enter accepts only while OK is enabled, so pressing Enter honours the
     /// checks in EnableDisableOK.
     /// </summary>
     protected override void OnKeyDown(KeyEventArgs e)
@@ -41,7 +41,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
       {
         DialogResult = false;
       }
-      else if (e.Key == Key.Enter)
+      else if (e.Key == Key.Enter && btnOK.IsEnabled)
       {
         DialogResult = true;
       }
