@@ -167,7 +167,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
 
         private void UpdateEntry(List<PlaneTwoPointsAxis> planes, string expression)
         {
-            if (planes == null || !planes.Any())
+            if (planes == null || !planes.Any() || string.IsNullOrWhiteSpace(expression))
             {
                 return;
             }
