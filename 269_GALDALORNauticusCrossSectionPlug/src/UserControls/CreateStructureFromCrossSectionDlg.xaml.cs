@@ -54,9 +54,10 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
                 _parts.Add(cspart);
             }
 
-            // The field is set without a change notification. GroupedList is filled only once the
+            // The change notification updates the combo box. GroupedList is filled only once the
             // combo box raises SelectionChanged.
             _cspart = csPart;
+            NotifyPropertyChanged("CSPart");
         }
 
         public ObservableCollection<CrossSectionPart> Parts
