@@ -159,7 +159,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
                 }
                 else
                 {
-                    DataGridRow dtRow = XPositions.CurrentItem as DataGridRow;
+                    DataGridRow dtRow = XPositions.ItemContainerGenerator.ContainerFromItem(XPositions.CurrentItem) as DataGridRow;
                     if (dtRow != null && !dtRow.IsEditing)
                     {
                         (DataContext as CreateTransverseBulkheadViewModel)?.PlaneList.RemoveAt(
