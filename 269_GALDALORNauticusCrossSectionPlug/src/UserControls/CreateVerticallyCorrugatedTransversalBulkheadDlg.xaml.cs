@@ -125,8 +125,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
             CreateVerticallyCorrugatedTransversalBulkheadViewModel.NotifyProperties("UpperStoolInput");
         }
         /// <summary>
-        /// Each validation handler overwrites EnableOKButton, so the field that last lost focus
-        /// decides whether OK is enabled.
+        /// Each validation handler overwrites EnableOKButton; a valid stool width enables OK only
+        /// when the flange width is also valid.
         /// </summary>
         private void OnLostFocusCorrFlangeWidth(object sender, RoutedEventArgs e)
         {
@@ -183,7 +183,9 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
             {
 
                 textBox.Background = Brushes.White;
-                CreateVerticallyCorrugatedTransversalBulkheadViewModel.EnableOKButton = true;
+                CreateVerticallyCorrugatedTransversalBulkheadViewModel.EnableOKButton =
+                    CreateVerticallyCorrugatedTransversalBulkheadViewModel.VerticalCorrugationInput.WidthFlange != null &&
+                    CreateVerticallyCorrugatedTransversalBulkheadViewModel.VerticalCorrugationInput.WidthFlange.ValueInMeter > Tolerance.Snap1D;
                 CreateVerticallyCorrugatedTransversalBulkheadViewModel.NotifyProperties("EnableOKButton");
             }
             else
