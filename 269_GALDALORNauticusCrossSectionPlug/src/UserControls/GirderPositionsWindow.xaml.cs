@@ -52,10 +52,11 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
             
 
             // Only the first ShipData and GirdersAndBulkheads in the workspace are used; if either
-            // is missing, the dereferences below throw.
+            // is missing, the window opens empty.
             _shipData = _workspaceService.CurrentWorkspace.Children.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault();
 
             _girdersNBulkheads =  _workspaceService.CurrentWorkspace.Children.OfType<GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads>().FirstOrDefault();
+            if (null == _shipData || null == _girdersNBulkheads) return;
 
 
             _crossPosNTransBulkPos = new CrossPosNTransBulkPos
@@ -92,6 +93,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
             _shipData = _workspaceService.CurrentWorkspace.Children.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault();
 
             _girdersNBulkheads = _workspaceService.CurrentWorkspace.Children.OfType<GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads>().FirstOrDefault();
+            if (null == _shipData || null == _girdersNBulkheads) return;
 
 
             _crossPosNTransBulkPos = new CrossPosNTransBulkPos
