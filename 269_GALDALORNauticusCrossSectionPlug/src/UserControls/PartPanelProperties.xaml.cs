@@ -131,7 +131,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.UserControls
                 MouseCursor.SetBusyState();
                 // _vm can be null here if the control was built without a view model and nothing
                 // has been selected yet.
-                _vm.UpdateOuterShellFromHullform();
+                _vm?.UpdateOuterShellFromHullform();
             }
         }
 
