@@ -218,7 +218,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Utils
           var orderedScrNamesToReplace = otherScrNamesList.OrderByDescending(s => s.Length).ToList();
 
           foreach (var scrn in orderedScrNamesToReplace)
-            ReplaceScriptableName(cs, scrn, newScrName);
+            ReplaceScriptableName(cs, scrn, newScrName + scrn.Substring(firstScrName.Length));
           
           return cs.ToString();
         }
