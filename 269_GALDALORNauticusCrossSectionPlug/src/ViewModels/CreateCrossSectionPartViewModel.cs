@@ -80,8 +80,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
             _xEndFrame = _undefinedPosition;
             _secondXEndFrame = _undefinedPosition;
             // The frame table and the girders-and-bulkheads object are taken once from the current
-            // workspace and may be null; PositionString checks the frame table, but FindPositions
-            // dereferences the girders object without a check.
+            // workspace and may be null; PositionString checks the frame table, and FindPositions
+            // does nothing when the girders object is missing.
             _frameTable = _workspaceService.CurrentWorkspace.Children.OfType<GALDALOR.Nauticus.FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
             _girdersNBulkheads = _workspaceService.CurrentWorkspace.Children.OfType<GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads>().FirstOrDefault();
             _shipData = _workspaceService?.CurrentWorkspace?.Children.OfType<GALDALOR.Nauticus.ShipData.Plugin.Model.ShipData>().FirstOrDefault();
@@ -461,6 +461,10 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
             string secondStartGirderPos;
             string secondEndGirderPos;
             double gidderDist;
+            if (_girdersNBulkheads == null)
+            {
+                return;
+            }
             GirderPositions.GetPositionsFromGirdersAndBulkheads(position ,_girdersNBulkheads.GirderPositions.LocationList, out girderPos1, out girderPos2, out secondStartGirderPos, out secondEndGirderPos, out gidderDist, _undefinedPosition);
             // The aft and forward bounds are overwritten unless the position is being set from a
             // frame; the second bounds are always overwritten.
