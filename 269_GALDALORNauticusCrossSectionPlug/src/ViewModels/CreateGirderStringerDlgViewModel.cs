@@ -19,6 +19,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
     {
         private readonly IWorkspaceService _workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
         private ObservableCollection<Material> _materialList = new ObservableCollection<Material>();
+        private Material _selectedMaterial;
         private readonly ShipData.Plugin.Model.ShipData _shipData;
         /// <summary>
         /// The stored L and T expressions all start at 0. A type's set holds only what
@@ -92,9 +93,22 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
         public ObservableCollection<Material> MaterialList
         {
             get { return _materialList; }
-            set { _materialList = value; }
+            set
+            {
+                _materialList = value;
+                RaisePropertyChanged("MaterialList");
+                RaisePropertyChanged("SelectedMaterial");
+            }
         }
-        public Material SelectedMaterial { get; set; }
+        public Material SelectedMaterial
+        {
+            get { return _selectedMaterial; }
+            set
+            {
+                _selectedMaterial = value;
+                RaisePropertyChanged("SelectedMaterial");
+            }
+        }
 
         public bool TypeL
         {
