@@ -7,7 +7,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
 {
     /// <summary>
     /// Base class for a plane defined by start and end positions along an axis. The ID is rebuilt
-    /// from the positions whenever the start changes.
+    /// from the positions whenever the start or end changes.
     /// </summary>
     public abstract class PlaneTwoPointsAxis : Observable
     {
@@ -75,6 +75,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
             PositionStartParameter.PropertyChanged += PositionStartParameterOnPropertyChanged;
 
             PositionEndParameter = new DatagridLengthParameter();
+            PositionEndParameter.PropertyChanged += (sender, args) => SetID();
             ScriptingService = GALDALOR.Commons.ComponentModel.ServiceContainer.Current.Resolve<GALDALOR.Commons.ModelCore.IScriptingService>();
             SplitAtInnerStructure = new BoolParameter { Value = true };
             WaterTight = new BoolParameter { Value = false };
