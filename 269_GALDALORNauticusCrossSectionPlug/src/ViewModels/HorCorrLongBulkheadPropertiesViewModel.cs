@@ -219,7 +219,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
         /// </summary>
         public void EditHorrCorrLongBhd()
         {
-            if (CrossSectionCommands.Current == null)
+            if (CrossSectionCommands.Current == null || _bulkhead == null)
                 return;
 
             var yDistance = _bulkhead.YPosition;
