@@ -165,7 +165,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
                     MessageBox.Show("A number from 0 to 100 is required.", "Information", MessageBoxButton.OK, MessageBoxImage.Information);
                     return;
                 }
-                // No null check on the panel here; the setter relies on a panel being selected.
+                // The setter does nothing when no panel is selected.
+                if (_panel == null) return;
                 _panel.BendingEfficiency = value;
                 RaisePropertyChanged("BendingEfficiency");
             }
@@ -192,6 +193,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
                     MessageBox.Show("A number from 0 to 100 is required.", "Information", MessageBoxButton.OK, MessageBoxImage.Information);
                     return;
                 }
+                if (_panel == null) return;
                 _panel.ShearEfficiency = value;
                 RaisePropertyChanged("ShearEfficiency");
             }
