@@ -89,10 +89,13 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
 			}
 			this.topDeck3D = topDeck;
 			this.outerShellStart = this.topDeck3D.Parameters.OfType<StrengthDeck>().FirstOrDefault<StrengthDeck>();
-			// A panel without a StrengthDeck is still kept for regeneration, but no change is
+			// A panel without a StrengthDeck is still kept for regeneration; the change is
 			// raised and the getters return null.
 			if (this.outerShellStart == null)
 			{
+				this.RaisePropertyChanged("PanelName");
+				this.RaisePropertyChanged("DeckCamberAft");
+				this.RaisePropertyChanged("DeckCamberKnuckleAft");
 				return;
 			}
 			this.RaisePropertyChanged("PanelName");
@@ -111,10 +114,6 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
 			}
 			this.topDeck3D = tpDeck;
 			this.outerShellStart = this.topDeck3D.Parameters.OfType<StrengthDeck>().FirstOrDefault<StrengthDeck>();
-			if (this.outerShellStart == null)
-			{
-				return;
-			}
 			this.RaisePropertyChanged("DeckCamberAft");
 			this.RaisePropertyChanged("DeckCamberKnuckleAft");
 		}
