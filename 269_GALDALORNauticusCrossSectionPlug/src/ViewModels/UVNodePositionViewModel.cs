@@ -183,7 +183,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
 				}
 				// A type the node refuses is not stored; raising the change anyway makes the bound
 				// control revert to the old value.
-				if (!this._currentUVNode.CanSetCoordinateType(value))
+				if (this._currentUVNode != null && !this._currentUVNode.CanSetCoordinateType(value))
 				{
 					RaisePropertyChanged("CoordinateTypeUGUIExpression");
 					return;
@@ -204,7 +204,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
 				{
 					return;
 				}
-				if (!this._currentUVNode.CanSetCoordinateType(value))
+				if (this._currentUVNode != null && !this._currentUVNode.CanSetCoordinateType(value))
 				{
 					RaisePropertyChanged("CoordinateTypeVGUIExpression");
 					return;
