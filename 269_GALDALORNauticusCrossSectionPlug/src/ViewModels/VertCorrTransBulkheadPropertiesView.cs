@@ -223,13 +223,13 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
         #region IPropertyModel members
 
         /// <summary>
-        /// Always true. The caller may therefore call RegenerateFromParameters at any time.
+        /// True once a bulkhead has been selected. Only then may the caller call RegenerateFromParameters.
         /// </summary>
         public bool CanRegenerate
         {
             get
             {
-                return true;
+                return _bulkhead3D != null;
             }
         }
 
