@@ -131,6 +131,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
             NearestAxis2 = info.NearestAxis2;
             NearestValue2 = transInfo.TransformCoordinate(info.NearestValue2, NearestAxis2);
 
+            IsSnapSuccessful = info.IsSnapSuccessful;
+
             if (info.XRelativeToRefPoint != null)
                 XRelativeToRefPoint = transInfo.TransformRelativeCoordinate(info.XRelativeToRefPoint.Value, EnumIntersectPlane.X);
 
@@ -169,6 +171,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
             // constructor leaves both unset.
             MasterNode = info.MasterNode;
             MasterNodeSurface = info.MasterNodeSurface;
+
+            IsSnapSuccessful = info.IsSnapSuccessful;
 
             if (info.XRelativeToRefPoint != null)
                 XRelativeToRefPoint = info.XRelativeToRefPoint.Value;
