@@ -104,11 +104,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     for (int i = 0; i < genCurveBaseCurveIndices.Count; i++)
                     {
                         var curve1Index = genCurveBaseCurveIndices[i];
-                        // The reversal is applied to the position within the index list, not to
-                        // the raw point index, so both curves use the same selected indices
-                        // mirrored in order.
-                        var curve2IndexInList = (baseCurvesHaveOppositeOrientation) ? genCurveBaseCurveIndices.Count - 1 - i : i;
-                        var curve2IndexNew = genCurveBaseCurveIndices[curve2IndexInList];
+                        // The reversal is applied to the raw point index, so each selected point
+                        // on curve 1 pairs with its mirrored point on curve 2.
+                        var curve2IndexNew = (baseCurvesHaveOppositeOrientation) ? numberOfCurvePointsOnCurve - 1 - curve1Index : curve1Index;
                         BuildCurve("_genCurve" + curveIdxOffset, new CurvePoint(baseCurve1Ref.Curve.CurvePoints[curve1Index]), new CurvePoint(baseCurve2Ref.Curve.CurvePoints[curve2IndexNew]));
                         curveIdxOffset++;
                     }
