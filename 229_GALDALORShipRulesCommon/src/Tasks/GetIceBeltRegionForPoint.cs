@@ -37,6 +37,9 @@ namespace GALDALOR.ShipRules.Common.Tasks
             if (string.IsNullOrEmpty(PointToCheck))
                 PointToCheck = "PointToCheck";
 
+            if (string.IsNullOrEmpty(IceBeltRegion))
+                IceBeltRegion = "IceBeltRegion";
+
             if (string.IsNullOrEmpty(ErrorList))
                 ErrorList = "ErrorList";
 
