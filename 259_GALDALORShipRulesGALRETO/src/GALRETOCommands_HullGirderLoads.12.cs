@@ -267,11 +267,11 @@ namespace GALDALOR.ShipRules.GALRETO
             CMomentAndShearForceCurves harborCurve = null;
             if (curve.mCondition == (string)(StringEnum)CSRCurveCondition.Seagoing && curve.mBendingOrShear == (string)(StringEnum)CSRCurveBendingOrShear.Bending && curve.mStillWaterOrWave == (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater)
             {
-                // The match includes curve type and index as well as hog/sag, so only the harbour
+                // The match includes curve type as well as hog/sag, so only the harbour
                 // curve paired with this seagoing curve is picked.
                 string filterCriteria = "mShipType = 'UserCurve' AND mCondition = '" + (string)(StringEnum)CSRCurveCondition.Harbour +
                    "' AND mHogOrSag = '" + curve.mHogOrSag + "' AND mBendingOrShear = '" + curve.mBendingOrShear +
-                   "' AND mCurveType = '" + curve.mCurveType + "' AND mIndex = '" + curve.mIndex + "' AND mStillWaterOrWave = '" + curve.mStillWaterOrWave + "'";
+                   "' AND mCurveType = '" + curve.mCurveType + "' AND mStillWaterOrWave = '" + curve.mStillWaterOrWave + "'";
 
                 DataRow[] rows = _csisShip.ShipData.DataSet.CMomentAndShearForceCurvesTable.Select(filterCriteria);
                 if (rows.Length > 0)
