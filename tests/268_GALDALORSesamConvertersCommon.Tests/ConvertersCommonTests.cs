@@ -50,9 +50,12 @@ namespace GALDALORSesamConvertersCommon.Tests
         public void ArgumentsWithoutConfigAreParsedAsGiven()
         {
             var parser = new RecordingParser();
-            parser.ParseArgs(new[] { "-c=a.cfg", "-i=model.fem" });
+            parser.ParseArgs(new[] { "-i=model.fem" });
             Assert.Null(parser.InputToConfigPath);
-            Assert.Equal(new[] { "-c=a.cfg", "-i=model.fem" }, parser.Received);
+            Assert.Equal(new[] { "-i=model.fem" }, parser.Received);
+            var mixed = new RecordingParser();
+            Assert.Throws<ArgumentException>(() => mixed.ParseArgs(new[] { "-c=a.cfg", "-i=model.fem" }));
+            Assert.Empty(mixed.Received);
             Assert.Throws<ArgumentException>(() => new RecordingParser().ParseArgs(new[] { "-c=missing.cfg" }));
         }
 
