@@ -456,10 +456,8 @@ namespace GALDALOR.BRIX.BRUM
                     base.RemovePart(item);
                     Function fitem = item as Function;
                     Parts.Remove(item);
+                    // Clearing Whole also takes this function's child count down by one.
                     fitem.Whole = null;
-                    // This decrement adds to the one done in the Whole setter when whole is
-                    // cleared, so NumberOfChildren drops twice for each removal.
-                    NumberOfChildren--;
                     // Already done by clearing Whole; calling it again returns at once through the
                     // Level check.
                     fitem.SetLevel(0);
