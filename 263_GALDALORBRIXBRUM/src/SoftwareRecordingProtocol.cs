@@ -83,8 +83,8 @@ namespace GALDALOR.BRIX.BRUM
 			}
 			set
 			{
-				simpleProperties      = value;
 				SimplePropertiesXml   = value.Serialize();
+				simpleProperties      = value;
 			}
 		}
 		public string SimplePropertiesXml
