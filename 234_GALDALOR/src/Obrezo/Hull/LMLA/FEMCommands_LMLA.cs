@@ -246,9 +246,9 @@ namespace GALDALOR.Obrezo.Hull.LMLA
       int startNo = -1;
       if (key.Length > 0)
       {
-          // IndexOf is case sensitive, though the comparison below is not. The substring test is
-          // confirmed by the exact comparison, so --tol does not match a --tolX line.
-          startNo = line.IndexOf(key);
+          // Case is ignored here as in the comparison below. The substring test is confirmed by
+          // the exact comparison, so --tol does not match a --tolX line.
+          startNo = line.IndexOf(key, StringComparison.OrdinalIgnoreCase);
           if (startNo >= 0)
           {
               // The first '=' on the line splits key from value, so the key must not contain one.
