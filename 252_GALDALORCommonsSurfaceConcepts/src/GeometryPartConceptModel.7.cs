@@ -113,7 +113,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
                 // UVSegments of the panel as it stands before the split.
                 var info = CreateSplitPanelInfo(oldPanel, segmentIndices, groupedIndices);
 
-                using (GeometryUndoTransactionScope scope = BeginGeometryUndoScope(ScriptableName + ".DeleteSegments(" + oldPanel.ScriptableName + ", " + segmentIndices + ");"))
+                using (GeometryUndoTransactionScope scope = BeginGeometryUndoScope(ScriptableName + ".DeleteSegments(" + oldPanel.ScriptableName + ", [" + string.Join(", ", segmentIndices) + "]);"))
                 {
                     // BeforeSplittingPanel runs before the split and AfterSplittingPanel after it,
                     // with the node mapping filled by the split, so the deleter can carry its
