@@ -292,9 +292,8 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
             try
             {
                 double d;
-                // NumberStyles.Any with a null provider parses in the current culture, unlike
-                // ParseFrames, which uses the invariant culture.
-                if (double.TryParse(pos, NumberStyles.Any, null, out d))
+                // Parses with the invariant culture, like ParseFrames.
+                if (double.TryParse(pos, NumberStyles.Any, CultureInfo.InvariantCulture, out d))
                 {
                     FrameTableDS.CFrametable row = this.csisFrameTable.CFrametable;
                     string result = csisFrameTableDSF.GetFrameNoAtPos(row, row.GetCFrameSectionRows(), d);
