@@ -106,6 +106,12 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
                 Dictionary<SfSegment, SfSegment> copyOfReferenceSegments;
                 //Sets up basic values for shear flow calculation.
                 SfCrossSection shearFlowCrSect = ShearFlow.SfFacade.SfDataTransfer.SetUpShearFlowCalc(ship, crSect, out crSectSegmentsRef, out copyOfReferenceSegments, ref errorList);
+                // Setup returns null, with the error listed, when the analysis object is missing.
+                if (shearFlowCrSect == null)
+                {
+                    context[this.ErrorList] = errorList;
+                    return;
+                }
 
                 var crsDataAfter = new CrossSectionalData
                 {
