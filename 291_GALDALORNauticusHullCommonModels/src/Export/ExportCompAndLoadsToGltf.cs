@@ -189,7 +189,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Export
             if(vertexList.Count > 0 && indices.Count > 0)
             {
                 // Create buffers, buffer views, accesors and mesh.
-                CreateBuffersViewsAccessorsAndMesh(lineNode, bb, vertexList, normals, indices, 0, nodes, meshes, buffers, bufferViews, accessors, materials, MeshPrimitive.ModeEnum.LINE_LOOP);
+                CreateBuffersViewsAccessorsAndMesh(lineNode, bb, vertexList, normals, indices, 0, nodes, meshes, buffers, bufferViews, accessors, materials, MeshPrimitive.ModeEnum.LINES);
             }
         }
 
@@ -257,8 +257,8 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Export
                 ComponentType = Accessor.ComponentTypeEnum.FLOAT,
                 Count = vertexList.Count,
                 Type = Accessor.TypeEnum.VEC3,
-                Min = new float[3] { (float)bb.MinPoint.X, (float)bb.MinPoint.Y, (float)bb.MinPoint.Z },
-                Max = new float[3] { (float)bb.MaxPoint.X, (float)bb.MaxPoint.Y, (float)bb.MaxPoint.Z }
+                Min = new float[3] { (float)bb.MinPoint.X, (float)bb.MinPoint.Z, (float)bb.MinPoint.Y },
+                Max = new float[3] { (float)bb.MaxPoint.X, (float)bb.MaxPoint.Z, (float)bb.MaxPoint.Y }
             };
             accessors.Add(accessorPositions);
             int accessorPositionsIndex = accessors.Count - 1;
