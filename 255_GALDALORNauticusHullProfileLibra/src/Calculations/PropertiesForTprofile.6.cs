@@ -42,7 +42,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             //y2 = yCentralSegment
             //Itot = ITsegment
             PfInertiaValue Isegment = (PfInertiaValue)((R * R / 2.0) * ((R * R / 4.0) * angle + zCentrCirc * zCentrCirc * angle - 4.0 / 3.0 * zCentrCirc * R * (1 - Math.Cos(angle)) - (R * R / 8.0) * Math.Sin(2 * angle)));
-            PfInertiaValue IsegmentZ = (PfInertiaValue)((R * R / 2.0) * (yCentrCirc * yCentrCirc * angle - yCentrCirc * R * Math.Sin(angle) + (R * R / 9.0) * Math.Sin(2 * angle)));
+            PfInertiaValue IsegmentZ = (PfInertiaValue)((R * R / 2.0) * ((R * R / 4.0) * angle + yCentrCirc * yCentrCirc * angle - 4.0 / 3.0 * yCentrCirc * R * Math.Sin(angle) + (R * R / 8.0) * Math.Sin(2 * angle)));
             //Rigid rom Ieditprofile 018.cpp
             PfInertiaValue IrectangleZ = (PfInertiaValue)(xCentrW * Math.Pow(rCirc, 3) / 36.0);
             //Rigid from Ieditprofile 018.cpp
