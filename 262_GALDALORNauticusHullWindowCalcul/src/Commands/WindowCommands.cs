@@ -537,10 +537,10 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Commands
 
         private bool CanWindowPrint()
         {
-            var selectionContext = (_workspaceService.CurrentWorkspace as PluginWorkspace).SelectionContext;
+            var selectionContext = (_workspaceService.CurrentWorkspace as PluginWorkspace)?.SelectionContext;
             // Unlike the report check, which accepts any selection, print needs the selection to
             // be a WindowBaseModel.
-            var window = selectionContext.Selected as WindowBaseModel;
+            var window = selectionContext?.Selected as WindowBaseModel;
 
             if (window != null)
             {
