@@ -75,7 +75,13 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Commands
         public bool CanNewCTypeTankCalc()
         {
             // Enabled only while nothing is selected in the workspace.
-            var projectTree = (_workspaceService.CurrentWorkspace as PluginWorkspace).SelectionContext.Selected;
+            var workspace = _workspaceService.CurrentWorkspace as PluginWorkspace;
+            if (workspace == null)
+            {
+                return false;
+            }
+
+            var projectTree = workspace.SelectionContext.Selected;
             if (projectTree == null)
             {
                 return true;
