@@ -184,7 +184,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
                 // With decimals set, the result becomes a formatted string rather than a number.
                 // For example, two decimals and 12.345 give "12.35".
                 if (PropertyDecimals != null)
-                    retVal = string.Format(StringFormat, retVal);
+                    retVal = string.Format(System.Globalization.CultureInfo.InvariantCulture, StringFormat, retVal);
 
                 return retVal;
                 
