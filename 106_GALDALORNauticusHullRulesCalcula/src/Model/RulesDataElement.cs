@@ -136,7 +136,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                 {
                     // With 2 decimals the format is {0:0.00}, so 3.14159 shows as "3.14"; the
                     // getter then returns a string, not a number.
-                    propertyValue = string.Format(StringFormat, propertyValue);
+                    propertyValue = string.Format(CultureInfo.InvariantCulture, StringFormat, propertyValue);
                 }
 
                 return propertyValue;
