@@ -145,7 +145,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
 				{
 					// When decimals are configured, the value returned is a formatted string
 					// rather than the typed value.
-					value = string.Format(StringFormat, value);
+					value = string.Format(CultureInfo.InvariantCulture, StringFormat, value);
 				}
 				return value;
 			}
