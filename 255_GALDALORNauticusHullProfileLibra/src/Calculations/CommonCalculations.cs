@@ -590,11 +590,11 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
             PfLengthValue yFromOldZna = r - (dzBulgeCenter*circSecArea - triArea*yRowSb)/subtractArea;
 
             PfInertiaValue inertiaCircSec =
-                r*r/2.0*((dzBulgeCenter*dzBulgeCenter + 2.0/9.0*r*r)*angle - 4.0/3.0*dzBulgeCenter*r*Math.Sin(angle) + r*r/9.0*Math.Sin(2*angle)) +
+                r*r/2.0*((dzBulgeCenter*dzBulgeCenter + r*r/4.0)*angle - 4.0/3.0*dzBulgeCenter*r*Math.Sin(angle) + r*r/8.0*Math.Sin(2*angle)) +
                 r*r*r*r/36.0*(0.0*(2.0 + Math.Cos(angle)*Math.Cos(angle))*Math.Sin(angle));
             PfInertiaValue inertiaCircSegm =
-                r*r/2.0*((dyBulgeCenter*dyBulgeCenter + 2.0/9.0*r*r)*angle - 4.0/3.0*dyBulgeCenter*r*(1 - Math.Cos(angle)) -
-                         r*r/9.0*Math.Sin(2*angle)) +
+                r*r/2.0*((dyBulgeCenter*dyBulgeCenter + r*r/4.0)*angle - 4.0/3.0*dyBulgeCenter*r*(1 - Math.Cos(angle)) -
+                         r*r/8.0*Math.Sin(2*angle)) +
                 r*r*r*r/36.0*(0.0 - 0.0*(2.0 + Math.Sin(angle)*Math.Sin(angle))*Math.Cos(angle));
             PfInertiaValue inertiaTriangle = dz*dy*dy*dy/36.0;
             PfInertiaValue inertiaTriangle2 = dy*dz*dz*dz/36.0;
