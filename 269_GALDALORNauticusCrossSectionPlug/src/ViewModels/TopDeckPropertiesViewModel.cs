@@ -91,13 +91,6 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.ViewModels
 			this.outerShellStart = this.topDeck3D.Parameters.OfType<StrengthDeck>().FirstOrDefault<StrengthDeck>();
 			// A panel without a StrengthDeck is still kept for regeneration; the change is
 			// raised and the getters return null.
-			if (this.outerShellStart == null)
-			{
-				this.RaisePropertyChanged("PanelName");
-				this.RaisePropertyChanged("DeckCamberAft");
-				this.RaisePropertyChanged("DeckCamberKnuckleAft");
-				return;
-			}
 			this.RaisePropertyChanged("PanelName");
 			this.RaisePropertyChanged("DeckCamberAft");
 			this.RaisePropertyChanged("DeckCamberKnuckleAft");
