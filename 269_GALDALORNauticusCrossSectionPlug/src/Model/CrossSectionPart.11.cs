@@ -463,13 +463,11 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
         void EditFileName(string newName)
         {
             var ws      = GetWorkspace();
-            var newFile = FileName;
+            var newFile = "";
             // A file name is generated only on first save; an existing one is never renamed here.
             if (string.IsNullOrEmpty(FileName))
             {
                 
-                // newFile keeps the existing FileName when it was already set, so a newly created
-                // WorkspaceItem gets that FileName.
                 newFile  = ws.SuggestFileName(newName) + ".cspart";
                 FileName = newFile;
             }
