@@ -153,8 +153,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 // The outer shell only counts as the bottom panel if the same surface limits the
                 // section at both XStart and XEnd.
                 var isMaxMinEqual = panelMax != null && panelMin != null && panelMax == panelMin;
-                var sameOnBothEnds = isMaxMinEqual;
-                if (intersectionPanelBottom == null && isMaxMinEqual && sameOnBothEnds)
+                if (intersectionPanelBottom == null && isMaxMinEqual)
                 {
                     intersectionPanelBottom = panelMax;
                 }
@@ -336,8 +335,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 
                 // The top must be above the bottom node. A top intersection at or below zAft would
                 // leave the bulkhead with no height, so node building stops there.
-                masterNode = nodesAft.Skip(nodesAft.Count - 1).FirstOrDefault(n => n.VPos.ValueInMeter > zAft);
-                if (masterNode == null)
+                masterNode = nodesAft.Last();
+                if (masterNode.VPos.ValueInMeter <= zAft)
                 {
                     return;
                 }
