@@ -66,7 +66,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Model
             var iSects = csPart.GeometryIntersections2D;
             // The key is spelled "Cashe" and the reader uses the same spelling; renaming it on one
             // side only breaks loading.
-            info.AddValue("StoredCasheFromBinaryFile", new List<GeometryConceptIntersection2D>(iSects), typeof(List<GeometryConceptIntersection2D>));
+            info.AddValue("StoredCasheFromBinaryFile", iSects, typeof(List<GeometryConceptIntersection2D>));
             var geometryPart = this.CrossSectionPart.GetGeometryPart();
             if (DoSaveCompartments)
                 info.AddValue("numCompartments", geometryPart.Compartments.Count);
