@@ -418,7 +418,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
             // Lengths taken at 10, 50, and 90 % of intersection curve
             var webHeight = IntersectPanelWebHeightAtT(panel, surface, dummyCurve, 0.1, out var vectDir, out var vectPoint);
             var wHatHalf = IntersectPanelWebHeightAtT(panel, surface, dummyCurve, 0.5, out var vAt52, out var pAt52);
-            // Unlike the limit-based variant, a height under 0.05 m is treated as a failed sample
+            // A height under 0.05 m is treated as a failed sample
             // and replaced by the next one, so a 0.0 from a degenerate point does not fix the
             // height. Example: samples of 0.0, 0.4 and 0.3 give 0.3.
             if (wHatHalf < webHeight || webHeight < 0.05)
