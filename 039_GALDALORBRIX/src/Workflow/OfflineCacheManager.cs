@@ -487,14 +487,8 @@ namespace GALDALOR.BRIX.Workflow
 				if (rootActivityOIDs != null &&
 					!rootActivityOIDs.Contains(rootActivity.C_OID)) continue;
 
-				// As in CopyActivity, project and role rows already in ds are not imported
-				// again.
-				if (null == ds.CProjectInfoTable.FindByC_OID(rootActivity.rCProjectInfo.C_OID))
-					ds.CProjectInfoTable.ImportRow(rootActivity.rCProjectInfo);
-				if (false == rootActivity.IsrDefaultRoleNull() &&
-					null == ds.CRoleTable.FindByC_OID(rootActivity.rCDefaultRole.C_OID))
-					ds.CRoleTable.ImportRow(rootActivity.rCDefaultRole);
-				ds.CActivityTable.ImportRow(rootActivity);
+				// Project and role rows already in ds are not imported again.
+				CopyActivity(ds, rootActivity);
 				createdOfflineOIDs.Add(rootActivity.C_OID);
 			}
 		}
