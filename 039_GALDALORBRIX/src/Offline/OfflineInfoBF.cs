@@ -12,8 +12,7 @@ namespace GALDALOR.BRIX.Offline
   public class OfflineInfoBF : BusinessFacadeBase, IOfflineInfo
   {
     /// <summary>
-    /// Stays null until DataFacade is first read, so CommitChanges depends
-    /// on that read having already happened.
+    /// Stays null until DataFacade is first read.
     /// </summary>
     private OfflineInfoDF _offlineInfoDF = null;
 
@@ -72,8 +71,7 @@ namespace GALDALOR.BRIX.Offline
 
     public void CommitChanges(DSOffline ds)
     {
-      // Reads the field directly, so it is null unless DataFacade was read earlier on this instance.
-      _offlineInfoDF.CommitChanges(ds);
+      OfflineDataFacade.CommitChanges(ds);
     }
 
     #endregion //Public methods
