@@ -38,8 +38,6 @@ namespace GALDALOR.BRIX.Explorer.Win
 
       // Read from the searcher config. It is false when the key is absent.
       _searchOnPreferenceChanged =  BxContext.GetBoolValueFromContext(ExplorerSelectorSearchOnPreferenceChangedKey, context, false);
-
-      UpdateComboBoxList();
     }
 
     /// <summary>
