@@ -819,7 +819,8 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
                 // With the designer height of 160 and a 20 px caption this gives 160 + 20 + 60 =
                 // 240 px for both the form and this control.
                 int newHeight = panelUpdateOuter.Height + SystemInformation.ToolWindowCaptionHeight + 60;  // Padding
-                this.ParentForm.Height = newHeight;
+                if (this.ParentForm != null)
+                    this.ParentForm.Height = newHeight;
                 this.Height = newHeight;
                 panelUpdateOuter.Dock = DockStyle.Top; 
             } 
