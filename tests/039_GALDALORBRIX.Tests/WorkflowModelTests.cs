@@ -91,7 +91,7 @@ namespace _039_GALDALORBRIX.Tests
         }
 
         [Fact]
-        public void DeletedRowsAreSkipped()
+        public void DeletedRowsAreSkippedOrReadFromTheirOriginalVersion()
         {
             var ds = new DSWorkflow();
             DSWorkflow.CActivity root = NewProcess(ds);
