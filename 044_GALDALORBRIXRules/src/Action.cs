@@ -170,7 +170,6 @@ namespace GALDALOR.BRIX.Rules
             if (_expression == null)
             {
                 // parse the expression
-                ExpressionParser eParser = new ExpressionParser();
                 try
                 {
                     ParseExpression(_expressionString, ExpressionSyntaxUsed);

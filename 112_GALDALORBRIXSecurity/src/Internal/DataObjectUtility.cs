@@ -152,7 +152,7 @@ namespace GALDALOR.BRIX.Security.Internal
 
 			// First look in local config file.
 			string conStr = GetConnectionString (connectStrName);
-			// The string is parsed and rebuilt, so only server, credentials and database are kept.
+			// The string is parsed and rebuilt, so only server and credentials are kept; the database is Offline_InvalidDB.
 			GALDALOR.BRIX.Basis.ConnectionString con = new GALDALOR.BRIX.Basis.ConnectionString (conStr);
 			con.DataBaseName = "Offline_InvalidDB";
 			return con.ToString ();

@@ -117,6 +117,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                     if (argListElem is ArgumentListElement)
                     {
                         _nArgs += ((ArgumentListElement)argListElem)._nArgs;
+                        _nOutArgs = ((ArgumentListElement)argListElem)._nOutArgs;
                     }
                     else
                     {
