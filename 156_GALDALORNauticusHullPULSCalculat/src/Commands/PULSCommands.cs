@@ -429,10 +429,6 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Commands
 		/// </summary>
 		private void ReportGeneration(PULSCommands context, List<FrameworkElement> itemsToPrint, List<int> ruleSetIndex)
 		{
-			if (itemsToPrint.Count == 0)
-			{
-				return;
-			}
 			ServiceContainer.Current.Resolve<IEventAggregator>().Publish<GenericDataControlBulkPrint>(new GenericDataControlBulkPrint(itemsToPrint, new GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.UserControls.RulesReportCoverPage()));
 		}
 
