@@ -121,16 +121,8 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
     public override IDimensionInterface CopyThis()
     {
       // Copies the outlines, the inputs, twist angle and scaling factor.
-      DimensionsForGeneralProfile generalProfile = new DimensionsForGeneralProfile
-      {
-        OuterCircumferentialPoints = DuplicateListValuesToNewList(OuterCircumferentialPoints),
-        InnerCircumferentialPoints = DuplicateListValuesToNewList(InnerCircumferentialPoints),
-        CwInputInCm6 = CwInputInCm6,
-        WxInputInCm3 = WxInputInCm3,
-        IxInputInCm4 = IxInputInCm4,
-        TaperedTwistAngle = TaperedTwistAngle,
-        TaperedScalingFactor = TaperedScalingFactor
-      };
+      DimensionsForGeneralProfile generalProfile = new DimensionsForGeneralProfile();
+      generalProfile.CopyFrom(this);
       return generalProfile;
     }
 
