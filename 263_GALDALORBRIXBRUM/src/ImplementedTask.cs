@@ -93,9 +93,8 @@ namespace GALDALOR.BRIX.BRUM
 
 
 		/// <summary>
-		/// Only leaf tasks take cost directly. The first cost becomes the stored object itself,
-		/// recorded once at its own amount. Units must
-		/// match, and the same cost is added to each implemented ancestor.
+		/// Only leaf tasks take cost directly. The first cost is stored as a copy, recorded once at
+		/// its own amount. Units must match, and the same cost is added to each implemented ancestor.
 		/// </summary>
 		public void AddImplementedCost(Money cost)
 		{
@@ -103,8 +102,14 @@ namespace GALDALOR.BRIX.BRUM
 			//are the no children to auto-update the costs from
 			if (core.Components.Data.Values.Count > 0)
 				throw new Exception("Can't add cost to aggregated tasks");
+			AddToImplementedCost(cost);
+		}
+
+		private void AddToImplementedCost(Money cost)
+		{
+			Load();
 			if (implementedCost == null)
-				implementedCost = cost;
+				implementedCost = new Money(cost.Amount, cost.Unit as Currency);
 			//if different units/currency,
 			else if (implementedCost.Unit != cost.Unit)
 				throw new Exception("Different currencies");
@@ -113,7 +118,7 @@ namespace GALDALOR.BRIX.BRUM
 
 			//update parent costing, only implemented parents
 			if (Parent != null && Parent.isImplemented())
-				Parent.ImplementedTask.AddImplementedCost(cost);
+				((ImplementedTask)Parent.ImplementedTask).AddToImplementedCost(cost);
 
 			markDirty();
 		}

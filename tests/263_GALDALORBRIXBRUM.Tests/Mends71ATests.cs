@@ -145,7 +145,7 @@ namespace GALDALOR.BRIX.BRUM.Tests
     public class TaskCostTests
     {
         [Fact]
-        public void CostsAreAddedOnceAndReachParentsWithoutCost()
+        public void CostsAreAddedOnceReachImplementedParentsAndSkipConcludedParentsWithoutCost()
         {
             UnitOfWork uow = Mends71AWork.New();
             Currency nok = new Currency("NOK", uow);
@@ -155,6 +155,15 @@ namespace GALDALOR.BRIX.BRUM.Tests
             leaf.ImplementedTask.AddImplementedCost(cost);
             Assert.Equal(100m, leaf.ImplementedTask.ImplementedCost.Amount);
             Assert.Equal(100m, cost.Amount);
+            leaf.ImplementedTask.AddImplementedCost(new Money(20m, nok));
+            Assert.Equal(100m, cost.Amount);
+
+            TaskCore implementedParent = new TaskCore("Implemented", "", uow);
+            TaskCore implementedChild = new TaskCore("Part", "", uow);
+            implementedParent.AddComponent(implementedChild);
+            implementedChild.Implement();
+            implementedChild.ImplementedTask.AddImplementedCost(new Money(30m, nok));
+            Assert.Equal(30m, implementedParent.ImplementedTask.ImplementedCost.Amount);
 
             TaskCore parent = new TaskCore("Parent", "", uow);
             TaskCore child = new TaskCore("Child", "", uow);

@@ -9,35 +9,10 @@ namespace GALDALOR.BRIX.BRUM.Tests
 {
     public class Mends71BTests
     {
-        // Collections tell the mapper registry when they change; these tests store nothing.
-        private class NoStore : IMapperRegistry
-        {
-            public IUnitOfWork UnitOfWork { get; set; }
-            public void Initialize(string connectionstring) { }
-            public void Load(IBusinessObject obj) { }
-            public void Save(string pmodRef) { }
-            public IMapper Mapper(string type) { return null; }
-            public IFinder Finder(string type) { return null; }
-            public IBusinessObject Find(Guid oid, string type) { return null; }
-            public IDbConnection GetDbConnection() { return null; }
-            public IDataReader GetReader(IDbConnection connection, string procedure, Guid oid) { return null; }
-            public IDataReader GetReader(IDbConnection connection, string procedure, params object[] parameters) { return null; }
-            public int ExecuteNonQuery(string procedure, params object[] parameters) { return 0; }
-            public void ResetKnownledge() { }
-            public void Connect(IBusinessObject businessObject) { }
-            public void Disconnect(IBusinessObject businessObject) { }
-            public void InvalidateCache(IBusinessObject businessObject) { }
-        }
-
-        private static UnitOfWork NewUnitOfWork()
-        {
-            return new UnitOfWork("tester") { MapperRegistry = new NoStore() };
-        }
-
         [Fact]
         public void ChildCostRollsUpAndAChangeMovesTheParentByTheDifference()
         {
-            UnitOfWork uow = NewUnitOfWork();
+            UnitOfWork uow = Mends71AWork.New();
             Currency nok = new Currency("NOK", uow);
             TaskFactory f = TaskFactory.GetInstance();
             IProposedTask parent = f.CreateProposedTask("p", "", uow);
@@ -66,7 +41,7 @@ namespace GALDALOR.BRIX.BRUM.Tests
         [Fact]
         public void AllSubTypesLeavesTheSubTypesAlone()
         {
-            UnitOfWork uow = NewUnitOfWork();
+            UnitOfWork uow = Mends71AWork.New();
             RecordingConcept top = new RecordingConcept("top", uow);
             top.AddSubType(new RecordingConcept("main", uow));
             top.AddOtherSubType(new RecordingConcept("other", uow));
@@ -77,7 +52,7 @@ namespace GALDALOR.BRIX.BRUM.Tests
         [Fact]
         public void SeverityIsFoundThroughALaterSuperType()
         {
-            UnitOfWork uow = NewUnitOfWork();
+            UnitOfWork uow = Mends71AWork.New();
             PhenomenonType severity = new PhenomenonType("Severity", uow);
             Phenomenon bad = new Phenomenon("bad", "", severity, uow);
             bad.Severity = 5;
@@ -90,7 +65,7 @@ namespace GALDALOR.BRIX.BRUM.Tests
         [Fact]
         public void EditsToAReplacedPropertiesDocumentMarkTheRecordingDirty()
         {
-            UnitOfWork uow = NewUnitOfWork();
+            UnitOfWork uow = Mends71AWork.New();
             RecordingCore recording = new RecordingCore(null, uow);
             recording.markClean();
             Assert.NotNull(recording.Properties);
@@ -104,7 +79,7 @@ namespace GALDALOR.BRIX.BRUM.Tests
         [Fact]
         public void ExtendsCanBeCleared()
         {
-            UnitOfWork uow = NewUnitOfWork();
+            UnitOfWork uow = Mends71AWork.New();
             Protocol baseProtocol = new Protocol("base", uow);
             Protocol derived = new Protocol("derived", uow);
             derived.Extends = baseProtocol;
@@ -115,7 +90,7 @@ namespace GALDALOR.BRIX.BRUM.Tests
         [Fact]
         public void AnAddedSimplePropertyStaysInTheCollection()
         {
-            UnitOfWork uow = NewUnitOfWork();
+            UnitOfWork uow = Mends71AWork.New();
             Protocol protocol = new Protocol("p", uow);
             Property property = protocol.AddSimpleProperty("n", "Name", ExecuteMethod.Rule);
             Assert.Same(property, protocol.GetProperty("n"));
@@ -127,7 +102,7 @@ namespace GALDALOR.BRIX.BRUM.Tests
         [Fact]
         public void ProtocolsOrderByEachCodePartAndOtherTypesLast()
         {
-            UnitOfWork uow = NewUnitOfWork();
+            UnitOfWork uow = Mends71AWork.New();
             Assert.True(new Protocol("a", "1.10", "", uow).CompareTo(new Protocol("b", "2.5", "", uow)) < 0);
             MeasurementProtocol measurement = new MeasurementProtocol("b", "2.5", "", uow);
             Assert.True(new MeasurementProtocol("a", "1.10", "", uow).CompareTo(measurement) < 0);
@@ -137,7 +112,7 @@ namespace GALDALOR.BRIX.BRUM.Tests
         [Fact]
         public void AStepUsedUpToItsMaximumIsNoLongerOffered()
         {
-            UnitOfWork uow = NewUnitOfWork();
+            UnitOfWork uow = Mends71AWork.New();
             Protocol top = new Protocol("top", uow);
             Protocol step = new Protocol("step", uow);
             step.ProtocolOccurrence.MaxOccurs = 2;
@@ -152,7 +127,7 @@ namespace GALDALOR.BRIX.BRUM.Tests
         [Fact]
         public void DeleteComponentsDeletesEveryChild()
         {
-            UnitOfWork uow = NewUnitOfWork();
+            UnitOfWork uow = Mends71AWork.New();
             TaskCore task = new TaskCore("t", "", uow);
             task.AddComponent(new TaskCore("c1", "", uow));
             task.AddComponent(new TaskCore("c2", "", uow));
