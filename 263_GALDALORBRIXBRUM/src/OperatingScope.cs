@@ -159,7 +159,7 @@ namespace GALDALOR.BRIX.BRUM {
 				// different item; while loading, the field is just assigned.
 				if (IsLoaded && item != value) {
 					if (item != null)
-						item.OperatingScopes.Remove(this);
+						item.RemoveOperatingScope(this);
 					if (value != null)
 						value.AddOperatingScope(this);
 					// The old list is kept so its entries can be mapped onto the new item before

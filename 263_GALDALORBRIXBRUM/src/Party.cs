@@ -314,9 +314,9 @@ namespace GALDALOR.BRIX.BRUM
             get
             {
                 BusinessObjectCollection<Party> tmp = new BusinessObjectCollection<Party>();
-                // DeepData is enumerated here, while RemoveCommisionerFor checks Data.
-                foreach (Accountability commisionedFor in this.ResponsibleFor.DeepData.Values)
-                    tmp.Add(commisionedFor.Commisioner);
+                // DeepData is enumerated here, so the subcollections are included.
+                foreach (Accountability responsibleFor in this.ResponsibleFor.DeepData.Values)
+                    tmp.Add(responsibleFor.Commisioner);
                 return tmp;
             }
         }
