@@ -94,7 +94,7 @@ namespace GALDALOR.BRIX.BRUM
 
 
 		/// <summary>
-		/// Adds to the existing cost and repeats the addition on each concluded ancestor.
+		/// Adds to the existing cost and repeats the addition on each concluded ancestor that has a cost.
 		/// ConcludedCost must already be set, since a null cost throws here.
 		/// </summary>
 		public void AddConcludedCost(Money cost)
