@@ -68,7 +68,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SFObjectModel
         {
             userSpecUnit = _userSpecUnit;
             // The user value is returned as stored, in its own unit.
-            return GetValue(LengthUnit.Meter, LengthValueType.UserSpecified);
+            return GetValue(LengthValueType.UserSpecified);
         }
 
         public double GetValue()

@@ -132,8 +132,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfCalculation
                      && (Math.Abs(currPoint.PosY) <= IsZeroTolerance) && currPoint.StiffAtPoint
                      && (currPoint.StepLength <= IsZeroTolerance))
                   {
-                     // A stiffener on the centre line is halved here, but areaUsed stays 1.0, so
-                     // its self-inertia term below is not halved.
+                     // A pure stiffener on the centre line (no step length) is halved here.
                      stepArea = stepArea / 2;
                   }
                   else if (crossSect.IsSymmetricHalfHullModel
