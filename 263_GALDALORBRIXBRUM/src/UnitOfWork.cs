@@ -185,7 +185,7 @@ namespace GALDALOR.BRIX.BRUM
         /// clean during Save cannot move them between the maps being enumerated.
         /// </summary>
         bool saving = false;
-        ManualResetEvent saveEvent = new ManualResetEvent(true);
+        AutoResetEvent saveEvent = new AutoResetEvent(true);
 
 		/// <summary>
 		/// The magical method to save the way it should be without extra work for each programmer (ACID compliant)
@@ -198,11 +198,7 @@ namespace GALDALOR.BRIX.BRUM
                 Log2.DebugFormat(@"Saving");
                 // The event starts signalled, so the first Save passes straight through and resets it;
                 // each Save signals it again in finally, even when it throws.
-                lock (saveEvent)
-                {
-                    saveEvent.WaitOne();
-                    saveEvent.Reset();
-                }
+                saveEvent.WaitOne();
                 saving = true;
                 DateTime time = System.DateTime.Now;
 		        // The progress total counts all six maps, and each processed object increments it
