@@ -530,7 +530,7 @@ namespace GALDALOR.ShipRules.Common
                 {
                     line = "--ship=" + shipData;
                 }
-                else if (RemoveComments(l).IndexOf("--fem_file") < 0 && GetLineValue(l, _keyFemShort, _keyFemLong, out stringValue))
+                else if (GetLineValue(l, _keyFemShort, _keyFemLong, out stringValue))
                 {
                     line = "--fem=" + femFile;
                 }
@@ -599,7 +599,7 @@ namespace GALDALOR.ShipRules.Common
                 {
                     shipDataFile = stringValue;
                 }
-                else if (RemoveComments(line).IndexOf("--fem_file") < 0 && GetLineValue(line, _keyFemShort, _keyFemLong, out stringValue))
+                else if (GetLineValue(line, _keyFemShort, _keyFemLong, out stringValue))
                 {
                     femFile = stringValue;
                 }
@@ -706,9 +706,10 @@ namespace GALDALOR.ShipRules.Common
 
             if (keyLong.Length > 0)
             {
-                // Search for long key
+                // Search for long key, followed by "=" or a space, so --fem does not match --fem_file
                 tokenPos = line.IndexOf(keyLong);
-                if (tokenPos >= 0)
+                int keyEnd = tokenPos + keyLong.Length;
+                if (tokenPos >= 0 && (keyEnd == line.Length || line[keyEnd] == '=' || line[keyEnd] == ' '))
                 {
                     // Get the string value from the long line
                     tokenPos = line.IndexOf("=");
