@@ -87,15 +87,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
         public static void Split(Triangle baseTriangle, Triangle triangle, List<Triangle> inside, List<Triangle> outside)
         {
             Vector[] vectors = baseTriangle.Vectors;
-            // Meets side 0-1 with side 2-0, which share vertex 0, so this and the following
-            // intersections return shared corners.
-            Vector vector = FindLineIntersection(vectors[0], vectors[1], vectors[2], vectors[0]);
-            Vector vector2 = FindLineIntersection(vectors[1], vectors[2], vectors[2], vectors[0]);
-            Vector vector3 = FindLineIntersection(vectors[0], vectors[1], vectors[2], vectors[1]);
-            // The corners are walked counter-clockwise; a clockwise base uses the shared corners
-            // in reverse order.
+            // The corners are walked counter-clockwise; a clockwise base is walked in reverse order.
             double orientation = (vectors[1].X - vectors[0].X) * (vectors[2].Y - vectors[0].Y) - (vectors[1].Y - vectors[0].Y) * (vectors[2].X - vectors[0].X);
-            Clip(triangle, orientation > 0.0 ? vectors : new[] { vector, vector2, vector3 }, inside, outside);
+            Clip(triangle, orientation > 0.0 ? vectors : new[] { vectors[0], vectors[2], vectors[1] }, inside, outside);
         }
 
         /// <summary>
