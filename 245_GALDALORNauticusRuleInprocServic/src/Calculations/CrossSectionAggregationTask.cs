@@ -53,7 +53,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Calculations
                     var csAnalyses = (GALDALOR.Commons.StructuralModel.Analyses.CrossSectionAnalyses)analyses;
                     if (csAnalyses.FatigueAnalysis.IsSelected)
                     {
-                        // The flag is read only when present; a missing key keeps false, and a
+                        // The flag is read only when present; a missing key leaves it as it is, and a
                         // non-bool value throws on the cast.
                         if (csAnalyses.FatigueAnalysis.Properties.ContainsKey("Calculate_Ka_Kb_Factors"))
                             calcKaKbFactors |= (bool)csAnalyses.FatigueAnalysis.Properties["Calculate_Ka_Kb_Factors"];
