@@ -1025,7 +1025,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
 					// the vessel it came from.
 					ds.CVesselTable[0].C_OID = "";
 					ds.CVesselTable[0].mName = vesselName;
-					ds.CVesselTable[0].mComment = (ds.CVesselTable[0]["mComment"] as string) + " Imported from Id '" + oldId + "'.";
+					ds.CVesselTable[0].mComment = (ds.CVesselTable[0].IsmCommentNull() ? "" : ds.CVesselTable[0].mComment) + " Imported from Id '" + oldId + "'.";
 				}
 			ds.EndInit();
 			return ds;
@@ -2070,7 +2070,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
 				// A null rule edition reads as 0 and a null mLrule gives false, so neither throws
 				// StrongTypingException.
 				if ( csisShipDataDSF.IsGALRETO(_ds) && RuleEdition >= (int)ShipDataDSF.RuleEdition.ED202407
-					&& !CVesselPrincipleDataAttr.IsNull("mLrule") && CVesselPrincipleDataAttr.mLrule > 90.0)
+					&& !CVesselPrincipleDataAttr.IsmLruleNull() && CVesselPrincipleDataAttr.mLrule > 90.0)
 				{
 					returnValue = true;
 				}
