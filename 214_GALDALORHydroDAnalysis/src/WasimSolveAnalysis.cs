@@ -235,12 +235,7 @@ namespace GALDALOR.HydroD.Analysis {
 				ExecutionStarting(context);
 				return TaskExecutionService.ExecuteTask(this, task, context, completed =>
 				{
-					if (restart)
-					{
-						RestartCompleted(completed);
-						return;
-					}
-
+					RestartMode = false;
 					ExecutionCompleted(completed);
 					Executed = true;
 					ExecutionModelHashCode = ComputeExecutionModelHashCode();
