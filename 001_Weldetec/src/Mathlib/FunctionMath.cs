@@ -89,6 +89,8 @@ namespace Weldetec.Mathlib
 			
 			// Individual file names are built per task as fileLocation\l.bdat.
 			string fileLocation = string.Format("{0}\\{1}", _functionLibraryLocation, SphericalBesselFileLocation);
+			if(Instance.FileStreamProvider == null)
+				throw new System.InvalidOperationException(string.Format("Unable to access {0} because no file provider is given", fileLocation));
 			// Queue threadpool tasks to load each spline in parallel and wait for all to complete.
 			List<BesselFunctionLibraryContext> contexts = new List<BesselFunctionLibraryContext>();
 			// Each order gets its own context and thread-pool work item; duplicate l values load
@@ -156,15 +158,8 @@ namespace Weldetec.Mathlib
 			string actualFileLocation = String.Format(fileLocationTemplate, libraryContext.BesselFileLocation, libraryContext.l);
 			try
 			{
-				if(Instance.FileStreamProvider == null)
-				{
-					throw new System.InvalidOperationException(string.Format("Unable to access file {0} because no file provider is given", actualFileLocation));
-				}
-				else
-				{
-					Stream stream = Instance.FileStreamProvider.OpenReadableFile(actualFileLocation);
-					libraryContext.BesselSpline = FunctionSerializer.Deserialize(stream, true);
-				}
+				Stream stream = Instance.FileStreamProvider.OpenReadableFile(actualFileLocation);
+				libraryContext.BesselSpline = FunctionSerializer.Deserialize(stream, true);
 			}
 			catch(Exception)
 			{
