@@ -195,8 +195,9 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
 
             /// <summary>
             /// The first call creates the cursor cube; a first call without select also creates the
-            /// hidden selected cube and returns null. Later calls with select move the cursor,
-            /// while later calls without select leave it where it was.
+            /// hidden selected cube and returns null. Calls with select also place the hidden selected
+            /// cube; later calls with select move the cursor, while later calls without select leave it
+            /// where it was.
             /// </summary>
             private Model GetPointModel(Point3D point, bool select = false)
             {
@@ -422,9 +423,7 @@ namespace GALDALOR.Sesam.Commons.ElementModel.Graphics
                         {
                             SelectedParts.Remove(partModel);
                             UnselectedParts.Add(partModel);
-                            var partIndices = ModelIndicesMap[partModel].ToList();
-                            partModel.Indices = partIndices;
-                            ModelIndicesMap[partModel] = new SortedSet<int>(partIndices);
+                            partModel.Indices = ModelIndicesMap[partModel].ToList();
                         }
 
                         SelectedParts.Add(model);
