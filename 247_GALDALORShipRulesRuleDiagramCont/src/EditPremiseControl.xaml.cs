@@ -126,8 +126,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         }
 
         /// <summary>
-        /// Only ApplicationException is caught, so a bad predicate leaves the window open, but the
-        /// cell text set above is already changed.
+        /// ApplicationException (a bad predicate) and ArgumentException (a bad picture path) are
+        /// caught, so the window stays open, but the cell text set above is already changed.
         /// </summary>
         private void btnOk_Click(object sender, RoutedEventArgs e)
         {

@@ -72,9 +72,9 @@ namespace OBBEBEX.Sesam.SifApi.Core
                                                  PointFactory.Create(  3 ,  1,  1, 0),
                                                  PointFactory.Create(  4 , -1,  1, 0) };
 
-                // Nodes 1 to 4 form the bottom face at z = -1 and nodes 5 to 8 form the top face
-                // at z = 1, both counterclockwise. LHEX and IHEX share these corner positions, but
-                // their ids differ from IHEX's midside ids.
+                // The bottom face lies at z = -1 and the top face at z = 1, both counterclockwise.
+                // IHEX and LHEX share these corner positions: IHEX numbers them 1, 3, 5, 7 and 13, 15,
+                // 17, 19, LHEX 1 to 8.
                 case SesamFiniteElementType.IHEX:
                     // For this element the unit domain is a cube:
                     return new List<IPoint>(8) { PointFactory.Create(  1 , -1, -1, -1),
@@ -97,8 +97,8 @@ namespace OBBEBEX.Sesam.SifApi.Core
                                                  PointFactory.Create(  7 ,  1,  1,  1),
                                                  PointFactory.Create(  8 , -1,  1,  1) };
 
-                // The triangle from the corner table is placed at z = -1 for nodes 1 to 3 and at z
-                // = 1 for nodes 4 to 6.
+                // The triangle from the corner table is placed at z = -1 and at z = 1: IPRI numbers
+                // its corners 1, 3, 5 and 10, 12, 14, TPRI 1 to 6.
                 case SesamFiniteElementType.IPRI:
                     // For this element the unit domain is a prism:
                     return new List<IPoint>(6) { PointFactory.Create(  1 , -1, -1, -1),
