@@ -34,7 +34,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         /// To do this You need to invoke InitContextCommands() method within constructor.
         /// </summary>
         /// <param name="sender">DataTypesControl</param>
-        /// <param name="e">ExecutedRoutedEventArgs - source is DataTypesControl too</param>
+        /// <param name="e">ExecutedRoutedEventArgs</param>
         private void Delete_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             // The control owning the binding must be this control type; the delete key acts on the selected

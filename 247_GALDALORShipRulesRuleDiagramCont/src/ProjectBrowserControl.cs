@@ -1027,8 +1027,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
 
         /// <summary>
         /// Creates a new file of the kind given by the menu item's tag, then adds a child node
-        /// under the selected item. The new node's tag is TaskModel under a Tasks node and Tasks
-        /// otherwise.
+        /// under the selected item. The new node takes the menu item's tag.
         /// </summary>
         private void MenuFolder_New_Click(object sender, RoutedEventArgs e)
         {

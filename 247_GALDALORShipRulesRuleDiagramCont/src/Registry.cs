@@ -485,8 +485,9 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         } 
 
         /// <summary>
-        /// This runs on the thread that started the worker. The queue is advanced one item per
-        /// completion, so loads run one at a time in first-in, first-out order.
+        /// This runs on the thread that started the worker. Queued items loaded meanwhile are
+        /// completed at once; the first one still to load starts the next load, so loads run one at
+        /// a time in first-in, first-out order.
         /// </summary>
         private void BackgroundWorkerRunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
