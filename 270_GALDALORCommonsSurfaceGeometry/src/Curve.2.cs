@@ -963,8 +963,12 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 CurveSegment segment = null;
                 segment = GetProjectionSegmentAtPoint(p, out t);
                 // The tangent sign is chosen so its shared in-plane component points the same way
-                // as the motion. If that product is zero, the result stays 0. The X and Y variants
-                // do not check for a null segment, whereas the Z variant does.
+                // as the motion. If that product is zero, or no segment is found, the result
+                // stays 0.
+                if (segment == null)
+                {
+                    return dirX;
+                }
                 OBBEBEX.One.Geometry.Vector3D vec = segment.Spline3D.GetDirectionVectorNotNormalized(t);
                 if (vec.Y * dY < 0)
                 {
@@ -980,6 +984,10 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 double t = 0;
                 CurveSegment segment = null;
                 segment = GetProjectionSegmentAtPoint(p, out t);
+                if (segment == null)
+                {
+                    return dirX;
+                }
                 OBBEBEX.One.Geometry.Vector3D vec = segment.Spline3D.GetDirectionVectorNotNormalized(t);
                 if (vec.Z * dZ < 0)
                 {
@@ -1005,6 +1013,10 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 double t = 0;
                 CurveSegment segment = null;
                 segment = GetProjectionSegmentAtPoint(p, out t);
+                if (segment == null)
+                {
+                    return dirY;
+                }
                 OBBEBEX.One.Geometry.Vector3D vec = segment.Spline3D.GetDirectionVectorNotNormalized(t);
                 if (vec.X * dX < 0)
                 {
@@ -1020,6 +1032,10 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 double t = 0;
                 CurveSegment segment = null;
                 segment = GetProjectionSegmentAtPoint(p, out t);
+                if (segment == null)
+                {
+                    return dirY;
+                }
                 OBBEBEX.One.Geometry.Vector3D vec = segment.Spline3D.GetDirectionVectorNotNormalized(t);
                 if (vec.Z * dZ < 0)
                 {
