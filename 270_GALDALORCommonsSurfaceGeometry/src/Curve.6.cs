@@ -427,9 +427,13 @@ namespace GALDALOR.Commons.SurfaceGeometry
             {
                 var overlap = orgOverlaps[i];
                 // This also overwrites maxDistance2 from the closed-curve check above. The
-                // caller's maxDistance stays double.MaxValue on this path.
+                // caller's maxDistance takes the largest measured distance of the confirmed intervals.
                 if (curve1.IsEqualToOnInterval(curve2, overlap.Item1, overlap.Item2, out maxDistance2, toleranceInternalPoints))
                 {
+                    if (Math.Abs(maxDistance2 - double.MaxValue) > 1e-15)
+                    {
+                        maxDistance = Math.Abs(maxDistance - double.MaxValue) > 1e-15 ? Math.Max(maxDistance, Math.Sqrt(maxDistance2)) : Math.Sqrt(maxDistance2);
+                    }
                     // A single interval while a short curve lies within the long one: whether it
                     // counts depends only on the short curve's other end point.
                     if (shortIsCurve1 && (orgOverlaps.Count == 1))
@@ -776,9 +780,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     {
                         // Overlap end point is on the last segment, but in the middle. Find a point in between either end.
                         cgIndex2 = allCurveOverlapPoints[^1].segIndex1;
-                        // This takes half of the distance left to the segment end, measured from
-                        // the segment start. It is not measured from the overlap point.
-                        t2 = Math.Abs(curve1.Segments[cgIndex2].TLength - allCurveOverlapPoints[^1].t1) / 2.0;
+                        // This takes the middle between the overlap point and the segment end.
+                        t2 = (curve1.Segments[cgIndex2].TLength + allCurveOverlapPoints[^1].t1) / 2.0;
                     }
 
                     var testPoint2 = curve1.Segments[cgIndex2].GetPointProjected(t2);
