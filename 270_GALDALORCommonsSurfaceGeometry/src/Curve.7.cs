@@ -368,7 +368,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     var oth = checkedOverlapEnds.FirstOrDefault(
                     tup => tup.Item1.SamePos(p.Item1, Tolerance.Snap) && (tup.Item2.HasValue || tup.Item3.HasValue));
                     //Same point but meant for two different curves or start /end point
-                    if (!((oth.Item2.HasValue && oth.Item2.Value && p.Item3.HasValue && p.Item3.Value) ||
+                    if (oth == null || !((oth.Item2.HasValue && oth.Item2.Value && p.Item3.HasValue && p.Item3.Value) ||
                   (oth.Item3.HasValue && oth.Item3.Value && p.Item2.HasValue && p.Item2.Value)))
                     {
                         continue;
