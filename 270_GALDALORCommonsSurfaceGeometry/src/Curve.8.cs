@@ -771,10 +771,13 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
                 AddPointsToCurvePointList(curvePointList, tempPointList, false);
 
-                if (firstSegmentInfo.IsAtSegmentStart())
-                    curvePointList.Add(firstSegmentInfo.Segment.StartPoint);
-                else
-                    curvePointList.Add(new CurvePoint(tempPointList[tempPointList.Count - 1]));
+                if (firstSegmentInfo.IncludeSegment(pntHelper.MinSegmentLength))
+                {
+                    if (firstSegmentInfo.IsAtSegmentStart())
+                        curvePointList.Add(firstSegmentInfo.Segment.StartPoint);
+                    else
+                        curvePointList.Add(new CurvePoint(tempPointList[tempPointList.Count - 1]));
+                }
 
                 for (int i = pntHelper.SegmentInfoList.Count - 2; i > 0; i--)
                 {
