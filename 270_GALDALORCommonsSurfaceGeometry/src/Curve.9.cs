@@ -162,7 +162,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             }
 
             // processing the end line.
-            if (!(Math.Abs(accumulatedLength) < Tolerance.Default || Math.Abs(tP2 - segment2.TLength) < Tolerance.Default))
+            if (!(Math.Abs(accumulatedLength) < Tolerance.Default && Math.Abs(tP2 - segment2.TLength) < Tolerance.Default))
             {
                if (tP2 < restDist)
                {
