@@ -91,8 +91,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
             segmentEndIndex = -1;
             tStart = -1;
             tEnd = -1;
-            // The default output keeps the caller's order. It is swapped only when both points lie
-            // on one segment and cp2 comes first.
+            // The default output keeps the caller's order. It is swapped when cp2 lies on a lower
+            // segment of an open curve, or when both points lie on one segment and cp2 comes first.
             cpStart = cp1;
             cpEnd = cp2;
             
@@ -141,8 +141,13 @@ namespace GALDALOR.Commons.SurfaceGeometry
             else if (segIndices2.First() < segIndices1.First())
             {
                 // On an open curve the point on the lower segment becomes the start, so the search
-                // below runs in increasing segment order. The two index lists and the two t lists
-                // must be swapped together so they stay paired.
+                // below runs in increasing segment order. The two index lists, the two t lists and
+                // the two curve points must be swapped together so they stay paired.
+                CurvePoint tmpCp = cp2;
+                cp2 = cp1;
+                cp1 = tmpCp;
+                cpStart = cp1;
+                cpEnd = cp2;
                 List<int> tmpIndices = segIndices2;
                 segIndices2 = segIndices1;
                 segIndices1 = tmpIndices;
