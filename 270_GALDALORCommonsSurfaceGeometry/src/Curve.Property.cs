@@ -602,14 +602,23 @@ namespace GALDALOR.Commons.SurfaceGeometry
             if (deltaT < 0)
             {
                 var t1 = DecrementT(iSeg, t, Math.Abs(tDelta));
-                // This overload does not check for a null result, so a move past the end of an
-                // open curve throws.
+                // A move past the end of an open curve gives a null result and returns false.
+                if (t1 == null)
+                {
+                    point = default;
+                    return false;
+                }
                 point = Segments[t1.Item1].GetPointProjected(t1.Item2);
                 return true;
             }
             if (deltaT > 0)
             {
                 var t1 = IncrementT(iSeg, t, tDelta);
+                if (t1 == null)
+                {
+                    point = default;
+                    return false;
+                }
                 point = Segments[t1.Item1].GetPointProjected(t1.Item2);
                 return true;
             }
