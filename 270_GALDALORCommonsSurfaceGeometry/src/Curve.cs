@@ -131,8 +131,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
             {
                return false;
             }
-            // If plane is not Global XYZ
-            if (ProjectionPlane != EnumProjection.XYZ && CurvePlane != EnumProjection.XYZ)
+            // If plane is not Global XYZ or unset (no projection)
+            if (ProjectionPlane != EnumProjection.XYZ && ProjectionPlane != EnumProjection.Undefined && CurvePlane != EnumProjection.XYZ)
             {
                if (!IsProjectionPlaneValid())
                {
