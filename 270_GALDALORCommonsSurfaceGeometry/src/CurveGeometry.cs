@@ -63,13 +63,13 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
         /// <summary>
         /// s is a fraction of the parameter range, not of the length; e.g. with tStart 2 and tEnd
-        /// 6, s = 0.5 becomes 2 before GetLength. That value is then used as an absolute parameter,
-        /// without adding tStart.
+        /// 6, s = 0.5 becomes 4 before GetLength. That value is then used as an absolute parameter,
+        /// offset by tStart.
         /// </summary>
         public double GetLengthRelative(double s)
         {
             var tUB = tEnd - tStart;
-            s *= tUB;
+            s = tStart + s * tUB;
             return GetLength(s);
         }
 
