@@ -210,9 +210,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
             if (!IsOverlapping(overlappingInterval))
                 return false;
 
-            // The start moves only if the other start lies strictly inside this interval. The new
-            // start therefore never lies past End.
-            if (overlappingInterval.Start > Start && overlappingInterval.Start < End)
+            // The start moves only if the other start lies after Start and no later than End. The
+            // new start therefore never lies past End.
+            if (overlappingInterval.Start > Start && overlappingInterval.Start <= End)
                 Start = overlappingInterval.Start;
 
             if (overlappingInterval.End < End)
@@ -240,7 +240,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 return false;
             }
             tSegValue = new CurveTValue(iSegment, tPar);
-            return tSegValue >= this.Start && tSegValue <= this.End;
+            return IsInsideInterval(tSegValue);
         }
 
         public override string ToString()
@@ -256,12 +256,16 @@ namespace GALDALOR.Commons.SurfaceGeometry
             var mergedIntervals = new List<CurveInterval>();
             foreach (var interval in intervals)
             {
-                // Any() stops at the first interval that accepts the merge. An interval that
-                // bridges two earlier separate intervals merges only into the first, so the
-                // results can still overlap each other.
-                if (!mergedIntervals.Any(i => i.TryMergeWith(interval)))
+                // The first interval that accepts the merge absorbs the incoming one, then any
+                // other earlier interval that now overlaps it, so the results do not overlap.
+                var target = mergedIntervals.FirstOrDefault(i => i.TryMergeWith(interval));
+                if (target == null)
                 {
                     mergedIntervals.Add(interval);
+                }
+                else
+                {
+                    mergedIntervals.RemoveAll(i => i != target && target.TryMergeWith(i));
                 }
             }
             return mergedIntervals;
