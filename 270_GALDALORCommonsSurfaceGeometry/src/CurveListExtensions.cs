@@ -71,11 +71,12 @@ public static class CurveListExtensions
             var curve = list[i];
 
             // The first curve has no predecessor, so its direction is taken from the second curve:
-            // if its start touches the next curve, it points backwards and is reversed.
+            // if only its start touches the next curve, it points backwards and is reversed.
             if (i == 0)
             {
                 //First Check
-                if (list[1].IsPointOnCurveStartOrEnd(curve.CurvePoints[0], Tolerance.Snap))
+                if (list[1].IsPointOnCurveStartOrEnd(curve.CurvePoints[0], Tolerance.Snap)
+                    && !list[1].IsPointOnCurveStartOrEnd(curve.CurvePoints[curve.CurvePoints.Count - 1], Tolerance.Snap))
                 {
                     // Reversal works on a copy so the caller's curve keeps its orientation.
                     var reverseCurve = curve.CreateCopy();
@@ -1189,6 +1190,14 @@ public static class CurveListExtensions
                         }
                     }
                 }
+            }
+        }
+
+        foreach (var existingCurve in curveList)
+        {
+            if (existingCurve != null && !overlappingPairs.ContainsKey(existingCurve))
+            {
+                newCurves.Add(existingCurve);
             }
         }
 
