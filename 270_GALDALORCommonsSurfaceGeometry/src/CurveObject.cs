@@ -323,9 +323,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
             // against the best existing curve point, and the nearest candidate wins.
             Point3D np = bestCurvePointForPoint?.Point3D ?? new Point3D();
             double npd = bestCurvePointForPoint?.DistanceToSquared(point) ?? double.PositiveInfinity;
-            if (bestCurvePointForPoint != null)
+            if (bestCurvePointForPoint != null && this.ICurvePointOnCurve(bestCurvePointForPoint, out double tBest, out _, out int iSegBest, Tolerance.Snap))
             {
-                tAtPoint = bestDist;
+                tAtPoint = GetTParameterLength(0, iSegBest, 0, tBest) / GetTParameterLength();
             }
 
             foreach (double x in xRoots)
