@@ -2098,9 +2098,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
           indexRef2 = i;
       }
 
-      // The same index, including -1 when neither vertex is found, means there is no span between
-      // the vertices.
-      if (indexRef1 == indexRef2) return false;
+      // The same index, or -1 when either vertex is not found, means there is no span between the
+      // vertices.
+      if (indexRef1 == indexRef2 || indexRef1 < 0 || indexRef2 < 0) return false;
 
       if (indexRef2 < indexRef1)
       {
