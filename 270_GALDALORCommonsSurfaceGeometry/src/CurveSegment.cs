@@ -2357,7 +2357,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     cp1.SurfaceNormalIn = (Vector3DS)this.Spline3D.GetN(roots.Item1);
                     cp1.SurfaceNormalOut = cp1.SurfaceNormalIn;
 
-                    cp2.SurfaceNormalIn = (Vector3DS)this.Spline3D.GetN(roots.Item2);
+                    cp2.SurfaceNormalIn = (Vector3DS)intCurveSegment.Spline3D.GetN(roots.Item2);
                     cp2.SurfaceNormalOut = cp2.SurfaceNormalIn;
                     var squareDist = cp1.DistanceToSquared(cp2);
                     //Check if the found intersections are close enough
@@ -2462,7 +2462,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                             snappedEndPointOnThisSegment.SurfaceNormalOut =
                                 snappedEndPointOnThisSegment.SurfaceNormalIn;
                             snappedEndPointOnIntersectionSegment.SurfaceNormalIn =
-                                (Vector3DS)this.Spline3D.GetN(roots.Item2);
+                                (Vector3DS)intCurveSegment.Spline3D.GetN(roots.Item2);
                             snappedEndPointOnIntersectionSegment.SurfaceNormalOut =
                                 snappedEndPointOnIntersectionSegment.SurfaceNormalIn;
                             break;
@@ -2498,7 +2498,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     cp1.SurfaceNormalIn = (Vector3DS)this.Spline3D.GetN(roots.Item1);
                     cp1.SurfaceNormalOut = cp1.SurfaceNormalIn;
 
-                    cp2.SurfaceNormalIn = (Vector3DS)this.Spline3D.GetN(roots.Item2);
+                    cp2.SurfaceNormalIn = (Vector3DS)intCurveSegment.Spline3D.GetN(roots.Item2);
                     cp2.SurfaceNormalOut = cp2.SurfaceNormalIn;
 
                     var squareDist = cp1.DistanceToSquared(cp2);
