@@ -1663,7 +1663,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             if (reverseDirection)
             {
                 // Sort edgePoints
-                var allPointsOnEdge = GetInternalCurvePointsOnEdge(iSegEnd, iSegEnd, tEndParam, tStartParam);
+                var allPointsOnEdge = GetInternalCurvePointsOnEdge(iSegEnd, iSegStart, tEndParam, tStartParam);
 
                 pointsOnEdge = new List<CurvePoint>();
                 for (var i = 0; i < allPointsOnEdge.Count; i++)
@@ -2595,6 +2595,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// </summary>
         private void SetCurveSegmentsOnEdge()
         {
+            startDirection = null;
+            endDirection = null;
+
             if (CurveReference.Curve.Segments.Count <= 0 || Start == null || End == null)
             {
                 LogNoSegmentsOnEdge();
@@ -2961,13 +2964,15 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             var newEdge = new Edge
             {
+                IsDegenerated = true,
                 Start = newSurface.Vertices.FindVertex(realP1),
                 End = newSurface.Vertices.FindVertex(realP2),
                 _degeneratedDirection = _degeneratedDirection
             };
-            transInfo.TransformRelativeCoordinate(_degeneratedDirection.X, EnumIntersectPlane.X);
-            transInfo.TransformRelativeCoordinate(_degeneratedDirection.Y, EnumIntersectPlane.Y);
-            transInfo.TransformRelativeCoordinate(_degeneratedDirection.Z, EnumIntersectPlane.Z);
+            newEdge._degeneratedDirection = new Vector3D(
+                transInfo.TransformRelativeCoordinate(_degeneratedDirection.X, EnumIntersectPlane.X),
+                transInfo.TransformRelativeCoordinate(_degeneratedDirection.Y, EnumIntersectPlane.Y),
+                transInfo.TransformRelativeCoordinate(_degeneratedDirection.Z, EnumIntersectPlane.Z));
 
             newEdge.CopyMeshPointsFrom(this, transInfo);
 
