@@ -55,6 +55,10 @@ namespace GALDALOR.Commons.SurfaceGeometry
             Vertex vStartPoint = newEdge.Start.TolerantVertex ?? newEdge.Start;
             output.Add(newEdge);
             Vertex newVertex = newEdge.End.TolerantVertex ?? newEdge.End;
+            if (newVertex == vStartPoint && output.Count == edges.Count)
+            {
+                return output;
+            }
             int attempts = 0;
             // Each pass adds at most one edge, so edges.Count + 1 passes are enough; the cap also
             // stops the walk when no next edge is found.
