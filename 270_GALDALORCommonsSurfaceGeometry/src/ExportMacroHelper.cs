@@ -23,7 +23,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             else if (cp.AngleInCode == EnumAngleCode.Free)
                 builder.Append("-/ ");
             else if (cp.AngleInCode == EnumAngleCode.Fixed)
-                builder.Append(cp.AngleIn.ToString(_decimalFormat) + "/ ");
+                builder.Append(cp.AngleIn.ToString(_decimalFormat, CultureInfo.InvariantCulture) + "/ ");
 
             // Cleared once an intersection reference has been written, so neither a named point
             // nor coordinates follow it.
@@ -48,7 +48,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                             builder.Append("/Y=");
                         if (cp.IntersectPlane == EnumIntersectPlane.Z)
                             builder.Append("/Z=");
-                        builder.Append(cp.IntersectValue.ToString() + " ");
+                        builder.Append(cp.IntersectValue.ToString(_decimalFormat, CultureInfo.InvariantCulture) + " ");
                     }
                     else
                         builder.Append(" ");
@@ -90,7 +90,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     builder.Append("(").Append(cp.X.ToString(_decimalFormat, CultureInfo.InvariantCulture)).Append(", ").Append(cp.Y.ToString(_decimalFormat, CultureInfo.InvariantCulture)).Append(") ");
                 else if (curvePlane == EnumProjection.XZ || curvePlane == EnumProjection.ZX)
                     builder.Append("(").Append(cp.X.ToString(_decimalFormat, CultureInfo.InvariantCulture)).Append(", ").Append(cp.Z.ToString(_decimalFormat, CultureInfo.InvariantCulture)).Append(") ");
-                else if (curvePlane == EnumProjection.YZ || curvePlane == EnumProjection.YZ)
+                else if (curvePlane == EnumProjection.YZ || curvePlane == EnumProjection.ZY)
                     builder.Append("(").Append(cp.Y.ToString(_decimalFormat, CultureInfo.InvariantCulture)).Append(", ").Append(cp.Z.ToString(_decimalFormat, CultureInfo.InvariantCulture)).Append(") ");
                 else if (curvePlane == EnumProjection.XYZ)
                     builder.Append("(").Append(cp.X.ToString(_decimalFormat, CultureInfo.InvariantCulture)).Append(", ").Append(cp.Y.ToString(_decimalFormat, CultureInfo.InvariantCulture)).Append(", ").Append(cp.Z.ToString(CultureInfo.InvariantCulture)).Append(") ");
@@ -100,7 +100,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             if (cp.AngleOutCode == EnumAngleCode.Free)
                 builder.Append("/- ");
             else if (cp.AngleOutCode == EnumAngleCode.Fixed)
-                builder.Append("/" + cp.AngleOut.ToString(_decimalFormat) + " ");
+                builder.Append("/" + cp.AngleOut.ToString(_decimalFormat, CultureInfo.InvariantCulture) + " ");
         }
 
         /// <summary>
