@@ -168,7 +168,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
             if (equalDictionary.Count == Edges.Count) { return true; }
 
             // Walks forward from the first edge while consecutive edges stay near-straight (angle
-            // above 189). It stops at the first edge that turns back on the chain (angle below 1),
+            // above 179, both edges measured away from their common vertex, so 180 is straight).
+            // It stops at the first edge that turns back on the chain (angle below 1),
             // recorded in e1Holder. Any other angle means a real corner, so the face is not
             // collapsed. If the forward walk reaches the last edge without turning back, the face
             // is not collapsed either.
@@ -180,14 +181,14 @@ namespace GALDALOR.Commons.SurfaceGeometry
             for (int i = 1; i < Edges.Count; i++)
             {
                 Edge edgeTwo = Edges[i];
-                double angle = edge.SmallestAngleBetween(edgeTwo);
+                double angle = edge.AngleBetween(edgeTwo);
                 if (angle < 1.0)
                 {
                     e1Holder = edgeTwo;
                     break;
                 }
 
-                if (angle > 189.0) { list1.Add(edgeTwo); }
+                if (angle > 179.0) { list1.Add(edgeTwo); }
                 else { return false; }
 
                 edge = edgeTwo;
@@ -205,14 +206,14 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 Edge edgeTwo = Edges[i];
                 if (list1.Contains(edgeTwo)) { break; }
 
-                double angle = edge.SmallestAngleBetween(edgeTwo);
+                double angle = edge.AngleBetween(edgeTwo);
                 if (angle < 1.0)
                 {
                     e2Holder = edgeTwo;
                     break;
                 }
 
-                if (angle > 189.0) { list1.Add(edgeTwo); }
+                if (angle > 179.0) { list1.Add(edgeTwo); }
                 else { return false; }
 
                 edge = edgeTwo;
@@ -256,8 +257,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
                     if (list2.Contains(edgeTwo) || list1.Contains(edgeTwo)) { return false; }
 
-                    double angle = edge.SmallestAngleBetween(edgeTwo);
-                    if (angle > 189.0) { list2.Add(edgeTwo); }
+                    double angle = edge.AngleBetween(edgeTwo);
+                    if (angle > 179.0) { list2.Add(edgeTwo); }
                     else { return false; }
 
                     edge = edgeTwo;
