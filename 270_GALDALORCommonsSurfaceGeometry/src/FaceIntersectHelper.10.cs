@@ -289,6 +289,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
                     minimumV = Math.Min(minimumV, uvEntry.V);
                     maximumV = Math.Max(maximumV, uvEntry.V);
+
+                    prevU = uvEntry.U;
+                    prevV = uvEntry.V;
                 }
 
                 List<Tuple<EnumUvSortDirection, double>> tmpResult = new List<Tuple<EnumUvSortDirection, double>>();
