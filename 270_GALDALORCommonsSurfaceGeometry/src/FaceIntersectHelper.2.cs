@@ -57,19 +57,19 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             // Check start of list
             double refVal = internalPoints[0].Point.DistanceToSquared(edgePoints[0].Point);
-            // The first internal point must be no farther from either edge point than the second
-            // one; a strictly closer second point means the list is not ordered away from that
+            // The first internal point must be no closer to either edge point than the second
+            // one; a strictly farther second point means the list is not ordered away from that
             // end.
-            if (internalPoints[1].Point.DistanceToSquared(edgePoints[0].Point) < refVal) return false;
+            if (internalPoints[1].Point.DistanceToSquared(edgePoints[0].Point) > refVal) return false;
             refVal = internalPoints[0].Point.DistanceToSquared(edgePoints[1].Point);
-            if (internalPoints[1].Point.DistanceToSquared(edgePoints[1].Point) < refVal) return false;
+            if (internalPoints[1].Point.DistanceToSquared(edgePoints[1].Point) > refVal) return false;
 
             // Check end of list
             refVal = internalPoints[internalPoints.Count - 1].Point.DistanceToSquared(edgePoints[0].Point);
             // The same test mirrored at the tail: the last point against the second-to-last.
-            if (internalPoints[internalPoints.Count - 2].Point.DistanceToSquared(edgePoints[0].Point) < refVal) return false;
+            if (internalPoints[internalPoints.Count - 2].Point.DistanceToSquared(edgePoints[0].Point) > refVal) return false;
             refVal = internalPoints[internalPoints.Count - 1].Point.DistanceToSquared(edgePoints[1].Point);
-            if (internalPoints[internalPoints.Count - 2].Point.DistanceToSquared(edgePoints[1].Point) < refVal) return false;
+            if (internalPoints[internalPoints.Count - 2].Point.DistanceToSquared(edgePoints[1].Point) > refVal) return false;
 
             return true;
         }
@@ -153,9 +153,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
             }
 
             List<FaceIntersectionPoint> edgePointsTotal = points.Where(p => p.EdgePoint != null).ToList();
-            // Pairing needs every edge point matched with exactly one other, so an odd count falls
-            // back to a single group holding all points.
-            if (edgePointsTotal.Count % 2 != 0) // Odd number of edge points which means we can not group points
+            // Pairing needs every edge point matched with exactly one other, so an odd count, or
+            // none, falls back to a single group holding all points.
+            if (edgePointsTotal.Count % 2 != 0 || edgePointsTotal.Count == 0) // Odd number of edge points which means we can not group points
             {
                 groupedPoints.Add(new List<FaceIntersectionPoint>());
                 groupedPoints[0].AddRange(points);
