@@ -423,7 +423,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     LogService.Error("Error FaceIntersectHelper: Sorting of edge points and internal points failed. The first sorted point is not an edge point.- On " + Face.Surface.Name + "." + Face.Name);
                 }
 
-                foreach (var point in sortedPointsList)
+                foreach (var point in sortedPointsList.Skip(directionVectors.Count).ToList())
                 {
                     var direction = (Vector3D)curve.GetDirectionVector(point.Point.Point3D);
                     directionVectors.Add(direction);
