@@ -241,9 +241,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
       }
 
       /// <summary>
-      /// With edges given, only the first edge is tested, because the loop returns on its first
-      /// iteration. Without edges, the point must lie in the plane within Snap and map onto the
-      /// face.
+      /// With edges given, the point must lie on at least one of the edges. Without edges, the
+      /// point must lie in the plane within Snap and map onto the face.
       /// </summary>
       public bool IsPointOnIntersection(PlaneObject plane1, CurvePoint point, List<Edge> edgesOnIntersection)
       {
@@ -251,7 +250,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
          {
             foreach (Edge edge in edgesOnIntersection)
             {
-               return edge.CurveReference.Curve.IsCurvePointOnCurve(point, edge.GetStartPoint(), edge.GetEndPoint());
+               if (edge.CurveReference.Curve.IsCurvePointOnCurve(point, edge.GetStartPoint(), edge.GetEndPoint()))
+                  return true;
             }
             return false;
          }
