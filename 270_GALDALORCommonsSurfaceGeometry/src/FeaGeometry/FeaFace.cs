@@ -1488,7 +1488,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry
                     {
                         foreach (FeaPoint ep in fe.EndPoints)
                         {
-                            if (allEndPoints.Any(x => x.IsSameFeaPoint(ep, 0.001)))
+                            if (pntOfHullForm.Any(x => x.IsSameFeaPoint(ep, 0.001)))
                             {
                                 if (hullFormPntSets.Count == 0 || hullFormPntSets.Last().Count == 2)
                                 {
@@ -2061,9 +2061,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry
                         }
                     }
 
-                    // When the walk wraps from 0 to the last index, this becomes Count and the
-                    // indexing below throws.
-                    firstIndex = stIndex1 + 1;
+                    // When the walk wraps from 0 to the last index, the start wraps back to 0.
+                    firstIndex = stIndex1 + 1 >= feaEdges.Count ? 0 : stIndex1 + 1;
                     break;
                 }
             }
