@@ -271,8 +271,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry
             var outsideVector = surlimit.Surface.Outside.ToVector3D();
 
             // The face counts as mid-section when its X range overlaps the middle hull form's X
-            // range at all. MiddleHullForm must be set before this runs.
-            bool isFaceOnMiddleSectionOfHull = bbox.MaxPoint.X > MiddleHullForm.BoundingBox.MinPoint.X && bbox.MinPoint.X < MiddleHullForm.BoundingBox.MaxPoint.X;
+            // range at all. Without a middle hull form no face counts as mid-section.
+            bool isFaceOnMiddleSectionOfHull = MiddleHullForm != null && bbox.MaxPoint.X > MiddleHullForm.BoundingBox.MinPoint.X && bbox.MinPoint.X < MiddleHullForm.BoundingBox.MaxPoint.X;
 
             if (isFaceOnMiddleSectionOfHull)
             {
