@@ -50,7 +50,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers
             str.Append("{                                                                                        \n");
             str.Append("    var result = vec1.X * vec2.X + vec1.Y * vec2.Y + vec1.Z * vec2.Z;                    \n");
             // Divides out the length unit so the product can scale a vector at the call sites.
-            str.Append("    return result / 1m*m;                                                                \n");
+            str.Append("    return result / (1m*m);                                                              \n");
             str.Append("}                                                                                        \n");
             str.Append("function CrossProduct(vec1, vec2)                                                        \n");
             str.Append("{                                                                                        \n");
@@ -86,7 +86,6 @@ namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers
             // solution the point on the line nearest refPnt.
             str.Append("    var refPlaneC = new Plane3d(refPnt, v3);                                             \n");
             str.Append("    var result = GetPoint_3Planes(refName, refPnt, refPlaneA, refPlaneB, refPlaneC);     \n");
-            str.Append("    Delete(refPnt);\t                                                                     \n");
             str.Append("    return result;                                                                       \n");
             str.Append("}                                                                                        \n");
             str.Append("function GetPoint_3Planes(refName, refPnt, refPlaneA, refPlaneB, refPlaneC)              \n");
