@@ -762,9 +762,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers
                 }
                 else
                 {
-                    // Each non-hull-form face replaces the list with its own edges, so after the
-                    // loop only the edges of the last such face take part in the check.
-                    edgeCurves = f.FeaEdges.Select(x => (FeaCurve)x).ToList();
+                    // Each non-hull-form face adds its own edges to the list, so the edges of
+                    // every such face take part in the check.
+                    edgeCurves.AddRange(f.FeaEdges.Select(x => (FeaCurve)x));
                 }
             }
             // True means the point is farther than tol from every boundary curve.
@@ -845,7 +845,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers
                 // A straight curve always opens a new point set. A curved curve opens one only
                 // after a straight curve, or as the first curve. Otherwise it is appended to the
                 // previous curved set, so a chain of curved pieces becomes a single set.
-                if (edgeCurves[i].IsStraight(false) || !previousStraight)
+                if (edgeCurves[i].IsStraight(false) || previousStraight || boundaryCurvePointSets.Count == 0)
                 {
                     boundaryCurvePointSets.Add(currentPoints);
                     previousStraight = edgeCurves[i].IsStraight(false);
@@ -1293,7 +1293,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers
             }
             // sin(angle)*len0p is the perpendicular distance from the point to the line through
             // the ends, and it must be within 1 mm.
-            if (Math.Sin(angleEE0p) * len0p > 0.001)
+            if (Math.Sin(angleEE0p * Math.PI / 180.0) * len0p > 0.001)
             {
                 return false;
             }
