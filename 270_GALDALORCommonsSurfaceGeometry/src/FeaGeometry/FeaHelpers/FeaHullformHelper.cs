@@ -2,6 +2,7 @@ using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.RefGeometry;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Vector3D = OBBEBEX.One.Geometry.Vector3D;
 using Point3D = OBBEBEX.One.Geometry.Point3D;
@@ -572,7 +573,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers
             if (knuckleCurves.Count > 1)
             {
                 var knuckleLines = new List<FeaCurve>();
-                for (int i = 1; i < knuckleCurves.Count; ++i)
+                for (int i = 0; i < knuckleCurves.Count - 1; ++i)
                 {
                     var curveItem = GetCurve_F01_HEdge(knuckleCurves[i], isSternEnd, endEdge);
                     if (Validate2ndKnuckleCurve(knuckleLine0, curveItem, modelEndX))
@@ -2425,10 +2426,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers
 
         public static string TrimHullEndFaceByXPlane(FeaFace face, double x, bool keepFwdPart)
         {
-            // The position is written with double.ToString(), so it follows the current culture;
-            // under a culture with a comma decimal separator the emitted call would carry "12,5
-            // m". The boolean is lowered to match script literals.
-            return "SplitPlateByXPlane(" + face.JsName + ", " + x.ToString() + " m, " + keepFwdPart.ToString().ToLower() + ");\n";
+            // The position is written with the invariant culture, so the decimal separator is
+            // always a point. The boolean is lowered to match script literals.
+            return "SplitPlateByXPlane(" + face.JsName + ", " + x.ToString(CultureInfo.InvariantCulture) + " m, " + keepFwdPart.ToString().ToLower() + ");\n";
         }
     }
 }
