@@ -833,7 +833,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers
                     refPointA = curvePoints.Last();
                 }
                 //Find the connecting RefEdge
-                RefCoEdge connectingEdge = edges[1];
+                RefCoEdge connectingEdge = edges[0];
                 double dist = tol;
                 bool isConnected = true;
                 foreach (RefCoEdge refEdge in edges)
@@ -865,10 +865,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers
                 }
                 if (orderedEdges.Count == edges.Count)
                     break;
-                // When no candidate is closer than tol the chain is broken and the unordered input
-                // list is returned; the caller then stops because the orders do not line up.
+                // When no candidate is closer than tol the chain is broken and the partial chain
+                // is returned; the caller then stops because the counts do not match.
                 if (dist == tol && orderedEdges.Count != edges.Count)
-                    return edges;
+                    return orderedEdges;
                 orderedEdges.Add(connectingEdge);
                 if (isConnected)
                     refPointA = connectingEdge.GetCurvePoints().First();
