@@ -60,9 +60,13 @@ namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry
         public bool RefineCoordinates(List<FeaPoint> points)
         {
             var redefined = false;
-            // Distinct relies on FeaPoint equality, which is reference equality here, so two
-            // objects at the same coordinates both survive.
-            var uniPoints = points.Distinct().Select(x => x.Point3D).ToList();
+            // Points closer than Tolerance.Snap count as one, so two objects at the same
+            // coordinates keep only the first.
+            var uniPoints = new List<Point3D>();
+            foreach (var pnt in points.Select(x => x.Point3D))
+            {
+                if (!uniPoints.Any(u => u.DistanceTo(pnt) < Tolerance.Snap)) uniPoints.Add(pnt);
+            }
             if (uniPoints.Count > 2)
             {
                 // Reordering puts points sharing two coordinates first, so the fit starts from the
