@@ -31,7 +31,7 @@ namespace GALDALOR.Commons.RefGeometry
     private const double ToleranceCentreline = 0.3;
 
     [NonSerialized]
-    private readonly CellGenerator _cellGenerator = new CellGeneratorMOFA();
+    private CellGenerator _cellGenerator = new CellGeneratorMOFA();
 
     private List<RefCell3D> _cells = new List<RefCell3D>();
     /// <summary>
@@ -50,12 +50,14 @@ namespace GALDALOR.Commons.RefGeometry
     /// </summary>
     public void Generate()
     {
+      _cellGenerator ??= new CellGeneratorMOFA();
       _cellGenerator.CellTopology = this;
       _cellGenerator.Generate();
     }
 
     public void GenerateMOFACells()
     {
+      _cellGenerator ??= new CellGeneratorMOFA();
       _cellGenerator.CellTopology = this;
       ((CellGeneratorMOFA)_cellGenerator).GenerateCells();
     }
@@ -75,6 +77,10 @@ namespace GALDALOR.Commons.RefGeometry
       foreach (Surface surface in topology.GeometryPart.Surfaces)
       {
         PostProcessRefTVerticesAndRemoveInternalEdges(surface);
+      }
+
+      foreach (Surface surface in topology.GeometryPart.Surfaces)
+      {
         AddFaces(surface, true);
       }
     }
@@ -462,8 +468,11 @@ namespace GALDALOR.Commons.RefGeometry
           }
         }
         // The last snapped vertex is taken out of the candidates so it cannot match a later
-        // co-edge end point. If no vertex snaps, v0 is empty and this throws.
-        vertices.Remove(v0[v0.Count - 1]);
+        // co-edge end point. Nothing is removed while v0 is still empty.
+        if (v0.Count > 0)
+        {
+          vertices.Remove(v0[v0.Count - 1]);
+        }
       }
       List<RefEdge> vedges = new List<RefEdge>();
       foreach (RefEdge edge in Edges)
@@ -481,7 +490,7 @@ namespace GALDALOR.Commons.RefGeometry
         vedges.Remove(eedge);
         face.RefEdges.Add(eedge);
         // Chains edges by shared vertices, starting from the first matched edge. If no remaining
-        // edge touches the current one, found stays false and the loop never ends.
+        // edge touches the current one, the chain continues from the next remaining edge.
         while (vedges.Count > 0)
         {
           bool found = false;
@@ -494,11 +503,12 @@ namespace GALDALOR.Commons.RefGeometry
               break;
             }
           }
-          if (found)
+          if (!found)
           {
-            vedges.Remove(eedge);
-            face.RefEdges.Add(eedge);
+            eedge = vedges[0];
           }
+          vedges.Remove(eedge);
+          face.RefEdges.Add(eedge);
         }
         foreach (RefEdge edge in face.RefEdges)
         {
