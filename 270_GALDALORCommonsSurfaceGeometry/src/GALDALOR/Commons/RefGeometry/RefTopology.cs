@@ -199,20 +199,20 @@ namespace GALDALOR.Commons.RefGeometry
 		{
 			if (refFace.Id == 0)
 			{
-				refFace.Id = _facesDictionary.Count;
+				refFace.Id = _facesDictionary.Count == 0 ? 0 : _facesDictionary.Keys.Max() + 1;
 			}
 			_facesDictionary.Add(refFace.Id, refFace);
 		}
 
 		/// <summary>
 		/// A RefFace with a non-zero id that is already present is ignored. An id of 0 is always
-		/// replaced by the count and then added.
+		/// replaced by one above the highest id in use and then added.
 		/// </summary>
 		public void AddRefFaceIfNotExist(RefFace refFace)
 		{
 			if (refFace.Id == 0)
 			{
-				refFace.Id = _facesDictionary.Count;
+				refFace.Id = _facesDictionary.Count == 0 ? 0 : _facesDictionary.Keys.Max() + 1;
 			}
 			else
 			{
@@ -700,7 +700,7 @@ namespace GALDALOR.Commons.RefGeometry
 		/// </summary>
 		protected void AddFaces(Surface surface, bool evaluateNormalAndEdgeOrderOnFaces = true)
 		{
-			int id = _facesDictionary.Count;
+			int id = _facesDictionary.Count == 0 ? 0 : _facesDictionary.Keys.Max() + 1;
 			int counter = 0;
 			var checkForUniqueness = CheckEdgesAndFacesForUniqueness(surface);
 			foreach (Face surfaceFace in surface.Faces)
@@ -808,7 +808,7 @@ namespace GALDALOR.Commons.RefGeometry
 		{
 			AddEdgesAndVertices(surface);
 
-			int id = _facesDictionary.Count;
+			int id = _facesDictionary.Count == 0 ? 0 : _facesDictionary.Keys.Max() + 1;
 			int counter = 0;
 			foreach (Face surfaceFace in surface.Faces)
 			{
@@ -1263,9 +1263,13 @@ namespace GALDALOR.Commons.RefGeometry
 				Curve copiedCurveForEachSurface = this.GeometryPart.CreateCurve(curveToAdd.Name);
 				curveToAdd.CreateCopyOld(ref copiedCurveForEachSurface);
 
-				if (surface.TryAddCurveAndSplit(copiedCurveForEachSurface, out changedCurveNamesMap, cutCurveOutsideOfExistingSurface, prepareSurfaceImmediately, allowCurveOutsideOfExistingSurface))
+				if (surface.TryAddCurveAndSplit(copiedCurveForEachSurface, out var surfaceCurveNamesMap, cutCurveOutsideOfExistingSurface, prepareSurfaceImmediately, allowCurveOutsideOfExistingSurface))
 				{
 					insertIntersection = true;
+				}
+				foreach (var kv in surfaceCurveNamesMap)
+				{
+					kv.Value.ForEach(v => changedCurveNamesMap.AddToNewOrExistingKey(kv.Key, v));
 				}
 			}
 
@@ -1400,7 +1404,7 @@ namespace GALDALOR.Commons.RefGeometry
 			{
 				foreach (Curve removedCurve in curvesRemovedAndAdded.GetAllRemovedCurves())
 				{
-					if (addedSplitCurves.ContainsKey(removedCurve))
+					if (removedCurve != null)
 					{
 						var splitCurvesFromRemoved =
 							curvesRemovedAndAdded.GetNewSplitCurvesFromRemovedCurve(removedCurve);
