@@ -28,6 +28,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
             if (sortCriterion == EnumSortCriterion.BestFitKeepEnds)
             {
                 TripleSortPointFiltering(curvePlane, curvePoints);
+                if (curvePoints.Count < 3)
+                {
+                    return;
+                }
             }
             List<List<int>> branches = new List<List<int>>();
             // If no branch with more than one point can be formed, the list is left in its input
