@@ -454,8 +454,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
                         double side3Len = new OBBEBEX.One.Geometry.Vector(side3.X, side3.Y).Length;
                         double perim = (side1Len + side2Len + side3Len) / 2;
                         // Rounding can make the product slightly negative for near-degenerate
-                        // triangles, and then Sqrt returns NaN.
-                        var area2D = Math.Abs(Math.Sqrt(perim * (perim - side1Len) * (perim - side2Len) * (perim - side3Len)));
+                        // triangles, so it is clamped at zero before Sqrt.
+                        var area2D = Math.Abs(Math.Sqrt(Math.Max(0.0, perim * (perim - side1Len) * (perim - side2Len) * (perim - side3Len))));
 
                         double vol2 = zl * area2D * factor;
                         volSumHerons += vol2;
