@@ -38,8 +38,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
 
             Dictionary<Curve, JsonCurve> dictCurves = new Dictionary<Curve, JsonCurve>();
             // The part-level curve-point map made by BuildGeometryPart stays local there. This
-            // dictionary is still empty when passed on, so surfaces of the main part cannot
-            // resolve vertex references to part curve points through it.
+            // dictionary is still empty when passed on, so vertex references of main-part surfaces
+            // to part curve points are written as loose points. The importer needs that: it
+            // resolves the point ids of a main-part surface only within the surface's own file.
             Dictionary<CurvePoint, JsonCurvePoint> dictCurvePoints = new Dictionary<CurvePoint, JsonCurvePoint>();
 
             BuildGeometryPart(dictCurves);
@@ -180,11 +181,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
                 // items.
                 foreach (var curveRefEdge in curveReference.Edges)
                 {
-                    if (!surface.Edges.Contains(curveRefEdge))
+                    if (!surface.Edges.Contains(curveRefEdge) && !surfaceFreeEdgesWithoutCurveRefs.Contains(curveRefEdge))
                     {
-                        // There is no duplicate check here, unlike for vertices. An edge reached
-                        // through two curve references is added twice, and the second edgeDict.Add
-                        // then throws, which drops the whole surface.
+                        // As for vertices, an edge reached through two curve references is added
+                        // only once.
                         surfaceFreeEdgesWithoutCurveRefs.Add(curveRefEdge);
                     }
 
@@ -239,11 +239,11 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
                         JsonFactoryExporter.BuildJCurvePoint(jcurve, intRef);
 
                         // Intersection points without a curve keep the default CurveId. If the
-                        // curve is in neither map, DictGetCurve returns null and .JID throws,
-                        // which drops the surface.
+                        // curve is in neither map, DictGetCurve returns null and the default
+                        // CurveId is kept as well.
                         if (intRef.Curve != null )
                         {
-                            jcurve.CurveId = DictGetCurve(intRef.Curve, surfaceCurveDict, dictCurves).JID;
+                            jcurve.CurveId = DictGetCurve(intRef.Curve, surfaceCurveDict, dictCurves)?.JID ?? jcurve.CurveId;
                         }
 
                         curJCurve.IntRefs.Add(jcurve);
@@ -392,10 +392,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
 
                 CurveReference cref = edge.CurveReference;
                 jEdge.CRefId = crefDict[cref].JID;
-                // Free-edge ends are looked up only in vertexDict. An end that is a T-vertex
-                // throws, unlike owned edges, which go through GetVertexID.
-                jEdge.StartId = vertexDict[edge.Start].JID;
-                jEdge.EndId = vertexDict[edge.End].JID;
+                // Free-edge ends go through GetVertexID like owned edges, so an end that is a
+                // T-vertex resolves to the T-vertex's JID.
+                jEdge.StartId = GetVertexID(vertexDict, tVertexDict, edge.Start);
+                jEdge.EndId = GetVertexID(vertexDict, tVertexDict, edge.End);
 
                 foreach (CurvePoint curvePoint in edge.GetMeshPoints())
                 {
@@ -1039,8 +1039,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
             foreach (var panel in Panels)
             {
                 // Only the first surface of a panel feeds its index entry. A panel whose surfaces
-                // all failed to build has an empty list, and this line throws. That exception
-                // leaves SaveJsonFilesInternal, and SaveJsonFiles returns false.
+                // all failed to build has an empty list and gets no index entry.
+                if (panel.Surfaces.Count == 0)
+                    continue;
                 var surface = panel.Surfaces[0];
                 var min = surface.BoundingBox.Min;
                 var max = surface.BoundingBox.Max;
