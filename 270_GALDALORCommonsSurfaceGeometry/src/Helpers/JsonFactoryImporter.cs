@@ -115,7 +115,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
 
 
                 // OpenPanelsAndKeepOnly deck not small - temporary
-                panelsIndexEnries = PanelIndex.Index.Where(e => e.IsDeckOrBulkhead && !e.IsSmallSize).ToList();
+                panelsIndexEnries = PanelIndex.Index.Where(e => e.IsDeckOrBulkhead && !e.IsVisibleFromOutside && !e.IsSmallSize).ToList();
                 OpenPanelFiles(panelsIndexEnries, pathForJSonFiles);
 
                 progressStartIndex = panelsOpenedCount;
@@ -190,9 +190,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
                     JsonSurface jsonFile = JsonGeometryPartManager.OpenJsonSurface(fileName);
                     jbag.Add(jsonFile);
                     // BuildSurface returns null when no model-tree surface matches by name. That
-                    // null is still added to the bag and then to geometryPart.Surfaces.
+                    // null is not added to the bag or to geometryPart.Surfaces.
                     Surface sc = BuildSurface(jsonFile, dictCurves, dictCurvesId);
-                    bag.Add(sc);
+                    if (sc != null)
+                        bag.Add(sc);
                 }
                 catch (Exception exc)
                 {
