@@ -56,7 +56,13 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
                 return new List<Tuple<Edge, List<Vertex>>>() {new Tuple<Edge, List<Vertex>>(equalEdge, new List<Vertex>())};
             }
 
+            var usedBeforeWalk = new HashSet<Edge>(foundEdgesSet);
             var edgeList = FindMoreAccuratePathAlongEdge(startVertexFirstEdge, endVertexFirstEdge);
+            if (edgeList == null)
+            {
+                foundEdgesSet.Clear();
+                foundEdgesSet.UnionWith(usedBeforeWalk);
+            }
             return edgeList ?? FindMoreAccuratePathAlongEdge(endVertexFirstEdge, startVertexFirstEdge);
         }
 
