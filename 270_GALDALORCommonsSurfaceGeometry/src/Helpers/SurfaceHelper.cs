@@ -1241,6 +1241,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
 
                                         if (fp.Item2 != null)
                                         {
+                                            fp = new Tuple<Point2D, DegeneratedPoint>(new Point2D(fp.Item1.X, fp.Item1.Y), fp.Item2);
+                                            tcuvp[0] = fp;
                                             if(fp.Item2.UorV == DegeneratedPoint.UV.U)
                                             {
                                                 // A U-pole at the chunk start goes to UMin when the
@@ -1261,6 +1263,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
                                     // points, which by now are the last two stored in fp and sp.
                                     if (j == tcuvp.Count - 1 && tp.Item2 != null)
                                     {
+                                        tp = new Tuple<Point2D, DegeneratedPoint>(new Point2D(tp.Item1.X, tp.Item1.Y), tp.Item2);
+                                        tcuvp[j] = tp;
                                         if (tp.Item2.UorV == DegeneratedPoint.UV.U)
                                         {
                                             tp.Item1.X = fp.Item1.X > sp.Item1.X ? nurbsPatch.UMin : nurbsPatch.UMax;
