@@ -123,6 +123,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             {
                 newCurvePoints.Clear();
                 newCurvePoints.AddRange(newCurvePointsBeforeAddingMore);
+                lastInsertedAtIndex = -1;
                 return;
             }
 
