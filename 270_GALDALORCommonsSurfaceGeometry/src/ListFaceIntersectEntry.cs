@@ -1433,7 +1433,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             EdgeCurvePointEntry firstEdgeCurvePoint;
             var entry = FindFirst(sortBy, out firstEdgeCurvePoint);
-            if (entry == null)
+            if (entry == null || firstEdgeCurvePoint == null)
             {
                 return;
             }
