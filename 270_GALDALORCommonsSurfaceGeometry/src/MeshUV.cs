@@ -331,6 +331,11 @@ namespace GALDALOR.Commons.SurfaceGeometry
             List<int> triangleIndices = new(n);
             List<int> interpolatedIndices = [];
 
+            if (computeNormals)
+            {
+                _normals.Clear();
+            }
+
             for (int i = 0; i < MeshLinesUDir.Count; i++)
             {
                 MeshLine meshLine = MeshLinesUDir[i];
@@ -482,10 +487,21 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 meshGeometry.MeshLinesUDir.Add(meshLine2);
             }
 
-            foreach (MeshLine meshLine in MeshLinesVDir)
+            for (int i = 0; i < MeshLinesVDir.Count; i++)
             {
-                MeshLine meshLine2 = meshLine.CreateCopy(transInfo);
+                MeshLine meshLine2 = new();
                 meshGeometry.MeshLinesVDir.Add(meshLine2);
+                for (int j = 0; j < meshGeometry.MeshLinesUDir.Count; j++)
+                {
+                    MeshPoint meshPoint = meshGeometry.MeshLinesUDir[j].Points[i];
+                    if (j > 0)
+                    {
+                        MeshPoint meshPointPrev = meshLine2.Points[j - 1];
+                        meshPointPrev.NextV = meshPoint;
+                        meshPoint.PrevV = meshPointPrev;
+                    }
+                    meshLine2.Points.Add(meshPoint);
+                }
             }
 
             foreach (Vector3D normal in _normals)
