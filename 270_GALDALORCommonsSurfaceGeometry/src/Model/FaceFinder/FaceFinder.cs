@@ -125,7 +125,7 @@ public sealed class FaceFinder
           // again.
           if (Edges.Contains(e))
           {
-            if (e.End == vertex)
+            if (e.Start == vertex)
             {
               edges[e].SwapEnds = true;
             }
