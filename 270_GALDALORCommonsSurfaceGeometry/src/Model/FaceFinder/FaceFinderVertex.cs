@@ -552,7 +552,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Model.FaceFinder
 					        var angle = Vector3D.AngleBetween(normalDirs[i], normalDirs[j]); 
 					        if (angle < 90.0 && angle > largestFlipDiff)
 					        {
-						        largestFlipDiff = 90.0-angle;
+						        largestFlipDiff = angle;
 					        }
 					        else if (angle >= 90.0 && System.Math.Abs(180.0 - angle) > largestFlipDiff)
 					        {
