@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Interfaces.Intersection2D;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
@@ -18,7 +19,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D
         private readonly Point2D _p1 = new Point2D();
         private readonly Point2D _p2 = new Point2D();
         private readonly IPoint2D _p3;
-        [NonSerialized] private readonly BoundingBox _boundingBox;
+        [NonSerialized] private BoundingBox _boundingBox;
 
         public BezierSegment(IPoint2D y0, IPoint2D y1, IPoint2D y2, IPoint2D y3, bool interpolate=true)
         {
@@ -58,6 +59,17 @@ namespace GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D
 
             // The box spans all four control points, which contain the curve, so it may be larger
             // than the curve itself.
+            _boundingBox = new BoundingBox();
+            _boundingBox.Reset();
+            _boundingBox.Update(_p0.X, _p0.Y, 0d);
+            _boundingBox.Update(_p1.X, _p1.Y, 0d);
+            _boundingBox.Update(_p2.X, _p2.Y, 0d);
+            _boundingBox.Update(_p3.X, _p3.Y, 0d);
+        }
+
+        [OnDeserialized]
+        private void RebuildBoundingBox(StreamingContext context)
+        {
             _boundingBox = new BoundingBox();
             _boundingBox.Reset();
             _boundingBox.Update(_p0.X, _p0.Y, 0d);
