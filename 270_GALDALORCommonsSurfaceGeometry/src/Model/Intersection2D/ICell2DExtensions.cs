@@ -281,7 +281,7 @@ public static class ICell2DExtensions
             return false;
         }
 
-        // Only firm matches are marked as used, and this list is shared across branches, so a dead
+        // Firm matches are marked as used up front, and this list is shared across branches, so a dead
         // end still consumes them.
         checkedSegments.AddRange(foundSegments.Where(s => s.Item3).Select(s => s.Item1));
 
@@ -327,11 +327,21 @@ public static class ICell2DExtensions
             var failPoints = new List<IPoint2D>();
             failPoints.AddRange(polygonPoints);
             allPoints3D.Add(failPoints);
+            if (!found.Item3)
+            {
+                checkedSegments.Add(found.Item1);
+            }
+
             if (FindNextSegmentRecursive(firstPoint, checkedSegments, segments2D, polygonPoints, failPoints, d))
             {
                 points.AddRange(polygonPoints);
 
                 return true;
+            }
+
+            if (!found.Item3)
+            {
+                checkedSegments.Remove(found.Item1);
             }
         }
 
