@@ -1,3 +1,4 @@
+using System.Linq;
 using GALDALOR.Commons.Plugin.Interfaces.Intersection2D;
 using GALDALOR.Commons.Plugin.Interfaces.Projection2D;
 
@@ -96,10 +97,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D
                 Tolerance.Default, out var roots, 20);
 
             double distanceSquared = double.PositiveInfinity;
-            // With no roots, a default Point2D is returned and tAtPoint keeps the value set by
-            // IsPointOnSegment.
+            // The segment endpoints are always considered alongside any interior roots.
             IPoint2D iPoint = new Point2D();
-            foreach (var root in roots)
+            foreach (var root in roots.Concat(new[] { 0.0, 1.0 }))
             {
                 var candidatePoint = segment.GetPoint(root);
                 var candidateDistanceSquared = candidatePoint.DistanceToSquared(point);
