@@ -61,6 +61,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D
                 int nodeCounter = 0;
                 // Track visited nodes during serialization to avoid duplicates
                 var visitedNodes = new HashSet<Node2D>();
+                // Nodes not used by any segment keep a negative id, so the node lookup skips them.
+                foreach (var node in _nodes)
+                    node.NodeId = -1;
 
                 // First pass: assign IDs to all segments and their nodes across all panels
                 foreach (var panel in _panels.OfType<PanelIntersection>())
@@ -443,15 +446,14 @@ namespace GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D
                                 cellToAdd.Segments.Add(curSegment);
                                 if (edge.Reverse)
                                 {
-                                    // Both sides are set to cellA even for faces that went to new
-                                    // cells, so a segment's side link names the original cell, not
-                                    // the cell that now lists it.
-                                    curSegment.RightCell = cellA;
+                                    // The side link names the cell that now lists the segment,
+                                    // which is a new cell for faces after the first.
+                                    curSegment.RightCell = cellToAdd;
                                     curSegment.IsReversed = true;
                                 }
                                 else
                                 {
-                                    curSegment.LeftCell = cellA;
+                                    curSegment.LeftCell = cellToAdd;
                                     curSegment.IsReversed = false;
                                 }
                             }
