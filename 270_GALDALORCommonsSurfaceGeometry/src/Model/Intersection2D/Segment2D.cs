@@ -770,19 +770,18 @@ namespace GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D
                 }
             }
 
-            // These inserts use the requested points in the order they were given, not the swapped
-            // ones. After a swap, the first and last curve points may therefore not match the
-            // nodes.
+            // These inserts use the points in segment order, after any swap, so the first and
+            // last curve points match the nodes.
             if (trimmedSegment.CurvePoints.Count > 0 &&
-                trimmedSegment.CurvePoints[0].DistanceToSquared(pointStart) > Tolerance.SnapSquared)
+                trimmedSegment.CurvePoints[0].DistanceToSquared(actualStart) > Tolerance.SnapSquared)
             {
-                trimmedSegment.CurvePoints.Insert(0, pointStart);
+                trimmedSegment.CurvePoints.Insert(0, actualStart);
             }
 
             if (trimmedSegment.CurvePoints.Count > 0 &&
-                trimmedSegment.CurvePoints.Last().DistanceToSquared(pointEnd) > Tolerance.SnapSquared)
+                trimmedSegment.CurvePoints.Last().DistanceToSquared(actualEnd) > Tolerance.SnapSquared)
             {
-                trimmedSegment.CurvePoints.Add(pointEnd);
+                trimmedSegment.CurvePoints.Add(actualEnd);
             }
 
             bool changed = false;
