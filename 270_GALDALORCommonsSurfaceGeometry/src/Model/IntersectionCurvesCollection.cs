@@ -120,10 +120,16 @@ public class IntersectionCurvesCollection : List<IntersectionCurve>
         {
             foreach (var key in keys)
             {
-                // Both keys for the pair are dropped, whichever curve they point to.
-                if (surfaceToCurveMap.ContainsKey(key))
+                // A key is dropped only when its curve has left the list; another curve with the
+                // same pair still in the list then takes the entry.
+                if (surfaceToCurveMap.TryGetValue(key, out var mapped) && !this.Any(curve => ReferenceEquals(curve, mapped)))
                 {
                     surfaceToCurveMap.Remove(key);
+                    var replacement = this.FirstOrDefault(curve => TryGetKeys(curve, out var curveKeys) && curveKeys.Contains(key));
+                    if (replacement != null)
+                    {
+                        surfaceToCurveMap.Add(key, replacement);
+                    }
                 }
             }
         }
