@@ -39,10 +39,18 @@ namespace GALDALOR.Commons.SurfaceGeometry.Model.OcxSurfaces
 
             double height = Origin.DistanceTo(Tip);
 
-            // TipRadiusInMeters is not used here; Rhino's Cone runs from the base radius down to a
-            // point apex.
+            // Rhino's Cone runs from the base radius down to a point apex; when TipRadiusInMeters
+            // is not zero, a ruled surface between the tip and base circles is used instead.
             var cone = new Rhino.Geometry.Cone(connePlane, height, BaseRadiusInMeters);
             Rhino.Geometry.NurbsSurface nurbsSurface = cone.ToNurbsSurface();
+            if (TipRadiusInMeters != 0)
+            {
+                Rhino.Geometry.Plane basePlane = connePlane;
+                basePlane.Origin = connePlane.PointAt(0, 0, height);
+                nurbsSurface = Rhino.Geometry.NurbsSurface.CreateRuledSurface(
+                    new Rhino.Geometry.Circle(connePlane, TipRadiusInMeters).ToNurbsCurve(),
+                    new Rhino.Geometry.Circle(basePlane, BaseRadiusInMeters).ToNurbsCurve());
+            }
             // Made rational so that all shapes expose weights in the same way, even for control
             // points whose weight is 1.
             nurbsSurface.MakeRational();
