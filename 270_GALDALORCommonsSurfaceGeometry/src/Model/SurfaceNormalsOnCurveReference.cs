@@ -70,12 +70,12 @@ namespace GALDALOR.Commons.SurfaceGeometry.Model
 
             var normalAlongSegment = Vector3DHelper.Interpolate(x1, x4, t);
 
+            normalAlongSegment = normalAlongSegment.Normalized();
+
             if (Vector3DHelper.HasNaNComponent(normalAlongSegment))
             {
                 normalAlongSegment = new Vector3D();
             }
-
-            normalAlongSegment.Normalized();
 
             return normalAlongSegment;
         }
