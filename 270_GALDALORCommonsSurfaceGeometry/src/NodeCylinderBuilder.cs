@@ -157,7 +157,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
                     addSurfObj = new SurfaceObject(addSurf, surfName + addSurfList.Count + "_" + points[i].FunctionTypeOut, true)
                     {
-                        Name = surfName + "0_" + segments[0].FunctionType,
+                        Name = surfName + addSurfList.Count + "_" + segments[i].FunctionType,
                         DisplayName = ConnectionNodeSurfaceBuilder.GetSplitSurfaceDisplayName(surfName, addSurfList.Count, segments[i].FunctionType, segments[i].FunctionTypeLevel2),
                         FunctionType = addSurf.FunctionType,
                         FunctionTypeLevel2 = addSurf.FunctionTypeLevel2,
