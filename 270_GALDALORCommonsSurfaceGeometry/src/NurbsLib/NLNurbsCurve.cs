@@ -483,7 +483,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.NurbsLib {
         public Point4D FirstDn(double u, int span) {
             Point4D p = FirstD(u, span);
 
-            Point4D n = new Point4D();
+            Point4D n = p;
             double w = p.w;
 
             p = HpointAt(u, span);
