@@ -171,7 +171,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.NurbsLib
                 return false;
             }
 
-            point = GetPoint(u, v);
+            var rawPoint = _surface.PointAt(u, v);
+            point = new Point3D(rawPoint.X, rawPoint.Y, rawPoint.Z);
             return true;
         }
 
