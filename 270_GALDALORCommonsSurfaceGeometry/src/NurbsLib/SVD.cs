@@ -653,9 +653,7 @@ public class SVDMatrix
         }
 
         // determine the inverse
-        A = U.Transpose();
-        A = inv * A;
-        A = V * A;
+        A.CopyFrom(V * (inv * U.Transpose()));
     }
 }
 
