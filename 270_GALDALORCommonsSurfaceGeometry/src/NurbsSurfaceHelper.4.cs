@@ -264,7 +264,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                         var separate = false;
                         foreach (var tolerantVertexNeigbour in tolerantVertexReferences)
                         {
-                            if (tolerantVertexNeigbour != tolerantVertexReference && tolerantVertexNeigbour.CurveReference != tolerantVertexReference.CurveReference
+                            if (tolerantVertexNeigbour != tolerantVertexReference && tolerantVertexNeigbour.CurveReference != null && tolerantVertexNeigbour.CurveReference != tolerantVertexReference.CurveReference
                                                                                   && tolerantVertexNeigbour.CurveReference.VertexReferences.All(v => v.Vertex.TolerantVertex == tolerantVertexReference.Vertex.TolerantVertex)
                                                                                   && CurvesAreValidParallelNeigbours(tolerantVertexReference.CurveReference, tolerantVertexNeigbour.CurveReference, out _))
                             {
