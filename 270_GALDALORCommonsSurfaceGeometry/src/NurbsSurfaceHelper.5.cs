@@ -680,7 +680,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             // Each patch is split twice, once per call, into up to four patches. Each split is at
             // the mid parameter chosen by direction.
-            var firstSplitList = closedPatch.Split(EnumUVCoordinate.U, 
+            var firstSplitList = closedPatch.Split(direction, 
                 direction == EnumUVCoordinate.U ? closedPatch.UMid : closedPatch.VMid);
             foreach (var splitPatch in firstSplitList)
             {
