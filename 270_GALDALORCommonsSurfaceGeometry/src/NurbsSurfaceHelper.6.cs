@@ -385,7 +385,7 @@ private void SeparateTVertices(Surface surface, Dictionary<TVertex, List<Diction
                             // The Count has already dropped by one after the removal above. If the
                             // removed point was not the last interior one, its incoming angle and
                             // direction are handed on to the next point before it is deleted.
-                            if (i < curveReference.VertexReferences.Count - 2)
+                            if (i < curveReference.VertexReferences.Count - 1)
                             {
                                 RemoveCurvePoint1(curveReference.Curve, currentVertexReference.Point, nextVertexReference.Point);
                             }
