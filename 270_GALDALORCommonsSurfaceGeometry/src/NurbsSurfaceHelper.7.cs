@@ -250,13 +250,16 @@ namespace GALDALOR.Commons.SurfaceGeometry
                         };
 
                         CurveReference? originalCurrCurve = null;
-                        // The new curve inherits the original curve entry and the replaced key is
-                        // dropped, so the map holds only current curve references. The outside
-                        // pieces below share the same original.
+                        // The new curve inherits the original curve entry, and the replaced key is
+                        // dropped once its piece is no longer cut from (cRef's key is dropped
+                        // after the loop). The outside pieces below share the same original.
                         if (_originalCurveReferenceMap.ContainsKey(refCurrCurve))
                         {
                             originalCurrCurve = _originalCurveReferenceMap[refCurrCurve];
-                            _originalCurveReferenceMap.Remove(refCurrCurve);
+                            if (faceCountToCheck > 0)
+                            {
+                                _originalCurveReferenceMap.Remove(refCurrCurve);
+                            }
                             _originalCurveReferenceMap.Add(cRefNew, originalCurrCurve);
                         }
 
@@ -441,6 +444,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             // order. cRef must be in the list, since IndexOf returns -1 otherwise and InsertRange
             // then throws. If no cut produced a curve, cRef is removed with nothing in its place.
             int curveIndex = surface.CurveReferences.IndexOf(cRef);
+            _originalCurveReferenceMap.Remove(cRef);
             surface.RemoveCurve(cRef);
             surface.CurveReferences.InsertRange(curveIndex, newRefCurves);
         }
