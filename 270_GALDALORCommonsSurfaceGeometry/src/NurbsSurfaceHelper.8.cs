@@ -112,7 +112,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     {
                         if (edge.CurveReference.Curve.ICurvePointOnCurve(vr.Point, out _, out _, out _, tolerance))
                         {
-                            edge.CurveReference.Curve.InsertCurvePointCloseToCurve(vertex.Point, false);
+                            edge.CurveReference.Curve.InsertCurvePointCloseToCurve(vr.Point, false);
                             edge.CurveReference.Curve.CreateCurveSegments();
 
                             doRun = true;
@@ -343,11 +343,11 @@ namespace GALDALOR.Commons.SurfaceGeometry
                         var neighboursVDistanceVMax = Math.Abs(neighbourPoint.Value.Y - patch.VMax);
                         if (neighboursVDistanceVMin < neighboursVDistanceVMax)
                         {
-                            uvPoints[i] = new Point3D(point.X, patch.VMin, point.Z);
+                            uvPoints[i] = new Point3D(uvPoints[i].X, patch.VMin, point.Z);
                         }
                         else
                         {
-                            uvPoints[i] = new Point3D(point.X, patch.VMax, point.Z);
+                            uvPoints[i] = new Point3D(uvPoints[i].X, patch.VMax, point.Z);
                         }
                     }
                     alreadyHandledV.Add(i);
