@@ -60,6 +60,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 {
                     // p, and t in the curved branch, are set before the boundary test, so a false
                     // return can still carry a hit on the unbounded plane.
+                    t = tMin + (t * (tMax - tMin));
                     p = p3;
                     // This overload tests the boundary with the full Tolerance.Snap, while the
                     // list overload defaults to a tenth of it.
@@ -123,7 +124,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 Point3D p2 = segment.GetPointProjected(tMax);
                 if (IntersectLineSegmentPlane(p1, p2, _plane, out Point3D p3, out double t) && plane.IsPointWithinBoundary(p3, toleranceSurfaceBoundary))
                 {
-                    tList.Add(t);
+                    tList.Add(tMin + (t * (tMax - tMin)));
                     pList.Add(p3);
                     return true;
                 }
