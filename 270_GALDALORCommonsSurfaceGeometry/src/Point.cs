@@ -402,7 +402,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
         public virtual void CopyFrom(PointObject originalPoint, TransformationInfo transInfo)
         {
-            transInfo.TransformPoint(Point3D);
+            Point3D = transInfo.TransformPoint(originalPoint.Point3D);
         }
 
         public double GetCoordinate(EnumCoordinate axis)
@@ -730,13 +730,13 @@ namespace GALDALOR.Commons.SurfaceGeometry
             switch (inactiveComponent)
             {
                 case EnumProjection.X:
-                    result = p11.X + rootX * (p12.X - p11.X) - p21.X - rootY * (p22.X - p21.X) < tolerance;
+                    result = Math.Abs(p11.X + rootX * (p12.X - p11.X) - p21.X - rootY * (p22.X - p21.X)) < tolerance;
                     break;
                 case EnumProjection.Y:
-                    result = p11.Y + rootX * (p12.Y - p11.Y) - p21.Y - rootY * (p22.Y - p21.Y) < tolerance;
+                    result = Math.Abs(p11.Y + rootX * (p12.Y - p11.Y) - p21.Y - rootY * (p22.Y - p21.Y)) < tolerance;
                     break;
                 case EnumProjection.Z:
-                    result = p11.Z + rootX * (p12.Z - p11.Z) - p21.Z - rootY * (p22.Z - p21.Z) < tolerance;
+                    result = Math.Abs(p11.Z + rootX * (p12.Z - p11.Z) - p21.Z - rootY * (p22.Z - p21.Z)) < tolerance;
                     break;
             }
             return result;
