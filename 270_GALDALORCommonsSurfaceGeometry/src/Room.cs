@@ -116,9 +116,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 var newSurface = surface?.CreateCopy(GeometryPart, surface.Name, new TransformationInfo()) as SurfaceObject;
                 if (newSurface?.OwnerSurface != null)
                 {
-                    // Restriction and axis are not taken from the source limit but from defaults
-                    // by position, so the copied limits must arrive in the box order.
-                    var newSurfaceLimit = new SurfaceLimit(newSurface, DefaultRestriction(), DefaultLimitAxis());
+                    // Restriction and axis are taken from the source limit.
+                    var newSurfaceLimit = new SurfaceLimit(newSurface, limit.Restriction, limit.RestrictionPlane);
                     if (limit.Value != null) newSurfaceLimit.Value = limit.Value;
                     Limits.Add(newSurfaceLimit);
                 }
@@ -249,6 +248,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 SurfaceLimit limit1 = Limits[i];
                 for (int j = i + 1; j < Limits.Count; j++)
                 {
+                    limit1 = Limits[i];
                     SurfaceLimit limit2 = Limits[j];
                     if (limit1 == null || limit2 == null)
                         throw new Exception("Error in generation of Room " + Name);
