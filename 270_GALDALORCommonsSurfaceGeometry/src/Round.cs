@@ -52,6 +52,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
     public static CurvePoint RevertRound(CurveSegment segment, bool locationPlanePoint)
     {
       Point3D? roundCentre = null;
+      var roundRadius = segment.StartPoint.RoundRadius;
       if (segment.StartPoint.RoundKnuckle.HasValue)
       {
         roundCentre = segment.StartPoint.RoundKnuckle;
@@ -59,6 +60,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
       else if (segment.EndPoint.RoundKnuckle.HasValue)
       {
         roundCentre = segment.EndPoint.RoundKnuckle;
+        roundRadius = segment.EndPoint.RoundRadius;
       }
 
       if (!roundCentre.HasValue)
@@ -68,7 +70,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
       {
         Point3D = roundCentre.Value,
         RoundTypeIn = EnumRoundCode.Round,
-        RoundRadius = segment.StartPoint.RoundRadius,
+        RoundRadius = roundRadius,
         AngleInCode = EnumAngleCode.Free,
         AngleOutCode = EnumAngleCode.Free,
         IsRadiusFixed = true
