@@ -452,7 +452,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
         public void UpdateTopologyUV(RefTopology topology)
         {
-            this.TransformFunction.UpdateTopologyUV(topology);
+            this.TransformFunction?.UpdateTopologyUV(topology);
         }
 
         /// <summary>
