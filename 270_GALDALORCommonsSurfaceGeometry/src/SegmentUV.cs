@@ -30,9 +30,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
     {
       get
       {
-        // A direction counts as defined only when both components pass the tolerance. An
-        // axis-aligned direction such as (1, 0) therefore reads as undefined.
-        return Math.Abs(StartDirection.X) > Tolerance.Snap1D && Math.Abs(StartDirection.Y) > Tolerance.Snap1D;
+        // A direction counts as defined when either component passes the tolerance. An
+        // axis-aligned direction such as (1, 0) therefore reads as defined.
+        return Math.Abs(StartDirection.X) > Tolerance.Snap1D || Math.Abs(StartDirection.Y) > Tolerance.Snap1D;
       }
     }
 
@@ -40,7 +40,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
     {
       get
       {
-        return Math.Abs(EndDirection.X) > Tolerance.Snap1D && Math.Abs(EndDirection.Y) > Tolerance.Snap1D;
+        return Math.Abs(EndDirection.X) > Tolerance.Snap1D || Math.Abs(EndDirection.Y) > Tolerance.Snap1D;
       }
     }
   }
