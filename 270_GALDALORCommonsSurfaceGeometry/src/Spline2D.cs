@@ -256,6 +256,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 // Chain rule for angle = t/_a: the slope per unit arc length is the slope per
                 // radian divided by the radius.
                 dY = dY / _a;
+                ddY = ddY / (_a * _a);
             }
             else
             {
@@ -449,16 +450,18 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     tExtrema = -1.0 * tExtrema;
                 }
 
-                // A negative root is moved by π into [0, π]. Only this single candidate is
-                // reported, not the second root π further on.
+                // A negative root is moved by π into [0, π]. Roots repeat every π, so every
+                // one inside [tStart, tEnd] is reported in ascending order.
                 if(tExtrema < 0.0)
                 {
                     tExtrema += Math.PI;
                 }
 
-                if(tExtrema >= tStart && tExtrema <= tEnd)
+                double tCandidate = tExtrema + Math.Ceiling((tStart - tExtrema) / Math.PI) * Math.PI;
+                while (tCandidate <= tEnd)
                 {
-                    extremaList.Add(tExtrema);
+                    extremaList.Add(tCandidate);
+                    tCandidate += Math.PI;
                 }
             }
             else if (_ellipseType == EnumEllipseType.CircleArc)
@@ -488,6 +491,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                         extremaList.Add(angleExtrema);
                     }
                }
+               extremaList.Sort();
             }
             else
             {
