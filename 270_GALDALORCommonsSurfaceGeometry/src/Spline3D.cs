@@ -1104,7 +1104,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                         A[ziu + n - 1] -= A[zuu + n - 3] * B1A;
                         A[ziuu + n - 1] -= A[zuuu + n - 3] * B1A;
                         A[zuu + n - 1] -= A[zuuuu + n - 3] * B1A;
-                        d[n - 2] -= d[n - 3] * B1A;
+                        d[n - 1] -= d[n - 3] * B1A;
                     }
 
                     if (Math.Abs(A[n - 2]) > 1.0E-10)
@@ -1145,7 +1145,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             var zy2 = new double[len];
             for (var i = 0; i < len; i++)
             {
-                yy2[i] = 0.0;
+                yy2[i] = b[i * 3];
                 uy2[i] = b[i * 3 + 1];
                 zy2[i] = b[i * 3 + 2];
             }
@@ -1591,6 +1591,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
             sTX.GetDerivatives(tVal, ref px, ref vx, tInterval);
             sTY.GetDerivatives(tVal, ref py, ref vy, tInterval);
             sTZ.GetDerivatives(tVal, ref pz, ref vz, tInterval);
+            // GetDerivatives gives the first derivative in px, py, pz; the point comes from GetY.
+            p = new Point3D(sTX.GetY(tVal, tInterval), sTY.GetY(tVal, tInterval), sTZ.GetY(tVal, tInterval));
             v = new Vector3D(px, py, pz);
 
             if (EllipseType == EnumEllipseType.EllipseArcXY || EllipseType == EnumEllipseType.EllipseArcXZ || EllipseType == EnumEllipseType.EllipseArcYZ)
