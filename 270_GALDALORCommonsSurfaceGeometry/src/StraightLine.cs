@@ -122,7 +122,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 default:
                     throw new ArgumentOutOfRangeException("axis", axis, null);
             }
-            if (t < Tolerance.Default || t > 1 + Tolerance.Default) return false;
+            if (t < -Tolerance.Default || t > 1 + Tolerance.Default) return false;
 
             point = GetPoint(t);
             return true;
