@@ -666,25 +666,28 @@ namespace GALDALOR.Commons.SurfaceGeometry
                                 : newCurveRef.UpdateVertexReference(newCurveRef.Curve.CurvePoints[0], null);
                             newCurveRef.UpdateVertexReference(edge.GetEndPoint(), edge.End);
 
-                            var firstNewEdge = CreateEdge();
-                            if (isNewCurveOppositeDirectionOfOldCurve)
+                            if (oldConnectedVertex != null)
                             {
-                                firstNewEdge.SetStart(edge.End, newCurveRef);
-                                firstNewEdge.SetEnd(oldConnectedVertex.Vertex, null);
-                            }
-                            else
-                            {
-                                firstNewEdge.SetStart(oldConnectedVertex.Vertex, null);
-                                firstNewEdge.SetEnd(edge.End, newCurveRef);
-                            }
-                            newCurveRef.Edges.Add(firstNewEdge);
-                            firstNewEdge.CurveReference = newCurveRef;
+                                var firstNewEdge = CreateEdge();
+                                if (isNewCurveOppositeDirectionOfOldCurve)
+                                {
+                                    firstNewEdge.SetStart(edge.End, newCurveRef);
+                                    firstNewEdge.SetEnd(oldConnectedVertex.Vertex, null);
+                                }
+                                else
+                                {
+                                    firstNewEdge.SetStart(oldConnectedVertex.Vertex, null);
+                                    firstNewEdge.SetEnd(edge.End, newCurveRef);
+                                }
+                                newCurveRef.Edges.Add(firstNewEdge);
+                                firstNewEdge.CurveReference = newCurveRef;
 
-                            //Add to splitEdges dictionary
-                            if (splitEdgesDict.TryGetValue(edge, out var splitEdges))
-                                splitEdges.Add(firstNewEdge);
-                            else
-                                splitEdgesDict.Add(edge, new List<Edge> { firstNewEdge });
+                                //Add to splitEdges dictionary
+                                if (splitEdgesDict.TryGetValue(edge, out var splitEdges))
+                                    splitEdges.Add(firstNewEdge);
+                                else
+                                    splitEdgesDict.Add(edge, new List<Edge> { firstNewEdge });
+                            }
 
 
 
