@@ -711,7 +711,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     allNewCurves = new List<Curve> { curve };
                 }
             }
-            else if (curveIsCrossingExistingCurves)
+            else if (curveIsCrossingExistingCurves || !CurveReferences.Any())
             {
                 allNewCurves = new List<Curve> { curve };
             }
@@ -736,7 +736,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             }
 
             // A curve that crosses nothing is added only when the surface has no curves yet. In
-            // that case allNewCurves is empty, so the result is false.
+            // that case allNewCurves holds just that curve.
             if (curveIsCrossingExistingCurves || !CurveReferences.Any())
             {
                 foreach (Curve newCurve in allNewCurves)
