@@ -49,11 +49,10 @@ namespace GALDALOR.Commons.SurfaceGeometry
             // while the boundary planes are not relevant anyway
             planeObjSurface.BoundaryCurve = null;
 
-            // The edge set is built from the real faces only, so loose edges added above never get
-            // plane intersection info of their own here. The HashSet keeps an edge shared by two
-            // faces from being intersected twice.
+            // The edge set is built from all faces, the loose-edge wrappers added above included.
+            // The HashSet keeps an edge shared by two faces from being intersected twice.
             var edgeIntersecGeometryHelper = new EdgeIntersectionHelper(new HashSet<Edge>(
-                Faces.SelectMany(f => f.Edges)),
+                allFaces.SelectMany(f => f.Edges)),
                 planeObjSurface, false, true, true);
             var edgeIntersectionInfo = edgeIntersecGeometryHelper.IntersectEdgesWithPlane();
 
