@@ -862,7 +862,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             GetBoundary(out var boundaries, out var boundaries2);
             boundaries.AddRange(boundaries2.Select(e => e.CreateCurveFromEdge()));
 
-            return IsPointWithinCurveLoop(point, boundaries, acceptPointOnBoundaryLoop, null);
+            return IsPointWithinCurveLoop(point, boundaries, acceptPointOnBoundaryLoop, out _);
         }
     }
 }
