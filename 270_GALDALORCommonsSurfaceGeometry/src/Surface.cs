@@ -131,7 +131,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             }
             if (SurfacesToCombine.Count > 0)
             {
-                List<Surface> surfacesToCombine = _surfacesToCombine.Select(s => s.Surface).ToList();
+                List<Surface> surfacesToCombine = _surfacesToCombine.Select(s => s.Surface).Where(s => s != null).ToList();
                 foreach (Surface surf in surfacesToCombine)
                 {
                     if (surf.FunctionType != EnumSurfaceFunctionType.UNDEFINED)
@@ -167,7 +167,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             EnumSurfaceFunctionType funcType = sframe.Surface.FunctionType;
             // The function type is taken over only when all parts agree; otherwise the current
             // function type is kept, and the sub types still collect the types of every part.
-            if (_surfacesToCombine.All(s => s.Surface.FunctionType == funcType))
+            if (_surfacesToCombine.All(s => s.Surface == null || s.Surface.FunctionType == funcType))
             {
                 FunctionType = funcType;
             }
@@ -509,17 +509,22 @@ namespace GALDALOR.Commons.SurfaceGeometry
         {
             if (SurfacesToCombine.Count > 1)
             {
+                CurveReference firstCrvRef = null;
                 foreach (var surf in SurfacesToCombine)
                 {
                     // Only parts that hold a face listed in the entries get the curve.
                     if (entries.Any(e => ReferenceEquals(e.Face.Surface, surf.ProducedSurface)))
                     {
-                        surf.ProducedSurface.AddCurve(entries);
+                        CurveReference added = surf.ProducedSurface.AddCurve(entries);
+                        if (firstCrvRef == null)
+                        {
+                            firstCrvRef = added;
+                        }
                     }
                 }
-                // Returns the last reference of the first part; this is the newly added one only
-                // if the entries touched the first part.
-                return SurfacesToCombine[0].ProducedSurface.CurveReferences[SurfacesToCombine[0].ProducedSurface.CurveReferences.Count - 1];
+                // Returns the reference added to the first part touched by the entries, or null
+                // if no part was touched.
+                return firstCrvRef;
             }
             var cRef = new CurveReference { Curve = entries.Curve, Surface = this };
             CurveReferences.Add(cRef);
