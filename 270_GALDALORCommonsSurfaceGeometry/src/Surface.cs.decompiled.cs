@@ -435,10 +435,10 @@ public partial class Surface : ISurface
 				AddCurve(remainingCurve, options.FindIntersections, tolerantBorderHandling, null, options.ModifyExistingCurvesOption, options.ModifySplitCurvesOption, tolerance);
 				foreach (KeyValuePair<Curve, List<Curve>> oldCurvesAlongIntersection2 in oldCurvesAlongIntersections)
 				{
-					AddIntersectionReferencesOnSplitCurveToOtherSplitCurvesInSameProcess(oldCurvesAlongIntersection2.Key, splitCurveTuple.Item1);
+					AddIntersectionReferencesOnSplitCurveToOtherSplitCurvesInSameProcess(oldCurvesAlongIntersection2.Key, remainingCurve);
 					foreach (Curve oldCurve in oldCurvesAlongIntersection2.Value)
 					{
-						AddIntersectionReferencesOnSplitCurveToOtherSplitCurvesInSameProcess(oldCurve, splitCurveTuple.Item1);
+						AddIntersectionReferencesOnSplitCurveToOtherSplitCurvesInSameProcess(oldCurve, remainingCurve);
 					}
 				}
 			}
