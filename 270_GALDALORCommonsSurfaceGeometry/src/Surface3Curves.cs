@@ -91,7 +91,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             RefCoEdge coEdgeMinVDir = new RefCoEdge { SurfaceEdge = EdgeMinVDir, SurfaceFace = Face };
             EdgeMinVDir.AddCoEdge(coEdgeMinVDir);
-            if (EdgeMinVDir.End == v1Max) coEdgeMinVDir.Reverse = true;
+            if (EdgeMinVDir.End == v0Min) coEdgeMinVDir.Reverse = true;
             coEdgeMinVDir.StartPoint = new PointUV(0, 0);
             coEdgeMinVDir.EndPoint = new PointUV(1, 0);
 
