@@ -411,7 +411,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 InternalBoundaries = newFace.InternalBoundaries,
                 CountU = CountU,
                 CountV = CountV,
-                EdgeMaxUDir = EdgeMaxUDir.CopyDegeneratedEdge(newFace.Surface, transInfo),
+                EdgeMaxUDir = EdgeMaxUDir != null ? EdgeMaxUDir.CopyDegeneratedEdge(newFace.Surface, transInfo) : null,
                 EdgeMinUDir = edgeMap.GetCopy(EdgeMinUDir),
                 EdgeMaxVDir = edgeMap.GetCopy(EdgeMaxVDir),
                 EdgeMinVDir = edgeMap.GetCopy(EdgeMinVDir),
