@@ -361,7 +361,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             // The degenerate apex edge has no entry in the edge map, so it is copied directly
             // under the transformation.
-            newSurface.EdgeMaxUDir = EdgeMaxUDir.CopyDegeneratedEdge(newFace.Surface, transInfo);
+            newSurface.EdgeMaxUDir = EdgeMaxUDir?.CopyDegeneratedEdge(newFace.Surface, transInfo);
 
             foreach (var maxVEdge in EdgeListMaxVDir)
                 newSurface.EdgeListMaxVDir.Add(edgeMap.GetCopy(maxVEdge));
