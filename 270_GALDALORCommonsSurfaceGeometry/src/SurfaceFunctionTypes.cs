@@ -82,7 +82,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 {
                     type = functionType;
                 }
-                else if (type != functionType)
+                else if (functionType != EnumSurfaceFunctionType.UNDEFINED && type != functionType)
                 {
                     return false;
                 }
