@@ -144,7 +144,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                                     // The same window as above applies: not already touching (at
                                     // least the snap tolerance) and closer than the repair
                                     // tolerance.
-                                    if (!closedGaps.Contains(connectedGaps.Item1) && compare.Item1.DistanceToSquared(connectedGaps.Item1) >= Tolerance.SnapSquared && compare.Item1.DistanceToSquared(connectedGaps.Item1) < _repairNurbsTolerance * _repairNurbsTolerance)
+                                    if (!closedGaps.Contains(compare.Item1) && !closedGaps.Contains(connectedGaps.Item1) && compare.Item1.DistanceToSquared(connectedGaps.Item1) >= Tolerance.SnapSquared && compare.Item1.DistanceToSquared(connectedGaps.Item1) < _repairNurbsTolerance * _repairNurbsTolerance)
                                     {
                                         // Create new curve and add to face
                                         closedGaps.Add(compare.Item1);
@@ -157,7 +157,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                                         facesAndCurves[face].Add(cr);
                                     }
 
-                                    if (!closedGaps.Contains(connectedGaps.Item2) && compare.Item1.DistanceToSquared(connectedGaps.Item2) >= Tolerance.SnapSquared && compare.Item1.DistanceToSquared(connectedGaps.Item2) < _repairNurbsTolerance * _repairNurbsTolerance)
+                                    if (!closedGaps.Contains(compare.Item1) && !closedGaps.Contains(connectedGaps.Item2) && compare.Item1.DistanceToSquared(connectedGaps.Item2) >= Tolerance.SnapSquared && compare.Item1.DistanceToSquared(connectedGaps.Item2) < _repairNurbsTolerance * _repairNurbsTolerance)
                                     {
                                         // Create new curve and add to face
                                         closedGaps.Add(compare.Item1);
@@ -181,7 +181,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                                 {
                                     var connectedGaps = connected[j];
 
-                                    if (!closedGaps.Contains(connectedGaps.Item1) && compare.Item2.DistanceToSquared(connectedGaps.Item1) >= Tolerance.SnapSquared && compare.Item2.DistanceToSquared(connectedGaps.Item1) < _repairNurbsTolerance * _repairNurbsTolerance)
+                                    if (!closedGaps.Contains(compare.Item2) && !closedGaps.Contains(connectedGaps.Item1) && compare.Item2.DistanceToSquared(connectedGaps.Item1) >= Tolerance.SnapSquared && compare.Item2.DistanceToSquared(connectedGaps.Item1) < _repairNurbsTolerance * _repairNurbsTolerance)
                                     {
                                         // Create new curve and add to face
                                         closedGaps.Add(compare.Item2);
@@ -194,7 +194,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                                         facesAndCurves[face].Add(cr);
                                     }
 
-                                    if (!closedGaps.Contains(connectedGaps.Item2) && compare.Item2.DistanceToSquared(connectedGaps.Item2) >= Tolerance.SnapSquared && compare.Item2.DistanceToSquared(connectedGaps.Item2) < _repairNurbsTolerance * _repairNurbsTolerance)
+                                    if (!closedGaps.Contains(compare.Item2) && !closedGaps.Contains(connectedGaps.Item2) && compare.Item2.DistanceToSquared(connectedGaps.Item2) >= Tolerance.SnapSquared && compare.Item2.DistanceToSquared(connectedGaps.Item2) < _repairNurbsTolerance * _repairNurbsTolerance)
                                     {
                                         // Create new curve and add to face
                                         closedGaps.Add(compare.Item2);
