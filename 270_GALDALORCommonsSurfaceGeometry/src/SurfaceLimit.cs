@@ -598,7 +598,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
             if (restriction.Restriction == GeometryRestrictions.RightSide ||
                 restriction.Restriction == GeometryRestrictions.LeftSide)
             {
-                return IsCurvePointOnRightOrLeftSideOrOnLimit(cpTest, curveWithTestPoint, cpLimit);
+                return IsCurvePointOnRightOrLeftSideOfLimit(cpTest, curveWithTestPoint, cpLimit, restriction.Restriction, restriction.RestrictionPlane) ||
+                       cpLimit != null && cpLimit.DistanceToSquared(cpTest) < Tolerance.SnapSquared;
             }
 
             switch (restriction.RestrictionPlane)
@@ -938,6 +939,12 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
         private bool IsCurvePointOnRightOrLeftSideOfLimit(CurvePoint testPoint, Curve curveWithTestPoint, PointObject pointOnLimit)
         {
+            return IsCurvePointOnRightOrLeftSideOfLimit(testPoint, curveWithTestPoint, pointOnLimit, Restriction, RestrictionPlane);
+        }
+
+        private bool IsCurvePointOnRightOrLeftSideOfLimit(CurvePoint testPoint, Curve curveWithTestPoint, PointObject pointOnLimit,
+            GeometryRestrictions sideRestriction, EnumIntersectPlane sidePlane)
+        {
             if (pointOnLimit == null)
             {
                 // A null limit point throws rather than returning false.
@@ -1034,19 +1041,19 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 
             }
 
-            if (Restriction == GeometryRestrictions.RightSide)
+            if (sideRestriction == GeometryRestrictions.RightSide)
             {
                 // The side comes from the turning sense between the limit direction and the sample
-                // vector, seen in the RestrictionPlane. Without a sample vector the answer is
+                // vector, seen in the given plane. Without a sample vector the answer is
                 // always false.
                 return pointVector.HasValue && Vector3DHelper.DoTheVectorsTurnClockwise((Vector3D)dirVector,
-                           pointVector.Value, RestrictionPlane.ToEnumCoordinate());
+                           pointVector.Value, sidePlane.ToEnumCoordinate());
             }
 
-            if (Restriction == GeometryRestrictions.LeftSide)
+            if (sideRestriction == GeometryRestrictions.LeftSide)
             {
                 return pointVector.HasValue && !Vector3DHelper.DoTheVectorsTurnClockwise((Vector3D)dirVector,
-                           pointVector.Value, RestrictionPlane.ToEnumCoordinate());
+                           pointVector.Value, sidePlane.ToEnumCoordinate());
             }
             return false;
         }
