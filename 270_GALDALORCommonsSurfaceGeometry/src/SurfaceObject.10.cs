@@ -569,7 +569,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     }
                     else
                     {
-                        intervals.Add(new CurveInterval(segmentIndex1, segmentIndex2, curveT1, curveT2, point1, point2, curve));
+                        intervals.Add(new CurveInterval(sortedCurvePointsOnCurve[0].Item1.SegmentIndex, sortedCurvePointsOnCurve[1].Item1.SegmentIndex, sortedCurvePointsOnCurve[0].Item1.T, sortedCurvePointsOnCurve[1].Item1.T,
+                            sortedCurvePointsOnCurve[0].Item2, sortedCurvePointsOnCurve[1].Item2, curve));
                     }
                 }
                 else if (limit is BoundingBoxLimit)
