@@ -64,10 +64,10 @@ namespace GALDALOR.Commons.SurfaceGeometry
             /// The interval is measured on the curve that was kept, while RemovedCurve holds the
             /// curve that was dropped.
             /// </summary>
-            internal RemovedOverlappingLimitCurve(int iSeg1, int iSeg2, double t1, double t2, Point3D p1, Point3D p2, Curve curve)
+            internal RemovedOverlappingLimitCurve(int iSeg1, int iSeg2, double t1, double t2, Point3D p1, Point3D p2, Curve keptCurve, Curve removedCurve)
             {
-                IntervalOnKeptCurve = new CurveInterval(iSeg1, iSeg2, t1, t2, p1, p2, curve);
-                RemovedCurve = curve;
+                IntervalOnKeptCurve = new CurveInterval(iSeg1, iSeg2, t1, t2, p1, p2, keptCurve);
+                RemovedCurve = removedCurve;
             }
         }
 
@@ -146,13 +146,13 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
                 if (_cache.TryGetValue(newCurve, out List<RemovedOverlappingLimitCurve> overlaps))
                 {
-                    overlaps.Add(new RemovedOverlappingLimitCurve(iSeg1, iSeg2, t1, t2, overlapStart, overlapEnd, oldCurve));
+                    overlaps.Add(new RemovedOverlappingLimitCurve(iSeg1, iSeg2, t1, t2, overlapStart, overlapEnd, newCurve, oldCurve));
                 }
                 else
                 {
                     overlaps = new List<RemovedOverlappingLimitCurve>
                     {
-                        new RemovedOverlappingLimitCurve(iSeg1, iSeg2, t1, t2, overlapStart, overlapEnd, oldCurve)
+                        new RemovedOverlappingLimitCurve(iSeg1, iSeg2, t1, t2, overlapStart, overlapEnd, newCurve, oldCurve)
                     };
                     _cache.Add(newCurve, overlaps);
                 }
