@@ -281,6 +281,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
             Point3D aRefEnd, joinEnd, bRefStart, joinStart;
             // Each branch picks the joining endpoint of each curve and its neighbour, using the
             // same pairing order as TryJoinCurves; the last branch is the start-start case.
+            if (a.CurvePoints.Count < 2 || b.CurvePoints.Count < 2)
+                return false;
             if (minGap == dEndStart)
             {
                 // This reads the second-to-last and second points, so both curves need at least
@@ -595,9 +597,10 @@ namespace GALDALOR.Commons.SurfaceGeometry
             Dictionary<Curve, List<Tuple<int, Curve>>> freeEdgeLimitCurvesMap = new Dictionary<Curve, List<Tuple<int, Curve>>>();
             var freeEdgeCurvesToGroup = freeEdgeLimits.SelectMany(e => e.IntersectionCurves).ToList();
             int i = 0;
+            int startCount = freeEdgeCurvesToGroup.Count;
             // Each pass removes at least one curve, and the counter caps the passes at one more
             // than the starting count.
-            while (i <= freeEdgeCurvesToGroup.Count && freeEdgeCurvesToGroup.Count > 0)
+            while (i <= startCount && freeEdgeCurvesToGroup.Count > 0)
             {
                 i++;
                 var combinedCurve = GroupConnectedFreeEdgeCurvesToLimit(freeEdgeCurvesToGroup);
