@@ -170,7 +170,10 @@ public partial class SurfaceObject : Surface
                 {
                     ownerCurvesToTrim.Add(curveReference.Curve);
                     if (!this.ContainsCurve(curveReference))
+                    {
                         this.AddCurve(curveReference.Curve).OnBoundary = curveReference.OnBoundary;
+                        surfaceCurves.Add(curveReference.Curve);
+                    }
                     curveReference.Curve.IncludeInGraphics = true;
                     // Only the direct intersection points are referenced; the additional points
                     // only affect the count test above.
