@@ -670,7 +670,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         }
 
         /// <summary>
-        /// Collects the intersection references that fall inside the expected bounding box expanded
+        /// Collects the intersection references that fall outside the expected bounding box expanded
         /// by 0.01, and adds them to the dictionary passed in. This runs only when the
         /// intersection-reference trimming method is off and an expected box exists.
         /// </summary>
@@ -687,7 +687,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     // References already in the dictionary are skipped, because Dictionary.Add
                     // would throw on a duplicate key.
                     foreach (CurvePoint ir in c.IntersectionReferences.Where(ir =>
-                                 !intersectionReferencesToRemove.ContainsKey(ir) && extendedBB.Includes(ir.Point3D, Tolerance.Snap)).ToList())
+                                 !intersectionReferencesToRemove.ContainsKey(ir) && !extendedBB.Includes(ir.Point3D, Tolerance.Snap)).ToList())
                     {
                         intersectionReferencesToRemove.Add(ir, c);
                     }
