@@ -98,9 +98,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
                         limitCurvesToRemove.Add(curve, limit);
                         if (intersectionRefsNotTagedToRemove.Count == 1)
                         {
-                            // This stores the curve's first reference, not the filtered one, so it
-                            // can differ from the single remaining reference.
-                            singleIRInommonToBeRemovedAtSecondLoop.AddIfValueNotExisting(curve.IntersectionReferences[0]);
+                            // This stores the single remaining reference that is not yet marked.
+                            singleIRInommonToBeRemovedAtSecondLoop.AddIfValueNotExisting(intersectionRefsNotTagedToRemove[0]);
                             // Dropping a curve can leave a neighbour with only one usable
                             // reference, so another pass is needed; the loop ends once a pass
                             // removes no curve that had exactly one reference.
