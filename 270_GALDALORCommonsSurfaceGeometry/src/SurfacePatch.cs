@@ -323,7 +323,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             if (edgeLength <= Tolerance.Intersect)
             {
                 hasNearZeroNorm = true;
-                edgeLength = Math.Sqrt(pointsAtEdge.Count - 1.0);
+                edgeLength = pointsAtEdge.Count - 1.0;
             }
             //We need the end-points for offsetting
             Point3D pointFirst = pointsAtEdge[0].Point;
@@ -556,11 +556,12 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 distToPtSquared = double.MaxValue;
                 for (int i = 0; i < uList.Count; i++)
                 {
-                    point = GetPoint3D(uList[i], vList[i]);
-                    var d2 = point.DistanceToSquared(pt);
+                    var candidate = GetPoint3D(uList[i], vList[i]);
+                    var d2 = candidate.DistanceToSquared(pt);
                     
                     if (d2 < distToPtSquared)
                     {
+                        point = candidate;
                         distToPtSquared = d2;
                         u = uList[i];
                         v = vList[i];
