@@ -67,10 +67,12 @@ namespace GALDALOR.Commons.SurfaceGeometry {
                 wireCont.LineVertexList.Add(pt);
             }
 
-            // The last point closes no loop back to the first, so the outline wireframe stays open
-            // between the last and first boundary points.
+            // The last point ends one segment and starts the closing segment back to the first
+            // boundary point, so the outline wireframe forms a closed loop.
             var pLast = PointList3D[PointList3D.Count - 1];
             wireCont.LineVertexIndexes.Add(wireCont.LineVertexList.Count);
+            wireCont.LineVertexIndexes.Add(wireCont.LineVertexList.Count);
+            wireCont.LineVertexIndexes.Add(0);
             wireCont.LineVertexList.Add(pLast);
         }
 
