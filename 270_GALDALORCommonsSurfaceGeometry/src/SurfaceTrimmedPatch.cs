@@ -1002,10 +1002,14 @@ namespace GALDALOR.Commons.SurfaceGeometry
         {
             BoundingBox boundingBox = new BoundingBox();
             boundingBox.Reset();
+            bool hasUVTrimCurves = false;
             foreach (CurveUV trimCurve in TrimCurves)
             {
                 if (trimCurve.CurveType != EnumUVCurveType.Is3D)
+                {
                     boundingBox.Update(trimCurve.GetBoundingBox());
+                    hasUVTrimCurves = true;
+                }
             }
 
             double maxU = UMax;
@@ -1013,10 +1017,10 @@ namespace GALDALOR.Commons.SurfaceGeometry
             double maxV = VMax;
             double minV = VMin;
 
-            if (boundingBox.MaxPoint.X < maxU) maxU = boundingBox.MaxPoint.X;
-            if (boundingBox.MinPoint.X > minU) minU = boundingBox.MinPoint.X;
-            if (boundingBox.MaxPoint.Y < maxV) maxV = boundingBox.MaxPoint.Y;
-            if (boundingBox.MinPoint.Y > minV) minV = boundingBox.MinPoint.Y;
+            if (hasUVTrimCurves && boundingBox.MaxPoint.X < maxU) maxU = boundingBox.MaxPoint.X;
+            if (hasUVTrimCurves && boundingBox.MinPoint.X > minU) minU = boundingBox.MinPoint.X;
+            if (hasUVTrimCurves && boundingBox.MaxPoint.Y < maxV) maxV = boundingBox.MaxPoint.Y;
+            if (hasUVTrimCurves && boundingBox.MinPoint.Y > minV) minV = boundingBox.MinPoint.Y;
 
             double uStep = (maxU - minU) / nTestUV;
             double vStep = (maxV - minV) / nTestUV;
