@@ -185,6 +185,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                             }
                             // Remove the vertex from the current tVertex TolerantVertex list.  
                             vertex.TolerantVertex._vertices.Remove(vertex);
+                            vertex.TolerantVertex.UpdateInternalPoint();
 
                             // If there are no entries left in the tolerantVertex then it needs to be removed from the surface object.
                             if (vertex.TolerantVertex._vertices.Count == 0 && surface != null)
