@@ -163,7 +163,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             }
 
             segUv.StartDirection = Vector3DToUV(cpList[0].DirectionOut, cpList[0]);
-            segUv.EndDirection = Vector3DToUV(cpList[cpList.Count - 1].DirectionIn, cpList[0]);
+            segUv.EndDirection = Vector3DToUV(cpList[cpList.Count - 1].DirectionIn, cpList[cpList.Count - 1]);
             // Components below Snap are forced to zero so near-axis directions come out exactly
             // axis-aligned.
             if (System.Math.Abs(segUv.StartDirection.X) < Tolerance.Snap)
@@ -249,7 +249,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 curve.AddCurvePoint(cp);
                 if (segUv.IsEndDirectionDefined)
                 {
-                    cp.DirectionIn = this.UVToVector3D(segUv.EndDirection, uvCurve.Segments[0].EndPoint);
+                    cp.DirectionIn = this.UVToVector3D(segUv.EndDirection, segUv.EndPoint);
                     cp.AngleInCode = EnumAngleCode.VectorGiven;
                 }
             }
