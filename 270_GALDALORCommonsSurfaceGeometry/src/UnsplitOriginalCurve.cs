@@ -24,6 +24,11 @@ namespace GALDALOR.Commons.SurfaceGeometry
             _isClosedCurveCrossingEnds = false;
         }
 
+        private UnsplitOriginalCurve(bool isClosedCurveCrossingEnds)
+        {
+            _isClosedCurveCrossingEnds = isClosedCurveCrossingEnds;
+        }
+
         public UnsplitOriginalCurve(Curve unSplitCurve, CurvePoint splitStart, CurvePoint splitEnd, bool isClosedCurveCrossingEnds = false)
         {
             this.Curve = unSplitCurve;
@@ -36,10 +41,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
         public UnsplitOriginalCurve CreateCopy(TransformationInfo transInfo)
         {
-            // The split values are shared with the source, not recomputed. The private constructor
-            // leaves _isClosedCurveCrossingEnds false, so a copy treats the interval as not
-            // crossing the ends.
-            return new UnsplitOriginalCurve
+            // The split values are shared with the source, not recomputed. The copy keeps the
+            // source's _isClosedCurveCrossingEnds value.
+            return new UnsplitOriginalCurve(_isClosedCurveCrossingEnds)
             {
                 Curve = this.Curve.CreateCopy(transInfo),
                 SplitStart = this.SplitStart,
