@@ -10,7 +10,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			// The current culture is tried first, so "1,5" on a comma-decimal machine reads as
 			// 1.5. The invariant fallback then accepts dot-decimal text. Unparseable text yields
 			// 0.
-			if (!float.TryParse(text, out result) && !float.TryParse(text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out result))
+			if (!float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out result) && !float.TryParse(text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out result))
 			{
 				return 0;
 			}
@@ -19,7 +19,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 		public static double Double(string text)
 		{
 			double result = -1.0;
-			if (!double.TryParse(text, out result) && !double.TryParse(text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out result))
+			if (!double.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out result) && !double.TryParse(text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out result))
 			{
 				return 0;
 			}
@@ -43,7 +43,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 		public static double Double(System.Windows.Forms.TextBox tb)
 		{
 			double result = Double(tb.Text);
-			tb.Text = result.ToString("F0");
+			tb.Text = result.ToString("R");
 			return result;
 		}
 		public static int Int(bool b)
