@@ -145,7 +145,7 @@ namespace GALDALOR.Commons.Plugin.Storage.Adapters
             var utcTimeTicks = DateTime.UtcNow.Ticks.ToString(CultureInfo.InvariantCulture);
             if (StorageItemHelper.CheckIn(historyPath, description, utcTimeTicks))
             {
-                _ = AddRevisionAsync(itemPath, stream, utcTimeTicks);
+                AddRevision(itemPath, stream, utcTimeTicks);
 
                 return true;
             }
@@ -276,12 +276,13 @@ namespace GALDALOR.Commons.Plugin.Storage.Adapters
 
         private bool AddRevision(string itemPath, Stream clientStream, string utcTimeTicks)
         {
+            // A null stream (CheckIn without a local copy) leaves an empty revision file.
             using (var writer = new BinaryWriter(File.Open(itemPath + '.' + utcTimeTicks, FileMode.Create)))
             {
-                clientStream.CopyTo(writer.BaseStream);
+                clientStream?.CopyTo(writer.BaseStream);
             }
 
-            clientStream.Dispose();
+            clientStream?.Dispose();
 
             return true;
         }
