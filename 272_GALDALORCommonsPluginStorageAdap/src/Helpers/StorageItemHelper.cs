@@ -28,8 +28,8 @@ namespace GALDALOR.Commons.Plugin.Storage.Adapters.Helpers
                     using (var fileStream = new FileStream(fileNamePath, FileMode.Open))
                     {
                         var xmlNode = (StorageItemXml)xmlSerializer.Deserialize(fileStream);
-                        if (xmlNode.History.LastOrDefault(p => p.Signature == Environment.UserName && p.HistoryType == EnumHistoryType.CheckOut)
-                            != null)
+                        var lastEntry = xmlNode.History.LastOrDefault();
+                        if (lastEntry != null && lastEntry.Signature == Environment.UserName && lastEntry.HistoryType == EnumHistoryType.CheckOut)
                         {
                             xmlNode.History.Add(checkIn);
 
@@ -190,7 +190,7 @@ namespace GALDALOR.Commons.Plugin.Storage.Adapters.Helpers
                         }
 
                         count++;
-                        if (count < maxCount)
+                        if (count <= maxCount)
                         {
                             continue;
                         }
