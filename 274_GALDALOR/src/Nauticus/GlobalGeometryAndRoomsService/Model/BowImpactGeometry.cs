@@ -223,7 +223,7 @@ namespace GALDALOR.Nauticus.GlobalGeometryAndRoomsService.Model
 
             // Same rule as the maximum search: the larger bow impact angle wins, and on a 0 impact
             // angle the larger horizontal plane angle decides. Ties go to the outgoing normal.
-            if (angleBowImpactIn > angleBowImpactOut || (angleBowImpactIn == 0 && angleHorizontalPlaneIn > angleHorizontalPlaneOut))
+            if (angleBowImpactIn > angleBowImpactOut || (angleBowImpactOut == 0 && angleHorizontalPlaneIn > angleHorizontalPlaneOut))
             {
                 angleBowImpact = angleBowImpactIn;
                 angleHorizontalPlane = angleHorizontalPlaneIn;
