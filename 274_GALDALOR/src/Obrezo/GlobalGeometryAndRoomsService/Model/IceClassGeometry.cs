@@ -123,11 +123,11 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
                 return;
 
             var normalDir = curve.GetSurfaceNormal(pnt.Point3D);
-            // AngleBetween is taken as returning radians here, since the result is converted
-            // below. It is the angle between the waterline normal and the transverse Y axis.
+            // AngleBetween returns degrees, so the result is used as it is. It is the angle
+            // between the waterline normal and the transverse Y axis.
             var sectionAngle = Vector3D.AngleBetween(normalDir, new Vector3D(0, 1, 0));
 
-            horizontalWaterlineAngleInDegrees = sectionAngle * 180.0 / Math.PI;
+            horizontalWaterlineAngleInDegrees = sectionAngle;
 
             //Get vertical sections
             curve = Curve.CreateIntersectionCurve();
@@ -148,7 +148,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
 
             // The angle from the vertical normal-plane section to the Z axis is folded about 90,
             // so a normal at 90 degrees to Z gives 0. For example, 75 degrees gives 15.
-            verticalNormalFrameAngleInDegrees = Math.Abs((sectionAngle * 180.0 / Math.PI) - 90.0);
+            verticalNormalFrameAngleInDegrees = Math.Abs(sectionAngle - 90.0);
         }
 
         /// <summary>
@@ -497,8 +497,7 @@ namespace GALDALOR.Obrezo.GlobalGeometryAndRoomsService.Model
             CurvePoint nextPoint = null;
             var ind = -1;
             // Looks for the first horizontal step that turns inboard by more than 10. The 10 is
-            // compared with the result of AngleBetween directly, while line 111 treats that result
-            // as radians.
+            // compared with the result of AngleBetween directly, in degrees.
             for (int i = 1; i < curve.CurvePoints.Count - 1; i++)
             {
                 var cPnt = curve.CurvePoints[i];
