@@ -53,6 +53,9 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
                 }
             }
             
+            if (points.Count == 0)
+                return;
+
             // Closing needs at least three points; a coordinate match within 1e-4 counts as
             // already closed, so no duplicate vertex is appended.
             if(points.Count > 2 && !IsEqualPlotPoints(points.First(),points.Last()))
@@ -250,9 +253,9 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
 
             // Steiner shift: adds area times squared centroid offset to the centroidal value,
             // giving moments about the reference origin in mm4. Ixx pairs the Iyy result with the
-            // Y offset and Iyy pairs Izz with Z, as the code stands.
-            var Ixxmm = profRes.IyyInMeter4 * 1e12 + localAreaMm2 * yForceGCMm * yForceGCMm;
-            var Iyymm = profRes.IzzInMeter4 * 1e12 + localAreaMm2 * zForceGCMm * zForceGCMm;
+            // Z offset and Iyy pairs Izz with Y.
+            var Ixxmm = profRes.IyyInMeter4 * 1e12 + localAreaMm2 * zForceGCMm * zForceGCMm;
+            var Iyymm = profRes.IzzInMeter4 * 1e12 + localAreaMm2 * yForceGCMm * yForceGCMm;
             var Ixymm = profRes.IyzInMeter4 * 1e12 + localAreaMm2 * yForceGCMm * zForceGCMm;
             enclosedAreaResults.InertiaIxxNa06 = Ixxmm;
             enclosedAreaResults.InertiaIyyNa07 = Iyymm;
