@@ -1277,7 +1277,14 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
                 if (abs_r < 1e+10 && abs_r > Small)
                 {
                     double ds;
-                    VecAng(pointX1, pointY1, centerXc, centerYc, pointX2, pointY2, out ds);
+                    if (radiusR < 0)
+                    {
+                        VecAng(pointX2, pointY2, centerXc, centerYc, pointX1, pointY1, out ds);
+                    }
+                    else
+                    {
+                        VecAng(pointX1, pointY1, centerXc, centerYc, pointX2, pointY2, out ds);
+                    }
                     // ds becomes the half-angle subtended at the centre.
                     ds /= 2;
                     if (ds > Small)
@@ -1285,7 +1292,15 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
                         double sds = Math.Sin(ds);
                         double cds = Math.Cos(ds);
 
-                        VecAng(pointX2 + 100, pointY2, pointX2, pointY2, pointX1, pointY1, out theta);
+                        if (radiusR < 0)
+                        {
+                            VecAng(pointX1 + 100, pointY1, pointX1, pointY1, pointX2, pointY2, out theta);
+                        }
+                        else
+                        {
+                            VecAng(pointX2 + 100, pointY2, pointX2, pointY2, pointX1, pointY1, out theta);
+                        }
+
                         bpl = abs_r * ds * 2;
 
                         // The arc centroid lies r·sin(ds)/ds from the centre. For a semicircle of
@@ -1688,6 +1703,7 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
                 // same order, so the centre coordinates stay matched.
                 CirCen(a, e, ax, ay, rmm, out yc, out xc);
                 Smomc(a, e, ax, ay, yc, xc, rmm, yna, tmm, out smom);
+                smom *= 1000;
                 return;
             }
 
