@@ -595,7 +595,7 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
                     {
                         // Counter-clockwise turns are moved into the range above 180 degrees so
                         // one number orders all neighbours around the node.
-                        angle += 180;
+                        angle = 360 - angle;
                     }
 
                     // Depending on side and end, the bounding neighbour is the one with the
@@ -671,7 +671,7 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
                 // moved to the lower half to get a full 0 to 360 slope.
                 if (webPrendicularDir.Y < 0)
                 {
-                    slopeAngleInDegree += 180;
+                    slopeAngleInDegree = 360 - slopeAngleInDegree;
                 }
 
                 stiffenerProfile.PlateSlopeAngleInDegrees = slopeAngleInDegree - 90;
@@ -737,8 +737,12 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
                     {
                         var stiffObj = tupList[i].Item2;
                         var stiffProf = GetActualStiffenerProfile(stiffObj);
-                        // GetActualStiffenerProfile can return null, so this line requires every
-                        // stiffener on a contour to have profile entries.
+                        // GetActualStiffenerProfile returns null for a stiffener without model or
+                        // profile entries; such a stiffener adds no outline.
+                        if (stiffProf == null)
+                        {
+                            continue;
+                        }
                         stiffProf.RecalculateProperties();
                         var geometry = stiffProf.Geometry;
                         var outCircumPoints = geometry.OuterCircumferencialPoints;
@@ -750,10 +754,9 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
                             // correctly after the stiffener.
                             if (swapDirection)
                             {
-                                outCircumPoints[0].RadiusOfNextSegment = offSegRad;
                                 for (var i2 = geometry.NumberOfOuterPoints - 1; i2 >= 0; i2--)
                                 {
-                                    double radiusOnNextSeg = 0;
+                                    double radiusOnNextSeg = offSegRad;
                                     if (i2 > 0)
                                     {
                                         radiusOnNextSeg = -outCircumPoints[i2 - 1].RadiusOfNextSegment;
@@ -795,6 +798,7 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
             plateAndAreaResults.InertiaIxxNa06 = 0;
             plateAndAreaResults.InertiaIyyNa07 = 0;
             plateAndAreaResults.InertiaIxyNa08 = 0;
+            plateAndAreaResults.StaticMoment09 = 0;
             plateAndAreaResults.InertiaOnMom10 = 0;
             plateAndAreaResults.GyrationRadi11 = 0;
             plateAndAreaResults.AnglePriAxis13 = 0;
@@ -843,10 +847,11 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
             plateAndAreaResults.HorisontCogX05 = globalY;
 
             // The parallel-axis term uses the offset from the current centre before it was moved,
-            // not the recomputed one.
-            plateAndAreaResults.InertiaIxxNa06 += profRes.IyyGlobalAxisInMeter4 * 100000000 + profRes.CrossSectionAreaInSquareMeter * localY * localY * 100;
-            plateAndAreaResults.InertiaIyyNa07 += profRes.IzzGlobalAxisInMeter4 * 100000000 + profRes.CrossSectionAreaInSquareMeter * localZ * localZ * 100;
-            plateAndAreaResults.InertiaIxyNa08 += profRes.IyzGlobalAxisInMeter4 * 100000000;
+            // weighted by the share of the total area that was already present.
+            var presentAreaShare = (plateAndAreaResults.SumCrossArea03 - profRes.CrossSectionAreaInSquareMeter * 10000) / plateAndAreaResults.SumCrossArea03;
+            plateAndAreaResults.InertiaIxxNa06 += profRes.IyyGlobalAxisInMeter4 * 100000000 + profRes.CrossSectionAreaInSquareMeter * localZ * localZ * 100 * presentAreaShare;
+            plateAndAreaResults.InertiaIyyNa07 += profRes.IzzGlobalAxisInMeter4 * 100000000 + profRes.CrossSectionAreaInSquareMeter * localY * localY * 100 * presentAreaShare;
+            plateAndAreaResults.InertiaIxyNa08 += profRes.IyzGlobalAxisInMeter4 * 100000000 + profRes.CrossSectionAreaInSquareMeter * localY * localZ * 100 * presentAreaShare;
             plateAndAreaResults.StaticMoment09 += profRes.StaticMomentAtNeutralAxisYInMeter3 * 1000000;
             	
             // Use extrapolation model for Torsional stiffness if averageEnclosedArea > 0
@@ -864,9 +869,9 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
             plateAndAreaResults.Inertia1Prim14 = a + b;
             plateAndAreaResults.Inertia2Prim15 = a - b;
 
-            // Product inertias below 0.001 are treated as zero, giving a principal axis angle of
-            // zero.
-            if (plateAndAreaResults.InertiaIxyNa08 < 0.001)
+            // Product inertias below 0.001 in magnitude are treated as zero, giving a principal
+            // axis angle of zero.
+            if (Math.Abs(plateAndAreaResults.InertiaIxyNa08) < 0.001)
             {
                 plateAndAreaResults.AnglePriAxis13 = 0;
             }
@@ -912,15 +917,18 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
             var localZ = plateAndAreaResults.VerticalCogY04 - innerProfRes.GravityCentreZInMillimeter;
             var localY = plateAndAreaResults.HorisontCogX05 - innerProfRes.GravityCentreYInMillimeter;
 
-            var globalZ = (plateAndAreaResults.VerticalCogY04 - innerProfRes.CrossSectionAreaInSquareMeter * localZ / (innerAreaSquaredCm - innerProfRes.CrossSectionAreaInSquareMeter)) / 1000;
-            var globalY = (plateAndAreaResults.HorisontCogX05 - innerProfRes.CrossSectionAreaInSquareMeter * localY / (innerAreaSquaredCm - innerProfRes.CrossSectionAreaInSquareMeter)) / 1000;
+            var globalZ = (plateAndAreaResults.VerticalCogY04 + innerProfRes.CrossSectionAreaInSquareMeter * localZ / (innerAreaSquaredCm - innerProfRes.CrossSectionAreaInSquareMeter)) / 1000;
+            var globalY = (plateAndAreaResults.HorisontCogX05 + innerProfRes.CrossSectionAreaInSquareMeter * localY / (innerAreaSquaredCm - innerProfRes.CrossSectionAreaInSquareMeter)) / 1000;
 
             plateAndAreaResults.VerticalCogY04 = globalZ * 1000;
             plateAndAreaResults.HorisontCogX05 = globalY * 1000;
 
-            var newInertiaIyyNa06 = plateAndAreaResults.InertiaIxxNa06 / 100000000 - ( innerProfRes.IyyGlobalAxisInMeter4 - innerProfRes.CrossSectionAreaInSquareMeter * localY * localY / 1000000);
-            var newInertiaIzzNa07 = plateAndAreaResults.InertiaIyyNa07 / 100000000 - ( innerProfRes.IzzGlobalAxisInMeter4 - innerProfRes.CrossSectionAreaInSquareMeter * localZ * localZ / 1000000);
-            var newInertiaIyzNa08 = plateAndAreaResults.InertiaIxyNa08 / 100000000 - ( innerProfRes.IyzGlobalAxisInMeter4 - innerProfRes.CrossSectionAreaInSquareMeter * localY * localZ / 1000000);
+            // The parallel-axis term pairs each inertia with the offset across its axis and is
+            // scaled by the total area over the remaining area for the shift of the remaining part.
+            var totalAreaShare = innerAreaSquaredCm / (innerAreaSquaredCm - innerProfRes.CrossSectionAreaInSquareMeter);
+            var newInertiaIyyNa06 = plateAndAreaResults.InertiaIxxNa06 / 100000000 - ( innerProfRes.IyyGlobalAxisInMeter4 + innerProfRes.CrossSectionAreaInSquareMeter * localZ * localZ / 1000000 * totalAreaShare);
+            var newInertiaIzzNa07 = plateAndAreaResults.InertiaIyyNa07 / 100000000 - ( innerProfRes.IzzGlobalAxisInMeter4 + innerProfRes.CrossSectionAreaInSquareMeter * localY * localY / 1000000 * totalAreaShare);
+            var newInertiaIyzNa08 = plateAndAreaResults.InertiaIxyNa08 / 100000000 - ( innerProfRes.IyzGlobalAxisInMeter4 + innerProfRes.CrossSectionAreaInSquareMeter * localY * localZ / 1000000 * totalAreaShare);
 
             plateAndAreaResults.InertiaIxxNa06 = newInertiaIyyNa06 * 100000000;
             plateAndAreaResults.InertiaIyyNa07 = newInertiaIzzNa07 * 100000000;
@@ -931,7 +939,7 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
             plateAndAreaResults.Inertia1Prim14 = a + b;
             plateAndAreaResults.Inertia2Prim15 = a - b;
 
-            if (plateAndAreaResults.InertiaIxyNa08 < 0.001)
+            if (Math.Abs(plateAndAreaResults.InertiaIxyNa08) < 0.001)
             {
                 plateAndAreaResults.AnglePriAxis13 = 0;
             }
