@@ -113,7 +113,7 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Commands
                 xeProject.AppendChild(root);
                 root = doc.CreateElement("Date");
                 // Uses invariant culture so the stamp does not depend on the machine's locale.
-                root.InnerText = DateTime.Now.ToString("yy.MM.yyyy h:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+                root.InnerText = DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                 xeProject.AppendChild(root);
 
                 root = doc.CreateElement("Profiles");
