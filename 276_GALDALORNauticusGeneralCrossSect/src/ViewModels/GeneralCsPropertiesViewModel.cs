@@ -893,12 +893,13 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.ViewModels
 
         /// <summary>
         /// A selection that is not a CrossSectionPart leaves _csPart null, and later recalculations
-        /// then return without doing anything. Only notifications are raised here, so the grid
-        /// keeps the last computed numbers until something triggers a recalculation.
+        /// then return without doing anything. A selected part is recalculated at once, and
+        /// notifications are then raised for the grid.
         /// </summary>
         public virtual void SelectionChanged(SelectionChanged selMessage)
         {
             _csPart = selMessage.Item as CrossSectionPart;
+            RecalculateCrossSection();
             RaisePropertiesChanged();
         }
 
