@@ -581,8 +581,8 @@ public partial class FEMLoadCondAndCompLoadsCtrl: LoadCondAndCompLoadsCtrl
 									}
 
 									MelvenixRv5CommandLoad.CreateBallastCompartmentLoadsBulkCarrier(CurrLC, compartment, masterHoldCompartment, foreSideBallast, foreBallastCond);
-									MelvenixRv5CommandLoad.CreateBallastCompartmentLoadsBulkCarrier(CurrLC, compartment, masterHoldCompartment, aftSideBallast, centerBallastCond);
-									MelvenixRv5CommandLoad.CreateBallastCompartmentLoadsBulkCarrier(CurrLC, compartment, masterHoldCompartment, centerBallast, aftBallastCond);
+									MelvenixRv5CommandLoad.CreateBallastCompartmentLoadsBulkCarrier(CurrLC, compartment, masterHoldCompartment, centerBallast, centerBallastCond);
+									MelvenixRv5CommandLoad.CreateBallastCompartmentLoadsBulkCarrier(CurrLC, compartment, masterHoldCompartment, aftSideBallast, aftBallastCond);
 								} // End of for loop holds
 
 								// The bulkhead shear-force correction is computed after all cargo,
