@@ -674,13 +674,13 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     SelectLoadingCondition(cl);
                     // this must be already set - just to be sure
                     cl.mFeAnalysisLoadId = FeAnalysisId.ToString(); // any load condition of analysis type static can't be of rule base lashing or main supporting structur type
-                    // && binds tighter than ||, so this reads as: (a non-null type equal to 13) or
-                    // type 2 or type 3. Only these types get a new acceleration and dynamic
+                    // This reads as: a non-null type equal to 13, 2 or 3. Only these types get a
+                    // new acceleration and dynamic
                     // pressure.
-                    if (cl.IsmAnalysisTypeNull() == false && cl.mAnalysisType == 13 ||// FEM CSR Mixed Rule-/LC-based analysis / Fatigue
+                    if (cl.IsmAnalysisTypeNull() == false && (cl.mAnalysisType == 13 ||// FEM CSR Mixed Rule-/LC-based analysis / Fatigue
                                                                                       //2 is FEI_STATIC(CSR rule-based analysis) fei_fine_mesh(main supporting structure analyses)
                                                                                       //3 is fei_local_mesh (rule based lashing analyses)
-                        (cl.mAnalysisType == 2 || cl.mAnalysisType == 3))
+                        (cl.mAnalysisType == 2 || cl.mAnalysisType == 3)))
                     {
                         //create new acceleration and dynamic pressure for the load condition
                         CreateNewAccelerationForLoadCondition(cl);
