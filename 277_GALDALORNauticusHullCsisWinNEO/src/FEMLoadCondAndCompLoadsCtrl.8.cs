@@ -483,7 +483,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                      {
                         ((FEMCommands_LoadConditions)HsrCommandLoad).SetLoadCase((short)dlg.GetLoadCase(i, j));
 
-                        ((FEMCommands_LoadConditions)HsrCommandLoad).SetIsHoggingCondition(hs == 1);
+                        ((FEMCommands_LoadConditions)HsrCommandLoad).SetIsHoggingCondition(hs == 2);
 
                         // Value passed as maximumName to the design condition: 2 by default, 1 for
                         // the horizontal bending moment load case. Fatigue sets 7, but that value
