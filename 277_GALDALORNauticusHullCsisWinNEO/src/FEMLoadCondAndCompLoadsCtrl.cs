@@ -218,9 +218,9 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 dataGridViewLoadingConditions.Columns.Add(colMidHold);
             }
 
-            // Unlike the other columns, this one has no null check. Each call with IsFatigue true
-            // creates and adds another Condition column.
-            if (IsFatigue)
+            // Like the other columns, this one is only created while its field is null, and only
+            // when IsFatigue is true.
+            if (IsFatigue && colConditionFatigue == null)
             {
                 colConditionFatigue = new DataGridViewComboBoxColumn();
                 SetDataGridViewComboBoxColumnProperties(colConditionFatigue, "colConditionFatigue", "Condition", "Condition", "mLoadingType", 75);
