@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Security;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -404,11 +405,11 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 // reader skips empty values.
                 line += " Length=\"" + comboContainerLength.SelectedValue?.ToString() + "\"";
                 line += " Height=\"" + comboContainerHeight.SelectedValue?.ToString() + "\"";
-                line += " Weight=\"" + textContainerWeight.Text + "\"";
-                line += " StackWeight=\"" + textStackWeight.Text + "\"";
-                line += " ContainersInStack=\"" + textContainersInStack.Text + "\"";
-                line += " StacksInWidth=\"" + textStacksInWidth.Text + "\"";
-                line += " MinGap=\"" + textMinGapBetweenStacks.Text + "\"";
+                line += " Weight=\"" + SecurityElement.Escape( textContainerWeight.Text ) + "\"";
+                line += " StackWeight=\"" + SecurityElement.Escape( textStackWeight.Text ) + "\"";
+                line += " ContainersInStack=\"" + SecurityElement.Escape( textContainersInStack.Text ) + "\"";
+                line += " StacksInWidth=\"" + SecurityElement.Escape( textStacksInWidth.Text ) + "\"";
+                line += " MinGap=\"" + SecurityElement.Escape( textMinGapBetweenStacks.Text ) + "\"";
 
                 line += " ToppedWith40ft=\"";
                 // The checkbox is stored as "1" or "0". The reader treats only "1" as checked.
@@ -420,10 +421,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 {
                     line += "0\"";
                 }
-                line += " NoOf40ftOnTop=\"" + textNoOf40ftContainers.Text + "\"";
+                line += " NoOf40ftOnTop=\"" + SecurityElement.Escape( textNoOf40ftContainers.Text ) + "\"";
                 // The attribute name must stay identical to the one looked up in ReadContainerXml,
                 // or the saved 40' weight will not load.
-                line += " Weigh40ftOnTopt=\"" + textContainerWeight40ft.Text + "\"";
+                line += " Weigh40ftOnTopt=\"" + SecurityElement.Escape( textContainerWeight40ft.Text ) + "\"";
 
                 line += "></ContainerData>";
                 sw.WriteLine( line );
