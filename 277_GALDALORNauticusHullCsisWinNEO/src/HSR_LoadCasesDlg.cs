@@ -693,11 +693,21 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             GetDataRows(dataRows);
             
             // Only rows with at least one tick are written, as "name,hog,sag" joined by ';'.
+            // For harbour, unticked rows before the last ticked row are also written, because
+            // SetLoadCases matches harbour rows by position.
             // bool's string form is "True" or "False", which SetLoadCases compares against
             // bool.TrueString. A result of "" means nothing is ticked.
+            int lastTicked = -1;
+            for (int idx = 0; idx < dataRows.Count; idx++)
+            {
+                if (_isHarbour && ((bool)dataRows[idx]["mHogSWBM"] || (bool)dataRows[idx]["mSagSWBM"]))
+                {
+                    lastTicked = idx;
+                }
+            }
             foreach (DataRow dataRow in dataRows)
             {
-                if ((bool)dataRow["mHogSWBM"] || (bool)dataRow["mSagSWBM"])
+                if ((bool)dataRow["mHogSWBM"] || (bool)dataRow["mSagSWBM"] || dataRows.IndexOf(dataRow) < lastTicked)
                 {
                     if (strReturn.Length > 0)
                     {
