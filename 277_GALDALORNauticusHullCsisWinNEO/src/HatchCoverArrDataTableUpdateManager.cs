@@ -134,7 +134,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     // not positive.
                     if (_ctrl.IsDryCargoMultiPurposeVesselWithLongCargoHold)
                     {
-                        defaultWidthHC1 = Math.Round(_ctrl.ShipHM.CsisShip.ShipData.CVesselPrincipleDataAttr.mB * 1000);
+                        defaultWidthHC1 = _ctrl.ShipHM.CsisShip.ShipData.CVesselPrincipleDataAttr.IsmBNull() ? 0 : Math.Round(_ctrl.ShipHM.CsisShip.ShipData.CVesselPrincipleDataAttr.mB * 1000);
                         if (defaultWidthHC1 > 0)
                         {
                             SetAttributeValue(dataRow, "mWidthHC1", defaultWidthHC1, dataPropertyNames, values);
