@@ -159,6 +159,12 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 hatchCoverCtrl1.Visible = false;
                 return;
             }
+            toolStripButtonHelp.Visible = true;
+            toolStripButtonSave.Visible = true;
+            toolStripButtonReload.Visible = true;
+            toolStripLabelContainerCarriers.Visible = false;
+            hatchCoverGraphicsCtrl.Visible = true;
+            hatchCoverCtrl1.Visible = true;
             toolStripButtonHelp.Enabled = isHelpAvailable();
         }
 
