@@ -198,10 +198,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                 null,  //LC1
                 null,  //LC2
                 null,  //LC3
-                null,  //LC4
-                new DecimalExpressionControl(textGM5, 2), //LC5
-                new DecimalExpressionControl(textGM6, 2), //LC6
-                new DecimalExpressionControl(textGM7, 2), //LC7
+                new DecimalExpressionControl(textGM5, 2), //LC4
+                new DecimalExpressionControl(textGM6, 2), //LC5
+                new DecimalExpressionControl(textGM7, 2), //LC6
+                null, //LC7
                 null, //LC8
                 null, //LC9
                 null, //LC10
@@ -217,10 +217,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
                 null,  //LC1
                 null,  //LC2
                 null,  //LC3
-                null,  //LC4
-                new DecimalExpressionControl(textkr5, 2), //LC5
-                new DecimalExpressionControl(textkr6, 2), //LC6
-                new DecimalExpressionControl(textkr7, 2), //LC7
+                new DecimalExpressionControl(textkr5, 2), //LC4
+                new DecimalExpressionControl(textkr6, 2), //LC5
+                new DecimalExpressionControl(textkr7, 2), //LC6
+                null,  //LC7
                 null,  //LC8
                 null,  //LC9
                 null,  //LC10
