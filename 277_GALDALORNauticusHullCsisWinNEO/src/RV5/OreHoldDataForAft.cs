@@ -48,11 +48,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
       var topsideTanks = CompartmentsCommands.GetCompartmentsWhere(compartment => compartment.Type == Basis.CSRCompartmentTypeEnum.TopSiteTank 
       && compartment.MaxZ > halfShipsHeight).OrderBy(compartment => compartment.MinX).ToArray();
 
-      // After sorting by MinX, the tanks are taken in groups of four: the first two go to port and
-      // the next two to starboard. This only works if each hold has two port and two starboard
-      // tanks in that sorted order.
-      var topsideTankPortCompartment = topsideTanks.Where((_, index) => index % 4 < 2).ToArray();
-      var topsideTankStbdCompartment = topsideTanks.Where((_, index) => index % 4 >= 2).ToArray();
+      // After sorting by MinX, the tanks are split into port and starboard by the Y sign, as for
+      // the ballast tanks.
+      var topsideTankPortCompartment = topsideTanks.Where(compartment => compartment.MinY > 0.0).ToArray();
+      var topsideTankStbdCompartment = topsideTanks.Where(compartment => compartment.MaxY < 0.0).ToArray();
 
       var hoppersAtAft = CompartmentsCommands.GetCompartmentsWhere(compartment => compartment.Type == Basis.CSRCompartmentTypeEnum.TopSiteTank
        && compartment.MaxZ <= halfShipsHeight && IsAtAft(compartment)).ToArray();
