@@ -341,9 +341,10 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                     {
                         AnalysisModelDS.StiffenerRow row = (AnalysisModelDS.StiffenerRow)dataRow;
 
-                        // Updates every stiffener row that has all three references set, including
-                        // rows that belong to other cross-section positions.
-                        if (!row.IsrCrossSectionPositionNull() && !row.IsrPanelNull() && !row.IsrStiffenerNull())
+                        // Updates only the stiffener rows of this cross-section position that have
+                        // all three references set.
+                        if (!row.IsrCrossSectionPositionNull() && !row.IsrPanelNull() && !row.IsrStiffenerNull()
+                            && row.rCrossSectionPosition == _crossSectionPositionRow.ScriptID)
                         {
                             row.XAft = _crossSectionPositionRow.IsXAftNull() ? 0.0 : _crossSectionPositionRow.XAft;
                             row.XTbhd = _crossSectionPositionRow.IsXTbhdNull() ? 0.0 : _crossSectionPositionRow.XTbhd;
