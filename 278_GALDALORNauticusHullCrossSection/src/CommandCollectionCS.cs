@@ -707,7 +707,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
       // in CrossSectionExtents, then TransBulkheadExtents, then FeaResultsPositions.
       if (found)
       {
-        for (int i = 0; i < cs.cse.CrossSections.Count; i++)
+        for (int i = cs.cse.CrossSections.Count - 1; i >= 0; i--)
         {
           string thisCS = cs.cse.CrossSections[i].ScriptId;
           this.SelectCrossSection(thisCS, "false");
