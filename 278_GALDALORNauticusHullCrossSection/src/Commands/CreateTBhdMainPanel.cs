@@ -170,8 +170,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
             double utb = 0;
             MSegment tempSegm = null;
             bool hasCushin = false;
-            // Without corrugation, dh is the vertical span of the lower stool top segment, used
-            // below as the corrugation depth.
+            // dh starts as the span of the lower stool top segment; a corrugated bulkhead
+            // replaces it below with the corrugation height.
             hasCushin = this.CrossSection.LowerStoolTankTopAt(0, ref ltt, ref tempSegm);
             if (hasCushin)
                 dh = Math.Abs(tempSegm.StartNode.Y - tempSegm.EndNode.Y);
@@ -297,9 +297,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
                     node1 = this.AddNode(this.CrossSection, 0, 0);
                 }
             
-                // In this branch hasCushin means a lower stool top was found; its vertical span
-                // sets the corrugation depth.
-                if (hasCushin)
+                // In this branch the panel type follows the corrugation flag; dh sets the
+                // corrugation depth.
+                if (hasCorrug)
                 {
                     bhdPanel = new MPanel("Corrugated transverse bulkhead");
                     this.CrossSection.AddPanel(bhdPanel, "Corrugated_transverse_bulkhead");
