@@ -171,7 +171,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection.Commands
             string id = this.ScriptID;
             double xPos = this.X_Pos;
             JournalFileWrite(journalFile, "CrossSection.Commands.CreateTransverseBulkheadCrossSection(\"" + id + "\", " +
-                                            xPos.ToString()+ ");");
+                                            xPos.ToString(System.Globalization.CultureInfo.InvariantCulture)+ ");");
         }
         #endregion
     }//class
