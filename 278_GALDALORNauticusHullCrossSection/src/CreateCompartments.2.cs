@@ -170,7 +170,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 {
                   // Both lookups can point to the same 2D compartment; in that case the
                   // cross-check below is skipped and only the mirror case is handled.
-                  if (reverseR2Drow.CComp2DRow != r2Drow.CComp2DRow) //Note, reverseR2Drow.CComp2DRow might be the same as r2Drow.CComp2DRow
+                  if (r2Drow == null || reverseR2Drow.CComp2DRow != r2Drow.CComp2DRow) //Note, reverseR2Drow.CComp2DRow might be the same as r2Drow.CComp2DRow
                   {
                     if (cmp.SymmetricCompartment == true)
                     {
@@ -180,9 +180,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                       if (!LongList.Contains(reverseR2Drow.CComp2DRow))
                         LongList.Add(reverseR2Drow.CComp2DRow);
                       //The normal cell must also be added to both lists (in case its CComp2D is not the same as the reverseR2Drow.CComp2DRow).
-                      if ( !list.Contains ( r2Drow.CComp2DRow ) )
+                      if ( r2Drow != null && r2Drow.CComp2DRow != null && !list.Contains ( r2Drow.CComp2DRow ) )
                           list.Add ( r2Drow.CComp2DRow ) ;
-                      if ( !LongList.Contains ( r2Drow.CComp2DRow ) )
+                      if ( r2Drow != null && r2Drow.CComp2DRow != null && !LongList.Contains ( r2Drow.CComp2DRow ) )
                           LongList.Add ( r2Drow.CComp2DRow ) ;
                     }
                     else
