@@ -137,15 +137,15 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                                 cse.Compartments3D.Add(c3d);
                                 _c3dColl.Add(c3d);
                                 c3d.HoldNr = 0;
-                                // The CSIS_2DComp row must be set by UpdateCSIS2DCompartment
-                                // before this loop; if it stayed null this dereference throws.
-                                if (CSIS_2DComp.mDirection == "Inc")
+                                // When UpdateCSIS2DCompartment leaves the CSIS_2DComp row null,
+                                // the hold number stays 0.
+                                if (CSIS_2DComp != null && CSIS_2DComp.mDirection == "Inc")
                                 {
                                     // Hold numbers count up from fore to aft for "Inc", e.g. start
                                     // 1 and step 1 over four positions give holds 1, 2, 3.
                                     c3d.HoldNr = CSIS_2DComp.mStartNo + (j - 1) * CSIS_2DComp.mStep;
                                 }
-                                else
+                                else if (CSIS_2DComp != null)
                                 {
                                     // For any other direction the numbering runs from the aft end,
                                     // e.g. start 1 and step 1 over four positions give holds 3, 2,
