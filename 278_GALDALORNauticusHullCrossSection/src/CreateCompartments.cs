@@ -124,15 +124,15 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 if (ret)
                 {
                     // 3D compartments are built only from each extent's first cross section, and
-                    // only when all 2D builds succeeded. Each extent overwrites ret, so only the
-                    // last extent's result survives this loop.
+                    // only when all 2D builds succeeded. A failure in any extent makes ret false.
                     foreach (MCrossSectionExtent currCsecEx in CsComponent.CrossSectionExtents)
                     {
                         CsComponent.Commands.CurrentCrossSectionExtent = currCsecEx;
                         if (currCsecEx.CrossSections.Count > 0)
                         {
                             CsComponent.Commands.CurrentCrossSection = currCsecEx.CrossSections[0];
-                            ret = Create3DCompartment();
+                            if (!Create3DCompartment())
+                                ret = false;
                         }
                     }
                 }
