@@ -214,9 +214,15 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 // These flags are set back to true afterwards, not to their earlier values.
                 CsComponent.Commands.DoJournalize = false;
                 CsComponent.Commands.AddToCommandList = false;
-                CsComponent.Commands.DeleteCutOut(_cutout.ScriptId, _cutout.Panel.ScriptId);
-                CsComponent.Commands.AddToCommandList = true;
-                CsComponent.Commands.DoJournalize = true;
+                try
+                {
+                    CsComponent.Commands.DeleteCutOut(_cutout.ScriptId, _cutout.Panel.ScriptId);
+                }
+                finally
+                {
+                    CsComponent.Commands.AddToCommandList = true;
+                    CsComponent.Commands.DoJournalize = true;
+                }
             }
             catch
             {
@@ -243,14 +249,13 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
             if (_cutOutIsSelected)
             {
-                // Breadth uses invariant culture so the script parses everywhere; _distFrom uses
-                // the current culture.
-                string scriptCommand = "var " + _cutout.ScriptId + " = EditCutOut(" + _cutout.Breadth.ToString(CultureInfo.InvariantCulture) + ", \"" + _cutout.Panel.ScriptId + "\",\"" + _currentSegment.ScriptId + "\", " + _selectedNodeNr + ", " + _distFrom + ", MEnumCutOutplacement." + SelectedIs.ToString() + ", \"" + selectedCutOut + "\");";
+                // Breadth and _distFrom use invariant culture so the script parses everywhere.
+                string scriptCommand = "var " + _cutout.ScriptId + " = EditCutOut(" + _cutout.Breadth.ToString(CultureInfo.InvariantCulture) + ", \"" + _cutout.Panel.ScriptId + "\",\"" + _currentSegment.ScriptId + "\", " + _selectedNodeNr + ", " + _distFrom.ToString(CultureInfo.InvariantCulture) + ", MEnumCutOutplacement." + SelectedIs.ToString() + ", \"" + selectedCutOut + "\");";
                 HullCommandBase.JournalFileWrite(journalFile, scriptCommand);
             }
             else
             {
-                string scriptCommand = "var " + _cutout.ScriptId + " = CreateCutOut(" + _cutout.Breadth.ToString(CultureInfo.InvariantCulture) + ", \"" + _cutout.Panel.ScriptId + "\",\"" + _currentSegment.ScriptId + "\", " + _selectedNodeNr + ", " + _distFrom + ", MEnumCutOutplacement." + SelectedIs.ToString() + ");";
+                string scriptCommand = "var " + _cutout.ScriptId + " = CreateCutOut(" + _cutout.Breadth.ToString(CultureInfo.InvariantCulture) + ", \"" + _cutout.Panel.ScriptId + "\",\"" + _currentSegment.ScriptId + "\", " + _selectedNodeNr + ", " + _distFrom.ToString(CultureInfo.InvariantCulture) + ", MEnumCutOutplacement." + SelectedIs.ToString() + ");";
                 HullCommandBase.JournalFileWrite(journalFile, scriptCommand);
             }
         }
