@@ -58,9 +58,14 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             }
             catch (Exception e)
             {
+                rVal = false;
                 if (CsComponent != null)
                 {
                     CsComponent.Errors.Add(new Message(e));
+                }
+                else
+                {
+                    _errorMsg.Append(e.Message);
                 }
             }
             return rVal;
