@@ -165,20 +165,24 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                                     {
                                         if (resultCaseFromDS != "estimated")
                                         {
+                                            bool found = false;
                                             try
                                             {
                                                 // The first result case whose name contains the
                                                 // mapped text is used, so a short mapping can match
-                                                // a longer name. If nothing matches, result stays 0
-                                                // and is stored as 0.
+                                                // a longer name. If nothing matches, the case counts
+                                                // as failed and no row is written for it.
                                                 foreach (ExternalResultData resultData in resultCases)
                                                 {
                                                     if (resultData.ResultCaseName.Contains(resultCaseFromDS))
                                                     {
                                                         aSIF.GetDeflections(superElementRef, resultData, ssvector, out result);
+                                                        found = true;
                                                         break;
                                                     }
                                                 }
+                                                if (!found)
+                                                    localCaseSuccess = false;
                                             }
                                             catch (Exception exception)
                                             {
@@ -287,16 +291,21 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
                                 if (resultCaseFromDS != string.Empty && resultCaseFromDS.ToLower() != "none")
                                 {
+                                    bool found = false;
                                     try
                                     {
+                                        // A mapping that matches no result case counts as failed.
                                         foreach (ExternalResultData resultData in resultCases)
                                         {
                                             if (resultData.ResultCaseName.Contains(resultCaseFromDS))
                                             {
                                                 aSIF.GetDeflections(superElementRef, resultData, ssvector, out result);
+                                                found = true;
                                                 break;
                                             }
                                         }
+                                        if (!found)
+                                            localCaseSuccess = false;
                                     }
                                     catch (Exception exception)
                                     {
