@@ -185,8 +185,8 @@ public class CreatePlate : GeometryBase
 			platePosition = CurrentPlate.ScriptId;
 		}
 
-		// Nothing is journalled when breadth is 0 or when CreatePlateObject never set dist2Plate.
-		if ((Breadth == 0) || (dist2Plate == 0))
+		// Nothing is journalled when breadth is 0, when CreatePlateObject never set dist2Plate, or when no plate was created.
+		if ((Breadth == 0) || (dist2Plate == 0) || (PlateCreated == null))
 		{
 			return;
 		}
@@ -305,7 +305,7 @@ public class CreatePlate : GeometryBase
 		endSegmentFound = false;
 		found = false;
 		// If the end-marked segment is reached before a segment beyond dist2Plate, no plate is
-		// created, yet the method still returns true.
+		// created and the method returns false.
 		while ((segIt.Current() != null) && !found)
 		{
 			MSegment s = segIt.Current();
@@ -345,6 +345,6 @@ public class CreatePlate : GeometryBase
 			newPlate.Material.SigmaF = sigmaF;
 			PlateCreated = newPlate;
 		}
-		return true;
+		return !endSegmentFound;
 	}
 }
