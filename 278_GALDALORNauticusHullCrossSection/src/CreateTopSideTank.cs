@@ -103,7 +103,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
 			double width = row.mTWWidth;
 			double height = row.mTWHeight;
-			double botKnuckle = row.mTWBotKnuckle;
+			double botKnuckle = row.IsmTWBotKnuckleNull() ? 0 : row.mTWBotKnuckle;
 
 			string name = "Top side tank";
 
