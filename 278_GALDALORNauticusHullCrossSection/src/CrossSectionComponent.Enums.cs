@@ -1006,8 +1006,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
     /// after GBOTTOM are numbered by position: SBOTTOM is 102, DBOTTOM 103 and so on up to PLATFORM
     /// at 153. Inserting or reordering members there renumbers every later member, and those
     /// numbers flow through to this enum as well. DUMMY_PANEL is set to 199 explicitly, so it does
-    /// not move. MEnumLevel1.PLATFORM (153) has no member here, so casting it to this type gives a
-    /// bare number with no name or shortText.
+    /// not move. MEnumLevel1.PLATFORM (153) has a matching member here as well.
     /// </summary>
     public enum MEnumLevel1Test
     {
@@ -1329,6 +1328,12 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         /// </summary>
         [shortText("Trunk deck")]
         TRUNKDECK = MEnumLevel1.TRUNKDECK,
+
+        /// <summary>
+        /// <para>Platform.</para>
+        /// </summary>
+        [shortText("Platform")]
+        PLATFORM = MEnumLevel1.PLATFORM,
 
         /// <summary>
         /// <para>Dummy panel.</para>
