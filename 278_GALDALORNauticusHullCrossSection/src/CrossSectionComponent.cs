@@ -944,7 +944,11 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                             {
                                 double filePosFrom = 0.0;
                                 double filePosTo = 0.0;
-                                if (row.mPosStart != "")
+                                if (row.mPosStart.Contains("#"))
+                                {
+                                    csex.Extent.FromFrameNo = row.mPosStart;
+                                }
+                                else if (row.mPosStart != "")
                                 {
                                     filePosFrom = csisCmdBase.PosOfBulkhead(row.mPosStart);
                                     csex.Extent.FromFrameNo = (filePosFrom == 0) ? "" : csisCmdBase.FrameNoOfPos(filePosFrom);
@@ -953,7 +957,11 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                                 {
                                     csex.Extent.FromFrameNo = "";
                                 }
-                                if (row.mPosEnd != "")
+                                if (row.mPosEnd.Contains("#"))
+                                {
+                                    csex.Extent.ToFrameNo = row.mPosEnd;
+                                }
+                                else if (row.mPosEnd != "")
                                 {
                                     filePosTo = csisCmdBase.PosOfBulkhead(row.mPosEnd);
                                     csex.Extent.ToFrameNo = (filePosTo == 0) ? "" : csisCmdBase.FrameNoOfPos(filePosTo);
@@ -1127,6 +1135,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 if (Commands != null && Commands.JournalPath != null && Commands.JournalPath != "")
                 {
                     var di = new DirectoryInfo(Commands.JournalPath);
+                    if (di.Exists)
                     foreach (FileInfo fi in di.GetFiles("*.js", SearchOption.TopDirectoryOnly))
                     {
                         if (fi.LastWriteTime > dt)
