@@ -1520,7 +1520,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 					angle *= 180 / Math.PI; //rad to deg
 					if (!straight && minZ < 0.15 * T)
 					{
-						GetDeadriseAngle015T(crossSection, T, z);
+						angle = GetDeadriseAngle015T(crossSection, T, z);
 					}
 					// The deadrise angle is clamped to 10–30 degrees. A horizontal segment (equal
 					// Z) is set to 10.
@@ -2873,7 +2873,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 					{
 						// Crossings at or inside yMin are ignored. If none remain, 9.999E100 stays
 						// and the breadth becomes huge.
-						if(point.Y > yMin)
+						if(point.Y > yMin * 1000)
 						{
 							minAbsY = Math.Min(minAbsY, Math.Abs(point.Y));
 						}
@@ -3594,6 +3594,16 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 						}
 					}
 				}
+			}
+			if (YaP == -1e99)
+			{
+				YaP = B/2;
+				ZaP = D;
+			}
+			if (YaS == 1e99)
+			{
+				YaS = -B/2;
+				ZaS = D;
 			}
 		}
 
