@@ -19,7 +19,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
 		/// <summary>
 		/// The extent is removed from the first of the three lists that holds it, and from nothing
-		/// if none does. False is returned even after a removal.
+		/// if none does. True is returned once the lists have been checked.
 		/// </summary>
 		public override bool Execute()
 		{
@@ -43,7 +43,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				csc.FeaResultsPositions.Remove(cse);
 			}
 
-			return false;
+			return true;
 		}
 
 		public override bool CanExecute()
