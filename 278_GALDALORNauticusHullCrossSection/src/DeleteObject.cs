@@ -14,7 +14,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
 		/// <summary>
 		/// Undo data written by the last plate or stiffener delete. For a plate it holds the panel
-		/// id, the plate and its former index; for a stiffener it holds the stiffener.
+		/// id, the plate and its former index; for a stiffener it holds the stiffener and its panel id.
 		/// </summary>
 		private ArrayList unExecuteParametresList = new System.Collections.ArrayList();
 		public override bool Execute()
@@ -94,9 +94,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 								CsComponent.Commands.CurrentPanel = p;
 							}
 						}
-						// The plate is inserted at its old index plus one, then the layout is
+						// The plate is inserted at its old index, then the layout is
 						// rebuilt because plate layout depends on plate order.
-						CsComponent.Commands.CurrentPanel.Plates.Insert((int)unExecuteParametresList[2] + 1, (MPlate)unExecuteParametresList[1]);
+						CsComponent.Commands.CurrentPanel.Plates.Insert((int)unExecuteParametresList[2], (MPlate)unExecuteParametresList[1]);
 						CsComponent.Commands.CurrentPanel.updatePlateLayout();
 					}
 					catch (Exception)
@@ -109,9 +109,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				{
 					try
 					{
-						// The id matched against the panels is the stiffener's own id, so
-						// CurrentPanel changes only if a panel shares that id.
-						string currentPanelID = ((MStiffener)unExecuteParametresList[0]).ScriptId;
+						// The id matched against the panels is the id of the panel the
+						// stiffener was deleted from.
+						string currentPanelID = (string)unExecuteParametresList[1];
 						foreach (MPanel p in CrossSection.Panels)
 						{
 							if (p.ScriptId.ToLower() == currentPanelID.ToLower())
@@ -245,8 +245,11 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				return false;
 			}
 
-			// Unlike segment and stiffener deletes, this loop does not check CurrentPanel for
-			// null.
+			// Check that a panel is set current
+			if (CsComponent.Commands.CurrentPanel == null)
+			{
+				return false;
+			}
 			foreach (MPlate _tmpPlate in CsComponent.Commands.CurrentPanel.Plates)
 			{
 				if (_tmpPlate.ScriptId.ToLower() == scriptID.ToLower())
@@ -254,7 +257,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 					unExecuteParametresList.Clear();
 					unExecuteParametresList.Add(_tmpPlate.Panel.ScriptId);
 					unExecuteParametresList.Add(_tmpPlate);
-					// The index is taken before removal so undo can put the plate back near its
+					// The index is taken before removal so undo can put the plate back at its
 					// old place.
 					unExecuteParametresList.Add(_tmpPlate.Panel.Plates.IndexOf(_tmpPlate));
 					// Returning straight after Remove keeps the foreach from running on over the
@@ -283,6 +286,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 					{
 						unExecuteParametresList.Clear();
 						unExecuteParametresList.Add(_tmpStiffener);
+						unExecuteParametresList.Add(CsComponent.Commands.CurrentPanel.ScriptId);
 						CsComponent.Commands.CurrentPanel.Stiffeners.Remove(_tmpStiffener);
 						return true;
 					}
@@ -300,6 +304,10 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				return false;
 			}
 
+			if (CsComponent.Commands.CurrentPanel == null)
+			{
+				return false;
+			}
 			foreach (MCutOut co in CsComponent.Commands.CurrentPanel.Cutouts)
 			{
 				if (co.ScriptId.ToLower() == scriptID.ToLower())
