@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Data;
+using System.Globalization;
 using Microsoft.Win32;
 
 using GALDALOR.Nauticus.Hull.CsisModel;
@@ -162,7 +163,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				for (int j = 0; j < panel.Segments.Count; j++)
 				{
 					mSegment = (MSegment)panel.Segments[j];
-					WriteSegment(writer, mSegment.EndNode.Y, mSegment.EndNode.Z, j + 1, (int)mSegment.Level1Position, (int)mSegment.Level2Position, mSegment.Radius.ToString(), ((int)mSegment.Form).ToString());
+					WriteSegment(writer, mSegment.EndNode.Y, mSegment.EndNode.Z, j + 1, (int)mSegment.Level1Position, (int)mSegment.Level2Position, mSegment.Radius.ToString(CultureInfo.InvariantCulture), ((int)mSegment.Form).ToString());
 				}
 			}
 		}
@@ -196,7 +197,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			writer.WriteLine("   POSITION");
 			writer.WriteLine("   MIDSHIP");
 			// X_Pos is in millimetres and the file takes metres, so 45000 is written as 45.
-			string str = "DISTAP " + (fDistAP / 1000).ToString();
+			string str = "DISTAP " + (fDistAP / 1000).ToString(CultureInfo.InvariantCulture);
 			writer.WriteLine(str);
 			writer.WriteLine("   MATERIAL");
 			writer.WriteLine("   YIELDBOTT \"NV-32\"");
@@ -236,15 +237,15 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
 		private void WriteNode(StreamWriter writer, double fY, double fZ, int idNo)
 		{
-			// Numbers use the current culture, so on a comma-decimal locale 12.5 is written as
-			// "12,5".
-			string _tmpStr = "      NODE " + fY.ToString() + " " + fZ.ToString() + " " + idNo.ToString();
+			// Numbers use the invariant culture, so 12.5 is always written as
+			// "12.5".
+			string _tmpStr = "      NODE " + fY.ToString(CultureInfo.InvariantCulture) + " " + fZ.ToString(CultureInfo.InvariantCulture) + " " + idNo.ToString();
 			writer.WriteLine(_tmpStr);
 		}
 
 		private void WriteSegment(StreamWriter writer, double fY, double fZ, int idNo, int segCode, int girder, string radius, string straightCode)
 		{
-			string _tmpStr = "      SEGMENT " + fY.ToString() + " " + fZ.ToString() + " " + idNo.ToString() + " " + segCode.ToString() + " " + girder.ToString() + " " + radius + " " + straightCode;
+			string _tmpStr = "      SEGMENT " + fY.ToString(CultureInfo.InvariantCulture) + " " + fZ.ToString(CultureInfo.InvariantCulture) + " " + idNo.ToString() + " " + segCode.ToString() + " " + girder.ToString() + " " + radius + " " + straightCode;
 			writer.WriteLine(_tmpStr);
 		}
 
