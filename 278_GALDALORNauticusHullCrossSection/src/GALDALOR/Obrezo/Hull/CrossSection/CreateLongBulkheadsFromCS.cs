@@ -75,8 +75,7 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
         /// </summary>
         public override bool Execute()
         {
-            // Starts true so an exception caught below still yields true; the failure is reported
-            // only through CsComponent.Errors.
+            // Starts true; an exception caught below sets it to false and records the failure.
             bool ret = true;
 
             try
@@ -87,9 +86,12 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
             }
             catch (Exception e)//If we fail to execute the command, we store the error into the CsComponent
             {
-                // When CsComponent is null the exception is swallowed with no record.
+                // When CsComponent is null the exception text goes to the error message instead.
+                ret = false;
                 if (CsComponent != null)
                     CsComponent.Errors.Add(new GALDALOR.Common.Message(e));
+                else
+                    _errorMsg.Append(e.Message);
             }
 
             return ret;
