@@ -273,6 +273,8 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
                 if (panels.Count < 1)
                 { multiPanel(); }
 
+                // Ids are collected across all panels of a run, so UnExecute covers every panel.
+                _createdStiffenersID.Clear();
                 int indx = 0;
                 foreach (MPanel p in panels)
                 {
@@ -400,10 +402,10 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
                 j++;
             }
 
-            // Booleans are written as quoted lower-case text. The spacing uses the current
-            // culture, unlike CreateNode, which writes invariant numbers.
+            // Booleans are written as quoted lower-case text. The spacing is written with
+            // invariant numbers, like CreateNode.
             HullCommandBase.JournalFileWrite(journalFile, "CrossSection.Commands.CreateLongitudinals(" + "\"" + PanelScriptId.ToString() + "\"" + ", " + count.ToString() + ", " +
-                spacing.ToString() + ", MEnumDistRef." + distRef.ToString() + ", " + "MEnumSegmentSide." + segmentSide.ToString() + ", " +
+                spacing.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", MEnumDistRef." + distRef.ToString() + ", " + "MEnumSegmentSide." + segmentSide.ToString() + ", " +
                 "MEnumWebDirection." + webDirection.ToString() + ", " + "\"" + startAtStiffener.ToString().ToLower() + "\"" + ", " +
                 "\"" + layoutForward.ToString().ToLower() + "\"" + ", " +
                 firstId.ToString() + ", " + idStep.ToString() + ", " + "\"" + includeGirders.ToString().ToLower() + "\"" +
@@ -434,9 +436,6 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
                 listSels.Add(pSegments[i]);
             }
 
-            // Only the ids from the latest panel are kept, so after a multi-panel run UnExecute
-            // covers that panel alone.
-            _createdStiffenersID.Clear();
             lRowLen = listSels.Count;
             if (lRowLen <= 0)
                 return null;
