@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Globalization;
 using GALDALOR.Obrezo.Hull.CsisModel;
 
 using GALDALOR.Nauticus.Hull.Model;
@@ -66,9 +67,9 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
                 // print out the move node command
                 double y = _yCoord;
                 double z = _zCoord;
-                // Coordinates are written with the default ToString, so the text follows the
-                // current culture's number format.
-                JournalFileWrite(journalFile, "CrossSection.Commands.MoveNode(" + y.ToString() + ", " + z.ToString() + ");");
+                // Coordinates are written with the invariant culture, so the text does not
+                // depend on the current culture's number format.
+                JournalFileWrite(journalFile, "CrossSection.Commands.MoveNode(" + y.ToString(CultureInfo.InvariantCulture) + ", " + z.ToString(CultureInfo.InvariantCulture) + ");");
             }
             /// <summary>
             /// Moves CS node to the specific locations
