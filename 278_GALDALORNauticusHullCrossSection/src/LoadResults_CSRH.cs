@@ -1308,7 +1308,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 ReadHDF5.Read(h5FileName, @"/Summary" + panelSubFolder + "/TRVStiffenerSummary", ref nodalResultsTable);
                 // Transverse stiffener nodes reuse the stiffener Level4Nodes keys for their Info.
                 // They therefore get the same headers as longitudinal stiffeners, except for
-                // slenderness.
+                // buckling and slenderness.
                 MStatus.SetTableInChildOfParentStatus("xPos", nodalResultsTable, "trv. stiffener summary ", statusObject, MStatusObjectTypes.TrvStiffener);
 
                 if (loadDef.HavePresc)
@@ -1337,8 +1337,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                         progressManager.ReportProgress(-1, "Reading trv. stiffener buckling for '" + panel.Name + "'");
                     }
                     nodalResultsTable = new MTable();
-                    ReadHDF5.Read(h5FileName, @"/Buckling" + panelSubFolder, "TRVStiffenerBucklingAggregated", ref nodalResultsTable, xposColIndexes[Level4Nodes.StiffBuckling], loadDef.Presc);
-                    SetTableInChildChildOfStatus(statusObject, nodalResultsTable, "trv. stiffener summary ", "Buckling", MStatusObjectTypes.TrvStiffener, Level4Nodes.StiffBuckling.ToString());
+                    ReadHDF5.Read(h5FileName, @"/Buckling" + panelSubFolder, "TRVStiffenerBucklingAggregated", ref nodalResultsTable, xposColIndexes[Level4Nodes.TrStiffBuckling], loadDef.Presc);
+                    SetTableInChildChildOfStatus(statusObject, nodalResultsTable, "trv. stiffener summary ", "Buckling", MStatusObjectTypes.TrvStiffener, Level4Nodes.TrStiffBuckling.ToString());
 
                     if (progressManager != null)
                     { 
