@@ -1049,8 +1049,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                         progressManager.ReportProgress(-1, "Reading trv. stiffener buckling for '" + panel.Name + "'");
                     }
                     stiffTable = new MTable();
-                    ReadHDF5.Read(h5FileName, "/Buckling" + baseGroup, "TRVStiffenerBucklingAggregated", ref stiffTable, xposColIndexes[Level4Nodes.StiffBuckling], loadDef.Presc);
-                    SetTableInChildChildOfStatus(panelStatus, stiffTable, "trv. stiffener summary ", "Buckling", MStatusObjectTypes.TrvStiffener, Level4Nodes.StiffBuckling.ToString());
+                    ReadHDF5.Read(h5FileName, "/Buckling" + baseGroup, "TRVStiffenerBucklingAggregated", ref stiffTable, xposColIndexes[Level4Nodes.TrStiffBuckling], loadDef.Presc);
+                    SetTableInChildChildOfStatus(panelStatus, stiffTable, "trv. stiffener summary ", "Buckling", MStatusObjectTypes.TrvStiffener, Level4Nodes.TrStiffBuckling.ToString());
 
                     if (progressManager != null)
                     {
