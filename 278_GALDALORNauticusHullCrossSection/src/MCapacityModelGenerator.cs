@@ -1518,7 +1518,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                         {
                             if (cutOut == null)
                                 cutOut = hole;
-                            else
+                            else if (cutOut != hole)
                             {
                                 MPoint aPoint = new MPoint();
                                 thePanel.curNewPoint(cDistBpStart, ref aPoint);
