@@ -57,10 +57,10 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 		public MList<MCell3D> Cells3D { get { return _cells3D; } }
 
 		/// <summary>
-		/// Recalculates only when a positive area is already stored; a zero or negative area is
+		/// Recalculates when no positive area is stored yet; a positive stored area is
 		/// returned as is without recalculation.
 		/// </summary>
-		public double Area { get { if (this._area > MConst.TOLERANCE) this.CalcArea(); return this._area; } set { this._area = value; } }
+		public double Area { get { if (this._area < MConst.TOLERANCE) this.CalcArea(); return this._area; } set { this._area = value; } }
 
 		public bool IsSymmetric { get { return this._isSymmetric; } set { this._isSymmetric = value; } }
 
@@ -603,11 +603,11 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
 				currCenterY = centerY; //does not affect/change the yc and zc...
 				currCenterZ = centerZ;
-				nodeA2helpY = (yO + yB) / 2 - currCenterY;	// Spans from curve center to middle of last link.
-				nodeA2helpZ = (zO + zB) / 2 - currCenterZ;
+				nodeA2helpY = (yA + yB) / 2 - currCenterY;	// Spans from curve center to middle of last link.
+				nodeA2helpZ = (zA + zB) / 2 - currCenterZ;
 
-				distToNodeA2 = Math.Sqrt(Math.Pow((yO + yB) / 2 - currCenterY, 2.0) +
-						Math.Pow((zO + zB) / 2 - currCenterZ, 2.0));
+				distToNodeA2 = Math.Sqrt(Math.Pow((yA + yB) / 2 - currCenterY, 2.0) +
+						Math.Pow((zA + zB) / 2 - currCenterZ, 2.0));
 
 				if (distToNodeA2 > MConst.TOLERANCE)
 				{
@@ -859,7 +859,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 					currNode = currSeg.StartNode;
 				}
 				currSeg = getOtherSegment(currSeg, currNode);
-			} while (currSeg != startSeg);
+			} while (currSeg != null && currSeg != startSeg);
 
 			return true;
 		}
