@@ -18,6 +18,6 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 		public static double DEGPERRAD = 57.29577951308232;
 		public static double MIN_SEGMENT_LENGTH = 1.0;
 		public static double MCurveDistanceNotSet = -1.0;		
-		public static double MMpI = 25.3;		
+		public static double MMpI = 25.4;		
 	}
 }
