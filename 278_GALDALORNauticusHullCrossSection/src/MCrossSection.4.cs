@@ -445,7 +445,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                     {
                         // Row with position exist, get it and update consequently
                         // Check if new zNet value is bigger than the one that exist
-                        if (zReqNetPercentage <= (double)currentRow.Cells[index_zReqNetPercentage] && zReqNet_4 > MConst.TOLERANCE)
+                        if ((zReqNetPercentage <= (double)currentRow.Cells[index_zReqNetPercentage] || (double)currentRow.Cells[index_zReqNet] < MConst.TOLERANCE) && zReqNet_4 > MConst.TOLERANCE)
                         {
                             currentRow.Cells[index_zNet] = zNet_3;
                             currentRow.Cells[index_zReqNet] = zReqNet_4;
@@ -485,7 +485,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                         }
                         if (tankCSRModule)
                         {
-                            if (bf_Percentage <= (double)currentRow.Cells[index_bf_ReqPercentage] && bf_Req > MConst.TOLERANCE)
+                            if ((bf_Percentage <= (double)currentRow.Cells[index_bf_ReqPercentage] || (double)currentRow.Cells[index_bf_Req] < MConst.TOLERANCE) && bf_Req > MConst.TOLERANCE)
                             {
                                 currentRow.Cells[index_bf] = bf;
                                 currentRow.Cells[index_bf_Req] = bf_Req;
@@ -519,7 +519,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
                         // For fatigue the smallest hot-spot value governs. Its percentage is then
                         // taken from this frame's calculation against the fatReq of this frame.
-                        if (fatHotSpot1 <= (double)currentRow.Cells[index_fatHotSpot1] && fatHotSpot1 > MConst.TOLERANCE)
+                        if ((fatHotSpot1 <= (double)currentRow.Cells[index_fatHotSpot1] || (double)currentRow.Cells[index_fatHotSpot1] < MConst.TOLERANCE) && fatHotSpot1 > MConst.TOLERANCE)
                         {
                             currentRow.Cells[index_fatHotSpot1] = fatHotSpot1;
                             currentRow.Cells[index_fatHotSpot1Percentage] = fatHotSpot1Percentage;
@@ -530,7 +530,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                             fatHotSpot1Status = ((double)currentRow.Cells[index_fatHotSpot1] < MConst.TOLERANCE || (double)currentRow.Cells[index_fatHotSpot1Percentage] >= 100.0) ? true : false;
                         }
 
-                        if (fatHotSpot2 <= (double)currentRow.Cells[index_fatHotSpot2] && fatHotSpot2 > MConst.TOLERANCE)
+                        if ((fatHotSpot2 <= (double)currentRow.Cells[index_fatHotSpot2] || (double)currentRow.Cells[index_fatHotSpot2] < MConst.TOLERANCE) && fatHotSpot2 > MConst.TOLERANCE)
                         {
                             currentRow.Cells[index_fatHotSpot2] = fatHotSpot2;
                             currentRow.Cells[index_fatHotSpot2Percentage] = fatHotSpot2Percentage;
