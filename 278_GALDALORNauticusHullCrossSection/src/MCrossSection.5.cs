@@ -404,7 +404,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                     else
                     {
                         // If current total node has minimum net modulus ratio, this node is the dependent node at cs.
-                        if (zPercent <= (double)r1.Cells[Z_Outcome_ID] && newZZ > MConst.TOLERANCE)
+                        if ((zPercent <= (double)r1.Cells[Z_Outcome_ID] || (double)r1.Cells[Z_Target_ID] <= MConst.TOLERANCE) && newZZ > MConst.TOLERANCE)
                         {
                             r1.Cells[Z_Net_ID] = newZ;
                             r1.Cells[Z_Target_ID] = newZZ;
@@ -457,7 +457,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                         }
                         // For fatigue the smaller hotspot value above tolerance governs, paired
                         // with its own percentage and frame.
-                        if (newFatHotSpot1 <= (double)r1.Cells[FH1_Outcome_ID] && newFatHotSpot1 > MConst.TOLERANCE)
+                        if ((newFatHotSpot1 <= (double)r1.Cells[FH1_Outcome_ID] || (double)r1.Cells[FH1_Outcome_ID] <= MConst.TOLERANCE) && newFatHotSpot1 > MConst.TOLERANCE)
                         {
                             r1.Cells[FH1_Outcome_ID] = newFatHotSpot1;
                             r1.Cells[FH1_Outcome_Percent_ID] = fat1Percent;
@@ -467,7 +467,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                         {
                             fat1OK = (double)r1.Cells[FH1_Outcome_ID] < MConst.TOLERANCE || ((double)r1.Cells[FH1_Outcome_Percent_ID] >= 100);
                         }
-                        if (newFatHotSpot2 <= (double)r1.Cells[FH2_Outcome_ID] && newFatHotSpot2 > MConst.TOLERANCE)
+                        if ((newFatHotSpot2 <= (double)r1.Cells[FH2_Outcome_ID] || (double)r1.Cells[FH2_Outcome_ID] <= MConst.TOLERANCE) && newFatHotSpot2 > MConst.TOLERANCE)
                         {
                             r1.Cells[FH2_Outcome_ID] = newFatHotSpot2;
                             r1.Cells[FH2_Outcome_Percent_ID] = fat2Percent;
