@@ -226,10 +226,11 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
           else
           {
             // The worst section modulus is the lowest Za/Zrule percentage seen at this y,z. A
-            // station whose rule value is below tolerance never replaces the stored one. The
+            // station whose rule value is below tolerance never replaces the stored one, and a
+            // stored rule value below tolerance is always replaced by one above it. The
             // modulus, its requirement, its percentage and the x position are swapped together so
             // they always describe the same station.
-            if (ZReqPer <= (double)row.Cells[znetReqPerIndex] && Zrule > MConst.TOLERANCE)
+            if (Zrule > MConst.TOLERANCE && (ZReqPer <= (double)row.Cells[znetReqPerIndex] || (double)row.Cells[znetReqIndex] < MConst.TOLERANCE))
             {
               row.Cells[znetIndex] = Za;
               row.Cells[znetReqIndex] = Zrule;
