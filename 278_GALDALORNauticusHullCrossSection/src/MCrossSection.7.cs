@@ -137,9 +137,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 										// Rows from later positions are matched to the accumulated
 										// rows by the panel, plate and Epp script IDs together;
 										// only the first match is considered, hence the break.
-										if(originalRow.Cells["PanelScriptID"] == newRow.Cells["PanelScriptID"] &&
-										   originalRow.Cells["PlateScriptID"] == newRow.Cells["PlateScriptID"] &&
-										   originalRow.Cells["EppScriptID"] == newRow.Cells["EppScriptID"])
+										if(object.Equals(originalRow.Cells["PanelScriptID"], newRow.Cells["PanelScriptID"]) &&
+										   object.Equals(originalRow.Cells["PlateScriptID"], newRow.Cells["PlateScriptID"]) &&
+										   object.Equals(originalRow.Cells["EppScriptID"], newRow.Cells["EppScriptID"]))
 									{
 										// The merged table keeps, for each plate part, the row
 										// with the largest required thickness over all positions,
@@ -662,7 +662,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
  						List<MPanelReference> thisPanelRefs = new List<MPanelReference>();
  						
  						if(GeometryBase.IntersectionPointsFromCell(currentCrossSectionP, cell3D.Cell2D,
- 						                                           (maxX - minX) / 2, MEnumLineDirection.Horizontal,
+ 						                                           (maxX + minX) / 2, MEnumLineDirection.Horizontal,
  						                                           ref listOfCSRBulk, ref thisPanelRefs) )
  						{
  							foreach (MSegment thisSeg in listOfCSRBulk)
