@@ -150,9 +150,10 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
           if (bWorking)
           {
             // The 0.1 margins keep the reference segment itself out, and each hit must move at
-            // least 0.1 nearer the centreline than the last one kept.
-            if ((SBport == -1) && ((tmpY > Ycurrbroad + 0.1) && (tmpY < y - 0.1)) ||
-                 (SBport == 1) && ((tmpY < Ycurrbroad - 0.1) && (tmpY > y + 0.1)))
+            // least 0.1 nearer the shell than the last one kept. Only hits on the requested side
+            // count; y = 0 counts for both sides.
+            if ((SBport == -1) && ((tmpY > Ycurrbroad + 0.1) && (tmpY < y - 0.1) && (tmpY <= 0.0)) ||
+                 (SBport == 1) && ((tmpY < Ycurrbroad - 0.1) && (tmpY > y + 0.1) && (tmpY >= 0.0)))
             {
               // good so far at least trying
               if ((!mustBe) ||
