@@ -457,8 +457,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 		}
 
 		/// <summary>
-		/// Disposing the writer also closes the MemoryStream, but GetBuffer still works on a closed
-		/// MemoryStream. That is why OpenXMLFromStream reads the buffer rather than the stream.
+		/// Disposing the writer also closes the MemoryStream, but ToArray still works on a closed
+		/// MemoryStream. That is why OpenXMLFromStream reads the array rather than the stream.
 		/// </summary>
 		public MemoryStream SaveXMLToStream()
 		{
@@ -482,9 +482,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			try
 			{
                 IsReadingXML = true;
-				// GetBuffer returns the whole internal array, which can be longer than the written
-				// data, so unused bytes at its end may follow the XML.
-				mStream = new MemoryStream(memoryStream.GetBuffer(), false);
+				// ToArray returns only the written data, so no unused bytes follow the XML.
+				mStream = new MemoryStream(memoryStream.ToArray(), false);
 				crossSectionExtent = (MCrossSectionExtent)serializer.Deserialize(mStream);
 			}
 			catch (Exception ex)
