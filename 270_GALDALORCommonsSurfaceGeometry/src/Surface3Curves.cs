@@ -290,7 +290,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 InternalBoundaries = newFace.InternalBoundaries,
                 CountU = CountU,
                 CountV = CountV,
-                EdgeMaxUDir = EdgeMaxUDir.CopyDegeneratedEdge(newFace.Surface, transInfo),
+                EdgeMaxUDir = EdgeMaxUDir?.CopyDegeneratedEdge(newFace.Surface, transInfo),
                 EdgeMinUDir = edgeMap.GetCopy(EdgeMinUDir),
                 EdgeMaxVDir = edgeMap.GetCopy(EdgeMaxVDir),
                 EdgeMinVDir = edgeMap.GetCopy(EdgeMinVDir),
