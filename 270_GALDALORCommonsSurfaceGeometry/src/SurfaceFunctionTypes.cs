@@ -99,7 +99,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 {
                     type = functionType;
                 }
-                else if (type != functionType)
+                else if (functionType != EnumSurfaceFunctionTypeLevel2.UNDEFINED && type != functionType)
                 {
                     return false;
                 }
