@@ -70,7 +70,7 @@ namespace GALDALOR.Commons.Plugin.Storage.Adapters.Tests
         public void CleanHistory_DropsOldestCheckInsWithTheirCheckOuts()
         {
             _depot.AddItem(Item(), Content("v1"), "first");
-            for (var i = 0; i < 3; i++)
+            for (var i = 0; i < 4; i++)
             {
                 _depot.CheckOut(Item());
                 _depot.CheckIn(Item(), null, "rev" + i);
@@ -79,7 +79,7 @@ namespace GALDALOR.Commons.Plugin.Storage.Adapters.Tests
             _depot.CleanHistory(Item(), 3);
 
             var history = _depot.GetHistory(Item());
-            Assert.Equal(new[] { "first", "CheckOut", "rev1", "CheckOut", "rev2" }, history.Select(h => h.Description).ToArray());
+            Assert.Equal(new[] { "first", "CheckOut", "rev1", "CheckOut", "rev2", "CheckOut", "rev3" }, history.Select(h => h.Description).ToArray());
         }
 
         [Fact]
