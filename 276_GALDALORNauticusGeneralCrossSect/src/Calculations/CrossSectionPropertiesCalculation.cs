@@ -521,13 +521,13 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
 
                                 Vector2D webDirection = stiff.WebDirection;
                                 // AngleBetween gives 0–180 degrees, so a web pointing downwards
-                                // gets 180 added to cover the full circle. The plate slope is set
-                                // perpendicular to the web, 90 degrees less.
+                                // gets 360 minus that angle to cover the full circle. The plate
+                                // slope is set perpendicular to the web, 90 degrees less.
                                 stiffenerProfile.WebSlopeAngleInDegrees = Vector2D.AngleBetween(webDirection, new Vector2D(1, 0));
                                 if (webDirection.Y < 0)
                                 {
                                     // Sign of angle needs to be changed since it goes always from 0-180 degrees
-                                    stiffenerProfile.WebSlopeAngleInDegrees += 180;
+                                    stiffenerProfile.WebSlopeAngleInDegrees = 360 - stiffenerProfile.WebSlopeAngleInDegrees;
                                 }
 
                                 stiffenerProfile.PlateSlopeAngleInDegrees = stiffenerProfile.WebSlopeAngleInDegrees - 90;
