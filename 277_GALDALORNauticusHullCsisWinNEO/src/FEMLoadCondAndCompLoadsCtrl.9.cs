@@ -448,7 +448,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                         if (dialog.isLoadCaseSelected(loadPattern, loadCase, hogSag))
                         {
                             HsrCommandLoad.SetLoadCase((short)dialog.GetLoadCase(loadPattern, loadCase));
-                            HsrCommandLoad.SetIsHoggingCondition(hogSagInt == 1);
+                            HsrCommandLoad.SetIsHoggingCondition(hogSagInt == 2);
 
                             var vbmCorrection = dialog.GetVBMCorrection(loadPattern, loadCase);
                             var vsfCorrection = dialog.GetVSFCorrection(loadPattern, loadCase, hogSag);
