@@ -41,8 +41,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             return "Create Girders";
         }
         /// <summary>
-        /// Exceptions are logged to CsComponent.Errors and swallowed, so a throw still returns
-        /// true; only a false from CreateCSGirders reports failure.
+        /// Exceptions are logged to CsComponent.Errors and swallowed; a throw, like a false from
+        /// CreateCSGirders, reports failure.
         /// </summary>
         public override bool Execute()
         {
@@ -53,6 +53,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             }
             catch (Exception ex)
             {
+                doExecute = false;
                 if (CsComponent != null)
                     CsComponent.Errors.Add(new GALDALOR.Common.Message(ex));
             }
