@@ -167,12 +167,13 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
             try
             {
-                // An exception leaves didExecute true, so the error is reported only through
+                // An exception sets didExecute to false and is reported through
                 // CsComponent.Errors.
                 didExecute = CreateCSStringers(X_Pos);
             }
             catch (Exception exp)
             {
+                didExecute = false;
                 if (CsComponent != null)
                 {
                     CsComponent.Errors.Add(new GALDALOR.Common.Message(exp));
