@@ -46,7 +46,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             return "CreateInnerBottomSide";
         }
         /// <summary>
-        /// Exceptions are logged and swallowed, and the method then returns true; formOpt is always
+        /// Exceptions are logged and swallowed, and the method then returns false; formOpt is always
         /// 0 here.
         /// </summary>
         public override bool Execute()
@@ -58,6 +58,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             }
             catch (Exception ex)
             {
+                doExecute = false;
                 if (CsComponent != null)
                     CsComponent.Errors.Add(new GALDALOR.Common.Message(ex));
             }
