@@ -102,23 +102,28 @@ public class CreatePlate : GeometryBase
 		try
 		{
 			// Journalling and the command list are switched off so the delete is not recorded as a
-			// separate step. They are not restored if DeletePlate throws.
+			// separate step. They are switched back on even if the delete throws.
 			CsComponent!.Commands.DoJournalize = false;
 			CsComponent.Commands.AddToCommandList = false;
-
-			// Steel type is read back before deleting so that a redo recreates the plate with the
-			// type it had.
-			foreach (MPlate p in PlateCreated!.Panel!.Plates)
+			try
 			{
-				if (p.ScriptId == PlateCreated.ScriptId)
+				// Steel type is read back before deleting so that a redo recreates the plate with the
+				// type it had.
+				foreach (MPlate p in PlateCreated!.Panel!.Plates)
 				{
-					SteelType = p.SteelType;
-					break;
+					if (p.ScriptId == PlateCreated.ScriptId)
+					{
+						SteelType = p.SteelType;
+						break;
+					}
 				}
+				CsComponent.Commands.DeletePlate(PlateCreated.ScriptId, PlateCreated.Panel.ScriptId);
 			}
-			CsComponent.Commands.DeletePlate(PlateCreated.ScriptId, PlateCreated.Panel.ScriptId);
-			CsComponent.Commands.AddToCommandList = true;
-			CsComponent.Commands.DoJournalize = true;
+			finally
+			{
+				CsComponent.Commands.AddToCommandList = true;
+				CsComponent.Commands.DoJournalize = true;
+			}
 		}
 		catch
 		{
