@@ -361,8 +361,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 		
 		#region SaveOpenXML
 		/// <summary>
-		/// The stream is left positioned at its end. OpenXMLFromStream reads from the underlying
-		/// buffer instead of this position.
+		/// The stream is left positioned at its end. OpenXMLFromStream reads a copy of the written
+		/// data instead of this position.
 		/// </summary>
 		public MemoryStream SaveXMLToStream()
 		{
@@ -388,7 +388,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 				MPilotObject.IsReadingXML = true;
 
 				//To bypass a problem close to the Epp when reading every second time
-        newmemoryStream = new MemoryStream(memoryStream.GetBuffer(), false);
+				// ToArray returns only the written data, so no unused bytes follow the XML.
+        newmemoryStream = new MemoryStream(memoryStream.ToArray(), false);
 				XmlSerializer thisSerializer = new XmlSerializer(typeof(MCrossSection));
 				thisCrossSection = (MCrossSection)thisSerializer.Deserialize(newmemoryStream);
 			}
