@@ -379,7 +379,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Commands
                     y = mainDim.mB * 1000 / 2;
                     z = d;
                     levLast = 104;
-                    WriteSegment(writer, y, z, 2, levLast, 0, row.mBilgeR.ToString(), "");
+                    WriteSegment(writer, y, z, 2, levLast, 0, row.mBilgeR.ToString(System.Globalization.CultureInfo.InvariantCulture), "");
                 }
 
                 double dDeckKnuckleR = 0;
@@ -395,7 +395,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Commands
                     y = mainDim.mB * 1000 / 2 - dDeckKnuckleR;
                     z = mainDim.mD * 1000;
                     levLast = 106;
-                    WriteSegment(writer, y, z, 2, levLast, 0, dDeckKnuckleR.ToString(), "");
+                    WriteSegment(writer, y, z, 2, levLast, 0, dDeckKnuckleR.ToString(System.Globalization.CultureInfo.InvariantCulture), "");
                 }
 
                 double dHatchW = 0;
