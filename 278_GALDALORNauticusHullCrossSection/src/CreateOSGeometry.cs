@@ -50,12 +50,13 @@ public class CreateOSGeometry : GeometryBase
 		bool result = true;
 		try
 		{
-			// formOpt is always 0 here; an exception from CreateOuterShell leaves result true, so
-			// the error is only seen through CsComponent.Errors.
+			// formOpt is always 0 here; an exception from CreateOuterShell sets result false and
+			// is reported through CsComponent.Errors.
 			result = CreateOuterShell(X_Pos, formOpt);
 		}
 		catch (Exception ex)
 		{
+			result = false;
 			if (CsComponent != null)
 				CsComponent.Errors.Add(new Common.Message(ex));
 		}
