@@ -67,10 +67,11 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             }
             catch (Exception ex)
             {
+                doExecute = false;
                 if (CsComponent != null)
                     CsComponent.Errors.Add(new GALDALOR.Common.Message(ex));
             }
-            // Always true; failures only show up in CsComponent.Errors.
+            // False when an exception was caught; it is reported in CsComponent.Errors.
             return doExecute;
         }
 
