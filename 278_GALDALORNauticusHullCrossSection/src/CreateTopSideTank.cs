@@ -265,7 +265,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
 		/// <summary>
 		/// Exceptions, including the invalid-input ones, go to the component's error list, and
-		/// retVal stays true, so a thrown failure still reports success.
+		/// retVal becomes false, so a thrown failure reports failure.
 		/// </summary>
 		public override bool Execute()
 		{
@@ -277,6 +277,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			}
 			catch (Exception ex)
 			{
+				retVal = false;
 				if (CsComponent != null)
 				{
 					CsComponent.Errors.Add(new Message(ex));
