@@ -675,8 +675,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     // this must be already set - just to be sure
                     cl.mFeAnalysisLoadId = FeAnalysisId.ToString(); // any load condition of analysis type static can't be of rule base lashing or main supporting structur type
                     // This reads as: a non-null type equal to 13, 2 or 3. Only these types get a
-                    // new acceleration and dynamic
-                    // pressure.
+                    // new acceleration and dynamic pressure.
                     if (cl.IsmAnalysisTypeNull() == false && (cl.mAnalysisType == 13 ||// FEM CSR Mixed Rule-/LC-based analysis / Fatigue
                                                                                       //2 is FEI_STATIC(CSR rule-based analysis) fei_fine_mesh(main supporting structure analyses)
                                                                                       //3 is fei_local_mesh (rule based lashing analyses)

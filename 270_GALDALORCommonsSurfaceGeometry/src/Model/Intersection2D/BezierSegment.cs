@@ -58,13 +58,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D
             _p2.Y = p2Y;
 
             // The box spans all four control points, which contain the curve, so it may be larger
-            // than the curve itself.
-            _boundingBox = new BoundingBox();
-            _boundingBox.Reset();
-            _boundingBox.Update(_p0.X, _p0.Y, 0d);
-            _boundingBox.Update(_p1.X, _p1.Y, 0d);
-            _boundingBox.Update(_p2.X, _p2.Y, 0d);
-            _boundingBox.Update(_p3.X, _p3.Y, 0d);
+            // than the curve itself. Deserialization builds it the same way.
+            RebuildBoundingBox(default);
         }
 
         [OnDeserialized]
