@@ -135,9 +135,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                     {
                         arc.RotationDirection = MEnumRotationDirection.Clockwise;
                     }
-                    // The sector is measured from p1, not p2, and vectorAng gives the
+                    // The sector is measured from the arc start p2, and vectorAng gives the
                     // counter-clockwise angle. Clockwise arcs are flipped afterwards.
-                    arc.SectorAngle = vectorAng(p1, arc.Centre, p3);
+                    arc.SectorAngle = vectorAng(p2, arc.Centre, p3);
                 }
                 else if (!(cos_fi > 0.99999))
                 {
@@ -162,11 +162,11 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                         {
                             arc.RotationDirection = MEnumRotationDirection.Clockwise;
                         }
-                        arc.SectorAngle = vectorAng(p1, arc.Centre, p3);
+                        arc.SectorAngle = vectorAng(p2, arc.Centre, p3);
                     }
                     else
                     {
-                        cv = cir2PTan(p1, p2, p3, 1, ref arc);
+                        return cir2PTan(p1, p2, p3, 1, ref arc);
                     }
                 }
 
@@ -422,9 +422,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             arc.EndNode.Y = p3.Y;
             arc.EndNode.Z = p3.Z;
 
-            // Unlike cir2PTan, only the second product is divided by the squared chord length
-            // here, so the test is not scale-free.
-            if (Math.Abs((p2.Y - p1.Y) * (p1.Z - p3.Z) + (p2.Z - p1.Z) * (p3.Y - p1.Y) / ((p3.Y - p1.Y) * (p3.Y - p1.Y) + (p3.Z - p1.Z) * (p3.Z - p1.Z))) < 0.001)
+            // As in cir2PTan, the cross product is divided by the squared chord length, so the
+            // test is scale-free.
+            if (Math.Abs(((p2.Y - p1.Y) * (p1.Z - p3.Z) + (p2.Z - p1.Z) * (p3.Y - p1.Y)) / ((p3.Y - p1.Y) * (p3.Y - p1.Y) + (p3.Z - p1.Z) * (p3.Z - p1.Z))) < 0.001)
             {
                 arc.Centre.Y = 0.0;
                 arc.Centre.Z = 0.0;
@@ -562,8 +562,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             arc.EndNode.Y = arc.Centre.Y - pr * direction * (p2.Z - p3.Z) / length2;
             arc.EndNode.Z = arc.Centre.Z - pr * direction * (p3.Y - p2.Y) / length2;
             t = Math.Acos(((arc.StartNode.Y - arc.Centre.Y) * (arc.EndNode.Y - arc.Centre.Y) + (arc.StartNode.Z - arc.Centre.Z) * (arc.EndNode.Z - arc.Centre.Z)) / (pr * pr));
-            // A clockwise cross product from start to end gives the reflex sweep.
-            if ((arc.StartNode.Y - arc.Centre.Y) * (arc.EndNode.Z - arc.Centre.Z) < (arc.StartNode.Z - arc.Centre.Z) * (arc.EndNode.Y - arc.Centre.Y))
+            // A cross product from start to end against the turn direction gives the reflex sweep.
+            if (direction * ((arc.StartNode.Y - arc.Centre.Y) * (arc.EndNode.Z - arc.Centre.Z) - (arc.StartNode.Z - arc.Centre.Z) * (arc.EndNode.Y - arc.Centre.Y)) < 0.0)
             {
                 t = MConst.TWOPI - t;
             }
@@ -1071,7 +1071,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                                         pip2.Y = pi.Y - (cLin.Segments[i - 1].Centre.Z - pi.Z) * (int)dirHelpPoints;
                                         pip2.Z = pi.Z + (cLin.Segments[i - 1].Centre.Y - pi.Y) * (int)dirHelpPoints;
                                         MSegment args5 = cLin.Segments[i];
-                                        cir3Points(pim1, pi, pip1, ref args5);
+                                        cir2PTan(pip2, pi, pip1, 1, ref args5);
                                         cLin.Segments[i].StartNode.Y = pi.Y;
                                         cLin.Segments[i].StartNode.Z = pi.Z;
                                         cLin.Segments[i].EndNode.Y = pip1.Y;
@@ -1857,7 +1857,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                             e = vectorAng(arc1.StartNode, arc1.Centre, p2);
                         }
 
-                        if (d > e)
+                        if (d < e)
                         {
                             pHelp = p2;
                             p2 = p1;
