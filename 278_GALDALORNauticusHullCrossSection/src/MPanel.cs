@@ -37,8 +37,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         private MPanelCollection<MCutOut> _cutouts = new MPanelCollection<MCutOut>();
         private MEnumForm _form;
         /// <summary>
-        /// Curve lengths from the panel start, keyed by point. Nothing in this class clears it, so
-        /// entries stay for the life of the panel.
+        /// Curve lengths from the panel start, keyed by point. It is cleared when the curve
+        /// distances are updated or the panel is split.
         /// </summary>
         private readonly ConcurrentDictionary<MPoint, double> _curveLengthCache = new ConcurrentDictionary<MPoint, double>();
 
@@ -659,20 +659,22 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
                 MContainerIterator<MEpp> iter = pPlate.Epps.InitIterator();
 
-                nearestEpp = iter.Current();
+                MEpp firstEppOfPlate = iter.Current();
                 MPoint startP = new MPoint();
-                double distToEpp = ((MEpp)nearestEpp).getStartPoint(ref startP).Distance(mousePoint);
+                double distToEpp = firstEppOfPlate.getStartPoint(ref startP).Distance(mousePoint);
 
                 // The first plate's first EPP start point seeds the running minimum. Later plates
                 // only lower it.
                 if (firstEpp == false)
                 {
                     distMin = distToEpp;
+                    nearestEpp = firstEppOfPlate;
                     firstEpp = true;
                 }
                 else if (distToEpp < distMin)
                 {
                     distMin = distToEpp;
+                    nearestEpp = firstEppOfPlate;
                 }
 
                 for (int ii1 = 0; ii1 < ii; ii1++)
@@ -857,6 +859,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
             if (SplitAtSegment(newPanel, segmentAtSplit) != 0)
             {
+                _curveLengthCache.Clear();
                 // Curve distances and linkage are rebuilt on both panels, because their segment
                 // lists have both changed.
                 if (newPanel.Segments.GetItemsInContainer() > 0)
@@ -943,7 +946,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                     p1Prev = default(MEnumLevel1);
                     prevSegmentFromStart = false;
                 }
-                else
+
                 {
                     p1 = pSeg.Level1Position;
                     p2 = pSeg.Level2Position;
@@ -1008,6 +1011,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         /// </summary>
         public void UpdateAllCurveDistances()
         {
+            _curveLengthCache.Clear();
             Segments.updateCurveDistance();
             _plates.updateCurveDistance();
             _cutouts.updateCurveDistance();
