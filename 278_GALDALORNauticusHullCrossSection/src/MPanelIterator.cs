@@ -11,8 +11,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
 		/// <summary>
 		/// Returns the object whose CurveDistance equals testCurveDistance; otherwise LEQ gives the
-		/// last object before it, GEQ the first after it, and NEAREST prefers the one after, then
-		/// the one before. Assumes the list is sorted by CurveDistance.
+		/// last object before it, GEQ the first after it, and NEAREST the closer of the two,
+		/// preferring the one after on a tie. Assumes the list is sorted by CurveDistance.
 		/// </summary>
 		public T getObjectAt(double testCurveDistance, MEnumComparison flag)
 		{ 
@@ -59,10 +59,10 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 					{
 						return null;
 					}
-				// NEAREST does not compare distances: with objects at 1.0 and 5.0 and a test of
-				// 1.1, it returns the one at 5.0.
+				// NEAREST compares distances: with objects at 1.0 and 5.0 and a test of
+				// 1.1, it returns the one at 1.0.
 				case MEnumComparison.NEAREST:
-					if (bAfter)
+					if (bAfter && (!bBefore || findAfter.CurveDistance - testCurveDistance <= testCurveDistance - findBefore.CurveDistance))
 					{
 						return findAfter;
 					}
