@@ -248,7 +248,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
 		/// <summary>
 		/// Writes a call line like "CS.P1.Method(\"a\",2);"; strings are quoted, other arguments
-		/// use ToString with the current culture.
+		/// are formatted with the invariant culture.
 		/// </summary>
 		public virtual void __ScriptMethod(string nameP, params object[] args)
 		{
@@ -272,7 +272,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 					{
 						sb.Append("\"");
 					}
-					sb.Append( argument.ToString());
+					sb.Append( Convert.ToString(argument, CultureInfo.InvariantCulture));
 					if( argument.GetType() == typeof(string))
 					{
 						sb.Append("\"");
