@@ -136,8 +136,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             double newCurveDistance = MConst.MCurveDistanceNotSet; //We do not know the curve distance because the panel has not been built
             init(panel, start, end, newCurveDistance, newForm, newRadius, newRotDirection);
 
-            // The seven-argument constructor below does not set these IDs, so segments built
-            // through it keep the int default of 0. That value counts as an override in
+            // Both constructors set these IDs, since the int default of 0 counts as an override in
             // IsCsisCompartmentsUsedForOverride.
             LeftSideCsisCompartmentID = -1;
             RightSideCsisCompartmentID = -1;
@@ -182,6 +181,9 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             _rotationDirection = newRotDirection;
 
             init(panel, start, end, newCurveDistance, newForm, newRadius, newRotDirection);
+
+            LeftSideCsisCompartmentID = -1;
+            RightSideCsisCompartmentID = -1;
         }
 
         public override MPoint Position
@@ -410,9 +412,10 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         public void MoveToPanel(MPanel newPanel)
         {
             // The segment leaves the old panel's list before it joins the new one. Its Panel
-            // property is not reassigned here.
+            // property then points to the new panel.
             Panel.Segments.Detach(this);
             newPanel.Segments.Add(this);
+            Panel = newPanel;
         }
 
         public override void Remove()
