@@ -135,7 +135,6 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             bool saveSkipScripting = MPilotObject.SkipScripting;
             MPilotObject.SkipScripting = true;
             Panel = aPanel;
-            aPanel.Stiffeners.Add(this);
             Properties.AngleWeb = angleWeb;
             Properties.StType = newType;
             Properties.h = fHeight;
@@ -144,6 +143,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             
             CurveDistance = aPanel.curLen(startAndResult);
             
+            aPanel.Stiffeners.Add(this);
             DistRef = distRef;
             
             Material.Parent = this;
@@ -668,9 +668,8 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 }
                 else
                 { 
-                    // Without a node rightFix is still 0, so this is negative and the clamp below
-                    // turns it into zero.
-                    rightSpc = rightFix - x;
+                    // Without a node or neighbour the span runs to the panel end.
+                    rightSpc = Panel.curLen(Panel.EndPoint) - x;
                 }   
             } 
             else 
@@ -678,7 +677,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 double n2;
                 // A right node nearer than the next stiffener bounds the right span instead of the
                 // stiffener.
-                if (rightFix < nextStiff.CurveDistance) 
+                if (rightMainNode != null && rightFix < nextStiff.CurveDistance) 
                 {
                     nodeRight.SetCoordinates(rightMainNode);
                     n2 = rightFix;
