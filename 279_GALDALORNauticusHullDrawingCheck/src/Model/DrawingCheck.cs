@@ -359,20 +359,20 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
                 // A write time more than one second after export counts as a change by the rule
                 // calculator. The tolerance keeps the export's own write from triggering a
                 // read-back.
+                DateTime madeAt = _timeOfTempModelMade;
                 TimeSpan ts = File.GetLastWriteTime(internalFile) - _timeOfTempModelMade;
                 if (ts.TotalSeconds > 1)
                 {
                     ClassicHelpers.UpdateCurvesFromRuleCalculator(internalFile);
-                    // The timestamp is reset after each read-back, so the compartments-and-loads
-                    // check below compares against this new time. A loads file written before this
-                    // moment is then skipped.
+                    // The timestamp is reset after each read-back. The compartments-and-loads
+                    // check below still compares against the time of export.
                     _timeOfTempModelMade = DateTime.Now;
                 }
                 internalFile = Path.Combine(tempModelDir, "CSIS", CsisCompAndLoads.DefaultFileName);
                 DateTime changed = File.GetLastWriteTime(internalFile);
                 // Unlike the curves file, this check has no one-second tolerance, so any write
                 // after the stored time triggers a read-back.
-                if (_timeOfTempModelMade < changed)
+                if (madeAt < changed)
                 {
                     ClassicHelpers.UpdateComparmentsAndLoadsFromRuleCalculator(internalFile);
                     _timeOfTempModelMade = DateTime.Now;
