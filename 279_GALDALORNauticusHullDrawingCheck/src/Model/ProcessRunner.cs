@@ -56,8 +56,8 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
         {
             var returnMessage = "";
 
-            // The handle is stored before Start so IsRunning and the running check see it even if
-            // Start returns false.
+            // The handle is stored before Start so IsRunning and the running check see it; it is
+            // cleared again if Start returns false.
             _process = new Process();
             if (!string.IsNullOrWhiteSpace(arguments))
                 _process.StartInfo.Arguments = arguments;
@@ -72,7 +72,10 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
 
             bool isOK = _process.Start();
             if (isOK == false)
+            {
                 returnMessage = "Unable to start process";
+                _process = null;
+            }
 
             return returnMessage;
         }
