@@ -391,6 +391,7 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
             if (DS == null)
             {
                 Status = "No calculations.";
+                UpdatePieGraphic(0, 0, 0);
                 return;
             }
             var num = 0;
