@@ -175,7 +175,7 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.UserControls
 
                             // Holding left Ctrl while selecting shows a bitmap selection icon that
                             // depends on the bitmap, instead of the bitmap itself.
-                            if (Keyboard.GetKeyStates(Key.LeftCtrl) == KeyStates.Down)
+                            if ((Keyboard.GetKeyStates(Key.LeftCtrl) & KeyStates.Down) == KeyStates.Down)
                             {
                                 GrBitmapSelectIcon gBitmapIcon = new GrBitmapSelectIcon();
                                 gBitmapIcon.Dependencies.Add(gBitmap);
