@@ -73,6 +73,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
         public override void Generate(ICollection<IViewCase> viewCases)
         {
             Clear();
+            objectNameLabelsGenerated = false;
+            normalVectorLabelsGenerated = false;
+            coordinatesLabelsGenerated = false;
             if (face.Geometry == null)
             {
                 return;
