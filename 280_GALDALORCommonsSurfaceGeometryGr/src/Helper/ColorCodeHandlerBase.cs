@@ -338,12 +338,11 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Helper
         {
             // Nothing to highlight until a colour coding has set the colour table and found plot
             // targets.
-            if (this.ColorTable == null || this.PlotTargets.Count <= 0)
+            if (this.ColorTable == null || this.PlotTargets.Count <= 0 || this.ColorPlot.Data == null)
                 return;
 
             // The colour map is rebuilt from the stored plot data and colour table, so
-            // highlighting reflects the last PerformColorCoding call; if ColorPlot.Data is null
-            // this throws.
+            // highlighting reflects the last PerformColorCoding call.
             var colorMap = this.ColorPlot.Data.ToDictionary(value => value.Key, value => MapColor(ColorTable, value.Value));
 
             OBBEBEX.One.Graphics.Color colorMeshNotPartOfColorCoding = ColorMeshNotPartOfColorCoding;
