@@ -100,9 +100,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Helper
 
         private bool CanSplitIntoPages(int count)
         {
-            // Items are paged only when there are more than fit, and at least 2 rows are
-            // available.
-            return MaxNumberOfEntries >= 2 && count > MaxNumberOfEntries;
+            // Items are paged only when there are more than fit, at least 2 rows are
+            // available, and at least one row is left for entries beside the page selection rows.
+            return MaxNumberOfEntries >= 2 && MaxNumberOfEntries > NoOfRowsForPageSelection && count > MaxNumberOfEntries;
         }
 
         public int GetNumberOfPages(Collection<LegendItem> legendItems)
