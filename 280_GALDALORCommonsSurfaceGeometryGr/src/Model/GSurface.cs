@@ -670,6 +670,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
         public override string GetTooltipText()
         {
             //On mouse over -> use external name in a tooltip :
+            if (SurfaceConcept == null)
+            {
+                return _surface.Name + "\n" + GetBoundingBoxTooltip(_surface.BoundingBox);
+            }
             return SurfaceConcept.Name + "\n" + GetBoundingBoxTooltip(SurfaceConcept.Surface.BoundingBox);
         }
 
