@@ -884,7 +884,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
                 Primitive3D.CreateLinesBoundaryEdgesColorFromParentCount(factory, parent, refL, moveFractionTowardsBbCentre: 0);
             }
 
-            meshGeometryModel.Tag = new SurfaceTag(refFace.Faces[0]);
+            if (meshGeometryModel != null)
+            {
+                meshGeometryModel.Tag = new SurfaceTag(refFace.Faces[0]);
+            }
 
             return meshGeometryModel;
         }
