@@ -340,7 +340,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
                     else if (parentCount < -1) 
                     {
                         // negative number indicates that the number of coedge shall be equal to or higher, not exact as usual positive number
-                        if ((foundEdge.CoEdges.Count * -1) < parentCount) // a face has 2 coedges with curve and surface
+                        if ((foundEdge.CoEdges.Count * -1) > parentCount) // a face has 2 coedges with curve and surface
                             continue;
                     }
 
