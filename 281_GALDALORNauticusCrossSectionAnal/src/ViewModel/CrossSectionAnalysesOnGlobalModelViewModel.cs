@@ -189,6 +189,7 @@ public class CrossSectionAnalysesOnGlobalModelViewModel : Observable
         finally
         {
             _isStartingCalculation = false;
+            DeleteCommand.RaiseCanExecuteChanged();
         }
     }
 
