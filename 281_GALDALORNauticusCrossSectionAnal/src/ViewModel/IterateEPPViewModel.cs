@@ -99,9 +99,9 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel
                 else
                 {
                     // With no profiles selected in any library, a flat bar of 100 x 10.0 is used
-                    // as the only choice. This goes through the setter, so ChangeProfile runs here
-                    // as well.
-                    SelectedProfile = "FB 100 x 10.0";
+                    // as the only choice. The backing field is set directly, so ChangeProfile does
+                    // not run here.
+                    _selectedProfile = "FB 100 x 10.0";
                     _previousProfile = SelectedProfile;
 
                     ProfileShortList.Add("FB 100 x 10.0");
