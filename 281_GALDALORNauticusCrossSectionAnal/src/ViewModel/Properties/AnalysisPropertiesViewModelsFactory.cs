@@ -65,8 +65,8 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties
       }
 
       /// <summary>
-      /// Requires the Rv5 rules in every case; a shuttle tanker counts only if the ship is also a
-      /// container carrier, while either main-production-vessel type counts alone.
+      /// Requires the Rv5 rules in every case; a container carrier or a shuttle tanker counts, as
+      /// does either main-production-vessel type.
       /// </summary>
       private bool IsContainerOrMPV
       {
@@ -76,7 +76,7 @@ namespace GALDALOR.Nauticus.CrossSectionAnalysesPlugin.ViewModel.Properties
                          (_applicableRulesProvider.ApplicableRules.ShipTypeRv5 ==
                           ShipTypeRv5.OtherMainProductionVessel);
 
-            bool isShuttleTanker = _applicableRulesProvider.ApplicableRules.IsContainerCarrier &&
+            bool isShuttleTanker = _applicableRulesProvider.ApplicableRules.IsContainerCarrier ||
                                    _applicableRulesProvider.ApplicableRules.ShipTypeRv5 == ShipTypeRv5.Shuttletanker;
 
             return _applicableRulesProvider.ApplicableRules.IsGalreTo && (isShuttleTanker || isMpv);
