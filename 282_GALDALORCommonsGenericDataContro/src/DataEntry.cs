@@ -290,9 +290,9 @@ public class DataEntry : CompositeConcept
         get => _comboBoxItemsSource;
         set
         {
-            // The comparison calls Equals on the incoming value. The same pattern is used by the
+            // The comparison uses ==, so null is accepted. The same pattern is used by the
             // other combo box, table item, visibility and tooltip setters.
-            if (value.Equals(_comboBoxItemsSource))
+            if (value == _comboBoxItemsSource)
                 return;
 
             SetValue(ref _comboBoxItemsSource, value, () => ComboBoxItemsSource);
@@ -306,7 +306,7 @@ public class DataEntry : CompositeConcept
         get => _comboBoxSelectedValuePath;
         set
         {
-            if (value.Equals(_comboBoxSelectedValuePath))
+            if (value == _comboBoxSelectedValuePath)
                 return;
 
             SetValue(ref _comboBoxSelectedValuePath, value, () => ComboBoxSelectedValuePath);
@@ -320,7 +320,7 @@ public class DataEntry : CompositeConcept
         get => _comboBoxSelectedValue;
         set
         {
-            if (value.Equals(_comboBoxSelectedValue))
+            if (value == _comboBoxSelectedValue)
                 return;
 
             SetValue(ref _comboBoxSelectedValue, value, () => ComboBoxSelectedValue);
@@ -334,7 +334,7 @@ public class DataEntry : CompositeConcept
         get => _comboBoxSelectedItem;
         set
         {
-            if (value.Equals(_comboBoxSelectedItem))
+            if (value == _comboBoxSelectedItem)
                 return;
 
             SetValue(ref _comboBoxSelectedItem, value, () => ComboBoxSelectedItem);
@@ -348,7 +348,7 @@ public class DataEntry : CompositeConcept
         get => _comboBoxDisplayMemberPath;
         set
         {
-            if (value.Equals(_comboBoxDisplayMemberPath))
+            if (value == _comboBoxDisplayMemberPath)
                 return;
 
             SetValue(ref _comboBoxDisplayMemberPath, value, () => ComboBoxDisplayMemberPath);
@@ -362,7 +362,7 @@ public class DataEntry : CompositeConcept
         get => _tableSelectedItem;
         set
         {
-            if (value.Equals(_tableSelectedItem))
+            if (value == _tableSelectedItem)
                 return;
 
             SetValue(ref _tableSelectedItem, value, () => TableSelectedItem);
@@ -432,7 +432,7 @@ public class DataEntry : CompositeConcept
         get => _isVisible;
         set
         {
-            if (value.Equals(_isVisible))
+            if (value == _isVisible)
                 return;
 
             SetValue(ref _isVisible, value, () => IsVisible);
@@ -460,7 +460,7 @@ public class DataEntry : CompositeConcept
         get => _tooltip;
         set
         {
-            if (value.Equals(_tooltip))
+            if (value == _tooltip)
                 return;
 
             SetValue(ref _tooltip, value, () => Tooltip);
@@ -602,7 +602,7 @@ public class DataEntry : CompositeConcept
             int subStartIndex;
             if (indexOf > -1)
             {
-                subStartIndex = propertyName.Substring(0, propertyName.Length - indexOf).LastIndexOf('.');
+                subStartIndex = propertyName.Substring(0, indexOf).LastIndexOf('.');
             }
             else
             {
@@ -624,7 +624,7 @@ public class DataEntry : CompositeConcept
             // runs to the end of the name.
             if (indexOf > subStartIndex)
                 resourceEntry = new ResourceEntry(resourceManager,
-                    propertyName.Substring(subStartIndex, propertyName.Length - indexOf) + propertyExtension);
+                    propertyName.Substring(subStartIndex, indexOf - subStartIndex) + propertyExtension);
             else
                 resourceEntry =
                     new ResourceEntry(resourceManager, propertyName.Substring(subStartIndex) + propertyExtension);
