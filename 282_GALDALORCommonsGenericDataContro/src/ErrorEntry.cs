@@ -28,7 +28,9 @@ public class ErrorEntry
         // Null or empty never matches. Identical text matches without parsing; otherwise both are
         // parsed as numbers in the current culture, so "2.50" can equal "2.5".
         return !string.IsNullOrEmpty(_flagedValue) && !string.IsNullOrEmpty(newValue) &&
-               (_flagedValue == newValue || Convert.ToDouble(_flagedValue) == Convert.ToDouble(newValue));
+               (_flagedValue == newValue || (double.TryParse(_flagedValue, out double flagedNumber) &&
+                                             double.TryParse(newValue, out double newNumber) &&
+                                             flagedNumber == newNumber));
     }
 
     public System.Windows.Controls.TextBox? TextBox { get; set; }
