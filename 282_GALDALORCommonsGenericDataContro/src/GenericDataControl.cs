@@ -327,15 +327,15 @@ namespace GALDALOR.Commons.GenericDataControl
                             if (!string.IsNullOrEmpty(itemGroup.IsVisible))
                             {
                                 if (itemGroup.IsVisible.ToLower() == "true")
-                                    _gridContent.RowDefinitions[i + AddTextRows].Height = new GridLength(1, GridUnitType.Star);
+                                    rowDef4.Height = new GridLength(1, GridUnitType.Star);
                                 else if (itemGroup.IsVisible.ToLower() == "false")
-                                    _gridContent.RowDefinitions[i + AddTextRows].Height = new GridLength(0);
+                                    rowDef4.Height = new GridLength(0);
                                 else
                                 {
                                     Binding VisibilityBinding = new Binding(itemGroup.IsVisible);
                                     VisibilityBinding.Converter = new BooleanToGridRowHeightConverter();
 
-                                    _gridContent.RowDefinitions[i + AddTextRows].SetBinding(RowDefinition.HeightProperty, VisibilityBinding);
+                                    rowDef4.SetBinding(RowDefinition.HeightProperty, VisibilityBinding);
                                 }
                             }
 
@@ -2321,6 +2321,7 @@ namespace GALDALOR.Commons.GenericDataControl
             if (dynamicRows)
             {
                 themedDataGrid.ContextMenu = ContextMenu4Table();
+                themedDataGrid.CommandBindings.Add(new CommandBinding(GlobalCommands.NewTableRow, Command_NewTableRow, Command_CanNewTableRow));
 
                 themedDataGrid.CanUserDeleteRows = true;
                 themedDataGrid.CanUserAddRows = true;
@@ -2444,10 +2445,8 @@ namespace GALDALOR.Commons.GenericDataControl
 
         private ContextMenu ContextMenu4Table()
         {
-            // New is handled by Command_NewTableRow and Command_CanNewTableRow, registered at
-            // class level for GenericThemedDataGrid.
-            CommandManager.RegisterClassCommandBinding(typeof(GenericThemedDataGrid),
-                new CommandBinding(GlobalCommands.NewTableRow, Command_NewTableRow, Command_CanNewTableRow));
+            // New is handled by Command_NewTableRow and Command_CanNewTableRow, bound on each
+            // interactive table in LeftTable.
 
             var contextMenu = new ContextMenu();
 
@@ -2570,13 +2569,13 @@ namespace GALDALOR.Commons.GenericDataControl
             if (dynamicRows) comboBoxTemplate.SetValue(Control.IsTabStopProperty, false);
 
             if (dataEntry.IsReadOnly == "true")
-                comboBoxTemplate.SetValue(ComboBox.IsReadOnlyProperty, true);
+                comboBoxTemplate.SetValue(UIElement.IsEnabledProperty, false);
             else if (dataEntry.IsReadOnly == "false")
-                comboBoxTemplate.SetValue(ComboBox.IsReadOnlyProperty, false);
+                comboBoxTemplate.SetValue(UIElement.IsEnabledProperty, true);
             else if (!string.IsNullOrEmpty(dataEntry.IsReadOnly))
             {
-                Binding bindingReadOnly = new Binding(dataEntry.IsReadOnly);
-                comboBoxTemplate.SetBinding(ComboBox.IsReadOnlyProperty, bindingReadOnly);
+                Binding bindingReadOnly = new Binding(dataEntry.IsReadOnly) { Converter = new NegateBoolConverter() };
+                comboBoxTemplate.SetBinding(UIElement.IsEnabledProperty, bindingReadOnly);
             }
 
             if (dynamicRows)
@@ -2669,8 +2668,8 @@ namespace GALDALOR.Commons.GenericDataControl
                     ((DataGridColumn)numericColumn).IsReadOnly = false;
                 else if (!string.IsNullOrEmpty(dataEntry.IsReadOnly))
                 {
-                    Binding binding = new Binding(dataEntry.IsReadOnly);
-                    ((DependencyObject)numericColumn).SetValue(DataGridColumn.IsReadOnlyProperty, binding);
+                    Binding binding = new Binding("DataContext." + dataEntry.IsReadOnly) { Source = this };
+                    BindingOperations.SetBinding(numericColumn, DataGridColumn.IsReadOnlyProperty, binding);
                 }
             }
             else
@@ -2738,6 +2737,11 @@ namespace GALDALOR.Commons.GenericDataControl
                     ((DataGridColumn)numericColumn).IsReadOnly = true;
                 else if (dataEntry.IsReadOnly == "false")
                     ((DataGridColumn)numericColumn).IsReadOnly = false;
+                else if (!string.IsNullOrEmpty(dataEntry.IsReadOnly))
+                {
+                    Binding bindingReadOnly = new Binding("DataContext." + dataEntry.IsReadOnly) { Source = this };
+                    BindingOperations.SetBinding(numericColumn, DataGridColumn.IsReadOnlyProperty, bindingReadOnly);
+                }
             }
             else
             {
