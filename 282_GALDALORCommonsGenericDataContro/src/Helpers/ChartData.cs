@@ -261,8 +261,8 @@ namespace GALDALOR.Commons.GenericDataControl.Helpers
             // below yields a step of 0.
             if (Math.Abs(uMin - uMax) < 0.00001)
             {
-                uMin = uMin - uMin / 10;
-                uMax = uMax + uMax / 10;
+                uMin = uMin - Math.Abs(uMin) / 10;
+                uMax = uMax + Math.Abs(uMax) / 10;
             }
 
             double temp = Math.Abs(uMax);
