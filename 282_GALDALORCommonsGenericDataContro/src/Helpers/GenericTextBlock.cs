@@ -122,10 +122,9 @@ namespace GALDALOR.Commons.GenericDataControl.Helpers
         /// <param name="dataEntry">Data entry containing defined caption</param>
         public static GenericTextBlock CreateCaptionWithTooltip(DataEntry dataEntry)
         {
-            // CreateCaption may return null, so a null Caption with a non-null TooltipCaption
-            // throws here.
+            // CreateCaption may return null, in which case no tooltip is attached.
             GenericTextBlock textBlock = CreateCaption(dataEntry);
-            if (dataEntry.TooltipCaption != null)
+            if (textBlock != null && dataEntry.TooltipCaption != null)
             {
                 textBlock.ToolTip = Create(dataEntry.TooltipCaption.List, "FieldTooltip", false);
             }
