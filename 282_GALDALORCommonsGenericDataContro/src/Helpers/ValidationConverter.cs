@@ -178,8 +178,7 @@ namespace GALDALOR.Commons.GenericDataControl.Helpers
 			switch (Kind)
 			{
 				case EKind.EKind_EQ:
-                    retVal = value != strValue;
-                    retVal = true;
+                    retVal = value == strValue;
 					break;
                 case EKind.EKind_NE:
                     retVal = value != strValue;
@@ -214,8 +213,8 @@ namespace GALDALOR.Commons.GenericDataControl.Helpers
 					break;
 				case ValidationRuleValueKind.EType.EKind_string:
                     {
-						double db = (double)value;
-						if (_valueKind.IsErrorDouble(db))
+						string str = value as string;
+						if (_valueKind.IsErrorString(str))
 							return new ValidationResult(false, _valueKind.errorText);
 					}
 					break;
