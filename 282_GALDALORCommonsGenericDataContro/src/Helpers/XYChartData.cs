@@ -302,8 +302,8 @@ namespace GALDALOR.Commons.GenericDataControl.Helpers
             // gives negative infinity.
             if (Math.Abs(uMin - uMax) < 1e-5)
             {
-                uMin = uMin - uMin / 10.0;  //allowed y axis value 10% below the minimal y axis value 
-                uMax = uMax + uMax / 10.0;  //allowed y axis value 10% above the maximal y axis value 
+                uMin = uMin - Math.Abs(uMin) / 10.0;  //allowed y axis value 10% below the minimal y axis value 
+                uMax = uMax + Math.Abs(uMax) / 10.0;  //allowed y axis value 10% above the maximal y axis value 
 
             }
 
