@@ -112,8 +112,8 @@ namespace GALDALOR.Commons.GenericDataControl.Messages
         {
             if(genericDataControlBulkPrint.Ancestors.Count == 0)
             {
-                // An empty message returns here, before the unsubscribe below, so this instance
-                // stays subscribed.
+                // An empty message prints nothing, and this instance handles no further messages.
+                this._eventAggregator.Unsubscribe(this.subscriptionToken);
                 return;
             }
 
