@@ -276,7 +276,8 @@ namespace GALDALOR.Commons.GenericDataControl.Messages
                 if (genericDataControlDump.Ancestors.Count == 0)
                 {
                     DumpFile.WriteLine("Dump: no controls to dump");
-                    // This return skips the unsubscribe at the end.
+                    // This instance handles no further messages.
+                    _eventAggregator.Unsubscribe(subscriptionToken);
                     return;
                 }
             }
