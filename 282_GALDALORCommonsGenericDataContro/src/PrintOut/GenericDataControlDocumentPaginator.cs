@@ -212,6 +212,10 @@ namespace GALDALOR.Commons.GenericDataControl.PrintOut
 
                 int currentRow = 0;
 
+                Panel previousParent = control.Parent as Panel;
+                if (previousParent != null)
+                    previousParent.Children.Remove(control);
+
                 Grid borderControl = new Grid();
                 borderControl.DataContext = _documentOnPage[pageNumber].Source.DataContext;
 
@@ -521,6 +525,8 @@ namespace GALDALOR.Commons.GenericDataControl.PrintOut
                 TOCEntry tocEntry = new TOCEntry() { Chapter = document.Title, Page = _pageCount };
                 TOC.Add(tocEntry);
 
+                currentHeight = 0;
+
                 if (!string.IsNullOrEmpty(document.Title))
                 {
                     ContentControl header = new ContentControl();
@@ -549,6 +555,7 @@ namespace GALDALOR.Commons.GenericDataControl.PrintOut
                 for (int itemIndex = 0; itemIndex < document.Source.Children.Count - 1; itemIndex += 2)
                 {
                     double totalHeight = 0;
+                    int blockStart = itemIndex;
 
                     List<string> listofBookmark = new List<string>();
 
@@ -591,14 +598,14 @@ namespace GALDALOR.Commons.GenericDataControl.PrintOut
 
                     totalHeight += MeasureHeight(borderControl);
 
-                    // A page break is only taken when itemIndex is above 0, so the first block of
+                    // A page break is only taken when blockStart is above 0, so the first block of
                     // a document always stays on its page even if it is taller than the page.
                     // ConstructPage then scales it down to fit. The break index totalRow +
-                    // itemIndex is the flat row where the new page starts, which is the first
+                    // blockStart is the flat row where the new page starts, which is the first
                     // separator of the block.
-                    if ((currentPageHeight - totalHeight) < 0 && itemIndex > 0)
+                    if ((currentPageHeight - totalHeight) < 0 && blockStart > 0)
                     {
-                        _pageBreakBefore.Add(totalRow + itemIndex);
+                        _pageBreakBefore.Add(totalRow + blockStart);
                         _documentOnPage.Add(document);
                         ++_pageCount;
                         // The block that overflowed opens the new page, so its height is already
