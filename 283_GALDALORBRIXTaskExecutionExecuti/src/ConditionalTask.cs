@@ -89,7 +89,10 @@ namespace GALDALOR.BRIX.TaskExecution.ExecutionModel
 				scope.Update();
 				throw new TaskException(this, scope, "Task faulted during execution", e);
 			}
-			Scope.Current = parentScope;
+			finally
+			{
+				Scope.Current = parentScope;
+			}
 
 			PostExecute(scope, context);
 
