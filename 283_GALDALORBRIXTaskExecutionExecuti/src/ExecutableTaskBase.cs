@@ -313,6 +313,7 @@ namespace GALDALOR.BRIX.TaskExecution.ExecutionModel
 		{
 			add
 			{
+				_taskStatusChanged += value;
 				// Each subscription registers a new wrapper that raises the whole event, so
 				// subscribing twice delivers each status change twice to every handler.
 				TaskProgressNotification tpn = (task, context, eventType, progress, message, attachment) => 
@@ -469,8 +470,7 @@ namespace GALDALOR.BRIX.TaskExecution.ExecutionModel
 			scope.State = TaskProgressEventType.TaskProgress;
 
 			// Scope.Current is swapped so nested code and EventsAreSuppressed see this scope; it
-			// is restored only on success, so after a fault Scope.Current still points at this
-			// scope.
+			// is restored to the parent scope whether the task succeeds or faults.
 			var parentScope = Scope.Current;
 			Scope.Current = scope;
 			try
@@ -512,7 +512,10 @@ namespace GALDALOR.BRIX.TaskExecution.ExecutionModel
 				scope.Update();
 				throw new TaskException(this, scope, "Task faulted during execution", e);
 			}
-			Scope.Current = parentScope;
+			finally
+			{
+				Scope.Current = parentScope;
+			}
 			PostExecute(scope, context);
 			// insure progress set to 100% before completed state set.
 			scope.Progress = 1.0d;
