@@ -243,7 +243,10 @@ namespace GALDALOR.BRIX.TaskExecution.ExecutionModel
             
             // Weighted average, e.g. children at 0.5 with duration 3 and 1.0 with weight 1 give
             // (0.5*3 + 1.0*1) / 4 = 0.625.
-            foreach (IScope nested in this.nestedScopes)
+            IScope[] nestedSnapshot;
+            lock (this.nestedScopes)
+                nestedSnapshot = this.nestedScopes.ToArray();
+            foreach (IScope nested in nestedSnapshot)
             {
                 // Depth-first: each child aggregates its own children before its value is read.
                 nested.AggregateProgress();
