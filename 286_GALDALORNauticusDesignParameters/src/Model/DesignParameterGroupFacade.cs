@@ -119,9 +119,10 @@ namespace GALDALOR.Nauticus.DesignParameters.Plugin.Model
                     _designParameterRoot.Children.Count(
                         x => string.Equals(x.Name, destinationGroup, StringComparison.InvariantCulture));
                 
-                // With exactly one group named destinationGroup, the whole group is renamed
-                // instead of moving the single parameter.
-                if (destGroupCount == 1)
+                // When the single group named destinationGroup holds only this parameter and no
+                // group has the new name, the group is renamed instead of moving the parameter.
+                if (destGroupCount == 1 && FindGroup(destinationGroup).Children.Count == 1 &&
+                    FindGroup(parameterToMove.GroupName) == null)
                 {
                     // only one, rename this group!
                     var group = FindGroup(destinationGroup);
@@ -143,12 +144,12 @@ namespace GALDALOR.Nauticus.DesignParameters.Plugin.Model
         private void RemoveEmptyGroups()
         {
             // Iterates a snapshot because groups are removed inside the loop. SetParent(null) is
-            // called on every group, including those kept.
+            // called only on the groups that are removed.
             foreach (var group in _designParameterRoot.Children.ToList())
             {
-                group.SetParent(null);
                 if (group.Children.Count == 0)
                 {
+                    group.SetParent(null);
                     _designParameterRoot.Children.Remove(group);
                 }
             }
