@@ -16,7 +16,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCheckAnalysesPlugin.Model
         {
             // Application.Current is read on every call, so the dispatcher of the running
             // application is always used.
-            Dispatcher dispatcher = Application.Current.Dispatcher;
+            Dispatcher dispatcher = Application.Current?.Dispatcher;
 
             // Runs inline when there is no dispatcher or the caller is already on its thread;
             // otherwise blocks until the dispatcher thread has run the action.
