@@ -35,9 +35,10 @@ namespace GALDALOR.Nauticus.Hull.RuleCheckAnalysesPlugin
 
         public void InitializeSession()
         {
-            // Only the edit view list is cleared, so each further session appends another
-            // RCA_Properties to PropertyControlEntries.
+            // Both lists are cleared, so each session holds one view entry and one
+            // RCA_Properties in PropertyControlEntries.
             EditViewEntries.Clear();
+            PropertyControlEntries.Clear();
 
             RCA_View view = new RCA_View {
                 Commands = _commands,
