@@ -1456,8 +1456,31 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
             }
             double width = (startNode ? GetHardCornerElementWidth(fromToCorners, isFirstHardCorner: true, hardCornerExtentFactor, corrosionFraction) : 0.0);
             double width2 = (endNode ? GetHardCornerElementWidth(fromToCorners, isFirstHardCorner: false, hardCornerExtentFactor, corrosionFraction) : 0.0);
-            // These record -1 and 0 before the count, so IndexFirstStiffener and NStiffeners never
-            // hold the counted values.
+            foreach (MStiffener stiffener in panel.Stiffeners)
+            {
+                if (stiffener.CurveDistance > blockCurveDistEnd)
+                {
+                    break;
+                }
+                iCount++;
+                if (stiffener.CurveDistance >= blockCurveDistStart && stiffener.CurveDistance <= blockCurveDistEnd)
+                {
+                    if (startNode && stiffener.CurveDistance - blockCurveDistStart < width / 2.0)
+                    {
+                        continue;
+                    }
+                    if (endNode && blockCurveDistEnd - stiffener.CurveDistance < width2 / 2.0)
+                    {
+                        continue;
+                    }
+                    if (firstStiffener < 0)
+                    {
+                        firstStiffener = iCount;
+                    }
+                    nStiffeners++;
+                }
+            }
+            // These record the values counted over the block extents.
             fromToCorners.IndexFirstStiffener = firstStiffener;
             fromToCorners.NStiffeners = nStiffeners;
             List<MStiffener> tempArray1 = new List<MStiffener>();
