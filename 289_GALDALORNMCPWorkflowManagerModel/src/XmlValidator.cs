@@ -40,9 +40,6 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
                 ErrorsCount = 0;
                 ErrorMessage = "";
 
-                // The stream is left open when Close is not reached, for example when an exception
-                // is thrown.
-                var xmlStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 var settings = new XmlSchemaSet();
                 string strSchema = Resource.ExcitationXsd;
 
@@ -62,11 +59,15 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
                 xmlSetting.Schemas = settings;
                 xmlSetting.ValidationEventHandler += ValidationHandler;
 
-                XmlReader xmlChecker = XmlReader.Create(xmlStream, xmlSetting);
-                while (xmlChecker.Read())
-                { }
+                // The stream is closed when the block is left, also when an exception is thrown.
+                using (var xmlStream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
+                using (XmlReader xmlChecker = XmlReader.Create(xmlStream, xmlSetting))
+                {
+                    while (xmlChecker.Read())
+                    { }
 
-                xmlChecker.Close();
+                    xmlChecker.Close();
+                }
 
                 if (ErrorsCount > 0)
                 {
