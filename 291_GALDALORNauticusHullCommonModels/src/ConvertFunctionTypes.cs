@@ -410,7 +410,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                         mSeg.Level1Position = MEnumLevel1.Chain_Locker;
                         break;
                     case EnumSurfaceFunctionType.Coamings:
-                        mSeg.Level1Position = MEnumLevel1.Berting_Pad;
+                        mSeg.Level1Position = MEnumLevel1.Coamings;
                         break;
                     case EnumSurfaceFunctionType.CallTtube:
                         mSeg.Level1Position = MEnumLevel1.CallTtube;
