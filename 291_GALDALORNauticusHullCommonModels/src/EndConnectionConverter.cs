@@ -130,8 +130,8 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
         /// <summary>
         /// For TypeA stiffeners, derives the three web distances (aft neighbour, this span, forward
         /// neighbour) in millimetres. User span overrides win. The hull-form lookup is tried next,
-        /// and plain X differences between span end points are the last resort. spanAft and spanFwd
-        /// are dereferenced without a null check, so both neighbours must exist.
+        /// and plain X differences between span end points are the last resort. A missing aft or
+        /// forward neighbour gives a zero web distance on that side.
         /// </summary>
         private static void SetWebDistanceFromCrossSection(
             MStiffener mStiffener, Stiffener stiffener, StiffenerSpan spanX, StiffenerSpan spanAft, StiffenerSpan spanFwd, bool discardUserSpanOverrides)
@@ -141,10 +141,10 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             // <= x3 <= x4 is expected. For example, with x1=10.0, x2=12.4, x3=15.6 and x4=18.0 m,
             // dwAft=2400, dwX=3200 and dwFwd=2400 mm.
             bool isReversed = spanX.StartPoint.X > spanX.EndPoint.X;
-            Point3D p1 = isReversed ? spanAft.EndPoint : spanAft.StartPoint;
+            Point3D p1 = spanAft == null ? (isReversed ? spanX.EndPoint : spanX.StartPoint) : (isReversed ? spanAft.EndPoint : spanAft.StartPoint);
             Point3D p2 = isReversed ? spanX.EndPoint : spanX.StartPoint;
             Point3D p3 = isReversed ? spanX.StartPoint : spanX.EndPoint;
-            Point3D p4 = isReversed ? spanFwd.StartPoint : spanFwd.EndPoint;
+            Point3D p4 = spanFwd == null ? (isReversed ? spanX.StartPoint : spanX.EndPoint) : (isReversed ? spanFwd.StartPoint : spanFwd.EndPoint);
             double x1 = p1.X;
             double x2 = p2.X;
             double x3 = p3.X;
@@ -160,7 +160,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             bool dwX_IsSet = false;
             bool dwFwd_IsSet = false;
 
-            if (spanAft.UserSpan.HasValue && !discardUserSpanOverrides)
+            if (spanAft != null && spanAft.UserSpan.HasValue && !discardUserSpanOverrides)
             {
                 mStiffener.WebDist2ndAft = spanAft.UserSpan.Value;
                 dwAft_IsSet = true;
@@ -170,7 +170,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 mStiffener.WebDist = spanX.UserSpan.Value;
                 dwX_IsSet = true;
             }
-            if (spanFwd.UserSpan.HasValue && !discardUserSpanOverrides)
+            if (spanFwd != null && spanFwd.UserSpan.HasValue && !discardUserSpanOverrides)
             {
                 mStiffener.WebDist2ndFwd = spanFwd.UserSpan.Value;
                 dwFwd_IsSet = true;
