@@ -104,12 +104,12 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
             }
 
             var stiffenerEndConnections = _endConDistr.GetStiffenerEndConnections(xMeter);
-            // When no end connections are found for this x, both ends share one MEndConnection
+            // When no end connections are found for this x, each end gets its own MEndConnection
             // instance built from the default id.
             if (stiffenerEndConnections == null)
             {
-                mStiffener.EndConnectionAft = mStiffener.EndConnectionFwd =
-                    GetEndConnection(_endConDistr.DefaultEndConnectionId, -1, stiffener);
+                mStiffener.EndConnectionAft = GetEndConnection(_endConDistr.DefaultEndConnectionId, -1, stiffener);
+                mStiffener.EndConnectionFwd = GetEndConnection(_endConDistr.DefaultEndConnectionId, -1, stiffener);
             }
             else
             {
