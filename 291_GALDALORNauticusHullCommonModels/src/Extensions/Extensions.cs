@@ -236,10 +236,10 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Extensions
                     var currSeg = segList[i];
                     var lastSeg = segList[index];
 
-                    // Both segments count as straight when the radius is under 50 mm. Any real arc
+                    // Both segments count as straight when the absolute radius is under 50 mm. Any real arc
                     // has a radius of at least 50 mm, since arc radii below RADIUS_TOLERANCE (0.05
                     // m) are turned into 0.
-                    if (currSeg.Radius < 50 && lastSeg.Radius < 50)
+                    if (Math.Abs(currSeg.Radius) < 50 && Math.Abs(lastSeg.Radius) < 50)
                     {
                         // A straight run collapses only if every intermediate point stays within
                         // 50 mm of the chord from ptsList[i-1] to ptsList[index]. A point shared
@@ -669,10 +669,9 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Extensions
             double max = 0;
             if (!IsEmpty(inersection))
             {
-                // Max is taken over every panel, so it would throw on a panel with no segments
-                // even though IsEmpty is false. IsEmpty only guarantees that some panel has
-                // segments.
-                max = inersection.Panels.Max(p => p.Segments.Max(s => s.CurvePoints.Max(cp => Math.Abs(cp.Y))));
+                // Panels with no segments are skipped, since IsEmpty only guarantees that some
+                // panel has segments.
+                max = inersection.Panels.Where(p => p.Segments.Count > 0).Max(p => p.Segments.Max(s => s.CurvePoints.Max(cp => Math.Abs(cp.Y))));
             }
 
             return max;
