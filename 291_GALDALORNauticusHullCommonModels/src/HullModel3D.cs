@@ -729,13 +729,13 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                     var maxAbsY3 = geoIntersection3.MaxAbsY();
 
                     // On a tie with the middle cut, the middle cut wins. The returned mPos for the
-                    // end cuts leaves out the bulkhead clearance used to make them.
+                    // end cuts includes the bulkhead clearance used to make them.
                     if(maxAbsY2 < maxAbsY1){
                         g = geoIntersection1;
-                        mPos = startAft.mPosD + t;
+                        mPos = startAft.mPosD + t + start_pos_tbhd_fwd;
                     } else if (maxAbsY2 < maxAbsY3){
                         g = geoIntersection3;
-                        mPos = stopFwd.mPosD - t;
+                        mPos = stopFwd.mPosD - t - end_pos_tbhd_aft;
                     } else {
                         g = geoIntersection2;
                         mPos = midXm;
