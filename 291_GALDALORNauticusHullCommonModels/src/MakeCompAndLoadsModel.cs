@@ -422,6 +422,13 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                     // own positions.
                     if (hasTankPlanCompartments)
                     {
+                        if (XYZIntersectionsCached)
+                        {
+                            foreach (var intersection in _XIntersections)
+                            {
+                                MakeMCrossSectionIntersection(geomPart, extent, intersection, PartToCompartmentsDict);
+                            }
+                        }
                         //give intersection range to examine in X
 
                         List<double> xOffsets = ScantlingsIntersectHelper.FindProjectionPositionsFromXIntersections(_XIntersections.ToList(), EnumProjection.XZ, hasTankPlanCompartments);
@@ -480,6 +487,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                                         {
                                             Projection2D projection = new Projection2D();
                                             projection.SetXProjection(x);
+                                            _dictX.TryAdd(iX, projection);
 
                                             var entry = new ProjectionEntry()
                                             {
@@ -501,9 +509,8 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                                             var frameTo = CsisShip.FrameTable.GetFrameNoAtPos(xFwd * 1000);
                                             secExtent.Extent.FromFrameNo = frameFrom;
                                             secExtent.Extent.ToFrameNo = frameTo;
-                                            // Add throws if two bays give the same key; the minD
-                                            // check only compares against _dictX, not against bays
-                                            // added here.
+                                            // The key is already in _dictX, so the minD check
+                                            // skips a later bay with the same key.
                                             newMCSExtents.Add(iX, secExtent);
                                             _csc.CrossSectionExtents.Add(secExtent);
                                         }
@@ -520,6 +527,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                                     {
                                         Projection2D projection = new Projection2D();
                                         projection.SetXProjection(comp.CgX);
+                                        _dictX.TryAdd(iX, projection);
 
                                         var entry = new ProjectionEntry()
                                         {
@@ -713,13 +721,11 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
 
                 // The same pattern reused for Y with 20 profiles over the breadth at odd
                 // fortieths; the variables keep their Z names.
-                deltaZ = (int)Math.Round((boundingBox.MaxPoint.Y - boundingBox.MinPoint.Y) / 8, 1, MidpointRounding.ToEven) * 2;
                 stepZ = (boundingBox.MaxPoint.Y - boundingBox.MinPoint.Y) / 40;
-                startValueZ = (int)(Math.Round(boundingBox.MinPoint.Y / 2, 1, MidpointRounding.ToEven) * 10) * 2;
                 for (var i = 0; i < 20; i++)
                 {
-                    var iZ = startValueZ + deltaZ + i * deltaZ * 2;
                     var value = boundingBox.MinPoint.Y + stepZ + i*stepZ*2;
+                    var iZ = (int)(Math.Round(value / 2, 1, MidpointRounding.ToEven) * 10) * 2;
                     if (!_dictY.ContainsKey(iZ))
                     {
                         Projection2D projection = new Projection2D();
