@@ -293,8 +293,8 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                         if (stiffener.Panel.IsOuterShell)
                         {
                             var cs = (CrossSectionPart)stiffener.Panel.StructuralPart;
-                            // Both terms are XStart, so this equals XStart and not the midpoint.
-                            var xPosInM = (cs.XStart.ValueInMeter + cs.XStart.ValueInMeter) / 2;
+                            // The midpoint between XStart and XEnd.
+                            var xPosInM = (cs.XStart.ValueInMeter + cs.XEnd.ValueInMeter) / 2;
                             var spaCa =
                                 new Nauticus.Hull.CommonModels.Utils.TransStiffenerSpacingCalculator()
                                 { Spacing = (stiffenerIntersection.Spacing * 1000), xPosInM = xPosInM };
