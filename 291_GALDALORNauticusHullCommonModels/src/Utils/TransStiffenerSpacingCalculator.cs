@@ -42,9 +42,8 @@ public class TransStiffenerSpacingCalculator
         Point3D startPoint = default, endPoint = default;
         if (part != null && span.ParentStiffener.Panel.IsOuterShell)
         {
-            // XStart is added to itself, so xPosInM is XStart in meters, not the midpoint of the
-            // part.
-            xPosInM = (part.XStart.ValueInMeter + part.XStart.ValueInMeter) / 2.0;
+            // xPosInM is the longitudinal midpoint of the part, in meters.
+            xPosInM = (part.XStart.ValueInMeter + part.XEnd.ValueInMeter) / 2.0;
             StiffenerUtilities.GetStartEndPointFromTransverseStiffenerSpan(span, out startPoint, out endPoint);
             CalculateSpacings(startPoint, endPoint);
             span.SpacingUpper = SpacingUpper;
@@ -122,6 +121,8 @@ public class TransStiffenerSpacingCalculator
         } catch (GALDALOR.Commons.SurfaceGeometry.Model.ErrorHandling.GeometryException)
         {
             LogService.WarningMessage(Constants.LogServiceCalculateCategory, $"Not able to extract spacings of transverse stiffeners from 3D hull form");
+            SpacingUpper = Spacing;
+            SpacingLower = Spacing;
         }
     }
 }
