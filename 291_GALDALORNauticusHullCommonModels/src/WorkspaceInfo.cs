@@ -243,9 +243,10 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                     {
                         // GetGeometryPartItems can list the same item twice, so it is added only
                         // once.
-                        if (!retList.Contains(item))
+                        var part = item as GeometryPartConceptModel;
+                        if (part != null && !retList.Contains(part))
                         {
-                            retList.Add((GeometryPartConceptModel)item);
+                            retList.Add(part);
                         }
                     }
                 }
