@@ -32,10 +32,15 @@ namespace SyteLio.GUI.DataAccess.FileAccess
             try
             {
                 // NumberStyles.Float lets exponent forms parse, e.g. "1.0E3" gives 1000. A nonzero
-                // fractional part such as "2.5" throws OverflowException, which is not caught.
+                // fractional part such as "2.5" throws OverflowException, which is logged and gives null.
                 return Int32.Parse( s.Trim(), NumberStyles.Float, GlobalConstants.DefaultCulture );
             }
             catch ( FormatException )
+            {
+                logger.Debug( "Unable to get int from float string {0}", s );
+                return null;
+            }
+            catch ( OverflowException )
             {
                 logger.Debug( "Unable to get int from float string {0}", s );
                 return null;
