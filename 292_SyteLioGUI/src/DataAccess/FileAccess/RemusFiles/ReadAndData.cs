@@ -64,6 +64,11 @@ namespace SyteLio.GUI.DataAccess.FileAccess.RemusFiles
             for (int i = 0; i < numberOfZones; i++)
             {
                 lineNo += 2;    // dummy lines
+                if (lineNo >= lines.Length)
+                {
+                    logger.Error("ICCP zone data invalid. Not enough lines of data. File: {0}", fileName);
+                    return false;
+                }
                 // load guaranteed number of anode entries from this line
                 dataRead = FileAccessUtilities.GetIntFromString(lines[lineNo]);
                 if (!dataRead.HasValue)
@@ -74,6 +79,11 @@ namespace SyteLio.GUI.DataAccess.FileAccess.RemusFiles
                 }
                 numberOfAnodes[i] = (int)dataRead;
                 lineNo += numberOfAnodes[i] + 2;
+                if (lineNo >= lines.Length)
+                {
+                    logger.Error("ICCP zone data invalid. Not enough lines of data. File: {0}", fileName);
+                    return false;
+                }
                 // load guaranteed number of reference electrodes from this line
                 dataRead = FileAccessUtilities.GetIntFromString(lines[lineNo]);
                 if (!dataRead.HasValue)
@@ -84,6 +94,11 @@ namespace SyteLio.GUI.DataAccess.FileAccess.RemusFiles
                 }
                 numberOfElectrodeRupe[i] = (int)dataRead;
                 lineNo += numberOfElectrodeRupe[i] + 2;
+                if (lineNo >= lines.Length)
+                {
+                    logger.Error("ICCP zone data invalid. Not enough lines of data. File: {0}", fileName);
+                    return false;
+                }
             }
             // The second pass walks the same positions again, this time reading the data lines.
             lineNo = 2;
