@@ -45,6 +45,12 @@ namespace SyteLio.GUI.DataAccess.FileAccess.RemusFiles
                 // at the next header and its parser never sees that line.
                 if (SectionHeaderFound(data, out currentTask newTask))
                 {
+                    if (task == currentTask.ReadBoundaryConditionData2)
+                    {
+                        logger.Warning("Incomplete flux data for element {0} before line: {1}", elementID, data);
+                        noEarlyExit = false;
+                        fluxes = new List<double>();
+                    }
                     task = newTask;
                     continue;
                 }
@@ -115,6 +121,13 @@ namespace SyteLio.GUI.DataAccess.FileAccess.RemusFiles
                         var expectedFluxCount = meshData2.Elements[elementID].NumberOfNodes;
                         // Starting at index 2 skips the NORMALFLUX label and the element ID.
                         var fluxList = ExtractFluxes(data, 2);
+                        if (fluxList == null)
+                        {
+                            logger.Warning("Unable to read flux data from line: {0}", data);
+                            noEarlyExit = false;
+                            task = currentTask.FindHeader;
+                            break;
+                        }
                         foreach (var flux in fluxList)
                         {
                             fluxes.Add(flux);
@@ -204,6 +217,12 @@ namespace SyteLio.GUI.DataAccess.FileAccess.RemusFiles
                     default:
                         break;
                 }
+            }
+
+            if (task == currentTask.ReadBoundaryConditionData2)
+            {
+                logger.Warning("Incomplete flux data for element {0} at end of file.", elementID);
+                noEarlyExit = false;
             }
 
             if (noEarlyExit)
