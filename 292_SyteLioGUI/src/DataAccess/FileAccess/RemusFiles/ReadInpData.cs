@@ -45,11 +45,11 @@ namespace SyteLio.GUI.DataAccess.FileAccess.RemusFiles
 
                 // Splits on single spaces, so the value must follow the keyword after exactly one
                 // space; with two spaces, items[1] is an empty token.
-                string[] items = line.Split(' ');
+                string[] items = (line + " ").Split(' ');
 
                 // Only the first six characters select the keyword, so "*iterations" and "*itera"
                 // are treated the same. The writer's full keyword names rely on this.
-                var paramName = items[0].Substring(0, 6);
+                var paramName = items[0].Length < 6 ? items[0] : items[0].Substring(0, 6);
                 switch (paramName)
                 {
                     case "*title":
