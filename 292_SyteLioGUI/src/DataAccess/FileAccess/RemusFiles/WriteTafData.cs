@@ -54,11 +54,12 @@ namespace SyteLio.GUI.DataAccess.FileAccess.RemusFiles
             var returnValue = "";
             foreach (var mat in materials)
             {
-                // The reader splits on spaces, so it relies on this padding to keep the columns
-                // apart. Each row ends in "\n", and WriteAllLines adds one more line break after
-                // the joined string, which leaves a blank last line.
+                // The reader splits on spaces, so it relies on the space before each field to keep
+                // the columns apart; the space counts in each column's width, so a value that fits
+                // keeps its column. Each row ends in "\n", and WriteAllLines adds one more line
+                // break after the joined string, which leaves a blank last line.
                 returnValue += string.Format(GlobalConstants.DefaultCulture,
-                    "{0,4}{1,8}{2,13}{3,10}{4,11}{5,13}{6,9}{7,12}{8,10}{9,6}{10,30}\n",
+                    "{0,4} {1,7} {2,12} {3,9} {4,10} {5,12} {6,8} {7,11} {8,9} {9,5} {10,29}\n",
                     mat.ID, mat.P1, mat.P2, mat.P3, mat.P4, mat.P5, mat.P6, mat.P7, mat.P8, mat.P9, mat.Name);
             }
             return returnValue;
