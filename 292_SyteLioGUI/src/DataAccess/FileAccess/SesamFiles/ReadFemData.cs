@@ -323,6 +323,7 @@ namespace SyteLio.GUI.DataAccess.FileAccess.SesamFiles
                 // collected up to that point.
                 logger.Error("The Sesam Genie .fem file could not be read.  File: {0}", fileName);
                 logger.Error(x.Message);
+                validRead = false;
             }
             // At least one named set is required for a valid mesh.
             if (femSetNoSectionMap.Count == 0)
