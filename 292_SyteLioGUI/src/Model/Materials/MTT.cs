@@ -108,7 +108,7 @@ namespace SyteLio.GUI.Model.Materials
         public override bool Equals(object other)
         {
             if (other == null) return false;
-            return this.GetHashCode() == other.GetHashCode();
+            return other is MTT && this == (MTT)other;
         }
 
 
