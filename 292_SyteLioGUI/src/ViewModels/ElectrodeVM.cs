@@ -131,6 +131,12 @@ namespace SyteLio.GUI.ViewModels
 					logger.Warning($"ElementID:NodeID combination {ModelElectrode.ElementID}:{ModelElectrode.ElementNode} is invalid");
 					return 0;
 				}
+				catch (KeyNotFoundException ke)
+				{
+					logger.Trace(ke.Message);
+					logger.Warning($"Element ID {ModelElectrode.ElementID} not found in current mesh.");
+					return 0;
+				}
 			}
 			set
 			{
