@@ -271,6 +271,7 @@ namespace SyteLio.GUI.ViewModels
 			SetTabs();
 
 			OnPropertyChanged(() => ModelTitle);
+			OnPropertyChanged(() => SaveEnabled);
 		}
 
 		public void SetTabs()
@@ -591,6 +592,13 @@ namespace SyteLio.GUI.ViewModels
 			modelFileNameAndPath = Path.Combine(modelFilePath, modelFileNameWithoutExtension);
 
 			modelLoaded = DataStore.Instance.ImportFEMMeshData(openFileDialog.FileName);
+			if (!modelLoaded)
+			{
+				logger.Warning($"FEM Mesh \"{modelFileNameWithoutExtension}\" invalid.");
+				// modelLoaded is already false here, so NewModel resets without asking the user.
+				NewModel();
+				return;
+			}
 			logger.Trace($"FEM Mesh data loaded");
 			RefreshView();
 			MessageBus.Instance.Publish(new MessageBusMsgArgs(this, "New Model Loaded"));
