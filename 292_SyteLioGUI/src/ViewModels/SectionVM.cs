@@ -41,7 +41,7 @@ namespace SyteLio.GUI.ViewModels
             {
                 // Re-selecting the same material does nothing: no messages, notifications or log
                 // entry.
-                if (ModelSection.Material != null && ModelSection.Material.Equals(value))
+                if (object.Equals(ModelSection.Material, value))
                     return;
 
                 // Captured before the assignment, since both the old ICCP flag and the old name
