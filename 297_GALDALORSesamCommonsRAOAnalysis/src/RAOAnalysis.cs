@@ -153,8 +153,8 @@ namespace GALDALOR.Sesam.Commons.RAO.Analysis
                             // overwrites the rotational entries of the arrays, which is only
                             // possible because the inertial acceleration was already computed
                             // above.
-                            acceleration[j] = Math.Sin(a[j]) * (Math.Cos(angle[j]) / characteristicLengthOfHydroModel);
-                            accelerationImaginary[j] = Math.Sin(a[j]) * (Math.Sin(angle[j]) / characteristicLengthOfHydroModel);
+                            acceleration[j] = Math.Sin(a[j] / characteristicLengthOfHydroModel) * Math.Cos(angle[j]);
+                            accelerationImaginary[j] = Math.Sin(a[j] / characteristicLengthOfHydroModel) * Math.Sin(angle[j]);
                         }
                     }
 
