@@ -320,11 +320,12 @@ namespace GALDALOR.Sesam.Commons.RAO.IO
                     IdSeas = (int)data[8];
                     NField = 9;
                     break;
-                // For Opt 3 to 5, and for any unknown Opt, NField is not changed and only the
-                // header is read.
+                // For Opt 3 to 5 NField is kept, but made at least the three header fields. For any
+                // unknown Opt NField is not changed. In both cases only the header is read.
                 case 3:
                 case 4:
                 case 5:
+                NField = Math.Max(NField, 3);
                 break;
             }    
 
