@@ -145,9 +145,9 @@ namespace GALDALOR.Sesam.Commons.RAO.IO
                         RAOInputCardTypes.WaterDepth.GetDescription(),
                         StringComparison.InvariantCultureIgnoreCase) == 0)
                 {
-                    // Parsed as an integer, so a depth written as "50.5" throws instead of being
-                    // truncated.
-                    DataStorage.WaterDepth = (double)Convert.ToInt32(inputs[1], CultureInfo.InvariantCulture);
+                    // Parsed as a floating-point number, so a depth written as "50.5" is kept as
+                    // given.
+                    DataStorage.WaterDepth = Convert.ToDouble(inputs[1], CultureInfo.InvariantCulture);
                     continue;
                 }
 
