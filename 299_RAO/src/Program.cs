@@ -35,6 +35,7 @@ namespace RAO
                     if (args[2].Length == 1)
                     {
                         iofilesinlists = Convert.ToChar(args[2]);
+                        fatigueBinFile = args[0];
                     }
                     else
                     {
@@ -46,8 +47,7 @@ namespace RAO
                     fatigueBinFile = args[3];
                     break;
             }
-            // An output folder left empty, such as a third argument of one character, fails this
-            // check and ends the run.
+            // An output folder that does not exist fails this check and ends the run.
             if (!Directory.Exists(fatigueBinFile))
             {
                 string message = "The output file directory does not exist: " + fatigueBinFile;
