@@ -97,8 +97,7 @@ namespace OcxConceptModel.OcxConceptModel
         {
             Dictionary<string, string> list = new Dictionary<string, string>();
 
-            // Only the first non-null section is used; HalfRoundBar is not in this chain and is
-            // never listed.
+            // Only the first non-null section is used.
             if (TryToGetType(BulbFlat, out Type barType, out object section) ||
                 TryToGetType(FlatBar, out barType, out section)   ||
                 TryToGetType(LBar, out barType, out section)      ||
@@ -108,6 +107,7 @@ namespace OcxConceptModel.OcxConceptModel
                 TryToGetType(UBar, out barType, out section)      ||
                 TryToGetType(IBar, out barType, out section)      ||
                 TryToGetType(RoundBar, out barType, out section)  ||
+                TryToGetType(HalfRoundBar, out barType, out section)  ||
                 TryToGetType(RectangularTube, out barType, out section)  ||
                 TryToGetType(Tube, out barType, out section)  ||
                 TryToGetType(SquareBar, out barType, out section)  ||
