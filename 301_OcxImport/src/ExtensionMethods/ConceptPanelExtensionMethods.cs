@@ -41,9 +41,14 @@ namespace OcxImport.ExtensionMethods
             {
                 if(panel.StiffenedBy == null)
                 {
-                    // The Stiffeners list is only created together with a new StiffenedBy; an
-                    // existing StiffenedBy is used as it is.
+                    // A new StiffenedBy gets a new Stiffeners list; an existing StiffenedBy is kept
+                    // and only gets a list when it has none.
                     panel.StiffenedBy = new StiffenedBy() { Stiffeners = new List<Stiffener>() };
+                }
+
+                if(panel.StiffenedBy.Stiffeners == null)
+                {
+                    panel.StiffenedBy.Stiffeners = new List<Stiffener>();
                 }
 
                 panel.StiffenedBy.Stiffeners.AddRange(items.Select(x => (Stiffener)x));
