@@ -282,8 +282,8 @@ namespace OcxImport.OcxGeometryConverter.PlanarConverters
             // UniqueId, or a null UniqueId, abort the conversion here rather than overwriting an
             // entry.
             this.LimitsMap.Add(limitWithIdAndGuids.Item2, new LimitData(surfaceLimit.GetLimitName(), limit.BoundingBox, limit.ContourBounds));
-            // Keyed by GuidRef, so the same duplicate and null rules apply; limits without a
-            // GuidRef all share one key and the second such limit throws.
+            // Keyed by GuidRef, so the same duplicate rule applies; a limit without a GuidRef of its
+            // own gets a new random guid from LimitingObject.GuidRef, so the key is never null.
             LimitsMapWithGuids.Add(limitWithIdAndGuids.Item3, new LimitData(surfaceLimit.GetLimitName(), limit.BoundingBox, limit.ContourBounds));
 
             return hasFreeEdgeLimit;
@@ -365,9 +365,9 @@ namespace OcxImport.OcxGeometryConverter.PlanarConverters
                 return true;
             }
 
-            // Reached only when LimitedBy is non-null; a panel with an outer contour but no
-            // LimitedBy would throw here.
-            foreach (var limit in this.ConceptPanel.LimitedBy.LimitingObjects)
+            // A panel with an outer contour but no LimitedBy has no limiting objects to check
+            // here.
+            foreach (var limit in this.ConceptPanel.LimitedBy?.LimitingObjects ?? new List<LimitingObject>())
             {
                 if (!limit.IsStiffenerRef())
                 {
@@ -548,10 +548,10 @@ namespace OcxImport.OcxGeometryConverter.PlanarConverters
                 return;
             }
 
-            var limitings = this.ConceptPanel.LimitedBy.LimitingObjects;
+            var limitings = this.ConceptPanel.LimitedBy?.LimitingObjects;
             // Gaps are closed only when every limiting object is a free-edge curve; any other kind
-            // of limit leaves the panel untouched.
-            if (limitings.Any(x => !x.IsFreeEdgeCurve3DRef()))
+            // of limit, or no limits at all, leaves the panel untouched.
+            if (limitings == null || limitings.Any(x => !x.IsFreeEdgeCurve3DRef()))
                 {
                     return;
                 }
