@@ -194,7 +194,7 @@ namespace OcxImport.OcxGeometryConverter.PlanarConverters
                 return true;
 
             return ImportOptions.RegionStartInM - panelBoundsMinX.Value.X < Tolerance.Snap
-                   && ImportOptions.RegionEndInM - panelBoundsMaxX.Value.X > Tolerance.Snap;
+                   && panelBoundsMaxX.Value.X - ImportOptions.RegionEndInM < Tolerance.Snap;
         }
 
         public SurfaceConceptBase ConvertPanelSurface(bool update)
