@@ -85,8 +85,8 @@ namespace OcxReader.OcxSchemaReader
         /// <returns>The angle in degrees.</returns>
         public double ReadAngleInDeg(Quantity_T quantity)
         {
-            // The base-unit value is multiplied by PI/180, so an input of 180 gives PI.
-            return ReadInBaseUnits(quantity) * Math.PI / 180.0;
+            // The base-unit value is multiplied by 180/PI, so an input of PI gives 180.
+            return ReadInBaseUnits(quantity) * 180.0 / Math.PI;
         }
 
         public Func<Quantity_T, double> ReadLengthInMetersAction => ReadLengthInMeters;
@@ -264,10 +264,12 @@ namespace OcxReader.OcxSchemaReader
             {
                 multiplier = multiplier * recallRootUnitMultiplier;
             }
-
-            // The root unit's own SI factor is always applied, even when a cached multiplier was
-            // applied above.
-            multiplier = multiplier * ToSiConverter.ToSiMultiplier(rootUnit.unit.Value);
+            else
+            {
+                // The root unit's own SI factor is applied only when no cached multiplier was
+                // found above.
+                multiplier = multiplier * ToSiConverter.ToSiMultiplier(rootUnit.unit.Value);
+            }
             var prefixMultiplier = 1.0;
             // A prefix factor is taken into account only when the root unit has a prefix.
             if (rootUnit.prefix.Exists())
@@ -277,9 +279,13 @@ namespace OcxReader.OcxSchemaReader
 
             if (rootUnit.powerNumerator.Exists())
             {
-                // The prefix factor is raised to the power numerator and applied only when a power
-                // numerator is present.
+                // The prefix factor is raised to the power numerator when a power numerator is
+                // present.
                 multiplier = multiplier * Math.Pow(prefixMultiplier, rootUnit.powerNumerator.Value);
+            }
+            else
+            {
+                multiplier = multiplier * prefixMultiplier;
             }
         }
 
