@@ -1309,6 +1309,7 @@ namespace OCX_Schema.ocx
 
     public class PrincipalParticulars_T : Altova.Xml.TypeBase
     {
+        public AttributeValue<bool> hasDeadweightLessThan;
         public AttributeValue<bool> hasBilgeKeel;
         public EnumAttribute<freeboardTypeType.EnumValues> freeboardType;
         public AttributeValue<int> numberOfDecksAbove;
@@ -1337,6 +1338,7 @@ namespace OCX_Schema.ocx
 
         public PrincipalParticulars_T(XmlNode node) : base(node)
         {
+            hasDeadweightLessThan = Attribute("hasDeadweightLessThan", XsParse.Boolean);
             hasBilgeKeel = Attribute("hasBilgeKeel", XsParse.Boolean);
             freeboardType = EnumAttribute<freeboardTypeType.EnumValues>("freeboardType", freeboardTypeType.Parse);
             numberOfDecksAbove = Attribute("numberOfDecksAbove", XsParse.Int);

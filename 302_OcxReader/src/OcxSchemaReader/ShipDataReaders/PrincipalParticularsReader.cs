@@ -25,8 +25,8 @@ namespace OcxReader.OcxSchemaReader.ShipDataReaders
         {
             return new PrincipalParticulars
             {
-                HasDeadWeightLessThan = ocxPrincipalParticulars.hasBilgeKeel.Exists() &&
-                                        ocxPrincipalParticulars.hasBilgeKeel.Value,
+                HasDeadWeightLessThan = ocxPrincipalParticulars.hasDeadweightLessThan.Exists() &&
+                                        ocxPrincipalParticulars.hasDeadweightLessThan.Value,
                 HasBilgeKeel =
                     ocxPrincipalParticulars.hasBilgeKeel.Exists() && ocxPrincipalParticulars.hasBilgeKeel.Value,
                 FreeboardType = ocxPrincipalParticulars.freeboardType.Exists()
