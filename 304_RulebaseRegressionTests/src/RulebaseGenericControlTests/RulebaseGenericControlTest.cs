@@ -49,8 +49,8 @@ namespace RulebaseGenericControlTests
     public string ResultFileName { get; set; }
 
     /// <summary>
-    /// The dump and compare steps run only when setup succeeded. A failed setup is logged, and the
-    /// baseline is not compared.
+    /// The dump and compare steps run only when setup succeeded. A failed setup is logged, the
+    /// baseline is not compared, and the test fails.
     /// </summary>
     public void GenericControlTest_internal(string viewName = null)
     {
@@ -58,6 +58,10 @@ namespace RulebaseGenericControlTests
       {
         GenericControlTest_internal_test(viewName);
         GenericControlTest_internal_post();
+      }
+      else
+      {
+        Assert.Fail("Setup of the generic control test failed.");
       }
     }
 
