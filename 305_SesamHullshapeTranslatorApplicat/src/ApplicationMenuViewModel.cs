@@ -219,9 +219,9 @@ namespace Sesam.Hullshape.Translator.ApplicationMenu.ViewModel
                 var items = findItems;
                 var workspaceCollection = new ObservableCollection<GetFilesHelper>();
                 workspaceCollection.Clear();
-                // Take(6) runs before the sort, so the six entries are the first six in the order
-                // FindOnClient returns them. The sort then orders only those six.
-                foreach (var item in items.Take(6))
+                // The items are ordered newest first before Take(6), so the six entries are the six
+                // most recent ones FindOnClient returns. The sort then orders the collected entries.
+                foreach (var item in items.OrderByDescending(i => i.History[i.History.Count - 1].DateTime).Take(6))
                 {
                     var fh = new GetFilesHelper()
                     {
