@@ -336,6 +336,7 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
             {
                 Console.WriteLine("Unable to start RuleCalculator.");
                 _process.Exited -= _process_Exited;
+                _process = null;
             }
         }
 
