@@ -71,6 +71,26 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Tests
             Assert.Equal("M30,30 L30.00,60.00 A30,30 0 0 1 0.00,30.00 z", entry.PieDataRed);
         }
 
+        [Fact]
+        public void DeletingAllCalculationsClearsThePie()
+        {
+            var ws = (PluginWorkspace)service.CurrentWorkspace;
+            var ds = new PressCalcDS();
+            AddRow(ds, "OK");
+            AddRow(ds, "Not OK");
+            string file = ws.GetAbsolutePath(Path.Combine("DrawingCheck", "Frame10.nhrc"));
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            ds.WriteXml(file);
+            var entry = new RuleCalcEntry(null, "Frame10");
+
+            entry.Delete();
+            entry.LoadDS();
+
+            Assert.Equal("No calculations.", entry.Status);
+            Assert.Equal("", entry.PieDataGreen);
+            Assert.Equal("", entry.PieDataRed);
+        }
+
         [Theory]
         [InlineData("OK", null, null, true)]
         [InlineData("OK", "OK", "Not OK", false)]
