@@ -62,6 +62,30 @@ namespace GALDALORBRIXTaskExecutionExecuti.Tests
         }
 
         [Fact]
+        public void StatusChangedHandlerHearsTheRun()
+        {
+            var task = Step("a");
+            var heard = new List<TaskProgressEventType>();
+            task.TaskStatusChanged += e => heard.Add(e.EventType);
+
+            task.Execute(new Data());
+
+            Assert.Equal(TaskProgressEventType.TaskStarted, heard.First());
+            Assert.Equal(TaskProgressEventType.TaskCompleted, heard.Last());
+        }
+
+        [Fact]
+        public void FaultedTasksRestoreTheCurrentScope()
+        {
+            var failing = Step("x", (s, d) => { throw new InvalidOperationException("x"); });
+            Assert.Throws<TaskException>(() => failing.Execute(new Data()));
+            Assert.Null(Scope.Current);
+
+            Assert.Throws<TaskException>(() => new CompositeExecutableTask(Step("y", (s, d) => { throw new InvalidOperationException("y"); })).Execute(new Data()));
+            Assert.Null(Scope.Current);
+        }
+
+        [Fact]
         public void AbortStopsCompositeAndSuspendWaitsForResume()
         {
             var data = new Data();
