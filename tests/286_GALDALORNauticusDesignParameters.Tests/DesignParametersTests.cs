@@ -109,6 +109,29 @@ namespace GALDALOR.Nauticus.DesignParameters.Plugin.Tests
             Assert.Equal(4.0, Convert.ToDouble(ws.Scripting.Execute("DP_Hull.freeboard")), 9);
         }
 
+        /// <summary>A row moved to a group of its own leaves its sibling in the old group, and both groups in the model.</summary>
+        [Fact]
+        public void ARowMovedToANewGroup_LeavesItsSiblingInTheOldGroup()
+        {
+            var parameters = new Model.DesignParameters();
+            var entries = new ParameterEntryCollection(parameters);
+            new ParameterCollectionBindingHandler(entries, new DesignParameterGroupFacade(parameters));
+            var spacing = new ParameterGridEntry(entries, "Frame");
+            entries.Add(spacing);
+            spacing.ParameterName = "spacing";
+            spacing.Expression = "0.8";
+            var depth = new ParameterGridEntry(entries, "Frame");
+            entries.Add(depth);
+            depth.ParameterName = "depth";
+            depth.Expression = "1.2";
+
+            spacing.GroupName = "Web";
+
+            Assert.Equal(new[] { "Frame:depth", "Web:spacing" },
+                parameters.Children.SelectMany(g => g.Children.Select(p => g.Name + ":" + p.DynamicName)).OrderBy(x => x));
+            Assert.All(parameters.Children, g => Assert.Same(parameters, g.GetParent()));
+        }
+
         [Fact]
         public void InvalidRows_StayOutOfTheModel_AndANameInUseIsRefused()
         {
