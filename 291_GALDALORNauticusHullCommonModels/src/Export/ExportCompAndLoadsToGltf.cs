@@ -286,7 +286,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Export
                 Count = indices.Count,
                 Type = Accessor.TypeEnum.SCALAR,
                 Min = new float[1] { 0 },
-                Max = new float[1] { indices.Count - 1 }
+                Max = new float[1] { indices.DefaultIfEmpty().Max() }
             };
             accessors.Add(accessorIndices);
             int accesorIndicesIndex = accessors.Count - 1;
