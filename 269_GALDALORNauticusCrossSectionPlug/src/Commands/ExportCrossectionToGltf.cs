@@ -387,7 +387,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 Count = indices.Count,
                 Type = Accessor.TypeEnum.SCALAR,
                 Min = new float[1] { 0 },
-                Max = new float[1] { indices.Count - 1 }
+                Max = new float[1] { indices.DefaultIfEmpty().Max() }
             };
             accessors.Add(accessorIndices);
 
