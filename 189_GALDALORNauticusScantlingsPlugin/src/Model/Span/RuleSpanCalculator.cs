@@ -55,9 +55,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Model.Span
                     return;
                 }
 
-                // XStart is added to itself, so cenPos is simply XStart in metres; for example an
-                // XStart of 120 m gives a cenPos of 120.
-                var cenPos = (arc.XStart.ValueInMeter + arc.XStart.ValueInMeter) / 2;
+                // cenPos is the longitudinal midpoint of the part, in metres.
+                var cenPos = (arc.XStart.ValueInMeter + arc.XEnd.ValueInMeter) / 2;
 
                 SpanValues ruleValues;
                 if (_stiffener.Type == StiffenerType.Longitudinal)
