@@ -698,19 +698,14 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                     boundingBox.Update(minPoint.X, minPoint.Y, minPoint.Z);
                 }
 
-                // deltaZ is half the key spacing: height/4 rounded to 0.1 then truncated to int
-                // and doubled, so a 20 m height gives 5.0 -> 5 -> 10 key units. The loop adds keys
-                // at startValueZ+deltaZ, +3*deltaZ, ... while values step by height/20 from MinZ.
-                var deltaZ = (int) Math.Round((boundingBox.MaxPoint.Z - boundingBox.MinPoint.Z)/4, 1, MidpointRounding.ToEven)*2;
                 // Ten waterplanes sit at the odd twentieths of the height: for MinZ 0 and height
                 // 20 m they are at 1, 3, 5 ... 19 m.
                 var stepZ = (boundingBox.MaxPoint.Z - boundingBox.MinPoint.Z) / 20;
-                // Start key uses the same halved, 0.1-rounded, times-20 scheme as the other keys.
-                var startValueZ = (int)(Math.Round(boundingBox.MinPoint.Z / 2, 1, MidpointRounding.ToEven) * 10) * 2;
                 for (var i = 0; i < 10; i++)
                 {
-                    var iZ = startValueZ + deltaZ + i * deltaZ * 2;
                     var value = boundingBox.MinPoint.Z + stepZ + i*stepZ*2;
+                    // The key uses the same halved, 0.1-rounded, times-20 scheme as the other keys.
+                    var iZ = (int)(Math.Round(value / 2, 1, MidpointRounding.ToEven) * 10) * 2;
                     if (!_dictZ.ContainsKey(iZ))
                     {
                         Projection2D projection = new Projection2D();
