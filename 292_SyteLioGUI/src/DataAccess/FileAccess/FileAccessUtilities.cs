@@ -15,11 +15,16 @@ namespace SyteLio.GUI.DataAccess.FileAccess
         {
             try
             {
-                // Only FormatException is caught: a null string or a value outside the Int32 range
-                // still throws.
+                // A value outside the Int32 range is logged and gives null; a null string still
+                // throws.
                 return Int32.Parse( s.Trim(), GlobalConstants.DefaultCulture );
             }
             catch ( FormatException )
+            {
+                logger.Debug("Unable to get int from string {0}", s);
+                return null;
+            }
+            catch ( OverflowException )
             {
                 logger.Debug("Unable to get int from string {0}", s);
                 return null;
