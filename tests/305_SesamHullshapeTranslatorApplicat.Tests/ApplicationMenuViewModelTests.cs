@@ -37,7 +37,7 @@ namespace SesamHullshapeTranslatorApplicat.Tests
         }
 
         [Fact]
-        public void JobListHoldsNewestFirstOfTheFirstSixTranslatorJobs()
+        public void JobListHoldsTheSixNewestTranslatorJobsNewestFirst()
         {
             var loaded = new ManualResetEventSlim();
             var items = new List<IStorageItem> { Job("a.nhx", 9) };
@@ -48,9 +48,9 @@ namespace SesamHullshapeTranslatorApplicat.Tests
             if (vm.WorkspaceCollection == null)
                 Assert.True(loaded.Wait(TimeSpan.FromSeconds(60)));
 
-            Assert.Equal(new[] { "job6.sthx", "job5.sthx", "job4.sthx", "job3.sthx", "job2.sthx", "job1.sthx" },
+            Assert.Equal(new[] { "job7.sthx", "job6.sthx", "job5.sthx", "job4.sthx", "job3.sthx", "job2.sthx" },
                 vm.WorkspaceCollection.Select(f => f.fileName));
-            Assert.Equal("user6", vm.WorkspaceCollection[0].fileOwner);
+            Assert.Equal("user7", vm.WorkspaceCollection[0].fileOwner);
             Assert.False(vm.EnableOpenIn);
         }
 
