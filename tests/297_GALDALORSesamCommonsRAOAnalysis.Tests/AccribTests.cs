@@ -75,6 +75,15 @@ namespace GALDALOR.Sesam.Commons.RAO.Analysis.Tests
         }
 
         [Fact]
+        public void FluctuatingGravity_SinUsesTheSineOfTheLengthScaledAngle()
+        {
+            // Pitch 1 divided by the length 10 is 0.1 rad, so gravity tilts by sin(0.1).
+            double sin = Run(10.0, 0.0, Vector3D.Zero, "SIN", Rao(0, 2.0, 4, 1.0, 0.0)).RaoValues[0].RealAcceleration[0];
+
+            Assert.Equal(-9.81 * System.Math.Sin(0.1), sin, 12);
+        }
+
+        [Fact]
         public void TransformationMatrix_MirroredTargetFrameFlipsAngularRows()
         {
             Vector3D[] global = { Vector3D.UnitX, Vector3D.UnitY, Vector3D.UnitZ };
