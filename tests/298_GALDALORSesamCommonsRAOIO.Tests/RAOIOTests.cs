@@ -59,6 +59,21 @@ namespace GALDALOR.Sesam.Commons.RAO.IO.Tests
         }
 
         [Fact]
+        public void ReadAndParseInputFile_KeepsAFractionalWaterDepth()
+        {
+            using (var folder = new TempFolder())
+            {
+                File.WriteAllLines(folder.At("rao.txt"), new[] { "WTRDEPTH,50.5", "0,0.5,1,0,0,0,0,0,0,0,2,90,0,0" });
+                var d = Storage(folder);
+                ReadRAOInputFile.DataStorage = d;
+
+                ReadRAOInputFile.ReadAndParseInputFile();
+
+                Assert.Equal(50.5, d.WaterDepth);
+            }
+        }
+
+        [Fact]
         public void ReadAndParseInputFile_MissingFileIsFatal()
         {
             using (var folder = new TempFolder())
