@@ -46,6 +46,20 @@ namespace RAO.Tests
         }
 
         [Fact]
+        public void Main_WithASeparatorOnlyWritesIntoTheInputFolder()
+        {
+            using (var input = new TempFolder())
+            {
+                File.WriteAllLines(input.At("motions.txt"), new[] { "CHLENHMD;100.0", "SUPELMNO;3", "0;0.4;0.1;0;0;0;0.9;0;0;0;1.2;90;0;0" });
+
+                Program.Main(new[] { input.Path, "motions.txt", ";" });
+
+                Assert.True(File.Exists(input.At("L3.FEM")));
+                Assert.True(File.Exists(input.At("S3.FEM")));
+            }
+        }
+
+        [Fact]
         public void Main_OneAxisCardOnlyLogsAndStops()
         {
             using (var input = new TempFolder())
