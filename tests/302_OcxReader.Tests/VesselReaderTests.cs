@@ -139,6 +139,41 @@ namespace OcxReader.Tests
             Assert.Equal(new[] { "PL1" }, vessel.Panels.Single().Plates.Select(p => p.Id));
         }
 
+        private static double ReadQuantity(double value, string unit, Func<QuantityReader, Func<Quantity_T, double>> read)
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".ocx");
+            File.WriteAllText(path, @"<?xml version='1.0' encoding='utf-8'?>
+<ocx:ocxXML xmlns:ocx='http://data.obbebex.com/Schemas/ocxXMLSchema' xmlns:unitsml='urn:oasis:names:tc:unitsml:schema:xsd:UnitsMLSchema_lite-0.9.18' schemaVersion='2.8.6'>
+  <unitsml:UnitsML><unitsml:UnitSet>
+    <unitsml:Unit id='Umm'><unitsml:UnitName>mm</unitsml:UnitName><unitsml:RootUnits><unitsml:EnumeratedRootUnit unit='meter' prefix='m'/></unitsml:RootUnits></unitsml:Unit>
+    <unitsml:Unit id='Udeg'><unitsml:UnitName>arc_degree</unitsml:UnitName></unitsml:Unit>
+  </unitsml:UnitSet></unitsml:UnitsML>
+</ocx:ocxXML>");
+            try
+            {
+                var document = new System.Xml.XmlDocument();
+                document.LoadXml($"<Quantity numericvalue='{value}' unit='{unit}'/>");
+                var reader = new OcxSchemaReaderFactory(new OcxDocumentContainer(path)).Create<QuantityReader>();
+                return read(reader)(new Quantity_T(document.DocumentElement));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void PrefixOfARootUnitWithoutPowerNumeratorIsApplied()
+        {
+            Assert.Equal(2.5, ReadQuantity(2500, "Umm", x => x.ReadLengthInMetersAction), 9);
+        }
+
+        [Fact]
+        public void AngleInDegreesIsReadAsDegrees()
+        {
+            Assert.Equal(90.0, ReadQuantity(90, "Udeg", x => x.ReadAngleInDegAction), 9);
+        }
+
         private class Logger : IOcxLogger
         {
             public List<string> Warnings { get; } = new List<string>();
