@@ -139,6 +139,16 @@ namespace OcxReader.Tests
             Assert.Equal(new[] { "PL1" }, vessel.Panels.Single().Plates.Select(p => p.Id));
         }
 
+        [Fact]
+        public void DeadweightFlagOfThePrincipalParticularsIsReadFromItsOwnAttribute()
+        {
+            var xml = Document("FR10", "BRACKET").Replace("<ocx:CoordinateSystem", "<ocx:ClassificationData><ocx:PrincipalParticulars hasDeadweightLessThan='true' hasBilgeKeel='false'/></ocx:ClassificationData><ocx:CoordinateSystem");
+            var particulars = Read(xml, new Logger(), new Filtering()).ClassificationData.PrincipalParticulars;
+
+            Assert.True(particulars.HasDeadWeightLessThan);
+            Assert.False(particulars.HasBilgeKeel);
+        }
+
         private static double ReadQuantity(double value, string unit, Func<QuantityReader, Func<Quantity_T, double>> read)
         {
             var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".ocx");
