@@ -231,7 +231,7 @@ namespace GALDALOR.BRIX.Rules.JavaScript {
       }
       // The base class is built first because its TypeBuilder and ClassScope are used below as the
       // parent.
-      if (_baseClass != null && !_baseClass.TypeIsMade) {
+      if (_baseClass != null) {
         _baseType = _baseClass.MakeType(moduleBuilder);
       }
       // Member scopes chain to the base class scope, so inherited fields resolve before outer
@@ -245,8 +245,7 @@ namespace GALDALOR.BRIX.Rules.JavaScript {
         _typeBuilder = moduleBuilder.DefineType(FullName, typeAttr, _baseType);
       } else {
         if (_baseClass != null) {
-          // This path is taken only when _baseType is still null, which means the base class was
-          // already made by an earlier call.
+          // This path is taken only when _baseType is still null after the base class was made.
           _typeBuilder = moduleBuilder.DefineType(FullName, typeAttr, _baseClass._typeBuilder);
         } else {
           _typeBuilder = moduleBuilder.DefineType(FullName, typeAttr);
