@@ -120,9 +120,8 @@ namespace GALDALOR.BRIX.Rules
         {
             bool retVal = false;
 
-            // Requires both get and set in Usage; a pure PropertyGet usage never matches member
-            // expressions in actions.
-            if (PropertyAccessMatch)
+            // Either get or set in Usage is enough to match member expressions in actions.
+            if (PropertyGetMatch || PropertySetMatch)
             {
                 retVal = e is MemberExpression &&
                          ((MemberExpression) e).MemberName == MemberName;
