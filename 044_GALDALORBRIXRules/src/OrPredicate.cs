@@ -175,26 +175,30 @@ namespace GALDALOR.BRIX.Rules
 
                 emitter.ILGenerator.Emit(OpCodes.Or);
 
+                emitter.ILGenerator.Emit(OpCodes.Dup);
                 emitter.ILGenerator.Emit(OpCodes.Brtrue, labOnTrue);
             }
 
-            // Reached only when no OR came out true; false is stored in local 2, which must
-            // already be the method's result local.
+            // Reached only when no OR came out true; the remaining value (false when there are two
+            // or more children) is stored in local 2, which must already be the method's result local.
             emitter.ILGenerator.Emit(OpCodes.Ldc_I4_0);
+            emitter.ILGenerator.Emit(OpCodes.Or);
             emitter.ILGenerator.Emit(OpCodes.Stloc_2); //store the result into Result variable
 
             emitter.ILGenerator.Emit(OpCodes.Br, labOnFalse);//branch to the "onFalse" label
 
-            // On the true path the constant 1 stays on the stack and is not stored to local 2;
+            // On the true path the running value is dropped and the constant 1 is stored to local 2;
             // both paths then load local 2.
             emitter.ILGenerator.MarkLabel(labOnTrue);   //the "onTrue" label
 
+            emitter.ILGenerator.Emit(OpCodes.Pop);
             emitter.ILGenerator.Emit(OpCodes.Ldc_I4_1);//the TRUE expression
+            emitter.ILGenerator.Emit(OpCodes.Stloc_2);
 
             emitter.ILGenerator.MarkLabel(labOnFalse);  //the "onFalse" label
 
-            // The true path leaves an extra value under this load. For a single child nothing is
-            // ORed and the result is always false.
+            // Both paths reach this load with an empty stack. For a single child nothing is
+            // ORed and the child's own value is the result.
             emitter.ILGenerator.Emit(OpCodes.Ldloc_2); //load the result to the stack
         }
 
