@@ -307,14 +307,14 @@ namespace GALDALOR.Brix.Rules.Production
 
             var nIterations = 0;
 
+            var npc = data as INotifyPropertyChanged;
+            PropertyChangedEventHandler handler = null;
+
             // subscribe to property changed events to log productions
             if (data is INotifyPropertyChanged)
             {
-                var npc = data as INotifyPropertyChanged;
-
-                // The handler is never removed, so each call adds another subscription to the same
-                // object and earlier contexts keep logging its changes.
-                npc.PropertyChanged += (o, e) =>
+                // The handler is removed when the run ends, so each context logs only its own run.
+                handler = (o, e) =>
                 {
                     prodContext.LogProduction(e.PropertyName);
 
@@ -323,7 +323,7 @@ namespace GALDALOR.Brix.Rules.Production
                     {
                         // Only the first member with that name is used, so among overloads the
                         // others get no dependency lookup.
-                        var members = o.GetType().GetMember(e.PropertyName);
+                        var members = string.IsNullOrEmpty(e.PropertyName) ? new MemberInfo[0] : o.GetType().GetMember(e.PropertyName);
 
                         if (members.Length > 0)
                         {
@@ -341,6 +341,7 @@ namespace GALDALOR.Brix.Rules.Production
                         }
                     }                    
                 };
+                npc.PropertyChanged += handler;
 
             }
             else
@@ -449,7 +450,12 @@ namespace GALDALOR.Brix.Rules.Production
                 // next pass begins.
                 solution = goalFn != null ? goalFn(data) : false;
 
-                _SwitchProductionState ( prodContext );
+                // The states are not swapped once the goal is met, so RuleFirings keeps this
+                // pass's firings.
+                if (!solution)
+                {
+                    _SwitchProductionState ( prodContext );
+                }
 
                 if (callback != null)
                 {
@@ -466,6 +472,11 @@ namespace GALDALOR.Brix.Rules.Production
                     // rules as this one.
                     selectedRules[i].IsActive = ruleSwitches[i];
                 }
+            }
+
+            if (handler != null)
+            {
+                npc.PropertyChanged -= handler;
             }
         } // end of _Execute method
 
@@ -542,9 +553,12 @@ namespace GALDALOR.Brix.Rules.Production
 
                 // A name already seen in the previous pass is not counted as new, so changing the
                 // same property each pass does not keep the loop going.
-                if (!_recentState.Productions.Contains(production))
+                lock (_newProductions)
                 {
-                    _newProductions.Add(production);    
+                    if (!_recentState.Productions.Contains(production))
+                    {
+                        _newProductions.Add(production);    
+                    }
                 }                
             }
         }
