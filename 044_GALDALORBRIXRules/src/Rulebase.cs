@@ -527,9 +527,8 @@ namespace GALDALOR.BRIX.Rules
 				}
 			};
 
-			// The cast to Rule in the foreach throws InvalidCastException if _ruleVec holds a rule
-			// object that is not a Rule.
-			foreach (Rule rule in this._ruleVec)
+			// Only the Rule objects in _ruleVec are visited. Other rule objects are skipped.
+			foreach (var rule in this._ruleVec.OfType<Rule>())
 			{
 				if (rule.Premise is IObjectEdit<IPredicate>)
 				{
@@ -553,7 +552,7 @@ namespace GALDALOR.BRIX.Rules
 				variable.VarName = newVarName;
 				this.AddVariable(variable);
 
-				foreach (Rule rule in this._ruleVec)
+				foreach (var rule in this._ruleVec.OfType<Rule>())
 				{
 					// Every rule's expressions are rewritten, because a rule may use the rulebase
 					// variable without declaring it itself.
@@ -1467,9 +1466,9 @@ namespace GALDALOR.BRIX.Rules
 						for (int i = 0; i < v.Count; i++)
 						{
 							rIndex = v[i];
-							// Every index already in the list is assumed to point at a Rule,
-							// because r.Priority is read without a null check.
-							var r = this._ruleVec[rIndex] as Rule;
+							// Every index in the list points at a FunctionalObject, since only
+							// those are indexed here.
+							var r = this._ruleVec[rIndex] as FunctionalObject;
 							var salience = r.Priority;
 
 							//We we find the first one that has salience <= ours,
@@ -1870,15 +1869,15 @@ namespace GALDALOR.BRIX.Rules
 				return null;
 			}
 
-			this._RemoveRuleObject(ruleObject);
-			this._RebuildRuleMap();
-
 			var fn = ruleObject as FunctionalObject;
 
 			if (fn != null)
 			{
 				this._DeleteConsequentsFromPredicateMap(fn);
 			}
+
+			this._RemoveRuleObject(ruleObject);
+			this._RebuildRuleMap();
 
 			this.Touch();
 
@@ -1889,8 +1888,20 @@ namespace GALDALOR.BRIX.Rules
 
 		void _RemoveRuleObject(RuleObject ruleObject)
 		{
+			var removedIndex = this._ruleVec.IndexOf(ruleObject);
 			this._ruleVec.Remove(ruleObject);
 			this._ruleMap.Remove(ruleObject.Name);
+
+			foreach (var indices in this._predicateMap.Values)
+			{
+				for (int i = 0; i < indices.Count; i++)
+				{
+					if (indices[i] > removedIndex)
+					{
+						indices[i]--;
+					}
+				}
+			}
 		}
 
 		public bool DeleteRule(string ruleName)
@@ -1902,7 +1913,13 @@ namespace GALDALOR.BRIX.Rules
 				//See if we already have a revobject in this revision
 				//that contains this ruleObject
                 
-                var toRemove = this.CurrentRevision.RevisionObjects.Where(ro => (ro is AddOrReplaceRuleObject) &&
+				var revision = this.CurrentRevision as Revision<Rulebase>;
+				if (revision == null)
+				{
+					revision = this.BaselineRevision;
+				}
+
+                var toRemove = revision.RevisionObjects.Where(ro => (ro is AddOrReplaceRuleObject) &&
 					(ro as AddOrReplaceRuleObject).RuleObject != null &&
 					(ro as AddOrReplaceRuleObject).RuleObject == ruleObject);
 
@@ -1910,14 +1927,14 @@ namespace GALDALOR.BRIX.Rules
 				{
                     //If so, then remove it from the revision rather than
                     //logging a delete operation for it
-					var rev = this.CurrentRevision as Revision<Rulebase>;
+					var rev = revision;
 					rev.RemoveRevisionObjects(toRemove);
 				}
 				else
 				{
 					//Otherwise, this delete needs to be logged in the revision
 					//that we can later serialize to disk and replay back
-					var rev = this.CurrentRevision as Revision<Rulebase>;
+					var rev = revision;
 					rev.AddRevisionObject(new DeleteRuleObject(ruleName));
 				}
 			}
@@ -1928,13 +1945,19 @@ namespace GALDALOR.BRIX.Rules
 
 		void _DeleteConsequentsFromPredicateMap(FunctionalObject rule)
 		{
+			var ruleIndex = this._ruleVec.IndexOf(rule);
 			foreach (NamedConsequent nc in rule.Consequents)
 			{
 				// remove the consequent from our named predicate map
 				var mangledName = nc.MangledName;
 				if (this._predicateMap.ContainsKey(mangledName))
 				{
-					this._predicateMap.Remove(mangledName);
+					var indices = this._predicateMap[mangledName];
+					indices.Remove(ruleIndex);
+					if (indices.Count == 0)
+					{
+						this._predicateMap.Remove(mangledName);
+					}
 				}
 			}
 		}
