@@ -139,7 +139,22 @@ namespace GALDALOR.BRIX.Rules
             var rb = LoadRulebaseFromFile(rulebasePath);
             // RecreateIds runs after the load, so the rulebase is already registered in this
             // manager under the id it had before.
+            var oldId = rb.Id;
+            foreach (var rule in rb.Rules)
+            {
+                RuleObject existing;
+                if (_rules.TryGetValue(rule.Id, out existing) && existing == rule)
+                    _rules.Remove(rule.Id);
+            }
             rb.RecreateIds();
+            if (_rulebases.ContainsKey(oldId) && _rulebases[oldId] == rb)
+                _rulebases.Remove(oldId);
+            _rulebases[rb.Id] = rb;
+            foreach (var rule in rb.Rules)
+            {
+                if (!_rules.ContainsKey(rule.Id))
+                    _rules.Add(rule.Id, rule);
+            }
             return rb;
         }
 
@@ -1184,6 +1199,7 @@ namespace GALDALOR.BRIX.Rules
                 _tracing.LogAtTraceLevel(string.Format("WARNING: Rulebase {0} had an id that conflicted with the id of an already loaded rulebase. Rulebase {0} was therefore assigned a new rulebase id.", rulebase.DisplayName), System.Diagnostics.TraceLevel.Warning);
             }
             _rulebases.Add(id, rulebase);
+            _SubscribeToChildEvents(rulebase);
 
             foreach (var rule in rulebase.Rules)
             {
