@@ -293,10 +293,14 @@ namespace GALDALOR.BRIX.Rules.Runtime
 					else
 					{
 						paramType = parameter.ParameterType.GetElementType().ToString();
-						// A null array argument would fail on Rank, since only the scalar branch
-						// handles null.
+						// A null array argument is traced as null before Rank is read.
 						Array arr = (Array)argValue;
-						if (arr.Rank == 1)
+						if (arr == null)
+						{
+							WriteIndent();
+							Trace.Write(string.Format("{0}[] {1}: null\r\n", paramType, paramName));
+						}
+						else if (arr.Rank == 1)
 						{
 							object element = null;
 							// i holds the length once; j walks 0..Length-1, e.g. three lines [0],
@@ -671,8 +675,9 @@ namespace GALDALOR.BRIX.Rules.Runtime
 				}
 				
 				_traceListener = value;
-				// A null value is passed on to Trace.Listeners.Add.
-				Trace.Listeners.Add(_traceListener);
+				// A null value only clears the listener; nothing is added.
+				if (_traceListener != null)
+					Trace.Listeners.Add(_traceListener);
 				
 				string msg = string.Format("START Rule execution trace {0}", DateTime.Now);
 				Trace.WriteLine(msg);
