@@ -91,7 +91,7 @@ namespace GALDALOR.BRIX.Rules.Scripting
                         // A ScriptType argument counts as System.Type for matching and is passed
                         // as the type it wraps, so a CLR constructor sees a Type object, not the
                         // script wrapper.
-                        Type argType = (arg is ScriptType) ? ((ScriptType)arg).TypeOfType : arg.GetType();
+                        Type argType = (arg is ScriptType) ? ((ScriptType)arg).TypeOfType : (arg != null ? arg.GetType() : typeof(object));
                         argumentTypes.Add(argType);
                         if (arg is ScriptType)
                         { argumentObjects.Add(((ScriptType)arg).TypeSystemType); }
@@ -120,7 +120,7 @@ namespace GALDALOR.BRIX.Rules.Scripting
                     // Second attempt: a constructor taking an array of the first argument's
                     // runtime type, then one taking object[]; all arguments are passed as that
                     // single array.
-                    Type firstArgType = objects[0].GetType();
+                    Type firstArgType = objects[0] != null ? objects[0].GetType() : typeof(object);
                     Type arrayType = firstArgType.MakeArrayType();
                     constructor = clrType.GetConstructor(new Type[]
                     {
@@ -135,7 +135,14 @@ namespace GALDALOR.BRIX.Rules.Scripting
                     }
                     if (constructor != null)
                     {
-                        newInstance = constructor.Invoke(new object[] { objects });
+                        object ctorArg = objects;
+                        if (constructor.GetParameters()[0].ParameterType == arrayType)
+                        {
+                            Array typedArray = Array.CreateInstance(firstArgType, objects.Length);
+                            Array.Copy(objects, typedArray, objects.Length);
+                            ctorArg = typedArray;
+                        }
+                        newInstance = constructor.Invoke(new object[] { ctorArg });
                     }
                     else
                     {
@@ -157,7 +164,7 @@ namespace GALDALOR.BRIX.Rules.Scripting
                                 // parameters.
                                 for (int i = 0; i < pinfos.Length - 1; i++)
                                 {
-                                    if (!pinfos[i].ParameterType.IsAssignableFrom(types[i]))
+                                    if (i >= types.Length || !pinfos[i].ParameterType.IsAssignableFrom(types[i]))
                                     {
                                         largReject = true;
                                         break;
@@ -250,7 +257,7 @@ namespace GALDALOR.BRIX.Rules.Scripting
             Type[] types = argumentTypes.ToArray();
 
             // first check for generic method
-            if (targetArguments.All(a => a is Type))
+            if (targetArguments.Count > 0 && targetArguments.All(a => a is Type))
             {
                 MethodInfo methodInfo = targetType.GetMethod(memberName, BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy);
                 if (methodInfo == null && ScriptOptions.AcceptJavaScriptMemberNameConventions)
@@ -854,8 +861,8 @@ namespace GALDALOR.BRIX.Rules.Scripting
                 FieldInfo fieldInfo = memberInfo as FieldInfo;
                 if (fieldInfo.IsStatic)
                 {
-                    // Constants have no storage to load from, so double, Int32 and string
-                    // constants are emitted inline. Other constant types fall back to Ldsfld.
+                    // Constants have no storage to load from, so their values are emitted
+                    // inline.
                     if (fieldInfo.IsLiteral)
                     {
                         object constValue = fieldInfo.GetRawConstantValue();
@@ -871,9 +878,29 @@ namespace GALDALOR.BRIX.Rules.Scripting
                         {
                             emitter.ILGenerator.Emit(OpCodes.Ldstr, (string)constValue);
                         }
+                        else if (constValue is long)
+                        {
+                            emitter.ILGenerator.Emit(OpCodes.Ldc_I8, (long)constValue);
+                        }
+                        else if (constValue is ulong)
+                        {
+                            emitter.ILGenerator.Emit(OpCodes.Ldc_I8, unchecked((long)(ulong)constValue));
+                        }
+                        else if (constValue is float)
+                        {
+                            emitter.ILGenerator.Emit(OpCodes.Ldc_R4, (float)constValue);
+                        }
+                        else if (constValue is uint)
+                        {
+                            emitter.ILGenerator.Emit(OpCodes.Ldc_I4, unchecked((int)(uint)constValue));
+                        }
+                        else if (constValue == null)
+                        {
+                            emitter.ILGenerator.Emit(OpCodes.Ldnull);
+                        }
                         else
                         {
-                            emitter.ILGenerator.Emit(OpCodes.Ldsfld, fieldInfo);
+                            emitter.ILGenerator.Emit(OpCodes.Ldc_I4, Convert.ToInt32(constValue));
                         }
                     }
                     else
@@ -1033,8 +1060,17 @@ namespace GALDALOR.BRIX.Rules.Scripting
         }
         public static MethodInfo GetStaticMethod(Type targetType, string methodName, JavaScriptExpression.ScriptOptions options)
         {
-            // The null type array is handed on to the lookup with a type array.
-            return GetStaticMethod(targetType, methodName, null, options);
+            // Looks the method up by name only, without a type array.
+            MethodInfo propInfo = targetType.GetMethod(methodName, BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy);
+            if (propInfo == null && options.AcceptJavaScriptMemberNameConventions)
+            {
+                propInfo = targetType.GetMethod(methodName, BindingFlags.IgnoreCase | BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy);
+                if (propInfo != null && (!ScriptHelper.CompareMemberNames(methodName, propInfo.Name)))
+                {
+                    propInfo = null;
+                }
+            }
+            return propInfo;
         }
 
     }
