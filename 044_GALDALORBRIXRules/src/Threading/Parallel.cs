@@ -47,7 +47,7 @@ namespace GALDALOR.BRIX.Rules.Threading
                     // The last chunk may run past n after rounding up, so stop there.
                     if (i >= n)
                         break;
-                    body(i);
+                    body(i0 + i);
                 }
 
                 Interlocked.Increment(ref threadCompletionCount);
