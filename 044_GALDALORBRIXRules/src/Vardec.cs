@@ -311,12 +311,13 @@ namespace GALDALOR.BRIX.Rules
             get { return _varTypeName; }
             set 
             { 
-                // Rank, dimensions and element type are parsed again here. DefinedArray is not
-                // recomputed and keeps the value from the constructor.
+                // Rank, dimensions and element type are parsed again here. DefinedArray is
+                // recomputed from the new bounds.
                 if (value != _varTypeName)
                 {
                     _varTypeName = value;
                     ParseTypeName(_varTypeName, out _rank, out _dimensions, out _varElementTypeName);
+                    _mustDefineArray = _dimensions != null && _dimensions.GetLength(0) > 0 && _HasCompleteArrayDeclaration(_rank, _dimensions);
                 }
             }
         }
