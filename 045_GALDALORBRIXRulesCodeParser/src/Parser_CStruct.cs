@@ -171,6 +171,8 @@ namespace GALDALOR.BRIX.Rules.CodeParser
 										def.type = "int";
 									} catch( FormatException ) {
 										def.type = "string";
+									} catch( OverflowException ) {
+										def.type = "string";
 									}
 								} else {
 									try {
@@ -193,11 +195,12 @@ namespace GALDALOR.BRIX.Rules.CodeParser
 										if(size.CompareTo(d2.name) == 0) {
 											size = d2.name;
 										} else if(size.IndexOf(d2.name) >= 0) {									
+											if(size.IndexOfAny(new char[]{'+', '-'}) < 0)
+												continue;
 											size = size.Replace(d2.name, d2.val);
 											char[] sep = new char[]{'+', '-'};
-											// This assumes the substituted size contains '+' or
-											// '-'. If it contains neither, i is -1 and Substring
-											// throws.
+											// Sizes without '+' or '-' were skipped above, so i
+											// is found here.
 											int i = size.IndexOfAny(sep);
 											string v1 = size.Substring(0, i);
 											string v2 = size.Substring(i+1);
@@ -699,12 +702,14 @@ namespace GALDALOR.BRIX.Rules.CodeParser
 						if(size.CompareTo(d.name) == 0) {
 							name = name.Replace(size, d.val);
 						} else if(size.IndexOf(d.name) >= 0) {
+							if(size.IndexOfAny(new char[]{'+', '-'}) < 0)
+								continue;
 							name = name.Replace(d.name, d.val);
 							string v1 = name.Substring(start+1, name.IndexOf(']', start)-(start+1));							
 							char[] sep = new char[]{'+', '-'};
 							int i = name.IndexOfAny(sep);
 							string w1 = name.Substring(start+1, i-start-1);
-							string w2 = name.Substring(i+1, name.Length-2-i);
+							string w2 = name.Substring(i+1, name.IndexOf(']', i)-i-1);
 							if(name.IndexOf('+') > 0) {
 								int x = int.Parse(w1) + int.Parse(w2);
 								name = name.Replace(v1, x.ToString());
