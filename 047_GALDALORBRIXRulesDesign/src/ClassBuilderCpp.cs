@@ -152,7 +152,7 @@ namespace GALDALOR.BRIX.Rules.Design
             else
             {
                 // write hFile into the target directory 
-                string hFileName = cgContext.ClassName + ".h";
+                string hFileName = cppContext.HeaderFileName;
                 string targetCppHeaderPath = Path.Combine(targetFolder, hFileName);
                 // A write failure is logged and swallowed, so code files are still written and the
                 // header is simply absent from GeneratedHeaderFiles.
