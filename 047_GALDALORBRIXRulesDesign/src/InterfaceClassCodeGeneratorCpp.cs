@@ -57,14 +57,15 @@ namespace GALDALOR.BRIX.Rules.Design
 		#region UpFront
 
 		/// <summary>
-		/// Only the unmanaged type text is reset per interface. Enum declarations and transformer
-		/// classes are reset elsewhere: GenerateEnum resets the enum text and
-		/// _InitializeTransformerFile resets the transformer text.
+		/// The unmanaged type text and the unmanaged enum declarations are reset per interface.
+		/// Transformer classes are reset elsewhere: _InitializeTransformerFile resets the
+		/// transformer text.
 		/// </summary>
 		protected override void InitializeInterface(CodeGenContext cgContext, RuleInterface ruleInterface)
 		{
 			// Setup Data Lists needed
 			this._unmanagedClassBuilder = new StringBuilder();
+			this._unmanagedEnumDeclarationBuilder = new StringBuilder();
 		}
 
 		/// <summary>
@@ -358,8 +359,8 @@ namespace GALDALOR.BRIX.Rules.Design
 		#region Overiden API
 		
 		/// <summary>
-		/// Enum builders are recreated for each enum, so _unmanagedEnumDeclarationBuilder holds
-		/// only the most recently generated enum when CompleteInterface reads it.
+		/// Enum member builders are recreated for each enum, while _unmanagedEnumDeclarationBuilder
+		/// collects every enum of the interface for CompleteInterface to read.
 		/// </summary>
 		protected override void GenerateEnum(
 			CodeGenContext			cgContext, 
@@ -377,7 +378,6 @@ namespace GALDALOR.BRIX.Rules.Design
             this._managedEnumDeclarationBuilder = new StringBuilder();
 			this._managedEnumMemberBuilder = new StringBuilder();
 			 
-			this._unmanagedEnumDeclarationBuilder = new StringBuilder();
 			this._unmanagedEnumMemberBuilder = new StringBuilder();
 
 			XmlElement enumDefElement =
@@ -882,7 +882,7 @@ namespace GALDALOR.BRIX.Rules.Design
 					{
 						varType = "VT_I4";
 						varField = "lVal";
-						varCast = string.Format("({0})", member.VarTypeName);
+						varCast = string.Format("({0})", member.ElementTypeName);
 						
 					}
 					else if(member.IsString)
