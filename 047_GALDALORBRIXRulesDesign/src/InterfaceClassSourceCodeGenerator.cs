@@ -172,9 +172,9 @@ namespace GALDALOR.BRIX.Rules.Design
 
         protected override void CompleteInterface(CodeGenContext context, RuleInterface ruleInterface)
         {
-            // Only an InterfaceCodeGenContextCpp gets through this cast; any other context leaves
+            // Any SourceCodeGenContext gets through this cast; any other context leaves
             // cgContext null and the next line throws a NullReferenceException.
-            SourceCodeGenContext cgContext = context as InterfaceCodeGenContextCpp;
+            SourceCodeGenContext cgContext = context as SourceCodeGenContext;
 
             cgContext.TemplateHandler.ElementSubstitution(this._interfaceClassFileElement, "ManagedTypeDefs", this._classBuilder.Build());
             cgContext.TemplateHandler.ElementSubstitution(this._interfaceClassFileElement, "EnumDefs", this._enumBuilder.Build());
