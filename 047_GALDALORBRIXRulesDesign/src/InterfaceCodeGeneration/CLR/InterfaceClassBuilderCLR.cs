@@ -191,7 +191,7 @@ namespace GALDALOR.BRIX.Rules.Design.InterfaceCodeGeneration.CLR
             {
                 CodeGenTypeCLR genType = GetCodeGenType(prop.ElementTypeName);
                 if (genType != null)
-                    propType = genType.Type.MakeArrayType(prop.ArrayRank);
+                    propType = (prop.ArrayRank == 1) ? genType.Type.MakeArrayType() : genType.Type.MakeArrayType(prop.ArrayRank);
                 else
                     return;
             }
