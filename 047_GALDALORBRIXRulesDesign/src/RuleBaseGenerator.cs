@@ -64,7 +64,7 @@ namespace GALDALOR.BRIX.Rules.Design
             // variables. Only the remaining table variables are declared here.
             foreach (Vardec vd in table.Variables.Values)
             {
-                if (!table.NamedConsequent.HasArg(vd.VarName))
+                if (table.NamedConsequent == null || !table.NamedConsequent.HasArg(vd.VarName))
                 {
                     returnValue.AddVariable(vd);
                 }
