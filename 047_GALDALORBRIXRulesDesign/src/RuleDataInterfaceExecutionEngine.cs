@@ -101,14 +101,14 @@ namespace GALDALOR.BRIX.Rules.Design
 
 
         /// <summary>
-        /// Skips all work unless forced or some interface reports a pending rebuild.
+        /// Skips all work unless forced, no generator exists yet, or some interface reports a pending rebuild.
         /// </summary>
         public void BuildDataInterfaces(string assemblyName, bool forceRebuild)
         {
-            // If no interface needs a rebuild - do nothing
+            // If no interface needs a rebuild and the generator exists - do nothing
             if (!forceRebuild)
             {
-                if (!_InterfaceRebuildIsNeeded()) return;
+                if (!_InterfaceRebuildIsNeeded() && _codeGenerator != null) return;
             }
 
 
@@ -291,8 +291,7 @@ namespace GALDALOR.BRIX.Rules.Design
 
         public Type GetDataInterfaceType(string className)
         {
-            // Same precondition as saving: BuildDataInterfaces must have run and not returned
-            // early the first time.
+            // Same precondition as saving: BuildDataInterfaces must have run.
             Type type = _codeGenerator.GetDataInterfaceType(className);
             return type;
         }
