@@ -698,6 +698,10 @@ namespace GALDALOR.BRIX.Rules.Design
 						XmlNode dVal_AssociatedVal = doc.CreateNode(XmlNodeType.Element, "val", string.Empty);
 						dValNode.AppendChild(dVal_AssociatedVal);
 						dVal_AssociatedVal.InnerText = dVal.DefaultValue.ToString();
+
+						XmlNode dValDesc = doc.CreateNode(XmlNodeType.Element, "description", string.Empty);
+						dValNode.AppendChild(dValDesc);
+						dValDesc.InnerText = dVal.Comment;
 					}
 				}
 			}
