@@ -251,10 +251,11 @@ namespace GALDALOR.BRIX.Rules.Design {
         /// </summary>
         public void Open(String projectFilePath)
         { // Load the Xml from this file
-            _projectXml = new XmlDocument();
-            // Load throws on a missing or malformed file. The new document is assigned before Load
-            // runs, so after a failure IsProjectOpen reports true for an empty document.
-            _projectXml.Load(projectFilePath);
+            XmlDocument loadedXml = new XmlDocument();
+            // Load throws on a missing or malformed file. The new document is assigned only after
+            // Load succeeds, so a failure leaves the current project in place.
+            loadedXml.Load(projectFilePath);
+            _projectXml = loadedXml;
             // Once it loaded okay, save the project filepath
             _projectFilePath = projectFilePath;
 
@@ -572,6 +573,7 @@ namespace GALDALOR.BRIX.Rules.Design {
 
             // Now, reset the GUID, save the new name, file paths, mark the new project isDirty, and save the project
             _projectId = Guid.NewGuid();
+            ((XmlElement)_projectXml.SelectSingleNode("ruleproject")).SetAttribute("id", _projectId.ToString());
             _name = projectName;
             XmlElement nameElem = _projectXml.SelectSingleNode("ruleproject/name") as XmlElement;
             nameElem.InnerText = _name;
