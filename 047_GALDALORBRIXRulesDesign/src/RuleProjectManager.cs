@@ -59,9 +59,10 @@ namespace GALDALOR.BRIX.Rules.Design
         public RuleProject OpenProject(string projectFilePath)
         {
 
-            _currentRuleProject = new RuleProject();
-            _currentRuleProject.RuleProjectUpdated += new EventHandler(_currentRuleProject_RuleProjectUpdated);
-            _currentRuleProject.Open(projectFilePath);
+            RuleProject project = new RuleProject();
+            project.Open(projectFilePath);
+            project.RuleProjectUpdated += new EventHandler(_currentRuleProject_RuleProjectUpdated);
+            _currentRuleProject = project;
             OnCurrentProjectUpdated(ProjectUpdateAction.Loaded);
          
             return _currentRuleProject;
@@ -142,7 +143,7 @@ namespace GALDALOR.BRIX.Rules.Design
             // Comparison is case-insensitive and ignores a trailing backslash on the target, but
             // the returned tail is cut from the original pathTo, keeping its case.
             pathToCheck = pathTo.ToLower().TrimEnd('\\');
-            pathFromCheck = pathFromCheck.ToLower();
+            pathFromCheck = pathFromCheck.ToLower().TrimEnd('\\');
 
             // first, if the paths have no roots in common then just return the full
             // pathTo
@@ -159,9 +160,9 @@ namespace GALDALOR.BRIX.Rules.Design
 
             // Climb one directory per step, adding "..\" each time, until the target starts with
             // the remaining prefix. For example, from c:\a\b\f.txt to c:\a\c\g.txt the start is
-            // c:\a\b, it climbs once to c:\a, and the result is "..\c\g.txt". The test is a plain
-            // prefix match, so c:\ab also counts as under c:\a.
-            while (!pathToCheck.StartsWith(pathRootCommon) && pathRootCommon != "")
+            // c:\a\b, it climbs once to c:\a, and the result is "..\c\g.txt". The test matches
+            // whole folder names, so c:\ab does not count as under c:\a.
+            while (!(pathToCheck == pathRootCommon || pathToCheck.StartsWith(pathRootCommon + Path.DirectorySeparatorChar)) && pathRootCommon != "")
             {
                 // Once no backslash is left, ParentDirectoryPath returns "" and the loop ends.
                 pathRootCommon = ParentDirectoryPath(pathRootCommon);
