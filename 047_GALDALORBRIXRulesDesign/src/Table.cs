@@ -1967,7 +1967,7 @@ namespace GALDALOR.BRIX.Rules.Design
 
 			if (ret)
 			{
-				XmlNode tableXml = docFile.FirstChild;
+				XmlNode tableXml = docFile.DocumentElement;
 
 				// Only the current format goes on to schema validation; an older "Table" root
 				// passes on the root-name check alone.
@@ -2687,6 +2687,10 @@ namespace GALDALOR.BRIX.Rules.Design
 		{
 			if (_variables.ContainsKey(oldName)) // Variable already exists
 			{
+				if (newName != null && newName != oldName && _variables.ContainsKey(newName))
+				{
+					throw new ApplicationException(string.Format("Variable {0} already declared in table", newName));
+				}
 				Vardec vardec = _variables[oldName];
 				if (newName != null) // If a new value was specified, set it
 				{
@@ -2792,7 +2796,7 @@ namespace GALDALOR.BRIX.Rules.Design
 		{
 			// Names of consequent arguments are routed through the argument rename, which also
 			// renames the matching variable and its uses.
-			if (this.NamedConsequent.HasArg(varName))
+			if (this.NamedConsequent != null && this.NamedConsequent.HasArg(varName))
 			{
 				this.RenameConsequentArgument(varName, newVarName);
 			}
