@@ -281,6 +281,7 @@ namespace GALDALOR.BRIX.Rules.Win.GraphViewer
                 GoDocument doc = goView.Document;
                 goView.StartTransaction();
                 goView.Document.Clear();
+                this.selectedGraphStyle = GraphStyle.RuleRule;
                 Dictionary<string, Rule> rootRules = new Dictionary<string, Rule>();
                 if (selectedGraphStyle == GraphStyle.RuleRule)
                 {
