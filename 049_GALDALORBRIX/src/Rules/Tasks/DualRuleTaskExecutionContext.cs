@@ -44,12 +44,13 @@ namespace GALDALOR.BRIX.Rules.Tasks
         }
 
         /// <summary>
-        /// Nested contexts made through this constructor leave the namespace list null, so
-        /// UsingNamespaces and AddNamespace on them need the list assigned first.
+        /// Nested contexts made through this constructor start with the default namespaces.
         /// </summary>
         private DualRuleTaskExecutionContext(IExecutionContext nestedContext)
             : base(nestedContext)
         {
+            _usingNamespaces = new List<string>();
+            _Init();
         }
 
         private void _Init()
