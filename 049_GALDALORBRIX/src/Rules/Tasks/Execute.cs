@@ -21,8 +21,7 @@ namespace GALDALOR.BRIX.Rules.Tasks
         #region members
         /// <summary>
         /// The wrapped RunActivity takes dependencies, progress notification and parent/root links;
-        /// it is only created by the parameterless and Element constructors, so an Execute built
-        /// from an IExpression has none.
+        /// it is created by every constructor.
         /// </summary>
         private Task _innerTask;
         private Element _expressionElement;
@@ -66,11 +65,12 @@ namespace GALDALOR.BRIX.Rules.Tasks
         }
 
         /// <summary>
-        /// This constructor creates no inner task, so DependsOn, NotifyProgress, RootTask and
-        /// ParentTask on such an instance have nothing to forward to.
+        /// This constructor creates the inner task like the other constructors, so DependsOn,
+        /// NotifyProgress, RootTask and ParentTask forward to it.
         /// </summary>
         public Execute(IExpression expression)
         {
+            _innerTask = new RunActivity(this);
             
             _expression = expression;
         }
