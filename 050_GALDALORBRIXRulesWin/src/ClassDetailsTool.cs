@@ -137,7 +137,6 @@ namespace GALDALOR.BRIX.Rules.Win
         {
             if (e.Action == DataRowAction.Add)
             {
-                string name = (string)e.Row[ColumnHeaderPropName];
                 string type = !e.Row.IsNull(ColumnHeaderPropType) ? (string)e.Row[ColumnHeaderPropType] : "";
                 string description = !e.Row.IsNull(ColumnHeaderPropDescription) ? (string)e.Row[ColumnHeaderPropDescription] : "";
                 string computedBy = !e.Row.IsNull(ColumnHeaderPropComputedBy) ? (string)e.Row[ColumnHeaderPropComputedBy] : "";
@@ -147,6 +146,7 @@ namespace GALDALOR.BRIX.Rules.Win
                 // shows a property the model lacks.
                 try
                 {
+                    string name = (string)e.Row[ColumnHeaderPropName];
                     Vardec prop = _ruleInterfaceClass.AddProperty(name, type);
                     prop.Comment = description;
                     prop.IsReadOnly = readOnly;
@@ -168,16 +168,29 @@ namespace GALDALOR.BRIX.Rules.Win
                 string originalName = (string)e.Row[ColumnHeaderPropName, DataRowVersion.Original];
                 Vardec prop = _ruleInterfaceClass.Properties[originalName];
 
+                if (e.Row.IsNull(ColumnHeaderPropName))
+                {
+                    MessageBox.Show("A property name is required.", "Edit Property", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    e.Row.RejectChanges();
+                    return;
+                }
                 string name = (string)e.Row[ColumnHeaderPropName];
                 string type = !e.Row.IsNull(ColumnHeaderPropType) ? (string)e.Row[ColumnHeaderPropType] : "";
                 string description = !e.Row.IsNull(ColumnHeaderPropDescription) ? (string)e.Row[ColumnHeaderPropDescription] : "";
                 string computedBy = !e.Row.IsNull(ColumnHeaderPropComputedBy) ? (string)e.Row[ColumnHeaderPropComputedBy] : "";
                 bool readOnly = !e.Row.IsNull(ColumnHeaderPropReadOnly) ? (bool)e.Row[ColumnHeaderPropReadOnly] : false;
 
-                // A rename removes the old entry and adds a new one with every field reapplied.
+                // A rename removes the old entry and adds a new one with every field reapplied; a
+                // name already used by another property is refused first, leaving the model as it was.
                 // The AcceptChanges below then makes the new name the Original for the next edit.
                 if (originalName != name)
                 {
+                    if (_ruleInterfaceClass.Properties.ContainsKey(name))
+                    {
+                        MessageBox.Show("Could not rename property: " + name + " already exists.", "Edit Property", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        e.Row.RejectChanges();
+                        return;
+                    }
                     _ruleInterfaceClass.RemoveProperty(originalName);
                     prop = _ruleInterfaceClass.AddProperty(name, type);
                     prop.Comment = description;
