@@ -100,7 +100,8 @@ namespace GALDALOR.BRIX.Rules.Win
             //Save current project under new name and directory
 
             var man = _registry.RuleProjectManager;
-            
+            if (man.CurrentProject == null)
+                return;
             
             var win = new NewProjectDialog();
             win.Text = "Save Project";
@@ -214,6 +215,11 @@ namespace GALDALOR.BRIX.Rules.Win
 
                    System.IO.Directory.CreateDirectory(win.ProjectLocation);
                }
+
+               DialogResult result;
+               _registry.SaveAllChanges(true, out result);
+               if (result == DialogResult.Cancel)
+                   return;
 
                // Unloaded before NewProject so the new project starts without the old project's
                // items.
