@@ -194,6 +194,19 @@ namespace GALDALOR.BRIX.Rules.Win
                     e.Cancel = true;
                 }
             }
+            else
+            {
+                foreach (DataGridViewRow row in dataGridView1.Rows)
+                {
+                    if (row.Index != e.RowIndex && !row.IsNewRow
+                        && key == Convert.ToString(row.Cells[ColumnKey.Index].Value))
+                    {
+                        errorProvider1.SetError(label3, "Name must be unique");
+                        e.Cancel = true;
+                        break;
+                    }
+                }
+            }
         }
 
         /// <summary>
