@@ -713,7 +713,7 @@ namespace GALDALOR.BRIX.Rules.Win
             if (addDialog.ShowDialog() == DialogResult.OK)
             {
                 Rule newRule = Rulebase.CreateRule(addDialog.RuleName, string.Empty, string.Empty, false);
-                Rulebase rulebase = _registry.GetRulebaseFromCache(treeView1.SelectedNode.Text);
+                Rulebase rulebase = _registry.GetRulebaseFromFilename(treeView1.SelectedNode.Text);
                 rulebase.AddRule(newRule);
                 BindData();
             }
@@ -1156,7 +1156,7 @@ namespace GALDALOR.BRIX.Rules.Win
             }
             else if (node.Tag is Table)
             {
-                item = (node.Tag as Table).Path;
+                item = RuleProjectManager.AbsolutePath(_registry.RuleProjectManager.CurrentProject.ProjectDirectory, (node.Tag as Table).Path);
             }
             // Opens the folder that contains the file, not the file itself; Process.Start with a
             // directory path opens it in the shell. Node kinds without a file leave item null, and
