@@ -26,17 +26,28 @@ namespace GALDALOR.BRIX.Rules.Win
         public event MessageWrittenEventHandler MessageWritten;
         #endregion
 
+        // Non-zero while a base overload runs that routes its text through the other overloads.
+        private int suppressDepth;
+
         #region public member functions
         public void OnMessageWritten(string message)
         {
             // With no subscribers nothing is raised; the default output alone remains.
-            if (MessageWritten != null)
+            if (MessageWritten != null && suppressDepth == 0)
                 MessageWritten(new MessageWrittenEventArgs(message));
         }
 
         public override void Write(object o)
         {
-            base.Write(o);
+            suppressDepth++;
+            try
+            {
+                base.Write(o);
+            }
+            finally
+            {
+                suppressDepth--;
+            }
             // The base output runs first, so it still happens even if a handler throws. A null
             // object reaches handlers as an empty string.
             OnMessageWritten(o != null ? o.ToString() : string.Empty);
@@ -51,7 +62,15 @@ namespace GALDALOR.BRIX.Rules.Win
 
         public override void WriteLine(object o)
         {
-            base.WriteLine(o);
+            suppressDepth++;
+            try
+            {
+                base.WriteLine(o);
+            }
+            finally
+            {
+                suppressDepth--;
+            }
             // Handlers get the text without a line break, so they cannot tell WriteLine from
             // Write.
             OnMessageWritten(o != null ? o.ToString() : string.Empty);
@@ -59,14 +78,30 @@ namespace GALDALOR.BRIX.Rules.Win
 
         public override void Write(string message, string category)
         {
-            base.Write(message, category);
+            suppressDepth++;
+            try
+            {
+                base.Write(message, category);
+            }
+            finally
+            {
+                suppressDepth--;
+            }
             // The category is dropped; handlers see only the message.
             OnMessageWritten(message);
         }
 
         public override void Write(object o, string category)
         {
-            base.Write(o, category);
+            suppressDepth++;
+            try
+            {
+                base.Write(o, category);
+            }
+            finally
+            {
+                suppressDepth--;
+            }
             OnMessageWritten(o != null ? o.ToString() : string.Empty);
         }
 
@@ -78,13 +113,29 @@ namespace GALDALOR.BRIX.Rules.Win
 
         public override void WriteLine(string message, string category)
         {
-            base.WriteLine(message, category);
+            suppressDepth++;
+            try
+            {
+                base.WriteLine(message, category);
+            }
+            finally
+            {
+                suppressDepth--;
+            }
             OnMessageWritten(message);
         }
 
         public override void WriteLine(object o, string category)
         {
-            base.WriteLine(o, category);
+            suppressDepth++;
+            try
+            {
+                base.WriteLine(o, category);
+            }
+            finally
+            {
+                suppressDepth--;
+            }
             OnMessageWritten(o != null ? o.ToString() : string.Empty);
         }
         #endregion
