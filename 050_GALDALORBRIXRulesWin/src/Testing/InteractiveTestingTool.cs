@@ -298,7 +298,7 @@ namespace GALDALOR.BRIX.Rules.Win.Testing
                 {
                     if (index > 0)
                         outputTextbox.Text += ", ";
-                    outputTextbox.Text += o.ToString();
+                    outputTextbox.Text += (o == null) ? "null" : o.ToString();
                     index++;
                 }
                 outputTextbox.Text += " }" + Environment.NewLine;
