@@ -665,6 +665,7 @@ namespace GALDALOR.BRIX.Rules.Win
                 foreach (TabItem tab in tabsToRemove)
                 {
                     // Close this tab
+                    _tabPages.Remove(tab);
                     this.radTabStrip1.Items.Remove(tab);
                 }
             }
@@ -833,6 +834,7 @@ namespace GALDALOR.BRIX.Rules.Win
 
                 if (tabItem != null)
                 {
+                    _tabPages.Remove(tabItem);
                     this.radTabStrip1.Items.Remove(tabItem);
                 }
             }
@@ -931,6 +933,7 @@ namespace GALDALOR.BRIX.Rules.Win
 
             foreach (TabItem tabPage in tabsToRemove)
             {
+                _tabPages.Remove(tabPage);
                 this.radTabStrip1.Items.Remove(tabPage);
             }
         }
