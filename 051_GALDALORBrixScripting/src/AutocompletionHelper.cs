@@ -205,7 +205,8 @@ namespace GALDALOR.Brix.Scripting
                     {
                         // our block element can be captured by the context
                         _this = element.Evaluate(_context, null);
-                        _AddMembersForObject(_this, completions);
+                        if (_this != null)
+                            _AddMembersForObject(_this, completions);
                     }
                     break;
 
