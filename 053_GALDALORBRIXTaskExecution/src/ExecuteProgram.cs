@@ -48,9 +48,17 @@ namespace GALDALOR.BRIX.TaskExecution
             int seconds = 0;
             var lastProgress = 0.0;
 
-            var cpuUsageMonitor = new CpuUsageMonitor(exec);
+            CpuUsageMonitor cpuUsageMonitor = null;
+            try
+            {
+                cpuUsageMonitor = new CpuUsageMonitor(exec);
 
-            exec.PriorityClass = PriorityClass;
+                exec.PriorityClass = PriorityClass;
+            }
+            catch (Exception)
+            {
+                if (!exec.HasExited) throw;
+            }
             
 
             // Abort is polled only while the program is running. A program that exits quickly is
