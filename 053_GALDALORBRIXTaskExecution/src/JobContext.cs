@@ -66,11 +66,16 @@ namespace GALDALOR.BRIX.TaskExecution
                 {
                     SuspendTaskExecution();
                     // Blocks the calling task while the job stays Suspended, polling every 300 ms;
-                    // any other state, including an abort, ends the wait and returns normally.
+                    // any other state ends the wait, and an abort then stops the task as above.
                     while (jobState == TaskExecutionJobState.Suspended)
                     {
                         System.Threading.Thread.Sleep(300);
                         jobState = conn.GetJobState(Job.JobId);
+                    }
+                    if (jobState == TaskExecutionJobState.Aborted || jobState == TaskExecutionJobState.Aborting)
+                    {
+                        AbortTaskExecution();
+                        ExitIfJobIsAborted();
                     }
                 }
             }
