@@ -6,6 +6,8 @@ namespace GALDALOR.BRIX.TaskExecution
     using System.Runtime.Serialization;
 
     [DataContract]
+    [KnownType(typeof(NamedCapabilityRequirement))]
+    [KnownType(typeof(VersionedCapabilityRequirement))]
     public class JobProcessingProfile
     {
         internal JobProcessingProfile()
@@ -62,8 +64,8 @@ namespace GALDALOR.BRIX.TaskExecution
         public string ServiceName { get; set; }
 
         /// <summary>
-        /// Not a DataMember. A deserialized profile skips the constructor, so this stays null on
-        /// the receiving side unless it is filled in there.
+        /// Not a DataMember itself; its backing list is serialized, so the receiving side gets
+        /// the requirements collected when the profile was serialized.
         /// </summary>
         public IEnumerable<ITaskProcessingCapabilityRequirement> ProcessingRequirements
         {
@@ -74,6 +76,7 @@ namespace GALDALOR.BRIX.TaskExecution
         // Private members
         //
 
+        [DataMember]
         private List<ITaskProcessingCapabilityRequirement> _capabilityRequirements;
     }
 }
