@@ -162,10 +162,11 @@ namespace GALDALOR.BRIX.TaskExecution
     {
       lock (_queueLock)
       {
-        // A job still in the table is only re-queued; if it is also still pending, AddMessage
-        // throws on the duplicate id.
+        // A job still in the table is taken out of the executing table and re-queued; if it is
+        // also still pending, AddMessage throws on the duplicate id.
         if (_jobTable.ContainsKey(job.JobId))
         {
+          _executingJobs.Remove(job.JobId);
           _pendingJobQueue.AddMessage(job.Priority, job.JobId, job);
         }
         else
