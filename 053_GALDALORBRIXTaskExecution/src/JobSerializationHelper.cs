@@ -10,8 +10,8 @@ namespace GALDALOR.BRIX.TaskExecution
   public class JobSerializationHelper
   {
     /// <summary>
-    /// Shared by all instances; the first constructor to run fixes the type set, so a later
-    /// contextBaseType is ignored.
+    /// Shared by all instances; the first constructor to run creates the type set, and each later
+    /// contextBaseType adds its subclasses to it.
     /// </summary>
     private static IEnumerable<Type> _knownTypes;
 
@@ -23,12 +23,14 @@ namespace GALDALOR.BRIX.TaskExecution
     {
       // The second null check narrows the window in which two threads both assign; both may still
       // scan assemblies.
-      if (_knownTypes == null)
+      if (_knownTypes == null || contextBaseType != null)
       {
         IEnumerable<Type> knownTypes = GetKnownSerializableTypes(contextBaseType);
 
         if (_knownTypes == null)
           _knownTypes = knownTypes;
+        else if (knownTypes != null && contextBaseType != null)
+          _knownTypes = _knownTypes.Union(knownTypes).ToList();
       }
     }
 
