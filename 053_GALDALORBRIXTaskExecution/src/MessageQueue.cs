@@ -261,6 +261,8 @@ namespace GALDALOR.BRIX.TaskExecution
     public void CopyTo(List<T> list)
     {
       // Walks buckets from the highest key down, so a list built here is in dequeue order.
+      Monitor.Enter(_msgQueue);
+
       int nPriorityClasses = _msgQueue.Items.Count;
 
       for (int i = nPriorityClasses - 1; i >= 0; i--)
@@ -268,6 +270,8 @@ namespace GALDALOR.BRIX.TaskExecution
         int priority = _msgQueue.Items.Keys[i];
         list.AddRange(_msgQueue.Items[priority]);
       }
+
+      Monitor.Exit(_msgQueue);
     }
   }
 }
