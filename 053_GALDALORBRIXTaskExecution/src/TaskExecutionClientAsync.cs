@@ -80,8 +80,8 @@ namespace GALDALOR.BRIX.TaskExecution
                     break;
                 case TaskExecutionEventType.Progress:
                     // The abort bridge is created with a worker built from a job id only, so its
-                    // Job is null. This branch only guards against a missing worker.
-                    if (_worker != null) 
+                    // Job is null. This branch guards against a missing worker or job.
+                    if (_worker != null && _worker.Job != null) 
                     {
                         _worker.Job.Processor =  e.Processor;
                     }
@@ -107,7 +107,7 @@ namespace GALDALOR.BRIX.TaskExecution
             SendOrPostCallback callback = new SendOrPostCallback(o =>
                                                          {
                                                              TaskExecutionEvent typedEvent = o as TaskExecutionEvent;
-                                                             if (typedEvent != null)
+                                                             if (typedEvent != null && _callback != null)
                                                              {
                                                                  _callback.NotifyEvent(typedEvent);
                                                              }
@@ -118,7 +118,7 @@ namespace GALDALOR.BRIX.TaskExecution
             // there. Otherwise it runs inline on the calling thread.
             if (_callbackSyncContext != null)
                 _callbackSyncContext.Post(callback, e);
-            else
+            else if (_callback != null)
                 _callback.NotifyEvent(e);
 
             // The event that ended the job is kept on the worker for Wait, released after the
