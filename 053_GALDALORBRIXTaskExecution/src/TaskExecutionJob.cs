@@ -511,7 +511,7 @@ namespace GALDALOR.BRIX.TaskExecution
       }
       EventDispatcher eventDispatcher = new EventDispatcher(callback);
       this.EventCallback.AddCallback(eventDispatcher);
-      return callback;
+      return eventDispatcher;
     }
 
     /// <summary>
