@@ -192,9 +192,10 @@ namespace GALDALOR.BRIX.TaskExecution
                     }
                     else
                     {
-                        // This recursive check-in moves the job to Aborted, but GotoAborting below
-                        // runs after it.
+                        // This recursive check-in moves the job to Aborted, so GotoAborting below
+                        // is skipped.
                         Checkin(queuedJob, TaskExecutionJobState.Aborted, string.Format("Job aborted by the client at {0}", DateTime.Now));
+                        break;
                     }
                     queuedJob.GotoAborting();
                     break;
@@ -443,9 +444,10 @@ namespace GALDALOR.BRIX.TaskExecution
             
             if(OperationContext.Current != null)
             {
-                // GetHeader throws if the header is missing, so callers that do not add
-                // RequestOrigin fail in TakeJobFromQueue.
-                requester = OperationContext.Current.IncomingMessageHeaders.GetHeader<string>("RequestOrigin", "http://taskexecution.example/TaskExecution");
+                // The RequestOrigin header is optional; when it is missing the requester stays empty.
+                int headerIndex = OperationContext.Current.IncomingMessageHeaders.FindHeader("RequestOrigin", "http://taskexecution.example/TaskExecution");
+                if (headerIndex >= 0)
+                    requester = OperationContext.Current.IncomingMessageHeaders.GetHeader<string>(headerIndex);
             }
             
             return requester;
