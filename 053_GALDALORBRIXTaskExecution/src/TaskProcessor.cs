@@ -49,9 +49,16 @@ namespace GALDALOR.BRIX.TaskExecution
 
                                 _processors.Add(p);
 
-                                // If processing has already started, start the new processor as well:
+                                // If processing has already started, start the new processor as well,
+                                // on the endpoint of a remote Start if there was one:
                                 if (processingStarted)
                                 {
+                                    if (!_startedInproc)
+                                    {
+                                        p._binding = _startBinding;
+                                        p._endPointAddress = _startEndPointAddress;
+                                        p._inproc = false;
+                                    }
                                     p.StartProcessing();
                                 }
                             }
@@ -92,7 +99,7 @@ namespace GALDALOR.BRIX.TaskExecution
         /// <summary>
         /// Stops up to n processors. Idle or Ready ones are flagged and removed from the list
         /// first. If there are too few of them, busy processors at the front of the list are
-        /// flagged but stay in the list.
+        /// flagged and removed as well.
         /// </summary>
         private static void Stop(int n)
         {
@@ -120,11 +127,13 @@ namespace GALDALOR.BRIX.TaskExecution
                 }
                 if (stoppedProcessors.Count < n)
                 {
-                    // The bound is recomputed on every pass. For example, with n = 3 and one
-                    // processor stopped, the loop flags index 0 and index 1.
-                    for (int j = 0; j < n - stoppedProcessors.Count; j++)
+                    // The remaining number is taken from the front of the list. For example, with
+                    // n = 3 and one processor stopped, the loop flags and removes two processors.
+                    var remaining = n - stoppedProcessors.Count;
+                    for (int j = 0; j < remaining; j++)
                     {
-                        _processors[j].StopProcessing();
+                        _processors[0].StopProcessing();
+                        _processors.RemoveAt(0);
                     }
                 }
             }
@@ -189,9 +198,10 @@ namespace GALDALOR.BRIX.TaskExecution
 
 
             // Clearing the termination flag here is what lets processors restarted after a
-            // Terminate loop again. The remote overload does not clear it.
+            // Terminate loop again. The remote overload clears it as well.
             _terminationFlag = false;
             _callback = callback;
+            _startedInproc = true;
 
             Trace.WriteLine("Starting dormant task processors...", "GALDALOR.BRIX.TaskExecution");
             int n = 0;
@@ -245,7 +255,11 @@ namespace GALDALOR.BRIX.TaskExecution
         public static void Start(string endPointAddress, Binding binding, ITaskExecutionEvent callback)
         {
             Scope.SuppressAllEvents = false;
+            _terminationFlag = false;
             _callback = callback;
+            _startedInproc = false;
+            _startBinding = binding;
+            _startEndPointAddress = endPointAddress;
 
             Trace.WriteLine("Starting dormant task processors...", "GALDALOR.BRIX.TaskExecution");
             int n = 0;
@@ -253,8 +267,8 @@ namespace GALDALOR.BRIX.TaskExecution
             {
                 foreach (var processor in Processors)
                 {
-                    // Endpoint and binding are assigned only to processors that are Ready now.
-                    // Processors added later through Count keep running in-process.
+                    // Endpoint and binding are assigned to processors that are Ready now.
+                    // Processors added later through Count get them when they start.
                     if (processor.State == ProcessorState.Ready)
                     {
                         processor._binding = binding;
@@ -264,6 +278,7 @@ namespace GALDALOR.BRIX.TaskExecution
                         n++;
                     }
                 }
+                processingStarted = true;
             }
             Trace.WriteLine(string.Format("{0} task processors started...", n), "GALDALOR.BRIX.TaskExecution");
         }
@@ -509,7 +524,7 @@ namespace GALDALOR.BRIX.TaskExecution
                             // Pass breakpoints in task context, if it is a control context:
                             if (job.Breakpoints != null && job.JobData is ITaskExecutionControl)
                             {
-                                var context = job.JobContext as ITaskExecutionControl;
+                                var context = job.JobData as ITaskExecutionControl;
 
                                 foreach (var b in job.Breakpoints)
                                 {
@@ -617,7 +632,15 @@ namespace GALDALOR.BRIX.TaskExecution
                         {
                             Message = "Job faulted because no task was provided in the job. Check whether task assembly has been deployed to the task processing service"
                         };
-                        tec.Checkin(job, state, logMsg);
+                        try
+                        {
+                            tec.Checkin(job, state, logMsg);
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.Error(string.Format("Checkin of job {0} failed: {1}. Details: {2}", job.JobId, ex.Message, ex.StackTrace), job, LogEventTypes.Error);
+                            job.SetErrorInfo(ex);
+                        }
 
                         Log.Error(logMsg, job, LogEventTypes.Error);
                     }
@@ -679,6 +702,9 @@ namespace GALDALOR.BRIX.TaskExecution
 
         private ThreadPriority _priority = ThreadPriority.Normal;
         private static bool processingStarted = false;
+        private static bool _startedInproc = true;
+        private static string _startEndPointAddress;
+        private static Binding _startBinding;
 
         static TaskProcessor()
         {
