@@ -6,7 +6,7 @@ namespace GALDALOR.Brix.Units
 	/// <summary>
 	/// Only one unit is defined, so input and display cannot differ until another is added.
 	/// </summary>
-	[Serializable, DerivedQuantity( 2, 4, -3 ), BaseUnit( "N*s^2/m^3" )]
+	[Serializable, DerivedQuantity( 1, -2, 0 ), BaseUnit( "N*s^2/m^3" )]
 	[TypeConverter( typeof(QuantityTypeConverter<QuadraticDampingPerUnitLength>) )]
 	public class QuadraticDampingPerUnitLength: Quantity<QuadraticDampingPerUnitLength>
 	{
