@@ -29,8 +29,10 @@ namespace GALDALOR.Brix.Units {
                 throw new InvalidOperationException(string.Format("An instance of type {0} can not be converted to Quantity", value.GetType().Name));
             }
             
-            // Creates the instance before the value check, so a double destination gives null, and
-            // numeric input then throws NullReferenceException.
+            // A numeric value asked for as double is returned as a double before any instance is created.
+            if (destinationType.Equals(typeof(double)) && !(value is Quantity)) {
+                return Convert.ToDouble(value);
+            }
             var result = Activator.CreateInstance(destinationType) as Quantity;
             if (value is double) {
                 result.Amount = (double)value;
