@@ -2,12 +2,12 @@ using System;
 
 namespace GALDALOR.Brix.Units {
     /// <summary>
-    /// The declared dimensions (1,0,-1) are N*s^2/m^2 in mass, length and time. The converter
+    /// The declared dimensions (1,-1,0) are N*s^2/m^2 in mass, length and time. The converter
     /// accepts any other type with the same three.
     /// </summary>
     [Serializable]
     [BaseUnit("N*s^2/m^2")]
-    [DerivedQuantity(1, 0, -1)]
+    [DerivedQuantity(1, -1, 0)]
     [System.ComponentModel.TypeConverter(typeof(QuantityTypeConverter<TranslationalQuadraticDamping>))]
     public class TranslationalQuadraticDamping : Quantity<TranslationalQuadraticDamping> {
         #region UnitNames
