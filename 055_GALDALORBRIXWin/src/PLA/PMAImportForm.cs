@@ -41,7 +41,14 @@ namespace GALDALOR.BRIX.Win.PLA
 			if (pmaFile.Length > 0 && File.Exists(pmaFile))
 			{
 				txtFilename.Text = pmaFile;
-				PopulatePMAPackage(pmaFile);
+				try
+				{
+					PopulatePMAPackage(pmaFile);
+				}
+				catch (XmlException)
+				{
+					txtFilename.Text = "";
+				}
 			}
 		}
 
