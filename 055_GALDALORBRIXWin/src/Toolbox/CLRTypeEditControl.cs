@@ -335,7 +335,14 @@ namespace GALDALOR.BRIX.Win.Toolbox{
 			}
 			assemblyComboBox.SelectedIndex = foundIndex;
 
-			PopulateTypes(assemblyComboBox.SelectedValue.ToString());
+			try {
+				PopulateTypes(assemblyComboBox.SelectedValue.ToString());
+			}
+			catch(Exception ex) {
+				MessageBox.Show("Error loading the types in the assembly. A common reason is that assemblies the loaded assembly depends on is not found in the path.\nMessage: " + ex.Message, "Error loading assembly");
+				typeComboBox.SelectedIndex = -1;
+				return;
+			}
 			foundIndex = typeComboBox.FindStringExact(typeName);
 			if(foundIndex == -1) {
 				typeComboBox.SelectedIndex = -1;
