@@ -542,8 +542,10 @@ namespace GALDALOR.BRIX.Win.Toolbox
 			{
 				// BeforeSelect is raised only for the mouse, before the toggle. The keyboard
 				// toggle does not raise it.
-				OnBeforeSelect(new CancelEventArgs());
-				this.Collapsed = !this.Collapsed;
+				CancelEventArgs cancelArgs = new CancelEventArgs();
+				OnBeforeSelect(cancelArgs);
+				if(!cancelArgs.Cancel)
+					this.Collapsed = !this.Collapsed;
 			}
 			else if(e.Button == MouseButtons.Right)
 				OnHeaderRightClicked(e);
