@@ -239,8 +239,10 @@ namespace GALDALOR.BRIX.Win.Toolbox
 		/// <returns></returns>
 		public override bool BeforeLeave()
 		{						
-			ToolContext[CommandLineKey].Value = txtApplication.Text;
-			ToolContext[ArgumentsKey].Value = txtArguments.Text;
+			if (ToolContext != null && ToolContext.ContainsKey(CommandLineKey))
+				ToolContext[CommandLineKey].Value = txtApplication.Text;
+			if (ToolContext != null && ToolContext.ContainsKey(ArgumentsKey))
+				ToolContext[ArgumentsKey].Value = txtArguments.Text;
 						
 			if (!base.BeforeLeave())
 				return false;
