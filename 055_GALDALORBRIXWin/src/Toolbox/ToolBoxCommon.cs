@@ -212,7 +212,7 @@ namespace GALDALOR.BRIX.Win.Toolbox
 		public static void HandleExcption(string operation, string caption, string msg, Exception ex, IDesktopController desktopController, ContextPropertyCollection toolContext, Form form)
 		{
 			// A well known match shows its own warning and skips logging and the handler below.
-			bool handled = HandleWellKnownException(ex);
+			bool handled = ex != null && HandleWellKnownException(ex);
 			if (handled)
 				return;
 			
@@ -298,7 +298,7 @@ namespace GALDALOR.BRIX.Win.Toolbox
 
 				for (int i = 1; i < parts.Length; i++)
 				{
-					if (e.Message.ToLower().IndexOf(parts[i].ToLower()) != -1)
+					if (parts[i].Length > 0 && e.Message.ToLower().IndexOf(parts[i].ToLower()) != -1)
 					{
 						BxLog.LogException("ToolBoxCommon.HandleWellKnownException", parts[0], e, string.Empty, null, true);
 						MessageBox.Show(parts[0], "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
