@@ -421,7 +421,7 @@ namespace GALDALOR.BRIX.Win.Toolbox
                     throw new ApplicationException("Exactly one of toolContext or controller can be non-null");
 
                 // Is it a ControllerTool in a COM Tool Container?
-                if (toolCLRType.ToLower().IndexOf("tltoolcontainer") > 0)
+                if (toolCLRType.ToLower().IndexOf("tltoolcontainer") >= 0)
 				{
 					// The COM tool container wrapper is created once and reused for every tool of
 					// this kind until ClearCache or Dispose releases it.
