@@ -372,8 +372,8 @@ namespace GALDALOR.BRIX.Win.Toolbox
 				return;
 			}
 
-			// The toolState worked out above is not stored on the form; ToolState keeps its own
-			// value.
+			// The toolState worked out above is stored on the form, replacing the ToolState value.
+			this._toolState = toolState;
 			SetToolChild(ctrl, toolContext, null);
 		}
 		
