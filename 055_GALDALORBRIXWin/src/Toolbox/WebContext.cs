@@ -244,12 +244,8 @@ namespace GALDALOR.BRIX.Win.Toolbox
             string cookieContext = null;
             HttpRequest request = context.Request;
             queryContext = request.Params["ToolContext"];
-            if (queryContext != null && queryContext.Length > 0)
-            {
-                // This is a second decode on top of the one ASP.NET already applies to request
-                // parameters. It matches the explicit encode in AddToolContextToUrl.
-                queryContext = HttpUtility.UrlDecode(queryContext);
-            }
+            // ASP.NET already decodes request parameters once, which matches the explicit encode
+            // in AddToolContextToUrl.
             HttpCookie cookie = request.Cookies["PLACookie"];
             if (cookie != null)
             {
@@ -276,12 +272,14 @@ namespace GALDALOR.BRIX.Win.Toolbox
             HttpContext context)
         {
             HttpResponse response = context.Response;
-            // This always creates a new PLACookie holding only ToolContext. It is not merged with
-            // a PLACookie already on the response, such as one holding ToolState.
-            HttpCookie cookie = new HttpCookie("PLACookie");
+            // This reuses a PLACookie already on the response, so other values set in the same
+            // response, such as ToolState, are kept alongside ToolContext.
+            HttpCookie cookie = response.Cookies["PLACookie"];
+            if (cookie == null)
+                cookie = new HttpCookie("PLACookie");
             string contextString = toolContext.GetCommaSeparatedContext();
             cookie["ToolContext"] = HttpUtility.UrlEncode(contextString);
-            response.Cookies.Add(cookie);
+            response.Cookies.Set(cookie);
         }
     }
 }
