@@ -91,7 +91,10 @@ namespace GALDALOR.BRIX.Win.Toolbox
             {
                 bool autoRefreshCookie = BxContext.GetBoolValueFromContextOrAppSettings(WebAutoRefreshCookie, ToolContext, false);
                 if (autoRefreshCookie)
+                {
+                    UserInfoAuthentication.Instance.LatestTicketChanged -= new EventHandler<TicketChangedEventArgs>(UserInfoAuthentication_LatestTicketChanged);
                     UserInfoAuthentication.Instance.LatestTicketChanged += new EventHandler<TicketChangedEventArgs>(UserInfoAuthentication_LatestTicketChanged);
+                }
                 UpdateCookie();
             }
 
@@ -575,6 +578,8 @@ namespace GALDALOR.BRIX.Win.Toolbox
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing && UserInfoAuthentication.Instance != null)
+                UserInfoAuthentication.Instance.LatestTicketChanged -= new EventHandler<TicketChangedEventArgs>(UserInfoAuthentication_LatestTicketChanged);
             if (disposing && (components != null))
             {
                 components.Dispose();
