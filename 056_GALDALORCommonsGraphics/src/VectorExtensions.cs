@@ -14,7 +14,7 @@ namespace GALDALOR.Commons.Graphics
             v1.Normalize();
             v2.Normalize();
 
-            var dot_product = Vector3D.DotProduct(v1, v2);
+            var dot_product = Math.Max(-1.0, Math.Min(1.0, Vector3D.DotProduct(v1, v2)));
 
             // Acos gives 0 to π radians, so the result runs from 0 to 180 degrees.
             return Math.Acos(dot_product) / Math.PI * 180.0;
