@@ -56,7 +56,7 @@ namespace GALDALOR.Commons.Graphics.Wpf
                 {
                     var material = new DiffuseMaterial(imageBrush)
                     {
-                        Color = System.Windows.Media.Colors.Black
+                        Color = System.Windows.Media.Colors.White
                     };
                     material.Freeze();
                     Material = material;
