@@ -31,6 +31,7 @@ namespace GALDALOR.Commons.Graphics.Wpf
                 {
                     AmbientColor = System.Windows.Media.Colors.Black
                 };
+                this.DiffuseMaterial.Freeze();
                 this.UpdateMaterial();
             }
         }
@@ -50,6 +51,7 @@ namespace GALDALOR.Commons.Graphics.Wpf
                 this.shininess = value;
                 this.SpecularMaterial = new SpecularMaterial(new SolidColorBrush(this.specular.ToMediaColor()),
                     value);
+                this.SpecularMaterial.Freeze();
                 this.UpdateMaterial();
             }
         }
@@ -61,6 +63,7 @@ namespace GALDALOR.Commons.Graphics.Wpf
                 specular = value;
                 this.SpecularMaterial = new SpecularMaterial(new SolidColorBrush(value.ToMediaColor()),
                     this.shininess);
+                this.SpecularMaterial.Freeze();
                 this.UpdateMaterial();
             }
         }
@@ -85,8 +88,8 @@ namespace GALDALOR.Commons.Graphics.Wpf
                 if (this.EmissiveMaterial != null)
                     materialGroup.Children.Add(this.EmissiveMaterial);
 
-                // The child materials are not frozen before they join the group; freezing the
-                // group freezes them too.
+                // The diffuse and specular parts are frozen on the thread that builds them;
+                // freezing the group freezes any other part too.
                 materialGroup.Freeze();
 
                 this.Material = materialGroup;
