@@ -33,7 +33,8 @@ namespace GALDALOR.Commons.ImportExport.GeometryExport
             var geometry = new TessellatedGeometry { name = plate.Name };
 
             //Read Thickness value for use in structures fe automatic cut-outs
-            if(double.TryParse(plate.ThicknessExpression, out double thicknessValue))
+            if(double.TryParse(plate.ThicknessExpression, System.Globalization.NumberStyles.Float,
+                System.Globalization.CultureInfo.InvariantCulture, out double thicknessValue))
             {
                 // Left at zero when the thickness expression does not parse as a double, so zero
                 // here means unknown rather than a thin plate.
