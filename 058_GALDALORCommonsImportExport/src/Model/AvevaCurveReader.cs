@@ -50,7 +50,7 @@ namespace GALDALOR.Commons.ImportExport.Model
             {
                 isAmplitudeZero = true;
                 segmentAmplitudeToUse =
-                    contour[index - 1].Amplitude2d;
+                    contour[(index + contour.Count - 1) % contour.Count].Amplitude2d;
             }
             else
             {
