@@ -120,6 +120,11 @@ namespace GALDALOR.Commons.Mathematics
                         start = end;
                     }
                 }
+                else
+                {
+                    end += step;
+                    start = end;
+                }
             } return roots.ToArray();
         }
 
