@@ -235,7 +235,7 @@ namespace GALDALOR.Commons.Mathematics
             double val1 = GetValueAt(x1);
             double minval = _yValues[xind];
             double minx = _xValues[xind];
-            if (val0 < minval)
+            if (val0 < minval || _xValues[xind] < x0 || _xValues[xind] > x1)
             {
                 minval = val0;
                 minx = x0;
@@ -269,7 +269,7 @@ namespace GALDALOR.Commons.Mathematics
             double val1 = GetValueAt(x1);
             double maxval = _yValues[xind];
             double maxx = _xValues[xind];
-            if (val0 > maxval)
+            if (val0 > maxval || _xValues[xind] < x0 || _xValues[xind] > x1)
             {
                 maxval = val0;
                 maxx = x0;
