@@ -207,11 +207,11 @@ namespace GALDALOR.Commons.Mathematics
         }
 
         /// <summary>
-        /// The hash is based on the array's identity, not its contents.
+        /// The hash is based on the dimensions only, so matrices that compare equal hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return v == null ? 0 : v.GetHashCode();
+            return v == null ? 0 : unchecked(Rows * 397 ^ Columns);
         }
 
         /// <summary>
