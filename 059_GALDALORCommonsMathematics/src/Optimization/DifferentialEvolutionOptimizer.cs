@@ -201,7 +201,7 @@ namespace GALDALOR.Commons.Mathematics.Optimization
 
             // The population is sorted only at the start of a generation, so after the final
             // copy-back index 0 may not hold the lowest fitness.
-            return population[0].Chromosome;
+            return population.OrderBy(x => x.Fitness).First().Chromosome;
         }
 
         private void Eval(Func<double[], double> function, Person[] indiv)
