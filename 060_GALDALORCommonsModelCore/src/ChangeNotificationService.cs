@@ -146,14 +146,17 @@ namespace GALDALOR.Commons.ModelCore
         }
 
         /// <summary>
-        /// Removes the dependent from every dependency type. This method does not take the
+        /// Removes the dependent from every dependency type. This method takes the same
         /// typeRegistry lock that RegisterDependency uses.
         /// </summary>
         public void UnregisterDependencies(IUpdatable dependent)
         {
-            foreach (var list in this.typeRegistry.Values)
+            lock (this.typeRegistry)
             {
-                list.RemoveAll(d => d.Dependent == dependent);
+                foreach (var list in this.typeRegistry.Values)
+                {
+                    list.RemoveAll(d => d.Dependent == dependent);
+                }
             }
         }
 
@@ -236,18 +239,23 @@ namespace GALDALOR.Commons.ModelCore
         private IEnumerable<object> PropagateDependents(IChangeable changedObject)
         {
             var dependents = new UniqueElementList<object>();
-            var queue = new Queue<object>();
+            var queue = new Queue<KeyValuePair<object, int>>();
 
-            queue.Enqueue(changedObject);
+            queue.Enqueue(new KeyValuePair<object, int>(changedObject, 0));
 
             while (queue.Any())
             {
-                var currentObject = queue.Dequeue();
+                var entry = queue.Dequeue();
+                var currentObject = entry.Key;
                 // Re-adding an object already seen moves it to the end, so an object reached again
-                // through a longer chain is updated after the objects it depends on. A dependency
-                // cycle makes this loop run forever, since nothing stops a seen object from being
-                // enqueued again.
+                // through a longer chain is updated after the objects it depends on. A chain without
+                // repeats has fewer links than the objects seen so far, so a longer one has gone
+                // round a dependency cycle and is not followed further.
                 dependents.Add(currentObject);
+                if (entry.Value >= dependents.Count)
+                {
+                    continue;
+                }
 
                 // For an object that is not an IChangeable, the evaluation callbacks receive null.
                 var changeableObject = currentObject as IChangeable;
@@ -255,7 +263,7 @@ namespace GALDALOR.Commons.ModelCore
                 {
                     foreach (var changeable in changeableObject.GetDependents())
                     {
-                        queue.Enqueue(changeable);
+                        queue.Enqueue(new KeyValuePair<object, int>(changeable, entry.Value + 1));
                     }
                 }
 
@@ -263,12 +271,18 @@ namespace GALDALOR.Commons.ModelCore
                 var changedTypeInfo = changedType.GetTypeInfo();
 
                 // The registry entries are copied with ToList so the evaluation callbacks see a
-                // snapshot. This walk does not take the typeRegistry lock.
-                foreach (var d in this.typeRegistry.Where(kvp => kvp.Key.GetTypeInfo().IsAssignableFrom(changedTypeInfo))
-                                              .SelectMany(r => r.Value.ToList())
-                                              .Where(u => u.Evaluation(changeableObject)))
+                // snapshot. The copy is taken under the typeRegistry lock.
+                List<TypeDependency> matches;
+                lock (this.typeRegistry)
                 {
-                    queue.Enqueue(d.Dependent);
+                    matches = this.typeRegistry.Where(kvp => kvp.Key.GetTypeInfo().IsAssignableFrom(changedTypeInfo))
+                                              .SelectMany(r => r.Value.ToList())
+                                              .ToList();
+                }
+
+                foreach (var d in matches.Where(u => u.Evaluation(changeableObject)))
+                {
+                    queue.Enqueue(new KeyValuePair<object, int>(d.Dependent, entry.Value + 1));
                 }
             }
 
@@ -430,6 +444,14 @@ namespace GALDALOR.Commons.ModelCore
                 }
 
                 this.list.Add(element);
+            }
+
+            public int Count
+            {
+                get
+                {
+                    return this.list.Count;
+                }
             }
 
             public List<T> ToList()
