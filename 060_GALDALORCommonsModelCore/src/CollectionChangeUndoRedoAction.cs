@@ -54,9 +54,9 @@ namespace GALDALOR.Commons.ModelCore
             foreach (object oldItem in (IEnumerable)this.OldItems)
               this.Target.InsertItem(index1++, oldItem);
           }
-          // When OldItems is null nothing is inserted but the inverse is still returned with null
-          // items.
-          return this.GetCollectionChangeUndoRedoAction(this.Target, NotifyCollectionChangedAction.Add, this.OldItems, (IList) null, 0, -1);
+          // When OldItems is null nothing is inserted but the inverse is still returned with an
+          // empty item list.
+          return this.GetCollectionChangeUndoRedoAction(this.Target, NotifyCollectionChangedAction.Add, this.OldItems ?? (IList) new ArrayList(), (IList) null, 0, -1);
 
         case NotifyCollectionChangedAction.Add:
           // Add is undone by removing each item by value, not by index, so duplicates remove their
