@@ -9,7 +9,7 @@ namespace GALDALOR.Commons.ModelCore
 		{
 			return
 				objects.Cast<object>()
-					.Aggregate(27, (current, o) => current * 13 + o.GetHashCode());
+					.Aggregate(27, (current, o) => current * 13 + (o == null ? 0 : o.GetHashCode()));
 		}
 	}
 
