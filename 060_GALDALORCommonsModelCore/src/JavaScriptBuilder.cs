@@ -984,9 +984,10 @@ namespace GALDALOR.Commons.ModelCore
             }
 
             var variableName = scriptableObject.GetVariableName();
-            // The bare variable name is used when it is unbound, with the binding done here, or
-            // when it is already bound to this object. A name bound to a different object is
-            // rebound and written as an inline Reference call.
+            // The bare variable name is used when it is unbound, with the binding and a Reference
+            // assignment placed ahead of the statement here, or when it is already bound to this
+            // object. A name bound to a different object is rebound and written as an inline
+            // Reference call.
             if (this.scriptingService.HasVariable(variableName))
             {
                 if (this.scriptingService.GetValue(variableName) != reffedObject)
@@ -1002,6 +1003,7 @@ namespace GALDALOR.Commons.ModelCore
             else
             {
                 this.scriptingService.BindVariable(variableName, reffedObject);
+                scriptBuffer.Insert(0, this.BuildReferenceStatement(scriptableObject) + Environment.NewLine);
                 scriptBuffer.Append(variableName);
             }
         }
