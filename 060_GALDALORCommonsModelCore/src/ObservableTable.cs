@@ -566,11 +566,14 @@ namespace GALDALOR.Commons.ModelCore
             }
 
             // Explicit increment covers the zero-row case, where no Add event fires.
-            this.ColumnCount++;
+            if (this.RowCount == 0)
+            {
+                this.ColumnCount++;
+            }
         }
 
         /// <summary>
-        /// Reinserts a stored row as is; no undo entry or event is produced, and the row is not
+        /// Reinserts a stored row as is; no undo entry or event is produced, and the row is
         /// subscribed to OnElementChanged.
         /// </summary>
         private void InsertRowAt(int index, ObservableCollection<T> row)
@@ -591,6 +594,8 @@ namespace GALDALOR.Commons.ModelCore
                     "Incorrect element number in the row.", "row");
             }
 
+            row.CollectionChanged -= this.OnElementChanged;
+            row.CollectionChanged += this.OnElementChanged;
             this.rowsList.Insert(index, row);
         }
 
