@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 
@@ -43,9 +44,9 @@ namespace GALDALOR.Commons.ModelCore
       int existingCount = dimension == DimensionType.Columns ? table.ColumnCount : table.RowCount;
       if (list.Count > existingCount)
       {
-        // Replays the whole list as one Add from index 0; AddRowOrColumn's count guard keeps this
-        // from adding more rows or columns than are missing.
-        ListOnCollectionChanged(table, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, list, 0));
+        // Replays the items beyond the table's length as one Add at the end; AddRowOrColumn's count
+        // guard keeps this from adding more rows or columns than are missing.
+        ListOnCollectionChanged(table, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, list.Skip(existingCount).ToList(), existingCount));
       }
     }
 
