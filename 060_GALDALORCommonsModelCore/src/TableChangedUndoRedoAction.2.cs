@@ -59,7 +59,8 @@ namespace GALDALOR.Commons.ModelCore
 
 				case NotifyTableChangedAction.AddRow:
 					{
-						Target.RemoveRow(RowIndex);
+						for (var i = 0; i < NewItems.Count; i++)
+							Target.RemoveRow(RowIndex);
 						return new TableChangedUndoRedoAction(Target, NotifyTableChangedAction.RemoveRow, null, NewItems, RowIndex, -1);
 					}
 
