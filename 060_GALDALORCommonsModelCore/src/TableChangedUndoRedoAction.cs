@@ -47,9 +47,12 @@ namespace GALDALOR.Commons.ModelCore
 					return new TableChangedUndoRedoAction<T>(this.Target, eventArg1);
 
 				case NotifyTableChangedAction.AddRow:
-					// Undoing an added row removes it at its index; the returned RemoveRow keeps
+					// Undoing added rows removes each of them at their index; the returned RemoveRow keeps
 					// the row in NewItem.
-					this.Target.RemoveRow(this.TableChangedEventArgs.RowIndex);
+					var addedRows = this.TableChangedEventArgs.NewItem as IList;
+					int addedCount = addedRows != null ? addedRows.Count : 1;
+					for (int i = 0; i < addedCount; i++)
+						this.Target.RemoveRow(this.TableChangedEventArgs.RowIndex);
 					NotifyTableChangedEventArgs eventArg2 = new NotifyTableChangedEventArgs(this.TableChangedEventArgs.PropertyName, NotifyTableChangedAction.RemoveRow, null, this.TableChangedEventArgs.NewItem, this.TableChangedEventArgs.RowIndex, -1, this.TableChangedEventArgs.Flags);
 					return new TableChangedUndoRedoAction<T>(this.Target, eventArg2);
 
