@@ -44,7 +44,8 @@ namespace GALDALOR.Commons.ModelCore
 
     public static bool IsCollectionOfType<T>(this Type collectionType)
     {
-      return typeof(T).GetTypeInfo().IsAssignableFrom(collectionType.GetInnerMostGenericType().GetTypeInfo());
+      var innerType = collectionType.GetInnerMostGenericType();
+      return innerType != null && typeof(T).GetTypeInfo().IsAssignableFrom(innerType.GetTypeInfo());
     }
 
     /// <summary>
