@@ -84,8 +84,8 @@ namespace GALDALOR.Commons.ModelCore
     }
 
     /// <summary>
-    /// Raises the event first, then records undo and marks the root model modified; Parent must be
-    /// set, since it is dereferenced at the end.
+    /// Raises the event first, then records undo and marks the root model modified when Parent is
+    /// set.
     /// </summary>
     protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
     {
@@ -108,7 +108,7 @@ namespace GALDALOR.Commons.ModelCore
       clearedItems = null;
 
       // Set the root model to modified
-      Parent.SetRootModified();
+      if (Parent != null) Parent.SetRootModified();
     }
 
     protected virtual CollectionChangeUndoRedoAction GetCollectionChangeUndoRedoAction(NotifyCollectionChangedEventArgs e)
