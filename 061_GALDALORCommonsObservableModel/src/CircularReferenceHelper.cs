@@ -81,11 +81,10 @@ namespace GALDALOR.Commons.ObservableModel
             RelationalObject node = currentNode;
             IRelationalObject hostNodeList = parentList.Relation.Parent;
 
-            // Walking from the list's own host would match this node on the first step and throw,
-            // so this case returns instead.
+            // A node added to a list that it hosts would become its own child, so this case throws.
             if (node == hostNodeList)
             {
-                return;
+                throw new InvalidOperationException(CIRCULAR_REFERENCE_ERROR);
             }
 
             CircularReferenceHelper.ThrowIfDetectCircularReference(node, hostNodeList as RelationalObject);
