@@ -84,7 +84,7 @@ namespace GALDALOR.Commons.ObservableModel
                 for (int rowindex = 0; rowindex < columns.Count; rowindex++)
                 {
                     // the k is actually the caret position in one dimensional, the caret goes through the column header first
-                    int k = columnIndex + this.columns.Count * rowindex;
+                    int k = rowindex + this.columns.Count * columnIndex;
                     TRow row = rows[columnIndex];
                     TColumn column = columns[rowindex];
                     //linear cells offset 
