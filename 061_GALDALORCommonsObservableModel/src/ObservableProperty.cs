@@ -45,7 +45,8 @@ namespace GALDALOR.Commons.ObservableModel
         /// </summary>
         private static readonly Type ObservableObjectType = typeof(ObservableObject);
         /// <summary>
-        /// Taken only around insertions into PropertyMetadataMap.
+        /// Taken around insertions into PropertyMetadataMap and around its enumeration in GetProperty
+        /// and GetProperties.
         /// </summary>
         private static readonly object SyncRoot = new object();
         /// <summary>
@@ -652,6 +653,7 @@ namespace GALDALOR.Commons.ObservableModel
             // Forces ownerType's static initializers to run so its registrations exist before the
             // search. A null ownerType throws NullReferenceException here.
             RuntimeHelpers.RunClassConstructor(ownerType.TypeHandle);
+            lock (SyncRoot)
             foreach (var observableProperty in PropertyMetadataMap)
             {
                 // Matches a registration whose owner is ownerType or any of its base types, so a
@@ -693,6 +695,7 @@ namespace GALDALOR.Commons.ObservableModel
                 // initializers are in the map before it is scanned. RunClassConstructor does
                 // nothing for a type whose static constructor has already run.
                 RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                lock (SyncRoot)
                 foreach (var observableProperty in PropertyMetadataMap)
                 {
                     // Only an exact owner match counts here; inheritance comes from the walk over
