@@ -53,9 +53,9 @@ namespace GALDALOR.Commons.ObservableModel
         public override void AddValueChanged(Object component, EventHandler handler)
         {
             base.AddValueChanged(component, handler);
-            // The flag keeps the PropertyChanged handler attached only once. The base class keeps
-            // the list of value-changed handlers itself.
-            if (!this.eventSubscribed)
+            // The PropertyChanged handler is attached once per component, with its first value-changed
+            // handler. The base class keeps the list of value-changed handlers itself.
+            if (this.GetValueChangedHandler(component) == handler)
             {
                 ((INotifyPropertyChanged)component).PropertyChanged += this.OnNotifyPropertyChanged;
                 this.eventSubscribed = true;
@@ -65,7 +65,7 @@ namespace GALDALOR.Commons.ObservableModel
         public override void RemoveValueChanged(Object component, EventHandler handler)
         {
             base.RemoveValueChanged(component, handler);
-            if (this.eventSubscribed)
+            if (this.GetValueChangedHandler(component) == null)
             {
                 ((INotifyPropertyChanged)component).PropertyChanged -= this.OnNotifyPropertyChanged;
                 this.eventSubscribed = false;
