@@ -58,6 +58,7 @@ namespace GALDALOR.Commons.ObservableModel
 			this.propertyAccessor = propertyAccessor;
 			this.defaultValue = defaultValue;
             this.defaultValueFactory = defaultValueFactory;
+            this.DefaultValueFactory = defaultValueFactory;
 
 			this.DefaultAttributes = propertyAttributes;
 			this.IsReadOnly = isReadOnly;
