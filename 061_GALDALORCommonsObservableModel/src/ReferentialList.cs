@@ -87,6 +87,7 @@ namespace GALDALOR.Commons.ObservableModel
 		{
 			// The base insert runs first, so an item rejected there never has its Guid recorded.
 			base.InsertItemInternal(index, item);
+			this.ResetRelationsFrom(index + 1);
 
 			this.AddReference(item);
 		}
@@ -97,6 +98,7 @@ namespace GALDALOR.Commons.ObservableModel
 			this.RemoveReference(this[index]);
 
 			base.RemoveItemInternal(index);
+			this.ResetRelationsFrom(index);
 		}
 
 		internal override void ClearItemsInternal()
@@ -116,6 +118,7 @@ namespace GALDALOR.Commons.ObservableModel
 			//Reassigning relations post sort with new index
 			for (var i = 0; i < this.Count; i++)
 			{
+				ClearRelation(this[i], i);
 				SetRelation(this[i], i);
 			}
 		}
@@ -151,6 +154,22 @@ namespace GALDALOR.Commons.ObservableModel
         protected override void ClearRelation(IRelationalObject child, int index)
 		{
 			this.RemoveReferentialRelation(child, index);
+		}
+
+		/// <summary>
+		/// Items from start on have moved, so their relations are set again with the new index.
+		/// Only loaded slots are visited.
+		/// </summary>
+		private void ResetRelationsFrom(int start)
+		{
+			for (var i = start; i < this.Items.Count; i++)
+			{
+				if (this.Items[i] != null)
+				{
+					ClearRelation(this.Items[i], i);
+					SetRelation(this.Items[i], i);
+				}
+			}
 		}
 
 		private void SetReferentialRelation(IRelationalObject item, int index)
@@ -236,8 +255,7 @@ namespace GALDALOR.Commons.ObservableModel
 				var actual = prov.GetRealObject(guid) as TItem;
 				if (actual != null)
 				{
-					var i = this.ObjectReferences.Count;
-					while (i-- > 0)
+					while (this.Items.Count < this.ObjectReferences.Count)
 					{
 						this.Items.Add(null);
 					}
