@@ -95,6 +95,7 @@ namespace GALDALOR.Commons.ObservableModel
 			// changes.
 			this.SetRelation(item, index);
 			base.InsertItemInternal(index, item);
+			this.ReindexFrom(index + 1);
 			this.InvalidateParentErrorState();
 		}
 
@@ -103,6 +104,7 @@ namespace GALDALOR.Commons.ObservableModel
 			// The item is read before removal because its slot no longer exists afterwards.
 			var item = this[index];
 			base.RemoveItemInternal(index);
+			this.ReindexFrom(index);
 			this.ClearRelation(item, index);
 		}
 
@@ -128,11 +130,18 @@ namespace GALDALOR.Commons.ObservableModel
 
 			// The new item is attached first, so a rejected item leaves the slot unchanged. The
 			// old item is detached only after the replacement.
-			this.SetRelation(item, index);
+			var sameItem = ReferenceEquals(lastItem, item);
+			if (!sameItem)
+			{
+				this.SetRelation(item, index);
+			}
 
 			base.SetItemInternal(index, item);
 
-			this.ClearRelation(lastItem, index);
+			if (!sameItem)
+			{
+				this.ClearRelation(lastItem, index);
+			}
             
             InvalidateParentErrorState();
 		}
@@ -164,6 +173,21 @@ namespace GALDALOR.Commons.ObservableModel
         {
 			this.SetHardRelation(child, index);
 		}
+
+        private void ReindexFrom(int start)
+        {
+            // Items are read from the slots, so a referential list resolves nothing here. Only
+            // items this list holds are renumbered; a referential list's items belong elsewhere.
+            for (var i = start; i < this.Items.Count; i++)
+            {
+                var item = this.Items[i];
+                var relation = item == null ? null : item.Relation;
+                if (relation != null && relation.Parent == this)
+                {
+                    relation.Index = i;
+                }
+            }
+        }
 
         private void InvalidateParentErrorState()
         {
