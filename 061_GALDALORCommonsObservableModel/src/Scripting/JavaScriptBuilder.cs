@@ -1050,8 +1050,8 @@ namespace GALDALOR.Commons.ObservableModel.Scripting
                         }
                         break;
                 }
-                // Arguments use FormatValueInternal, so a null property value throws here.
-                scriptBuffer.Insert(0, FormatValueInternal(argumentValue));
+                // Arguments use FormatValueInternal; a null property value is written as null.
+                scriptBuffer.Insert(0, argumentValue == null ? NullStatement : FormatValueInternal(argumentValue));
                 scriptBuffer.Insert(0, argumentIndex == 0 ? string.Empty : ", ");
             }
             scriptBuffer.Insert(0, string.Format("new {0}(", newExpression.Type.Name));
@@ -1096,8 +1096,8 @@ namespace GALDALOR.Commons.ObservableModel.Scripting
 
             if (valueType.IsEnum)
             {
-                // Written as Type.Member; a flags combination gives "A, B" after the type name.
-                return string.Format("{0}.{1}", valueType.Name, value);
+                // Written as Type.Member; each member of a flags combination is prefixed and joined with " | ".
+                return string.Join(" | ", value.ToString().Split(new[] { ", " }, StringSplitOptions.None).Select(name => string.Format("{0}.{1}", valueType.Name, name)).ToArray());
             }
             if (valueType.IsPrimitive)
             {
@@ -1106,14 +1106,14 @@ namespace GALDALOR.Commons.ObservableModel.Scripting
             }
             if (value is Guid)
             {
-                // The Guid text is placed without quotes inside the constructor call.
-                return string.Format("new {0}({1})", valueType.Name, value);
+                // The Guid text is placed in quotes inside the constructor call.
+                return string.Format("new {0}(\"{1}\")", valueType.Name, value);
             }
             // Runs before the relational checks, so a type that implements IFormattable is written
-            // with its default ToString.
+            // with its ToString in the invariant culture.
             if (value is IFormattable)
             {
-                return value.ToString();
+                return ((IFormattable)value).ToString(null, CultureInfo.InvariantCulture);
             }
             if (value is RelationalObject)
             {
