@@ -77,6 +77,18 @@ namespace GALDALOR.Commons.ObservableModel.Serialization
             {
                  return XmlConvert.ToString((long)value);
             }
+            else if (type == typeof(uint))
+            {
+                return XmlConvert.ToString((uint)value);
+            }
+            else if (type == typeof(ulong))
+            {
+                return XmlConvert.ToString((ulong)value);
+            }
+            else if (type == typeof(decimal))
+            {
+                return XmlConvert.ToString((decimal)value);
+            }
             else if (type == typeof(float))
             {
                 return XmlConvert.ToString((float)value);
@@ -88,8 +100,8 @@ namespace GALDALOR.Commons.ObservableModel.Serialization
             else if (type.IsEnum)
             {
                 // Enums are written by name, not by number. A value with no declared name, such as
-                // a combination of flags, gives a null name here.
-                return Enum.GetName(type, value);
+                // a combination of flags, is written as its combined names or its number.
+                return value.ToString();
             }
             else if (type == typeof(DateTime))
             {
@@ -100,8 +112,7 @@ namespace GALDALOR.Commons.ObservableModel.Serialization
             }
             else
             {
-                // Types in the known-type set with no branch here (uint, ulong, decimal) pass
-                // IsTypeSupported but still reach this exception.
+                // Types with no branch here reach this exception.
                 throw new InvalidOperationException(string.Format(UNKNOWN_TYPE, type));
             }
         }
@@ -156,6 +167,18 @@ namespace GALDALOR.Commons.ObservableModel.Serialization
             {
                 return XmlConvert.ToInt64(value);
             }
+            else if (type == typeof(uint))
+            {
+                return XmlConvert.ToUInt32(value);
+            }
+            else if (type == typeof(ulong))
+            {
+                return XmlConvert.ToUInt64(value);
+            }
+            else if (type == typeof(decimal))
+            {
+                return XmlConvert.ToDecimal(value);
+            }
             else if (type == typeof(float))
             {
                 return XmlConvert.ToSingle(value);
@@ -176,8 +199,7 @@ namespace GALDALOR.Commons.ObservableModel.Serialization
             }
             else
             {
-                // uint, ulong and decimal are reported as supported but have no branch here, so
-                // they end up at this exception.
+                // Types with no branch here end up at this exception.
                 throw new InvalidOperationException(string.Format(UNKNOWN_TYPE, type));
             }
         }
@@ -191,6 +213,7 @@ namespace GALDALOR.Commons.ObservableModel.Serialization
             yield return typeof(char);
             yield return typeof(byte);
             yield return typeof(sbyte);
+            yield return typeof(short);
             yield return typeof(int);
             yield return typeof(uint);
             yield return typeof(long);
