@@ -92,9 +92,8 @@ namespace GALDALOR.Commons.ObservableModel.Serialization
                 if ((propertyValue.Value == null) || !propertyValue.Value.Equals(propertyValue.Key.DefaultMetadata.GetDefaultValue(target)) || propertyValue.Key.DefaultMetadata.IsAlwaysSerialized)
                 {
                     ObservableProperty property = propertyValue.Key;
-                    // A null entry passes the check above, and reading .Value from it here throws
-                    // a NullReferenceException.
-                    object value = propertyValue.Value.Value;
+                    // A null entry passes the check above and is written as a null value.
+                    object value = (propertyValue.Value == null) ? null : propertyValue.Value.Value;
 
                     if (property.DefaultMetadata.IsReferentialProperty)
                     {
@@ -344,8 +343,7 @@ namespace GALDALOR.Commons.ObservableModel.Serialization
             // dictionary on each call.
             Dictionary<string, ObservableProperty> properties = ObservableProperty.GetProperties(target.GetType());
 
-            // A type with no properties does not consume its non-empty element, so its content is
-            // left in the reader.
+            // A type with no properties skips its non-empty element, content included.
             if (properties.Count > 0)
             {
                 reader.ReadStartElement();
@@ -447,6 +445,10 @@ namespace GALDALOR.Commons.ObservableModel.Serialization
                 }
 
                 reader.ReadEndElement(); 
+            }
+            else
+            {
+                reader.Skip();
             }
         }
 
