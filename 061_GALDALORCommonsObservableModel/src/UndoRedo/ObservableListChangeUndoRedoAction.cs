@@ -53,7 +53,11 @@ namespace GALDALOR.Commons.ObservableModel.UndoRedo
                 case NotifyCollectionChangedAction.Reset:
                     // The old items are inserted again at positions 0 upward, so the list is
                     // assumed to be empty at this point. This also runs for a sort, whose redo
-                    // does not empty the list.
+                    // does not empty the list, so the sorted items are cleared first.
+                    if (isSort)
+                    {
+                        list.ClearItemsInternal();
+                    }
                     for (int i = 0; i < oldItems.Length; i++)
                     {
                         list.InsertItemInternal(i, oldItems[i]);
@@ -210,9 +214,9 @@ namespace GALDALOR.Commons.ObservableModel.UndoRedo
                     IRelationalObject relationalObject = null;
                     if ((oldIndex >= 0) && (oldItems != null) && (oldItems.Length > 0))
                     {
-                        // oldIndex is used as an index into oldItems, which normally holds only
-                        // the changed items. Any index of 1 or more is out of range there.
-                        relationalObject = oldItems[oldIndex] as IRelationalObject;
+                        // oldItems normally holds only the changed items, so its first element
+                        // is used.
+                        relationalObject = oldItems[0] as IRelationalObject;
                     }
                     else if ((newIndex >= 0) && (newItems != null) && (newItems.Length > 0))
                     {
