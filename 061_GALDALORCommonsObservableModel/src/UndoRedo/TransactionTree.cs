@@ -43,16 +43,22 @@ namespace GALDALOR.Commons.ObservableModel.UndoRedo
             // Inside a transaction whose action or any ancestor overrides the command, child
             // actions lose their script builder and logger, so only the overriding command is
             // scripted.
+            var flattenedActions = new List<UndoRedoActionBase>(Flatten(action));
             if (IsParentOverrideCommand())
             {
                 action.ScriptBuilder = null;
                 action.ScriptLogger = null;
+                foreach (var flattenedAction in flattenedActions)
+                {
+                    flattenedAction.ScriptBuilder = null;
+                    flattenedAction.ScriptLogger = null;
+                }
             }
 
             _currentTransaction.Action.AddAction(action);
             // Composites are flattened so each nested action later appends its own command in
             // recording order.
-            _pendingTransactionalActions.AddRange(Flatten(action));
+            _pendingTransactionalActions.AddRange(flattenedActions);
         }
 
         public void BeginUndoTransaction(CompositeUndoRedoAction action)
@@ -127,6 +133,8 @@ namespace GALDALOR.Commons.ObservableModel.UndoRedo
 
                 foreach (var action in _pendingTransactionalActions)
                 {
+                    // Commands were never appended, so nothing must be removed from the script log.
+                    action.ScriptLogger = null;
                     compositeAction.AddAction(action);
                 }
 
