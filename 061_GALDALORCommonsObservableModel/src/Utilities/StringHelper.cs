@@ -87,7 +87,7 @@ namespace GALDALOR.Commons.ObservableModel.Utilities
                     // ContainsReservedCharExceptBackslash.
                     case '\\':
                         builder.Append('\\');
-                        builder.Append(ch);
+                        builder.Append(ch == '\b' ? 'b' : ch == '\f' ? 'f' : ch == '\n' ? 'n' : ch == '\r' ? 'r' : ch == '\t' ? 't' : ch);
                         continue;
                 }
                 if ((ch < ' '))
