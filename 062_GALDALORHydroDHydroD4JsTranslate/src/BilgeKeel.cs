@@ -182,6 +182,10 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
                     {
                         helper.Add(new Tuple<double, double>(x, z));
                     }
+                    if(bilgeKeelPoints.Count == 1 && x < xMax)
+                    {
+                        helper.Add(new Tuple<double, double>(xMax, z));
+                    }
                 }
                 else if(i == bilgeKeelPoints.Count - 1)
                 {
