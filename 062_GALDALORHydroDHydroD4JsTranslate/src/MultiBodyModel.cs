@@ -19,11 +19,14 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
 
         bool isDeleted = false;
 
+        int modelRegularBodyCount = 0;
+
         public override string TranslateConstructor(string conceptName, string dataInfo, string cleanJsFilePath, string workspaceFolderPath)
         {
             // The flag is reset for every new model, so a deletion in one model does not suppress
             // the bodies of the next.
             this.isDeleted = false;
+            this.modelRegularBodyCount = 0;
 
             StringBuilder createScripts = new StringBuilder();
 
@@ -37,6 +40,7 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
         {
             // Resets the shared body counter, so the next regular body added is named Body1 again.
             Translator.Workspace.NumberOfMultiBodyBodies = 0;
+            this.modelRegularBodyCount = 0;
 
             StringBuilder createScripts = new StringBuilder();
             string translatedLine = conceptName + ".Bodies.Clear()";
@@ -79,6 +83,7 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
                 // Pre-increment, so the first regular body becomes Body1, the second Body2, and so
                 // on.
                 int count = ++Translator.Workspace.NumberOfMultiBodyBodies;
+                this.modelRegularBodyCount++;
                 string bodyName = string.Format("Body{0}", count);
                 bool isFixed = Translator.Workspace.HydroModelToIsFixedStructureDict[hydroModelName];
 
@@ -96,7 +101,7 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
 
             // When the model holds exactly one regular body and an internal lid or damping surface
             // is added, the whole model is deleted and later bodies are skipped.
-            if (Translator.Workspace.NumberOfMultiBodyBodies == 1)
+            if (this.modelRegularBodyCount == 1)
             {
                 if (bodyType == "InternalLid" || bodyType == "DampingSurface")
                 {
