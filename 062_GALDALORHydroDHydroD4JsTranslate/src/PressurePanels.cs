@@ -21,8 +21,9 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
         public override string TranslateConstructor(string conceptName, string dataInfo, string cleanJsFilePath, string workspaceFolderPath)
         {
             Translator.Workspace.PressurePanelToPanelModelDict[conceptName] = dataInfo;
-            // Starting at zero matches the 0-based index of the first panel added.
-            Translator.Workspace.NumberOfPressurePanelsAddedToPanelModelDict[conceptName] = 0;
+            // Starting at zero matches the 0-based index of the first panel added to the panel model.
+            if (!Translator.Workspace.NumberOfPressurePanelsAddedToPanelModelDict.ContainsKey(dataInfo))
+                Translator.Workspace.NumberOfPressurePanelsAddedToPanelModelDict[dataInfo] = 0;
 
             return string.Empty;
         }
@@ -52,7 +53,7 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
             string y = dataInfoSplit[2].Trim();
             string z = dataInfoSplit[3].Trim();
 
-            int index = Translator.Workspace.NumberOfPressurePanelsAddedToPanelModelDict[conceptName];
+            int index = Translator.Workspace.NumberOfPressurePanelsAddedToPanelModelDict[panelModelName];
 
             createScripts.AppendLine(string.Format("{0}.PressurePanels[{1}].X = {2};", panelModelName, index, x));
             createScripts.AppendLine(string.Format("{0}.PressurePanels[{1}].Y = {2};", panelModelName, index, y));
@@ -60,7 +61,7 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
 
             // The counter is incremented after the lines are written, so the first panel uses
             // index 0.
-            Translator.Workspace.NumberOfPressurePanelsAddedToPanelModelDict[conceptName]++;
+            Translator.Workspace.NumberOfPressurePanelsAddedToPanelModelDict[panelModelName]++;
 
             return createScripts.ToString();
         }
