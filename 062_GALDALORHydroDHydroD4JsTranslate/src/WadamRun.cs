@@ -215,6 +215,7 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
                 if (Translator.Workspace.MultiBodyModelToHydroModelDict.TryGetValue(dataInfo, out MBhydroModelName))
                 {
                     script.AppendLine(conceptName + ".HydroModel = " + MBhydroModelName + ";");
+                    Translator.Workspace.WadamRunToHydroModelDict[conceptName] = MBhydroModelName;
 
                     string loadingCondition;
                     if (Translator.Workspace.MultiBodyModelHydroModelToLoadingConditionDict.TryGetValue(MBhydroModelName, out loadingCondition))
