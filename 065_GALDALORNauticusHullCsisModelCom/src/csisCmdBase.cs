@@ -613,10 +613,16 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Commands
                 {
                     // The position strings are converted through the frame table, so girder and
                     // bulkhead Y values and deck Z values must be strings the frame converter
-                    // accepts. Any failure leaves both values at 0 or only one converted, so
-                    // unconvertible entries sort as position 0 and no exception reaches
+                    // accepts. Each value is converted on its own, so unconvertible entries sort
+                    // as position 0 and no exception reaches
                     // ArrayList.Sort.
                     destFl = _base.PosOfFrameNo(dest.Position);
+                }
+                catch
+                {
+                }
+                try
+                {
                     thisFl = _base.PosOfFrameNo(_posString);
                 }
                 catch
