@@ -259,10 +259,10 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Test.CsisCompWinControls
 
             Console.WriteLine("Number of compartments changed before mirroring =" + changeNumsBeforeMirrorChange.ToString());
             Console.WriteLine("Number of compartments changed after automatic mirroring =" + changeNumsAfterMirrorChange.ToString());
-            // Both counts are expected to be zero, so the test passes only when no non-mirror
-            // compartment is matched.
-            Assert.AreEqual(0, changeNumsBeforeMirrorChange);
-            Assert.AreEqual(0, changeNumsAfterMirrorChange);
+            // Every changed compartment is expected to keep its marker value after the update; the
+            // second pass also counts the mirror compartments that received it.
+            Assert.AreNotEqual(0, changeNumsBeforeMirrorChange);
+            Assert.GreaterOrEqual(changeNumsAfterMirrorChange, changeNumsBeforeMirrorChange);
         }
 
         /// <summary>Create new temporary compartment table.</summary>
@@ -337,6 +337,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Test.CsisCompWinControls
                     }
                 }
             }
+            Assert.AreEqual(compRowCountbeforurupdate, compRowCountAfterUpdate);
         }
 
         #endregion Testmethod
