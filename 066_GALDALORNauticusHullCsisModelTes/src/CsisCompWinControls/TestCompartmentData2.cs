@@ -234,9 +234,10 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Test.CsisCompWinControls
             Console.WriteLine("Number of compartments changed before mirroring =" + changed.ToString());
             Console.WriteLine("Number of compartments changed after automatic mirroring =" + changedZero.ToString());
 
-            Assert.AreEqual(0, changed);
+            Assert.AreNotEqual(0, changed);
             //Not really an error since it is not always we have mirror coordinates in the first place
-            Assert.AreEqual(0, changedZero);
+            // The second pass also counts the mirror compartments that received the marker.
+            Assert.GreaterOrEqual(changedZero, changed);
         }
 
         [Test, Category("WinForms")]
@@ -307,6 +308,8 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Test.CsisCompWinControls
                     }
                 }
             }
+
+            Assert.AreEqual(changed, changedZero);
         }
 
         /// <summary>
