@@ -20,7 +20,9 @@ namespace GALDALOR.Nauticus.Hull.FileBase
         protected string _vesselID = "";
 
         public override bool BeforeEnter() {
+            string previousVesselID = _vesselID;
             _vesselID = ReadToolContextString("VesselID");
+            if (_vesselID != previousVesselID) _vesselDir = null;
 
             // Entry is refused without a vessel ID, because VesselDir and every path conversion
             // depend on it.
@@ -59,8 +61,8 @@ namespace GALDALOR.Nauticus.Hull.FileBase
         /// </summary>
         public VesselDirectory VesselDir {
             get {
-                // The directory is created once, for the first non-empty vessel ID, and is not
-                // rebuilt if BeforeEnter later reads a different ID.
+                // The directory is created on first use for a non-empty vessel ID, and is
+                // rebuilt when BeforeEnter reads a different ID.
                 if (_vesselDir == null && _vesselID != "")
                     _vesselDir = new VesselDirectory(_vesselID);
                 return _vesselDir;
