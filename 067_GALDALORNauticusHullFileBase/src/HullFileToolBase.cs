@@ -65,7 +65,9 @@ namespace GALDALOR.Nauticus.Hull.FileBase
         /// Workflow has requested this tool to 'EnterTool'!
         /// </summary>
         public override void EnterTool() {
+            string previousVesselID = _vesselID;
             _vesselID = ReadToolContextString("VesselID");
+            if (_vesselID != previousVesselID) _vesselDir = null;
             if (_vesselID == null || _vesselID == "") {
                 MessageBox.Show("Vessel is not defined. This tool have therefore been deactivated.", "HullFileToolBase",
                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -106,6 +108,8 @@ namespace GALDALOR.Nauticus.Hull.FileBase
             // Any veto from the base class wins before the save prompt is shown.
             bool canLeave = base.BeforeLeave();
             if (!canLeave) return canLeave;
+            // Without a vessel nothing was loaded, so there is nothing to save or write back.
+            if (_vesselID == null || _vesselID == "") return canLeave;
 
             //save data set
             if (Controller.DataSet.HasChanges()) {
@@ -325,9 +329,9 @@ namespace GALDALOR.Nauticus.Hull.FileBase
                 } else {
                     file = MakeNewSourceFile();
                     _fileList.Insert(0, file);
-                    // The new file is marked as new, so EnterTool skips syncing a file that exists
-                    // only locally.
-                    _isSourceFileNew = true;
+                    // A newly created dummy file is marked as new, so EnterTool skips syncing a
+                    // file that exists only locally. The shared default file is not new.
+                    _isSourceFileNew = _useIndividualSourceFile;
                 }
 
                 return file;
