@@ -216,9 +216,9 @@ namespace GALDALOR.Nauticus.Hull.FileBase
         }      
       }
 
-      // Only the exact name decides; if it is free the caller's original string is returned,
-      // absolute or relative as given.
-      if(names.Contains(fi.Name) == false)
+      // Only the name decides, whatever its letter case; if it is free the caller's original
+      // string is returned, absolute or relative as given.
+      if(ContainsName(names, fi.Name) == false)
         return filename;
       
       // Remove '_001' and sim. if already there
@@ -242,7 +242,7 @@ namespace GALDALOR.Nauticus.Hull.FileBase
         // "D3" pads to three digits: count 7 gives "model_007.mod".
         uniqueFileName = filePart + "_" + count.ToString("D3") + fi.Extension;
       }
-      while(names.Contains(uniqueFileName));
+      while(ContainsName(names, uniqueFileName));
 
       // Unlike the early return above, a renamed result is always relative to the vessel folder.
       string relativeNewFileName = GetRelativePath(Path.Combine(fi.Directory.FullName, uniqueFileName));
@@ -555,10 +555,9 @@ namespace GALDALOR.Nauticus.Hull.FileBase
 
         foreach (string file in files)
         {
-          // File.Exists is given the name exactly as listed, so a relative name is resolved
-          // against the process working folder, not the vessel folder; IsFileInDB resolves it
-          // against the vessel folder.
-          if (!File.Exists(file) && IsFileInDB(file) )
+          // Both the existence check and IsFileInDB resolve a relative name against the vessel
+          // folder.
+          if (!Contains(file) && IsFileInDB(file) )
             missingButInDB.Add(file);
         }
 
@@ -578,6 +577,15 @@ namespace GALDALOR.Nauticus.Hull.FileBase
 
 
     public bool FileHandlerAvailable { get { return (_fileHandler != null); } }
+
+
+    private static bool ContainsName(ArrayList names, string name)
+    {
+      foreach (string n in names)
+        if (string.Equals(n, name, StringComparison.OrdinalIgnoreCase))
+          return true;
+      return false;
+    }
 
 
 
