@@ -26,7 +26,7 @@ namespace GALDALOR.Nauticus.Hull.FileHandler {
             path = path.ToLower();
             ArrayList arDirs = new ArrayList();
             foreach (string sFilename in _al) {
-                if (sFilename.ToLower().StartsWith(path)) {
+                if (sFilename.ToLower().StartsWith(path) && (path.Length == 0 || path.EndsWith(Path.DirectorySeparatorChar.ToString()) || sFilename.Length == path.Length || sFilename[path.Length] == Path.DirectorySeparatorChar)) {
                     string trim = sFilename.Substring(path.Length);
                     trim = trim.TrimStart(Path.DirectorySeparatorChar);
                     // Only entries with another separator after the prefix name a subfolder. For
@@ -54,7 +54,7 @@ namespace GALDALOR.Nauticus.Hull.FileHandler {
             path = path.ToLower();
             ArrayList arFiles = new ArrayList();
             foreach (string sFilename in _al) {
-                if (sFilename.ToLower().StartsWith(path)) {
+                if (sFilename.ToLower().StartsWith(path) && (path.Length == 0 || path.EndsWith(Path.DirectorySeparatorChar.ToString()) || sFilename.Length == path.Length || sFilename[path.Length] == Path.DirectorySeparatorChar)) {
                     string trim = sFilename.Substring(path.Length);
                     trim = trim.TrimStart(Path.DirectorySeparatorChar);
                     // Entries with no further separator after the prefix lie directly in the
