@@ -22,10 +22,10 @@ namespace GALDALOR.Nauticus.Hull.FileHandler
             int file1byte;
             int file2byte;
             FileStream fs1, fs2;
-            // FileMode.Open without an access argument asks for read/write access, so a read-only
-            // or locked file throws here.
-            fs1 = new FileStream(file1, FileMode.Open);
-            fs2 = new FileStream(file2, FileMode.Open);
+            // Both files are opened for reading only and share access with other processes, so
+            // read-only files and files open elsewhere can still be compared.
+            fs1 = new FileStream(file1, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+            fs2 = new FileStream(file2, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 
             if (fs1.Length != fs2.Length)
             {
