@@ -36,8 +36,8 @@ namespace GALDALOR.Nauticus.Hull.FileHandler
         private string _userName;
         public bool _skipReadOnly = false;
         /// <summary>
-        /// Static, so the file type and attribute types are set up once per process. A second
-        /// instance with another file type does not add that type here; SetFileType does that.
+        /// Static, so the file type and attribute types are set up once per process. A later
+        /// instance still adds its own file type when it is missing.
         /// </summary>
         static bool _dbInitialized = false;
         /// <summary>
@@ -89,6 +89,10 @@ namespace GALDALOR.Nauticus.Hull.FileHandler
                     _connectionError = true;
                     throw;
                 }
+            }
+            else
+            {
+                AddFileType(_fileType);
             }
         }
 
