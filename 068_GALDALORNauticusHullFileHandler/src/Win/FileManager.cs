@@ -332,10 +332,9 @@ namespace GALDALOR.Nauticus.Hull.FileHandler.Win
         }
         private void treeViewDB1_AfterSelect(object o, TreeViewEventArgs e)
         {
-            // TopNode is the first visible node, not necessarily the root. That node sets the
-            // history filter only when its name equals the current vessel ID. Every other node
-            // always does.
-            if (e.Node != e.Node.TreeView.TopNode || e.Node.Name == _ctrl.VesselID)
+            // A root node, which has no parent, sets the history filter only when its name
+            // equals the current vessel ID. Every other node always does.
+            if (e.Node.Parent != null || e.Node.Name == _ctrl.VesselID)
             {
                 // Projects changes tables - adding file filter
                 historyTool1.FileFilter = e.Node.Name;
