@@ -62,6 +62,7 @@ namespace GALDALOR.Nauticus.Hull.FileHandler.Win
 		public TreeViewDBTool(string localRoot) : this()
 		{
             _ctrl = new FileController();
+            _ctrl.DataSetUpdatated += new FileController.DataUpdatedEventHandler(_ctrl_DataSetUpdatated);
             _ctrl.LocalRoot = localRoot;
             _ctrl.BeforeEnter();
             base.EnterTool();
@@ -657,7 +658,8 @@ namespace GALDALOR.Nauticus.Hull.FileHandler.Win
                 {
                     n = this.FindNode(treeView1.Nodes, dr.Path);
                     SetFileNodeIcon(n, _ctrl.GetFileStatus(dr, out statusText));
-                    n.ToolTipText = statusText;
+                    if (n != null)
+                        n.ToolTipText = statusText;
                 }
             }
             catch (Exception exc)
@@ -718,7 +720,7 @@ namespace GALDALOR.Nauticus.Hull.FileHandler.Win
                 }
                 else
                 {
-                    dir = new DirectoryInfo(fullPath);
+                    dir = new DirectoryInfo(fi.FullName);
                 }
                 // Climbs to the nearest existing ancestor and stops at the drive root, so a
                 // missing folder still opens something when possible.
