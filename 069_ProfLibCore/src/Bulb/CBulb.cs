@@ -49,9 +49,9 @@ namespace ProfLibCore.Bulb
 			bool bError = false;
 			int nType = Convert.ToInt32(strType);
 			char cRussCode = '0';
-			// Parsed with the current culture, unlike GetCOG, which uses the format passed in.
-			double fH = Convert.ToDouble(strH);
-			double fT = Convert.ToDouble(strT);
+			// Parsed with the invariant culture, unlike GetCOG, which uses the format passed in.
+			double fH = Convert.ToDouble(strH, CultureInfo.InvariantCulture);
+			double fT = Convert.ToDouble(strT, CultureInfo.InvariantCulture);
 
 			int nSides = 0, nForm = 0;
 			double cBulb = 0.0, rNose = 0.0, rWeb = 0.0, rTop = 0.0, rBase = 0.0, bulbSlope = 0.0, hbRoot = 0.0, tMeanBulb = 0.0;
@@ -92,11 +92,11 @@ namespace ProfLibCore.Bulb
 				profile.SetAttribute( "name", strName );
 				profile.SetAttribute( "h", strH );
 				profile.SetAttribute( "t", strT );
-				profile.SetAttribute( "c", Convert.ToString(cBulb));
+				profile.SetAttribute( "c", Convert.ToString(cBulb, CultureInfo.InvariantCulture));
 				profile.SetAttribute( "a", "0.0" ); 
-				profile.SetAttribute( "r1", Convert.ToString(rNose) );
-				profile.SetAttribute( "r2", Convert.ToString(rWeb) );
-				profile.SetAttribute( "r3", Convert.ToString(rTop) );
+				profile.SetAttribute( "r1", Convert.ToString(rNose, CultureInfo.InvariantCulture) );
+				profile.SetAttribute( "r2", Convert.ToString(rWeb, CultureInfo.InvariantCulture) );
+				profile.SetAttribute( "r3", Convert.ToString(rTop, CultureInfo.InvariantCulture) );
 				profile.SetAttribute( "r4", "0.0" );
 				profile.SetAttribute( "Z", "13" );
 			}
