@@ -217,9 +217,13 @@ namespace ProfLibCore
 
             _swTABLog.WriteLine( "TransformToGeniE" );
             
-            // If the transform fails or the XSLT file is missing, xdGeniE is null and the Select
-            // below throws after the log is closed.
+            // If the transform fails or the XSLT file is missing, xdGeniE is null and an empty
+            // document is used, so no sections are returned.
             XmlDocument xdGeniE = this.TransformToGeniE( xdTab, profileUnits );
+            if( xdGeniE == null )
+            {
+                xdGeniE = new XmlDocument();
+            }
 
             _swTABLog.WriteLine( "Return sections" );
 
@@ -304,7 +308,14 @@ namespace ProfLibCore
             xdTab.Save( Path.GetTempPath() + "tab_profile.xml" );
 
 			XmlDocument xdGeniE = TransformToGeniE( xdTab, profileUnits );
-			xdGeniE.Save( Path.GetTempPath() + "genie_profile.xml" );
+			if( xdGeniE != null )
+			{
+				xdGeniE.Save( Path.GetTempPath() + "genie_profile.xml" );
+			}
+			else
+			{
+				xdGeniE = new XmlDocument();
+			}
 
 			_swTABLog.WriteLine( "Leave CreateProfileLibrary" );
 
