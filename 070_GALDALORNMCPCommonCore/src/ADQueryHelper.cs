@@ -99,33 +99,38 @@ namespace GALDALOR.NMCP.Common.Core
             var properties = UserInfoProperties.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             try
             {
-                var searcher = new DirectorySearcher(new DirectoryEntry("LDAP://" + GetDomainName()));
-                searcher.Filter = filter;
-                foreach (var prop in properties)
+                using (var entry = new DirectoryEntry("LDAP://" + GetDomainName()))
+                using (var searcher = new DirectorySearcher(entry))
                 {
-                    searcher.PropertiesToLoad.Add(prop);
-                }
-
-                var results = searcher.FindAll();
-                // Values of all properties of one result are gathered, converted, then the buffer
-                // is reset for the next result.
-                foreach (SearchResult result in results)
-                {
-                    if (result != null)
+                    searcher.Filter = filter;
+                    foreach (var prop in properties)
                     {
-                        foreach (var prop in properties)
+                        searcher.PropertiesToLoad.Add(prop);
+                    }
+
+                    using (var results = searcher.FindAll())
+                    {
+                        // Values of all properties of one result are gathered, converted, then the buffer
+                        // is reset for the next result.
+                        foreach (SearchResult result in results)
                         {
-                            var valueCollection = result.Properties[prop];
-                            for (var i = 0; i < valueCollection.Count; i++)
+                            if (result != null)
                             {
-                                rawUserInfo.Add(prop + ":" + valueCollection[i]);
+                                foreach (var prop in properties)
+                                {
+                                    var valueCollection = result.Properties[prop];
+                                    for (var i = 0; i < valueCollection.Count; i++)
+                                    {
+                                        rawUserInfo.Add(prop + ":" + valueCollection[i]);
+                                    }
+                                }
+                            }
+                            if (rawUserInfo != null && rawUserInfo.Count > 0)
+                            {
+                                userInfos.Add(ConvertFrom(rawUserInfo.ToArray()));
+                                rawUserInfo = new List<string>();
                             }
                         }
-                    }
-                    if (rawUserInfo != null && rawUserInfo.Count > 0)
-                    {
-                        userInfos.Add(ConvertFrom(rawUserInfo.ToArray()));
-                        rawUserInfo = new List<string>();
                     }
                 }
             }
