@@ -15,7 +15,7 @@ namespace GALDALOR.NMCP.Common.Core
         {
             // Converts only for bool properties; any other case, or text that bool.TryParse
             // rejects, yields null rather than an exception.
-            if (context.PropertyDescriptor!=null && context.PropertyDescriptor.PropertyType==typeof(bool))
+            if (context?.PropertyDescriptor!=null && context.PropertyDescriptor.PropertyType==typeof(bool))
             {
                 if (value!=null && bool.TryParse(value.ToString(),out var boolResult))
                 {
@@ -25,6 +25,11 @@ namespace GALDALOR.NMCP.Common.Core
                 
             }
             return null;
+        }
+
+        public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
+        {
+            return true;
         }
 
         public override bool GetStandardValuesExclusive(ITypeDescriptorContext context)
