@@ -2,6 +2,7 @@ using GALDALOR.NMCP.Common.Core.Security;
 using System;
 using System.Configuration;
 using System.Globalization;
+using System.IO;
 using System.Xml.Linq;
 
 
@@ -310,6 +311,13 @@ namespace GALDALOR.NMCP.Common.Core
         /// <summary>
         /// Opened fresh on every use, so the file path always follows the current exe config.
         /// </summary>
-        private static string MachineryConfigFile => ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.File;
+        private static string MachineryConfigFile
+        {
+            get
+            {
+                var config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+                return Path.Combine(Path.GetDirectoryName(config.FilePath), config.AppSettings.File);
+            }
+        }
     }
 }
