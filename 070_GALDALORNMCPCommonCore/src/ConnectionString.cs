@@ -195,7 +195,7 @@ namespace GALDALOR.NMCP.Common.Core
 					// again, so a repeated key keeps its first value.
 					if (string.IsNullOrEmpty(_additional) || !_additional.ToLower().Contains(facet.ToLower()))
 					{											// TFS3651
-						_additional += (facet + "=" + value);
+						_additional += (facet + "=" + value + ";");
 					}
 				}
 				else if (string.Compare(facet, "provider", true) == 0)
@@ -381,11 +381,10 @@ namespace GALDALOR.NMCP.Common.Core
 
 		public override int GetHashCode()
 		{
-			if (!string.IsNullOrEmpty(_connectionString))
+			unchecked
 			{
-				return _connectionString.GetHashCode();
+				return (ServerName.GetHashCode() * 31 + DatabaseName.GetHashCode()) * 31 + AuthenticationMode.GetHashCode();
 			}
-			return base.GetHashCode();
 		}
 		#endregion == and !=
 
@@ -476,6 +475,10 @@ namespace GALDALOR.NMCP.Common.Core
 				if (!String.IsNullOrEmpty(_additional))
 				{
 					connectionstring += _additional;
+					if (!_additional.EndsWith(";"))
+					{
+						connectionstring += ";";
+					}
 				}
 			}
 			if (!String.IsNullOrEmpty(ProviderName))
