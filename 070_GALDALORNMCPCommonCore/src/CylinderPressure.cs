@@ -77,8 +77,8 @@ namespace GALDALOR.NMCP.Common.Core
 
                     #region manufacturer
                     // Matches the keyword exactly as spelled here; a line that does not contain
-                    // this spelling leaves manufacturer empty.
-                    if (line.ToUpper().IndexOf("MANUFACTUER", StringComparison.Ordinal) >= 0)
+                    // either spelling leaves manufacturer empty.
+                    if (line.ToUpper().IndexOf("MANUFACTURER", StringComparison.Ordinal) >= 0 || line.ToUpper().IndexOf("MANUFACTUER", StringComparison.Ordinal) >= 0)
                     {
                         line = reader.ReadLine();
                         if (line != null) manufacturer = line.Trim();
@@ -261,9 +261,9 @@ namespace GALDALOR.NMCP.Common.Core
                 cylinderPressures = InterpolatePressure(numberOfMpi, tmpCrankAngle, out var crankAngleVector, tmpCylinderPressures, crankAngleDeltaMin, isNeedInterpolate);
                 crankAngle = crankAngleVector.ToArray();
 
-                // Checked after resampling; the resampled grid always starts at 0, so this only
-                // catches an unresampled table not starting at 0.
-                if (crankAngle[0] != 0)
+                // Checked on the angles as read from the file, so any table not starting at 0 is
+                // caught.
+                if (tmpCrankAngle[0] != 0)
                 {
                     errorMessage = "Line " + fileLineCt.ToString(CultureInfo.InvariantCulture) + ": The starting crank angle must be 0 deg.";
                     return false;
