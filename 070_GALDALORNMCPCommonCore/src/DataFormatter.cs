@@ -580,7 +580,7 @@ namespace GALDALOR.NMCP.Common.Core
                     if (value_list[i].GetType() == typeof(List<double>))
                     {
                         var value = (List<double>)value_list[i];
-                        var xmle = (XmlElement)el.SelectSingleNode("List[@Name='value']");
+                        var xmle = (XmlElement)el.SelectSingleNode("List[@Name='" + miList[i].Name + "']");
                         if (xmle != null)
                         {
                             var xnl = xmle.SelectNodes("Property[@Name='" + miList[i].Name + "']");
@@ -601,9 +601,9 @@ namespace GALDALOR.NMCP.Common.Core
 
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                throw new SerializationException("Failed to read XML data.", ex);
             }
         }
 
@@ -677,21 +677,21 @@ namespace GALDALOR.NMCP.Common.Core
                     }
                     else if (value.GetType().GetElementType() == typeof(Dictionary<int, string>))
                     {
-                        foreach (bool v in (bool[])value)
+                        foreach (Dictionary<int, string> v in (Dictionary<int, string>[])value)
                         {
                             Append2XML(doc, array, name, v);
                         }
                     }
                     else if (value.GetType().GetElementType() == typeof(Dictionary<int, List<double>>))
                     {
-                        foreach (bool v in (bool[])value)
+                        foreach (Dictionary<int, List<double>> v in (Dictionary<int, List<double>>[])value)
                         {
                             Append2XML(doc, array, name, v);
                         }
                     }
                     else if (value.GetType().GetElementType() == typeof(Dictionary<int, List<double>>.KeyCollection))
                     {
-                        foreach (bool v in (bool[])value)
+                        foreach (Dictionary<int, List<double>>.KeyCollection v in (Dictionary<int, List<double>>.KeyCollection[])value)
                         {
                             Append2XML(doc, array, name, v);
                         }
