@@ -155,7 +155,7 @@ namespace GALDALOR.NMCP.Common.Core
                         else if (PropellerType == "Ducted")
                         {
                             if ((PropSpeedBollardConditon * PropellerDiameter) > 0)
-                                _pitchRatio = 900 * Math.Sqrt(PropPowerBollardCondition / (Math.Pow(ReferenceSpeedBollardCondition, 3) * Math.Pow(PropellerDiameter, 5)));
+                                _pitchRatio = 900 * Math.Sqrt(PropPowerBollardCondition / (Math.Pow(PropSpeedBollardConditon, 3) * Math.Pow(PropellerDiameter, 5)));
                         }
                     }
                     else
