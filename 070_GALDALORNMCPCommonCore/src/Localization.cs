@@ -92,7 +92,7 @@ namespace GALDALOR.NMCP.Common.Core
             // The date pattern needs a trailing space, so a date without a time part is never
             // rewritten.
             var dateRegex = @"^[0-9]{1,4}[.\/][0-9]{1,2}[.\/][0-9]{1,4} ";
-            var timeRegex = @"[0-9]{1,2}[.\s][0-9]{1,2}.[0-9]{1,2}$";
+            var timeRegex = @"[0-9]{1,2}[.\s][0-9]{1,2}[.:\s][0-9]{1,2}$";
             MatchEvaluator convertDate = (match) =>
             {
                 return match.Value.Replace('.', '-').Replace('/','-');
