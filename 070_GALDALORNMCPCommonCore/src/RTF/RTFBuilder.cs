@@ -761,7 +761,7 @@ namespace GALDALOR.NMCP.Common.Core.RTF
                 var pos2 = retVal.IndexOf("</u>", StringComparison.Ordinal);
                 if (pos2 > pos)
                 {
-                    under = "{\\u " + retVal.Substring(pos + 3, (pos2 - pos - 3)) + "}";
+                    under = "{\\ul " + retVal.Substring(pos + 3, (pos2 - pos - 3)) + "}";
                     retVal = retVal.Substring(0, pos) + under + retVal.Substring(pos2 + 4, (retVal.Length - pos2 - 4));
                 }
                 else
@@ -819,7 +819,7 @@ namespace GALDALOR.NMCP.Common.Core.RTF
                     tagstr += "\\b ";
 
                 if (obj.Underline)
-                    tagstr += "\\u ";
+                    tagstr += "\\ul ";
 
                 if (obj.Italics)
                     tagstr += "\\i ";
