@@ -6,7 +6,7 @@ namespace GALDALOR.NMCP.Common.Core.RTF
         {
             if ((obj is double) || (obj is float))
             {
-                double value = (double)obj;
+                double value = obj is float ? (float)obj : (double)obj;
                 Text = value.ToString("N" + RTFBuilder.DecimalPrecision.ToString());
             }
             else
