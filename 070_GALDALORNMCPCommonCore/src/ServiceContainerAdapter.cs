@@ -100,7 +100,7 @@ namespace GALDALOR.NMCP.Common.Core
             var instance = CreateInstance(e);
             // If no matching constructor was found, CreateInstance returns default(T) and the
             // instance Autofac built is kept.
-            if (instance?.Equals(default(T)) ?? false)
+            if (EqualityComparer<T>.Default.Equals(instance, default(T)))
             { return; }
 
 
