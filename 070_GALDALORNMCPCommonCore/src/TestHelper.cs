@@ -20,9 +20,11 @@ namespace GALDALOR.NMCP.Common.Core
         /// <returns>If two doubles similar,return true else return false</returns>
         public static bool IsClose(double a, double b)
         {
-            // Relative test: when a is 0, the ratio becomes 0/b, which is 0 for a nonzero b and
-            // NaN when b is 0, so IsClose(0, 0) is false; e.g. 100 and 100.05 give ratio 1.0005,
+            // Relative test: when a is 0, the ratio becomes 0/b, which is 0 for a nonzero b;
+            // equal values, such as two zeros, are close; e.g. 100 and 100.05 give ratio 1.0005,
             // which is close.
+            if (a == b)
+                return true;
             var ratio = a != 0 ? b / a : a / b;
             if (Math.Abs(1 - ratio) < 0.001)
                 return true;
@@ -39,6 +41,8 @@ namespace GALDALOR.NMCP.Common.Core
         {
             // Same ratio as IsClose but with a 3% tolerance; e.g. 1000 and 1025 give ratio 1.025,
             // which is close.
+            if (a == b)
+                return true;
             var ratio = a != 0 ? b / a : a / b;
             if (Math.Abs(1 - ratio) < 0.03)
                 return true;
@@ -338,14 +342,17 @@ namespace GALDALOR.NMCP.Common.Core
 
             if (validStrings1.Length >= validStrings2.Length && validStrings1.Contains(validStrings2[0]))
             {
-                // Only the first occurrence of the first line is tried; a match starting at a
-                // later occurrence is not found.
+                // Every occurrence of the first line is tried as the start of the block.
                 var index = validStrings1.ToList().IndexOf(validStrings2[0]);
-                if (index + validStrings2.Length > validStrings1.Length)
+                while (index >= 0 && index + validStrings2.Length <= validStrings1.Length)
                 {
-                    return false;
+                    if (!validStrings2.Where((t, i) => t != validStrings1[index + i]).Any())
+                    {
+                        return true;
+                    }
+                    index = Array.IndexOf(validStrings1, validStrings2[0], index + 1);
                 }
-                return !validStrings2.Where((t, i) => t != validStrings1[index + i]).Any();
+                return false;
             }
 
             return false;
