@@ -24,6 +24,7 @@ namespace GALDALOR.NMCP.Common.Core.UndoRedo
 
         public void TakeAction(IUndoRedoAction action)
         {
+            var wasAddingRedoUndoAction = IsAddingRedoUndoAction;
             try
             {
                 IsAddingRedoUndoAction = true;
@@ -37,7 +38,7 @@ namespace GALDALOR.NMCP.Common.Core.UndoRedo
             }
             finally
             {
-                IsAddingRedoUndoAction = false;
+                IsAddingRedoUndoAction = wasAddingRedoUndoAction;
             }
         }
 
