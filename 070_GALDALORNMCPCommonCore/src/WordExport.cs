@@ -331,7 +331,7 @@ namespace GALDALOR.NMCP.Common.Core
             string lower = new string("0123456789abcdef"[val & 0xF], 1);
             string tmp;
             int code = val;
-            if ((tmp = code.ToString("x")).Length == 4)
+            if (code > 0xFF && (tmp = code.ToString("x4")).Length == 4)
                 return (@"\uc2\u" + code + @"\'" + tmp.Substring(0, 2) + @"\'" + tmp.Substring(2, 2));
 
             return (@"\'" + upper + lower);
@@ -599,6 +599,9 @@ namespace GALDALOR.NMCP.Common.Core
             int paperwidth = Orientation == WordOrientationType.Portrait ?
                 (PaperType == WordPaperType.A4 ? 11905 : 12240) :
                 (PaperType == WordPaperType.A4 ? 16904 : 15840);
+            int paperheight = Orientation == WordOrientationType.Portrait ?
+                (PaperType == WordPaperType.A4 ? 16904 : 15840) :
+                (PaperType == WordPaperType.A4 ? 11905 : 12240);
             _pagewidth = paperwidth - Leftmargin - Rightmargin;
             var txt = new StringBuilder();
             txt.Append(@"{\rtf1\ansi{\fonttbl");
@@ -620,7 +623,7 @@ namespace GALDALOR.NMCP.Common.Core
                 @"\margr" + Rightmargin + @"\margt" + Topmargin + @"\margb" + Bottommargin);
             int d;
             txt.Append(@"\par" + Environment.NewLine);
-            txt.Append(@"\paperw" + paperwidth + @"\paperh");
+            txt.Append(@"\paperw" + paperwidth + @"\paperh" + paperheight);
             if (Orientation == WordOrientationType.Landscape)
                 txt.Append(@"\lndscpsxn");
             txt.Append(@"\viewkind" + ((d = (int)Viewkind)) + Environment.NewLine);
