@@ -23,6 +23,9 @@ namespace GALDALOR.NMCP.Common.Graphics.Gestures
             };
 
             this.PanPinchRotateGestureHandler = new Graphics.PanPinchRotateGestureHandler();
+            this.ClickSelectionHandler = new Graphics.ClickSelectionHandler();
+            this.RectangleSelectionHandler = new Graphics.RectangleSelectionHandler();
+            this.ZoomRectangleGestureHandler = new Graphics.ZoomRectangleGestureHandler();
 
             this.MouseClickRecognizer = new Graphics.MouseClickGestureRecognizer
             {
