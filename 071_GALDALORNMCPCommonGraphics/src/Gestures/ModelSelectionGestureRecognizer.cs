@@ -105,7 +105,7 @@ namespace GALDALOR.NMCP.Common.Graphics.Gestures
               .Distinct()?.OfType<ElementModel>()?.Where(x => x.IsSelectable || x.Type == ShaftObjectType.BearingGroup)
               .ToList();
 
-            sList = selectedModels;
+            sList = selectedModels ?? sList;
           }
           catch (Exception e)
           {
