@@ -56,7 +56,7 @@ namespace GALDALOR.NMCP.Common.Graphics.Gestures
         {
           return true;
         }
-        SetNormalMaterial(GetTopModel(_hoverModel as Model) as CompositeModel);
+        SetNormalMaterial(GetTopModel(_hoverModel as Model));
         _hoverModel = null;
         return true;
       }
@@ -70,7 +70,7 @@ namespace GALDALOR.NMCP.Common.Graphics.Gestures
       {
         // The previous highlight is reset on the top-level model, so a hover on one part clears
         // the whole previous group.
-        if (_hoverModel != null && !_hoverModel.IsSelected)
+        if (_hoverModel != null && !IsAnySelected(_hoverModel))
         {
           SetNormalMaterial(GetTopModel(_hoverModel as Model));
         }
