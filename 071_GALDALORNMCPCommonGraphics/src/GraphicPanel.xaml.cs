@@ -25,6 +25,11 @@ namespace GALDALOR.NMCP.Common.Graphics
         private Guid _measureStart = Guid.Empty;
 
         /// <summary>
+        /// Gesture manager that already holds the recognizers of this panel.
+        /// </summary>
+        private object _gestureManagerWithRecognizers;
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="GraphicPanel"/> class.
         /// </summary>
         public GraphicPanel()
@@ -42,9 +47,14 @@ namespace GALDALOR.NMCP.Common.Graphics
             };
             VisualizationView.Loaded += (sender, args) =>
             {
-                // Gestures are registered on every Loaded event. If the view is loaded again, each
-                // recognizer is added a second time.
-                InitializeOneGraphicsComponents();
+                // Gestures are registered once per gesture manager, so loading the view again does
+                // not add the recognizers a second time.
+                var gestureManager = (DataContext as GraphicPanelViewModel)?.GestureManager;
+                if (gestureManager != null && !ReferenceEquals(gestureManager, _gestureManagerWithRecognizers))
+                {
+                    _gestureManagerWithRecognizers = gestureManager;
+                    InitializeOneGraphicsComponents();
+                }
             };
         }
 
