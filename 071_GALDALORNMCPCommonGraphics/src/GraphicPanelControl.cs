@@ -402,8 +402,8 @@ namespace GALDALOR.NMCP.Common.Graphics
 
             var element = _viewModel.CreateConeModel(ShaftObjectType.ShrinkFit, material, x, len, outer, previousShaftOuterDiameter, outer, previousShaftOuterDiameter, tag);
             shrinkFit.Add(element);
-            // Only the most recent shell is kept; the load methods compare their tag against this
-            // single shell.
+            // Only the most recent shell is kept here; earlier shells are found through their
+            // shrink fit composites.
             this.ShrinkFitShell = null;
             this.ShrinkFitShell = element;
         }
@@ -706,11 +706,24 @@ namespace GALDALOR.NMCP.Common.Graphics
 
         private ConeModel2 GetConeModelForShrinkFit(object tag)
         {
-            // ShrinkFitShell holds only the last shrink fit added, so a load on any earlier shrink
-            // fit finds no cone and draws nothing. ShrinkFitShell being null throws here.
+            // ShrinkFitShell holds only the last shrink fit added, so earlier shrink fits are
+            // looked up among the children of their composites. ShrinkFitShell being null throws here.
             if (this.ShrinkFitShell.Tag.ToString() == tag.ToString())
             {
                 return this.ShrinkFitShell.Model as ConeModel2;
+            }
+
+            foreach (var composite in _viewModel.Elements.Where(x => x.Type == ShaftObjectType.ShrinkFit && x.Tag.ToString() == tag.ToString()))
+            {
+                foreach (var child in composite.Children)
+                {
+                    var childElement = child as ElementModel;
+                    var cone = childElement?.Model as ConeModel2;
+                    if (cone != null)
+                    {
+                        return cone;
+                    }
+                }
             }
 
             return null;
