@@ -44,6 +44,7 @@ namespace GALDALOR.NMCP.Common.Graphics
         private double _rotationAngleZ;
         private bool _isHitAnyModel;
         private bool _isSelectionChangedSuspended;
+        private bool _isSelectionChangedSubscribed;
 
         public bool Pause { get; set; }
 
@@ -138,9 +139,13 @@ namespace GALDALOR.NMCP.Common.Graphics
 
         private void GraphicPanelWpfImpl_Loaded(object sender, RoutedEventArgs e)
         {
-            // Subscribed on Loaded, so selection changes before the control is loaded raise no
-            // SelectElement, and each further Loaded adds another handler.
-            _viewModel.SelectionManager.SelectionChanged += (s, args) => NotifySelectedElement(s);
+            // Subscribed on the first Loaded, so selection changes before the control is loaded
+            // raise no SelectElement; later Loaded events add no further handler.
+            if (!_isSelectionChangedSubscribed)
+            {
+                _viewModel.SelectionManager.SelectionChanged += (s, args) => NotifySelectedElement(s);
+                _isSelectionChangedSubscribed = true;
+            }
         }
 
         public void SuspendSelectionChangeNotifier()
@@ -878,8 +883,8 @@ namespace GALDALOR.NMCP.Common.Graphics
 
         public ShaftObjectType GetObjectType(Guid oid)
         {
-            // The direct cast throws if any element before the match has a non-Guid tag.
-            var model = _viewModel.Elements.Find(x => (Guid)(x.Tag) == oid);
+            // Elements whose tag is not a Guid are skipped.
+            var model = _viewModel.Elements.Find(x => x.Tag is Guid tagGuid && tagGuid == oid);
             if (model != null)
             {
                 return model.Type;
