@@ -159,9 +159,9 @@ namespace GALDALOR.NMCP.Common.Graphics.Models
                     shapeForOuterCircumference,
                     shapeForInnerCircumference
                 };
-                // This labels the top-face points with bottomValue and the other points with
-                // topValue, since each entry lines up with the profile point at the same index.
-                values = new double[] { this.bottomValue, this.bottomValue, this.bottomValue, this.topValue, this.topValue, this.topValue };
+                // This labels the top-face points with topValue and the other points with
+                // bottomValue, since each entry lines up with the profile point at the same index.
+                values = new double[] { this.topValue, this.topValue, this.topValue, this.bottomValue, this.bottomValue, this.bottomValue };
             }
             else
             {
@@ -174,7 +174,7 @@ namespace GALDALOR.NMCP.Common.Graphics.Models
                     shapeForOuterCircumference,
                     shapeForInnerCircumference
                 };
-                values = new double[] { this.bottomValue, this.bottomValue, this.bottomValue, this.topValue };
+                values = new double[] { this.topValue, this.bottomValue, this.bottomValue, this.bottomValue };
             }
 
             builder.AddSurfaceOfRevolution(shapeForCircumference, this.bottom, this.top - this.bottom, values, this.divisions, true, this.startAngle, this.arcAngle);
