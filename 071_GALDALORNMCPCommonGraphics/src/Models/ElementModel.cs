@@ -261,9 +261,9 @@ namespace GALDALOR.NMCP.Common.Graphics.Models
         private void CreateDoubleArrowModel(GeometryParameter parameter)
         {
             Vector3D line = parameter.StartPosition - parameter.EndPosition;
-            // The result of Normalized() is thrown away, so line keeps its full length. The offset
-            // below is therefore 0.2 times the start-to-end distance, not a fixed 0.2.
-            line.Normalized();
+            // line is scaled to unit length, so the offset below is a fixed 0.2 whatever the
+            // start-to-end distance.
+            line = line.Normalized();
             Vector3D verticleOfLine = line * 0.2;
 
             Point3D middleMPisitionOfLine = new Point3D(parameter.EndPosition.X + verticleOfLine.X, parameter.EndPosition.Y + verticleOfLine.Y, parameter.EndPosition.Z + verticleOfLine.Z);
