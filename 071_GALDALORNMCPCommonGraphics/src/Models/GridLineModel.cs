@@ -15,10 +15,14 @@ namespace GALDALOR.NMCP.Common.Graphics.Models
         public bool IsSelected {get;set;}
 
         /// <summary>
-        /// This declaration hides the inherited Material; the ElementModel code fills it, but it is
-        /// not used when drawing the line.
+        /// This declaration hides the inherited Material; the ElementModel code fills it, and it
+        /// forwards to the inherited Material used when drawing the line.
         /// </summary>
-        public Material Material {get;set;}
+        public Material Material
+        {
+            get { return base.Material; }
+            set { base.Material = value; }
+        }
         public ElementModel ElementModel { get;set;}
         protected IGraphicsFactory Factory;
         public IList<Point3D> Points
