@@ -53,7 +53,8 @@ namespace GALDALOR.NMCP.Common.Graphics.Models
         /// <param name="revolutionAxis">Revolution axis</param>
         public void AddSurfaceOfRevolution(Point[] profile, Point3D origin, Vector3D revolutionAxis, double[] values, int divisions, bool isSegmented, double startAngle = 0, double arcAngle = 360)
         {
-            Point[] arcs = GetArcs(divisions, startAngle, arcAngle);
+            bool isPartial = Math.Abs(arcAngle) < 360;
+            Point[] arcs = isPartial ? GetArcs(divisions + 1, startAngle, arcAngle * (divisions + 1) / divisions) : GetArcs(divisions, startAngle, arcAngle);
             Vector3D normalizedAxis = revolutionAxis.Normalized();
             Vector3D v = VectorExtensions.Perpendicular(normalizedAxis);
             Vector3D w = Vector3D.CrossProduct(normalizedAxis, v);
@@ -128,11 +129,11 @@ namespace GALDALOR.NMCP.Common.Graphics.Models
             int numberOfVertices = numberOfCircumferentialDirectionVectors;
             int stepSize = isSegmented ? 2 : 1;
 
-            // The ring index j + 1 wraps to 0, which closes the surface into a full loop even when
-            // the arc is partial.
+            // The ring index j + 1 wraps to 0, which closes the surface into a full loop for a full
+            // revolution; a partial arc stops at its last division.
             for (int i = 0; i < profileLength - 1; i = i + stepSize)
             {
-                for (int j = 0; j < numberOfVertices; j++)
+                for (int j = 0; j < numberOfVertices - (isPartial ? 1 : 0); j++)
                 {
                     var index0 = offset + i * numberOfVertices + j;
                     var index1 = offset + i * numberOfVertices + ((j + 1) % numberOfVertices);
