@@ -48,7 +48,7 @@ namespace GALDALOR.NMCP.Common.MVVM.Converters {
             // gives 128 bytes per row, and 32 rows give a 4096-byte buffer.
             var bytesPerPixel = (bitmap.PixelWidth * 4);
             var pixelArray = new byte[bitmap.PixelHeight * bytesPerPixel];
-            bitmap.CopyPixels(pixelArray, bytesPerPixel, 0);
+            new FormatConvertedBitmap(bitmap, PixelFormats.Pbgra32, null, 0).CopyPixels(pixelArray, bytesPerPixel, 0);
             // The target format is 32bpp premultiplied ARGB, so the copied rows fit the locked
             // buffer byte for byte.
             var newBitmap = new System.Drawing.Bitmap(bitmap.PixelWidth, bitmap.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
@@ -56,10 +56,21 @@ namespace GALDALOR.NMCP.Common.MVVM.Converters {
             Marshal.Copy(pixelArray, 0, bitmapData.Scan0, pixelArray.Length);
             newBitmap.UnlockBits(bitmapData);
 
-            return Icon.FromHandle(newBitmap.GetHicon());
+            var hIcon = newBitmap.GetHicon();
+            try {
+                using(var tempIcon = Icon.FromHandle(hIcon)) {
+                    return (Icon)tempIcon.Clone();
+                }
+            } finally {
+                DestroyIcon(hIcon);
+                newBitmap.Dispose();
+            }
         }
 
         #endregion
+
+        [DllImport("user32.dll", SetLastError = true)]
+        private static extern bool DestroyIcon(IntPtr hIcon);
 
     }
 }
