@@ -47,19 +47,19 @@ namespace GALDALOR.NMCP.Common.MVVM
             // A zero or negative DelayMillisecond falls back to 2000 ms, so the timer never starts
             // with a non-positive interval.
             this._timer.Interval = TimeSpan.FromMilliseconds(this.DelayMillisecond > 0 ? this.DelayMillisecond : DefaultDelayMillisecond);
-            base.OnClick();
-
-            // Set after base.OnClick so a handler that re-enables the button during the click is
+            // Set before base.OnClick so a handler that re-enables the button during the click is
             // still turned back off by OnIsEnabledChanged.
             this.clickover = true;
+            base.OnClick();
+
             this._timer.Start();
         }
 
         private void OnIsEnabledChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            // Re-enabling from outside before both the click and the timer tick have happened is
+            // Re-enabling from outside after the click but before the timer tick has happened is
             // undone, so only the timer can end the lockout.
-            if (!this.tickover && !this.clickover && (bool)e.NewValue)
+            if (!this.tickover && this.clickover && (bool)e.NewValue)
             {
                 this.IsEnabled = false;
                 return;
