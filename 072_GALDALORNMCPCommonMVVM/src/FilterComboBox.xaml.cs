@@ -543,6 +543,7 @@ namespace GALDALOR.NMCP.Common.MVVM
                     {
                         Text = item;
                         _committedText = Text;
+                        _userTypedPrefix = item;
                         UpdateUserTypedText();
                     }
                     finally
@@ -1196,6 +1197,10 @@ namespace GALDALOR.NMCP.Common.MVVM
         {
             UpdateUserTypedText();
 
+            // Rebuilding drops the list selection; the guard keeps that from clearing SelectedItem.
+            bool wasUpdatingSelection = _isUpdatingSelection;
+            _isUpdatingSelection = true;
+
             if (!IsEditable)
             {
                 // Non-editable mode ignores the typed text and returns before any popup or
@@ -1213,6 +1218,7 @@ namespace GALDALOR.NMCP.Common.MVVM
                 }
 
                 PART_ItemList.ItemsSource = _filteredItems;
+                _isUpdatingSelection = wasUpdatingSelection;
                 return;
             }
 
@@ -1267,6 +1273,7 @@ namespace GALDALOR.NMCP.Common.MVVM
             }
 
             PART_ItemList.ItemsSource = _filteredItems;
+            _isUpdatingSelection = wasUpdatingSelection;
 
             // Empty filter: close the dropdown unless "All" is offered.
             if (string.IsNullOrWhiteSpace(filter))
@@ -1476,7 +1483,7 @@ namespace GALDALOR.NMCP.Common.MVVM
             This prevents Popup.Closed from applying Text later and overwriting
             the selected item.
             */
-            if (shouldCommitFilter)
+            if (shouldCommitFilter && IsDropDownOpen)
             {
                 _filterCommittedByUserAction = true;
             }
