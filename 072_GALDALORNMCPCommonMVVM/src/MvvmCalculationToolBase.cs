@@ -114,7 +114,8 @@ namespace GALDALOR.NMCP.Common.MVVM
                 {
                     // When no view type matches the name, the host is left empty and no error is
                     // shown.
-                    var e = Activator.CreateInstance(Type.GetType(viewTypeName)) as FrameworkElement;
+                    var viewType = Type.GetType(viewTypeName);
+                    var e = viewType != null ? Activator.CreateInstance(viewType) as FrameworkElement : null;
                     if (e != null)
                     {
                         if (this._validationScope == null)
