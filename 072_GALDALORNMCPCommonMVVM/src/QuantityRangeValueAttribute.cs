@@ -52,8 +52,8 @@ namespace GALDALOR.NMCP.Common.MVVM
             }
             else if (ReflectionHelper.IsDouble(type))
             {
-                Max = double.Parse(max);
-                Min = double.Parse(min);
+                Max = double.Parse(max, CultureInfo.InvariantCulture);
+                Min = double.Parse(min, CultureInfo.InvariantCulture);
             }
             else if (ReflectionHelper.IsInteger(type))
             {
