@@ -290,10 +290,8 @@ namespace GALDALOR.NMCP.Common.MVVM
             var displayAttribute = GetAttribute<ParameterDescriptionAttribute>(propertyInfo);
 
             var displayName = propertyInfo.Name;
-            // The test looks at DisplayName, but the value returned is Symbol: an attribute with a
-            // display name and no symbol returns Symbol as it is, possibly null or empty. Without
-            // a display name, the property name is returned.
-            if (displayAttribute != null && !string.IsNullOrEmpty(displayAttribute.DisplayName))
+            // With no attribute, or an empty Symbol, the property name is returned.
+            if (displayAttribute != null && !string.IsNullOrEmpty(displayAttribute.Symbol))
             {
                 displayName = displayAttribute.Symbol;
             }
