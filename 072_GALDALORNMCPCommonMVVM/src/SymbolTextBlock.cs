@@ -100,11 +100,11 @@ namespace GALDALOR.NMCP.Common.MVVM
             }
             if (string.IsNullOrEmpty(_firstPartTextBlock.Text) && string.IsNullOrEmpty(_secondPartTextBlock.Text))
             {
-                // Both parts are arranged with empty rects so that neither keeps an earlier
+                // Both parts are arranged with zero-size rects so that neither keeps an earlier
                 // position.
-                _firstPartTextBlock.Arrange(Rect.Empty);
-                _secondPartTextBlock.Arrange(Rect.Empty);
-                return Size.Empty;
+                _firstPartTextBlock.Arrange(new Rect());
+                _secondPartTextBlock.Arrange(new Rect());
+                return finalSize;
             }
 
             _firstPartTextBlock.Arrange(new Rect(new Point(), _firstPartTextBlock.DesiredSize));
