@@ -1164,11 +1164,11 @@ namespace GALDALOR.NMCP.Common.Win
                 Vertices_ = new Point[]
                 {
                     new Point(lineArrowLength,(int)(0.5*arrowCapWidth)),
-                    new Point(lineArrowLength-arrowCapHeight,(int)(0.5*arrowCapWidth)),
+                    new Point(arrowCapHeight,(int)(0.5*arrowCapWidth)),
                     new Point(arrowCapHeight,0),
                     new Point(0,(int)(0.5*arrowCapWidth)),
                     new Point(arrowCapHeight,arrowCapWidth),
-                    new Point(lineArrowLength-arrowCapHeight,(int)(0.5*arrowCapWidth)),
+                    new Point(arrowCapHeight,(int)(0.5*arrowCapWidth)),
                 };
             }
             else if (dockArea == DockArea.Top)
