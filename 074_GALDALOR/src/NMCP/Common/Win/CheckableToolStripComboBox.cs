@@ -404,6 +404,7 @@ namespace GALDALOR.NMCP.Common.Win
             }
 
             clb.SelectedIndexChanged += Clb_SelectedIndexChanged;
+            clb.ItemCheck += Clb_ItemCheck;
             clb.CheckOnClick = CheckOnClick;
             clb.DisplayMember = DisplayMember;
             clb.Visible = false;
@@ -428,7 +429,7 @@ namespace GALDALOR.NMCP.Common.Win
                 {
                     if ((int)i != clb.SelectedIndex)
                     {
-                        SetItemChecked((int)i, false);
+                        clb.SetItemChecked((int)i, false);
                     }
                 }
             }
@@ -601,11 +602,11 @@ namespace GALDALOR.NMCP.Common.Win
             {
                 if (AllowMultipleSelection == false && CheckedCollection.Count > 1)
                 {
-                    clb.SetItemChecked(e.NewStartingIndex, false);
+                    clb.SetItemChecked(CheckableCollection.IndexOf((string)e.NewItems[0]), false);
                 }
                 else
                 {
-                    clb.SetItemChecked(e.NewStartingIndex, true);
+                    clb.SetItemChecked(CheckableCollection.IndexOf((string)e.NewItems[0]), true);
                 }
             }
         }
@@ -618,18 +619,18 @@ namespace GALDALOR.NMCP.Common.Win
                 // ticked.
                 if (AllowNoSelection == false && CheckedCollection.Count == 0)
                 {
-                    clb.SetItemChecked(e.OldStartingIndex, true);
+                    clb.SetItemChecked(CheckableCollection.IndexOf((string)e.OldItems[0]), true);
                 }
                 else
                 {
-                    clb.SetItemChecked(e.OldStartingIndex, false);
+                    clb.SetItemChecked(CheckableCollection.IndexOf((string)e.OldItems[0]), false);
                 }
             }
         }
 
         private void OnResetCheckedItems(NotifyCollectionChangedEventArgs e)
         {
-            CheckedCollection?.Clear();
+            if (CheckedCollection.Count > 0) CheckedCollection.Clear();
             foreach (var i in clb.CheckedIndices)
             {
                 clb.SetItemChecked((int)i, false);
