@@ -360,7 +360,7 @@ namespace GALDALOR.NMCP.Common.Win
             // chkHubratio
             // 
             this.chkHubratio.AutoSize = true;
-            this.chkHubratio.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.iceCommonDataBindingSource, "DirectlyCoupled", true));
+            this.chkHubratio.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.iceCommonDataBindingSource, "IsManualInputHubRatio", true));
             this.chkHubratio.Location = new System.Drawing.Point(618, 67);
             this.chkHubratio.Name = "chkHubratio";
             this.chkHubratio.Size = new System.Drawing.Size(87, 17);
