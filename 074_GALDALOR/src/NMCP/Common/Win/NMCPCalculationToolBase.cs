@@ -206,7 +206,7 @@ namespace GALDALOR.NMCP.Common.Win
                 UpdateStatusBar("Calculation is saved sucessfully. " + DateTime.Now.ToString());
                 return true;
             }
-            else if (_xmlcalculation != null && _xmlcalculation.GetAttribute("ReadOnly").ToLower() != "true")
+            else if (_xmlcalculation != null && _xmlcalculation.GetAttribute("ReadOnly").ToLower() != "true" && !ReadOnly)
             {
                 try
                 {
@@ -326,7 +326,7 @@ namespace GALDALOR.NMCP.Common.Win
             // enumerated.
             foreach (var group in element.Elements().GroupBy(e => e.Name.LocalName).ToList())
             {
-                element.Elements(group.Key).Remove();
+                group.Remove();
                 foreach (var child in group.OrderBy(e => e.ToString(SaveOptions.DisableFormatting)).ToList())
                 {
                     element.Add(child);
