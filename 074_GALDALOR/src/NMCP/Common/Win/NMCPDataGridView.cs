@@ -145,7 +145,7 @@ namespace GALDALOR.NMCP.Common.Win
                 // dropped. A format like "N10" keeps only its first digit.
                 if (column.DefaultCellStyle.Format != "" && column.DefaultCellStyle.Format.Substring(0, 1) == "N")
                 {
-                    string precision = column.DefaultCellStyle.Format.Substring(1, 1);
+                    string precision = column.DefaultCellStyle.Format.Length > 1 ? column.DefaultCellStyle.Format.Substring(1, 1) : "";
                     string newFormat = "F" + precision;
                     // Numeric columns are made unsortable, and their cells and header are
                     // right-aligned.
@@ -579,7 +579,7 @@ namespace GALDALOR.NMCP.Common.Win
 
                 // Conversion uses the current culture. A failure makes the method return false, so
                 // it is counted rather than thrown.
-                cell.Value = Convert.ChangeType(value, cellValueType, System.Globalization.CultureInfo.CurrentCulture);
+                cell.Value = Convert.ChangeType(value, Nullable.GetUnderlyingType(cellValueType) ?? cellValueType, System.Globalization.CultureInfo.CurrentCulture);
                 return true;
             }
             catch
