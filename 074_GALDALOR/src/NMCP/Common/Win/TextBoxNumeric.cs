@@ -326,7 +326,7 @@ namespace GALDALOR.NMCP.Common.Win
         [Description("Set the input parameters as read-only so they can not be changed by user")]
         public bool LockNumericInput
         {
-            get { return _lockNumericInput; }
+            get { return _txtNumEdit.ReadOnly; }
             // Writes the same text box flag as the ReadOnly property.
             set { _txtNumEdit.ReadOnly = value; }
         }
@@ -405,7 +405,11 @@ namespace GALDALOR.NMCP.Common.Win
                 // A unit typed after the number, as in "2 in", is converted into the control's
                 // unit. A result of 0 from non-zero input counts as a failed conversion, and the
                 // number is kept as typed, in the control's unit.
-                if (Unit != unit && unit != "")
+                if (_txtNumEdit.Text == (ScientificFormat ? Value.ToString("E" + Decimals) : Value.ToString("F" + Decimals)))
+                {
+                    // The text still shows the current value, so every digit of it is kept.
+                }
+                else if (Unit != unit && unit != "")
                 {
                     UnitConversion uc = new UnitConversion();
                     newvalue = uc.ConvertShort(Physical, unit, Unit, textValue);
@@ -503,13 +507,13 @@ namespace GALDALOR.NMCP.Common.Win
                 _errorProvider.SetError(_txtNumEdit, "");
                 if (Value > Maximum)
                 {
-                    string tmpString = (string.IsNullOrEmpty(RangeCheckWarningText) ? "Value exceeds maximum of " + Maximum.ToString() : string.Empty);
+                    string tmpString = (string.IsNullOrEmpty(RangeCheckWarningText) ? "Value exceeds maximum of " + Maximum.ToString() : RangeCheckWarningText);
                     _errorProvider.SetError(this._txtNumEdit, tmpString);
                     _errorProvider.SetIconAlignment(this._txtNumEdit, ErrorIconAlignment.MiddleRight);
                 }
                 if (Value < Minimum)
                 {
-                    string tmpString = (string.IsNullOrEmpty(RangeCheckWarningText) ? "Value is less than minimum of " + Minimum.ToString() : string.Empty);
+                    string tmpString = (string.IsNullOrEmpty(RangeCheckWarningText) ? "Value is less than minimum of " + Minimum.ToString() : RangeCheckWarningText);
                     _errorProvider.SetError(this._txtNumEdit, tmpString);
                     _errorProvider.SetIconAlignment(this._txtNumEdit, ErrorIconAlignment.MiddleRight);
                 }
