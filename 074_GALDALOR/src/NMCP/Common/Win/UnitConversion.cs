@@ -102,8 +102,8 @@ namespace GALDALOR.NMCP.Common.Win {
 		{
 			double convertValue = 0;
 
-			// If value is zero then converted value is zero too
-			if (dValue == 0) return dValue;
+			// If value is zero and both units are the same then converted value is zero too
+			if (dValue == 0 && sFromUnit == sToUnit) return dValue;
 
 			// Equal units are not short-circuited here, so an offset unit converts to itself
 			// through the factor and delta arithmetic.
