@@ -99,13 +99,18 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
         {
             if (!IsOnline)
             {
-                // These assignments go through the property setters, so even when offline each one
-                // is written straight back through Utility. Setting IsDeny here stores 0 (deny),
-                // and the zero sizes are shown as 10000 by the getters.
-                IsDeny = true;
-                MaximumAllowedAttachmentSize = 0;
-                MaximumAllowedDrawingSize = 0;
-                CompanyName = string.Empty;
+                // These assignments set the fields directly, so nothing is written back through
+                // Utility while offline. Deny is shown, and the zero sizes are shown as 10000 by the getters.
+                _isDeny = true;
+                _isWarn = false;
+                _maximumAllowedAttachmentSize = 0;
+                _maximumAllowedDrawingSize = 0;
+                _companyName = string.Empty;
+                OnPropertyChanged("IsDeny");
+                OnPropertyChanged("IsWarn");
+                OnPropertyChanged("MaximumAllowedAttachmentSize");
+                OnPropertyChanged("MaximumAllowedDrawingSize");
+                OnPropertyChanged("CompanyName");
                 return;
             }
             // Zero from the backend means deny and any other value means warn. The setters below
