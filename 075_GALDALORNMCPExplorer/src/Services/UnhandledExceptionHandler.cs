@@ -113,7 +113,7 @@ namespace GALDALOR.NMCP.Explorer.Services
         public static void Handle(object sender, UnhandledExceptionEventArgs e)
         {
             // Set to run in UI thread to prevent the "The calling thread must be STA" exception
-            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => { Handle((Exception)e.ExceptionObject); }));
+            Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() => { Handle((Exception)e.ExceptionObject); }));
         }
 
         /// <summary>
