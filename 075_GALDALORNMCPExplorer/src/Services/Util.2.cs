@@ -316,8 +316,8 @@ namespace GALDALOR.NMCP.Explorer.Services
                     new Logger().Error(typeof(Util), "Icon problem", ex);
                 }
 
-                // First throws if no standard entry has the key "Attachment".
-                lightCalc.Icon = icon ?? StandardImages.First(i => i.Key == "Attachment").Icon;
+                // First throws if no standard entry has the key "__ATTACHMENT__".
+                lightCalc.Icon = icon ?? StandardImages.First(i => i.Key == "__ATTACHMENT__").Icon;
             }
         }
 
