@@ -165,7 +165,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                 var categories = Enums.DefaultProjectCategories.ToList();
                 // Position 4 is fixed, so the default category list must hold at least four
                 // entries or Insert throws; the user's signature then becomes the fifth choice.
-                categories.Insert(4, Utility.LogonUser.Signature); // Users can create their own items
+                categories.Insert(4, Utility.LogonUser?.Signature); // Users can create their own items
                 return new ObservableCollection<string>(categories);
             }
         }
