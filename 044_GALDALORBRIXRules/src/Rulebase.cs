@@ -437,7 +437,7 @@ namespace GALDALOR.BRIX.Rules
 			// is returned.
 			List<int> ruleIndices = this._predicateMap[mangledName];
 
-			Rule rule = (Rule)this._ruleVec[ruleIndices[0]];
+			var rule = (FunctionalObject)this._ruleVec[ruleIndices[0]];
 			var enumerator = rule.Consequents.GetEnumerator();
 
 			enumerator.MoveNext();
