@@ -388,7 +388,12 @@ namespace GALDALOR.BRIX.Rules.Runtime
 					{
 						paramType = parameter.ParameterType.GetElementType().ToString();
 						Array arr = (Array)argValue;
-						if (arr.Rank == 1)
+						if (arr == null)
+						{
+							WriteIndent();
+							Trace.Write(string.Format("{0}[] {1}: null\r\n", paramType, paramName));
+						}
+						else if (arr.Rank == 1)
 						{
 							object element = null;
 							for (int i = arr.Length, j = 0; j < i; j++)
