@@ -47,6 +47,28 @@ namespace GALDALOR.BRIX.Rules.CodeParser.Tests
         }
 
         [Fact]
+        public void Parse_ResolvesSizesWithOverlappingDefineNamesAndLargeValues()
+        {
+            const string header =
+                "#define MASK 4294967295\n" +
+                "#define N 2\n" +
+                "#define NN 3\n" +
+                "#define CODE char[NN]\n" +
+                "typedef struct\n{\n" +
+                "    int Grid[NN];\n" +
+                "    double Table[N+1][4];\n" +
+                "} Mesh;\n";
+            var parser = new Parser_CStruct();
+            XmlDocument doc = parser.Parse(parser.RemoveComments(header), "mesh.h");
+
+            var props = doc.SelectNodes("/RuleInterface/interface/classes/class/props/property");
+            Assert.Equal("int[3]", props[0]["type"].InnerText);
+            Assert.Equal("double[3,4]", props[1]["type"].InnerText);
+            var defs = doc.SelectNodes("//definedValues/definedValue");
+            Assert.Equal("string", defs[0]["type"].InnerText);
+        }
+
+        [Fact]
         public void RemoveComments_StripsBlockAndLineComments()
         {
             Assert.Equal("int a; \nint b; \n", new Parser_CStruct().RemoveComments("int a; /* x\n y */\nint b; // c\n"));
