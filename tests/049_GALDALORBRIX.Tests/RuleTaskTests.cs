@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using GALDALOR.Brix.Rules.Production;
 using GALDALOR.Brix.Scripting.ExecutionModel;
 using GALDALOR.BRIX.Rules.Expressions;
+using GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript;
 using GALDALOR.BRIX.Rules.Tasks;
+using Weldetec.TaskExecution;
 using Xunit;
 
 namespace GALDALOR.BRIX.Rules.Tasks.Tests
@@ -67,6 +69,27 @@ namespace GALDALOR.BRIX.Rules.Tasks.Tests
             Assert.False(script.TryGetValue("missing", out object _));
             Assert.False(script.SetValueIfDefined("missing", 1));
             Assert.Contains("GALDALOR.BRIX.Rules.Tasks", script.UsingNamespaces);
+        }
+    
+        [Fact]
+        public void ExecuteMadeFromAnExpressionRunsAsATask()
+        {
+            var expression = new JavaScriptExpression(new[] { "System" });
+            expression.Parse("plate.Checked = true;");
+            var plate = new Plate();
+            var context = new DualRuleTaskExecutionContext(new[] { "System" });
+            ((IContext)context).BindVariable("plate", plate);
+            ((ITask)new Execute(expression)).Execute(context);
+            Assert.True(plate.Checked);
+        }
+    
+        [Fact]
+        public void DerivedTaskContextStartsWithTheDefaultNamespaces()
+        {
+            IContextDerivation context = new DualRuleTaskExecutionContext(new[] { "System" });
+            var derived = (DualRuleTaskExecutionContext)context.New(0, new Plate());
+            derived.AddNamespace("System");
+            Assert.Contains("GALDALOR.BRIX.Rules.Tasks", derived.UsingNamespaces);
         }
     }
 }
