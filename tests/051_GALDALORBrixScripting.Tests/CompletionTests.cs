@@ -62,5 +62,12 @@ namespace GALDALOR.Brix.Scripting.Tests
             Assert.True("ToolTipText".Matches("TTT"));
             Assert.False("Get Value".Matches("GV"));
         }
+
+        [Fact]
+        public void BlockOnACallGivingNullListsNoMembers()
+        {
+            var helper = Create();
+            Assert.Empty(helper.GetCompletionAlternatives("Environment.GetEnvironmentVariable(\"NO_SUCH_VARIABLE_77\") {"));
+        }
     }
 }
