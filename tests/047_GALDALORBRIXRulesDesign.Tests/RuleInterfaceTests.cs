@@ -159,5 +159,44 @@ namespace GALDALOR.BRIX.Rules.Design.Tests
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void OneDimensionalArrayPropertyIsAVector()
+        {
+            string path = WriteTemp(ParserXml);
+            try
+            {
+                var engine = new RuleDataInterfaceExecutionEngine();
+                engine.DataInterfaceManager.LoadInterfaceFromFile(path);
+                engine.BuildDataInterfaces("LoadInterfaces" + Guid.NewGuid().ToString("N"), true);
+                Type sectionType = engine.GetDataInterfaceType("Section");
+                Assert.Equal(typeof(double[]), sectionType.GetProperty("Load").PropertyType);
+                object section = Activator.CreateInstance(sectionType);
+                Assert.Equal(6, ((double[])sectionType.GetProperty("Load").GetValue(section)).Length);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void ConstantDescriptionSurvivesSaveAndLoad()
+        {
+            string path = WriteTemp(ParserXml.Replace("<val>8</val>", "<val>8</val><description>Frames per section</description>"));
+            string saved = path + ".saved.xml";
+            try
+            {
+                var manager = new RuleInterfaceManager();
+                manager.SaveInterface(manager.LoadInterfaceFromFile(path), saved);
+                RuleInterface loaded = new RuleInterfaceManager().LoadInterfaceFromFile(saved);
+                Assert.Equal("Frames per section", ((RuleInterfaceClass)loaded.Types["Section"]).Constants["LEN"].Comment);
+            }
+            finally
+            {
+                File.Delete(path);
+                File.Delete(saved);
+            }
+        }
     }
 }

@@ -32,5 +32,53 @@ namespace GALDALOR.BRIX.Rules.Design.Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void FailedOpenKeepsTheOpenProject()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(dir);
+            try
+            {
+                string projectPath = Path.Combine(dir, "hull.rpj");
+                new RuleProjectManager().NewProject("Hull", projectPath).SaveProject();
+                var manager = new RuleProjectManager();
+                RuleProject opened = manager.OpenProject(projectPath);
+                string missing = Path.Combine(dir, "missing.rpj");
+
+                Assert.ThrowsAny<Exception>(() => manager.OpenProject(missing));
+                Assert.Same(opened, manager.CurrentProject);
+                Assert.ThrowsAny<Exception>(() => opened.Open(missing));
+                Assert.Equal("Hull", opened.ProjectXML.SelectSingleNode("ruleproject/name").InnerText);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void ProjectSavedAsACopyOpensWithItsNewId()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(dir);
+            try
+            {
+                RuleProject project = new RuleProjectManager().NewProject("Hull", Path.Combine(dir, "hull.rpj"));
+                project.SaveProject();
+                Guid originalId = project.ProjectId;
+                string copyPath = Path.Combine(dir, "copy", "hullcopy.rpj");
+                Directory.CreateDirectory(Path.GetDirectoryName(copyPath));
+                project.SaveProjectAs("HullCopy", copyPath);
+
+                RuleProject copy = new RuleProjectManager().OpenProject(copyPath);
+                Assert.NotEqual(originalId, copy.ProjectId);
+                Assert.Equal(project.ProjectId, copy.ProjectId);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }

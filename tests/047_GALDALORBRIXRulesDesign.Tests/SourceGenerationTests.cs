@@ -66,5 +66,37 @@ namespace GALDALOR.BRIX.Rules.Design.Tests
             Assert.Contains("bool GeometryRules::IsLarge(double a)", code.ToString());
             Assert.Contains("result = a > 10 && a < 100;", code.ToString());
         }
+
+        [Fact]
+        public void StringLiteralKeepsItsQuotesAndBackslashesInGeneratedSource()
+        {
+            var engine = new RuleEngine();
+            var rulebase = engine.RulebaseManager.CreateRulebase("Files");
+            var rule = Rulebase.CreateRule("NamedRule", NamedConsequent.CreateConsequent("IsNamed(string s)", ExpressionType.RuleExpression), "", true);
+            rule.SetPremise(new AtomicPredicate("s == \"c:\\\\plates \\\"aft\\\"\""));
+            rulebase.AddRule(rule);
+
+            var generator = new CodeGeneratorCSharp("", null);
+            var context = (CodeGenContextCSharp)generator.CodeGenContext;
+            context.ClassName = "FileRules";
+            context.Namespace = "Generated";
+            context.GeneratorVersion = 2;
+            var source = new StringWriter();
+            context.CodeWriter = source;
+            generator.Generate(engine.RulebaseManager);
+            var results = new CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters { GenerateInMemory = true }, source.ToString());
+            Assert.False(results.Errors.HasErrors, (results.Errors.Count > 0 ? results.Errors[0].ToString() : "") + "\n" + source);
+            object rules = results.CompiledAssembly.CreateInstance("Generated.FileRules");
+            Assert.Equal(true, rules.GetType().GetMethod("IsNamed").Invoke(rules, new object[] { "c:\\plates \"aft\"" }));
+
+            var cppGenerator = new CodeGeneratorCpp("", null);
+            var cppContext = (CodeGenContextCpp)cppGenerator.CodeGenContext;
+            cppContext.ClassName = "FileRules";
+            cppContext.HeaderWriter = new StringWriter();
+            var code = new StringWriter();
+            cppContext.CodeWriter = code;
+            cppGenerator.Generate(engine.RulebaseManager);
+            Assert.Contains("L\"c:\\\\plates \\\"aft\\\"\"", code.ToString());
+        }
     }
 }
