@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -110,6 +112,56 @@ namespace GALDALOR.BRIX.Rules.Win.Tests
                 Assert.Same(listTab, views.AddItem(Geometry, Constants.ActionTypeEditRulebase));
                 Assert.NotSame(ruleTab, views.AddItem(large, Constants.ActionTypeRule));
             }
+        }
+
+        [DisplayFact]
+        public void DeletedRuleTabLeavesTheBackHistory()
+        {
+            using (var form = new Form())
+            {
+                var views = new ViewsTool1();
+                form.Controls.Add(views);
+                views.AddItem(Geometry.GetRule("LargeRule"), Constants.ActionTypeRule);
+                views.AddItem(Geometry, Constants.ActionTypeEditRulebase);
+                Geometry.DeleteRule("LargeRule");
+                views.AddItem(Geometry.GetRule("SmallRule"), Constants.ActionTypeRule);
+
+                ToolStripItem back = views.ViewsToolStrip.Items["toolStripButtonBack"];
+                back.PerformClick();
+                Assert.False(back.Enabled, back.ToolTipText);
+            }
+        }
+    }
+
+    public class RuleEditorTraceListenerTests
+    {
+        public class MessageSink
+        {
+            public readonly List<string> Messages = new List<string>();
+            public void Add(object e) { Messages.Add((string)e.GetType().GetField("Message").GetValue(e)); }
+        }
+
+        // The listener is internal: it is built and heard through reflection.
+        private static List<string> Heard(Action<TraceListener> write)
+        {
+            var type = typeof(Registry).Assembly.GetType("GALDALOR.BRIX.Rules.Win.RuleEditorTraceListener", true);
+            var listener = (TraceListener)Activator.CreateInstance(type, true);
+            var sink = new MessageSink();
+            var written = type.GetEvent("MessageWritten");
+            written.AddEventHandler(listener, Delegate.CreateDelegate(written.EventHandlerType, sink, typeof(MessageSink).GetMethod("Add")));
+            write(listener);
+            return sink.Messages;
+        }
+
+        [Fact]
+        public void EachWriteIsReportedOnce()
+        {
+            Assert.Equal(new[] { "plate" }, Heard(l => l.Write((object)"plate")));
+            Assert.Equal(new[] { "plate" }, Heard(l => l.WriteLine((object)"plate")));
+            Assert.Equal(new[] { "plate" }, Heard(l => l.Write("plate", "Rules")));
+            Assert.Equal(new[] { "plate" }, Heard(l => l.WriteLine("plate", "Rules")));
+            Assert.Equal(new[] { "plate" }, Heard(l => l.Write((object)"plate", "Rules")));
+            Assert.Equal(new[] { "plate" }, Heard(l => l.WriteLine((object)"plate", "Rules")));
         }
     }
 }
