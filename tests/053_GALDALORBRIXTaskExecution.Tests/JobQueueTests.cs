@@ -128,5 +128,67 @@ namespace GALDALORBRIXTaskExecution.Tests
             Assert.Equal(TaskExecutionJobState.Faulted, ex.ExecutionEvent.JobState);
             Assert.Equal(TaskExecutionJobState.Faulted, _client.GetJobState(faulting.JobId));
         }
+
+        class Recorder : ITaskExecutionEvent
+        {
+            public readonly ConcurrentQueue<TaskExecutionEvent> Events = new ConcurrentQueue<TaskExecutionEvent>();
+
+            public void NotifyEvent(TaskExecutionEvent e)
+            {
+                Events.Enqueue(e);
+            }
+
+            public bool Completed
+            {
+                get { return Events.Any(e => e.EventType == TaskExecutionEventType.StateChange && e.JobState == TaskExecutionJobState.Completed); }
+            }
+        }
+
+        [Fact]
+        public void HandlerRemovedThroughWhatAddCallbackGaveGetsNoEvents()
+        {
+            var removed = new Recorder();
+            var job = new TaskExecutionJob(new ExecuteActionTask<Data>(d => d.Value = 1), new Data());
+            job.RemoveCallback(job.AddCallback(removed));
+
+            _client.QueueJob(job, true);
+            _client.Wait(job);
+
+            Assert.Empty(removed.Events);
+        }
+
+        [Fact]
+        public void JobAbortedWhileSuspendedTakesNoFurtherStep()
+        {
+            var context = new JobExecutionContext();
+            context["n"] = 0;
+            var job = new TaskExecutionJob(null, new Counter { Name = "count" }, context);
+            _client.QueueJob(job, true);
+            Until(() => (int)context["n"] > 2);
+            _client.Suspend(job.JobId);
+            Thread.Sleep(400);
+            var n = (int)context["n"];
+
+            _client.Abort(job.JobId);
+            Until(() => _client.GetJobState(job.JobId) == TaskExecutionJobState.Aborted);
+
+            Assert.Equal(n, (int)context["n"]);
+        }
+
+        [Fact]
+        public void ShrinkingWhileBusyLowersCount()
+        {
+            var started = new ManualResetEvent(false);
+            var release = new ManualResetEvent(false);
+            var job = new TaskExecutionJob(new ExecuteActionTask<Data>(d => { started.Set(); release.WaitOne(5000); }), new Data());
+            _client.QueueJob(job, true);
+            Assert.True(started.WaitOne(5000));
+
+            TaskProcessor.Count = 0;
+            Assert.Equal(0, TaskProcessor.Count);
+
+            release.Set();
+            Assert.Equal(TaskExecutionJobState.Completed, _client.Wait(job).JobState);
+        }
     }
 }
