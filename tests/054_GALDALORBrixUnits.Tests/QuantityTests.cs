@@ -79,5 +79,21 @@ namespace GALDALORBrixUnits.Tests
             Assert.Equal("m", UnitSystem.SI.GetDisplayUnitName(typeof(Length)));
             Assert.Throws<ArgumentException>(() => system.RegisterUnits(Length.Meter, Time.Second));
         }
+
+        [Fact]
+        public void QuadraticDampingTimesVelocityIsLinearDamping()
+        {
+            Quantity q = (Quantity)new TranslationalQuadraticDamping(2) * (Quantity)new Velocity(3);
+            Assert.IsType<TranslationalDamping>(q);
+            Assert.Equal(6, q.Amount, 12);
+        }
+
+        [Fact]
+        public void BaseConverterGivesNumberAsDouble()
+        {
+            var converter = new QuantityTypeConverter();
+            Assert.Equal(2.5, converter.ConvertTo(null, System.Globalization.CultureInfo.InvariantCulture, 2.5, typeof(double)));
+            Assert.Equal(3.0, converter.ConvertTo(null, System.Globalization.CultureInfo.InvariantCulture, 3, typeof(double)));
+        }
     }
 }
