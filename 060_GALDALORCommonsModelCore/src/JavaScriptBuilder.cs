@@ -849,8 +849,8 @@ namespace GALDALOR.Commons.ModelCore
             if (type.GetTypeInfo().IsEnum)
             {
                 // Enums are written as TypeName.Member, so the script must have a matching enum
-                // object in scope.
-                return string.Format("{0}.{1}", type.Name, value);
+                // object in scope. Each member of a flags combination is prefixed and joined with " | ".
+                return string.Join(" | ", value.ToString().Split(new[] { ", " }, StringSplitOptions.None).Select(name => string.Format("{0}.{1}", type.Name, name)).ToArray());
             }
 
             if (type.GetTypeInfo().IsPrimitive)
