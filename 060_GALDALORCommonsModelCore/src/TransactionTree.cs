@@ -128,15 +128,23 @@ namespace GALDALOR.Commons.ModelCore
 			// Actions must join an open scope; outside one this throws instead of being ignored.
 			if (!this.IsInUndoTransactionScope) throw new System.InvalidOperationException("Not in a transaction scope.");
 
+			// Flattened first, so the nested actions of a composite lose their script builder and
+			// journal service too.
+			var flattenedActions = new List<UndoRedoActionBase>(Flatten(action));
 			if (this.IsParentOverrideCommand())
 			{
 				action.ScriptBuilder = null;
 				action.JournalService = null;
+				foreach (var flattenedAction in flattenedActions)
+				{
+					flattenedAction.ScriptBuilder = null;
+					flattenedAction.JournalService = null;
+				}
 			}
 
 			this.currentTransaction.Action.AddAction(action);
 
-			this.pendingTransactionalActions.AddRange(Flatten(action));
+			this.pendingTransactionalActions.AddRange(flattenedActions);
 		}
 
 		public bool IsInUndoTransactionScope { get { return !ReferenceEquals(this.currentTransaction, this.dummyRootTransaction); } }
