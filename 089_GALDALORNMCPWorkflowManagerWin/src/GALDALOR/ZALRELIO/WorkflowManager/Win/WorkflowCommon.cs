@@ -274,7 +274,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
         public static void SaveConfigurationChanges(string connectionString)
         {
 
-            string configPath = PathUtility.GetMachineryConfigPath(Application.ExecutablePath);
+            string configPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), PathUtility.GetMachineryConfigPath(Application.ExecutablePath));
             XmlDocument doc = new XmlDocument();
             doc.Load(configPath);
 
