@@ -127,6 +127,17 @@ namespace GALDALORNMCPCommonCore.Tests
             Assert.False(service.CanUndo());
             Assert.Throws<NmcpException>(() => service.EndTransaction());
         }
+
+        [Fact]
+        public void AddingFlagStaysSetUntilTheTransactionEnds()
+        {
+            var service = new UndoRedoService();
+            service.BegineTransaction();
+            service.TakeAction(new Set(new List<string>(), "a"));
+            Assert.True(UndoRedoService.IsAddingRedoUndoAction);
+            service.EndTransaction();
+            Assert.False(UndoRedoService.IsAddingRedoUndoAction);
+        }
     }
 
     public interface IGreeter { string Name { get; } }
@@ -159,6 +170,15 @@ namespace GALDALORNMCPCommonCore.Tests
             container.RegisterTypeIfMissing<IGreeter, Greeter>(ServiceLifetimeOption.SingleInstance);
 
             Assert.Same(fixedGreeter, container.GetObject<IGreeter>());
+        }
+
+        [Fact]
+        public void ArgumentsMatchingNoConstructorKeepTheBuiltInstance()
+        {
+            var container = new ServiceContainerAdapter();
+            container.RegisterTypeIfMissing<IGreeter, Greeter>(ServiceLifetimeOption.InstancePerDependency);
+
+            Assert.Equal("nobody", container.GetObject<IGreeter>(new Dictionary<string, object> { { "title", "Dr" } }).Name);
         }
     }
 
@@ -227,6 +247,42 @@ namespace GALDALORNMCPCommonCore.Tests
 
             Assert.False(Import("STROKES\n2\nMIP\n18 18\nCYLINDER PRESSURE\n0 10\n", out _, out _, out _, out var columnError));
             Assert.Contains("doesn't match", columnError);
+        }
+    }
+
+    public class ConnectionStringTests
+    {
+        [Fact]
+        public void EntityFrameworkOptionsAndCertificateFlagStaySeparateEntries()
+        {
+            var cs = new ConnectionString("srv", "nmcp", AuthenticationModes.WindowsIntegrated, additional: ConnectionString.EFADDITIONAL);
+            cs.ForceTrustServerCertificate();
+
+            Assert.Equal("data source=srv;initial catalog=nmcp;integrated security=True;MultipleActiveResultSets=True;App=EntityFramework;TrustServerCertificate=True;", cs.ToString());
+        }
+    }
+
+    [Serializable]
+    public class Loads
+    {
+        public double Speed = 0;
+        public List<double> Torques = new List<double>();
+    }
+
+    public class DataFormatterTests
+    {
+        [Fact]
+        public void ListFieldReadsBackUnderItsOwnName()
+        {
+            var formatter = new DataFormatter { ModelType = "Loads" };
+            var stream = new MemoryStream();
+            formatter.Serialize(stream, new Loads { Speed = 2, Torques = { 1, 3 } });
+
+            var loaded = new Loads();
+            formatter.Deserialize(new MemoryStream(stream.ToArray()), loaded);
+
+            Assert.Equal(2, loaded.Speed);
+            Assert.Equal(new List<double> { 1, 3 }, loaded.Torques);
         }
     }
 }
