@@ -1,11 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using GALDALOR.NMCP.Common.Graphics;
 using GALDALOR.NMCP.Common.Graphics.Events;
 using GALDALOR.NMCP.Common.Graphics.Materials;
 using GALDALOR.NMCP.Common.Graphics.Models;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.One.Graphics;
+using OBBEBEX.One.Graphics.GestureManager;
 using OBBEBEX.One.Graphics.Shared.C3DC;
 using Xunit;
 
@@ -82,6 +85,41 @@ namespace GALDALORNMCPCommonGraphics.Tests
             Assert.False(bearingCone.IsSelected);
             Assert.Same(bearingCone.Materials.NormalMaterial, bearingCone.Material);
             Assert.Empty(vm.GetSelectedElements());
+        }
+
+        // Stand-in view: every point hits the one model it is given.
+        private class ClickView : IVisualizationView
+        {
+            private readonly Model hit;
+
+            public ClickView(ISelectionManager selectionManager, Model hit)
+            {
+                SelectionManager = selectionManager;
+                this.hit = hit;
+            }
+
+            public Camera Camera => null;
+            public ISelectionManager SelectionManager { get; }
+            public double Width => 200;
+            public double Height => 100;
+            public IEnumerable<PointHitTestResult> HitTest(Point position) => new[] { new PointHitTestResult { Model = hit } };
+            public IEnumerable<HitTestResult> HitTest(Rectangle rectangle, HitTestOptions options) => new HitTestResult[0];
+            public void ShowRectangle(Rectangle rectangle) { }
+            public void HideRectangle() { }
+        }
+
+        [Fact]
+        public void ALeftClickSelectsTheModelUnderTheMouse()
+        {
+            var shaft = AddShaft(2.0, 0.5);
+            var view = new ClickView(vm.SelectionManager, shaft.Model);
+            var recognizer = vm.GestureManager.MouseClickRecognizer;
+
+            recognizer.Handle(view, new MouseDownArgs { Button = MouseButton.Left, Position = new Point(10, 10), ClickCount = 1 });
+            Thread.Sleep(20);
+            recognizer.Handle(view, new MouseUpArgs { Button = MouseButton.Left, Position = new Point(10, 10) });
+
+            Assert.True(vm.SelectionManager.IsSelected(shaft.Model));
         }
 
         [Fact]
