@@ -501,8 +501,8 @@ namespace GALDALOR.NMCP.Common.Graphics
             var model = _viewModel.CreateConeModel(ShaftObjectType.ShrinkFit, material, x, len, outer, previousShaftOuterDiameter, outer, previousShaftOuterDiameter, tag);
             shrinkFit.Add(model);
             this.ShrinkFitShell = null;
-            // Only the last shrink fit is remembered, so load and moment arrows resolve only for
-            // the most recently added shrink fit; others get no cone and no arrow.
+            // Only the last shrink fit is remembered here; earlier shrink fits are found through
+            // their composites.
             this.ShrinkFitShell = model;
         }
 
@@ -851,6 +851,19 @@ namespace GALDALOR.NMCP.Common.Graphics
             if (this.ShrinkFitShell.Tag.ToString() == tag.ToString())
             {
                 return this.ShrinkFitShell.Model as ConeModel2;
+            }
+
+            foreach (var composite in _viewModel.Elements.Where(x => x.Type == ShaftObjectType.ShrinkFit && x.Tag.ToString() == tag.ToString()))
+            {
+                foreach (var child in composite.Children)
+                {
+                    var childElement = child as ElementModel;
+                    var cone = childElement?.Model as ConeModel2;
+                    if (cone != null)
+                    {
+                        return cone;
+                    }
+                }
             }
             return null;
         }
