@@ -34,6 +34,15 @@ namespace GALDALOR.Commons.Mathematics.Tests
         }
 
         [Fact]
+        public void GlobalExtremesBetweenTwoSamplesComeFromTheInterval()
+        {
+            var ip = new Interpolation(new[] { 0.0, 1.0, 2.0 }, new[] { 10.0, 0.0, 10.0 }, InterpolationMethod.Linear);
+            Assert.Equal(new Point(0.5, 5.0), ip.FindGlobalMinimum(0.2, 0.5));
+            var low = new Interpolation(new[] { 0.0, 1.0, 2.0 }, new[] { 0.0, 10.0, 0.0 }, InterpolationMethod.Linear);
+            Assert.Equal(new Point(0.5, 5.0), low.FindGlobalMaximum(0.2, 0.5));
+        }
+
+        [Fact]
         public void UnorderedOrMismatchedInputIsRejected()
         {
             Assert.Throws<ArgumentException>(() => new Interpolation(new[] { 0.0, 2.0, 1.0 }, new[] { 0.0, 1.0, 2.0 }));
@@ -61,6 +70,13 @@ namespace GALDALOR.Commons.Mathematics.Tests
             Assert.Equal(3, brackets.Length);
             Assert.True(solver.FindNearestBracket(Math.Sin, 0.5, 10, 6).LowX < 2 * Math.PI);
             Assert.Throws<ArgumentException>(() => solver.FindRoot(x => new FunctionAndDerivativeValues(), 3.0, 0, 2, 1e-6, 1e-12));
+        }
+
+        [Fact]
+        public void FindRootsScansOnWhereTheFunctionIsUndefinedAtTheStart()
+        {
+            var roots = new EquationSolver().FindRoots(x => x < 0.5 ? double.NaN : x - 2.1, 0, 4, 1e-6, 1e-12);
+            Assert.Equal(2.1, Assert.Single(roots), 8);
         }
 
         [Fact]
