@@ -55,5 +55,22 @@ namespace GALDALOR.Commons.ImportExport.Tests
 
             Assert.Throws<ArgumentException>(() => reader.Read());
         }
+
+        [Fact]
+        public void ReadingAPlainPolygonHoleContour_GivesItsCornersAndClosesIt()
+        {
+            var corners = new[] { new[] { 0.0, 0.0 }, new[] { 100.0, 0.0 }, new[] { 100.0, 100.0 }, new[] { 0.0, 100.0 } };
+            var segments = corners.Select(c => new Contour2dTSegment2d
+            {
+                Node2d = new Contour2dTSegment2dNode2d { U = c[0], V = c[1] },
+                Amplitude2d = new Contour2dTSegment2dAmplitude2d()
+            }).ToArray();
+            var reader = new AvevaCurveReader(segments, new Matrix3DS(), false, new SymmetryTransform(EnumUVPlane.XZ));
+
+            var points = reader.Read();
+
+            Assert.Equal(5, points.Count);
+            Assert.Equal(points[0].Point3D, points[4].Point3D);
+        }
     }
 }
