@@ -100,5 +100,43 @@ namespace GALDALORHydroDHydroD4JsTranslate.Tests
                 }
             }
         }
+
+        [Fact]
+        public void Translate_ABilgeKeelOverOneStripSpansItsWholeRange()
+        {
+            var path = Path.Combine(folder, "export.js");
+            File.WriteAllLines(path, new[]
+            {
+                Header,
+                ConceptBlock.Seperator,
+                "Location1 = Location();",
+                "Location1.water().density = 1025 Kg/m^3;",
+                ConceptBlock.Seperator,
+                "HydroModel1 = HydroModel(HydroModelFloating);",
+                "HydroModel1.setAPXPos(0 m);",
+                "HydroModel1.setFPXPos(100 m);",
+                ConceptBlock.Seperator,
+                "Panel1 = PanelModel(HydroModel1, \"Panel1\", \"T1.FEM\", true, false);",
+                ConceptBlock.Seperator,
+                "Strip1 = StripModel(Panel1);",
+                "Strip1.setRollDampingMethod(ITTCConventionalHull);",
+                "Strip1.setXFirstStripBow(100 m);",
+                "Strip1.setPositiveXDirection(true);",
+                "Strip1.addStrip(10 m, 1 m, StripTypeAuto);",
+                "Strip1.setKidTag(\"Strip1\");",
+                ConceptBlock.Seperator,
+                "BilgeKeel1 = BilgeKeel(Strip1, 98 m, 92 m, 0.4 m);",
+                "BilgeKeel1.addCoordinate(95 m, -2 m);",
+                "BilgeKeel1.setKidTag(\"BilgeKeel1\");"
+            });
+
+            var lines = new Translator(path, folder).Translate().HydroD5Scripts
+                .Split(new[] { "\r\n", "\n" }, StringSplitOptions.None).Select(l => l.Trim()).ToArray();
+
+            // the one point is carried to both ends of the keel: 92 m, the strip's centre at 95 m, and 98 m
+            Assert.Contains("Strip1.BilgeKeelSpecified[0].X = 92 m;", lines);
+            Assert.Contains("Strip1.BilgeKeelSpecified[2].X = 98 m;", lines);
+            Assert.Contains("Strip1.BilgeKeelSpecified[2].Z = -2 m;", lines);
+        }
     }
 }

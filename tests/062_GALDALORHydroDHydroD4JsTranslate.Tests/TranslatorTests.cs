@@ -289,6 +289,47 @@ namespace GALDALORHydroDHydroD4JsTranslate.Tests
             Assert.Contains("UserDefinedWindHeelingMomentTable1.ItemsAzimuth[0][1] = 1000 kN*m;", lines);
         }
 
+        [Fact]
+        public void Translate_PressurePanelsOfTwoConceptsOnOnePanelModelGetTheirOwnIndices()
+        {
+            var lines = Lines(Translate(
+                Header,
+                ConceptBlock.Seperator,
+                "Panel1 = PanelModel(HydroModel1, \"Panel1\", \"T1.FEM\", true, false);",
+                ConceptBlock.Seperator,
+                "Pressure1 = PressurePanels(Panel1);",
+                "Pressure1.addPanelPressure(Point(1 m, 2 m, 3 m));",
+                ConceptBlock.Seperator,
+                "Pressure2 = PressurePanels(Panel1);",
+                "Pressure2.addPanelPressure(Point(4 m, 5 m, 6 m));").HydroD5Scripts);
+
+            Assert.Contains("Panel1.PressurePanels[0].X = 1 m;", lines);
+            Assert.Contains("Panel1.PressurePanels[1].X = 4 m;", lines);
+        }
+
+        [Fact]
+        public void Translate_ALoadTransferRunOnASingleBodyMultiBodyModelGetsTheBodysStructureModel()
+        {
+            var lines = Lines(Translate(
+                Header,
+                ConceptBlock.Seperator,
+                "HydroModel1 = HydroModel(HydroModelFloating);",
+                ConceptBlock.Seperator,
+                "LoadingCondition1 = LoadingCondition(HydroModel1, 0 m, 0 deg, 0 deg);",
+                ConceptBlock.Seperator,
+                "Structure1 = StructureModel(HydroModel1, 1, \"T1.FEM\");",
+                ConceptBlock.Seperator,
+                "MultiBody1 = MultiBodyModel();",
+                "MultiBody1.addBody(LoadingCondition1, 0 m, 0 m, 0 deg);",
+                ConceptBlock.Seperator,
+                "WadamRun1 = WadamRun();",
+                "WadamRun1.setMultiBodyModel(MultiBody1);",
+                "WadamRun1.setAnalysisType(WadamRunLoadTransfer);").HydroD5Scripts);
+
+            Assert.Contains("WadamRun1.HydroModel = HydroModel1;", lines);
+            Assert.Single(lines, l => l.StartsWith("WadamRun1.StructureModel = "));
+        }
+
         private TranslationResult Translate(params string[] lines)
         {
             return new Translator(Write("export.js", lines), folder).Translate();
