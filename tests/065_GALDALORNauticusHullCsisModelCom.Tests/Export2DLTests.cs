@@ -60,5 +60,16 @@ namespace GALDALORNauticusHullCsisModelCom.Tests
             Assert.Equal(10.0, CsisCmdUtil.GetLinear(0, 10, 10, 20, -3));
             Assert.Equal(20.0, CsisCmdUtil.GetLinear(0, 10, 10, 20, 30));
         }
+
+        [Fact]
+        public void APositionThatCannotBeConvertedSortsAsZeroFromBothSides()
+        {
+            var cmd = new CsisCmdBase { Ship = new CsisShip("V1") };
+            var known = new PositionEntry(cmd) { Position = "1000" };
+            var unknown = new PositionEntry(cmd) { Position = null };
+
+            Assert.True(known.CompareTo(unknown) > 0);
+            Assert.True(unknown.CompareTo(known) < 0);
+        }
     }
 }
