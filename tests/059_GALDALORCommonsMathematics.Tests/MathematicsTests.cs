@@ -140,6 +140,13 @@ namespace GALDALOR.Commons.Mathematics.Tests
         }
 
         [Fact]
+        public void EqualMatricesAreFoundInAHashSet()
+        {
+            var set = new System.Collections.Generic.HashSet<Matrix> { new Matrix(new double[,] { { 4, 7 }, { 2, 6 } }) };
+            Assert.True(set.Contains(new Matrix(new double[,] { { 4, 7 }, { 2, 6 } })));
+        }
+
+        [Fact]
         public void VectorArithmetic()
         {
             var a = new Vector(new[] { 3.0, 4.0, 0.0 });
