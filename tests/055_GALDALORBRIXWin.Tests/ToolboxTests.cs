@@ -61,5 +61,15 @@ namespace GALDALORBRIXWin.Tests
             copy.Remove("Url");
             Assert.True(editor.GetInternalContext().ContainsKey("Url"));
         }
+
+        [Fact]
+        public void ProcessToolLeavesWithAContextLackingItsKeys()
+        {
+            var tool = new ProcessTool();
+            tool.ToolContext = new ContextPropertyCollection();
+            tool.EnterTool();
+
+            Assert.True(tool.BeforeLeave());
+        }
     }
 }
