@@ -65,5 +65,50 @@ namespace GALDALORCommonsModelCore.Tests
             Assert.Throws<InvalidOperationException>(() => service.RegisterDependency(last, typeof(Source), s => true));
             service.Stop();
         }
+
+        [Fact]
+        public void DependencyCycleEndsAndEachTargetUpdatesOnce()
+        {
+            var service = new ChangeNotificationService { SyncUpdate = true };
+            var a = new Target();
+            var b = new Target();
+            a.Dependents.Add(b);
+            b.Dependents.Add(a);
+            var request = new Thread(() => service.RequestUpdate(a)) { IsBackground = true };
+            request.Start();
+            var ended = request.Join(5000);
+            if (!ended) request.Abort();
+            Assert.True(ended);
+            Assert.Single(a.Updates);
+            Assert.Single(b.Updates);
+            service.Stop();
+        }
+
+        [Fact]
+        public void TargetReachedByLongerChainUpdatesBeforeItsOwnDependents()
+        {
+            var service = new ChangeNotificationService { SyncUpdate = true };
+            var order = new List<Target>();
+            var source = new Source();
+            var x = new OrderedTarget(order);
+            var b = new OrderedTarget(order);
+            var c = new OrderedTarget(order);
+            var y = new OrderedTarget(order);
+            source.Dependents.Add(x);
+            source.Dependents.Add(b);
+            b.Dependents.Add(c);
+            c.Dependents.Add(x);
+            x.Dependents.Add(y);
+            service.RequestUpdate(source);
+            Assert.Equal(new Target[] { b, c, x, y }, order);
+            service.Stop();
+        }
+
+        private class OrderedTarget : Target, IUpdatable
+        {
+            private readonly List<Target> order;
+            public OrderedTarget(List<Target> order) { this.order = order; }
+            void IUpdatable.Update(IEnumerable<IChangeable> sources, CancellationToken cancellationToken) => order.Add(this);
+        }
     }
 }

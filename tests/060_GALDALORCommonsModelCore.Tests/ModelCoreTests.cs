@@ -145,5 +145,52 @@ namespace GALDALORCommonsModelCore.Tests
             Assert.True(create > Array.IndexOf(lines, "root = Reference(\"/root\");"));
             Assert.True(Array.IndexOf(lines, "child.Length = 4;") > create);
         }
+
+        [Fact]
+        public void UndoneColumnAndRowRemovalsKeepTheTableConsistent()
+        {
+            var table = new Sheet(context, 2, 3).Table;
+
+            table.RemoveColumnAt(1);
+            context.Undo.Undo();
+            Assert.Equal(3, table.ColumnCount);
+
+            table.RemoveRowAt(0);
+            context.Undo.Undo();
+            table[0][0] = 5;
+            context.Undo.Undo();
+            Assert.Equal(0, table[0][0]);
+        }
+
+        [Fact]
+        public void RedoOfClearedTableRemovesEveryRestoredRow()
+        {
+            var table = new Sheet(context, 3, 2).Table;
+            table.Clear();
+            context.Undo.Undo();
+            Assert.Equal(3, table.RowCount);
+            context.Undo.Redo();
+            Assert.Equal(0, table.RowCount);
+        }
+
+        [Fact]
+        public void ReferenceToUnboundObjectIsAssignedBeforeUse()
+        {
+            var a = new Part(context, "a");
+            var b = new Part(context, "b");
+            a.Target = new Reference<Part>(b);
+            var script = context.Journal.Lines.Last().Replace(Environment.NewLine, "\n");
+            Assert.Equal("b = Reference(\"/b\");\na = Reference(\"/a\");\na.Target = b;", script);
+        }
+
+        private class Sheet : Part
+        {
+            public Sheet(Context context, int rows, int columns) : base(context, "s")
+            {
+                Table = new ObservableTable<double>(rows, columns, this, () => Table);
+            }
+
+            public ObservableTable<double> Table { get; }
+        }
     }
 }
