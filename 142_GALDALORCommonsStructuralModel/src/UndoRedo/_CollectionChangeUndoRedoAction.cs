@@ -67,7 +67,7 @@ namespace GALDALOR.Commons.StructuralModel.UndoRedo
                             Target.InsertItem(i++, item);
                         }
                     }
-                    return new CollectionChangeUndoRedoAction(Target, NotifyCollectionChangedAction.Add, OldItems, null, 0, -1, Command, oldBindings);
+                    return new CollectionChangeUndoRedoAction(Target, NotifyCollectionChangedAction.Add, OldItems ?? new ArrayList(), null, 0, -1, Command, oldBindings);
 
                 case NotifyCollectionChangedAction.Add:
                     // Removes items by value, not by index, so NewStartingIndex is only passed on
