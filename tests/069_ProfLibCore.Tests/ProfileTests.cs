@@ -88,5 +88,14 @@ namespace ProfLibCore.Tests
                 File.Delete(xslt);
             }
         }
+
+        [Fact]
+        public void MissingStylesheetGivesNoSections()
+        {
+            var input = new XPathDocument(new StringReader(
+                "<profiles><profile Position='1' RefCode='A' Type='10' H='200' T='10'/></profiles>")).CreateNavigator();
+            var converter = new ProfileConvert { XSLTPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xslt") };
+            Assert.Equal(0, converter.CreateProfileLibrary(input.Select("//profile"), 1).Count);
+        }
     }
 }
