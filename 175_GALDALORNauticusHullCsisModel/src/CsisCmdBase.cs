@@ -537,8 +537,8 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Commands
 		public object Entry { get { return _entry; } set { _entry = value; } }
 		public string Position { get { return _posString; } set { _posString = value; } }
 		/// <summary>
-		/// Sorts in descending order by position, because the comparison is reversed. Each value
-		/// is converted on its own, and one that fails to convert falls back to 0.
+		/// Sorts in descending order by position, because the comparison is reversed. If either
+		/// conversion fails, both values fall back to 0 and the entries compare as equal.
 		/// </summary>
 		public int  CompareTo(object obj)
 		{
@@ -550,10 +550,6 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Commands
 				try
 				{
 					d1 = _base.PosOfFrameNo(entry.Position);
-				}
-				catch{}
-				try
-				{
 					d2 = _base.PosOfFrameNo(_posString);
 				}
 				catch{}
