@@ -17,9 +17,8 @@ namespace GALDALOR.NMCP.Explorer.ViewModel.ProjectsAndCalculations.Tree
         {
             this.Scope = scope;
             this.TreeObject = scope;
-            // Title uses ParentProject without a null check, so a scope with no parent project
-            // throws here.
-            this.Title = Scope == null ? string.Empty : Scope.ParentProject.Folder;
+            // Title is empty when the scope or its parent project is not set.
+            this.Title = Scope?.ParentProject == null ? string.Empty : Scope.ParentProject.Folder;
 
             // The cast is read before the null check that follows, so a null scope fails on this
             // line.
