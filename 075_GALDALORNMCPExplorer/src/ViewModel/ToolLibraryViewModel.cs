@@ -144,10 +144,9 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                     _selectedCalculationTool = value;
                     OnPropertyChanged("SelectedCalculationTool");
                     OnPropertyChanged("Revisions");
-                    // A revision is picked only if none is selected yet; an existing revision
-                    // selection is kept even when it belongs to the previous tool.
-                    if (SelectedRevision is null)
-                        SelectedRevision = Revisions?.FirstOrDefault();
+                    // The first revision of the newly selected tool is picked, so the revision
+                    // selection always belongs to the selected tool.
+                    SelectedRevision = Revisions?.FirstOrDefault();
                 }
             }
         }
@@ -300,15 +299,15 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                 return;
             string responsible;
             var destinationPath = Path.Combine(checkoutPath, Path.GetFileName(SelectedCalculationTool.OriginalPath));
-            // An existing copy in the check-out folder is deleted first so the fresh copy written
-            // below is not blocked by an old or read-only file.
-            if (File.Exists(destinationPath))
-                FileVisitor.DeleteFile(destinationPath);
             var selectedToolOid = SelectedCalculationTool?.OID;
             // CheckOut reports the responsible user through the out parameter; when it returns
             // false nothing is saved or written to disk.
             if (SelectedCalculationTool.CheckOut(out responsible))
             {
+                // An existing copy in the check-out folder is deleted first so the fresh copy written
+                // below is not blocked by an old or read-only file.
+                if (File.Exists(destinationPath))
+                    FileVisitor.DeleteFile(destinationPath);
                 SelectedCalculationTool.RevisionAction = ActionType.Checkout;
                 var backgroundSaving = Utility.BackgroundSaving;
                 // No callback is set here, so the callback left from an earlier save may still be
@@ -491,6 +490,8 @@ namespace GALDALOR.NMCP.Explorer.ViewModel
                     sw.WriteLine("This file is used to check permission.");
                 }
             } catch (UnauthorizedAccessException) {
+                return false;
+            } catch (DirectoryNotFoundException) {
                 return false;
             } finally {
                 if (File.Exists(testFilePath))
