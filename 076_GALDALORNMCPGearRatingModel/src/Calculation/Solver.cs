@@ -282,12 +282,12 @@ namespace GALDALOR.NMCP.GearRating.Model.Calculation
             _output.SafetyFactorScuffing = _cnScuffing.SafetyBa;
             SetSnCurveData(cnIce);
 
-            // All four guards test SumD[0,0]. A negative pinion contact sum sets every term to
+            // Each guard tests its own sum. A negative sum sets that term to
             // −1000.
             double damageIcePDmrSigmaH = _output.SumD[0, 0] >= 0 ? _output.SumD[0, 0] : -1000;
-            double damageIcePDmrSigmaF = _output.SumD[0, 0] >= 0 ? _output.SumD[1, 0] : -1000;
-            double damageIceWDmrSigmaH = _output.SumD[0, 0] >= 0 ? _output.SumD[0, 1] : -1000;
-            double damageIceWDmrSigmaF = _output.SumD[0, 0] >= 0 ? _output.SumD[1, 1] : -1000;
+            double damageIcePDmrSigmaF = _output.SumD[1, 0] >= 0 ? _output.SumD[1, 0] : -1000;
+            double damageIceWDmrSigmaH = _output.SumD[0, 1] >= 0 ? _output.SumD[0, 1] : -1000;
+            double damageIceWDmrSigmaF = _output.SumD[1, 1] >= 0 ? _output.SumD[1, 1] : -1000;
 
             // The reported total damage is the ice damage plus the main-class damage sum for each
             // member and stress type.
@@ -1398,13 +1398,13 @@ namespace GALDALOR.NMCP.GearRating.Model.Calculation
                 _output.LoadCaseResults[iLC].Scu_NyOil = _cnScuffing.Scu_NyOil(false);
                 _output.LoadCaseResults[iLC].Scu_EtaOil = _cnScuffing.Scu_EtaOil(false);
                 _output.LoadCaseResults[iLC].Scu_Ra = _cnScuffing.Scu_Ra();
-                // These scuffing values use load case 0, not iLC.
-                _output.LoadCaseResults[iLC].Scu_VsumC = _cnScuffing.Scu_VsumC(_lc[0]);
+                // These scuffing values use the current load case iLC.
+                _output.LoadCaseResults[iLC].Scu_VsumC = _cnScuffing.Scu_VsumC(_lc[iLC]);
                 _output.LoadCaseResults[iLC].Scu_RoRedC = _cnScuffing.Scu_RoRedC();
                 _output.LoadCaseResults[iLC].Scu_My[0] =
-                    _cnScuffing.Scu_My(_lc[0], _cnScuffing.Wbt[0], false);
+                    _cnScuffing.Scu_My(_lc[iLC], _cnScuffing.Wbt[0], false);
                 _output.LoadCaseResults[iLC].Scu_My[1] =
-                    _cnScuffing.Scu_My(_lc[0], _cnScuffing.Wbt[1], false);
+                    _cnScuffing.Scu_My(_lc[iLC], _cnScuffing.Wbt[1], false);
                 _output.LoadCaseResults[iLC].AdequateProfileModificationPinion[0] =
                     _cnScuffing.AdequateProfileModificationPinion[0];
                 _output.LoadCaseResults[iLC].AdequateProfileModificationWheel[0] =
@@ -1416,8 +1416,8 @@ namespace GALDALOR.NMCP.GearRating.Model.Calculation
             }
 
             // The path table is skipped when the simplified ice scuffing already filled load case
-            // 0's table. The skip also applies to every other load case.
-            if (!_SimplifedWithIceClassScuffing)
+            // 0's table. Every other load case fills its own table.
+            if (!_SimplifedWithIceClassScuffing || iLC > 0)
             {
                 PathTable(_output.LoadCaseResults[iLC], _cnScuffing);
             }
