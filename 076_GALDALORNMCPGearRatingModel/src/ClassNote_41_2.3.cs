@@ -468,9 +468,9 @@ namespace GALDALOR.NMCP.GearRating.Model
 							if (DirectionChanges(load, unit, this.IsIceExtension) < 3e6)
 							{
 								// Interpolates from 0.9 at a single direction change up to Y_Mred
-								// at 3e6 changes. Zero direction changes makes log10 return
-								// negative infinity.
-								factor = Math.Log10(this.DirectionChanges(load, unit, this.IsIceExtension)) * (Y_Mred - 0.9) / Math.Log10(3e6) + 0.9;
+								// at 3e6 changes. Fewer than one direction change is treated as
+								// one, giving 0.9.
+								factor = Math.Log10(Math.Max(1.0, this.DirectionChanges(load, unit, this.IsIceExtension))) * (Y_Mred - 0.9) / Math.Log10(3e6) + 0.9;
 							}
 							else
 							{
