@@ -952,8 +952,8 @@ namespace GALDALOR.NMCP.GearRating.Model
                     {
                         // The bevel relative masses are stored on the class data before reducing
                         // them, since CalReducedMassFromRelativeMass reads them back from there.
-                        _commonClassNoteData.RelativeGearMassPinion = CalRelativeMassIso10300(load.CommonClassNoteData.MaterialDensity, DrivingMember.Pinion);
-                        _commonClassNoteData.RelativeGearMassWheel = CalRelativeMassIso10300(load.CommonClassNoteData.MaterialDensity, DrivingMember.Wheel);
+                        _commonClassNoteData.RelativeGearMassPinion = CalRelativeMassIso10300(_commonClassNoteData.MaterialDensity, DrivingMember.Pinion);
+                        _commonClassNoteData.RelativeGearMassWheel = CalRelativeMassIso10300(_commonClassNoteData.MaterialDensity, DrivingMember.Wheel);
 
                         var mred = CalReducedMassFromRelativeMass(load);
                         dn = CalResonanceSpeed(mred, _commonClassNoteData.MeanMeshStiffness);
