@@ -1041,15 +1041,14 @@ namespace GALDALOR.NMCP.GearRating.Model
         public double Epsilon_Gamma(LoadData load = null, int iceBlockNumber = 0, bool useMelvenixFormula = false)
         {
             // Cylindrical gears and ISO 10300 add the ratios arithmetically. Other cases combine
-            // them as sqrt(eps_a² + eps_b²), and that branch ignores useMelvenixFormula when
-            // computing eps_beta.
+            // them as sqrt(eps_a² + eps_b²).
             if (IsCylGear() || (IsIso10300() && !useMelvenixFormula))
             {
                 return Epsilon_Alfa() + Epsilon_Beta(load, iceBlockNumber, useMelvenixFormula);
             }
             else
             {
-                return Math.Sqrt(Math.Pow(Epsilon_Alfa(), 2) + Math.Pow(Epsilon_Beta(load, iceBlockNumber), 2));
+                return Math.Sqrt(Math.Pow(Epsilon_Alfa(), 2) + Math.Pow(Epsilon_Beta(load, iceBlockNumber, useMelvenixFormula), 2));
             }
         }
 
@@ -1124,9 +1123,9 @@ namespace GALDALOR.NMCP.GearRating.Model
                 DrivingMember hgtUnit = unit;
                 DrivingMember unit2 = (unit == DrivingMember.Pinion) ? DrivingMember.Wheel : DrivingMember.Pinion;//unit2 is opposite of unit
 
-                // The minimum truncation uses the mating tip radius and the pinion reference
-                // radius for either unit.
-                ret = 0.1 - ((CentreDistance_a() - (TipDiameter_d_a(unit2) / 2) - (GetReferenceDia_d(DrivingMember.Pinion) / 2)) / _data.Module) - X(hgtUnit) + H_a0(hgtUnit);
+                // The minimum truncation uses the mating tip radius and the reference
+                // radius of the unit itself.
+                ret = 0.1 - ((CentreDistance_a() - (TipDiameter_d_a(unit2) / 2) - (GetReferenceDia_d(hgtUnit) / 2)) / _data.Module) - X(hgtUnit) + H_a0(hgtUnit);
 
             }
             return ret;
