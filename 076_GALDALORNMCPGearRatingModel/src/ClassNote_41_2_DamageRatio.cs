@@ -672,6 +672,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             // cycles.
             if (mdr >= 1 || mdr < 0)
             {
+                _data.IsIceClassExtension = false;
                 return 0;
             }
 
