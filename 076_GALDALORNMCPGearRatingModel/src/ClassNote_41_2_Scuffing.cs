@@ -651,6 +651,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             // case 0.
             for (int no = NoCases; no >= 0; no--)
             {
+                GammaAp = GammaBp = GammaDp = GammaEp = -101;
                 // The sign of the category only marks bevel gears with EpsilonGamma below 1.8; the
                 // load-sharing routine picked here ignores it.
                 int category = Math.Abs(chiier);
@@ -1112,12 +1113,12 @@ namespace GALDALOR.NMCP.GearRating.Model
                 if (GammaY[j] < GammaB)
                 {
                     // The load share rises from 1/3 at A to 2/3 at B, is 1 between B and D, and
-                    // falls back to 1/3 at E; the second branch never runs.
+                    // falls back to 1/3 at E.
                     Xgamma[j] = (1.0 / 3.0) + (GammaY[j] - GammaA) / 3 / (GammaB - GammaA);
                 }
-                else if (GammaY[j] < GammaB)
+                else if (GammaY[j] < GammaD)
                 {
-                    Xgamma[j] = 0;
+                    Xgamma[j] = 1;
                 }
                 else
                 {
