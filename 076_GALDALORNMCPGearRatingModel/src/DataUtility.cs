@@ -210,10 +210,10 @@ namespace GALDALOR.NMCP.GearRating.Model
             string generalErrors = "";
             string geometricErrors = "";
 
-            // The return value is discarded here, so a failing basic geometry check adds no
-            // message. The call is made for its side effect on internal gear data through
-            // CheckInternalGear.
-            AllGeometryParams(data);
+            // A failing basic geometry check adds a message. The call also has a side effect on
+            // internal gear data through CheckInternalGear.
+            if (!AllGeometryParams(data))
+                geometricErrors += "Basic geometry data is invalid!\n";
             if (data.PTeeth == 0)
                 geometricErrors += "No teeth on Pinion!\n";
 
