@@ -530,8 +530,8 @@ namespace GALDALOR.NMCP.GearRating.Model
             // Example: ratio 10 and facewidth/module 14 give k = 0.01*1*10 = 0.1, so the two
             // members get 1.1 and 0.9. A ratio of 0 or below gives a log that is not finite.
             double k = 0.01 * Math.Log10(_data.Ratio) * (_data.CommonFacewidth / _data.Module - 4.0);
-            // The member equal to the enum's default value gets +k and every other member gets -k.
-            if (unit == default(DrivingMember))
+            // The pinion gets +k and every other member gets -k.
+            if (unit == DrivingMember.Pinion)
                 retVal += k;
             else
                 retVal -= k;
@@ -574,7 +574,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             if ((_data.GearType == GearType.Cylindrical || _data.GearType == GearType.CylindricalDouble))
             {
                 double aa = (GetReferenceDia_d(unit) / 2.0) * Math.Pow(Math.Sin(Alfa_tw()), 2.0);
-                double bb = H_a0(unit) - X(unit) * _data.Module - Ro_a0(unit) + Ro_a0(unit) * Math.Sin(Alfa_n());
+                double bb = (H_a0(unit) - X(unit) - Ro_a0(unit) + Ro_a0(unit) * Math.Sin(Alfa_n())) * _data.Module;
                 if ((aa - bb) < 0)
                 {
                     retVal = true;
