@@ -357,7 +357,7 @@ namespace GALDALOR.NMCP.GearRating.Model
             //remove last extra LC's
             if (iLoadCaseRead > MaxLoadcaseNum)
             {
-                lds.AddRange(lcs.TakeWhile(d => d != null));
+                lds.AddRange(lcs.TakeWhile(d => d != null).Take(MaxLoadcaseNum));
                 data.LoadcaseData = lds;
             }
         }
