@@ -14,6 +14,7 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
         private Data _data;
         private CommonClassNoteData _commonClassNoteData;
         private CommonClassNoteData _commonClassNoteDataBackUp;
+        private Action _restoreDiameters;
 
         public DlgRelativeMass(LoadData loaddata,Data data)
         {
@@ -27,6 +28,17 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
             // The clone is taken before any edit, so Cancel can put back the class-note values as
             // they were when the dialog opened.
             _commonClassNoteDataBackUp = _data.IsIceClassExtension ? (CommonClassNoteData)_data.IceClassData.CommonClassNoteData.Clone() : (CommonClassNoteData)_loaddata.CommonClassNoteData.Clone();
+            var pdf = _data.PRootDiameter;
+            var wdf = _data.WRootDiameter;
+            var pdi = _data.PInsideDiameterForMred;
+            var wdi = _data.WInsideDiameterForMred;
+            _restoreDiameters = () =>
+            {
+                _data.PRootDiameter = pdf;
+                _data.WRootDiameter = wdf;
+                _data.PInsideDiameterForMred = pdi;
+                _data.WInsideDiameterForMred = wdi;
+            };
 
 
             CellStyles.FormatDialog(this, true, true);
@@ -161,6 +173,7 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
         /// </summary>
         private void btnCancel_Click(object sender, EventArgs e)
         {
+            _restoreDiameters();
             if (_data.IsIceClassExtension)
             {
                 _data.IceClassData.CommonClassNoteData = _commonClassNoteDataBackUp;
@@ -177,6 +190,11 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
             // the data object.
             _commonClassNoteData.MassInforIso = (MassInfoIso)cboSystemInfo.GetSelectedValue();
             UpdateUi();
+            if (Visible)
+            {
+                CalculateMred();
+                CalculateResonaceSpeed();
+            }
         }
 
 
