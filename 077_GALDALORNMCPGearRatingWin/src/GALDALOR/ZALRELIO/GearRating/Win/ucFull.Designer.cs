@@ -8,6 +8,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             {
                 components.Dispose();
             }
+            base.Dispose(disposing);
         }
 
         #region Component Designer generated code
