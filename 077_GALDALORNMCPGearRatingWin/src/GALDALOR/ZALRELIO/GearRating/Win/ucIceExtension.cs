@@ -210,6 +210,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             // differences in the stored text still match. A polar class drops that location by
             // setting it to null.
             if (_data.IceClassData.IsPolarIceClass && 
+                _data.IceClassData.PropellerLocation != null &&
                 _data.IceClassData.PropellerLocation.Trim().Replace(" ",string.Empty)== "Stern first operation (DAV)".Trim().Replace(" ",string.Empty))
             {
                 _data.IceClassData.PropellerLocation = null;
