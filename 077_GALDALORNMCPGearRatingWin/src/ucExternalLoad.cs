@@ -186,10 +186,12 @@ namespace GALDALOR.NMCP.GearRating.Win
                 if (_pinionlast)
                 {
                     txtWLoadCycles.Value = _loaddata.WLoadCycles = _loaddata.PLoadCycles / Math.Abs(gearRatio);
+                    Update_Y_M(DrivingMember.Wheel);
                 }
                 else
                 {
                     txtPLoadCycles.Value = _loaddata.PLoadCycles = _loaddata.WLoadCycles * Math.Abs(gearRatio);
+                    Update_Y_M(DrivingMember.Pinion);
                 }
 
                 RefreshBinding();
