@@ -177,7 +177,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
                 // This note is printed in the same branch as the 550HV rows, so it appears only
                 // when IsOutTheLimitDepthTo550Hv is set.
-                FlowDocumentReport.WriteText(doc, "NOTE! The adequate tip relief criteria 'average of Ca1 and Ca2 is within ±40% of Ceff' is not satisfied", 11, true);
+                FlowDocumentReport.WriteText(doc, "NOTE! The max. depth to 550HV is outside the limit of depth to 550HV = 1/3*San", 11, true);
                 FlowDocumentReport.AppendLine(doc);
             }
 
