@@ -222,21 +222,21 @@ namespace GALDALOR.NMCP.GearRating.Win
                 // gears, so it goes in the middle cell.
                 FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Required safety factor, S", (_output.IsISO10300 ? "H,min" : "H"), System.Windows.FontVariants.Subscript), new Paragraph(new Run()), new Paragraph(new Run(_data.Hinp.ToString("F2"))), new Paragraph(new Run()), FlowDocumentReport.AddTypographySymbol("-", "", System.Windows.FontVariants.Normal) });
                 FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Calculated safety factor, S", (_output.IsISO10300 ? "H-B1" : "H calc"), System.Windows.FontVariants.Subscript), new Paragraph(new Run(_output.LoadCaseResults[iLc - 1].PinionResults.SafetyFactorH.ToString("F2"))), new Paragraph(new Run()), new Paragraph(new Run(_output.LoadCaseResults[iLc - 1].WheelResults.SafetyFactorH.ToString("F2"))), FlowDocumentReport.AddTypographySymbol("-", "", System.Windows.FontVariants.Normal) });
-                // Damage ratios are indexed by the field _iLcNo, not by the iLc parameter, so
-                // these rows follow whichever load case _iLcNo holds. A gear whose ratio is not
+                // Damage ratios are indexed by the iLc parameter, so these rows follow the same
+                // load case as the rest of this section. A gear whose ratio is not
                 // positive shows Utilities.CriteriaNA. When neither ratio is positive, the row is
                 // left out entirely.
-                if (_output.DratioH[_iLcNo - 1, 0] > 0 && _output.DratioH[_iLcNo - 1, 1] > 0)
+                if (_output.DratioH[iLc - 1, 0] > 0 && _output.DratioH[iLc - 1, 1] > 0)
                 {
-                    FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Damage ratio for contact stress, DH", "H calc", System.Windows.FontVariants.Subscript), new Paragraph(new Run(_output.DratioH[_iLcNo - 1, 0].ToString("E2"))), new Paragraph(new Run()), new Paragraph(new Run(_output.DratioH[_iLcNo - 1, 1].ToString("E2"))), FlowDocumentReport.AddTypographySymbol("-", "", System.Windows.FontVariants.Normal) }); 
+                    FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Damage ratio for contact stress, DH", "H calc", System.Windows.FontVariants.Subscript), new Paragraph(new Run(_output.DratioH[iLc - 1, 0].ToString("E2"))), new Paragraph(new Run()), new Paragraph(new Run(_output.DratioH[iLc - 1, 1].ToString("E2"))), FlowDocumentReport.AddTypographySymbol("-", "", System.Windows.FontVariants.Normal) }); 
                 }
-                else if (_output.DratioH[_iLcNo - 1, 0] > 0)
+                else if (_output.DratioH[iLc - 1, 0] > 0)
                 {
-                    FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Damage ratio for contact stress, DH", "H calc", System.Windows.FontVariants.Subscript), new Paragraph(new Run(_output.DratioH[_iLcNo - 1, 0].ToString("E2"))), new Paragraph(new Run()), new Paragraph(new Run(Utilities.CriteriaNA)), FlowDocumentReport.AddTypographySymbol("-", "", System.Windows.FontVariants.Normal) });
+                    FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Damage ratio for contact stress, DH", "H calc", System.Windows.FontVariants.Subscript), new Paragraph(new Run(_output.DratioH[iLc - 1, 0].ToString("E2"))), new Paragraph(new Run()), new Paragraph(new Run(Utilities.CriteriaNA)), FlowDocumentReport.AddTypographySymbol("-", "", System.Windows.FontVariants.Normal) });
                 }
-                else if (_output.DratioH[_iLcNo - 1, 1] > 0)
+                else if (_output.DratioH[iLc - 1, 1] > 0)
                 {
-                    FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Damage ratio for contact stress, DH", "H calc", System.Windows.FontVariants.Subscript), new Paragraph(new Run(Utilities.CriteriaNA)), new Paragraph(new Run()), new Paragraph(new Run(_output.DratioH[_iLcNo - 1, 1].ToString("E2"))), FlowDocumentReport.AddTypographySymbol("-", "", System.Windows.FontVariants.Normal) });
+                    FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Damage ratio for contact stress, DH", "H calc", System.Windows.FontVariants.Subscript), new Paragraph(new Run(Utilities.CriteriaNA)), new Paragraph(new Run()), new Paragraph(new Run(_output.DratioH[iLc - 1, 1].ToString("E2"))), FlowDocumentReport.AddTypographySymbol("-", "", System.Windows.FontVariants.Normal) });
                 }
                 // Strict comparison: a stress exactly equal to the permissible value does not
                 // warn. One gear exceeding its limit is enough to print the single shared warning.
@@ -266,20 +266,20 @@ namespace GALDALOR.NMCP.GearRating.Win
                 // above.
                 FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Required safety factor, S", (_output.IsISO10300 ? "F,min" : "F"), System.Windows.FontVariants.Subscript), new Paragraph(new Run()), new Paragraph(new Run(_data.Finp.ToString("F2"))), new Paragraph(new Run()), FlowDocumentReport.AddTypographySymbol("-", "", System.Windows.FontVariants.Normal) });
                 FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Calculated safety factor, S", (_output.IsISO10300 ? "F-B1" : "F"), System.Windows.FontVariants.Subscript), new Paragraph(new Run(_output.LoadCaseResults[iLc - 1].PinionResults.SafetyFactorF.ToString("F2"))), new Paragraph(new Run()), new Paragraph(new Run(_output.LoadCaseResults[iLc - 1].WheelResults.SafetyFactorF.ToString("F2"))), FlowDocumentReport.AddTypographySymbol("-", "", System.Windows.FontVariants.Normal) });
-                // This follows the same rule as the contact damage ratio: it is indexed by _iLcNo,
+                // This follows the same rule as the contact damage ratio: it is indexed by iLc,
                 // a non-positive ratio shows CriteriaNA, and the row is omitted when neither ratio
                 // is positive. Unlike the contact row, it has no subscript.
-                if (_output.DratioF[_iLcNo - 1, 0] > 0 && _output.DratioF[_iLcNo - 1, 1] > 0)
+                if (_output.DratioF[iLc - 1, 0] > 0 && _output.DratioF[iLc - 1, 1] > 0)
                 {
-                    FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Damage ratio for root stress, DF", "", System.Windows.FontVariants.Normal), new Paragraph(new Run(_output.DratioF[_iLcNo - 1, 0].ToString("E2"))), new Paragraph(new Run()), new Paragraph(new Run(_output.DratioF[_iLcNo - 1, 1].ToString("E2"))), FlowDocumentReport.AddTypographySymbol("-", "", System.Windows.FontVariants.Normal) });
+                    FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Damage ratio for root stress, DF", "", System.Windows.FontVariants.Normal), new Paragraph(new Run(_output.DratioF[iLc - 1, 0].ToString("E2"))), new Paragraph(new Run()), new Paragraph(new Run(_output.DratioF[iLc - 1, 1].ToString("E2"))), FlowDocumentReport.AddTypographySymbol("-", "", System.Windows.FontVariants.Normal) });
                 }
-                else if (_output.DratioF[_iLcNo - 1, 0] > 0)
+                else if (_output.DratioF[iLc - 1, 0] > 0)
                 {
-                    FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Damage ratio for root stress, DF", "", System.Windows.FontVariants.Normal), new Paragraph(new Run(_output.DratioF[_iLcNo - 1, 0].ToString("E2"))), new Paragraph(new Run()), new Paragraph(new Run(Utilities.CriteriaNA)), FlowDocumentReport.AddTypographySymbol("-", "", System.Windows.FontVariants.Normal) });
+                    FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Damage ratio for root stress, DF", "", System.Windows.FontVariants.Normal), new Paragraph(new Run(_output.DratioF[iLc - 1, 0].ToString("E2"))), new Paragraph(new Run()), new Paragraph(new Run(Utilities.CriteriaNA)), FlowDocumentReport.AddTypographySymbol("-", "", System.Windows.FontVariants.Normal) });
                 }
-                else if (_output.DratioF[_iLcNo - 1, 1] > 0)
+                else if (_output.DratioF[iLc - 1, 1] > 0)
                 {
-                    FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Damage ratio for root stress, DF", "", System.Windows.FontVariants.Normal), new Paragraph(new Run(Utilities.CriteriaNA)), new Paragraph(new Run()), new Paragraph(new Run(_output.DratioF[_iLcNo - 1, 1].ToString("E2"))), FlowDocumentReport.AddTypographySymbol("-", "", System.Windows.FontVariants.Normal) });
+                    FlowDocumentReport.AddTableRow(table1, new Paragraph[] { FlowDocumentReport.AddTypographySymbol("Damage ratio for root stress, DF", "", System.Windows.FontVariants.Normal), new Paragraph(new Run(Utilities.CriteriaNA)), new Paragraph(new Run()), new Paragraph(new Run(_output.DratioF[iLc - 1, 1].ToString("E2"))), FlowDocumentReport.AddTypographySymbol("-", "", System.Windows.FontVariants.Normal) });
                 }
                 // Strict comparison, and a single shared warning for either gear, as in the
                 // contact stress check.
