@@ -1282,7 +1282,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             this.txtPAddendum.Maximum = 0;
             this.txtPAddendum.Minimum = 0;
             this.txtPAddendum.Name = "txtPAddendum";
-            this.txtPAddendum.Physical = "";
+            this.txtPAddendum.Physical = "Length";
             this.txtPAddendum.RangeCheck = false;
             this.txtPAddendum.RangeCheckWarningText = null;
             this.txtPAddendum.ReadOnly = true;
@@ -1290,10 +1290,10 @@ namespace GALDALOR.NMCP.GearRating.Win
             this.txtPAddendum.ShowToolTip = false;
             this.txtPAddendum.ShowUnit = true;
             this.txtPAddendum.Size = new System.Drawing.Size(96, 28);
-            this.txtPAddendum.StorageUnit = "";
+            this.txtPAddendum.StorageUnit = "mm";
             this.txtPAddendum.TabIndex = 23;
             this.txtPAddendum.TabStop = false;
-            this.txtPAddendum.Unit = "";
+            this.txtPAddendum.Unit = "mm";
             this.txtPAddendum.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Left;
             this.txtPAddendum.UnitOffset = 17;
             this.txtPAddendum.Value = 0;
