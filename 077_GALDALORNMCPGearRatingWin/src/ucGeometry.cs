@@ -482,6 +482,7 @@ namespace GALDALOR.NMCP.GearRating.Win
         /// </summary>
         private void txtPTipConeAngle_Leave(object sender, EventArgs e)
         {
+            _data.PTipConeAngle = txtPTipConeAngle.Value;
             if (_data.WTipConeAngle > 0)
             {
                 _data.IntersectAngle = txtIntersectAngle.Value = _data.PTipConeAngle + _data.WTipConeAngle;
@@ -493,6 +494,7 @@ namespace GALDALOR.NMCP.GearRating.Win
 
         private void txtWTipConeAngle_Leave(object sender, EventArgs e)
         {
+            _data.WTipConeAngle = txtWTipConeAngle.Value;
             if (_data.PTipConeAngle > 0)
             {
                 _data.IntersectAngle = txtIntersectAngle.Value = _data.WTipConeAngle + _data.PTipConeAngle;
