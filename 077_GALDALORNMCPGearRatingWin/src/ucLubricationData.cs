@@ -14,6 +14,7 @@ namespace GALDALOR.NMCP.GearRating.Win {
     public class ucLubricationData : GALDALOR.NMCP.GearRating.Win.TabPageBaseClass {
         private GALDALOR.NMCP.GearRating.Model.Data _data;
         private bool _valueHandlersAttached;
+        private bool _updatingFromData;
 
         private System.ComponentModel.IContainer components;
         private GALDALOR.NMCP.Common.Win.NMCPLabel lbViscosity40;
@@ -189,6 +190,7 @@ namespace GALDALOR.NMCP.GearRating.Win {
         /// Update data to page.
         /// </summary>
         public void UpdateFromData() {
+            _updatingFromData = true;
             txtViscosity40.Value = _data.Viscosity40;
             txtOilTemp.Value = _data.Theta_oil;
             txtOilTempIce.Value = _data.Theta_oil_ice;
@@ -208,6 +210,7 @@ namespace GALDALOR.NMCP.GearRating.Win {
             chkIsAdequatelyRunIn.Checked = _data.AdequatelyRunIn;
             txtMinProfileModification.Value = _data.MinProfileModification;
             txtMaxProfileModification.Value = _data.MaxProfileModification;
+            _updatingFromData = false;
         }
 
         /// <summary>
@@ -350,6 +353,10 @@ namespace GALDALOR.NMCP.GearRating.Win {
         /// Make a few quick checks of the data to see if any of the values are out of range.
         /// </summary>
         private void CheckInput() {
+            // While the controls are being filled from _data, nothing is read back or checked.
+            if (_updatingFromData) {
+                return;
+            }
             // Make sure that our data has everything from page first.
             UpdateToData();
 
@@ -376,10 +383,11 @@ namespace GALDALOR.NMCP.GearRating.Win {
                     result = false;
                 }
             }
-            // This check has no skip for zero, so it runs on every call whatever the calculation
-            // standard is. A lower value of 0, or an upper value equal to the lower one (for
-            // example 0.5 and 0.5), always warns.
-            if (_data.MinProfileModification <= 0 || _data.MaxProfileModification <= _data.MinProfileModification) {
+            // This check has no skip for zero, and it runs only for the ISO standard, where
+            // these fields are visible (see ShowPage). A lower value of 0, or an upper value equal
+            // to the lower one (for example 0.5 and 0.5), always warns.
+            if (_data.CalculationStandard == GALDALOR.NMCP.GearRating.Model.CalculationStandard.Iso
+                    && (_data.MinProfileModification <= 0 || _data.MaxProfileModification <= _data.MinProfileModification)) {
                 theWarning += "Range of adequate profile modification outside normal range:\r\n";
                 theWarning += " - Lower value > 0.0\r\n";
                 theWarning += " - Upper value > Lower value\r\n";
