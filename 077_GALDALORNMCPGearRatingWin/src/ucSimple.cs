@@ -533,10 +533,10 @@ namespace GALDALOR.NMCP.GearRating.Win
                                 + AddSummary(vals[3], dNone, dNone, dNone, dNone, 2, loadcases)), false);
             }
 
-            // Damage ratios here always come from row 0, the first load case overall, not from
-            // startLoadcase. The ice variant replaces them with its own ratios, and negative
+            // Damage ratios here come from row startLoadcase, the first load case of the group.
+            // The ice variant replaces them with its own ratios, and negative
             // values print "N/A".
-            string sab = ((_output.DratioH[0, iPW] >= 0) ? _output.DratioH[0, iPW].ToString("E3") : "N/A");
+            string sab = ((_output.DratioH[startLoadcase, iPW] >= 0) ? _output.DratioH[startLoadcase, iPW].ToString("E3") : "N/A");
             if (simplifiedIceClass)
             {
                 sab = ((_output.DamageRatioHIceClassSimple[iPW] >= 0) ? _output.DamageRatioHIceClassSimple[iPW].ToString("E3") : "N/A");
@@ -558,7 +558,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             FlowDocumentReport.WriteText(doc, FlowDocumentReport.AddTypographySymbol("S", "F", FontVariants.Subscript, Utilities.GetSpacedString(SUMMARY_SPACES + SUMMARY_SPACES / 2 - "F".Length)
                             + AddSummary(vals[6], dNone, dNone, dNone, dNone, 2, loadcases)), false);
 
-            sab = ((_output.DratioF[0, iPW] >= 0) ? _output.DratioF[0, iPW].ToString("E3") : "N/A");
+            sab = ((_output.DratioF[startLoadcase, iPW] >= 0) ? _output.DratioF[startLoadcase, iPW].ToString("E3") : "N/A");
             if (simplifiedIceClass)
             {
                 sab = ((_output.DamageRatioFIceClassSimple[iPW] >= 0) ? _output.DamageRatioFIceClassSimple[iPW].ToString("E3") : "N/A");
@@ -695,7 +695,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                     // In ice mode, any case whose load data has a positive ice factor shows the
                     // single ice scuffing factor. Other cases show their own normal scuffing
                     // factor from LoadCaseResults.
-                    if (isOldIceClass && _data.GetLoadData(i + 1).ICEApplicationFactor > 0)
+                    if (isOldIceClass && _data.GetLoadData(startLoadcase + i + 1).ICEApplicationFactor > 0)
                     {
                         vals[i] = _output.SafetyFactorScuffingIceClassSimple;
                     }
