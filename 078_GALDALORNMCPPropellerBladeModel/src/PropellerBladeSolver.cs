@@ -740,9 +740,8 @@ namespace GALDALOR.NMCP.PropellerBlade.Model
             double rfSR1m = rfStrRM;
 
             output.RequiredFilletRadiusSingleRadiusAtRoot = SolverUtility.MathRound(rfSR1m, 1);
-            // Unlike the other inputs this field is not null-checked, so a missing fillet radius
-            // throws and the whole solve returns a partial output.
-            output.ActualFilletRadiusSingleRadiusAtRoot = (double)model.EquivalentFilletRadius.ConvertTo(Length.Millimeter);
+            // A missing fillet radius is treated as 0, as on the main propulsion path.
+            output.ActualFilletRadiusSingleRadiusAtRoot = model.EquivalentFilletRadius == null ? 0 : (double)model.EquivalentFilletRadius.ConvertTo(Length.Millimeter);
 
             double D07m = model.PitchAt70R == null ? 0 : model.PitchAt70R / Length.Meter;
             // Estimated thrust from the 0.7R pitch ratio, capped at 0.12·Mcr.
