@@ -174,9 +174,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                 {
                     return;
                 }
-                // The amount is copied into the existing Length, so other code holding _position
-                // sees the change.
-                _position.Amount = value.Amount;
+                // A new Length is stored, so a Length shared with a clone or an earlier reader
+                // keeps its old amount.
+                _position = new Length(value.Amount);
                 AdjustBearingDiameters();
             }
         }
@@ -1939,11 +1939,10 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                 acceptable = false;
             }
 
-            // This compares current positions, not newPosition. It rejects the move when another
-            // bearing already sits at this bearing's position.
+            // This rejects the move when another bearing already sits at the requested position.
             foreach (Bearing bearing in _dataModel.Bearings)
             {
-                if (bearing._oid != _oid && DoubleHelper.AreEqual(bearing.Position.Amount, Position.Amount))
+                if (bearing._oid != _oid && DoubleHelper.AreEqual(bearing.Position.Amount, newPosition))
                 {
                     acceptable = false;
                 }
