@@ -17,10 +17,10 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
         #region Data Members
         private Guid _oid = Guid.NewGuid();
         /// <summary>
-        /// Static, so every constructor call overwrites the reference used by GetSlope in all
-        /// existing groups, not just this one.
+        /// Set per group by the constructor, and by DataModel.BearingGroups from its model's
+        /// setting; used by GetSlope.
         /// </summary>
-        private static bool _verticalOffsetRefToShaftCenter;
+        internal bool _verticalOffsetRefToShaftCenter;
         private readonly IList<Bearing> _bearings = new List<Bearing>();
         #endregion
 
