@@ -174,6 +174,12 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                 {
                     dgv.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = unit.InertiaDatabase(value);
                 }
+                else if (type == NumberFormats.NumberFormatTypes.Density.ToString())
+                {
+                    // UnitQuantity has no inverse of DensityUId; the conversion is a plain factor,
+                    // so the typed value is divided by the factor for one stored unit.
+                    dgv.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = value / unit.DensityUId(1.0);
+                }
                 else
                 {
                     // Any other or missing tag is treated as a small length.
