@@ -965,7 +965,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                         shaft.conditionalInput[i].ExternalForceOffset =
                             shaft.conditionalInput[0].ExternalForceOffset ?? shaft.conditionalInput[i].ExternalForceOffset;
                     }
-                    if (_inputType == InputTypeEnum.GeneratorOffsets) {
+                    if (_inputType == InputTypeEnum.GeneratorOffsets || _inputType == InputTypeEnum.MultiGeneratorOffsets) {
                         shaft.conditionalInput[i].ThermalExpansionVertical =
                             shaft.conditionalInput[0].ThermalExpansionVertical ?? shaft.conditionalInput[i].ThermalExpansionVertical;
 
