@@ -207,6 +207,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                 // calculator below uses _model.Propeller.
                 Propeller propeller = propellerBindingSource.Current as Propeller;
                 var shaft = ((DataModel)shaftModelBindingSource.Current).GetPropellerShaft();
+                if (shaft == null) return;
                 foreach (ConditionDependentPropertiesShaft item in shaft.conditionalInput)
                 {
                     item.EntrainedWaterMass.Amount = propeller.MassInAir.Amount * 0.2;
