@@ -605,9 +605,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                                     var resultIndex = groupBearing.Index - 1;
                                     // The group total reads _bearingLoads by bearing index, so it
                                     // expects 1-based bearing indexes that match the order in
-                                    // which the first pass added its bearings; later passes still
-                                    // sum the first pass's loads.
-                                    totalLoad += _bearingLoads[resultIndex];
+                                    // which each pass added its bearings; each pass starts
+                                    // numBearings loads after the previous one.
+                                    totalLoad += _bearingLoads[i * numBearings + resultIndex];
                                 }
                                 double groupProjectedArea = bg.AreaProjected.ConvertTo(Area.MeterSquared);
                                 double tNominalPressure = totalLoad / groupProjectedArea;
