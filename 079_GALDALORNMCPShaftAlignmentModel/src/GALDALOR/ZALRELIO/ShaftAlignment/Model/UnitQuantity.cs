@@ -471,7 +471,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
         /// <returns></returns>
         public double LengthSmallUId(double val)
         {
-                return Convert.ToDouble(LengthSmallUI(val));
+                return Convert.ToDouble(LengthSmallUI(val), CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// Method to convert database to ui value of density
@@ -504,12 +504,11 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
         /// <returns></returns>
         public double DensityUId(double val)
         {
-            return Convert.ToDouble(DensityUI(val));
+            return Convert.ToDouble(DensityUI(val), CultureInfo.InvariantCulture);
         }
 
         /// <summary>
-        /// Converts from mm to the large length unit. Unlike the small length, "ft" is not accepted
-        /// here and throws, even though GetLengthUnits lists it.
+        /// Converts from mm to the large length unit.
         /// </summary>
         public string LengthLargeUI(double val)
         {
@@ -526,6 +525,10 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
             {
                 returnVal = val / 25.4;
             }
+            else if (_lengthLargeUnit == "ft")
+            {
+                returnVal = val / 304.8;
+            }
             else
             {
                 throw new Exception("Length unit [" + _lengthLargeUnit + "] not supported");
@@ -534,7 +537,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
         }
         public double LengthLargeUId(double val)
         {
-            return Convert.ToDouble(LengthLargeUI(val));
+            return Convert.ToDouble(LengthLargeUI(val), CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// Method to convert database to ui value of moment
@@ -572,9 +575,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
         /// <returns></returns>
         public double MomentUId(double val)
         {
-            // MomentUI returns invariant text, so the culture caveat noted at LengthSmallUId
-            // applies here as well.
-            return Convert.ToDouble(MomentUI(val));
+            // MomentUI returns invariant text, so it is parsed with the invariant culture, as at
+            // LengthSmallUId.
+            return Convert.ToDouble(MomentUI(val), CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// Method to convert database to ui value of stiffness
@@ -612,7 +615,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
         /// <returns></returns>
         public double StiffnessUId(double val)
         {
-            return Convert.ToDouble(StiffnessUI(val));
+            return Convert.ToDouble(StiffnessUI(val), CultureInfo.InvariantCulture);
         }
 
         public string BendingStiffnessUI(double val)
@@ -635,7 +638,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
 
         public double BendingStiffnessUId(double val)
         {
-            return Convert.ToDouble(BendingStiffnessUI(val));
+            return Convert.ToDouble(BendingStiffnessUI(val), CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// Method to convert database to ui value of reaction influence number
@@ -670,7 +673,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
         /// <returns></returns>
         public double ReactionInfluenceNumberUId(double val)
         {
-            return Convert.ToDouble(ReactionInfluenceNumberUI(val));
+            return Convert.ToDouble(ReactionInfluenceNumberUI(val), CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -818,7 +821,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
         /// <returns></returns>
         public double MassUId(double val)
         {
-            return Convert.ToDouble(MassUI(val));
+            return Convert.ToDouble(MassUI(val), CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// Method to convert database to ui value of moment of inertia
@@ -849,7 +852,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
         /// <returns></returns>
         public double InertiaUId(double val)
         {
-            return Convert.ToDouble(InertiaUI(val));
+            return Convert.ToDouble(InertiaUI(val), CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// Method to convert ui to database value of mass moment of inertia
@@ -1026,7 +1029,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
 
         public double SlopeUId(double val)
         {
-            return Convert.ToDouble(SlopeUI(val));
+            return Convert.ToDouble(SlopeUI(val), CultureInfo.InvariantCulture);
         }
 
         /// <summary>
