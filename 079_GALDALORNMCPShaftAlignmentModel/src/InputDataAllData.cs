@@ -1037,7 +1037,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                                         // The offset is read only where a support exists in that
                                         // condition; otherwise zero is shown to keep the columns
                                         // aligned.
-                                        string display = shaftF.HasTempSupport(this._ocs.ElementAt(oc)) ? UnitSettingMgr.GetDisplayNumber(shaftF.conditionalInput[oc].TemporarySupportOffset, "Length (very small)").Trim().PadRight(12) : UnitSettingMgr.GetDisplayNumber(0 * Length.Meter, "Length (very small)").Trim().PadRight(12);
+                                        string display = shaftF.HasTempSupport(this._ocs.ElementAt(oc)) ? UnitSettingMgr.GetDisplayNumber(shaftF.conditionalInput[shaftF.ConditionalInputIndex(this._ocs.ElementAt(oc))].TemporarySupportOffset, "Length (very small)").Trim().PadRight(12) : UnitSettingMgr.GetDisplayNumber(0 * Length.Meter, "Length (very small)").Trim().PadRight(12);
                                         sbVerification.Append(display);
                                     }
                                 }
