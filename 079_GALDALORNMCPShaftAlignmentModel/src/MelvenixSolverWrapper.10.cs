@@ -333,9 +333,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                                         // node's, so columns are filtered only by contact.
                                         if (isContactingList[rightIndex] && !(gapNode.BoundaryCondition[1].SpringStiffness < 0) && _dataModel.RIN != null)
                                         {
-                                            // RIN is indexed by bearing order i and j, while
-                                            // contact is looked up by gap node index.
-                                            streamWriter.Write(_dataModel.RIN[i, j].ToString(NumberFormatInfo.InvariantInfo) + " ");
+                                            // RIN and contact are both looked up by gap node
+                                            // index.
+                                            streamWriter.Write(_dataModel.RIN[index, rightIndex].ToString(NumberFormatInfo.InvariantInfo) + " ");
                                         }
                                     }
                                 }
@@ -677,9 +677,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                             var clearanceStbd = (0.5 * totalClearance) - (offset - horizontalCompression - horizontalDeflection);
                             var clearancePort = totalClearance - clearanceStbd;
 
-                            // The four clearance values use the current culture, unlike the other
-                            // attributes, which use the invariant culture.
-                            streamWriter.WriteLine("<Bearing Description=\"" + bearingDescription + "\" Position=\"" + position + "\" Clearance=\"" + totalClearanceString + "\" LoadV=\"" + verticalReactionString + "\" LoadH=\"" + horizontalReactionString + "\" OffsetV=\"" + offsetVString + "\" OffsetH=\"" + offsetString + "\" DeflectionV=\"" + verticalDeflectionString + "\" DeflectionH=\"" + horizontalDeflectionString + "\" ClearanceBottom=\"" + clearanceBottom.ToString() + "\" ClearanceTop=\"" + clearanceTop.ToString() + "\" ClearancePort=\"" + clearancePort.ToString() + "\" ClearanceStbd=\"" + clearanceStbd.ToString() + "\" />");
+                            // The four clearance values use the invariant culture, like the other
+                            // attributes.
+                            streamWriter.WriteLine("<Bearing Description=\"" + bearingDescription + "\" Position=\"" + position + "\" Clearance=\"" + totalClearanceString + "\" LoadV=\"" + verticalReactionString + "\" LoadH=\"" + horizontalReactionString + "\" OffsetV=\"" + offsetVString + "\" OffsetH=\"" + offsetString + "\" DeflectionV=\"" + verticalDeflectionString + "\" DeflectionH=\"" + horizontalDeflectionString + "\" ClearanceBottom=\"" + clearanceBottom.ToString(CultureInfo.InvariantCulture) + "\" ClearanceTop=\"" + clearanceTop.ToString(CultureInfo.InvariantCulture) + "\" ClearancePort=\"" + clearancePort.ToString(CultureInfo.InvariantCulture) + "\" ClearanceStbd=\"" + clearanceStbd.ToString(CultureInfo.InvariantCulture) + "\" />");
                             count++;
                         }
                     }
