@@ -354,8 +354,8 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                         {
                             // Units are converted for the chart: axial position from m to mm and
                             // pressure from Pa to bar (divided by 1e5). These ToString calls use
-                            // the current culture, unlike the other outputs.
-                            sw.WriteLine("<Point X=\"" + (2 * i).ToString() + "\" Y=\"" + (presentZPosition * 1000).ToString() + "\" Z=\"" + (pressures[i, j] / 100000).ToString() + "\" />");
+                            // the invariant culture, like the other outputs.
+                            sw.WriteLine("<Point X=\"" + (2 * i).ToString(CultureInfo.InvariantCulture) + "\" Y=\"" + (presentZPosition * 1000).ToString(CultureInfo.InvariantCulture) + "\" Z=\"" + (pressures[i, j] / 100000).ToString(CultureInfo.InvariantCulture) + "\" />");
                             // The step is BearingLength/31, so the last point falls at 30/31 of
                             // the length, not at the full length.
                             presentZPosition = presentZPosition + estimatedBearingLength / 31;
