@@ -462,15 +462,15 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
             if (index > 0)
                 prevDiameterOuter = _dataModel.ElementsByPosition[index - 1].DiameterOuterFwd.Amount;
 
-            var v = skf.Length.Amount * (Math.PI / 4 * (Math.Pow(skf.DiameterOuterAft.Amount, 2) - Math.Pow(prevDiameterOuter, 2))) * skf.MaterialProperties.Density.Amount * BeamFiniteElementAnalysis.G;
+            var v = skf.Length.Amount * (Math.PI / 4 * (Math.Pow(skf.DiameterOuterAft.Amount, 2) - Math.Pow(prevDiameterOuter, 2))) * (skf.MaterialProperties != null ? skf.MaterialProperties.Density.Amount : ((Density)MaterialProperties.DefaultDensity).Amount) * BeamFiniteElementAnalysis.G;
             massLoad = -v;
             // The load acts at mid-length of the fit, moved by Shift.
             actingPosition = skf.PositionFwd.Amount - 0.5 * skf.Length.Amount + skf.Shift.Amount;
 
             var r1 = Math.Round(actingPosition, 6);
-            // If the shift moves the acting point to or beyond the far end of the fit, the value 0
-            // is returned instead. The caller then spreads the weight over nearby nodes. Both
-            // values are rounded to 6 decimals so that boundary points compare equal.
+            // While the shifted acting point stays within the fit, the value 0 is returned instead:
+            // the fit's own tie node then takes the weight. Only a point beyond the fit's ends is
+            // returned. Both values are rounded to 6 decimals so that boundary points compare equal.
             if (skf.Shift.Amount < 0 && r1 >= Math.Round(skf.Position.Amount, 6) ||
                 skf.Shift.Amount > 0 && r1 <= Math.Round(skf.PositionFwd.Amount, 6))
             {
