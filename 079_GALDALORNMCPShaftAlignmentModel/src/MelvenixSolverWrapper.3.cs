@@ -536,7 +536,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                         var kry = joint.BendingStiffness.ConvertTo(RotationalStiffness.NewtonMeterPerRadian);
                         var beam = new JointBeam(previousNode, currentNode, element1Crosssec, material, direction, kx, kry);
                         alignmentData.BeamList.Add(beam);
-                        currentNode.ExternalForce[1, 0] = externalLoadVertical;
+                        currentNode.ExternalForce[1, 0] = gravity + externalLoadVertical;
                         currentNode.ExternalForce[2, 0] = externalLoadHorizontal;
                         currentNode.ExternalForce[4, 0] = externalMomentHorizontal;
                         currentNode.ExternalForce[5, 0] = externalMomentVertical;
