@@ -192,21 +192,18 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                                     var beamBefore = solver.BeamList.FirstOrDefault(b => b.EndNode == originalNode);
                                     var beamAfter = solver.BeamList.FirstOrDefault(b => b.StartNode == originalNode);
                                     // A node without a beam on both sides is not replaced. The
-                                    // continue also skips applying the pull to it in this
-                                    // iteration.
-                                    if (beamBefore == null || beamAfter == null)
+                                    // pull is still applied to it in this iteration.
+                                    if (beamBefore != null && beamAfter != null)
                                     {
-                                        continue;
+                                        // The gap node's radius is half the air gap, centred on the
+                                        // balance offsets, so further movement is resisted as contact
+                                        // with the stator.
+                                        var gapNode = new NodeWithRadialGap(new Coordinate(solver.NodeList[nodeIndex].Coordinate.X, 0, 0), dicMovementTolrance[nodeIndex] / 2, CoordinateAxis.X, 0, 0, dicNodesDisplancementReal[nodeIndex], dicNodesDisplancementHReal[nodeIndex]) { Id = 10001 };
+                                        solver.NodeList.RemoveAt(nodeIndex);
+                                        solver.NodeList.Insert(nodeIndex, gapNode);
+                                        beamBefore.EndNode = gapNode;
+                                        beamAfter.StartNode = gapNode;
                                     }
-
-                                    // The gap node's radius is half the air gap, centred on the
-                                    // balance offsets, so further movement is resisted as contact
-                                    // with the stator.
-                                    var gapNode = new NodeWithRadialGap(new Coordinate(solver.NodeList[nodeIndex].Coordinate.X, 0, 0), dicMovementTolrance[nodeIndex] / 2, CoordinateAxis.X, 0, 0, dicNodesDisplancementReal[nodeIndex], dicNodesDisplancementHReal[nodeIndex]) { Id = 10001 };
-                                    solver.NodeList.RemoveAt(nodeIndex);
-                                    solver.NodeList.Insert(nodeIndex, gapNode);
-                                    beamBefore.EndNode = gapNode;
-                                    beamAfter.StartNode = gapNode;
                                 }
                             }
 
@@ -416,8 +413,8 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                                     else
                                     {
                                         // Jacking zeroes the horizontal load at the node. It is
-                                        // restored to 0 afterwards, not to its earlier value.
-                                        dicNodesForceH.Add(i, 0);
+                                        // restored to its earlier value afterwards.
+                                        dicNodesForceH.Add(i, solver.NodeList[i].ExternalForce[2, 0]);
                                         dicNodesDisplancementH.Add(i, 0);
                                         dicMagnticForceH.Add(i, 0);
                                         solver.NodeList[i].ExternalForce[2, 0] = 0;
