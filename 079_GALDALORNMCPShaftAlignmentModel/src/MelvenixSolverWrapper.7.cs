@@ -227,6 +227,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
 
                             // Only the quantities listed here are stored for each section. The
                             // file line above also carries the position.
+                            this.VerticalPlaneShaftSection.Positions.Add(s.BeamPointCoordinate[0].X);
                             this.VerticalPlaneShaftSection.Deflections.Add(s.BeamPointDisplacement[0].DeltaY);
                             this.VerticalPlaneShaftSection.Slopes.Add(s.BeamPointSlopeZ[0]);
                             this.VerticalPlaneShaftSection.Moments.Add(s.BeamPointBendingMomentZ[0]);
@@ -249,6 +250,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                                         + @""" ShearStress=""" + (-s.BeamPointShearStressY[i]).ToString(CultureInfo.InvariantCulture)
                                         + @""" />");
 
+                            this.VerticalPlaneShaftSection.Positions.Add(s.BeamPointCoordinate[i].X);
                             this.VerticalPlaneShaftSection.Deflections.Add(s.BeamPointDisplacement[i].DeltaY);
                             this.VerticalPlaneShaftSection.Slopes.Add(s.BeamPointSlopeZ[i]);
                             this.VerticalPlaneShaftSection.Moments.Add(s.BeamPointBendingMomentZ[i]);
