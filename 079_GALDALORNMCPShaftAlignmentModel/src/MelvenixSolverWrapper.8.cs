@@ -49,6 +49,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                         double slopeChangePositionStart = Double.NaN;   // Coordinate of the slope change point
 
                         double deltaYAtSlopeChangePointStart = 0;    // Deflection at the slope change point
+                        double thetaYAtSlopeChangePointStart = 0;    // Rotation at the slope change point
                         int slopeChangeIndex = bearingGroup.SlopeChangeIndex;
 
                         Bearing firstBearing = bearingGroup.Bearings[0];
@@ -100,6 +101,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                                 && IsSamePosition(beam.StartNode.Coordinate.X, slopeChangePositionStart))
                             {
                                 deltaYAtSlopeChangePointStart = beam.StartNode.Displacement[1, 0];
+                                thetaYAtSlopeChangePointStart = beam.StartNode.Displacement[5, 0];
                             }
 
                             // Only beams lying wholly between the aft and fwd ends contribute
@@ -182,9 +184,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                             // For the second segment
                             if (Math.Abs(positionEnd - slopeChangePositionStart) > 1e-08)
                             {
-                                // In non-nominal mode the forward segment also starts from the aft
-                                // end rotation, not from the rotation at the slope change point.
-                                double actualShaftSlope = thetaYAtAftEnd * 1000;
+                                // In non-nominal mode the forward segment starts from the rotation
+                                // at the slope change point.
+                                double actualShaftSlope = thetaYAtSlopeChangePointStart * 1000;
                                 if (bearingGroup.ShaftSlopeDefinition == EnumHelper.Description(ShaftSlopeDefinitionEnum.NominalShaftSlope))
                                 {
                                     actualShaftSlope = (deltaYAtFwdEnd - deltaYAtSlopeChangePointStart) / (positionEnd - slopeChangePositionStart) * 1000;
