@@ -290,7 +290,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                         {
                             ConstraintType = lpsolve_constr_types.LE,
                             LeftSide = (A2kp1_iMat - A2k_iMat) as Matrix,
-                            RightSide = maxSlope_k * L_k - secDataBase2k + secDataBase2kp1
+                            RightSide = maxSlope_k * L_k + secDataBase2k - secDataBase2kp1
                         };
                         opKList.Add(less2);
                     }
@@ -702,9 +702,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                     }
                     else if (notLineFirstBearingIndex < bearingCount - 1)
                     {
-                        // The condition tests AllowInclination being true, while the message says
-                        // false. The wording is kept as it stands.
-                        if (notLineFirstBearingIndex == 0 && _dataModel.Bearings[notLineFirstBearingIndex].AllowInclination)
+                        // The condition tests AllowInclination being false, as the message says.
+                        // The wording is kept as it stands.
+                        if (notLineFirstBearingIndex == 0 && !_dataModel.Bearings[notLineFirstBearingIndex].AllowInclination)
                         {
                             legalCheck = false;
                             _logger.Log(" Bearing 1 has true BearingsOnLine property, but AllowInclination is false.", LogCategory.Error);
@@ -998,9 +998,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                             }
                             // This adds back half the clearance plus wear, which the reference
                             // subtracted, so the reported centre offsets match the bearing-surface
-                            // convention. It is added even when offsets are measured from the
+                            // convention. Clearance is left out when offsets are measured from the
                             // shaft centre.
-                            node.RadialGapCenterOffset[0] += 0.5 * (bi.Clearance.ConvertTo(Length.Meter) + wear_i);
+                            node.RadialGapCenterOffset[0] += 0.5 * ((_dataModel.UseShaftCenterAsBearingVerticalOffsetRef ? 0.0 : bi.Clearance.ConvertTo(Length.Meter)) + wear_i);
                         }
 
                         #region Output
