@@ -347,8 +347,9 @@ public partial class MelvenixSolverWrapper
                     var reachTopBearingId = -1;
                     do
                     {
-                        // A contact event in the previous pass makes this pass the last one.
-                        if (chosenBearingReachTop || chosenMagneticReachBottom)
+                        // A rotor contact, or a bearing top contact without calculation after
+                        // reaching the top, in the previous pass makes this pass the last one.
+                        if ((chosenBearingReachTop && !jackingNode.CalculateAfterReachTop) || chosenMagneticReachBottom)
                         {
                             chosenMagneticReachBottomLast = true;
                         }
@@ -615,10 +616,12 @@ public partial class MelvenixSolverWrapper
                             if (iniDicMagneticJackHeight.Count > 0)
                             {
                                 // A rotor contact that happens within this step overrides any
-                                // bearing top or bottom event.
+                                // bearing event.
                                 chosenMagneticReachBottom = true;
                                 chosenBearingGetNegClearance = false;
                                 chosenBearingReachTop = false;
+                                unloadThisCycle = false;
+                                showResultThisCycle = false;
 
                                 jackUpValue = iniDicMagneticJackHeight.Values.Min();
                                 // The index is recovered by value with a 1e-10 tolerance, so two
@@ -1048,7 +1051,7 @@ public partial class MelvenixSolverWrapper
                         for (int i = 0; i < jackSequenceNameRecord.Count; i++)
                         {
                             loadSequence = jackSequenceNameRecord[i];
-                            resultSw2.WriteLine("<Point JackIndex=\"" + (iJ + 1).ToString(CultureInfo.InvariantCulture) + "\" X=\"" + jackLoadRecord[i].ToString("F15") + "\" Y=\"" + jackUpRecord[i].ToString("F15") + "\" JackSequence=\"" + loadSequence + "\" />");
+                            resultSw2.WriteLine("<Point JackIndex=\"" + (iJ + 1).ToString(CultureInfo.InvariantCulture) + "\" X=\"" + jackLoadRecord[i].ToString("F15", CultureInfo.InvariantCulture) + "\" Y=\"" + jackUpRecord[i].ToString("F15", CultureInfo.InvariantCulture) + "\" JackSequence=\"" + loadSequence + "\" />");
                         }
 
                         jackResult.JackUpSequence.Add(iJ + 1, jackUpRecord);
