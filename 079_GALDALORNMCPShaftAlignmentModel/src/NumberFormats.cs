@@ -247,6 +247,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
             this._formats.Add(new Format(NumberFormatTypes.Stress, "Stress", 0, false));
             this._formats.Add(new Format(NumberFormatTypes.Pressure, "Bearing pressures", 3, false));
             this._formats.Add(new Format(NumberFormatTypes.Mass, "Masses", 1, false));
+            this._formats.Add(new Format(NumberFormatTypes.Density, "Density", 0, false));
             this._formats.Add(new Format(NumberFormatTypes.Inertia, "Inertia", 1, false));
             this._formats.Add(new Format(NumberFormatTypes.Slope, "Shaft slope", 3, true));
 
