@@ -11,8 +11,8 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model {
         #region Fields
 
         /// <summary>
-        /// Upper bound on stored items. When it is 0, as with the parameterless constructor, the
-        /// trim step in AddChange removes each item right after it is added.
+        /// Upper bound on stored items. When it is 0, the trim step in AddChange removes each item
+        /// right after it is added. The parameterless constructor sets no practical bound.
         /// </summary>
         private readonly int _maxItems;
         /// <summary>
@@ -25,7 +25,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model {
         #endregion
 
         public ShaftModelHistory() {
-
+            this._maxItems = int.MaxValue;
         }
 
         public ShaftModelHistory(int maxItems) {
