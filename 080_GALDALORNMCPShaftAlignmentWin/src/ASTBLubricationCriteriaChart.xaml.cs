@@ -230,7 +230,7 @@ public partial class ASTBLubricationCriteriaChart : UserControl
             return null;
         }
 
-        using var stream = new MemoryStream();
+        var stream = new MemoryStream();
         var renderBmp =
             new RenderTargetBitmap((int)width * 3, (int)height * 3, 288, 288, PixelFormats.Default);
         renderBmp.Render(chart1);
@@ -239,8 +239,8 @@ public partial class ASTBLubricationCriteriaChart : UserControl
             Frames = { BitmapFrame.Create(renderBmp) }
         };
         encoder.Save(stream);
-        // Image.FromStream needs its stream to stay open for the image's lifetime, yet this stream
-        // is disposed on return.
+        // Image.FromStream needs its stream to stay open for the image's lifetime, so this stream
+        // is left open on return.
         return System.Drawing.Image.FromStream(stream);
     }
 
