@@ -296,9 +296,13 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                 }
                 Settings.Default.IsJumpToTiltFeature = dlgSlopeBearing.IsJumpToTiltFeature;
                 var targetBearingsOids = targetBearings.Select(bearing1 => bearing1.Oid).Cast<object>().ToList();
-                // The multiple-support flag is always written to the first bearing of the first
-                // group, whichever bearing was edited.
-                _dataModel.BearingGroups[0].Bearings[0].IsMultipleSupport = dlgSlopeBearing.IsMultipleSupportPoints;
+                // The multiple-support flag is written to the first bearing of the edited
+                // bearing's group, when that group exists.
+                var editedGroup = targetBearings.Count > 0 ? _dataModel.FindBearingGroup(targetBearings[0]) : null;
+                if (editedGroup != null && editedGroup.Bearings.Count > 0)
+                {
+                    editedGroup.Bearings[0].IsMultipleSupport = dlgSlopeBearing.IsMultipleSupportPoints;
+                }
 
                 // The geometry is refreshed before the selection is made, so the selection points
                 // at the rebuilt bearings.
