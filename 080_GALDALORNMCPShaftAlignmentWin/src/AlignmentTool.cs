@@ -543,6 +543,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                 _dataModel.CalculationCompleted += new CalculationCompletedEventHandler(_dataModel_CalculationCompleted);
 
                 InitializeUserInterface();
+                _dataloaded = true;
             }
 
             // Licence flags are read again on every entry rather than once, so a change to the
