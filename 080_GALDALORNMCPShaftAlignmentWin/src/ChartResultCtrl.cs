@@ -769,7 +769,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                         _showAnnotations = true;
                     }
                     int conditionIndex = conditions[0];
-                    if (_showGapsagAnnotations && tscbAnnotations.SelectedItem != null)
+                    if (_showGapsagAnnotations && tscbAnnotations.SelectedItem is int)
                     {
                         // A condition chosen in the annotation combo overrides the first selected
                         // condition as the source of the bearing clearance bands.
