@@ -262,9 +262,10 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win.Controller
                            ? GetModel().Propeller
                            : new Propeller(shaft.PositionFwd.Amount, 4.5, 1.21, 4, 8000,
                                            PropellerSkew.Skewed);
-            // The in-air mass is set to 14000 even on a reused propeller, so it overwrites the
-            // mass that propeller had.
-            item.MassInAir.Amount = 14000;
+            // The in-air mass is set to 14000 only on a new propeller, so a reused one keeps
+            // the mass it had.
+            if (!HasPropeller())
+                item.MassInAir.Amount = 14000;
             GetModel().AddPropeller(item, shaft);
             _undoRedoService.AddUndoRedoAction(new NewPropellerAction(GetModel(), item, shaft));
             return item;
