@@ -1,3 +1,4 @@
+using System.Globalization;
 using GALDALOR.NMCP.ShaftAlignment.Model;
 
 namespace GALDALOR.NMCP.ShaftAlignment.Win.Controller.UndoRedo
@@ -9,12 +10,12 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win.Controller.UndoRedo
         internal NewFlangeAction(DataModel dataModel, Shaft shaft,double position)
         {
             // The declaration must come before the AddShaft line, which refers to the variable by
-            // ScriptableName. Numbers go through string.Format, so they use the current culture's
-            // decimal separator.
-            _script += string.Format("var {0} = new Flange() {{ Length={1}; DiameterOuterAft={2}; DiameterOuterFwd={3}; DiameterInner={4} }};\r\n",  shaft.ScriptableName, shaft.Length, shaft.DiameterOuterAft, shaft.DiameterOuterFwd, shaft.DiameterInner);
+            // ScriptableName. Numbers go through string.Format with the invariant culture, so they
+            // always use a period as decimal separator.
+            _script += string.Format(CultureInfo.InvariantCulture, "var {0} = new Flange() {{ Length={1}; DiameterOuterAft={2}; DiameterOuterFwd={3}; DiameterInner={4} }};\r\n",  shaft.ScriptableName, shaft.Length, shaft.DiameterOuterAft, shaft.DiameterOuterFwd, shaft.DiameterInner);
             // No trailing line break is added, so the caller decides how lines of separate actions
             // are joined.
-            _script += string.Format("{0}.AddShaft({1}, {2});", dataModel.ScriptableName, shaft.ScriptableName, position) ;
+            _script += string.Format(CultureInfo.InvariantCulture, "{0}.AddShaft({1}, {2});", dataModel.ScriptableName, shaft.ScriptableName, position) ;
         }
 
         public override string Script()
