@@ -29,7 +29,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win.Controller.UndoRedo
             // the script literal is valid JavaScript.
             string assignmentString = (newValue is string)
                                           ? "\"" + newValue.ToString().Replace("\\", "\\\\").Replace("\"", "\\\"") + "\""
-                                          : (newValue is bool) ? newValue.ToString().ToLower() : newValue.ToString();
+                                          : (newValue is bool) ? newValue.ToString().ToLower() : System.Convert.ToString(newValue, System.Globalization.CultureInfo.InvariantCulture);
             // Enums are qualified with their type name, e.g. PropellerSkew.Skewed.
             if (newValue.GetType().IsEnum)
             {
