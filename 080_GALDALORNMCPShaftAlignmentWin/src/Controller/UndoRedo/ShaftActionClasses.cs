@@ -1,3 +1,4 @@
+using System.Globalization;
 using GALDALOR.NMCP.Common.Core.Interface;
 using GALDALOR.NMCP.ShaftAlignment.Model;
 
@@ -13,8 +14,8 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win.Controller.UndoRedo
         /// </summary>
         internal NewShaftAction(DataModel dataModel, Shaft shaft, double position)
         {
-            _script += string.Format("var {0} = new Shaft() {{ Length={1}; DiameterOuterAft={2}; DiameterOuterFwd={3}; DiameterInner={4} }};\r\n", shaft.ScriptableName, shaft.Length, shaft.DiameterOuterAft, shaft.DiameterOuterFwd, shaft.DiameterInner);
-            _script += string.Format("{0}.AddShaft({1}, {2});", dataModel.ScriptableName, shaft.ScriptableName, position);
+            _script += string.Format(CultureInfo.InvariantCulture, "var {0} = new Shaft() {{ Length={1}; DiameterOuterAft={2}; DiameterOuterFwd={3}; DiameterInner={4} }};\r\n", shaft.ScriptableName, shaft.Length, shaft.DiameterOuterAft, shaft.DiameterOuterFwd, shaft.DiameterInner);
+            _script += string.Format(CultureInfo.InvariantCulture, "{0}.AddShaft({1}, {2});", dataModel.ScriptableName, shaft.ScriptableName, position);
         }
 
         public override string Script()
