@@ -253,7 +253,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
         {
             // The Reset button is made visible only by the parameterless constructor, where _mp is
             // null, so the reload below takes the defaults branch.
-            Properties.Settings.Default.Reset();
+            Model.Properties.Settings.Default.Reset();
             this.LoadSettings();
         }
 
