@@ -582,25 +582,25 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
             for (int i = 0; i < lstCharts.CheckedItems.Count; i++)
             {
                 ResultReport result = (ResultReport)lstCharts.CheckedItems[i];
-                // Each early return here leaves the whole method, not just this item. Later
-                // charts, every text result and StoreResultsCheckedState are then skipped.
+                // Each early continue here skips only this item. Later charts, every text result
+                // and StoreResultsCheckedState still run.
                 if (result == null)
                 {
-                    return;
+                    continue;
                 }
 
                 string resultName = result.ResultName;
                 if (string.IsNullOrEmpty(resultName))
                 {
-                    return;
+                    continue;
                 }
 
                 int oci = result.OperatingConditionIndex;
                 // Indices are one-based: the lists below are read at oci - 1, so condition 3 maps
-                // to element 2. Index -1 and 0 stop here.
+                // to element 2. Index -1 and 0 are skipped here.
                 if (oci <= 0)
                 {
-                    return;
+                    continue;
                 }
                 List<int> indices = new List<int>();
                 indices.Add(oci);
