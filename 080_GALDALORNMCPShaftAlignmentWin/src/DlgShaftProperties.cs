@@ -113,6 +113,23 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
             return result;
         }
 
+        private bool CheckDiameterValues()
+        {
+            double diameterInner = numDiamInner.Value;
+            double diameterOuterFwd = numDiamOuterFwd.Value;
+            double diameterOuterAft = numDiamOuterAft.Value;
+            bool result = CheckBelowZero(diameterInner, "Diameter inner");
+            result = result && CheckBelowZero(diameterOuterFwd, "Diameter outer forward");
+            result = result && CheckBelowOrEqualZero(diameterOuterAft, "Diameter outer Aft");
+            var minOuterDiam = (diameterOuterAft > diameterOuterFwd) ? diameterOuterFwd : diameterOuterAft;
+            if (result && diameterInner >= minOuterDiam)
+            {
+                MessageBox.Show("Inner diameter should not be higher than outer diameter", "Assign inner diameter value", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                result = false;
+            }
+            return result;
+        }
+
         private static bool CheckBelowOrEqualZero(double val, string msg)
         {
             bool result = true;
@@ -137,9 +154,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
 
         private void numLength_Leave(object sender, EventArgs e)
         {
-            // CheckInputValue checks every field, so this field is reset when any check fails, not
-            // only its own.
-            if (!CheckInputValue())
+            // Only this field's own value is checked, so it is reset only when its own check
+            // fails.
+            if (!CheckBelowOrEqualZero(numLength.Value, "Length"))
             {
                 numLength.Value = 1;
                 numLength.Invalidate();
@@ -148,7 +165,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
 
         private void numDiamOuterAft_Leave(object sender, EventArgs e)
         {
-            if (!CheckInputValue())
+            if (!CheckDiameterValues())
             {
                 // Resets the outer diameter to one more than the inner so the diameter test
                 // passes. With inner 200 it becomes 201; with inner 1 or less it becomes 1.
@@ -160,7 +177,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
 
         private void numDiamOuterFwd_Leave(object sender, EventArgs e)
         {
-            if (!CheckInputValue())
+            if (!CheckDiameterValues())
             {
                 double val = (numDiamInner.Value > 1) ? numDiamInner.Value + 1 : 1;
                 numDiamOuterFwd.Value = val;
@@ -170,7 +187,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
 
         private void numMassConcentrated_Leave(object sender, EventArgs e)
         {
-            if (!CheckInputValue())
+            if (!CheckBelowZero(numMassConcentrated.Value, "Mass"))
             {
                 numMassConcentrated.Value = 0;
                 numMassConcentrated.Invalidate();
@@ -179,7 +196,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
 
         private void numMass_Leave(object sender, EventArgs e)
         {
-            if (!CheckInputValue())
+            if (!CheckBelowZero(numMass.Value, "Mass (by geometry)"))
             {
                 numMass.Value = 0;
                 numMass.Invalidate();
@@ -188,7 +205,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
 
         private void numDiamInner_Leave(object sender, EventArgs e)
         {
-            if (!CheckInputValue())
+            if (!CheckDiameterValues())
             {
                 numDiamInner.Value = 0;
                 numDiamInner.Invalidate();
