@@ -84,7 +84,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
       this.dgvUnitSettings.AllowUserToAddRows = false;
       this.dgvUnitSettings.AllowUserToDeleteRows = false;
       this.dgvUnitSettings.AutoGenerateColumns = false;
-      this.dgvUnitSettings.Dock = System.Windows.Forms.DockStyle.Fill;
+      this.dgvUnitSettings.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
       this.dgvUnitSettings.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.Fill;
       columnHeaderStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
       columnHeaderStyle.BackColor = System.Drawing.SystemColors.Control;
