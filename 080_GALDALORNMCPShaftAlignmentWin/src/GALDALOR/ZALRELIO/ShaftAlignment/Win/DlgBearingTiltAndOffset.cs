@@ -244,9 +244,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                 _adjustBearingsOffset[i] = UnitSettingMgr.GetDisplayAmount(lstBearings[i].OffsetVertical.Amount * Length.Meter, "Length (very small)");
             }
             var values = new object[_astbWithChamfering ? 6 : 2];
-            // These arrays need at least two facade entries; fewer would give a negative length.
-            var originalOffsetExChamferingPoint = new double[_originalBearingOffset.Length - 2];
-            var adjustedOffsetExChamferingPoint = new double[_adjustBearingsOffset.Length - 2];
+            // These arrays are only filled with chamfering, where the two end points are present.
+            var originalOffsetExChamferingPoint = new double[_astbWithChamfering ? _originalBearingOffset.Length - 2 : 0];
+            var adjustedOffsetExChamferingPoint = new double[_astbWithChamfering ? _adjustBearingsOffset.Length - 2 : 0];
             if (_astbWithChamfering)
             {
                 var count = _adjustBearingsOffset.Length;
