@@ -59,9 +59,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                     {
                         // The file's Y attribute becomes the chart's X and the file's X becomes
                         // the chart's Y; the crosstab below uses these swapped names.
-                        var x = Convert.ToDouble(xmlNode.Attributes["Y"].Value);
-                        var y = Convert.ToDouble(xmlNode.Attributes["X"].Value);
-                        var z = Convert.ToDouble(xmlNode.Attributes["Z"].Value);
+                        var x = Convert.ToDouble(xmlNode.Attributes["Y"].Value, CultureInfo.InvariantCulture);
+                        var y = Convert.ToDouble(xmlNode.Attributes["X"].Value, CultureInfo.InvariantCulture);
+                        var z = Convert.ToDouble(xmlNode.Attributes["Z"].Value, CultureInfo.InvariantCulture);
                         // The file value is multiplied by 1e5 and taken as pascals, then converted
                         // to the user's pressure unit. For example, 2.5 becomes 250000 Pa before
                         // conversion.
@@ -199,8 +199,10 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
 
                 // The PNG is read back into a System.Drawing image so the caller can save it as
                 // BMP.
-                var img = System.Drawing.Image.FromStream(ms);
-                return img;
+                using (var img = System.Drawing.Image.FromStream(ms))
+                {
+                    return new System.Drawing.Bitmap(img);
+                }
             }
         }
 
