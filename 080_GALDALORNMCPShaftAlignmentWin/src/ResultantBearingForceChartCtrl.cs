@@ -89,7 +89,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
 			// still reserves one row, because -1 / 5 truncates to 0.
 			GraphicHeight =LeftStartPosition + ChartRowHeight * ((_id.Count() - 1) / bearingsPerRow + 1) + ParameterExplanationHeight;
 
-			Invalidate();
+			Invalidate(true);
 		}
 
 		private void DrawHeadline(Graphics graphics)
