@@ -61,6 +61,8 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
         public void Initialize(Results newResults)
         {
             _results = newResults;
+            _savedCheckedConditionIndices = null;
+            checkedListBoxConditions.Items.Clear();
 
             if (_results != null)
                 UpdateUserInterface();
