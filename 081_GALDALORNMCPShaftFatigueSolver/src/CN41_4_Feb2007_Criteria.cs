@@ -422,9 +422,11 @@ namespace GALDALOR.NMCP.ShaftFatigue.Solver
             double MbLF = _dm.RotatingBendingMoment * 1.0e3;//N.mm
 
 
-            // Method 2 needs K1 and K3 only, because its high-cycle formula has no K2.
+            // Method 2 needs K1 and K3, because its high-cycle formula has no K2. A keyless
+            // shrink-fit edge uses the method 1 formulas and so also needs K2.
             if (SpecifiedDesignFactor &&
-                (_dm.K1_Simplified == 0 || _dm.K3_Simplified == 0))
+                (_dm.K1_Simplified == 0 || _dm.K3_Simplified == 0 ||
+                 (_dm.DesignFeature2 == "Shrink fit edge,keyless" && _dm.K2_Simplified == 0)))
             {
                 //nothing to do
                 return;
