@@ -679,8 +679,8 @@ namespace GALDALOR.NMCP.ShaftFatigue.Solver
             #region NC
             if (_dm.IsDirectCoupled)
             {
-                // Material treated as ordinary steel is checked here. The override below tests
-                // only MaterialType, so it still replaces Nc for such material.
+                // Material treated as ordinary steel is checked here. The override below also
+                // skips such material, so its entered Nc is kept.
                 if (_dm.MaterialType == "Ordinary steel" || _dm.IsTreatedAsOrdinarySteel)
                 {
                     if (_dm.Nc <= 0 || double.IsNaN(_dm.Nc))
@@ -694,7 +694,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Solver
             // entered. Ordinary steel needs a positive value from the user.
             if (_dm.IsDirectCoupled)
             {
-                if (_dm.MaterialType != "Ordinary steel")
+                if (_dm.MaterialType != "Ordinary steel" && !_dm.IsTreatedAsOrdinarySteel)
                 {
                     _dm.Nc = 100000;
                 }
