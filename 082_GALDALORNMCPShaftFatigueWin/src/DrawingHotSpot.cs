@@ -440,7 +440,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
                 if (_selected.Y > ((float)Height / Height) - _selected.Width / 2)
                     _selected.Y = ((float)Height / Height) - _selected.Width / 2;
 
-                OnMouseHover(new DrawingHotSpotEventArgs(_selected.GUID, _selected.X, _selected.Y, _nodes.IndexOf(_selected)));
+                OnMouseOver(new DrawingHotSpotEventArgs(_selected.GUID, _selected.X, _selected.Y, _nodes.IndexOf(_selected)));
                 // Updated after each accepted step so movement is applied incrementally.
                 _prevMouseLocation = e.Location;
                 Invalidate();
@@ -485,6 +485,8 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
                     e.Graphics.DrawLine(node.Selected ? NodeDottedLineSelectionPen : NodeDottedLinePen, minX + (d / 2), minY + (d), minX + (d / 2), minY + (d + dotLength));
 
                     // The font is d - 12 pixels tall; a 21 px circle gets a 9 px font.
+                    if (d - 12 <= 0)
+                        continue;
                     Font localFont = new Font("Arial", d - 12, FontStyle.Regular, GraphicsUnit.Pixel);
                     //tweak font size to get it as close to filling rectangle of graphic with strings typically 2 chars long.
                     SizeF Measure = e.Graphics.MeasureString(numberText, localFont);
