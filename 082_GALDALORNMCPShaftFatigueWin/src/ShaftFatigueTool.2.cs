@@ -688,14 +688,17 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
         private void radSpeedRatio_CheckedChanged(object sender, EventArgs e)
         {
             // The X axis is reset only while a chart is drawn. The choice itself is always saved
-            // to the model and the text report is rebuilt.
+            // to the model, and the text report is rebuilt when a case is selected.
             if (chartCalculateResult.Series.Count > 0)
             {
                 setAxisX(_currentCase);
             }
 
             _dataModel.CommonData.ShowRPMasXaxis = !radSpeedRatio.Checked;
-            SetTextResult(_currentCase);
+            if (_currentCase != null)
+            {
+                SetTextResult(_currentCase);
+            }
         }
         private void chkShowTorque_CheckedChanged(object sender, EventArgs e)
         {
