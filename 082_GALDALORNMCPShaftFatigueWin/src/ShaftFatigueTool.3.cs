@@ -49,7 +49,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
                         // Inner rows are compared with both neighbours. Example: with neighbours
                         // 10 and 20, any value from 10 to 20 inclusive of either end is rejected;
                         // 15 is accepted.
-                        if (e.RowIndex > 0 && e.RowIndex < dgvSpeedCases.RowCount - 1)
+                        if (e.RowIndex > 0 && e.RowIndex < speedCases.Count - 1)
                         {
                             if (value <= speedCases[e.RowIndex - 1].Speed ||
                                 value >= speedCases[e.RowIndex + 1].Speed)
@@ -61,15 +61,15 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
                         else if (e.RowIndex == 0)
                         {
                             // The first row has no lower neighbour, so zero is the lower bound and
-                            // zero itself is allowed. This branch reads row 1, so a one-row table
-                            // would throw here.
-                            if (value < 0 || value >= speedCases[e.RowIndex + 1].Speed)
+                            // zero itself is allowed. A one-row table is capped by the nominal
+                            // speed instead of by row 1.
+                            if (value < 0 || value >= (speedCases.Count > 1 ? speedCases[e.RowIndex + 1].Speed : _dataModel.CommonData.Speed))
                             {
                                 CanceldgvEdit();
                                 return;
                             }
                         }
-                        else if (e.RowIndex == dgvSpeedCases.RowCount - 1)
+                        else if (e.RowIndex == speedCases.Count - 1)
                         {
                             // The last row is capped by the nominal speed held in the common data
                             // instead of by a next row.
@@ -82,7 +82,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
                     // The ratio is speed over the nominal speed, so the last row must stay
                     // strictly below 1, which corresponds to the nominal speed itself.
                     case 2://speed ratio, n'=n/Nmax
-                        if (e.RowIndex > 0 && e.RowIndex < dgvSpeedCases.RowCount - 1)
+                        if (e.RowIndex > 0 && e.RowIndex < speedCases.Count - 1)
                         {
                             if (value <= speedCases[e.RowIndex - 1].SpeedRatio ||
                                 value >= speedCases[e.RowIndex + 1].SpeedRatio)
@@ -93,13 +93,13 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
                         }
                         else if (e.RowIndex == 0)
                         {
-                            if (value < 0 || value >= speedCases[e.RowIndex + 1].SpeedRatio)
+                            if (value < 0 || value >= (speedCases.Count > 1 ? speedCases[e.RowIndex + 1].SpeedRatio : 1d))
                             {
                                 CanceldgvEdit();
                                 return;
                             }
                         }
-                        else if (e.RowIndex == dgvSpeedCases.RowCount - 1)
+                        else if (e.RowIndex == speedCases.Count - 1)
                         {
                             if (value >= 1d || value <= speedCases[e.RowIndex - 1].SpeedRatio)
                             {
@@ -656,9 +656,9 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
             {
                 tabBladeFailure.Enabled = true; 
             }
-            else
+            else if (_currentCase != null)
             {
-                // This branch dereferences _currentCase without a null check.
+                // This branch only runs when a current case exists.
                 _currentCase.IsNeedModifySaftyFactor = false;
             }
         }
@@ -744,7 +744,8 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
                 }
                 else
                 {
-                    txtPeakTorque.Value = _currentCase.CommonData.IceClassDataShaft.IceBendingMomentOnPropellerShaft = originalMaxBendingMoment;
+                    _currentCase.CommonData.IceClassDataShaft.IceBendingMomentOnPropellerShaft = originalMaxBendingMoment;
+                    txtPeakTorque.Value = _currentCase.CommonData.IceClassDataShaft.IcePeakTorque;
                 }
 
                 iceDataBindingSource.ResetBindings(false);
