@@ -46,7 +46,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
                
             }
             // The wizard step is refreshed only when ice class data exists.
-            if (_dataModel.CommonData.IceClassDataShaft != null)
+            if (_dataModel != null && _dataModel.CommonData.IceClassDataShaft != null)
             {
                 wizardBaseInputData.UpdateUI(wizardBaseInputData.GetCurrentStep());
             }
