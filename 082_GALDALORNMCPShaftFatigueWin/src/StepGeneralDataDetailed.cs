@@ -213,6 +213,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
       this.WizardModel.ListWarningMessage.Clear();
       this.WizardModel.ShowErrorMessage = false;
       this.WizardModel.ShowWarningMessage = false;
+      this.WizardModel.ShowIceClassWarning = false;
 
       if (string.IsNullOrEmpty(this.WizardModel.MaterialType))
       {
