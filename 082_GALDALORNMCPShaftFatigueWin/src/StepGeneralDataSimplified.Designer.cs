@@ -334,7 +334,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
 			this.lblMb.TabIndex = 90;
 			this.lblMb.TabStop = false;
 			this.lblMb.Tooltip = "";
-			this.cmbParameterF.DataBindings.Add(new Binding("Text", this.dataModelBindingSource, "StainlessSteelType", true));
+			this.cmbParameterF.DataBindings.Add(new Binding("Text", this.dataModelBindingSource, "F_Simplified", true));
 			this.cmbParameterF.DropDownStyle = ComboBoxStyle.DropDownList;
 			this.cmbParameterF.FormattingEnabled = true;
 			this.cmbParameterF.Location = new Point(343, 71);
