@@ -225,7 +225,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
 
             if (WizardModel.IsDirectCoupled)
             {
-                if (this.WizardModel.MaterialType == "Ordinary steel")
+                if (this.WizardModel.MaterialType == "Ordinary steel" || this.WizardModel.IsTreatedAsOrdinarySteel)
                 {
                     // NaN must be tested separately because "Nc <= 0" is false for NaN.
                     if (WizardModel.Nc <= 0 || Double.IsNaN(WizardModel.Nc))
