@@ -126,16 +126,17 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
         /// </summary>
         public void GotoFirstStep()
         {
-            if (_listStepDetailed != null)
+            var steps = this.GetWizardSteps() ?? _listStepDetailed;
+            if (steps != null)
             {
-                if (_listStepDetailed.Count > 0)
+                if (steps.Count > 0)
                 {
                     // All three indices are reset so every method starts again at its first page.
                     _currentIndexDetailed = 0;
                     _currentIndexSimple = 0;
                     _currentIndex_IACS_UR_M33 = 0;
 
-                    GoToStep(_listStepDetailed[0]);
+                    GoToStep(steps[0]);
 
                 }
             }
