@@ -93,7 +93,6 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller
             // to them.
             stiffness.Init(inertia1, inertia2);
 
-            this._tvcDataModel.Add(stiffness);
             this._undoRedoService.TakeAction(new AddNewStiffnessAction(this._tvcDataModel, stiffness));
 
             List<Inertia> inertiaSet = new List<Inertia>
