@@ -81,6 +81,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller
         public void ChangePowerPercent(TvcDataModelData oldDataModel)
         {
             var changes = new StringBuilder();
+            var modeSelectionWritten = false;
 
             var cEls = Model.GetElements<IPowered>();
             foreach (Element e in cEls)
@@ -108,9 +109,10 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller
                     {
                         // The mode selection line is written once, ahead of the first power line,
                         // so replaying the script applies the values to the mode that was current.
-                        if (String.IsNullOrEmpty(changes.ToString()))
+                        if (!modeSelectionWritten)
                         {
-                            changes.AppendLine($"{Model.ScriptableName}.SelectOperatingMode({Model.CurrentOperatingMode.ScriptableName});");
+                            changes.Insert(0, $"{Model.ScriptableName}.SelectOperatingMode({Model.CurrentOperatingMode.ScriptableName});{Environment.NewLine}");
+                            modeSelectionWritten = true;
                         }
                     }
                     if (Math.Abs(po.PowerSetting - pn.PowerSetting) > 0.000001)
