@@ -31,7 +31,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller.UndoRedo
         {
             _dataModel = dataModel;
             // A clone keeps the element's script name from the time of the edit; SetValue finds
-            // the live element by that name.
+            // the live element by that name, unless the Name itself is the changed property.
             _element = element.Clone() as Element;
             _propertyName = propertyName;
             _oldValue = oldValue;
@@ -88,7 +88,14 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller.UndoRedo
         private void SetValue(object value)
         {
             Type type = _element.GetType();
-            Element element = TvcDataModelHelper.FindElementByScriptName(_dataModel, _element.ScriptableName);
+            // When Name is the changed property, the live element carries the other value after an
+            // undo or redo, and the clone's name on the first redo, which runs after the edit.
+            Element element = null;
+            if (_propertyName == "Name" && string.IsNullOrEmpty(_prefix))
+            {
+                element = TvcDataModelHelper.FindElementByScriptName(_dataModel, (Equals(value, _oldValue) ? _newValue : _oldValue) as string);
+            }
+            element = element ?? TvcDataModelHelper.FindElementByScriptName(_dataModel, _element.ScriptableName);
 
             // The model is only told about the change when the value was actually set.
             if (TvcDataModelHelper.SetValue(type, _propertyName, element, value))
