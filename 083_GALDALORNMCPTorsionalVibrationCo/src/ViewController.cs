@@ -25,6 +25,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller
 
         private int offsetIncrement;
 
+        private int controllerTransactionDepth;
+
         /// <summary>
         /// Initializes a new instance of the <see cref="ViewController"/> class.
         /// </summary>
@@ -306,13 +308,19 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller
             mergedInertia.X = primary.X;
             mergedInertia.Y = primary.Y;
 
-            // The merged inertia is added before the originals are removed, so the redirect
-            // actions below have a live target.
-            this._undoRedoService.TakeAction(new AddNewInertiaAction(this.Model, mergedInertia));
+            // A new merged inertia is added before the originals are removed, so the redirect
+            // actions below have a live target. A grouped target is already in the model and stays.
+            if (!hasGroup)
+            {
+                this._undoRedoService.TakeAction(new AddNewInertiaAction(this.Model, mergedInertia));
+            }
 
             foreach (Element element in selectedElements)
             {
-                this._undoRedoService.TakeAction(new RemoveElementAction(this.Model, element));
+                if (element != mergedInertia)
+                {
+                    this._undoRedoService.TakeAction(new RemoveElementAction(this.Model, element));
+                }
             }
 
             if (selectedElements.Count() == 2 && originalStiffness != null)
@@ -755,8 +763,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller
                 if (horizontal)
                 {
                     // The horizontal flag stacks the inertias vertically at primary.X, ordered by
-                    // Y with ties broken by index. The recorded script names the opposite
-                    // direction because AlignInertias maps the names back that way.
+                    // Y with ties broken by index. The recorded script names the same
+                    // direction, which AlignInertias maps back to this flag.
                     transformed.Sort((i1, i2) => i1.Y == i2.Y ? i1.Index.CompareTo(i2.Index) : i1.Y.CompareTo(i2.Y));
                     if (step == 0)
                     {
@@ -824,7 +832,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller
                     tvcDataModel,
                     string.Format(
                         "AlignInertias(AlignDirection.{0}, [{1}]);",
-                        horizontal ? "Vertical" : "Horizontal",
+                        horizontal ? "Horizontal" : "Vertical",
                         arrayIndexes));
             }
         }
@@ -907,19 +915,20 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller
             View.GetSelectedElement().OfType<Inertia>().Select(elem => elem as Element).ToList();
 
             // With no selection, all inertias are used, and the highest index is taken to detect
-            // gaps. This Max throws if the model has no inertias.
+            // gaps. With no inertias in the model the highest index is taken as 0.
             bool isNoElementSelected = selectedElement.Count == 0;
             int indexDifferenceOfAllInertia = 0;
 
             if (selectedElement.Count == 0)
             {
                 selectedElement = this.Model.GetElements<Inertia>();
-                indexDifferenceOfAllInertia = selectedElement.Max(inertia => inertia.Index);
+                indexDifferenceOfAllInertia = selectedElement.Select(inertia => inertia.Index).DefaultIfEmpty().Max();
             }
 
             if (selectedElement.Count > 1)
             {
                 Inertia firstInertia;
+                TvcDataModelData tvcDataModel = null;
                 try
                 {
                     bool? allMassLinked = TvcDataModelHelper.IsAllMassLinked(this.Model, selectedElement);
@@ -931,8 +940,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller
                     }
 
                     // The failure above happens before the batch opens. Any later NmcpException
-                    // leaves the handler detached and recording suppressed.
-                    TvcDataModelData tvcDataModel = this.BeginControllerTransaction();
+                    // ends the batch in the handler below.
+                    tvcDataModel = this.BeginControllerTransaction();
 
                     firstInertia = TvcDataModelHelper.FindFirstInertia(this.Model, selectedElement);
 
@@ -1054,6 +1063,11 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller
                 }
                 catch (Common.Core.NmcpException exception)
                 {
+                    if (tvcDataModel != null)
+                    {
+                        this.EndControllerTransaction(tvcDataModel, string.Empty);
+                    }
+
                     this._exceptionHandler.Handle(exception);
                 }
             }
@@ -1164,8 +1178,11 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller
         /// </summary>
         private TvcDataModelData BeginControllerTransaction()
         {
-            this.Model.DataModelChanged -= this.tvcDataModel_DataModelChanged;
-            this._undoRedoService.Suppress = true;
+            if (this.controllerTransactionDepth++ == 0)
+            {
+                this.Model.DataModelChanged -= this.tvcDataModel_DataModelChanged;
+                this._undoRedoService.Suppress = true;
+            }
 
             return this.Model.Data.Clone();
         }
@@ -1177,6 +1194,11 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller
         /// </summary>
         private void EndControllerTransaction(TvcDataModelData undoModel, string script)
         {
+            if (--this.controllerTransactionDepth > 0)
+            {
+                return;
+            }
+
             this._undoRedoService.Suppress = false;
             this.Model.DataModelChanged += this.tvcDataModel_DataModelChanged;
 
