@@ -312,12 +312,12 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
                     if (Utility.IsMixedFuelForMisfiring(om))
                     {
                         dgvLoadCases.Columns[10].Visible = false;
-                        // Row and list counts can differ while the binding is stale, so only
-                        // indexes valid in both are visited.
-                        int nCount = Math.Min(om.LoadCaseList.Count, dgvLoadCases.Rows.Count);
+                        // The mode's own list is visited, since the grid may still be bound to
+                        // another list or not bound yet.
+                        int nCount = om.LoadCaseList.Count;
                         for (int rowindex = 0; rowindex < nCount; rowindex++)
                         {
-                            LoadCase lc = dgvLoadCases.Rows[rowindex].DataBoundItem as LoadCase;
+                            LoadCase lc = om.LoadCaseList[rowindex];
                             if (lc == null)
                             {
                                 return;
