@@ -589,9 +589,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
                 }
                 catch (System.Exception ex)
                 {
-                    // Only the inner exception's message is shown, so an exception with no inner
-                    // exception throws again here.
-                    System.Windows.Forms.MessageBox.Show(ex.InnerException.Message, "Properties Window", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+                    // The inner exception's message is shown when there is one; otherwise the
+                    // exception's own message is shown.
+                    System.Windows.Forms.MessageBox.Show((ex.InnerException ?? ex).Message, "Properties Window", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                 }
             }
             else
@@ -783,9 +783,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
                             break;
                         }
                     }
-                    if (!bNeedTabFlag && this.SelectedGridItem.Parent.GridItems.Count != 0)
+                    if (!bNeedTabFlag && this.SelectedGridItem.Parent.GridItems.Count != 0 && this.SelectedGridItem.Parent.Parent != null)
                     {
-                        // Assumes the leaf sits two levels below a parent with its own parent, as
+                        // Applies when the leaf sits two levels below a parent with its own parent, as
                         // a property inside a category under the root.
                         for (int i = 0; i < this.SelectedGridItem.Parent.Parent.GridItems.Count; i++)
                         {
