@@ -69,8 +69,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
 			}
 			else
 			{
-				// Without a stored setting, edits go into this new instance only, plus the other
-				// engines that already have one.
+				// Without a stored setting, edits go into this new instance, which is attached to
+				// this engine when the edits are confirmed, plus the other engines that already have one.
 				_engineTuningModeSetting = new EngineTuningModeSetting();
 			}
 
@@ -98,6 +98,12 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
 
 			// The setting is already written and shared before this check runs, so the warning
 			// does not undo or block the save.
+			var ownProperties =
+				OperatingModeDependentProperties.GetProperties(_dieselEngine.OperatingModeDependentPropertieses, _om);
+			if (ownProperties != null)
+			{
+				ownProperties.TuningModeSetting = _engineTuningModeSetting;
+			}
 			ApplyTuningModeSettingToOtherEngines();
 
 			// Combo items hold enum descriptions, so the mode is compared by description text.
