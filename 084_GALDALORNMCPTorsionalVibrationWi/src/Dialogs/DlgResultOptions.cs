@@ -966,8 +966,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
                 tscbOrders.Items.Add("Synthesis");
                 if (ResultHelper.HasPropeller())
                 {
-                    var opModeIndex = tscbOperatingModes.SelectedIndex < 0 ? 0 : Convert.ToInt32(tscbOperatingModes.ToString().Trim().Substring(0, 1)) - 1;
-                    var loadCaseIndex = _togglingTscbOperatingModes && _reInitialzeTscbOrders ? FirstVisibleLoadCaseIndex() : Convert.ToInt32(tscbLoadCases.CheckedItems[0].ToString().Trim().Substring(0, 1)) - 1;
+                    var opModeIndex = tscbOperatingModes.SelectedIndex < 0 ? 0 : ParseItemIndex(tscbOperatingModes.ToString());
+                    var loadCaseIndex = _togglingTscbOperatingModes && _reInitialzeTscbOrders ? FirstVisibleLoadCaseIndex() : ParseItemIndex(tscbLoadCases.CheckedItems[0].ToString());
                     _togglingTscbOperatingModes = false;
 
                     // Ice-class load cases in frequency domain list the single "PIce" order
@@ -1436,6 +1436,14 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
             return opMode.EnabledLoadCaseList[0].Index - 1;
         }
 
+        /// <summary>
+        /// Turns the leading "Index :" of an item text into a 0-based index.
+        /// </summary>
+        private static int ParseItemIndex(string itemText)
+        {
+            return Convert.ToInt32(itemText.Trim().Split(':')[0].Trim()) - 1;
+        }
+
         private void InitializeTxtPrintStep()
         {
             if (tscbLoadCases.CheckedIndices.Count == 0)
@@ -1832,10 +1840,10 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
                 tscbSpeed.Enabled = false;
                 // Orders are selectable only for mixed-fuel calculations, where they hold the
                 // tuning modes.
-                var opMode = _visibleOperatingModes[tscbOperatingModes.SelectedIndex];
-                var index = tscbLoadCases.CheckedIndices[0];
-                var loadCase = _visibleLoadCases[index];
-                tscbOrders.Enabled = Utility.IsMixedFuelCalculation(opMode, loadCase);
+                var opMode = tscbOperatingModes.SelectedIndex < 0 ? null : _visibleOperatingModes[tscbOperatingModes.SelectedIndex];
+                var index = tscbLoadCases.CheckedIndices.Count > 0 ? tscbLoadCases.CheckedIndices[0] : -1;
+                var loadCase = index < 0 ? null : _visibleLoadCases[index];
+                tscbOrders.Enabled = opMode != null && loadCase != null && Utility.IsMixedFuelCalculation(opMode, loadCase);
             }
             else if (currentCategory == "Gas torque in time domain" ||
                      currentCategory == "Mass torque in time domain")
@@ -2916,9 +2924,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
             _reInitialzeTscbOrders = true;
             if (tscbLoadCases.CheckedItems.Count > 0)
             {
-                _lastSelectedLoadCaseIndex = Convert.ToInt32(tscbLoadCases.CheckedItems[0].ToString().Trim().Substring(0, 1)) - 1;
+                _lastSelectedLoadCaseIndex = ParseItemIndex(tscbLoadCases.CheckedItems[0].ToString());
             }
-            _lastSelectedOperationModeIndex = Convert.ToInt32(tscbOperatingModes.ToString().Trim().Substring(0, 1)) - 1;
+            _lastSelectedOperationModeIndex = tscbOperatingModes.SelectedIndex < 0 ? -1 : ParseItemIndex(tscbOperatingModes.ToString());
         }
 
         private void tscbOperatingModes_DropDown(object sender, EventArgs e)
@@ -2926,9 +2934,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
             _reInitialzeTscbOrders = true;
             if (tscbLoadCases.CheckedItems.Count > 0)
             {
-                _lastSelectedLoadCaseIndex = Convert.ToInt32(tscbLoadCases.CheckedItems[0].ToString().Trim().Substring(0, 1)) - 1;
+                _lastSelectedLoadCaseIndex = ParseItemIndex(tscbLoadCases.CheckedItems[0].ToString());
             }
-            _lastSelectedOperationModeIndex = Convert.ToInt32(tscbOperatingModes.ToString().Trim().Substring(0, 1)) - 1;
+            _lastSelectedOperationModeIndex = tscbOperatingModes.SelectedIndex < 0 ? -1 : ParseItemIndex(tscbOperatingModes.ToString());
         }
 
         /// <summary>
@@ -2939,17 +2947,20 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
         {
             if (_reInitialzeTscbOrders)
             {
-                var opModeIndex = Convert.ToInt32(tscbOperatingModes.ToString().Trim().Substring(0, 1)) - 1;
+                var opModeIndex = ParseItemIndex(tscbOperatingModes.ToString());
 
                 if (tscbLoadCases.CheckedItems.Count > 0)
                 {
-                    var loadCaseIndex = _togglingTscbOperatingModes && _reInitialzeTscbOrders ? FirstVisibleLoadCaseIndex() : Convert.ToInt32(tscbLoadCases.CheckedItems[0].ToString().Trim().Substring(0, 1)) - 1;
+                    var loadCaseIndex = _togglingTscbOperatingModes && _reInitialzeTscbOrders ? FirstVisibleLoadCaseIndex() : ParseItemIndex(tscbLoadCases.CheckedItems[0].ToString());
 
                     var curLoadCaseHasIceClassPattern = ResultHelper.IsLoadCaseHasIceClassPattern(opModeIndex, loadCaseIndex);
 
                     // Ice-class load cases use a different order list, so only a change in that
-                    // status forces a rebuild.
-                    if (curLoadCaseHasIceClassPattern != ResultHelper.IsLoadCaseHasIceClassPattern(_lastSelectedOperationModeIndex, _lastSelectedLoadCaseIndex))
+                    // status forces a rebuild. A drop-down opened with no mode or load case
+                    // noted -1, which counts as a case without an ice-class pattern.
+                    var lastLoadCaseHasIceClassPattern = _lastSelectedOperationModeIndex >= 0 && _lastSelectedLoadCaseIndex >= 0 &&
+                        ResultHelper.IsLoadCaseHasIceClassPattern(_lastSelectedOperationModeIndex, _lastSelectedLoadCaseIndex);
+                    if (curLoadCaseHasIceClassPattern != lastLoadCaseHasIceClassPattern)
                     {
                         return true;
                     }
@@ -3032,12 +3043,12 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
             var category = GetSelectedCategory();
             var ctrol = GetCurrentCtrl();
 
-            var index = tscbLoadCases.CheckedIndices[0];
-            var loadCaseResult = _visibleLoadCases[index];
+            var index = tscbLoadCases.CheckedIndices.Count > 0 ? tscbLoadCases.CheckedIndices[0] : -1;
+            var loadCaseResult = index < 0 ? null : _visibleLoadCases[index];
 
             // The worst-misfiring pick is stored as text, because restoring matches it by item
             // text.
-            if (ctrol != null && loadCaseResult.FindWorstMisfiring &&
+            if (ctrol != null && loadCaseResult != null && loadCaseResult.FindWorstMisfiring &&
                 category == "Worst misfiring over limit")
             {
                 ctrol.SelectedWorstMisfiringResults = tscbShaftOrMass.Text;
@@ -3057,7 +3068,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
             int currentLoadCaseIndex = 0;
             if (tscbLoadCases.CheckedItems.Count > 0)
             {
-                currentLoadCaseIndex = Convert.ToInt32(tscbLoadCases.CheckedItems[0].ToString().Trim().Substring(0, 1)) - 1;
+                currentLoadCaseIndex = ParseItemIndex(tscbLoadCases.CheckedItems[0].ToString());
             }
 
             // Categories and results are refreshed only when the checked load case differs from
