@@ -62,6 +62,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
 
             _isFreeAnalysis = resultCtrl.IsFreeAnalysis;
             _isTextResult = resultCtrl.IsTextResult;
+            _isNominalSpeedLimit = resultCtrl.IsNominalSpeedLimit;
             _isNominalStressTorque = resultCtrl.IsNominalStressTorque;
             _isActualRotationalSpeed = resultCtrl.IsActualRotationalSpeed;
             _name = resultCtrl.Name;
