@@ -71,8 +71,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
             tvcModeller.DeselectAllShapes();
             _operatingModeController.Select(operatingMode);
 
-            double defaultMCR = TvcDataModelHelper.GetDefaultSpeedMCR(tvcDataModel);
-            string operatingDescription = tvcDataModel.GetCurrentOperatingModeDescription();
+            double defaultMCR = tvcDataModel != null ? TvcDataModelHelper.GetDefaultSpeedMCR(tvcDataModel) : 0;
+            string operatingDescription = tvcDataModel != null ? tvcDataModel.GetCurrentOperatingModeDescription() : string.Empty;
             _tvcLoadCaseCtrl.RefreshLoadCaseCtrl(operatingMode, _loadCaseController, defaultMCR, operatingDescription);
         }
 
