@@ -864,8 +864,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.View
                 _selecting = false;
             }
 
-            var node1 = NodeHitTest(new Point(e.X - Width / 2, e.Y - Height / 2));
-            var link1 = LinkHitTest(new Point(e.X - Width / 2, e.Y - Height / 2));
+            var node1 = NodeHitTest(e.Location);
+            var link1 = LinkHitTest(e.Location);
 
             if (node1 != null)
             {
