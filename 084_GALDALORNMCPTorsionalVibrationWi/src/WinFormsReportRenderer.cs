@@ -738,8 +738,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
             using (XmlWriter writer = XmlWriter.Create(filePath, settings))
             {
                 writer.WriteStartElement("svg", "http://www.w3.org/2000/svg");
-                writer.WriteAttributeString("width", string.Format("{0}mm", widthMm));
-                writer.WriteAttributeString("height", string.Format("{0}mm", heightMm));
+                writer.WriteAttributeString("width", string.Format(CultureInfo.InvariantCulture, "{0}mm", widthMm));
+                writer.WriteAttributeString("height", string.Format(CultureInfo.InvariantCulture, "{0}mm", heightMm));
                 writer.WriteAttributeString("viewBox", "0 0 " + F(wPx) + " " + F(hPx));
                 writer.WriteAttributeString("font-family", "Arial, Helvetica, sans-serif");
                 writer.WriteAttributeString("font-size", "11");
