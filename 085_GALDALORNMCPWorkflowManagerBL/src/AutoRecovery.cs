@@ -37,8 +37,8 @@ namespace GALDALOR.NMCP.WorkflowManager.BL
             // end even after a failure.
             _timer.Stop();
             var folder = Folder;
-            // Falls back to the default folder for the calculation files only; the index written
-            // by Save still goes to Folder and is skipped if Folder does not exist.
+            // Falls back to the default folder when Folder does not exist; Save and
+            // CheckRecoveryFiles use the same fallback for the index.
             if (!System.IO.Directory.Exists(Folder)) folder = DefaultFolder;
             // The list is rebuilt from scratch each tick, so calculations closed since the last
             // tick drop out of the index.
@@ -47,7 +47,11 @@ namespace GALDALOR.NMCP.WorkflowManager.BL
             {
                 try
                 {
-                    foreach (ICalculationToolTag item in ActivatedCalcComboBox.Items)
+                    var items = new List<ICalculationToolTag>();
+                    var combo = ActivatedCalcComboBox.ComboBox;
+                    MethodInvoker copyItems = () => { foreach (ICalculationToolTag i in ActivatedCalcComboBox.Items) items.Add(i); };
+                    if (combo.InvokeRequired) combo.Invoke(copyItems); else copyItems();
+                    foreach (ICalculationToolTag item in items)
                     {
                         var calc = item.Calculation;
                         // Two calculations with the same project and calculation name map to one
@@ -89,9 +93,10 @@ namespace GALDALOR.NMCP.WorkflowManager.BL
         /// </summary>
         public void Save()
         {
-            if (System.IO.Directory.Exists(Folder))
+            var folder = System.IO.Directory.Exists(Folder) ? Folder : DefaultFolder;
+            if (System.IO.Directory.Exists(folder))
             {
-                var arMainFile = System.IO.Path.Combine(Folder, _autoRecoveryMainFileName);
+                var arMainFile = System.IO.Path.Combine(folder, _autoRecoveryMainFileName);
                 try
                 {
                     GALDALOR.NMCP.Common.Core.ObjectXMLSerializer<List<AutoRecoveryFile>>.Save(Files, arMainFile);
@@ -114,7 +119,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BL
                     if (System.IO.File.Exists(f.FilePath)) System.IO.File.Delete(f.FilePath);
                 }
 
-                var arMainFile = System.IO.Path.Combine(Folder, _autoRecoveryMainFileName);
+                var arMainFile = System.IO.Path.Combine(System.IO.Directory.Exists(Folder) ? Folder : DefaultFolder, _autoRecoveryMainFileName);
                 if (System.IO.File.Exists(arMainFile)) System.IO.File.Delete(arMainFile);
             }
             catch (Exception ex)
@@ -129,7 +134,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BL
         /// </summary>
         public bool CheckRecoveryFiles()
         {
-            var arMainFile = System.IO.Path.Combine(Folder, _autoRecoveryMainFileName);
+            var arMainFile = System.IO.Path.Combine(System.IO.Directory.Exists(Folder) ? Folder : DefaultFolder, _autoRecoveryMainFileName);
             if (System.IO.File.Exists(arMainFile))
             {
                 try
