@@ -577,15 +577,16 @@ namespace GALDALOR.NMCP.WorkflowManager.BL
         #region Private Methods
 
         /// <summary>
-        /// Each part must have exactly one '=' side filled; a part with no '=', such as a trailing
-        /// ';' leaving an empty part, makes pair[1] throw IndexOutOfRangeException. A repeated key
-        /// makes ToDictionary throw ArgumentException. An '=' inside a value cuts that value short.
+        /// Empty parts, such as one left by a trailing ';', are skipped; a non-empty part with no
+        /// '=' makes pair[1] throw IndexOutOfRangeException. A repeated key makes ToDictionary
+        /// throw ArgumentException. Only the first '=' splits a part, so a value may contain '='.
         /// </summary>
         private static IDictionary<string, string> ParseConnectionString(string connectionString)
         {
             return connectionString
                 .Split(';')
-                .Select(part => part.Trim().Split('='))
+                .Where(part => !string.IsNullOrWhiteSpace(part))
+                .Select(part => part.Trim().Split(new[] { '=' }, 2))
                 .ToDictionary(pair => pair[0].ToLower().Trim(), pair => pair[1].Trim());
         }
 
