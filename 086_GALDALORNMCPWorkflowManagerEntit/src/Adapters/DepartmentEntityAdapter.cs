@@ -12,12 +12,12 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Adapters
 
     #region Constructors
     /// <summary>
-    /// Uses the shared DepartmentEntity.Empty value, so setters on this adapter act on that shared
-    /// value.
+    /// Uses a new DepartmentEntity owned by this adapter, with empty names like
+    /// DepartmentEntity.Empty, so setters act only on this adapter's value.
     /// </summary>
     public DepartmentEntityAdapter()
     {
-      _departmentEntity = DepartmentEntity.Empty;
+      _departmentEntity = new DepartmentEntity(string.Empty, string.Empty);
     }
 
     /// <summary>
