@@ -620,7 +620,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
 					string calctoollibrarystr = "";
 					// The calculation's own attachment wins. Only without one is the latest tool
 					// library revision for ProgID copied to the temp folder.
-					var calctoollibraryatt = Attachment;
+					var calctoollibraryatt = (_AttachmentEntity == null && AttachmentOID == Guid.Empty) ? null : Attachment;
 					if (calctoollibraryatt != null) {
 						calctoollibrarystr = FileVisitor.GetTempCalculationFilePath(CalculationName, calctoollibraryatt.FileName, OID.ToString());
 						FileVisitor.WriteAllBytes(calctoollibrarystr, calctoollibraryatt.Data);
@@ -734,7 +734,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
 			this.Status = calculation.Status;
 			var dsServices = new DesignCodeServices(model);
 			// The rule edition is recreated in the given model from society, chapter and version.
-			this.RuleEdition = dsServices.CreateDesignCode(calculation.RuleEdition.Society, calculation.RuleEdition.Chapter, calculation.RuleEdition.Version);
+			this.RuleEdition = calculation.RuleEdition == null ? null : dsServices.CreateDesignCode(calculation.RuleEdition.Society, calculation.RuleEdition.Chapter, calculation.RuleEdition.Version);
 			var attachment = calculation.Attachments.FirstOrDefault();
 			if (attachment != null)
 				AddAttachment(attachment, model);
@@ -908,7 +908,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
 				// Checks the cached field, not the Attachment property, so nothing is loaded or
 				// created here.
 				if (_AttachmentEntity == null) {
-					AddAttachment(file);
+					AddAttachment(file, null);
 				}
 				else {
 					UpdateAttachment(file);
