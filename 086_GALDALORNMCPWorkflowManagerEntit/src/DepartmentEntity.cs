@@ -136,9 +136,9 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
             employee.department = null;
             employee.DepartmentShortName = string.Empty;
             employees.Remove(employee);
-            // Removes the signature by text replacement, then collapses the doubled separator and
-            // trims trailing ones. Removing "CD" from "AB&&CD&&EF" gives "AB&&EF".
-            employeelist = employeelist.Replace(employee.Signature, "").Replace("&&&&", "&&").TrimEnd('&', ' ');
+            // Removes every listed entry equal to the signature and rejoins the rest with the
+            // separator. Removing "CD" from "AB&&CD&&EF" gives "AB&&EF".
+            employeelist = employeelist == null ? null : string.Join("&&", employeelist.Split(new[] { "&&" }, StringSplitOptions.None).Where(s => s != employee.Signature));
 
             log.Debug(typeof(DepartmentEntity),
                 $"{employee} is removed from department {ShortName}.");
