@@ -20,6 +20,10 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
         {
             OID = draw.OID;
             CopyPropertiesFrom(draw);
+            DrawingName = draw.DrawingName;
+            DrawingNumber = draw.DrawingNumber;
+            DrawingOrientation = draw.DrawingOrientation;
+            DrawingRevision = draw.DrawingRevision;
         }
 
         /// <summary>
