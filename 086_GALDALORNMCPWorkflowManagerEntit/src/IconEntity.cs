@@ -4,6 +4,7 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Drawing;
 using System.IO;
+using System.Runtime.InteropServices;
 using GALDALOR.NMCP.WorkflowManager.Models;
 
 namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
@@ -223,13 +224,27 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
             try
             {
                 var bitmap = (Bitmap)System.Drawing.Bitmap.FromStream(new MemoryStream(iconBytes));
-                _icon = System.Drawing.Icon.FromHandle(bitmap.GetHicon());
+                IntPtr hIcon = bitmap.GetHicon();
+                try
+                {
+                    using (var handleIcon = System.Drawing.Icon.FromHandle(hIcon))
+                    {
+                        _icon = (Icon)handleIcon.Clone();
+                    }
+                }
+                finally
+                {
+                    DestroyIcon(hIcon);
+                }
             }
             catch (Exception ex)
             {
                 log.Error(typeof(IconEntity), "Cannot create icon", ex);
             }
         }
+
+        [DllImport("user32.dll", SetLastError = true)]
+        private static extern bool DestroyIcon(IntPtr hIcon);
 
     }
 }
