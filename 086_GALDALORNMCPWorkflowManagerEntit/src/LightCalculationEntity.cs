@@ -388,7 +388,9 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
             { 
                 if(_att != null){_att.Description = value;}
                 else if(_xmlatt != null){_xmlatt.SetAttribute("Description", value);}
-                else if(_calc != null){_xmlcalc?.SetAttribute("CalculationProgram", value);}
+                // A database calculation's description is its CalculationProgram, which is derived
+                // from the tool and cannot be set, so nothing is stored for it.
+                else if(_xmlcalc != null){_xmlcalc.SetAttribute("CalculationProgram", value);}
             }
         }
 
