@@ -225,7 +225,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
         {
 			// Pulls fresh scope data from the database; this loads the real project first if it
 			// isn't loaded yet.
-			ProjectEntity project = (ProjectEntity)RealLightProject.Project;
+			ProjectEntity project = RealLightProject != null ? (ProjectEntity)RealLightProject.Project : null;
             if (project != null)
             {
                 // Avoid use of cached Scopes and Disciplines
