@@ -111,7 +111,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Repository
         }
 
         /// <summary>
-        /// A newly created row does not get the given oid here, unlike SaveData.
+        /// A newly created row gets the given oid here, as in SaveData.
         /// </summary>
         public void AddData(Guid oid, byte[] content)
         {
@@ -119,6 +119,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Repository
             if (existed == null)
             {
                 existed = model.AttachmentContents.Create();
+                existed.OID = oid;
                 model.AttachmentContents.Add(existed);
             }
 
