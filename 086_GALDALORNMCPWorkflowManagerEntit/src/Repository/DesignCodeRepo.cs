@@ -36,7 +36,8 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Repository
         {
             // Society, chapter and version together identify a code; the table is loaded and
             // compared in memory with ordinal equality.
-            var dc = model.DesignCodes.ToList().FirstOrDefault(dc1 => (dc1.Society == society && dc1.Chapter == chapter && dc1.Version == version));
+            var dc = model.DesignCodes.Local.FirstOrDefault(dc1 => (dc1.Society == society && dc1.Chapter == chapter && dc1.Version == version))
+                ?? model.DesignCodes.ToList().FirstOrDefault(dc1 => (dc1.Society == society && dc1.Chapter == chapter && dc1.Version == version));
             if (dc == null)
             {
                 dc = model.DesignCodes.Create();
