@@ -89,16 +89,16 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Repository
             var entity = model.Employees.Find(signature);
             if (entity != null)
                 return entity;
+            var employeeCount = model.Employees.Count();
 
             entity = model.Employees.Create();
             entity.Signature = signature;
             entity.LastName = String.Empty;
             entity.FirstName = String.Empty;
             entity.IsHistorical = false;
-            // Every employee added through this overload becomes an org and tool admin, regardless
-            // of the count.
-            entity.IsOrgAdmin = true;
-            entity.IsToolAdmin = true;
+            // Only the first employee ever created gets both admin flags.
+            entity.IsOrgAdmin = employeeCount == 0;
+            entity.IsToolAdmin = employeeCount == 0;
             var departmentService = new DepartmentServices();
             // A department is created using the signature as its short name.
             DepartmentEntity dept = departmentService.AddDepartment(signature);
