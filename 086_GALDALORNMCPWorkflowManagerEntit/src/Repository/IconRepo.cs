@@ -47,7 +47,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Repository
             // Loads every icon into memory because LINQ to Entities cannot translate
             // Path.GetFileName. The match ignores folder and case, so "C:\a\Pump.ico" finds a
             // stored "PUMP.ICO".
-            var iconEntity = model.Icons.ToList().Where(i => Path.GetFileName(i.FileName).ToLower() == Path.GetFileName(filePath).ToLower()).FirstOrDefault();
+            var iconEntity = model.Icons.ToList().Where(i => Path.GetFileName(i.FileName)?.ToLower() == Path.GetFileName(filePath).ToLower()).FirstOrDefault();
             if (iconEntity != null) return iconEntity; // If exists, do nothing
 
             iconEntity = model.Icons.Create();
