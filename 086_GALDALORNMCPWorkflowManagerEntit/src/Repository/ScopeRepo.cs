@@ -55,32 +55,36 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Repository
             try
             {
                 DateTime startTime = DateTime.Now;
-                var cn = new SqlConnection(new Common.Core.ConnectionString(MachineryDataModel.ConnectionString).ToSimpleString());
-                var cm = cn.CreateCommand();
-                cm.CommandType = CommandType.Text;
-                cm.CommandText =
-                    "SELECT * FROM [TreeObjectEntities] WHERE Discriminator='ScopeEntity'";
-                cn.Open();
-                var reader = cm.ExecuteReader();
-                while (reader.Read())
+                using (var cn = new SqlConnection(new Common.Core.ConnectionString(MachineryDataModel.ConnectionString).ToSimpleString()))
+                using (var cm = cn.CreateCommand())
                 {
-                    var args = new Dictionary<string, string>();
-                    for (var i = 0; i < reader.FieldCount; i++) 
-                        args.Add(reader.GetName(i), reader[i].ToString());
-                    try
+                    cm.CommandType = CommandType.Text;
+                    cm.CommandText =
+                        "SELECT * FROM [TreeObjectEntities] WHERE Discriminator='ScopeEntity'";
+                    cn.Open();
+                    using (var reader = cm.ExecuteReader())
                     {
-                        scopes.Add(new ScopeEntity(args));
-                    }
-                    catch (Exception exc)
-                    {
-                        // A row that fails is logged and skipped, and reading continues with the
-                        // next row.
-                        log.Error(typeof(ScopeEntity), "Failed to enumerate Scope items from database.", exc);
-                    }
-                }
+                        while (reader.Read())
+                        {
+                            var args = new Dictionary<string, string>();
+                            for (var i = 0; i < reader.FieldCount; i++) 
+                                args.Add(reader.GetName(i), reader[i].ToString());
+                            try
+                            {
+                                scopes.Add(new ScopeEntity(args));
+                            }
+                            catch (Exception exc)
+                            {
+                                // A row that fails is logged and skipped, and reading continues with the
+                                // next row.
+                                log.Error(typeof(ScopeEntity), "Failed to enumerate Scope items from database.", exc);
+                            }
+                        }
 
-                reader.Close();
-                cn.Close();
+                        reader.Close();
+                    }
+                    cn.Close();
+                }
 
                 var span = (DateTime.Now - startTime).TotalMilliseconds;
                 log.Info(typeof(ScopeRepo), $"{scopes.Count} scope items are enumerated in database in {span} milliseconds.");
