@@ -405,13 +405,13 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
             if (calculationtool == null)
             {
                 CalculationToolServices svc = new CalculationToolServices();
-                calculationtool = svc.FindCalculationTool(name, tooltype);
+                CalculationTool = svc.FindCalculationTool(name, tooltype);
             }
 
             if (calculationtool == null)
             {
                 CalculationToolServices svc = new CalculationToolServices();
-                calculationtool = svc.CreateCalculationTool(name, tooltype);
+                CalculationTool = svc.CreateCalculationTool(name, tooltype);
             }
             calculationtool.SetProperties (name, ruleReference, version, tooltype, description, responsibleUnit, ruleEdition);
         }
