@@ -689,9 +689,15 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
         public virtual IMachineryFunction DuplicateFunction(IMachineryFunction functions)
         {
             // Creates the copy from the source's icon, scope and names only. The source's sub
-            // items are not copied, and the copy's ParentTreeObject is not set here.
+            // items are not copied.
             var func = new MachineryFunctionServices().Create(functions.IconKey, functions.ParentScope, functions.DisplayName, functions.ShortName);
+            func.ParentTreeObject = this;
             func.ScopeOID = this.ScopeOID;
+            if (_functions == null)
+            {
+                _functions = new List<MachineryFunctionEntity>();
+            }
+            _functions.Add(func);
 
             // Refreshes the id strings from the database so the new id is appended to the stored
             // list.
