@@ -294,14 +294,20 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
             // Also reached when the tool is not checked out at all; the message still names the
             // current holder, which may be empty.
             message =
-                "Unable to check in as the tool is checked out by user '" + CheckedOutResponsible.ToUpper() + "'";
+                "Unable to check in as the tool is checked out by user '" + (CheckedOutResponsible ?? string.Empty).ToUpper() + "'";
             return false;
         }
 
         public bool CheckOut(out string message)
         {
-            // Sets the checkout unconditionally, even when another user already holds it, and
-            // always reports success.
+            // Refuses when another user already holds the checkout; otherwise sets it and
+            // reports success.
+            if (this.CheckOutStatus && !string.IsNullOrEmpty(this.CheckedOutResponsible) &&
+                !this.CheckedOutResponsible.Equals(Utility.LogonUser.Signature, StringComparison.OrdinalIgnoreCase))
+            {
+                message = "The tool is already checked out by user '" + CheckedOutResponsible.ToUpper() + "'.";
+                return false;
+            }
             this.CheckOutStatus = true;
             this.CheckedOutResponsible = Utility.LogonUser.Signature;
 
