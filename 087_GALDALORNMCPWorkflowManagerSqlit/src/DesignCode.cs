@@ -23,6 +23,9 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
         #region Private Field
 
         private Guid? _designCodeId;
+        private string _chapter;
+        private string _society;
+        private string _version;
         
         #endregion
 
@@ -71,20 +74,20 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
 
         public string Chapter
         {
-            get;
-            set;
+            get { return _chapter; }
+            set { _chapter = value; _designCodeId = null; }
         }
 
         public string Society
         {
-            get;
-            set;
+            get { return _society; }
+            set { _society = value; _designCodeId = null; }
         }
 
         public string Version
         {
-            get;
-            set;
+            get { return _version; }
+            set { _version = value; _designCodeId = null; }
         }
         internal Guid DesignCodeId
         {
@@ -106,9 +109,9 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
                         catch (Exception exception)
                         {
                            new Logger().Error(typeof(DesignCode), "Error loading DesignCodeId for " + Society + "/" + Chapter + "/" + Version, exception);
-                           // A failed lookup is logged and cached as Guid.Empty, so it is not
+                           // A failed lookup is logged and not cached, so it is
                            // retried on later gets.
-                           _designCodeId = Guid.Empty;
+                           return Guid.Empty;
                         }
                     }
                 }
