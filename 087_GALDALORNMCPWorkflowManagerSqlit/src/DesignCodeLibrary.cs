@@ -187,14 +187,14 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
                 return Guid.Empty;
             }
 
-            // Society matches here are case-sensitive, unlike GetSocietyId. The inner condition on
-            // s.Name also drops design codes with no society row, so they are never found here.
+            // Society matches here are case-insensitive, like GetSocietyId. A design code with no
+            // society row is matched as having an empty society.
             // Only the first matching row is used.
             const string Query = @"SELECT dc.ID AS DesignCodeID, s.SocietyID AS SocietyID, s.Name AS SocietyName,
                                           dc.Chapter AS Chapter, dc.Version AS Version
                                    FROM DesignCode AS dc
                                    LEFT JOIN Society AS s ON dc.SocietyID = s.SocietyID
-                                   WHERE s.Name = @SocietyName AND dc.Chapter = @Chapter AND dc.Version = @Version;";
+                                   WHERE upper(COALESCE(s.Name, '')) = upper(@SocietyName) AND dc.Chapter = @Chapter AND dc.Version = @Version;";
 
             var parameters = new Dictionary<string, object>
             {
@@ -339,9 +339,11 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
             }
 
             SQLiteTransaction transaction = null;
+            SQLiteConnection connection = null;
             try
             {
                 transaction = SqliteDataAccess.BeginTransaction();
+                connection = transaction.Connection;
                 var designCodeId = Guid.NewGuid();
                 var societyId = Guid.Empty;
 
@@ -381,9 +383,10 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
             }
             finally
             {
-                // The transaction's connection is disposed here, whether or not the commit
+                // The transaction and its connection are disposed here, whether or not the commit
                 // succeeded.
-                transaction?.Connection?.Dispose();
+                transaction?.Dispose();
+                connection?.Dispose();
             }
         }
 
