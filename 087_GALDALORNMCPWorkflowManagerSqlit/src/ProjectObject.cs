@@ -428,8 +428,8 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
                     // DBNull.ToString() is an empty string, so these reads yield "" either way.
                     project.CreatedDate = row["CreatedDate"] == null ? string.Empty : row["CreatedDate"].ToString();
                     project.Description = row["Description"] == null ? string.Empty : row["Description"].ToString();
-                    // A null column reaches int.Parse as "" and throws.
-                    project.IsHistoric = row["IsHistorical"] != null && int.Parse(row["IsHistorical"].ToString()) == 1;
+                    // A null column is read as not historic.
+                    project.IsHistoric = row["IsHistorical"] != null && row["IsHistorical"] != DBNull.Value && int.Parse(row["IsHistorical"].ToString()) == 1;
                     project.CompletedDate = row["CompletedDate"] == null ? string.Empty : row["CompletedDate"].ToString();
                     project.ProjectReference = row["Reference"] == null ? string.Empty : row["Reference"].ToString();
                     project.ProjectCategory = row["Category"] == null ? string.Empty : row["Category"].ToString();
