@@ -34,6 +34,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
             var cultureNeutralParameters = parameters.Cast<SQLiteParameter>().Select(p => CultureInvariantizeParameter(p)).ToArray();
 
             var conn = OpenConnection(connection);
+            using (connection == null ? conn : null)
             using (var cmd = new SQLiteCommand(command, conn))
             {
                 AddParameters(cmd, cultureNeutralParameters);
@@ -97,6 +98,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
             var conn = OpenConnection(connection);
 
 
+            using (connection == null ? conn : null)
             using (var cmd = new SQLiteCommand(command, conn))
             {
                 AddParameters(cmd, parameters);
@@ -130,6 +132,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
         {
             var conn = OpenConnection(connection);
 
+            using (connection == null ? conn : null)
             using (var cmd = new SQLiteCommand(command, conn))
             {
                 AddParameters(cmd, parameters);
