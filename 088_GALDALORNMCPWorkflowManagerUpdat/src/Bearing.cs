@@ -703,8 +703,9 @@ namespace GALDALOR.NMCP.WorkflowManager.Update
 
             var shaft = _dataModel.FindShaftAtPosition(newPosition);
             var shaftFwd = _dataModel.FindShaftAtPosition(newPosition + _extension);
-            // Throws when no shaft is found at either end.
-            if (shaft.DiamOuterAft != shaftFwd.DiamOuterAft || shaft.DiamInner != shaftFwd.DiamInner)
+            // Rejected when no shaft is found at either end.
+            if (shaft == null || shaftFwd == null ||
+                shaft.DiamOuterAft != shaftFwd.DiamOuterAft || shaft.DiamInner != shaftFwd.DiamInner)
                 result = false;
 
             foreach (var bearing in _dataModel.Bearings)
