@@ -159,9 +159,9 @@ namespace GALDALOR.NMCP.WorkflowManager.Update
                 _listConvert.Add(new DataConvertService14_4());
             if (_mainVersion < 14 || (_mainVersion == 14 && _minVersion <= 4)) // 14.4 -> 14.5
                 _listConvert.Add(new DataConvertService14_5());
-            // Requires both minor <= 7 and third <= 1 when the main version is 14. A 14.5.3 file
-            // therefore skips this step even though it is older than 14.7.2.
-            if (_mainVersion < 14 || (_mainVersion == 14 && _minVersion <= 7 && _thirdVersion <= 1)) // 14.7.0 -> 14.7.2
+            // When the main version is 14, the third part is only checked for minor version 7, so
+            // every file older than 14.7.2 runs this step.
+            if (_mainVersion < 14 || (_mainVersion == 14 && (_minVersion < 7 || (_minVersion == 7 && _thirdVersion <= 1)))) // 14.7.0 -> 14.7.2
                 _listConvert.Add(new DataConvertService14_7_2());
             if (_mainVersion < 14 || (_mainVersion == 14 && _minVersion < 8)) // 14.7.2 -> 14.8
                 _listConvert.Add(new DataConvertService14_8());
