@@ -1239,7 +1239,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Update
                     {
                         double sPos = double.Parse(xmlPosition.InnerText);
                         double sLen = double.Parse(xmlLength.InnerText);
-                        if (dPos >= sPos && dPos <= (sPos + sLen))
+                        if (dPos >= sPos && dPos < (sPos + sLen))
                         {
                             XmlElement xmlDiam = (XmlElement)xmlShaft.SelectSingleNode("DiamOuterAft");
                             if (xmlDiam != null)
@@ -2147,6 +2147,9 @@ namespace GALDALOR.NMCP.WorkflowManager.Update
                     // transform string
                     string re6 = pmatl.Replace("<PinionMaterialType>-1", "<Property Name=\"_MaterialType1\">Unknown");
                     re6 = re6.Replace("<PinionMaterialType>0", "<Property Name=\"_MaterialType1\">Unknown");
+                    // "<PinionMaterialType>10" is replaced before "<PinionMaterialType>1", so a
+                    // value of 10 is not matched by the shorter pattern.
+                    re6 = re6.Replace("<PinionMaterialType>10", "<Property Name=\"_MaterialType1\">CarbonSteel");
                     re6 = re6.Replace("<PinionMaterialType>1", "<Property Name=\"_MaterialType1\">CaseHardenedHighGrade");
                     re6 = re6.Replace("<PinionMaterialType>2", "<Property Name=\"_MaterialType1\">CaseHardenedApprovedProcess");
                     re6 = re6.Replace("<PinionMaterialType>3", "<Property Name=\"_MaterialType1\">CaseHardenedCrNiGenerally");
@@ -2156,9 +2159,6 @@ namespace GALDALOR.NMCP.WorkflowManager.Update
                     re6 = re6.Replace("<PinionMaterialType>7", "<Property Name=\"_MaterialType1\">InductionHardenedRoot");
                     re6 = re6.Replace("<PinionMaterialType>8", "<Property Name=\"_MaterialType1\">InductionHardenedFlank");
                     re6 = re6.Replace("<PinionMaterialType>9", "<Property Name=\"_MaterialType1\">QuenchedAndTempered");
-                    // "<PinionMaterialType>1" is replaced before "<PinionMaterialType>10", so a
-                    // value of 10 is matched by the shorter pattern first.
-                    re6 = re6.Replace("<PinionMaterialType>10", "<Property Name=\"_MaterialType1\">CarbonSteel");
                     re6 = re6.Replace("<PinionManufacturingMethod>-1", "<Property Name=\"_MaterialMethod1\">Unknown");
                     re6 = re6.Replace("<PinionManufacturingMethod>0", "<Property Name=\"_MaterialMethod1\">Unknown");
                     re6 = re6.Replace("<PinionManufacturingMethod>1", "<Property Name=\"_MaterialMethod1\">SeparateForging");
@@ -2174,6 +2174,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Update
                     re6 = re6.Replace("<PinionToothLifeFactor>", "<Property Name=\"_Y_N101\">");
                     re6 = re6.Replace("<WheelMaterialType>-1", "<Property Name=\"_MaterialType2\">Unknown");
                     re6 = re6.Replace("<WheelMaterialType>0", "<Property Name=\"_MaterialType2\">Unknown");
+                    re6 = re6.Replace("<WheelMaterialType>10", "<Property Name=\"_MaterialType2\">CarbonSteel");
                     re6 = re6.Replace("<WheelMaterialType>1", "<Property Name=\"_MaterialType2\">CaseHardenedHighGrade");
                     re6 = re6.Replace("<WheelMaterialType>2", "<Property Name=\"_MaterialType2\">CaseHardenedApprovedProcess");
                     re6 = re6.Replace("<WheelMaterialType>3", "<Property Name=\"_MaterialType2\">CaseHardenedCrNiGenerally");
@@ -2183,7 +2184,6 @@ namespace GALDALOR.NMCP.WorkflowManager.Update
                     re6 = re6.Replace("<WheelMaterialType>7", "<Property Name=\"_MaterialType2\">InductionHardenedRoot");
                     re6 = re6.Replace("<WheelMaterialType>8", "<Property Name=\"_MaterialType2\">InductionHardenedFlank");
                     re6 = re6.Replace("<WheelMaterialType>9", "<Property Name=\"_MaterialType2\">QuenchedAndTempered");
-                    re6 = re6.Replace("<WheelMaterialType>10", "<Property Name=\"_MaterialType2\">CarbonSteel");
                     re6 = re6.Replace("<WheelManufacturingMethod>-1", "<Property Name=\"_MaterialMethod2\">Unknown");
                     re6 = re6.Replace("<WheelManufacturingMethod>0", "<Property Name=\"_MaterialMethod2\">Unknown");
                     re6 = re6.Replace("<WheelManufacturingMethod>1", "<Property Name=\"_MaterialMethod2\">SeparateForging");
