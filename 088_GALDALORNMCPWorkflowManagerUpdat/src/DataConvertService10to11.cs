@@ -57,7 +57,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Update
                 // Counts "_items" classes in document order; only indices 0 to 9 are kept, so an
                 // eleventh and later are removed from their parent.
                 var count = 0;
-                foreach (XmlNode xmlNode in xnl)
+                foreach (XmlNode xmlNode in xnl.Cast<XmlNode>().ToList())
                 {
                     if (count < 10)
                     {
@@ -101,7 +101,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Update
                     else
                     {
                         // Removing the current node during foreach is possible here because
-                        // SelectNodes returned a snapshot list, not the live child list.
+                        // the loop walks a snapshot list of the selected nodes, not the live child list.
                         parentNode.RemoveChild(xmlNode);
                     }
 
@@ -384,10 +384,10 @@ namespace GALDALOR.NMCP.WorkflowManager.Update
 
                 if (r10Data.Propeller != null)
                 {
-                    // Unlike the other lengths, the propeller position is not divided by 1000.
+                    // Like the other lengths, the propeller position is divided by 1000.
                     var r11Propeller = new ShaftAlignmentModel.Propeller
                     {
-                        Position = new Brix.Units.Length(r10Data.Propeller.XPosition),
+                        Position = new Brix.Units.Length(r10Data.Propeller.XPosition / 1000),
                         NumberOfBlades = r10Data.Propeller.BladeCount,
                         MassInAir = new Brix.Units.Mass(r10Data.Propeller.MassInAir),
                         DiameterHub = new Brix.Units.Length(r10Data.Propeller.HubDiameter / 1000),
