@@ -385,7 +385,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Update
 					string componentGroupOid = XmlUtility.GetValueString(oldComponentGroupNode.SelectSingleNode("C_OID"));
 					// Groups already registered as an engine or viscous damper are skipped. Only
 					// group types 6, 8 and 4 create an element here. For any other type the
-					// indexer below throws unless the OID was registered earlier.
+					// copy below is skipped unless the OID was registered earlier.
 					if (!allElements.ContainsKey(componentGroupOid))
 					{
 						if (!string.IsNullOrEmpty(groupType))
@@ -425,7 +425,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Update
 					}
 					// The manufacturer, type designation and description of the group are copied
 					// onto whatever element owns the OID, including an engine created above.
-					if (allElements[componentGroupOid] is BaseComponent element)
+					if (allElements.TryGetValue(componentGroupOid, out var groupElement) && groupElement is BaseComponent element)
 					{
 						element.Manufacturer = manufacturer;
 						element.TypeDesignation = typeDesignation;
