@@ -299,7 +299,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                             // appended as the program name.
                             var progId = profile == "Gear Faceload" && currentVersion < 6 ? profile + " Distribution" : profile;
 
-                            string xmltext = ("<?xml version=\"1.0\" encoding=\"ISO-8859-1\" ?>\r\n" + "<Project>\r\n" + "<ProjectInfo>\r\n" + "<CalculationProgram>" + progId + "</CalculationProgram>\r\n" + "<RespPerson>" + Environment.UserName.ToUpper() + "</RespPerson>\r\n" + "<RespSection></RespSection>\r\n" + "<Date>" + System.DateTime.Now.ToString("yyyy-MM-dd") + "</Date>\r\n" + "<Description>" + xmlcalc.GetAttribute("CalculationName") + "</Description>\r\n" + "<Status>" + xmlcalc.GetAttribute("Status") + "</Status>\r\n" + "</ProjectInfo></Project>");
+                            string xmltext = ("<?xml version=\"1.0\" encoding=\"ISO-8859-1\" ?>\r\n" + "<Project>\r\n" + "<ProjectInfo>\r\n" + "<CalculationProgram>" + progId + "</CalculationProgram>\r\n" + "<RespPerson>" + Environment.UserName.ToUpper() + "</RespPerson>\r\n" + "<RespSection></RespSection>\r\n" + "<Date>" + System.DateTime.Now.ToString("yyyy-MM-dd") + "</Date>\r\n" + "<Description>" + System.Security.SecurityElement.Escape(xmlcalc.GetAttribute("CalculationName")) + "</Description>\r\n" + "<Status>" + System.Security.SecurityElement.Escape(xmlcalc.GetAttribute("Status")) + "</Status>\r\n" + "</ProjectInfo></Project>");
                             var xmldata = new byte[xmltext.Length];
                             // Each char becomes its low byte, which fits the declared ISO-8859-1
                             // encoding.
