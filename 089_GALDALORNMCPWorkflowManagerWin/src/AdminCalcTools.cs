@@ -393,10 +393,9 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             if (currentTool != null)
             {
                 var revisions = _library.GetVersions(currentTool);
-                // Like the worker variant, this blocks the UI thread until GetVersions returns a
-                // non-empty list. A tool with no versions therefore hangs the screen with the wait
-                // cursor showing.
-                while (revisions.Count == 0)
+                // Unlike the worker variant, this retries GetVersions only once when it returns an
+                // empty list, so a tool with no versions shows an empty revision history.
+                if (revisions.Count == 0)
                 {
                     revisions = _library.GetVersions(currentTool);
                 }
@@ -732,8 +731,16 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             string message;
             
             var clientFile = BL.Properties.Settings.Default.ToolCheckOutPath.Trim();
-            if (!ValidateCheckOutPath(clientFile))
+            try
             {
+                if (!ValidateCheckOutPath(clientFile))
+                {
+                    return;
+                }
+            }
+            catch (IOException ex)
+            {
+                ErrorHandler.ShowErrorMessageToUser(typeof(AdminCalcTools), "Unable to check out tool.", true, ex);
                 return;
             }
 
