@@ -811,6 +811,9 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
 
             // Only the first dropped file is imported; any others in the drop are ignored.
             string fileToImport = ((Array)e.Data.GetData(DataFormats.FileDrop)).GetValue(0).ToString();
+            // Cleared before each import so that a Wartsila flag left over from a previous file
+            // cannot suppress the 4-stroke second pass.
+            _isMANDataInWartislaFormat = false;
             if (ToolUtility.CheckExcitationFile(fileToImport, ref this._excitation, ref _engineMaker, ref _isMANDataInWartislaFormat))
             {
                 AddExcitationFile(fileToImport, _engineMaker);
