@@ -197,7 +197,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
 
         private void gridIcons_DragDrop(object sender, DragEventArgs e)
         {
-            if (e.Data.GetDataPresent(DataFormats.FileDrop))
+            if (_isAdminUser && e.Data.GetDataPresent(DataFormats.FileDrop))
             {
                 string[] files = (string[])e.Data.GetData(DataFormats.FileDrop);
                 Array.Sort(files);
@@ -229,6 +229,8 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
 
                 if (msg != "")
                     MessageBox.Show(msg, "Add icon", MessageBoxButtons.OK,MessageBoxIcon.Warning);
+
+                BackgroundSaving.Save("Amin Icons - Add Icon");
             }
         }
 
