@@ -51,11 +51,13 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                         _offlineprojects.Add(lp);
                     }
             }
-            catch
+            catch (Exception ex)
             {
-                // On any load or parse failure, an "Offline" element is appended so later
-                // "Offline/..." XPath queries have a root to search under.
-                OfflineService.Offline.AppendChild(OfflineService.Offline.CreateElement("Offline"));
+                log.Error(typeof(CalculationManagerBase), "Unable to load offline projects", ex);
+                // On a load or parse failure that leaves no root, an "Offline" element is appended
+                // so later "Offline/..." XPath queries have a root to search under.
+                if (OfflineService.Offline.DocumentElement == null)
+                    OfflineService.Offline.AppendChild(OfflineService.Offline.CreateElement("Offline"));
             }
         }
 
@@ -172,7 +174,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             calc.RuleEdition = fac.CalculationDesignCode;
             calc.Comments = fac.CalculationComments;
             // Spaces are removed so display text maps to an enum member name. Enum.Parse throws on
-            // any text that still does not match. The light overload below does not strip spaces.
+            // any text that still does not match. The light overload below strips spaces as well.
             calc.Status = (CalculationStatus) Enum.Parse(typeof (CalculationStatus), fac.CalculationStatus.Replace(" ", ""));
             if (addtolist)
             {
@@ -235,7 +237,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             lc.LastModified = fac.CalculationDate;
             lc.RuleEdition = fac.CalculationDesignCode;
             lc.Comments = fac.CalculationComments;
-            lc.Status = (CalculationStatus)Enum.Parse(typeof(CalculationStatus), fac.CalculationStatus);
+            lc.Status = (CalculationStatus)Enum.Parse(typeof(CalculationStatus), fac.CalculationStatus.Replace(" ", ""));
             if (addtolist)
             {
                 lc.ToolType = fac.CalculationToolType;
