@@ -34,7 +34,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 {
                     e.Graphics.DrawIcon(img, new Rectangle(e.Bounds.X, e.Bounds.Y, w, h));
                 }
-                e.Graphics.DrawString(item.Text, e.Font, selected ? Brushes.White : Brushes.Black, e.Bounds.X + w + 4, e.Bounds.Y + (w - e.Font.Height) / 2);
+                e.Graphics.DrawString(item.Text, e.Font, selected ? Brushes.White : Brushes.Black, e.Bounds.X + w + 4, e.Bounds.Y + (e.Bounds.Height - e.Font.Height) / 2);
             }
         }
     }
