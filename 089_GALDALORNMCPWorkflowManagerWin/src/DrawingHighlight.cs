@@ -424,8 +424,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 _selected.X += (e.X - _pt.X) / (float) Width;
                 _selected.Y += (e.Y - _pt.Y) / (float) Height;
 
-                Invalidate(new Rectangle((int) (_selected.X * Width), (int) (_selected.Y * Height), (int) (_selected.Width * Width),
-                    (int) (_selected.Height * Height)));
+                Invalidate();
             }
             else
             {
