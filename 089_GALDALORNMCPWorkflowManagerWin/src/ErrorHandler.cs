@@ -36,6 +36,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 String logFile = LoggerConfigure.GetLoggerFile();
                 if (string.IsNullOrWhiteSpace(logFile))
                 {
+                    MessageBox.Show(message, "Nauticus Machinery error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
 
