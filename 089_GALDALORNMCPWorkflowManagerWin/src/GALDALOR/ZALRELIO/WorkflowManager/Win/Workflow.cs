@@ -330,8 +330,8 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
         }
 
         /// <summary>
-        /// Also resolves the responsible employee from mResponsibleId. pi is dereferenced here even
-        /// when it is null, unlike in the overload it calls.
+        /// Also resolves the responsible employee from mResponsibleId. Like the overload it calls,
+        /// it leaves the outputs null when there is no current project.
         /// </summary>
         public static void GetProjectAndScopePointersToBRUM(SimpleToolBase tool, out IProject project, out IScope scope, 
             out IEmployee responsible)
@@ -341,7 +341,10 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             responsible = null;
             CProjectInfo pi = CurrentProject(tool);
             GetProjectAndScopePointersToBRUM(pi, out project, out scope);
-            responsible = ServiceContainer.Current.GetObject<IEmployee>(new object[] { pi.mResponsibleId });
+            if (pi != null)
+            {
+                responsible = ServiceContainer.Current.GetObject<IEmployee>(new object[] { pi.mResponsibleId });
+            }
         }
 
         public static void GetProjectAndScopePointersToBRUM(CProjectInfo pi, out IProject project, out IScope scope)
@@ -569,11 +572,16 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
         private static bool IsServerAlive(string strSrv)
         {
             // Anything after the last backslash, the instance name, is dropped, e.g. "SRV\INST"
-            // becomes "SRV". A ",port" suffix is kept, which can make the DNS lookup fail.
+            // becomes "SRV". A ",port" suffix is dropped as well, e.g. "SRV,1444" becomes "SRV".
             int strPos = strSrv.LastIndexOf('\\');
             if (strPos == -1)
             {
                 strPos = strSrv.Length;
+            }
+            int commaPos = strSrv.IndexOf(',');
+            if (commaPos != -1 && commaPos < strPos)
+            {
+                strPos = commaPos;
             }
 
             // Try catch in case strSrv is an IP address instead of a server name
