@@ -146,6 +146,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
 
             bool isAllCalculation = true;
             int savingInProgress = 0;
+            List<ILightCalculation> deleted = new List<ILightCalculation>();
             // The index is taken before any node or list entry is removed, because
             // DeleteCalculationImpl changes the lists that IndexOfCalculation looks in. It is
             // passed to RefreshDatabase so the selection can return near where the first deleted
@@ -160,13 +161,20 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                     isAllCalculation = false;
                 }
                 DeleteCalculationImpl(lc);
+                if (_deleteAllowed)
+                {
+                    deleted.Add(lc);
+                }
+            }
+            foreach (ILightCalculation lc in deleted)
+            {
                 Action process = delegate
                 {
                     // The counter is shared by every callback in this loop, so the list and
                     // database refresh run once, after the last delete has been saved. Each pass
                     // assigns a new callback to the same BackgroundSaving object, so this relies
                     // on each save keeping the callback it was started with.
-                    if (++savingInProgress == calcs.Count)
+                    if (++savingInProgress == deleted.Count)
                     {
                         RefreshDatabase(isAllCalculation, indexofDeletedCalc, "Delete Calculation");
                     }
@@ -195,8 +203,11 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             Utility.BackgroundSaving.Save("Manage Calculations Tool - " + logmessage);
         }
 
+        private bool _deleteAllowed;
+
         private void DeleteCalculationImpl(ILightCalculation lc)
         {
+            _deleteAllowed = false;
             if (lc == null) return;
 
             ICalculation calc = lc.Calculation;
@@ -219,6 +230,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                     MessageBox.Show("This calculation " + calc.CalculationName + " is opened by " + ServiceContainer.Current.GetObject<IEmployee>(openedBy), "Delete calculation", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return;
                 }
+                _deleteAllowed = true;
 
                 // Nothing is removed unless the owning tree node is found. The per-item background
                 // delete still runs for that calculation.
