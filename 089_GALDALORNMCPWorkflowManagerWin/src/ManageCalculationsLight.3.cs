@@ -235,7 +235,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 {
                     if (NMCP.Common.Win.Util.AllowDrawing(file, true, WorkflowManager.BL.Utility.GetMaximumDrawingSize(), WorkflowManager.BL.Utility.GetDenyWarn()))
                     {
-                        ITreeObject parent = (ITreeObject)tvFunctions.SelectedNode.Tag;
+                        ITreeObject parent = (ITreeObject)tvFunctions.SelectedNode?.Tag;
                         if (parent != null)
                         {
                             try
@@ -414,7 +414,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 return;
             }
 
-            if (lp != null && type != null && e.Data.GetDataPresent(type) && 
+            if (lp != null && ((type != null && e.Data.GetDataPresent(type)) || e.Data.GetDataPresent("FileNameW")) && 
                 (e.AllowedEffect & DragDropEffects.Copy) == DragDropEffects.Copy)
             {
                 e.Effect = DragDropEffects.Copy;
