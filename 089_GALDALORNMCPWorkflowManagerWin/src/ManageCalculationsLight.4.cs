@@ -41,37 +41,37 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             if (dgvProjects.Columns[e.ColumnIndex] == folderDataGridViewTextBoxColumn)
             {
 
-                // This comparer calls CompareTo on the instance, so a null ProjectName on the left
-                // throws. The same holds for every string column below.
-                sortedList.Sort((lp1, lp2) => _lpsortdirection * lp1.ProjectName.CompareTo(lp2.ProjectName));
+                // This comparer uses string.Compare, so a null ProjectName sorts before any value.
+                // The same holds for every string column below.
+                sortedList.Sort((lp1, lp2) => _lpsortdirection * string.Compare(lp1.ProjectName, lp2.ProjectName));
             }
             else if (dgvProjects.Columns[e.ColumnIndex] == projectNumberDataGridViewTextBoxColumn)
             {
-                sortedList.Sort((lp1, lp2) => _lpsortdirection * lp1.ProjectReference.CompareTo(lp2.ProjectReference));
+                sortedList.Sort((lp1, lp2) => _lpsortdirection * string.Compare(lp1.ProjectReference, lp2.ProjectReference));
             }
             else if (dgvProjects.Columns[e.ColumnIndex] == yardNameDataGridViewTextBoxColumn)
             {
-                sortedList.Sort((lp1, lp2) => _lpsortdirection * lp1.Manufacturer.CompareTo(lp2.Manufacturer));
+                sortedList.Sort((lp1, lp2) => _lpsortdirection * string.Compare(lp1.Manufacturer, lp2.Manufacturer));
             }
             else if (dgvProjects.Columns[e.ColumnIndex] == folderDescriptionDataGridViewTextBoxColumn)
             {
-                sortedList.Sort((lp1, lp2) => _lpsortdirection * lp1.Description.CompareTo(lp2.Description));
+                sortedList.Sort((lp1, lp2) => _lpsortdirection * string.Compare(lp1.Description, lp2.Description));
             }
             else if (dgvProjects.Columns[e.ColumnIndex] == yardNumberDataGridViewTextBoxColumn)
             {
-                sortedList.Sort((lp1, lp2) => _lpsortdirection * lp1.ProjectCategory.CompareTo(lp2.ProjectCategory));
+                sortedList.Sort((lp1, lp2) => _lpsortdirection * string.Compare(lp1.ProjectCategory, lp2.ProjectCategory));
             }
             else if (dgvProjects.Columns[e.ColumnIndex] == isHistoricDataGridViewColumn)
             {
-                sortedList.Sort((lp1, lp2) => _lpsortdirection * lp1.Status.CompareTo(lp2.Status));
+                sortedList.Sort((lp1, lp2) => _lpsortdirection * string.Compare(lp1.Status, lp2.Status));
             }
             else if (dgvProjects.Columns[e.ColumnIndex] == responsibleDataGridViewTextBoxColumn)
             {
-                sortedList.Sort((lp1, lp2) => _lpsortdirection * lp1.Responsible.CompareTo(lp2.Responsible));
+                sortedList.Sort((lp1, lp2) => _lpsortdirection * string.Compare(lp1.Responsible, lp2.Responsible));
             }
             else if (dgvProjects.Columns[e.ColumnIndex] == departmentDataGridViewColumn)
             {
-                sortedList.Sort((lp1, lp2) => _lpsortdirection * lp1.Department.CompareTo(lp2.Department));
+                sortedList.Sort((lp1, lp2) => _lpsortdirection * string.Compare(lp1.Department, lp2.Department));
             }
             else if (dgvProjects.Columns[e.ColumnIndex] == createdDateDataGridViewColumn)
             {
@@ -327,7 +327,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             // The first match wins, and -1 means it was not found.
             for (var i = 0; i < _filteredcalclist.Count; i++)
             {
-                if (calculation.OID == _filteredcalclist[i].Calculation.OID)
+                if (calculation != null && _filteredcalclist[i].Calculation != null && calculation.OID == _filteredcalclist[i].Calculation.OID)
                     return i;
             }
             return -1;
