@@ -471,8 +471,8 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             ILightProjectProxy proxyproject = (ILightProjectProxy) projectsBindingSource.Current;
             ILightProject realproject = proxyproject == null ? null : proxyproject.RealLightProject;
 
-            btnDeleteFunction.Enabled = isfuncorscope && !proxyproject.Completed;
-            btnModifyFunction.Enabled = isfuncorscope && !proxyproject.Completed;
+            btnDeleteFunction.Enabled = isfuncorscope && proxyproject != null && !proxyproject.Completed;
+            btnModifyFunction.Enabled = isfuncorscope && proxyproject != null && !proxyproject.Completed;
             // A function can be added under a scope, function or component, but not under a
             // calculation or attachment, and only in an open project.
             btnAddFunction.Enabled = (!iscalculation && !isAttachment) && tvFunctions.Visible && proxyproject != null && !proxyproject.Completed;
