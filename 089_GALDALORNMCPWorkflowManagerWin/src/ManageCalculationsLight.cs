@@ -494,14 +494,13 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
 
         private void LoadProjectListCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // On a worker error the toolbars are not unlocked and the vacuum warning stays
-            // suspended, because this return skips every step below.
+            // On a worker error the message is shown and the result is not read, but the toolbars
+            // and the vacuum warning are still handled below.
             if (e.Error != null)
             {
-                return;
+                System.Windows.Forms.MessageBox.Show(e.Error.Message);
             }
-
-            if (e.Result != null)
+            else if (e.Result != null)
             {
                 _projects = (ILightProjectsProxy)e.Result;
                 
