@@ -142,7 +142,8 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             var dpath = datapath + OIDString;
             try
             {
-                // A failure here is only logged. The copy below then throws to the caller.
+                // A failure here is only logged. The copy below then fails and the open is reported
+                // as failed.
                 System.IO.Directory.CreateDirectory(dpath);
             }
             catch (System.Exception ex)
@@ -153,7 +154,17 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             var fName = dpath + "\\" + System.IO.Path.GetFileName(xmlatt.GetAttribute("FileName"));
             var cachePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "MELVENIX\\Machinery\\" + OIDString + ".bin");
             // Does not overwrite, so the file must not already exist in that folder.
-            System.IO.File.Copy(cachePath, fName);
+            try
+            {
+                System.IO.File.Copy(cachePath, fName);
+            }
+            catch (System.Exception ex)
+            {
+                new Common.Logger.Logger().Error(typeof(OpenAttachment), "Unable to open offline attachment", ex);
+                watchfile = "";
+                message = ex.Message;
+                return null;
+            }
             watchfile1 = toolName = fName;
 
             watchfile = watchfile1;
