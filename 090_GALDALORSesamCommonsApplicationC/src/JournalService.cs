@@ -232,6 +232,7 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
                 // The writer must be closed before the file is read and rewritten. With AutoFlush
                 // on, the content read back is complete.
                 this.stream.Close();
+                this.stream = null;
 
                 var tempJournal = File.ReadAllText(this.currentJournalPath);
 
@@ -250,9 +251,20 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
             }
             catch (Exception ex)
             {
-                // Errors are only logged. If one occurs after Close, the stream stays closed and
-                // later Append calls will fail on it.
+                // Errors are logged. If one occurs after Close, the temporary file is reopened for
+                // appending so later Append calls keep recording.
                 EventLogFacade.WriteException(ex);
+                if (this.stream == null)
+                {
+                    try
+                    {
+                        this.stream = new StreamWriter(this.currentJournalPath, true) { AutoFlush = true };
+                    }
+                    catch (Exception reopenEx)
+                    {
+                        EventLogFacade.WriteException(reopenEx);
+                    }
+                }
             }
         }
 
