@@ -78,13 +78,15 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
         {
             if (!string.IsNullOrWhiteSpace(workspaceExtension))
             {
-                var workspaceName = workspaceFolder.Substring(workspaceFolder.LastIndexOf('\\') + 1);
+                var workspaceName = Path.GetFileNameWithoutExtension(workspaceFolder);
                 var workspaceFile = Path.GetFullPath(Path.Combine(workspaceFolder.Trim(), workspaceName.Trim() + workspaceExtension));
 
                 if (File.Exists(workspaceFile))
                 {
                     // The lock must be taken before anything is deleted. Failing to get it means
                     // another instance holds the workspace, so creation is refused.
+                    var heldLockFile = lockFile;
+                    var heldLockPath = lockPath;
                     if (!Lock(workspaceFile))
                     {
                         var wsName = Path.GetFileNameWithoutExtension(workspaceFile);
@@ -94,6 +96,9 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
                     }
                     else
                     {
+                        Unlock();
+                        lockFile = heldLockFile;
+                        lockPath = heldLockPath;
                         ExceptionHandler.Handle(workspaceFile, () => File.Delete(workspaceFile));
                         ExceptionHandler.Handle(workspaceFolder, () => Directory.Delete(workspaceFolder, true));
                     }
@@ -388,8 +393,9 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
         {
             try
             {
-                lockPath = Path.ChangeExtension(path, ".lock");
-                lockFile = File.Open(lockPath, FileMode.Create, FileAccess.Write, FileShare.None);
+                var newLockPath = Path.ChangeExtension(path, ".lock");
+                lockFile = File.Open(newLockPath, FileMode.Create, FileAccess.Write, FileShare.None);
+                lockPath = newLockPath;
                 return true;
             }
             catch (IOException)
@@ -410,6 +416,8 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
                 return;
             }
 
+            var heldLockFile = lockFile;
+            var heldLockPath = lockPath;
             while (!Lock(path))
             {
                 var workspaceName = Path.GetFileNameWithoutExtension(path);
@@ -422,7 +430,13 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
                     return;
             }
 
+            var newLockFile = lockFile;
+            var newLockPath = lockPath;
+            lockFile = heldLockFile;
+            lockPath = heldLockPath;
             Close();
+            lockFile = newLockFile;
+            lockPath = newLockPath;
 
             this.TraceLine("");
             this.TraceLocalizedLine(LocalizationKeys.OpeningWorkspace, path);
