@@ -133,7 +133,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                 var minimumNumberOfInstances = instanceCountAttribute.Minimum;
                 // The +1 counts the instance being added; with Minimum 1 and Maximum 2, one
                 // existing instance gives 2 and is accepted, two existing give 3 and are rejected.
-                var numberOfInstancesAdded = firstNonFolderAncestor.FindAll(c => c.GetType() == childType).Count() + 1;
+                var numberOfInstancesAdded = (firstNonFolderAncestor?.FindAll(c => c.GetType() == childType).Count() ?? 0) + 1;
                 if (numberOfInstancesAdded < minimumNumberOfInstances || numberOfInstancesAdded > maximumNumberOfInstances)
                 {
                     if (throwException)
