@@ -28,9 +28,21 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         /// <param name="items">The items.</param>
         public static Type GetItemsType(this IEnumerable items)
         {
-            // AsQueryable reports the generic element type when the sequence implements
+            // The generic element type is reported when the sequence implements
             // IEnumerable<T>; an untyped collection reports object.
-            return items != null? items.AsQueryable().ElementType: null;
+            return items != null? GetElementType(items): null;
+        }
+
+        private static Type GetElementType(IEnumerable items)
+        {
+            try
+            {
+                return items.AsQueryable().ElementType;
+            }
+            catch (ArgumentException)
+            {
+                return typeof(object);
+            }
         }
 
         /// <summary>
@@ -54,7 +66,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
             // This is the declared element type, which may be an interface or base type of the
             // actual items.
-            var elementType = items.AsQueryable().ElementType;
+            var elementType = GetElementType(items);
 
             // Custom descriptors are per instance, so the first item's properties stand for the
             // whole list; an empty list falls back to the static type's properties.
