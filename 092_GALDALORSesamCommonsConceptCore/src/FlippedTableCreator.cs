@@ -43,7 +43,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             // The first grid column holds the column headers; one more is added per item, up to
             // the limit.
             tableGrid.AppendChild(new GridColumn());
-            for (var i = 0; i < MaxColumnNumber - 1 && i < actualDataSource.Items.Count; i++)
+            for (var i = 0; actualDataSource != null && i < MaxColumnNumber - 1 && i < actualDataSource.Items.Count; i++)
             {
                 var gridColumn = new GridColumn();
                 tableGrid.AppendChild(gridColumn);
