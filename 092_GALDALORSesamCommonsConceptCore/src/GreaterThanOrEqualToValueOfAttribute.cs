@@ -52,9 +52,13 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             var quantity = value as IQuantity;
             if (quantity != null)
             {
-                // Assumes the other property is also a quantity; a null or non-quantity there
+                // Assumes the other property is also a quantity or null; a non-quantity there
                 // throws.
                 var otherQuantity = (IQuantity) otherValue;
+                if (otherQuantity == null)
+                {
+                    return true;
+                }
                 // Raw values are compared without converting units, so both must be stored in the
                 // same unit.
                 return quantity.Value >= otherQuantity.Value;
