@@ -58,10 +58,10 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         protected virtual WordTable CreateContent(Table concept, IList<TableColumn> blockColumns)
         {
             var table = this.CreateTable();
-            // Header, grid and rows must be appended in this order, because the header row is
+            // Grid, header and rows must be appended in this order, because the header row is
             // found below as the first row of the table.
-            table.AppendChild(this.CreateTableHeader(blockColumns));
             table.AppendChild(this.CreateTableGrid(concept, blockColumns));
+            table.AppendChild(this.CreateTableHeader(blockColumns));
             this.CreateTableRows(concept, blockColumns).ForEach(c => table.AppendChild(c));
 
             // Seat the table header to a header.
@@ -92,7 +92,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             table.AppendChild(tableProperties);
             // The width is given as a percentage of the page, so the table always fills nearly the
             // full text width whatever the column widths.
-            table.AppendChild(new TableWidth() { Type = new EnumValue<TableWidthUnitValues>(TableWidthUnitValues.Pct), Width = "99%" });
+            tableProperties.TableWidth = new TableWidth() { Type = new EnumValue<TableWidthUnitValues>(TableWidthUnitValues.Pct), Width = "99%" };
 
             return table;
         }
@@ -119,7 +119,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                 cellWidth.Type = TableWidthUnitValues.Auto;
             }
 
-            cell.AppendChild(cellWidth);
+            cell.TableCellProperties = new TableCellProperties(cellWidth);
             // A null value gives an empty cell rather than failing.
             var content = text != null ? text.ToString() : string.Empty;
 
@@ -202,9 +202,8 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                         // from the data rows above.
                         if (firstRow)
                         {
-                            cell.TableCellProperties = new TableCellProperties(
-                                                        new TableCellBorders(
-                                                            new TopBorder() { Val = new EnumValue<BorderValues>(BorderValues.DashSmallGap), Size = 1 }));
+                            cell.TableCellProperties.TableCellBorders = new TableCellBorders(
+                                                            new TopBorder() { Val = new EnumValue<BorderValues>(BorderValues.DashSmallGap), Size = 1 });
                         }
 
                         itemRow.AppendChild(cell);
@@ -234,7 +233,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                 var headerCellBorders = new TableCellBorders(                                            
                                             new BottomBorder() { Val = new EnumValue<BorderValues>(BorderValues.DashSmallGap), Size = 1 });
                 var headerCell = this.CreateTableCell(tc.Width, tc.GetFormattedHeader());
-                headerCell.TableCellProperties = new TableCellProperties(headerCellBorders);
+                headerCell.TableCellProperties.TableCellBorders = headerCellBorders;
                 tableHeader.AppendChild(headerCell);
             }
 
