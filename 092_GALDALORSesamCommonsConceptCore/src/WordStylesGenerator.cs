@@ -174,7 +174,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
          };
          var outlineLevel = new OutlineLevel()
          {
-            Val = 0
+            Val = 1
          };
 
          styleParagraphProperties.AppendChild(keepNext);
@@ -278,7 +278,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
          };
          var outlineLevel = new OutlineLevel()
          {
-            Val = 0
+            Val = 2
          };
 
          styleParagraphProperties.AppendChild(keepNext);
