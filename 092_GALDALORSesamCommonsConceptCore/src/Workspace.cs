@@ -181,15 +181,15 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             }
             
             // The type lookup runs before the folder check, so an unsupported extension is traced
-            // as unsupported and never reaches the folder test. If the folder cannot take the
-            // type, the drop is traced and nothing is created.
+            // as unsupported and never reaches the folder test. If no default models folder is
+            // set, or it cannot take the type, the drop is traced and nothing is created.
             var parent = this.DefaultModelsFolder.Value;
             // The new concept is named after the file without its extension, so "beam.dat" becomes
             // "beam".
             string conceptName = Path.GetFileNameWithoutExtension(filename);
-            if (!parent.CanAdd(conceptType, false))
+            if (parent == null || !parent.CanAdd(conceptType, false))
             {
-                this.TraceLocalizedLine(LocalizationKeys.DropTargetError, parent.Name, filename);
+                this.TraceLocalizedLine(LocalizationKeys.DropTargetError, parent == null ? Name : parent.Name, filename);
                 return;
             }
 
