@@ -195,7 +195,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             {
                 Id = workbookPart.GetIdOfPart(worksheetPart),
                 SheetId = newSheetId,
-                Name = tab != null ? string.Format("{0}_{1}", conceptName.Replace("/", "_"), tab.Header) : conceptName.Replace("/", "_")
+                Name = string.Join("_", (tab != null ? string.Format("{0}_{1}", conceptName, tab.Header) : conceptName).Split('/', '\\', ':', '?', '*', '[', ']'))
             };
 
             var table = concept as Table;
@@ -250,6 +250,11 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             var headerRow = sheetData.AppendChild(new Row());
             foreach (TableColumn column in table.Columns)
             {
+                if (string.Equals(column.DataField, "Splitter"))
+                {
+                    continue;
+                }
+
                 var header = column.Header;
                 var propertyValue = WordReportGenerator.GetPropertyValue(someItem, column.PropertyName);
                 if (propertyValue is Point3D || propertyValue is Vector3D)
@@ -296,8 +301,8 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                 {
                     foreach (TableColumn column in table.Columns)
                     {
-                        // Splitter columns are skipped for values but still get a header above, so
-                        // headers and values can differ in count.
+                        // Splitter columns are skipped for values as they are for headers above, so
+                        // headers and values keep the same count.
                         if (!string.Equals(column.DataField, "Splitter"))
                         {
                             this.AppendValue(valueRow, item, column.PropertyName);
