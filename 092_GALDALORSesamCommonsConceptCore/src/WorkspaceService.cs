@@ -136,9 +136,9 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
             try
             {
-                // OpenWrite does not truncate an existing file, so a shorter archive can leave old
-                // bytes at the end.
-                using (Stream stream = File.OpenWrite(fileName))
+                // Create truncates an existing file, so a shorter archive leaves no old bytes at
+                // the end.
+                using (Stream stream = File.Create(fileName))
                 {
                     archivingService.Archive(stream, archiveFiles);
                 }
