@@ -57,7 +57,6 @@ namespace GALDALOR.Sesam.Service.Model
 
             public override DynamicMetaObject BindInvokeMember(InvokeMemberBinder binder, DynamicMetaObject[] args)
             {
-                Expression[] parameters = args.Select(item => Expression.Constant(item.Value)).Cast<Expression>().ToArray();
                 var setMethod = this.thisEntity.GetPropertyValue(binder.Name) as Delegate;
 
                 if (setMethod == null)
@@ -65,12 +64,23 @@ namespace GALDALOR.Sesam.Service.Model
                     throw new InvalidOperationException(string.Format("Dynamic method {0} not found", binder.Name));
                 }
 
+                Expression[] parameters = args.Select((item, i) => Expression.Convert(item.Expression, setMethod.Method.GetParameters()[i].ParameterType)).Cast<Expression>().ToArray();
+
                 Type tt = setMethod.Method.DeclaringType;
                 object hmm = setMethod.Target;
 
+                Expression currentDelegate = Expression.Call(
+                    Expression.Convert(this.Expression, this.LimitType),
+                    typeof(ModelEntity).GetMethod("GetPropertyValue"),
+                    Expression.Constant(binder.Name));
+                BindingRestrictions restrictions = BindingRestrictions.GetTypeRestriction(this.Expression, this.LimitType)
+                    .Merge(BindingRestrictions.GetExpressionRestriction(
+                        Expression.Equal(currentDelegate, Expression.Constant(setMethod, typeof(object)))))
+                    .Merge(BindingRestrictions.Combine(args));
+
                 DynamicMetaObject result = new DynamicMetaObject(
                     Expression.Call(Expression.Convert(Expression.Constant(hmm), tt), setMethod.Method, parameters),
-                    BindingRestrictions.GetTypeRestriction(Expression.Constant(hmm), tt));
+                    restrictions);
 
                 return result;
             }
