@@ -27,7 +27,8 @@ namespace GALDALOR.Sesam.Service.Model
             set
             {
                 this.data = value;
-                this.typeId = this.data.GetType().FullName;
+                this.serializedData = null;
+                this.typeId = this.data != null ? this.data.GetType().FullName : null;
             }
         }
 
@@ -88,7 +89,10 @@ namespace GALDALOR.Sesam.Service.Model
 
         public bool Equals(Property other)
         {
-            return Name == other.Name && this.typeId == other.typeId && this.serializedData == other.serializedData;
+            return Name == other.Name && this.typeId == other.typeId
+                && (this.serializedData != null && other.serializedData != null
+                    ? this.serializedData == other.serializedData
+                    : object.Equals(this.Value, other.Value));
         }
 
         public override bool Equals(object obj)
@@ -99,7 +103,7 @@ namespace GALDALOR.Sesam.Service.Model
 
         public override int GetHashCode()
         {
-            return Name.GetHashCode() ^ this.typeId.GetHashCode() ^ this.serializedData.GetHashCode();
+            return Name.GetHashCode() ^ (this.typeId != null ? this.typeId.GetHashCode() : 0);
         }
     }
 }
