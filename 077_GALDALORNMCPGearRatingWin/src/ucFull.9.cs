@@ -302,11 +302,11 @@ public partial class ucFull : TabPageBaseClass
 		                               FlowDocumentReport.AddTypographySymbol("-", "", FontVariants.Normal));
 
 		// if > 0
-		var dratioP = i > 1 ? _output.DamageRatioHIceClassSimple[0] : _output.DratioH[_iLcNo - 1, 0];
-		// The damage ratio row uses _iLcNo rather than iLc, so it can come from a different load
-		// case than the rest of this section. The row is left out when neither ratio is positive,
+		var dratioP = i > 1 ? _output.DamageRatioHIceClassSimple[0] : _output.DratioH[iLc - 1, 0];
+		// The damage ratio row uses iLc, so it comes from the same load case as the rest of this
+		// section. The row is left out when neither ratio is positive,
 		// and a gear whose ratio is not positive gets an empty cell.
-		var dratioW = i > 1 ? _output.DamageRatioHIceClassSimple[1] : _output.DratioH[_iLcNo - 1, 1];
+		var dratioW = i > 1 ? _output.DamageRatioHIceClassSimple[1] : _output.DratioH[iLc - 1, 1];
 		if (dratioP > 0 && dratioW > 0)
 		{
 			FlowDocumentReport.AddTableRow(tblContactFactors,
