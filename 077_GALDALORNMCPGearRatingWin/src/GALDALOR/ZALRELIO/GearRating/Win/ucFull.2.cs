@@ -385,11 +385,10 @@ namespace GALDALOR.NMCP.GearRating.Win
                     FontVariants.Normal)
             });
 
-            // These two reads use the field _iLcNo, not the iLc parameter, so _iLcNo must already
-            // point at the wanted load case. While it is still 0 the row index is -1 and the array
-            // access throws. Column 0 is pinion and column 1 is wheel.
-            double dDFi1 = i > 1 ? _output.DamageRatioFIceClassSimple[0] : _output.DratioF[_iLcNo - 1, 0];
-            double dDFi2 = i > 1 ? _output.DamageRatioFIceClassSimple[1] : _output.DratioF[_iLcNo - 1, 1];
+            // These two reads use the iLc parameter, so they come from the same load case as the
+            // rest of this section. Column 0 is pinion and column 1 is wheel.
+            double dDFi1 = i > 1 ? _output.DamageRatioFIceClassSimple[0] : _output.DratioF[iLc - 1, 0];
+            double dDFi2 = i > 1 ? _output.DamageRatioFIceClassSimple[1] : _output.DratioF[iLc - 1, 1];
 
             // A damage-ratio cell is filled only when its value is above zero. When neither is
             // positive the whole row is left out. E2 keeps very small ratios readable.
