@@ -1,3 +1,4 @@
+using System.Globalization;
 using GALDALOR.NMCP.ShaftAlignment.Model;
 
 namespace GALDALOR.NMCP.ShaftAlignment.Win.Controller.UndoRedo
@@ -10,9 +11,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win.Controller.UndoRedo
         {
             // Same shape as the flange script, but it builds a ShrinkFit. The declaration has to
             // precede the AddShaft line that uses it.
-            _script += string.Format("var {0} = new ShrinkFit() {{ Length={1}; DiameterOuterAft={2}; DiameterOuterFwd={3}; DiameterInner={4} }};\r\n", shaft.ScriptableName, shaft.Length, shaft.DiameterOuterAft, shaft.DiameterOuterFwd, shaft.DiameterInner);
+            _script += string.Format(CultureInfo.InvariantCulture, "var {0} = new ShrinkFit() {{ Length={1}; DiameterOuterAft={2}; DiameterOuterFwd={3}; DiameterInner={4} }};\r\n", shaft.ScriptableName, shaft.Length, shaft.DiameterOuterAft, shaft.DiameterOuterFwd, shaft.DiameterInner);
 
-            _script += string.Format("{0}.AddShaft({1}, {2});", dataModel.ScriptableName, shaft.ScriptableName, position );
+            _script += string.Format(CultureInfo.InvariantCulture, "{0}.AddShaft({1}, {2});", dataModel.ScriptableName, shaft.ScriptableName, position );
         }
 
         public override string Script()
