@@ -57,7 +57,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win.Controller.UndoRedo
         {
             string assignmentString = (newValue is string)
                                           ? "\"" + newValue.ToString().Replace("\\", "\\\\").Replace("\"", "\\\"") + "\""
-                                          : (newValue is bool) ? newValue.ToString().ToLower() : newValue.ToString();
+                                          : (newValue is bool) ? newValue.ToString().ToLower() : System.Convert.ToString(newValue, System.Globalization.CultureInfo.InvariantCulture);
             if (newValue.GetType().IsEnum)
             {
                 assignmentString = newValue.GetType().Name + "." + assignmentString;
