@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using GALDALOR.NMCP.Common.Core.UndoRedo;
 using GALDALOR.NMCP.Common.Unit;
 using GALDALOR.NMCP.ShaftAlignment.Model;
 using GALDALOR.NMCP.ShaftAlignment.Win;
+using GALDALOR.NMCP.ShaftAlignment.Win.Controller;
 using Xunit;
 
 namespace GALDALORNMCPShaftAlignmentWin.Tests
@@ -22,6 +24,26 @@ namespace GALDALORNMCPShaftAlignmentWin.Tests
             model.AddBearing(new Bearing(model, "Aft", 2.0, 0.0005, 0.4, 0.2));
             model.AddBearing(new Bearing(model, "Fwd", 5.0, 0.0005));
             return model;
+        }
+
+        private class Manager : IDataModelManager
+        {
+            public DataModel Data { get; set; }
+            public void RefreshModel(bool fitInWindow) { }
+            public void Refresh() { }
+        }
+
+        [Fact]
+        public void AddPropeller_ReusedPropellerKeepsItsMass()
+        {
+            var model = Model();
+            var controller = new SaController(new Manager { Data = model }, new UndoRedoService());
+            var propeller = controller.AddPropellerToShaft(model.ElementsByPosition.First());
+            Assert.Equal(14000, propeller.MassInAir.Amount, 9);
+
+            propeller.MassInAir.Amount = 20000;
+            Assert.Same(propeller, controller.AddPropellerToShaft(model.ElementsByPosition.Last()));
+            Assert.Equal(20000, propeller.MassInAir.Amount, 9);
         }
 
         [Fact]
