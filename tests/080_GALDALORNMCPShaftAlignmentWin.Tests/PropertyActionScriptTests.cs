@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using GALDALOR.NMCP.Common.Core.Interface;
 using GALDALOR.NMCP.Common.Core.UndoRedo;
+using GALDALOR.NMCP.Common.Unit;
+using GALDALOR.NMCP.ShaftAlignment.Model;
 using GALDALOR.NMCP.ShaftAlignment.Win;
 using Xunit;
 
@@ -52,6 +55,28 @@ namespace GALDALORNMCPShaftAlignmentWin.Tests
             var objs = new List<IScriptableObject> { new Named("b1"), new Named("b2") };
             var action = Create("MultipleChangePropertyAction", objs, "Offset", 3, "Support");
             Assert.Equal("for ( var obj in [ b1, b2 ])\r\n{\r\n    obj.Support.Offset = 3;\r\n}", action.Script());
+        }
+
+        [Fact]
+        public void Scripts_WriteDecimalsWithAPeriodUnderACommaCulture()
+        {
+            UnitSettingMgr.Load();
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal("s.Length = 2.5;", Create("ChangePropertyAction", new Named("s"), "Length", 2.5, null).Script());
+                var objs = new List<IScriptableObject> { new Named("s") };
+                Assert.Contains("obj.Length = 2.5;", Create("MultipleChangePropertyAction", objs, "Length", 2.5, null).Script());
+                var shaft = new Shaft(3.5, 0.5, 0.0) { ScriptableName = "shaft1" };
+                var script = Create("NewShaftAction", new DataModel(), shaft, 1.5).Script();
+                Assert.DoesNotContain("3,5", script);
+                Assert.EndsWith("model.AddShaft(shaft1, 1.5);", script);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }
