@@ -109,6 +109,14 @@ namespace GALDALORNMCPWorkflowManagerUpdat.Tests
         }
 
         [Fact]
+        public void Manager_File14_5_3_RunsStep14_7_2()
+        {
+            var doc = Load("<CrankShaftFatigue><Version>14.5.3</Version><Engine><Stroke>400 mm</Stroke><ConnectingRodRatio>0.25</ConnectingRodRatio></Engine></CrankShaftFatigue>");
+            doc = new DataConvertManager(doc, "Crankshaft Fatigue", true).ConvertXML();
+            Assert.Equal("800 mm", doc.SelectSingleNode("/CrankShaftFatigue/Engine/ConnectingRodLength").InnerText);
+        }
+
+        [Fact]
         public void Step15_0_0_TorsionalVibration_RenamesWorstPhaseAngleCriteria()
         {
             var doc = new DataConvertService15_0_0().ConvertTorsionalVibration(
