@@ -56,5 +56,21 @@ namespace GALDALORNMCPWorkflowManagerUpdat.Tests
             Assert.Equal(1500, model.Elements[0].conditionalInput[0].DistributedLoadVertical.Amount, 6);
             Assert.Same(model.OperatingConditions[0], model.Elements[0].conditionalInput[0].OperatingCondition);
         }
+
+        [Fact]
+        public void Release10File_PropellerPositionIsConvertedToMetres()
+        {
+            var r10 = new GALDALOR.NMCP.WorkflowManager.Update.DataModel();
+            r10.Elements.Add(new GALDALOR.NMCP.WorkflowManager.Update.Shaft { Type = "Shaft", Length = 2000, DiamOuterAft = 400, DiamOuterFwd = 400, PositionFwd = 2000 });
+            r10.Propeller = new LegacyPropeller { XPosition = 2000, BladeCount = 4 };
+            var doc = new XmlDocument();
+            using (var stream = ObjectXMLSerializer<GALDALOR.NMCP.WorkflowManager.Update.DataModel>.Save(r10))
+                doc.Load(stream);
+
+            var converted = new DataConvertService10to11().ConvertShaftAlignment(doc);
+
+            // Release 10 lengths are in millimetres; 2000 mm becomes 2 m like the shaft end.
+            Assert.Equal("2 m", converted.SelectSingleNode("//Propeller/Position").InnerText);
+        }
     }
 }
