@@ -48,6 +48,18 @@ namespace GALDALORNMCPWorkflowManagerUpdat.Tests
         }
 
         [Fact]
+        public void GearRating_MaterialType10BecomesCarbonSteel()
+        {
+            var src = Load("<Project><ProjectInfo><CalculationProgram>Gear Rating</CalculationProgram></ProjectInfo>" +
+                           "<Material><PinionMaterialType>10</PinionMaterialType><WheelMaterialType>10</WheelMaterialType></Material></Project>");
+
+            var doc = DataConvertService.ConvertGearRating(src);
+
+            Assert.Equal("CarbonSteel", Prop(doc, "/Data/Property[@Name='_MaterialType1']"));
+            Assert.Equal("CarbonSteel", Prop(doc, "/Data/Property[@Name='_MaterialType2']"));
+        }
+
+        [Fact]
         public void LegacyConverters_OtherProgramGivesNull()
         {
             var src = Load("<Project><ProjectInfo><CalculationProgram>Shaft Fatigue</CalculationProgram></ProjectInfo></Project>");
