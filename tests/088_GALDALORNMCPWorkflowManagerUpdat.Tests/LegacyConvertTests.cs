@@ -114,5 +114,25 @@ namespace GALDALORNMCPWorkflowManagerUpdat.Tests
             Assert.Equal("2000", Prop(bearing, "PositionReactionPointFromAft"));
             Assert.Equal("1000000", Prop(bearing, "OilFilmStiffness"));
         }
+
+        [Fact]
+        public void ShaftAlignment_BearingAtStartOfSecondShaftTakesItsDiameter()
+        {
+            // Shaft A (0 to 2 m, 0.4 m) is followed by shaft B (2 to 3 m, 0.3 m); the bearing sits
+            // at the start of B.
+            var src = Load("<ADDFLOW>" +
+                           "<NODE Index=\"0\" Left=\"10\"><ToolTip>Shaft A&#13;2 2 0.4 0.1</ToolTip></NODE>" +
+                           "<NODE Index=\"1\" Left=\"50\"><ToolTip>Shaft B&#13;2 1 0.3 0.1</ToolTip></NODE>" +
+                           "<NODE Index=\"2\" Left=\"90\"><ToolTip>Bearing&#13;3 1000000 0</ToolTip></NODE>" +
+                           "<LINK Org=\"0\" Dst=\"1\"/><LINK Org=\"1\" Dst=\"2\"/></ADDFLOW>");
+
+            bool ok;
+            IList<string> errors;
+            var doc = DataConvertService.ConvertShaftAlignment(src, "Proj", "Ref", "Me", "2009-03-04", out ok, out errors);
+
+            var bearing = doc.SelectSingleNode("/DataModel/Bearings/Bearing");
+            Assert.Equal("2000", Prop(bearing, "Position"));
+            Assert.Equal("300", Prop(bearing, "DiamInner"));
+        }
     }
 }
