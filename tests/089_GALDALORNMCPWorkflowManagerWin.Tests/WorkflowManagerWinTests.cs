@@ -84,6 +84,14 @@ namespace GALDALOR.NMCP.WorkflowManager.Win.Tests
         }
 
         [Fact]
+        public void ServerCheck_DropsThePortOfAServerGivenAsNameCommaPort()
+        {
+            var isServerAlive = typeof(Workflow).GetMethod("IsServerAlive", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+            // "(LOCAL)" is taken as alive without a lookup, so only the port suffix is under test.
+            Assert.True((bool)isServerAlive.Invoke(null, new object[] { "(LOCAL),1444" }));
+        }
+
+        [Fact]
         public void EfConnectionString_CountsAsEncryptedOnlyWhenItDecrypts()
         {
             const string plain = "Data Source=srv;Initial Catalog=nmcp;Integrated Security=True";
