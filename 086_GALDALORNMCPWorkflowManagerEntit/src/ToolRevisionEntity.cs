@@ -458,11 +458,18 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
         }
 
         /// <summary>
-        /// No check is made for an existing check out; calling this takes over the tool for the
-        /// current logon user and always returns true.
+        /// Refuses when another user already holds the check out; otherwise checks the tool out
+        /// for the current logon user and returns true.
         /// </summary>
         public bool CheckOut(out string message)
         {
+            if (this.CheckOutStatus && !string.IsNullOrEmpty(this.CheckedOutResponsible) &&
+                !this.CheckedOutResponsible.Equals(Utility.LogonUser.Signature, StringComparison.OrdinalIgnoreCase))
+            {
+                message = "The tool [" + this.ToShortLog() + "] is already checked out by user '" + this.CheckedOutResponsible.ToUpper() + "'.";
+                log.Warn(typeof(ToolRevisionEntity), message);
+                return false;
+            }
             this.CheckOutStatus = true;
             CheckedOutResponsible = Utility.LogonUser.Signature;
 
