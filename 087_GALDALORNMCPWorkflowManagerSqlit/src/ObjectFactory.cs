@@ -385,13 +385,13 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
 				return string.Empty;
 			}
 
-			// The connection string is split on ';' and then on '='. A pair with more than one '='
-			// is ignored, and the key is matched without regard to case but with no trimming, so "
+			// The connection string is split on ';' and then on the first '=', so a value may
+			// contain '='. The key is matched without regard to case but with no trimming, so "
 			// Data Source" does not match.
 			var arr = cs.Split(';');
 			foreach (var a in arr)
 			{
-				var info = a.Split('=');
+				var info = a.Split(new[] { '=' }, 2);
 				if (info.Length == 2)
 				{
 					var property = info[0];
