@@ -65,6 +65,15 @@ namespace GALDALORNMCPWorkflowManagerSqlit.Tests
         }
 
         [Fact]
+        public void DesignCodeWithSocietyInOtherCaseIsNotAddedTwice()
+        {
+            var library = new DesignCodeLibrary();
+            library.AddDesignCode("DNV", "Pt.5 Ch.1", "2023");
+            library.AddDesignCode("dnv", "Pt.5 Ch.1", "2023");
+            Assert.Single(new DesignCodeLibrary().DesignCodes, x => x.Chapter == "Pt.5 Ch.1");
+        }
+
+        [Fact]
         public void EngineExcitationFileIsStoredWithItsPropertiesAndRemoved()
         {
             var library = new EngineExcitationLibrary();
