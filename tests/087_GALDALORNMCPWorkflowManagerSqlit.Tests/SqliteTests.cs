@@ -162,6 +162,17 @@ namespace GALDALORNMCPWorkflowManagerSqlit.Tests
         }
 
         [Fact]
+        public void ToolCheckedOutByAnotherUserIsNotTakenOver()
+        {
+            StoredTool();
+            SqliteDataAccess.ExecuteNoQuery("UPDATE Tool SET CheckoutStatus = 1, CheckoutResponsible = 'ZZOTHER';", null);
+            var tool = new CalculationToolLibrary().ToolsFromLibrary.Single();
+
+            Assert.False(tool.CheckOut(out _));
+            Assert.Equal("ZZOTHER", tool.CheckedOutResponsible);
+        }
+
+        [Fact]
         public void ToolWithoutResponsibleUnitGetsOneWhenEdited()
         {
             var tool = StoredTool();
