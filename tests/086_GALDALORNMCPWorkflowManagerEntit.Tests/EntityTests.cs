@@ -41,5 +41,18 @@ namespace GALDALORNMCPWorkflowManagerEntit.Tests
             Assert.Equal(CalculationStatus.Unknown, calc.Status);
             Assert.Equal(0, calc.MinVersion);
         }
+
+        [Fact]
+        public void RemovingTheFirstEmployeeLeavesTheOthersListed()
+        {
+            var department = new DepartmentEntity("Machinery", "MCH");
+            var first = new EmployeeEntity("AB");
+            department.AddEmployee(first);
+            department.AddEmployee(new EmployeeEntity("ABC"));
+            department.AddEmployee(new EmployeeEntity("EF"));
+
+            department.RemoveEmployee(first);
+            Assert.Equal("ABC&&EF", department.employeelist);
+        }
     }
 }
