@@ -1,4 +1,5 @@
 using System;
+using System.Xml;
 using GALDALOR.NMCP.WorkflowManager.EntityFramework;
 using GALDALOR.NMCP.WorkflowManager.EntityFramework.Utilities;
 using GALDALOR.NMCP.WorkflowManager.Models;
@@ -53,6 +54,14 @@ namespace GALDALORNMCPWorkflowManagerEntit.Tests
 
             department.RemoveEmployee(first);
             Assert.Equal("ABC&&EF", department.employeelist);
+        }
+
+        [Fact]
+        public void DescriptionOfAnOfflineCalculationIsStored()
+        {
+            var calc = new LightCalculationEntity(new XmlDocument().CreateElement("Calculation"));
+            calc.Description = "Gear Rating";
+            Assert.Equal("Gear Rating", calc.Description);
         }
     }
 }
