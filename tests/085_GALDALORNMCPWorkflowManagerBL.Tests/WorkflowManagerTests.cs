@@ -45,6 +45,13 @@ namespace GALDALORNMCPWorkflowManagerBL.Tests
             Assert.Contains(bare, opened);
         }
 
+        [Fact]
+        public void SqliteFileIsReadFromConnectionStringEndingWithSemicolon()
+        {
+            var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "workflow.db");
+            Assert.Equal(file, Utility.GetSqliteDb("Data Source=" + file + ";Version=3;"));
+        }
+
         private static ICalculation Calculation(ToolType tool, string attachment)
         {
             var calc = new CalculationObject { ToolType = tool };
