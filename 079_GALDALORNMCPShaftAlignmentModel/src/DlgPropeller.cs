@@ -228,6 +228,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
             if (entrainedWater.ShowDialog(this) == DialogResult.OK)
             {
                 var shaft = ((DataModel)shaftModelBindingSource.Current).GetPropellerShaft();
+                if (shaft == null) return;
                 foreach (ConditionDependentPropertiesShaft item in shaft.conditionalInput)
                 {
                     // The calculator returns plain numbers, read here as kilograms and kg·m². The
