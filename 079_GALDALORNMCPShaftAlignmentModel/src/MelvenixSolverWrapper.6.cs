@@ -193,11 +193,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                     writeFile.WriteLine("<ForwardWhirling>");
                     foreach (var words in _whirlingAxialSolver.WhirlingVibrationResult.ListNaturalFrequencyForward[vibrationOrder])
                     {
-                        // The Order attribute uses ToString("F1") without a culture, so its
-                        // decimal separator follows the current culture. The other numbers use the
-                        // invariant culture.
+                        // The Order attribute uses the invariant culture, like the other numbers.
                         writeFile.WriteLine("<NaturalVibration " + "Order=\""
-                                + _whirlingAxialSolver.WhirlingOrder.ToString("F1") + "\"   "
+                                + _whirlingAxialSolver.WhirlingOrder.ToString("F1", CultureInfo.InvariantCulture) + "\"   "
                                 + "ForwardWhirlingFrequency=\"" + (words * 30 / Math.PI).ToString(CultureInfo.InvariantCulture)
                                 + "\"   " + "RevolutionsPerMinute=\""
                                 + (words * 30 / Math.PI / _whirlingAxialSolver.WhirlingOrder).ToString(CultureInfo.InvariantCulture) + "\" />");
@@ -221,7 +219,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                         // Same layout as the forward file, but the values come from the reverse
                         // branch.
                         writeFile.WriteLine("<NaturalVibration " + "Order=\""
-                                + _whirlingAxialSolver.WhirlingOrder.ToString("F1") + "\"   "
+                                + _whirlingAxialSolver.WhirlingOrder.ToString("F1", CultureInfo.InvariantCulture) + "\"   "
                             + "ReverseWhirlingFrequency=\"" + (words * 30 / Math.PI).ToString(CultureInfo.InvariantCulture)
                             + "\"   " + "RevolutionsPerMinute=\""
                             + (words * 30 / Math.PI / _whirlingAxialSolver.WhirlingOrder).ToString(CultureInfo.InvariantCulture) + "\" />");
@@ -250,7 +248,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                                                 .ToString(CultureInfo.InvariantCulture) + "\"   " +
                                                 "VibrationOrder=\"" +
                                                 (_whirlingAxialSolver.WhirlingOrder)
-                                                .ToString("F1")
+                                                .ToString("F1", CultureInfo.InvariantCulture)
                                                 + "\"   " +
                                                 "RevolutionsPerMinute=\"" +
                                                 (_whirlingAxialSolver.WhirlingVibrationResult.ListNaturalFrequencyForward[vibrationOrder][i] * 30 / Math.PI)
@@ -289,7 +287,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                                                 .ToString(CultureInfo.InvariantCulture) + "\"   " +
                                                 "VibrationOrder=\"" +
                                                 (_whirlingAxialSolver.WhirlingOrder)
-                                                .ToString("F1")
+                                                .ToString("F1", CultureInfo.InvariantCulture)
                                                 + "\"   " +
                                                 "RevolutionsPerMinute=\"" +
                                                 (_whirlingAxialSolver.WhirlingVibrationResult.ListNaturalFrequencyReverse[vibrationOrder][i] * 30 / Math.PI)
@@ -341,7 +339,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                                  .ToString(CultureInfo.InvariantCulture) + "\"   " +
                                  "Point=\"" +
                                 (h + 1)
-                                .ToString("F1")
+                                .ToString("F1", CultureInfo.InvariantCulture)
                                 + "\"   " +
                                 "X=\"" +
                                  (xDatas[k][h])
