@@ -229,9 +229,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                             sw.WriteLine("'CASE IDENTIFICATION          ', " + "Test Case 1");
                             sw.WriteLine("'BEARING DIAMETER       [m]   ', " + innerDiameter.ToString(CultureInfo.InvariantCulture));
                             sw.WriteLine("'BEARING LENGTH         [m]   ', " + length.ToString(CultureInfo.InvariantCulture));
-                            // Unlike the neighbouring values, the speed is formatted with the
-                            // current culture.
-                            sw.WriteLine("'SHAFT RPM                    ', " + shaftSpeed.ToString("F2"));
+                            sw.WriteLine("'SHAFT RPM                    ', " + shaftSpeed.ToString("F2", CultureInfo.InvariantCulture));
                             sw.WriteLine("'BEARING LOAD           [N]   ', " + load.ToString(CultureInfo.InvariantCulture));
                             sw.WriteLine("'DIAMETRICAL CLEARANCE  [mm]  ', " + clearance.ToString(CultureInfo.InvariantCulture));
                             sw.WriteLine("'SHAFT SLOPE DEFINITION       ', " + bearingGroup.ShaftSlopeDefinition.ToString());
@@ -242,10 +240,10 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                             sw.WriteLine("'SHAFT BOW              [mm]  ', " + shaftBow.ToString(CultureInfo.InvariantCulture));
                             // ViscosityGrade is parsed with the current culture. Non-numeric text
                             // throws here, after the earlier lines are already written.
-                            sw.WriteLine("'VISCOSITY GRADE        [VG]  ', " + double.Parse(bearingGroup.ViscosityGrade).ToString("F2"));
-                            sw.WriteLine("'OIL TEMPERATURE INLET  [C]   ', " + bearingGroup.OilTemperatureInlet.ConvertTo(Temperature.DegreeCelsius).ToString("F1"));
-                            sw.WriteLine("'MAX OILFILM TEMPERATURE[C]   ', " + bearingGroup.MaxOilfilmTemperature.ConvertTo(Temperature.DegreeCelsius).ToString("F1"));
-                            sw.WriteLine("'OIL HEAD PRESSURE      [BAR] ', " + bearingGroup.OilHeadPressure.ConvertTo(Pressure.Bar).ToString("F1"));
+                            sw.WriteLine("'VISCOSITY GRADE        [VG]  ', " + double.Parse(bearingGroup.ViscosityGrade).ToString("F2", CultureInfo.InvariantCulture));
+                            sw.WriteLine("'OIL TEMPERATURE INLET  [C]   ', " + bearingGroup.OilTemperatureInlet.ConvertTo(Temperature.DegreeCelsius).ToString("F1", CultureInfo.InvariantCulture));
+                            sw.WriteLine("'MAX OILFILM TEMPERATURE[C]   ', " + bearingGroup.MaxOilfilmTemperature.ConvertTo(Temperature.DegreeCelsius).ToString("F1", CultureInfo.InvariantCulture));
+                            sw.WriteLine("'OIL HEAD PRESSURE      [BAR] ', " + bearingGroup.OilHeadPressure.ConvertTo(Pressure.Bar).ToString("F1", CultureInfo.InvariantCulture));
                             // The re-iterate flag is always written as 1, matching the true passed
                             // to OilFilmAnalysis.
                             sw.WriteLine("'FLAG FOR RE-ITERATE (1=YES)  ', 1");
@@ -265,29 +263,29 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                                 oilwayStart[0] = bearingGroup.StartPosOilGroove1.ConvertTo(Angle.Degree);
                                 oilwayEnd[0] = bearingGroup.EndPosOilGroove1.ConvertTo(Angle.Degree);
 
-                                sw.WriteLine("'START POSITION OW 1    [DEG] ', " + bearingGroup.StartPosOilGroove1.ConvertTo(Angle.Degree).ToString("F1"));
-                                sw.WriteLine("'STOP POSITION OW 1    [DEG] ', " + bearingGroup.EndPosOilGroove1.ConvertTo(Angle.Degree).ToString("F1"));
+                                sw.WriteLine("'START POSITION OW 1    [DEG] ', " + bearingGroup.StartPosOilGroove1.ConvertTo(Angle.Degree).ToString("F1", CultureInfo.InvariantCulture));
+                                sw.WriteLine("'STOP POSITION OW 1    [DEG] ', " + bearingGroup.EndPosOilGroove1.ConvertTo(Angle.Degree).ToString("F1", CultureInfo.InvariantCulture));
                             }
                             if (bearingGroup.NumberOfOilGrooves >= 2)
                             {
                                 oilwayStart[1] = bearingGroup.StartPosOilGroove2.ConvertTo(Angle.Degree);
                                 oilwayEnd[1] = bearingGroup.EndPosOilGroove2.ConvertTo(Angle.Degree);
-                                sw.WriteLine("'START POSITION OW 2    [DEG] ', " + bearingGroup.StartPosOilGroove2.ConvertTo(Angle.Degree).ToString("F1"));
-                                sw.WriteLine("'STOP POSITION OW 2    [DEG] ', " + bearingGroup.EndPosOilGroove2.ConvertTo(Angle.Degree).ToString("F1"));
+                                sw.WriteLine("'START POSITION OW 2    [DEG] ', " + bearingGroup.StartPosOilGroove2.ConvertTo(Angle.Degree).ToString("F1", CultureInfo.InvariantCulture));
+                                sw.WriteLine("'STOP POSITION OW 2    [DEG] ', " + bearingGroup.EndPosOilGroove2.ConvertTo(Angle.Degree).ToString("F1", CultureInfo.InvariantCulture));
                             }
                             if (bearingGroup.NumberOfOilGrooves >= 3)
                             {
                                 oilwayStart[2] = bearingGroup.StartPosOilGroove3.ConvertTo(Angle.Degree);
                                 oilwayEnd[2] = bearingGroup.EndPosOilGroove3.ConvertTo(Angle.Degree);
-                                sw.WriteLine("'START POSITION OW 3    [DEG] ', " + bearingGroup.StartPosOilGroove3.ConvertTo(Angle.Degree).ToString("F1"));
-                                sw.WriteLine("'STOP POSITION OW 3    [DEG] ', " + bearingGroup.EndPosOilGroove3.ConvertTo(Angle.Degree).ToString("F1"));
+                                sw.WriteLine("'START POSITION OW 3    [DEG] ', " + bearingGroup.StartPosOilGroove3.ConvertTo(Angle.Degree).ToString("F1", CultureInfo.InvariantCulture));
+                                sw.WriteLine("'STOP POSITION OW 3    [DEG] ', " + bearingGroup.EndPosOilGroove3.ConvertTo(Angle.Degree).ToString("F1", CultureInfo.InvariantCulture));
                             }
                             if (bearingGroup.NumberOfOilGrooves >= 4)
                             {
                                 oilwayStart[3] = bearingGroup.StartPosOilGroove4.ConvertTo(Angle.Degree);
                                 oilwayEnd[3] = bearingGroup.EndPosOilGroove4.ConvertTo(Angle.Degree);
-                                sw.WriteLine("'START POSITION OW 4    [DEG] ', " + bearingGroup.StartPosOilGroove4.ConvertTo(Angle.Degree).ToString("F1"));
-                                sw.WriteLine("'STOP POSITION OW 4    [DEG] ', " + bearingGroup.EndPosOilGroove4.ConvertTo(Angle.Degree).ToString("F1"));
+                                sw.WriteLine("'START POSITION OW 4    [DEG] ', " + bearingGroup.StartPosOilGroove4.ConvertTo(Angle.Degree).ToString("F1", CultureInfo.InvariantCulture));
+                                sw.WriteLine("'STOP POSITION OW 4    [DEG] ', " + bearingGroup.EndPosOilGroove4.ConvertTo(Angle.Degree).ToString("F1", CultureInfo.InvariantCulture));
                             }
 
                             // Unit conversions for the solver: clearance goes from mm to m, slopes
