@@ -32,5 +32,57 @@ namespace GALDALORNMCPShaftAlignmentModel.Tests
                 Thread.CurrentThread.CurrentCulture = culture;
             }
         }
+    
+
+        // A solid shaft 4 m long on two bearings at 0.5 m and 2.5 m with clearances of 0.4 mm and 0.8 mm.
+        private static DataModel TwoBearingShaft()
+        {
+            UnitSettingMgr.Load();
+            var model = new DataModel();
+            model.AddOperatingCondition("Static");
+            model.AddShaft(new Shaft(4.0, 0.4, 0.0));
+            model.AddBearing(new Bearing(model, "Aft", 0.5, 0.0004));
+            model.AddBearing(new Bearing(model, "Fwd", 2.5, 0.0008));
+            return model;
+        }
+
+        [Fact]
+        public void BearingGroupGetSlope_AnotherGroupWithShaftCentreReference_KeepsClearanceReference()
+        {
+            var model = TwoBearingShaft();
+            var group = new BearingGroup(false);
+
+            new BearingGroup(true);
+
+            // Half clearances 0.2 mm and 0.4 mm over 2000 mm give -0.1 mm/m.
+            Assert.Equal(-0.1, group.GetSlope(model.Bearings[0], model.Bearings[1]), 9);
+        }
+
+        [Fact]
+        public void ShaftModelHistory_Default_KeepsChangesForUndo()
+        {
+            var model = TwoBearingShaft();
+            var history = new ShaftModelHistory();
+
+            history.AddChange(model, "First");
+            history.AddChange(model, "Second");
+
+            Assert.True(history.CanUndo());
+            Assert.Equal("First", history.GetPreviousModel().Change);
+        }
+
+        [Fact]
+        public void CalculateAlignment_VerticalShaftSections_HaveAPositionForEachDeflection()
+        {
+            var model = TwoBearingShaft();
+            var solver = new MelvenixSolverWrapper(Path.Combine(Path.GetTempPath(), "Mends79Sections" + Guid.NewGuid().ToString("N")));
+            var oc = model.OperatingConditions[0];
+            Assert.True(solver.IsBasicAlignmentDataCorrect(model, oc));
+
+            solver.CalculateAlignment(model, oc);
+
+            Assert.NotEmpty(solver.VerticalPlaneShaftSection.Deflections);
+            Assert.Equal(solver.VerticalPlaneShaftSection.Deflections.Count, solver.VerticalPlaneShaftSection.Positions.Count);
+        }
     }
 }
