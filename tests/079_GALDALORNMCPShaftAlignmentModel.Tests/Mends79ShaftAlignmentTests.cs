@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Threading;
+using System.Windows.Forms;
 using GALDALOR.NMCP.Common.Unit;
 using GALDALOR.NMCP.ShaftAlignment.Model;
 using Xunit;
@@ -83,6 +84,25 @@ namespace GALDALORNMCPShaftAlignmentModel.Tests
 
             Assert.NotEmpty(solver.VerticalPlaneShaftSection.Deflections);
             Assert.Equal(solver.VerticalPlaneShaftSection.Deflections.Count, solver.VerticalPlaneShaftSection.Positions.Count);
+        }
+    
+
+        [Fact]
+        public void SaveFormattedCellValue_DensityColumn_StoresKilogramsPerCubicMetre()
+        {
+            using (var grid = new DataGridView())
+            {
+                var column = new DataGridViewTextBoxColumn { Tag = NumberFormats.NumberFormatTypes.Density.ToString() };
+                column.DefaultCellStyle.Format = "F4";
+                grid.Columns.Add(column);
+                grid.Rows.Add(0.2836);
+                var unit = new UnitQuantity { DensityUnitSymbol = "[lb/in3]" };
+
+                CellStyles.SaveFormattedCellValue(grid, new DataGridViewCellEventArgs(0, 0), unit);
+
+                // 0.2836 lb/in3 is about 7850 kg/m3.
+                Assert.Equal(0.2836 / 3.61273e-05, (double)grid.Rows[0].Cells[0].Value, 6);
+            }
         }
     }
 }
