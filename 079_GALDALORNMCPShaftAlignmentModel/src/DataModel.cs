@@ -209,6 +209,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                 {
                     var group = _bearingGroups.FirstOrDefault(g => g.Bearings.Count > 0 && g.Bearings[0].Group == id)
                                 ?? new BearingGroup(UseShaftCenterAsBearingVerticalOffsetRef);
+                    group._verticalOffsetRefToShaftCenter = UseShaftCenterAsBearingVerticalOffsetRef;
                     group.Bearings.Clear();
                     foreach (var b in _bearings.Where(b => b.Group == id).OrderBy(b => b.Position.Amount))
                         group.Bearings.Add(b);
