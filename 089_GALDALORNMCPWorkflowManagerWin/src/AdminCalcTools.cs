@@ -745,17 +745,18 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             }
 
             var clientFilePath = Path.Combine(clientFile, Path.GetFileName(tool.OriginalPath));
-            if (File.Exists(clientFilePath))
-            {
-                // Any local copy is removed before checking out, so the file written below always
-                // comes from the library and is never an older local edit.
-                FileVisitor.DeleteFile(clientFilePath);                
-            }
 
-            // CheckOut runs before the save and the file write. If it fails, the local copy
-            // deleted above is not restored.
+            // CheckOut runs before the save and the file write. If it fails, the local copy is
+            // left as it is.
             if (tool.CheckOut(out message))
             {
+                if (File.Exists(clientFilePath))
+                {
+                    // Any local copy is removed before the file is written, so the file written
+                    // below always comes from the library and is never an older local edit.
+                    FileVisitor.DeleteFile(clientFilePath);                
+                }
+
                 tool.RevisionAction = ActionType.Checkout;
                 Utility.BackgroundSaving.Save("Admin Calc Tools - Check out tool", tool, SavingType.Edit);
                 bindTools.ResetBindings(false);
