@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using GALDALOR.NMCP.Explorer.ViewModel;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using GALDALOR.NMCP.WorkflowManager.Sqlite;
@@ -56,6 +60,47 @@ namespace GALDALORNMCPExplorer.Tests
             Assert.Null(edit.Error);
             edit.CalculationToolName = " ";
             Assert.Equal("The tool needs a name.", edit.Error);
+        }
+
+        /// <summary>
+        /// A library of two tools with one revision each.
+        /// </summary>
+        private class Library : RealProxy
+        {
+            public readonly CalculationTool Gear = new CalculationTool { Name = "Gear", ToolTypeDescription = "Excel" };
+            public readonly CalculationTool Shaft = new CalculationTool { Name = "Shaft", ToolTypeDescription = "Excel" };
+            public readonly Dictionary<ICalculationTool, List<ICalculationTool>> Revisions = new Dictionary<ICalculationTool, List<ICalculationTool>>();
+
+            public Library() : base(typeof(ICalculationToolLibrary))
+            {
+                Revisions[Gear] = new List<ICalculationTool> { new CalculationTool { Name = "Gear" } };
+                Revisions[Shaft] = new List<ICalculationTool> { new CalculationTool { Name = "Shaft" } };
+            }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                object result = null;
+                switch (call.MethodName)
+                {
+                    case "get_ToolsFromLibrary": result = new CalculationTools { Gear, Shaft }; break;
+                    case "GetToolsFromLibrary": result = new BindingList<ICalculationTool> { Gear, Shaft }; break;
+                    case "GetVersions": result = Revisions[(ICalculationTool)call.Args[0]]; break;
+                }
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        [Fact]
+        public void SelectingAnotherTool_SelectsARevisionOfThatTool()
+        {
+            var library = new Library();
+            var vm = new ToolLibraryViewModel { ToolLibrary = (ICalculationToolLibrary)library.GetTransparentProxy() };
+            Assert.Same(library.Gear, vm.SelectedCalculationTool);
+            Assert.Same(library.Revisions[library.Gear][0], vm.SelectedRevision);
+
+            vm.SelectedCalculationTool = library.Shaft;
+            Assert.Same(library.Revisions[library.Shaft][0], vm.SelectedRevision);
         }
     }
 }
