@@ -83,5 +83,16 @@ namespace GALDALOR.NMCP.GearRating.Model.Tests
             Assert.Equal(MaterialTypeIso.NormalizedLowCarbonSteelOrCastSteel, data.PMaterialTypeIso);
             Assert.False(GALDALOR.NMCP.Common.Core.ObjectXMLSerializerHelper.IsSerializing);
         }
+
+        [Fact]
+        public void Undercut_ToolDataScaledByModule()
+        {
+            // m = 10, z = 12 against 40, 20°: r·sin²(20°) = 7.02 mm against (1.25 - 0.25 + 0.25·sin 20°)·10 = 10.86 mm
+            var data = new Data { GearType = GearType.Cylindrical, Module = 10, PTeeth = 12, WTeeth = 40, PressureAngle = 20,
+                PToolAddendum = 1.25, WToolAddendum = 1.25, PToolTipRadius = 0.25, WToolTipRadius = 0.25 };
+            var cn = new ClassNote_41_2(data);
+            Assert.True(cn.UndercutExist(DrivingMember.Pinion));
+            Assert.False(cn.UndercutExist(DrivingMember.Wheel));
+        }
     }
 }
