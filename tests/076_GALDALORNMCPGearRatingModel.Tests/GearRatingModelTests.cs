@@ -94,5 +94,21 @@ namespace GALDALOR.NMCP.GearRating.Model.Tests
             Assert.True(cn.UndercutExist(DrivingMember.Pinion));
             Assert.False(cn.UndercutExist(DrivingMember.Wheel));
         }
+
+        [Fact]
+        public void MeanStressFactor_NoDirectionChanges_StaysAtTheSingleChangeValue()
+        {
+            var data = new Data { CalculationStandard = CalculationStandard.Obbebex, GearType = GearType.Cylindrical, Module = 5, PTeeth = 20, WTeeth = 60,
+                PressureAngle = 20, PToothRootFatigueEnduranceLimit = 900, PMaterialType = MaterialType.QuenchedAndTempered };
+            var load = data.LoadcaseData[0];
+            load.CommonClassNoteData.PLoadDescription = LoadDescription.FullLoad;
+            load.PLoadCycles = 1e8;
+            var cn = new ClassNote_41_2(data);
+            // full load: 0.9 at one direction change, falling towards Y_Mred at 3e6 changes
+            load.CommonClassNoteData.PDirectionChanges = 1;
+            Assert.Equal(0.9, cn.Y_M_factor(DrivingMember.Pinion, load), 9);
+            load.CommonClassNoteData.PDirectionChanges = 0;
+            Assert.Equal(0.9, cn.Y_M_factor(DrivingMember.Pinion, load), 9);
+        }
     }
 }
