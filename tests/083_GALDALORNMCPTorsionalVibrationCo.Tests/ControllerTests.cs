@@ -73,6 +73,28 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller.Tests
         }
 
         [Fact]
+        public void Rename_IsShownAndIsUndoneAndRedone()
+        {
+            new ScriptController(_model, new MockTvcView(), _undo, _handler);
+            var inertia = new Inertia();
+            _model.Add(inertia);
+            var controller = new ViewController(_model, new MockTvcView(), _undo, _handler);
+            var oldName = inertia.Name;
+            int changes = 0;
+            _model.DataModelChanged += (s, e) => changes++;
+
+            // The property grid sets the value first and then reports the change.
+            inertia.Name = "Flywheel";
+            controller.ChangeProperty(inertia, "Name", oldName, "Flywheel", string.Empty);
+            Assert.Equal(1, changes);
+
+            _undo.Undo();
+            Assert.Equal(oldName, inertia.Name);
+            _undo.Redo();
+            Assert.Equal("Flywheel", inertia.Name);
+        }
+
+        [Fact]
         public void SaveAndLoadFromFile_KeepsTheElements()
         {
             var a = new Inertia { MomentOfInertia = 100 * MassMomentOfInertia.KilogramMeterSquared };
