@@ -95,6 +95,24 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller.Tests
         }
 
         [Fact]
+        public void MergeMass_WithItsComponent_KeepsTheGroupedInertiaWithTheSummedMoment()
+        {
+            var controller = new ViewController(_model, new MockTvcView(), _undo, _handler);
+            controller.AddElement<Clutch>(40, 60);
+            var clutch = _model.GetElements<Clutch>()[0];
+            var grouped = (Inertia)_model.GetElements<Inertia>()[0];
+            var loose = new Inertia { X = 200, MomentOfInertia = 300 * MassMomentOfInertia.KilogramMeterSquared };
+            _model.Add(loose);
+            var expected = grouped.MomentOfInertia + loose.MomentOfInertia;
+
+            controller.MergeMass(new Element[] { clutch, grouped, loose });
+
+            Assert.Contains(grouped, _model.GetElements<Inertia>());
+            Assert.DoesNotContain(loose, _model.GetElements<Inertia>());
+            Assert.Equal(expected.Amount, grouped.MomentOfInertia.Amount, 6);
+        }
+
+        [Fact]
         public void SaveAndLoadFromFile_KeepsTheElements()
         {
             var a = new Inertia { MomentOfInertia = 100 * MassMomentOfInertia.KilogramMeterSquared };
