@@ -113,6 +113,16 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller.Tests
         }
 
         [Fact]
+        public void ReorderElements_OnAModelWithoutMasses_DoesNothing()
+        {
+            var controller = new ViewController(_model, new MockTvcView(), _undo, _handler);
+
+            controller.ReorderElements();
+
+            Assert.False(_undo.CanUndo());
+        }
+
+        [Fact]
         public void SaveAndLoadFromFile_KeepsTheElements()
         {
             var a = new Inertia { MomentOfInertia = 100 * MassMomentOfInertia.KilogramMeterSquared };
