@@ -123,6 +123,21 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller.Tests
         }
 
         [Fact]
+        public void AlignHorizontal_IsScriptedAsHorizontal()
+        {
+            var a = new Inertia { X = 0, Y = 0 };
+            var b = new Inertia { X = 100, Y = 100 };
+            _model.Add(a);
+            _model.Add(b);
+            var controller = new ViewController(_model, new MockTvcView(), _undo, _handler);
+
+            controller.AlignElementsHorizontal(new Element[] { a, b });
+
+            Assert.Equal(a.X, b.X);
+            Assert.Contains("AlignInertias(AlignDirection.Horizontal, [", _undo.GetScriptString());
+        }
+
+        [Fact]
         public void SaveAndLoadFromFile_KeepsTheElements()
         {
             var a = new Inertia { MomentOfInertia = 100 * MassMomentOfInertia.KilogramMeterSquared };
