@@ -75,6 +75,16 @@ namespace GALDALORNMCPShaftFatigueSolver.Tests
         }
 
         [Fact]
+        public void DirectCoupledInputCheckKeepsTheEnteredCyclesOfMaterialTreatedAsOrdinarySteel()
+        {
+            var lc = new LoadCase { IsDirectCoupled = true, MaterialType = "Stainless steel I", IsExposedSeawater = false, Nc = 3e5 };
+
+            new CalculateSolver(lc).CheckDetailedInput();
+
+            Assert.Equal(3e5, lc.Nc);
+        }
+
+        [Fact]
         public void PermissibleStressRangeInterpolatesOverCycles()
         {
             var lc = new LoadCase { Nc = 3e5 };
