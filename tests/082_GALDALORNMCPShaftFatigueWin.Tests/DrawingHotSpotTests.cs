@@ -37,6 +37,23 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win.Tests
         }
 
         [Fact]
+        public void NarrowControlStillPaintsItsHotspots()
+        {
+            using (var spot = new Spot())
+            using (var bitmap = new Bitmap(200, 100))
+            {
+                // A 200 px wide control gives a 7 px circle, too small for the number's font.
+                spot.CreateNode(Guid.NewGuid());
+                spot.DrawToBitmap(bitmap, new Rectangle(0, 0, 200, 100));
+
+                var y = 40;
+                while (y < 60 && bitmap.GetPixel(100, y).ToArgb() == Color.White.ToArgb())
+                    y++;
+                Assert.InRange(y, 40, 59);
+            }
+        }
+
+        [Fact]
         public void ClickSelectsTheLoadCaseHotspotUnderItOrNone()
         {
             using (var spot = new Spot())
