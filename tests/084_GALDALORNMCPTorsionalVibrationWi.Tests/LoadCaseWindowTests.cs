@@ -63,6 +63,25 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Tests
         }
 
         [Fact]
+        public void LoadCaseControl_ClearsFindWorstMisfiringForAMixedFuelEngine()
+        {
+            var (model, undo, om, loadCases) = NewModel();
+            loadCases.Add(om);
+            var lc = om.LoadCaseList.Last();
+            lc.FindWorstMisfiring = true;
+            var diesel = new DieselEngine();
+            model.Data.Elements.Add(diesel);
+            var setting = new EngineTuningModeSetting();
+            setting.FrequencyDomain.TuningMode = Common.Core.EnumHelper.Description(WorkflowManager.Models.FuelModeEnum.Mixed);
+            OperatingModeDependentProperties.GetProperties(diesel.OperatingModeDependentPropertieses, om).TuningModeSetting = setting;
+
+            using (new Controls.TvcLoadCaseCtrl(om, loadCases, 800, ""))
+            {
+                Assert.False(lc.FindWorstMisfiring);
+            }
+        }
+
+        [Fact]
         public void LoadCaseControl_OffersTheGeneratorSetTypesOnlyWithAnEngagedEngineAndGenerator()
         {
             var (model, undo, om, loadCases) = NewModel();
