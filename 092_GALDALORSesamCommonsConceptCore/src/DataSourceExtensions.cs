@@ -112,7 +112,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             // overload accepts any IEnumerable instead of only an IList.
             if (items == null) return new PropertyDescriptor[] { };
 
-            var elementType = items.AsQueryable().ElementType;
+            var elementType = GetElementType(items);
             // Both checks are needed: the type test alone would call First on an empty list and
             // throw.
             if (typeof(ICustomTypeDescriptor).IsAssignableFrom(elementType) && items.Cast<ICustomTypeDescriptor>().Any())
