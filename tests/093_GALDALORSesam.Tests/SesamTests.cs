@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization;
 using GALDALOR.Sesam.Commons;
@@ -86,6 +87,17 @@ namespace GALDALORSesam.Tests
             hull.Draught = 8.5;
             Assert.Equal(8.5, (double)hull.Draught);
             Assert.Throws<Exception>(() => ((Hull)hull).GetProperty("Beam"));
+        }
+
+        [Fact]
+        public void FreshPropertiesCompareByValueHashAndCanBeCleared()
+        {
+            var length = new Property { Name = "Length", Value = 100.0 };
+            Assert.NotEqual(length, new Property { Name = "Length", Value = 120.0 });
+            Assert.Contains(length, new HashSet<Property> { length });
+
+            length.Value = null;
+            Assert.Null(length.Value);
         }
 
         [Fact]
