@@ -90,6 +90,20 @@ namespace GALDALORSesam.Tests
         }
 
         [Fact]
+        public void DynamicMethodCallsUseTheirOwnArgumentsAndEntity()
+        {
+            var results = new List<double>();
+            foreach (var factor in new[] { 2.0, 3.0 })
+            {
+                dynamic hull = new Hull();
+                hull.Scale = new Func<double, object>(x => x * factor);
+                results.Add((double)hull.Scale(10.0 + factor));
+            }
+
+            Assert.Equal(new[] { 24.0, 39.0 }, results);
+        }
+
+        [Fact]
         public void FreshPropertiesCompareByValueHashAndCanBeCleared()
         {
             var length = new Property { Name = "Length", Value = 100.0 };
