@@ -44,6 +44,27 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore.Tests
         }
 
         [Fact]
+        public void Journal_KeepsRecordingWhenTheMainJournalCannotBeWritten()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".jsx");
+            var mainPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            var journal = new JournalService(new EventAggregator());
+            try
+            {
+                journal.CreateJournal(path, mainPath);
+                journal.SyncContentToMainJournal();
+                journal.Append("hull.Draught = 12;");
+
+                Assert.EndsWith("hull.Draught = 12;" + Environment.NewLine, ReadShared(path));
+            }
+            finally
+            {
+                journal.CloseJournal();
+                Directory.Delete(mainPath);
+            }
+        }
+
+        [Fact]
         public void Output_ConsoleTextBufferedAndLogged_TaskExecutionTraceHidden()
         {
             var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".lis");
