@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -86,6 +87,16 @@ namespace GALDALOR.Sesam.Commons.ConceptCore.Tests
             workspace.Children.Add(plot);
 
             Assert.Equal(Path.Combine(dir, "out", "P.png"), plot.GetOutputFiles().Single());
+        }
+
+        [Fact]
+        public void UntypedItemListsReportObjectAndItsProperties()
+        {
+            var items = new ArrayList { 1.5, 2.5 };
+
+            Assert.Equal(typeof(object), items.GetItemsType());
+            Assert.Empty(items.GetPropertyDescriptors());
+            Assert.Empty(items.GetDataSourcePropertyDescriptors());
         }
 
         [Fact]
