@@ -9,7 +9,7 @@ using Xunit;
 
 namespace GALDALORNMCPShaftAlignmentModel.Tests
 {
-    public class Mends79ShaftAlignmentTests
+    public class ShaftAlignmentModelTests
     {
         [Fact]
         public void LengthLargeUId_InFeet_Converts()
@@ -76,7 +76,7 @@ namespace GALDALORNMCPShaftAlignmentModel.Tests
         public void CalculateAlignment_VerticalShaftSections_HaveAPositionForEachDeflection()
         {
             var model = TwoBearingShaft();
-            var solver = new MelvenixSolverWrapper(Path.Combine(Path.GetTempPath(), "Mends79Sections" + Guid.NewGuid().ToString("N")));
+            var solver = new MelvenixSolverWrapper(Path.Combine(Path.GetTempPath(), "ShaftSections" + Guid.NewGuid().ToString("N")));
             var oc = model.OperatingConditions[0];
             Assert.True(solver.IsBasicAlignmentDataCorrect(model, oc));
 
