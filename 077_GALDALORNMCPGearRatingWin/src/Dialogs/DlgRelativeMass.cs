@@ -14,7 +14,7 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
         private Data _data;
         private CommonClassNoteData _commonClassNoteData;
         private CommonClassNoteData _commonClassNoteDataBackUp;
-        private Action _restoreDiameters;
+        private Data _dataBackUp;
 
         public DlgRelativeMass(LoadData loaddata,Data data)
         {
@@ -25,20 +25,10 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
             // This is the live object owned by the ice-class data or the load data. Every edit
             // below writes straight into it.
             _commonClassNoteData = _data.IsIceClassExtension ? _data.IceClassData.CommonClassNoteData : _loaddata.CommonClassNoteData;
-            // The clone is taken before any edit, so Cancel can put back the class-note values as
-            // they were when the dialog opened.
+            // The clones are taken before any edit, so Cancel can put back the class-note values
+            // and the diameters as they were when the dialog opened.
             _commonClassNoteDataBackUp = _data.IsIceClassExtension ? (CommonClassNoteData)_data.IceClassData.CommonClassNoteData.Clone() : (CommonClassNoteData)_loaddata.CommonClassNoteData.Clone();
-            var pdf = _data.PRootDiameter;
-            var wdf = _data.WRootDiameter;
-            var pdi = _data.PInsideDiameterForMred;
-            var wdi = _data.WInsideDiameterForMred;
-            _restoreDiameters = () =>
-            {
-                _data.PRootDiameter = pdf;
-                _data.WRootDiameter = wdf;
-                _data.PInsideDiameterForMred = pdi;
-                _data.WInsideDiameterForMred = wdi;
-            };
+            _dataBackUp = (Data)_data.Clone();
 
 
             CellStyles.FormatDialog(this, true, true);
@@ -173,7 +163,10 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
         /// </summary>
         private void btnCancel_Click(object sender, EventArgs e)
         {
-            _restoreDiameters();
+            _data.PRootDiameter = _dataBackUp.PRootDiameter;
+            _data.WRootDiameter = _dataBackUp.WRootDiameter;
+            _data.PInsideDiameterForMred = _dataBackUp.PInsideDiameterForMred;
+            _data.WInsideDiameterForMred = _dataBackUp.WInsideDiameterForMred;
             if (_data.IsIceClassExtension)
             {
                 _data.IceClassData.CommonClassNoteData = _commonClassNoteDataBackUp;
