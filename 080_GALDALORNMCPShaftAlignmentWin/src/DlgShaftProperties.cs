@@ -89,27 +89,11 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
 
         private bool CheckInputValue()
         {
-            double diameterInner = numDiamInner.Value;
-            double diameterOuterFwd = numDiamOuterFwd.Value;
-            double diameterOuterAft = numDiamOuterAft.Value;
-            double length = numLength.Value;
-            double mass = numMass.Value;
-            double concentratedMass = numMassConcentrated.Value;
-
             // The && chain stops at the first failure, so only one message box appears per check.
-            bool result = CheckBelowZero(diameterInner, "Diameter inner");
-            result = result && CheckBelowZero(diameterOuterFwd, "Diameter outer forward");
-            result = result && CheckBelowOrEqualZero(diameterOuterAft, "Diameter outer Aft");
-            result = result && CheckBelowOrEqualZero(length, "Length");
-            result = result && CheckBelowZero(concentratedMass, "Mass");
-            result = result && CheckBelowZero(mass, "Mass (by geometry)");
-            //Check diameter inner should lower than outer diameter;
-            var minOuterDiam = (diameterOuterAft > diameterOuterFwd) ? diameterOuterFwd : diameterOuterAft;
-            if (result && diameterInner >= minOuterDiam)
-            {
-                MessageBox.Show("Inner diameter should not be higher than outer diameter", "Assign inner diameter value", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                result = false;
-            }
+            bool result = CheckDiameterValues();
+            result = result && CheckBelowOrEqualZero(numLength.Value, "Length");
+            result = result && CheckBelowZero(numMassConcentrated.Value, "Mass");
+            result = result && CheckBelowZero(numMass.Value, "Mass (by geometry)");
             return result;
         }
 
