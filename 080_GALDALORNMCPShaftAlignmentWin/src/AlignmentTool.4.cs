@@ -298,8 +298,8 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                 var targetBearingsOids = targetBearings.Select(bearing1 => bearing1.Oid).Cast<object>().ToList();
                 // The multiple-support flag is written to the first bearing of the edited
                 // bearing's group, when that group exists.
-                var editedGroup = targetBearings.Count > 0 ? _dataModel.FindBearingGroup(targetBearings[0]) : null;
-                if (editedGroup != null && editedGroup.Bearings.Count > 0)
+                var editedGroup = _dataModel.FindBearingGroup(targetBearings.FirstOrDefault());
+                if (editedGroup != null)
                 {
                     editedGroup.Bearings[0].IsMultipleSupport = dlgSlopeBearing.IsMultipleSupportPoints;
                 }
