@@ -244,11 +244,11 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                 _adjustBearingsOffset[i] = UnitSettingMgr.GetDisplayAmount(lstBearings[i].OffsetVertical.Amount * Length.Meter, "Length (very small)");
             }
             var values = new object[_astbWithChamfering ? 6 : 2];
-            // These arrays are only filled with chamfering, where the two end points are present.
-            var originalOffsetExChamferingPoint = new double[_astbWithChamfering ? _originalBearingOffset.Length - 2 : 0];
-            var adjustedOffsetExChamferingPoint = new double[_astbWithChamfering ? _adjustBearingsOffset.Length - 2 : 0];
             if (_astbWithChamfering)
             {
+                // The two chamfering end points, always present here, are left out of these.
+                var originalOffsetExChamferingPoint = new double[_originalBearingOffset.Length - 2];
+                var adjustedOffsetExChamferingPoint = new double[_adjustBearingsOffset.Length - 2];
                 var count = _adjustBearingsOffset.Length;
                 for (int i = 1; i < _adjustBearingsOffset.Length - 1; i++)
                 {
