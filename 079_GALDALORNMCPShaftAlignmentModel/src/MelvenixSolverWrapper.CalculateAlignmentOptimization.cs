@@ -703,7 +703,6 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                     else if (notLineFirstBearingIndex < bearingCount - 1)
                     {
                         // The condition tests AllowInclination being false, as the message says.
-                        // The wording is kept as it stands.
                         if (notLineFirstBearingIndex == 0 && !_dataModel.Bearings[notLineFirstBearingIndex].AllowInclination)
                         {
                             legalCheck = false;
