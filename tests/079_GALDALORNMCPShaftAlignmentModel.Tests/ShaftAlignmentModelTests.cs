@@ -3,7 +3,6 @@ using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
-using GALDALOR.NMCP.Common.Unit;
 using GALDALOR.NMCP.ShaftAlignment.Model;
 using Xunit;
 
@@ -35,22 +34,10 @@ namespace GALDALORNMCPShaftAlignmentModel.Tests
         }
     
 
-        // A solid shaft 4 m long on two bearings at 0.5 m and 2.5 m with clearances of 0.4 mm and 0.8 mm.
-        private static DataModel TwoBearingShaft()
-        {
-            UnitSettingMgr.Load();
-            var model = new DataModel();
-            model.AddOperatingCondition("Static");
-            model.AddShaft(new Shaft(4.0, 0.4, 0.0));
-            model.AddBearing(new Bearing(model, "Aft", 0.5, 0.0004));
-            model.AddBearing(new Bearing(model, "Fwd", 2.5, 0.0008));
-            return model;
-        }
-
         [Fact]
         public void BearingGroupGetSlope_AnotherGroupWithShaftCentreReference_KeepsClearanceReference()
         {
-            var model = TwoBearingShaft();
+            var model = ShaftAlignmentTests.TwoBearingShaft(0.0004, 0.0008);
             var group = new BearingGroup(false);
 
             new BearingGroup(true);
@@ -62,7 +49,7 @@ namespace GALDALORNMCPShaftAlignmentModel.Tests
         [Fact]
         public void ShaftModelHistory_Default_KeepsChangesForUndo()
         {
-            var model = TwoBearingShaft();
+            var model = ShaftAlignmentTests.TwoBearingShaft();
             var history = new ShaftModelHistory();
 
             history.AddChange(model, "First");
@@ -75,7 +62,7 @@ namespace GALDALORNMCPShaftAlignmentModel.Tests
         [Fact]
         public void CalculateAlignment_VerticalShaftSections_HaveAPositionForEachDeflection()
         {
-            var model = TwoBearingShaft();
+            var model = ShaftAlignmentTests.TwoBearingShaft();
             var solver = new MelvenixSolverWrapper(Path.Combine(Path.GetTempPath(), "ShaftSections" + Guid.NewGuid().ToString("N")));
             var oc = model.OperatingConditions[0];
             Assert.True(solver.IsBasicAlignmentDataCorrect(model, oc));

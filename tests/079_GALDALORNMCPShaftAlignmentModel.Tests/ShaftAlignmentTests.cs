@@ -11,15 +11,15 @@ namespace GALDALORNMCPShaftAlignmentModel.Tests
         private static readonly double G = GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver.BeamFiniteElementAnalysis.G;
 
         // A solid steel shaft 4 m long, 0.4 m across, on two bearings at 0.5 m and 2.5 m.
-        private static DataModel TwoBearingShaft()
+        internal static DataModel TwoBearingShaft(double aftClearance = 0.0005, double fwdClearance = 0.0005)
         {
             // The alignment window loads the unit settings when it opens; the result texts use them.
             UnitSettingMgr.Load();
             var model = new DataModel();
             model.AddOperatingCondition("Static");
             model.AddShaft(new Shaft(4.0, 0.4, 0.0));
-            model.AddBearing(new Bearing(model, "Aft", 0.5, 0.0005));
-            model.AddBearing(new Bearing(model, "Fwd", 2.5, 0.0005));
+            model.AddBearing(new Bearing(model, "Aft", 0.5, aftClearance));
+            model.AddBearing(new Bearing(model, "Fwd", 2.5, fwdClearance));
             return model;
         }
 
