@@ -168,8 +168,8 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                 {
                     return;
                 }
-                // This is a reference comparison. Writing the same Length object back changes
-                // nothing and does not rerun the diameter update.
+                // Lengths compare by amount. Writing back an equal amount changes nothing and does
+                // not rerun the diameter update.
                 if (_position == value)
                 {
                     return;
