@@ -160,8 +160,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                     // mixed. RefreshDatabase then skips reloading the project from the database.
                     isAllCalculation = false;
                 }
-                DeleteCalculationImpl(lc);
-                if (_deleteAllowed)
+                if (DeleteCalculationImpl(lc))
                 {
                     deleted.Add(lc);
                 }
@@ -203,12 +202,12 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             Utility.BackgroundSaving.Save("Manage Calculations Tool - " + logmessage);
         }
 
-        private bool _deleteAllowed;
-
-        private void DeleteCalculationImpl(ILightCalculation lc)
+        /// <summary>
+        /// Returns false, and removes nothing, when the calculation may not be deleted.
+        /// </summary>
+        private bool DeleteCalculationImpl(ILightCalculation lc)
         {
-            _deleteAllowed = false;
-            if (lc == null) return;
+            if (lc == null) return false;
 
             ICalculation calc = lc.Calculation;
             if (calc != null && this.tvFunctions.SelectedNode != null && this.tvFunctions.SelectedNode.Tag != null)
@@ -223,14 +222,13 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 if (lockedBy != "" && lockedBy != user && !currentEmployee.IsToolAdmin)
                 {
                     MessageBox.Show("This calculation " + calc.CalculationName + " is locked by " + ServiceContainer.Current.GetObject<IEmployee>(lockedBy), "Delete calculation", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                    return;
+                    return false;
                 }
                 if (openedBy != "" && openedBy != user && !currentEmployee.IsToolAdmin)
                 {
                     MessageBox.Show("This calculation " + calc.CalculationName + " is opened by " + ServiceContainer.Current.GetObject<IEmployee>(openedBy), "Delete calculation", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                    return;
+                    return false;
                 }
-                _deleteAllowed = true;
 
                 // Nothing is removed unless the owning tree node is found. The per-item background
                 // delete still runs for that calculation.
@@ -262,7 +260,9 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                         dgvProjects.Invalidate();
                     }
                 }
+                return true;
             }
+            return false;
         }
 
         private void drawingHighlight_ImageDrop(object sender, DragEventArgs e)
