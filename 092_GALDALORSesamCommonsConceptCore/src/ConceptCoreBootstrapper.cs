@@ -171,23 +171,19 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             var taskExecutionService = this.Container.Resolve<ITaskExecutionService>();
             if (taskExecutionService != null)
             {
-                // The initial value gets the same > 0 check that the change handler uses, so a
-                // stored value of zero or less leaves the service with its own count at start-up.
-                var initialNumberOfLocalExecutionThreads = preferencesService.Get(PreferenceKeys.NumberOfLocalExecutionThreads, PreferenceDefaults.NumberOfLocalExecutionThreads);
-                if (initialNumberOfLocalExecutionThreads > 0)
-                {
-                    taskExecutionService.NumberOfProcessors = initialNumberOfLocalExecutionThreads;
-                }
-                // Every preferences change re-reads the thread count, whichever preference
-                // changed. Values of zero or less are ignored, and the previous count is kept.
-                eventAggregator.Subscribe<PreferencesChangedMessage>(m =>
+                // The thread count is read at start-up and again on every preferences change,
+                // whichever preference changed. Values of zero or less are ignored, and the
+                // previous count is kept.
+                Action<PreferencesChangedMessage> updateNumberOfProcessors = m =>
                 {
                     var numberOfLocalExecutionThreads = preferencesService.Get(PreferenceKeys.NumberOfLocalExecutionThreads, PreferenceDefaults.NumberOfLocalExecutionThreads);
                     if (numberOfLocalExecutionThreads > 0)
                     {
                         taskExecutionService.NumberOfProcessors = numberOfLocalExecutionThreads;
                     }
-                });
+                };
+                updateNumberOfProcessors(null);
+                eventAggregator.Subscribe(updateNumberOfProcessors);
             }
         }
 
