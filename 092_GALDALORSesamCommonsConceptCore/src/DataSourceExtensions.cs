@@ -28,13 +28,10 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         /// <param name="items">The items.</param>
         public static Type GetItemsType(this IEnumerable items)
         {
+            if (items == null) return null;
+
             // The generic element type is reported when the sequence implements
             // IEnumerable<T>; an untyped collection reports object.
-            return items != null? GetElementType(items): null;
-        }
-
-        private static Type GetElementType(IEnumerable items)
-        {
             try
             {
                 return items.AsQueryable().ElementType;
@@ -66,7 +63,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
             // This is the declared element type, which may be an interface or base type of the
             // actual items.
-            var elementType = GetElementType(items);
+            var elementType = items.GetItemsType();
 
             // Custom descriptors are per instance, so the first item's properties stand for the
             // whole list; an empty list falls back to the static type's properties.
@@ -112,7 +109,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             // overload accepts any IEnumerable instead of only an IList.
             if (items == null) return new PropertyDescriptor[] { };
 
-            var elementType = GetElementType(items);
+            var elementType = items.GetItemsType();
             // Both checks are needed: the type test alone would call First on an empty list and
             // throw.
             if (typeof(ICustomTypeDescriptor).IsAssignableFrom(elementType) && items.Cast<ICustomTypeDescriptor>().Any())
