@@ -137,8 +137,6 @@ namespace GALDALOR.NMCP.GearRating.Win
             }
 			else
 			{
-                lbTipRelief.Visible = txtPTipRelief.Visible = txtWTipRelief.Visible = true;
-                lbRootRelief.Visible = txtPRootRelief.Visible = txtWRootRelief.Visible = true;
 				Common.PositionObject(lbTipRelief, txtPTipRelief, txtWTipRelief, start); start += diff;
 				Common.PositionObject(lbRootRelief, txtPRootRelief, txtWRootRelief, start); start += diff;
 			}
