@@ -179,9 +179,12 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                     // never shows a deleted item.
                     _filteredcalclist.Remove(lc);
                     FixIcon(lc2);
-                    DeleteCalculationImpl(lc);
+                    // A refused delete (locked or opened by another user) leaves the source, so the
+                    // move then only copies it.
+                    bool deleteAllowed = DeleteCalculationImpl(lc);
                     GALDALOR.NMCP.WorkflowManager.BL.Utility.BackgroundSaving.Save("Copy Calculation", calc2);
-                    GALDALOR.NMCP.WorkflowManager.BL.Utility.BackgroundSaving.Save("Delete calculation", lc.Calculation, SavingType.Delete);
+                    if (deleteAllowed)
+                        GALDALOR.NMCP.WorkflowManager.BL.Utility.BackgroundSaving.Save("Delete calculation", lc.Calculation, SavingType.Delete);
                 }
                 _filteredcalclist.Remove(lc);
                 dgvAttaCalcs.Invalidate();
