@@ -744,8 +744,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
                 }
                 else
                 {
-                    _currentCase.CommonData.IceClassDataShaft.IceBendingMomentOnPropellerShaft = originalMaxBendingMoment;
-                    txtPeakTorque.Value = _currentCase.CommonData.IceClassDataShaft.IcePeakTorque;
+                    txtBendMomentIce.Value = _currentCase.CommonData.IceClassDataShaft.IceBendingMomentOnPropellerShaft = originalMaxBendingMoment;
                 }
 
                 iceDataBindingSource.ResetBindings(false);
