@@ -248,7 +248,6 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
       if (this.WizardModel.CalculationMethod == "Detailed with Ice Class" && this.WizardModel.CommonData.ShaftTypeDetailed == "Propeller shaft")
       {
         this.WizardModel.lstIceClassWarning.Clear();
-        this.WizardModel.ShowIceClassWarning = false;
 
         if (this.WizardModel.IceBendingMomentOnNotch <= 0 || double.IsNaN(this.WizardModel.IceBendingMomentOnNotch))
         {
