@@ -314,19 +314,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Controls
                         dgvLoadCases.Columns[10].Visible = false;
                         // The mode's own list is visited, since the grid may still be bound to
                         // another list or not bound yet.
-                        int nCount = om.LoadCaseList.Count;
-                        for (int rowindex = 0; rowindex < nCount; rowindex++)
+                        foreach (LoadCase loadcase in _om.LoadCaseList)
                         {
-                            LoadCase lc = om.LoadCaseList[rowindex];
-                            if (lc == null)
-                            {
-                                return;
-                            }
-                           
-                            if(lc.FindWorstMisfiring)
-                            {
-                                lc.FindWorstMisfiring = false;
-                            }
+                            loadcase.FindWorstMisfiring = false;
                         }
                     }
                     else
