@@ -36,10 +36,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BL
             // Stopped while saving so a slow save cannot overlap the next tick; restarted at the
             // end even after a failure.
             _timer.Stop();
-            var folder = Folder;
-            // Falls back to the default folder when Folder does not exist; Save and
-            // CheckRecoveryFiles use the same fallback for the index.
-            if (!System.IO.Directory.Exists(Folder)) folder = DefaultFolder;
+            var folder = RecoveryFolder;
             // The list is rebuilt from scratch each tick, so calculations closed since the last
             // tick drop out of the index.
             Files.Clear();
@@ -93,7 +90,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BL
         /// </summary>
         public void Save()
         {
-            var folder = System.IO.Directory.Exists(Folder) ? Folder : DefaultFolder;
+            var folder = RecoveryFolder;
             if (System.IO.Directory.Exists(folder))
             {
                 var arMainFile = System.IO.Path.Combine(folder, _autoRecoveryMainFileName);
@@ -119,7 +116,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BL
                     if (System.IO.File.Exists(f.FilePath)) System.IO.File.Delete(f.FilePath);
                 }
 
-                var arMainFile = System.IO.Path.Combine(System.IO.Directory.Exists(Folder) ? Folder : DefaultFolder, _autoRecoveryMainFileName);
+                var arMainFile = System.IO.Path.Combine(RecoveryFolder, _autoRecoveryMainFileName);
                 if (System.IO.File.Exists(arMainFile)) System.IO.File.Delete(arMainFile);
             }
             catch (Exception ex)
@@ -134,7 +131,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BL
         /// </summary>
         public bool CheckRecoveryFiles()
         {
-            var arMainFile = System.IO.Path.Combine(System.IO.Directory.Exists(Folder) ? Folder : DefaultFolder, _autoRecoveryMainFileName);
+            var arMainFile = System.IO.Path.Combine(RecoveryFolder, _autoRecoveryMainFileName);
             if (System.IO.File.Exists(arMainFile))
             {
                 try
@@ -178,6 +175,15 @@ namespace GALDALOR.NMCP.WorkflowManager.BL
         }
 
         public string Folder { get; set; }
+
+        /// <summary>
+        /// Folder, or the default folder when Folder does not exist; the calculation files and
+        /// the index are written to, deleted from and read from there.
+        /// </summary>
+        private string RecoveryFolder
+        {
+            get { return System.IO.Directory.Exists(Folder) ? Folder : DefaultFolder; }
+        }
 
         public List<AutoRecoveryFile> Files { get; set; }
 
