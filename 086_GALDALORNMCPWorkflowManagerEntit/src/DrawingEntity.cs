@@ -20,10 +20,6 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
         {
             OID = draw.OID;
             CopyPropertiesFrom(draw);
-            DrawingName = draw.DrawingName;
-            DrawingNumber = draw.DrawingNumber;
-            DrawingOrientation = draw.DrawingOrientation;
-            DrawingRevision = draw.DrawingRevision;
         }
 
         /// <summary>
@@ -76,15 +72,14 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
         }
 
         /// <summary>
-        /// Drawing fields are copied only when the source is a DrawingEntity; other attachments get
-        /// just the base fields.
+        /// Drawing fields are copied only when the source is a drawing; other attachments get just
+        /// the base fields.
         /// </summary>
         public override void CopyPropertiesFrom(IAttachment another)
         {
             base.CopyPropertiesFrom(another);
-            if (another is DrawingEntity)
+            if (another is IDrawing drawing)
             {
-                DrawingEntity drawing = (DrawingEntity)another;
                 DrawingName = drawing.DrawingName;
                 DrawingNumber = drawing.DrawingNumber;
                 DrawingOrientation = drawing.DrawingOrientation;
