@@ -55,11 +55,6 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
                     }
                 }
 
-                if (connection == null)
-                {
-                    conn.Dispose();
-                }
-
                 return result;
             }
         }
@@ -114,11 +109,6 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
                     da.Fill(table);
                 }
 
-                if (connection == null)
-                {
-                    conn.Dispose();
-                }
-
                 return table;
             }
         }
@@ -137,11 +127,6 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
             {
                 AddParameters(cmd, parameters);
                 var result = cmd.ExecuteScalar();
-
-                if (connection == null)
-                {
-                    conn.Dispose();
-                }
 
                 // Conversion is decided by T's type name. Floating and decimal results are sent
                 // through the decimal separator handling as text, and date results through
