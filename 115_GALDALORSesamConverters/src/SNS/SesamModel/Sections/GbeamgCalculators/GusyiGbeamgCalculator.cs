@@ -71,7 +71,7 @@ namespace GALDALOR.Sesam.Converters.SNS.SesamModel.Sections.GbeamgCalculators
             }
             else if (yc < 0)
             {
-                asy = ((tt * Math.Pow(bty, 2)) + (tb * Math.Pow(bbty, 2))) / 2 + hw*ty*t;
+                asy = ((tt * Math.Pow(bty, 2)) + (tb * Math.Pow(bbty, 2))) / 2 + hw*ty*Math.Abs(yc);
             }
             else
             {
