@@ -255,7 +255,7 @@ namespace GALDALOR.Sesam.Converters.SNS
                 foreach (BNTRCOS t in _arBNTRCOS)
                 {
                     writer.Write(GetSESAMFormat("BNTRCOS", t.TRANSNO, t.C11, t.C21, t.C31));
-                    writer.Write(GetSESAMFormat("       ", t.C12, t.C22, t.C23, t.C13));
+                    writer.Write(GetSESAMFormat("       ", t.C12, t.C22, t.C32, t.C13));
                     writer.Write(GetSESAMFormat("       ", t.C23, t.C33, 0, 0));
                 }
 
@@ -1012,23 +1012,25 @@ namespace GALDALOR.Sesam.Converters.SNS
 
             for (int kk = 0; kk < nLC_TDLOAD; kk++)
             {
-                // Every load case gets the gravity total of the first BGRAV record only, column 0.
-                // Other BGRAV records are not added to any case total.
-                LC_TOTAL[0, kk] = GravP[0, 0] + LC_BELOAD1[0, kk] + LC_BEUSLO_Normal[0, kk] + LC_BEUSLO_Component[0, kk] + LC_BNLOAD[0, kk];
-                LC_TOTAL[1, kk] = GravP[1, 0] + LC_BELOAD1[1, kk] + LC_BEUSLO_Normal[1, kk] + LC_BEUSLO_Component[1, kk] + LC_BNLOAD[1, kk];
-                LC_TOTAL[2, kk] = GravP[2, 0] + LC_BELOAD1[2, kk] + LC_BEUSLO_Normal[2, kk] + LC_BEUSLO_Component[2, kk] + LC_BNLOAD[2, kk];
+                // Each load case gets the gravity total of the BGRAV records with its load case
+                // number.
+                LC_TOTAL[0, kk] = GravP[0, kk] + LC_BELOAD1[0, kk] + LC_BEUSLO_Normal[0, kk] + LC_BEUSLO_Component[0, kk] + LC_BNLOAD[0, kk];
+                LC_TOTAL[1, kk] = GravP[1, kk] + LC_BELOAD1[1, kk] + LC_BEUSLO_Normal[1, kk] + LC_BEUSLO_Component[1, kk] + LC_BNLOAD[1, kk];
+                LC_TOTAL[2, kk] = GravP[2, kk] + LC_BELOAD1[2, kk] + LC_BEUSLO_Normal[2, kk] + LC_BEUSLO_Component[2, kk] + LC_BNLOAD[2, kk];
             }
 
             oProgress.UpdateProgress("Writing Load summary to file ... ", 99);
 
             strStatMsg += "* Pressure : BGRAV\r\n";
             strStatMsg += " Gravity Load      X:          Y:         Z:\r\n";
-            // Gravity rows are written per BGRAV record and use the LLC of that record, not a
-            // TDLOAD index. GravP has only nLC_TDLOAD columns, so more BGRAV records than TDLOAD
-            // cards would overrun it.
+            // Gravity rows are written per BGRAV record and use the load case column of its LLC.
+            // Records whose LLC has no TDLOAD column are left out.
             for (int kk = 0; kk < nLC_BGRAV; kk++)
             {
-                strStatMsg += string.Format("{0,6:G} :   {1,8:E4}   {2,8:E4}    {3,8:E4}\r\n", _arBGRAV[kk].LLC, GravP[0, kk], GravP[1, kk], GravP[2, kk]);
+                int gc = GetLoadCaseIndex(Convert.ToInt32(_arBGRAV[kk].LLC));
+                if (gc < 0 || gc >= nLC_TDLOAD)
+                    continue;
+                strStatMsg += string.Format("{0,6:G} :   {1,8:E4}   {2,8:E4}    {3,8:E4}\r\n", _arBGRAV[kk].LLC, GravP[0, gc], GravP[1, gc], GravP[2, gc]);
             }
 
             strStatMsg += "*\r\n\r\n Pressure : BELOAD1\r\n";
@@ -1312,9 +1314,12 @@ namespace GALDALOR.Sesam.Converters.SNS
             {
                 // For example, a total mass of 100 with a GZ of -9.81 gives a Z gravity load of
                 // -981.
-                GravP[0, kk] = Gravacc[0] * _arBGRAV[kk].GX;
-                GravP[1, kk] = Gravacc[1] * _arBGRAV[kk].GY;
-                GravP[2, kk] = Gravacc[2] * _arBGRAV[kk].GZ;
+                int LC = GetLoadCaseIndex(Convert.ToInt32(_arBGRAV[kk].LLC));
+                if (LC < 0 || LC >= GravP.GetLength(1))
+                    continue;
+                GravP[0, LC] += Gravacc[0] * _arBGRAV[kk].GX;
+                GravP[1, LC] += Gravacc[1] * _arBGRAV[kk].GY;
+                GravP[2, LC] += Gravacc[2] * _arBGRAV[kk].GZ;
             }
         }
 
