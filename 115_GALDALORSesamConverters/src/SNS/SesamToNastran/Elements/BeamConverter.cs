@@ -199,16 +199,19 @@ namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran.Elements
             // Without a profile the node order is never reversed.
             const bool reverseOrder = false;
             var orientationHolder = new ProfileOrientationHolder(orientation, reverseOrder);
-            var cbeam = ConvertToCbeam(gelmnt1, externalElementId, propertyId, orientationHolder, wa, wb);
+            var nastranPropertyId = multiplexer.IsDefined(materialId, propertyId)
+                ? multiplexer.GetTargetId(materialId, propertyId)
+                : multiplexer.GenerateTargetId(materialId, propertyId);
+            var cbeam = ConvertToCbeam(gelmnt1, externalElementId, nastranPropertyId, orientationHolder, wa, wb);
 
             nastran.AddCard(cbeam);
 
             var iy = profileProperties.IY;
             var iz = profileProperties.IZ;
             var iyz = profileProperties.IYZ;
-            var pbeam = new Pbeam(propertyId, materialId, profileProperties.AREA, iy, iz, iyz);
+            var pbeam = new Pbeam(nastranPropertyId, materialId, profileProperties.AREA, iy, iz, iyz);
             // The PBEAM is added only when its id is not already defined, so the first beam with a
-            // given property id fixes its section values.
+            // given material and property pair fixes its section values.
             nastran.AddPbeamIfNotDefined(pbeam);
         }
 
