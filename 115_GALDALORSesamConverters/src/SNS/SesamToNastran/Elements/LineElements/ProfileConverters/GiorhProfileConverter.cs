@@ -26,7 +26,7 @@ namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran.Elements.LineElements.Pro
             // With no flanges the section becomes a rectangular bar, web thickness by height.
             if (isBarTop && isBarBottom)
             {
-                return new Pbeaml(propertyId, materialId, "BAR", new double[] { height, webThicknessH });
+                return new Pbeaml(propertyId, materialId, "BAR", new double[] { webThicknessH, height });
             }
 
             // With one flange missing the section becomes a T shape. The trailing zeros fill the
