@@ -35,7 +35,7 @@ namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran.Elements.RigidElements
         /// </summary>
         public void ConvertRigidBodyElement(List<Bldep> bldeps, List<Rbe2> rbe2s, List<List<IElementCard>> listsWithCards, LoggerBase logger)
         {
-            int maxElementId = GetMaxElementId(listsWithCards);
+            int maxElementId = GetMaxElementId(listsWithCards) + 1;
             foreach (Bldep bldep in bldeps)
             {
                 int depNode = bldep.CNOD;
@@ -119,7 +119,7 @@ namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran.Elements.RigidElements
         }
         private static int GetMaxElementId(List<List<IElementCard>> getListsWithCards)
         {
-            var result = getListsWithCards.Count > 0 ? getListsWithCards.Max(elList => elList.Max(el => el.Eid)) : 1;
+            var result = getListsWithCards.Count > 0 ? getListsWithCards.Max(elList => elList.Count > 0 ? elList.Max(el => el.Eid) : 0) : 1;
             return result;
         }
         #endregion
