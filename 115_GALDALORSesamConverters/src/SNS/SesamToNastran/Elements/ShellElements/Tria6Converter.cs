@@ -4,7 +4,7 @@ using GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.SurfaceElements;
 namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran.Elements.ShellElements
 {
     /// <summary>
-    /// Builds the six-node triangle. The membrane flag does not change the node mapping here.
+    /// Builds the six-node triangle. The membrane flag sets the order of the source nodes.
     /// </summary>
     public class Tria6Converter : ShellElementConverter
     {
@@ -26,7 +26,7 @@ namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran.Elements.ShellElements
             Ctria6 newElement = new Ctria6();
 
             newElement.Eid = elementId;
-            OrderNodes(grids, newElement);
+            OrderNodes(grids, newElement, isMembraneElement);
             newElement.Pid = shellPropertyId;
 
             nastran._arCTRIA6.Add(newElement);
@@ -36,16 +36,17 @@ namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran.Elements.ShellElements
         #region Private Methods
 
         /// <summary>
-        /// The six nodes are copied straight across without reordering, so the input order is kept
-        /// as it is.
+        /// A membrane input lists the three corners first, then the midside nodes; otherwise the
+        /// input alternates corner and midside nodes. Corners go to G1-G3 and midside nodes to
+        /// G4-G6.
         /// </summary>
-        private static void OrderNodes(int[] grids, Ctria6 element)
+        private static void OrderNodes(int[] grids, Ctria6 element, bool isMembraneElement)
         {
             element.G1 = grids[0];
-            element.G2 = grids[1];
-            element.G3 = grids[2];
-            element.G4 = grids[3];
-            element.G5 = grids[4];
+            element.G2 = grids[isMembraneElement ? 1 : 2];
+            element.G3 = grids[isMembraneElement ? 2 : 4];
+            element.G4 = grids[isMembraneElement ? 3 : 1];
+            element.G5 = grids[isMembraneElement ? 4 : 3];
             element.G6 = grids[5];
         }
 
