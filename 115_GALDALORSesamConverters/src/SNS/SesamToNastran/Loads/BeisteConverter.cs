@@ -277,13 +277,17 @@ namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran.Loads
 
                 temprb.TB = 0;
 
-                // Only TOP 2 supplies a second temperature for end B. With TOP 1, TB stays 0.
+                // Only TOP 2 supplies a second temperature for end B. With TOP 1, TB takes the end A temperature.
                 if (beiste.TOP == 2)
                 {
                     if (beiste.TiNegZ.Count > 1)
                     {
                         temprb.TB = beiste.TiNegZ[1];
                     }
+                }
+                else if (beiste.TOP == 1)
+                {
+                    temprb.TB = temprb.TA;
                 }
 
                 // All section-point and gradient temperatures are written as 0, so only the end
