@@ -825,11 +825,11 @@ namespace GALDALOR.Sesam.Converters.SNS
             return cord2r;
         }
 
-        private static void ConvertCoordinateSystemsForBoundaryConditions(IEnumerable<BNDOF> bndofList, ref List<GRID> gridList)
+        private void ConvertCoordinateSystemsForBoundaryConditions(IEnumerable<BNDOF> bndofList, ref List<GRID> gridList)
         {
             foreach (BNDOF bndof in bndofList)
             {
-                ModifyGridInGridList(gridList, bndof.NODENO, bndof.TRANSD);
+                ModifyGridInGridList(gridList, nodesNumbering.GetTargetId(bndof.NODENO), bndof.TRANSD);
             }
         }
 
@@ -1056,7 +1056,7 @@ namespace GALDALOR.Sesam.Converters.SNS
                 foreach (GSETMEMB gsetmemb in oFem_gSetMemb)
                 {
                     // Members are matched to a set by ISREF. If several members share an ISREF and
-                    // have the same type, the last one's ranges replace the earlier ones.
+                    // have the same type, their ranges are appended to the earlier ones.
                     if (gsetmemb.ISREF == referenceId)
                     {
                         int setType = gsetmemb.ISTYPE;
@@ -1068,16 +1068,16 @@ namespace GALDALOR.Sesam.Converters.SNS
                             IList<int> beginningsOfRange;
                             IList<int> endingsOfRange;
                             OrderIdsToIdRanges(gsetmemb.IRMEMB, nodesNumbering, out beginningsOfRange, out endingsOfRange);
-                            group.NODE1 = beginningsOfRange;
-                            group.NODE2 = endingsOfRange;
+                            group.NODE1 = group.NODE1 == null ? beginningsOfRange : group.NODE1.Concat(beginningsOfRange).ToList();
+                            group.NODE2 = group.NODE2 == null ? endingsOfRange : group.NODE2.Concat(endingsOfRange).ToList();
                         }
                         else if (setType == 2)
                         {
                             IList<int> beginningsOfRange;
                             IList<int> endingsOfRange;
                             OrderIdsToIdRanges(gsetmemb.IRMEMB, elementsNumbering, out beginningsOfRange, out endingsOfRange);
-                            group.EID1 = beginningsOfRange;
-                            group.EID2 = endingsOfRange;
+                            group.EID1 = group.EID1.Concat(beginningsOfRange).ToList();
+                            group.EID2 = group.EID2.Concat(endingsOfRange).ToList();
                         }
                     }
                 }
