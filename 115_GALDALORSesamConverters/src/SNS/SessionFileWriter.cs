@@ -173,6 +173,7 @@ namespace GALDALOR.Sesam.Converters.SNS
                                 if (k == 0 && strBegin.Substring(0, 1) == "g")
                                 {
                                     iSpaceBegin = 1;
+                                    ilength--;
                                     if (strStart.Length < iMaxCharPerLine + iSpaceBegin)
                                     {
                                         iSpaceBegin = 0;
