@@ -503,7 +503,7 @@ namespace GALDALOR.Sesam.Converters.Sesam.Sif.IO
                 // Column 2 is passed before column 1, following the Bldep constructor's parameter
                 // order.
                 Bldep bld = new Bldep(Convert.ToInt32(GetFEMParameter(data, 0, 2)), Convert.ToInt32(GetFEMParameter(data, 0, 1)), Convert.ToInt32(GetFEMParameter(data, 0, 3)), Convert.ToInt32(GetFEMParameter(data,0,4)));
-                for (int i = 1; i < data.Length; i++) {
+                for (int i = 1; i < (data.Length + 3) / 4; i++) {
                     Bldepdof bldDepdof = new Bldepdof();
                     bldDepdof.DEPDOFi = Convert.ToInt32(GetFEMParameter(data, i, 1));
                     bldDepdof.INDEPDOFi = Convert.ToInt32(GetFEMParameter(data, i, 2));
