@@ -104,8 +104,8 @@ namespace GALDALOR.Sesam.Converters.Sesam.Sif.Loads
         /// </summary>
         public Brig(Brig brig)
         {
-            // Derived inertia cards use this constructor to take over another card's case, origin
-            // and R1 to R6 values. Only the fields listed here are copied, and the rest keep their
+            // Derived inertia cards use this constructor to take over another card's case, origin,
+            // R1 to R6 and I1 to I6 values. Only the fields listed here are copied, and the rest keep their
             // defaults.
             this.LLC = brig.LLC;
             this.COMPLX = brig.COMPLX;
@@ -118,6 +118,12 @@ namespace GALDALOR.Sesam.Converters.Sesam.Sif.Loads
             this.R4 = brig.R4;
             this.R5 = brig.R5;
             this.R6 = brig.R6;
+            this.I1 = brig.I1;
+            this.I2 = brig.I2;
+            this.I3 = brig.I3;
+            this.I4 = brig.I4;
+            this.I5 = brig.I5;
+            this.I6 = brig.I6;
         }
 
         /// <summary>
