@@ -409,8 +409,8 @@ namespace GALDALOR.Sesam.Converters.Sesam.Sif.Model
 			int nNumberOfLoadCases = GetContainer<Bgrav>().Count;
 			int nNumberOfSubcases = GetContainer<Tdload>().Count;
 			// First dimension is the direction: 0 = X, 1 = Y, 2 = Z. Second dimension is the
-			// zero-based subcase row.
-			double[,] oBGRAV_Pressure = new double[3, nNumberOfSubcases];
+			// zero-based subcase row, or the BGRAV card index for the gravity array.
+			double[,] oBGRAV_Pressure = new double[3, nNumberOfLoadCases];
 			double[,] oBELOAD1_Pressure = new double[3, nNumberOfSubcases];
 			double[,] oBEUSLO_P_Pressure = new double[3, nNumberOfSubcases];
 			double[,] oBEUSLO_C_Pressure = new double[3, nNumberOfSubcases];
@@ -449,22 +449,33 @@ namespace GALDALOR.Sesam.Converters.Sesam.Sif.Model
 				GetLog_Pressure_BNLOAD(ref oBNLOAD_Pressure, oProgress);
 			}
 
-			// The total adds the four load sources per subcase together with the gravity column at
-			// row 0.
+			// The total adds the four load sources per subcase together with each gravity card's
+			// load at the row of its LLC.
 			for (int i = 0; i < nNumberOfSubcases; i++)
 			{
 				oTOTAL_Pressure[0, i] =
-					oBGRAV_Pressure[0, 0] + oBELOAD1_Pressure[0, i] +
+					oBELOAD1_Pressure[0, i] +
 					oBEUSLO_P_Pressure[0, i] + oBEUSLO_C_Pressure[0, i] +
 					oBNLOAD_Pressure[0, i];
 				oTOTAL_Pressure[1, i] =
-					oBGRAV_Pressure[1, 0] + oBELOAD1_Pressure[1, i] +
+					oBELOAD1_Pressure[1, i] +
 					oBEUSLO_P_Pressure[1, i] + oBEUSLO_C_Pressure[1, i] +
 					oBNLOAD_Pressure[1, i];
 				oTOTAL_Pressure[2, i] =
-					oBGRAV_Pressure[2, 0] + oBELOAD1_Pressure[2, i] +
+					oBELOAD1_Pressure[2, i] +
 					oBEUSLO_P_Pressure[2, i] + oBEUSLO_C_Pressure[2, i] +
 					oBNLOAD_Pressure[2, i];
+			}
+
+			for (int j = 0; j < nNumberOfLoadCases; j++)
+			{
+				int k = GetLoadCaseIndex(Convert.ToInt32(_arBGRAV[j].LLC));
+				if (k >= 0 && k < nNumberOfSubcases)
+				{
+					oTOTAL_Pressure[0, k] += oBGRAV_Pressure[0, j];
+					oTOTAL_Pressure[1, k] += oBGRAV_Pressure[1, j];
+					oTOTAL_Pressure[2, k] += oBGRAV_Pressure[2, j];
+				}
 			}
 
 			oProgress.UpdateProgress("Writing Load summary to file ... ", 99);
@@ -1838,7 +1849,7 @@ namespace GALDALOR.Sesam.Converters.Sesam.Sif.Model
 				foreach (Mtrsol oArr in GetContainer<Mtrsol>())
 				{
 					oFile.Write(
-						GetSESAMFormat("MTRSOL", oArr.TRANS2, oArr.TRANS2, 0,
+						GetSESAMFormat("MTRSOL", oArr.ELNO, oArr.TRANS2, 0,
 						               0));
 				}
 
