@@ -254,7 +254,8 @@ public class BeamConverter
         int ga2 = GetTargetId(gelmnt1, gb);
 
         // Create
-        return new OrientedBeam(externalElementId, propertyId, ga1, ga2, orientationVector.BeamOrientation, wa, wb);
+        return new OrientedBeam(externalElementId, propertyId, ga1, ga2, orientationVector.BeamOrientation,
+                                orientationVector.OrderOfNodes ? wb : wa, orientationVector.OrderOfNodes ? wa : wb);
     }
 
     private int GetTargetId(Gelmnt1 gelmnt1, int ga)
