@@ -179,6 +179,10 @@ public class BeisteConverter
         // Each distinct LLC gets its own new id starting above every id in use, e.g. highest load
         // 7 gives 8, 9, ….
         int[] llcGroups = beistes.Select(card => card.LLC).Distinct().ToArray();
+        if (llcGroups.Any(llc => !subcases.Any(sub => sub.LOAD == llc)))
+        {
+            return false;
+        }
 
         int temperatureLoadCaseId = GetHighestAvailableLoadCaseId(subcases, loadCards);
         foreach (int localLoadCaseId in llcGroups)
@@ -221,7 +225,6 @@ public class BeisteConverter
 
         if (subcases.Count > 0)
         {
-            // First throws if no subcase has LOAD equal to this LLC.
             subcases.First(sub => sub.LOAD == llc).TEMPERATURE_LOAD = temperatureLoadCaseId;
         }
     }
@@ -290,14 +293,14 @@ public class BeisteConverter
             temprbCard.SID = beiste.LLC;
             temprbCard.EIDi.Add(extElementId);
             temprbCard.TA = 0.0;
-            // TA is the first negative-Z value; TB is set from the second only for TOP 2; missing
-            // values stay 0.
+            // TA is the first negative-Z value; TB is set from the second for TOP 2 and equals TA
+            // for TOP 1; missing values stay 0.
             if (beiste.TiNegZ.Count > 0)
             {
                 temprbCard.TA = beiste.TiNegZ[0];
             }
 
-            temprbCard.TB = 0.0;
+            temprbCard.TB = beiste.TOP == 1 ? temprbCard.TA : 0.0;
             if (beiste.TOP == 2)
             {
                 if (beiste.TiNegZ.Count > 1)
