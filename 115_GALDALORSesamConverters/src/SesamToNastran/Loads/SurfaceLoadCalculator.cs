@@ -26,7 +26,7 @@ public class SurfaceLoadCalculator
             foreach (PressureInNode[] pressureCorner in pressures.Values)
             {
                 // Arrays made for earlier directions get this corner's node ID even with zero
-                // pressure, but arrays created later miss the IDs of earlier corners.
+                // pressure, and arrays created later start with every corner's node ID.
                 pressureCorner[i].NodeId = nodeMap[i].MainNode;
             }
 
@@ -38,7 +38,9 @@ public class SurfaceLoadCalculator
 
                 if (!pressures.ContainsKey(localDirection))
                 {
-                    pressures[localDirection] = new PressureInNode[nodeMap.Count];
+                    pressures[localDirection] = Enumerable.Range(0, nodeMap.Count)
+                        .Select(j => new PressureInNode(nodeMap[j].MainNode, 0))
+                        .ToArray();
                 }
 
                 pressures[localDirection][i] = new PressureInNode(nodeMap[i].MainNode, firstPressure);
