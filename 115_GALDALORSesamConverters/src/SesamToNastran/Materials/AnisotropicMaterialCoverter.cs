@@ -138,7 +138,7 @@ internal class AnisotropicMaterialCoverter
             RHO = morsmel.RHO,
             A1 = morsmel.ALPHA1,
             A2 = morsmel.ALPHA2,
-            A3 = (morsmel.ALPHA1 + morsmel.ALPHA2) / 2,
+            A3 = 0.0,
             TREF = 0.0,
             GE = (morsmel.DAMP1 + morsmel.DAMP2) / 2,
             ST = 0,
