@@ -422,7 +422,7 @@ public class PDFCanvasSerialize
 
                     // Path.Data must not be null here, or the exception empties the whole result.
                     string result2 = string.Format(CultureInfo.InvariantCulture, "<av:Path.Data><av:PathGeometry Figures=\"{0}\"/></av:Path.Data>",
-                                path.Data.ToString(CultureInfo.InvariantCulture));
+                                PathGeometry.CreateFromGeometry(path.Data).ToString(CultureInfo.InvariantCulture));
                     result1 += result2;
                     serializeContent += result1 + "</av:Path>";
                 }
