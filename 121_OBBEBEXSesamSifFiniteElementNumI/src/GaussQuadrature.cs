@@ -13,10 +13,10 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.NumInt
         /// <returns>List of (wX_i, x_i) for Gauss quadrature based on 01 interval.</returns>
         public static List<KeyValuePair<double, double>> Gauss01Point()
         {
-            // The single pair stores weight 1.0 at x = 1.0; Gauss1D without limits then returns
-            // f(1.0) only.
+            // The single pair stores weight 2.0 at x = 0.0; Gauss1D without limits then returns
+            // 2 * f(0.0).
             List<KeyValuePair<double, double>> l = new List<KeyValuePair<double, double>>() {
-                new KeyValuePair<double, double>(1.0, 1.0)
+                new KeyValuePair<double, double>(2.0, 0.0)
             };
             return l;
         }
