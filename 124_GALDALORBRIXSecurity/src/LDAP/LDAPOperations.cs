@@ -584,7 +584,7 @@ namespace GALDALOR.BRIX.Security.LDAP
         {
             BxAssert.ArgStringLength(country, 0, 3, "LDAPOperations.UpdateOU, Country: " + country);
 
-            string nameObj = LDAPUtils.AddOUPrefix(oldName);
+            string nameObj = LDAPUtils.AddOUPrefix(EscapeLdapName(oldName));
             string rdn;
             DirectoryEntry deOU = new DirectoryEntry(LDAPUtils.AddLdapPrefix(nameObj + "," + distinguishedName));
 
@@ -593,7 +593,7 @@ namespace GALDALOR.BRIX.Security.LDAP
 
             if (string.Compare(oldName, newName, true) != 0)
             {
-                rdn = LDAPUtils.AddOUPrefix(newName);
+                rdn = LDAPUtils.AddOUPrefix(EscapeLdapName(newName));
                 deOU.Rename(rdn);
             }
             else
@@ -679,7 +679,7 @@ namespace GALDALOR.BRIX.Security.LDAP
 
                 if (String.Compare(newName, oldName, false) != 0)
                 {
-                    cnNameOld = EscapeLdapName(GetGroupCN(newName, groupAlias, "Group"));
+                    cnNameOld = EscapeLdapName(GetGroupCN(newName, groupAlias, groupPostFix));
                     de.Rename(cnNameOld);
                 }
 
@@ -1195,7 +1195,7 @@ namespace GALDALOR.BRIX.Security.LDAP
 
             DirectoryEntry de = new DirectoryEntry(LDAPUtils.AddLdapPrefix(dnGroup));
 
-            int maxi = de.Properties["memberOf"].Count;
+            int maxi = de.Properties["member"].Count;
 
             return maxi;
         }
