@@ -31,7 +31,7 @@ namespace GALDALOR.BRIX.Security {
     }
 
     public bool LogIn(string userName, string password) {
-      if (userName.Length > 0) {
+      if (userName.IndexOf('\\') >= 0) {
         string[] sp = userName.Split("\\".ToCharArray());
         IntPtr x = ImpersonateUser.LogOn(sp[0], sp[1], password);
         return x != IntPtr.Zero;
