@@ -247,8 +247,8 @@ namespace GALDALOR.Nauticus.Hull.Model
             l0 = csrhHoldData.TankBottomLength;
             lH = csrhHoldData.Length;
 
-            // The hold height is the vertical extent of its bounding box.
-            BH = sMaxZ - sMinZ;
+            // The hold breadth is the transverse extent of its bounding box.
+            BH = sMaxY - sMinY;
 
             //get transverse bulkhead positions
             csrhHoldData.GetTransverseBulkheadPositions(out xAftBhd, out xFwdBhd);
@@ -332,10 +332,10 @@ namespace GALDALOR.Nauticus.Hull.Model
                         }
 
                         double sy = Math.Max(Math.Min(halfB0, sy2) - Math.Max(-halfB0, sy1), 0);//yMin,yMax
-                        // The length runs from the tank's aft end to the hold's forward end and is
-                        // clamped at zero. For example, sx1 = 40, sMaxX = 60 and a tank of 4 m × 2
-                        // m × 1 t/m3 give 20 × 4 × 2 × 1 = 160 t.
-                        double sx = Math.Max(sMaxX - sx1, 0);//x1, x2
+                        // The length is the overlap of the tank with the hold and is clamped at
+                        // zero. For example, a 20 m overlap and a tank of 4 m × 2 m × 1 t/m3 give
+                        // 20 × 4 × 2 × 1 = 160 t.
+                        double sx = Math.Max(Math.Min(sMaxX, sx2) - Math.Max(sMinX, sx1), 0);//x1, x2
                         double sz = Math.Max(sz2 - sz1, 0);//z1, z2
 
                         //Mass of single grain-oriented element 
