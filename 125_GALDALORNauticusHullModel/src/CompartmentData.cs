@@ -405,7 +405,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             }
         }
 
-        [RuleInterfaceVisible(nameof(OverpressureFlowThroughBWE), "double", false, nameof(OverpressureFlowThroughBWE))]
+        [RuleInterfaceVisible(nameof(SeaChestBlowOutPress), "double", false, nameof(SeaChestBlowOutPress))]
         public double SeaChestBlowOutPress
         {
             get
