@@ -602,9 +602,9 @@ namespace GALDALOR.Nauticus.Hull.Model
             Trigonometry.Vector pMax = GetHighestPointRotatedYaxis(pitchAngle);    //topmost point P in rotated pitch diagram
             Trigonometry.Vector pMin = GetHighestPointRotatedYaxis(-pitchAngle);    //topmost point R in rotated pitch diagram
 
-            // Unlike the roll case, loadPointX is not divided by 1000, so it is compared in
-            // whatever unit the helper returns; keep this in mind before changing units.
-            return Math.Max(Math.Abs(pMax.x - loadPointX), Math.Abs(pMin.x - loadPointX));
+            // As in the roll case, loadPointX is given in millimetres and converted to match the
+            // metre result of the helper.
+            return Math.Max(Math.Abs(pMax.x - loadPointX / 1000), Math.Abs(pMin.x - loadPointX / 1000));
         }
 
 
