@@ -298,9 +298,9 @@ namespace GALDALOR.Nauticus.Hull.Model
         }
 
         /// <summary>
-        /// The script-facing name is "Cb", the same as the ordinary block coefficient above.
+        /// The script-facing name is "CbHSLC", distinct from the ordinary block coefficient above.
         /// </summary>
-        [RuleInterfaceVisible("Cb", "double", false, "Block coefficient for HSLC, Cb")]
+        [RuleInterfaceVisible("CbHSLC", "double", false, "Block coefficient for HSLC, Cb")]
         public double CbHSLC
         {
             get
@@ -320,9 +320,9 @@ namespace GALDALOR.Nauticus.Hull.Model
         }
 
         /// <summary>
-        /// The script-facing name is "Displacement", the same as the ordinary displacement above.
+        /// The script-facing name is "DisplacementHSLC", distinct from the ordinary displacement above.
         /// </summary>
-        [RuleInterfaceVisible("Displacement", "double", false, "Displacement for HSLC")]
+        [RuleInterfaceVisible("DisplacementHSLC", "double", false, "Displacement for HSLC")]
         public double DisplacementHSLC
         {
             get
