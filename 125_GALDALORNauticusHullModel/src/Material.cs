@@ -83,9 +83,9 @@ namespace GALDALOR.Nauticus.Hull.Model
         }
 
         /// <summary>
-        /// The script-facing name is "Id", the same as the Id property above.
+        /// The script-facing name is "MaterialType", distinct from the Id property above.
         /// </summary>
-        [RuleInterfaceVisible("Id", "int", false, "Material type (MEnumSteelType)")]
+        [RuleInterfaceVisible("MaterialType", "int", false, "Material type (MEnumSteelType)")]
         public MEnumSteelType MaterialType
         {
             get
