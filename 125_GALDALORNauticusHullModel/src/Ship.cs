@@ -60,7 +60,7 @@ public class Ship
     {
       if (value == null)
       {
-        // Null is refused so the lazy getter is never asked to rebuild from a replaced ship.
+        // Null is refused here; Load and CreateNew clear the component so the lazy getter rebuilds from the new ship.
         throw new System.ArgumentNullException();
       }
       _csc = value;
@@ -196,6 +196,7 @@ public class Ship
     {
       CsisShip = new CsisShip();
       CsisShip.LoadData(vesselId);
+      _csc = null;
 
       // Init must follow loading because every wrapper reads from the new CsisShip.
       Init();
@@ -207,6 +208,7 @@ public class Ship
     CsisShip = new CsisShip(vesselId);
     CsisShip.ShipData.CVessel.mName = vesselId;
 
+    _csc = null;
     Init();
   }
 
