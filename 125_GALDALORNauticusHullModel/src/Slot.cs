@@ -424,7 +424,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                 // For example, Pos1Conn false and Pos2Conn true with no collar plates gives 6.
                 if (Pos1Conn == false && Pos2Conn == true && Pos1CollarPlate == false && Pos2CollarPlate == false)
                     returnType = 6;
-                if (Pos1Conn == false && Pos2Conn == true && Pos1CollarPlate == false && Pos2CollarPlate == true)
+                if (Pos1Conn == false && Pos2Conn == true && Pos1CollarPlate == true && Pos2CollarPlate == false)
                     returnType = 7;
             }
             else
