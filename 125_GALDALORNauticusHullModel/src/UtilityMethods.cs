@@ -460,15 +460,15 @@ namespace GALDALOR.Nauticus.Hull.Model
                 case CSRHLoadScenarioEnum.ExtremeSea_SD:
                 case CSRHLoadScenarioEnum.BWExchange_SD:
                     // This string is spliced into the filter between quotes, so it widens the
-                    // match to mCondition = Seagoing OR mCondition = Transit. Without parentheses
-                    // in the filter, AND binds tighter than OR: the Transit branch is tested alone
-                    // and the other attribute tests apply only to the Seagoing branch.
+                    // match to mCondition = Seagoing OR mCondition = Transit. The parentheses in
+                    // the filter keep the OR inside the condition test, so the other attribute
+                    // tests apply to both branches.
                     condition = CSRCurveCondition.Seagoing + "' OR mCondition = '" + CSRCurveCondition.Transit;
                     break;
             }
             string rowFilter = "mShipType = '" + shipType + "' AND mBendingOrShear = '" + bendingOrShear +
-                "' AND mStillWaterOrWave = '" + stillwaterOrWave + "' AND mCondition = '" + condition +
-                "' AND mHogOrSag = '" + hogOrSag + "'";
+                "' AND mStillWaterOrWave = '" + stillwaterOrWave + "' AND (mCondition = '" + condition +
+                "') AND mHogOrSag = '" + hogOrSag + "'";
             var curveRows = csisShip.ShipData.DataSet.CMomentAndShearForceCurvesTable.Select(rowFilter);
             bool bFound = true;
 
@@ -507,8 +507,8 @@ namespace GALDALOR.Nauticus.Hull.Model
                     break;
                 case CSRHLoadScenarioEnum.ExtremeSea_SD:
                 case CSRHLoadScenarioEnum.BWExchange_SD:
-                    // The same unparenthesised OR splice as in the bending variant, so the Transit
-                    // branch is matched without the other attribute tests.
+                    // An unparenthesised OR splice, so the Transit branch is matched without the
+                    // other attribute tests.
                     condition = CSRCurveCondition.Seagoing + "' OR mCondition = '" + CSRCurveCondition.Transit;
                     break;
             }
@@ -1279,6 +1279,10 @@ namespace GALDALOR.Nauticus.Hull.Model
                     condition = CSRCurveCondition.Seagoing + "' OR mCondition = '" + CSRCurveCondition.Transit;
                     break;
 
+                case CSRHLoadScenarioEnum.Survival_Harbour_S: //    SURVIVAL_STILL_WATER_LC
+                case CSRHLoadScenarioEnum.Survival_Flooding_S: //   SURVIVAL_STILL_WATER_LC
+                case CSRHLoadScenarioEnum.Survival_Testing_S: //    SURVIVAL_STILL_WATER_LC
+
                 case CSRHLoadScenarioEnum.Survival_SD: //    SURVIVAL_COND            
                 case CSRHLoadScenarioEnum.Survival_SD_BWExchange: //   SURVIVAL_BW_COND           
                     condition = CSRCurveCondition.SeagoingSurvival;
@@ -1366,8 +1370,7 @@ namespace GALDALOR.Nauticus.Hull.Model
 
         /// <summary>
         /// Public mapping for torsional moment. Unlike the bending mapping, Flooding_S maps to
-        /// Harbour, the survival still-water scenarios are covered, and Seagoing is not widened to
-        /// Transit.
+        /// Harbour and Seagoing is not widened to Transit.
         /// </summary>
         public static string GetConditionForTorsionalMoment(CSRHLoadScenarioEnum loadScenario)
         {
@@ -1455,8 +1458,8 @@ namespace GALDALOR.Nauticus.Hull.Model
         }
 
         /// <summary>
-        /// ExtremeSea_SD and Harbour_SD also map to FloodingSea here. Any scenario not listed, for
-        /// example PitchSlamming_I, throws.
+        /// ExtremeSea_SD and Harbour_SD also map to FloodingSea here. Any scenario not listed
+        /// throws.
         /// </summary>
         private static string GetHSLCConditionForShearForce(HSLCLoadScenarioEnum loadScenario)
         {
@@ -1472,6 +1475,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                 case HSLCLoadScenarioEnum.Sloshing_SL:                
                 case HSLCLoadScenarioEnum.BottomSlamming_I:
                 case HSLCLoadScenarioEnum.BowImpact_I:
+                case HSLCLoadScenarioEnum.PitchSlamming_I:
                     condition = null;
                     break;
                 default:
@@ -1494,6 +1498,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                 case RUNAVLoadScenarioEnum.Sloshing_SL:
                 case RUNAVLoadScenarioEnum.BottomSlamming_I:
                 case RUNAVLoadScenarioEnum.BowImpact_I:
+                case RUNAVLoadScenarioEnum.PitchSlamming_I:
                     condition = null;
                     break;
                 default:
