@@ -50,15 +50,30 @@ namespace GALDALOR.BRIX.Navigation.DS
       // reference it, and the menu's root element reference is only set after that element exists.
       bool bOldEnforceConstraints = ds.EnforceConstraints;
       ds.EnforceConstraints = false;
-      ds.CMenuTable.AddCMenu(row);
-      // The root element is created with a null parent, which is what FindRootElement later relies
-      // on to recognise it.
-      DSNavigation.CMenuElement rootElement = MenuElementDSF.Create(ds, row, null, rootElementAlias, rootElementC_TYPE);
-      row.rCRootElement = rootElement;
-      Validate(row);
-      // The previous setting is restored rather than forced to true. If Create or Validate throws
-      // first, constraints stay disabled.
-      ds.EnforceConstraints = bOldEnforceConstraints;
+      DSNavigation.CMenuElement rootElement = null;
+      try
+      {
+        ds.CMenuTable.AddCMenu(row);
+        // The root element is created with a null parent, which is what FindRootElement later relies
+        // on to recognise it.
+        rootElement = MenuElementDSF.Create(ds, row, null, rootElementAlias, rootElementC_TYPE);
+        row.rCRootElement = rootElement;
+        Validate(row);
+      }
+      catch
+      {
+        if (rootElement != null)
+        {
+          MenuElementDSF.Delete(rootElement);
+        }
+        row.Delete();
+        throw;
+      }
+      finally
+      {
+        // The previous setting is restored rather than forced to true, also when Create or Validate throws.
+        ds.EnforceConstraints = bOldEnforceConstraints;
+      }
 
       return row;
     }
