@@ -118,6 +118,10 @@ namespace GALDALOR.BRIX.Navigation.DS
     {
       foreach (DSNavigation.CMenuElement item in dt)
       {
+        if (item.RowState == DataRowState.Deleted)
+        {
+          continue;
+        }
         // The alias match ignores case, and the first match in table order wins.
         if (0 == string.Compare(item.mAlias, alias, true))
         {
