@@ -70,6 +70,10 @@ namespace GALDALOR.BRIX.Navigation.DS
     {
       foreach (DSNavigation.CMenuParameter item in dt)
       {
+        if (item.RowState == System.Data.DataRowState.Deleted)
+        {
+          continue;
+        }
         // The alias match ignores case, and the first match in table order wins.
         if (0 == string.Compare(item.mAlias, alias, true))
         {
