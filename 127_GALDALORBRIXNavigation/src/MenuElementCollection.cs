@@ -126,8 +126,8 @@ namespace GALDALOR.BRIX.Navigation
 			for ( int i = 0; i < Count; i++ )
 			{
 				// Matching is an exact, case-sensitive Equals, while validation treats aliases as
-				// unique regardless of case. A null property value would throw here.
-				if ( property.GetValue( Items[i] ).Equals( key ) ) return i;
+				// unique regardless of case. Null elements are skipped.
+				if ( Items[i] != null && object.Equals( property.GetValue( Items[i] ), key ) ) return i;
 			}
 			return -1;
 		}
