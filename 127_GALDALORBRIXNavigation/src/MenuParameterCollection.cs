@@ -82,8 +82,8 @@ namespace GALDALOR.BRIX.Navigation
 		{
 			for ( int i = 0; i < Count; i++ )
 			{
-				// Exact, case-sensitive match; a null Alias would throw here.
-				if ( property.GetValue( Items[i] ).Equals( key ) ) return i;
+				// Exact, case-sensitive match; a null Alias matches only a null key.
+				if ( object.Equals( property.GetValue( Items[i] ), key ) ) return i;
 			}
 			return -1;
 		}
