@@ -494,6 +494,20 @@ namespace GALDALOR.BRIX.Navigation
             base.RemoveItem(index);
         }
 
+        protected override void SetItem(int index, Tool item)
+        {
+            if (this[index] != null) this[index].Group = null;
+            base.SetItem(index, item);
+            if (item != null && this._group != null) item.Group = this._group;
+        }
+
+        protected override void ClearItems()
+        {
+            foreach (Tool tool in this)
+                if (tool != null) tool.Group = null;
+            base.ClearItems();
+        }
+
         protected override bool SupportsSearchingCore
         {
             get { return true; }
