@@ -552,6 +552,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             IdentificationData stiffenerIdentificationData = GetStiffenerIdentificationData();
 
             var libProfile = GetStiffenerFromLibrary(stiffenerIdentificationData);
+            if (libProfile == null)
+                return null;
             libProfile.FlangeToWebAngleInDegrees = FlangeToWebAngleInDegrees;
 
             libProfile.WebSlopeAngleInDegrees = (forcePerpendicular)
