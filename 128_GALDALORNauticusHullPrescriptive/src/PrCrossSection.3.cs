@@ -200,8 +200,8 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
             PrPlate scPlate = prPanel.GetPrPlate(p);
             foreach (PrEPP ePP in scPlate.EPPs)
             {
-                if(ePP.GetAdjacentCsisCompartment() == null || ePP.GetCurrentCsisCompartment() != null || 
-                    ePP.GetAdjacentCsisCompartment() != null || ePP.GetCurrentCsisCompartment() == null)
+                if((ePP.GetAdjacentCsisCompartment() == null && ePP.GetCurrentCsisCompartment() != null) || 
+                    (ePP.GetAdjacentCsisCompartment() != null && ePP.GetCurrentCsisCompartment() == null))
                     ePP.IsRecessLowDeck = true;
             }
         }
@@ -211,8 +211,8 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
         foreach (MStiffener stiffener in Stiffeners)
         {
             PrStiffener prStiffener = prPanel.GetPrStiffener(stiffener);
-            if (prStiffener.GetAdjacentCsisCompartment() == null || prStiffener.GetCurrentCsisCompartment() != null ||
-                prStiffener.GetAdjacentCsisCompartment() != null || prStiffener.GetCurrentCsisCompartment() == null)
+            if ((prStiffener.GetAdjacentCsisCompartment() == null && prStiffener.GetCurrentCsisCompartment() != null) ||
+                (prStiffener.GetAdjacentCsisCompartment() != null && prStiffener.GetCurrentCsisCompartment() == null))
                 prStiffener.IsRecessLowDeck = true;
         }
 
@@ -223,14 +223,14 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
             PrTransverseStiffener prTransv = prPanel.GetPrTransverseStiffener(transv);
             if (prTransv != null)
             {
-                if (prTransv.GetAdjacentCsisCompartment() == null || prTransv.GetCurrentCsisCompartment() != null ||
-                    prTransv.GetAdjacentCsisCompartment() != null || prTransv.GetCurrentCsisCompartment() == null)
+                if ((prTransv.GetAdjacentCsisCompartment() == null && prTransv.GetCurrentCsisCompartment() != null) ||
+                    (prTransv.GetAdjacentCsisCompartment() != null && prTransv.GetCurrentCsisCompartment() == null))
                     prTransv.IsRecessLowDeck = true;
 
                 foreach (PrStiffenerSpan span in prTransv.StiffenerSpans)
                 {
-                    if (span.GetAdjacentCsisCompartment() == null || span.GetCurrentCsisCompartment() != null ||
-                        span.GetAdjacentCsisCompartment() != null || span.GetCurrentCsisCompartment() == null)
+                    if ((span.GetAdjacentCsisCompartment() == null && span.GetCurrentCsisCompartment() != null) ||
+                        (span.GetAdjacentCsisCompartment() != null && span.GetCurrentCsisCompartment() == null))
                         span.IsRecessLowDeck = true;
                 }
             }
@@ -249,8 +249,8 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
                 PrPlate scPlate = prMirrorPanel.GetPrPlate(p);
                 foreach (PrEPP ePP in scPlate.EPPs)
                 {
-                    if (ePP.GetAdjacentCsisCompartment() == null || ePP.GetCurrentCsisCompartment() != null ||
-                        ePP.GetAdjacentCsisCompartment() != null || ePP.GetCurrentCsisCompartment() == null)
+                    if ((ePP.GetAdjacentCsisCompartment() == null && ePP.GetCurrentCsisCompartment() != null) ||
+                        (ePP.GetAdjacentCsisCompartment() != null && ePP.GetCurrentCsisCompartment() == null))
                         ePP.IsRecessLowDeck = true;
                 }
             }
@@ -260,8 +260,8 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
             foreach (MStiffener stiffener in MirrorStiffeners)
             {
                 PrStiffener prStiffener = prMirrorPanel.GetPrStiffener(stiffener);
-                if (prStiffener.GetAdjacentCsisCompartment() == null || prStiffener.GetCurrentCsisCompartment() != null ||
-                    prStiffener.GetAdjacentCsisCompartment() != null || prStiffener.GetCurrentCsisCompartment() == null)
+                if ((prStiffener.GetAdjacentCsisCompartment() == null && prStiffener.GetCurrentCsisCompartment() != null) ||
+                    (prStiffener.GetAdjacentCsisCompartment() != null && prStiffener.GetCurrentCsisCompartment() == null))
                     prStiffener.IsRecessLowDeck = true;
             }
 
@@ -272,13 +272,13 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
                 PrTransverseStiffener prTransv = prMirrorPanel.GetPrTransverseStiffener(transv);
                 if (prTransv != null)
                 {
-                    if (prTransv.GetAdjacentCsisCompartment() == null || prTransv.GetCurrentCsisCompartment() != null ||
-                        prTransv.GetAdjacentCsisCompartment() != null || prTransv.GetCurrentCsisCompartment() == null)
+                    if ((prTransv.GetAdjacentCsisCompartment() == null && prTransv.GetCurrentCsisCompartment() != null) ||
+                        (prTransv.GetAdjacentCsisCompartment() != null && prTransv.GetCurrentCsisCompartment() == null))
                         prTransv.IsRecessLowDeck = true;
                     foreach (PrStiffenerSpan span in prTransv.StiffenerSpans)
                     {
-                        if (span.GetAdjacentCsisCompartment() == null || span.GetCurrentCsisCompartment() != null ||
-                        span.GetAdjacentCsisCompartment() != null || span.GetCurrentCsisCompartment() == null)
+                        if ((span.GetAdjacentCsisCompartment() == null && span.GetCurrentCsisCompartment() != null) ||
+                        (span.GetAdjacentCsisCompartment() != null && span.GetCurrentCsisCompartment() == null))
                             span.IsRecessLowDeck = true;
                     }
                 }
