@@ -441,9 +441,9 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         /// <returns></returns>
         public double GetCargoHoldBreadthAtz(double iz)
         {
-            // The height is passed on without dividing by 1000, unlike the other queries in this
-            // class, which convert mm to m first.
-            return CrossSectionUtils.GetCrossSectionHoldBreadth(_crossSection, iz, 0) * 1000;
+            // The height is converted from mm to m before the query, like the other queries in this
+            // class.
+            return CrossSectionUtils.GetCrossSectionHoldBreadth(_crossSection, iz / 1000, 0) * 1000;
         }
 
         /// <summary>
