@@ -702,7 +702,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         // 0.9 and a point at y = B/2 gets factor 1.0. Example with zCorner = 20, Zn = 9, z above
         // corner = 2, y = 10, B = 40: (20 - 9 + 2) * (0.9 + 0.05) = 12.35, which replaces a
         // deck-corner distance of 11.
-        var dToTopPoint = (zCorner - Zn + listZ[i]) * (0.9 + 0.2 * (listY[i] / B));
+        var dToTopPoint = (zCorner - Zn + listZ[i]) * (0.9 + 0.2 * (Math.Abs(listY[i]) / B));
         // Only a point that beats the current maximum moves yT/zT. If none does, they stay 0 and
         // the deck-corner distance is returned.
         if(dToTopPoint > dToC)
