@@ -377,13 +377,11 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         /// </summary>
         public IPcLoadCalculationPoint pcLCP
         {
-            // Each read returns a new inner point object whose position is not filled from this
-            // point.
-            get { return new CPcLoadCalculationPoint(); }
+            // Each read returns this point itself, so pcPosition is built from Position.
+            get { return this; }
         }
         /// <summary>
-        /// Interface implementation used through pcLCP. Apart from pcPosition, its members throw
-        /// when used.
+        /// Interface implementation whose members, apart from pcPosition, throw when used.
         /// </summary>
         public class CPcLoadCalculationPoint : IPcLoadCalculationPoint
         {
