@@ -1501,9 +1501,9 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                             double curLenStartPoint0 = _plate.Panel.GetCurveLengthAtPoint(_EPPs[_EPPs.Count - 1].StartPoint);
                             double curLenEndPoint0 = _plate.Panel.GetCurveLengthAtPoint(_EPPs[_EPPs.Count - 1].EndPoint);
                             double overlap = PrUtils.GetOverlapLength(curLenStartPoint0, curLenEndPoint0, start, end);
-                            // The end side uses the full short side of the neighbouring EPP as
-                            // threshold, not the quarter used at the start side.
-                            if (overlap < _EPPs[_EPPs.Count - 2].ShortSideLength)
+                            // The end side uses a quarter of the neighbouring EPP's short side as
+                            // threshold, as at the start side.
+                            if (overlap < _EPPs[_EPPs.Count - 2].ShortSideLength / 4)
                             {
                                 _EPPs.RemoveAt(_EPPs.Count - 1);
                             }
