@@ -136,14 +136,17 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         /// <returns>Collection of results.</returns>
         public List<T> GetResults<T>(string id) where T : class
         {
-            // A missing id gives a new empty list that is not stored, so adding to it does not
-            // change the container.
-            if (!_container.ContainsKey(id))
-                return new List<T>();
+            lock (_containerLock)
+            {
+                // A missing id gives a new empty list that is not stored, so adding to it does not
+                // change the container.
+                if (!_container.ContainsKey(id))
+                    return new List<T>();
 
-            // The cast throws InvalidCastException when the list was created for a different T,
-            // and the list returned is the stored one, not a copy.
-            return (List<T>)_container[id];
+                // The cast throws InvalidCastException when the list was created for a different T,
+                // and the list returned is the stored one, not a copy.
+                return (List<T>)_container[id];
+            }
         }
 
         /// <summary>
@@ -184,10 +187,9 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             if (propertyInfo == null)
                 throw new MissingMemberException(string.Format("Type {0} does not have property called: {1}", typeT.Name, propertyName));
 
-            // GetValue returning null makes Equals throw, so results whose property is null cannot
-            // be filtered; values are compared with Equals, so a boxed int 1 does not match a
-            // boxed long 1.
-            IEnumerable<T> results = GetResults<T>().Where(result => propertyInfo.GetValue(result, null).Equals(propertyValue));
+            // Results whose property is null match only a null value; values are compared with
+            // Equals, so a boxed int 1 does not match a boxed long 1.
+            IEnumerable<T> results = GetResults<T>().Where(result => object.Equals(propertyInfo.GetValue(result, null), propertyValue));
             // The filtered results go into a new container under the name of T; an empty match
             // still returns a container, not null.
             PrResultsContainer container=new PrResultsContainer();
