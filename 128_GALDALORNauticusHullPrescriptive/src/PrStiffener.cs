@@ -386,11 +386,11 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 {
                     // This folds the difference between the web and plate angles into the range 0
                     // to 90 degrees. Example: 30 and 150 give 120, which becomes 60. A difference
-                    // above 180 has 180 subtracted instead, so 200 gives 20.
+                    // above 180 first has 180 subtracted, so 200 gives 20.
                     double angle = Math.Abs(_stiffener.Ang_web - _stiffener.Ang_plate);
                     if (angle > 180)
                         angle -= 180;
-                    else if (angle > 90)
+                    if (angle > 90)
                         angle = 180 - angle;
                     _webSlopeAngleInDegrees = angle;
                 }
@@ -1892,8 +1892,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
                 _berthingImpactResult = null;
 
-                // The minimum buckling tau is not reset here; it keeps its last value across
-                // clears.
+                // The minimum buckling tau is reset together with the maximum utilisation.
+                _minBucklingTau = double.MaxValue;
                 _maxBucklingUtilisation = 0;
                 _maxBucklingUtilisationRuleInterfaceObject = null;
                 _maxBucklingUtilisationBucklingResultsObject = null;
@@ -2209,7 +2209,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             }
 
             // First segment must at least start touching the EPP segment.
-            if (orderedSegments[0].Min < minPl - posTol || orderedSegments[0].Min > maxPl + posTol)
+            if (orderedSegments[0].Min < minPl - posTol || orderedSegments[0].Min > minPl + posTol)
             {
                 return false;
             }
@@ -2230,7 +2230,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 lastCoveredEnd = Math.Max(lastCoveredEnd, current.Max);
             }
 
-            if (lastCoveredEnd > maxPl + posTol || lastCoveredEnd < minPl - posTol)
+            if (lastCoveredEnd > maxPl + posTol || lastCoveredEnd < maxPl - posTol)
             {
                 return false;
             }
