@@ -2280,6 +2280,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 _mainFrameBracketYieldingResults.Clear();
                 _minThicknessResults.Clear();
                 _mainFrameMinimumRequirementResults.Clear();
+                _prescriptiveFatigueResults.Clear();
+                _mainFramePrescriptiveFatigueResults.Clear();
                 _iceClassResults.Clear();
                 _weldingResults.Clear();
                 _bowImpactResults.Clear();
