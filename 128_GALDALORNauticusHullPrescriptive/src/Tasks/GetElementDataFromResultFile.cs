@@ -57,9 +57,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.Tasks
 
             if (ilist == null)
             {
-                // This cast throws when the key holds no boxed int, and the exception is not
-                // caught here.
-                int id = (int)context[ElementList];
+                // A key that holds no boxed int gives 0, so the ElementList text is read below.
+                int id = context[ElementList] is int boxedId ? boxedId : 0;
 
                 if (id <= 0)
                 {
