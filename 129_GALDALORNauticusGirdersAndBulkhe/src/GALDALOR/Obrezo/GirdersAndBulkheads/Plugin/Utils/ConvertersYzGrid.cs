@@ -177,7 +177,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils
             {
                 // A plain number is taken as millimetres as typed; only text with units goes
                 // through Length parsing. For example, "1.2 m" becomes 1200.
-                if (double.TryParse(valueStr, out var len))
+                if (double.TryParse(valueStr, NumberStyles.Float | NumberStyles.AllowThousands, culture, out var len))
                     return len;
                 if (String.IsNullOrEmpty(valueStr))
                 {
