@@ -20,6 +20,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.ProfilePicture
         private bool _disposed;
 
         private Task _generateAxisTask;
+        private DispatcherTimer _timer;
         private bool _regenerateNextTime;
         private static readonly PropertyInfo[] AxisElementProperties = typeof(IAxisElement).GetProperties();
 
@@ -35,10 +36,10 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.ProfilePicture
 
         private void InitializeTimer()
         {
-            // The timer is not stopped on dispose, so ticks continue after the event handlers are
-            // removed.
+            // The timer is stopped on dispose, together with removing the event handlers.
             var dt = new DispatcherTimer(DispatcherPriority.Background) {Interval = TimeSpan.FromSeconds(0.5)};
             dt.Tick += AxisGenerationTimerTick;
+            _timer = dt;
             dt.Start();
         }
 
@@ -105,6 +106,8 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.ProfilePicture
             {
                 _axisGeneratorSource.ListObserver.ElementListChanged -= ListObserver_ElementListChanged;
                 _axisGeneratorSource.ListObserver.ElementChanged -= ListObserver_ElementChanged;
+                _timer.Stop();
+                _timer.Tick -= AxisGenerationTimerTick;
             }
 
             _disposed = true;
