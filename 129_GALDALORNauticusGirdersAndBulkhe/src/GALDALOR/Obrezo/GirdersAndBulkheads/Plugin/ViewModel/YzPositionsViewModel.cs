@@ -154,8 +154,8 @@ public class YZPositionsViewModel : ViewModelBase
     public void Collapse()
     {
         MouseCursor.SetBusyState();
-        // Unlike Expand, this call does not check for a null grid.
-        _currentGrid.Collapse();
+        // Like Expand, this call skips the model when no grid is set.
+        _currentGrid?.Collapse();
         SetGridLineInputs();
         RaisePropertyChanged(nameof(GridLineInputs));
     }
@@ -296,11 +296,11 @@ public class GridLineInputViewModel : ViewModelBase
                 RaisePropertyChanged(nameof(YStart));
 
                 // Y and Z start are exclusive: setting one clears the other. Because the setter
-                // ignores null, the field of the other one keeps its value and only a change
+                // ignores null, the field of the other one is cleared directly and a change
                 // notification is raised.
                 if (_y != null)
                 {
-                    ZStart = null;
+                    _z = null;
                     RaisePropertyChanged(nameof(ZStart));
                 }
             }
@@ -322,7 +322,7 @@ public class GridLineInputViewModel : ViewModelBase
 
                 if (_z != null)
                 {
-                    YStart = null;
+                    _y = null;
                     RaisePropertyChanged(nameof(YStart));
                 }
             }
