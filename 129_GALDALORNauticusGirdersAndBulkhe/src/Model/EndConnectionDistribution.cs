@@ -259,9 +259,9 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             {
                 double num = this._spanOverrideMM / 1000.0;
                 double i = this.MinX;
-                // There is no rounding margin here, unlike MakePositions. A span that lands
-                // exactly on the limit can therefore give one more value than there are positions.
-                while (i < this.MaxX + num)
+                // The same 0.0001 m rounding margin as in MakePositions keeps the number of values
+                // equal to the number of positions.
+                while (i < this.MaxX + num - 0.0001)
                 {
                     list.Add((int)Math.Round(i * 1000.0));
                     i += num;
@@ -434,7 +434,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
         {
             try
             {
-                if (!string.IsNullOrWhiteSpace(distributionString) && distributionString.Contains('#'))
+                if (!string.IsNullOrWhiteSpace(distributionString) && distributionString.Contains('#') && EndConnectionDistribution.IsExplicitFrameList(distributionString))
                 {
                     string[] array = distributionString.Split(new char[]
                     {
@@ -520,6 +520,12 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                 this.ParseDistributionStringInternal(string.Empty);
             }
             return this.Positions;
+        }
+
+        private static bool IsExplicitFrameList(string distributionString)
+        {
+            string[] array = distributionString.Split(new char[] { ' ', ',', ':' });
+            return array.Count((string p) => p.StartsWith("#")) * 2 == array.Length && !array.Any((string p) => Regex.Matches(p, "#").Count == 2);
         }
 
         /// <summary>
@@ -635,7 +641,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                     }
                     else if (num3 >= 0)
                     {
-                        text = string.Format("WF:{1}", num3);
+                        text = string.Format("WF:{0}", num3);
                     }
                 }
             }
