@@ -111,7 +111,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             // copies only its expression; any other value leaves no replacement in place.
             set
             {
-                DataFlowService.Service?.UnRegister(_lengthParameter, "Geoemtry");
+                DataFlowService.Service?.UnRegister(_lengthParameter, "Geometry");
                 if (value is LengthParameter p)
                 {
                     _lengthParameter = CreateParameter<LengthParameter>();
@@ -219,7 +219,13 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             set
             {
                 if (value != _stringers)
+                {
+                    if (_stringers != null)
+                        _stringers.CollectionChanged -= Stringers_CollectionChanged;
                     SetValue(ref _stringers, value, () => Stringers);
+                    if (_stringers != null)
+                        _stringers.CollectionChanged += Stringers_CollectionChanged;
+                }
             }
         }
 
