@@ -280,10 +280,14 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                 if (xmlReader != null) xmlReader.Close();
                 if (reader != null) reader.Close();
             }
+
+            MarkGirderPositionsDirty();
+            UpdatePlotLines();
+            RaisePropertiesChanged();
         }
 
         /// <summary>
-        /// Returns the existing position when one already has this frame string, compared exactly.
+        /// Returns the existing position when one already has this frame string, with or without "#".
         /// Otherwise it creates a web frame named preName plus the frame without "#". A clash gets
         /// "_1", then "_12" and so on, because the separator is used only once. Example: "Trv#10"
         /// gives "Trv10", then "Trv10_1", then "Trv10_12".
@@ -296,7 +300,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                 // for them.
                 throw new Exception("Can't add girder position at undefined position.");
             }
-            var tmpGpos = Locations.FirstOrDefault(p => p.XPosition == frame);
+            var tmpGpos = Locations.FirstOrDefault(p => p.XPosition == frame || p.XPosition == "#" + frame);
             if (tmpGpos == null)
             {
                 var newname = preName + frame.Replace("#", "");
