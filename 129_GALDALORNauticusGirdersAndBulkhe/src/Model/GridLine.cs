@@ -218,9 +218,9 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                 ValuesAtX.Add(pos);
             else // exactly: xList.Count>1 && xList[0].X < x < xList[n-1].X
             {
-                // The search starts at index 1 because the branches above already handled an X
-                // below or above the whole list.
-                for (int i = 1; i < ValuesAtX.Count; ++i)
+                // The search starts at index 0 so that an X equal to the first interval's X is
+                // placed by side; the branches above already handled an X below or above the list.
+                for (int i = 0; i < ValuesAtX.Count; ++i)
                 {
                     // Positions within 0.00001 m count as the same X; there the new entry goes
                     // after an after-girder entry and before any other, so the before-girder side
