@@ -54,7 +54,6 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             {
                 if (value != _count)
                 {
-                    _count = value;
                     SetValue(ref _count, value, () => Count);
                 }
             }
@@ -90,7 +89,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                             {
                                 // Y and Z exclude each other; setting one clears the other in the
                                 // same undo scope, while a null assignment is ignored.
-                                Z = null;
+                                SetValue(ref _z, null, () => Z);
                             }
                             scope.Complete();
                         }
@@ -123,7 +122,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                             SetValue(ref _z, value, () => Z);
                             if (_z != null)
                             {
-                                Y = null;
+                                SetValue(ref _y, null, () => Y);
                             }
                             scope.Complete();
                         }
@@ -714,7 +713,8 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
 
         /// <summary>
         /// Z inputs and empty names get no suffix. For starboard a trailing S is removed, otherwise
-        /// a trailing P is removed and the removed letter is kept as the suffix with its case.
+        /// a trailing P is removed; the removed letter is kept as the suffix with its case, except
+        /// that a starboard suffix is always S.
         /// </summary>
         private string GetNameTrimmedForSymmetrySuffix(string name, bool isSB, out string suffix)
         {
@@ -738,7 +738,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             }
             if (Char.ToUpperInvariant(name[name.Length - 1]) == 'P')
             {
-                suffix = name[name.Length - 1].ToString();
+                if (!isSB) suffix = name[name.Length - 1].ToString();
                 return name.Substring(0, name.Length - 1);
             }
 
@@ -883,7 +883,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
         public void SetXPosition(string x)
         {
             using (var scope = BeginUndoScope(GetCommandPrefix()
-                                  + ".SetXPosition(" + x + ")" + ";"))
+                                  + ".SetXPosition(\"" + x + "\")" + ";"))
             {
                 // When every input in the name group already has an interval on a line, the
                 // existing interval is moved and re-added so the line's intervals stay sorted by
