@@ -45,7 +45,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.GirderPositions
                 var girderPosition = new GirderPosition
                     {
                         DynamicName = name,
-                        XPosition = row.mPos,
+                        XPosition = row.IsmPosNull() ? string.Empty : row.mPos,
                         HasBulkhead = true,
                         HasSupportBulkhead = false,
                         HasWebframe = false
@@ -179,11 +179,16 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.GirderPositions
                     trvBulk.mIsEndBhd = false;
 
                     // When no web frame exists on a side, LastOrDefault or FirstOrDefault gives 0.
-                    // That bulkhead is then listed under problem positions.
+                    // Its distance is then left empty and the bulkhead is listed under problem
+                    // positions; a web frame at or aft of x = 0 still counts as found.
                     var web1AfterMeter = webFrameMeters.LastOrDefault(w => w < trv.Meter);
                     var web2AfterMeter = webFrameMeters.LastOrDefault(w => w < web1AfterMeter);
                     var web1FwdMeter = webFrameMeters.FirstOrDefault(w => w > trv.Meter);
                     var web2FwdMeter = webFrameMeters.FirstOrDefault(w => w > web1FwdMeter);
+                    var hasWeb1Aft = webFrameMeters.Any(w => w < trv.Meter);
+                    var hasWeb2Aft = hasWeb1Aft && webFrameMeters.Any(w => w < web1AfterMeter);
+                    var hasWeb1Fwd = webFrameMeters.Any(w => w > trv.Meter);
+                    var hasWeb2Fwd = hasWeb1Fwd && webFrameMeters.Any(w => w > web1FwdMeter);
 
                     // Meters are written as millimetres: a bulkhead at 10.0 m with a web at 9.2 m
                     // gives 800.
@@ -191,10 +196,26 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.GirderPositions
                     trvBulk.mDistToWeb2Aft = (trv.Meter - web2AfterMeter) * 1000;
                     trvBulk.mDistToWeb1Fwd = (web1FwdMeter - trv.Meter) * 1000;
                     trvBulk.mDistToWeb2Fwd = (web2FwdMeter - trv.Meter) * 1000;
+                    if (!hasWeb1Aft)
+                    {
+                        trvBulk.SetmDistToWeb1AftNull();
+                    }
+                    if (!hasWeb2Aft)
+                    {
+                        trvBulk.SetmDistToWeb2AftNull();
+                    }
+                    if (!hasWeb1Fwd)
+                    {
+                        trvBulk.SetmDistToWeb1FwdNull();
+                    }
+                    if (!hasWeb2Fwd)
+                    {
+                        trvBulk.SetmDistToWeb2FwdNull();
+                    }
 
                     shipDataSet.CTransBulkPositions.AddCTransBulkPositionsRow(trvBulk);
 
-                    if (web1AfterMeter <= 0 || web2AfterMeter <= 0 || web1FwdMeter <= 0 || web2FwdMeter <= 0)
+                    if (!hasWeb1Aft || !hasWeb2Aft || !hasWeb1Fwd || !hasWeb2Fwd)
                     {
                         problemVars.Add(trv.XPosition);
                     }
@@ -213,6 +234,11 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.GirderPositions
 
                         shipDataSet.CBhdStingers.AddCBhdStingersRow(row);
                     }
+                }
+
+                if (problemVars.Any())
+                {
+                    LogService.Error("No web frame found on one side of the bulkheads at positions: " + string.Join(", ", problemVars), null, true, false);
                 }
             }
             catch (Exception ex)
