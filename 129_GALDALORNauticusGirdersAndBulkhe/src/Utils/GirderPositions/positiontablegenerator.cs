@@ -55,13 +55,13 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.GirderPositions {
       // parse the numeric part of the string expressions
       var startCutoff = Math.Max(startFrameName.LastIndexOf('-'), startFrameName.LastIndexOf('+'));
       // The first character of the frame name is skipped before parsing, and any "+"/"-" offset
-      // suffix found past index 2 is cut off, so only the whole frame number is kept. A name that
+      // suffix found past index 1 is cut off, so only the whole frame number is kept. A name that
       // still isn't an integer after this is rejected.
-      if (!int.TryParse((startCutoff > 2 ? startFrameName.Substring(0, startCutoff) : startFrameName).Substring(1), out startFrameIndex)) {
+      if (!int.TryParse((startCutoff > 1 ? startFrameName.Substring(0, startCutoff) : startFrameName).Substring(1), out startFrameIndex)) {
         throw new NotImplementedException("Generation of structural positions is not implemented for lengthened ships.");
       }
       var endCutoff = Math.Max(endFrameName.LastIndexOf('-'), endFrameName.LastIndexOf('+'));
-      if (!int.TryParse((endCutoff > 2 ? endFrameName.Substring(0, endCutoff) : endFrameName).Substring(1), out endFrameIndex)) {
+      if (!int.TryParse((endCutoff > 1 ? endFrameName.Substring(0, endCutoff) : endFrameName).Substring(1), out endFrameIndex)) {
         throw new NotImplementedException("Generation of structural positions is not implemented for lengthened ships.");
       }
 
