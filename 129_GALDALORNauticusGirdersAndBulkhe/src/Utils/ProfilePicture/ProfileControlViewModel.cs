@@ -17,6 +17,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.ProfilePicture
         private IAxisGeneratorSource _axisGeneratorSource;
         private int _digitWidth;
         private CachedProfilePictureUnitAdapter _xAxisAdapter;
+        private CachedProfilePictureUnitAdapter _yAxisAdapter;
         
         /// <summary>
         /// These watchers are only written, never read here; the fields keep them referenced for as
@@ -42,7 +43,15 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.ProfilePicture
             }
         }
 
-        public CachedProfilePictureUnitAdapter YAxisAdapter { get; set; }
+        public CachedProfilePictureUnitAdapter YAxisAdapter
+        {
+            get { return _yAxisAdapter; }
+            set
+            {
+                _yAxisAdapter = value;
+                RaisePropertyChanged("YAxisAdapter");
+            }
+        }
 
         public IAxisGeneratorSource AxisGeneratorSource
         {
