@@ -38,7 +38,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.ProfilePicture
                 {
                     // Should not throw exception when do scale for stringer position exceeds builing parameter length.
                     // We only need to show figure along frame table plot.
-                    return 0;
+                    return 0d;
                 }
 
                 // Only string targets get a different form, written with the invariant culture.
