@@ -291,8 +291,8 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.ViewModel {
                 this.PopulateVM.FromFrame = "#0";
                 // The frame at LBP may come with an offset after '+'; only the frame part is kept
                 // as the default upper bound.
-                var lbp = this._frameTableProvider.FrameTable.GetFrameNoAtPos(this._shipData.MainDimensions.Lbp.ValueInMillimeter);
-                var plusIndex = lbp.IndexOf('+');
+                var lbp = this._frameTableProvider.FrameTable?.GetFrameNoAtPos(this._shipData.MainDimensions.Lbp.ValueInMillimeter);
+                var plusIndex = lbp?.IndexOf('+') ?? -1;
                 // plusIndex > 0 also skips a '+' at the very start, which would leave an empty
                 // frame number.
                 if (plusIndex > 0) {
@@ -374,8 +374,11 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.ViewModel {
         private static string SuggestNextFreeFrameNo(string currentFrameNo, RelationalList<GirderPosition> locationList) {
             var result = "";
             // The frame number is read by turning each '#' into a space, so "#12" gives 12 and the
-            // search starts at 13; a number without '#' or with other text makes int.Parse throw.
-            var startFrameNo = int.Parse(currentFrameNo.Replace('#', ' ')) + 1;
+            // search starts at 13; an offset after '+' is dropped first, and other text makes
+            // int.Parse throw.
+            var offsetIndex = currentFrameNo.IndexOf('+');
+            var framePart = offsetIndex > 0 ? currentFrameNo.Substring(0, offsetIndex) : currentFrameNo;
+            var startFrameNo = int.Parse(framePart.Replace('#', ' ')) + 1;
             // Looks at most 100 frame numbers past the current one; if all of them are taken, the
             // current frame number is returned unchanged.
             for (var frameNo = startFrameNo; frameNo < startFrameNo + 100; frameNo++) {
