@@ -17,8 +17,8 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
     public class Bgrav : LoadCard
     {
         /// <summary>
-        /// Set to true only by the constructor. No shown code ever sets it back, so the object can
-        /// run only one accumulation sequence.
+        /// Set to true by the constructor and again by GetBeamInertiaLoad, so that the next call to
+        /// Accumulate starts a new accumulation sequence.
         /// </summary>
         private bool _firstInAccumulationSequency;
 
@@ -158,6 +158,7 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
         /// </summary>
         public Beload1 GetBeamInertiaLoad(int elementNumber, double crossSectionArea , double density)
         {
+            _firstInAccumulationSequency = true;
             return Beload1.GetBeamInertiaLoadReal(Llc, elementNumber, crossSectionArea, density, Gx, Gy, Gz, Gx, Gy, Gz);
         }
     }
