@@ -46,9 +46,11 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
         public Bnbcd(Bnbcd bnbcd)
             : base("BNBCD   ")
         {
-            // The flags are not copied and stay false. Only Nodeno, Ndof and the Fix codes are
-            // copied.
+            // Nodeno, Ndof, the Fix codes and the flags are copied.
             Nodeno = bnbcd.Nodeno;
+            IsRetained = bnbcd.IsRetained;
+            IsFixed = bnbcd.IsFixed;
+            HasBoundaryConditions = bnbcd.HasBoundaryConditions;
             Ndof = bnbcd.Ndof;
 
             Fix = new BoundaryConditionCodes[Ndof];
