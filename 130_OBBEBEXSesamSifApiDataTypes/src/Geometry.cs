@@ -42,9 +42,9 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
 
         #region Public Properties
         /// <summary>
-        /// Returns a new, all-zero instance each time, not this one's values.
+        /// Returns this instance, carrying its own section values.
         /// </summary>
-        public override Gbeamg SectionParameters => new Gbeamg();
+        public override Gbeamg SectionParameters => this;
         public double Area { get; private set; }
         public double Ix { get; private set; }
         public double Iy { get; private set; }
