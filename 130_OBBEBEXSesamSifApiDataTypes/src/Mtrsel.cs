@@ -74,9 +74,10 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
             dataArray[1] = Elno;
             dataArray[2] = Qrot;
 
-            // The LF array has one slot fewer than GetSifDataArray fills with headers, yet starts
-            // the angles at 3 after three header values, so Nlay is not written back.
-            var iStart = 3;
+            dataArray[3] = Nlay;
+
+            // The LF array has four header values, so the angles start at 4.
+            var iStart = 4;
             GetOang(iStart, dataArray);
 
             return dataArray;
@@ -87,8 +88,9 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
             var dataArray = new double[Nfield - 1];
             dataArray[0] = Elno;
             dataArray[1] = Qrot;
+            dataArray[2] = Nlay;
 
-            var iStart = 2;
+            var iStart = 3;
             GetOang(iStart, dataArray);
 
             return dataArray;
