@@ -47,7 +47,7 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
             Ires = resultCase;
             CheckPointId = checkPointId;
             Icompl = 0;
-            NumResPoints = stressesAndDirections.Count;
+            NumResPoints = stressesAndDirections.Count(t => t.Item2.Length != 0);
             NumStrCmp = 1;
             DirOption = 1;
             TimeStep = time;
@@ -311,7 +311,7 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
                 ResultPointId.Add(res.Item1);
 
                 var real = new double[NumStrCmp];
-                for (var k = 0; k < res.Item2.Length; k++)
+                for (var k = 0; k < NumStrCmp; k++)
                     real[k] = res.Item2[k];
                 RealStresses.Add(real);
 
