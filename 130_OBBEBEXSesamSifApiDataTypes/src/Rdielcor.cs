@@ -941,6 +941,11 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
                 // found again in each layer. Xi and Eta are compared 1-based with the 0-based loop
                 // indices.
                 int mandatoryXETtpExceptionCounter = 0;
+                // In the second layer of the 10-node tetrahedron the mandatory points start at index 3.
+                if (this.Ieltyp == SesamFiniteElementType.ITET && igam == 1)
+                {
+                    mandatoryXETtpExceptionCounter += 3;
+                }
                 for (int ibet = 0; ibet < Noj; ibet++) // Foreach Beta value
                 {
                     for (int ialf = 0; ialf < Noi; ialf++) // Foreach Alpha value
@@ -989,9 +994,9 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
                     {
                         if (ipoint[ampCounter] > 0.0d)  // Mandatory -- always: if ( ipoint( ( ibet - 1 ) * noi + ialf + ( igam - 1 ) * noi * noj ) > 0.0D ) then 
                         {
-                            // The in-plane pair (Xi, Eta) is compared and the Gamma column is
-                            // ignored. Which layers count comes only from the loop range.
-                            if ((ialf + 1 == list.Xi[mandatoryCounter]) && (ibet + 1 == list.Eta[mandatoryCounter]))
+                            // The in-plane pair (Xi, Eta) is compared. For a 3D formulation the
+                            // Gamma column must also match the current layer.
+                            if ((list.NumberOfDimensions != 3 || igam + 1 == list.Gamma[mandatoryCounter]) && (ialf + 1 == list.Xi[mandatoryCounter]) && (ibet + 1 == list.Eta[mandatoryCounter]))
                             {
                                 var index = Convert.ToInt32(ipoint[ampCounter]);
                                 resultPoints.Add(list.NumberOfDimensions == 2 ? PointFactory.Create(index, Alpha[ialf], Beta[ibet], 0.0) 
