@@ -165,8 +165,8 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
             //
             if (!_isResultPointGlobalCoordinatesComputed)
             {
-                // The flag is set before the list is filled, so later edits through
-                // UpdateCoordinates or Update do not refresh the cached points.
+                // The flag is set before the list is filled; UpdateCoordinates and Initialize
+                // clear it so the cached points are rebuilt on the next query.
                 _isResultPointGlobalCoordinatesComputed = true;
 
                 _resultPointGlobalCoordinates = new List<IPoint>();
@@ -437,6 +437,7 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
 
         public void UpdateCoordinates(int i, double[] vector)
         {
+            _isResultPointGlobalCoordinatesComputed = false;
             Xglob[i] = vector[0];
             Yglob[i] = vector[1];
             Zglob[i] = vector[2];
@@ -856,6 +857,7 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
             // Only the first Nfield values are kept, so trailing data beyond the declared length
             // is dropped; dataArray[0] must hold the total length including itself.
             _dataArray = dataArray.Take((int)dataArray[0]).ToArray();
+            _isResultPointGlobalCoordinatesComputed = false;
 
             Nfield = (int)dataArray[0];
             Irpalt = (int)dataArray[1];
