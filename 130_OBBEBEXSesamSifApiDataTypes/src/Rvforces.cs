@@ -47,7 +47,7 @@ public sealed class Rvforces : RvElementResults
     /// <summary>
     /// Reference to the result definition card.
     /// </summary>
-    [OutputRef(typeof(Rdstress))]
+    [OutputRef(typeof(Rdforces))]
     public int Irforc
     {
         // Irforc is only another name for the base Idresult.
