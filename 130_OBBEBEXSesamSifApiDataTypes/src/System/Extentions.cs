@@ -20,12 +20,12 @@ namespace System
         }
 
         /// <summary>
-        /// Only the total element count is checked, so a 2x3 and a 3x2 array pass that test.
+        /// Both dimensions are checked, so a 2x3 and a 3x2 array are never equal.
         /// Indexing then follows the first array's shape.
         /// </summary>
         public static bool CompareByValue<T>(this T[,] firstArray, T[,] secondArray)
         {
-            if (firstArray.Length == secondArray.Length)
+            if (firstArray.GetLength(0) == secondArray.GetLength(0) && firstArray.GetLength(1) == secondArray.GetLength(1))
             {
                 for (int x = 0; x < firstArray.GetLength(0); x++)
                 {
