@@ -48,7 +48,7 @@ namespace GALDALOR.Sesam.Commons.PresentationCore.Actipro
         public override Control CreateControl(RibbonBehavior ribbonBehavior)
         {
             // DataContext is the external source, not this view model, so the Id binding below
-            // resolves against that source.
+            // names this view model as its source.
             var control = new ComboBox
                               {
                                   DataContext = this.DataContext, 
@@ -58,7 +58,7 @@ namespace GALDALOR.Sesam.Commons.PresentationCore.Actipro
                                   ScreenTipDescription = this.ScreenTipDescription
                               };
 
-            control.SetBinding(ControlBase.IdProperty, new Binding("Id"));
+            control.SetBinding(ControlBase.IdProperty, new Binding("Id") { Source = this });
             // The behavior receives the data context, converter and paths directly so items and
             // selection are resolved against the external source.
             ComboBoxBehavior.SetDataContextSource(control, this.DataContext);
