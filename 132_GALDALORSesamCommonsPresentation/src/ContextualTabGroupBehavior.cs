@@ -13,6 +13,7 @@ namespace GALDALOR.Sesam.Commons.PresentationCore.Actipro
     public class ContextualTabGroupBehavior : Behavior<ContextualTabGroup>
     {
         private readonly RibbonBehavior root;
+        private readonly System.Collections.Generic.List<TabViewModel> tabViewModels = new System.Collections.Generic.List<TabViewModel>();
 
         public ContextualTabGroupBehavior(RibbonBehavior root)
         {
@@ -73,7 +74,7 @@ namespace GALDALOR.Sesam.Commons.PresentationCore.Actipro
 
         private void OnTabsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // Only Add and Remove are mirrored; Reset, Replace and Move are ignored here.
+            // Only Add, Remove and Reset are mirrored; Replace and Move are ignored here.
             switch (e.Action)
             {
                 case NotifyCollectionChangedAction.Add:
@@ -81,6 +82,10 @@ namespace GALDALOR.Sesam.Commons.PresentationCore.Actipro
                     break;
                 case NotifyCollectionChangedAction.Remove:
                     RemoveTabs(e.OldItems.Cast<TabViewModel>());
+                    break;
+                case NotifyCollectionChangedAction.Reset:
+                    RemoveTabs(tabViewModels.ToList());
+                    AddTabs(((System.Collections.IEnumerable)sender).Cast<TabViewModel>());
                     break;
             }
         }
@@ -90,6 +95,7 @@ namespace GALDALOR.Sesam.Commons.PresentationCore.Actipro
             foreach (var viewModel in items)
             {
                 AssociatedObject.Items.Add(CreateTab(viewModel));
+                tabViewModels.Add(viewModel);
             }
         }
 
@@ -100,6 +106,7 @@ namespace GALDALOR.Sesam.Commons.PresentationCore.Actipro
                 // OnRemoving runs before the lookup, so it is called even when no tab with that Id
                 // is found.
                 item.OnRemoving(root);
+                tabViewModels.Remove(item);
                 // Tabs are found by Id, and only the first match is removed.
                 var tab = AssociatedObject.Items.Cast<Tab>().FirstOrDefault(x => x.Id == item.Id);
                 if (tab != null)
