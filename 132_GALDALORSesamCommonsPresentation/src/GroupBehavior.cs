@@ -14,6 +14,8 @@ namespace GALDALOR.Sesam.Commons.PresentationCore.Actipro
     {
         private readonly RibbonBehavior root;
 
+        private readonly Dictionary<ControlViewModel, object> controls = new Dictionary<ControlViewModel, object>();
+
         public GroupBehavior(RibbonBehavior root)
         {
             this.root = root;
@@ -42,7 +44,9 @@ namespace GALDALOR.Sesam.Commons.PresentationCore.Actipro
             {
                 // Each control is created with the shared RibbonBehavior so that it can reach the
                 // ribbon-wide state.
-                AssociatedObject.Items.Add(viewModel.CreateControl(root));
+                var control = viewModel.CreateControl(root);
+                controls[viewModel] = control;
+                AssociatedObject.Items.Add(control);
             }
         }
 
@@ -88,9 +92,13 @@ namespace GALDALOR.Sesam.Commons.PresentationCore.Actipro
                 // The model is told it is being removed before its control leaves the group.
                 viewModel.OnRemoving(root);
 
-                // The control is looked up by the model's Label.
-                var index = AssociatedObject.Items.IndexOf(viewModel.Label);
-                AssociatedObject.Items.Remove(index);
+                // The control is looked up by the model that created it.
+                object control;
+                if (controls.TryGetValue(viewModel, out control))
+                {
+                    controls.Remove(viewModel);
+                    AssociatedObject.Items.Remove(control);
+                }
             }
         }
     }
