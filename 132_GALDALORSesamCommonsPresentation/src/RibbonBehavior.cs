@@ -189,9 +189,12 @@ namespace GALDALOR.Sesam.Commons.PresentationCore.Actipro
             foreach (var item in items)
             {
                 item.OnRemoving(this);
-                // The tab panel item is looked up by Label.
-                var tabPanelItemIndex = AssociatedObject.TabPanelItems.IndexOf(item.Label);
-                AssociatedObject.TabPanelItems.RemoveAt(tabPanelItemIndex);
+                // The tab panel item is looked up by its DataContext.
+                var tabPanelItem = AssociatedObject.TabPanelItems.OfType<FrameworkElement>().FirstOrDefault(x => x.DataContext == item);
+                if (tabPanelItem != null)
+                {
+                    AssociatedObject.TabPanelItems.Remove(tabPanelItem);
+                }
             }
         }
 
