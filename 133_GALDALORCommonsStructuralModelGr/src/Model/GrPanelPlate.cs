@@ -234,18 +234,17 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
                     var conn = span.Start_StiffenerConnection;
                     if (conn != null && !createdConnections.Contains(conn))
                     {
-                        if (conn.IsTerminated)
+                        if (!conn.IsTerminated)
                         {
-                            continue;
+                            if (!GrStiffener.IsSpanKillerAConnection(stiffenerGm.Stiffener, span.StartConnectedObject))
+                            {
+                                continue;
+                            }
+                            GrConnectionPrimitive3D gmConn = new GrConnectionPrimitive3D(null, "", _factory, conn, span, stiffenerGm.Stiffener);
+                            gmConn.Generate(_viewCases);
+                            Add(gmConn);
+                            createdConnections.Add(conn);
                         }
-                        if (!GrStiffener.IsSpanKillerAConnection(stiffenerGm.Stiffener, span.StartConnectedObject))
-                        {
-                            continue;
-                        }
-                        GrConnectionPrimitive3D gmConn = new GrConnectionPrimitive3D(null, "", _factory, conn, span, stiffenerGm.Stiffener);
-                        gmConn.Generate(_viewCases);
-                        Add(gmConn);
-                        createdConnections.Add(conn);
                     }
                     conn = span.End_StiffenerConnection;
                     if (conn != null && !createdConnections.Contains(conn))
@@ -441,7 +440,9 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
 
             foreach (var grStiff in removedGrStiffeners)
             {
-                if (RemoveStiffenerGraphics(grStiff))
+                // Stiffeners that can show connections are rebuilt on each update, so their old
+                // graphics and connections go first.
+                if (RemoveStiffenerGraphics(grStiff) || grStiff.Stiffener.CanShowConnectionsIn3DGraphics)
                 {
                     GeometryHelper.UnRegisterPrimitivesFromDataFlow(grStiff);
                     Remove(grStiff);
@@ -464,7 +465,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
             var updatedTransverseGroups = new HashSet<StiffenerGroup>();
 
             var stiffenersMissingGraphics = Panel.GetAllValidStiffeners().Where(
-                s => s.TagForGraphicModel == null || s.CanShowConnectionsIn3DGraphics
+                s => s.TagForGraphicModel == null
                 );
 
             foreach (var stiffener in stiffenersMissingGraphics)
