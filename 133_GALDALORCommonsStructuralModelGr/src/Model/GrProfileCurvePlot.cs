@@ -352,6 +352,8 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
               // tracing the band's outline segment by segment.
               lineIndices.Add(index);
               lineIndices.Add(index + 1);
+              lineIndices.Add(index + 1);
+              lineIndices.Add(index + 3);
               lineIndices.Add(index + 3);
               lineIndices.Add(index + 2);
             }
