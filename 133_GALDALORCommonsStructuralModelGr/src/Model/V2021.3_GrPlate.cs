@@ -54,6 +54,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
             // Generate rebuilds from scratch, so earlier children are dropped first. Otherwise a
             // second call would stack duplicate meshes and labels.
             Clear();
+            _boundingBox.Reset();
 
             plateProperties = new PlateModelProperties(Plate);
             var viewCaseMinMax = ViewCaseHelper.GetDefaultViewCase(viewCases, "Scantlings") as ViewCaseMinMax;
@@ -110,6 +111,11 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
         /// </summary>
         private void GenerateDetailed(IViewCase defaultViewCase, ViewCaseMinMax viewCase)
         {
+            if (defaultViewCase == null)
+            {
+                return;
+            }
+
             IBoundingBox box = Plate.GetBoundingBox();
             Point3D cp = DisplayOptions.CenterDetailedView;
             // The plate is skipped only when both box corners are farther than the view size and
