@@ -29,8 +29,8 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
         public GrPlateSeam(IDataFlowTarget target, IGraphicsFactory factory, PlateSeam plateSeam, string id) : base(target, "GrPlateSeam_" + id, factory)
         {
             PlateSeam = plateSeam;
-            // Properties are captured at construction, so the sync check compares against the seam
-            // as it was at creation time, not at the last Generate.
+            // Properties are captured at construction and refreshed by each Generate, so the sync
+            // check compares against the seam as it was at the last Generate.
             plateSeamProperties = new PlateSeamModelProperties(plateSeam);
         }
 
@@ -42,6 +42,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
         public override void Generate(ICollection<IViewCase> viewCases)
         {
             Clear();
+            plateSeamProperties = new PlateSeamModelProperties(PlateSeam);
             // A seam without a path produces no graphics and leaves Tag unset.
             if (PlateSeam.Path == null)
             {
