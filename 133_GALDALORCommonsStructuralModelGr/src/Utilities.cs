@@ -69,8 +69,8 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
             // 0 or 180.
             var intersectionPoint = LineIntersectionPoint(pointA, pointB, pointC, pointD);
 
-            // This reads the intersection's Y, which holds tbTop, not its horizontal coordinate;
-            // with mainFrameYValue 5 and tbTop 3 the result is 3.
+            // LineIntersectionPoint returns its coordinates swapped, so the intersection's Y holds
+            // its horizontal coordinate.
             return mainFrameYValue - intersectionPoint.Y + 1;
         }
 
@@ -127,8 +127,8 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
                 return null;
             }
 
-            // Crossing y=0 with x=2 gives A1=0, B1=-1, C1=0 and A2=1, B2=0, C2=2, so determ=1 and
-            // the point is (2, 0).
+            // Crossing y=0 with x=2 gives A1=0, B1=-1, C1=0 and A2=1, B2=0, C2=2, so determ=1; the
+            // coordinates come back swapped, as (0, 2), which the radius methods read.
             return new Point2D { Y = ((B2 * C1) - (B1 * C2)) / determ, X = ((A1 * C2) - (A2 * C1)) / determ };
         }
 
@@ -191,7 +191,8 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
                 else if (curvePointList[counter].Z > tbUpperZValue && counter < curvePointList.Count && counter > 0)
                 {
                     var curveList = InterpolateCurveBetweenTwoCurvePoints(curvePointList[counter - 1], curvePointList[counter]);
-                    finerCurvePointList.AddRange(curveList);
+                    finerCurvePointList.AddRange(curveList.Skip(1));
+                    finerCurvePointList.Add(curvePointList[counter]);
                     _grStiffener.NumberTop = _grStiffener.NumberTop + curveList.Count - 1;
                 }
                 else
@@ -281,9 +282,8 @@ namespace GALDALOR.Commons.StructuralModel.Graphics
             curvePointList[0].Y = curvePointList[0].Y - (diffHwByLb1 * Math.Sin(angleLower / 180 * Math.PI));
             curvePointList[0].Z = curvePointList[0].Z - (diffHwByLb1 * Math.Cos(angleLower / 180 * Math.PI));
 
-            // Unlike the lower case, the tangent term is divided by 1000, so the upper remainder
-            // stays almost the full lbUpper.
-            var diffHwByLb2 = lbUpper - (webHeight * Math.Tan((angleUpper / 180) * Math.PI) / 1000);
+            // As in the lower case, the remainder is the bracket length less the web-height term.
+            var diffHwByLb2 = lbUpper - (webHeight * Math.Tan((angleUpper / 180) * Math.PI));
 
             //If negative lb is larger than hw
             if (diffHwByLb2 < 0)
