@@ -26,6 +26,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         {
             // Zero is returned directly because the normalising loop would never end for it.
             if (number == 0.0) return "  0.00000000E+00"; // zero has a special identity
+            if (double.IsInfinity(number)) return (number > 0.0 ? "Infinity" : "-Infinity").PadLeft(16); // keeps the 16-character field
 
             bool isNegative = number < 0.0; // negative or positive sign
             // Number is now its absolute value scaled into [1, 10).
