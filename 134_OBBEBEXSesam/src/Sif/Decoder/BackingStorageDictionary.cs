@@ -142,9 +142,8 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
         public void Clear()
         {
-            // Clear goes through Dispose, so it only has an effect the first time either Clear,
-            // Close or Dispose is called.
-            Dispose();
+            // Clear releases the data and spill files without closing, so it works on every call.
+            Dispose(true);
         }
 
         public long Count { get; private set; }
