@@ -69,9 +69,9 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         {
           hasRepeatedIndexTexts = true;
         }
-        // k is 1-based, so k % max == 1 marks a bucket's first entry. With a maximum of 1, this
-        // never matches and firstId stays the null index.
-        if (k % MaximalNumberOfEntriesInABucket == 1)
+        // k is 1-based, so (k - 1) % max == 0 marks a bucket's first entry. This also holds for a
+        // maximum of 1, where every entry starts a bucket.
+        if ((k - 1) % MaximalNumberOfEntriesInABucket == 0)
         {
           firstId = GetFirstIndex(kvp.Key);
         }
