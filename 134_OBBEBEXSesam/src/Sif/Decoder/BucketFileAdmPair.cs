@@ -240,8 +240,13 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                 }
                 else
                 {
-                    // The method throws even when alwaysThrowWhenIndexIsMissing is false, because
-                    // that flag is not read here.
+                    // When alwaysThrowWhenIndexIsMissing is false an empty array is returned
+                    // instead of throwing.
+                    if (!alwaysThrowWhenIndexIsMissing)
+                    {
+                        return new double[0];
+                    }
+
                     throw new ApplicationException("BucketFileAdmPair.Get -- For " + Name + "-pair (" + id.X.ToString(CultureInfo.InvariantCulture) + "," + id.Y.ToString(CultureInfo.InvariantCulture) + ") no data was found.");
                 }
             }
