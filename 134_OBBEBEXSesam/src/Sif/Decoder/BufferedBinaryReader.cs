@@ -133,9 +133,9 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                 _underlyingStream.Seek(_bufferStartPositionInStream, SeekOrigin.Begin);
             }
 
-            // Limits the window to the bytes left in the stream; the cast to int assumes that
-            // remainder fits.
-            int bufferSizeAfter = Math.Min(_forwardBufferBytes, (int)(_underlyingStream.Length - _bufferStartPositionInStream));
+            // Limits the window to the bytes left in the stream; the minimum never exceeds the
+            // forward size, so it fits in an int.
+            int bufferSizeAfter = (int)Math.Min(_forwardBufferBytes, _underlyingStream.Length - _bufferStartPositionInStream);
             var buffer = base.ReadBytes(bufferSizeAfter);
             _memoryStream = new MemoryStream(buffer)
             {
