@@ -225,7 +225,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             NumberOfFields = 5;
             NumberOfDataGroups = _dataGroupTableLookUp.Count;
 
-            DimensionsOfTableAssigned = _dataGroupTableLookUp.AssignedCount;
+            DimensionsOfTableAssigned = 0;
             DimensionsOfTableAllocated = _dataGroupTableLookUp.Count;
         }
 
