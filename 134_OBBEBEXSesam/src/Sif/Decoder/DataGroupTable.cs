@@ -3,6 +3,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
     using System;
     using System.Diagnostics;
     using System.Linq;
+    using System.Text;
     using SifApi.Core;
 
     /// <summary>
@@ -109,9 +110,8 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
             byte[] bufferDataTypeGroupName = new byte[8];
             Array.Copy(buffer, 16, bufferDataTypeGroupName, 0, 8);
-            // BitConverter.ToString gives dash-separated hex pairs, so the name is the hex form of
-            // its 8 bytes, not the text.
-            this.DataGroupName = bufferDataTypeGroupName.Count() == 8 ? BitConverter.ToString(bufferDataTypeGroupName, 0, 8) : BitConverter.ToString(bufferDataTypeGroupName);
+            // The name is the text of its 8 bytes, without trailing padding.
+            this.DataGroupName = Encoding.ASCII.GetString(bufferDataTypeGroupName, 0, 8).TrimEnd(' ', '\0');
 
             byte[] bufferDimension = new byte[24];
             Array.Copy(buffer, 24, bufferDimension, 0, bufferDimension.Length);
