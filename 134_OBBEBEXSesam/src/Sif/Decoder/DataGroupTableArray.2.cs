@@ -272,6 +272,10 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                         {
                             setOfAddresses.Add(address);
                         }
+                        else
+                        {
+                            setOfAddresses.Add(0);
+                        }
                     }
                     else
                     {
@@ -306,8 +310,12 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                         var address = StaticHelper.GetConvertedAddress3(rawAddress);
                         if (AddressIn8BytesIsOk(address))
                         {
-                            // An address outside the file leaves the earlier value in this slot.
                             dataGroupAddresses[counter] = address;
+                        }
+                        else
+                        {
+                            // An address outside the file zeroes this slot.
+                            dataGroupAddresses[counter] = 0;
                         }
                     }
                     else
