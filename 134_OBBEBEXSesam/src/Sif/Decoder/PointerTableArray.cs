@@ -123,9 +123,9 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                 PointerTableRecordArray.Add(address);
             }
 
-            // This adds 8 although entries are 4 bytes, so with 3 groups NumberOfBytesDecoded is
-            // 20, not 16.
-            start += 8;
+            // Counts the leading IREF slot so NumberOfBytesDecoded is (NGFILE + 1) * 4; with 3
+            // groups that is 16.
+            start += 4;
             NumberOfBytesDecoded = start;
         }
 
