@@ -307,6 +307,11 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                 {
                     List<float> generatedSet = new List<float>();
 
+                    if (index <= 0)
+                    {
+                        continue;
+                    }
+
                     EnsureWordsWithinBuffer(index - first, 1, bytesToRead.Length);
                     int localIndex = (int)(index - first);
                     float numberOfDoubles = BitConverter.ToSingle(bytesToRead, localIndex);
