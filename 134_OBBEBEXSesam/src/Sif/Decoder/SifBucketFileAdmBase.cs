@@ -424,10 +424,9 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                 List<ISifCard> ret;
                 if (!this.DataInMemoryList.Value.TryGetValue(id, out ret))
                 {
-                    // This overload evicts through GarbageCollection, which removes keys from
-                    // DataInMemory and not from DataInMemoryList, where this method stores its
-                    // results.
-                    this.GarbageCollection();
+                    // This overload evicts through GarbageCollectionList, which removes keys from
+                    // DataInMemoryList, where this method stores its results.
+                    this.GarbageCollectionList();
 
                     ISifBucketDefinition sifBucketDefinition;
 
