@@ -259,13 +259,13 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         /// </summary>
         protected void StartNewBucket()
         {
-            // The entry count is passed for the byte size argument as well, unlike CreateBucket
-            // and CreateBuckets, which pass bytes.
+            // The byte size is the entry count times the index package size of the last index,
+            // as in CreateBucket.
             ISifBucketDefinition sifBucketDefinition = SifBucketDefinitionFactory.Create(
                 this.FirstPosition,
                 this.NumberOfEntriesInBucket,
                 this.NumberOfEntriesInBucket,
-                this.NumberOfEntriesInBucket,
+                (int)(this.NumberOfEntriesInBucket * this.LastId.SizeOfIndexPackage()),
                 this.FirstId,
                 this.LastId,
                 false);
