@@ -205,8 +205,8 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
             if (otherThreeIndex != null)
             {
-                // Same any-component test as the method above, but this index is overwritten in
-                // place, and it then holds all three of other's components.
+                // Same test as the method above, except that the NOT TOPSIDE branch is lexicographic,
+                // and this index is overwritten in place, holding all three of other's components.
                 if (swapFirstAndSecondIndex) // Special treatment - for TOPSIDE
                 {
                     // First major
@@ -247,7 +247,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
                     // Second intermediate
 
-                    if (otherThreeIndex.SecndIndex > this.SecndIndex)
+                    if (otherThreeIndex.FirstIndex == this.FirstIndex && otherThreeIndex.SecndIndex > this.SecndIndex)
                     {
                         UpdateIndices(otherThreeIndex);
                         return;
@@ -255,7 +255,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
                     // Third minor
 
-                    if (otherThreeIndex.ThirdIndex > this.ThirdIndex)
+                    if (otherThreeIndex.FirstIndex == this.FirstIndex && otherThreeIndex.SecndIndex == this.SecndIndex && otherThreeIndex.ThirdIndex > this.ThirdIndex)
                     {
                         UpdateIndices(otherThreeIndex);
                         return;
