@@ -51,8 +51,8 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
         public SifModelFileAdministratorBase(string userFolder)
         {
-            // This seeds the last-used cache with a name whose dimension is null. If a type named
-            // "FDA" were added first, AddIndex would be called on null.
+            // This seeds the last-used cache with a name whose dimension is null. A cached name
+            // without a dimension is not taken as the last used one.
             _nameAndDimension = new Tuple<string, ISifDataTypeDimension>("FDA", null);
             UserFolder = userFolder;
             MaxNumberOfSetsInBuffer = 1;
@@ -249,7 +249,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             // First check if this is the last used Name - caching opens old DataTypeDimensionBase of file.
 
             // ReSharper disable once InvertIf
-            if (name == _nameAndDimension.Item1)
+            if (name == _nameAndDimension.Item1 && _nameAndDimension.Item2 != null)
             {
                 _nameAndDimension.Item2.AddIndex(sifIndex, out long[] dimensions);
                 _nameAndDimension.Item2.Position = AddNonStructuredData(name, data, DataTypeDimension.GetNumberOfSetsLeft(dimensions), DataTypeDimension.GetPositionToPreviousSet(dimensions));
