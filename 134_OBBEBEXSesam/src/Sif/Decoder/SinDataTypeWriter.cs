@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -82,10 +83,11 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                 _sinStream.Seek(address, SeekOrigin.Begin);
             }
             
-            _sinStream.Read(_buffer, 0, _buffer.Length);
+            var read = _sinStream.Read(_buffer, 0, _buffer.Length);
+            Array.Clear(_buffer, read, _buffer.Length - read);
             // Steps back after the read, so the data overwrites exactly the bytes that were just
             // read.
-            _sinStream.Position -= _buffer.Length;
+            _sinStream.Position = address;
             _sinStream.Write(data, 0, data.Length);
             prevAddress = _buffer;
         }
