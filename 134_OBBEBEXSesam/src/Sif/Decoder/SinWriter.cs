@@ -157,9 +157,9 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                     isWritten = true;
                 }
 
-                // The stream is closed here, yet _isNotClosed stays true, so Dispose still runs
-                // its close steps.
+                // The stream is closed here and marked closed, so Dispose skips its close steps.
                 FileStream?.Close();
+                _isNotClosed = false;
             }
 
             return isWritten;
@@ -927,7 +927,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         private void WriteDataTypesNonIndexed(int numberOfDataGroups, int leftOvers, IDataGroupTable dataGroupTable,
             ISifModelFileAdapter model)
         {
-            // count stays 0, so every block starts at the group's first slot.
+            // count advances with each block, so every block starts after the slots already written.
             var count = 0;
             if (numberOfDataGroups > 0)
             {
@@ -937,6 +937,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                 {
                     var data = model.ReadAll(dataGroupTable.DataGroupName, 1000);
                     CreateAddressesAndWriteNonIndexedData(dataGroupTable, data, count);
+                    count += data.Count;
                 }
             }
 
@@ -1061,7 +1062,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
                 var listOfTextBytes = new List<byte>();
                 listOfTextBytes.AddRange(StaticHelper.GetNcharNwordBytes(textLength, numberOfNwords));
-                listOfTextBytes.AddRange(Encoding.ASCII.GetBytes(sifText.PadRight((numberOfNwords - 1) * 4)));
+                listOfTextBytes.AddRange(Encoding.ASCII.GetBytes(sifText.Substring(0, textLength).PadRight((numberOfNwords - 1) * 4)));
 
                 if (textListCount > 1)
                 {
@@ -1117,7 +1118,8 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             foreach (var text in textLines)
             {
                 listOfTextBytes.AddRange(StaticHelper.GetNcharNwordBytes(maxTextNwords, numberOfNwords));
-                listOfTextBytes.AddRange(Encoding.ASCII.GetBytes(text.PadRight((numberOfNwords - 1) * 4)));
+                listOfTextBytes.AddRange(Encoding.ASCII.GetBytes(text.Substring(0, Math.Min(text.Length, maxTextNwords))
+                    .PadRight((numberOfNwords - 1) * 4)));
             }
         }
 
