@@ -701,6 +701,7 @@ namespace GALDALOR.Commons.Plugin.Container.Commands
                 Owner = Application.Current.MainWindow                
             };
             w1.ShowDialog();
+            w1.Content = null;
         }
 
         /// <summary>
