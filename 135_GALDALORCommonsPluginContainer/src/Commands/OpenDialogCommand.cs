@@ -20,11 +20,13 @@ namespace GALDALOR.Commons.Plugin.Container.Commands
         private UserControl _dialog;
         private string _dialogTitle;
         private readonly string _dialogName;
+        private readonly string _defaultDialogTitle;
         private readonly IDockDialogService _dockDialogService;
 
         protected OpenDialogCommand(string dialogTitle, string dialogName)
         {
             _dialogTitle = dialogTitle;
+            _defaultDialogTitle = dialogTitle;
             _dialogName = dialogName;
             _dockDialogService = ServiceContainer.Current.Resolve<IDockDialogService>();
             if (_dockDialogService == null)
@@ -78,7 +80,7 @@ namespace GALDALOR.Commons.Plugin.Container.Commands
                 if (button.Name == "TrvBhdRun")
                     _dialogTitle = "Transverse Bulkhead Analyses";
                 else
-                    _dialogTitle = "Cross Section Analyses";
+                    _dialogTitle = _defaultDialogTitle;
 
                 // If the panel fails to show, it is released so IsDialogOpen stays false and the
                 // next press can try again.
