@@ -120,6 +120,11 @@ namespace GALDALOR.Commons.Plugin.Container.Helpers
 
                         ScriptingService.ResetChangeInsident();
                     }
+                    else
+                    {
+                        DataFlowService.Service?.EndSuspend();
+                        ScriptingService.ResetChangeInsident();
+                    }
                 }
                 else
                 {
