@@ -51,7 +51,7 @@ namespace GALDALOR.Commons.Plugin.Container.UserControls
         /// latest history is now a checkout. One StorageItem is reused for all entries, so each
         /// entry overwrites FileName and RelativePath.
         /// </summary>
-        private void btnSubmit_Click(object sender, RoutedEventArgs e)
+        private async void btnSubmit_Click(object sender, RoutedEventArgs e)
         {
             var pluginService = ServiceContainer.Current.Resolve<IPluginService>();
             var storageService = ServiceContainer.Current.Resolve<IPluginStorageService>() as PluginStorageService;
@@ -102,20 +102,34 @@ namespace GALDALOR.Commons.Plugin.Container.UserControls
 
                                 if (result == true)
                                 {
-                                    // The add is not awaited, so the check-in pass below may query
-                                    // history before the add has finished.
-                                    storageService.AddItemAsync(item, txtDescription.Text);
-                                    Console.WriteLine(item.FileName + " successfully added to server");
+                                    // The add is awaited, so the check-in pass below queries
+                                    // history only after the add has finished.
+                                    try
+                                    {
+                                        await storageService.AddItemAsync(item, txtDescription.Text);
+                                        Console.WriteLine(item.FileName + " successfully added to server");
 
-                                    eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.INVALIDATE, workspace));
+                                        eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.INVALIDATE, workspace));
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        Console.WriteLine(ex);
+                                    }
                                 }
                             }
                             
-                            else if (checkInControl.isChecked)
+                            else if (checkInControl.isChecked && !checkInControl.isNo)
                             {
-                                storageService.AddItemAsync(item, txtDescription.Text);
-                                Console.WriteLine(item.FileName + " successfully added to server");
-                                eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.INVALIDATE, workspace));
+                                try
+                                {
+                                    await storageService.AddItemAsync(item, txtDescription.Text);
+                                    Console.WriteLine(item.FileName + " successfully added to server");
+                                    eventAggregator.Publish(new WorkspaceChanged(WorkspaceChangeAction.INVALIDATE, workspace));
+                                }
+                                catch (Exception ex)
+                                {
+                                    Console.WriteLine(ex);
+                                }
                             }
                         }
 
