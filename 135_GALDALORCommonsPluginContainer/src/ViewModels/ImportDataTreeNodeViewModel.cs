@@ -121,6 +121,8 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
                 _isChecked = null;
 
             this.RaisePropertyChanged("IsChecked");
+
+            Parent?.UpdateIsCheckedFromChildren();
         }
 
         public void EnableAll()
