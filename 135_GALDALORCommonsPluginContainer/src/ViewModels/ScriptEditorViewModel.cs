@@ -153,6 +153,7 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
 
             //add new attachment
             _workspaceService.CurrentWorkspace.Attachments.Add(javaScriptAtt);
+            _attachments.Add(javaScriptAtt);
             JavaScriptAttachments.Add(uniqueName);
             SelectedJSIndex = JavaScriptAttachments.Count - 1;
             RaisePropertyChanged(nameof(JavaScriptAttachments));
@@ -231,6 +232,7 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
                 JavaScriptAttachment javaScriptAtt = javaScriptAtts.Find(x => ((JavaScriptAttachment)x).Name == selName) as JavaScriptAttachment;
                 javaScriptAtts.Remove(javaScriptAtt);
                 _workspaceService.CurrentWorkspace.Attachments.Remove(javaScriptAtt);
+                _attachments.Remove(javaScriptAtt);
 
                 // If the selected item is the first in the list.
                 if (JavaScriptAttachments.IndexOf(selName) == 0 && JavaScriptAttachments.Count > 1)
