@@ -198,8 +198,7 @@ namespace GALDALOR.HydroD.Dialogs
                 RaisePropertyChanged(nameof(PythonForScriptingEnabled));
 
                 // A JavaScript script cannot be run as Python, so choosing one turns Python
-                // scripting off. That in turn can turn ImportScript off through the
-                // UsePythonForScripting setter.
+                // scripting off. The UsePythonForScripting setter keeps a JavaScript import on.
                 if (value?.EndsWith(JsExtension, StringComparison.OrdinalIgnoreCase) == true)
                 {
                     UsePythonForScripting = false;
@@ -274,9 +273,9 @@ namespace GALDALOR.HydroD.Dialogs
                     return;
                 }
 
-                // Switching Python off while a script is imported drops the import, which also
-                // clears ScriptFile.
-                if (!value && ImportScript)
+                // Switching Python off while a non-JavaScript script is imported drops the import,
+                // which also clears ScriptFile.
+                if (!value && ImportScript && ScriptFile?.EndsWith(JsExtension, StringComparison.OrdinalIgnoreCase) != true)
                 {
                     ImportScript = false;
                 }
