@@ -26,8 +26,8 @@ namespace GALDALOR.HydroD.UI.Extenders
         {
             get
             {
-                // For any concept that is not a SectionModel, this returns true.
-                return !(this.Concept is SectionModel sectionModel) || sectionModel.IsSectionModelOutOfSyncWithFilename;
+                // For any concept that is not a SectionModel, this returns false.
+                return this.Concept is SectionModel sectionModel && sectionModel.IsSectionModelOutOfSyncWithFilename;
             }
         }
 
@@ -35,7 +35,7 @@ namespace GALDALOR.HydroD.UI.Extenders
         {
             get
             {
-                // Because of that, the type check here is still needed. It keeps a
+                // The type check here is kept as well. It keeps a
                 // non-SectionModel concept from getting a tooltip.
                 if (IsSectionModelOutOfSyncWithFilename && this.Concept is SectionModel sectionModel &&
                     sectionModel.IsSectionModelOutOfSyncWithFilename)
