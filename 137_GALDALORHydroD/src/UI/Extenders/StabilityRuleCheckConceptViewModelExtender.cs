@@ -114,13 +114,14 @@ namespace GALDALOR.HydroD.UI.Extenders
 			{
 				RaisePropertyChanged("IsFulfilled");
 			}
-			// Results staleness feeds into IsFulfilled and RuleCheckFailure as well, so all three
-			// are raised.
+			// Results staleness feeds into IsFulfilled, RuleCheckFailure and the out-of-date tooltip
+			// as well, so all of them are raised.
 			if (ExpressionUtilities.Equals<IContainsResults, bool>(propertyName, x => x.AreResultsUpToDate))
 			{
 				RaisePropertyChanged("AreResultsUpToDate");
 				RaisePropertyChanged("IsFulfilled");
 				RaisePropertyChanged("RuleCheckFailure");
+				RaisePropertyChanged("ResultsAreOutOfDateToolTip");
 			}
 
 			if (ExpressionUtilities.Equals<StabilityRuleCheck, bool>(propertyName, x => x.RuleCheckFailure))
