@@ -155,7 +155,7 @@ namespace GALDALOR.Commons.ImportExport
             // Trailing points that coincide with the first point, within 0.001, are skipped so
             // that a closed curve does not give the end line zero length. A PerpendicularDistance
             // over a zero-length line would divide by zero.
-            while (Points[firstPoint].Point3D.DistanceTo(Points[lastPoint].Point3D)<0.001)
+            while (lastPoint > firstPoint + 1 && Points[firstPoint].Point3D.DistanceTo(Points[lastPoint].Point3D)<0.001)
             {
                 lastPoint--;
             }
