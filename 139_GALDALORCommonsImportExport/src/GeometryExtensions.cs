@@ -64,9 +64,9 @@ namespace GALDALOR.Commons.ImportExport {
             int lastPointIndex = Points.Count - 1;
 
             // Trailing points within 0.001 of the first are dropped so a closed polyline does not
-            // give a zero-length baseline; every point within 0.001 of the first sends the index
-            // below zero.
-            while(Points[firstPointIndex].DistanceTo(Points[lastPointIndex]) < 0.001) {
+            // give a zero-length baseline; the index stops at the first point when every point is
+            // within 0.001 of it.
+            while(lastPointIndex > firstPointIndex && Points[firstPointIndex].DistanceTo(Points[lastPointIndex]) < 0.001) {
                 lastPointIndex--;
             }
             
