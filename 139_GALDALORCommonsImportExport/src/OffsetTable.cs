@@ -250,7 +250,7 @@ namespace GALDALOR.Commons.ImportExport
                                         if (curveCLhull.CurvePoints.Last().X > curvesCS.Last().CurvePoints.Last().X + 0.001)
                                             lastCornerPtStb = new CurvePoint(curveCLhull.CurvePoints.Last());
                                         //First curve point of CLHull, if beyond the first cross section
-                                        if (curveCLhull.CurvePoints.First().X > curvesCS.First().CurvePoints.Last().X + 0.001)
+                                        if (curveCLhull.CurvePoints.First().X < curvesCS.First().CurvePoints.Last().X - 0.001)
                                             firstCornerPtStb = new CurvePoint(curveCLhull.CurvePoints.First());
                                     }
 
@@ -444,7 +444,7 @@ namespace GALDALOR.Commons.ImportExport
                                 for (int n = 1; n < numWaterLines; n++)
                                 {
                                     if (waterLineMeters[n] - waterLineMeters[n - 1] > maxStepZ)
-                                        waterLineMeters.Add((waterLineMeters[n] - waterLineMeters[n - 1]) / 2);
+                                        waterLineMeters.Add((waterLineMeters[n] + waterLineMeters[n - 1]) / 2);
                                 }
 
                                 // Fills the gap from the last entry up to MaxZ with equal steps.
@@ -692,7 +692,8 @@ namespace GALDALOR.Commons.ImportExport
                             else
                             {
                                 CurvePoint pt = Intersect(csCurves[c], knucklePt.Z, EnumIntersectPlane.XY);
-                                wlpts.Add(pt);
+                                if (pt != null)
+                                    wlpts.Add(pt);
                             }
                         }
                     }
@@ -712,7 +713,8 @@ namespace GALDALOR.Commons.ImportExport
                             else
                             {
                                 CurvePoint pt = Intersect(csCurves[c], knucklePt.Z, EnumIntersectPlane.XY);
-                                wlpts.Add(pt);
+                                if (pt != null)
+                                    wlpts.Add(pt);
                             }
                         }
                     }
@@ -733,7 +735,8 @@ namespace GALDALOR.Commons.ImportExport
                         else
                         {
                             CurvePoint pt = Intersect(csCurves[i], knucklePt.Z, EnumIntersectPlane.XY);
-                            wlpts.Add(pt);
+                            if (pt != null)
+                                wlpts.Add(pt);
                         }
                     }
                 }
