@@ -231,7 +231,7 @@ namespace GALDALOR.Commons.ImportExport
 			{
 				if (curveCL.Curve.CurvePoints.Last().X > curvesCrossSections.Last().Curve.CurvePoints.Last().X + 0.001)
 					deckEnd = new Point3DExt(curveCL.Curve.CurvePoints.Last().Point3D, curveCL);
-				if (curveCL.Curve.CurvePoints.First().X > curvesCrossSections.First().Curve.CurvePoints.Last().X + 0.001)
+				if (curveCL.Curve.CurvePoints.First().X < curvesCrossSections.First().Curve.CurvePoints.Last().X - 0.001)
 					deckStart = new Point3DExt(curveCL.Curve.CurvePoints.First().Point3D, curveCL);
 			}
 
@@ -292,7 +292,7 @@ namespace GALDALOR.Commons.ImportExport
 				{
 					var lastDeckCorner = pts[pts.Count - 1];
 					// Add first point between deck and closing plate (section 30->40)
-					if (upperDeckCorners.Count == 0 && Math.Abs(lastDeckCorner.point3D.Z - deckCorners[deckCorners.Count - 1].point3D.Z) < 0.9)
+					if (upperDeckCorners.Count == 0 && deckCorners.Count > 0 && Math.Abs(lastDeckCorner.point3D.Z - deckCorners[deckCorners.Count - 1].point3D.Z) < 0.9)
 						upperDeckCorners.Add(deckCorners[deckCorners.Count - 1]);
 
 					upperDeckCorners.Add(lastDeckCorner);
@@ -473,16 +473,16 @@ namespace GALDALOR.Commons.ImportExport
 			for (var i = 1; i < waterCount; i++)
 			{
 				// Gaps larger than a third of the maximum Z get an extra waterline. The value
-				// added is half the gap width, not the midpoint.
+				// added is the midpoint of the gap.
 				if (waterZs[i] - waterZs[i - 1] <= maxZDistance) continue;
 
-				waterZs.Add((waterZs[i] - waterZs[i - 1])/2);
+				waterZs.Add((waterZs[i] + waterZs[i - 1])/2);
 			}
 
 			// deck waterline
+			waterZs.Sort();
 			var iWz = waterZs.Count;
-			// This uses the largest Z only if it is last, and the additions above were appended
-			// unsorted.
+			// The list is sorted, so the last element is the largest Z.
 			if (maxZ - waterZs[iWz - 1] > maxZDistance)
 			{
 				var maxWaterDiff = maxZ - waterZs[iWz - 1];
@@ -541,11 +541,11 @@ namespace GALDALOR.Commons.ImportExport
 				var freePoints = curve.GetFreePoints();
 				if(freePoints.Contains(curve.CurvePoints.Last()))
 					freePoints.Remove(curve.CurvePoints.Last());
-				var deckCorner = curvesCrossSections[i].FindDeckCorner().Last();
+				var deckCorner = curvesCrossSections[i].FindDeckCorner().LastOrDefault();
 				var last = freePoints.LastOrDefault();
 				// A deck edge point must be a free point within 95% of the section's top height,
 				// and inboard of 90% of the deck corner's Y.
-				if((last != null) && (last.Z >= curve.CurvePoints.Last().Z * 0.95) && (last.Y < deckCorner.point3D.Y * 0.9 ))
+				if((last != null) && (deckCorner != null) && (last.Z >= curve.CurvePoints.Last().Z * 0.95) && (last.Y < deckCorner.point3D.Y * 0.9 ))
 				{
 					li.Add(new Point3DExt(freePoints.Last().Point3D, curvesCrossSections[i])
 					{
@@ -726,7 +726,7 @@ namespace GALDALOR.Commons.ImportExport
 						index = numAft;
 
 					// knucklePt ist auf einem Spannt. Jetzt aft und Forward je num cross-sectons suchen ...
-					for (var i = index - numAft; i < index + numFwd; i++)
+					for (var i = index - numAft; i <= index + numFwd && i < csCurves.Count; i++)
 					{
 						var kpts = csCurves[i].FindKnucklePoints(knucklePt.point3D.Z - toleranceZ,
 							knucklePt.point3D.Z + toleranceZ);
