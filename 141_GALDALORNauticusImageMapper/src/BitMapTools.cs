@@ -130,6 +130,7 @@ namespace GALDALOR.Nauticus.ImageMapper
         /// </summary>
         private static void FloodFillBgra32(BitmapSource bmp, byte[] pixels, int stride, Point pt, System.Windows.Media.Color targetColor, System.Windows.Media.Color replacementColor)
         {
+            if (ColorMatch(targetColor, replacementColor)) return;
             Queue<Point> q = new Queue<Point>();
             q.Enqueue(pt);
             while (q.Count > 0)
@@ -139,21 +140,21 @@ namespace GALDALOR.Nauticus.ImageMapper
                 // longer matches and is skipped here.
                 if (ColorMatch(GetPixel(pixels, stride, n.X, n.Y), targetColor) == false) continue;
                 Point w = n, e = new Point(n.X + 1, n.Y);
-                while ((w.X > 0) && ColorMatch(GetPixel(pixels, stride, w.X, w.Y), targetColor))
+                while ((w.X >= 0) && ColorMatch(GetPixel(pixels, stride, w.X, w.Y), targetColor))
                 {
                     SetPixel(pixels, stride, w.X, w.Y, replacementColor);
-                    if ((w.Y > 1) && ColorMatch(GetPixel(pixels, stride, w.X, w.Y - 1), targetColor)) q.Enqueue(new Point(w.X, w.Y - 1));
-                    if ((w.Y < bmp.Height - 1) && ColorMatch(GetPixel(pixels, stride, w.X, w.Y + 1), targetColor)) q.Enqueue(new Point(w.X, w.Y + 1));
+                    if ((w.Y > 0) && ColorMatch(GetPixel(pixels, stride, w.X, w.Y - 1), targetColor)) q.Enqueue(new Point(w.X, w.Y - 1));
+                    if ((w.Y < bmp.PixelHeight - 1) && ColorMatch(GetPixel(pixels, stride, w.X, w.Y + 1), targetColor)) q.Enqueue(new Point(w.X, w.Y + 1));
                     w.X--;
                     // Once more than 10,000,000 points are waiting, the fill stops and leaves the
                     // region partly filled. This bounds queue memory.
                     if (q.Count > 10000000) return;
                 }
-                while ((e.X < bmp.Width - 1) && ColorMatch(GetPixel(pixels, stride, e.X, e.Y), targetColor))
+                while ((e.X < bmp.PixelWidth) && ColorMatch(GetPixel(pixels, stride, e.X, e.Y), targetColor))
                 {
                     SetPixel(pixels, stride, e.X, e.Y, replacementColor);
-                    if ((e.Y > 1) && ColorMatch(GetPixel(pixels, stride, e.X, e.Y - 1), targetColor)) q.Enqueue(new Point(e.X, e.Y - 1));
-                    if ((e.Y < bmp.Height - 1) && ColorMatch(GetPixel(pixels, stride, e.X, e.Y + 1), targetColor)) q.Enqueue(new Point(e.X, e.Y + 1));
+                    if ((e.Y > 0) && ColorMatch(GetPixel(pixels, stride, e.X, e.Y - 1), targetColor)) q.Enqueue(new Point(e.X, e.Y - 1));
+                    if ((e.Y < bmp.PixelHeight - 1) && ColorMatch(GetPixel(pixels, stride, e.X, e.Y + 1), targetColor)) q.Enqueue(new Point(e.X, e.Y + 1));
                     e.X++;
                     if (q.Count > 10000000) return;
                 }
@@ -180,7 +181,7 @@ namespace GALDALOR.Nauticus.ImageMapper
         static void SetPixel(this byte[] pixels, int stride, double x, double y, System.Windows.Media.Color color)
         {
             var i = (int)(stride * y) + (int)(x * 4);
-            if (i > 0 && i < pixels.Length - 3)
+            if (i >= 0 && i < pixels.Length - 3)
             {
                 pixels[i] = color.B;
                 pixels[i + 1] = color.G;
@@ -261,16 +262,15 @@ namespace GALDALOR.Nauticus.ImageMapper
         public static void WriteMetadata(BitmapFrame pngFrame)
         {
             InPlaceBitmapMetadataWriter inplace = pngFrame.CreateInPlaceBitmapMetadataWriter();
+            inplace.SetQuery("/Text/Description", "Have a nice day.");
             if (inplace.TrySave() == true)
             {
-
-                inplace.SetQuery("/Text/Description", "Have a nice day.");
             }
         }
 
         public static string ReadMetadata(InPlaceBitmapMetadataWriter pngInplace)
         {
-            return pngInplace.GetQuery("/Text/Description").ToString();
+            return pngInplace.GetQuery("/Text/Description")?.ToString();
         }
 
 
