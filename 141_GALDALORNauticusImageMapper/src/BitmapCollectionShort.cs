@@ -19,17 +19,18 @@ namespace GALDALOR.Nauticus.ImageMapper
         /// </summary>
         protected List<string> _pendingFilesToBeDeleted = new List<string>();
         /// <summary>
-        /// Renamed files; the files with the previous names are deleted from disk the next time the collection is saved.
+        /// Renamed files; the files with the previous names are moved to the new names the next time the collection is saved.
         /// Key: previous name, Value: new name
         /// </summary>
         protected Dictionary<string, string> _pendingFilesToBeRenamed = new Dictionary<string, string>();
         /// <summary>
-        /// When writing to a file, this applies pending deletes, then deletes renamed originals,
+        /// When writing to a file, this applies pending deletes, then moves renamed originals,
         /// then writes image data into the stream's folder, and finally serialises the XML. For
         /// streams that are not files, only the XML is written.
         /// </summary>
         internal void Save(Stream stream)
         {
+            Exception saveError = null;
             if (stream is FileStream)
             {
                 //  save all to the folder
@@ -66,7 +67,11 @@ namespace GALDALOR.Nauticus.ImageMapper
                     {
                         try
                         {
-                            System.IO.File.Delete(filePath);
+                            string newFilePath = System.IO.Path.Combine(path, _pendingFilesToBeRenamed[file]);
+                            if (IsInFolder(path, newFilePath) && !System.IO.File.Exists(newFilePath))
+                                System.IO.File.Move(filePath, newFilePath);
+                            else
+                                System.IO.File.Delete(filePath);
                         }
                         catch (Exception ex)
                         {
@@ -78,9 +83,9 @@ namespace GALDALOR.Nauticus.ImageMapper
 
 
                 //  save the files
-                try
+                foreach (MappedBitmapShort bmp in this)
                 {
-                    foreach (MappedBitmapShort bmp in this)
+                    try
                     {
                         //  if an image has a path to user folder we need to comnvert it to a relative path
                         if (System.IO.Path.IsPathRooted(bmp.Map.Image) && !bmp.Map.Image.StartsWith(path, StringComparison.InvariantCultureIgnoreCase))
@@ -125,15 +130,20 @@ namespace GALDALOR.Nauticus.ImageMapper
                                 bmp.IsImageChanged = false;
                         }
                     }
-                }
-                catch (Exception e)
-                {
-                    Console.WriteLine(e.Message);
+                    catch (Exception e)
+                    {
+                        // The other images are still saved and the XML is still written, so
+                        // the index is not lost; the first error is thrown after that.
+                        Console.WriteLine(e.Message);
+                        saveError = saveError ?? e;
+                    }
                 }
             }
 
             XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(BitmapCollectionShort));
             serializer.Serialize(stream, this);
+            if (saveError != null)
+                throw saveError;
         }
 
         public static bool IsXMLFile(String fileNamePath)
@@ -300,8 +310,8 @@ namespace GALDALOR.Nauticus.ImageMapper
 
         /// <summary>
         /// Keeps the old extension if the new name lacks it. For a workspace file, the first old
-        /// name is queued, so the old file is deleted on the next Save. The new file is written
-        /// from the image's data in memory.
+        /// name is queued, so the old file is moved to the new name on the next Save. Data in
+        /// memory is then written over it.
         /// </summary>
         public void Rename(MappedBitmapShort bmp, string newFileName, string absWorkspaceItemFolder)
         {
@@ -321,6 +331,14 @@ namespace GALDALOR.Nauticus.ImageMapper
                        _pendingFilesToBeRenamed.ContainsKey(bmp.Map.Image) == false)
                     {
                         _pendingFilesToBeRenamed.Add(bmp.Map.Image, newFileName);
+                    }
+                    else
+                    {
+                        string previous = _pendingFilesToBeRenamed.FirstOrDefault(p => p.Value == bmp.Map.Image).Key;
+                        if (previous == newFileName)
+                            _pendingFilesToBeRenamed.Remove(previous);
+                        else if (previous != null)
+                            _pendingFilesToBeRenamed[previous] = newFileName;
                     }
                 }
                 bmp.Map.Image = newFileName;
