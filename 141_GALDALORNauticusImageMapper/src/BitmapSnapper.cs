@@ -185,7 +185,7 @@ namespace GALDALOR.Nauticus.ImageMapper
         }
 
         /// <summary>
-        /// Picks the densest row in the window, which must have more than 10 line pixels, then
+        /// Picks the densest row in the window, which must have more than maxDX line pixels, then
         /// traces its full length with GetLine. Returns null if no row qualifies.
         /// </summary>
         public System.Windows.Shapes.Line FindHorizontalLine(Point pt, int maxDX = 5, int maxDY = 5)
@@ -220,7 +220,7 @@ namespace GALDALOR.Nauticus.ImageMapper
             if (pixlines.Count > 0)
             {
                 var maxPixNum = pixlines.Max(p => p.numPix);
-                if (maxPixNum > 10)
+                if (maxPixNum > maxDX)
                 {
                     // When rows tie, the topmost one is used.
                     var maxPix = pixlines.FirstOrDefault(p => p.numPix == maxPixNum);
