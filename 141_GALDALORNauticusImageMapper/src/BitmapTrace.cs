@@ -115,8 +115,9 @@ namespace GALDALOR.Nauticus.ImageMapper
             {
                 #region initialize
                 // The stop point is the pixel above the first non-matching pixel. The walk starts
-                // one pixel to its left, which is inside the region.
+                // at the pixel scanned just before it, which is inside the region.
                 int y0 = y - 1; int x0 = x;
+                if (x == 0) { x = (int)bmp.Width; y = y - 1; }
                 x = x - 1; boundaryPixels.Add(new Point(x, y));
 
                 int dx = 0;
@@ -130,7 +131,7 @@ namespace GALDALOR.Nauticus.ImageMapper
                     // This rotates the probe direction one step at a time, in the opposite sense,
                     // until a neighbour matches the region colour. More than about nine turns
                     // means no neighbour matches and the method throws.
-                    while (bmp.CheckPixel(x + dx, y + dy, backColor) == false)  // check backcolor
+                    while (IsRegionPixel(bmp, x + dx, y + dy, backColor) == false)  // check backcolor
                     {
                         if (dx == -1 && dy == -1)
                         {
@@ -151,15 +152,14 @@ namespace GALDALOR.Nauticus.ImageMapper
                         else if (dx == -1 && dy == 0)
                         { dy--; }
 
-                        // Neighbour reads are not bounds-checked, so a region touching the image
-                        // edge can index outside Pixels before this limit is reached.
+                        // Neighbours outside the image count as not matching the region colour.
                         if (i-- < 0)
                             throw new Exception("Boundary not found.");
                     }
                     i = 8;
                     // This rotates the other way, back to the first neighbour that does not match,
                     // so the walk hugs the border.
-                    while (bmp.CheckPixel(x + dx, y + dy, backColor) == true)
+                    while (IsRegionPixel(bmp, x + dx, y + dy, backColor) == true)
                     {
                         if (dx == -1 && dy == -1)  // top left to top
                         {
@@ -237,6 +237,11 @@ namespace GALDALOR.Nauticus.ImageMapper
             return boundaryPixels;
         }
 
+
+        private static bool IsRegionPixel(BitmapBgra32 bmp, int x, int y, Color backColor)
+        {
+            return x >= 0 && y >= 0 && x < bmp.Width && y < bmp.Height && bmp.CheckPixel(x, y, backColor);
+        }
 
         /// <summary>
         /// This is a winding test. It sums the signed angles the edges subtend at p. A total near
