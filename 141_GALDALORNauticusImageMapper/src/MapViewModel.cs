@@ -59,6 +59,8 @@ namespace GALDALOR.Nauticus.ImageMapper
 
         public MapViewModel(BitmapSource image, ImageMapping model)
         {
+            _uitempElementList = new List<UIElement>();
+            _pdfCanvas = new PDFCanvas();
             if (model == null)
             {
                 MakeDefaultModel();
@@ -457,6 +459,10 @@ namespace GALDALOR.Nauticus.ImageMapper
             NotifyPropertyChanged("Mrk1Zmm");
             NotifyPropertyChanged("Mrk2Ymm");
             NotifyPropertyChanged("Mrk2Zmm");
+            NotifyPropertyChanged("Mrk1Y");
+            NotifyPropertyChanged("Mrk1Z");
+            NotifyPropertyChanged("Mrk2Y");
+            NotifyPropertyChanged("Mrk2Z");
             NotifyPropertyChanged("Mrk1Ypx");
             NotifyPropertyChanged("Mrk1Zpx");
             NotifyPropertyChanged("Mrk2Ypx");
@@ -779,10 +785,11 @@ namespace GALDALOR.Nauticus.ImageMapper
             {
                 _emfVisible = value;
                 NotifyPropertyChanged("EmfVisible");
-                // EmfMenuEnabled and BundleVisible are derived from this value, so they are raised
-                // with it.
+                // EmfMenuEnabled, BundleVisible and EmfContextVisible are derived from this value,
+                // so they are raised with it.
                 NotifyPropertyChanged("EmfMenuEnabled");
                 NotifyPropertyChanged("BundleVisible");
+                NotifyPropertyChanged("EmfContextVisible");
             }
         }
 
