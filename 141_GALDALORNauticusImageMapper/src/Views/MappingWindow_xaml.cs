@@ -188,7 +188,7 @@ namespace GALDALOR.Nauticus.ImageMapper.Views {
             captureWindow.KeyUp += delegate (object s, KeyEventArgs e) {
                 if (e.Key == Key.Escape) {
                     captureWindow.Close();
-                    this.ShowDialog();
+                    this.Show();
                 }
             };
 
@@ -253,7 +253,7 @@ namespace GALDALOR.Nauticus.ImageMapper.Views {
 
                     // This window was hidden, not closed, before capture, so it is shown again
                     // here. Focus is then forced back to it.
-                    this.ShowDialog();
+                    this.Show();
                     Win32Api.User32.SetForegroundWindow(wop.Handle);
                 } else {
                     try {
@@ -276,7 +276,7 @@ namespace GALDALOR.Nauticus.ImageMapper.Views {
                     }
                     System.Windows.Interop.WindowInteropHelper wop = new System.Windows.Interop.WindowInteropHelper(this);
 
-                    this.ShowDialog();
+                    this.Show();
                     Win32Api.User32.SetForegroundWindow(wop.Handle);
                 }
             };
@@ -297,6 +297,10 @@ namespace GALDALOR.Nauticus.ImageMapper.Views {
                 Canvas.SetTop(marker1, 0);
                 Canvas.SetLeft(marker2, width);
                 Canvas.SetTop(marker2, height);
+                _mainViewModel.Mrk1Ypx = 0;
+                _mainViewModel.Mrk1Zpx = 0;
+                _mainViewModel.Mrk2Ypx = width;
+                _mainViewModel.Mrk2Zpx = height;
             }
         }
 
@@ -708,10 +712,10 @@ namespace GALDALOR.Nauticus.ImageMapper.Views {
                     bitmap.Map.PlaneSpecified = true;
                     bitmap.Map.Position = _mainViewModel.Position;
                     bitmap.PDFCanvas = _mainViewModel.PDFCanvas;
-                    // A new image or vector file name is only set when no source file was passed
-                    // at startup. An existing file keeps its entry and is not added to the
+                    // A new image or vector file name is only set when no existing source file was
+                    // passed at startup. An existing file keeps its entry and is not added to the
                     // collection a second time.
-                    if (string.IsNullOrEmpty(_bmpvectorFile)) {
+                    if (!System.IO.File.Exists(_bmpvectorFile)) {
                         // A raster image is stored as PNG. Content without a raster image is
                         // treated as vector and stored as XML.
                         string fileExt = _mainViewModel.Image != null ? ".png" : ".xml";
@@ -721,7 +725,7 @@ namespace GALDALOR.Nauticus.ImageMapper.Views {
                             bitmap.IsImageChanged = true;
                         } else if (_mainViewModel.PDFCanvas != null) {
                             var fileName2 = _bmpvectorFile;
-                            if (string.IsNullOrEmpty(fileName2)) {
+                            if (!System.IO.File.Exists(fileName2)) {
                                 fileName2 = System.IO.Path.GetDirectoryName(_xmlFile);
                                 // The vector XML is written next to the collection file, so the
                                 // stored name stays relative to that folder.
@@ -730,7 +734,8 @@ namespace GALDALOR.Nauticus.ImageMapper.Views {
                             _mainViewModel.PDFCanvas.SerializeToXML(fileName2);
                             bitmap.IsImageChanged = true;
                         }
-                        bitmapCollection.Add(bitmap);
+                        if (!bitmapCollection.Contains(bitmap))
+                            bitmapCollection.Add(bitmap);
                     }
                 }
                 // FileMode.Create truncates the file, so the whole collection, including entries
