@@ -83,23 +83,25 @@ namespace GALDALOR.Commons.StructuralModel.Analyses
 
             List<Point3D> boundaryPoints = new List<Point3D>();
             RefEdge prevEdge = boundaryEdges[0];
+            List<RefEdge> usedEdges = new List<RefEdge> { prevEdge };
             boundaryPoints.Add(prevEdge.Vertex1.Point.Point3D);
             RefVertex nextRefVertex = prevEdge.Vertex2;
             RefVertex prevRefVertex;
             // Walks from edge to edge through the shared vertices, starting at the first edge.
-            // Degenerate edges and the edge just used are skipped.
+            // Degenerate edges and edges already used are skipped.
             do
             {
                 prevRefVertex = nextRefVertex;
                 for (int i = 1; i < boundaryEdges.Count; i++)
                 {
-                    if (prevEdge.Equals(boundaryEdges[i]) || boundaryEdges[i].Vertex1.Equals(boundaryEdges[i].Vertex2))
+                    if (usedEdges.Any(u => u.Equals(boundaryEdges[i])) || boundaryEdges[i].Vertex1.Equals(boundaryEdges[i].Vertex2))
                         continue;
                     if (nextRefVertex.Equals(boundaryEdges[i].Vertex1))
                     {
                         boundaryPoints.Add(nextRefVertex.Point.Point3D);
                         nextRefVertex = boundaryEdges[i].Vertex2;
                         prevEdge = boundaryEdges[i];
+                        usedEdges.Add(prevEdge);
                         break;
                     }
                     else if (nextRefVertex.Equals(boundaryEdges[i].Vertex2))
@@ -107,6 +109,7 @@ namespace GALDALOR.Commons.StructuralModel.Analyses
                         boundaryPoints.Add(nextRefVertex.Point.Point3D);
                         nextRefVertex = boundaryEdges[i].Vertex1;
                         prevEdge = boundaryEdges[i];
+                        usedEdges.Add(prevEdge);
                         break;
                     }
                 }
