@@ -27,12 +27,13 @@ namespace GALDALOR.Commons.StructuralModel
         }
 
         /// <summary>
-        /// Compares only the end points. The attachment types are captured but ignored, so a change
-        /// in attachment alone is not detected.
+        /// Compares the end points and the attachment types.
         /// </summary>
         public bool Equals(ConnectionsPropertiesCache otherProperties)
         {
-            return EqualPoints(otherProperties);
+            return EqualPoints(otherProperties)
+                && _start_AttachmentType == otherProperties._start_AttachmentType
+                && _end_AttachmentType == otherProperties._end_AttachmentType;
         }
 
         public bool EqualPoints(ConnectionsPropertiesCache otherProperties)
