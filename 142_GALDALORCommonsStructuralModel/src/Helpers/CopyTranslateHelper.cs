@@ -146,7 +146,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                             Vector3D translationVector = input.TranslationVector;
                             translationVector *= i; //factor of current copy loop
                             var copyResults = Translate(
-                                CreateCopies(scantlingsObjectsList, distinctParentPanelsList, out ICopyMappings mapping),
+                                CreateCopies(scantlingsObjectsList, null, out ICopyMappings mapping),
                                 translationVector, true, mapping).ToList();
 
                             var copies = copyResults.Select(r => r.Object).OfType<IScantlingsObjectWithPathDefinition>().ToList();
@@ -887,14 +887,14 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     {
                         // An old name is replaced only when the renamed object is on the same
                         // panel as the object being updated.
-                        if (scriptableNameChanges.TryGetValue(node.SnapPanelU, out var newObject))
+                        if (node.SnapPanelU != null && scriptableNameChanges.TryGetValue(node.SnapPanelU, out var newObject))
                         {
                             if (newObject.Panel == scantlingsObject.Panel)
                                 node.SnapPanelU = newObject.ScriptableName;
                         }
 
                         // SnapPanelV is checked for null because a null dictionary key would
-                        // throw; SnapPanelU is not checked.
+                        // throw; SnapPanelU is checked the same way.
                         if (node.SnapPanelV != null && scriptableNameChanges.TryGetValue(node.SnapPanelV, out var newObject2))
                         {
                             if (newObject2.Panel == scantlingsObject.Panel)
