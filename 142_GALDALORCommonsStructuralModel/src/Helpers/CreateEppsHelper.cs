@@ -239,6 +239,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     // An end already matched by an intersection start (or end) needs no loose edge
                     // there.
                     if (!limit.SurfaceLimit.IntersectionCurves.Any(c => c.CurvePoints[0].SamePos(startPoint)) &&
+                        limit.SurfaceLimit.IntersectionCurves.Any() &&
                         parentSurface.IsPointWithinLimits(startPoint, new HashSet<SurfaceLimit> { limit.SurfaceLimit }))
                     {
                         var intersections = limit.SurfaceLimit.IntersectionCurves.Select(c => c.CurvePoints[0].Point3D);
@@ -246,7 +247,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         var newCurve = curve.CreateCopy();
                         newCurve.Name = curve.Name + "_LooseEdgeStart";
                         newCurve.SeamNames.Add(newCurve.Name);
-                        // sorted.First() throws if the limit has no intersection curves.
+                        // The limit has intersection curves here, so sorted has a first point.
                         newCurve.Trim(startPoint, new CurvePoint(sorted.First()), false, true);
                         // The outer vertex is kept so that later cleanup does not merge away the
                         // loose end point.
@@ -260,6 +261,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     }
                     var endPoint = curve.CurvePoints[curve.CurvePoints.Count - 1];
                     if (!limit.SurfaceLimit.IntersectionCurves.Any(c => c.CurvePoints[c.CurvePoints.Count - 1].SamePos(endPoint)) &&
+                        limit.SurfaceLimit.IntersectionCurves.Any() &&
                         parentSurface.IsPointWithinLimits(endPoint, new HashSet<SurfaceLimit> { limit.SurfaceLimit }))
                     {
                         var intersections = limit.SurfaceLimit.IntersectionCurves.Select(c => c.CurvePoints[c.CurvePoints.Count - 1].Point3D);
