@@ -791,7 +791,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     // search for this segment stops.
                     if (edge.Edges[0].IsPointOnEdge(start, tolerance) && edge.Edges[0].IsPointOnEdge(end, tolerance))
                     {
-                        var l1 = edge.Edges[0].Start.Point.DistanceToSquared(start);
+                        var l1 = edge.Edges[0].Start.Point.DistanceToSquared(end);
                         var l2 = edge.Edges[0].Start.Point.DistanceToSquared(start);
 
                         var curRefCoEdge = new RefCoEdge
@@ -847,9 +847,9 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         {
                             // The last edge connects to the end of the chain, so the edges are
                             // added in reverse.
-                            for (var j = tempEdges.Count - 1; j >= 0; j--)
+                            for (var j = sortedEdges.Count - 1; j >= 0; j--)
                             {
-                                applicableRefCoEdges.Add(tempEdges[j]);
+                                applicableRefCoEdges.Add(sortedEdges[j]);
                             }
                         }
                     }
