@@ -211,7 +211,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         ? FindFacesOnPlate_ByPreviousFaces(oldPlateToFaceMap[plate])
                         : FindFacesOnPlate(plate, tolerantMappingLevel, logError);
 
-                    if (oldPlateToFaceMap != null)
+                    if (oldPlateToFaceMap != null && facesOnPlate != null)
                     {
                         // In geometric mode names are added from the new group on top of the
                         // plate's existing ones, using every name on the panel.
