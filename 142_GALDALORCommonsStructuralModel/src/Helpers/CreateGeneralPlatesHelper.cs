@@ -438,7 +438,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // one has for example 14 compartments divied (so 15 seams)
             // And the translated face has only two seams
             if (mostProbablyOriginPlatesFaceGroups.Any() &&
-                !(mappedPlates.Count == plates.Count))
+                !(mappedPlates.Distinct().Count() == plates.Count))
             {
                 foreach (var plate in plates)
                 {
