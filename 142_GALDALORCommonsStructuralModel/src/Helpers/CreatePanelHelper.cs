@@ -46,7 +46,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             using var suspendScope = new SuspendDataFlowServiceScope(false, false);
             var panel = CreatePanel(structure, surface.Surface, xStart, xEnd, strakeDirection);
-            panel.ConnectToSurfaceConcept(surface);
+            panel?.ConnectToSurfaceConcept(surface);
             return panel;
         }
 
@@ -167,9 +167,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 SetProjections(structure);
             }
             List<Surface> surfaces = new List<Surface> { surfaceConcept.Surface };
-            // The positions were already added above, and the call below adds them again to
-            // structure.Positions; only the projections skip duplicates.
-            Panel panel = CreatePanel(structure, surfaces, positions, strakeDirection, uvTransformation, useAcisIfPossible).FirstOrDefault();
+            // The positions were already added above, so the call below is given none to add.
+            Panel panel = CreatePanel(structure, surfaces, null, strakeDirection, uvTransformation, useAcisIfPossible).FirstOrDefault();
             panel?.ConnectToSurfaceConcept(surfaceConcept);
             return panel;
         }
