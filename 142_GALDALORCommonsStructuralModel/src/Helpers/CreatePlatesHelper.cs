@@ -868,12 +868,12 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     {
                         // A Position reference matches curve data only at the same position value
                         // within Snap1D. The other reference types match by type alone.
-                        curveData = curveDataList.FirstOrDefault(c => c.ReferenceType == position.StructureReference.ReferenceType
+                        curveData = curveDataList.FirstOrDefault(c => c != null && c.ReferenceType == position.StructureReference.ReferenceType
                             && Math.Abs(c.ReferencePosition - position.StructureReference.GetPositionValueInMeter()) < Tolerance.Snap1D);
                     }
                     else
                     {
-                        curveData = curveDataList.FirstOrDefault(c => c.ReferenceType == position.StructureReference.ReferenceType);
+                        curveData = curveDataList.FirstOrDefault(c => c != null && c.ReferenceType == position.StructureReference.ReferenceType);
                     }
 
                     if (curveData != null)
@@ -882,7 +882,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         intersectionResult = IntersectionHelper.GetPointOnCurveFromCurveData(panel, curveData, position.DistanceReference.Value, EnumDistRefDirection.Forward, position.DistanceValue.ValueInMeter, false, true, out IntersectionPointDataUV pointData);
                         // Leaving the area of interest means the strake cannot be intersected. It
                         // is reported as an overlap error.
-                        leftAreaOfInterest = (intersectionResult == IntersectionResult.Error);
+                        leftAreaOfInterest |= (intersectionResult == IntersectionResult.Error);
 
                         // A point may exist even when the result is not Success.
                         if (pointData != null)
@@ -970,8 +970,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     new MultiSplitData()
                     {
                         Name = strake.SeamEnd.Name,
-                        SeamStartName = curveDataList[0].CurveName,
-                        SeamEndName = curveDataList[curveDataList.Count - 1].CurveName,
+                        SeamStartName = curveDataList[0]?.CurveName,
+                        SeamEndName = curveDataList[curveDataList.Count - 1]?.CurveName,
                         StartPlane = null,
                         EndPlane = null,
                         SortCurvePointsBy = sortCriterion,
@@ -1558,7 +1558,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
                 curve = cr.Curve;
                 // The length is measured to the previous plate's seam on this curve.
-                previousLength = IntersectionHelper.GetArcLenghtOnCurveOnSeamEndPoint(cr, lastPlate != null ? lastPlate.SeamEnd.Name : string.Empty);
+                previousLength = IntersectionHelper.GetArcLenghtOnCurveOnSeamEndPoint(cr, lastPlate?.SeamEnd != null ? lastPlate.SeamEnd.Name : string.Empty);
                 // The first seam name of the curve is reported as the curve name.
                 curveName = curve.SeamNames[0];
             }
@@ -2386,19 +2386,24 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 // The strakes.
                 foreach (PlateStrake plateStrake in plateStrakes)
                 {
-                    // The method returns for the first face and the first strake with a
-                    // PathPositions seam, even when the found face is null.
+                    // The first strake with a PathPositions seam is checked for each face. If no
+                    // face is found, the next face is searched.
                     if (plateStrake.SeamEnd is PathPositions)
                     {
                         // The face next to the strake's seam is searched in the intersection
                         // entries.
                         RefFace face = GetFaceFromEntryListBetweenSeams(entryList, plateStrake.SeamEnd.Name);
-                        return new Tuple<PlateStrake, RefFace>(plateStrake, face);
+                        if (face != null)
+                        {
+                            return new Tuple<PlateStrake, RefFace>(plateStrake, face);
+                        }
+
+                        break;
                     }
                 }
             }
 
-            // Returns null when no strake has a PathPositions seam.
+            // Returns null when no strake has a PathPositions seam or no face is found.
             return null;
         }
 
