@@ -172,7 +172,7 @@ public static class CreateSingleSkinGirderHelper
                         // When overlap removal changed the flange, the web's tip limit becomes the
                         // flange owner instead of the flange line. limits.Last() is the flange
                         // line only because CreateCurveConceptsForWeb adds it last.
-                        if (!trimmingSucceeded)
+                        if (trimmingSucceeded)
                         {
                             var webTipLine = limits.Last().GetCurve();
                             limits.RemoveAt(limits.Count - 1);
@@ -282,9 +282,9 @@ public static class CreateSingleSkinGirderHelper
                         webPanel.BuildTopology();
                     }
 
-                    // With ShouldCreateWeb false, webPanel is still null here; splitting assumes
-                    // the web was created.
-                    if (inputData.SplitWeb)
+                    // With ShouldCreateWeb false, webPanel is still null here; splitting is
+                    // then skipped.
+                    if (inputData.SplitWeb && webPanel != null)
                     {
                         TrySplitSurface(webPanel.GetSurfaceConceptsOnPanel().FirstOrDefault(), out var webPanels, false);
                         if (webPanels.Any())
@@ -292,9 +292,9 @@ public static class CreateSingleSkinGirderHelper
                             webPanel = webPanels[0].GetScantlingsPanelThisOrTarget() as Panel;
                         }
                     }
-                    // With no flange created, flangePanel is null here; splitting assumes the
-                    // flange exists.
-                    if (inputData.SplitFlange)
+                    // With no flange created, flangePanel is null here; splitting is then
+                    // skipped.
+                    if (inputData.SplitFlange && flangePanel != null)
                     {
                         TrySplitSurface(flangePanel.GetSurfaceConceptsOnPanel().FirstOrDefault(), out var flangePanels, false);
                         if (flangePanels.Any())
@@ -463,9 +463,9 @@ public static class CreateSingleSkinGirderHelper
             {
                 // A side limit counts as removed when the surface no longer carries an equal
                 // limit; each limit is listed at most once.
-                if (!removedLimits.Contains(sideLimit1!) && !objectDefinition.SurfaceLimits.Any(l => AreLimitsEqual(l, sideLimit1!)))
+                if (sideLimit1 != null && !removedLimits.Contains(sideLimit1) && !objectDefinition.SurfaceLimits.Any(l => AreLimitsEqual(l, sideLimit1)))
                     removedLimits.Add(sideLimit1!);
-                if (!removedLimits.Contains(sideLimit2!) && !objectDefinition.SurfaceLimits.Any(l => AreLimitsEqual(l, sideLimit2!)))
+                if (sideLimit2 != null && !removedLimits.Contains(sideLimit2) && !objectDefinition.SurfaceLimits.Any(l => AreLimitsEqual(l, sideLimit2)))
                     removedLimits.Add(sideLimit2!);
             }
         }
