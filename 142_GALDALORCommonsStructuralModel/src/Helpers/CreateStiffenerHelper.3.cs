@@ -253,7 +253,9 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 }
                 catch
                 {
-                    // ignored
+                    // Filtering is dropped and all stiffeners go to the split unfiltered.
+                    result.Clear();
+                    resultStiffeners = stiffeners;
                 }
             }
 
