@@ -46,14 +46,13 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 if (input.UpdateNumbering)
                 {
                     // Orders by start distance so numbering follows position along the panel. The
-                    // comparer never returns 0, so equal distances keep no defined order, and
-                    // every element is cast to PathPositions, so this sort throws if the list
-                    // still holds click-point or curve stiffeners.
-                    stiffeners.Sort((i1, i2) => ((PathPositions)i1.Path).StartPosition.DistanceFromPanelStartInMillimeter < ((PathPositions)i2.Path).StartPosition.DistanceFromPanelStartInMillimeter ? -1 : 1);
+                    // comparer never returns 0, so equal distances keep no defined order; only
+                    // position stiffeners are sorted, so every cast to PathPositions holds.
+                    pathPositionsStiffeners.Sort((i1, i2) => ((PathPositions)i1.Path).StartPosition.DistanceFromPanelStartInMillimeter < ((PathPositions)i2.Path).StartPosition.DistanceFromPanelStartInMillimeter ? -1 : 1);
                 }
-                // Receives the full stiffeners list, not only pathPositionsStiffeners; a mixed
-                // list is handled by the type check and try/catch inside.
-                results.AddRange(SplitPanel_PathDefinedByPositions(panel, stiffeners, input, isIncludeStart));
+                // Receives only pathPositionsStiffeners; the other path types are handled by
+                // their own branches.
+                results.AddRange(SplitPanel_PathDefinedByPositions(panel, pathPositionsStiffeners, input, isIncludeStart));
             }
 
             if (generalCurveStiffeners.Count > 0)
