@@ -171,7 +171,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         }
                         else if (type == StiffenerType.Longitudinal)
                         {
-                            var x = currentPosition.StructureReference.PositionCoordinate.ValueInMeter / 1000;
+                            var x = currentPosition.StructureReference.PositionCoordinate.ValueInMeter;
 
                             var splitPlane = IntersectionUtilities.GetSplitPlaneGlobalCoordinate(currentPosition.StructureReference.PositionAxis, x);
                             var curveRef = IntersectionHelper.FindCurveWithSeamName(panel.StiffenerTopology, positionName);
