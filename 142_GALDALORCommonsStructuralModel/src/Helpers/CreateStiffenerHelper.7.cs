@@ -99,8 +99,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         private static bool IsStiffenerCollidingWithOtherStiffener(Panel panel, Stiffener stiffener, IntersectionPointData3D startPoint, IntersectionPointData3D endPoint, List<ResultItem> results)
         {
             var list = new List<Stiffener>();
-            // The bound stops at Count - 1, so the last stiffener group is never searched.
-            for (int i = 0; i < panel.StiffenerGroups.Count - 1; i++)
+            // Every stiffener group is searched.
+            for (int i = 0; i < panel.StiffenerGroups.Count; i++)
             {
                 foreach (Stiffener st in panel.StiffenerGroups[i].LongitudinalStiffeners)
                 {
