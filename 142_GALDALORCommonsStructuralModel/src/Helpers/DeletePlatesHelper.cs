@@ -216,8 +216,11 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             if (generalPlates.Count > 0)
             {
                 DeleteGeneralPlates(generalPlates);
-                result.Status = ResultStatus.Completed;
-                return result;
+                if (result.Status != ResultStatus.Error)
+                {
+                    result.Status = ResultStatus.Completed;
+                    return result;
+                }
             }
 
             if (result.Status == ResultStatus.Error)
@@ -333,7 +336,11 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // no per-plate undo step is recorded.
             if(plates.Count == group.Plates.Count)
             {
-                DeleteStrake(group.ParentPanel, group);
+                var strakeResult = DeleteStrake(group.ParentPanel, group);
+                if (strakeResult.Status == ResultStatus.Error)
+                {
+                    throw new InvalidOperationException(strakeResult.Message);
+                }
                 return;
             }
 
@@ -401,11 +408,17 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 // One undo transaction wraps all strakes, so a single undo restores every affected
                 // strake.
                 undoRedoService.BeginUndoTransaction(String.Empty, null);
-                foreach (var keyPair in dict)
+                try
                 {
-                    DeletePlates(keyPair.Key, keyPair.Value);
+                    foreach (var keyPair in dict)
+                    {
+                        DeletePlates(keyPair.Key, keyPair.Value);
+                    }
                 }
-                undoRedoService.EndUndoTransaction();
+                finally
+                {
+                    undoRedoService.EndUndoTransaction();
+                }
             }
             catch (Exception ex)
             {
