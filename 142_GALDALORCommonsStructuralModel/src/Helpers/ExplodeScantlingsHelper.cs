@@ -589,17 +589,13 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
                 if (explodedPanel.BoundingBox.Includes(midPoint, Tolerance.SnapSquared))
                 {
-                    // Every kept piece makes a new seam, but newSeam ends as the last one, so only
-                    // that seam's path is returned.
+                    // Every kept piece makes a new seam and each seam's path is returned; newSeam
+                    // ends as the last one.
                     newSeam = newPlateGroup.CreatePathPositionsWithSuggestedName(originalSeam.Name + splitName);
                     newSeam.CopyFrom(originalSeam, null, null);
                     CreateCurvePathOnSplitSeam(startCurvePoint, originalSeam, endCurvePoint, newSeam);
+                    paths.Add(newSeam.Path);
                 }
-            }
-
-            if (newSeam != null)
-            {
-                paths = new List<PathDefinition> { newSeam.Path };
             }
         }
         
