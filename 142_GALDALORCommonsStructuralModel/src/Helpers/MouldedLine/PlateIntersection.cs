@@ -418,7 +418,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers.MouldedLine
         }
 
         /// <summary>
-        /// Results are not folded into ±180 exactly: angles above 180 get +180 added, so callers
+        /// Results are not folded into ±180 exactly: angles above 180 get 180 subtracted, so callers
         /// only rely on the near-zero case.
         /// </summary>
         internal double RotateAngleToPlusMinus180(double angle)
@@ -433,11 +433,11 @@ namespace GALDALOR.Commons.StructuralModel.Helpers.MouldedLine
             }
             else if (angle > 360 - Tolerance.ToleranceGrad)
             {
-                return angle + 360;
+                return angle - 360;
             }
             else if (angle > 180 - Tolerance.ToleranceGrad)
             {
-                return angle + 180;
+                return angle - 180;
             }
             else return angle;
         }
