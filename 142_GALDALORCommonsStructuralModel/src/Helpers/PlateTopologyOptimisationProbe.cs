@@ -204,9 +204,9 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 state.HasPreviousOutcome = true;
             }
 
-            // A false outcome counts as a removal; EndInvocation uses this count to classify the
+            // A true outcome counts as a removal; EndInvocation uses this count to classify the
             // invocation.
-            if (!isInside) _facesRemoved++;
+            if (isInside) _facesRemoved++;
         }
 
         /// <summary>
