@@ -24,11 +24,12 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         /// </summary>
         private static void IntersectCutOuts(IEnumerable<Curve> intersectionCurves, List<CutOut> cutOuts, PanelIntersection intersectionPanel)
         {
+            // The panel's cutout list is cleared once before the loop, so after the loop it
+            // holds the segments from every curve.
+            intersectionPanel.CutOuts.Clear();
+            bool crossSectionCutOutsAdded = false;
             foreach (Curve intersectCurve in intersectionCurves)
             {
-                // The panel's cutout list is cleared at the start of every curve, so after the
-                // loop it holds only the segments from the last curve.
-                intersectionPanel.CutOuts.Clear();
                 List<ICutOut2DIntersect> cutout2DIntersectsForSingleCurve = new List<ICutOut2DIntersect>();
 
                 if (IntersectMode == IntersectMode.CreateCrossSectionOn3DModel)
@@ -38,7 +39,12 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 }
                 else if (ShouldIntersectCutoutsForCrossSection(intersectionPanel))
                 {
-                    cutout2DIntersectsForSingleCurve.AddRange(IntersectCutOutsCrossSection(cutOuts, intersectionPanel.Projection2D.P1.X));
+                    // These segments do not depend on the curve, so they are added once only.
+                    if (!crossSectionCutOutsAdded)
+                    {
+                        cutout2DIntersectsForSingleCurve.AddRange(IntersectCutOutsCrossSection(cutOuts, intersectionPanel.Projection2D.P1.X));
+                        crossSectionCutOutsAdded = true;
+                    }
                 }
                 else
                 {
@@ -433,7 +439,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             if (intersectCurveNames.IsNullOrEmpty()) return null;
             // Only the first seam name of each cutout's boundary is compared, and the first
             // matching cutout in list order wins. Null or empty name lists give null.
-            return cutOuts.FirstOrDefault(cutout => intersectCurveNames.Any(name => cutout.InternalBoundary.SeamNames.Count > 0 &&
+            return cutOuts.FirstOrDefault(cutout => intersectCurveNames.Any(name => cutout.InternalBoundary?.SeamNames.Count > 0 &&
                                                                                     cutout.InternalBoundary.SeamNames[0].Equals(name)));
         }
 
@@ -466,8 +472,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
         /// <summary>
         /// The set is shared across curves, so plate groups already found through indexed faces are
-        /// not added again for later curves. A return inside the loop ends processing of all
-        /// remaining curves.
+        /// not added again for later curves. A curve that cannot be processed is skipped, and the
+        /// remaining curves are still processed.
         /// </summary>
         private static void IntersectPlateFaces(Projection2D projection, Panel panel, PanelIntersection intersectionPanel, List<Face> faces, IEnumerable<Curve> intersectionCurves, bool useCurvePointsIfMany = false)
         {
@@ -476,9 +482,9 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             {
                 if (faces.IsNullOrEmpty()) return;
 
-                if (intersectCurve.CurvePoints.Count < 2) return;
+                if (intersectCurve.CurvePoints.Count < 2) continue;
 
-                if (IntersectPlateStrakes(projection, panel, intersectionPanel, faces, intersectCurve)) return;
+                if (IntersectPlateStrakes(projection, panel, intersectionPanel, faces, intersectCurve)) continue;
 
                 if (!IntersectIndexedFacePlateGroups(projection, panel, intersectionPanel, intersectCurve, useCurvePointsIfMany, plateGroupsFromIndexedFacesFound))
                 {
