@@ -217,7 +217,7 @@ public partial class ScantlingsIntersectHelper
         // directions are still transformed with the projection passed in.
         var intersectProjection = ignoreInPlaneCheck ? new Projection2D() : projection;
 
-        if (ignoreInPlaneCheck && curveReferences.Count > 0)
+        if (ignoreInPlaneCheck && orderedCurveRefs.Count > 0)
         {
             if (limit == null)
                 return null;
@@ -225,13 +225,13 @@ public partial class ScantlingsIntersectHelper
             switch (limit.Axis)
             {
                 case EnumIntersectPlane.X:
-                    intersectProjection.SetXProjection(curveReferences[0].Curve.CurvePoints[0].Point3D.X);
+                    intersectProjection.SetXProjection(orderedCurveRefs[0].Item1.Curve.CurvePoints[0].Point3D.X);
                     break;
                 case EnumIntersectPlane.Y:
-                    intersectProjection.SetYProjection(curveReferences[0].Curve.CurvePoints[0].Point3D.Y);
+                    intersectProjection.SetYProjection(orderedCurveRefs[0].Item1.Curve.CurvePoints[0].Point3D.Y);
                     break;
                 case EnumIntersectPlane.Z:
-                    intersectProjection.SetZProjection(curveReferences[0].Curve.CurvePoints[0].Point3D.Z);
+                    intersectProjection.SetZProjection(orderedCurveRefs[0].Item1.Curve.CurvePoints[0].Point3D.Z);
                     break;
             }
         }
