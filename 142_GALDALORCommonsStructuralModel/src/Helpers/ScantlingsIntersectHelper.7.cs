@@ -581,17 +581,17 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // keeps its position.
             if (!vertexPositions.Contains(xyz)) return cutPos;         // not part of hull - so just return
 
-            // LastOrDefault and FirstOrDefault yield 0 when nothing qualifies, and that 0 then
-            // enters the distance test as if it were a vertex position.
+            // LastOrDefault and FirstOrDefault yield 0 when nothing qualifies, so each branch
+            // first checks that such a vertex position exists.
             double prevPosition = vertexPositions.LastOrDefault(c => c < xyz - 1E-3);
             double nextPosition = vertexPositions.FirstOrDefault(c => c > xyz + 1E-3);
 
-            if (Math.Abs(nextPosition - xyz) > 1E-3)
+            if (vertexPositions.Any(c => c > xyz + 1E-3) && Math.Abs(nextPosition - xyz) > 1E-3)
             {
                 // For example xyz = 10 and next = 10.5 gives min(10.25, 10.001) = 10.001.
                 cutPos = Math.Min((nextPosition + xyz) / 2, xyz + 1E-3);
             }
-            else if (Math.Abs(prevPosition - xyz) > 1E-3)
+            else if (vertexPositions.Any(c => c < xyz - 1E-3) && Math.Abs(prevPosition - xyz) > 1E-3)
             {
                 cutPos = Math.Max((prevPosition + xyz) / 2, xyz - 1E-3);
             }
