@@ -141,8 +141,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         }
         private static bool ShouldUseGlobalStiffenerReference()
         {
-            // True only in Normal mode.
-            return IntersectMode == IntersectMode.Normal;
+            // True only in TempProjection mode (CreateCrossSectionOn3DModel), as in the helpers.
+            return IntersectMode == IntersectMode.CreateCrossSectionOn3DModel;
         }
 
         internal static Plate GetPlateToReference(Plate plate)
