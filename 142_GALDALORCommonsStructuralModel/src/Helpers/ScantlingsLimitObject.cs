@@ -198,7 +198,7 @@ public abstract class ScantlingsLimitObject : IScriptableLimit
                 // Only the first connected group of intersection pieces is joined. Any other
                 // disconnected pieces are dropped.
                 var c = surface.Surface.GetIntersectionCurves(_surface.Surface).Select(c => c.CreateCopy()).ToList().ToConnectedLists()?.FirstOrDefault().Join();
-                if (!doTrim)
+                if (!doTrim || c == null)
                     return c;
                 return GetTrimmedCurve(c, panel, start, end, approximateStartPoint, null, sortCriterion);
             }
