@@ -351,7 +351,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
         /// <summary>
         /// Does nothing unless both the start curve and the end curve exist. An intersection curve
-        /// with no points ends the scan for this surface, so any later curves are not examined.
+        /// with no points is skipped, and any later curves are still examined.
         /// </summary>
         private void GetPositions(surface currentPanelSurface, surface otherSurface,
             List<IntersectingGeometryPosition> positions,
@@ -373,7 +373,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
                 if (curveOnIntersectingPanel.CurvePoints.Count == 0)
                 {
-                    return;
+                    continue;
                 }
 
                 IntersectAndAddPoint(curveOnIntersectingPanel, _startCurve, positions, otherSurface,
