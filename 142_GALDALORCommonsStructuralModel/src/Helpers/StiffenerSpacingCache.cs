@@ -144,9 +144,9 @@ public class StiffenerSpacingCache : IDisposable
         var spacings = new Dictionary<Guid, double>();
 
         // Needed because the loop starts at index 1.
-        if (distances[0].Id != Guid.Empty)
+        if (distances.Length > 1 && distances[0].Id != Guid.Empty)
         {
-            spacings.Add(distances[0].Id, distances[2].DistanceFromPanelStartInMeter);
+            spacings.Add(distances[0].Id, distances[1].DistanceFromPanelStartInMeter - distances[0].DistanceFromPanelStartInMeter);
         }
 
         // Needed to avoid two end-compartments having same spacing value when they are located beside each other.
