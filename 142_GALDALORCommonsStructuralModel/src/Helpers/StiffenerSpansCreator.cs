@@ -414,9 +414,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 }
 
                 // When both ends are loose, only crossings strictly between the first and the last
-                // panel crossing are removed. The check uses > 0, so a panel crossing at index 0
-                // skips this branch.
-                if (hasLooseStart && hasLooseEnd && panelStart > 0 && panelEnd > 0)
+                // panel crossing are removed. A panel crossing at index 0 also takes this branch.
+                if (hasLooseStart && hasLooseEnd && panelStart >= 0 && panelEnd >= 0)
                 {
                     // The loop runs backwards so that RemoveAt does not shift indices that have
                     // not been visited yet. Because it runs backwards, panelStart stays valid.
@@ -648,8 +647,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 s != startingStiffener && IsConnected(nextConnectionPoint, s, out nextPoint));
 
             var stiffenersThatNeedTemporarySpans = new List<Stiffener>();
-            // The walk only excludes the stiffener it has just left. A closed loop of three or
-            // more stiffeners joined end to end would therefore keep going.
+            // The walk excludes the starting stiffener and every stiffener already visited, so a
+            // closed loop of stiffeners joined end to end ends the walk.
             while (nextStiffener != null)
             {
                 stiffenersThatNeedTemporarySpans.Add(nextStiffener);
@@ -657,7 +656,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 var currentStiffener = nextStiffener;
                 var currentPoint = nextPoint;
                 nextStiffener =
-                    existingStiffeners.FirstOrDefault(s => s != currentStiffener && IsConnected(currentPoint, s, out nextPoint));
+                    existingStiffeners.FirstOrDefault(s => s != currentStiffener && s != startingStiffener &&
+                        !stiffenersThatNeedTemporarySpans.Contains(s) && IsConnected(currentPoint, s, out nextPoint));
             }
 
             // This must be done after the stiffener has been complete (not being added to existingStiffeners in this case), 
