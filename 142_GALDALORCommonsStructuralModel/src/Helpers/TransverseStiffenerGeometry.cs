@@ -738,12 +738,12 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     // sample's normal is aimed at that end's web top. Later samples are then
                     // tested against the shortened line.
                     startPoint = start + (isReverse ? normalVectors.Last() : normalVectors.First()) * webOrientation * webHeight;
-                    normalVectors[i] = (startPoint - p0) * webOrientation / webHeight;
+                    normalVectors[i] = nVectors[nVectors.Count - 1] = (startPoint - p0) * webOrientation / webHeight;
                 }
                 else if (Poly3D.IntersectTwoLineSegments(p0, p1, end, endPoint, Tolerance.Snap, out pPoint))
                 {
                     endPoint = end + (isReverse ? normalVectors.First() : normalVectors.Last()) * webOrientation * webHeight;
-                    normalVectors[i] = (endPoint - p0) * webOrientation / webHeight;
+                    normalVectors[i] = nVectors[nVectors.Count - 1] = (endPoint - p0) * webOrientation / webHeight;
                 }
             }
             cPoints.Add(curvePoints[curvePoints.Count - 1]);
