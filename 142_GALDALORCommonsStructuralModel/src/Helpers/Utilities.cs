@@ -594,9 +594,9 @@ and to have net web thickness not less than the net web thickness of the transve
             List<PlateStrakePlate> plates = strake.Plates.OfType<PlateStrakePlate>().ToList();
             if (plates.Contains(plate))
             {
-                for (int i = 0; i < strake.Plates.Count; i++)
+                for (int i = 0; i < plates.Count; i++)
                 {
-                    if (strake.Plates[i] == plate && i > 0)
+                    if (plates[i] == plate && i > 0)
                     {
                         return plates[i - 1];
                     }
