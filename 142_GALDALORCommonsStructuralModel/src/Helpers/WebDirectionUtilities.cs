@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using GALDALOR.Commons.StructuralModel.Model;
 
 namespace GALDALOR.Commons.StructuralModel.Helpers
@@ -52,19 +53,19 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 return false;
             }
 
-            // TryParse uses the current culture, so a decimal comma would also be split by the
-            // comma separator.
-            if (!double.TryParse(parts[0], out xValue))
+            // TryParse uses the invariant culture, so the decimal mark is a point; a decimal comma
+            // would also be split by the comma separator.
+            if (!double.TryParse(parts[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out xValue))
             {
                 return false;
             }
 
-            if (!double.TryParse(parts[1], out yValue))
+            if (!double.TryParse(parts[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out yValue))
             {
                 return false;
             }
 
-            if (!double.TryParse(parts[2], out zValue))
+            if (!double.TryParse(parts[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out zValue))
             {
                 return false;
             }
