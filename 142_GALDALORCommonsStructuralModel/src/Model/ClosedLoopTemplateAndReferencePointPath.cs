@@ -186,12 +186,12 @@ namespace GALDALOR.Commons.StructuralModel.Model
         }
 
         /// <summary>
-        /// Reads the backing fields directly, so InsertPointU and InsertPointV must have been read
-        /// or set once before this is used.
+        /// Reads InsertPointU and InsertPointV through their properties, which create the
+        /// relational properties on first use.
         /// </summary>
         public Point2D InsertPoint
         {
-            get { return new Point2D(_insertPointU.Value.ValueInMeter, _insertPointV.Value.ValueInMeter); }
+            get { return new Point2D(InsertPointU.ValueInMeter, InsertPointV.ValueInMeter); }
         }
 
         
