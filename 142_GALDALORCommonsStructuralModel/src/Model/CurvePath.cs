@@ -172,7 +172,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
             Clear();
 
             Curve.CopyFrom(other.Curve, transformationInfo, null);
-            if (Curve.Curve.Segments.Count < 0)
+            if (Curve.Curve.Segments.Count == 0)
             {
                 BuildGeometry();
             }
