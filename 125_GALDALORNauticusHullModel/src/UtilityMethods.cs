@@ -507,15 +507,15 @@ namespace GALDALOR.Nauticus.Hull.Model
                     break;
                 case CSRHLoadScenarioEnum.ExtremeSea_SD:
                 case CSRHLoadScenarioEnum.BWExchange_SD:
-                    // An unparenthesised OR splice, so the Transit branch is matched without the
-                    // other attribute tests.
+                    // The same OR splice as in the bending variant, kept inside the condition
+                    // test by the parentheses in the filter.
                     condition = CSRCurveCondition.Seagoing + "' OR mCondition = '" + CSRCurveCondition.Transit;
                     break;
             }
 
             string rowFilter = "mShipType = '" + shipType + "' AND mBendingOrShear = '" + bendingOrShear +
-                "' AND mStillWaterOrWave = '" + stillwaterOrWave + "' AND mCondition = '" + condition +
-                "' AND mHogOrSag = '" + hogOrSag + "'";
+                "' AND mStillWaterOrWave = '" + stillwaterOrWave + "' AND (mCondition = '" + condition +
+                "') AND mHogOrSag = '" + hogOrSag + "'";
             var curveRows = csisShip.ShipData.DataSet.CMomentAndShearForceCurvesTable.Select(rowFilter);
             bool bFound = true;
 
