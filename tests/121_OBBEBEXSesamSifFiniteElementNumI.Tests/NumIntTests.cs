@@ -28,6 +28,13 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.NumInt.Tests
         }
 
         [Fact]
+        public void GaussQuadrature_OnePointRuleIntegratesLinearFunction()
+        {
+            // 3x + 1 over [0, 2] = 8
+            Assert.Equal(8.0, IntegrationRulesBeam.Gauss1D(0.0, 2.0, x => 3 * x + 1, GaussQuadrature.Gauss01Point()), 12);
+        }
+
+        [Fact]
         public void IntegrationRulesBeam_ProductsAndRectangles()
         {
             var r2 = GaussQuadrature.Gauss02Point();
