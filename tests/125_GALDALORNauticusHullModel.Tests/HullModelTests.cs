@@ -76,6 +76,14 @@ namespace GALDALORNauticusHullModel.Tests
         }
 
         [Fact]
+        public void SurvivalStillWaterScenarioReadsSurvivalCurve()
+        {
+            Ship ship = NewShip(30);
+            AddCurve(ship, "Tank", "Stillwater", "Survival", "Sagging");
+            Assert.Equal(150.0, UtilityMethods.GetStillWaterBendingMomentSA(ship.CsisShip, CSRHLoadScenarioEnum.Survival_Harbour_S, CSRHSagHogEnum.Sagging, 15.0), 6);
+        }
+
+        [Fact]
         public void OffshoreDynamicFactorIsUserOverRuleWaveMoment()
         {
             Ship ship = NewShip(70);
