@@ -326,8 +326,8 @@ namespace GALDALOR.BRIX.Navigation
         {
             for (int i = 0; i < Count; ++i)
             {
-                // A parameter with a null alias throws here instead of being skipped.
-                if (property.GetValue(Items[i]).Equals(key))
+                // A parameter with a null alias matches only a null key.
+                if (object.Equals(property.GetValue(Items[i]), key))
                     return i;
             }
             return -1;
