@@ -590,9 +590,9 @@ namespace GALDALOR.BRIX.Navigation
         {
             for (int i = 0; i < Count; ++i)
             {
-                // Reads the property from every item. An item whose value is null throws here
-                // instead of being skipped.
-                if (property.GetValue(Items[i]).Equals(key))
+                // Reads the property from every item. An item whose value is null matches only a
+                // null key.
+                if (object.Equals(property.GetValue(Items[i]), key))
                     return i;
             }
             return -1;
