@@ -412,13 +412,13 @@ namespace GALDALOR.BRIX.Navigation
 
         /// <summary>
         /// Uses Equals, so alias matches are case-sensitive here, unlike the checks in Validate. A
-        /// null property value throws a NullReferenceException.
+        /// null property value matches only a null key.
         /// </summary>
         protected override int FindCore(PropertyDescriptor property, object key)
         {
             for (int i = 0; i < Count; i++)
             {
-                if (property.GetValue(Items[i]).Equals(key))
+                if (object.Equals(property.GetValue(Items[i]), key))
                     return i; 
             }
             return -1;
