@@ -2434,7 +2434,6 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         /// </summary>
         public override void ClearResults()
         {
-            // Fatigue results are not cleared here, apart from whatever the base class does.
             base.ClearResults();
 
             var doClear = true;
@@ -2463,6 +2462,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 _mainFrameYieldingResults.Clear();
                 _mainFrameBracketYieldingResults.Clear();
                 _minThicknessResults.Clear();
+                _prescriptiveFatigueResults.Clear();
                 _iceClassResults.Clear();
                 _weldingResults.Clear();
                 _bowImpactResults.Clear();
