@@ -70,6 +70,18 @@ namespace GALDALORNauticusHullPrescriptive128.Tests
         }
 
         [Fact]
+        public void ElementDataTaskReadsAnElementNumberGivenInsteadOfAContextKey()
+        {
+            var context = new BasicTaskExecutionContext();
+            context["File"] = WriteResultFile();
+            context["ErrorList"] = new RuleErrorList();
+
+            new GetElementDataFromResultFile { ResultFileName = "File", ElementList = "2", ElementData = "Data", BeamSectData = "Beams" }.Execute(context);
+
+            Assert.Equal(2, ((List<ElementDataInterfaceObject>)context["Data"]).Single().InternalElementId);
+        }
+
+        [Fact]
         public void PressureTaskGivesEachElementItsMeanSurfacePressurePerLoadCase()
         {
             var context = new BasicTaskExecutionContext();
