@@ -57,6 +57,9 @@ namespace GALDALORNauticusHullPrescriptive128.Tests
             Assert.Equal((bottomEpp.StartPoint.Y + bottomEpp.EndPoint.Y) / 2, bottomEpp.LCP.Position.Y, 6);
             Assert.Equal(0, bottomEpp.LCP.Position.Z, 6);
             Assert.All(Plate("Deck").EPPs, epp => Assert.Equal(H, epp.LCP.Position.Z, 6));
+
+            // The hold spans the whole breadth between the sides at mid-depth, all in millimetres.
+            Assert.Equal(B, model.GetCargoHoldBreadthAtz(H / 2), 6);
         }
     }
 }
