@@ -29,6 +29,23 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.Tests
             Assert.Throws<InvalidOperationException>(() => new double[0].GetMax());
             Assert.Null(new string[0].GetMin());
         }
+
+        private class LoadResult
+        {
+            public string LoadCase { get; set; }
+        }
+
+        [Fact]
+        public void ResultsContainerWhere_SkipsResultsWhosePropertyIsNull()
+        {
+            var container = new PrResultsContainer();
+            container.AddResult(new LoadResult());
+            container.AddResult(new LoadResult { LoadCase = "HS-1" });
+
+            var filtered = (PrResultsContainer)container.Where<LoadResult>("LoadCase", "HS-1");
+
+            Assert.Equal("HS-1", filtered.GetResults<LoadResult>().Single().LoadCase);
+        }
     }
 
     public class PSMYieldingResultsTests
