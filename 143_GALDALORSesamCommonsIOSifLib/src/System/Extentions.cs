@@ -23,9 +23,8 @@ namespace System
 
         public static bool CompareByValue<T>(this T[,] firstArray, T[,] secondArray)
         {
-            // Only the total lengths are checked, so 2x3 against 3x2 is compared by index and can
-            // throw.
-            if (firstArray.Length != secondArray.Length)
+            // Both dimensions are checked, so 2x3 against 3x2 is unequal.
+            if (firstArray.GetLength(0) != secondArray.GetLength(0) || firstArray.GetLength(1) != secondArray.GetLength(1))
             {
                 return false;
             }
