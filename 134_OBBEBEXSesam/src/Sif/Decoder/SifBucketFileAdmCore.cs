@@ -207,9 +207,9 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                     isSinStructure = true;
                 }
 
-                // With a maximum of 1, position % 1 is never 1, so firstInBucket is never set and
-                // stays null; this branch needs a maximum of at least 2.
-                if (position % this.MaximalNumberOfEntriesInABucket == 1)
+                // position is 1-based, so (position - 1) % max == 0 marks a bucket's first entry,
+                // also for a maximum of 1.
+                if ((position - 1) % this.MaximalNumberOfEntriesInABucket == 0)
                 {
                     firstInBucket = pair.Key;
                     foundSize = 0;
