@@ -68,6 +68,17 @@ namespace OBBEBEXSesamSifApiDataTypes.Tests
         }
 
         [Fact]
+        public void Mtrsel_WritesTheLayerCountAndAnglesBack()
+        {
+            // NFIELD ELNO QROT NLAY OANG(2)
+            var data = new[] { 6.0, 12, 30, 2, 45, -45 };
+            var card = new Mtrsel();
+            card.Initialize(data);
+            Assert.Equal(data, card.GetLfData());
+            Assert.Equal(data.Skip(1), card.GetSifDataArray());
+        }
+
+        [Fact]
         public void Hsuptran_RoundTripsTheMatrix()
         {
             var data = new double[] { 18, 2 }.Concat(Enumerable.Range(1, 16).Select(i => (double)i)).ToArray();
