@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using OBBEBEX.Sesam.Sif.Decoder;
 using OBBEBEX.Sesam.SifApi.Core;
 using Xunit;
@@ -94,6 +95,25 @@ namespace OBBEBEX.Sesam.Sif.Decoder.Tests
                 Assert.Equal(new[] { 7.0, 1.25, -3.5, 1.0e6 }, cards[0].Data);
                 Assert.Equal("GELMNT1", cards[1].Ident.Trim());
                 Assert.Equal(new[] { 1.0, 1.0, 15.0, 0.0, 1.0, 2.0, 0.0, 0.0 }, cards[1].Data);
+            }
+        }
+
+        [Fact]
+        public void SifWriterKeepsInfiniteValuesInTheirFields()
+        {
+            var path = Path.Combine(_folder, "infinite.FEM");
+            var values = new[] { 7.0, double.PositiveInfinity, double.NegativeInfinity, 2.5 };
+            var write = Task.Run(() =>
+            {
+                var writer = new SifWriter(File.Create(path));
+                writer.WriteCard("RVNODDIS", values);
+                writer.Close();
+            });
+            Assert.True(write.Wait(TimeSpan.FromSeconds(10)), "Writing an infinite value did not end.");
+
+            using (var reader = new SifReader(File.OpenRead(path)))
+            {
+                Assert.Equal(values, reader.ReadAllCards()[0].Data);
             }
         }
 
