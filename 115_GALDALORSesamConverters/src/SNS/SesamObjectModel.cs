@@ -264,7 +264,7 @@ namespace GALDALOR.Sesam.Converters.SNS
                     writer.Write(GetSESAMFormat("MTRMEL", t.ELNO, t.OANG, 0, 0));
 
                 foreach (MTRSOL t in _arMTRSOL)
-                    writer.Write(GetSESAMFormat("MTRSOL", t.TRANS2, t.TRANS2, 0, 0));
+                    writer.Write(GetSESAMFormat("MTRSOL", t.ELNO, t.TRANS2, 0, 0));
 
                 // Write Node cards.
                 foreach (BNDOF b in _arBNDOF)
