@@ -225,7 +225,7 @@ namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran.Elements
             int nodeNumberB = GetTargetId(gelmnt1, gbId);
 
             var cbeam = new Cbeam(externalElementId, propertyId, nodeNumberA, nodeNumberB, 
-                orientationVector.BeamOrientation, wa, wb);
+                orientationVector.BeamOrientation, orientationVector.OrderOfNodes ? wb : wa, orientationVector.OrderOfNodes ? wa : wb);
             return cbeam;
         }
 
