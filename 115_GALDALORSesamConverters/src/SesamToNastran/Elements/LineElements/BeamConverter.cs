@@ -221,6 +221,10 @@ public class BeamConverter
         // Without a profile, node order is never reversed.
         var profileOrientationHolder = new ProfileOrientationHolder(orientation, false);
 
+        propertyId = multiplexer.IsDefined(materialId, propertyId)
+            ? multiplexer.GetTargetId(materialId, propertyId)
+            : multiplexer.GenerateTargetId(materialId, propertyId);
+
         OrientedBeam beam =
             ConvertToBeam(gelmnt1, externalElementId, propertyId, profileOrientationHolder, wa, wb);
 
@@ -236,8 +240,7 @@ public class BeamConverter
 
         // Add the PBEAM
         var newPbeam = new Pbeam(propertyId, materialId, profileProperties.AREA, I1, I2, I12, J);
-        // The Sesam property id is used directly here, not multiplexed. The first PBEAM registered
-        // for an id wins, even if a later beam uses another material.
+        // The first PBEAM registered for a material and property pair fixes its section values.
         nastran.AddPbeamIfNotDefined(newPbeam);
     }
 
