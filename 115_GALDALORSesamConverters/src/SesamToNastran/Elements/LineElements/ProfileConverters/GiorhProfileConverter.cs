@@ -22,7 +22,7 @@ public class GiorhProfileConverter : IProfileConverter<Giorh>
         // width TY.
         if (IsFlangeZero(bt, tt, ty) && IsFlangeZero(bb, tb, ty))
         {
-            return new Pbeaml(propertyId, materialId, "BAR", profile.NAME, new[] { hz, ty });
+            return new Pbeaml(propertyId, materialId, "BAR", profile.NAME, new[] { ty, hz });
         }
 
         if (IsFlangeZero(bt, tt, ty))
