@@ -17,22 +17,22 @@ namespace GALDALOR.Sesam.Converters.SesamToNastran.Elements.ShellElements
             {
                 Eid = elementId,
             };
-            OrderNodes(grids, ctria6);
+            OrderNodes(grids, ctria6, isMembraneElement);
             ctria6.Pid = shellPropertyId;
             nastran.GetContainer<Ctria6>().Add(ctria6);
         }
 
         /// <summary>
-        /// Copies the six grids in source order: three corners, then three midsides, with no
-        /// reordering.
+        /// A membrane lists three corners, then three midsides; otherwise corners and midsides
+        /// alternate. Corners go to G1-G3 and midsides to G4-G6.
         /// </summary>
-        private static void OrderNodes(int[] grids, Ctria6 element)
+        private static void OrderNodes(int[] grids, Ctria6 element, bool isMembraneElement)
         {
             element.G1 = grids[0];
-            element.G2 = grids[1];
-            element.G3 = grids[2];
-            element.G4 = grids[3];
-            element.G5 = grids[4];
+            element.G2 = grids[isMembraneElement ? 1 : 2];
+            element.G3 = grids[isMembraneElement ? 2 : 4];
+            element.G4 = grids[isMembraneElement ? 3 : 1];
+            element.G5 = grids[isMembraneElement ? 4 : 3];
             element.G6 = grids[5];
         }
     }
