@@ -145,7 +145,8 @@ namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran.Loads
         }
 
         /// <summary>
-        /// Returns false only when there are no subcases. Otherwise it rewrites LLC on every card
+        /// Returns false when there are no subcases or a load case has no subcase whose LOAD
+        /// equals it. Otherwise it rewrites LLC on every card
         /// in place, so calling it twice on the same cards would map the already-rewritten ids
         /// again.
         /// </summary>
@@ -155,6 +156,8 @@ namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran.Loads
                 return false;
 
             var loadCaseIds = beistes.Select(card => card.LLC).Distinct().ToArray();
+            if (loadCaseIds.Any(llc => !subcases.Any(sub => sub.LOAD == llc)))
+                return false;
 
             foreach (var id in loadCaseIds)
             {
@@ -201,8 +204,6 @@ namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran.Loads
             }
             if (subcases.Count > 0)
             {
-                // First throws InvalidOperationException when no subcase has LOAD equal to this
-                // load case, and that exception is not caught anywhere in this class.
                 var subcase = subcases.First(sub => sub.LOAD == llc);
                 subcase.TEMPERATURE_LOAD = temperatureLoadCaseId;
             }
