@@ -11,13 +11,14 @@ namespace GALDALOR.Sesam.Converters.SesamToNastran.Contraints;
 /// </summary>
 internal class BndofConverter
 {
-    public static void ConvertCoordinateSystemsForBoundaryConditions(CardContainer<Bndof> bndofList, List<Grid> gridList)
+    public static void ConvertCoordinateSystemsForBoundaryConditions(CardContainer<Bndof> bndofList, List<Grid> gridList,
+        SesamNodesNumbering nodesNumbering)
     {
         foreach (Bndof bndof in bndofList)
         {
             try
             {
-                ModifyGridInGridList(gridList, bndof.NODENO, bndof.TRANSD);
+                ModifyGridInGridList(gridList, nodesNumbering.GetTargetId(bndof.NODENO), bndof.TRANSD);
             }
             catch (Exception exception)
             {
