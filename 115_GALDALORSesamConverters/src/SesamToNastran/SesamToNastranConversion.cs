@@ -282,7 +282,7 @@ namespace GALDALOR.Sesam.Converters.SesamToNastran
                                                IEnumerable<Subcase> subcases, LoggerBase logger)
         {
             logger += "Converting Boundary Conditions.";
-            BndofConverter.ConvertCoordinateSystemsForBoundaryConditions(femData.GetContainer<Bndof>(),bdfData.GetContainer<Grid>());
+            BndofConverter.ConvertCoordinateSystemsForBoundaryConditions(femData.GetContainer<Bndof>(),bdfData.GetContainer<Grid>(), nodesNumbering);
 
             // Converted once into a temporary list, then copied into every SPC set id used by a
             // subcase.
