@@ -43,7 +43,9 @@ namespace GALDALOR.Sesam.Converters.SNS.SesamToNastran.Loads
 
                     if (!result.ContainsKey(key))
                     {
-                        result[key] = new PressureInNode[nodeMap.Count];
+                        result[key] = Enumerable.Range(0, nodeMap.Count)
+                            .Select(j => new PressureInNode(nodeMap[j].MainNode, 0))
+                            .ToArray();
                     }
                     result[key][i] = new PressureInNode(nodeMap[i].MainNode, pressureValue);
                 }
