@@ -931,9 +931,7 @@ namespace GALDALOR.Sesam.Converters.SNS
                 mat2.RHO = morsmel.RHO;
                 mat2.A1 = morsmel.ALPHA1;
                 mat2.A2 = morsmel.ALPHA2;
-                // MAT2 needs a third expansion coefficient, and here it is set to the mean of the
-                // two in-plane ones.
-                mat2.A3 = (morsmel.ALPHA1 + morsmel.ALPHA2) / 2;
+                mat2.A3 = 0.0;
                 mat2.TREF = 0.0; //Not set in Sesam format
                 // The two Sesam damping values are averaged into the single GE.
                 mat2.GE = (morsmel.DAMP1 + morsmel.DAMP2) / 2;
