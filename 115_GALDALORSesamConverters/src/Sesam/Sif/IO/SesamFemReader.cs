@@ -939,8 +939,9 @@ namespace GALDALOR.Sesam.Converters.Sesam.Sif.IO
                 if (data.Length > 1)
                 {
                     var lowercasetext = text.ToLower();
-                    // The name is everything after the first six characters of the text. Text of
-                    // six characters or fewer gives an empty name.
+                    // The name is everything after the first six characters of the text (after the
+                    // four-letter keyword for gbox). Text of six characters or fewer gives an empty
+                    // name.
                     var nameSection = text.Length > 6 ? text.Substring(6) : string.Empty;
                     // The match is case-insensitive and the checks run in order, so only the first
                     // keyword found is used. A "misosel" text is stored as a Text entry and does
@@ -966,7 +967,7 @@ namespace GALDALOR.Sesam.Converters.Sesam.Sif.IO
                     }
                     else if (lowercasetext.IndexOf("gbox") > -1)
                     {
-                        NextGBoxName = nameSection;
+                        NextGBoxName = text.Substring(4).Trim();
                     }
                     else if (lowercasetext.IndexOf("gchan") > -1)
                     {
