@@ -93,7 +93,7 @@ public class GusyiGbeamgCalculator(Gusyi profile) : IGbeamgCalculator
         else if (yBar < 0)
         {
             sz = (topFlangeHeight * Math.Pow(topFlangeArm, 2) + bottomFlangeHeight * Math.Pow(bottomFlangeArm, 2)) / 2 +
-                 webHeight * webThickness * webFaceOffset;
+                 webHeight * webThickness * Math.Abs(yBar);
         }
         else
         {
