@@ -5,6 +5,8 @@ using GALDALOR.Sesam.Converters.Common.Services.ConversionArguments;
 using GALDALOR.Sesam.Converters.Nastran.Bdf.IO;
 using GALDALOR.Sesam.Converters.Nastran.Bdf.Model;
 using GALDALOR.Sesam.Converters.Patran.Ses.IO;
+using GALDALOR.Sesam.Converters.Sesam.Sif.Constraints;
+using GALDALOR.Sesam.Converters.Sesam.Sif.Elements;
 using GALDALOR.Sesam.Converters.Sesam.Sif.IO;
 using GALDALOR.Sesam.Converters.Sesam.Sif.Model;
 using GALDALOR.Sesam.Converters.Sesam.Sif.Nodes;
@@ -101,6 +103,34 @@ namespace GALDALORSesamConverters.Tests
             Assert.Equal(2.5, coordinate.XCOORD);
             Assert.Equal(-1.0, coordinate.YCOORD);
             Assert.Empty(logger.Errors);
+        }
+
+        [Fact]
+        public void FemReaderAndWriter_KeepBldepRowsAndMtrsolElement()
+        {
+            var dir = Files.NewDirectory();
+            var fem = Path.Combine(dir, "constraints.FEM");
+            File.WriteAllLines(fem, new[]
+            {
+                "BLDEP     2.00000000E+00  1.00000000E+00  6.00000000E+00  2.00000000E+00",
+                "          1.00000000E+00  1.00000000E+00  1.00000000E+00  0.00000000E+00",
+                "          2.00000000E+00  2.00000000E+00  1.00000000E+00  0.00000000E+00",
+                "MTRSOL    5.00000000E+00  3.00000000E+00  0.00000000E+00  0.00000000E+00",
+                "IEND      0.00000000E+00  0.00000000E+00  0.00000000E+00  0.00000000E+00",
+            });
+            var logger = new RecordingLogger();
+            var som = new SesamObjectModel();
+            Assert.True(new SesamFemReader(som).LoadFemData(fem, new Progress(), logger));
+            Assert.Equal(new[] { 1, 2 }, som.GetContainer<Bldep>().Single().DEPDOF.Select(d => d.DEPDOFi));
+
+            var copy = Path.Combine(dir, "copy.FEM");
+            Assert.True(som.WriteToFem(copy, 0, new Progress(), logger));
+            var again = new SesamObjectModel();
+            Assert.True(new SesamFemReader(again).LoadFemData(copy, new Progress(), logger));
+
+            var mtrsol = again.GetContainer<Mtrsol>().Single();
+            Assert.Equal(5, mtrsol.ELNO);
+            Assert.Equal(3, mtrsol.TRANS2);
         }
 
         [Fact]
