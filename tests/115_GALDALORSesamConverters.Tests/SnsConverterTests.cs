@@ -87,6 +87,25 @@ namespace GALDALORSesamConverters.Tests
         }
 
         [Fact]
+        public void SessionFile_ALongElementListIsReadBackWhole()
+        {
+            var dir = Files.NewDirectory();
+            var ses = Path.Combine(dir, "groups.ses");
+            var elements = Enumerable.Range(1, 20).Select(i => 100 + 2 * i).ToList();
+            var group = new GALDALOR.Sesam.Converters.SNS.NastranModel.Groups
+            {
+                NAME = "Decks", NODE1 = new[] { 5 }, NODE2 = new[] { 5 }, EID1 = elements, EID2 = elements,
+            };
+            var logger = new RecordingLogger();
+
+            Assert.True(new SessionFileWriter().WriteSessionFile(ses, new System.Collections.Generic.List<GALDALOR.Sesam.Converters.SNS.NastranModel.Groups> { group }, new Progress(), logger));
+            var read = new NastranObjectModel();
+            Assert.True(new SessionFileReader().LoadSession(ses, new Progress(), logger, read));
+
+            Assert.Equal(elements, read._arGROUP.Single().EID1);
+        }
+
+        [Fact]
         public void MainConvertClass_RefusedLicenceStopsBothDirectionsBeforeWriting()
         {
             var dir = Files.NewDirectory();
