@@ -312,7 +312,7 @@ namespace GALDALOR.Commons.ImportExport
                                             {
                                                 CurvePoint pDC2 = lpts.Last();
                                                 pDC2 = new CurvePoint(pDC2) { AngleInCode = EnumAngleCode.Angle0, AngleOutCode = EnumAngleCode.Angle0 };
-                                                if (deckCornerPtsPrt.Count == 0 && Math.Abs(pDC2.Z - deckCornerPtsPort.Last().Z) < 0.9)
+                                                if (deckCornerPtsPrt.Count == 0 && deckCornerPtsPort.Count > 0 && Math.Abs(pDC2.Z - deckCornerPtsPort.Last().Z) < 0.9)
                                                 {
                                                     CurvePoint dcpt2 = new CurvePoint(deckCornerPtsPort.Last()) { AngleInCode = EnumAngleCode.Angle0, AngleOutCode = EnumAngleCode.Angle0 };
                                                     deckCornerPtsPrt.Add(dcpt2);
@@ -439,13 +439,14 @@ namespace GALDALOR.Commons.ImportExport
                             {
                                 int numWaterLines = waterLineMeters.Count;
                                 // The loop bound is the count before midpoints are added, so a
-                                // newly added value is never compared again. The list is not
-                                // re-sorted after this loop.
+                                // newly added value is never compared again. The list is sorted
+                                // after this loop, so its last entry is the highest.
                                 for (int n = 1; n < numWaterLines; n++)
                                 {
                                     if (waterLineMeters[n] - waterLineMeters[n - 1] > maxStepZ)
                                         waterLineMeters.Add((waterLineMeters[n] + waterLineMeters[n - 1]) / 2);
                                 }
+                                waterLineMeters.Sort();
 
                                 // Fills the gap from the last entry up to MaxZ with equal steps.
                                 // Example: maxZ 20 gives maxStepZ 6.67; with a last entry of 2,
@@ -518,14 +519,14 @@ namespace GALDALOR.Commons.ImportExport
                                     if (freePts.Contains(csCurve.CurvePoints.Last()))
                                         freePts.Remove(csCurve.CurvePoints.Last());
 
-                                    CurvePoint dcStb = csCurve.FindDeckCorner().Last();  //stb point is last
+                                    CurvePoint dcStb = csCurve.FindDeckCorner().LastOrDefault();  //stb point is last
                                     CurvePoint dcPrt = freePts.LastOrDefault();
 
                                     // The deck edge must be near the section top and clearly
                                     // inboard of the starboard corner. A run of such sections
                                     // becomes one deck line, and the run ends at the first section
                                     // that fails.
-                                    if (dcPrt != null && dcPrt.Z >= csCurve.CurvePoints.Last().Z * 0.95 && dcPrt.Y < dcStb.Y * 0.9)  //dcPrt.Z >= csCurve.CurvePoints.Last().Z * 0.95 - to allow small interset dirt on deck
+                                    if (dcPrt != null && dcStb != null && dcPrt.Z >= csCurve.CurvePoints.Last().Z * 0.95 && dcPrt.Y < dcStb.Y * 0.9)  //dcPrt.Z >= csCurve.CurvePoints.Last().Z * 0.95 - to allow small interset dirt on deck
                                     {
                                         deckCs.Add(new CurvePoint(freePts.Last()) { AngleOutCode = EnumAngleCode.Angle90, AngleInCode = EnumAngleCode.Angle90 });
                                     }
@@ -723,11 +724,11 @@ namespace GALDALOR.Commons.ImportExport
                 {
                     int indexCS = csCurves.IndexOf(knucklePt.Curve);
                     // The start index is clamped so the window never begins before the first
-                    // section. With numAft = numFwd = 1, the window covers the previous section
-                    // and this one.
+                    // section. With numAft = numFwd = 1, the window covers the previous section,
+                    // this one and the next.
                     if (indexCS < numAft)
                         indexCS = numAft;
-                    for (int i = indexCS - numAft; i < indexCS + numFwd; i++)
+                    for (int i = indexCS - numAft; i <= indexCS + numFwd && i < csCurves.Count; i++)
                     {
                         List<CurvePoint> pts = csCurves[i].FindKnucklePoints(knucklePt.Z - toleranceZ, knucklePt.Z + toleranceZ);
                         if (pts.Count > 0)
