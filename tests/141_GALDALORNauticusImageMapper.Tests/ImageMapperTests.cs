@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using System.Windows;
 using GALDALOR.Nauticus.ImageMapper;
 using Xunit;
@@ -92,6 +93,47 @@ namespace GALDALOR.Nauticus.ImageMapper.Tests
 
             Assert.Equal("main deck.png", bitmap.FileName);
             Assert.Equal("main deck", bitmap.Name);
+        }
+
+        private static void Save(BitmapCollectionShort collection, string xmlFile)
+        {
+            using (var stream = new FileStream(xmlFile, FileMode.Create))
+            {
+                typeof(BitmapCollectionShort).GetMethod("Save", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(collection, new object[] { stream });
+            }
+        }
+
+        [Fact]
+        public void SavingKeepsTheImageFilesOfTheCollection()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            try
+            {
+                // an image never selected, so not in memory, renamed before the save
+                File.WriteAllBytes(Path.Combine(folder, "deck.png"), new byte[] { 1, 2, 3 });
+                var collection = new BitmapCollectionShort();
+                MappedBitmapShort renamed = NewBitmap("deck.png");
+                collection.Add(renamed);
+                collection.Rename(renamed, "main deck", folder);
+                Save(collection, Path.Combine(folder, "bitmaps.xml"));
+                Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(folder, "main deck.png")));
+
+                // an image that cannot be copied in does not stop the others or the index
+                var second = new BitmapCollectionShort();
+                second.Add(NewBitmap(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "gone.png")));
+                MappedBitmapShort loaded = NewBitmap("hold.png");
+                loaded.ImageStream = new MemoryStream(new byte[] { 4, 5 });
+                loaded.IsImageChanged = true;
+                second.Add(loaded);
+                Assert.ThrowsAny<System.Exception>(() => Save(second, Path.Combine(folder, "second.xml")));
+                Assert.Equal(new byte[] { 4, 5 }, File.ReadAllBytes(Path.Combine(folder, "hold.png")));
+                Assert.Contains("hold.png", File.ReadAllText(Path.Combine(folder, "second.xml")));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
         }
 
         [Fact]
