@@ -60,9 +60,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
 
             set
             {
-                // The channel name written here differs from "Geometry" used at registration, so
-                // this unregister call may not match that registration.
-                DataFlowService.Service?.UnRegister(_lengthParameter, "Geoemtry");
+                DataFlowService.Service?.UnRegister(_lengthParameter, "Geometry");
                 var _LengthParameter = value as LengthParameter;
                 // A value that is not a length parameter leaves the old parameter in place.
                 // Otherwise a new parameter with the same expression replaces it.
