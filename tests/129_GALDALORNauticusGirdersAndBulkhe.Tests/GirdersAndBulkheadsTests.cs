@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Helpers;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Model;
@@ -8,7 +9,9 @@ using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Storage;
 using GALDALOR.Commons.Plugin.Storage.Interfaces;
 using GALDALOR.Nauticus.FrameTable.Plugin;
+using GALDALOR.Nauticus.FrameTable.Plugin.Model;
 using GALDALOR.Nauticus.FrameTable.Plugin.Utils;
+using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model.Interfaces;
 using GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.GirderPositions;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using Xunit;
@@ -115,6 +118,59 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Tests
 
             // No more positions than asked for.
             Assert.Equal(2, new PositionTableGenerator(new FrameTableProvider()).Generate("#0", "#20", 1, true, false, 2).Count);
+        }
+
+        [Fact]
+        public void SavingBulkheadsToShipData_WritesTheDistanceToEachWebFrame_AndNoneWhereASideHasNoWebFrame()
+        {
+            // A bulkhead at frame 9 (1.3 m), web frames at frames 6 and 7 aft of it (-0.8 m and -0.1 m,
+            // aft of AP) and a single one forward at frame 10 (2.0 m).
+            var positions = new Positions(
+                new Model.GirderPosition("Web6", "#6", hasWebframe: true),
+                new Model.GirderPosition("Web7", "#7", hasWebframe: true),
+                new Model.GirderPosition("Trv9", "#9", hasBulkhead: true),
+                new Model.GirderPosition("Web10", "#10", hasWebframe: true));
+            var shipData = new ShipDataDS();
+
+            GirderPositionsDataLoader.LoadDataBackToCsis(positions, shipData);
+
+            var row = shipData.CTransBulkPositions.Single();
+            Assert.Equal(1400, row.mDistToWeb1Aft, 6);
+            Assert.Equal(2100, row.mDistToWeb2Aft, 6);
+            Assert.Equal(700, row.mDistToWeb1Fwd, 6);
+            Assert.True(row.IsmDistToWeb2FwdNull());
+        }
+
+        [Fact]
+        public void AddingTheOtherSideOfAGirderAtTheXOfTheOnlyInterval_KeepsBothSides()
+        {
+            // The aft side of a girder at x = 10 m, then its forward side at the same x.
+            var line = new Model.GridLineY();
+            var aft = line.AddXPositionSorted("10m", "3m", FwdAndAftDirections.Aft);
+            var fwd = line.AddXPositionSorted("10m", "4m", FwdAndAftDirections.Fwd);
+
+            Assert.Equal(new[] { aft, fwd }, line.ValuesAtX);
+        }
+
+        /// <summary>
+        /// The positions alone: the item's own list redraws its sketch on every change, which asks WPF.
+        /// </summary>
+        private class Positions : IGirderPositions
+        {
+            public Positions(params Model.GirderPosition[] positions)
+            {
+                LocationList = new RelationalList<Model.GirderPosition>(new Model.GirderPositions(), "Locations", false);
+                LocationList.AddRange(positions);
+            }
+
+            public RelationalList<Model.GirderPosition> LocationList { get; }
+            public IFrameTableModel FrameTable { get; set; }
+            public bool ImportedFromShipData { get; set; }
+            public event EventHandler PositionChanged { add { } remove { } }
+            public double GetValue(IGirderPosition girderPosition) => throw new NotSupportedException();
+            public double GetValue(string position) => throw new NotSupportedException();
+            public void NotifyPositionChanged(Model.GirderPosition girderPosition) { }
+            public void SetLocations(System.Collections.Generic.IList<Model.GirderPosition> girderPositions) => throw new NotSupportedException();
         }
     }
 }
