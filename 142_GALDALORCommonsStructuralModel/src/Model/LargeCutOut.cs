@@ -86,7 +86,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
         {
             using (new InitializationScope(GetUndoRedoService(), GetDataFlowService(), GetJournalService(), GeometryAsyncService.Service, null))
             {
-                cutout.CopyTo(this, null);
+                cutout.CopyTo(this, transInfo);
             }
         }
 
