@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Storage;
 using GALDALOR.Commons.Plugin.Storage.Interfaces;
+using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.Scantlings.Plugin.ViewModel;
 using Xunit;
@@ -108,6 +111,32 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Tests
             Select(first, Pillar("HP 220x10", 1));
             page.SelectionChanged(new SelectionChanged());
             Assert.Equal(string.Empty, page.SelectedProfile);
+        }
+
+        /// <summary>
+        /// A web direction typed on the pillar page as the page shows it, with decimal points, is read as such also on a
+        /// machine whose culture writes a decimal comma.
+        /// </summary>
+        [Fact]
+        public void PillarWebDirectionWithDecimalPointsIsReadUnderACommaCulture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            double x, y, z;
+            bool read;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                read = WebDirectionUtilities.GetPillarWebDirectionFromString("0.5, 1, 0.25", out x, out y, out z);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            Assert.True(read);
+            Assert.Equal(0.5, x, 9);
+            Assert.Equal(1.0, y, 9);
+            Assert.Equal(0.25, z, 9);
         }
 
         private static Pillar Pillar(string profileName, int profileType)
