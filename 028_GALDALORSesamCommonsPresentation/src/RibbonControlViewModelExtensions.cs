@@ -162,14 +162,14 @@ namespace GALDALOR.Sesam.Commons.PresentationCore.Actipro
 
     private static System.Windows.Controls.Control CreateControl(ComboBoxViewModel viewModel, RibbonBehavior ribbonBehavior)
     {
-      // DataContext is the view model's DataContext, not the view model itself, so the bindings on
-      // this control resolve against that object.
+      // DataContext is the view model's DataContext, not the view model itself, so the Id binding
+      // names the view model as its source.
       var control = new ActiproSoftware.Windows.Controls.Ribbon.Controls.ComboBox { DataContext = viewModel.DataContext, MinWidth = viewModel.MinWidth, ItemTemplate = viewModel.ItemTemplate };
       // Screen tips are copied once rather than bound, so later changes on the view model are not
       // shown.
       control.ScreenTipHeader = viewModel.ScreenTipHeader;
       control.ScreenTipDescription = viewModel.ScreenTipDescription;
-      control.SetBinding(ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives.ControlBase.IdProperty, new System.Windows.Data.Binding(nameof(viewModel.Id)));
+      control.SetBinding(ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives.ControlBase.IdProperty, new System.Windows.Data.Binding(nameof(viewModel.Id)) { Source = viewModel });
 
       // ComboBoxBehavior uses these attached values to wire up items and selection, so they are
       // set on the control before it is returned.
