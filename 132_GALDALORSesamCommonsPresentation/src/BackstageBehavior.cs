@@ -82,11 +82,11 @@ namespace GALDALOR.Sesam.Commons.PresentationCore.Actipro
                 // control goes.
                 controlViewModel.OnRemoving(root);
 
-                // Entries are found by the model's Label; if no item matches, only the OnRemoving
+                // Entries are found by their DataContext; if no item matches, only the OnRemoving
                 // call takes effect.
-                int index = AssociatedObject.Items.IndexOf(controlViewModel.Label);
-                if (index != -1)
-                    AssociatedObject.Items.RemoveAt(index);
+                var control = AssociatedObject.Items.OfType<FrameworkElement>().FirstOrDefault(x => x.DataContext == controlViewModel);
+                if (control != null)
+                    AssociatedObject.Items.Remove(control);
             }
         }
     }
