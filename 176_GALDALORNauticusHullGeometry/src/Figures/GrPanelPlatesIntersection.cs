@@ -920,12 +920,12 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 				try
 				{
 					var startConcept = trvSpan.Start_StiffenerConnection;
-					if (startConcept != null && !_existingStiffenerConnectionConcepts.Contains(startConcept))
+					if (startConcept != null && !startConcept.IsTerminated && !_existingStiffenerConnectionConcepts.Contains(startConcept))
 					{
-						// The continue skips to the next span. When the start concept is
-						// terminated or is not a connection, the end concept of that same span is
-						// not looked at in this pass.
-						if (startConcept.IsTerminated || !IsSpanKillerAConnection(stiffener.Stiffener, trvSpan.StartConnectedObject))
+						// The continue skips to the next span. When the start concept is not a
+						// connection, the end concept of that same span is not looked at in this
+						// pass.
+						if (!IsSpanKillerAConnection(stiffener.Stiffener, trvSpan.StartConnectedObject))
 						{
 							continue;
 						}
