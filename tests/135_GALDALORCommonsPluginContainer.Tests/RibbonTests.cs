@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using System.Xml.Linq;
 using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.Plugin.Container.Helpers;
+using GALDALOR.Commons.Plugin.Container.ViewModels;
 using GALDALOR.Commons.Plugin.Interfaces;
 using GALDALOR.Commons.Plugin.Messages;
 using GALDALOR.Commons.Plugin.Service;
@@ -105,6 +106,38 @@ namespace GALDALOR.Commons.Plugin.Container.Tests
                 Assert.True(await ScriptCommandHelper.RunScript(File.ReadAllText(script), scripting, fixture.Container.Resolve<IUndoRedoService>(), fixture.Container.Resolve<IJournalService>(), true));
                 Assert.Equal(6, Convert.ToInt32(scripting.Execute("importedSpan")));
                 Assert.Contains(WorkspaceChangeAction.ModelTransformed, changes);
+            }
+            finally
+            {
+                workspaces.Close();
+                storage.ClientRoot = clientRoot;
+                if (Directory.Exists(root)) Directory.Delete(root, true);
+            }
+        }
+
+        /// <summary>
+        /// The script editor (a view model without WPF types) renames the script just created in it: the new
+        /// attachment takes the name and a file of that name in its folder.
+        /// </summary>
+        [Fact]
+        public void ScriptEditor_RenamesTheScriptJustCreated()
+        {
+            var root = Path.Combine(Path.GetTempPath(), "scripteditor-" + Guid.NewGuid().ToString("N"));
+            var storage = (PluginStorageService)fixture.Container.Resolve<IPluginStorageService>();
+            var workspaces = fixture.Container.Resolve<IWorkspaceService>();
+            string clientRoot = storage.ClientRoot;
+            try
+            {
+                storage.ClientRoot = root;
+                workspaces.Create("Hull", "V1");
+                var editor = new ScriptEditorViewModel();
+                editor.LoadAttachments();
+                var script = editor.NewAttachment("Draft");
+
+                editor.ChangedItemName = "Ballast";
+
+                Assert.Equal("Ballast", script.Name);
+                Assert.Equal(Path.Combine("UserScripts", "Ballast.js"), script.FileName);
             }
             finally
             {
