@@ -16,7 +16,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Utils.ProfilePicture
             // A missing distance maps to 0 px, but a missing adapter gives null.
             if (values[0] == null)
             {
-                return 0;
+                return 0d;
             }
 
             var girderProfileParameters = values[1] as IProfilePictureUnitAdapter;
