@@ -8,7 +8,7 @@ using Xunit;
 
 namespace GALDALORSesamConverters.Tests
 {
-    public class BdfModelMendTests
+    public class BdfModelTests
     {
         private static NastranObjectModel ReadBdf(string[] lines, RecordingLogger logger)
         {

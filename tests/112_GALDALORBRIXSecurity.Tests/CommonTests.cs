@@ -4,7 +4,7 @@ using Xunit;
 
 namespace _112_GALDALORBRIXSecurity.Tests
 {
-    public class CommonMendTests
+    public class CommonTests
     {
         [Fact]
         public void PasswordWithoutTheRequiredNonAlphanumericCharacterIsRefused()

@@ -20,7 +20,7 @@ using Sns = GALDALOR.Sesam.Converters.SNS.NastranToSesam;
 namespace GALDALORSesamConverters.Tests
 {
     /// <summary>Nastran to Sesam conversion steps, run on the plate model with extra cards.</summary>
-    public class NastranToSesamMendTests
+    public class NastranToSesamTests
     {
         private static NastranObjectModel ReadPlateWith(params string[] cards)
         {
