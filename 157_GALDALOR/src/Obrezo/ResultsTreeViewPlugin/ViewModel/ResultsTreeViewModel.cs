@@ -401,11 +401,11 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.ViewModel
 		{
 			if (!_nodeSaved)
 			{
-				if (ResultsTree.SelectedNode == null)
+				if (ResultsTree?.SelectedNode == null)
 				{
 					// With nothing selected, the first top-level node's command is saved; an empty
 					// tree leaves nothing to call it on.
-					_openCommand = ResultsTree.TreeNodes.FirstOrDefault().OpenCommand;
+					_openCommand = ResultsTree?.TreeNodes?.FirstOrDefault()?.OpenCommand;
 				}
 				else
 				{
