@@ -396,7 +396,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Commands
 
         private bool CanAddSpecialOperationCurve()
         {
-            return CanEditShipData() && HasFrameTable() && HasLongitudinalStrength();
+            return CanEditShipData() && HasFrameTable() && HasLongitudinalStrength() && Workspace.Children.OfType<CompAndLoads>().Any();
         }
 
         private void AddSpecialOperationCurve()
@@ -599,7 +599,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Commands
 
         private bool CanAddFatigueCurve()
         {
-            return CanEditShipData() && HasFrameTable() && HasLongitudinalStrength();
+            return CanEditShipData() && HasFrameTable() && HasLongitudinalStrength() && Workspace.Children.OfType<CompAndLoads>().Any();
         }
 
         private void AddFatigueCurve()
@@ -638,12 +638,20 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Commands
                         curveData = curveCmd.CreateFatigueWaveBMCurve(vm.Ship, vm.Description, vm.BaseCurve);
                     }
                     else
+                    {
+                        if (undoRedoService != null)
+                            undoRedoService.CancelUndoTransaction();
                         return;
+                    }
 
-                    // Returning here and at the else branch above skips both EndUndoTransaction
-                    // and CancelUndoTransaction, so the open transaction is left as it is.
+                    // Returning here and at the else branch above cancels the open transaction
+                    // first.
                     if (curveData == null)
+                    {
+                        if (undoRedoService != null)
+                            undoRedoService.CancelUndoTransaction();
                         return;
+                    }
 
                     // The view-model curve gets a fresh OID and copies its kind fields from the
                     // created data row. MAllowUserCurve is set from mAllowRuleCurve.
