@@ -98,6 +98,8 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils.Curve
 
         public void Reset()
         {
+            DataTable curvesBackup = null;
+            DataTable valuesBackup = null;
             try
             {
                 if (_workspaceService.CurrentWorkspace is PluginWorkspace)
@@ -134,6 +136,8 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils.Curve
                     // The live tables are emptied inside BeginInit/EndInit and refilled from the
                     // copy by the merges below.
                     _shipData.CsisShipData.DataSet.BeginInit();
+                    curvesBackup = _shipData.CsisShipData.DataSet.CMomentAndShearForceCurvesTable.Copy();
+                    valuesBackup = _shipData.CsisShipData.DataSet.CCurveValuesTable.Copy();
                     _shipData.CsisShipData.DataSet.CCurveValuesTable.Clear();
                     _shipData.CsisShipData.DataSet.CMomentAndShearForceCurvesTable.Clear();
 
@@ -187,6 +191,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils.Curve
                     new MomentAndShearForceLoader().LoadData(_curveViewModel.MomCurves, _shipData.CsisShipData.DataSet);
                     AddCurveFoundation(_shipData.CsisShipData.DataSet);
                     _shipData.CsisShipData.DataSet.EndInit();
+                    curvesBackup = null;
                     Mouse.OverrideCursor = null;
                 }
 
@@ -195,6 +200,17 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils.Curve
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                if (curvesBackup != null)
+                {
+                    var dataSet = _shipData.CsisShipData.DataSet;
+                    dataSet.CCurveValuesTable.Clear();
+                    dataSet.CMomentAndShearForceCurvesTable.Clear();
+                    dataSet.CMomentAndShearForceCurvesTable.Merge(curvesBackup);
+                    dataSet.CCurveValuesTable.Merge(valuesBackup);
+                    new MomentAndShearForceLoader().LoadData(_curveViewModel.MomCurves, dataSet);
+                    dataSet.EndInit();
+                }
+                MessageBox.Show(e.Message, "Reset curves", MessageBoxButton.OK, MessageBoxImage.Error);
             }
             finally
             {
@@ -249,6 +265,8 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils.Curve
                 return;
 
             CommonCommand_HullGirderLoads cmd = GetCurveCmd(ship);
+            if (cmd == null)
+                return;
             ship.ShipData.DataSet.BeginInit();
             Mouse.OverrideCursor = Cursors.Wait;
 
