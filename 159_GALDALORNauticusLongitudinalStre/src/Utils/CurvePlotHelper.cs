@@ -105,6 +105,13 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils
                             _curveViewModel.RLineSeries2 = null;
                         }
                     }
+                    else
+                    {
+                        _curveViewModel.RLineSeries = new LineSeries
+                        { Description = "RuleCurve has no curve points" };
+
+                        _curveViewModel.RLineSeries2 = null;
+                    }
                 }
                 else
                 {
