@@ -1,6 +1,7 @@
 using System;
 using GALDALOR.NMCP.Common.Core;
 using GALDALOR.NMCP.Common.MVVM;
+using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.ControllablePitchMechanism.Model.Solver;
 
 namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
@@ -72,8 +73,14 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                     }
                 }
             }
-            catch (Exception)
-            {}
+            catch (Exception e)
+            {
+                // The failure is reported with the errors, so the partial output is not taken for
+                // a finished result.
+                DataModel.ErrorCollection.Add(" - " + e.Message);
+                FlowDocumentReport.WriteText(output.ErrorWarningDoc, " - " + e.Message);
+                output.ShowError = true;
+            }
             return output;
         }
     }
