@@ -1,3 +1,4 @@
+using System;
 using GALDALOR.NMCP.ControllablePitchMechanism.Model.Solver;
 
 namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
@@ -17,30 +18,30 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             DataModel.CalculationErrorCollection.Clear();
             DataModel.ErrorCollection.Clear();
             try { new Servo(_datamodel, _output).Execute(); }
-            catch { }
+            catch (Exception e) { DataModel.CalculationErrorCollection.Add(" - " + e.Message); }
             try { new BladeLoads(_datamodel, _output).Execute(); }
-            catch { }
+            catch (Exception e) { DataModel.CalculationErrorCollection.Add(" - " + e.Message); }
             try { new FrictionTorque(_datamodel, _output).Execute(); }
-            catch { }
+            catch (Exception e) { DataModel.CalculationErrorCollection.Add(" - " + e.Message); }
             try { new BladeBoltsShearPin(_datamodel, _output).Execute(); }
-            catch { }
+            catch (Exception e) { DataModel.CalculationErrorCollection.Add(" - " + e.Message); }
             try { new PropellerHubBladeBearing(_datamodel, _output).Execute(); }
-            catch { }
+            catch (Exception e) { DataModel.CalculationErrorCollection.Add(" - " + e.Message); }
             try { new CrankPin(_datamodel, _output).Execute(); }
-            catch { }
+            catch (Exception e) { DataModel.CalculationErrorCollection.Add(" - " + e.Message); }
             try { new GuideBlock(_datamodel, _output).Execute(); }
-            catch { }
+            catch (Exception e) { DataModel.CalculationErrorCollection.Add(" - " + e.Message); }
             try { new RetainingWall(_datamodel, _output).Execute(); }
-            catch { }
+            catch (Exception e) { DataModel.CalculationErrorCollection.Add(" - " + e.Message); }
             try
             {
                 var rod = new PushPullRod(_datamodel, _output);
                 if (_datamodel.IsPushPullRodRelevant)
                     rod.Execute();
             }
-            catch { }
+            catch (Exception e) { DataModel.CalculationErrorCollection.Add(" - " + e.Message); }
             try { new ServoCapInclBolts(_datamodel, _output).Execute(); }
-            catch { }
+            catch (Exception e) { DataModel.CalculationErrorCollection.Add(" - " + e.Message); }
 
             if (_datamodel.HasAppliedEstFex)
             {
