@@ -98,13 +98,13 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                     // The fatigue model works in millimetres, so the thickness is converted before
                     // it is copied over.
                     FatigueModelRw.T = _effectiveRootThickness.ConvertTo(Length.Millimeter);
-                    if (!ObjectXMLSerializerHelper.IsSerializing && _effectiveRootThickness.Amount > 0 && Hcrp.Amount > 0)
+                    if (!ObjectXMLSerializerHelper.IsSerializing && _effectiveRootThickness.Amount > 0 && Hrw.Amount > 0)
                     {
                         // Beta is 0.6 + 0.6·T/H, taken as at least 1. It is recomputed only while
                         // neither value is zero and no XML load is running, so a loaded Beta is
                         // kept. Example: H = 20 mm and T = 50 mm give 0.6 + 1.5 = 2.1. Any H ≥
                         // 1.5·T gives 1.
-                        FatigueModelRw.Beta = Math.Max(0.6 + 0.6 / (Hcrp.ConvertTo(Length.Millimeter) / _effectiveRootThickness.ConvertTo(Length.Millimeter)), 1);
+                        FatigueModelRw.Beta = Math.Max(0.6 + 0.6 / (Hrw.ConvertTo(Length.Millimeter) / _effectiveRootThickness.ConvertTo(Length.Millimeter)), 1);
                         OnPropertyChanged(() => FatigueModelRw.Beta);
                     }
                 }
