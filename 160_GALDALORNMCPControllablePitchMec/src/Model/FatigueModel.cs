@@ -271,6 +271,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 fatigueValueForPushPullRod = value;
                 OnPropertyChanged(() => FatigueValueForPushPullRod);
                 OnPropertyChanged(() => ShowFatigueValueForPushPullRod);
+                OnPropertyChanged(() => ShowUserDefaultCheckBoxForPushPullRod);
             }
         }
 
@@ -700,8 +701,8 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         }
 
         /// <summary>
-        /// Only SigmaFatE7, NHC and NhcIce are checked here; any other name gives an empty string,
-        /// meaning no error.
+        /// Only SigmaFatE7, Frough, Ksize, Kload, NHC and NhcIce are checked here; any other name
+        /// gives an empty string, meaning no error.
         /// </summary>
         protected override string Validate(string propertyName)
         {
@@ -737,6 +738,30 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                         {
                             return "σE7 = " + SigmaFatE7.ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F3") + "[N/mm^2], it is out of range [0.2*SigmaU, 0.6*SigmaU]";
                         }
+                    }
+
+                    break;
+
+                case "Frough":
+                    if (Frough < 0 || Frough > 0.5)
+                    {
+                        return "Frough = " + Frough.ToString("F3") + "[-], it is out of range [0, 0.5]";
+                    }
+
+                    break;
+
+                case "Ksize":
+                    if (Ksize < 0.5 || Ksize > 1)
+                    {
+                        return "Ksize = " + Ksize.ToString("F3") + "[-], it is out of range [0.5, 1]";
+                    }
+
+                    break;
+
+                case "Kload":
+                    if (Kload < 0.5 || Kload > 1)
+                    {
+                        return "Kload = " + Kload.ToString("F3") + "[-], it is out of range [0.5, 1]";
                     }
 
                     break;
