@@ -142,6 +142,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             _fatigueModel.NotifyPropertyChanged(() => _fatigueModel.Aload);
             _fatigueModel.Asize = Asize;
             _fatigueModel.NotifyPropertyChanged(() => _fatigueModel.Asize);
+            Kmean = ControllablePitchMechanismUtilities.CalculateKmean(SigmaMean, SigmaU, _isOutsideSealing);
             _fatigueModel.Kmean = Kmean;
             _fatigueModel.NotifyPropertyChanged(() => _fatigueModel.Kmean);
             _fatigueModel.Kvar = Kvar;
