@@ -344,7 +344,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         {
             // Compliance term made of one term per part; each ratio must be below 1, and a ratio
             // of 1 divides by zero.
-            OutPut.K = 1 / Ecross * ((1 + Math.Pow((DiPpConn / DppConn), 2)) / (1 - Math.Pow((DiPpConn / DppConn), 2)) + NuCross) + 1 / Epp * ((1 + Math.Pow((DppConn / Dcross), 2)) / (1 - Math.Pow((DppConn / Dcross), 2)) + NuPp);
+            OutPut.K = 1 / Epp * ((1 + Math.Pow((DiPpConn / DppConn), 2)) / (1 - Math.Pow((DiPpConn / DppConn), 2)) + NuPp) + 1 / Ecross * ((1 + Math.Pow((DppConn / Dcross), 2)) / (1 - Math.Pow((DppConn / Dcross), 2)) + NuCross);
         }
 
         /// <summary>
@@ -410,9 +410,12 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             {
                 fatigueModelPushPull.ComponentType = ComponentTypeEnum.PushPullRodWeld;
                 fatigueModelPushPull.WeldType = WeldType;
+                fatigueModelPushPull.SigmaLocAmp = 0;
+                fatigueModelPushPull.SigmaNomAmp = 0;
+                fatigueModelPushPull.IsUseStressFromFem = false;
 
-                // Welds are evaluated with a zero mean stress for both load cases; the FEM fields
-                // set by the notch block remain on the model.
+                // Welds are evaluated with a zero mean stress for both load cases and without FEM
+                // stresses.
                 fatigueModelPushPull.SigmaMean = 0;
                 OutPut.SigmaNppWeldPitchAll = fatigueStrength.CalculateFatigue(Npitch, fatigueModelPushPull.UseDefaultValue);
 
@@ -524,8 +527,8 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
         {
             OutPut.SigmaPpThrOutIce = 1000 * OutPut.FmaxPpIce / (Math.PI / 4.0 * (Math.Pow(DoPpThr, 2.0) - Math.Pow(DppThr, 2.0)));
             OutPut.SigmaPpThrInnerIce = 1000 * OutPut.FmaxPpIce / (Math.PI / 4.0 * (Math.Pow(DppThr, 2.0) - Math.Pow(DiPpThr, 2.0)));
-            // The divisor here is pi*D^2 without the 1/4 factor used in SigmaPpThr.
-            OutPut.SigmaPpThrIce = 1000 * OutPut.FmaxPpIce / (Math.PI * Math.Pow(DppThr, 2.0));
+            // The divisor uses the same pi/4*D^2 area as SigmaPpThr.
+            OutPut.SigmaPpThrIce = 1000 * OutPut.FmaxPpIce / (Math.PI / 4.0 * Math.Pow(DppThr, 2.0));
         }
 
         /// <summary>
@@ -556,8 +559,9 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 throw new NmcpException("The push pull rod material type is not supported in fatigue calcualtion!");
             }
             CumulativeFatigue cumulativeFatigueIce;
-            // Beta is overwritten to 1 on the shared model, so a user-entered Beta is lost after
-            // this pass.
+            // Beta is set to 1 on the shared model for this pass; the previous Beta is restored
+            // afterwards.
+            var userBeta = fatigueModelPushPull.Beta;
             fatigueModelPushPull.Beta = 1;
             fatigueModelPushPull.I = Model.I;
             fatigueModelPushPull.Nice = Model.Nice;
@@ -587,14 +591,18 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             {
                 fatigueModelPushPull.ComponentType = ComponentTypeEnum.PushPullRodWeld;
 
-                // The weld keeps the SigmaMean and FEM settings left by the notch block when both
-                // are relevant.
+                // The weld uses a zero mean stress and no FEM stresses.
                 fatigueModelPushPull.SigmaAMax = OutPut.SigmaAPpWeldIce;
+                fatigueModelPushPull.SigmaMean = 0;
+                fatigueModelPushPull.SigmaLocAmp = 0;
+                fatigueModelPushPull.SigmaNomAmp = 0;
+                fatigueModelPushPull.IsUseStressFromFem = false;
                 fatigueModelPushPull.IsOutOfFatigueLimitPpWeld = false;
 
                 cumulativeFatigueIce = new CumulativeFatigue(fatigueModelPushPull, OutPut);
                 OutPut.MDRtotPpWeld = cumulativeFatigueIce.CalculateCumulativeFatigueIce(fatigueModelPushPull.UseDefaultValue);
             }
+            fatigueModelPushPull.Beta = userBeta;
         }
 
         #endregion
