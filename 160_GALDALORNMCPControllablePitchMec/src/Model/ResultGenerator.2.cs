@@ -1056,9 +1056,8 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                             new Paragraph(new Run("All. Cycles")),
                             new Paragraph(new Run("Part Damage"))
                         });
-                    // The loop bound is inclusive. FatigueModelCrPin.BlockDamageRatioList must
-                    // hold at least FatigueModelBlc.I + 1 entries.
-                    for (var i = 0; i <= model.FatigueModelBlc.I; i++)
+                    // The loop covers every entry in FatigueModelCrPin.BlockDamageRatioList.
+                    for (var i = 0; i < model.FatigueModelCrPin.BlockDamageRatioList.Count; i++)
                     {
                         FlowDocumentReport.AddTableRow(table2, new[]
                         {
@@ -1414,9 +1413,8 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                             new Paragraph(new Run("All. Cycles")),
                             new Paragraph(new Run("Part Damage"))
                         });
-                    // The loop bound is inclusive. FatigueModelRw.BlockDamageRatioList must hold
-                    // at least FatigueModelBlc.I + 1 entries.
-                    for (var i = 0; i <= model.FatigueModelBlc.I; i++)
+                    // The loop covers every entry in FatigueModelRw.BlockDamageRatioList.
+                    for (var i = 0; i < model.FatigueModelRw.BlockDamageRatioList.Count; i++)
                     {
                         FlowDocumentReport.AddTableRow(table2, new[]
                         {
@@ -1749,9 +1747,8 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                                     new Paragraph(new Run("All. Cycles")),
                                     new Paragraph(new Run("Part Damage"))
                                 });
-                            // The loop bound is inclusive. PpNotchBlockDamageRatioList must hold
-                            // at least FatigueModelBlc.I + 1 entries.
-                            for (var i = 0; i <= model.FatigueModelBlc.I; i++)
+                            // The loop covers every entry in PpNotchBlockDamageRatioList.
+                            for (var i = 0; i < model.FatigueModelPushPullRod.PpNotchBlockDamageRatioList.Count; i++)
                             {
                                 FlowDocumentReport.AddTableRow(table3, new[]
                                 {
@@ -1829,9 +1826,8 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                                     new Paragraph(new Run("All. Cycles")),
                                     new Paragraph(new Run("Part Damage"))
                                 });
-                            // The loop bound is inclusive. PpWeldBlockDamageRatioList must hold at
-                            // least FatigueModelBlc.I + 1 entries.
-                            for (var i = 0; i <= model.FatigueModelBlc.I; i++)
+                            // The loop covers every entry in PpWeldBlockDamageRatioList.
+                            for (var i = 0; i < model.FatigueModelPushPullRod.PpWeldBlockDamageRatioList.Count; i++)
                             {
                                 FlowDocumentReport.AddTableRow(table3, new[]
                                 {
