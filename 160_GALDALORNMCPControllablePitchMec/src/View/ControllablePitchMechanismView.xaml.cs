@@ -264,6 +264,8 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.View
         #region Check if the Combinator is selected at All Modes Enter Pressure
         private void Combinator_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
+            if (Vm == null) return;
+
             // No message while _enterTool is true, so only a check made by the user, not one made
             // while the tool sets values, shows the note.
             if (Vm.Model._enterTool == false)
