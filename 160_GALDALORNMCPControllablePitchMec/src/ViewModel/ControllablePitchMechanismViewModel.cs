@@ -236,15 +236,16 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.ViewModel
         private DataModel ClonedDataModel()
         {
             var betaMaxDefaultOrg = Model.BetaMaxDefault;
+            var betaMaxDefaultWasNaN = double.IsNaN(betaMaxDefaultOrg.Amount);
 
-            if (double.IsNaN(betaMaxDefaultOrg.Amount))
+            if (betaMaxDefaultWasNaN)
             {
                 Model.BetaMaxDefault.Amount = 0;
             }
 
             var newmodel = ObjectXMLSerializer<DataModel>.Clone(Model);
 
-            if (double.IsNaN(betaMaxDefaultOrg.Amount))
+            if (betaMaxDefaultWasNaN)
             {
                 Model.BetaMaxDefault.Amount = double.NaN;
             }
