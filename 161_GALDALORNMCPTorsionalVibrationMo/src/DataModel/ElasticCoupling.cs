@@ -138,7 +138,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
             }
 
             // The inertia is already recorded in ScriptElements before this check. If the check
-            // throws, it stays in the pending list, but it is not added to the component.
+            // throws, it is taken out of the pending list and is not added to the component.
             var connectedInertiaList = TvcDataModelHelper.FindAllConnectedInertia(TvcDataModel.Current, inertia);
             foreach (var item in connectedInertiaList)
             {
@@ -150,6 +150,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                     // at all is allowed.
                     if (stiffness != null && !(stiffness is Coupling))
                     {
+                        TvcDataModelHelper.ScriptElements[this].Remove(inertia);
                         throw new NmcpException(string.Format("{0} can not be added to {1}", inertia.Name, ScriptableName));
                     }
                 }
