@@ -85,18 +85,17 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
 
             // All four orders are always written, including ones locked by the chosen order count.
             // Their pad width comes from the length of the Index text, not from the order value.
-            componentPart.Append(OrderOne.ToString().PadRight(Index.ToString().Length + 3));
-            componentPart.Append(OrderTwo.ToString().PadRight(Index.ToString().Length + 3));
-            componentPart.Append(OrderThree.ToString().PadRight(Index.ToString().Length + 3));
-            componentPart.Append(OrderFour.ToString().PadRight(Index.ToString().Length + 3));
+            componentPart.Append(OrderOne.ToString(Utility.UsCulture).PadRight(Index.ToString().Length + 3));
+            componentPart.Append(OrderTwo.ToString(Utility.UsCulture).PadRight(Index.ToString().Length + 3));
+            componentPart.Append(OrderThree.ToString(Utility.UsCulture).PadRight(Index.ToString().Length + 3));
+            componentPart.Append(OrderFour.ToString(Utility.UsCulture).PadRight(Index.ToString().Length + 3));
             componentPart.AppendLine();
             // Amplitudes are stored as fractions and written as percent, so 0.007 becomes 0.7. The
-            // value uses the default ToString with the current culture, and only the pad width is
-            // worked out from the F3 form.
-            componentPart.Append((TorqueAmplitudeOne * 100).ToString().PadRight((TorqueAmplitudeOne * 100).ToString("F3", Utility.UsCulture).Length + 3));
-            componentPart.Append((TorqueAmplitudeTwo * 100).ToString().PadRight((TorqueAmplitudeTwo * 100).ToString("F3", Utility.UsCulture).Length + 3));
-            componentPart.Append((TorqueAmplitudeThree * 100).ToString().PadRight((TorqueAmplitudeThree * 100).ToString("F3", Utility.UsCulture).Length + 3));
-            componentPart.Append((TorqueAmplitudeFour * 100).ToString().PadRight((TorqueAmplitudeFour * 100).ToString("F3", Utility.UsCulture).Length + 3));
+            // value and its pad width both use the F3 form with the US culture.
+            componentPart.Append((TorqueAmplitudeOne * 100).ToString("F3", Utility.UsCulture).PadRight((TorqueAmplitudeOne * 100).ToString("F3", Utility.UsCulture).Length + 3));
+            componentPart.Append((TorqueAmplitudeTwo * 100).ToString("F3", Utility.UsCulture).PadRight((TorqueAmplitudeTwo * 100).ToString("F3", Utility.UsCulture).Length + 3));
+            componentPart.Append((TorqueAmplitudeThree * 100).ToString("F3", Utility.UsCulture).PadRight((TorqueAmplitudeThree * 100).ToString("F3", Utility.UsCulture).Length + 3));
+            componentPart.Append((TorqueAmplitudeFour * 100).ToString("F3", Utility.UsCulture).PadRight((TorqueAmplitudeFour * 100).ToString("F3", Utility.UsCulture).Length + 3));
             componentPart.AppendLine();
             // The blank line closes the generator block in componentPart.
             componentPart.AppendLine();
