@@ -930,7 +930,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                 GALDALOR.NMCP.TorsionalVibration.Model.Result.ResultHelper.GetLstName(dampingText, out nameDictionary, out ok);
                 if (!ok)
                 {
-                    VibratoryTorque = string.Empty;
+                    damping = string.Empty;
                     throw new NmcpException("Invalid Curve Data");
                 }
                 else
