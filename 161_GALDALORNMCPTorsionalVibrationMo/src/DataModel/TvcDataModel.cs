@@ -1408,12 +1408,12 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                         FiringStatus = Utility.FiringStatus[0]
                     };
 
-                    if (operatingModeIndex < cyl.FiringStatusA.Count)
+                    if (operatingModeIndex >= 0 && operatingModeIndex < cyl.FiringStatusA.Count)
                     {
                         cyl.FiringStatusA[operatingModeIndex].ListCylinderFiringStatus.Add(cylFiringStatusA);
                     }
 
-                    if (operatingModeIndex < cyl.FiringStatusB.Count)
+                    if (operatingModeIndex >= 0 && operatingModeIndex < cyl.FiringStatusB.Count)
                     {
                         cyl.FiringStatusB[operatingModeIndex].ListCylinderFiringStatus.Add(cylFiringStatusB);
                     }
@@ -1498,12 +1498,12 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                     // Both positions are read before om.LoadCaseList.Remove(lc) further down.
                     // Reading them afterwards would give -1 for the load case.
                     int loadCaseIndex = om.LoadCaseList.IndexOf(lc);
-                    if (operatingModeIndex < cyl.FiringStatusA.Count && loadCaseIndex < cyl.FiringStatusA[operatingModeIndex].ListCylinderFiringStatus.Count)
+                    if (operatingModeIndex >= 0 && loadCaseIndex >= 0 && operatingModeIndex < cyl.FiringStatusA.Count && loadCaseIndex < cyl.FiringStatusA[operatingModeIndex].ListCylinderFiringStatus.Count)
                     {
                         cyl.FiringStatusA[operatingModeIndex].ListCylinderFiringStatus.RemoveAt(loadCaseIndex);
                     }
 
-                    if (operatingModeIndex < cyl.FiringStatusB.Count && loadCaseIndex < cyl.FiringStatusB[operatingModeIndex].ListCylinderFiringStatus.Count)
+                    if (operatingModeIndex >= 0 && loadCaseIndex >= 0 && operatingModeIndex < cyl.FiringStatusB.Count && loadCaseIndex < cyl.FiringStatusB[operatingModeIndex].ListCylinderFiringStatus.Count)
                     {
                         cyl.FiringStatusB[operatingModeIndex].ListCylinderFiringStatus.RemoveAt(loadCaseIndex);
                     }
