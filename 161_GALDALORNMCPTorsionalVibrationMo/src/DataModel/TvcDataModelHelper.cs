@@ -1202,8 +1202,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
         }
 
         /// <summary>
-        /// Only the first damper is examined. Any missing ring or casing, missing damper stiffness
-        /// or non-viscous type gives false without checking other dampers.
+        /// Every damper is examined. A damper with a missing ring or casing, missing damper
+        /// stiffness or non-viscous type is skipped.
         /// </summary>
         public static bool IsViscousDamperRing(ITvcModel model, Inertia inertia)
         {
@@ -1215,19 +1215,22 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                     Inertia casing = damper.Casing;
                     if (ring == null || casing == null)
                     {
-                        return false;
+                        continue;
                     }
                     var stiff = FindStiffnessBetweenInertias(model, ring.Oid, casing.Oid) as DamperStiffness;
                     if (stiff == null)
                     {
-                        return false;
+                        continue;
                     }
                     if (stiff.Type != DamperStiffnessType.Viscous)
                     {
-                        return false;
+                        continue;
                     }
 
-                    return inertia.Oid == ring.Oid;
+                    if (inertia.Oid == ring.Oid)
+                    {
+                        return true;
+                    }
                 }
             }
 
