@@ -561,9 +561,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
 
                 mipUnits[index] = mipPressure.ConvertTo(GALDALOR.Brix.Units.Pressure.Bar);
 
-                // "F4" without a culture uses the current culture, so on some locales the decimal
-                // separator may be a comma.
-                sb.Append(mipUnits[index].ToString("F4").PadRight(columPad));
+                // "F4" with the invariant culture keeps a '.' decimal separator on every locale.
+                sb.Append(mipUnits[index].ToString("F4", CultureInfo.InvariantCulture).PadRight(columPad));
             }
 
             sb.AppendLine();
@@ -578,7 +577,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                 sb.Append(crankAngle.ToString().PadRight(columPad));
                 for (var mipIndex = 0; mipIndex < numberOfMip; mipIndex++)
                 {
-                    sb.Append(textResultsToBeDisplayed[mipIndex][index].ToString("F4").PadRight(columPad));
+                    sb.Append(textResultsToBeDisplayed[mipIndex][index].ToString("F4", CultureInfo.InvariantCulture).PadRight(columPad));
                 }
                 sb.AppendLine();
                 crankAngle++;
@@ -589,7 +588,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                 sb.Append(crankAngle.ToString().PadRight(columPad));
                 for (var mipIndex = 0; mipIndex < numberOfMip; mipIndex++)
                 {
-                    sb.Append(textResultsToBeDisplayed[mipIndex][index].ToString("F4").PadRight(columPad));
+                    sb.Append(textResultsToBeDisplayed[mipIndex][index].ToString("F4", CultureInfo.InvariantCulture).PadRight(columPad));
                 }
                 sb.AppendLine();
                 crankAngle++;
