@@ -119,13 +119,13 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
         [EditorBrowsable(EditorBrowsableState.Never)]
         public override double RpmRatio
         {
-            // The ratio comes from the first listed inertia; an empty list throws on index 0, and
+            // The ratio comes from the first listed inertia; an empty list, and
             // an unresolved or non-inertia element falls back to 1.
             get
             {
-                Inertia inertia =
+                Inertia inertia = ListInertiaOid.Count > 0 ?
                     TvcDataModelHelper.FindElementByGuid(TvcDataModel.Current, ListInertiaOid[0])
-                    as Inertia;
+                    as Inertia : null;
 
                 if (inertia != null)
                 {
