@@ -27,7 +27,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 
             Ytitle = "Torque ratio ";
             Unit = "[-]";
-            TimeDomainResult domResult = load.TmResult;
+            TimeDomainResult domResult = load?.TmResult;
+            if (domResult == null) return;
 
             var shafts = context.SelectedGasTurbines.Values.ToList();
             // Key string must match both GetResultName and the key understood by the time domain
