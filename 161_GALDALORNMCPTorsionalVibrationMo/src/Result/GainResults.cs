@@ -178,8 +178,12 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             List<int> selectedMassNumber = context.SelectedMasses.Values.ToList();
             LoadCase currentLoadcase = GetCurrentLoadcase(context);
 
-            // This dereferences the load case without a null check, so a load case is required
-            // here.
+            if (currentLoadcase == null)
+            {
+                return null;
+            }
+
+            // A load case is present from here on.
             string pattern = GetCurrentLoadcase(context).LoadCaseIce.IceExcitationPattern; 
 
             if (selectedMassNumber.Count != 0)
