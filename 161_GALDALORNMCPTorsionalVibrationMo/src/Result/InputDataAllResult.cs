@@ -54,11 +54,10 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                         massIndex += element.Index + ",";
                     }
                 }
-                // Each found element adds its index plus a trailing comma, so the last character
-                // is dropped here. Example: masses 3 and 4 build "3,4," and print "3,4". If no oid
-                // resolves to an element, massIndex stays empty and Substring(0, -1) throws
-                // ArgumentOutOfRangeException, so an engine needs at least one resolvable inertia.
-                builder.AppendLine("Mass numbers:".PadRight(35) + massIndex.Substring(0, (massIndex.Length - 1)));
+                // Each found element adds its index plus a trailing comma, so the trailing comma
+                // is trimmed here. Example: masses 3 and 4 build "3,4," and print "3,4". If no oid
+                // resolves to an element, massIndex stays empty and an empty value is printed.
+                builder.AppendLine("Mass numbers:".PadRight(35) + massIndex.TrimEnd(','));
                 builder.AppendLine("RPM (@MCR):".PadRight(35) + tvcUnitSystem.GetFullUnitName(engine.SpeedMCR, "F1"));
                 builder.AppendLine("Total power (@MCR):".PadRight(35) + tvcUnitSystem.GetFullUnitName(engine.PowerMCR, "F1"));
                 builder.AppendLine("Firing order:".PadRight(35) + engine.FiringOrder);
@@ -115,13 +114,6 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 }
                 else if (engine.ExcitationMethod == ExcitationMethodType.Empirical)
                 {
-                    // This branch dereferences PressureTableMethod without a null check, so an
-                    // engine set to Empirical must carry a pressure table method.
-                    var ptMethod = engine.PressureTableMethod;
-                    builder.AppendLine("Excitation data table:".PadRight(35) + ptMethod.DataTableMethod);
-                }
-                else
-                {
                     if (emEngine != null)
                     {
                         builder.AppendLine("Angle ignition:".PadRight(35) + tvcUnitSystem.GetFullUnitName(emEngine.AngleIgnition, "F1"));
@@ -138,6 +130,15 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                         builder.AppendLine("Pressure compression:".PadRight(35) + tvcUnitSystem.GetFullUnitName(emEngine.PressureCompression, "F0"));
                         builder.AppendLine("Max cylinder pressure at MCR:".PadRight(35) + tvcUnitSystem.GetFullUnitName(emEngine.PressureMax, "F0"));
                         builder.AppendLine("Temperature charge air:".PadRight(35) + tvcUnitSystem.GetFullUnitName(emEngine.TemperatureChargeAir, "F0"));
+                    }
+                }
+                else
+                {
+                    // The pressure table line is written only when a pressure table method exists.
+                    var ptMethod = engine.PressureTableMethod;
+                    if (ptMethod != null)
+                    {
+                        builder.AppendLine("Excitation data table:".PadRight(35) + ptMethod.DataTableMethod);
                     }
                 }
 
