@@ -337,10 +337,13 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
         public ResultantVibrationAmplitudeAtRotors(string resultFolder, IResultContext context)
             : base(resultFolder, context)
         {
-            // This assigns a static property, so the most recently constructed instance sets the
-            // data that every instance of this class reads.
-            SynthesisDeflectionResults = Utility.LoadResultFromFileToDouble(ResultFolder, OmIndex, LoadCaseIndex, "SynthesisDeflection.bin");
+            // The static property holds the most recently loaded data; each instance charts its
+            // own copy.
+            deflectionResults = Utility.LoadResultFromFileToDouble(ResultFolder, OmIndex, LoadCaseIndex, "SynthesisDeflection.bin");
+            SynthesisDeflectionResults = deflectionResults;
         }
+
+        private readonly double[] deflectionResults;
         
         public static double[] SynthesisDeflectionResults { get; private set; }
 
@@ -360,7 +363,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 // The false flag selects the deflection form of the rotor result. The torque chart
                 // passes true with acceleration data.
                 GetResultsAtRotors(selectedGeneratorNumber, 
-                    SynthesisDeflectionResults, allElementNumber, false, ref yCurvesName, ref yPoints);
+                    deflectionResults, allElementNumber, false, ref yCurvesName, ref yPoints);
 
                 string xUnitName = GetXaxisUnit(context);
                 // This chart is in degrees, unlike the mrad of the per-mass deflection chart. The
@@ -375,7 +378,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 
                 IList<Element> elements = TvcDataModel.Current.GetElements<Inertia>();
                 List<string> xLabel;
-                List<List<double>> xPoints = GetXData(context, elements, SynthesisDeflectionResults, xUnitName, out xLabel);
+                List<List<double>> xPoints = GetXData(context, elements, deflectionResults, xUnitName, out xLabel);
 
                 List<bool> defaultIsCriteriaLines = SetDefaultIsCriteriaLines(yCurvesName);
                 SetInertiaCriteria(ref yPoints, ref yCurvesName, ref defaultIsCriteriaLines);
@@ -464,10 +467,13 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
         public VibratoryInertiaTorqueAtRotor(string resultFolder, IResultContext context)
             : base(resultFolder, context)
         {
-            // This assigns a static property, so it is shared across instances in the same way as
-            // SynthesisDeflectionResults.
-            SynthesisAcceleration = Utility.LoadResultFromFileToDouble(ResultFolder, OmIndex, LoadCaseIndex, "SynthesisAcceleration.bin");
+            // The static property holds the most recently loaded data, in the same way as
+            // SynthesisDeflectionResults; each instance charts its own copy.
+            accelerationResults = Utility.LoadResultFromFileToDouble(ResultFolder, OmIndex, LoadCaseIndex, "SynthesisAcceleration.bin");
+            SynthesisAcceleration = accelerationResults;
         }
+
+        private readonly double[] accelerationResults;
         
         public static double[] SynthesisAcceleration { get; private set; }
 
@@ -483,7 +489,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 List<string> yCurvesName = new List<string>();
                 var allElementNumber = TvcDataModel.Current.GetElements<Inertia>().Count;
                 GetResultsAtRotors(selectedGeneratorNumber,
-                    SynthesisAcceleration, allElementNumber, true, ref yCurvesName, ref yPoints);
+                    accelerationResults, allElementNumber, true, ref yCurvesName, ref yPoints);
 
                 string xUnitName = GetXaxisUnit(context);
                 // The unit label follows the current display unit for moment of force. The
@@ -498,7 +504,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 
                 IList<Element> elements = TvcDataModel.Current.GetElements<Inertia>();
                 List<string> xLabel;
-                List<List<double>> xPoints =  GetXData(context, elements, SynthesisAcceleration, xUnitName, out xLabel);
+                List<List<double>> xPoints =  GetXData(context, elements, accelerationResults, xUnitName, out xLabel);
 
                 List<bool> defaultIsCriteriaLines = SetDefaultIsCriteriaLines(yCurvesName);
                 SetInertiaCriteria(ref yPoints, ref yCurvesName, ref defaultIsCriteriaLines);
