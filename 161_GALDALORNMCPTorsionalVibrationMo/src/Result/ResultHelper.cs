@@ -737,12 +737,12 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             double[] singleOrderGeneratorStress = Utility.LoadResultFromFileToDouble(resultFolder, omIndex, loadCase.Index, "GeneratorStress.bin");
             double[] singleOrderElectricMotorStress = Utility.LoadResultFromFileToDouble(resultFolder, omIndex, loadCase.Index, "ElectricMotorStress.bin");
 
-            ConvertDoubleArray<Stress>(singleOrderPropellerStress);
-            ConvertDoubleArray<Stress>(singleOrderPropellerIceStress);
-            ConvertDoubleArray<Stress>(singleOrderSynthesisStress);
-            ConvertDoubleArray<Stress>(singleOrderDieselStress);
-            ConvertDoubleArray<Stress>(singleOrderGeneratorStress);
-            ConvertDoubleArray<Stress>(singleOrderElectricMotorStress);
+            ConvertDoubleArray<VibratoryStress>(singleOrderPropellerStress);
+            ConvertDoubleArray<VibratoryStress>(singleOrderPropellerIceStress);
+            ConvertDoubleArray<VibratoryStress>(singleOrderSynthesisStress);
+            ConvertDoubleArray<VibratoryStress>(singleOrderDieselStress);
+            ConvertDoubleArray<VibratoryStress>(singleOrderGeneratorStress);
+            ConvertDoubleArray<VibratoryStress>(singleOrderElectricMotorStress);
 
             // Details postprocessing for stress
             PostProcessingSingleOrderResults(dieselNumber, propellerNumber, generatorNumber, electricMotorNumber, speedNumber, ref singleOrderDieselStress, ref singleOrderPropellerStress, ref singleOrderGeneratorStress, ref singleOrderElectricMotorStress);
@@ -1330,6 +1330,11 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
         /// </summary>
         private static int CompareTwoPrintResults(PrintResult printResult1, PrintResult printResult2)
         {
+            if (ReferenceEquals(printResult1, printResult2))
+            {
+                return 0;
+            }
+
             // The print results inclued results of different operating modes and loadcases.
             if (printResult1.OperatingModeIndex > printResult2.OperatingModeIndex)
             {
@@ -1419,8 +1424,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                     }
                 }
             }
-            // Equal items also return -1, so this comparer is not symmetric, and List.Sort may
-            // give an unstable order or throw.
+            // Distinct items that compare equal also return -1, so this comparer is not
+            // symmetric, and List.Sort may give an unstable order for them.
             return -1;
         }
 
