@@ -22,7 +22,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             // The unit label follows the current display unit for moment of force, so the axis
             // reads in the user's chosen unit.
             Unit = string.Format("[{0}]", Quantity<MomentOfForce>.DisplayUnit.GetDisplayUnitName());
-            var timeDomainResult = singleLC.TmResult;
+            var timeDomainResult = singleLC?.TmResult;
 
             var shafts = context.SelectedShafts.Values.ToList();
             // The null-conditional leaves Ydata null when the load case has no time domain result.
@@ -53,7 +53,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 
             Ytitle = "Shaft stress ";
             Unit = string.Format("[{0}]", Quantity<VibratoryStress>.DisplayUnit.GetDisplayUnitName());
-            var timeDomainResult = singleLC.TmResult;
+            var timeDomainResult = singleLC?.TmResult;
 
             var shafts = context.SelectedShafts.Values.ToList();
             Ydata = timeDomainResult?.GetChartResult("Shaft stress in time domain", shafts, out Xdata, out SeriaNames);
@@ -79,7 +79,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 
             Ytitle = "Gas torque ";
             Unit = string.Format("[{0}]", Quantity<MomentOfForce>.DisplayUnit.GetDisplayUnitName());
-            TimeDomainResult timeDomainResult = singleLC.TmResult;
+            TimeDomainResult timeDomainResult = singleLC?.TmResult;
             var engines = context.SelectedEngines.Values.ToList();
             Ydata = timeDomainResult?.GetChartResult("Gas torque with crank angle", engines, out Xdata, out SeriaNames);
         }
@@ -133,7 +133,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 
             Ytitle = "Mass torque ";
             Unit = string.Format("[{0}]", Quantity<MomentOfForce>.DisplayUnit.GetDisplayUnitName());
-            TimeDomainResult timeDomainResult = singleLC.TmResult;
+            TimeDomainResult timeDomainResult = singleLC?.TmResult;
             var engines = context.SelectedEngines.Values.ToList();
             Ydata = timeDomainResult?.GetChartResult("Mass torque with crank angle", engines, out Xdata, out SeriaNames);
         }
@@ -182,7 +182,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 
             Ytitle = "Gas torque ";
             Unit = string.Format("[{0}]", Quantity<MomentOfForce>.DisplayUnit.GetDisplayUnitName());
-            TimeDomainResult timeDomainResult = singleLC.TmResult;
+            TimeDomainResult timeDomainResult = singleLC?.TmResult;
            
             var cylinders = context.SelectedCylinders.Values.ToList();
             var engines = context.SelectedEngines.Values.ToList();
@@ -219,7 +219,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 
             Ytitle = "Mass torque ";
             Unit = string.Format("[{0}]", Quantity<MomentOfForce>.DisplayUnit.GetDisplayUnitName());
-            TimeDomainResult timeDomainResult = singleLC.TmResult;
+            TimeDomainResult timeDomainResult = singleLC?.TmResult;
             
             var cylinders = context.SelectedCylinders.Values.ToList();
             var engines = context.SelectedEngines.Values.ToList();
@@ -257,7 +257,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             // torque and, when present, entry 1 is the angle giving the worst torque amplitude.
             // Each value array is read as [0] peak, [1] min, [2] amplitude, so it must hold at
             // least three numbers.
-            if (timeDomainResult.WorstPhaseAngles.Count != 0)
+            if (timeDomainResult != null && timeDomainResult.WorstPhaseAngles.Count != 0)
             {
                 // The key order of WorstPhaseAngles decides which angle is reported as worst. Keys
                 // and Values are listed separately and paired by index, so both lists must come
@@ -385,7 +385,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             // This follows the same positional layout as WorstPhaseAngles: entry 0 is the speed
             // with the worst peak torque, entry 1 the speed with the worst torque amplitude, and
             // each value is [peak, min, amplitude].
-            if (timeDomainResult.WorstFreeWaterRpms.Count != 0)
+            if (timeDomainResult != null && timeDomainResult.WorstFreeWaterRpms.Count != 0)
             {
                 var worstFwRpm = timeDomainResult.WorstFreeWaterRpms.Keys.ToList()[0];
                 string worstFWR = worstFwRpm.ToString(CultureInfo.InvariantCulture);
