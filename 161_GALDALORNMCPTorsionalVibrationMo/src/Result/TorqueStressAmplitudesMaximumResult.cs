@@ -29,7 +29,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             // Both arrays are converted in place to display units right after loading, so later
             // text output already uses the display unit.
             SynthesisStress = Model.DataModel.Utility.LoadResultFromFileToDouble(ResultFolder, OmIndex, LoadCaseIndex, "SynthesisStress.bin");
-            ResultHelper.ConvertDoubleArray<Stress>(SynthesisStress);
+            ResultHelper.ConvertDoubleArray<VibratoryStress>(SynthesisStress);
 
             SynthesisTorque = Model.DataModel.Utility.LoadResultFromFileToDouble(ResultFolder, OmIndex, LoadCaseIndex, "SynthesisTorque.bin");
             ResultHelper.ConvertDoubleArray<MomentOfForce>(SynthesisTorque);
