@@ -23,9 +23,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
       : base(resultFolder, context)
     {
       this.SynthesisStress = Utility.LoadResultFromFileToDouble(this.ResultFolder, base.OmIndex, base.LoadCaseIndex, "SynthesisStress.bin");
-      // The stress is converted in place with the Stress unit, but the titles label it with the
-      // VibratoryStress display unit name.
-      ResultHelper.ConvertDoubleArray<Stress>(this.SynthesisStress);
+      // The stress is converted in place with the VibratoryStress unit, matching the
+      // VibratoryStress display unit name used in the titles.
+      ResultHelper.ConvertDoubleArray<VibratoryStress>(this.SynthesisStress);
       this.SeriaName = new List<string>();
     }
 
