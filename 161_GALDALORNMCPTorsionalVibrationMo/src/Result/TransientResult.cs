@@ -143,6 +143,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
         protected internal bool IsShutDownEngine(TimeDomainResult tmResult, double worstCase, double maxPeakTorque, bool isForSpeed)
         {
             Dictionary<double, List<double>> worstFreeWaterAngles = tmResult.WorstFreeWaterRpms;
+            if (tmResult.ShutDownSpeedAndAngles == null)
+                return false;
             if (isForSpeed)
             {
                 worstFreeWaterAngles = tmResult.WorstPhaseAngles;
@@ -204,7 +206,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             LoadCase loadCase = GetCurrentLoadcase(context);
             Ytitle = "Ice torque ";
             Unit = string.Format("[{0}]", Quantity<MomentOfForce>.DisplayUnit.GetDisplayUnitName());
-            TimeDomainResult tmResult = loadCase.TmResult;
+            TimeDomainResult tmResult = loadCase?.TmResult;
             // When the load case has no time-domain result, Ydata, Xdata and SeriaNames stay null.
             Ydata = tmResult?.GetChartResult("Ice torque in time domain", null, out Xdata, out SeriaNames, null);
         }
@@ -235,7 +237,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             LoadCase loadCase = GetCurrentLoadcase(context);
             Ytitle = "Q/Qmax ";
             Unit = "[-]";
-            TimeDomainResult tmResult = loadCase.TmResult;
+            TimeDomainResult tmResult = loadCase?.TmResult;
             Ydata = tmResult?.GetChartResult("Ice torque excitation sequence", null, out Xdata, out SeriaNames, null);
         }
 
@@ -287,7 +289,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             LoadCase loadCase = GetCurrentLoadcase(context);
             Ytitle = "Angular velocity ";
             Unit = "[RPM]";
-            TimeDomainResult tmResult = loadCase.TmResult;
+            TimeDomainResult tmResult = loadCase?.TmResult;
             List<int> masses = context.SelectedMasses.Values.ToList();
             Ydata = tmResult?.GetChartResult("Rotational speed in time domain", masses, out Xdata, out SeriaNames, null);
         }
@@ -311,7 +313,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             LoadCase loadCase = GetCurrentLoadcase(context);
             Ytitle = "Shaft torque and ice impact ";
             Unit = string.Format("[{0}]", Quantity<MomentOfForce>.DisplayUnit.GetDisplayUnitName());
-            TimeDomainResult tmResult = loadCase.TmResult;
+            TimeDomainResult tmResult = loadCase?.TmResult;
             List<int> shafts = context.SelectedShafts.Values.ToList();
             Ydata = tmResult?.GetChartResult("Shaft torque and ice impact", shafts, out Xdata, out SeriaNames, null);
         }
@@ -335,7 +337,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             LoadCase loadCase = GetCurrentLoadcase(context);
             Ytitle = "Elastic torque ";
             Unit = string.Format("[{0}]", Quantity<MomentOfForce>.DisplayUnit.GetDisplayUnitName());
-            TimeDomainResult tmResult = loadCase.TmResult;
+            TimeDomainResult tmResult = loadCase?.TmResult;
             List<int> shafts = context.SelectedShafts.Values.ToList();
             Ydata = tmResult?.GetChartResult("Elastic torque in time domain", shafts, out Xdata, out SeriaNames, null);
         }
