@@ -85,10 +85,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model
                     if (fileInfo.Attributes.ToString().IndexOf("ReadOnly") != -1)
                         fileInfo.Attributes = FileAttributes.Normal;
 
-                    // The comparison ignores case but is only trimmed on the input side. An input
-                    // file given as a relative path never matches FullName, so it would be deleted
-                    // too.
-                    if (fileInfo.FullName.ToUpper() != inputFile.Trim().ToUpper())
+                    // The comparison ignores case and uses the full path of the trimmed input, so
+                    // an input file given as a relative path is kept as well.
+                    if (fileInfo.FullName.ToUpper() != Path.GetFullPath(inputFile.Trim()).ToUpper())
                     {
                         fileInfo.Delete();
                     }
