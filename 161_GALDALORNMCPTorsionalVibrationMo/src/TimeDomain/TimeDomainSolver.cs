@@ -937,6 +937,10 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain
                     }
                 }
                 y2.Add(temp);
+                while (y2.Count < t.Length)
+                {
+                    y2.Add(new double[2 * massAmount]);
+                }
             }
             //add to meet length with iceExcitation list
             double temp2 = _tvcTransientData.IceExcitationList[_tvcTransientData.IceExcitationList.Count - 1];
