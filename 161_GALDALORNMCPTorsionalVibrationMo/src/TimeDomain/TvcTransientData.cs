@@ -1663,9 +1663,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain
                     tMaxMotor = tMax * element.SpeedMCR.ConvertTo(RotationalSpeed.rpm) / knPoint;
                 }
                 
-                // The latched torque is compared against tNom after dividing by the ratio, but it
-                // is passed on undivided.
-                double tMaxInput = tMaxActived / RpmRatio[element.Index] > tNom ? tMaxActived : tNom;
+                // The latched torque is divided by the ratio before it is compared against tNom
+                // and passed on.
+                double tMaxInput = tMaxActived / RpmRatio[element.Index] > tNom ? tMaxActived / RpmRatio[element.Index] : tNom;
                 return CalculateOverLoadTorque(tMaxMotor, tMaxInput, ControlConstant[element.Index], _governorActiveTime[element.Index])*
                        RpmRatio[element.Index];
             }
