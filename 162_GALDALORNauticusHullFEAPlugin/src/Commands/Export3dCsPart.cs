@@ -140,10 +140,10 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                     return false;
                 }
 
-                GenerateJs_Cspart();
+                bool res = GenerateJs_Cspart();
                 _txtStream.Flush();
                 _txtStream.Dispose();
-                return true;
+                return res;
             }
             catch (Exception ex)
             {
@@ -627,7 +627,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 
                 // Stiffener copying is skipped when no plate has stiffeners.
                 if (FeaPlates.All(fp => fp.FeaStiffeners.Count == 0))
-                    return;
+                    continue;
                 // Transverse bulkhead stiffeners
                 WriteJs_TryCatch_Start();
                 WriteJsGeneral("MyModelTransformerMap = ObjectNameMap();");
@@ -797,6 +797,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             // part position. For example, with the part at 100 and girders at 95, 100.05 and 106,
             // the aft girder is 95 and the forward one is 106; 100.05 falls inside the 0.1 m band
             // and is ignored.
+            if (girderPositionList != null)
             foreach (GirderPosition gp in girderPositionList)
             {
                 if (gp.Meter < _csPart.XPositionInMeter - csTol && gp.Meter > aftGirderXInM)
