@@ -148,10 +148,12 @@ public class Export3dLocalModel : ExportMain
 
         foreach (var refFace in refFaces)
         {
-            // Outer shell faces skip every test below, so they are never added to the output and
-            // never appear in the returned list.
+            // Outer shell faces skip every test below and are always added to the output.
             if (FeaGeometryHelper.IsFaceOnOuterShell(refFace)) // Never prune plates from outer shell
+            {
+                outputFaces.Add(refFace);
                 continue;
+            }
 
             var boundingBox = refFace.GetBoundingBox();
 
