@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -484,11 +485,11 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                     // the aft extrude position, so every polyline point lies in the aft plane
                     // before sweeping.
                     var pntXString = Math.Round(intersectedPoints[j].X, 3, MidpointRounding.AwayFromZero)
-                        .ToString();
+                        .ToString(CultureInfo.InvariantCulture);
                     var pntYString = Math.Round(intersectedPoints[j].Y, 3, MidpointRounding.AwayFromZero)
-                        .ToString();
+                        .ToString(CultureInfo.InvariantCulture);
                     txtStream.WriteLine(
-                        $"{currentPointName} = Point({extrudeMinX.ToString()}m,{pntXString}m,{pntYString}m);");
+                        $"{currentPointName} = Point({extrudeMinX.ToString(CultureInfo.InvariantCulture)}m,{pntXString}m,{pntYString}m);");
 
                     tmpSplineString += currentPointName;
                     if (j == intersectedPoints.Count - 1)
@@ -816,6 +817,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 
                     //for each plate on each panel
                     var scantlings = genPan.GetScantlingsPanel();
+                    if (scantlings == null) continue;
                     // platesCount makes the "_NH_plate" suffixes unique within a panel. It
                     // restarts at zero for each panel.
                     var platesCount = 0;
