@@ -493,9 +493,9 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
         /// </summary>
         private double GetFirstWebFrameTowardsCL(double aftBound, double fwdBound, double refx)
         {
-            var gps = GetGirderAndBhds()?.GirderPositions?.Locations.Select(x => Math.Round(x.Meter, 3)).ToList();
+            var gps = GetGirderAndBhds()?.GirderPositions?.Locations?.Select(x => Math.Round(x.Meter, 3)).ToList();
 
-            var bounded_frames = gps.Where(x => x > aftBound && x < fwdBound).ToList();
+            var bounded_frames = gps?.Where(x => x > aftBound && x < fwdBound).ToList() ?? new List<double>();
             if(bounded_frames.Count == 0)
             {
                 bounded_frames.Add(aftBound);
