@@ -463,7 +463,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             // Deduplication is by section script name, not by object, so two stiffeners with equal
             // dimensions contribute one profile even when the second one is a newly built, unnamed
             // profile.
-            var profileJsNameList = new List<string>();
+            var profileJsNameList = result.Select(x => FeaModelHelper.GetFeaSectionJsName(x)).ToList();
             foreach (var stiff in stiffeners)
             {
                 // Flat-bar stiffeners are skipped entirely: they are neither collected nor
