@@ -147,16 +147,16 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             List<FeaFace> faces = new List<FeaFace>();
             faces.Add(GeoModel.MiddleHullForm);
             // Faces whose minimum Y is above -Snap are taken as one side of the hull. With mirror
-            // on, faces with minimum Y below +Snap are added as well, so a face starting within
-            // Snap of the centreline is added twice.
+            // on, the remaining faces, with minimum Y at or below -Snap, are added as well, so no
+            // face is added twice.
             faces.AddRange(GeoModel.SternHullFormFaces.Where(x => x.BoundingBox.MinPoint.Y > -Tolerance.Snap));
             faces.AddRange(GeoModel.BowHullFormFaces.Where(x => x.BoundingBox.MinPoint.Y > -Tolerance.Snap));
 
             if (mirror)
             {
                 faces.Add(GeoModel.MiddleHullForm_Mirrored);
-                faces.AddRange(GeoModel.SternHullFormFaces.Where(x => x.BoundingBox.MinPoint.Y < Tolerance.Snap));
-                faces.AddRange(GeoModel.BowHullFormFaces.Where(x => x.BoundingBox.MinPoint.Y < Tolerance.Snap));
+                faces.AddRange(GeoModel.SternHullFormFaces.Where(x => x.BoundingBox.MinPoint.Y <= -Tolerance.Snap));
+                faces.AddRange(GeoModel.BowHullFormFaces.Where(x => x.BoundingBox.MinPoint.Y <= -Tolerance.Snap));
             }
 
             var feaCurves = new List<FeaCurve>();
@@ -251,7 +251,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 
             foreach (FeaFace faceCandi in faces) //this is only the surfaces of the hullforms
             {
-                if (faceCandi == null)
+                if (faceCandi == null || panels.Count == 0)
                     continue;
                     
                 // A global model keeps every hull-form face whatever its extent, while other
