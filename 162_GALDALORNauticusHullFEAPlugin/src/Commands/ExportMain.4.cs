@@ -157,7 +157,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             }
 
             //When all segments has same profile, merge them.
-            if (removeSeamsIfPlatesHaveSameProperties && segments.All(x => x.FeaMaterial.JsName == segments.First().FeaMaterial.JsName && x.FeaThickness.JsName == segments.First().FeaThickness.JsName))
+            if (removeSeamsIfPlatesHaveSameProperties && segments.Count > 0 && segments.All(x => x.FeaMaterial.JsName == segments.First().FeaMaterial.JsName && x.FeaThickness.JsName == segments.First().FeaThickness.JsName))
             {
                 plateSeams.Clear();
                 segments = new List<FeaSegment> { segments.First() };
@@ -286,7 +286,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                         .OrderBy(g => g.Count())
                         .Last().Key;
 
-                    feaStiffeners = new List<FeaStiffener>();
+                    feaStiffeners = feaStiffeners.Where(x => x.FeaSection == null || x.FeaSection.Profile == null).ToList();
                     foreach (var og in panelConnectedStiffeners)
                     {
                         if (og.Count > 1)
@@ -296,7 +296,8 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                             // 200, 300 and 300 at side distances 0, 2 and 0, the kept one is the
                             // 300 at distance 0.
                             var sortedOG = og.OrderBy(o => o.FeaSection.Profile.DimensionForXmlStorage.ProfileHeightInMillimeter).ThenByDescending(s => Math.Abs((int)s.NhStiffener.PanelSideValue - mostPopularSide)).ToList();
-                            feaStiffeners.Add(sortedOG.Last());
+                            if (!feaStiffeners.Contains(sortedOG.Last()))
+                                feaStiffeners.Add(sortedOG.Last());
                             for (int i = 0; i < sortedOG.Count - 1; i++)
                             {
                                 string msg = "On panel [" + panel.Name + "] " + sortedOG[i].NhStiffener.ScriptableName + " is overlapping with " + sortedOG.Last().NhStiffener.ScriptableName + ". Because GeniE does not support overlapping stiffeners, only the larger stiffener " + sortedOG.Last().NhStiffener.ScriptableName + " is exported.";
