@@ -88,21 +88,19 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 
             var allPanels = csPart?.GetLongitudinalPanels();
 
-            if (allPanels == null || !allPanels.Any())
+            if (allPanels != null && allPanels.Any())
             {
-                return;
-            }
-
-            foreach (var csPrt in allPanels)
-            {
-                var pt = csPrt.GetScantlingsPanel();
-                List<PlateStrake> pss = pt.GetAllPlateStrakes();
-                foreach (var ps in pss)
+                foreach (var csPrt in allPanels)
                 {
-                    double th = ps.Plates[0].T.ValueInMillimeter;
-                    if (!thList.Contains(th))
+                    var pt = csPrt.GetScantlingsPanel();
+                    List<PlateStrake> pss = pt.GetAllPlateStrakes();
+                    foreach (var ps in pss)
                     {
-                        thList.Add(th);
+                        double th = ps.Plates[0].T.ValueInMillimeter;
+                        if (!thList.Contains(th))
+                        {
+                            thList.Add(th);
+                        }
                     }
                 }
             }
