@@ -260,6 +260,11 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             //e.g. #400-10 => 399, #700+3 => 701
 
             var normalizedString = posStr.Replace("#", "").Replace(" ", "");
+            bool isNegativeFrame = normalizedString.StartsWith("-");
+            if (isNegativeFrame)
+            {
+                normalizedString = normalizedString.Substring(1);
+            }
 
             int appendExtraFrame = 0;
             if (normalizedString.Contains("+"))
@@ -271,9 +276,8 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             }
             if (normalizedString.Contains("-"))
             {
-                // Splitting on '-' also strips a leading minus sign, so a negative frame such as
-                // "-5" leaves an empty string. The empty check below then turns that into frame 0
-                // with -1 added.
+                // A leading minus sign was removed above, so splitting on '-' only strips the
+                // offset and the frame sign is applied again below.
                 normalizedString = normalizedString.Split('-')[0];
                 appendExtraFrame = -1;
             }
@@ -281,7 +285,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             {
                 normalizedString = "0";
             }
-            appendExtraFrame = appendExtraFrame + Convert.ToInt32(normalizedString);
+            appendExtraFrame = appendExtraFrame + (isNegativeFrame ? -1 : 1) * Convert.ToInt32(normalizedString);
             return appendExtraFrame;
         }
 
