@@ -46,6 +46,8 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                                     bool fromZero = true;
 
                                     var feaSnappStiffCurve = snapStiff.GetCurve()?.CreateCopy();
+                                    if (feaSnappStiffCurve == null)
+                                        continue;
                                     var stiffCurve = feaStiff.FeaCurve.NHCurve;
                                     var stiffCurveWebPlane = feaStiff.GetWebPlaneNormalToParent();
                                     // The cutting plane uses this stiffener's own web-plane
@@ -94,6 +96,8 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                                         bool fromZero = true;
 
                                         var feaSnappStiffCurve = snapStiff.GetCurve()?.CreateCopy();
+                                        if (feaSnappStiffCurve == null)
+                                            continue;
                                         var stiffCurve = feaStiff.FeaCurve.NHCurve;
 
                                         // For plates not on the hull form, the cutting plane is
