@@ -157,7 +157,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             var workspaceStructurePart = GetWorkSpaceStructuralPart();
 
             // With no surfaces at all, export stops with an error whatever the model type.
-            if (workspaceStructurePart.Surfaces.Count == 0)
+            if (workspaceStructurePart == null || workspaceStructurePart.Surfaces.Count == 0)
             {
                 string message = "3d model is not found.";
                 GALDALOR.Commons.Plugin.Service.LogService.ErrorMessage(Constants.LogServiceFEManagerCategory, message, true);
@@ -310,6 +310,8 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             // them is given, both limits keep these defaults.
             _aftModelExtInmm = -largeNumber;
             _fwdModelExtInmm = largeNumber;
+            _aftModelExtInM = -largeNumber;
+            _fwdModelExtInM = largeNumber;
 
             var generalSettings = _feAnalysis.GeneralSettings;
 
@@ -363,10 +365,9 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             }
             else
             {
-                // For a non-global model the box uses _aftModelExtInM/_fwdModelExtInM. These stay
-                // at 0 when the aft or fwd string is empty, because SetModelExtent_AftFwd was
-                // never called. The box then collapses to X = 0 on both ends rather than falling
-                // back to the 1e9 defaults.
+                // For a non-global model the box uses _aftModelExtInM/_fwdModelExtInM. These keep
+                // the unbounded defaults when the aft or fwd string is empty, because
+                // SetModelExtent_AftFwd was never called.
                 minAft = _aftModelExtInM;
                 maxFwd = _fwdModelExtInM;
             }
@@ -542,8 +543,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                 throw (new NullReferenceException("Workspace not found."));
             }
 
-            // This returns null when the workspace has no StructuralPart. Validate3dModel reads
-            // its Surfaces without checking for that.
+            // This returns null when the workspace has no StructuralPart.
             var structuralPart = ws.Children.OfType<StructuralPart>().FirstOrDefault();
 
             return structuralPart;
