@@ -1178,7 +1178,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             double z0 = GenieModel.PlateList.Where(x => x.JsName == ExportFeaModelBase.ExportConstants.HullFormName).Max(x => x.NhPanel.BoundingBox.MaxPoint.Z);
             if (z1 > z0 + 1e-3)
             {
-                res = res + "tmpHull = Hull.divide(ZPlane3d(" + z0.ToString() + " m));\n";
+                res = res + "tmpHull = Hull.divide(ZPlane3d(" + z0.ToString(System.Globalization.CultureInfo.InvariantCulture) + " m));\n";
                 res += "Delete(tmpHull);\n";
             }
 
@@ -1281,7 +1281,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                 {
                     var maxPnt0 = new FeaPoint(maxX, pnt0.Y, pnt0.Z);
                     var maxPnt1 = new FeaPoint(maxX, pnt1.Y, pnt1.Z);
-                    var midPnt = new FeaPoint(minX, (pnt0.Y + pnt1.Y) / 2, (pnt0.Z + pnt1.Z) / 2);
+                    var midPnt = new FeaPoint(maxX, (pnt0.Y + pnt1.Y) / 2, (pnt0.Z + pnt1.Z) / 2);
                     return minmaxCurves.Any(x => FeaGeometryHelper.IsPointOnStraightSegment(x, maxPnt0, true)) && minmaxCurves.Any(x => FeaGeometryHelper.IsPointOnStraightSegment(x, maxPnt1, true)) && minmaxCurves.Any(x => FeaGeometryHelper.IsPointOnStraightSegment(x, midPnt, true));
                 }
                 if (IsSameX(pnt0.Point3D, maxX) && IsSameX(pnt1.Point3D, maxX))
