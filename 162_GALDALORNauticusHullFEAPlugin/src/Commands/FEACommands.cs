@@ -65,6 +65,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
         private FEAnalysis GetActiveFEAnalysis()
         {
             var ws = GetWorkspace();
+            if (ws == null) return null;
             if (ws.SelectionContext.Selected is GeneralSettings || ws.SelectionContext.Selected is Extrude)
             {
                 var feAnalysis = ((IRelationalObject)ws.SelectionContext.Selected).GetAncestor<FEAnalysis>();
