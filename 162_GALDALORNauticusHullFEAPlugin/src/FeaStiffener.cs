@@ -540,8 +540,11 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin
                             stiffenerJsCode.AppendLine("Delete(tmpLocalSystem);");
 
                             //set material and section
-                            stiffenerJsCode.AppendLine(creStiffenerName + ".material = "
-                                + this.FeaMaterial.JsName + ";");
+                            if (this.FeaMaterial != null)
+                            {
+                                stiffenerJsCode.AppendLine(creStiffenerName + ".material = "
+                                    + this.FeaMaterial.JsName + ";");
+                            }
                             if (this.FeaSection != null)
                             {
                                 stiffenerJsCode.AppendLine(creStiffenerName + ".section = "
@@ -900,7 +903,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin
                     }
                 }
                 results.Add(offset);
-                results.Add(this.FeaMaterial.JsName);
+                results.Add((this.FeaMaterial == null) ? "null" : this.FeaMaterial.JsName);
                 //it is possible that the attribute is null
                 string fSJsName = (this.FeaSection == null) ? string.Empty : this.FeaSection.JsName;
                 results.Add(fSJsName);
