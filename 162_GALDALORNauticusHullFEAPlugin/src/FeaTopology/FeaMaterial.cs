@@ -1,5 +1,6 @@
 using GALDALOR.Nauticus.Hull.FEAPlugin.Helpers;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
+using System.Globalization;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
 {
@@ -72,8 +73,8 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
             //param 7: [alpha] Specified coefficient of thermal expansion.
             //param 8: [eta] Specified critical damping fraction.
             //param 9 : [alpha_u] Specified ultimate strain at failure, default is 0.
-            JsCode = JsName + " = MaterialLinear(" + Yield.ToString("0.#") + " MPa, " +
-                Density.ToString("0.#######") + " tonne/m^3, " + Young.ToString("0.#") + " MPa, " + Poisson + ", " + Thermal + ", " + Damping;
+            JsCode = JsName + " = MaterialLinear(" + Yield.ToString("0.#", CultureInfo.InvariantCulture) + " MPa, " +
+                Density.ToString("0.#######", CultureInfo.InvariantCulture) + " tonne/m^3, " + Young.ToString("0.#", CultureInfo.InvariantCulture) + " MPa, " + Poisson + ", " + Thermal + ", " + Damping;
 
             // A tensile value of exactly zero leaves out the optional ultimate-strength argument,
             // so the call ends after the damping value.
@@ -83,7 +84,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
             }
             else
             {
-                JsCode = JsCode + ", " + Tensile.ToString("0.#") + " MPa);";
+                JsCode = JsCode + ", " + Tensile.ToString("0.#", CultureInfo.InvariantCulture) + " MPa);";
             }
         }
     }
