@@ -44,21 +44,19 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
                     }
                 }
             }
-            // With no longitudinal panels the method returns before adding anything, and any
-            // bulkhead thicknesses already collected are dropped.
+            // With no longitudinal panels only the bulkhead thicknesses already collected are added.
             var cslpPart = csPart?.GetLongitudinalPanels();
-            if (cslpPart == null || !cslpPart.Any())
+            if (cslpPart != null && cslpPart.Any())
             {
-                return;
-            }
-            foreach (var part in cslpPart)
-            {
-                foreach (var plateStrake in part.GetScantlingsPanel().GetAllPlateStrakes())
+                foreach (var part in cslpPart)
                 {
-                    var tVal = plateStrake.Plates[0].T.ValueInMillimeter;
-                    if (!feaThicknessesValue.Contains(tVal))
+                    foreach (var plateStrake in part.GetScantlingsPanel().GetAllPlateStrakes())
                     {
-                        feaThicknessesValue.Add(tVal);
+                        var tVal = plateStrake.Plates[0].T.ValueInMillimeter;
+                        if (!feaThicknessesValue.Contains(tVal))
+                        {
+                            feaThicknessesValue.Add(tVal);
+                        }
                     }
                 }
             }
