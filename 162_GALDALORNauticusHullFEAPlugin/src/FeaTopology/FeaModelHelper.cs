@@ -10,6 +10,7 @@ using GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology.FeaStructure;
 using GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
@@ -24,7 +25,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
 		{
 			// Rounding to three decimals keeps float noise out of the name, e.g. 2.50000001 gives
 			// "2_5".
-			return GetScriptableName(Math.Round(d, 3).ToString());
+			return GetScriptableName(Math.Round(d, 3).ToString(CultureInfo.InvariantCulture));
 		}
 
 		public static string GetScriptbleNameFromGeneralName(string name)
@@ -34,7 +35,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
 
 		public static string GetScriptableNameForLengthInMM(double d)
 		{
-			return GetScriptableName(string.Concat(d));
+			return GetScriptableName(d.ToString(CultureInfo.InvariantCulture));
 		}
 
 		/// <summary>
