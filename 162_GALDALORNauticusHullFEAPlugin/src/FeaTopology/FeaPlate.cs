@@ -252,7 +252,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
                 if (faces.First().JsName != panelName)
                     result.AppendLine("Rename(" + faces.First().JsName + ",'" + panelName + "');");
             }
-            else
+            else if (faces.Count > 1)
             {
                 // Invalid faces are only reported as comments. The join commands below are still
                 // emitted for all faces.
