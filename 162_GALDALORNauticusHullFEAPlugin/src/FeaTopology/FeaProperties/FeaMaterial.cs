@@ -1,3 +1,4 @@
+using System.Globalization;
 using GALDALOR.Nauticus.ShipData.Plugin.Model;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology.FeaProperties
@@ -42,9 +43,9 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology.FeaProperties
 
         private void SetJsCode()
         {
-            // Yield, density and Young's modulus are written with the current culture's ToString,
-            // so a comma decimal separator ends up in the script as is.
-            JsCode = JsName + " = MaterialLinear(" + Yield.ToString() + " MPa, " + Density.ToString() + " tonne/m^3, " + Young.ToString() + " MPa, " + Poisson + ", " + Thermal + ", " + Damping;
+            // Yield, density and Young's modulus are written with the invariant culture,
+            // so the script always uses a dot as decimal separator.
+            JsCode = JsName + " = MaterialLinear(" + Yield.ToString(CultureInfo.InvariantCulture) + " MPa, " + Density.ToString(CultureInfo.InvariantCulture) + " tonne/m^3, " + Young.ToString(CultureInfo.InvariantCulture) + " MPa, " + Poisson + ", " + Thermal + ", " + Damping;
             // A tensile value of exactly zero means none given, so the constructor call ends after
             // damping with no tensile argument.
             if (Tensile == 0)
@@ -53,7 +54,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology.FeaProperties
             }
             else
             {
-                JsCode = JsCode + ", " + Tensile.ToString() + " MPa);";
+                JsCode = JsCode + ", " + Tensile.ToString(CultureInfo.InvariantCulture) + " MPa);";
             }
         }
 
