@@ -43,7 +43,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
         {
             // Formats with at most two decimals, e.g. 12.345 gives Thickness(12.35mm); and 10
             // gives Thickness(10mm);.
-            this.JsCode = this.JsName + " = Thickness(" + this.ValueInMM.ToString("0.##") + "mm);";
+            this.JsCode = this.JsName + " = Thickness(" + this.ValueInMM.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + "mm);";
         }
     }
 }
