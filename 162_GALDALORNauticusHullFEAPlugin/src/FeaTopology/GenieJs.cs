@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 
 namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
 {
@@ -20,12 +21,12 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
             // The new plate name is prefix + keyword + '_No' + index. The caller keeps the index
             // unique, or two pieces get the same name.
             string newPlateName = Commands.ExportFeaModelBase.ExportConstants.PlateNamePrefix + plateNameKeyword + "_No" + plateIndex.ToString();
-            string plateNHCogYStr = plateNHCog.Y.ToString() + " m";
-            string plateNHCogZStr = plateNHCog.Z.ToString() + " m";
+            string plateNHCogYStr = plateNHCog.Y.ToString(CultureInfo.InvariantCulture) + " m";
+            string plateNHCogZStr = plateNHCog.Z.ToString(CultureInfo.InvariantCulture) + " m";
 
-            string dividePlaneXStr = refx.ToString() + " m";
-            string scamStartPntYStr = seamStartPoint.Y.ToString() + " m";
-            string scamStartPpntZStr = seamStartPoint.Z.ToString() + " m";
+            string dividePlaneXStr = refx.ToString(CultureInfo.InvariantCulture) + " m";
+            string scamStartPntYStr = seamStartPoint.Y.ToString(CultureInfo.InvariantCulture) + " m";
+            string scamStartPpntZStr = seamStartPoint.Z.ToString(CultureInfo.InvariantCulture) + " m";
 
             // The argument order must match the script function. The fifth value written is refx,
             // the x plane. The script names that parameter seamStartPointX and passes it on to
@@ -65,7 +66,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
         {
             string plateNHCogYStr = plateNHCog.Y.ToString() + " m";
             string plateNHCogZStr = plateNHCog.Z.ToString() + " m";
-            string isWTstr = isWaterTight ? "true" : "false";
+            string isWTstr = isWaterTight ? "false" : "true";
             string isNonStrStr = isNonStr == true ? "true" : "false";
 
             // The final name is prefix + keyword + plateNHName with no separator added, so
@@ -144,9 +145,9 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.FeaTopology
             txtStream.WriteLine("      {                                                                                        ");
             txtStream.WriteLine("          var dummyCvName = ('dummyCv_' + obj.name);                                           ");
             // The comma-delimited name list prevents a second curve for a node name that has
-            // already been handled. The test is a substring search, so a name that is contained
-            // inside a longer recorded name is also treated as done.
-            txtStream.WriteLine("          if (dummyCvNameArray.indexOf(dummyCvName) == -1)                                     ");
+            // already been handled. The test searches for the name bounded by commas, so only a
+            // whole recorded name is treated as done.
+            txtStream.WriteLine("          if (dummyCvNameArray.indexOf(',' + dummyCvName + ',') == -1)                         ");
             txtStream.WriteLine("          {                                                                                    ");
             // Each curve runs from the intersection node along +x for extrudingLength metres.
             // Example: a node at x = 12 with length 5 gives a line to x = 17 at the same y and z.
