@@ -77,6 +77,7 @@ namespace GALDALOR.Obrezo.Hull.FEAPlugin.Model
             XPositionStringHelper xPositionHelper = new XPositionStringHelper();
             List<double> xPositionList = new List<double>();
             List<Point3D> WLCurvePoints = new List<Point3D>();
+            if (_girdersAndBulkheads == null) return WLCurvePoints;
             foreach (var gb in _girdersAndBulkheads.GirderPositions.Locations)
             {
                 double xPosiMm = xPositionHelper.ConvertFromFrameNoToDoubleInmm(gb.XPosition);
@@ -201,7 +202,7 @@ namespace GALDALOR.Obrezo.Hull.FEAPlugin.Model
         {
             // The invariant culture makes a "." decimal parse the same on any locale. A string
             // that fails to parse yields 0 rather than an error.
-            double.TryParse(str, System.Globalization.NumberStyles.Any, CultureInfo.InvariantCulture, out var value);
+            double.TryParse(str, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out var value);
             return value;
         }
 
