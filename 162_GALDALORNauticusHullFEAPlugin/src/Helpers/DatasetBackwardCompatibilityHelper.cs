@@ -85,13 +85,13 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
                     workspaceService.CurrentWorkspace.RelativePath), "FEAnalyses"), fea.FolderName);
                 _hullPrimaryBCModel.SetDataDirectory(folderName);
                 
-                // The first file that fails to read stops the whole loop. Analyses after it keep
-                // their current settings, and earlier ones stay updated.
+                // A file that fails to read is skipped. That analysis keeps its current settings,
+                // and the other analyses are still updated.
                 if (!_hullPrimaryBCModel.ReadXML(ref endBeamMOI, ref endBeamArea, ref verticalTorsionRef, ref straftPos,
                     ref strfwdPos, ref cargoRegion, ref nay, ref naz, bcIndependentAft, bcIndependentFwd,
                     bcLongitudinalAft, bcLongitudinalFwd, bcPointCLFwd, bhdPositions, ref minY, ref maxY, ref minZ,
                     ref maxZ))
-                    return;
+                    continue;
 
                 fea.GeneralSettings.AftModelExtentTxt = straftPos;
                 fea.GeneralSettings.FwdModelExtentTxt = strfwdPos;
