@@ -61,12 +61,11 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
                         var jsy = HullFormRoundUp(pnt.Y);
                         var jsz = HullFormRoundUp(pnt.Z);
                         // Y and Z are rounded to 3 decimals. The x value here is written with the
-                        // current culture's ToString, unlike the invariant format used on the
-                        // IntersectNode line.
+                        // invariant culture, like the IntersectNode line.
                         if (k == listPolyCurves[j].Count - 1) // Last item has to close the parenthesis
-                            txtStream.WriteLine("Point(" + extrudeMinX.ToString() + " m, " + jsy + " m, " + jsz + " m)),");
+                            txtStream.WriteLine("Point(" + extrudeMinX.ToString(CultureInfo.InvariantCulture) + " m, " + jsy + " m, " + jsz + " m)),");
                         else
-                            txtStream.WriteLine("Point(" + extrudeMinX.ToString() + " m, " + jsy + " m, " + jsz + " m),");
+                            txtStream.WriteLine("Point(" + extrudeMinX.ToString(CultureInfo.InvariantCulture) + " m, " + jsy + " m, " + jsz + " m),");
                         // AvgValue is in fact the sum of all Y values, used only for its sign. A
                         // negative sum, meaning the curve lies mostly at negative Y, flips the
                         // plate normal.
