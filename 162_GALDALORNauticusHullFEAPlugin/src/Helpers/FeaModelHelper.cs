@@ -13,6 +13,7 @@ using GALDALOR.Nauticus.ShipData.Plugin.Model;
 using Curve = GALDALOR.Commons.SurfaceGeometry.Curve;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using GALDALOR.Commons.Plugin.Model;
 using GALDALOR.Commons.Plugin.Service;
@@ -30,7 +31,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
         public static string GetScriptableNameForLengthInM(Double d)
         {
             // Rounds to three decimals, e.g. 12.34567 gives 12.346 and then 12_346.
-            return GetScriptableName(Math.Round(d, 3).ToString());
+            return GetScriptableName(Math.Round(d, 3).ToString(CultureInfo.InvariantCulture));
         }
 
 
@@ -44,7 +45,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
         {
             // Keeps at most two decimals and no trailing zeros, e.g. 10.256 gives 10_26 and 12.0
             // gives 12.
-            return GetScriptableName(d.ToString("0.##"));
+            return GetScriptableName(d.ToString("0.##", CultureInfo.InvariantCulture));
         }
 
         private static string GetScriptableName(string str)
@@ -909,12 +910,12 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
 
 
             #region Collect movement start point information
-            // The minimum trackers start very large and the maximum trackers at zero. They are
+            // The minimum trackers start very large and the maximum trackers very small. They are
             // updated only by reference curve points lying within 0.001 of those two levels.
             var firstNodeMinZ = 9.999e+100;
-            var firstNodeMaxZ = -0.0;
+            var firstNodeMaxZ = -9.999e+100;
             var lastNodeMinZ = 9.999e+100;
-            var lastNodeMaxZ = -0.0;
+            var lastNodeMaxZ = -9.999e+100;
             //The reference surface is created with offset of UV segment.
             var refCorrSurface = corrBhd.CorrugationPanel;
             var refCorrCurves = ((Surface)refCorrSurface.Value.SurfaceObject).CurveReferences;
@@ -1087,6 +1088,10 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
         public static bool IsContainerVessel()
         {
             var shipdata = GetShipModel();
+            if (shipdata == null)
+            {
+                return false;
+            }
 
             return shipdata.ApplicableRules.IsContainerCarrier;
         }
@@ -1098,6 +1103,10 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
         public static bool IsLongCenterCargoHold()
         {
             var shipdata = GetShipModel();
+            if (shipdata == null)
+            {
+                return false;
+            }
 
             return shipdata.ApplicableRules.IsLongCentreCargoHold;
         }
