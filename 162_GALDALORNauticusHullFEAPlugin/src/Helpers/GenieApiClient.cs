@@ -64,11 +64,21 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
             _pipe = new NamedPipeClientStream(".", "GeniE_API_Pipe", PipeDirection.InOut);
             // Connect throws a TimeoutException if the pipe is not available within 5000 ms, so
             // that case surfaces as an exception from the constructor.
-            _pipe.Connect(5000); // TimeOut 5 sekunder
-            // A server that started but already died is reported before the connection check, so
-            // the caller sees the clearer cause.
-            if (_process.HasExited) throw new Exception("GenieApiServer exited premature on connection");
-            if (!_pipe.IsConnected) throw new Exception("Could not connect to GenieApiServer");
+            try
+            {
+                _pipe.Connect(5000); // TimeOut 5 sekunder
+                // A server that started but already died is reported before the connection check, so
+                // the caller sees the clearer cause.
+                if (_process.HasExited) throw new Exception("GenieApiServer exited premature on connection");
+                if (!_pipe.IsConnected) throw new Exception("Could not connect to GenieApiServer");
+            }
+            catch
+            {
+                try { _pipe.Dispose(); } catch { }
+                try { if (!_process.HasExited) _process.Kill(); } catch { }
+                _process.Dispose();
+                throw;
+            }
             _reader = new StreamReader(_pipe);
             // AutoFlush sends each command immediately; otherwise the following ReadLine would
             // wait for a reply to a command still sitting in the buffer.
