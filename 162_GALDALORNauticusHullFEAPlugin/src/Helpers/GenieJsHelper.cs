@@ -1,4 +1,5 @@
 using System.IO;
+using System.Globalization;
 using GALDALOR.Commons.SurfaceGeometry.FeaGeometry;
 using OBBEBEX.One.Geometry;
 using GALDALOR.Commons.SurfaceGeometry;
@@ -34,12 +35,12 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
             // The new name combines the plate prefix, the keyword and _No plus the index, so each
             // index gives a distinct piece name.
             string newPlateName = FeaConstants.PlateNamePrefix + plateNameKeyword + "_No" + plateIndex.ToString();
-            string plateNHCogY_str = plateNHCog.Y.ToString() + " m";
-            string plateNHCogZ_str = plateNHCog.Z.ToString() + " m";
+            string plateNHCogY_str = plateNHCog.Y.ToString(CultureInfo.InvariantCulture) + " m";
+            string plateNHCogZ_str = plateNHCog.Z.ToString(CultureInfo.InvariantCulture) + " m";
 
-            string refx_str = refx.ToString() + " m";
-            string seamStartPointY_str = seamStartPoint.Y.ToString() + " m";
-            string seamStartPointZ_str = seamStartPoint.Z.ToString() + " m";
+            string refx_str = refx.ToString(CultureInfo.InvariantCulture) + " m";
+            string seamStartPointY_str = seamStartPoint.Y.ToString(CultureInfo.InvariantCulture) + " m";
+            string seamStartPointZ_str = seamStartPoint.Z.ToString(CultureInfo.InvariantCulture) + " m";
 
             txtStream.WriteLine("DividePlateByBeamClosestToSeam('" + newPlateName + "','" + plateNameKeyword + "'," + plateNHCogY_str + "," + plateNHCogZ_str + "," + refx_str + "," + seamStartPointY_str + ","
                 + seamStartPointZ_str + ");");
@@ -68,12 +69,12 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
         /// </summary>
         public void AssignPropertiesToPlate(StreamWriter txtStream, Point3D plateNHCog, string genieThicknessName, string genieMaterialName, string plateNameKeyword, string plateNHName, bool isWaterTight, bool isNonStr)
         {
-            string plateNHCogY_str = plateNHCog.Y.ToString() + " m";
-            string plateNHCogZ_str = plateNHCog.Z.ToString() + " m";
+            string plateNHCogY_str = plateNHCog.Y.ToString(CultureInfo.InvariantCulture) + " m";
+            string plateNHCogZ_str = plateNHCog.Z.ToString(CultureInfo.InvariantCulture) + " m";
 
             // The flags are written as script literals and bound by position to the script
             // function's seventh and eighth parameters.
-            string isWT_str = isWaterTight ? "true" : "false";
+            string isWT_str = isWaterTight ? "false" : "true";
             string isNonStr_str = isNonStr ? "true" : "false";
 
             string ssiPrefixedPlateName = FeaConstants.PlateNamePrefix + plateNameKeyword + plateNHName;
@@ -131,12 +132,12 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
             txtStream.WriteLine("   if (obj.supportsType(typePoint) && obj.name.indexOf('IntersectNode_') == 0)              ");
             txtStream.WriteLine("   {                                                                                        ");
             txtStream.WriteLine("       var dummyCvName = ('" + FeaConstants.DummyCurveNamePrefix + "' + obj.name);                       ");
-            txtStream.WriteLine("       if (dummyCvNameArray.indexOf(dummyCvName) == -1)                                     ");
+            txtStream.WriteLine("       if (dummyCvNameArray.indexOf(',' + dummyCvName + ',') == -1)                         ");
             txtStream.WriteLine("       {                                                                                    ");
             // Each dummy curve runs from the node along +X for extrudingLength metres. For
             // example, 0.5 gives a 0.5 m line. Other code finds these curves by
             // DummyCurveNamePrefix.
-            txtStream.WriteLine("           dummyCv = CreateLineTwoPoints(obj, Point(obj.x + " + extrudingLength.ToString() + " m,obj.y,obj.z));    ");
+            txtStream.WriteLine("           dummyCv = CreateLineTwoPoints(obj, Point(obj.x + " + extrudingLength.ToString(CultureInfo.InvariantCulture) + " m,obj.y,obj.z));    ");
             txtStream.WriteLine("           dummyCv.name = dummyCvName;                                                      ");
             txtStream.WriteLine("           dummyCvNameArray = dummyCvNameArray + dummyCvName + ',';                         ");
             txtStream.WriteLine("       }                                                                                    ");
@@ -779,7 +780,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
             txtStream.WriteLine("            if(sectionRef != null){tmpBeam.section = sectionRef;  }                      ");
             txtStream.WriteLine("            tmpBeam.localSystem = tmpLocalSystem;                                        ");
             txtStream.WriteLine("            tmpBeam.CurveOffset = AlignedCurveOffset(frFlushTop, 0 mm);\t              ");
-            txtStream.WriteLine("            for (var sa in setArray){                                                    ");
+            txtStream.WriteLine("            for (var sa in setsArray){                                                   ");
             txtStream.WriteLine("                sa.add(tmpBeam);}                                                        ");
             txtStream.WriteLine("            Rename(tmpBeam, beamName);                                                   ");
             txtStream.WriteLine("        }                                                                                ");
@@ -792,7 +793,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
             txtStream.WriteLine("     {                                                                                   ");
             // Only the first intersection curve becomes a beam. Any other intersection curves are
             // left in the model under their tc_ names.
-            txtStream.WriteLine("        CreateBeamAlongCurveWithLimit(tmpIntersectCurves[0], pntMin, pntMax, beamName, bmMat, bmSec, tmpLocalSystem);");
+            txtStream.WriteLine("        CreateBeamAlongCurveWithLimit(tmpIntersectCurves[0], pntMin, pntMax, beamName, bmMat, bmSec, tmpLocalSystem, setsArray);");
             txtStream.WriteLine("     }                                                                                   ");
             txtStream.WriteLine("     popLimit = tmpIntersectCurves.length;                                               ");
             txtStream.WriteLine("     for(m=0; m<popLimit; m++)                                                           ");
@@ -801,7 +802,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
             txtStream.WriteLine("     }                                                                                   ");
             txtStream.WriteLine("     for(n=0; n<popLimit; n++)                                                           ");
             txtStream.WriteLine("     {                                                                                   ");
-            txtStream.WriteLine("        setArray.pop();                                                                  ");
+            txtStream.WriteLine("        if(setsArray != null) setsArray.pop();                                           ");
             txtStream.WriteLine("     }                                                                                   ");
             txtStream.WriteLine(" }                                                                                       ");
         }
@@ -1017,6 +1018,19 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
             txtStream.WriteLine("      Rename(targetStiff, newName);                                                            ");
             txtStream.WriteLine("  }                                                                                            ");
             txtStream.WriteLine("}                                                                                              ");
+            txtStream.WriteLine("function DeleteStiffenerIfEndTouchingAnyPnt(targetStiff, pntArray, newName)                    ");
+            txtStream.WriteLine("{                                                                                              ");
+            txtStream.WriteLine("  var tol = 0.000001 m*m;                                                                      ");
+            txtStream.WriteLine("  for(var k=0; k<pntArray.length; k++)                                                         ");
+            txtStream.WriteLine("  {                                                                                            ");
+            txtStream.WriteLine("    if(TwoPointsDistanceSquare(targetStiff.End1, pntArray[k]) < tol || TwoPointsDistanceSquare(targetStiff.End2, pntArray[k]) < tol)");
+            txtStream.WriteLine("    {                                                                                          ");
+            txtStream.WriteLine("      Delete(targetStiff);                                                                     ");
+            txtStream.WriteLine("      return;                                                                                  ");
+            txtStream.WriteLine("    }                                                                                          ");
+            txtStream.WriteLine("  }                                                                                            ");
+            txtStream.WriteLine("  Rename(targetStiff, newName);                                                                ");
+            txtStream.WriteLine("}                                                                                              ");
             txtStream.WriteLine("function RemoveExtendedPartFromStiffener(targetStiff, pntArray)                                ");
             txtStream.WriteLine("{                                                                                              ");
             txtStream.WriteLine("  var bmPrimCount = targetStiff.primitivePartCount;                                            ");
@@ -1028,14 +1042,11 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
             txtStream.WriteLine("  if(bmPrimCount > pntArray.Length)                                                            ");
             txtStream.WriteLine("  {                                                                                            ");
             txtStream.WriteLine("      targetStiff.explode(IndexedNameMask(90001));                                             ");
-            txtStream.WriteLine("      for(j=0; j<pntArray.length; j++)                                                         ");
+            txtStream.WriteLine("      DeleteStiffenerIfEndTouchingAnyPnt(Bm90001, pntArray, oriStiffName + '_p' + 1);          ");
+            txtStream.WriteLine("      DeleteStiffenerIfEndTouchingAnyPnt(Bm90002, pntArray, oriStiffName + '_p' + 2);          ");
+            txtStream.WriteLine("      if(bmPrimCount > 2)                                                                      ");
             txtStream.WriteLine("      {                                                                                        ");
-            txtStream.WriteLine("         DeleteStiffenerIfEndTouchingPnt(Bm90001, pntArray[j], oriStiffName + '_p' + 1);       ");
-            txtStream.WriteLine("         DeleteStiffenerIfEndTouchingPnt(Bm90002, pntArray[j], oriStiffName + '_p' + 2);       ");
-            txtStream.WriteLine("         if(bmPrimCount > 2)                                                                   ");
-            txtStream.WriteLine("         {                                                                                     ");
-            txtStream.WriteLine("            DeleteStiffenerIfEndTouchingPnt(Bm90003, pntArray[j], oriStiffName + '_p' + 3);    ");
-            txtStream.WriteLine("         }                                                                                     ");
+            txtStream.WriteLine("         DeleteStiffenerIfEndTouchingAnyPnt(Bm90003, pntArray, oriStiffName + '_p' + 3);       ");
             txtStream.WriteLine("      }                                                                                        ");
             txtStream.WriteLine("  }                                                                                            ");
             txtStream.WriteLine("}                                                                                              ");
@@ -1113,7 +1124,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
             // The local system is built from xVec and zVec with metre units. The curve offset is
             // flush-top with a 0 mm distance. Both statements end in a newline so the string can
             // be appended directly.
-            return stiffener.JsName + ".localSystem(LocalSystem(Vector3d(" + xVec.X.ToString() + " m, " + xVec.Y.ToString() + " m, " + xVec.Z.ToString() + " m), Vector3d(" + zVec.X.ToString() + " m, " + zVec.Y.ToString() + " m, " + zVec.Z.ToString() + " m)));\n"
+            return stiffener.JsName + ".localSystem(LocalSystem(Vector3d(" + xVec.X.ToString(CultureInfo.InvariantCulture) + " m, " + xVec.Y.ToString(CultureInfo.InvariantCulture) + " m, " + xVec.Z.ToString(CultureInfo.InvariantCulture) + " m), Vector3d(" + zVec.X.ToString(CultureInfo.InvariantCulture) + " m, " + zVec.Y.ToString(CultureInfo.InvariantCulture) + " m, " + zVec.Z.ToString(CultureInfo.InvariantCulture) + " m)));\n"
                         + stiffener.JsName + ".CurveOffset = AlignedCurveOffset(frFlushTop, 0 mm);\n";
         }
 
@@ -1134,7 +1145,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
             string str = string.Empty;
             // The value in metres is written as millimetres. For example, 2.5 becomes 2500mm.
             // intersectType must name a script plane constructor that takes a length.
-            str = str + "tmpCurve = " + curveName + ".divide(" + intersectType + "(" + (intersectValue * 1000.0).ToString() + "mm ));\n";
+            str = str + "tmpCurve = " + curveName + ".divide(" + intersectType + "(" + (intersectValue * 1000.0).ToString(CultureInfo.InvariantCulture) + "mm ));\n";
             return str + "SelectCurveCloserToPoint(" + refPnt.JsCode + ", '"+curveName+"', tmpCurve, " + curveName + ");\n";
         }
 
