@@ -184,9 +184,9 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
                     var ss = "Point_s_" + name + i.ToString();
                     var se = "Point_e_" + name + i.ToString();
                     // Y and Z are rounded to 3 decimals with midpoints away from zero. X is
-                    // written unrounded, using the current culture's number format.
-                    txtStream.WriteLine(ss + " = Point(" + points[p][0].X + " m, " + Math.Round(points[p][0].Y, 3, MidpointRounding.AwayFromZero) + " m," + Math.Round(points[p][0].Z, 3, MidpointRounding.AwayFromZero) + " m);");
-                    txtStream.WriteLine(se + " = Point(" + points[p][1].X + " m, " + Math.Round(points[p][1].Y, 3, MidpointRounding.AwayFromZero) + " m," + Math.Round(points[p][1].Z, 3, MidpointRounding.AwayFromZero) + " m);");
+                    // written unrounded. All values use the invariant number format.
+                    txtStream.WriteLine(ss + " = Point(" + points[p][0].X.ToString(CultureInfo.InvariantCulture) + " m, " + Math.Round(points[p][0].Y, 3, MidpointRounding.AwayFromZero).ToString(CultureInfo.InvariantCulture) + " m," + Math.Round(points[p][0].Z, 3, MidpointRounding.AwayFromZero).ToString(CultureInfo.InvariantCulture) + " m);");
+                    txtStream.WriteLine(se + " = Point(" + points[p][1].X.ToString(CultureInfo.InvariantCulture) + " m, " + Math.Round(points[p][1].Y, 3, MidpointRounding.AwayFromZero).ToString(CultureInfo.InvariantCulture) + " m," + Math.Round(points[p][1].Z, 3, MidpointRounding.AwayFromZero).ToString(CultureInfo.InvariantCulture) + " m);");
                     var l = new List<string>();
                     l.Add(ss);
                     l.Add(se);
@@ -786,7 +786,15 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
                     {
                         sortBy = EnumSortCriterion.DecreasingY;
                     }
-                    CreateCurveVDir(tempCurve3, surfaces, tmpPlaneObject, sortBy);
+                    try
+                    {
+                        CreateCurveVDir(tempCurve3, surfaces, tmpPlaneObject, sortBy);
+                    }
+                    catch (Exception ex)
+                    {
+                        Console.WriteLine(ex.Message + " CreateIntersectionCurves error");
+                        tempCurve3.CurvePoints.Clear();
+                    }
                 });
 
                 // The step of Count-1 visits only the first and last curves. Those are the only
