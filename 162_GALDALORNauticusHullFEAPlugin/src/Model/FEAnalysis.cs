@@ -252,9 +252,9 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Model
             BrowserNode nodeCovers = null;
             if (ws != null)
             {
-                // Single throws unless the workspace holds exactly one ShipData, so the null test
-                // below never sees a missing ship data entry.
-                var shipData = ws.Children.OfType<ShipData>().Single();
+                // Takes the first ShipData in the workspace; when there is none, the null test
+                // below leaves out the hatch cover node.
+                var shipData = ws.Children.OfType<ShipData>().FirstOrDefault();
 
                 // Hatch covers apply to container carriers, or to ESP dry cargo ships with a long
                 // centre cargo hold. Any other ship type gets no hatch cover node.
