@@ -67,11 +67,15 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Model
         }
 
         /// <summary>
-        /// This overload creates neither ModelExtent, BHDPosition nor the position helper, and the
-        /// setters and UpdateBulkheadsWithinRegion use all three.
+        /// This overload creates ModelExtent, BHDPosition and the position helper as the parameterless
+        /// one does, since the setters and UpdateBulkheadsWithinRegion use all three.
         /// </summary>
         public GeneralSettings(CompositeConcept parent, string name) : base((WorkspaceObject)parent, name)
         {
+            XPosStrHelper = new XPositionStringHelper();
+            _girdersAndBulkheads = _workspaceService.CurrentWorkspace.Children.OfType<GirdersAndBulkheads>().FirstOrDefault();
+            ModelExtent = new ModelExtents { aft = "", fwd = "", region = "", minY = "", maxY = "", minZ = "", maxZ = "" };
+            BHDPosition = new BHDPositions { aftMost = "", fwdMost = "", aftTarget = "", fwdTarget = "" };
         }
 
         /// <summary>
