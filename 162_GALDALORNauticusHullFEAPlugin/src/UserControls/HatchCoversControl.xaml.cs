@@ -106,7 +106,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.UserControls
 
       /// <summary>
       /// BeforeLeave/AfterLeave run only for an enabled tool whose BeforeLeave agrees, while
-      /// Controller.Leave always runs.
+      /// Controller.Leave runs whenever the tool has a controller.
       /// </summary>
       private void UserControl_Unloaded(object sender, RoutedEventArgs e)
       {
@@ -118,7 +118,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.UserControls
                {
                   _feHatchCoverTool.AfterLeave();
                }
-               _feHatchCoverTool.Controller.Leave();
+               _feHatchCoverTool.Controller?.Leave();
                // The host's child is the tool itself, so this disposes it. Both references are
                // then cleared so the next Loaded builds a fresh tool.
                winFormHost.Child.Dispose();
