@@ -48,6 +48,12 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.ViewModels
             {
                 // The stored type changes even for an unrecognised value, but the X, Y, Z values
                 // then keep what they held before.
+                if (_typeOfAccelerations == UserSpecAcc && value != UserSpecAcc)
+                {
+                    _currentUserAccX = AccelerationX;
+                    _currentUserAccY = AccelerationY;
+                    _currentUserAccZ = AccelerationZ;
+                }
                 _typeOfAccelerations = value;
                 if (value == RuleLoadAcc)
                 {
