@@ -89,6 +89,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
         private ModelView Copy( bool bKeepLink )
         {
             ModelView newModelView = new ModelView();
+            newModelView.Size = _size;
 
             if( bKeepLink )
             {
