@@ -80,6 +80,8 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
             // view; CopyFrom then overwrites Width and Height with the source's values.
             Init(modelView, itemToCopy.TaskType, itemToCopy.UserObject );
             CopyFrom( itemToCopy );
+            ModelView = modelView;
+            UserObject = itemToCopy.UserObject;
         }
 
         /// <summary>
@@ -130,6 +132,11 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
 
             ResultSet = from.ResultSet;
             DoCheckInput = from.DoCheckInput;
+            OptimizeResult = from.OptimizeResult;
+            OptimizeType = from.OptimizeType;
+            OptimizeMethod = from.OptimizeMethod;
+            OptimizeNumIterations = from.OptimizeNumIterations;
+            OptimizeMaxIterations = from.OptimizeMaxIterations;
 
             DoWriteLog = from.DoWriteLog;            
             VariableType = from.VariableType;
@@ -645,9 +652,9 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
         // Returns the property entry with the given name, adding a new one if none exists
         public TaskPropertyEntry GetPropertyEntry(string name)
         {
-            // Uses the private field instead of PropertyEntries, so on a linked item the lookup
-            // and the added entry affect this item's own list, not the source's list.
-            foreach (var entry in _propertyEntries)
+            // Uses PropertyEntries, so on a linked item the lookup and the added entry affect
+            // the source's list.
+            foreach (var entry in PropertyEntries)
             {
                 if (entry.Name == name)
                 {
@@ -659,7 +666,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
             // null name matches an existing entry whose Name is null.
             var taskPropertyEntry = new TaskPropertyEntry();
             taskPropertyEntry.Name = name;
-            _propertyEntries.Add(taskPropertyEntry);
+            PropertyEntries.Add(taskPropertyEntry);
             return taskPropertyEntry;
         }
         public bool DoCompileLink
