@@ -75,7 +75,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
             foreach (var model in DiagramModels)
             {
                 if (String.Compare(RuleProjectManager.AbsolutePath(directoryName, model.FilePath),
-                                RuleProjectManager.AbsolutePath(directoryName, filename), true) == 0)
+                                RuleProjectManager.AbsolutePath(directoryName, CheckExtension(filename)), true) == 0)
                 {
                     diagram = model;
                     break;
@@ -231,8 +231,9 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
                     foreach (var diagram in DiagramModels)
                     {
                         diagram.RootModelView.UpdateLinks(this, RevisionManager, projectDirectory);
-                        // Unlike the revision listing, this loop does not check RevisionModels for
+                        // Like the revision listing, this loop skips a RevisionModels that is
                         // null.
+                        if (diagram.RevisionModels != null)
                         foreach (var revision in diagram.RevisionModels)
                         {
                             revision.RevisionRootModelView.UpdateLinks(this, RevisionManager, projectDirectory);
