@@ -24,7 +24,7 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
       string newVesselId,
       Dictionary<string, string> overridedVariables)
     {
-      HullModel hullModel = ReadHMX(fileName);
+      HullModel hullModel = ReadHMX(fileName, overridedVariables);
       // Returns the messages produced while converting into csc under newVesselId.
       return ConvertHMX.ConvertFromHMXObject(hullModel, csc, newVesselId);
     }
