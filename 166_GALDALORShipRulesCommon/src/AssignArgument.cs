@@ -16,7 +16,7 @@ namespace GALDALOR.ShipRules.Common
         /// <summary>
         /// VariableValue names a variable in this context. Its value is copied into the outer
         /// context under VariableName. When the source is missing, OptionalValue is stored under
-        /// VariableName in this context instead.
+        /// VariableValue in this context instead.
         /// </summary>
         protected override void ExecuteTask(IExecutionContext context)
         {
@@ -39,7 +39,7 @@ namespace GALDALOR.ShipRules.Common
                     }
                     // Optional value used, convert string to valid simple type
                     var value = DynamicTypeHelper.ConvertStringToSimpleValue(this.OptionalValue);
-                    ContextHelper.SetVariableValue(context, VariableName, value);
+                    ContextHelper.SetVariableValue(context, VariableValue, value);
                 }
 
                 // When the names are the same, the source variable is never copied to the outer
@@ -50,8 +50,8 @@ namespace GALDALOR.ShipRules.Common
                     return;
                 }
 
-                // The optional value was stored under VariableName, not VariableValue, so a source
-                // that is still missing fails here or in the indexer.
+                // The optional value was stored under VariableValue, so a missing source now holds
+                // it here; a source holding null fails.
                 if (context[VariableValue] == null)
                 {
                     throw new AbortScriptException("Error: Variable \"" + VariableName + "\" == <null> in " + Name);
