@@ -65,10 +65,11 @@ namespace GALDALOR.ShipRules.Common.Clients
         /// <returns>The rule calculations client that may be used according thread safety rule described in the summary.</returns>
         public IRuleCalculationsClient GetClient(Nauticus.Hull.CsisModel.RuleCategories ruleCategory, int ruleEdition = 0)
         {
-            // The lookup outside the lock is a fast path that lets calls for an already cached
-            // client skip the lock. The list is also written under the lock, so this read is not
-            // synchronized with those writes.
-            RuleCalculationsClientEntry entry = Clients.Find(delegate(RuleCalculationsClientEntry entry2) { return entry2.RuleCategory == ruleCategory && entry2.RuleEdition == ruleEdition; });
+            // The first lookup returns an already cached client early. It takes the lock because
+            // the list is also written under the lock, so this read is synchronized with those writes.
+            RuleCalculationsClientEntry entry;
+            lock (ClientsLock)
+                entry = Clients.Find(delegate(RuleCalculationsClientEntry entry2) { return entry2.RuleCategory == ruleCategory && entry2.RuleEdition == ruleEdition; });
 
             if (entry != null)
                 return entry.Client;
