@@ -27,9 +27,9 @@ namespace GALDALOR.ShipRules.Common.Compiler
                 Type parameterType = variableTokens.Length > 1
                     ? DynamicTypeHelper.GetMemberTypeFromAssemblies(parameter.Type, variableTokens)
                     : DynamicTypeHelper.GetTypeFromAssemblies(parameter.Type);
-                // Types that implement IList read Count; everything else, including arrays whose
-                // type cannot be resolved, defaults to Length.
-                if (parameterType is not null && parameterType.GetInterface("IList") == typeof(System.Collections.IList))
+                // Types that implement IList, other than arrays, read Count; everything else, including
+                // arrays and types that cannot be resolved, defaults to Length.
+                if (parameterType is not null && !parameterType.IsArray && parameterType.GetInterface("IList") == typeof(System.Collections.IList))
                     read = "Count";
 
                 classString.AppendLine(
