@@ -58,12 +58,12 @@ namespace GALDALOR.ShipRules.Common.Compiler
             }
 
             // Splitting on both '\r' and '\n' turns CRLF into an extra empty line. Any line
-            // containing "var " is dropped entirely, because declarations are generated from the
+            // starting with "var " is dropped entirely, because declarations are generated from the
             // scope's variables instead.
             foreach (String line in text.Split("\r\n".ToCharArray()))
             {
                 String trimmed = line.Trim(" \t\n\r".ToCharArray());
-                if (!trimmed.Contains("var "))
+                if (!trimmed.StartsWith("var ", StringComparison.Ordinal))
                 {
                     _body.AppendLine(trimmed);
                 }
