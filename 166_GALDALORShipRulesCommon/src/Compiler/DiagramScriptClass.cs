@@ -227,7 +227,7 @@ namespace GALDALOR.ShipRules.Common.Compiler
             sb.AppendLine(ClassNameWithoutRev + ".GlobalService = Service;");
             sb.AppendLine(ClassNameWithoutRev + ".Test = Test;");
             
-            if (rulebaseExists)
+            if (rulebaseExists && !RuleService.IsPrecompileMode)
             {
                 sb.AppendLine(ClassNameWithoutRev + ".Rules = Rules;");
             }
