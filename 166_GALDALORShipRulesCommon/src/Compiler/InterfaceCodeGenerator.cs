@@ -328,7 +328,7 @@ namespace GALDALOR.ShipRules.Common.Compiler
                 // Descriptions are matched to values by position, so both collections must hold
                 // the same number of entries in the same order.
                 var enumDescEntry = ruleEnum.EnumDescriptions.ElementAt(index);
-                var comment = enumDescEntry.Value.Trim("\n\r".ToCharArray());
+                var comment = TrimString(enumDescEntry.Value);
 
                 if (compilerType == EnumCodeDomCompiler.CSharp)
                 {
@@ -339,6 +339,7 @@ namespace GALDALOR.ShipRules.Common.Compiler
                 {
                     // The last entry is written without a trailing comma so the JScript array
                     // literal ends cleanly.
+                    comment = comment.Replace("\\", "\\\\").Replace("\"", "\\\"");
                     if (index != ruleEnum.EnumValues.Count - 1)
                         script.AppendLine("         Entry(\"" + name + "\", " + enumValue + ", \"" + comment + " \"),");
                     else
