@@ -316,7 +316,7 @@ namespace GALDALOR.ShipRules.Common.Compiler
             // never blanked, even inside a comment.
             for (int i = 0; i < scriptChars.Length - 1; i++)
             {
-                if (scriptChars[i] == '/')
+                if (scriptChars[i] == '/' && !blockComment && !lineComment)
                 {
                     if (scriptChars[i + 1] == '/')
                         lineComment = true;
@@ -355,7 +355,7 @@ namespace GALDALOR.ShipRules.Common.Compiler
             string script = StripComments(scriptParam);
 
 
-            string separators = " !<>.,(){}[]&%|#-+=/*:;^?\"\n\r";
+            string separators = " !<>.,(){}[]&%|#-+=/*:;^?\"\n\r\t";
             string[] parts = script.Split(separators.ToCharArray(), StringSplitOptions.RemoveEmptyEntries); 
 
             foreach (string s in parts)
@@ -488,9 +488,9 @@ namespace GALDALOR.ShipRules.Common.Compiler
             }
             else if (compilerType == EnumCodeDomCompiler.JScript)
             {
-                // JScript gets capitalized text here; VB falls through to bool.ToString(), which
-                // also gives "True" or "False".
-                return value ? "True" : "False";
+                // JScript gets lowercase text here; VB falls through to bool.ToString(), which
+                // gives "True" or "False".
+                return value ? "true" : "false";
             }
             else
             {
