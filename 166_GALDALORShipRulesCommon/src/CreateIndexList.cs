@@ -96,6 +96,9 @@ namespace GALDALOR.ShipRules.Common
             {
                 step = (int)context[_indexStep];
             }
+
+            if (step <= 0 && start <= end)
+                throw new MelvenixException("IndexStep must be positive");
             
 
             // End is inclusive: start 0, end 10, step 3 gives 0, 3, 6, 9. A start above the end
