@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using Weldetec.TaskExecution;
@@ -380,11 +381,11 @@ namespace GALDALOR.ShipRules.Common
             // parsed here.
             if (type.IsEnum || type == typeof(int))
             {
-                return int.Parse(stringValue);
+                return int.Parse(stringValue, CultureInfo.InvariantCulture);
             }
             if (type == typeof(double))
             {
-                return double.Parse(stringValue);
+                return double.Parse(stringValue, CultureInfo.InvariantCulture);
             }
          
             return value;
