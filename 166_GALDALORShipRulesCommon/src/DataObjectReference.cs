@@ -246,8 +246,8 @@ namespace GALDALOR.ShipRules.Common
         
         /// <summary>
         /// Matches by names. Ancestors are pushed until one has an empty or simple type, so the
-        /// first pop gives the outermost named ancestor. Each later name is looked up from this
-        /// node's children.
+        /// first pop gives the outermost named ancestor. Each later name is looked up under the
+        /// node matched for the name before it.
         /// </summary>
         public DataObjectReference FindVariable(DataObjectReference variableToFind)
         {
@@ -276,7 +276,7 @@ namespace GALDALOR.ShipRules.Common
                 if (variableFound == null)
                     return null;
                 typeToIterate = stackOfTypesToIterate.Pop();
-                variableFound = this.FindChild(typeToIterate.Name);
+                variableFound = variableFound.FindChild(typeToIterate.Name);
             }
 
             // The result must carry the last name popped, which is the variable's own name.
