@@ -100,13 +100,14 @@ namespace GALDALOR.ShipRules.Common
             typeFullNameP = typeFullNameP.TrimStart();
             typeFullNameP = typeFullNameP.TrimEnd();
 
+            string cacheKeyPrefix = useCacheForAllAssemblies ? "" : assemblyName + "|";
             lock (_foundTypesLock)
             {
                 Dictionary<string, Type> foundTypes = useCacheForAllAssemblies ? _foundTypes : _foundTypesOneAssembly;
-                if (foundTypes.TryGetValue(typeFullNameP, out var typ))
+                if (foundTypes.TryGetValue(cacheKeyPrefix + typeFullNameP, out var typ))
                     return typ;
 
-                string t1 = "Scripting." + typeFullNameP;
+                string t1 = cacheKeyPrefix + "Scripting." + typeFullNameP;
                 if (foundTypes.TryGetValue(t1, out typ))
                     return typ;
             }
@@ -178,15 +179,15 @@ namespace GALDALOR.ShipRules.Common
                     {
                         // Only a trailing "[]" makes an array; a trailing "&" is stripped and
                         // ignored, so "double[]&" gives double[] but "double&" gives double.
-                        Type resultType = typeFullNameP.EndsWith("[]") ? typ.MakeArrayType() : typ;
+                        Type resultType = typeFullNameP.TrimEnd('&').EndsWith("[]") ? typ.MakeArrayType() : typ;
 
                         lock (_foundTypesLock)
                         {
                             Dictionary<string, Type> foundTypes = useCacheForAllAssemblies ? _foundTypes : _foundTypesOneAssembly;
                             // Another thread may have cached the same name since the first check,
                             // so Add is guarded to avoid a duplicate-key exception.
-                            if (!foundTypes.TryGetValue(typeFullNameP, out var _))
-                                foundTypes.Add(typeFullNameP, resultType);
+                            if (!foundTypes.TryGetValue(cacheKeyPrefix + typeFullNameP, out var _))
+                                foundTypes.Add(cacheKeyPrefix + typeFullNameP, resultType);
                         }
 
                         return resultType;
@@ -204,8 +205,8 @@ namespace GALDALOR.ShipRules.Common
                     lock (_foundTypesLock)
                     {
                         Dictionary<string, Type> foundTypes = useCacheForAllAssemblies ? _foundTypes : _foundTypesOneAssembly;
-                        if (!foundTypes.TryGetValue(typeFullNameP, out var _))
-                            foundTypes.Add(typeFullNameP, typeList[0]);
+                        if (!foundTypes.TryGetValue(cacheKeyPrefix + typeFullNameP, out var _))
+                            foundTypes.Add(cacheKeyPrefix + typeFullNameP, typeList[0]);
                     }
 
                     return typeList[0]; // return first, let user sort out if there are several
@@ -257,7 +258,7 @@ namespace GALDALOR.ShipRules.Common
                         }
                         if ((typ.Name == typeNameWithoutArrayOrRef || typ.FullName == typeNameWithoutArrayOrRef) || isGeneric)
                         {
-                            if (typeFullNameP.EndsWith("[]"))
+                            if (typeFullNameP.TrimEnd('&').EndsWith("[]"))
                             {
                                 retList.Add(typ.MakeArrayType());
                             }
