@@ -236,8 +236,8 @@ namespace GALDALOR.ShipRules.Common.Model.Revisions
             RevisionItem cRevision = null;
 
             // Finds the first global item that assigns taskModelRevision to taskModelName. The
-            // break at line 211 only leaves the inner loop; the check at line 214 runs inside that
-            // same loop, so the outer loop keeps going but cannot replace the match.
+            // break at line 211 only leaves the inner loop, so the outer loop also stops once a
+            // match is found.
             foreach (RevisionItem revisionItem in GlobalRevisions)
             {
                 foreach (RevisionItem rev in revisionItem.AssignedRevisions)
@@ -254,6 +254,10 @@ namespace GALDALOR.ShipRules.Common.Model.Revisions
                     {
                         break;
                     }
+                }
+                if (cRevision != null)
+                {
+                    break;
                 }
             }
 
