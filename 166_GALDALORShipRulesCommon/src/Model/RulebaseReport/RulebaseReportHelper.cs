@@ -338,7 +338,7 @@ namespace GALDALOR.ShipRules.Common.Model.RulebaseReport
                 {
                     // Same name match and order as in CreateTableDetailed, so the CSV columns
                     // follow the header built above.
-                    detailedrulebases.AddRange(detailedRulebase.Rulebases.Where(rulebse => rulebse.RulebaseName.Equals(rulebase.RulebaseName)));
+                    detailedrulebases.Add(detailedRulebase.Rulebases.FirstOrDefault(rulebse => rulebse.RulebaseName.Equals(rulebase.RulebaseName)));
                 }
 
                 foreach (var rule in rulebase.Rules)
@@ -357,14 +357,18 @@ namespace GALDALOR.ShipRules.Common.Model.RulebaseReport
                         sbRule.Append(rule.Executed ? "YES" : "NO");
                         sbRule.Append("; ");
 
-                        // A rule missing for one vessel leaves no empty field, so later columns
-                        // shift left in that row.
+                        // A rule missing for one vessel leaves an empty field, so later columns
+                        // stay under their own headers.
                         foreach (var detailedRulebase in detailedrulebases)
                         {
-                            var found = detailedRulebase.Rules.FirstOrDefault(r => r.Name.Equals(rule.Name));
+                            var found = detailedRulebase == null ? null : detailedRulebase.Rules.FirstOrDefault(r => r.Name.Equals(rule.Name));
                             if (found != null)
                             {
                                 sbRule.Append(found.Executed ? "YES" : "NO");
+                                sbRule.Append("; ");
+                            }
+                            else
+                            {
                                 sbRule.Append("; ");
                             }
                         }
@@ -689,7 +693,7 @@ namespace GALDALOR.ShipRules.Common.Model.RulebaseReport
             // order. This order is what lines the cells up under the header columns built above.
             foreach (var rulebases in DetailedRulebases)
             {
-                detailedRulebases.AddRange(rulebases.Rulebases.Where(rulebse => rulebse.RulebaseName.Equals(rulebase.RulebaseName)));
+                detailedRulebases.Add(rulebases.Rulebases.FirstOrDefault(rulebse => rulebse.RulebaseName.Equals(rulebase.RulebaseName)));
             }
 
             var alt = 0;
@@ -701,17 +705,20 @@ namespace GALDALOR.ShipRules.Common.Model.RulebaseReport
                     var textlines = @"<td>" + rule.Source + @"</td><td>" + rule.Name + @"</td><td>" + rule.GlobalRevisionName + @"</td>" +
                                      (rule.Executed ? @"<td class=""yes"">YES" : @"<td class=""no"">NO") + "</td>";
 
-                    // A vessel whose rulebase lacks this rule gets no cell at all. When that
-                    // happens, the cells after it shift left and no longer sit under their own
-                    // header columns.
+                    // A vessel whose rulebase lacks this rule gets an empty cell, so the cells
+                    // after it stay under their own header columns.
                     foreach (var detailedRulebase in detailedRulebases)
                     {
-                        var found = detailedRulebase.Rules.FirstOrDefault(r => r.Name.Equals(rule.Name));
+                        var found = detailedRulebase == null ? null : detailedRulebase.Rules.FirstOrDefault(r => r.Name.Equals(rule.Name));
                         if (found != null)
                         {
                             // These cells are never closed with </td>. The browser closes them
                             // implicitly.
                             textlines += (found.Executed ? @"<td class=""yes"">YES" : @"<td class=""no"">NO");
+                        }
+                        else
+                        {
+                            textlines += "<td></td>";
                         }
                     }
 
