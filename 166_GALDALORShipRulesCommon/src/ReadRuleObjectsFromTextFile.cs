@@ -56,8 +56,8 @@ namespace GALDALOR.ShipRules.Common
                     while (!sr.EndOfStream)
                     {
                         string currentRowString = sr.ReadLine();
-                        // Empty lines add no row but still increase the line counter, so a leading
-                        // blank line makes the next line count as data, not the header.
+                        // Empty lines add no row and do not increase the line counter, so the first
+                        // non-empty line is taken as the header.
                         if (!string.IsNullOrEmpty(currentRowString))
                         {
                             string[] items = currentRowString.Split(itemSeperator, StringSplitOptions.None);
@@ -206,9 +206,8 @@ namespace GALDALOR.ShipRules.Common
                                 row.AddCells(rowItems);
                                 table.AddRow(row);
                             }
+                            curRowInfile++;
                         }
-
-                        curRowInfile++;
                     }
                 }
             }
@@ -317,6 +316,16 @@ namespace GALDALOR.ShipRules.Common
             }
 
             Type t = rowInterfaceObject.GetType();
+            if (rowInterfaceObject is string)
+            {
+                // A string value names the row type, as in CreateCollectionFromMtable.
+                string typeName = (string)rowInterfaceObject;
+                if (InterfaceNameSpace != null)
+                {
+                    typeName = (InterfaceNameSpace.EndsWith(".") ? InterfaceNameSpace : InterfaceNameSpace + ".") + typeName;
+                }
+                t = DynamicTypeHelper.GetTypeFromAssemblies(typeName);
+            }
 
             PropertyInfo[] ps = t.GetProperties();
             FieldInfo[] fs = t.GetFields();
