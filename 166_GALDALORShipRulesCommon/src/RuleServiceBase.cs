@@ -587,7 +587,7 @@ namespace GALDALOR.ShipRules.Common
                 string runServiceCommand = null;
                 // This path is used when the startup file has no RulebasePath command. It is
                 // combined with RuleBaseParentDir below.
-                string rulebasePath = "/Rulebase/MELVENIX1A1"; // Fail over path
+                string rulebasePath = "Rulebase/MELVENIX1A1"; // Fail over path
                 int numCmd = _startupUtil.CountCommands();
 
                 // Commands are added to AppCommands in file order. A later RunService or
@@ -1639,9 +1639,9 @@ namespace GALDALOR.ShipRules.Common
             }
             catch (Exception e)
             {
-                // A condition that fails to parse or evaluate counts as true and adds only a
-                // warning. The defaultValue parameter is not used.
-                result = true;
+                // A condition that fails to parse or evaluate takes the defaultValue and adds only
+                // a warning.
+                result = defaultValue;
                 AddMessage("Error in Condition: " + script, e.Message, MessageType.Warning);
             }
 
