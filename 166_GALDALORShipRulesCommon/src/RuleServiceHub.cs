@@ -57,11 +57,13 @@ namespace GALDALOR.ShipRules.Common
         hub.StartInfo.RedirectStandardError = true;
         hub.StartInfo.RedirectStandardInput = true;
         // The handler is attached before Start and BeginOutputReadLine, so no line of hub output
-        // is missed. Standard error is redirected but never read here.
+        // is missed. Standard error is read and discarded.
         hub.OutputDataReceived += new DataReceivedEventHandler( process_OutputDataReceived );
+        hub.ErrorDataReceived += delegate { };
         _hub = hub;
         hub.Start();
         hub.BeginOutputReadLine();
+        hub.BeginErrorReadLine();
       }
 
       // Called whether the hub was started or found, so a running hub is reused with a new proxy.
