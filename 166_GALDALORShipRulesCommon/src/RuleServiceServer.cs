@@ -104,7 +104,8 @@ namespace GALDALOR.ShipRules.Common
       }
       catch( Exception )
       {
-        // all sorts of exceptions can arise here; they are ignored.
+        // all sorts of exceptions can arise here; they are passed on to the caller.
+        throw;
       }
     }
 
