@@ -131,8 +131,8 @@ namespace GALDALOR.ShipRules.Common
 
         /// <summary>
         /// Starts from each StartValue with a line search step of 1.0 per parameter; MinValue and
-        /// MaxValue are not applied here. The summary line reads x[0] and x[1], so it needs at
-        /// least two parameters.
+        /// MaxValue are not applied here. The summary line prints NaN for y when there is only one
+        /// parameter.
         /// </summary>
         public void ConjugateGradient()
         {
@@ -162,7 +162,7 @@ namespace GALDALOR.ShipRules.Common
 
             //print the results
             Console.WriteLine("Minimum fmin = {0} at x = {1}, y = {2} reached in {3} iterations",
-                                fmin, x[0], x[1], cg.NumIterations + 1);
+                                fmin, x[0], n > 1 ? x[1] : double.NaN, cg.NumIterations + 1);
 
         }
 
@@ -205,9 +205,10 @@ namespace GALDALOR.ShipRules.Common
                 ContextHelper.SetVariableValue(_context, parameter.Name, classMarkovChainMonteCarlo.Minimum[i]);
             }
 
-            // Reads Minimum[0] and Minimum[1], so it assumes at least two parameters.
+            // Reads Minimum[0] and Minimum[1]; y is printed as NaN when there is only one parameter.
             Console.WriteLine("Min. F = {0} with x = {1}, y = {2}",
-                                _f, classMarkovChainMonteCarlo.Minimum[0], classMarkovChainMonteCarlo.Minimum[1]);
+                                _f, classMarkovChainMonteCarlo.Minimum[0],
+                                numberOfParameters > 1 ? classMarkovChainMonteCarlo.Minimum[1] : double.NaN);
 
             Console.WriteLine("Acceptance rate: {0}", classMarkovChainMonteCarlo.AcceptanceRate);
         }
