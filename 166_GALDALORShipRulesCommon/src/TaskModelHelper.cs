@@ -398,6 +398,7 @@ namespace GALDALOR.ShipRules.Common
             CreateIndexList? task = null;
 
             task = new CreateIndexList();
+            task.Name = taskName;
             task.ListName = listName;
             task.IndexStart = indexStart;
             task.IndexEnd = indexEnd;
@@ -637,6 +638,7 @@ namespace GALDALOR.ShipRules.Common
             // The type needs a public parameterless constructor. If it is not a Task, the cast
             // gives null.
             Task? task = System.Activator.CreateInstance(ruleType) as Task;
+            task.Name = taskName;
 
             if (parentTask != null)
             {
@@ -836,7 +838,7 @@ namespace GALDALOR.ShipRules.Common
                 // The Then and Else branches are copied with no parent, so they exist only as
                 // properties of the new Conditional and are not children of anything.
                 ITask? thenTask = TaskModelHelper.CopyTaskRecursive(ruleService, null, orgTask.Then);
-                ITask? elseTask = TaskModelHelper.CopyTaskRecursive( ruleService, null, orgTask.Else);
+                ITask? elseTask = orgTask.Else != null ? TaskModelHelper.CopyTaskRecursive( ruleService, null, orgTask.Else) : null;
 
                 taskOutput = TaskModelHelper.CreateConditional(ruleService, null, parentComposite, orgTask.Name, expression.Script.Trim("\"}{".ToCharArray()), thenTask, elseTask, null);
             }
@@ -1745,6 +1747,7 @@ namespace GALDALOR.ShipRules.Common
             txt.Text.AppendLine(SyntaxHelper.DeclareVariable(DiagramScriptClass.CompilerType, indexName, "int"));
             // The end bound is inclusive. Example: start 0, end 4, step 2 adds 0, 2 and 4. Start,
             // end and step are inserted as raw source text.
+            txt.Text.AppendLine("if((" + task.IndexStep + ") <= 0 && (" + task.IndexStart + ") <= (" + task.IndexEnd + ")) throw new System.Exception(\"IndexStep must be positive\");");
             txt.Text.AppendLine("for(" + indexName + "=" + task.IndexStart + "; " + indexName + "<=" + task.IndexEnd + "; " + indexName + " = " + indexName + "+" + task.IndexStep + ")");
             txt.Text.AppendLine("{");
 
