@@ -66,8 +66,7 @@ namespace GALDALOR.Nauticus.Hull.Calculations
         {
             if (CanExecute())
             {
-                StartCalculationInBackground();
-                return true;
+                return StartCalculationInBackground();
             }
             return false;
         }
@@ -114,10 +113,12 @@ namespace GALDALOR.Nauticus.Hull.Calculations
                     return true;
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
+                WhyCantExecute = ex.Message;
                 // Failure to start? Make sure it's really done
                 RuleEditor.Dispose();
+                NotifyDoneRecalc(new CalcResultEvent((int)RTEventMessageType.LFail, ex.Message, new LMessage[] { }));
             }
             return false;
         }
