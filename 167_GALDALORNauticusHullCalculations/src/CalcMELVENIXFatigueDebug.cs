@@ -73,9 +73,9 @@ namespace GALDALOR.Nauticus.Hull.Calculations
 
         protected override string Arguments()
         {
-            // The script path is not quoted, so it must not contain a space to arrive as one
-            // argument.
-            return Path.Combine(CalcBase.StartupDirectory(), "RuleBase\\MELVENIX\\FatigueCN307.ruleproj") + " /Task FatigueCN307TaskModel_2 /NewTest " + scriptFile;
+            // The project and script paths are quoted, so each arrives as one argument even if
+            // it contains a space.
+            return "\"" + Path.Combine(CalcBase.StartupDirectory(), "RuleBase\\MELVENIX\\FatigueCN307.ruleproj") + "\" /Task FatigueCN307TaskModel_2 /NewTest \"" + scriptFile + "\"";
         }
 
         public override bool Execute()
