@@ -99,8 +99,11 @@ namespace GALDALOR.Nauticus.Hull.Calculations
         xposString.Append(";" + xPos);
       }
       // Drops the leading ';' so "A;B" rather than ";A;B" reaches the engine. An empty XPosList
-      // makes this Remove throw, since the builder has no first character.
-      xposString.Remove(0, 1);
+      // leaves the builder empty, so there is nothing to drop.
+      if (xposString.Length > 0)
+      {
+        xposString.Remove(0, 1);
+      }
 
       StartUpXML s = NewStartUpXML(VesselId, xposString.ToString());
 
