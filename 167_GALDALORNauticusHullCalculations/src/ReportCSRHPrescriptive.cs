@@ -82,8 +82,11 @@ namespace GALDALOR.Nauticus.Hull.Calculations
                 posBuilder.Append(";" + xpos);
             }
             // Drops the leading separator; for example "A" and "B" give ";A;B", which becomes
-            // "A;B". An empty list makes Remove throw, so at least one position is needed.
-            posBuilder.Remove(0, 1);
+            // "A;B". An empty list leaves the text empty.
+            if (posBuilder.Length > 0)
+            {
+                posBuilder.Remove(0, 1);
+            }
 
             var startup = this.NewStartUpXML(this.VesselId, posBuilder.ToString());
             startup.AddCommand("RulebasePath", RULEBASE_PATH);
