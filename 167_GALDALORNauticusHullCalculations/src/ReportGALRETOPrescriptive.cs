@@ -112,9 +112,10 @@ namespace GALDALOR.Nauticus.Hull.Calculations
             {
                 sb.Append(";" + line);
             }
-            // Drops the leading ';' so that positions "12" and "15" give "12;15". Removing one
-            // character from an empty builder throws, so an empty XPosList fails here.
-            sb.Remove(0, 1);
+            // Drops the leading ';' so that positions "12" and "15" give "12;15". An empty
+            // XPosList leaves the text empty.
+            if (sb.Length > 0)
+                sb.Remove(0, 1);
             StartUpXML sxml = NewStartUpXML(VesselId, sb.ToString());
             sxml.AddCommand("RulebasePath", RULEBASE_PATH);
             sxml.AddCommand("RunService", RUN_SERVICE);
