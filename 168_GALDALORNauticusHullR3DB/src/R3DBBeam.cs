@@ -139,7 +139,7 @@ namespace GALDALOR.Nauticus.Hull.R3DB
             if (_positionCode < 0)
             {
                 // Set positionCode
-                switch (_description)
+                switch (Description)
                 {
                     case "ForLoad":
                         _positionCode = defaultCode;
