@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Xml;
 
 namespace GALDALOR.Nauticus.Hull.R3DB
@@ -59,12 +60,12 @@ namespace GALDALOR.Nauticus.Hull.R3DB
                             if (material.Attributes != null)
                             {
                                 // The "yield_stress" attribute must exist on
-                                // isotropic_linear_material. It is parsed with the current
+                                // isotropic_linear_material. It is parsed with the invariant
                                 // culture.
                                 var yieldStr = material.Attributes.GetNamedItem("yield_stress").Value;
                                 if (!yieldStr.Equals(""))
                                 {
-                                    double.TryParse(yieldStr, out _yield);
+                                    double.TryParse(yieldStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _yield);
                                 }
                             }
                         }
