@@ -96,9 +96,12 @@ namespace GALDALOR.Nauticus.Hull.R3DB
                     if (hgLoad.Attributes != null)
                     {
                         m_hgStress = 0.0;
-                        // A "hullgirderb_load" element without "sigmaHg" throws a
-                        // NullReferenceException here.
-                        m_hgStress = R3DBUtils.StringToDouble(hgLoad.Attributes.GetNamedItem("sigmaHg").Value);
+                        // A "hullgirderb_load" element without "sigmaHg" gives 0.0.
+                        XmlNode attr = hgLoad.Attributes.GetNamedItem("sigmaHg");
+                        if (attr != null)
+                        {
+                            m_hgStress = R3DBUtils.StringToDouble(attr.Value);
+                        }
                     }
                 }
                 return m_hgStress;
