@@ -843,8 +843,8 @@ namespace GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver
 
             f[9, 0] = 0;
 
-            f[10, 0] = (0.05 * fzi + (1.0 / 30.0) * fzj) * L2;
-            f[11, 0] = -(0.05 * fyi + (1.0 / 30.0) * fyj) * L2;
+            f[10, 0] = ((1.0 / 30.0) * fzi + 0.05 * fzj) * L2;
+            f[11, 0] = -((1.0 / 30.0) * fyi + 0.05 * fyj) * L2;
 
             // transform to global coordinate
             Matrix temp = this.Lambda.Clone() as Matrix;
@@ -907,6 +907,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver
 
             this.BeamPointBendingStressY = new List<double>();
             this.BeamPointBendingStressZ = new List<double>();
+
+            this.BeamPointShearStressY = new List<double>();
+            this.BeamPointShearStressZ = new List<double>();
 
             // find beam points
             int pointNumber = Math.Floor(L / BeamPointSpacing) + 1 > 2 ? (int)(L / BeamPointSpacing) + 1 : 2;
@@ -1078,8 +1081,8 @@ namespace GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver
 
             DenseMatrix n = new DenseMatrix(3, 2 * Node.NodeFreedoms);
 
-            n[0, 0] = x;
-            n[0, 6] = 1 - x;
+            n[0, 0] = 1 - x;
+            n[0, 6] = x;
 
             n[1, 1] = backupN1y;
             n[1, 5] = backupN2y;
@@ -1111,9 +1114,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver
             // This adds the deflection of a beam clamped at both ends under the line load. For a
             // uniform q, it is qL⁴x²(1−x)²/(24EI), which is zero at both ends with zero slope
             // there, so the nodal values are unchanged.
-            delta[1, 0] = PStart.FY * Math.Pow(L, 4) / (24 * E * Iz) * Math.Pow(x, 2) * Math.Pow((1 - x), 2) + (PEnd.FY - PStart.FY) * Math.Pow(L, 4) / (60 * E * Iz) * Math.Pow(x, 2) * (Math.Pow(x, 3) - 3 * x + 2);
+            delta[1, 0] = PStart.FY * Math.Pow(L, 4) / (24 * E * Iz) * Math.Pow(x, 2) * Math.Pow((1 - x), 2) + (PEnd.FY - PStart.FY) * Math.Pow(L, 4) / (120 * E * Iz) * Math.Pow(x, 2) * (Math.Pow(x, 3) - 3 * x + 2);
 
-            delta[2, 0] = PStart.FZ * Math.Pow(L, 4) / (24 * E * Iy) * Math.Pow(x, 2) * Math.Pow((1 - x), 2) + (PEnd.FZ - PStart.FZ) * Math.Pow(L, 4) / (60 * E * Iy) * Math.Pow(x, 2) * (Math.Pow(x, 3) - 3 * x + 2);
+            delta[2, 0] = PStart.FZ * Math.Pow(L, 4) / (24 * E * Iy) * Math.Pow(x, 2) * Math.Pow((1 - x), 2) + (PEnd.FZ - PStart.FZ) * Math.Pow(L, 4) / (120 * E * Iy) * Math.Pow(x, 2) * (Math.Pow(x, 3) - 3 * x + 2);
 
             return delta;
         }
