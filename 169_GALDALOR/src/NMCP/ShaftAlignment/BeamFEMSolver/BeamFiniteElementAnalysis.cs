@@ -847,7 +847,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver
                     // In the 2D case only the node furthest past its clearance is set into contact
                     // per step, measured as lateral displacement from the gap centre minus the
                     // gap.
-                    var dynamicBorePosition = freeNodeListWithDevOuterCircle.Select(t => Math.Abs(t.Displacement[0, 0] - t.RadialGapCenterOffset[0]) - t.Gap).ToList();
+                    var dynamicBorePosition = freeNodeListWithDevOuterCircle.Select(t => Math.Abs(t.Displacement[1, 0] - t.RadialGapCenterOffset[0]) - t.Gap).ToList();
                     var minDynamicBorePosition = dynamicBorePosition.ToArray().Max();
                     var maxIndex = dynamicBorePosition.IndexOf(minDynamicBorePosition);
 
