@@ -162,7 +162,7 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
         /// </summary>
         public bool Load(string file)
         {
-            FileStream fs = File.Open(file, FileMode.Open);
+            FileStream fs = File.Open(file, FileMode.Open, FileAccess.Read);
 
             LoadFromStream(fs);
 
@@ -711,9 +711,12 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
             CForce *= loadmultiplier;
             SPForce *= loadmultiplier;
             SWForce *= loadmultiplier;
-            CAForce *= loadmultiplier;
-            SPAForce *= loadmultiplier;
-            SWAForce *= loadmultiplier;
+            if (_ManualAxialForces)
+            {
+                CAForce *= loadmultiplier;
+                SPAForce *= loadmultiplier;
+                SWAForce *= loadmultiplier;
+            }
             
             // Mean deflection is recomputed from the scaled force before the first pass. It is
             // saved at the start and restored at the end, together with the forces.
@@ -950,9 +953,9 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
                     else
                         _F1 = _SWForce * Math.Cos((_SigmaW + St2 - St1) * Math.PI / 180);
                     
-                    // Here St1 is the second-stage angle, and it is reduced by SigmaW in place,
+                    // Here St1 is set from the main-stage angle minus SigmaW,
                     // matching the St2 adjustment in the branch above.
-                    St1 -= _SigmaW;
+                    St1 = St2 - _SigmaW;
 
                     _Ksii1 = _KHbW > 0 ? _KHbW - 1 : 1 + _KHbW;
                     
