@@ -182,11 +182,11 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 				if (pMeshLength > 0)
 					_PMeshDeflection[i] = _PMeshBendingShear[i] + _PTorsion[i];
 				else
-					_PMeshDeflection[i] = 0;
+					_PMeshDeflection[i] = _PTorsion[i];
 				if (wMeshLength > 0)
 					_WMeshDeflection[i] = _WMeshBendingShear[i] + _WTorsion[i];
 				else
-					_WMeshDeflection[i] = 0;
+					_WMeshDeflection[i] = _WTorsion[i];
 
 				bs = _PMeshDeflection[i] + _WMeshDeflection[i];
 				_CombinedDeflection[i] = bs;
