@@ -638,7 +638,7 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 			this.txtCMModule.UnitOffset = 8;
 			this.txtCMModule.Value = 0D;
 			this.txtCMModule.ValueDouble = 0D;
-			this.txtCMModule.Leave += new System.EventHandler(this.txtCMModule_Leave);
+			this.txtCMModule.Validated += new System.EventHandler(this.txtCMModule_Leave);
 			this.txtCMHelixAngle.BackColor = System.Drawing.Color.White;
 			this.txtCMHelixAngle.DataBindings.Add(new System.Windows.Forms.Binding("Tag", this.dataBindingSource, "CHAngle", true));
 			this.txtCMHelixAngle.Decimals = 2;
@@ -667,7 +667,7 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 			this.txtCMHelixAngle.UnitOffset = 8;
 			this.txtCMHelixAngle.Value = 0D;
 			this.txtCMHelixAngle.ValueDouble = 0D;
-			this.txtCMHelixAngle.Leave += new System.EventHandler(this.txtCMHelixAngle_Leave);
+			this.txtCMHelixAngle.Validated += new System.EventHandler(this.txtCMHelixAngle_Leave);
 			this.txtCMWTeeth.BackColor = System.Drawing.Color.White;
 			this.txtCMWTeeth.DataBindings.Add(new System.Windows.Forms.Binding("Tag", this.dataBindingSource, "CTeeth2", true, System.Windows.Forms.DataSourceUpdateMode.OnValidation, null, "N0"));
 			this.txtCMWTeeth.Decimals = 0;
@@ -696,7 +696,7 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 			this.txtCMWTeeth.UnitOffset = 8;
 			this.txtCMWTeeth.Value = 0D;
 			this.txtCMWTeeth.ValueDouble = 0D;
-			this.txtCMWTeeth.Leave += new System.EventHandler(this.txtCMWTeeth_Leave);
+			this.txtCMWTeeth.Validated += new System.EventHandler(this.txtCMWTeeth_Leave);
 			this.txtCMPAddendum.BackColor = System.Drawing.Color.White;
 			this.txtCMPAddendum.DataBindings.Add(new System.Windows.Forms.Binding("Tag", this.dataBindingSource, "CAddendum1", true, System.Windows.Forms.DataSourceUpdateMode.OnValidation, null, "N2"));
 			this.txtCMPAddendum.Decimals = 3;
@@ -725,7 +725,7 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 			this.txtCMPAddendum.UnitOffset = 8;
 			this.txtCMPAddendum.Value = 0D;
 			this.txtCMPAddendum.ValueDouble = 0D;
-			this.txtCMPAddendum.Leave += new System.EventHandler(this.txtCMPAddendum_Leave);
+			this.txtCMPAddendum.Validated += new System.EventHandler(this.txtCMPAddendum_Leave);
 			this.txtCMPTeeth.BackColor = System.Drawing.Color.White;
 			this.txtCMPTeeth.DataBindings.Add(new System.Windows.Forms.Binding("Tag", this.dataBindingSource, "CTeeth1", true, System.Windows.Forms.DataSourceUpdateMode.OnValidation, null, "N0"));
 			this.txtCMPTeeth.Decimals = 0;
@@ -754,7 +754,7 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 			this.txtCMPTeeth.UnitOffset = 8;
 			this.txtCMPTeeth.Value = 0D;
 			this.txtCMPTeeth.ValueDouble = 0D;
-			this.txtCMPTeeth.Leave += new System.EventHandler(this.txtCMPTeeth_Leave);
+			this.txtCMPTeeth.Validated += new System.EventHandler(this.txtCMPTeeth_Leave);
 			this.txtCMWAddendum.BackColor = System.Drawing.Color.White;
 			this.txtCMWAddendum.DataBindings.Add(new System.Windows.Forms.Binding("Tag", this.dataBindingSource, "CAddendum2", true, System.Windows.Forms.DataSourceUpdateMode.OnValidation, null, "N2"));
 			this.txtCMWAddendum.Decimals = 3;
@@ -783,7 +783,7 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 			this.txtCMWAddendum.UnitOffset = 8;
 			this.txtCMWAddendum.Value = 0D;
 			this.txtCMWAddendum.ValueDouble = 0D;
-			this.txtCMWAddendum.Leave += new System.EventHandler(this.txtCMWAddendum_Leave);
+			this.txtCMWAddendum.Validated += new System.EventHandler(this.txtCMWAddendum_Leave);
 			this.txtCMPToolAddendum.BackColor = System.Drawing.Color.White;
 			this.txtCMPToolAddendum.DataBindings.Add(new System.Windows.Forms.Binding("Tag", this.dataBindingSource, "FirstHA01", true, System.Windows.Forms.DataSourceUpdateMode.OnValidation, null, "N2"));
 			this.txtCMPToolAddendum.Decimals = 2;
@@ -812,7 +812,7 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 			this.txtCMPToolAddendum.UnitOffset = 8;
 			this.txtCMPToolAddendum.Value = 0D;
 			this.txtCMPToolAddendum.ValueDouble = 0D;
-			this.txtCMPToolAddendum.Leave += new System.EventHandler(this.txtCMPToolAddendum_Leave);
+			this.txtCMPToolAddendum.Validated += new System.EventHandler(this.txtCMPToolAddendum_Leave);
 			this.txtCMWToolAddendum.BackColor = System.Drawing.Color.White;
 			this.txtCMWToolAddendum.DataBindings.Add(new System.Windows.Forms.Binding("Tag", this.dataBindingSource, "FirstHA02", true, System.Windows.Forms.DataSourceUpdateMode.OnValidation, null, "N2"));
 			this.txtCMWToolAddendum.Decimals = 2;
@@ -841,7 +841,7 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 			this.txtCMWToolAddendum.UnitOffset = 8;
 			this.txtCMWToolAddendum.Value = 0D;
 			this.txtCMWToolAddendum.ValueDouble = 0D;
-			this.txtCMWToolAddendum.Leave += new System.EventHandler(this.txtCMWToolAddendum_Leave);
+			this.txtCMWToolAddendum.Validated += new System.EventHandler(this.txtCMWToolAddendum_Leave);
 			this.txtCMNormalPressureAngle.BackColor = System.Drawing.Color.White;
 			this.txtCMNormalPressureAngle.DataBindings.Add(new System.Windows.Forms.Binding("Tag", this.dataBindingSource, "CPAngle", true));
 			this.txtCMNormalPressureAngle.Decimals = 2;
@@ -870,7 +870,7 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 			this.txtCMNormalPressureAngle.UnitOffset = 8;
 			this.txtCMNormalPressureAngle.Value = 0D;
 			this.txtCMNormalPressureAngle.ValueDouble = 0D;
-			this.txtCMNormalPressureAngle.Leave += new System.EventHandler(this.txtCMNormalPressureAngle_Leave);
+			this.txtCMNormalPressureAngle.Validated += new System.EventHandler(this.txtCMNormalPressureAngle_Leave);
 			this.txtCMPReferenceDiameter.BackColor = System.Drawing.Color.White;
 			this.txtCMPReferenceDiameter.DataBindings.Add(new System.Windows.Forms.Binding("Tag", this.dataBindingSource, "CRefDiam1", true, System.Windows.Forms.DataSourceUpdateMode.OnValidation, null, "N2"));
 			this.txtCMPReferenceDiameter.Decimals = 2;
@@ -1207,7 +1207,7 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 			this.txtMeanMeshStiffness.UnitOffset = 362;
 			this.txtMeanMeshStiffness.Value = 0D;
 			this.txtMeanMeshStiffness.ValueDouble = 0D;
-			this.txtMeanMeshStiffness.Leave += new System.EventHandler(this.txtMeanMeshStiffness_Leave);
+			this.txtMeanMeshStiffness.Validated += new System.EventHandler(this.txtMeanMeshStiffness_Leave);
 			this.txtM2WModule.BackColor = System.Drawing.Color.White;
 			this.txtM2WModule.DataBindings.Add(new System.Windows.Forms.Binding("Tag", this.dataBindingSource, "SModuleW", true));
 			this.txtM2WModule.Decimals = 2;
