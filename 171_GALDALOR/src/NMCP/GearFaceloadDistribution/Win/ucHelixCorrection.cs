@@ -39,9 +39,9 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
             cboCorrectionSide.Items.Add(Direction.Left);
             cboCorrectionSide.Items.Add(Direction.Right);
 
-            // This raises SelectedIndexChanged, which overwrites _data.CorrSide with Left before
-            // the binding is attached.
-            cboCorrectionSide.SelectedIndex = 0;
+            // This raises SelectedIndexChanged, which writes back the side already stored in
+            // _data.CorrSide before the binding is attached.
+            cboCorrectionSide.SelectedItem = _data != null ? _data.CorrSide : Direction.Left;
 
             // Bind after the combo has its items, so the bound CorrSide text can match an entry.
             RefreshBinding();
