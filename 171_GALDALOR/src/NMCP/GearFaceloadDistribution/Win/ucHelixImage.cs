@@ -73,6 +73,7 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
 
             double max = -1e10;
             double min = 1e10;
+            if (helix != null)
             foreach (double x in helix)
             {
                 if (x > max) max = x;
