@@ -85,15 +85,15 @@ namespace GALDALOR.ZALRELIO.GearFaceloadDistribution.Win
 				{
 					small = i;
 					smallVal = Math.Abs(Identity[i,i]);
-					// Find the row with the smallest non-zero absolute value in the current column
+					// Find the row with the largest absolute value in the current column
 					for (int j = i + 1; j < Dimension; j++)
 					{
 						val = Math.Abs(Identity[j, i]);
 						if (val != 0) 
 						{
-							// Picks the smallest non-zero entry, not the largest, so precision may
-							// suffer on poorly scaled systems.
-							if (smallVal == 0 || val < smallVal) 
+							// Picks the largest entry to limit rounding errors on poorly scaled
+							// systems.
+							if (smallVal == 0 || val > smallVal) 
 							{
 								small = j;
 								smallVal = val;
