@@ -187,9 +187,9 @@ namespace GALDALOR.ShipRules.GALRETO
         }
 
         /// <summary>
-        /// Only cargo holds of TypeAorBulkCargoHolds get the compartment name in their type name,
-        /// because their script depends on each hold's bottom z. All other types are shared per
-        /// compartment type.
+        /// Only the compartment types that use the dry bulk cargo hold script get the compartment
+        /// name in their type name, because their script depends on each hold's bottom z. All
+        /// other types are shared per compartment type.
         /// </summary>
         public string GetCorrAddTypeName(MELVENIXCorrAddJsParameters parameters)
         {
@@ -197,13 +197,14 @@ namespace GALDALOR.ShipRules.GALRETO
             switch (parameters.CompType)
             {
                 case CSRCompartmentTypeEnum.TypeAorBulkCargoHolds:
+                case CSRCompartmentTypeEnum.BulkCarrierDryBallastHold:
                     result += parameters.CompType + "_" + parameters.CompJsName;
                     break;
                 case CSRCompartmentTypeEnum.Other:
                     result += "Other";
                     break;
                 case CSRCompartmentTypeEnum.BulkCarrierNoCargoHold:
-                    result += "CargoHold_NoBulk";
+                    result += "CargoHold_NoBulk_" + parameters.CompJsName;
                     break;
                 default:
                     result += parameters.CompType.ToString();
