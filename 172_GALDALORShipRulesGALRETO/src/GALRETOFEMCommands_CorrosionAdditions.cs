@@ -337,9 +337,12 @@ namespace GALDALOR.ShipRules.GALRETO
                     Vector plateMax = new Vector();
                     PlateCmd.GetXMLPlateBoundingBox(cargoTankPlate, plateMin, plateMax);
 
+                    // Check if plate is horizontal.
+                    bool isHorizontalPlate = ((plateMax.z - plateMin.z) < tol);
+
                     // A horizontal plate has no height range. Lowering its min by tol gives it a
                     // zone of nonzero width, so the p1 > p2 tests below can still pass.
-                    if ((plateMax.z - plateMin.z) < tol) plateMin.z -= tol;
+                    if (isHorizontalPlate) plateMin.z -= tol;
 
                     // Check if shedder plate.
                     if (FEMCommands_Plates.GetXMLPlateStructureType(cargoTankPlate) == (int)StructureTypeEnum.ShedderOrSlopingPlate && compType == CSRCompartmentTypeEnum.CargoHold)
@@ -348,9 +351,6 @@ namespace GALDALOR.ShipRules.GALRETO
                         // any, come from this line.
                         PlateCmd.IsTransverseBulkheadShedderPlate(cargoTankPlate);
                     }
-
-                    // Check if plate is horizontal.
-                    bool isHorizontalPlate = ((plateMax.z - plateMin.z) < tol);
 
                     // Take into account the limit for lower/upper part.
                     double lowerPartLimit = GetCompartmentLowerPartLimit(csisComp, isHorizontalPlate);
