@@ -540,9 +540,10 @@ namespace GALDALOR.ShipRules.GALRETO
                     ResetProgressBar();
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
-
+                ResetProgressBar();
+                MessageBox.Show("The Patran session file could not be written.\n" + ex.Message, "Patran export failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -860,7 +861,7 @@ namespace GALDALOR.ShipRules.GALRETO
             GetCSISCompartmentBoundingBox(csisComp, ref xmin, ref ymin, ref zmin, ref xmax,
                 ref ymax, ref zmax);
             
-            return (Math.Round(zmin + fillingRatio * (maxHeight - zmin), 0, MidpointRounding.AwayFromZero));
+            return (Math.Round(zmin + fillingRatio * (maxHeight * 1000 - zmin), 0, MidpointRounding.AwayFromZero) / 1000);
         }
 
         /// <summary>
