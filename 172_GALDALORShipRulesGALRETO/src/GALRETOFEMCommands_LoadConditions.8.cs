@@ -595,10 +595,13 @@ namespace GALDALOR.ShipRules.GALRETO
                 {
                     bool roundPositionaltolerance = false;
                     appPos = GetLoadApplicationPoint(null, null, loadPos, PointLoadPosTolerance, ref roundPositionaltolerance);
-                    // The application point is cached so that later reactions at the same position
+                    // A found application point is cached so that later reactions at the same position
                     // reuse it.
-                    AddCachedLoadPoint(loadPos, appPos);
+                    if (appPos != null)
+                        AddCachedLoadPoint(loadPos, appPos);
                 }
+                if (appPos is null)
+                    return;
                 pointLoad = new PointLoad(appPos, "");
                 AddPointLoad(pointLoad);
             }
