@@ -31,7 +31,7 @@ public partial class JsonGeometryPartManager
   public static JsonSurface OpenJsonSurface(string fileNamePath)
   {
     JsonSurface p;
-    using (var fs = File.Open(fileNamePath, FileMode.Open))
+    using (var fs = File.Open(fileNamePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
     {
       // The whole file is read into one buffer, so the (int) cast limits it to files under 2 GB.
       var buf = new byte[fs.Length];
@@ -61,7 +61,7 @@ public partial class JsonGeometryPartManager
   public static JsonPanel OpenJsonPanel(string fileNamePath)
   {
     JsonPanel p;
-    using (var fs = File.Open(fileNamePath, FileMode.Open))
+    using (var fs = File.Open(fileNamePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
     {
       var buf = new byte[fs.Length];
       fs.Read(buf, 0, (int)fs.Length);
@@ -88,7 +88,7 @@ public partial class JsonGeometryPartManager
   public static JsonFileIndex OpenJsonFileIndex(string fileNamePath)
   {
     JsonFileIndex p;
-    using (var fs = File.Open(fileNamePath, FileMode.Open))
+    using (var fs = File.Open(fileNamePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
     {
       var buf = new byte[fs.Length];
       fs.Read(buf, 0, (int)fs.Length);
@@ -112,7 +112,7 @@ public partial class JsonGeometryPartManager
   public static JsonGeometryPart OpenJsonGeometryPart(string fileNamePath)
   {
     JsonGeometryPart p;
-    using (var fs = File.Open(fileNamePath, FileMode.Open))
+    using (var fs = File.Open(fileNamePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
     {
       var buf = new byte[fs.Length];
       fs.Read(buf, 0, (int)fs.Length);
