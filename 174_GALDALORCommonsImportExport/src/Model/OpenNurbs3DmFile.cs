@@ -56,7 +56,7 @@ namespace GALDALOR.Commons.ImportExport.Model
 
 
          var srcFile = File3dm.Read(fileName);
-         double unitFact = 1.0;
+         double unitFact = RhinoMath.UnitScale(UnitSystem.Meters, srcFile.Settings.ModelUnitSystem);
 
 
          if (srcFile.Settings.ModelUnitSystem == UnitSystem.Meters)
@@ -84,6 +84,11 @@ namespace GALDALOR.Commons.ImportExport.Model
             }
          }
        
+         if (fileEntries.Count == 0)
+         {
+            return;
+         }
+
          var firstEntry = fileEntries[0];
          for (int index = 1; index < fileEntries.Count; index++)
          {
