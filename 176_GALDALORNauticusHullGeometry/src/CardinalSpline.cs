@@ -47,8 +47,19 @@ namespace GALDALOR.Nauticus.HullGeometry
 
         public override Point Center
         {
-            // Uses only the first four dependency points, whatever the point count.
-            get { return DynamicGeometry.Math.Midpoint(this.Point(0), this.Point(1), this.Point(2), this.Point(3)); }
+            // Average of all dependency points.
+            get
+            {
+                double x = 0, y = 0;
+                int n = 0;
+                foreach (var p in this.Dependencies.ToPoints())
+                {
+                    x += p.X;
+                    y += p.Y;
+                    n++;
+                }
+                return new Point(x / n, y / n);
+            }
         }
 
         protected override System.Windows.Shapes.Path CreateShape()
