@@ -381,12 +381,11 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             var rotateTransform = new RotateTransform()
             {
                 Angle = _rotation,
-                CenterX = x,
-                CenterY = y
+                CenterX = x * widthRatio,
+                CenterY = y * heightRatio
             };
-            // The order is rotate, then scale, then translate. Swapping rotate and scale would
-            // turn the shape about a scaled centre and skew it when the two ratios differ.
-            transform.Children.Add(rotateTransform);
+            // The order is scale, then rotate, then translate. Rotating before the scale would
+            // skew the shape when the two ratios differ, so the centre is given in scaled units.
 
             var scaleTransform = new ScaleTransform()
             {
@@ -394,6 +393,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                 ScaleY = heightRatio,
             };
             transform.Children.Add(scaleTransform);
+            transform.Children.Add(rotateTransform);
 
             // The offset cursor position converted to canvas coordinates, the unit the translation
             // needs.
