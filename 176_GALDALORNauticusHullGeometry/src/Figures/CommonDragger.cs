@@ -113,7 +113,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
                     // The drag is allowed only when no root the figure depends on is locked; a
                     // locked root blocks the move and marks rootLocked.
-                    roots = DependencyAlgorithms.FindRoots<IFigure>(f => f.Dependents, new[] { found });
+                    roots = DependencyAlgorithms.FindRoots<IFigure>(f => f.Dependencies, new[] { found });
 
                     if (roots.All(root => !root.Locked))
                     {
