@@ -10,7 +10,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
     public class AddCutOutCommand : ContextCommandBase
     {
         /// <summary>
-        /// One static image is shared by every menu built from this command; a WPF element can have
+        /// One static image is the template for the icon of every menu built from this command; a WPF element can have
         /// only one parent at a time.
         /// </summary>
         private static readonly Image _addCutOutImg = new Image()
@@ -48,7 +48,12 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
             {
                 if (menuItem is MenuItem menuitem)
                 {
-                    menuitem.Icon = _addCutOutImg;
+                    menuitem.Icon = new Image()
+                    {
+                        Height = _addCutOutImg.Height,
+                        Width = _addCutOutImg.Width,
+                        Source = _addCutOutImg.Source,
+                    };
                 }
             }
 
