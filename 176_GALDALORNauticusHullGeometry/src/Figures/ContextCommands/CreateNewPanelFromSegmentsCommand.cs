@@ -94,6 +94,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
             if (groupedSegmentPanel == null)
             {
                 Console.WriteLine("Failed to create new panel from segments.");
+                return;
             }
 
             noneSelectedPanel.Add(groupedSegmentPanel);
