@@ -98,7 +98,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
         }
 
         /// <summary>
-        /// One shared icon instance is used for every menu this command builds.
+        /// One shared icon source is used for every menu this command builds.
         /// </summary>
         private static readonly Image _delete = new Image
         {
@@ -117,7 +117,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
                     var menuItem = mi as MenuItem;
                     if (menuItem != null)
                     {
-                        menuItem.Icon = _delete;
+                        menuItem.Icon = new Image { Height = _delete.Height, Width = _delete.Width, Source = _delete.Source };
                     }
                 }
             }
