@@ -121,6 +121,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
                 context.SelectedSegments.First().PublishModelModified();
 
                 context.UndoRedoService?.EndUndoTransaction();
+                DataFlowService.Service.UpdateAsync("Geometry");
                 
             }
             else if (context.IsSingleSegmentSelected)
