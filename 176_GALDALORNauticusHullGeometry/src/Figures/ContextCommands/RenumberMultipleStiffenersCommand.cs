@@ -105,6 +105,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
                     undoRedoService.BeginUndoTransaction(string.Empty);
 
                     var currentId = startID;
+                    var renumberedGroups = new HashSet<object>();
 
                     // Numbering follows distance from panel start; a stiffener with no
                     // PathPositions gets a null key and sorts first.
@@ -113,6 +114,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
                         // A group member gives the same ID to every stiffener in its parent group.
                         if (currentStiffener.Type == StiffenerType.Group)
                         {
+                            if (!renumberedGroups.Add(currentStiffener.ParentGroup)) continue;
                             foreach (var stiffener in currentStiffener.ParentGroup.Stiffeners)
                             {
                                 stiffener.IdNo = currentId;
@@ -153,7 +155,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
             {
                 if (currentObject is MenuItem)
                 {
-                    (currentObject as MenuItem).Icon = _icon;
+                    (currentObject as MenuItem).Icon = new Image { Height = _icon.Height, Width = _icon.Width, Source = _icon.Source };
                 }
             }
 
