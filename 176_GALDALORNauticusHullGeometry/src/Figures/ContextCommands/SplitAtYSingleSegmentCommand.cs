@@ -15,8 +15,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
   public class SplitAtYSingleSegmentCommand : SingleSegmentCommandBase
   {
     /// <summary>
-    /// The setter only switches this to X, so once a general cross-section has been shown the title
-    /// stays "Split at X".
+    /// Set each time the menu is shown: X in a general cross-section, Y otherwise.
     /// </summary>
     public static EnumCoordinate Coordinate { get; private set; } = EnumCoordinate.Y;
     public static UVSegment SelectedSegment;
@@ -28,8 +27,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 
     public override bool IsVisible(ContextMenuContext context)
     {
-      if (context.IsGeneralCrossSection)
-        Coordinate = EnumCoordinate.X;
+      Coordinate = context.IsGeneralCrossSection ? EnumCoordinate.X : EnumCoordinate.Y;
 
       return base.IsVisible(context);
     }
@@ -40,8 +38,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
       {
         var bb = context.SelectedSegment.BoundingBox;
         // Offered only when the segment's Y extent is larger than the snap tolerance, because a
-        // split at a Y value needs the segment to span Y. The check uses Y even when the title
-        // says X.
+        // split at a Y value needs the segment to span Y. A general cross-section names this
+        // horizontal axis X, but its segments still lie in a transverse plane, so Y is checked.
         return Math.Abs(bb.MaxPoint.Y - bb.MinPoint.Y) > Tolerance.Snap;
       }
       return false;
