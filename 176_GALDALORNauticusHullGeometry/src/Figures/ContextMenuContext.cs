@@ -216,10 +216,10 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         public bool AreMultipleGeometrySegmentsSelected => _selectedSegments.Count > 1 && OnlyGeometrySelected && _selectedSegments.All(s => s.ParentPanel3D != null);
 
         /// <summary>
-        /// Does not check OnlyGeometrySelected, so other figures may be selected too. It
-        /// dereferences ParentPanel3D without a null check, unlike the geometry variants above.
+        /// Does not check OnlyGeometrySelected, so other figures may be selected too. A segment
+        /// without a 3D parent panel does not count as outer shell.
         /// </summary>
-        public bool AreSegmentsOuterShell => _selectedSegments.Count > 0 && _selectedSegments.All(s => s.ParentPanel3D.IsOuterShell());
+        public bool AreSegmentsOuterShell => _selectedSegments.Count > 0 && _selectedSegments.All(s => s.ParentPanel3D != null && s.ParentPanel3D.IsOuterShell());
 
         public IReadOnlyCollection<IFigure> SelectedFigures => _selectedFigures;
 
