@@ -102,11 +102,11 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                             if (useReferencesToYZGrid || !RectangularGridLinesCollection.GridLineInfo.UseCoordinate())
                             {
                                 // Can use references to YZ-Grid or not
-                                if (RectangularGridLinesCollection.GridLineInfo.UseCoordinate())
+                                if (!useReferencesToYZGrid && RectangularGridLinesCollection.GridLineInfo.UseCoordinate())
                                 {
                                     // A labelled grid line is still reported as a millimetre
-                                    // coordinate when coordinates are in use. The label is sent
-                                    // only when UseCoordinate is false.
+                                    // coordinate when coordinates are in use and YZ-grid
+                                    // references are off. Otherwise the label is sent.
                                     OnCoordinateObjectSelected?.Invoke(snapResult.gridPositionInMillimeter.ToString() + "mm", snapResult, GridPickerMode.CoordinatesOnly);
                                 }
                                 else
