@@ -207,9 +207,9 @@ public class AddGirderStringerBehavior : Dragger
 		{
 			if (!(_currentMouseOver is Bezier bezier))
 			{
-				// Any other figure type keeps the click data without distance-reference flags and
-				// still counts as resolved.
-				return true;
+				// Any other figure, or one without the node or vertex data it needs, is not
+				// resolved.
+				return false;
 			}
 			IntersectingSegment = IFigureExtensions.GetSegmentFromFigure(bezier);
 			IntersectingSurface = ((IntersectingSegment == null) ? GetSurfaceFromTag(bezier.Tag) : IntersectingSegment.ParentPanel3D);
@@ -334,9 +334,11 @@ public class AddGirderStringerBehavior : Dragger
 				_currentMouseOver.Selected = false;
 			}
 			_currentMouseOver = figure;
+			_currentMouseOver.Selected = true;
 		}
 		else if (_currentMouseOver != null && _currentMouseOver.Selected)
 		{
+			_currentMouseOver.Selected = false;
 			_currentMouseOver = null;
 		}
 	}
