@@ -395,9 +395,11 @@ public class AddScantlingsItemBehavior : Dragger
 				_currentMouseOver.Selected = false;
 			}
 			_currentMouseOver = figure;
+			_currentMouseOver.Selected = true;
 		}
 		else if (_currentMouseOver != null && _currentMouseOver.Selected)
 		{
+			_currentMouseOver.Selected = false;
 			_currentMouseOver = null;
 		}
 	}
