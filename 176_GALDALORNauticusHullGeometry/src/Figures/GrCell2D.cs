@@ -242,12 +242,13 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             points[VertexCoordinates.Length] = new Point(VertexCoordinates[0].X, VertexCoordinates[0].Y);
 
             // Calculate.
-            double cX = 0, cY = 0;
+            double cX = 0, cY = 0, signedSum = 0;
             for (int i = 0; i < points.Length - 1; i++)
             {
                 double temp = (points[i].X * points[i + 1].Y) - (points[i + 1].X * points[i].Y);
                 cX += (points[i].X + points[i + 1].X) * temp;
                 cY += (points[i].Y + points[i + 1].Y) * temp;
+                signedSum += temp;
             }
 
             // Divides by six times the signed area from the shoelace sum; a cell with zero area
@@ -256,8 +257,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             cY /= (6 * Area);
 
             // The shoelace sum is negative for one winding order, so both coordinates are flipped
-            // when Y comes out negative; this assumes the true centroid has non-negative Y.
-            if (cY < 0)
+            // when its sign differs from the sign of Area.
+            if (signedSum * Area < 0)
             {
                 cX = -cX;
                 cY = -cY;
