@@ -317,11 +317,18 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         {
             if (_directionLabel != null)
             {
-                // Only the labels are removed here; ring figures added to the drawing stay.
+                // The labels are removed here.
                 Actions.RemoveMany(Drawing, _directionLabel);
             }
 
+            if (_ellipseList != null)
+            {
+                // The ring figures added to the drawing are removed as well.
+                Actions.RemoveMany(Drawing, _ellipseList);
+            }
+
             _directionLabel = null;
+            _ellipseList = null;
         }
 
         public override bool Visible
