@@ -160,8 +160,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 			// method moves the points by their index.
 			result.Add(Factory.CreateFreePoint(drawing, Point1()));
 			result.Add(Factory.CreateFreePoint(drawing, Point2()));
-			result.Add(Factory.CreateFreePoint(drawing, Point3()));
 			result.Add(Factory.CreateFreePoint(drawing, Point4()));
+			result.Add(Factory.CreateFreePoint(drawing, Point3()));
 			result.Add(Factory.CreateFreePoint(drawing, Point1()));
 
 			// The box holds the four corners grown by HitTolerance on each side. HitTest uses it
@@ -327,8 +327,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 			// point closes it back to corner 1.
 			vp[0].MoveTo(Point1());
 			vp[1].MoveTo(Point2());
-			vp[2].MoveTo(Point3());
-			vp[3].MoveTo(Point4());
+			vp[2].MoveTo(Point4());
+			vp[3].MoveTo(Point3());
 			vp[4].MoveTo(Point1());
 
 			UpdateBoundingBox(Point1(), Point2(), Point3(), Point4(), HitTolerance);
@@ -471,7 +471,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 		public bool IsGraphicsModelOutOfDate(CutOut2DIntersect cutOut)
 		{
 			// A projected cutout is always treated as out of date.
-			if (cutOut.IsProjected() || !_cutOutProperties.Equals((new CutOutProperties(CutOut))))
+			if (cutOut.IsProjected() || !_cutOutProperties.Equals((new CutOutProperties(cutOut))))
 			{
 				return (true);
 			}
