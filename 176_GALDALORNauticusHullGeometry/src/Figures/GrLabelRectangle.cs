@@ -853,8 +853,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         }
 
         /// <summary>
-        /// Removes only the labels. After _cornerLabel is null, changes to Visible no longer reach
-        /// them.
+        /// Removes the labels and the cross polylines. After _cornerLabel is null, changes to
+        /// Visible no longer reach the labels.
         /// </summary>
         public void Remove()
         {
@@ -863,6 +863,15 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                 Actions.RemoveMany(Drawing, _cornerLabel);
             }
             _cornerLabel = null;
+            var crossLines = new List<IFigure>
+            {
+                _LeftTopLineH, _LeftTopLineV, _LeftBottomLineH, _LeftBottomLineV,
+                _RightTopLineH, _RightTopLineV, _RightBottomLineH, _RightBottomLineV
+            }.Where(l => l != null).ToList();
+            if (crossLines.Count > 0)
+            {
+                Actions.RemoveMany(Drawing, crossLines);
+            }
         }
 
         /// <summary>
