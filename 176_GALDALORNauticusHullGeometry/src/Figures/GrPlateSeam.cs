@@ -60,9 +60,9 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             Actions.RemoveMany(Drawing, new List<IFigure> { this });
             Children.Clear();
 
-            // With a null argument the seam already held is kept, but properties are still built
-            // from the null-propagated value.
-            _plateSeamProperties = new PlateSeamModelProperties(trvPlateSeam2DIntersect?.Seam);
+            // With a null argument the seam already held is kept, and properties are built
+            // from that kept seam.
+            _plateSeamProperties = new PlateSeamModelProperties(TrvPlateSeam2DIntersect.Seam);
             ZIndex = 55;
             Style = _defaultStyle;
             PrepareShape();
