@@ -173,7 +173,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             // Snapshots are refreshed before the validity check, so an invalid plate still counts
             // as up to date afterwards.
             _plateProperties = new PlateModelProperties(trvPlate2DIntersect?.Plate);
-            _panelProperties = new PanelModelProperties(trvPlate2DIntersect?.Plate.GetAncestor<Panel>(false));
+            _panelProperties = new PanelModelProperties(trvPlate2DIntersect?.Plate?.GetAncestor<Panel>(false));
             if (trvPlate2DIntersect != null)
             {
                 TrvPlate = trvPlate2DIntersect;
