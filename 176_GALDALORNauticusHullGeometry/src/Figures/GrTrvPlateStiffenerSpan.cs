@@ -217,8 +217,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                 return true;
             if (!_stiffenerProperties.Equals(new StiffenerModelProperties(TrvPlateStiffener.Stiffener)))
                 return true;
-            // This assumes _label is not null. Span elements never prepare a label themselves.
-            if (_label.Visible && !string.IsNullOrEmpty(_label.Text) && DefaultLabelContent != _label.Text)
+            // _label may be null. Span elements never prepare a label themselves.
+            if (_label != null && _label.Visible && !string.IsNullOrEmpty(_label.Text) && DefaultLabelContent != _label.Text)
                 return true;
 
             return false;
