@@ -78,10 +78,12 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         if (equalSpans.Count > 0)
         {
           // Web height is read from the first profile property entry of each parent stiffener.
-          var spanWithMaxWebHeight = spanWithPointsAndWebsList.GetObjectWithMaxValue(o =>
-            o.Span.ParentStiffener.ProfilePropertyEntries[0].Properties.WebHeight.ValueInMillimeter);
+          var spanWithMaxWebHeight = spanWithPointsAndWebsList
+            .OrderByDescending(o => o.Span.ParentStiffener.ProfilePropertyEntries[0].Properties.WebHeight.ValueInMillimeter)
+            .ThenBy(o => o.Span.GetId())
+            .First();
           // Reference comparison: if another span has the maximum web height, it draws the joined
-          // shape and this one does not. Ties go to whichever entry GetObjectWithMaxValue picks.
+          // shape and this one does not. Ties go to the span with the smallest id.
           if (spanWithPointsAndWebsList[0] != spanWithMaxWebHeight)
             return false;
         }
