@@ -49,9 +49,9 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             // the global coordinate setting is off; otherwise the millimetre position is used.
             if(!string.IsNullOrEmpty(gridLineInfo.gridLabel) &&(usereference || !RectangularGridLinesCollection.GridLineInfo.UseCoordinate()))
             {
-              // When the global coordinate setting is on, a labelled line still reports its
-              // millimetre position here, so the Alt toggle has no visible effect in that case.
-              if (RectangularGridLinesCollection.GridLineInfo.UseCoordinate())
+              // Without the reference toggle, the global coordinate setting reports the
+              // millimetre position here.
+              if (!usereference && RectangularGridLinesCollection.GridLineInfo.UseCoordinate())
               {
                 OnGridLineSelected?.Invoke(gridLineInfo.gridPositionInMillimeter.ToString() + "mm", gridLineInfo);
                 return;
