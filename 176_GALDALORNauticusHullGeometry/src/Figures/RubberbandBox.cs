@@ -49,12 +49,13 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         }
 
         /// <summary>
-        /// Existing segments are kept; the next VisualUpdate rebinds them to points built in the
-        /// new drawing.
+        /// Existing segments are kept for the same drawing and the next VisualUpdate rebinds them;
+        /// for a different drawing they are removed and the next VisualUpdate creates new ones.
         /// </summary>
         public void ResetStartPoint(Point newStartPoint, Drawing drawing)
         {
             _mCurrentCursorPosition = _mStartPoint = newStartPoint;
+            if (drawing != _mDrawing) Reset();
             _mDrawing = drawing;
         }
 
