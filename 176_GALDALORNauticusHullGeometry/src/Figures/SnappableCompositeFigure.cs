@@ -42,9 +42,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                     return true;
                 }
             }
-            // This is an if, not an else if; with fixedX set and no snap this falls into the else
-            // branch and may snap on both axes.
-            if (fixedY)
+            // This is an else if; with fixedX set and no snap nothing moves and false is returned.
+            else if (fixedY)
             {
                 var qPointOnPolyline = point;
                 var qIntersections = (from line in Children.OfType<Polyline>()
