@@ -71,7 +71,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             // A general panel or the parent panel of a UV segment supplies the axis names.
             // Otherwise a trackable curve's axes are used. With neither, bare millimetre values
             // are written.
-            var panel = parent as GeneralPanel ?? (parent as IGrUVSegment)?.Segment.ParentPanel;
+            var panel = parent as GeneralPanel ?? (parent as IGrUVSegment)?.Segment?.ParentPanel;
             if (panel != null)
             {
                 return GetCoordinateValueText(u, panel.UAxisName) + ", " + panel.VAxisName + " = " + (v * 1000).ToString("0.##", CultureInfo.InvariantCulture);
@@ -643,7 +643,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                         tooltipContent.Append($"\nRadius={(int)(radius * 1000)}");
                     }
                     else if (UVsegment is GrUVSegmentBezier
-                        && UVsegment.Segment.FunctionType.Value == EnumSurfaceFunctionType.BILGE
+                        && UVsegment.Segment?.FunctionType.Value == EnumSurfaceFunctionType.BILGE
                         && UVsegment.Segment.ParentPanel.CanModelBilgeWithRadius(out _, out _, out var xSuggestedRadius))
                     {
                         tooltipContent.Append($"\nSuggested bilge radius={xSuggestedRadius.ValueInMillimeter.ToString("0.##")}");
