@@ -28,6 +28,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         protected bool _canBeVisible = true;
         private Point _center = new(0.0, 0.0);
         private IFigureStyle _currentStyle;
+        private bool _hasErrorStyle;
         private readonly IFigureStyle _normalStyle;
         private readonly IFigureStyle _dashedStyle;
         private readonly IFigureStyle _floorStyle;
@@ -625,8 +626,9 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
         /// <summary>
         /// An error or a failed validation always gives a red one-unit line. With isValidate set, a
-        /// valid stiffener keeps its current style, so a hover or assigned colour survives
-        /// revalidation. Otherwise tank-top stiffeners use the floor style, and other stiffeners
+        /// valid stiffener keeps its current style unless it was last given the error style, so a
+        /// hover or assigned colour survives revalidation. Otherwise tank-top stiffeners use the
+        /// floor style, and other stiffeners
         /// use the normal style for a positive flange direction or a T-bar, and the dashed style
         /// for the rest.
         /// </summary>
@@ -636,13 +638,16 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                 Stiffener.Stiffener.Validity != EnumValidation.Success)
             {
                 _currentStyle = StyleCache.GetLineStyle(1d, Colors.Red);
+                _hasErrorStyle = true;
                 return;
             }
 
-            if (isValidate)
+            if (isValidate && !_hasErrorStyle)
             {
                 return;
             }
+
+            _hasErrorStyle = false;
 
             if (Stiffener.Purpose == StiffenerPurpose.TankTop)
             {
