@@ -156,13 +156,14 @@ namespace GALDALOR.Obrezo.HullGeometry.Figures
             // assigns a style only when it would change.
             if (!RepresentsResult)
             {
-                if (Style != InvalidateStiffStyle && Stiffener.Stiffener.Validity != EnumValidation.Valid)
+                var isValid = IsStiffenerValid();
+                if (Style != InvalidateStiffStyle && !isValid)
                 {
                     Style = InvalidateStiffStyle;
                     return;
                 }
 
-                if (Style != StiffStyle && Stiffener.Stiffener.Validity == EnumValidation.Valid)
+                if (Style != StiffStyle && isValid)
                 {
                     Style = StiffStyle;
                 }
