@@ -137,7 +137,7 @@ namespace GALDALOR.Nauticus.HullGeometry
         {
             BitmapImage bi = null;
 
-            if (_img != null)
+            if (_img != null && _uri == null)
                 bi = _img;
             else if (_uri != null)
             {
@@ -209,7 +209,7 @@ namespace GALDALOR.Nauticus.HullGeometry
             {
                 // For file images without a mapping, this looks for a file of the same name with
                 // the .nhmap extension.
-                var mapPath = System.IO.Path.ChangeExtension(_uri.AbsolutePath, ".nhmap");
+                var mapPath = System.IO.Path.ChangeExtension(_uri.LocalPath, ".nhmap");
                 if (System.IO.File.Exists(mapPath))
                     _mapping = ImageMapping.ReadNmap(mapPath);
             }
@@ -299,9 +299,9 @@ namespace GALDALOR.Nauticus.HullGeometry
         {
             if (_snapper != null)
             {
-                // Converts to the mapping's millimetres with X negated: model X 2.5 becomes -2500.
-                // Results below are divided by -1000 to return.
-                Point ppos = new Point(-position.X*1000, position.Y*1000);
+                // Converts to the mapping's millimetres: model X 2.5 becomes 2500.
+                // Results below are divided by 1000 to return.
+                Point ppos = new Point(position.X*1000, position.Y*1000);
                 Point ppos2 = _mapping.ModelToPix(ppos);
                 // Searches 5 pixels around the point. A negative result means no line was found,
                 // and that axis stays unchanged.
@@ -316,13 +316,13 @@ namespace GALDALOR.Nauticus.HullGeometry
                 if (snapPtX == null)
                     if (x2 >= 0)
                     {
-                        snapPtX = new Point(ppos3.X / -1000, ppos3.Y/1000);
-                        position.X = ppos3.X/-1000;
+                        snapPtX = new Point(ppos3.X / 1000, ppos3.Y/1000);
+                        position.X = ppos3.X/1000;
                     }
                 if (snapPtY == null)
                     if (y2 >= 0)
                     {
-                        snapPtY = new Point(ppos3.X / -1000, ppos3.Y/1000);
+                        snapPtY = new Point(ppos3.X / 1000, ppos3.Y/1000);
                         position.Y = ppos3.Y/1000;
                     }
             }
@@ -353,7 +353,7 @@ namespace GALDALOR.Nauticus.HullGeometry
                 {
                     if (bi != mvm.Image)
                         imc.Source = mvm.Image;
-                    UpdatePosByMapping(bi);
+                    UpdatePosByMapping(imc.Source as System.Windows.Media.Imaging.BitmapSource ?? bi);
                     UpdateVisual();
                     // The corners may have moved, so figures built on this image are refreshed.
                     foreach (IFigure f in Dependents)
