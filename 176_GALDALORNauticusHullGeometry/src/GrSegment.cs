@@ -197,7 +197,7 @@ namespace GALDALOR.Nauticus.HullGeometry
             var p = this.Coordinates;
             double parmeter1 = GetNearestParameterFromPoint(p.P1);
             double parmeter2 = GetNearestParameterFromPoint(p.P2);
-            return new Tuple<double, double>(parmeter1 * 2, parmeter2 * 2);
+            return new Tuple<double, double>(parmeter1, parmeter2);
         }
 
         public override IFigure HitTest(Point point)
@@ -252,8 +252,8 @@ namespace GALDALOR.Nauticus.HullGeometry
 
         /// <summary>
         /// UpdateVisual overwrites SweepDirection from the flip state. Clockwise still decides
-        /// which oriented angle sets IsLargeArc. This setter dereferences ArcShape, which only the
-        /// arc form creates.
+        /// which oriented angle sets IsLargeArc. This setter sets ArcShape only when the arc form
+        /// has created it.
         /// </summary>
         [PropertyGridVisible]
         public bool Clockwise
@@ -267,11 +267,11 @@ namespace GALDALOR.Nauticus.HullGeometry
                 if (mClockwise != value)
                 {
                     mClockwise = value;
-                    if (mClockwise)
+                    if (ArcShape != null && mClockwise)
                     {
                         ArcShape.SweepDirection = SweepDirection.Clockwise;
                     }
-                    else
+                    else if (ArcShape != null)
                     {
                         ArcShape.SweepDirection = SweepDirection.Counterclockwise;
                     }
