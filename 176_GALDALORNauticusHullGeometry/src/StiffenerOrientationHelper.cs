@@ -100,7 +100,7 @@ namespace GALDALOR.Nauticus.HullGeometry
         public static void ToStiffenerProfile(StiffenerProfile profile, StiffenerOrientationType _orientation, double plateAngle)
         {
             StiffenerOrientationHelper soh = new StiffenerOrientationHelper(_orientation);
-            profile.WebSlopeAngleInRadians = soh.FlangeAngRelWebInRad + plateAngle;
+            profile.WebSlopeAngleInRadians = soh.AngAbsWebRad(plateAngle);
             profile.FlangeToWebAngleInRadians = soh.FlangeAngRelWebInRad;
         }
 
