@@ -302,20 +302,22 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
             message = "";
             var attachments = Attachments;
 
-            // Every attachment is written under the same file name once the first one fills an
-            // empty fileName, so with several attachments each later one overwrites the earlier
-            // file. Only the last written file gets the ProjectReference.
+            // With an empty fileName each attachment is written under its own name; an explicit
+            // fileName is used for every attachment. Only the file named by fileName, the first
+            // attachment's name when none is given, gets the ProjectReference.
             if (attachments.Count > 0)
             {
                 try
                 {
                     // write to xml to align project ref with production name
+                    string givenName = fileName;
                     foreach (var attachment in attachments)
                     {
+                        string targetName = string.IsNullOrEmpty(givenName) ? attachment.FileName : givenName;
                         if (string.IsNullOrEmpty(fileName))
-                            fileName = attachment.FileName;
-                        message += Utilities.WriteAllBytes(Path.Combine(folderName, fileName), attachment.Data);
-                        message += fileName + "\r\n";
+                            fileName = targetName;
+                        message += Utilities.WriteAllBytes(Path.Combine(folderName, targetName), attachment.Data);
+                        message += targetName + "\r\n";
                         success = true;
                     }
                     // workflow20120925 make absolutely sure that the file name is the same as it now resides under
@@ -365,15 +367,17 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                 {
                     if (!_calculation.IsNew)
                     {
-                        IDbConnection con = _bt.UnitOfWork.MapperRegistry.GetDbConnection();
-                        IDataReader dr = _bt.UnitOfWork.GetReader(con, "NMWM_CalculationLockedBy", _calculation.Oid);
-                        dr.Read();
-                        if (!dr.IsDBNull(0))
+                        using (IDbConnection con = _bt.UnitOfWork.MapperRegistry.GetDbConnection())
+                        using (IDataReader dr = _bt.UnitOfWork.GetReader(con, "NMWM_CalculationLockedBy", _calculation.Oid))
                         {
-                            string data = dr.GetString(0).ToUpper();
-                            _calculation.ImplementedTask.Comment = data;
-                            var ld = new LockDetails(data);
-                            return ld.OfflineBy;
+                            dr.Read();
+                            if (!dr.IsDBNull(0))
+                            {
+                                string data = dr.GetString(0).ToUpper();
+                                _calculation.ImplementedTask.Comment = data;
+                                var ld = new LockDetails(data);
+                                return ld.OfflineBy;
+                            }
                         }
                     }
                 }
@@ -391,8 +395,10 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                     _calculation.ImplementedTask.Comment = ld.GetData();
                     if (!_calculation.IsNew)
                     {
-                        IDbConnection con = _bt.UnitOfWork.MapperRegistry.GetDbConnection();
-                        _bt.UnitOfWork.GetReader(con, "NMWM_LockCalculation", _calculation.Oid, _calculation.ImplementedTask.Comment);
+                        using (IDbConnection con = _bt.UnitOfWork.MapperRegistry.GetDbConnection())
+                        using (IDataReader dr = _bt.UnitOfWork.GetReader(con, "NMWM_LockCalculation", _calculation.Oid, _calculation.ImplementedTask.Comment))
+                        {
+                        }
                     }
                 }
                 catch { }
@@ -756,20 +762,18 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                         var inputXMLfileContents = "<?xml version=\"1.0\" encoding=\"ISO-8859-1\" ?>\r\n" +
                         "<Project>\r\n" +
                         "<ProjectInfo>\r\n" +
-                        "<CalculationProgram>" + inputfileNameFromProgram + "</CalculationProgram>\r\n" +
-                        "<RespPerson>" + signature + "</RespPerson>\r\n" +
-                        "<RespSection>" + respSection + "</RespSection>\r\n" +
+                        "<CalculationProgram>" + EscapeXmlText(inputfileNameFromProgram) + "</CalculationProgram>\r\n" +
+                        "<RespPerson>" + EscapeXmlText(signature) + "</RespPerson>\r\n" +
+                        "<RespSection>" + EscapeXmlText(respSection) + "</RespSection>\r\n" +
                         "<Date>" + DateTime.Now.ToString("yyyy-MM-dd") + "</Date>\r\n" +
-                        "<Description>" + CalculationName + "</Description>\r\n" +
-                        "<Status>" + Status + "</Status>\r\n" +
+                        "<Description>" + EscapeXmlText(CalculationName) + "</Description>\r\n" +
+                        "<Status>" + EscapeXmlText(Status) + "</Status>\r\n" +
 
                         "</ProjectInfo>" +
                          "</Project>";
                         // Each char is cast straight to a byte, which matches the ISO-8859-1
-                        // declaration only for characters up to 255; anything higher keeps only
-                        // its low byte. The name, status and signature are inserted without XML
-                        // escaping, so a name like "A & B" yields an input file that will not
-                        // parse.
+                        // declaration because the inserted values are XML-escaped and characters
+                        // above 255 are written as character references.
                         byte[] bytedata = new byte[inputXMLfileContents.Length];
                         for (int p = 0; p < inputXMLfileContents.Length; ++p)
                             bytedata[p] = (byte)inputXMLfileContents[p];
@@ -958,6 +962,25 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
         }
 
         //helper functions
+        private static string EscapeXmlText(string text)
+        {
+            string escaped = System.Security.SecurityElement.Escape(text ?? "");
+            var sb = new System.Text.StringBuilder();
+            for (int i = 0; i < escaped.Length; i++)
+            {
+                if (char.IsSurrogatePair(escaped, i))
+                {
+                    sb.Append("&#").Append(char.ConvertToUtf32(escaped, i)).Append(';');
+                    i++;
+                }
+                else if (escaped[i] > 255)
+                    sb.Append("&#").Append((int)escaped[i]).Append(';');
+                else
+                    sb.Append(escaped[i]);
+            }
+            return sb.ToString();
+        }
+
         private GALDALOR.BRIX.BRUM.Attachment FindAttachment(Guid oid)
         {
             foreach (GALDALOR.BRIX.BRUM.Attachment attachment in _calculation.Attachments.Data.Values)
@@ -1115,15 +1138,17 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                 {
                     if (!_calculation.IsNew)
                     {
-                        IDbConnection con = _bt.UnitOfWork.MapperRegistry.GetDbConnection();
-                        IDataReader dr = _bt.UnitOfWork.GetReader(con, "NMWM_CalculationLockedBy", _calculation.Oid);
-                        dr.Read();
-                        if (!dr.IsDBNull(0))
+                        using (IDbConnection con = _bt.UnitOfWork.MapperRegistry.GetDbConnection())
+                        using (IDataReader dr = _bt.UnitOfWork.GetReader(con, "NMWM_CalculationLockedBy", _calculation.Oid))
                         {
-                            string data = dr.GetString(0).ToUpper();
-                            _calculation.ImplementedTask.Comment = data;
-                            var ld = new LockDetails(data);
-                            return ld.OpenedBy;
+                            dr.Read();
+                            if (!dr.IsDBNull(0))
+                            {
+                                string data = dr.GetString(0).ToUpper();
+                                _calculation.ImplementedTask.Comment = data;
+                                var ld = new LockDetails(data);
+                                return ld.OpenedBy;
+                            }
                         }
                     }
                 }
@@ -1141,8 +1166,10 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                     _calculation.ImplementedTask.Comment = ld.GetData();
                     if (!_calculation.IsNew)
                     {
-                        IDbConnection con = _bt.UnitOfWork.MapperRegistry.GetDbConnection();
-                        _bt.UnitOfWork.GetReader(con, "NMWM_LockCalculation", _calculation.Oid, _calculation.ImplementedTask.Comment);
+                        using (IDbConnection con = _bt.UnitOfWork.MapperRegistry.GetDbConnection())
+                        using (IDataReader dr = _bt.UnitOfWork.GetReader(con, "NMWM_LockCalculation", _calculation.Oid, _calculation.ImplementedTask.Comment))
+                        {
+                        }
                     }
                 }
                 catch { }
@@ -1150,8 +1177,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
         }
 
         /// <summary>
-        /// Unlike OpenedBy and OfflineBy, this getter checks the result of Read and disposes the
-        /// connection and reader.
+        /// Unlike OpenedBy and OfflineBy, this getter checks the result of Read.
         /// </summary>
         public string LockedBy
         {
@@ -1190,8 +1216,10 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                     _calculation.ImplementedTask.Comment = ld.GetData();
                     if (!_calculation.IsNew)
                     {
-                        IDbConnection con = _bt.UnitOfWork.MapperRegistry.GetDbConnection();
-                        _bt.UnitOfWork.GetReader(con, "NMWM_LockCalculation", _calculation.Oid, _calculation.ImplementedTask.Comment);
+                        using (IDbConnection con = _bt.UnitOfWork.MapperRegistry.GetDbConnection())
+                        using (IDataReader dr = _bt.UnitOfWork.GetReader(con, "NMWM_LockCalculation", _calculation.Oid, _calculation.ImplementedTask.Comment))
+                        {
+                        }
                     }
                 }
                 catch { }
