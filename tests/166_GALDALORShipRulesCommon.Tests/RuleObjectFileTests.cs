@@ -49,6 +49,28 @@ namespace GALDALOR.ShipRules.Common.Tests
         }
 
         [Fact]
+        public void TextFileWithLeadingBlankLineStillTakesTheHeader()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "rules166_" + Guid.NewGuid() + ".txt");
+            File.WriteAllText(file, "\nName;Thickness;Count\np1;12.5;3\n");
+            var context = new DualRuleTaskExecutionContext();
+            context["ErrorList"] = new RuleErrorList();
+            context["rowType"] = new PanelRow();
+            try
+            {
+                new ReadRuleObjectsFromTextFile { ArrayInputTextFile = file, ItemsSeperatorChar = ";", ListRowInterfaceId = "rowType", ItemsListArrayName = "back" }.Execute(context);
+
+                var back = ((IEnumerable)context["back"]).Cast<PanelRow>().ToList();
+                Assert.Equal("p1", Assert.Single(back).Name);
+                Assert.Equal(12.5, back[0].Thickness);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void ReadingAMissingFileIsRecordedAsError()
         {
             var context = new DualRuleTaskExecutionContext();
