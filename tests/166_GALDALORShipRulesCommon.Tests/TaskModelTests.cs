@@ -58,6 +58,18 @@ namespace GALDALOR.ShipRules.Common.Tests
         }
 
         [Fact]
+        public void AssignArgumentFallsBackToTheOptionalValue()
+        {
+            var client = new RuleServiceClient();
+            client.CreateAssignArgument(client.RootTask, "assign", null, "target", "double", "source", "5");
+
+            client.RunRuleService(true, true, null);
+
+            Assert.Empty(client.GetMessages());
+            Assert.Equal(5.0, Convert.ToDouble(client.GetVariableValue("target")));
+        }
+
+        [Fact]
         public void FindTaskFollowsThePathAndCopyKeepsTheTree()
         {
             var client = new RuleServiceClient();
