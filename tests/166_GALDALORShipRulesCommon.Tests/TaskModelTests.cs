@@ -70,6 +70,18 @@ namespace GALDALOR.ShipRules.Common.Tests
         }
 
         [Fact]
+        public void ConditionalWithoutElseIsCopied()
+        {
+            var client = new RuleServiceClient();
+            var then = client.CreateExecuteScript(null, "then", "var y = 1;", null, false, null, false);
+            var cond = client.CreateConditional(client.RootTask, "if", "1 > 0", then, null, null, null);
+
+            var copy = Assert.IsType<Weldetec.TaskExecution.Conditional>(TaskModelHelper.CopyTaskRecursive(client.RuleService, null, cond.Task));
+            Assert.Equal("then", copy.Then.Name);
+            Assert.Null(copy.Else);
+        }
+
+        [Fact]
         public void FindTaskFollowsThePathAndCopyKeepsTheTree()
         {
             var client = new RuleServiceClient();
