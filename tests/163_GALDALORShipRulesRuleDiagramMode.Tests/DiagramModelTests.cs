@@ -40,6 +40,23 @@ namespace GALDALORShipRulesRuleDiagramMode.Tests
         }
 
         [Fact]
+        public void PastedTaskItemKeepsItsViewAndOptimisationSettings()
+        {
+            var type = new TaskItemType("Script", EnumTaskTypes.ExecuteScript, null, false, false, false, EnumItemTypes.Script);
+            var source = new TaskItem(new ModelView(), type, null);
+            source.OptimizeMethod = GALDALOR.ShipRules.Common.EnumOptimizeMethod.MonteCarlo;
+            source.OptimizeMaxIterations = 100;
+
+            var dest = new ModelView();
+            var copy = new TaskItem(dest, source);
+
+            Assert.Same(dest, copy.ModelView);
+            Assert.Contains(copy, dest.ModelViewItems);
+            Assert.Equal(GALDALOR.ShipRules.Common.EnumOptimizeMethod.MonteCarlo, copy.OptimizeMethod);
+            Assert.Equal(100, copy.OptimizeMaxIterations);
+        }
+
+        [Fact]
         public void MissingDiagramIsReportedNotThrown()
         {
             string message = null;
