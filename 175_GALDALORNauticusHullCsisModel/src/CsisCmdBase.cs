@@ -552,7 +552,11 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Commands
 					d1 = _base.PosOfFrameNo(entry.Position);
 					d2 = _base.PosOfFrameNo(_posString);
 				}
-				catch{}
+				catch
+				{
+					d1 = 0;
+					d2 = 0;
+				}
 				return d2.CompareTo(d1);
 			}
 			throw new ArgumentException("object is not an PositionEntry");
