@@ -135,13 +135,13 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 				CreateStiffenerSpanResults();
 
 				// This snapshot is what IsGeometryInSyncWithModel compares against. It is taken
-				// only here, so later checks compare with the state at initialization.
+				// here and again whenever panel geometry is rebuilt.
 				_panelProperties = new PanelModelProperties(Panel);
 			}
 			catch (Exception e)
 			{
 				// Per-item failures are logged inside each step. This catch only sees a whole step
-				// failing, and it leaves _panelProperties null, so later updates always rebuild
+				// failing, and it leaves _panelProperties null, so the next update rebuilds
 				// panel geometry.
 				System.Console.WriteLine("Fail to draw intersection. " + e.Message);
 			}
@@ -922,20 +922,18 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 					var startConcept = trvSpan.Start_StiffenerConnection;
 					if (startConcept != null && !startConcept.IsTerminated && !_existingStiffenerConnectionConcepts.Contains(startConcept))
 					{
-						// The continue skips to the next span. When the start concept is not a
-						// connection, the end concept of that same span is not looked at in this
-						// pass.
-						if (!IsSpanKillerAConnection(stiffener.Stiffener, trvSpan.StartConnectedObject))
+						// When the start concept is not a connection, no figure is made for it,
+						// and the end concept of that same span is still looked at.
+						if (IsSpanKillerAConnection(stiffener.Stiffener, trvSpan.StartConnectedObject))
 						{
-							continue;
+							var startConnectionOld = new GrConnection(drawing, stiffener, startConcept, _panelIntersection.Projection2D, true);
+							ConnectionList.Add(startConnectionOld);
+							Actions.Add(drawing, startConnectionOld);
+							// The concept is recorded only after its figure is added. If the
+							// GrConnection constructor throws, the concept stays unrecorded and can be
+							// tried again from another span.
+							_existingStiffenerConnectionConcepts.Add(startConcept);
 						}
-						var startConnectionOld = new GrConnection(drawing, stiffener, startConcept, _panelIntersection.Projection2D, true);
-						ConnectionList.Add(startConnectionOld);
-						Actions.Add(drawing, startConnectionOld);
-						// The concept is recorded only after its figure is added. If the
-						// GrConnection constructor throws, the concept stays unrecorded and can be
-						// tried again from another span.
-						_existingStiffenerConnectionConcepts.Add(startConcept);
 					}
 
 					var endConcept = trvSpan.End_StiffenerConnection;
@@ -982,13 +980,13 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
 		private void DeleteCreateTrvPlateStiffenerSpans(TrvPlateStiffener2DIntersect stiffener)
 		{
-			// Connections are removed from the drawing here but are not taken out of
-			// ConnectionList.
+			// Connections are removed from the drawing and from ConnectionList here.
 			var grSpans = drawing.Figures.OfType<GrTrvPlateStiffenerSpan>().Where(x => x.TrvPlateStiffener.Stiffener == stiffener.Stiffener).ToList();
 			drawing.Figures.Remove(grSpans);
 			RemoveStiffenerFromLocalLists(grSpans);
 			var grConnections = drawing.Figures.OfType<GrConnection>().Where(x => x.Stiffener == stiffener.Stiffener).ToList();
 			drawing.Figures.Remove(grConnections);
+			grConnections.ForEach(c => ConnectionList.Remove(c));
 			CreateTrvPlateStiffenerSpans(stiffener);
 			// The shared concept set is cleared before reconnecting this stiffener. Without that,
 			// its concepts would still be listed from the earlier pass and no connection would be
@@ -1023,16 +1021,21 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 			{
 				return false;
 			}
-			// Geometry is rebuilt only when it differs from the snapshot taken at initialization,
+			// Geometry is rebuilt only when it differs from the latest snapshot,
 			// or when there is no snapshot.
 			if (!(_panelIntersection.Model2DGrafic is GrPanelPlatesIntersection) || IsGeometryInSyncWithModel())
 			{
 				return false;
 			}
 
-			// Only the local list is cleared before the curves are rebuilt.
+			// The old curves leave the drawing and the local list before the curves are rebuilt.
+			if (ReadOnlyIntersectionCurves.Count > 0)
+			{
+				Actions.RemoveMany(drawing, ReadOnlyIntersectionCurves.ToList());
+			}
 			ReadOnlyIntersectionCurves.Clear();
 			CreatePanelGeometry();
+			_panelProperties = new PanelModelProperties(Panel);
 			return true;
 		}
 
@@ -1576,6 +1579,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 			List<GrCutOut2D> cutOutsToDelete = drawing.Figures.OfType<GrCutOut2D>()
 				.Where(b => (b.CutOut?.CutOut?.Parent == Panel && b.CutOut.IsProjected()) || 
 							(!b.CutOut.IsProjected() && b.BelongsToPanel(Panel))).ToList();
+			CutoutIntersectionsList.AddRange(cutOutsToDelete.Except(CutoutIntersectionsList));
 
 			List<IFigure> figuresToRemove = new List<IFigure>();
 			List<IFigure> figuresToAdd = new List<IFigure>();
@@ -1656,8 +1660,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 				LabelsList?.Clear();
 				PolygonsList?.Clear();
 				// The cut-out list is cleared, but its figures stay in the drawing.
-				// UpdateCutoutsProfile finds them again from drawing.Figures, yet only new or
-				// removed ones go back into this list.
+				// UpdateCutoutsProfile finds them again from drawing.Figures and puts them back
+				// into this list.
 				CutoutIntersectionsList?.Clear();
 
 				Actions.RemoveMany(drawing, figuresToDelete);
@@ -1742,18 +1746,24 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 					}
 					else
 					{
-						// Transverse intersections are built outside any try block, so one failure
-						// ends the whole epp loop.
-						GrTrvEppPlateIntersection grEpp = new GrTrvEppPlateIntersection(drawing,
-							epI, panelIntersection.Projection2D);
-						TrvEppPlateIntersectionsList.Add(grEpp);
-						if (addToDrawing)
+						// A failing transverse intersection is logged and the loop goes on.
+						try
 						{
-							Actions.Add(drawing, grEpp);
+							GrTrvEppPlateIntersection grEpp = new GrTrvEppPlateIntersection(drawing,
+								epI, panelIntersection.Projection2D);
+							TrvEppPlateIntersectionsList.Add(grEpp);
+							if (addToDrawing)
+							{
+								Actions.Add(drawing, grEpp);
+							}
+							// The figure is stored on the epp, not on the intersection. With several
+							// intersections the epp keeps the last one built.
+							epp.Model2DGrafic = grEpp;
 						}
-						// The figure is stored on the epp, not on the intersection. With several
-						// intersections the epp keeps the last one built.
-						epp.Model2DGrafic = grEpp;
+						catch (Exception e)
+						{
+							LogService.Error("2D view: Failed to create epp ", e, true, false);
+						}
 					}
 				}
 			}
