@@ -234,12 +234,8 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
                     var conn = span.Start_StiffenerConnection;
                     if (conn != null && !createdConnections.Contains(conn))
                     {
-                        if (!conn.IsTerminated)
+                        if (!conn.IsTerminated && GrStiffener.IsSpanKillerAConnection(stiffenerGm.Stiffener, span.StartConnectedObject))
                         {
-                            if (!GrStiffener.IsSpanKillerAConnection(stiffenerGm.Stiffener, span.StartConnectedObject))
-                            {
-                                continue;
-                            }
                             GrConnectionPrimitive3D gmConn = new GrConnectionPrimitive3D(null, "", _factory, conn, span, stiffenerGm.Stiffener);
                             gmConn.Generate(_viewCases);
                             Add(gmConn);
