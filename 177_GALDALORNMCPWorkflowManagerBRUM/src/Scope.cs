@@ -347,13 +347,14 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
         {
             try
             {
-                IDbConnection connection = _bt.UnitOfWork.MapperRegistry.GetDbConnection();
-                IDataReader dataReader = _bt.UnitOfWork.GetReader(connection, "NMWM_CalculationLockedBy", _task.Oid);
-
-                dataReader.Read();
-                if (!dataReader.IsDBNull(0))
+                using (IDbConnection connection = _bt.UnitOfWork.MapperRegistry.GetDbConnection())
+                using (IDataReader dataReader = _bt.UnitOfWork.GetReader(connection, "NMWM_CalculationLockedBy", _task.Oid))
                 {
-                    return dataReader.GetString(0).ToUpper().Split(';');
+                    dataReader.Read();
+                    if (!dataReader.IsDBNull(0))
+                    {
+                        return dataReader.GetString(0).ToUpper().Split(';');
+                    }
                 }
             }
             catch{}
@@ -392,8 +393,10 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                     }
                     if (removed)
                     {
-                        IDbConnection connection = _bt.UnitOfWork.MapperRegistry.GetDbConnection();
-                        IDataReader dataReader = _bt.UnitOfWork.GetReader(connection, "NMWM_LockCalculation", _task.Oid, newopenlist);
+                        using (IDbConnection connection = _bt.UnitOfWork.MapperRegistry.GetDbConnection())
+                        using (IDataReader dataReader = _bt.UnitOfWork.GetReader(connection, "NMWM_LockCalculation", _task.Oid, newopenlist))
+                        {
+                        }
                     }
                 }
             }
