@@ -1999,6 +1999,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                     {
                         if (!(stif is Crankthrow))
                         {
+                            TvcDataModelHelper.ScriptElements[this].Remove(inertia);
                             throw new NmcpException(string.Format("{0} can not be added to {1}", inertia.Name, this.ScriptableName));
                         }
                     }
