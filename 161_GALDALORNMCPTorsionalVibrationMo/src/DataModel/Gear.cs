@@ -36,8 +36,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
             }
             IList<Inertia> list = TvcDataModelHelper.FindAllConnectedInertia(TvcDataModel.Current, inertia);
             // A connected inertia already collected for this gear must be joined by a plain
-            // Stiffness or a Mesh; any other stiffness subtype rejects the add, though the inertia
-            // stays recorded in ScriptElements.
+            // Stiffness or a Mesh; any other stiffness subtype rejects the add and takes the
+            // inertia out of ScriptElements again.
             foreach (Inertia inertia2 in list)
             {
                 if (!TvcDataModelHelper.ScriptElements[this].Contains(inertia2))
@@ -47,6 +47,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                 Stiffness stiffness = TvcDataModelHelper.FindStiffnessBetweenInertias(TvcDataModel.Current, inertia.Oid, inertia2.Oid);
                 if (((stiffness != null) && (stiffness.GetType() != typeof(Stiffness))) && (stiffness as Mesh == null))
                 {
+                    TvcDataModelHelper.ScriptElements[this].Remove(inertia);
                     throw new NmcpException(string.Format("{0} can not be added to {1}", inertia.Name, this.ScriptableName));
                 }
             }
