@@ -109,18 +109,18 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
       // display units before post-processing. Only the four single-order arrays are post-processed
       // afterwards.
       this.PropellerStress = Utility.LoadResultFromFileToDouble(this.ResultFolder, base.OmIndex, base.LoadCaseIndex, "PropellerStress.bin");
-      ResultHelper.ConvertDoubleArray<Stress>(this.PropellerStress);
+      ResultHelper.ConvertDoubleArray<VibratoryStress>(this.PropellerStress);
       this.SynPropIceStress = Utility.LoadResultFromFileToDouble(this.ResultFolder, base.OmIndex, base.LoadCaseIndex, "SynPropIceStress.bin");
-      ResultHelper.ConvertDoubleArray<Stress>(this.SynPropIceStress);
+      ResultHelper.ConvertDoubleArray<VibratoryStress>(this.SynPropIceStress);
       this.SynthesisStress = Utility.LoadResultFromFileToDouble(this.ResultFolder, base.OmIndex, base.LoadCaseIndex, "SynthesisStress.bin");
-      ResultHelper.ConvertDoubleArray<Stress>(this.SynthesisStress);
+      ResultHelper.ConvertDoubleArray<VibratoryStress>(this.SynthesisStress);
 
       this.DieselStress = Utility.LoadResultFromFileToDouble(this.ResultFolder, base.OmIndex, base.LoadCaseIndex, "DieselStress.bin");
-      ResultHelper.ConvertDoubleArray<Stress>(this.DieselStress);
+      ResultHelper.ConvertDoubleArray<VibratoryStress>(this.DieselStress);
       this.GeneratorStress = Utility.LoadResultFromFileToDouble(this.ResultFolder, base.OmIndex, base.LoadCaseIndex, "GeneratorStress.bin");
-      ResultHelper.ConvertDoubleArray<Stress>(this.GeneratorStress);
+      ResultHelper.ConvertDoubleArray<VibratoryStress>(this.GeneratorStress);
       this.ElectricMotorStress = Utility.LoadResultFromFileToDouble(this.ResultFolder, base.OmIndex, base.LoadCaseIndex, "ElectricMotorStress.bin");
-      ResultHelper.ConvertDoubleArray<Stress>(this.ElectricMotorStress);
+      ResultHelper.ConvertDoubleArray<VibratoryStress>(this.ElectricMotorStress);
 
       // The fields are passed by ref, so the post-processing may replace the arrays that the
       // properties expose.
