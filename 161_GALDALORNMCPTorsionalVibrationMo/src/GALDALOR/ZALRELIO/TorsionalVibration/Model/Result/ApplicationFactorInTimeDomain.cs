@@ -26,7 +26,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 
             Ytitle = "Application factor ";
             Unit = "[-]";
-            TimeDomainResult domResult = load.TmResult;
+            TimeDomainResult domResult = load?.TmResult;
 
             var shafts = context.SelectedShafts.Values.ToList();
             // A null TmResult leaves Ydata null rather than throwing.
