@@ -31,7 +31,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             Ytitle = "Peak torque ";
             Unit = string.Format("[{0}]",
                 Quantity<MomentOfForce>.DisplayUnit.GetDisplayUnitName());
-            TimeDomainResult domResult = load.TmResult;
+            TimeDomainResult domResult = load?.TmResult;
 
             var shafts = context.SelectedShafts.Values.ToList();
             // The result name doubles as the lookup key, so renaming GetResultName changes which
