@@ -29,7 +29,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 
             Ytitle = "Torque ratio ";
             Unit = "[-]";
-            TimeDomainResult domResult = load.TmResult;
+            TimeDomainResult domResult = load?.TmResult;
 
             // Series come from the selected engines; NeedEngine One asks the context for exactly
             // one.
