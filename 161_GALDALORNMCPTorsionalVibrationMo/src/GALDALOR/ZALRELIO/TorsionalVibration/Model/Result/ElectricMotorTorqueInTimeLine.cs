@@ -25,10 +25,10 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 
             Ytitle = "Motor delivered torque ";
             Unit = string.Format("[{0}]", Quantity<MomentOfForce>.DisplayUnit.GetDisplayUnitName());
-            TimeDomainResult domResult = load.TmResult;
+            TimeDomainResult domResult = load?.TmResult;
             var shafts = context.SelectedMotors.Values.ToList();
-            // Unlike some sibling results, a null TmResult is not guarded here and throws.
-            Ydata = domResult.GetChartResult(GetResultName(), shafts, out Xdata, out SeriaNames);
+            // A null TmResult leaves Ydata null rather than throwing.
+            Ydata = domResult?.GetChartResult(GetResultName(), shafts, out Xdata, out SeriaNames);
         }
 
         public override ResultNeedContextEnum NeedMotor
