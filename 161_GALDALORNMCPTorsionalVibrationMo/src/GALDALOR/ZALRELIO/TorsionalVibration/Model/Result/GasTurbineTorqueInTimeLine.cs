@@ -25,11 +25,11 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 
             Ytitle = "Gas Turbine delivered torque ";
             Unit = string.Format("[{0}]", Quantity<MomentOfForce>.DisplayUnit.GetDisplayUnitName());
-            TimeDomainResult domResult = load.TmResult;
+            TimeDomainResult domResult = load?.TmResult;
             var shafts = context.SelectedGasTurbines.Values.ToList();
-            // The turbine is chosen via NeedMotor with SelectedGasTurbines; a null TmResult throws
-            // here.
-            Ydata = domResult.GetChartResult(GetResultName(), shafts, out Xdata, out SeriaNames);
+            // The turbine is chosen via NeedMotor with SelectedGasTurbines; a null TmResult leaves
+            // Ydata null.
+            Ydata = domResult?.GetChartResult(GetResultName(), shafts, out Xdata, out SeriaNames);
         }
 
         public override ResultNeedContextEnum NeedMotor
