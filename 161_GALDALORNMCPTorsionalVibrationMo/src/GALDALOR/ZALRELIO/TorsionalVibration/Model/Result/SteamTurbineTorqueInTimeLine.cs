@@ -25,11 +25,11 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 
             Ytitle = "Steam Turbine delivered torque ";
             Unit = string.Format("[{0}]", Quantity<MomentOfForce>.DisplayUnit.GetDisplayUnitName());
-            TimeDomainResult domResult = load.TmResult;
+            TimeDomainResult domResult = load?.TmResult;
             var shafts = context.SelectedSteamTurbines.Values.ToList();
             // The turbine is chosen via NeedMotor with SelectedSteamTurbines; a null TmResult
-            // throws here, unlike guarded siblings.
-            Ydata = domResult.GetChartResult(GetResultName(), shafts, out Xdata, out SeriaNames);
+            // leaves Ydata null.
+            Ydata = domResult?.GetChartResult(GetResultName(), shafts, out Xdata, out SeriaNames);
         }
 
         public override ResultNeedContextEnum NeedMotor
