@@ -28,12 +28,12 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 
             Ytitle = "Torque ratio ";
             Unit = "[-]";
-            TimeDomainResult domResult = load.TmResult;
+            TimeDomainResult domResult = load?.TmResult;
 
             var shafts = context.SelectedSteamTurbines.Values.ToList();
             // Key string must match both GetResultName and the key understood by the time domain
             // result.
-            Ydata = domResult.GetChartResult("Torque capacity curve (Steam Turbine)", shafts, out Xdata, out SeriaNames);
+            Ydata = domResult?.GetChartResult("Torque capacity curve (Steam Turbine)", shafts, out Xdata, out SeriaNames);
         }
 
         public override ResultNeedContextEnum NeedMotor
