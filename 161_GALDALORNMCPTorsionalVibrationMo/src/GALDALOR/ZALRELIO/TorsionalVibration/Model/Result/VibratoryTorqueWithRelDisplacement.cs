@@ -29,9 +29,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             Ytitle = "Shaft torque ";
             Unit = string.Format("[{0}]",
                 Quantity<MomentOfForce>.DisplayUnit.GetDisplayUnitName());
-            TimeDomainResult domResult = load.TmResult;
+            TimeDomainResult domResult = load?.TmResult;
             var shafts = context.SelectedShafts.Values.ToList();
-            Ydata = domResult.GetChartResult("Shaft torque with relative displacement", shafts, out Xdata, out SeriaNames);
+            Ydata = domResult?.GetChartResult("Shaft torque with relative displacement", shafts, out Xdata, out SeriaNames);
         }
 
         /// <summary>
