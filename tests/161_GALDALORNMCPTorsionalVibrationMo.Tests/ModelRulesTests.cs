@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using GALDALOR.Brix.Units;
 using GALDALOR.NMCP.Common.Core;
@@ -127,6 +128,64 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Tests
             Assert.Equal("Shaft", ResultHelper.FormatLegendBoxItemContent("Shaft 12 aft", cut));
             Assert.Equal("Shaf\nt 12\n aft", ResultHelper.FormatLegendBoxItemContent("Shaft 12 aft", wrap));
             Assert.Equal("S1", ResultHelper.FormatLegendBoxItemContent("S1", cut));
+        }
+
+        [Fact]
+        public void AddLoadCase_WithoutOperatingMode_IsAcceptedWhenTheModelHasCylinders()
+        {
+            var model = new TvcDataModel();
+            TvcDataModel.Current = model;
+            model.Add(new Cylinder());
+
+            var lc = new LoadCase();
+            model.AddLoadCase(null, lc);
+
+            Assert.Equal(1, lc.Index);
+        }
+
+        [Fact]
+        public void IsViscousDamperRing_FindsTheRingOfEveryViscousDamper()
+        {
+            var model = new TvcDataModel();
+            TvcDataModel.Current = model;
+            var ring1 = new Inertia();
+            var casing1 = new Inertia();
+            var casing2 = new Inertia();
+            var ring2 = new Inertia();
+            model.Add(new List<Element> { ring1, casing1, casing2, ring2 });
+            model.Add(new DamperStiffness(ring1, casing1) { Type = DamperStiffnessType.Viscous });
+            model.Add(new Stiffness(casing1, casing2));
+            model.Add(new DamperStiffness(casing2, ring2) { Type = DamperStiffnessType.Viscous });
+            var damper1 = new Damper();
+            damper1.ListInertiaOid.AddRange(new[] { ring1.Oid, casing1.Oid });
+            var damper2 = new Damper();
+            damper2.ListInertiaOid.AddRange(new[] { ring2.Oid, casing2.Oid });
+            model.Add(damper1);
+            model.Add(damper2);
+
+            Assert.True(TvcDataModelHelper.IsViscousDamperRing(model, ring1));
+            Assert.True(TvcDataModelHelper.IsViscousDamperRing(model, ring2));
+            Assert.False(TvcDataModelHelper.IsViscousDamperRing(model, casing2));
+        }
+
+        [Fact]
+        public void ElasticCoupling_InertiaRejectedByItsNeighbourIsNotAddedByALaterAdd()
+        {
+            var model = new TvcDataModel();
+            TvcDataModel.Current = model;
+            var a = new Inertia();
+            var b = new Inertia();
+            var c = new Inertia();
+            model.Add(new List<Element> { a, b, c });
+            model.Add(new Stiffness(a, b));
+            model.Add(new Coupling(a, c));
+            var coupling = new ElasticCoupling();
+
+            coupling.Add(a);
+            Assert.Throws<NmcpException>(() => coupling.Add(b));
+            coupling.Add(c);
+
+            Assert.Equal(new[] { a.Oid, c.Oid }, coupling.ListInertiaOid);
         }
 
         [Fact]
