@@ -22,6 +22,31 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Tests
         }
 
         [Fact]
+        public void GeneratorParameterLine_WritesOrdersAndAmplitudesWithADecimalPointOnACommaLocale()
+        {
+            var model = new TvcDataModel();
+            TvcDataModel.Current = model;
+            var generator = new Generator { OrderOne = 1.5, TorqueAmplitudeOne = 0.007 };
+            model.Add(generator);
+            var componentPart = new System.Text.StringBuilder();
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                generator.GetParameterLine(new System.Text.StringBuilder(), new System.Text.StringBuilder(), componentPart);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            var lines = componentPart.ToString().Split(new[] { "\r\n", "\n" }, System.StringSplitOptions.None);
+            int block = System.Array.FindIndex(lines, l => l.StartsWith("GENERATOR"));
+            Assert.Equal("1.5", lines[block + 2].Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries)[0]);
+            Assert.Equal("0.700", lines[block + 3].Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries)[0]);
+        }
+
+        [Fact]
         public void GenerateSolverInputFile_WritesInertiaLinesThenShaftLines()
         {
             var model = TwoMassModel(out _, out _, out _);
