@@ -143,8 +143,9 @@ namespace GALDALOR.Nauticus.Hull.Calculations
             {
                 sb.Append(";" + line);
             }
-            // Removes the leading separator. This throws when XPosList is empty.
-            sb.Remove(0, 1);
+            // Removes the leading separator. An empty XPosList leaves the text empty.
+            if (sb.Length > 0)
+                sb.Remove(0, 1);
             StartUpXML sxml = NewStartUpXML(VesselId, sb.ToString());
             sxml.AddCommand("RulebasePath", RULEBASE_PATH);
             sxml.AddCommand("RunService", RUN_SERVICE);
