@@ -81,9 +81,12 @@ namespace GALDALOR.Nauticus.Hull.Calculations
             {
                 posBuilder.Append(";" + xpos);
             }
-            // Removes the first ';', for example ";A;B" becomes "A;B". This throws when no
-            // position is set.
-            posBuilder.Remove(0, 1);
+            // Removes the first ';', for example ";A;B" becomes "A;B". An empty list leaves the
+            // text empty.
+            if (posBuilder.Length > 0)
+            {
+                posBuilder.Remove(0, 1);
+            }
 
             var startup = this.NewStartUpXML(this.VesselId, posBuilder.ToString());
             startup.AddCommand("RulebasePath", RULEBASE_PATH);
