@@ -108,8 +108,9 @@ namespace GALDALOR.Nauticus.Hull.Calculations
             {
                 sb.Append(";" + line);
             }
-            // Drops the first ';'. This throws if no positions are set.
-            sb.Remove(0, 1);
+            // Drops the first ';'. An empty XPosList leaves the text empty.
+            if (sb.Length > 0)
+                sb.Remove(0, 1);
             StartUpXML sxml = NewStartUpXML(VesselId, sb.ToString());
             sxml.AddCommand("RulebasePath", RULEBASE_PATH);
             sxml.AddCommand("RunService", RUN_SERVICE);
