@@ -127,7 +127,7 @@ namespace GALDALOR.ShipRules.HSR
                 base.SetProgressBarMaximum(csisLCList.Count);
 
                 // The writer only opens if the file path is writable. Any exception, including an
-                // IO failure, is swallowed, so the method gives the caller no failure signal.
+                // IO failure, resets the progress bar and is shown in a message box.
                 System.IO.StreamWriter sw = new System.IO.StreamWriter(sessionFileName, false);
                 if (sw != null)
                 {
@@ -147,8 +147,10 @@ namespace GALDALOR.ShipRules.HSR
                     base.ResetProgressBar();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                base.ResetProgressBar();
+                System.Windows.Forms.MessageBox.Show("The Patran session file could not be written.\n" + ex.Message, "Patran export failed", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
         }
         #endregion
