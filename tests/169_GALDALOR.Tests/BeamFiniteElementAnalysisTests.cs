@@ -57,6 +57,29 @@ namespace GALDALOR.Tests
         }
 
         [Fact]
+        public void CantileverUnderLoadRisingToTheTipMatchesHandValues()
+        {
+            double length = 2.0, q = -1000.0;
+            var start = new Node(0, 0, 0);
+            var end = new Node(length, 0, 0);
+            for (int i = 0; i < 6; i++)
+                start.BoundaryCondition[i].UC = BoundaryConditionType.Fixed;
+            var beam = new Beam(start, end, new Circular(0.1, 0), Material.Steel, new Direction(0, 1, 0));
+            beam.PEnd.FY = q;
+            var analysis = new BeamFiniteElementAnalysis(new List<Node> { start, end }, new List<Beam> { beam }, ResultFolder)
+            {
+                WillCalculateBeamLineResults = true
+            };
+            Assert.True(analysis.Initialize());
+            Assert.True(analysis.Analysis());
+
+            double qL4OverEI = q * Math.Pow(length, 4) / (2.1e11 * Math.PI * Math.Pow(0.1, 4) / 64.0);
+            Assert.Equal(11.0 / 120.0 * qL4OverEI, end.Displacement[1, 0], 7);
+            // w(x) = q/(EI) (x^5/(120L) - L x^3/12 + L^2 x^2/6), at x = L/2
+            Assert.Equal((1.0 / 3840 - 1.0 / 96 + 1.0 / 24) * qL4OverEI, beam.BeamPointDisplacement[2].DeltaY, 7);
+        }
+
+        [Fact]
         public void UnloadedModelIsRejected()
         {
             var analysis = SimplySupported(2.0, 0.0, out _);
