@@ -87,6 +87,28 @@ namespace GALDALOR.Nauticus.Hull.Calculations.Tests
             }
         }
 
+        private class GalretoReport : ReportGALRETOPrescriptive
+        {
+            public string WriteStartUp() { return Arguments(); }
+        }
+
+        [Fact]
+        public void ReportWithNoPositionReadyWritesAnEmptyFrameList()
+        {
+            var report = new GalretoReport { VesselId = _vesselId, XPosList = new List<string>(), ResultFile = "r.h5", ReportFile = "Report" };
+            string file = report.WriteStartUp().Trim('"');
+            try
+            {
+                string err;
+                StartUpXML s = StartUpXML.ReadXML(file, out err);
+                Assert.Equal("", s.AppCommands.Single(c => c.command == "AddContext(FrameNos,string[])").attribute);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
         [Fact]
         public void CanExecuteNamesTheFirstMissingRequirement()
         {
