@@ -58,6 +58,14 @@ namespace GALDALORNauticusHullR3DB.Tests
         }
 
         [Fact]
+        public void PositionCodeFollowsTheDescriptionWhenNoneIsGiven()
+        {
+            var doc = new System.Xml.XmlDocument();
+            doc.LoadXml("<straight_beam name='Beam7'><description text='ForLoad_LBhd'/></straight_beam>");
+            Assert.Equal(108, new R3DBBeam(doc.DocumentElement, null).PositionCode);
+        }
+
+        [Fact]
         public void LongitudinalChainsJoinConnectedBeamsSortedByX()
         {
             var model = Read();
