@@ -110,6 +110,17 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win.Tests
         }
 
         [Fact]
+        public void InvertMatrix_TinyLeadingPivot_GivesAccurateInverse()
+        {
+            var m = new double[,] { { 1e-20, 1 }, { 1, 1 } };
+            Utilities.InvertMatrix(m, null);
+            Assert.Equal(-1.0, m[0, 0], 9);
+            Assert.Equal(1.0, m[0, 1], 9);
+            Assert.Equal(1.0, m[1, 0], 9);
+            Assert.Equal(0.0, m[1, 1], 9);
+        }
+
+        [Fact]
         public void Clone_CopiesShaftGeometry()
         {
             var data = MakeGearPair();
