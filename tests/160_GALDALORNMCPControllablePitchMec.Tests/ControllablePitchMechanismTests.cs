@@ -58,6 +58,18 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Tests
         }
 
         [Fact]
+        public void RetainingWallBeta_FollowsTheWallHeight_WhenTheRootThicknessIsEntered()
+        {
+            var model = DataModel.CreateInstance();
+            model.Hcrp = 100 * Length.Millimeter; // the wall height follows the crank pin height ...
+            model.Hrw = 60 * Length.Millimeter;   // ... until the user enters its own
+            model.Trw = 50 * Length.Millimeter;
+
+            // max(0.6 + 0.6 * 50 / 60, 1)
+            Assert.Equal(1.1, model.FatigueModelRw.Beta, 9);
+        }
+
+        [Fact]
         public void BoltSizeAndMinimumDiameter_FromThreadTable()
         {
             Assert.Equal(24, ControllablePitchMechanismUtilities.BoltSize(ThreadSizeEnum.M24));
