@@ -879,7 +879,7 @@ namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
                 CommonCommand_HullGirderLoads initCurveCommand = new ResetCurves(new CurveViewModel()).GetCurveCmd(tempShip);
                 shipData.CsisShipData.DataSet.CCurveValuesTable.Clear();
                 shipData.CsisShipData.DataSet.CMomentAndShearForceCurvesTable.Clear();
-                initCurveCommand.InitializeMomentAndShearForceCurves(true);
+                initCurveCommand?.InitializeMomentAndShearForceCurves(true);
                 shipData.CsisShipData.DataSet.CMomentAndShearForceCurvesTable.Merge(tempShip.ShipData.DataSet.CMomentAndShearForceCurvesTable);
                 shipData.CsisShipData.DataSet.CCurveValuesTable.Merge(tempShip.ShipData.DataSet.CCurveValuesTable);
                 new MomentAndShearForceLoader().LoadData(shipData.Curves, shipData.CsisShipData.DataSet);
