@@ -70,6 +70,18 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Tests
         }
 
         [Fact]
+        public void FatigueFactorOutsideItsRange_IsListedAsRangeWarning()
+        {
+            var fatigue = DataModel.CreateInstance().FatigueModelCrPin;
+
+            fatigue.Ksize = 0.3;
+            Assert.Contains("Ksize", fatigue.GetErrorsForParametersRelatedWithNi().Keys);
+
+            fatigue.Ksize = 0.8;
+            Assert.Empty(fatigue.GetErrorsForParametersRelatedWithNi());
+        }
+
+        [Fact]
         public void BoltSizeAndMinimumDiameter_FromThreadTable()
         {
             Assert.Equal(24, ControllablePitchMechanismUtilities.BoltSize(ThreadSizeEnum.M24));
