@@ -27,10 +27,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
       if (context.IsGlobalModel && context.IsSinglePlateSelected)
         return false;
 
-      // The setter only switches this to X, so once a general cross-section has been shown the
-      // title stays "Split at X".
-      if (context.IsGeneralCrossSection)
-        Coordinate = EnumCoordinate.X;
+      // Set each time the menu is shown: X in a general cross-section, Y otherwise.
+      Coordinate = context.IsGeneralCrossSection ? EnumCoordinate.X : EnumCoordinate.Y;
 
       return base.IsVisible(context);
     }
