@@ -27,10 +27,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
       if (context.IsGlobalModel && context.IsSinglePlateSelected)
         return false;
 
-      // The setter only switches this to Y, so once a general cross-section has been shown the
-      // title stays "Split at Y".
-      if (context.IsGeneralCrossSection)
-        Coordinate = EnumCoordinate.Y;
+      // Set each time the menu is shown: Y in a general cross-section, Z otherwise.
+      Coordinate = context.IsGeneralCrossSection ? EnumCoordinate.Y : EnumCoordinate.Z;
 
       return base.IsVisible(context);
     }
