@@ -16,12 +16,9 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
         public override bool IsVisible(ContextMenuContext context)
         {
 
-            // The switch to X is one-way; the field keeps X for every later context on this
-            // instance. The title uses the enum name as it stands.
-            if (context.IsGeneralCrossSection)
-            {
-                _coordinate = EnumCoordinate.X;
-            }
+            // Set for each context: X in a general cross-section, Y otherwise. The title uses
+            // the enum name as it stands.
+            _coordinate = context.IsGeneralCrossSection ? EnumCoordinate.X : EnumCoordinate.Y;
             return base.IsVisible(context);
         }
 
