@@ -14,11 +14,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
         public override string DisplayTitle => $"Align multiple Nodes {_coordinate}";
         public override bool IsVisible(ContextMenuContext context)
         {
-            // The switch to Y is one-way and persists for later contexts on this instance.
-            if (context.IsGeneralCrossSection)
-            {
-                _coordinate = EnumCoordinate.Y;
-            }
+            // Set for each context: Y in a general cross-section, Z otherwise.
+            _coordinate = context.IsGeneralCrossSection ? EnumCoordinate.Y : EnumCoordinate.Z;
             return base.IsVisible(context);
         }
 
