@@ -54,7 +54,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
             {
                 if (menuItem is MenuItem menuitem)
                 {
-                    menuitem.Icon = _addLongStiffImg;
+                    menuitem.Icon = new Image { Height = _addLongStiffImg.Height, Width = _addLongStiffImg.Width, Source = _addLongStiffImg.Source };
                 }
             }
 
