@@ -40,7 +40,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
             var menuItem = base.BuildMenu(context);
             if (_addPlateImg != null && menuItem != null && menuItem is MenuItem)
             {
-                (menuItem as MenuItem).Icon = _addPlateImg;
+                (menuItem as MenuItem).Icon = new Image { Height = _addPlateImg.Height, Width = _addPlateImg.Width, Source = _addPlateImg.Source };
             }
             return menuItem;
         }
