@@ -40,7 +40,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
             // Skipped if the base menu is not a MenuItem, in which case the menu has no icon.
             if (_addTrvStiffImg != null && menuItem != null && menuItem is MenuItem)
             {
-                (menuItem as MenuItem).Icon = _addTrvStiffImg;
+                (menuItem as MenuItem).Icon = new Image { Height = _addTrvStiffImg.Height, Width = _addTrvStiffImg.Width, Source = _addTrvStiffImg.Source };
             }
             return menuItem;
         }
