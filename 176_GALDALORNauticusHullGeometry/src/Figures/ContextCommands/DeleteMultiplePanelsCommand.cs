@@ -104,7 +104,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
                     var menuItem = mi as MenuItem;
                     if (menuItem != null)
                     {
-                        menuItem.Icon = _delete;
+                        menuItem.Icon = new Image { Height = _delete.Height, Width = _delete.Width, Source = _delete.Source };
                     }
                 }
             }
