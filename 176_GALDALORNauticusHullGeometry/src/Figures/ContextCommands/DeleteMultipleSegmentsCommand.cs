@@ -126,7 +126,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
             menuItem.Click += (sender, args) => { Execute(context, args); };
             if (_delete != null)
             {
-                menuItem.Icon = _delete;
+                menuItem.Icon = new Image { Height = _delete.Height, Width = _delete.Width, Source = _delete.Source };
             }
             return menuItem;
         }
