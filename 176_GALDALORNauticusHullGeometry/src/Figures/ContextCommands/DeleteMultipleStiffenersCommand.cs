@@ -92,7 +92,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 		}
 
 		/// <summary>
-		/// One shared icon instance is used by every menu this command builds.
+		/// One shared icon source is used by every menu this command builds.
 		/// </summary>
 		static readonly System.Windows.Controls.Image _delete = new System.Windows.Controls.Image()
 		{
@@ -111,7 +111,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 			{
 				var menuItem = menu as System.Windows.Controls.MenuItem;
 				if (menuItem != null)
-					menuItem.Icon = _delete;
+					menuItem.Icon = new System.Windows.Controls.Image { Height = _delete.Height, Width = _delete.Width, Source = _delete.Source };
 			}
 
 			return menu;
