@@ -90,7 +90,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 			menu.Click += (sender, args) => Execute(context, args);
 			if (_delete != null)
 			{
-				menu.Icon = _delete;
+				menu.Icon = new System.Windows.Controls.Image { Height = _delete.Height, Width = _delete.Width, Source = _delete.Source };
 			}
 			return menu;
 		}
