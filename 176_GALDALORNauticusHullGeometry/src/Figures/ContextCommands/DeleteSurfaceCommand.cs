@@ -128,7 +128,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 			{
 				if (menu is System.Windows.Controls.MenuItem)
 				{
-					(menu as System.Windows.Controls.MenuItem).Icon = _delete;
+					(menu as System.Windows.Controls.MenuItem).Icon = new System.Windows.Controls.Image { Height = _delete.Height, Width = _delete.Width, Source = _delete.Source };
 				}
 			}
 
