@@ -105,10 +105,10 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 		public override object BuildMenu(ContextMenuContext context)
 		{
 			object menu = base.BuildMenu(context);
-			// All menu instances share one static icon.
+			// All menu instances share one static icon source; each menu gets its own image.
 			if (_icon != null && menu is MenuItem)
 			{
-				(menu as MenuItem).Icon = _icon;
+				(menu as MenuItem).Icon = new Image { Height = _icon.Height, Width = _icon.Width, Source = _icon.Source };
 			}
 
 			return menu;
