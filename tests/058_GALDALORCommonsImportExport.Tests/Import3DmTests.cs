@@ -90,6 +90,34 @@ namespace GALDALOR.Commons.ImportExport.Tests
         }
 
         [Fact]
+        public void Import_DeckSurfaceInCentimetres_GivesItsSizeInMetres()
+        {
+            var part = CreateGeometryPartCommand.Create("Hull form");
+            var path = Write3Dm(UnitSystem.Centimeters, Deck(1000, 2000, 800));
+
+            Assert.True(new Import3DmEntry().Import(path, part).Result);
+
+            var hull = (SurfaceNurbsConcept)part.Surfaces.Single(s => s.Name == "HULL");
+            var points = hull.Patches.Single().ControlPoints.SelectMany(row => row).ToList();
+            Assert.Equal(20.0, points.Max(p => p.X), 6);
+            Assert.All(points, p => Assert.Equal(10.0, p.Z, 6));
+        }
+
+        [Fact]
+        public void Import_FileWithOnlyACurve_AddsNoSurface()
+        {
+            var part = CreateGeometryPartCommand.Create("Hull form");
+            var file = new File3dm();
+            file.Objects.AddLine(new Point3d(0, 0, 0), new Point3d(10, 0, 0));
+            var path = Path.Combine(workspace.Root, Guid.NewGuid().ToString("N") + ".3dm");
+            Assert.True(file.Write(path, 7));
+
+            Assert.True(new Import3DmEntry().Import(path, part).Result);
+
+            Assert.DoesNotContain(part.Surfaces, s => s.Name == "HULL");
+        }
+
+        [Fact]
         public void Import_SameSurfaceTwiceAndAnother_KeepsEachDistinctSurfaceOnceAsPatchesOfOneHull()
         {
             var part = CreateGeometryPartCommand.Create("Hull form");
