@@ -38,6 +38,20 @@ namespace GALDALORCommonsSurfaceGeometryJs.Tests
         }
 
         [Fact]
+        public void GeometryPartOpensWhileAnotherReaderHoldsTheFile()
+        {
+            var part = new JsonGeometryPart();
+            part.Points.Add(new JsonPointObject { Name = "P1" });
+            var path = FilePath(JsonGeometryPartManager.FilenameGeometryPart);
+            JsonGeometryPartManager.SaveJsonGeometryPart(part, path, false);
+
+            using (File.OpenRead(path))
+            {
+                Assert.Equal("P1", Assert.Single(JsonGeometryPartManager.OpenJsonGeometryPart(path).Points).Name);
+            }
+        }
+
+        [Fact]
         public void SurfaceAndPanelRoundTrip()
         {
             var surface = new JsonSurface { ParentScriptableName = "Deck1", IsDeckOrBulkhead = true };
