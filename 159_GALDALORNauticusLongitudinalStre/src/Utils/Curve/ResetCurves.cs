@@ -109,7 +109,7 @@ namespace GALDALOR.Nauticus.LongitudinalStrength.Plugin.Utils.Curve
                     {
                         List<ShipData.Plugin.Model.ShipData> shipDataList = workspace.Children.OfType<ShipData.Plugin.Model.ShipData>().ToList();
                         // Single throws when the workspace holds no ShipData child or more than
-                        // one; the catch below only logs it.
+                        // one; the catch below logs it and shows it to the user.
                         _shipData = shipDataList.Single();
                         // Curves are rebuilt on this separate ship and then merged into _shipData.
                         _shipCopy = ClassicHelpers.MakeCsisShip(null);
