@@ -131,6 +131,18 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Tests
         }
 
         [Fact]
+        public void ReorderPrintResults_PutsAChartAfterManyTextResultsThatSortAlike()
+        {
+            var chart = new PrintResult { IsTextResult = false, SelectedCategory = "Torque amplitudes (single order and synthesis)" };
+            var results = new List<PrintResult> { chart };
+            results.AddRange(Enumerable.Range(0, 20).Select(i => new PrintResult { IsTextResult = true, SelectedCategory = "Torque amplitudes (single order and synthesis)" }));
+
+            ResultHelper.ReorderPrintResults(results);
+
+            Assert.Same(chart, results.Last());
+        }
+
+        [Fact]
         public void AddLoadCase_WithoutOperatingMode_IsAcceptedWhenTheModelHasCylinders()
         {
             var model = new TvcDataModel();

@@ -1330,11 +1330,17 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
         /// </summary>
         private static int CompareTwoPrintResults(PrintResult printResult1, PrintResult printResult2)
         {
-            if (ReferenceEquals(printResult1, printResult2))
-            {
-                return 0;
-            }
+            // A pair that gives the same answer both ways round, such as an item with itself or
+            // two items that sort alike, is equal.
+            int order = ComparePrintResultOrder(printResult1, printResult2);
+            return order == ComparePrintResultOrder(printResult2, printResult1) ? 0 : order;
+        }
 
+        /// <summary>
+        /// Gives 1 when printResult1 sorts after printResult2, otherwise -1.
+        /// </summary>
+        private static int ComparePrintResultOrder(PrintResult printResult1, PrintResult printResult2)
+        {
             // The print results inclued results of different operating modes and loadcases.
             if (printResult1.OperatingModeIndex > printResult2.OperatingModeIndex)
             {
@@ -1424,8 +1430,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                     }
                 }
             }
-            // Distinct items that compare equal also return -1, so this comparer is not
-            // symmetric, and List.Sort may give an unstable order for them.
+            // Items that sort alike also return -1; CompareTwoPrintResults turns such a pair
+            // into 0.
             return -1;
         }
 
