@@ -798,16 +798,18 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             // the aft girder is 95 and the forward one is 106; 100.05 falls inside the 0.1 m band
             // and is ignored.
             if (girderPositionList != null)
-            foreach (GirderPosition gp in girderPositionList)
             {
-                if (gp.Meter < _csPart.XPositionInMeter - csTol && gp.Meter > aftGirderXInM)
+                foreach (GirderPosition gp in girderPositionList)
                 {
-                    aftGirderXInM = gp.Meter;
-                }
+                    if (gp.Meter < _csPart.XPositionInMeter - csTol && gp.Meter > aftGirderXInM)
+                    {
+                        aftGirderXInM = gp.Meter;
+                    }
 
-                if (gp.Meter > _csPart.XPositionInMeter + csTol && gp.Meter < fwdGirderXInM)
-                {
-                    fwdGirderXInM = gp.Meter;
+                    if (gp.Meter > _csPart.XPositionInMeter + csTol && gp.Meter < fwdGirderXInM)
+                    {
+                        fwdGirderXInM = gp.Meter;
+                    }
                 }
             }
 
