@@ -234,9 +234,11 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
                         // Like the revision listing, this loop skips a RevisionModels that is
                         // null.
                         if (diagram.RevisionModels != null)
-                        foreach (var revision in diagram.RevisionModels)
                         {
-                            revision.RevisionRootModelView.UpdateLinks(this, RevisionManager, projectDirectory);
+                            foreach (var revision in diagram.RevisionModels)
+                            {
+                                revision.RevisionRootModelView.UpdateLinks(this, RevisionManager, projectDirectory);
+                            }
                         }
                     }
                 }
