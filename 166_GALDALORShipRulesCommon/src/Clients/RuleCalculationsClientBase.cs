@@ -84,8 +84,8 @@ namespace GALDALOR.ShipRules.Common.Clients
                     return entry.Client;
 
                 // Creation runs under the lock, so a slow client load blocks every other
-                // first-time GetClient call. If creation throws, nothing is cached and the next
-                // call tries again.
+                // GetClient call, also one for an already cached client. If creation throws,
+                // nothing is cached and the next call tries again.
                 IRuleCalculationsClient client = GetClientFor(ruleCategory, ruleEdition);
                 Clients.Add(new RuleCalculationsClientEntry { RuleCategory = ruleCategory, RuleEdition = ruleEdition, Client = client });
                 return client;
