@@ -236,8 +236,8 @@ namespace GALDALOR.ShipRules.Common.Model.Revisions
             RevisionItem cRevision = null;
 
             // Finds the first global item that assigns taskModelRevision to taskModelName. The
-            // break at line 211 only leaves the inner loop, so the outer loop also stops once a
-            // match is found.
+            // break on a match only leaves the inner loop; the check after that loop then stops
+            // the outer loop, so a later item cannot replace the match.
             foreach (RevisionItem revisionItem in GlobalRevisions)
             {
                 foreach (RevisionItem rev in revisionItem.AssignedRevisions)
