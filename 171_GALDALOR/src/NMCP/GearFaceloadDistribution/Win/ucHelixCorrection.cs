@@ -40,8 +40,8 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
             cboCorrectionSide.Items.Add(Direction.Right);
 
             // This raises SelectedIndexChanged, which writes back the side already stored in
-            // _data.CorrSide before the binding is attached.
-            cboCorrectionSide.SelectedItem = _data != null ? _data.CorrSide : Direction.Left;
+            // _data.CorrSide before the binding is attached; a side not yet set (None) becomes Left.
+            cboCorrectionSide.SelectedItem = _data != null && _data.CorrSide == Direction.Right ? Direction.Right : Direction.Left;
 
             // Bind after the combo has its items, so the bound CorrSide text can match an entry.
             RefreshBinding();
