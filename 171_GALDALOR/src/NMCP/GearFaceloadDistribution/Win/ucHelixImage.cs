@@ -74,10 +74,12 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
             double max = -1e10;
             double min = 1e10;
             if (helix != null)
-            foreach (double x in helix)
             {
-                if (x > max) max = x;
-                if (x < min) min = x;
+                foreach (double x in helix)
+                {
+                    if (x > max) max = x;
+                    if (x < min) min = x;
+                }
             }
 
             if (helix != null)
