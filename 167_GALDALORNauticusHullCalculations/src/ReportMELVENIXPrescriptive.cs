@@ -31,8 +31,7 @@ namespace GALDALOR.Nauticus.Hull.Calculations
             this.ExecutionParameters.Add("ReportFile", true, "Full path to Word document to be generated.");
             DependendentCalculations = new List<string> { "MELVENIX Prescriptive", "MELVENIX Fatigue" };
             DependendentAggregation = "MELVENIX Aggregation";
-            // Starts with an empty list so the getter is not null before positions are assigned;
-            // Arguments still throws on an empty list.
+            // Starts with an empty list so the getter is not null before positions are assigned.
             XPosList = new List<String>();
         }
 
