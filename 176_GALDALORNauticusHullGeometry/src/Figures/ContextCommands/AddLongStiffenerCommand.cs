@@ -36,13 +36,9 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
 
         public override bool IsVisible(ContextMenuContext context)
         {
-            // The title is never set back, so after one cross-section context it stays "Add
-            // stiffener" in every later context.
-            if (context.IsGeneralCrossSection)
-            {
-                // it is confusing to call it longitudinal in the cross-section so we just use stiffener instead
-                _displayTitle = "Add stiffener";
-            }
+            // Set for each context: it is confusing to call it longitudinal in a general
+            // cross-section, so there it is just called stiffener.
+            _displayTitle = context.IsGeneralCrossSection ? "Add stiffener" : "Add longitudinal stiffener";
 
             return !context.IsGlobalModel && IsEnabled(context) && !context.IsTransverseBulkhead;
         }
