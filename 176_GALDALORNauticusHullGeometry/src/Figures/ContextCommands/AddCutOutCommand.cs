@@ -10,8 +10,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.ContextCommands
     public class AddCutOutCommand : ContextCommandBase
     {
         /// <summary>
-        /// One static image is the template for the icon of every menu built from this command; a WPF element can have
-        /// only one parent at a time.
+        /// One static image is the template for the icon of every menu built from this command; a
+        /// WPF element can have only one parent at a time.
         /// </summary>
         private static readonly Image _addCutOutImg = new Image()
         {
