@@ -628,9 +628,8 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         /// An error or a failed validation always gives a red one-unit line. With isValidate set, a
         /// valid stiffener keeps its current style unless it was last given the error style, so a
         /// hover or assigned colour survives revalidation. Otherwise tank-top stiffeners use the
-        /// floor style, and other stiffeners
-        /// use the normal style for a positive flange direction or a T-bar, and the dashed style
-        /// for the rest.
+        /// floor style, and other stiffeners use the normal style for a positive flange direction
+        /// or a T-bar, and the dashed style for the rest.
         /// </summary>
         protected void SetCurrentStyle(bool isValidate = false)
         {
