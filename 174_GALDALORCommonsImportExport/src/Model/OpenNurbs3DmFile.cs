@@ -56,7 +56,8 @@ namespace GALDALOR.Commons.ImportExport.Model
 
 
          var srcFile = File3dm.Read(fileName);
-         double unitFact = RhinoMath.UnitScale(UnitSystem.Meters, srcFile.Settings.ModelUnitSystem);
+         // A file with unset units has no scale (UnitScale gives NaN) and is read as metres.
+         double unitFact = srcFile.Settings.ModelUnitSystem == UnitSystem.Unset ? 1.0 : RhinoMath.UnitScale(UnitSystem.Meters, srcFile.Settings.ModelUnitSystem);
 
 
          if (srcFile.Settings.ModelUnitSystem == UnitSystem.Meters)
