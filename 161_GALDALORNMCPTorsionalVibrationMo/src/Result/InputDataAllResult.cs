@@ -132,9 +132,12 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                         builder.AppendLine("Temperature charge air:".PadRight(35) + tvcUnitSystem.GetFullUnitName(emEngine.TemperatureChargeAir, "F0"));
                     }
                 }
-                else
+
+                // The empirical method reads the pressure table too (see
+                // DieselEngine.ValidateExcitationDataForEmpiricalMethod), so its table line is
+                // written for it as well, and only when a pressure table method exists.
+                if (engine.ExcitationMethod != ExcitationMethodType.Harmonics)
                 {
-                    // The pressure table line is written only when a pressure table method exists.
                     var ptMethod = engine.PressureTableMethod;
                     if (ptMethod != null)
                     {
