@@ -8,7 +8,6 @@ namespace GALDALOR.ShipRules.Common.Puls
 
         #region NonPublicMembers
 
-        private bool _NumericalSettingsComputed;
         private int _LocSinNumTerms1;
         private int _LocSinNumTerms2;
         private int _LocCosNumTerms1;
@@ -37,7 +36,6 @@ namespace GALDALOR.ShipRules.Common.Puls
         #region Public Interface
         public PulsCommando()
         {
-            _NumericalSettingsComputed = false;
         }
 
         public bool Calculate_U3_Steel
@@ -170,11 +168,7 @@ namespace GALDALOR.ShipRules.Common.Puls
         {
             // Numerical settings are computed on every call from the LA/LB passed in, so a
             // different plate shape or an earlier stiffened check leaves nothing stale behind.
-            _NumericalSettingsComputed = false;
-            if (!_NumericalSettingsComputed)
-            {
-                SetNumParameters_U3(LA, LB);
-            }
+            SetNumParameters_U3(LA, LB);
 
             // This must run after SetNumParameters_U3, because the plot and stress matrices take
             // their size from _diskret1 × _diskret2. Before the first settings call both fields
@@ -273,7 +267,7 @@ namespace GALDALOR.ShipRules.Common.Puls
 
         /// <summary>
         /// Picks the sin-term counts and integration grid sizes for the unstiffened solver from the
-        /// plate shape, then marks the settings as computed.
+        /// plate shape.
         /// </summary>
         public bool SetNumParameters_U3(double LA, double LB)
         {
@@ -353,9 +347,6 @@ namespace GALDALOR.ShipRules.Common.Puls
 
             //A parameter that depends on how fast the code wants to find a solution.
             _ETA = _numericalSetting.EtaUnstiff;
-
-            // The settings now match the plate shape passed in.
-            _NumericalSettingsComputed = true;
 
             return true;
         }
