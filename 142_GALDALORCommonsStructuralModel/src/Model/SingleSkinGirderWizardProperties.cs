@@ -296,16 +296,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
             // The position is moved along its own axis by the copy transformation rather than
             // copied as it stands.
             newProperties.CoordinateValue = new LengthParameter(transInfo.TransformLengthParameterExpression(CoordinateValue, Coordinate));
-            newProperties.MaterialId = MaterialId;
-            newProperties.WebOrientation = WebOrientation;
-            newProperties.IsInsidePanel = IsInsidePanel;
-            newProperties.IsFlangeDirectionRight = IsFlangeDirectionRight;
-            newProperties.IsTBar = IsTBar;
-            newProperties.WebHeightExpression = WebHeightExpression;
-            newProperties.WebThicknessExpression = WebThicknessExpression;
-            newProperties.FacePlateThicknessExpression = FacePlateThicknessExpression;
-            newProperties.FacePlateWidthExpression = FacePlateWidthExpression;
-            newProperties.HasFacePlateStiffener = HasFacePlateStiffener;
+            newProperties.CopyFrom(this);
 
             return newProperties;
         }
