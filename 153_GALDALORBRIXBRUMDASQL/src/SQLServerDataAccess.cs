@@ -1318,10 +1318,10 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 
         #region EndFillAsync
         /// <summary>
-        /// Every loader started so far is ended here, whichever one is passed in; the argument
-        /// itself is not used. The event is reset first so that a BeginFillAsync call on another
-        /// thread waits in WaitOne and cannot add to the list while this foreach walks it, which
-        /// would make the enumerator throw.
+        /// Every loader started since the last call is ended here, whichever one is passed in; the
+        /// argument itself is not used. The event is reset first so that a BeginFillAsync call on
+        /// another thread waits in WaitOne and cannot add to the list while this foreach walks it,
+        /// which would make the enumerator throw.
         /// </summary>
         public void EndFillAsync(IAsyncDatabaseLoader databasereader)
         {
