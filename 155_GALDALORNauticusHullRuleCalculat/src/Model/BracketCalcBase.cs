@@ -166,34 +166,10 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
         {
 
 
-            // This CSR variant drives the same rule as the RC method; it clears the flat-bar and
-            // bracket flags and handles isTcOverridden as the RC method does.
-            dynamic rules = _ruleClient.Rules.StiffenerSlendernessRequirements_gross_RC_OK;
-
-            rules.stiffenerType = stiffenerType;
-            rules.nonContStraightFlangesWithEndBrackets = false;
-            rules.FBnoHullGirderBending = false;
-            rules.FBbottomGirderSpecialSlendernessReq = false;
-            rules.FBisStrengtheningHatchCoamingOrCover = false;
-            rules.t_plate_gross = t_plate_gross;
-            rules.h_gross = h_gross;
-            rules.t_w_gross = t_w_gross;
-            rules.b_f_gross = b_f_gross;
-            rules.t_f_gross = t_f_gross;
-            rules.R_eH = R_eH;
-            rules.tc_p_applied = tc_p_applied;
-            rules.tc_w_applied = tc_w_applied;
-            rules.tc_f_applied = tc_f_applied;
-
-            if (Ship.ShipData.IsGALRETO())
-                rules.isTcOverridden = false;
-
-            C_w = rules.C_w;
-            t_w_min_gross = rules.t_w_min_gross;
-            C_f = rules.C_f;
-            b_f_min_gross = rules.b_f_min_gross;
-            t_f_min_gross = rules.t_f_min_gross;
-            slendernessStatus = rules.slendernessStatus;
+            // This CSR variant is the RC method with the flat-bar and bracket flags cleared.
+            Invoke_StiffenerSlendernessRequirements_gross_RC_OK(stiffenerType, false, false, false, false,
+                t_plate_gross, h_gross, t_w_gross, b_f_gross, t_f_gross, R_eH, tc_p_applied, tc_w_applied, tc_f_applied,
+                out C_w, out t_w_min_gross, out C_f, out b_f_min_gross, out t_f_min_gross, out slendernessStatus);
 
         }
 
