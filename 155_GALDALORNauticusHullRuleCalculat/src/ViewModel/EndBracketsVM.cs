@@ -159,7 +159,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
             thread.Start();
 
             // Wait for the thread to start before updating any GUI states.
-            while (!thread.IsAlive && (thread.ThreadState & ThreadState.Unstarted) != 0)
+            while ((thread.ThreadState & ThreadState.Unstarted) != 0)
                 Thread.Sleep(5);
             Thread.Sleep(1); // To let RunnerThread start executing
 

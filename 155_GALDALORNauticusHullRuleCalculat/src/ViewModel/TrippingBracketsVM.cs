@@ -166,7 +166,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
 
                 Thread thr = new Thread(runner.Run);
                 thr.Start();
-                while (!thr.IsAlive && (thr.ThreadState & ThreadState.Unstarted) != 0) Thread.Sleep(5);
+                while ((thr.ThreadState & ThreadState.Unstarted) != 0) Thread.Sleep(5);
                 Thread.Sleep(1);
                 IsRunning = thr.IsAlive;
                 OnPropertyChanged("IsRunning");
