@@ -93,21 +93,7 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model.ProfilePlot
         private ITreeNode[] GetNodes(IEnumerable<CompoundKey> compoundKeys, CompoundKey currentKey)
         {
             List<CompoundKey> compoundKeysList = compoundKeys.ToList();
-            int s11AIdx = -1;
-
-            for (int i = 0; i < compoundKeysList.Count(); i++)
-            {
-                if (compoundKeysList.ElementAt(i).Keys.Contains("S11A"))
-                {
-                    s11AIdx = i;
-                    break;
-                }
-            }
-
-            if (s11AIdx >= 0)
-            {
-                compoundKeysList.RemoveAll(compoundKey => compoundKey.Keys.Contains("S11A"));
-            }
+            compoundKeysList.RemoveAll(compoundKey => compoundKey.Keys.Contains("S11A"));
 
             // Empty input gives no nodes, so a level whose only key was "S11A" disappears.
             if (!compoundKeysList.Any())
