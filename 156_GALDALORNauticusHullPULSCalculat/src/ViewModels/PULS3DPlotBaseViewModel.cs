@@ -144,14 +144,6 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                 
                 this.UpdateViewport(this._canvas, viewport, isPanelPlot);
                 
-                // The viewport is offset half a canvas left and down, matching its 180-degree
-                // render turn around its centre.
-                if (viewport != null)
-                {
-                    Canvas.SetLeft(viewport, -_canvas.Width / 2);
-                    Canvas.SetTop(viewport, _canvas.Height / 2);
-                }
-                
                 this.RaisePropertyChanged("DrawingCanvases");
             }
         }
@@ -178,7 +170,8 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                 // behind the background border at index 0 on the first build.
                 canvas.Children.Insert(1, this.GetLegend(this.Get3DMaterial(), updateLegendScale));
                 canvas.Children.Insert(1, viewport3D);
-                // Positions the viewport half a canvas to the left and down.
+                // The viewport is offset half a canvas left and down, matching its 180-degree
+                // render turn around its centre.
                 Canvas.SetLeft(viewport3D, -canvas.Width / 2);
                 Canvas.SetTop(viewport3D, canvas.Height / 2);
             }
