@@ -337,15 +337,11 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
         public ResultantVibrationAmplitudeAtRotors(string resultFolder, IResultContext context)
             : base(resultFolder, context)
         {
-            // The static property holds the most recently loaded data; each instance charts its
-            // own copy.
-            deflectionResults = Utility.LoadResultFromFileToDouble(ResultFolder, OmIndex, LoadCaseIndex, "SynthesisDeflection.bin");
-            SynthesisDeflectionResults = deflectionResults;
+            // Each instance holds the data of its own load case.
+            SynthesisDeflectionResults = Utility.LoadResultFromFileToDouble(ResultFolder, OmIndex, LoadCaseIndex, "SynthesisDeflection.bin");
         }
-
-        private readonly double[] deflectionResults;
         
-        public static double[] SynthesisDeflectionResults { get; private set; }
+        public double[] SynthesisDeflectionResults { get; private set; }
 
         /// <summary>
         /// Returns null when no generator is selected or when there is no load case.
@@ -363,7 +359,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 // The false flag selects the deflection form of the rotor result. The torque chart
                 // passes true with acceleration data.
                 GetResultsAtRotors(selectedGeneratorNumber, 
-                    deflectionResults, allElementNumber, false, ref yCurvesName, ref yPoints);
+                    SynthesisDeflectionResults, allElementNumber, false, ref yCurvesName, ref yPoints);
 
                 string xUnitName = GetXaxisUnit(context);
                 // This chart is in degrees, unlike the mrad of the per-mass deflection chart. The
@@ -378,7 +374,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 
                 IList<Element> elements = TvcDataModel.Current.GetElements<Inertia>();
                 List<string> xLabel;
-                List<List<double>> xPoints = GetXData(context, elements, deflectionResults, xUnitName, out xLabel);
+                List<List<double>> xPoints = GetXData(context, elements, SynthesisDeflectionResults, xUnitName, out xLabel);
 
                 List<bool> defaultIsCriteriaLines = SetDefaultIsCriteriaLines(yCurvesName);
                 SetInertiaCriteria(ref yPoints, ref yCurvesName, ref defaultIsCriteriaLines);
@@ -467,15 +463,12 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
         public VibratoryInertiaTorqueAtRotor(string resultFolder, IResultContext context)
             : base(resultFolder, context)
         {
-            // The static property holds the most recently loaded data, in the same way as
-            // SynthesisDeflectionResults; each instance charts its own copy.
-            accelerationResults = Utility.LoadResultFromFileToDouble(ResultFolder, OmIndex, LoadCaseIndex, "SynthesisAcceleration.bin");
-            SynthesisAcceleration = accelerationResults;
+            // Each instance holds the data of its own load case, in the same way as
+            // SynthesisDeflectionResults.
+            SynthesisAcceleration = Utility.LoadResultFromFileToDouble(ResultFolder, OmIndex, LoadCaseIndex, "SynthesisAcceleration.bin");
         }
-
-        private readonly double[] accelerationResults;
         
-        public static double[] SynthesisAcceleration { get; private set; }
+        public double[] SynthesisAcceleration { get; private set; }
 
         public override ChartResultBlock GetChartResult(IResultContext context)
         {
@@ -489,7 +482,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 List<string> yCurvesName = new List<string>();
                 var allElementNumber = TvcDataModel.Current.GetElements<Inertia>().Count;
                 GetResultsAtRotors(selectedGeneratorNumber,
-                    accelerationResults, allElementNumber, true, ref yCurvesName, ref yPoints);
+                    SynthesisAcceleration, allElementNumber, true, ref yCurvesName, ref yPoints);
 
                 string xUnitName = GetXaxisUnit(context);
                 // The unit label follows the current display unit for moment of force. The
@@ -504,7 +497,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 
                 IList<Element> elements = TvcDataModel.Current.GetElements<Inertia>();
                 List<string> xLabel;
-                List<List<double>> xPoints =  GetXData(context, elements, accelerationResults, xUnitName, out xLabel);
+                List<List<double>> xPoints =  GetXData(context, elements, SynthesisAcceleration, xUnitName, out xLabel);
 
                 List<bool> defaultIsCriteriaLines = SetDefaultIsCriteriaLines(yCurvesName);
                 SetInertiaCriteria(ref yPoints, ref yCurvesName, ref defaultIsCriteriaLines);
