@@ -395,10 +395,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                     _calculation.ImplementedTask.Comment = ld.GetData();
                     if (!_calculation.IsNew)
                     {
-                        using (IDbConnection con = _bt.UnitOfWork.MapperRegistry.GetDbConnection())
-                        using (IDataReader dr = _bt.UnitOfWork.GetReader(con, "NMWM_LockCalculation", _calculation.Oid, _calculation.ImplementedTask.Comment))
-                        {
-                        }
+                        _bt.UnitOfWork.ExecuteNonQuery("NMWM_LockCalculation", _calculation.Oid, _calculation.ImplementedTask.Comment);
                     }
                 }
                 catch { }
@@ -1166,10 +1163,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                     _calculation.ImplementedTask.Comment = ld.GetData();
                     if (!_calculation.IsNew)
                     {
-                        using (IDbConnection con = _bt.UnitOfWork.MapperRegistry.GetDbConnection())
-                        using (IDataReader dr = _bt.UnitOfWork.GetReader(con, "NMWM_LockCalculation", _calculation.Oid, _calculation.ImplementedTask.Comment))
-                        {
-                        }
+                        _bt.UnitOfWork.ExecuteNonQuery("NMWM_LockCalculation", _calculation.Oid, _calculation.ImplementedTask.Comment);
                     }
                 }
                 catch { }
@@ -1216,10 +1210,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                     _calculation.ImplementedTask.Comment = ld.GetData();
                     if (!_calculation.IsNew)
                     {
-                        using (IDbConnection con = _bt.UnitOfWork.MapperRegistry.GetDbConnection())
-                        using (IDataReader dr = _bt.UnitOfWork.GetReader(con, "NMWM_LockCalculation", _calculation.Oid, _calculation.ImplementedTask.Comment))
-                        {
-                        }
+                        _bt.UnitOfWork.ExecuteNonQuery("NMWM_LockCalculation", _calculation.Oid, _calculation.ImplementedTask.Comment);
                     }
                 }
                 catch { }

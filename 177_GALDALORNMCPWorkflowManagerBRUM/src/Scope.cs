@@ -393,10 +393,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                     }
                     if (removed)
                     {
-                        using (IDbConnection connection = _bt.UnitOfWork.MapperRegistry.GetDbConnection())
-                        using (IDataReader dataReader = _bt.UnitOfWork.GetReader(connection, "NMWM_LockCalculation", _task.Oid, newopenlist))
-                        {
-                        }
+                        _bt.UnitOfWork.ExecuteNonQuery("NMWM_LockCalculation", _task.Oid, newopenlist);
                     }
                 }
             }
