@@ -80,10 +80,7 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
                     if (x > max) max = x;
                     if (x < min) min = x;
                 }
-            }
 
-            if (helix != null)
-            {
                 Pen pen = new Pen(Color.LightGray);
                 pen.DashStyle = DashStyle.DashDot;
                 // This dashed line marks zero modification at a quarter of the height, and the
