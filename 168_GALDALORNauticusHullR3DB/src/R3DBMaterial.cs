@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Xml;
 
 namespace GALDALOR.Nauticus.Hull.R3DB
@@ -60,12 +59,12 @@ namespace GALDALOR.Nauticus.Hull.R3DB
                             if (material.Attributes != null)
                             {
                                 // The "yield_stress" attribute must exist on
-                                // isotropic_linear_material. It is parsed with the invariant
-                                // culture.
+                                // isotropic_linear_material. It is parsed by
+                                // R3DBUtils.StringToDouble, like the part's other numbers.
                                 var yieldStr = material.Attributes.GetNamedItem("yield_stress").Value;
                                 if (!yieldStr.Equals(""))
                                 {
-                                    double.TryParse(yieldStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _yield);
+                                    _yield = R3DBUtils.StringToDouble(yieldStr);
                                 }
                             }
                         }
