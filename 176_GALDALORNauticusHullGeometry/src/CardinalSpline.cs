@@ -48,18 +48,7 @@ namespace GALDALOR.Nauticus.HullGeometry
         public override Point Center
         {
             // Average of all dependency points.
-            get
-            {
-                double x = 0, y = 0;
-                int n = 0;
-                foreach (var p in this.Dependencies.ToPoints())
-                {
-                    x += p.X;
-                    y += p.Y;
-                    n++;
-                }
-                return new Point(x / n, y / n);
-            }
+            get { return DynamicGeometry.Math.Midpoint(this.Dependencies.ToPoints()); }
         }
 
         protected override System.Windows.Shapes.Path CreateShape()
