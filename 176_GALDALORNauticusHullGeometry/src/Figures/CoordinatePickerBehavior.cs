@@ -101,18 +101,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                             // Referencing element with the label attribute
                             if (useReferencesToYZGrid || !RectangularGridLinesCollection.GridLineInfo.UseCoordinate())
                             {
-                                // Can use references to YZ-Grid or not
-                                if (!useReferencesToYZGrid && RectangularGridLinesCollection.GridLineInfo.UseCoordinate())
-                                {
-                                    // A labelled grid line is still reported as a millimetre
-                                    // coordinate when coordinates are in use and YZ-grid
-                                    // references are off. Otherwise the label is sent.
-                                    OnCoordinateObjectSelected?.Invoke(snapResult.gridPositionInMillimeter.ToString() + "mm", snapResult, GridPickerMode.CoordinatesOnly);
-                                }
-                                else
-                                {
-                                    OnCoordinateObjectSelected?.Invoke(snapResult.gridLabel, snapResult, GridPickerMode.CoordinatesOnly);
-                                }
+                                OnCoordinateObjectSelected?.Invoke(snapResult.gridLabel, snapResult, GridPickerMode.CoordinatesOnly);
                             }
                             else
                             {
