@@ -49,13 +49,6 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             // the global coordinate setting is off; otherwise the millimetre position is used.
             if(!string.IsNullOrEmpty(gridLineInfo.gridLabel) &&(usereference || !RectangularGridLinesCollection.GridLineInfo.UseCoordinate()))
             {
-              // Without the reference toggle, the global coordinate setting reports the
-              // millimetre position here.
-              if (!usereference && RectangularGridLinesCollection.GridLineInfo.UseCoordinate())
-              {
-                OnGridLineSelected?.Invoke(gridLineInfo.gridPositionInMillimeter.ToString() + "mm", gridLineInfo);
-                return;
-              }
               OnGridLineSelected?.Invoke(gridLineInfo.gridLabel, gridLineInfo);
             }
             else
