@@ -1006,18 +1006,6 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
 
         internal void InjectFunction_RemoveExtendedPartFromStiffener(StreamWriter txtStream)
         {
-            txtStream.WriteLine("function DeleteStiffenerIfEndTouchingPnt(targetStiff, pnt, newName)                            ");
-            txtStream.WriteLine("{                                                                                              ");
-            txtStream.WriteLine("  var tol = 0.000001 m*m;                                                                      ");
-            txtStream.WriteLine("  if(TwoPointsDistanceSquare(targetStiff.End1, pnt) < tol || TwoPointsDistanceSquare(targetStiff.End2, pnt) < tol)                                   ");
-            txtStream.WriteLine("  {                                                                                            ");  
-            txtStream.WriteLine("      Delete(targetStiff);                                                                     ");
-            txtStream.WriteLine("  }                                                                                            ");
-            txtStream.WriteLine("  else                                                                                         ");
-            txtStream.WriteLine("  {                                                                                            ");
-            txtStream.WriteLine("      Rename(targetStiff, newName);                                                            ");
-            txtStream.WriteLine("  }                                                                                            ");
-            txtStream.WriteLine("}                                                                                              ");
             txtStream.WriteLine("function DeleteStiffenerIfEndTouchingAnyPnt(targetStiff, pntArray, newName)                    ");
             txtStream.WriteLine("{                                                                                              ");
             txtStream.WriteLine("  var tol = 0.000001 m*m;                                                                      ");
