@@ -65,20 +65,11 @@ namespace GALDALOR.ShipRules.Common.Clients
         /// <returns>The rule calculations client that may be used according thread safety rule described in the summary.</returns>
         public IRuleCalculationsClient GetClient(Nauticus.Hull.CsisModel.RuleCategories ruleCategory, int ruleEdition = 0)
         {
-            // The first lookup returns an already cached client early. It takes the lock because
-            // the list is also written under the lock, so this read is synchronized with those writes.
-            RuleCalculationsClientEntry entry;
-            lock (ClientsLock)
-                entry = Clients.Find(delegate(RuleCalculationsClientEntry entry2) { return entry2.RuleCategory == ruleCategory && entry2.RuleEdition == ruleEdition; });
-
-            if (entry != null)
-                return entry.Client;
-
             lock (ClientsLock)
             {
-                // The lookup is repeated under the lock so that two threads which both missed
-                // above do not create and add two clients for the same key.
-                entry = Clients.Find(delegate(RuleCalculationsClientEntry entry2) { return entry2.RuleCategory == ruleCategory && entry2.RuleEdition == ruleEdition; });
+                // The lookup runs under the lock, since the list is also written under it, so two
+                // threads that both miss do not create and add two clients for the same key.
+                RuleCalculationsClientEntry entry = Clients.Find(delegate(RuleCalculationsClientEntry entry2) { return entry2.RuleCategory == ruleCategory && entry2.RuleEdition == ruleEdition; });
 
                 if (entry != null)
                     return entry.Client;
