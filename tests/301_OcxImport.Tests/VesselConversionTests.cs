@@ -127,7 +127,11 @@ namespace OcxImport.Tests
                 // The 3D model part is the workspace's one: the panels of other tests stand in it too.
                 var before = part.StructuralObjects.SelectMany(x => x.Panels).ToList();
                 factory.SetData(vessel);
-                factory.Create<VesselConverter>(filtering).Convert();
+                // As OcxImporter.Import converts it: with the data flow suspended.
+                using (new GALDALOR.Commons.Plugin.Service.Model.SuspendDataFlowServiceScope())
+                {
+                    factory.Create<VesselConverter>(filtering).Convert();
+                }
 
                 var panels = part.StructuralObjects.SelectMany(x => x.Panels).Except(before).ToList();
                 Assert.Equal(new[] { "P1", "P2" }, panels.Select(x => x.ExternalReference?.ID).OrderBy(x => x));
@@ -159,7 +163,11 @@ namespace OcxImport.Tests
                 // The 3D model part is the workspace's one: the panels of other tests stand in it too.
                 var before = part.StructuralObjects.SelectMany(x => x.Panels).ToList();
                 factory.SetData(vessel);
-                factory.Create<VesselConverter>(filtering).Convert();
+                // As OcxImporter.Import converts it: with the data flow suspended.
+                using (new GALDALOR.Commons.Plugin.Service.Model.SuspendDataFlowServiceScope())
+                {
+                    factory.Create<VesselConverter>(filtering).Convert();
+                }
 
                 var panels = part.StructuralObjects.SelectMany(x => x.Panels).Except(before).ToList();
                 var deck = panels.Single(x => x.ExternalReference?.ID == "P1");
