@@ -24,8 +24,9 @@ namespace GALDALOR.Commons.StructuralModel.Model
         private const double _tolerancePanelBoundaryIntersection = 1e-3;
 
         /// <summary>
-        /// Keyed by the surface and panel pair; a pair is present only when a non-empty intersection
-        /// curve list was produced for it.
+        /// Keyed by the surface and panel pair. Initialize records a pair only when it finds
+        /// intersection curves for it; AddIntersectionCurves stores the list it is given, even an
+        /// empty one.
         /// </summary>
         private readonly Dictionary<SurfaceConceptBase, IPanel, List<Curve>> _intersectingSurfaces =
             new Dictionary<SurfaceConceptBase, IPanel, List<Curve>>();
