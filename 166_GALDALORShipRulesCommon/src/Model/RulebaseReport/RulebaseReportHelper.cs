@@ -365,12 +365,8 @@ namespace GALDALOR.ShipRules.Common.Model.RulebaseReport
                             if (found != null)
                             {
                                 sbRule.Append(found.Executed ? "YES" : "NO");
-                                sbRule.Append("; ");
                             }
-                            else
-                            {
-                                sbRule.Append("; ");
-                            }
+                            sbRule.Append("; ");
                         }
 
                         sb.AppendLine(sbRule.ToString());
