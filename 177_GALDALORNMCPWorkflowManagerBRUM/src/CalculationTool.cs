@@ -223,7 +223,20 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
 					};
 				}
 
-				_file.attributes = new[] { _category, _ruleEdition, _responsibleUnit, _ruleref, _tooldescription, _toolApplication, _type, _revisionresponsible, _revisiondescription, _revisionaction };
+				var attributes = new List<FileAttribute>();
+				foreach (FileAttribute fa in _file.attributes)
+				{
+					attributes.Add(fa);
+				}
+				if (!attributes.Contains(_responsibleUnit))
+				{
+					attributes.Add(_responsibleUnit);
+				}
+				if (!attributes.Contains(_ruleEdition))
+				{
+					attributes.Add(_ruleEdition);
+				}
+				_file.attributes = attributes.ToArray();
 			}
 			RevisionAction = ActionType.EditInformation;
 		}
