@@ -471,9 +471,8 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
         public void Save(byte[] content, string fileName)
         {
             FileInfo fi = new FileInfo(fileName);
-            // Only a file whose sole attribute is ReadOnly is reset. ReadOnly together with other
-            // flags, such as Archive, fails the equality and the write may then fail.
-            if (fi.Exists && fi.Attributes == FileAttributes.ReadOnly)
+            // A file with the ReadOnly flag set, alone or together with other flags, is reset.
+            if (fi.Exists && (fi.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
             {
                 fi.Attributes = FileAttributes.Normal;
             }
