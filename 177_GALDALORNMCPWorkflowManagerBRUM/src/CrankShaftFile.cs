@@ -50,13 +50,25 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
             {
                 // If attributes are not null get the attribute values available in customerFile
                 // some of the attributes may not be available
+                var seen = new HashSet<string>();
                 foreach (FileAttribute attr in file.attributes)
                 {
                     // Unknown attribute types are skipped and duplicates resolve to the last one.
-                    // A known type the record lacks keeps its placeholder, which is not part of
+                    // A known type the record lacks keeps its placeholder, which is appended to
                     // file.attributes.
                     if (_fileAttributes.ContainsKey(attr.type))
+                    {
                         _fileAttributes[attr.type] = attr;
+                        seen.Add(attr.type);
+                    }
+                }
+                if (seen.Count < _fileAttributes.Count)
+                {
+                    var all = new List<FileAttribute>(file.attributes);
+                    foreach (KeyValuePair<string, FileAttribute> pair in _fileAttributes)
+                        if (!seen.Contains(pair.Key))
+                            all.Add(pair.Value);
+                    _file.attributes = all.ToArray();
                 }
             }
         }
@@ -131,10 +143,10 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
             get
             {
                 // TryParse overwrites temp, so a missing or unreadable value yields
-                // DateTime.MinValue. Parsing follows the current culture, while the setter writes
-                // the invariant form.
+                // DateTime.MinValue. Parsing uses the invariant culture, matching the form the
+                // setter writes.
                 var temp = DateTime.Now;
-                DateTime.TryParse(_fileAttributes["LastModifiedDate"].value, out temp);
+                DateTime.TryParse(_fileAttributes["LastModifiedDate"].value, CultureInfo.InvariantCulture, DateTimeStyles.None, out temp);
                 return temp;
             }
             set
