@@ -61,8 +61,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
             _originalFile.origin = enumOrigin.Other;
 
             // A new file gets all eight empty attributes. Otherwise only the known types are taken
-            // from the stored file, and missing ones stay as blank placeholders that the file's
-            // attributes array does not hold.
+            // from the stored file, and missing ones are added to it as blank placeholders.
             if (file.attributes == null)
             {
                 var attrs = new FileAttribute[_fileAttributes.Count];
@@ -76,11 +75,20 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                     if (_fileAttributes.ContainsKey(attribute.type))
                     {
                         // When file.attributes already existed, the dictionary holds the same
-                        // objects as that array, so setters write through to _file. For attributes
-                        // missing from the file, changes are not stored.
+                        // objects as that array, so setters write through to _file.
                         _fileAttributes[attribute.type] = attribute;
                     }
                 }
+
+                var attributes = new List<FileAttribute>(file.attributes);
+                foreach (var attribute in _fileAttributes.Values)
+                {
+                    if (!attributes.Contains(attribute))
+                    {
+                        attributes.Add(attribute);
+                    }
+                }
+                _file.attributes = attributes.ToArray();
             }
         }
 
@@ -320,9 +328,9 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
         {
             get
             {
-                // Throws NullReferenceException while the value is still null, for example on a
+                // Returns null while the value is still null, for example on a
                 // new file.
-                return _fileAttributes["LastModifiedBy"].value.ToUpper();
+                return _fileAttributes["LastModifiedBy"].value?.ToUpper();
             }
 
             set
@@ -343,9 +351,8 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                 // TryParse sets ts to DateTime.MinValue on failure, so the DateTime.Now default is
                 // never returned.
                 DateTime ts = DateTime.Now;
-                // Parsing uses the current culture, while the setter writes invariant culture. Day
-                // and month can swap on some machines.
-                DateTime.TryParse(_fileAttributes["LastModifiedDate"].value, out ts);
+                // Parsing uses invariant culture, matching the setter.
+                DateTime.TryParse(_fileAttributes["LastModifiedDate"].value, CultureInfo.InvariantCulture, DateTimeStyles.None, out ts);
                 return ts;
             }
 
