@@ -34,6 +34,9 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
         {
             _proj = project.Proj;
             _scope = project.Scope;
+            _offline = project._offline;
+            _projelm = project._projelm;
+            ScopeElm = project.ScopeElm;
         }
 
         public LightProject(Project proj, Tasks tasks)
@@ -369,7 +372,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                     LightProjectProxy light = new LightProjectProxy(((IBusinessObject) task).Oid)
                     {
                         // A project counts as completed only if its concluded time is already
-                        // past; CompletedDate is then the current time, not the concluded time.
+                        // past; CompletedDate is then the concluded time.
                         Completed = (task.ConcludedTask != null && task.ConcludedTask.ConcludedOn < DateTime.Now),
                         Status = (task.ConcludedTask != null && task.ConcludedTask.ConcludedOn < DateTime.Now) ? "Completed" : "Ongoing",
                         Description = currentscope.Description,
@@ -377,7 +380,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                         ProjectCategory = data.GetString(1),
                         ProjectName = ((INamedObject) task).Name,
                         ProjectReference = task.Number,
-                        CompletedDate = (task.ConcludedTask != null && task.ConcludedTask.ConcludedOn < DateTime.Now) ? DateTime.Now.ToString() : string.Empty,
+                        CompletedDate = (task.ConcludedTask != null && task.ConcludedTask.ConcludedOn < DateTime.Now) ? task.ConcludedTask.ConcludedOn.ToString() : string.Empty,
                         CreatedDate = (task.ProposedTask != null && task.ProposedTask.ProposedOn < DateTime.Now) ? task.ProposedTask.ProposedOn.ToString() : string.Empty,
                         Responsible = ((INamedObject) currentscope).Name,
                         Department = Utilities.GetDepartmentName(((INamedObject) currentscope).Name),
