@@ -68,11 +68,14 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                 foreach (FileAttribute attr in file.attributes)
                 {
                     // Attributes of unknown types are ignored. If a type occurs twice, the later
-                    // one wins. A known type the record lacks keeps its placeholder, and that
-                    // placeholder is not part of file.attributes.
+                    // one wins. A known type the record lacks keeps its placeholder, which is
+                    // added to file.attributes below.
                     if (_fileAttributes.ContainsKey(attr.type))
                         _fileAttributes[attr.type] = attr;
                 }
+                var missing = _fileAttributes.Values.Except(file.attributes).ToArray();
+                if (missing.Length > 0)
+                    _file.attributes = file.attributes.Concat(missing).ToArray();
             }
 
         }
@@ -159,12 +162,12 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
         public DateTime LastModifiedDate
         {
             // The out argument overwrites temp, so a missing or unparseable value gives
-            // DateTime.MinValue, not the current time. Parsing uses the current culture, while the
-            // setter writes the invariant form.
+            // DateTime.MinValue, not the current time. Parsing uses the invariant culture, matching
+            // the form the setter writes.
             get
             {
                 var temp = DateTime.Now;
-                DateTime.TryParse(_fileAttributes["LastModifiedDate"].value, out temp);
+                DateTime.TryParse(_fileAttributes["LastModifiedDate"].value, CultureInfo.InvariantCulture, DateTimeStyles.None, out temp);
                 return temp;
             }
             set
@@ -433,10 +436,9 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                                                                         
                                 }
                                 outText.AppendLine("ManDieselEngine.Add(" + colB + ");");
+                                // Increases only for lines that became masses.
+                                severity++;
                             }
-                            // Increases for every matching line, including ones skipped for not
-                            // having nine fields.
-                            severity++;
                         }   
                         
                     }
