@@ -87,10 +87,10 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                     doc.AppendChild(root);
                 }
                 XmlElement child;
-                // SelectNodes returns an empty list rather than null, so the create branch is only
-                // reached on null. With no Category node, list[0] is null and nothing is written.
+                // SelectNodes returns an empty list rather than null, so the create branch is taken
+                // on null or on an empty list.
                 var list = doc.SelectNodes("Part/Category");
-                if (list == null)
+                if (list == null || list.Count == 0)
                 {
                     child = doc.CreateElement("Category");
                     root.AppendChild(child);
