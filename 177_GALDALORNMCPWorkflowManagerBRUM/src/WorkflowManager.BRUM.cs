@@ -61,8 +61,8 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
             try
             {
                 BiznissTransaction bs = new BiznissTransaction();
-                IDbConnection con = bs.UnitOfWork.MapperRegistry.GetDbConnection();
-                var dr = bs.UnitOfWork.GetReader(con, "NMWM_GetProjectInfo");
+                using (IDbConnection con = bs.UnitOfWork.MapperRegistry.GetDbConnection())
+                using (var dr = bs.UnitOfWork.GetReader(con, "NMWM_GetProjectInfo"))
 
                 // The loop stops at the first row whose column 0 (project ID) is NULL, so any rows
                 // after it are never read, even ones that would pass every filter.
@@ -141,9 +141,9 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                     // Setting AND for 'My own unit' , where In case of no logonOnlyUser, selected reponsible user will determine of whos department jobs will be shown.
                     if (departmentFilterBool && !logonUserOnly && !dr.GetBoolean(6))
                     {
-                        // The row starts excluded and is only re-admitted by a match below. With
-                        // no LogonUser, AND stays false, so no job passes this filter.
-                        AND = false;
+                        // With a LogonUser the row starts excluded and is only re-admitted by a
+                        // match below. With no LogonUser, AND stays true, so every job passes.
+                        AND = Utilities.LogonUser == null;
 
                         // If no Logon user then everybody in programmer role -> see all worklists/departments 
                         if (Utilities.LogonUser != null)
@@ -508,12 +508,14 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                     {
 
                         BiznissTransaction bts = new BiznissTransaction();
-                        IDbConnection con = bts.UnitOfWork.MapperRegistry.GetDbConnection();
-                        IDataReader dr = bts.UnitOfWork.GetReader(con, "NMWM_GetCalculationCount", BrumScopeOid);
-                        // The result of Read is ignored; on an empty result the following access
-                        // throws, the catch swallows it, and the count stays 0.
-                        dr.Read();
-                        if (!dr.IsDBNull(0)) _numberofcalculations = dr.GetInt32(0);
+                        using (IDbConnection con = bts.UnitOfWork.MapperRegistry.GetDbConnection())
+                        using (IDataReader dr = bts.UnitOfWork.GetReader(con, "NMWM_GetCalculationCount", BrumScopeOid))
+                        {
+                            // The result of Read is ignored; on an empty result the following access
+                            // throws, the catch swallows it, and the count stays 0.
+                            dr.Read();
+                            if (!dr.IsDBNull(0)) _numberofcalculations = dr.GetInt32(0);
+                        }
                       
                     }
                     catch
