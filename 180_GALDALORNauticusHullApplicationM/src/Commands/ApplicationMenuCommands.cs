@@ -588,6 +588,11 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.Commands
             // Current MWorkspace used
             var ws = workspaceService.CurrentWorkspace as PluginWorkspace;
 
+            if (ws.SelectionContext.SelectedObjects.Count < 1)
+            {
+                return;
+            }
+
             var compartment =  ws.SelectionContext.SelectedObjects[0];
             
             if (!(compartment is GALDALOR.Commons.SurfaceGeometry.Compartment ))
