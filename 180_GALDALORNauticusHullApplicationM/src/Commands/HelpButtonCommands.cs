@@ -298,6 +298,8 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.Commands
                 // the folder value decides whether a slash appears between them.
                 var path = "file:///" + @GetPathForManuals() + fileName;
                 p.StartInfo.FileName = path;
+                p.StartInfo.UseShellExecute = true;
+                p.Start();
             }
             catch (Exception ex)
             {
