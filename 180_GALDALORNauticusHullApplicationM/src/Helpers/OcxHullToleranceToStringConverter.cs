@@ -44,7 +44,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.Helpers
             str = str.Replace(",", ".");
             double d;
 
-            if (!double.TryParse(str, out d))
+            if (!double.TryParse(str, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out d))
             {
                 return null;
             }
