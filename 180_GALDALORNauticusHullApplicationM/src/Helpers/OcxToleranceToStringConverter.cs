@@ -43,7 +43,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.Helpers
             double d;
 
             // Unparseable text gives null, so the binding receives no value.
-            if (!double.TryParse(str, out d))
+            if (!double.TryParse(str, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out d))
             {
                 return null;
             }
