@@ -130,8 +130,8 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls {
 		private void Import(string workspacename, string vesselid) {
 			if (!string.IsNullOrEmpty(workspacename) && !String.IsNullOrEmpty(vesselid) && !String.IsNullOrEmpty(_impViewModel.VesselFullName)) {
 				// Check for invalid chars in both workspace and vesselid
-				int idxWorkspace = txtWorkspace.Text.IndexOfAny(SpecialChars);
-				int idxVesselId = cmbVesselID.Text.IndexOfAny(SpecialChars);
+				int idxWorkspace = workspacename.IndexOfAny(SpecialChars);
+				int idxVesselId = vesselid.IndexOfAny(SpecialChars);
 				if (idxWorkspace == -1 && idxVesselId == -1) {
 					// Any open workspace is closed before the new one is created from the vessel.
 					if (_appCommands.CanCloseWorkspace())
@@ -140,13 +140,13 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls {
 					// do not remain if the new ones match.
 					_appCommands.WorkspaceName = "";
 					_appCommands.VesselID = "";
-					_appCommands.WorkspaceName = txtWorkspace.Text;
-					_appCommands.VesselID = cmbVesselID.Text;
+					_appCommands.WorkspaceName = workspacename;
+					_appCommands.VesselID = vesselid;
 					_appCommands.ProjectNewFromVessel();
 					// If no workspace was created, the import stops here and no progress window
 					// opens.
 					if (WorkspaceService.CurrentWorkspace == null) return;
-					_impViewModel.NewVesselId = cmbVesselID.Text;
+					_impViewModel.NewVesselId = vesselid;
 
 					var importProgress = new ImportProgress {
 						DataContext = _impViewModel,
