@@ -87,9 +87,6 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
             try
             {
                 var v = sender as ListBox;
-                // Assigning true selects nothing, since no item equals true; the real selection is
-                // read below.
-                v.SelectedItem = true;
                 // The workspace list is filled by hand, so it is emptied here before the new
                 // vessel's workspaces are added.
                 if (lstViewWorkspaces.Items.Count != 0)
@@ -207,7 +204,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
 
         private void NewWorkspace(string workspace, string vesselId)
         {
-            if (!string.IsNullOrEmpty(workspace) && !string.IsNullOrEmpty(vesselId))
+            if (!string.IsNullOrWhiteSpace(workspace) && !string.IsNullOrWhiteSpace(vesselId))
             {
                 workspace = workspace.Trim();
                 vesselId = vesselId.Trim();
