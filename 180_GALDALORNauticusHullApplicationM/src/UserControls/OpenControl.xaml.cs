@@ -72,7 +72,6 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
         private void LstViewVessels_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             var itemsList = (ListBox) sender;
-            itemsList.SelectedItem = true;
             if (lstViewVessels.SelectedItem != null)
             {
                 var selectedVesselName = itemsList.SelectedItem.ToString();
@@ -105,7 +104,6 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
         private void LstViewVesselsServer_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             var itemsList = (ListBox) sender;
-            itemsList.SelectedItem = true;
             if (lstViewServerVessels.SelectedItem != null)
             {
                 var selectedVesselName = itemsList.SelectedItem.ToString();
@@ -255,16 +253,17 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
                 }
 
                 // The last history entry is always shown, even when it is neither Created nor
-                // Modified, so Get Latest can reach it. If no entry passes the filter, or the
-                // history is empty, the index here is -1 and this throws.
-                if (history[history.Count - 1] !=
-                    lstViewWorkspaceHistory.Items[lstViewWorkspaceHistory.Items.Count - 1])
+                // Modified, so Get Latest can reach it. An empty history adds nothing.
+                if (history.Count > 0 && (lstViewWorkspaceHistory.Items.Count == 0 ||
+                    history[history.Count - 1] !=
+                    lstViewWorkspaceHistory.Items[lstViewWorkspaceHistory.Items.Count - 1]))
                 {
                     lstViewWorkspaceHistory.Items.Add(history[history.Count - 1]);
                 }
 
-                lstViewWorkspaceHistory.SelectedItem =
-                    lstViewWorkspaceHistory.Items[lstViewWorkspaceHistory.Items.Count - 1];
+                if (lstViewWorkspaceHistory.Items.Count > 0)
+                    lstViewWorkspaceHistory.SelectedItem =
+                        lstViewWorkspaceHistory.Items[lstViewWorkspaceHistory.Items.Count - 1];
                 return;
             }
             BtnGetLatest.IsEnabled = false;
