@@ -126,7 +126,6 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
         private void LstViewVessels_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             ListBox  lb = (ListBox)sender;
-            lb.SelectedItem = true;
             // The workspace list always reflects only the currently selected vessel, so it is
             // emptied before being refilled.
             if (lstViewWorkspaces.Items.Count != 0)
@@ -210,12 +209,12 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
                             return;
                         }
 
-                        // The existing target is only deleted when both the vessel and the
-                        // workspace name differ from the current ones, compared
-                        // case-insensitively; if either matches, the save goes ahead without
+                        // The existing target is deleted when either the vessel or the
+                        // workspace name differs from the current ones, compared
+                        // case-insensitively; if both match, the save goes ahead without
                         // deleting first.
-                        if (string.Compare(newVessel, currentWorkspace.VesselId, true) != 0 &&
-                            string.Compare(newWorkspaceName, currentWorkspace.FileName, true) != 0)
+                        if (string.Compare(newVessel, currentWorkspace.VesselId, true) != 0 ||
+                            string.Compare(newWorkspaceName, System.IO.Path.GetFileNameWithoutExtension(currentWorkspace.FileName), true) != 0)
                         {
                             appView.WorkspaceDelete(appCommands, newVessel, newWorkspaceName);
                         }
