@@ -94,19 +94,19 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
                         // whether it was a check-in and who signed it.
                         var lastRevision = serverItem[serverItem.Count - 1];
                         // Local modified && Last revision on server was checkin && user is same user
-                        if (lastRevision.HistoryType == EnumHistoryType.CheckIn && lastRevision.Signature == System.Environment.UserName
+                        if (lastModifiedItem != null && lastRevision.HistoryType == EnumHistoryType.CheckIn && lastRevision.Signature == System.Environment.UserName
                             && localModifiedDate > lastModifiedItem.DateTime.ToLocalTime())
                         {
                             statusText = "C";
                             statusColor = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.LimeGreen);
                         }
-                        else if (lastRevision.HistoryType == EnumHistoryType.CheckIn && lastRevision.Signature != System.Environment.UserName
+                        else if (lastModifiedItem != null && lastRevision.HistoryType == EnumHistoryType.CheckIn && lastRevision.Signature != System.Environment.UserName
                             && localModifiedDate > lastModifiedItem.DateTime.ToLocalTime())
                         {
                             statusText = "E";
                             statusColor = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Red);
                         }
-                        else if (localModifiedDate <= lastModifiedItem.DateTime)
+                        else if (lastModifiedItem != null && localModifiedDate <= lastModifiedItem.DateTime.ToLocalTime())
                         {
                             skip = true;
                         }
@@ -134,7 +134,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
 
         /// <summary>
         /// Returns the last Update or Add entry in the given order, or null when there is none. The
-        /// branches above that read DateTime from it assume one exists.
+        /// branches above check for null before reading DateTime from it.
         /// </summary>
         IHistoryEntry LastModifiedServer(IList<IHistoryEntry> historyCollection)
 
@@ -181,7 +181,9 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
 
         private void BtnSaveRevision_OnClick(object sender, ActiproSoftware.Windows.Controls.Ribbon.Controls.ExecuteRoutedEventArgs e)
         {
-                PluginWorkspace workspace = WorkspaceService.CurrentWorkspace as PluginWorkspace;
+                PluginWorkspace workspace = WorkspaceService?.CurrentWorkspace as PluginWorkspace;
+                if (workspace == null)
+                    return;
            
                 // Saves, merges the latest check-in into the workspace, then saves again, so the
                 // merged state is on disk before the workspace file is checked out and checked in.
