@@ -731,7 +731,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
                     return y.fileDate.CompareTo(x.fileDate);
                 });
 
-                DepotCollection = files;
+                DepotCollection = new ObservableCollection<GetFilesHelper>(getFilesInDepot);
                 VesselCollectionServer = new ObservableCollection<string>(vessels);
                 // The server workspace list is replaced only after the whole depot listing has
                 // succeeded.
