@@ -60,13 +60,13 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
         }
 
         /// <summary>
-        /// An empty result means no overwrite warning is needed. The match is case-sensitive, so an
-        /// id that differs from an existing vessel only in case gets no warning.
+        /// An empty result means no overwrite warning is needed. The match ignores case, as the
+        /// file system does.
         /// </summary>
         public string BeforeSaveMessage(string vesselId)
         {
             string message = "";
-            if (VesselCollection.Contains(vesselId))
+            if (VesselCollection.Contains(vesselId, System.StringComparer.OrdinalIgnoreCase))
                 message = "Vessel '" + vesselId + "' already exist.\nDo you want to overwrite?";
             return message;
         }
