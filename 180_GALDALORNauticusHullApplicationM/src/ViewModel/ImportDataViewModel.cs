@@ -485,6 +485,11 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
                 }
             }
 
+            ScopeShipData = new KeyValuePair<string, ShipDataContent>();
+            ScopeFrameTable = new KeyValuePair<string, bool>();
+            ScopeProfiles = new KeyValuePair<string, bool>();
+            ScopeGirdersAndBulkheads = new KeyValuePair<string, GirdersAndBulkheadsContent>();
+
             _canSubmit = false;
         }
 
