@@ -59,8 +59,10 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
                 // replaced by the frame string the table returns, so the box shows the normalised
                 // frame name rather than what was typed. The final inequality stops a property
                 // change from firing when that frame is already shown.
-                if (_frameTable!=null && _frameTable.TryEvaluateXPosString(value, out _aftFrame, out _aftPos, out feedBackString) && AftPosString != _aftFrame)
+                if (_frameTable!=null && _frameTable.TryEvaluateXPosString(value, out var aftFrame, out var aftPos, out feedBackString) && AftPosString != aftFrame)
                 {
+                    _aftFrame = aftFrame;
+                    _aftPos = aftPos;
                     _aftPosString = _aftFrame;
                     OnPropertyChanged("AftPosString");
 
@@ -83,8 +85,10 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
 
                 // This mirrors AftPosString. The typed text is normalised to the frame string the
                 // table returns, and _fwdPos is stored in millimetres.
-                if (_frameTable != null && _frameTable.TryEvaluateXPosString(value, out _fwdFrame, out _fwdPos, out feedBackString) && FwdPosString != _fwdFrame)
+                if (_frameTable != null && _frameTable.TryEvaluateXPosString(value, out var fwdFrame, out var fwdPos, out feedBackString) && FwdPosString != fwdFrame)
                 {
+                    _fwdFrame = fwdFrame;
+                    _fwdPos = fwdPos;
                     _fwdPosString = _fwdFrame;
                     OnPropertyChanged("FwdPosString");
 
@@ -353,11 +357,19 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
             try
             {
                 _doc.Load(fileNamePath);
+                _nodeCollectionXRefPlanes.Clear();
+                _nodeCollectionYZGrid.Clear();
+                _nodeCollectionVesselData.Clear();
 
                 // The tree must already be populated by AddChild before the path is set, because
                 // Children[0] is assumed to be the ship data node.
                 var ocxStartup = Children[0];
                 ocxStartup.IsEnabled = true;
+                foreach (var treeNode in ocxStartup.Children.Where(x => x.Name == "General ship data" || x.Name == "Frame table" || x.Name == "Y/Z grid"))
+                {
+                    treeNode.IsEnabled = false;
+                    treeNode.IsChecked = false;
+                }
 
                 #region Process XGrid node
 
@@ -633,13 +645,17 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
             {
                 foreach (var panPair in pn)
                 {
-                    // The attribute value is matched by suffix, so a key can match a longer value
-                    // that ends with it. If neither attribute matches, nodePan is null and the
-                    // next line throws.
+                    // The attribute value must equal the key. If neither attribute matches, the
+                    // placeholder is dropped.
                     XmlNode nodePan = FindChilNodeWithAttributeValue(vesselNode.ChildNodes, "ocx:GUIDRef", panPair.Key);
                     if (nodePan == null)
                     {
                         nodePan = FindChilNodeWithAttributeValue(vesselNode.ChildNodes, "id", panPair.Key);
+                    }
+                    if (nodePan == null)
+                    {
+                        dictGuidRef_PanelNode.Remove(panPair.Key);
+                        continue;
                     }
 
                     string guidPanel = GetAttributeValue(nodePan.Attributes, "ocx:GUIDRef");
@@ -649,8 +665,9 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
                     }
 
                     // The key is taken again from the node that was found. If it differs from the
-                    // referenced key, the placeholder stays null and will be looked up again.
+                    // referenced key, the placeholder is filled with the same node.
                     dictGuidRef_PanelNode[guidPanel] = nodePan;
+                    dictGuidRef_PanelNode[panPair.Key] = nodePan;
 
                     // the panel above may link to other panels, so update the list of panels to include them as well
                     ReadPanelNode(dictGuidRef_PanelNode, nodePan);
@@ -663,6 +680,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
             List<XmlNode> removeChildNodes = new List<XmlNode>();
             List<XmlNode> updateChildNodes = new List<XmlNode>();
 
+            if (vesselNode != null)
             foreach (XmlNode child in vesselNode.ChildNodes)
             {
                 if (child.Name.EndsWith("Panel"))
@@ -1058,8 +1076,8 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
         }
 
         /// <summary>
-        /// The attribute name and value are both matched by suffix, and the first node in document
-        /// order wins.
+        /// The attribute name is matched by suffix and the value exactly, and the first node in
+        /// document order wins.
         /// </summary>
         private static XmlNode FindChilNodeWithAttributeValue(XmlNodeList list, string attributeName, string attributeValue)
         {
@@ -1071,7 +1089,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
                     {
                         foreach (XmlAttribute attribute in node.Attributes)
                         {
-                            if (attribute.Name.EndsWith(attributeName) && attribute.Value.EndsWith(attributeValue))
+                            if (attribute.Name.EndsWith(attributeName) && attribute.Value == attributeValue)
                             {
                                 return node;
                             }
