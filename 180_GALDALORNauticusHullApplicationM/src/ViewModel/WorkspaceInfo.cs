@@ -60,14 +60,14 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
                 // Without an access date the tooltip shows only the workspace name.
                 if (this.LastAccess > DateTime.MinValue)
                 {
-                    TimeSpan diff = System.DateTime.Now.Subtract(this.LastAccess);
+                    TimeSpan diff = System.DateTime.Now.Subtract(this.LastModified);
                     // Within the last week the tooltip uses today, yesterday or a weekday; older
                     // entries get the full date and time.
                     if (diff.TotalDays < 7)
                     {
                         // Counts calendar days, not elapsed hours, so 23:00 yesterday seen at
                         // 01:00 today gives 1.
-                        int ld = (System.DateTime.Now.Date - this.LastAccess.Date).Days;
+                        int ld = (System.DateTime.Now.Date - this.LastModified.Date).Days;
                         if (ld == 0)
                             return string.Format("Modified today {0}.", this.LastModified.ToString(WorkspaceInfo.Culture.DateTimeFormat.ShortTimePattern));
                         else if (ld == 1)
