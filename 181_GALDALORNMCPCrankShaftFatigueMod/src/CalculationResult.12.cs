@@ -426,7 +426,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                         // When this left side is zero and the right side is not, the row gets an
                         // exclamation mark instead of a pass/fail mark, and no check is evaluated
                         // for it.
-                        if (dCritertiaLeftSideOG_MELVENIX == 0 && dCritertiaRightSideOG_MELVENIX != 0)
+                        if (dCritertiaLeftSideOG_Subsurface_MELVENIX == 0 && dCritertiaRightSideOG_Subsurface_MELVENIX != 0)
                         {
                             FlowDocumentReport.AddTableRow(tableCriteria,
                                            new string[] {
