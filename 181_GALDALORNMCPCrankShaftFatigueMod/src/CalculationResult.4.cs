@@ -36,8 +36,8 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
         //== No MELVENIX Rule, Additional check here added
         if (IsLoadDataOptionalInput && _tauNUi > DTauN)
         {
-          // This is checked only for optional load input, comparing the user value with the DTauN
-          // left by a previous run, because DTauN is recomputed only later in this method.
+          // This is checked only for optional load input. DTauN already holds the user τN, set from
+          // MaxTauN by FillReferenceData; the torsional stress call below keeps it in that mode.
           var checkInput = new ParameterList();
           checkInput.ParameterName = "Check input";
           checkInput.Notation = $"The user specified τN should be larger than {_tauNUi.ToString("F1")} [N/mm^2]";
@@ -307,7 +307,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
       if (Model.Material.SurfaceHardening != Utility.SurfaceHardening.NoHardening)
       {
         Utility.CN41_3_Jan2009_CalculateAcceptabilityCriteria(UseVonMisesCriterionIACS, isFourStroke, isSemiBuilt,
-        dSigmaDWH_Subsurface_CIMAC, dSigmaDWOH_Subsurface_CIMAC, dSigmaDWG_Subsurface_CIMAC, dTauFH_Subsurface_MELVENIX, dTauG_Subsurface_MELVENIX,
+        dSigmaDWH_Subsurface_CIMAC, dSigmaDWOH_Subsurface_CIMAC, dSigmaDWG_Subsurface_CIMAC, dTauFH_Subsurface_MELVENIX, dTauFG_Subsurface_MELVENIX,
         dSigmaVH_Subsurface_CIMAC, dSigmaBH_Subsurface_CIMAC, dSigmaVOH_Subsurface_CIMAC, dSigmaVG_Subsurface_CIMAC, dSigmaBG_Subsurface_CIMAC, dTauH_Subsurface_CIMAC, dTauG_Subsurface_CIMAC,
         dSigmaBH_Subsurface_MELVENIX, dSigmaFH_Subsurface_MELVENIX, dTauH_Subsurface_MELVENIX, dTauFH_Subsurface_MELVENIX,
         dSigmaBG_Subsurface_MELVENIX, dSigmaFG_Subsurface_MELVENIX, dTauG_Subsurface_MELVENIX, dTauFG_Subsurface_MELVENIX, dSigmaBO_Subsurface_MELVENIX, dSigmaTO_Subsurface_MELVENIX,
