@@ -460,7 +460,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                     _importProject.MBOmin = _importProject.MBOmax = 0 * (MomentOfForce)MomentOfForce.NewtonMeter;
                     _importProject.MTmin = _importProject.MTmax = 0 * (MomentOfForce)MomentOfForce.NewtonMeter;
                     _importProject.Rmax = _importProject.Rmin = 0 * (Force)Force.Newton;
-                    _importProject.MBOGmax = _importProject.MBOmin = 0 * (MomentOfForce)MomentOfForce.NewtonMeter;
+                    _importProject.MBOGmax = _importProject.MBOGmin = 0 * (MomentOfForce)MomentOfForce.NewtonMeter;
                     _importProject.Taumax = 0 * (Force)Force.Newton / (Area)Area.MillimeterSquared;
 
                     // Each result curve gets a fresh array of 1000 points. Utility.Initialize
