@@ -1540,14 +1540,14 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             // Rectangular web section modulus: B·W²/6.
             dWeqw = DW * Math.Pow(TW, 2) / 6;
 
-            if (isFourStroke)
+            if (isFourStroke || isManualInput)
             {
                 dKe = 1;
             }
             else
             {
-                // Empirical factor Ke: 1.0 for four-stroke engines, 0.8 for two-stroke engines. It
-                // scales only the four web stresses below.
+                // Empirical factor Ke: 1.0 for four-stroke engines or manual bending moments, 0.8
+                // otherwise for two-stroke engines. It scales only the four web stresses below.
                 dKe = 0.8;
             }
 
