@@ -43,9 +43,9 @@ namespace GALDALOR.NMCP.Server.EF.DataMigration
         {
             ILightProjectsProxy proxy = UtilityAdapter.FindAllProjectsProxy();
             List<LightProjectProxy> projects = new List<LightProjectProxy>();
-            // Indexes the first 100 entries with no bound check, so it depends on at least 100
-            // projects existing.
-            for (int i = 0; i < 100; ++i)
+            // Indexes at most the first 100 entries, bounded by Count() so fewer projects are
+            // returned as found.
+            for (int i = 0; i < 100 && i < proxy.Count(); ++i)
             {
                 ILightProjectProxy project = proxy[i];
                 projects.Add(project as LightProjectProxy);
