@@ -70,6 +70,7 @@ namespace GALDALOR.NMCP.Server.EF.DataMigration
             xelement.Add(new XAttribute("librarycalculations", LibraryCalculations));
             xelement.Add(new XAttribute("attachmentcalculations", AttachmentCalculations));
             xelement.Add(new XAttribute("attachments", Attachments));
+            xelement.Add(new XAttribute("components", Components));
             return xelement;
         }
 
@@ -191,7 +192,17 @@ namespace GALDALOR.NMCP.Server.EF.DataMigration
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = (Name ?? "").GetHashCode();
+                hash = hash * 31 + StringComparer.OrdinalIgnoreCase.GetHashCode(Responsible ?? "");
+                hash = hash * 31 + CreatedDate.Date.GetHashCode();
+                hash = hash * 31 + (Functions + Components);
+                hash = hash * 31 + Calculations;
+                hash = hash * 31 + Drawings;
+                hash = hash * 31 + Attachments;
+                return hash;
+            }
         }
 
         /// <summary>
