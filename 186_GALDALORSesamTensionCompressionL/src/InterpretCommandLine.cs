@@ -30,6 +30,7 @@ namespace GALDALOR.Sesam.TensionCompression.Library
                 else if (cache.Trim().ToUpperInvariant() == "INPUTFILE")
                 {
                     Filename = argument.Trim();
+                    cache = String.Empty;
                 }
             }
         }
