@@ -46,9 +46,9 @@ namespace GALDALOR.Sesam.TensionCompression.Library
                     // later strip "MRG_" and recover the base names.
                     MasterFileName = "MRG_" + FemFileName;
                     FileInfo masterFile = new FileInfo(Path.Combine(FolderPath, MasterFileName));
-                    // File.OpenWrite does not truncate, so if an existing file is longer, its old
-                    // bytes remain after the new content.
-                    MasterFileWriter  = new SifWriter(File.OpenWrite(masterFile.FullName));
+                    // File.Create truncates any existing file, so no old bytes remain after the
+                    // new content.
+                    MasterFileWriter  = new SifWriter(File.Create(masterFile.FullName));
                     // Model data must come first. That pass captures the IEND card, which is
                     // written only after the load cards.
                     TransferModelData(modelFile);
