@@ -150,7 +150,7 @@ namespace GALDALOR.Sesam.TensionCompression.Library
             FileInfo modelFileInfo = new FileInfo(Path.Combine(FolderPath,modelFilename));
             // The writer stays open until FlushAndCloseAllFiles. If anything throws in between,
             // the file handles stay open.
-            SifWriter modelSifWriter = new SifWriter(File.OpenWrite(modelFileInfo.FullName));
+            SifWriter modelSifWriter = new SifWriter(File.Create(modelFileInfo.FullName));
             TheOutputModelFile = new FileInfoAndSifWriter(commonFileName, modelFileInfo, modelSifWriter);
 
             BuildLoadInputFiles();
@@ -175,7 +175,7 @@ namespace GALDALOR.Sesam.TensionCompression.Library
                 // Build File Name from template constants
                 string loadFileName = "TC_" + loadCase.ToString(System.Globalization.CultureInfo.InvariantCulture) + commonFileName + ".FEM";
                 FileInfo currentFileInfo = new FileInfo(Path.Combine(FolderPath, loadFileName));
-                SifWriter sifWriter = new SifWriter(File.OpenWrite(currentFileInfo.FullName));
+                SifWriter sifWriter = new SifWriter(File.Create(currentFileInfo.FullName));
                 LoadInputFiles.Add(loadCase, new FileInfoAndSifWriter(commonFileName, currentFileInfo, sifWriter));
             }
         }
@@ -334,7 +334,7 @@ namespace GALDALOR.Sesam.TensionCompression.Library
                     // Build File Name from template constants
                     string femFileName = "TC_0" + commonFileName + ".FEM";
                     AdditionalLoadFile = new FileInfo(Path.Combine(FolderPath, femFileName));
-                    AdditionalLoadFileWriter = new SifWriter(File.OpenWrite(AdditionalLoadFile.FullName));
+                    AdditionalLoadFileWriter = new SifWriter(File.Create(AdditionalLoadFile.FullName));
                     // Write Ident
                     AdditionalLoadFileWriter.WriteCard(Ident);                    
                     StandardLinearAnalysis = true;
