@@ -200,9 +200,9 @@ namespace GALDALOR.Nauticus.Hull.SinglePanelFatigueModel
             if (other != null)
             {
                 // serialize the other object
-                other.DumpAsByteArray();
+                byte[] otherBytes = other.DumpAsByteArray();
                 // lets do some comparisions then
-                retval = this.Equals((object)other);
+                retval = this.Equals(otherBytes);
             }
             return retval;
         }
