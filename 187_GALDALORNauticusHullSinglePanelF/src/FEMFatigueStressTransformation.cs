@@ -32,8 +32,17 @@ namespace GALDALOR.Nauticus.Hull.SinglePanelFatigueModel
             //Transform the local direction to the weld-normal-line-direction
             Matrix3D traMat = new Matrix3D(0, 0, theta);
 
-            // Rotation is about local z only, so the tauXZ and tauYZ fields are not changed.
+            // Rotation is about local z, so the tauXZ and tauYZ fields are rotated with the same matrix.
             TransformStresses(elStresses, traMat);
+
+            Matrix3D shearTensor = new Matrix3D();
+            shearTensor[0, 2] = elStresses.tauXZ;
+            shearTensor[2, 0] = elStresses.tauXZ;
+            shearTensor[1, 2] = elStresses.tauYZ;
+            shearTensor[2, 1] = elStresses.tauYZ;
+            Matrix3D transShear = traMat.GetTranspose() * shearTensor * traMat;
+            elStresses.tauXZ = transShear[0, 2];
+            elStresses.tauYZ = transShear[1, 2];
 
         }
 
