@@ -58,6 +58,7 @@ namespace GALDALOR.Nauticus.Hull.SinglePanelFatigueModel
                 // Rule sets other than those checked here are rejected, not silently skipped.
                 throw new NotSupportedException("The applicable rules are not supported.");
             }
+            _ruleClient.ClearMessages();
             _ruleClient.LoadTaskModels(scriptPath);
             var resultCode = false;
             try
