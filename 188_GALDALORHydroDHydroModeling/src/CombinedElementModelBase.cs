@@ -189,8 +189,7 @@ public abstract class CombinedElementModelBase
     {
         get
         {
-            // The box is computed once and then cached; building a new model does not clear it
-            // here.
+            // The box is computed once and then cached until the next model build clears it.
             if (!this.bounds.HasValue && this.GetModel() is not null)
             {
                 this.bounds = GetModel()!.GetBoundingBox();
@@ -496,6 +495,7 @@ public abstract class CombinedElementModelBase
             return;
 
         this.model = null;
+        this.bounds = null;
 
         var models = GetChildModels().ToList();
 
