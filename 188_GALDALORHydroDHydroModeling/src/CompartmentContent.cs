@@ -420,7 +420,7 @@ namespace GALDALOR.HydroD.HydroModeling
                     // filling fraction by any rounding still drops the reference.
                     if (this.FillingFraction.Value.Value != fillingFraction)
                     {
-                        this.FillingFraction = (FillingFraction)null;
+                        this.SetReference(ref this.fillingFraction, (Reference<FillingFraction>)(FillingFraction)null, nameof(FillingFraction), PropertyChangedFlags.AffectsResults | PropertyChangedFlags.Serializable | PropertyChangedFlags.None);
                     }
                 }
 
