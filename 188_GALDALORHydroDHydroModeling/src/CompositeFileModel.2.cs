@@ -87,8 +87,11 @@ namespace GALDALOR.HydroD.HydroModeling
 
         public virtual IEnumerable<string> GetArchiveFiles()
         {
-            // Unlike GetInputFiles, this yields an entry without checking HasFileName.
-            yield return this.GetSourceFile();
+            // Like GetInputFiles, this yields an entry only when HasFileName is true.
+            if (HasFileName())
+            {
+                yield return this.GetSourceFile();
+            }
         }
 
         public virtual IEnumerable<string> GetInputFiles()
