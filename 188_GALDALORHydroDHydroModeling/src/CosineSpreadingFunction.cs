@@ -64,8 +64,8 @@ namespace GALDALOR.HydroD.HydroModeling
             List<Angle> identical = angles.OrderBy(x => x).Distinct().ToList();
             for (int i = 0; i < identical.Count; ++i) { 
 
-                // Headings above 180 degrees get zero weight without being integrated.
-                if (identical[i].ToDegrees() > 180)
+                // Headings of 360 degrees or more get zero weight without being integrated.
+                if (identical[i].ToDegrees() >= 360)
                 {
                     integratedArea.Add(0);
                     continue;
