@@ -145,7 +145,13 @@ namespace GALDALOR.HydroD.HydroModeling
 
             // The stored points exclude the panel model translation. It is applied here, in
             // metres, only when drawing.
-            var deckTransform = this.GetPanelModel().Translation.ToTranslationMatrix3D(QuantityTypes.Length.Metre);
+            var panelModel = this.GetPanelModel();
+            if (panelModel == null)
+            {
+                return;
+            }
+
+            var deckTransform = panelModel.Translation.ToTranslationMatrix3D(QuantityTypes.Length.Metre);
             int index = 0;
 
             foreach (var point in this.DeckEdgePoints)
