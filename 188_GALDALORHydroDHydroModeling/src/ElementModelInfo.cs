@@ -122,27 +122,26 @@ namespace GALDALOR.HydroD.HydroModeling
         }
 
         /// <summary>
-        /// Yields the angle at points[i + 1] between its two neighbouring edges. The loop stops at
-        /// i + 1 &lt; n, so only n - 1 corners are visited and the corner at points[0] is not
-        /// measured.
+        /// Yields the angle at points[(i + 1) % n] between its two neighbouring edges. The loop
+        /// visits all n corners, so the corner at points[0] is measured last.
         /// </summary>
         private static IEnumerable<double> GetAngles(SuperElement parent, Plate plate)
         {
             var points = plate.GetPoints(parent);
             
-            for (int i = 0; i + 1 < points.Length; i++)
+            for (int i = 0; i < points.Length; i++)
             {
-                Vector3D previousPoint = points[i] - points[i + 1];
+                Vector3D previousPoint = points[i] - points[(i + 1) % points.Length];
                 // The modulo wraps the last visited corner back to points[0]. With 4 nodes, i = 2
                 // gives the corner at points[3] with its neighbours points[2] and points[0].
-                Vector3D nextPoint = points[(i + 2) % points.Length] - points[i + 1];
+                Vector3D nextPoint = points[(i + 2) % points.Length] - points[(i + 1) % points.Length];
 
                 yield return Vector3D.AngleBetween(previousPoint, nextPoint);
             }
         }
 
         /// <summary>
-        /// Same corner walk as GetAngles. Halving both edges gives the area of the parallelogram
+        /// Walks the corners at points[1] to points[n - 1]. Halving both edges gives the area of the parallelogram
         /// spanned by the half-edges at each corner.
         /// </summary>
         private static IEnumerable<double> GetCornerAreas(SuperElement parent, Plate plate)
