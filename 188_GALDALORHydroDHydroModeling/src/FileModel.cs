@@ -146,7 +146,10 @@ namespace GALDALOR.HydroD.HydroModeling
 
         public virtual IEnumerable<string> GetArchiveFiles()
         {
-            yield return this.GetSourceFile();
+            if (HasFileName())
+            {
+                yield return this.GetSourceFile();
+            }
         }
 
         public virtual IEnumerable<string> GetInputFiles()
