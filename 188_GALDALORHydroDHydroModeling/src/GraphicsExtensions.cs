@@ -22,8 +22,8 @@ public static class GraphicsExtensions
 	// Cache for set member lookups, keyed by model and set name.
 	private static readonly Dictionary<(SuperElementModel Fem, string SetName), List<ElementIdentifier>> SetMembersCache = new();
 	/// <summary>
-	/// Shared by all renders. It is rebuilt only when a render has visible sets, and the set colour
-	/// function created from it reads this field whenever it is called.
+	/// Shared by all renders. It is rebuilt only when a render has visible sets, and each set colour
+	/// function keeps the map that was current when it was created.
 	/// </summary>
 	private static Dictionary<ElementIdentifier, string>? elementToSetMap;
 
@@ -176,13 +176,14 @@ public static class GraphicsExtensions
 		colorMap2.Initialize(setNames);
 
 		// Create the function that maps element identifier to set name
+		var setMap = elementToSetMap;
 		ElementStyle.ElementIndexedColorFunc colorFunction = (hierarchyNode, superElement, element, _) =>
 		{
 			// Must be built from the same three numbers as in GetMembers, or no element will
 			// match.
 			var key = new ElementIdentifier(element.ElementNumber, superElement.SuperElementTypeNumber, hierarchyNode.HierarchyReferenceNumber);
 			// Returns null for elements outside all visible sets.
-			return elementToSetMap.GetValueOrDefault(key);
+			return setMap.GetValueOrDefault(key);
 		};
 
 		// Apply to setsModel
