@@ -439,9 +439,9 @@ namespace GALDALOR.HydroD.HydroModeling
             if (loadingCondition != null && cm != null)
             {
                 var compartmentContents = loadingCondition.GetCompartmentContents();
-                // With no water density in the loading condition, this gives a default (zero)
-                // density for flooded compartments rather than an error.
-                Density wd = loadingCondition.GetWaterDensity().GetValueOrDefault();
+                // With no water density in the loading condition, flooded compartments take the
+                // location's water density.
+                Density wd = loadingCondition.GetWaterDensity() ?? waterDensity.Value;
                 foreach (var c in cm.Compartments)
                 {
                     // When the loading condition has no content for this compartment, cc stays
