@@ -93,10 +93,9 @@ namespace GALDALOR.HydroD.HydroModeling
                     // gives eleven values, including 1.
                     for (var k = interval.From; k < interval.To + 10E-9; k+= interval.Step)
                     {
-                        // Rounding k also changes the loop variable, so the next steps start from
-                        // the rounded value.
-                        k = Math.Round(k, numberOfDecimals);
-                        ret.Add(k);
+                        // Only the added value is rounded; the loop variable keeps the exact
+                        // steps.
+                        ret.Add(Math.Round(k, numberOfDecimals));
                     }
                 }
             }
