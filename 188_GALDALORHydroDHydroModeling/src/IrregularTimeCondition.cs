@@ -1036,11 +1036,17 @@ namespace GALDALOR.HydroD.HydroModeling
         {
             var result = new List<IrregularTimeConditionTimeSeriesResult>();
             // A missing or unset file gives an empty series rather than an error.
-            if (WaveElevationFileName == null || !File.Exists(WaveElevationFileName))
+            var fileName = WaveElevationFileName;
+            var workspacePath = GetWorkspace()?.GetPhysicalPath();
+            if (fileName != null && !Path.IsPathRooted(fileName) && workspacePath != null)
+            {
+                fileName = Path.Combine(workspacePath, fileName);
+            }
+            if (fileName == null || !File.Exists(fileName))
             {
                 return result;
             }
-            using var reader = new StreamReader(WaveElevationFileName);
+            using var reader = new StreamReader(fileName);
             // The first line is read and three more are skipped. The value of the first line is
             // only used as a loop guard, so data starts on the fifth line.
             var line = reader.ReadLine();
@@ -1053,8 +1059,7 @@ namespace GALDALOR.HydroD.HydroModeling
             reader.ReadLine();
             while (line != null)
             {
-                // Each pass reads one data line and then reads and discards the next one, so only
-                // every other line after the header is used.
+                // Each pass reads one data line, so every line after the header is used.
                 line = reader.ReadLine();
                 var words = line?
                     .Split((char[]) null, StringSplitOptions.RemoveEmptyEntries);
@@ -1070,7 +1075,6 @@ namespace GALDALOR.HydroD.HydroModeling
                 var elevationAsReal = double.Parse(words[1], CultureInfo.InvariantCulture);
                 var wpt = new IrregularTimeConditionTimeSeriesResult(timeAsReal*Time.Second, elevationAsReal*Length.Metre);
                 result.Add(wpt);
-                line = reader.ReadLine();
             }
             return result;
         }
