@@ -186,6 +186,9 @@ public class LoadCrossSections : ResultsConcept, IRenderable, IDataSourceProvide
 
     void IRenderable.Render(IGraphicsFactory factory, RenderContext context, RenderOptions options)
     {
+        if (SectionPlaneType == SectionPlaneType.Undefined)
+            return;
+
         var normal = GetNormal();
 
         // A zero normal means nothing can be oriented, so nothing is drawn.
