@@ -593,7 +593,7 @@ namespace GALDALOR.HydroD.HydroModeling
                         Y = nodePosition.Y*Length.Metre,
                         Z = nodePosition.Z*Length.Metre,
                         Mass = anchorProperty.PreTension.ConvertTo(Force.Newton)*Math.Sin(alpha)/
-                               gravity.ConvertTo(Acceleration.MetrePerSecondSquared)*
+                               gravity.Value.ConvertTo(Acceleration.MetrePerSecondSquared)*
                                Mass.Kilogram
                     };
                     anchorElementPointMasses.Add(elementPointMass);
@@ -858,7 +858,7 @@ namespace GALDALOR.HydroD.HydroModeling
                     continue;
                 // First throws when no section matches this beam's superelement number and section
                 // name, so the section list must be current before these axes are shown.
-                var properties = Sections.First(x => x.SuperelementNumber == superElement.SuperElementTypeNumber && x.SectionName == beam.Section.Name);
+                var properties = Sections.First(x => x.SuperelementNumber == superElement.SuperElementTypeNumber && (x.SectionName == beam.Section.Name || (string.IsNullOrEmpty(beam.Section.Name) && x.SectionName == beam.Section.GenerateName())));
                 if (!properties.Visible) // Render the local coordinate systems only on visible elements
                     continue;
                 var beamEcs = beam.GetNodesWithEccentricity(superElement);
@@ -1517,8 +1517,8 @@ namespace GALDALOR.HydroD.HydroModeling
                 var unknownSectionProperties = Sections.Where(c => !sectionList.Any(s => s.IsSameSection(c))).ToList();
                 var undefinedSectionProperties = sectionList.Where(section => !Sections.Any(s => s.IsSameSection(section))).ToList();
 
-                // When both sets match, only the derived fields are copied. Here the freshly
-                // derived defaults overwrite DragOnly, Visible and Morison2DProperty.
+                // When both sets match, only the derived fields are copied. DragOnly, Visible and
+                // Morison2DProperty keep their current values.
                 if (undefinedSectionProperties.Count == 0 && unknownSectionProperties.Count == 0)
                 {
                     foreach (var section in sectionList)
@@ -1527,9 +1527,6 @@ namespace GALDALOR.HydroD.HydroModeling
                         {
                             var known = Sections.First(s => s.IsSameSection(section));
                             known.SectionNumber = section.SectionNumber;
-                            known.DragOnly = section.DragOnly;
-                            known.Visible = section.Visible;
-                            known.Morison2DProperty = section.Morison2DProperty;
                             known.SuperelementNumber = section.SuperelementNumber;
                             continue;
                         }
