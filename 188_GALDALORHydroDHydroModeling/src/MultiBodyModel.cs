@@ -683,12 +683,13 @@ namespace GALDALOR.HydroD.HydroModeling
         }
 
         /// <summary>
-        /// First() is only reached when HasSymmetryPlanes is true, which needs at least one plane
-        /// value and hence here at least one panel model.
+        /// The planes are read only when HasSymmetryPlanes is true, so all plane values agree; they
+        /// come from the first panel model, or from a damping sheet with its own settings if no
+        /// body has a panel model.
         /// </summary>
-        public bool SymmetryXZ => HasSymmetryPlanes && GetPanelModels().First().SymmetryXZ;
+        public bool SymmetryXZ => HasSymmetryPlanes && (GetPanelModels().FirstOrDefault()?.SymmetryXZ ?? GetDampingSheets().First(ds => !ds.SymmetryAsPanelModel).SymmetryXZ);
 
-        public bool SymmetryYZ => HasSymmetryPlanes && GetPanelModels().First().SymmetryYZ;
+        public bool SymmetryYZ => HasSymmetryPlanes && (GetPanelModels().FirstOrDefault()?.SymmetryYZ ?? GetDampingSheets().First(ds => !ds.SymmetryAsPanelModel).SymmetryYZ);
 
         [DataMember]
         [Scriptable(true)]
