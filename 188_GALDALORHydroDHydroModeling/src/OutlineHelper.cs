@@ -101,9 +101,9 @@ namespace GALDALOR.HydroD.HydroModeling
 
             public bool ConnectsTo(Segment nextSegment, double eps)
             {
-                // The squared distance is compared with eps itself, not eps squared, so eps = 0.01
-                // snaps points up to 0.1 apart.
-                return (this.End - nextSegment.Start).LengthSquared < eps;
+                // The squared distance is compared with eps squared, so points closer than eps
+                // are snapped.
+                return (this.End - nextSegment.Start).LengthSquared < eps * eps;
             }
         }
     }
