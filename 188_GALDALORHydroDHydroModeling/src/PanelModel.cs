@@ -469,14 +469,14 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
         if (!renderAsPartOfMultiBody)
         {
             // With a standalone model, the translation is applied before the input-to-global
-            // transform. In a multibody the order is reversed, so the translation is applied in
+            // transform. In a multibody the same order is used, so the translation is applied in
             // the input box frame before the body placement. Swapping the two changes where the
             // model lands whenever both are non-identity.
             em.Transform = Direction3DExtensions.ToTranslationMatrix3D(Translation, Length.Metre) * (inputToGlobal ?? Matrix3D.Identity);
         }
         else
         {
-            em.Transform = (inputToGlobal ?? Matrix3D.Identity) * Direction3DExtensions.ToTranslationMatrix3D(Translation, Length.Metre);
+            em.Transform = Direction3DExtensions.ToTranslationMatrix3D(Translation, Length.Metre) * (inputToGlobal ?? Matrix3D.Identity);
         }
 
         // In a multibody, symmetry copies follow the multibody flag, not this model's
