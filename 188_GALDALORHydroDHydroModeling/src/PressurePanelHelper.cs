@@ -227,11 +227,11 @@ public static class PressurePanelHelper
         if (bb.IsEmpty)
             return (false, false);
 
-        // Only the sign of the largest absolute extent matters here; it is never negative, so a
-        // target with negative X or Y counts as mirrored, and a box with zero extent on an axis
-        // reports that axis as not mirrored.
-        double maxX = Math.Max(Math.Abs(bb.P1.X), Math.Abs(bb.P2.X));
-        double maxY = Math.Max(Math.Abs(bb.P1.Y), Math.Abs(bb.P2.Y));
+        // Only the sign of the corner coordinate with the largest absolute extent matters here; a
+        // target on the opposite side of the plane counts as mirrored, and a box with zero extent
+        // on an axis reports that axis as not mirrored.
+        double maxX = Math.Abs(bb.P1.X) >= Math.Abs(bb.P2.X) ? bb.P1.X : bb.P2.X;
+        double maxY = Math.Abs(bb.P1.Y) >= Math.Abs(bb.P2.Y) ? bb.P1.Y : bb.P2.Y;
 
         bool xOnTransformedPart = maxX * targetPoint.X < 0;
         bool yOnTransformedPart = maxY * targetPoint.Y < 0;
