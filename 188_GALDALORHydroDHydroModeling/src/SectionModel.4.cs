@@ -195,6 +195,8 @@ namespace GALDALOR.HydroD.HydroModeling
             }
         }
 
+        private static readonly Dictionary<Type, XmlSerializer> SectionModelSerializers = new Dictionary<Type, XmlSerializer>();
+
         /// <summary>
         /// Returns the current settings of the model for the mesher as a serializable class, indicating which
         /// concepts should define the content of the resulting file archive.
@@ -226,7 +228,16 @@ namespace GALDALOR.HydroD.HydroModeling
 
             // The root name is fixed and the namespace is empty so that the XML text stays stable.
             // This matters because the text is hashed later.
-            var xmlSerializer = new XmlSerializer(this.GetType(), xOverrides, extraTypes, new XmlRootAttribute("SectionModel"), string.Empty);
+            var serializerType = this.GetType();
+            XmlSerializer xmlSerializer;
+            lock (SectionModelSerializers)
+            {
+                if (!SectionModelSerializers.TryGetValue(serializerType, out xmlSerializer))
+                {
+                    xmlSerializer = new XmlSerializer(serializerType, xOverrides, extraTypes, new XmlRootAttribute("SectionModel"), string.Empty);
+                    SectionModelSerializers[serializerType] = xmlSerializer;
+                }
+            }
 
             var sw = new StringWriter();
             xmlSerializer.Serialize(sw, this);
@@ -444,9 +455,8 @@ namespace GALDALOR.HydroD.HydroModeling
         {
             var result = concept.Model;
 
-            // When Model is null the comparison is false, so processing continues.
-            // BuildPatchesAndSectionsFromModel then receives null.
-            if (result?.SectionPatches.Count <= 0) return;
+            // When Model is null or has no patches, nothing is processed.
+            if (result == null || result.SectionPatches.Count <= 0) return;
 
             var workspaceService = concept.GetWorkspaceService();
 
