@@ -438,10 +438,11 @@ namespace GALDALOR.HydroD.HydroModeling
                     this, LocalizationKeys.FaultedCalculation, e.Message);
             }
 
-            // These validations run whether or not the calculation succeeded. Azimuths is not
+            // These validations run whether or not the calculation succeeded. All three lists are
             // revalidated here.
             ValidateProperty("WaterlineZs");
             ValidateProperty("HeelAngles");
+            ValidateProperty("Azimuths");
         }
 
         /// <summary>The method is meant to query an input-list if is contains a
