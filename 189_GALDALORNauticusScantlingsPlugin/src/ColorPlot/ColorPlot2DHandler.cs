@@ -1584,7 +1584,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot
                         foreach (var node in panelOtherWrapper.UVNodes)
                         {
                             // Only nodes snapped onto this panel count.
-                            if (node.SnapPanelU == part.ScriptableName || node.SnapPanelV == part.ScriptableName)
+                            if (part is not null && (node.SnapPanelU == part.ScriptableName || node.SnapPanelV == part.ScriptableName))
                             {
                                 var distanceInMm = StiffenerSpacingEditorViewModel.GetDistanceOfUVNodeFromPanelStart(node, stiffener.Panel, StiffenerType.Longitudinal) * 1000;
                                 if (distanceInMm > distBefore && distanceInMm < stiffenerPosition - Tolerance.Snap1D)
