@@ -107,13 +107,13 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot.ViewModel
         {
             List<LegendStep> parsedList = new List<LegendStep>();
             // The setting is a comma-separated list of "value colour" pairs, such as "80 Red,90
-            // Orange". Entries without exactly one separator are skipped silently, and an unknown
+            // Orange". Entries without exactly one value and one colour are skipped silently, and an unknown
             // colour is only logged.
             foreach (string singleStep in percentSteps.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 try
                 {
-                    string[] stepValueColor = singleStep.Split(new[] { ' ', '\t' });
+                    string[] stepValueColor = singleStep.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                     if (stepValueColor.Length == 2) //We require both a value and a color 
                     {
                         if (!int.TryParse(stepValueColor[0], NumberStyles.Any, CultureInfo.InvariantCulture, out int val))
