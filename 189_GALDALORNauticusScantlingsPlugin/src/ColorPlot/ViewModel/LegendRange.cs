@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Markup;
@@ -51,7 +52,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot.ViewModel;
     /// The last range has no upper bound, so it gets a fixed wavy-topped end shape instead of a box
     /// scaled by Delta.
     /// </summary>
-    public string BoxShapeData => IsLast ?  _formEnd : string.Format(_formFormat, Delta * HeightFactor);
+    public string BoxShapeData => IsLast ?  _formEnd : string.Format(CultureInfo.InvariantCulture, _formFormat, Delta * HeightFactor);
     
     private const string _formEnd = "M 0,0 v -5 c 6,-3 10,4 16,0 v 5";
 
