@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using ActiproSoftware.Windows;
 using ActiproSoftware.Windows.Controls.Grids;
 using ActiproSoftware.Windows.Controls.Grids.PropertyData;
@@ -23,6 +24,11 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.DataFactories
         /// expansion state across rebuilds.
         /// </summary>
         Dictionary<string, bool> _expanded = new Dictionary<string, bool>();
+
+        /// <summary>
+        /// View models whose CategoryAffected event already has the re-arrange handler attached.
+        /// </summary>
+        readonly ConditionalWeakTable<StiffenerConnectionVM, object> _categoryHooked = new ConditionalWeakTable<StiffenerConnectionVM, object>();
 
         /// <summary>
         /// Only the root request for a single selected object gets data models; child requests and
@@ -87,7 +93,12 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.DataFactories
 
 
                     //Force re-arrange of categories when this changes.
-                    scvm.CategoryAffected += (o, e) => { propGrid.IsFilterActive = false; propGrid.IsFilterActive = true; };
+                    object hooked;
+                    if (!_categoryHooked.TryGetValue(scvm, out hooked))
+                    {
+                        _categoryHooked.Add(scvm, null);
+                        scvm.CategoryAffected += (o, e) => { propGrid.IsFilterActive = false; propGrid.IsFilterActive = true; };
+                    }
 
                     // These rows go under a category named after the connection itself; the
                     // renaming step below later maps that name to "Connection".
