@@ -42,7 +42,7 @@ namespace GALDALOR.Obrezo.Scantlings.Plugin.Helpers
         /// </summary>
         private void SetCurrentGeometryPart(GeometryPartConceptModel newPart)
         {
-            if (CurrentGeometryPart == null || !newPart.IsEqualToOrParentItemOf(CurrentGeometryPart))
+            if (CurrentGeometryPart == null || (newPart != null && !newPart.IsEqualToOrParentItemOf(CurrentGeometryPart)))
             {
                 CurrentGeometryPart = newPart;
             }
