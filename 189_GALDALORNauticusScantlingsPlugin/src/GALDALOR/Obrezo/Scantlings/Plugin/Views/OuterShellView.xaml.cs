@@ -271,9 +271,21 @@ namespace GALDALOR.Obrezo.Scantlings.Plugin.Views
             if (prop != null && cellContent != null)
             {
                 var type = prop.PropertyType;
-                // Unlike the paste-ending handler, an unknown name throws here because the parse
-                // is not caught.
-                var value = Enum.Parse(type, cellContent.ToString());
+                // As in the paste-ending handler, text that does not name a SegmentType member is
+                // ignored and the row keeps its previous shape.
+                object value;
+                try
+                {
+                    value = Enum.Parse(type, cellContent.ToString());
+                }
+                catch (ArgumentException)
+                {
+                    return;
+                }
+                catch (OverflowException)
+                {
+                    return;
+                }
                 prop.SetValue(item, value);
             }
         }
