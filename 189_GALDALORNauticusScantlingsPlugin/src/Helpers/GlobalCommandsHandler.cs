@@ -255,10 +255,10 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
         }
 
         /// <summary>
-        /// Reads Workspace without a null check, so it throws when there is no PluginWorkspace. The
-        /// compartment CanExecute handlers call it only after checking _isCompLoadEditable.
+        /// Empty when there is no PluginWorkspace. The compartment CanExecute handlers call it
+        /// only after checking _isCompLoadEditable.
         /// </summary>
-        IEnumerable<Compartment> SelectedCompartments => Workspace.SelectionContext.SelectedObjects.OfType<Compartment>();
+        IEnumerable<Compartment> SelectedCompartments => Workspace?.SelectionContext.SelectedObjects.OfType<Compartment>() ?? Enumerable.Empty<Compartment>();
 
         void CreateCompartments_OnCanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
@@ -369,9 +369,18 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
             {
                 e.CanExecute = SelectedCompartments.Count() > 1;
                 // GetCsisShip throws if the workspace lacks ship data, a frame table or
-                // comp-and-loads, and that exception escapes this handler. It is called only when
+                // comp-and-loads, and the command is then disabled. It is called only when
                 // the item is editable.
-                var csisShip = GetCsisShip();
+                CsisShip csisShip;
+                try
+                {
+                    csisShip = GetCsisShip();
+                }
+                catch (NullReferenceException)
+                {
+                    e.CanExecute = false;
+                    return;
+                }
                 foreach (var c in SelectedCompartments)
                 {
                     if (!c.CanJoin(csisShip))
@@ -406,8 +415,18 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
                 foreach (var c in SelectedCompartments)
                 {
                     // A new CsisShip is built for each selected compartment, so the cost grows
-                    // with the size of the selection.
-                    var csisShip = GetCsisShip();
+                    // with the size of the selection. A missing ship data, frame table or
+                    // comp-and-loads disables the command.
+                    CsisShip csisShip;
+                    try
+                    {
+                        csisShip = GetCsisShip();
+                    }
+                    catch (NullReferenceException)
+                    {
+                        e.CanExecute = false;
+                        return;
+                    }
                     if (!c.CanUndoJoin(csisShip))
                     {
                         e.CanExecute = false;
@@ -760,7 +779,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
                 var csStiffenedPanel = Workspace?.Current3DModel as StructuralPart;
                 // The model-level flag must also be set for the connection graphics to be built.
                 // It is skipped when the current 3D model is not a StructuralPart.
-                csStiffenedPanel?.ShouldCreateConnections3DGraphics = true;
+                if (csStiffenedPanel != null)
+                    csStiffenedPanel.ShouldCreateConnections3DGraphics = true;
 
                 StiffenerSpansCreator.CreateSpansWithInitializationScope(selectedStiffeners, true,
                    false);
