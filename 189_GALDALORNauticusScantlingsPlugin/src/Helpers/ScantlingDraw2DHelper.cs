@@ -107,6 +107,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
             // ancestor of it. Selecting a parent therefore keeps the narrower part that is already
             // current.
             if (CurrentStructuralPart == null ||
+                newPart == null ||
                 !newPart.IsEqualToOrParentItemOf(CurrentStructuralPart))
             {
                 CurrentStructuralPart = newPart;
