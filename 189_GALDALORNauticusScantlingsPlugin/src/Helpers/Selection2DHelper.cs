@@ -1326,7 +1326,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 				{
 					return selectedSegments;
 				}
-				return selectedSegments[0];
+				return selectedSegments.FirstOrDefault();
 			}
 			else if (isDoubleClick)
 			{
@@ -1400,7 +1400,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 				{
 					return selectedSegments;
 				}
-				return selectedSegments[0];
+				return selectedSegments.FirstOrDefault();
 			}
 		}
 
@@ -1471,7 +1471,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 				{
 					return selectedSegments;
 				}
-				return selectedSegments[0];
+				return selectedSegments.FirstOrDefault();
 			}
 			else if (isDoubleClick)
 			{
