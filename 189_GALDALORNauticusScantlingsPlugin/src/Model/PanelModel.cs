@@ -26,7 +26,12 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Model
 
         public SegmentTypes SegmentType => SegmentTypes.Line;
         public double Radius => 0;
-        public RelationalList<Node> Nodes { get; private set; }
+        private RelationalList<Node> _nodes;
+        public RelationalList<Node> Nodes
+        {
+            get => _nodes ?? (_nodes = new RelationalList<Node>(this, nameof(Nodes), false));
+            private set => _nodes = value;
+        }
         /// <summary>
         /// Expects Nodes to hold at least two nodes. Index 0 is the start and index 1 is the end.
         /// </summary>
