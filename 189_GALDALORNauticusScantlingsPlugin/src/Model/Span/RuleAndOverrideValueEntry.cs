@@ -238,10 +238,10 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Model.Span
                 // instead of keeping the previous factor, so an empty entry removes the override.
                 case StiffenerSpanOverrideables.f_bdg:
                     double f;
-                    // This parse uses the current culture, while GetUserSpanValue formats with the
-                    // invariant culture; with a comma-decimal culture a shown value such as 1.5
-                    // may not read back to the same factor.
-                    if (double.TryParse(expression, out f))
+                    // This parse first uses the invariant culture, as GetUserSpanValue formats with it,
+                    // so a shown value such as 1.5 reads back to the same factor; the current culture
+                    // is tried only when that fails.
+                    if (double.TryParse(expression, NumberStyles.Float, CultureInfo.InvariantCulture, out f) || double.TryParse(expression, out f))
                     {
                         ss.User_f_bdg = f;
                     }
@@ -254,7 +254,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Model.Span
 
                 case StiffenerSpanOverrideables.f_shr:
                     double f2;
-                    if (double.TryParse(expression, out f2))
+                    if (double.TryParse(expression, NumberStyles.Float, CultureInfo.InvariantCulture, out f2) || double.TryParse(expression, out f2))
                     {
                         ss.User_f_shr = f2;
                     }
