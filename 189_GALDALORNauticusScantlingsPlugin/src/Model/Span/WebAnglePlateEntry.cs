@@ -43,9 +43,11 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Model.Span
         public override void SetUserSpanValue(Stiffener stiffener, string expression)
         {
             // Trailing 'm' and space characters are stripped, so "85 mm" parses as 85. Parsing
-            // uses the current culture while display uses the invariant one, and signs are not
-            // allowed. Unparsable input, including a negative value, stores 0.
-            if (double.TryParse(expression.TrimEnd("mm ".ToCharArray()), NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out var value))
+            // tries the invariant culture used for display first, then the current culture, and
+            // signs are not allowed. Unparsable input, including a negative value, stores 0.
+            var trimmed = expression.TrimEnd("mm ".ToCharArray());
+            if (double.TryParse(trimmed, NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out var value)
+                || double.TryParse(trimmed, NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out value))
             {
                 stiffener.WebAnglePlateInDegrees = value;
             }
