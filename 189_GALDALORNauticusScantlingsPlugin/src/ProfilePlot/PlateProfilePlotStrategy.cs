@@ -72,6 +72,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ProfilePlot
                     middlePoints.Add(grPlateProfile.Plate.Segments[i].CurvePoints[j]);
                 }
             }
+            if (grPlateProfile.Plate.Segments.Count > 1)
             for (int i = grPlateProfile.Plate.Segments.First().CurvePoints.Count -1 ; i > 0; i--)
             {
                 middlePoints.Add(grPlateProfile.Plate.Segments.First().CurvePoints[i]);
