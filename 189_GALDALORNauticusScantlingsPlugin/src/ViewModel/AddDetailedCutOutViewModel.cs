@@ -96,7 +96,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     {
                         CutOutBehaviour.CutOutChanged(SelectedOpeningEntry);
                         
-                        CutOutBehaviour.RefPointChanged((OpeningReferencePointTypes)Enum.Parse(typeof(OpeningReferencePointTypes), SelectedReferencePoint));
+                        if (SelectedReferencePoint != null)
+                            CutOutBehaviour.RefPointChanged((OpeningReferencePointTypes)Enum.Parse(typeof(OpeningReferencePointTypes), SelectedReferencePoint));
                         CutOutBehaviour.RotationChanged(Rotation);
                     }
                 }
@@ -106,9 +107,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         private void UpdateReferencePoints()
         {
             RaisePropertyChanged(nameof(ReferencePoints));
-            // Throws if no template is selected, because ReferencePoints is then null.
-            if (!ReferencePoints.Contains(SelectedReferencePoint))
-                SelectedReferencePoint = ReferencePoints.FirstOrDefault();
+            // If no template is selected, ReferencePoints is null and the reference point is cleared.
+            if (ReferencePoints == null || !ReferencePoints.Contains(SelectedReferencePoint))
+                SelectedReferencePoint = ReferencePoints?.FirstOrDefault();
         }
 
         public LengthParameter UOffset
