@@ -282,10 +282,12 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 this.CopyPropertiesToModel();
             }
 
-            // Incrementing the Id causes the PropertyChanged handler to write the new Id onto the
-            // finished concept. It still references CurrentStiffenerConcept until
-            // InitializeStiffenerConcept replaces it.
+            // The PropertyChanged handler is detached while the Id is incremented so the new Id is
+            // not written onto the finished concept, which CurrentStiffenerConcept still
+            // references until InitializeStiffenerConcept replaces it.
+            this.PropertyChanged -= this.AddGeneralPathStiffenerViewModel_PropertyChanged;
             this.Id++;
+            this.PropertyChanged += this.AddGeneralPathStiffenerViewModel_PropertyChanged;
         }
 
         private void CopyPropertiesToModel()
