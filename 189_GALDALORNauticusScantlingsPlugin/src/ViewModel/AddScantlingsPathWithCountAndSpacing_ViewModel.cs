@@ -735,6 +735,15 @@ public abstract class AddScantlingsPathWithCountAndSpacing_ViewModel : AddScantl
     internal T? GetEnd2Limit<T>()
         where T : ScantlingsLimitObject
     {
+        switch (_end2Ref)
+        {
+            case EndReference.PanelBoundaryX:
+                return ScantlingsLimitObject.Create<T>(PanelBoundaries.EndX);
+            case EndReference.PanelBoundaryY:
+                return ScantlingsLimitObject.Create<T>(PanelBoundaries.EndY);
+            case EndReference.PanelBoundaryZ:
+                return ScantlingsLimitObject.Create<T>(PanelBoundaries.EndZ);
+        }
         return GetEndLimit<T>(_end2Ref, End2Expression.Expression);
     }
 
