@@ -508,6 +508,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     XStart = strObj.Positions.Min(p => p.Value).Value;
                     XEnd = strObj.Positions.Max(p => p.Value).Value;
                     Name = strObj.ScriptableName;
+                    if (GirdersNBulkheads != null && _frameTable != null)
                     foreach (var girderPos in GirdersNBulkheads.GirderPositions.LocationList)
                     {
                         // A frame position is divided by 1000 before it is compared with the range
