@@ -89,10 +89,10 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                                 if (cCompartment != null)
                                 {
-                                    // The starboard-extent check reads the first selected
-                                    // compartment, not the one in this loop iteration, so every
-                                    // compartment in the batch gets the same port-only decision.
-                                    if (compartmentsToDelete[0].GeometryPart != null && !compartmentsToDelete[0].GeometryPart.BoundingBox.HasStarboardExtent())
+                                    // The starboard-extent check reads the compartment of this
+                                    // loop iteration, so each compartment gets its own
+                                    // port-only decision.
+                                    if (compartmentToDelete.GeometryPart != null && !compartmentToDelete.GeometryPart.BoundingBox.HasStarboardExtent())
                                     {
                                         // 3d geometry for compartment has no extent on starboard, then we should trim csis compartment as to port side.
                                         var mirroredCsisCompartment = CompartmentsDSF.GetMirroredCSISCompartment(csisShip.CompAndLoads.DataSet, cCompartment);
