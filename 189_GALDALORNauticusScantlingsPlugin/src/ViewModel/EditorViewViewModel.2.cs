@@ -50,8 +50,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             if (GALDALOR.Commons.Plugin.Messages.CompartmentsRegenerated.SuppressUIUpdates) //Suppress UI updates if compartments regenerated
                 return;
             // A message without an item falls back to the workspace's current item; this runs
-            // before the Workspace null check, so Workspace must not be null here.
-            var selectedWorkspaceItem = message.Item ?? Workspace.CurrentItem;
+            // before the Workspace null check, so a null Workspace gives no fallback item here.
+            var selectedWorkspaceItem = message.Item ?? Workspace?.CurrentItem;
             var cacheItem = selectedWorkspaceItem as ISupportLocalCache;
 
             // Selection from any other sender ends an active add mode, unless the sender is the
