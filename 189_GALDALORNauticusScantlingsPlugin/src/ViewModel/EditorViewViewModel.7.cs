@@ -167,9 +167,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             }
 
             // GetInputData returns null when a node already sits at this spot or when snapping is
-            // required and nothing was hit. The raw click coordinates are then used instead.
+            // required and nothing was hit. The node is then not added.
             if (nodeCreationData == null)
-                nodeCreationData = new UVNodeCoordinateInputData(doubleU, doubleV);
+                return;
 
            
 
