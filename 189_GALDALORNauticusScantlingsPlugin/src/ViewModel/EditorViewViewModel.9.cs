@@ -197,6 +197,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 _isAddGirderStringer = false;
                 _isChooseNode = false;
                 _isChooseStiffener = false;
+                _isChooseGridLine = false;
                 _copyStiffener = false;
                 _isChooseObject = false;
                 _isAddDetailedCutOut = false;
