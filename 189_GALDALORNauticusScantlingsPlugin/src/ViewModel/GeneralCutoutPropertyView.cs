@@ -212,10 +212,12 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 				if (_insertPointU == null)
 					_insertPointU = new LengthParameterMultiProperty();
 
-				// Initialised only when the cutout has a template path; otherwise the previous
-				// initialisation stays in place.
+				// Initialised only when the cutout has a template path; otherwise the field is
+				// shown empty.
 				if (IsInsertPoint(SelectedGeneral, out var u, out _))
 					_insertPointU.Initialize(this, u, _selectedGeneraList.Select(s => GetPath(s).InsertPointU).ToList());
+				else
+					return String.Empty;
 				return _insertPointU.GetExpression();
 			}
 			set
@@ -246,6 +248,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 				
 				if (IsInsertPoint(SelectedGeneral, out _, out var v))
 					_insertPointV.Initialize(this, v, _selectedGeneraList.Select(s => GetPath(s).InsertPointV).ToList());
+				else
+					return String.Empty;
 				return _insertPointV.GetExpression();
 			}
 			set
