@@ -347,10 +347,10 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             });
 
             // Layer settings are saved only when something is selected and more than one item
-            // exists; every item key is stored, not just the selected ones.
+            // exists; only the selected item keys are stored.
             if (Workspace?.CurrentItem != null && SelectedIntersectionItems != null && SelectedIntersectionItems.Any() && IntersectionItems.Count() > 1)
             {
-                LayersDisplayHelper2D.SetSelectionsToSettings(Workspace, IntersectionItems.Select(i => i.Key).ToList());
+                LayersDisplayHelper2D.SetSelectionsToSettings(Workspace, SelectedIntersectionItems.Select(i => i.Key).ToList());
             }
         }
     }
