@@ -37,7 +37,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 }
             }
         }
-        private LengthParameter _distanceYCoord;
+        private LengthParameter _distanceYCoord = new LengthParameter();
         public LengthParameter mDistanceYCoord
         {
             get { return _distanceYCoord; }
@@ -95,7 +95,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 }
             }
         }
-        private LengthParameter _distanceZCoord;
+        private LengthParameter _distanceZCoord = new LengthParameter();
         public LengthParameter mDistanceZCoord
         {
             get { return _distanceZCoord; }
