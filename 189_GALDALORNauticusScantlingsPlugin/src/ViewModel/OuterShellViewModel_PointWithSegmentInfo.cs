@@ -16,6 +16,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         private bool _isKnuckle;
 
         private Action _valueChanged;
+        private EventHandler _valueChangedHandler;
 
         /// <summary>
         /// Detaching before attaching keeps a repeated call from subscribing the same handler
@@ -34,6 +35,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             // Segment type and knuckle changes have no sender or args of their own, so they reuse
             // the handler with nulls.
             _valueChanged = () => valueChanged(null, null);
+            _valueChangedHandler = valueChanged;
         }
         public HullExpression A { get; } = new HullExpression() { ThrowExceptions = false};
         public HullExpression B { get; } = new HullExpression() { ThrowExceptions = false};
@@ -46,6 +48,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 _segmentType = value;
                 RaisePropertyChanged(nameof(SegmentType));
+                RaisePropertyChanged(nameof(SegmentTypeText));
                 RaisePropertyChanged(nameof(IsRadiusEnabled));
                 RaisePropertyChanged(() => IsKnuckleEnabled);
                 // Fires even when the value is unchanged, unlike IsKnuckle.
@@ -136,14 +139,17 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         public void SetRadiusWithoutValueChangedEvent(string radiusExpression)
         {
             var valueChanged = _valueChanged;
+            var valueChangedHandler = _valueChangedHandler;
 
             _valueChanged = null;
+            Radius.ValueChanged -= valueChangedHandler;
             try
             {
                 Radius.ExpressionUI = radiusExpression;
             }
             finally
             {
+                Radius.ValueChanged += valueChangedHandler;
                 _valueChanged = valueChanged;
             }
         }
