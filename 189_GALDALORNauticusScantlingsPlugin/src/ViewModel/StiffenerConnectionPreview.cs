@@ -316,10 +316,16 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 		/// <summary>
 		/// Maps the (stiffener, web) axis pair to the rotation, mirroring and view plane of the
 		/// sketch. Only the pairs listed set anything. Any other pair, such as parallel axes or
-		/// none, leaves Rotation, FlipX, FlipY and the Show flags as they were.
+		/// none, leaves Rotation, FlipX, FlipY and the Show flags at their defaults.
 		/// </summary>
 		private void TransformPreview(dominant_direction stiDir, dominant_direction webDir)
 		{
+			Rotation = 0;
+			FlipX = 1;
+			FlipY = 1;
+			ShowXY = false;
+			ShowXZ = false;
+			ShowYZ = false;
 			switch (stiDir)
 			{
 				case dominant_direction.nX:
