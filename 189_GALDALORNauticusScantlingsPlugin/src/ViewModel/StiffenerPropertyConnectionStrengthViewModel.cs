@@ -4,6 +4,7 @@ using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
 using System;
+using System.Globalization;
 using System.Linq;
 
 namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
@@ -196,17 +197,17 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             if (aftAngle != null && fwdAngle != null)
             {
                 // Both ends set produces "aft fwd", e.g. 12.5 and 30 give "12.5 30". The double is
-                // formatted with the current culture, matching the culture-sensitive parse on
+                // formatted with the invariant culture, matching the invariant parse on
                 // read.
-                stiffener.Connections.Value.PSMWebAngleToAttachedPlateDistributionString = aftAngle + " " + fwdAngle;
+                stiffener.Connections.Value.PSMWebAngleToAttachedPlateDistributionString = aftAngle.Value.ToString(CultureInfo.InvariantCulture) + " " + fwdAngle.Value.ToString(CultureInfo.InvariantCulture);
             }
             else if(aftAngle != null)
             {
-                stiffener.Connections.Value.PSMWebAngleToAttachedPlateDistributionString = aftAngle + " null";
+                stiffener.Connections.Value.PSMWebAngleToAttachedPlateDistributionString = aftAngle.Value.ToString(CultureInfo.InvariantCulture) + " null";
             }
             else if(fwdAngle != null)
             {
-                stiffener.Connections.Value.PSMWebAngleToAttachedPlateDistributionString = "null " + fwdAngle;
+                stiffener.Connections.Value.PSMWebAngleToAttachedPlateDistributionString = "null " + fwdAngle.Value.ToString(CultureInfo.InvariantCulture);
             }
             else
             {
@@ -230,7 +231,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 // Tokens that neither parse nor equal "null" are dropped, which shifts later
                 // entries forward; an unknown word in the aft slot would make the forward value
                 // read as aft.
-                if (double.TryParse(valueString, out value))
+                if (double.TryParse(valueString, NumberStyles.Float, CultureInfo.InvariantCulture, out value)
+                    || double.TryParse(valueString, out value))
                 {
                     result.Add(value);
                 }
