@@ -171,6 +171,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     {
                         // Only the next entry moves; entries after it keep their positions.
                         Positions[index+1].PosMM = nPos;
+                        Positions.SortAscending(p => p.PosMM);
+                        UpdateSpanFromPos();
                     }
                     else if(nPos < Positions[index+1].PosMM)
                     {
