@@ -13,9 +13,9 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Views
         public StiffenerMainFrameEndBracketsViewModel ViewModel
         {
             get { return DataContext as StiffenerMainFrameEndBracketsViewModel; }
-            // Only the first assignment takes effect; once DataContext is set, later values are
-            // ignored.
-            set { if (DataContext == null) DataContext = value; }
+            // Only the first assignment takes effect; once DataContext holds a view model, later
+            // values are ignored.
+            set { if (ViewModel == null) DataContext = value; }
         }
         public StiffenerMainFameEndBracketsControl()
         {
