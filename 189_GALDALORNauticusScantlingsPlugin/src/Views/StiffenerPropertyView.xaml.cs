@@ -267,9 +267,8 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Views
                     }
 
                     var win = new Window() { SizeToContent = SizeToContent.WidthAndHeight };
-                    var btn = new System.Windows.Controls.Button() { Content = "Clear all user overrides.", IsCancel = true };
-                    // The button is also the cancel button, so pressing Escape runs this click as
-                    // well and clears the overrides.
+                    var btn = new System.Windows.Controls.Button() { Content = "Clear all user overrides." };
+                    // Only a click on the button clears the overrides.
                     btn.Click += (c, r) =>
                     {
                         conn.UserOverrides.Clear();
