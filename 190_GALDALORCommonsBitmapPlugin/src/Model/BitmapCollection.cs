@@ -106,6 +106,8 @@ namespace GALDALOR.Commons.BitmapPlugin.Model {
             var imageFilePath = Path.Combine(absWorkspaceItemFolder, fileName);
             // FileMode.Create truncates, so every image is rewritten from memory on each save. A
             // drawing that is neither vector nor bitmap leaves an empty file.
+            // A vector drawing whose canvas is not loaded keeps its file on disk as it is.
+            if (map.FileExtension != ".xml" || map.PDFCanvas != null)
             using (var fs = new FileStream(imageFilePath, FileMode.Create)) {
               if (map.IsVectorImage()) {
                 map.PDFCanvas.SerializeToFileStream(fs);
@@ -164,8 +166,9 @@ namespace GALDALOR.Commons.BitmapPlugin.Model {
                 var thread = new System.Threading.Thread(() => {
                   try {
                     Application.Current.Dispatcher.Invoke(() => {
-                      itm.PDFCanvas = new PDFCanvas();
-                      itm.PDFCanvas.DeSerializeFromXML(imageFile);
+                      var canvas = new PDFCanvas();
+                      canvas.DeSerializeFromXML(imageFile);
+                      itm.PDFCanvas = canvas;
                     });
                   }
                   catch (Exception ex) {
