@@ -92,8 +92,10 @@ namespace GALDALOR.Commons.BitmapPlugin.Model {
         var workspace = ServiceContainer.Current.Resolve<IPluginService>().Workspace as PluginWorkspace;
         var absWorkspaceItemFolder = workspace?.GetAbsolutePath(RelativePath);
 
-        // Compares against FileName exactly as typed, before Rename adds the extension.
-        if (((BitmapModelFacade)ModelFacade).BitmapCollection.Any(p => p.FileName == newName)) {
+        // Compares FileName with the name as typed and with the name Rename will give, which adds the drawing's extension.
+        var ext = Path.GetExtension(_selectedBitmap.FileName);
+        var newFileName = string.IsNullOrWhiteSpace(ext) || newName.EndsWith(ext) ? newName : newName + ext;
+        if (((BitmapModelFacade)ModelFacade).BitmapCollection.Any(p => p.FileName == newName || p.FileName == newFileName)) {
           Console.WriteLine("Can't rename to already existion name.");
           return;
         }
