@@ -177,13 +177,14 @@ namespace GALDALOR.Commons.BitmapPlugin.Model
         }
 
         /// <summary>
-        /// Parses with the current culture only, unlike GetBoundary. Unparsable text returns NaN
-        /// rather than throwing.
+        /// Parses with the invariant culture and then the current culture, like GetBoundary.
+        /// Unparsable text returns NaN rather than throwing.
         /// </summary>
         private double ToMeter(string position)
         {
             var pos = 0.0;
-            if (double.TryParse(position, out pos))
+            if (double.TryParse(position, NumberStyles.Any, CultureInfo.InvariantCulture, out pos)
+                || double.TryParse(position, out pos))
             {
                 return pos / 1000;
             }
