@@ -347,7 +347,7 @@ namespace GALDALOR.Commons.BitmapPlugin.ViewModel
         /// <summary>
         /// Reopens the selected drawing in the mapping dialog. The view model gets deep clones of
         /// the map and of the image stream, so the selected drawing's own objects are not handed to
-        /// the dialog. It relies on a selected drawing and a frame table being present.
+        /// the dialog. It relies on a selected drawing; a frame table is used when one is present.
         /// </summary>
         private void EditImageMapping()
         {
@@ -359,9 +359,13 @@ namespace GALDALOR.Commons.BitmapPlugin.ViewModel
             MapViewModel vm = new MapViewModel
             {
                 IsStandAlone = false,
-                IsEditingExisting = true,
-                FrameTable = ft.CsisFrameTable
+                IsEditingExisting = true
             };
+
+            if (ft != null)
+            {
+                vm.FrameTable = ft.CsisFrameTable;
+            }
 
             if (_selectedImage.IsBitmap())
             {
@@ -468,11 +472,10 @@ namespace GALDALOR.Commons.BitmapPlugin.ViewModel
             }
 
             BitmapWorkspaceItem i = GetImageWorkspaceItem();
-            // This needs a frame table in the workspace, because its CsisFrameTable is read
-            // without a null check.
+            // The frame table is used when the workspace has one.
             FrameTable ft = ((PluginWorkspace)workspaceService.CurrentWorkspace).Children.OfType<FrameTable>().FirstOrDefault();
 
-            MapViewModel vm = new MapViewModel { IsStandAlone = false, FrameTable = ft.CsisFrameTable };
+            MapViewModel vm = new MapViewModel { IsStandAlone = false, FrameTable = ft?.CsisFrameTable };
             MappingWindow win = new MappingWindow { DataContext = vm };
             win.Owner = Application.Current.MainWindow;
             win.WindowStartupLocation = WindowStartupLocation.CenterOwner;
@@ -522,7 +525,7 @@ namespace GALDALOR.Commons.BitmapPlugin.ViewModel
             BitmapWorkspaceItem i = GetImageWorkspaceItem();
             FrameTable ft = ((PluginWorkspace)workspaceService.CurrentWorkspace).Children.OfType<FrameTable>().FirstOrDefault();
 
-            MapViewModel vm = new MapViewModel { IsStandAlone = false, FrameTable = ft.CsisFrameTable };
+            MapViewModel vm = new MapViewModel { IsStandAlone = false, FrameTable = ft?.CsisFrameTable };
             MappingWindow win = new MappingWindow { DataContext = vm };
             win.Owner = Application.Current.MainWindow;
             win.WindowStartupLocation = WindowStartupLocation.CenterOwner;
