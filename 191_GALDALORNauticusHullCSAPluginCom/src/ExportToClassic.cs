@@ -29,11 +29,11 @@ namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
                     {
                         if (sLine.Contains("ShipDirPath"))
                         {
-                            // Spaces, tabs and '=' all act as separators and the last token is
-                            // taken as the path, so a folder path that contains spaces yields only
-                            // its last fragment and fails the existence check.
+                            // The text after the first '=' is taken as the path, so spaces within
+                            // it are kept; a line without '=' uses its last space- or tab-separated token.
                             string[] sArray = sLine.Split(new[] { ' ', '=', '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
-                            string dir = sArray.LastOrDefault();
+                            int eq = sLine.IndexOf('=');
+                            string dir = eq >= 0 ? sLine.Substring(eq + 1).Trim() : sArray.LastOrDefault();
                             // A matching line whose folder does not exist is skipped and the
                             // search goes on, so a later ShipDirPath line can still succeed.
                             if (dir != null && Directory.Exists(dir))
