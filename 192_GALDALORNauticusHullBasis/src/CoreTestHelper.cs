@@ -65,10 +65,9 @@ namespace GALDALOR.Nauticus.Hull.Basis
                 else
                 {
                     Console.WriteLine("Got test data folder from environment variable 'TestData': " + path);
-                    var q = Directory.GetDirectories(path, "Hull.TestData.*");
-                    // When no Hull.TestData.* subfolder exists the variable is split as a list; if
-                    // it holds a list, GetDirectories on the joined string usually throws and the
-                    // catch below returns an empty array.
+                    var q = Directory.Exists(path) ? Directory.GetDirectories(path, "Hull.TestData.*") : new string[0];
+                    // When no Hull.TestData.* subfolder exists the variable is split as a list; a
+                    // joined list is not itself a folder, so it is not searched.
                     if (q.Length > 0) return q;
                     else return path.Split(new char[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries);
                 }
