@@ -24,8 +24,7 @@ namespace GALDALOR.Nauticus.Hull.Basis
         private IntPtr _ship = IntPtr.Zero;
         private HullGeometry.MessageBuilder _msg = new HullGeometry.MessageBuilder();
         /// <summary>
-        /// Keyed by the truncated x position as an int, so 12.3 and 12.9 share one entry and the
-        /// first result is returned for both.
+        /// Keyed by the exact x position, so each position asked for has its own entry.
         /// </summary>
         private Hashtable _cachedSections = new Hashtable();
 
@@ -100,9 +99,9 @@ namespace GALDALOR.Nauticus.Hull.Basis
 
             // A cache hit returns the same list object that was stored, so a caller who changes it
             // changes the cached copy too.
-            if (_useCache && _cachedSections.Contains((int)xPosition))
+            if (_useCache && _cachedSections.Contains(xPosition))
             {
-                return (PolyLine3DList)_cachedSections[(int)xPosition];
+                return (PolyLine3DList)_cachedSections[xPosition];
             }
 
             _msg.Clear();
@@ -133,7 +132,7 @@ namespace GALDALOR.Nauticus.Hull.Basis
                     {
                         // Add would throw on a duplicate key. A key is only added here after a
                         // cache miss, so this path does not repeat a key.
-                        _cachedSections.Add((int)xPosition, polylist);
+                        _cachedSections.Add(xPosition, polylist);
                     }
                 }
                 catch (Exception exp)
