@@ -42,7 +42,7 @@ namespace GALDALOR.Nauticus.Hull.Basis
             // Split only on the primary separator; '/' in either path is not treated as a
             // separator.
             string[] fullFileParts = fullFileName.Split(Path.DirectorySeparatorChar);
-            string[] directoryParts = relDirectory.Split(Path.DirectorySeparatorChar);
+            string[] directoryParts = relDirectory.TrimEnd(Path.DirectorySeparatorChar).Split(Path.DirectorySeparatorChar);
 
             int index = 0;
             for (; index < fullFileParts.Length && index < directoryParts.Length; index++)
