@@ -124,6 +124,11 @@ namespace GALDALOR.Nauticus.Hull.Basis
 				try
 				{
                     _xml = StartUpXML.ReadXML(xmlfile, out errmsg);
+                    if (_xml == null)
+                    {
+                        _startupFileName = "";
+                        return false;
+                    }
 					_startupFileName = xmlfile;
 
                     // Read warnings with a usable document are kept in its message log instead of
