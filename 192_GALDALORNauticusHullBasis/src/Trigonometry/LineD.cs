@@ -289,11 +289,10 @@ public class LineD: ILine, System.IComparable
 			else
 			{
 				// Solves delta*y + alfa = arg.delta*y + arg.alfa. Example: z = 2y + 1 and z = -y +
-				// 4 meet at y = 1, z = 3. Equal slopes give infinity or NaN, and GetZ then returns
-				// NaN, which becomes null.
+				// 4 meet at y = 1, z = 3. Equal slopes give infinity or NaN, which becomes null.
 				y = (arg.alfa -  alfa)/(delta - arg.delta);
 				z = GetZ(y);
-				if(double.IsNaN(z))	return null;
+				if(double.IsNaN(z) || double.IsInfinity(y))	return null;
 			}
 		}
 
