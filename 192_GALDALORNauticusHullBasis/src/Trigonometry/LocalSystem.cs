@@ -74,33 +74,32 @@ namespace GALDALOR.Nauticus.Hull.Basis.Trigonometry
 			_vZ.unit();
 
 			Vector vY = new Vector();
-			// Picks the global axis whose component of vZ is smallest. That axis is least parallel
-			// to vZ in the common case, so the cross product with it is non-zero.
+			// Picks the global axis whose component of vZ is smallest in size. That axis is least
+			// parallel to vZ, so the cross product with it is non-zero.
 			double lb = 9.999E+100;			// meget langt borte 
 
 			// finner x,y el z-aksen som peker
 			// i samme retning og som minste
 			// Y
 			
-			if(_vZ.x < lb)
+			if(System.Math.Abs(_vZ.x) < lb)
 			{
-				lb = _vZ.x;
+				lb = System.Math.Abs(_vZ.x);
 				vY.init(1,0,0);
 			}
 
-			if(_vZ.y < lb)
+			if(System.Math.Abs(_vZ.y) < lb)
 			{
-				lb = _vZ.y;
+				lb = System.Math.Abs(_vZ.y);
 				vY.init(0,1,0);
 			}
 
-			if(_vZ.z < lb)
+			if(System.Math.Abs(_vZ.z) < lb)
 			{
-				lb = _vZ.z;
+				lb = System.Math.Abs(_vZ.z);
 				vY.init(0,0,1);
 			}
 
-			// If vZ is along the chosen axis, this cross product is zero.
 			_vX = Vector.cross(_vZ,vY);
 			_vX.unit();
 
