@@ -221,9 +221,9 @@ namespace GALDALOR.Nauticus.Hull.Basis.Trigonometry
 			{
 				double oldy=p.Y;
 				double oldz=p.Z;
-				// With ang=π/2 the point (1,0) becomes (0,-1).
-				p.Y=oldy*Math.Cos(ang)+oldz*Math.Sin(ang);
-				p.Z=-oldy*Math.Sin(ang)+oldz*Math.Cos(ang);
+				// With ang=π/2 the point (1,0) becomes (0,1).
+				p.Y=oldy*Math.Cos(ang)-oldz*Math.Sin(ang);
+				p.Z=oldy*Math.Sin(ang)+oldz*Math.Cos(ang);
 			}
 			Translate(cy,cz);
         }
@@ -691,8 +691,8 @@ namespace GALDALOR.Nauticus.Hull.Basis.Trigonometry
                 throw new ArgumentOutOfRangeException("index",index,"Index must be positive.");
             if(count<0)
                 throw new ArgumentOutOfRangeException("count",count,"count must be positive.");
-            // A count equal to or above Count throws, so a call can never empty the whole list.
-            if(count>=Count)
+            // A range reaching past the end of the list throws before anything is removed.
+            if(count>Count-index)
                 throw new ArgumentException("Index is out of range.");
             // Each removal shifts the rest down, so the same index is removed repeatedly.
             while(count-->0)
@@ -796,6 +796,8 @@ namespace GALDALOR.Nauticus.Hull.Basis.Trigonometry
 								throw new Exception("Error 63822");
 							line.Add(newpoints[0]);
 						}
+						list.Add(line);
+						line=new PolyLine2D();
 					}
 				}
 				else if(pointInside)
@@ -823,6 +825,8 @@ namespace GALDALOR.Nauticus.Hull.Basis.Trigonometry
 						{
 							foreach(PointD p in newpoints)
 								line.Add(p);
+							list.Add(line);
+							line=new PolyLine2D();
 						}
 						else
 							throw new Exception("Error 63822");
@@ -830,8 +834,9 @@ namespace GALDALOR.Nauticus.Hull.Basis.Trigonometry
 				}
 				lastPointIsInside=pointInside;
 			}
-			// All clipped pieces are put into a single polyline.
-			list.Add(line);
+			// The last clipped piece is added when it holds points.
+			if(line.Count>0)
+				list.Add(line);
             return new PolyLine2DList(list);
 		}
 
