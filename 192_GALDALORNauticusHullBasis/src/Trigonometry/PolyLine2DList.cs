@@ -230,11 +230,14 @@ namespace GALDALOR.Nauticus.Hull.Basis.Trigonometry
             
             // This caps the recursion depth; going past it throws.
             int maxloop=100;
+            firstSegmentReversed=false;
             Trace.WriteLine("\nStart line:"+pointSeg.ToString());
             if(GetSegmentsAroundCompartment(wasLastPointInLeft1,ref boundery, ref maxloop))
 				return boundery;
             return null;
 		}
+
+        private bool firstSegmentReversed;
 
         private bool GetSegmentsAroundCompartment(bool followLeft, ref PolyLine2D boundery, ref int maxloop)
         {
@@ -253,6 +256,9 @@ namespace GALDALOR.Nauticus.Hull.Basis.Trigonometry
             
             foreach(LineD seg in GetNextPossibleBounderySegments(lastSeg, followLeft))
             {
+                // A segment leading straight back to the previous point is a dead end.
+                if(seg.P2.EqualsPos(boundery[boundery.Count-2]))
+                    continue;
                 // Getting back to the start point closes the compartment.
                 if(seg.P2.EqualsPos(firstPoint))
                 {
@@ -266,9 +272,9 @@ namespace GALDALOR.Nauticus.Hull.Basis.Trigonometry
                     // the leading points are dropped.
                     if(seg.P2.EqualsPos(boundery[i]))
                     {
-                        boundery.RemoveRange(0,i+1);
+                        boundery.RemoveRange(0,i);
                         boundery.Add(seg.P2);
-                        Trace.WriteLine("Found boundery, but ignore first "+(i+1).ToString()+" segments.","PolyLine2D.dbg");
+                        Trace.WriteLine("Found boundery, but ignore first "+i.ToString()+" segments.","PolyLine2D.dbg");
                         return true;
                     }
                 }
@@ -289,8 +295,9 @@ namespace GALDALOR.Nauticus.Hull.Basis.Trigonometry
                 }
             }
             // Only two were found in the first operation.
-            if(boundery.Count==2)
+            if(boundery.Count==2 && !firstSegmentReversed)
             {
+                firstSegmentReversed=true;
                 LineD newLast=new LineD(boundery[1],boundery[0]);
                 
                 // Change follow direction.
