@@ -49,9 +49,10 @@ namespace GALDALOR.Nauticus.Hull.Basis.Trigonometry
 
 			set
 			{
-				// The setter writes only the text, and alpha is dropped. A getter that already
-				// parsed keeps returning the old colour.
+				// The setter writes only the text, and alpha is dropped. The cached colour is
+				// cleared so the getter parses the new text.
 				this.FillColorRGB = value.R.ToString() + ";" +value.G.ToString() + ";" + value.B.ToString();
+				this._fillColor = Color.Magenta;
 			}
 		}
 
@@ -91,6 +92,7 @@ namespace GALDALOR.Nauticus.Hull.Basis.Trigonometry
 			set
 			{
 				this.PenColorRGB = value.R.ToString() + ";" +value.G.ToString() + ";" + value.B.ToString();
+				this._penColor = Color.Magenta;
 			}
 		}
 
