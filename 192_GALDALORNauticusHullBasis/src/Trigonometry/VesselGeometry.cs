@@ -182,7 +182,7 @@ namespace GALDALOR.Nauticus.Hull.Basis.Trigonometry
 				wp = AddIntersection(Axis.Z, position);
 			}
 
-			if (isSymmetric)
+			if (isSymmetric && wp != null)
 			{
 				if (wp.PolygonList.Count == 2)
 				{
@@ -276,7 +276,7 @@ namespace GALDALOR.Nauticus.Hull.Basis.Trigonometry
 			if (s == null) // find it from corresponding points sections
 			{
 				s = AddIntersection(Axis.X, position);
-				if (isSymmetric && s.PolygonList.Count == 2)
+				if (isSymmetric && s != null && s.PolygonList.Count == 2)
 				{
 					s.PolygonList.RemoveAt(1);
 					s.UpdateBoundingBox();
