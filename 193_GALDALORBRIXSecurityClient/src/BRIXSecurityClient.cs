@@ -421,7 +421,7 @@ namespace GALDALOR.BRIX.Security.Client
         private bool CloseToExpiration(AuthenticationHeader header)
         {
             // Allow for some drift
-            DateTime receivedTime = DateTime.Now.AddSeconds(-_SecurityAuthenticationHeaderCloseToExpirationSeconds);
+            DateTime receivedTime = DateTime.Now.AddSeconds(_SecurityAuthenticationHeaderCloseToExpirationSeconds);
             // _SecurityAuthenticationHeaderReceivedTime starts at DateTime.MinValue, so before any
             // header has been received the elapsed time is huge and the header always counts as
             // close to expiration.
@@ -473,7 +473,7 @@ namespace GALDALOR.BRIX.Security.Client
             {   // Otherwise Validate And Renew
                 // Non-integrated refresh first asks the service to validate and renew the current
                 // token. When that returns null it falls back to a full Login.
-                FAT = BRIXLogin.ValidateSecurityToken(AuthenticationHeader.FAT);
+                FAT = AuthenticationHeader == null ? null : BRIXLogin.ValidateSecurityToken(AuthenticationHeader.FAT);
                 if (FAT == null)
                 {
                     // We have to try to login to get a new one...
