@@ -45,7 +45,7 @@ namespace GALDALOR.Commons.Geometry
             {
                 var _i = (Int32)d;
 
-                // The range starts at zero, not at i0, so body always receives indices 0 to n - 1.
+                // Chunks are counted from zero and offset by i0, so body receives indices i0 to i0 + n - 1.
                 Int32 start = _i * nDataPerThread;
                 Int32 end = start + nDataPerThread;
                 for (var i = start; i < end; i++)
@@ -54,7 +54,7 @@ namespace GALDALOR.Commons.Geometry
                     {
                         break;
                     }
-                    body(i);
+                    body(i0 + i);
                 }
 
                 Interlocked.Increment(ref threadCompletionCount);
