@@ -877,9 +877,9 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
         /// </returns>
         private static bool AreEqual(double ha, double hb)
         {
-            // This compares the difference scaled by 1e-8 with double.Epsilon. It is true only
-            // when |ha − hb| is on the order of 1e-316 or smaller, which in practice means equal.
-            return (Math.Abs(ha - hb) * 1e-8 < double.Epsilon);
+            // Values within 1e-10 of each other count as equal, the same tolerance the
+            // second-moment code uses to tell a level wedge from a sloped one.
+            return Math.Abs(ha - hb) <= 1e-10;
         }
 
         /// <summary>
