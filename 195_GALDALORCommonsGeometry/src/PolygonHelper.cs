@@ -32,9 +32,9 @@ namespace GALDALOR.Commons.Geometry
 				cy += (polygon[i].Y + polygon[i + 1].Y) * (polygon[i].X * polygon[i + 1].Y - polygon[i + 1].X * polygon[i].Y);
 				area += (polygon[i].X * polygon[i + 1].Y - polygon[i + 1].X * polygon[i].Y);
 			}
-			// Here area holds twice the signed area, so 6 * (area / 2) * 2 / 2 reduces to dividing
-			// by 6 * area; a degenerate polygon yields infinity or NaN.
-			return new Point(cx/6.0/area, cy/6.0/area);
+			// Here area holds twice the signed area, so 6 * (area / 2) reduces to dividing
+			// by 3 * area; a degenerate polygon yields infinity or NaN.
+			return new Point(cx/3.0/area, cy/3.0/area);
 		}
 
 		public static Point3D GetCenter(IList<Point3D> polygon)
@@ -90,9 +90,8 @@ namespace GALDALOR.Commons.Geometry
 				var p1 = polygon[i];
 				var p2 = polygon[i + 1];
 				var u = Vector3D.CrossProduct(p1 - p0, p2 - p0);
-				// Each fan triangle is normalized before summing, so every triangle counts equally
-				// regardless of its size.
-				u.Normalize();
+				// Cross products are summed unnormalized, so each fan triangle counts by its signed
+				// area and degenerate triangles add nothing.
 				nx += u.X;
 				ny += u.Y;
 				nz += u.Z;
