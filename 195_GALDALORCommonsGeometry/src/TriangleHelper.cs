@@ -74,9 +74,8 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                 double v1y = Vector3D.DotProduct(vertex1, xAxis);
                 double v2y = Vector3D.DotProduct(vertex2, xAxis);
                 double cross = (v1y * v2x - v2y * v1x);
-                // Each edge's cross term is given the sign of the winding along normal. This keeps
-                // p1,p2,p3 and p3,p2,p1 from giving opposite signs.
-                if (Math.Sign(cross) != Math.Sign(max_error)) cross = -cross;
+                // Each edge's cross term keeps its own sign, so a center outside the triangle is
+                // handled and the moments are signed by the winding in the xAxis/yAxis plane.
                 iyy += (v1x * v1x + v1x * v2x + v2x * v2x) * cross;
                 ixx += (v1y * v1y + v1y * v2y + v2y * v2y) * cross;
                 ixy += (v1y * v2x + 2.0 * v1y * v1x + 2.0 * v2y * v2x + v2y * v1x) * cross;
@@ -256,7 +255,7 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
             {
                 tr.triangleFractions = new[] { w1, w2, w3 };
                 tr.IsAbove = new[] { db > 0.0 };
-                tr.segmentFractions = db > 0.0 ? null : new[] { w3, w1 };
+                tr.segmentFractions = db > 0.0 ? null : new[] { w1, w3 };
                 tr.didSplit = true;
                 return tr;
             }
