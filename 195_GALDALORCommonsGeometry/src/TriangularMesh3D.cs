@@ -132,10 +132,10 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
             // order inside each triangle. For example, [0,1,2, 3,4,5] becomes [5,4,3, 2,1,0],
             // which flips every normal.
             this.TriangleIndices = this.TriangleIndices.Reverse().ToArray();
-            if (this.NodeThickness != null)
+            if (this.NodeThickness != null && this.NodeThickness.Length == this.TriangleIndices.Length)
             {
                 // Reversed together with the indices so that thickness entries stored per index
-                // keep matching their triangle corners.
+                // keep matching their triangle corners; entries stored per vertex stay in place.
                 this.NodeThickness = this.NodeThickness.Reverse().ToArray();
             }
         }
