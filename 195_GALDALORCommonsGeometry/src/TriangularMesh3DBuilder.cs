@@ -145,8 +145,8 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                 if (this.nodeThickness == null)
                     this.nodeThickness = new List<double>();
                 // Thickness is reversed together with the indices so per-index entries stay
-                // aligned with the flipped triangles.
-                if (reverse)
+                // aligned with the flipped triangles; entries stored per vertex stay in place.
+                if (reverse && mesh.NodeThickness.Length == mesh.TriangleIndices.Length)
                 {
                     foreach (double d in  mesh.NodeThickness.Reverse())
                     {
@@ -199,10 +199,9 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                     this.nodeThickness.Add(0);
             }
 
-            // The loop runs through i = Length, where i % Length wraps to 0, giving the triangle
-            // (0, n-1, 0). With 4 points the triangles are (0,1,2), (0,2,3), (0,3,0). The last
-            // triangle is degenerate, with zero area.
-            for (int i = 2; i <= points.Length; i++)
+            // The loop stops before i = Length, so each triangle is (0, i-1, i). With 4 points
+            // the triangles are (0,1,2) and (0,2,3).
+            for (int i = 2; i < points.Length; i++)
             {
                 this.triangleIndices.Add(i0);
                 this.triangleIndices.Add(i - 1 + i0);
