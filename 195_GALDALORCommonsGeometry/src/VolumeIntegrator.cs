@@ -551,13 +551,13 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
 
                     if (correctSurfaceThickness)
                     {
-                        // Cross product length is twice the triangle area, so area2 here is the
-                        // triangle area.
+                        // Cross product length is twice the triangle area, so area2 here is twice
+                        // the triangle area.
                         Vector3D normalVec = Vector3D.CrossProduct(p2 - p1, p3 - p1);
                         // Reversing the side the thickness is added to flips the sign of the added
                         // volume.
                         int signOfNormal = options.CorrectOppositeSideOfSurface ? -1 : 1;
-                        double area2 = signOfNormal * 0.5 * normalVec.Length;
+                        double area2 = signOfNormal * normalVec.Length;
                         normalVec.Normalize();
                         // Adds a shell with mean corner thickness over the triangle: area times
                         // (t1+t2+t3)/3.
@@ -650,7 +650,7 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
 
                             Vector3D normalVec = Vector3D.CrossProduct(p2 - p1, p3 - p1);
                             int signOfNormal = options.CorrectOppositeSideOfSurface ? -1 : 1;
-                            double area2 = signOfNormal * 0.5 * normalVec.Length;
+                            double area2 = signOfNormal * normalVec.Length;
                             normalVec.Normalize();
                             double deltaVol = (1.0 / 6.0) * area2 * (thickness1 + thickness2 + thickness3);
                             volume += deltaVol;
