@@ -57,7 +57,9 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                     // Result is the region cut by partIntegratorPlane minus the region beyond
                     // plane, integrated with a flipped normal.
                     var orientedPlane1 = new OrientedPlane(plane.Position, -plane.Normal);
-                    var volumeResult1 = partIntegrator.Integrate(orientedPlane1, options);
+                    var newVolumeOptions1 = options.Clone();
+                    newVolumeOptions1.CenterOfIntegration = orientedPlane1.Position;
+                    var volumeResult1 = partIntegrator.Integrate(orientedPlane1, newVolumeOptions1);
 
                     var orientedPlane2 = new OrientedPlane(partIntegratorPlane.Position, partIntegratorPlane.Normal);
                     var newVolumeOptions = options.Clone();
