@@ -145,8 +145,8 @@ namespace OBBEBEX.One.Graphics.Shared.C3DC
 
         public static double ConvertPtsToPixel(double size)
         {
-            // Points to DIPs would be 96/72; this uses 72/96.
-            return ConvertDipToPixel(size/96*72);
+            // Points to DIPs uses 96/72.
+            return ConvertDipToPixel(size/72*96);
         }
 
         public static double ConvertPixelToDip(int size)
