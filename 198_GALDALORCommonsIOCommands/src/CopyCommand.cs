@@ -91,7 +91,8 @@ namespace GALDALOR.Commons.IO.Commands
         public bool Execute(DirectAccessFile source)
         {
             this.source = source;
-            return Execute() != null;
+            Execute();
+            return true;
         }
         public bool Execute(DirectAccessFile source, params int[] resultCasesToCopy)
         {
