@@ -48,11 +48,19 @@ namespace FEAModelsImport.Model
 			var concepts = new List<ConceptEntry>();
 
 			var outerShellEntry = CreateOuterShellSurface(part, dataSource, generator, toleranceCamber);
+			if (outerShellEntry == null)
+			{
+				return;
+			}
 			concepts.Add(outerShellEntry);
 
 			part.BuildAllGeometry(GeometryAsyncService.Service);
 
 			var upperDeckEntry = CreateUpperDeck(part, dataSource, generator);
+			if (upperDeckEntry == null)
+			{
+				return;
+			}
 			concepts.Add(upperDeckEntry);
 
 			var transverseBulkheads = CreateTransverseBulkheads(part, dataSource, generator, outerShellEntry, upperDeckEntry);
