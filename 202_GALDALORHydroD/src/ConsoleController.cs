@@ -78,15 +78,16 @@ namespace GALDALOR.HydroD
                 if (string.Compare(line, "exit", StringComparison.OrdinalIgnoreCase) == 0)
                     return;
 
-                // Any exception from a command is swallowed so the loop keeps prompting; nothing
-                // is printed for it.
+                // Any exception from a command is caught so the loop keeps prompting; its message
+                // is printed.
                 try
                 {
                     var result = ExecuteCommand(line);
                     PresentResult(result);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Console.Error.WriteLine(ex.Message);
                 }
             }
         }
