@@ -76,7 +76,7 @@ namespace GALDALOR.NMCP.Common.Logger
                 _log.DebugFormat(type, "{0}: Entry", methodName);
             }
 
-            // The method name stays on the context for everything logged until OnExit pops it.
+            // The method name stays on the context for everything logged until OnExit or OnException pops it.
             _log.PushContext(methodName); // context being the method name
         }
 
@@ -131,6 +131,12 @@ namespace GALDALOR.NMCP.Common.Logger
             }
 
             _log = GetLogger();
+
+            // OnEntry pushed a context unless ExceptionOnly made it skip the entry.
+            if ((this.LogAspectBehavior & LogAspectBehavior.ExceptionOnly) != LogAspectBehavior.ExceptionOnly)
+            {
+                _log.PopContext();
+            }
 
             // DumpExceptionMessage is called without stack traces, so only the exception type and
             // message are logged.
@@ -328,7 +334,7 @@ namespace GALDALOR.NMCP.Common.Logger
         {
             string methodName = method.Name;
             string typeName = method.DeclaringType.Name;
-            string namespaceName = method.DeclaringType.Namespace;
+            string namespaceName = method.DeclaringType.Namespace ?? string.Empty;
 
             // Filters are tried in the order method, type, namespace, and the first match excludes
             // the method. Regex.IsMatch matches anywhere in the name unless the pattern is
