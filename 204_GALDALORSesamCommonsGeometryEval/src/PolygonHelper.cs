@@ -48,14 +48,14 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
             for( int i = 0; i + 1 < numOfPoints; i++ ) {
                 My += ( polygon[i].X + polygon[i + 1].X ) * ( polygon[i].X * polygon[i + 1].Y - polygon[i + 1].X * polygon[i].Y );
                 Mz += ( polygon[i].Y + polygon[i + 1].Y ) * ( polygon[i].X * polygon[i + 1].Y - polygon[i + 1].X * polygon[i].Y );
-                // totalArea holds twice the signed area, which the factor 6 in the return accounts
-                // for (Cx = sum / (6A) with A = totalArea / 2).
+                // totalArea holds twice the signed area, so the return divides by 3 * totalArea
+                // (Cx = sum / (6A) with A = totalArea / 2).
                 totalArea += polygon[i].X * polygon[i + 1].Y - polygon[i + 1].X * polygon[i].Y;
             }
 
             // A degenerate or unclosed polygon with zero summed area divides by zero here and
             // yields NaN or infinity instead of throwing.
-            return new Point( My / 6 / totalArea, Mz / 6 / totalArea );
+            return new Point( My / 3 / totalArea, Mz / 3 / totalArea );
         }
 
         /// <summary>
@@ -131,9 +131,9 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                 if( p1.Equals( origin ) || p2.Equals( origin ) || p1.Equals( p2 ) )
                     continue;
 
-                // Each triangle contributes a unit vector, so large and small triangles weigh
-                // equally; the direction follows the winding of the vertices.
-                var direction = Vector3D.CrossProduct( p1 - origin, p2 - origin ).Normalized();
+                // Each triangle contributes its cross product, weighted by its area, so a triangle
+                // with collinear vertices adds nothing; the direction follows the vertex winding.
+                var direction = Vector3D.CrossProduct( p1 - origin, p2 - origin );
                 dirX += direction.X;
                 dirY += direction.Y;
                 dirZ += direction.Z;
