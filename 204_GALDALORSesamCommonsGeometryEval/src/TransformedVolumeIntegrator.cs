@@ -35,7 +35,7 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
         public VolumeIntegrationResult Integrate( OrientedPlane plane, VolumeIntegrationOptions options )
         {
             // A null plane is passed on as null so the wrapped integrator picks its own default.
-            OrientedPlane planeInModelSpace = plane?.Transform( modelToInputTransform );
+            OrientedPlane planeInModelSpace = plane?.Transform( inputToModelTransform );
             // The caller's options are cloned so the converted center does not leak back; options
             // must not be null here.
             VolumeIntegrationOptions optionsInModelSpace = options.Clone();
