@@ -2003,7 +2003,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
                         return true;
                     }
                 }
-                else if (comp2Comp.Type == CSRCompartmentTypeEnum.NTypeOilFuel ||
+                if (comp2Comp.Type == CSRCompartmentTypeEnum.NTypeOilFuel ||
                          comp2Comp.Type == CSRCompartmentTypeEnum.NTypeCargoOil ||
                          comp2Comp.Type == CSRCompartmentTypeEnum.NTypeCOW)
                 {
