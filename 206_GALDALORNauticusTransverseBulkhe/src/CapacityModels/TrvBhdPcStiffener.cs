@@ -90,9 +90,9 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels {
 
         public StiffenerTypeEnum StiffenerType {
             get {
-                // This reads the first profile entry without a check, so it throws when the
-                // stiffener has no profile entries.
-                return PcUtils.GetStiffenerType(Stiffener.ProfilePropertyEntries[0].Properties.ProfileType);
+                return Stiffener.ProfilePropertyEntries.Count >= 1
+                    ? PcUtils.GetStiffenerType(Stiffener.ProfilePropertyEntries[0].Properties.ProfileType)
+                    : default;
             }
         }
 
@@ -680,6 +680,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels {
                 _mainFrameBucklingIntermediateResults.Clear();
                 _weldingResults.Clear();
                 _connectionStrengthResults.Clear();
+                _bowImpactResults.Clear();
                 // The span and connection results are cleared along with the stiffener's own
                 // results. Only spans of the transverse bulkhead span type are cleared, and null
                 // connections are skipped.
