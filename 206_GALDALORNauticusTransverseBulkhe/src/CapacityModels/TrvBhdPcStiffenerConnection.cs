@@ -385,7 +385,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
             {
                 // Only the first bounding box row of the compartment is used as the reference.
                 var boundingBoxRow = csisCompartment.GetCBoundingBoxRows().FirstOrDefault();
-                if (!boundingBoxRow.IsmBBoxMinZNull())
+                if (boundingBoxRow != null && !boundingBoxRow.IsmBBoxMinZNull())
                 {
                     // The row's minimum Z is divided by 1000 so that it is compared in the same
                     // unit as ZPos / 1000. For example, 1500 becomes 1.5.
@@ -413,7 +413,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
                 if (csisCompartment != null)
                 {
                     var boundingBoxRow = csisCompartment.GetCBoundingBoxRows().FirstOrDefault();
-                    if (!boundingBoxRow.IsmBBoxMinZNull())
+                    if (boundingBoxRow != null && !boundingBoxRow.IsmBBoxMinZNull())
                     {
                         refHeightForLowerPart = boundingBoxRow.mBBoxMinZ / 1000;
                         // The plate's minimum Z is passed here without the /1000 applied to ZPos
