@@ -525,7 +525,9 @@ public class TrvBhdPcStiffenerSpan : TrvBhdLocalScantling, IPcStiffenerSpan
 
     public StiffenerTypeEnum StiffenerType
     {
-        get => PcUtils.GetStiffenerType(Stiffener.ProfilePropertyEntries[0].Properties.ProfileType);
+        get => Stiffener.ProfilePropertyEntries.Count >= 1
+            ? PcUtils.GetStiffenerType(Stiffener.ProfilePropertyEntries[0].Properties.ProfileType)
+            : default;
     }
 
     public bool IsPrimarySupportMember
