@@ -337,8 +337,11 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
             {
                 // Switching item or workspace invalidates the cached ship and the report path.
                 Ship = null;
-                _reportPath = System.IO.Path.Combine(_storageService.ClientRoot,
-                    _workspaceService.CurrentWorkspace.RelativePath, @"Report");
+                if (_storageService?.ClientRoot != null)
+                {
+                    _reportPath = System.IO.Path.Combine(_storageService.ClientRoot,
+                        _workspaceService.CurrentWorkspace.RelativePath, @"Report");
+                }
             }
         }
 
@@ -653,8 +656,10 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
             {
                 CreateSurfaceObjectsIn3DModelCommand.Create(input);
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                LogService.Warning(Constants.LogServiceModellingCategory,
+                    "Failed to create transverse bulkhead panels.", e, true);
             }
         }
 
@@ -848,7 +853,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
 
         private static bool CanDeleteStarboard()
         {
-            TransverseBulkheadPart part = Workspace.CurrentItem as TransverseBulkheadPart;
+            TransverseBulkheadPart part = Workspace?.CurrentItem as TransverseBulkheadPart;
             // Starboard deletion is refused for bulkheads with limited operations.
             if (part != null && !part.IsLimitedOperations())
             {
