@@ -1020,9 +1020,10 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Helpers
                 int idxPrev = idx == 0 ? polygonPoints.Count - 1 : idx - 1;
                 Vector2D dirNext = polygonPoints[idxNext] - polygonPoints[idx];
                 Vector2D dirPrev = polygonPoints[idx] - polygonPoints[idxPrev];
-                // A vertex counts when the incoming and outgoing edge directions have a positive
-                // dot product above snap. More than one such vertex cancels the triangle case.
-                if (Vector2D.DotProduct(dirNext, dirPrev) > Tolerance.Snap)
+                // A vertex counts when the incoming and outgoing edge directions have a dot
+                // product not below minus snap, so right angles are included. More than one such
+                // vertex cancels the triangle case.
+                if (Vector2D.DotProduct(dirNext, dirPrev) >= -Tolerance.Snap)
                 {
                     numAcuteAngles++;
                     if (numAcuteAngles > 1)
