@@ -183,7 +183,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.ViewModels
                     }
                 }
                 //sort list by position
-                tmp.Sort((first, second) => 
+                if (_frameTable != null) tmp.Sort((first, second) => 
                 {
                     var firstP = _frameTable.GetPosition(first.FrameNo);
                     var secP = _frameTable.GetPosition(second.FrameNo);
@@ -247,7 +247,8 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.ViewModels
             // Assumes the name has a ")" followed by one separator character, so "(12) Mid" gives
             // "Mid"; without a ")" the index is -1 and the text from the second character on is
             // taken.
-            var sub = comboString.Substring(index + 2, comboString.Length - (index + 2));
+            var start = System.Math.Min(index + 2, comboString.Length);
+            var sub = comboString.Substring(start, comboString.Length - start);
             if (comboBoxEntry.Combined)
             {
                 // Combined entries put the frame number in front, for example "TBHD 12 (Mid)".
