@@ -171,7 +171,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Commands
                                 " "
                             };
 
-                            var separatedelements = lines.Select(item => item.Split(separator, StringSplitOptions.RemoveEmptyEntries));
+                            var separatedelements = lines.Select(item => item.Split(separator, StringSplitOptions.RemoveEmptyEntries)).Where(item => item.Length >= 15);
 
                             foreach (string[] e in separatedelements)
                             {
@@ -229,6 +229,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Commands
             {
                 Console.WriteLine(e.Message);
                 Console.WriteLine("Error while importing");
+                _undoRedoService.CancelUndoTransaction();
                 return;
             }
 
