@@ -238,7 +238,10 @@ namespace GALDALOR.Nauticus.Libraries.Plugin
             if (string.IsNullOrWhiteSpace(xmlFile))
             {
                 xstiffenerProfiles = Library.CreateLibraryFromFiles(null, true).AllProfiles;
-                AddProfilesFromImportedClassicModels(workspaceService, xstiffenerProfiles);
+                if (workspace != null)
+                {
+                    AddProfilesFromImportedClassicModels(workspaceService, xstiffenerProfiles);
+                }
             }
             else
             {
