@@ -329,8 +329,8 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Model
         public Guid NpsId { get; set; }
 
         /// <summary>
-        /// Despite the name, the profile is not checked for before it is added, so it can be added
-        /// twice. A load failure is logged only at debug level.
+        /// The profile is added only if the library does not already contain it. A load failure
+        /// is logged only at debug level.
         /// </summary>
         public void AddNewProfileIfMissing(StiffenerProfile newProfile)
         {
@@ -342,7 +342,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Model
                 return;
             }
 
-            _profileGridData.AllProfiles.Add(newProfile);
+            if (!_profileGridData.AllProfiles.Contains(newProfile)) _profileGridData.AllProfiles.Add(newProfile);
         }
 
         #region IConceptCategory
