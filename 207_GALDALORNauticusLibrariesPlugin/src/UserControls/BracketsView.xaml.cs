@@ -82,7 +82,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             else
             {
                 PluginWorkspace wks = ServiceContainer.Current.Resolve<GALDALOR.Commons.Plugin.Service.IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
-                if (wks.UseSharedShipDataAndLibraries)
+                if (wks != null && wks.UseSharedShipDataAndLibraries)
                 {
                     IWorkspaceItem item = GetShipDataWsItem();
 
@@ -197,6 +197,8 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                 }
                 // A whole-row paste that fails is still not passed on to cell paste; the error has
                 // already been logged by PasteFullRow.
+                if (!isHandled)
+                    clipData.Clear();
                 return;
             }
 
