@@ -200,6 +200,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             if (undoRedoService != null)
                 undoRedoService.BeginSuspend();
 
+            if (viewModel != null)
             foreach (EndConnection conn in viewModel.EndConnections.EndConnectionList)
             {
                 if (conn != null)
@@ -260,7 +261,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             {
                 var workspaceService = ServiceContainer.Current.Resolve<IWorkspaceService>();
                 var ws = workspaceService.CurrentWorkspace as GALDALOR.Commons.Plugin.Model.PluginWorkspace;
-                if (ws.UseSharedShipDataAndLibraries)
+                if (ws != null && ws.UseSharedShipDataAndLibraries)
                 {
                     IWorkspaceItem wsItem = GetShipDataWsItem();
                     string userName;
@@ -307,10 +308,10 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             switch (message.Action)
             {
                 case EnumMultiUserAction.CheckedOut:
-                    SetReadOnly(true);
+                    SetReadOnly(false);
                     break;
                 case EnumMultiUserAction.CheckedIn:
-                    SetReadOnly(false);
+                    SetReadOnly(true);
                     break;
             }
         }
