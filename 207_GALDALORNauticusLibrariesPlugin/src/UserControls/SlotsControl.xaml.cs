@@ -219,7 +219,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                 var workspace = ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
 
                 // Without shared ship data, the read-only state is left as it was.
-                if (workspace.UseSharedShipDataAndLibraries)
+                if (workspace != null && workspace.UseSharedShipDataAndLibraries)
                 {
                     var parentItem = GetShipDataWsItem();
 
@@ -662,7 +662,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                         foreach (var cell in r)
                         {
                             var cellContent = cell.Column.OnCopyingCellClipboardContent(cell.Item);
-                            clipBoardRowData.Add(cellContent.ToString());
+                            clipBoardRowData.Add(cellContent?.ToString() ?? string.Empty);
                         }
 
                         clipBoardRows.Add(string.Join("\t", clipBoardRowData));
