@@ -213,9 +213,9 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
                 catch(Exception exp)
                 {
                     Console.WriteLine("Unexpected error on Slot Wizard: " + exp.Message);
-                    // The true result assigned after the catch replaces this false, so the dialog
-                    // still closes as accepted with CurrentSlot not updated.
+                    // The dialog closes as cancelled, with CurrentSlot not updated.
                     this.DialogResult = false;
+                    return;
                 }
 
             this.DialogResult = true;
