@@ -45,10 +45,10 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             {
                 weldingGrid.IsEnabled = false;
             } else {
-                // The cast yields null for a workspace that is not a PluginWorkspace, so the next
-                // line needs a PluginWorkspace to be current.
+                // The cast yields null for a workspace that is not a PluginWorkspace, or when no
+                // workspace is open.
                 var ws = ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
-                if (ws.UseSharedShipDataAndLibraries)
+                if (ws != null && ws.UseSharedShipDataAndLibraries)
                 {
                     string _;
                     var item = GetShipDataWsItem();
