@@ -536,9 +536,6 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
                     break;
             }
 
-            _bracketTypeA = "";
-            _tBracketTypeF = "";
-
         }
 
         /// <summary>
@@ -554,8 +551,6 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
             {
                 _tDoubleSkinEnum = "SingleSkin";
             }
-
-            _tDoubleSkinEnum = "";
         }
 
         /// <summary>
@@ -602,8 +597,6 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
                     _tHeelTypeEnum = "Tight Collar";
                     break;
             }
-
-            _tHeelTypeEnum = "";
 
         }
 
