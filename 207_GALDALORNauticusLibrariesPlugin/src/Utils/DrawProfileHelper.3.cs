@@ -175,13 +175,12 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
                         Point3 = new(110 - slot.mPos1Offset, (200 + slot.mRTop))
                     };
                     LineSegment linFigLeg3 = new LineSegment { Point = new(110, 200 + slot.mRTop) };
-                    // The first control point is at x = 80 rather than at the previous end point
-                    // (110 - mPos1Offset). This changes the arc's shape compared with the same
-                    // lobe in the other flange branches.
+                    // The first control point is at the previous end point (x = 110), the same as
+                    // the matching lobe in the other flange branches.
                     BezierSegment flangeBezier1 = new
                         BezierSegment
                     {
-                        Point1 = new(80, 200 + slot.mRTop),
+                        Point1 = new(110, 200 + slot.mRTop),
                         Point2 = new(110 + slot.mRTop, 200 + slot.mRTop),
                         Point3 = new(110 + slot.mRTop, 200)
                     };
@@ -552,6 +551,10 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
                 if ((110 - slot.mPos1Offset - slot.mRTop) < _bottomLeftLineSegXDefault)
                 {
                     bottomLeftLineSegLeg.Point = new((110 - slot.mPos1Offset - slot.mRTop - 20), 0);
+                }
+                if ((170 + slot.mRTop + slot.mPos2Offset) > _bootomRightLineSegXDefault)
+                {
+                    bottomRightLineSegLeg.Point = new((170 + slot.mRTop + slot.mPos2Offset + 20), 0);
                 }
                 if (slot.mFlange == false)
                 {
