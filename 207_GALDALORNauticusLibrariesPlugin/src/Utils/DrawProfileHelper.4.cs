@@ -306,9 +306,9 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
                 GeoSegCollectionActive.Add(b4Active);
                 GeoSegCollectionActive.Add(line21Active);
             }
-            else if (slot.mRTop == 0 && slot.mRBot > 0 && (!slot.mPos1Conn) && (!slot.mPos2Conn) && !(slot.mFlange))
+            else if (slot.mRTop == 0 && slot.mRBot >= 0 && (!slot.mPos1Conn) && (!slot.mPos2Conn) && !(slot.mFlange))
             {
-                // Bottom radius alone with no connection: the cut-out is a plain open rectangle.
+                // No top radius and no connection: the cut-out is a plain open rectangle.
                 // In this branch mRBot affects nothing, and no bottom curve is drawn.
                 profileFigureBotActive.StartPoint = new Point(120 - slot.mPos1Offset, 0);
                 // profilebottomFigureActive is given a start point here but no segments, so it
