@@ -239,12 +239,12 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
                 // 200 - mRTop).
                 myPathFigure.StartPoint = new Point(120, 200 - slot.mRTop);
                 myPathFigureMirrorBot.StartPoint = new Point(120, 0);
-                myPathFigureMirrorMirrorBot.StartPoint = new Point(147, 0);
+                myPathFigureMirrorMirrorBot.StartPoint = new Point(130, 0);
 
                 LineSegment lineMirrorTtmp = new LineSegment() { Point = new Point(120, 200 - slot.mRTop) };
                 lineMirrorTtmp.IsStroked = true;
-                // The right highlight is drawn at x = 130 while its figure starts at x = 147, so
-                // the blue line on that side runs diagonally from (147,0) to (130, 200 - mRTop).
+                // The right highlight is drawn at x = 130, running straight up from (130,0) to
+                // (130, 200 - mRTop).
                 LineSegment lineMirrorCollarPlateTtmp = new LineSegment() { Point = new Point(130, 200 - slot.mRTop) };
                 lineMirrorCollarPlateTtmp.IsStroked = true;
                 BezierSegment bezierBottom = new BezierSegment() { Point1 = new Point(120 - slot.mPos1Offset, 200 - slot.mRTop), Point2 = new Point(120 - slot.mRTop - slot.mPos1Offset, 200 - slot.mRTop), Point3 = new Point(120 - slot.mRTop - slot.mPos1Offset, 200) };
@@ -588,11 +588,11 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
                 LineSegment lineMirrorPos2HTop = new LineSegment() { Point = new Point(130 + slot.mPos2Offset + 100, slot.mPos2HBot) };
                 LineSegment lineMirrorPos2HTopHBot = new LineSegment() { Point = new Point(130, slot.mPos2HBot) };
 
-                // The right end of the bottom line moves to mPos2HBot + 20, but only when
-                // mPos2HBot exceeds the default end.
-                if (slot.mPos2HBot > _bootomRightLineSegXDefault)
+                // The right end of the bottom line moves 20 past the plate's far edge, but only
+                // when that edge exceeds the default end.
+                if (130 + slot.mPos2Offset + 100 > _bootomRightLineSegXDefault)
                 {
-                    bottomRightLineSeg.Point = new Point(slot.mPos2HBot + 20, 0);
+                    bottomRightLineSeg.Point = new Point(130 + slot.mPos2Offset + 100 + 20, 0);
                 }
 
                 // This replaces the right highlight from the shape branch with the plate-bounded
@@ -628,16 +628,16 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
                 LineSegment lineMirrorPos2HTopHBot = new LineSegment() { Point = new Point(130, slot.mPos2HBot) };
 
 
-                // The left end of the bottom line moves to mPos1HBot - 20, but only when mPos1HBot
-                // is below the default end.
-                if (slot.mPos1HBot < _bottomLeftLineSegXDefault)
+                // The left end of the bottom line moves 20 past the left plate's far edge, but only
+                // when that edge is below the default end.
+                if (120 - slot.mPos1Offset - 100 < _bottomLeftLineSegXDefault)
                 {
-                    bottomLeftLineSeg.Point = new Point(slot.mPos1HBot - 20, 0);
+                    bottomLeftLineSeg.Point = new Point(120 - slot.mPos1Offset - 100 - 20, 0);
                 }
 
-                if (slot.mPos2HBot > _bootomRightLineSegXDefault)
+                if (130 + slot.mPos2Offset + 100 > _bootomRightLineSegXDefault)
                 {
-                    bottomRightLineSeg.Point = new Point(slot.mPos2HBot + 20, 0);
+                    bottomRightLineSeg.Point = new Point(130 + slot.mPos2Offset + 100 + 20, 0);
                 }
 
                 // Both highlight collections are rebuilt here, for the same reason as in the
