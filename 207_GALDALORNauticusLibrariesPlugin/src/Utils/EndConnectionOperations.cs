@@ -68,12 +68,15 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
                        e.mSuppStiffHeight == SuppStiffHeight && e.mTriBracketBottom == TriBracketBottom &&
                        e.mTriBracketHeight == TriBracketHeight && e.mTriBracketToeScallop == TriBracketToeScallop &&
                        e.mTriBracketTop == TriBracketTop && e.mSoftToeLength == SoftToelength &&
+                       (!OverwriteKaKb ||
+                        (!e.IsmKa1Null() && !e.IsmKa2Null() && !e.IsmKb1Null() && !e.IsmKb2Null() &&
+                         e.mKa1 == Ka_1 && e.mKa2 == Ka_2 && e.mKb1 == Kb_1 && e.mKb2 == Kb_2)) &&
 
                        e.mHasCollarPlate == (HeelType == 2)
                  select e).FirstOrDefault();
 
-            // Ka and Kb are not part of the match, so an existing row is reused even when
-            // OverwriteKaKb asks for other factors.
+            // Ka and Kb are part of the match only when OverwriteKaKb is set, so a row with other
+            // factors is not reused in that case.
             if (endConRows == null)
             {
                 endConRows = shipData.CsisShipData.DataSet.CEndConnections.NewCEndConnectionsRow();
