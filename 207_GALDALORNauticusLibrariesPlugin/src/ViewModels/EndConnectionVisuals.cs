@@ -446,9 +446,9 @@ public class EndConnectionVisuals
             topLineBreak =
                 new()
                 { 
-                    X1 = topLine.X1, 
+                    X1 = topLine.X1 - 0.4 * Math.Abs(topLine.X1 - topLine.X2), 
                     Y1 = topLine.Y1, 
-                    X2 = topLine.X2 - 0.4 * Math.Abs(topLine.X1 - topLine.X2), 
+                    X2 = topLine.X2, 
                     Y2 = topLine.Y2, 
                     Stroke = _webColor, 
                     StrokeThickness = Thickness1
@@ -791,10 +791,9 @@ public class EndConnectionVisuals
         System.Windows.Shapes.Line verticalLine = null;
         if (WebStiffType == ShipData.Plugin.Model.EndConnection.WebStiffenerType.SideGirderWeb || WebStiffType == ShipData.Plugin.Model.EndConnection.WebStiffenerType.TrippingBracket)
         {
-            // These edge lines are taken from the forward bracket length and position, not the aft
-            // values.
-            horizontalLine = new () { X1 = XCenterAft, Y1 = Y4, X2 = XBracketLengthFwd, Y2 = Y4, Stroke = _webColor, StrokeThickness = Thickness2 };
-            verticalLine = new () { X1 = XCenterAft, Y1 = Y4, X2 = XCenterAft, Y2 = YBracketLengthFwd, Stroke = _webColor, StrokeThickness = Thickness2 };
+            // These edge lines are taken from the aft bracket length and position.
+            horizontalLine = new () { X1 = XSuppStiffBottom, Y1 = Y4, X2 = XBracketLengthAft, Y2 = Y4, Stroke = _webColor, StrokeThickness = Thickness2 };
+            verticalLine = new () { X1 = XSuppStiffBottom, Y1 = Y4, X2 = XSuppStiffBottom, Y2 = YBracketLengthAft, Stroke = _webColor, StrokeThickness = Thickness2 };
         }
         else if (WebStiffType == ShipData.Plugin.Model.EndConnection.WebStiffenerType.Web || WebStiffType == ShipData.Plugin.Model.EndConnection.WebStiffenerType.BulkHeadWeb)
         {
