@@ -60,6 +60,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.ViewModels
                     _endCons.EndConnectionCollectionView = _clViewSourceEndCons.View;
                     MaterialSelectionList = Materials.MaterialSelectionList;
                     RaisePropertyChanged("MaterialSelectionList");
+                    RaisePropertyChanged("EndConsView");
                 }
                 RaisePropertyChanged("EndConnections");
             }
