@@ -471,7 +471,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.ViewModels
 
                 // Each LengthParameter is passed by its millimetre value. Heel type, supported
                 // stiffener and toe scallop come from the current properties.
-                TemplateEndConnection = CreateEndConnectionByValues(_description, 0, 0, _aftBracketLength.ValueInMillimeter, _fwdBracketLength.ValueInMillimeter, _aftBracketRadius.ValueInMillimeter, _fwdBracketRadius.ValueInMillimeter, 
+                TemplateEndConnection = CreateEndConnectionByValues(_description, AftBracketType, FwdBracketType, _aftBracketLength.ValueInMillimeter, _fwdBracketLength.ValueInMillimeter, _aftBracketRadius.ValueInMillimeter, _fwdBracketRadius.ValueInMillimeter, 
                     _distStiffEdgeAndFaceEnd.ValueInMillimeter, _doubleSkin, _hotSpotAft.ValueInMillimeter, _hotSpotFwd.ValueInMillimeter, HeelType, SupportedStiffener, _supportedStiffenerHeight.ValueInMillimeter, _triBracketHeightBottom.ValueInMillimeter, _triBracketHeight.ValueInMillimeter, 
                     ToeScallop, _triBracketHeightTop.ValueInMillimeter, _softToeRadius.ValueInMillimeter, _softToeLength.ValueInMillimeter);             
             }
@@ -891,8 +891,8 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.ViewModels
                 // CSR. In every other case both flags are false.
                 if (_workspaceService.CurrentWorkspace is PluginWorkspace)
                 {
-                    // Single() throws unless the workspace has exactly one ShipData child.
-                    var shipData = (_workspaceService.CurrentWorkspace as PluginWorkspace).Children.OfType<ShipData.Plugin.Model.ShipData>().Single();
+                    // The first ShipData child is used, or null when the workspace has none.
+                    var shipData = (_workspaceService.CurrentWorkspace as PluginWorkspace).Children.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault();
                     if (shipData != null)
                     {
                         if (shipData.ApplicableRules.RuleCategory == RuleCategory.FINISHED || shipData.ApplicableRules.RuleCategory == RuleCategory.CSR)
