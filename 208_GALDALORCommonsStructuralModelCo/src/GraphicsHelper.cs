@@ -149,7 +149,8 @@ namespace GALDALOR.Commons.StructuralModelConcept
                 }
 
                 // Taken after stale and orphaned plates are removed, so only plates still in sync
-                // remain here; they get Update with the newly created models at the end.
+                // remain here; those not rebuilt below get Update with the newly created models at
+                // the end.
                 var toBeDeleted = model.Children.OfType<GrPanelPlate>().ToList();
 
                 foreach (var so in part.StructuralObjects)
@@ -164,13 +165,21 @@ namespace GALDALOR.Commons.StructuralModelConcept
                         // graphics forces a rebuild.
                         if (panel.TagForGraphicModel == null || DisplayOptions.ShowDetailedGraphics)
                         {
+                            var existing = toBeDeleted.FirstOrDefault(p => p.Panel == panel);
+                            if (existing != null)
+                            {
+                                GeometryHelper.UnRegisterPrimitivesFromDataFlow(existing);
+                                model.Remove(existing);
+                                toBeDeleted.Remove(existing);
+                            }
+
                             var criticality = new GrPanelPlate(target, factory, panel, i, viewCases);
                             criticality.Generate(viewCases);
                             model.Add(criticality);
                             newModels.Add(criticality);
                             i++;
                             // This instance was just created and is not in the list, so the call
-                            // removes nothing; the plates collected above all stay in the list.
+                            // removes nothing.
                             toBeDeleted.Remove(criticality);
                         }
                     }
