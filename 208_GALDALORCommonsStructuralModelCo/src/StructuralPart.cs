@@ -1081,6 +1081,7 @@ namespace GALDALOR.Commons.StructuralModelConcept
 
                 Compartment compartment = compConcept.Compartment;
                 RefCell3D refCell = new RefCell3D();
+                compartment.Cells.Clear();
                 compartment.Cells.Add(refCell);
                 var box = new BoundingBox();
                 box.Reset();
@@ -1095,13 +1096,16 @@ namespace GALDALOR.Commons.StructuralModelConcept
                         {
                             RefVertex refVertexStart = GetRefVertex(dictVertexRefVertex, vertices, edge.Start);
                             RefVertex refVertexEnd = GetRefVertex(dictVertexRefVertex, vertices, edge.End);
-                            RefEdge refEdge = GetRefEdge(dictEdgeRefEdge, edge, refVertexStart, refVertexEnd);
-                            refEdge.Edges.Add(edge);
+                            lock (dictEdgeRefEdge)
+                            {
+                                RefEdge refEdge = GetRefEdge(dictEdgeRefEdge, edge, refVertexStart, refVertexEnd);
+                                refEdge.Edges.Add(edge);
 
-                            refFace.RefEdges.Add(refEdge);
-                            RefCoEdge coEdge = new RefCoEdge() { Edge = refEdge };
-                            refFace.Boundary.AddCoEdge(coEdge);
-                            coEdge.Edge.CoEdges.Add(coEdge);
+                                refFace.RefEdges.Add(refEdge);
+                                RefCoEdge coEdge = new RefCoEdge() { Edge = refEdge };
+                                refFace.Boundary.AddCoEdge(coEdge);
+                                coEdge.Edge.CoEdges.Add(coEdge);
+                            }
                         }
 
                         refFace.SetCoEdgesDirection();
@@ -1119,6 +1123,8 @@ namespace GALDALOR.Commons.StructuralModelConcept
                 {
                     compartment.GeometryPoints = new List<Point3DS>();
                 }
+
+                compartment.GeometryPoints.Clear();
 
                 foreach (var refVertex in vertices)
                 {
@@ -1151,9 +1157,9 @@ namespace GALDALOR.Commons.StructuralModelConcept
                 return refVertex;
             }
 
-            RefVertex newRefVertex = new RefVertex() { Vertex = vertex };
-            dictVertexRefVertex.TryAdd(vertex, newRefVertex);
-            vertices.Add(newRefVertex);
+            RefVertex newRefVertex = dictVertexRefVertex.GetOrAdd(vertex, new RefVertex() { Vertex = vertex });
+            if (!vertices.Contains(newRefVertex))
+                vertices.Add(newRefVertex);
 
             return newRefVertex;
         }
