@@ -1,6 +1,11 @@
 using System;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+using GALDALOR.BRIX.FileHandler;
 using GALDALOR.NMCP.WorkflowManager.BRUM;
 using Xunit;
+using File = GALDALOR.BRIX.FileHandler.File;
 
 namespace GALDALORNMCPWorkflowManagerBRUM.Tests
 {
@@ -27,6 +32,59 @@ namespace GALDALORNMCPWorkflowManagerBRUM.Tests
         public void RemoveDuplicates_TrimsDropsEmptiesAndSorts()
         {
             Assert.Equal(new[] { "a", "b" }, Utilities.RemoveDuplicates(new[] { " b", "a", "b ", "  " }));
+        }
+
+        [Fact]
+        public void LibraryFiles_StoreAttributesTheRecordLacked()
+        {
+            var crank = new File { attributes = new[] { new FileAttribute { type = "CrankShaftType", value = "Semi-built" } } };
+            new CrankShaftFile(crank) { DrawingNo = "D-17" };
+            Assert.Contains(crank.attributes, a => a.type == "DrawingNo" && a.value == "D-17");
+            Assert.Single(crank.attributes, a => a.type == "CrankShaftType");
+
+            var mass = new File();
+            new MANMassElasticFile(mass) { EngineType = "6S50" };
+            Assert.Contains(mass.attributes, a => a.type == "EngineType" && a.value == "6S50");
+
+            var excitation = new File();
+            new EngineExcitationFile(excitation, new File()) { EngineMark = "MC-C" };
+            Assert.Contains(excitation.attributes, a => a.type == "EngineMark" && a.value == "MC-C");
+        }
+
+        [Fact]
+        public void LastModifiedDate_ReadsBackUnderDayFirstCulture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+            try
+            {
+                var date = new DateTime(2021, 3, 4, 10, 20, 30);
+                Assert.Equal(date, new CrankShaftFile { LastModifiedDate = date }.LastModifiedDate);
+                Assert.Equal(date, new MANMassElasticFile { LastModifiedDate = date }.LastModifiedDate);
+                Assert.Equal(date, new EngineExcitationFile { LastModifiedDate = date }.LastModifiedDate);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void ReadManEngineFile_SkipsShortMassLinesWithoutLosingTheMasses()
+        {
+            string path = Path.GetTempFileName();
+            try
+            {
+                System.IO.File.WriteAllLines(path, new[] { "INERTI 1", "INERTI 1 10 1 500 0 2 1 X", "INERTI 2 20 2 500 0 2 1 X" });
+                string engineType = null, crankThrow = null, cylinders = null;
+                string script = MANMassElasticFile.ReadManEngineFile(path, ref engineType, ref crankThrow, ref cylinders);
+                Assert.Contains("dataModel.Add(S1 = new Stiffness(M1,M2));", script);
+                Assert.DoesNotContain("M3", script);
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
         }
 
         [Fact]
