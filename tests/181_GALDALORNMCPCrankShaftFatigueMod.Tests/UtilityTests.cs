@@ -47,6 +47,22 @@ namespace GALDALORNMCPCrankShaftFatigueMod.Tests
             Assert.Equal(40 * wpH * 1e6, mtn, 6);
             Assert.Equal(2, warnings.Count);
         }
+
+        [Fact]
+        public void NominalBendingStress_ManualMomentsOnTwoStrokeUseKeOfOne()
+        {
+            double mbrfn = 0, mbrfnm = 0, mbon = 0, mbonm = 0, mbong = 0, mbongm = 0, qrfn = 0, qrfnm = 0, ke = 0, weqw = 0, we = 0, f = 0;
+            double sbfn = 0, sqfn = 0, sbfnm = 0, sqfnm = 0, sbon = 0, sbonm = 0, sbong = 0, sbongm = 0;
+            var warnings = new List<ParameterList>();
+            // Two-stroke, web 0.4 m by 0.2 m, bending moment from -100 to 300 kNm given by hand.
+            Utility.CN41_3_Jan2009_CalculateNominalBendingStress(300e3, -100e3, 0, 0, 0.4, 0.2, false, 0.5, 0, 0.5, 0, 0, 0, 0, 0, true,
+                ref mbrfn, ref mbrfnm, ref mbon, ref mbonm, ref mbong, ref mbongm, ref qrfn, ref qrfnm, ref ke, ref weqw, ref we, ref f,
+                ref sbfn, ref sqfn, ref sbfnm, ref sqfnm, ref sbon, ref sbonm, ref sbong, ref sbongm, ref warnings);
+
+            Assert.Equal(1, ke);
+            Assert.Equal(200e3 / (0.4 * 0.2 * 0.2 / 6) / 1e6, sbfn, 9);
+            Assert.Contains(warnings, w => w.Notation.Contains("Ke is set to 1.0"));
+        }
     }
 }
 
