@@ -69,7 +69,6 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.UserControls
         private void LstViewVessels_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             var box = sender as System.Windows.Controls.ListBox;
-            box.SelectedItem = true;
             // A cleared list selection leaves the combo box and its typed text untouched.
             if (lstViewVessels.SelectedItem != null)
             {
