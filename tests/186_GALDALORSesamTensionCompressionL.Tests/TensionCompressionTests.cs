@@ -89,6 +89,14 @@ namespace GALDALOR.Sesam.TensionCompression.Library.Tests
         }
 
         [Fact]
+        public void InterpretCommandLine_InputFileFollowedBySwitches()
+        {
+            var commandLine = new InterpretCommandLine(new[] { "-INPUTFILE", "tc.txt", "-TCLOADCASES", "3" });
+            Assert.Equal("tc.txt", commandLine.Filename);
+            Assert.Equal(new[] { "TCLOADCASES=3" }, commandLine.ControlData);
+        }
+
+        [Fact]
         public void SifCardModifier_DetectsTensionCompressionAndLoadCases()
         {
             Assert.True(Card("GELMNT1", 1, 1, 10, 3).IsTensionCompression());
@@ -122,6 +130,24 @@ namespace GALDALOR.Sesam.TensionCompression.Library.Tests
         }
 
         [Fact]
+        public void ReadAndSplitFemFile_RerunOverLongerOutputFiles()
+        {
+            var longFile = Enumerable.Range(1, 20).Select(i => Card("GNODE", i, i, 6, 123456)).ToArray();
+            WriteFem("TC_0ModelT1.FEM", longFile);
+            WriteFem("TC_5ModelL1.FEM", longFile);
+            WriteFem("TC_0ModelL1.FEM", longFile);
+            WriteFem("ModelT1.FEM", Card("IDENT", 1, 1, 3), Card("GNODE", 1, 1, 6, 123456),
+                Card("BNLOAD", 5, 1, 1, 0), Card("BNLOAD", 9, 1, 1, 0), Card("IEND", 0));
+            var control = new InterpretControlData(new[] { "TCLOADCASES=5", "FEMFILENAME=ModelT1.FEM", "FOLDERPATH=" + _dir });
+
+            new ReadAndSplitFemFile(control).ExecuteSplit();
+
+            Assert.Equal(new[] { "IDENT", "GNODE", "IEND" }, ReadFem("TC_0ModelT1.FEM").Select(c => c.Ident));
+            Assert.Equal(new[] { "IDENT", "BNLOAD", "IEND" }, ReadFem("TC_5ModelL1.FEM").Select(c => c.Ident));
+            Assert.Equal(new[] { "IDENT", "BNLOAD", "IEND" }, ReadFem("TC_0ModelL1.FEM").Select(c => c.Ident));
+        }
+
+        [Fact]
         public void AddAdditionalLoadFiles_MergesModelAndLoadFile()
         {
             WriteFem("ModelT1.FEM", Card("IDENT", 1), Card("GNODE", 1), Card("IEND", 0));
@@ -132,6 +158,19 @@ namespace GALDALOR.Sesam.TensionCompression.Library.Tests
             Assert.True(TensionCompressionHelper.AddAdditionalLoadFiles(control));
 
             Assert.Equal("MRG_ModelT1.FEM", control.MasterFemFile);
+            Assert.Equal(new[] { "IDENT", "GNODE", "BNLOAD", "IEND" }, ReadFem("MRG_ModelT1.FEM").Select(c => c.Ident));
+        }
+
+        [Fact]
+        public void AddAdditionalLoadFiles_RerunOverLongerMergedFile()
+        {
+            WriteFem("MRG_ModelT1.FEM", Enumerable.Range(1, 20).Select(i => Card("GNODE", i, i, 6, 123456)).ToArray());
+            WriteFem("ModelT1.FEM", Card("IDENT", 1), Card("GNODE", 1), Card("IEND", 0));
+            WriteFem("ModelL1.FEM", Card("IDENT", 1), Card("BNLOAD", 1), Card("IEND", 0));
+            var control = new InterpretControlData(new[] { "FEMFILENAME=ModelT1.FEM", "FOLDERPATH=" + _dir });
+
+            Assert.True(TensionCompressionHelper.AddAdditionalLoadFiles(control));
+
             Assert.Equal(new[] { "IDENT", "GNODE", "BNLOAD", "IEND" }, ReadFem("MRG_ModelT1.FEM").Select(c => c.Ident));
         }
 
