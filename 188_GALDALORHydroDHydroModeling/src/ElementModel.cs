@@ -316,7 +316,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public override IEnumerable<string> GetArchiveFiles()
         {
             // A loaded model archives all its superelement files. Without one, only the source
-            // file is archived.
+            // file is archived, if a file name is set.
             if (GetModel() != null)
             {
                 foreach (var file in GetFiles())
@@ -324,7 +324,7 @@ namespace GALDALOR.HydroD.HydroModeling
                     yield return file;
                 }
             }
-            else
+            else if (HasFileName())
             {
                 yield return GetSourceFile();
             }
