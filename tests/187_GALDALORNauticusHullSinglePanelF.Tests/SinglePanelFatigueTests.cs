@@ -61,6 +61,16 @@ namespace GALDALORNauticusHullSinglePanelF.Tests
         }
 
         [Fact]
+        public void ModelsWithTheSameContentAreEqualAndOthersAreNot()
+        {
+            var model = new FEF_Model { VesselId = "V1", SinFile = "a.SIN" };
+
+            Assert.True(model.Equals(new FEF_Model { VesselId = "V1", SinFile = "a.SIN" }));
+            Assert.False(model.Equals(new FEF_Model { VesselId = "V2", SinFile = "a.SIN" }));
+            Assert.False(model.Equals((FEF_Model)null));
+        }
+
+        [Fact]
         public void GenieExportWithBadHotSpotOrMissingElementIsRefused()
         {
             string webOnTypeA = TempFile(GenieXml.Replace("RoundedHopperKnuckleJoint", "Butt"));
