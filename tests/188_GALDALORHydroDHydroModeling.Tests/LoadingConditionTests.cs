@@ -157,5 +157,18 @@ namespace GALDALOR.HydroD.HydroModeling.Tests
 
             Assert.Equal(90, condition.CriticalAzimuth.Value.ConvertTo(Angle.Degree) % 180, 6);
         }
+
+        [Fact]
+        public void AMassGivenForATankWithAFillingFractionReferenceIsKept()
+        {
+            // A mass that does not give the referenced fraction drops the reference; the mass given stays.
+            var content = new CompartmentContent { ActualFluidDensity = 1000 * Density.KilogramPerCubicMetre };
+            content.FillingFraction = new FillingFraction { Value = 50 * Fraction.Percent };
+
+            content.FluidMass = 5000 * Mass.Kilogram;
+
+            Assert.False(content.FillingFraction.HasValue);
+            Assert.Equal(5000, content.FluidMass.ConvertTo(Mass.Kilogram), 9);
+        }
     }
 }
