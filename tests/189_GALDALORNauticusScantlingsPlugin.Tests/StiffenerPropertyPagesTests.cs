@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using ActiproSoftware.Windows.Controls.Grids.PropertyData;
 using ActiproSoftware.Windows.Data.Filtering;
@@ -12,6 +13,7 @@ using GALDALOR.Commons.Plugin.Storage.Interfaces;
 using GALDALOR.Commons.StructuralModel;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.StructuralModelConcept;
+using GALDALOR.Nauticus.Scantlings.Plugin.Model.Span;
 using GALDALOR.Nauticus.Scantlings.Plugin.ViewModel;
 using GALDALOR.Obrezo.Scantlings.Plugin.Views;
 using Xunit;
@@ -136,6 +138,48 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Tests
 
             entry.Spacing.SetUserSpanValue(span, "600mm");
             Assert.Equal("2700", entry.ShearSpan.RuleValue);
+        }
+
+        /// <summary>
+        /// Under a comma-decimal culture, span factors entered as they are shown, with a decimal point, keep their value.
+        /// </summary>
+        [Fact]
+        public void SpanFactorsEnteredAsShownKeepTheirValueUnderACommaCulture()
+        {
+            var span = new StiffenerSpan { UserSpan = 3000, UserSpacing = 800 };
+            var entry = new StiffenerSpanVM(span, 1);
+            InCommaCulture(() =>
+            {
+                entry.F_bdg.SetUserSpanValue(span, "1.5");
+                entry.F_shr.SetUserSpanValue(span, "0.75");
+            });
+            Assert.Equal(1.5, span.User_f_bdg);
+            Assert.Equal(0.75, span.User_f_shr);
+        }
+
+        /// <summary>
+        /// Under a comma-decimal culture, a web angle entered as it is shown, with a decimal point, keeps its value.
+        /// </summary>
+        [Fact]
+        public void WebAngleEnteredAsShownKeepsItsValueUnderACommaCulture()
+        {
+            var stiffener = Stiffener("S1", null);
+            InCommaCulture(() => new WebAnglePlateEntry(new[] { stiffener }).SetUserSpanValue(stiffener, "87.5"));
+            Assert.Equal(87.5, stiffener.WebAnglePlateInDegrees);
+        }
+
+        private static void InCommaCulture(Action action)
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                action();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         /// <summary>
