@@ -299,7 +299,7 @@ namespace GALDALOR.Nauticus.Hull.CSA_Plugin.Commands
                             RoundTomm(zInnerBotTopSideTank), RoundTomm(zInnerTopTopSideTank),
                             RoundTomm(yBotTopSideTank), RoundTomm(yTopTopSideTank),
                             RoundTomm(zBotTopSideTank), RoundTomm(zTopTopSideTank),
-                            RoundTomm(z), RoundTomm(z));
+                            RoundTomm(y), RoundTomm(z));
                     }
                 }
             }
