@@ -29,7 +29,12 @@ namespace GALDALOR.Commons.Plugin.Model
         protected void Validate()
         {
             string errorMessage;
-            HasErrors = !InputValidation(out errorMessage);
+            bool inputValid = InputValidation(out errorMessage);
+            if (inputValid && ValidationErrors.Count > 0)
+            {
+                errorMessage = ValidationErrors[0].ErrorContent.ToString();
+            }
+            HasErrors = !inputValid || ValidationErrors.Count > 0;
             ErrorMessage = errorMessage;
             ErrorPropertyChanged();
             NotifyErrorsChanged();
