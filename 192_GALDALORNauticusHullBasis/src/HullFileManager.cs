@@ -325,7 +325,7 @@ namespace GALDALOR.Nauticus.Hull.Basis
             // Paths are compared segment by segment. Case is ignored, matching the
             // case-insensitive file system.
             string[] filepath = file.FullName.Split(Path.DirectorySeparatorChar);
-            string[] dirpath = relativeDir.FullName.Split(Path.DirectorySeparatorChar);
+            string[] dirpath = relativeDir.FullName.TrimEnd(Path.DirectorySeparatorChar).Split(Path.DirectorySeparatorChar);
 
             int i = 0;
             for (; i < filepath.Length && i < dirpath.Length; i++)
