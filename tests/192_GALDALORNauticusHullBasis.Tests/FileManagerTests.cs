@@ -36,5 +36,15 @@ namespace GALDALOR.Nauticus.Hull.Basis.Tests
 
             Assert.Equal(@"..\subdir\myfile.txt", LocalFileManager.GetRelativePath(file, dir));
         }
+
+        [Fact]
+        public void RelativePathIgnoresATrailingSeparatorOnTheFolder()
+        {
+            char s = Path.DirectorySeparatorChar;
+            string file = string.Join(s.ToString(), "", "temp", "subdir", "myfile.txt");
+            string dir = string.Join(s.ToString(), "", "temp", "RuleCheckReport", "");
+
+            Assert.Equal(@"..\subdir\myfile.txt", LocalFileManager.GetRelativePath(file, dir));
+        }
     }
 }
