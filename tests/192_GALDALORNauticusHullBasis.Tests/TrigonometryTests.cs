@@ -43,5 +43,22 @@ namespace GALDALOR.Nauticus.Hull.Basis.Tests
             Assert.False(profile.IsInside(new PointD(11, 2)));
             Assert.Equal(4.0, Utils.AreaOfQuadrilateral(new Point3D(0, 0, 0), new Point3D(2, 0, 0), new Point3D(2, 2, 0), new Point3D(0, 2, 0)), 9);
         }
+
+        [Fact]
+        public void LocalSystemAlongANegativeAxisMapsPointsBackAndForth()
+        {
+            // Z axis along global -X.
+            var system = new LocalSystem(new Vector(0, 0, 0), new Vector(-2, 0, 0));
+            var local = new Vector();
+            var global = new Vector();
+
+            system.PointGlobalToLocal(new Vector(-1, 3, 4), local);
+            system.PointLocalToGlobal(local, global);
+
+            Assert.Equal(1.0, local.z, 9);
+            Assert.Equal(25.0, local.x * local.x + local.y * local.y, 9);
+            Assert.Equal(3.0, global.y, 9);
+            Assert.Equal(4.0, global.z, 9);
+        }
     }
 }
