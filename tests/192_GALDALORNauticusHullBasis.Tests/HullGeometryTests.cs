@@ -1,5 +1,6 @@
 using System.IO;
 using GALDALOR.Nauticus.Hull.Basis;
+using GALDALOR.Nauticus.Hull.Basis.Trigonometry;
 using Xunit;
 
 namespace GALDALOR.Nauticus.Hull.Basis.Tests
@@ -30,6 +31,15 @@ namespace GALDALOR.Nauticus.Hull.Basis.Tests
 
             Assert.NotEqual("", HullGeometry.ImportDXF(nhm, "hull.dxf", HullGeometry.DxfFormat.Autoship, HullGeometry.DxfUnits.Meters));
             Assert.False(File.Exists(nhm.FullName));
+        }
+
+        [Fact]
+        public void SymmetricCutsWhereTheHullCannotBeCutAreNull()
+        {
+            var geometry = new VesselGeometry { vesselID = "NOHULL" };
+
+            Assert.Null(geometry.GetSection(10000, true));
+            Assert.Null(geometry.GetWaterplate(5000, true));
         }
     }
 }
