@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using GALDALOR.Commons.IO.Commands;
+using GALDALOR.Sesam.Commons.IO.SifLib.Cards.Results;
 using GALDALOR.Sesam.Commons.IO.SifLib.IO;
 using Xunit;
 
@@ -47,6 +48,20 @@ namespace GALDALORCommonsIOCommands.Tests
             Assert.Throws<ArgumentException>(() => command.Execute(NewFile("source.sin"), new[] { 1 }));
             // The lowest source case is looked for, and there is none.
             Assert.Throws<InvalidOperationException>(() => command.Execute(NewFile("source2.sin"), 7));
+        }
+
+        [Fact]
+        public void CopyOfEveryCaseFromASourceReportsSuccess()
+        {
+            var source = NewFile("source.sin");
+            var writer = SifStreamFactory.GetInstance().AquireWriter(source);
+            var resultCase = new Rdresref();
+            resultCase.Initialize(new double[] { 7, 1, 1, 0, 0, 0, 0 });
+            writer.SaveCard(resultCase);
+            writer.Close();
+
+            var command = new CopyCommand(NewFile("target.sin"));
+            Assert.True(command.Execute(source));
         }
     }
 }
