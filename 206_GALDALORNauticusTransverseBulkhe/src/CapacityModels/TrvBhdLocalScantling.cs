@@ -648,8 +648,6 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
             {
                 var compData1 = structurePart.HullModelShip.Compartments.GetCSRHCompartmentDataSimpleFromCsisComp(comp1);
                 var compData2 = structurePart.HullModelShip.Compartments.GetCSRHCompartmentDataSimpleFromCsisComp(comp2);
-                // The second compartment is only checked when the first is not an oil, centre or
-                // slop tank; a non-heated oil tank first hides a heated one second.
                 if (compData1.Type == Hull.Basis.CSRCompartmentTypeEnum.OilCargoTank
                     || compData1.Type == Hull.Basis.CSRCompartmentTypeEnum.CentreTank
                     || compData1.Type == Hull.Basis.CSRCompartmentTypeEnum.SlopTank)
@@ -659,7 +657,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels
                         return true;
                     }
                 }
-                else if (compData2.Type == Hull.Basis.CSRCompartmentTypeEnum.OilCargoTank
+                if (compData2.Type == Hull.Basis.CSRCompartmentTypeEnum.OilCargoTank
                     || compData2.Type == Hull.Basis.CSRCompartmentTypeEnum.CentreTank
                     || compData2.Type == Hull.Basis.CSRCompartmentTypeEnum.SlopTank)
                 {
