@@ -173,14 +173,12 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
 
                     CSRHCompartmentData csrComp1 = hgCrossSection.HullModelShip.Compartments.GetCSRHCompartmentDataSimpleFromCsisComp(comp1);
                     CSRHCompartmentData csrComp2 = hgCrossSection.HullModelShip.Compartments.GetCSRHCompartmentDataSimpleFromCsisComp(comp2);
-                    // The second compartment is looked at only when the first is not a product or
-                    // LNG tank. So if the first is an unheated product tank, a heated second
-                    // compartment is never checked.
                     if((csrComp1.Type == CSRCompartmentTypeEnum.OilCargoTank || csrComp1.Type == CSRCompartmentTypeEnum.DryBulkCargoHold ||
                         csrComp1.Type == CSRCompartmentTypeEnum.LiquefiedGasTank)) {
                         if(csrComp1.IsHeated)
                             return true;
-                    } else if((csrComp2.Type == CSRCompartmentTypeEnum.OilCargoTank || csrComp2.Type == CSRCompartmentTypeEnum.DryBulkCargoHold ||
+                    }
+                    if((csrComp2.Type == CSRCompartmentTypeEnum.OilCargoTank || csrComp2.Type == CSRCompartmentTypeEnum.DryBulkCargoHold ||
                                csrComp2.Type == CSRCompartmentTypeEnum.LiquefiedGasTank)) {
                         if(csrComp2.IsHeated)
                             return true;
@@ -192,8 +190,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent {
             return false;
         }
         /// <summary>
-        /// Unlike IsBoundary2HeatedOilTank, each compartment is checked on its own here, either may
-        /// be null, and only liquid product tanks count.
+        /// Unlike IsBoundary2HeatedOilTank, either compartment may be null here, and only liquid
+        /// product tanks count.
         /// </summary>
         public bool IsBoundary2HeatedCargoOilTank(CCompartment comp1, CCompartment comp2) {
             HgCrossSection hgCrossSection = this._mPanel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
