@@ -132,10 +132,10 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             switch (message.Action)
             {
                case EnumMultiUserAction.CheckedOut:
-                    materialGrid.IsEnabled = false;
+                    materialGrid.IsEnabled = true;
                    break;
                case EnumMultiUserAction.CheckedIn:
-                   materialGrid.IsEnabled = true;
+                   materialGrid.IsEnabled = false;
                    break;
            }
         }
