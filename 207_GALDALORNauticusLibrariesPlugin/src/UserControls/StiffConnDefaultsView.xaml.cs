@@ -107,13 +107,13 @@ public partial class StiffConnDefaultsView : UserControl, IUserControl
 
         switch (message.Action)
         {
-            // A check-out reported by this message makes the grid read-only, and a check-in makes
-            // it editable again.
+            // A check-out reported by this message makes the grid editable, and a check-in makes
+            // it read-only again.
             case GALDALOR.Commons.Plugin.Messages.EnumMultiUserAction.Checkout:
-                SetReadOnly(true);
+                SetReadOnly(false);
                 break;
             case GALDALOR.Commons.Plugin.Messages.EnumMultiUserAction.CheckIn:
-                SetReadOnly(false);
+                SetReadOnly(true);
                 break;
         }
     }
