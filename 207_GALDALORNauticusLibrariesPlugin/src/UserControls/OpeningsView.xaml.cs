@@ -91,13 +91,13 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             }
             else
             {
-                // The cast yields null for a workspace that is not a PluginWorkspace, and the next
-                // access would then throw.
+                // The cast yields null for a workspace that is not a PluginWorkspace, or when no
+                // workspace is open.
                 PluginWorkspace? ws = ServiceContainer.Current.Resolve<IWorkspaceService>()
                 .CurrentWorkspace as PluginWorkspace;
 
                 // If the ship date is from shared location, check out status apply
-                if (ws.UseSharedShipDataAndLibraries)
+                if (ws != null && ws.UseSharedShipDataAndLibraries)
                 {
                     IWorkspaceItem item = GetShipDataWsItem();
                     string wsName;
