@@ -19,7 +19,7 @@ namespace GALDALOR.BRIX.TaskExecution.Threading
         }
 
         /// <summary>
-        /// Indexes run from 0 to n-1, and the call blocks until every chunk has finished.
+        /// Indexes run from i0 to i0 + n - 1, and the call blocks until every chunk has finished.
         /// </summary>
         public static void For(int i0, int n, Action<int> body)
         {
@@ -51,7 +51,7 @@ namespace GALDALOR.BRIX.TaskExecution.Threading
                                            // early.
                                            if (j >= n)
                                                break;
-                                           body(j);
+                                           body(i0 + j);
                                        }
 
                                        // Signal that this thread is finished.
