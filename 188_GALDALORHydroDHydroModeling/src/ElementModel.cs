@@ -1919,6 +1919,8 @@ namespace GALDALOR.HydroD.HydroModeling
         /// </summary>
         public long ComputeMeshSettingsHash() => ComputeMeshSettingsHash(MeshSettings);
 
+        private static readonly Dictionary<Type, XmlSerializer> MeshSettingsSerializers = new Dictionary<Type, XmlSerializer>();
+
         /// <summary>
         /// Computes the hash code of the mesh settings given (the Wasim setup hashes its own the same way).
         /// </summary>
@@ -1929,7 +1931,15 @@ namespace GALDALOR.HydroD.HydroModeling
             ignoreAttribute.XmlElements.Add(new XmlElementAttribute("Id"));
             attributeOverrides.Add(typeof(RelationalObject), "Id", ignoreAttribute);
 
-            var serializer = new XmlSerializer(meshSettings.GetType(), attributeOverrides);
+            XmlSerializer serializer;
+            lock (MeshSettingsSerializers)
+            {
+                if (!MeshSettingsSerializers.TryGetValue(meshSettings.GetType(), out serializer))
+                {
+                    serializer = new XmlSerializer(meshSettings.GetType(), attributeOverrides);
+                    MeshSettingsSerializers[meshSettings.GetType()] = serializer;
+                }
+            }
             var writer = new StringWriter();
             serializer.Serialize(writer, meshSettings);
 
