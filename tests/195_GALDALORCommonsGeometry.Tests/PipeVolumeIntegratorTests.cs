@@ -29,5 +29,18 @@ namespace GALDALOR.Commons.Geometry.Tests
 
             Assert.Equal(0.0, result.Volume);
         }
+
+        [Fact]
+        public void NearlyLevelPipeGivesTheCentreOfALevelOne()
+        {
+            var pipes = new PipeVolumeIntegrator();
+            // Half submerged; the ends differ in height only by rounding noise.
+            pipes.AddPipe(new Point3D(0, 0, 0), new Point3D(10, 0, 1e-13), 0.5);
+            var result = pipes.Integrate(new OrientedPlane(Point3D.Origin, Vector3D.UnitZ), new VolumeIntegrationOptions { CenterOfIntegration = Point3D.Origin });
+
+            Assert.Equal(Math.PI * 0.125 * 10, result.Volume, 6);
+            Assert.Equal(5.0, result.CenterOfVolume.X, 6);
+            Assert.Equal(-2 / (3 * Math.PI), result.CenterOfVolume.Z, 6);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using GALDALOR.Sesam.Commons.Geometry.Evaluation;
 using OBBEBEX.One.Geometry;
 using Xunit;
@@ -30,6 +31,43 @@ namespace GALDALOR.Commons.Geometry.Tests
             Assert.Equal(4.0 * 8 / 12 + 8 * 0.25, result.SecondMomentOfAreaX, 9);
             Assert.Equal(2.0 * 64 / 12 + 8 * 1.0, result.SecondMomentOfAreaY, 9);
             Assert.Equal(-8 * 1.0 * 0.5, result.SecondMomentOfAreaXY, 9);
+        }
+
+        [Fact]
+        public void WaterplaneAwayFromTheCentreOfIntegrationGivesItsSecondMoments()
+        {
+            // 2 x 1 box centred at (2, 1.5, 0); the origin lies outside its waterplane.
+            var mesh = Meshes.Box(new Point3D(1, 1, -1), new Point3D(3, 2, 1));
+            var result = new VolumeIntegrator(mesh, false).Integrate(new OrientedPlane(Point3D.Origin, Vector3D.UnitZ), Options());
+
+            Assert.Equal(2.0, result.Area, 9);
+            Assert.Equal(2.0 * 1 / 12 + 2 * 1.5 * 1.5, result.SecondMomentOfAreaX, 9);
+            Assert.Equal(1.0 * 8 / 12 + 2 * 2.0 * 2.0, result.SecondMomentOfAreaY, 9);
+        }
+
+        [Fact]
+        public void TriangleSecondMomentsAboutAPointOutsideIt()
+        {
+            double ixx, ixy, iyy;
+            TriangleHelper.GetSecondMomentOfAreaTensor(Point3D.Origin, Vector3D.UnitZ, Vector3D.UnitX, Vector3D.UnitY,
+                new Point3D(1, 0, 0), new Point3D(2, 0, 0), new Point3D(1, 1, 0), out ixx, out ixy, out iyy);
+
+            // Integrals of x^2, y^2 and xy over the triangle.
+            Assert.Equal(11.0 / 12, ixx, 9);
+            Assert.Equal(1.0 / 12, iyy, 9);
+            Assert.Equal(5.0 / 24, ixy, 9);
+        }
+
+        [Fact]
+        public void SurfaceThicknessAddsTheWettedAreaTimesTheThickness()
+        {
+            var box = Meshes.Box(new Point3D(-1, -0.5, -1), new Point3D(3, 1.5, 1));
+            var mesh = new TriangularMesh3D(box.Positions, box.TriangleIndices, Enumerable.Repeat(0.01, box.TriangleIndices.Length));
+            var options = new VolumeIntegrationOptions { CenterOfIntegration = Point3D.Origin, CorrectForSurfaceThickness = true };
+
+            // Whole box: 16 plus its 40 of surface; cut at z = 0: 8 plus the wetted 8 + 12.
+            Assert.Equal(16.0 + 0.40, new VolumeIntegrator(mesh, false).Integrate(null, options).Volume, 9);
+            Assert.Equal(8.0 + 0.20, new VolumeIntegrator(mesh, false).Integrate(new OrientedPlane(Point3D.Origin, Vector3D.UnitZ), options).Volume, 9);
         }
 
         [Fact]
