@@ -36,5 +36,16 @@ namespace GALDALOR.HydroD.HydroModeling.Tests
             Assert.Equal(3, loops[0].Length);
             Assert.Equal(2, loops[1].Length);
         }
+
+        [Fact]
+        public void PointsFartherApartThanTheSnapDistanceAreNotJoined()
+        {
+            // The second segment starts 0.05 from the end of the first; the snap distance is 0.01.
+            var points = new[] { P(0, 0), P(1, 0), P(1.05, 0), P(2, 0) };
+
+            var loops = OutlineHelper.GetOutlines(points, 0.01).ToList();
+
+            Assert.Equal(2, loops.Count);
+        }
     }
 }
