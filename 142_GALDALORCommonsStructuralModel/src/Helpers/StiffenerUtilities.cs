@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using OBBEBEX.One.Geometry;
 using OBBEBEX.Sigma.ApplicationCore;
@@ -23,8 +24,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
     {
         /// <summary>
         /// Splits on single spaces and silently drops tokens that do not parse, so "10  x 12" gives
-        /// [10, 12]. Parsing uses the current culture. Null or blank input gives an empty list,
-        /// never null.
+        /// [10, 12]. Parsing tries the invariant culture first, then the current culture. Null or
+        /// blank input gives an empty list, never null.
         /// </summary>
         public static List<double> GetDoubleDistributionStringArray(string distributionString)
         {
@@ -35,7 +36,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             }
             double res;
             foreach (var s in distributionString.Split(' '))
-                if (double.TryParse(s, out res))
+                if (double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out res)
+                    || double.TryParse(s, out res))
                     tmp.Add(res);
             return tmp;
         }
