@@ -1,6 +1,9 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Threading;
 using GALDALOR.Commons.BitmapPlugin.Model;
 using GALDALOR.Nauticus.ImageMapper;
 using Xunit;
@@ -110,6 +113,45 @@ namespace GALDALOR.Commons.BitmapPlugin.Tests
 
             Assert.Equal(new[] { "Drawings.xml", "a_1.png", "plan.png" }, Directory.GetFiles(itemFolder).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
             Assert.Equal(new[] { "plan.png", "a_1.png" }, reopened.ModelFacade.BitmapCollection.Select(d => d.FileName));
+        }
+
+        [Fact]
+        public void VectorDrawingNotYetRead_KeepsItsFileAtTheNextSave()
+        {
+            var vector = Encoding.UTF8.GetBytes("<PDFCanvas />");
+            File.WriteAllBytes(Path.Combine(itemFolder, "plan.xml"), vector);
+            var item = new BitmapWorkspaceItem { FileName = "Drawings.xml" };
+            item.CreateModelFacade();
+            item.ModelFacade.BitmapCollection.Add(new MappedBitmap { Map = Mapping("plan.xml") });
+
+            using (var stream = File.Create(Path.Combine(itemFolder, item.FileName)))
+            {
+                item.Save(stream);
+            }
+
+            Assert.Equal(vector, File.ReadAllBytes(Path.Combine(itemFolder, "plan.xml")));
+        }
+
+        [Fact]
+        public void DrawingPositionWithADecimalPoint_IsReadAlikeForPlaceAndProjection_UnderACommaCulture()
+        {
+            var drawing = new MappedBitmap { Map = Mapping("a.png") };
+            drawing.Map.Position = "2500.5";
+            var culture = Thread.CurrentThread.CurrentCulture;
+            double projected, placed;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                drawing.GetProjection3D(out _, out projected);
+                placed = drawing.GetBoundary().MinPoint.Y;
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            Assert.Equal(2.5005, placed, 9);
+            Assert.Equal(2.5005, projected, 9);
         }
 
         [Fact]
