@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Threading;
 using ActiproSoftware.Windows.Controls.Grids.PropertyData;
 using ActiproSoftware.Windows.Data.Filtering;
 using GALDALOR.Commons.ModelCore;
@@ -11,6 +12,7 @@ using GALDALOR.Commons.Plugin.Service;
 using GALDALOR.Commons.Plugin.Storage;
 using GALDALOR.Commons.Plugin.Storage.Interfaces;
 using GALDALOR.Commons.StructuralModel;
+using GALDALOR.Commons.StructuralModel.Helpers;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Commons.StructuralModelConcept;
 using GALDALOR.Nauticus.Scantlings.Plugin.Model.Span;
@@ -198,6 +200,38 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Tests
             page.AftPSMWebAngleToPlateUserOverridden = 75;
             Assert.Equal(75, StiffenerPropertyConnectionStrengthViewModel.GetAftPSMWebAngleToAttachedPlate(first));
             Assert.Equal(75, page.AftPSMWebAngleToPlateUserOverridden);
+        }
+
+        /// <summary>
+        /// A web angle set on a machine whose culture writes a decimal comma reads back the same there, through the
+        /// structural model, and on a machine whose culture writes a decimal point.
+        /// </summary>
+        [Fact]
+        public void ConnectionStrengthPageKeepsTheWebAngleAcrossCultures()
+        {
+            var stiffener = Stiffener("S1", null);
+            var page = new StiffenerPropertyConnectionStrengthViewModel(PageOf(stiffener),
+                ProgramContainer.Get().Resolve<IWorkspaceService>(), ProgramContainer.Get().Resolve<IUndoRedoService>());
+            var culture = Thread.CurrentThread.CurrentCulture;
+            double commaModel, pointModel;
+            double? pointPage;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                page.AftPSMWebAngleToPlateUserOverridden = 72.5;
+                commaModel = StiffenerUtilities.GetAftPSMWebAngleToAttachedPlate(stiffener);
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                pointPage = StiffenerPropertyConnectionStrengthViewModel.GetAftPSMWebAngleToAttachedPlate(stiffener);
+                pointModel = StiffenerUtilities.GetAftPSMWebAngleToAttachedPlate(stiffener);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            Assert.Equal(72.5, commaModel);
+            Assert.Equal(72.5, pointPage);
+            Assert.Equal(72.5, pointModel);
         }
 
         /// <summary>
