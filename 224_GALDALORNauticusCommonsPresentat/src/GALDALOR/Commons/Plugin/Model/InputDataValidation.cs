@@ -29,12 +29,7 @@ namespace GALDALOR.Commons.Plugin.Model
         protected void Validate()
         {
             string errorMessage;
-            bool inputValid = InputValidation(out errorMessage);
-            if (inputValid && ValidationErrors.Count > 0)
-            {
-                errorMessage = ValidationErrors[0].ErrorContent.ToString();
-            }
-            HasErrors = !inputValid || ValidationErrors.Count > 0;
+            HasErrors = !InputValidation(out errorMessage);
             ErrorMessage = errorMessage;
             ErrorPropertyChanged();
             NotifyErrorsChanged();
