@@ -250,10 +250,6 @@ namespace GALDALOR.ShipRules.Common.Model.Revisions
                             break;
                         }
                     }
-                    if (cRevision != null)
-                    {
-                        break;
-                    }
                 }
                 if (cRevision != null)
                 {
