@@ -315,17 +315,7 @@ namespace GALDALOR.ShipRules.Common
                 table = new Nauticus.Hull.Basis.ResultDB.MTable();
             }
 
-            Type t = rowInterfaceObject.GetType();
-            if (rowInterfaceObject is string)
-            {
-                // A string value names the row type, as in CreateCollectionFromMtable.
-                string typeName = (string)rowInterfaceObject;
-                if (InterfaceNameSpace != null)
-                {
-                    typeName = (InterfaceNameSpace.EndsWith(".") ? InterfaceNameSpace : InterfaceNameSpace + ".") + typeName;
-                }
-                t = DynamicTypeHelper.GetTypeFromAssemblies(typeName);
-            }
+            Type t = GetRowInterfaceType(rowInterfaceObject);
 
             PropertyInfo[] ps = t.GetProperties();
             FieldInfo[] fs = t.GetFields();
@@ -367,8 +357,7 @@ namespace GALDALOR.ShipRules.Common
             }
             return table;
         }
-        private void CreateCollectionFromMtable(Nauticus.Hull.Basis.ResultDB.MTable table,
-        object rowInterfaceObject, ObjectEnumerator listEnum)
+        private Type GetRowInterfaceType(object rowInterfaceObject)
         {
             string rowInterfaceTypeStr = string.Empty;
             Type t;
@@ -399,6 +388,12 @@ namespace GALDALOR.ShipRules.Common
             {
                 throw new GALDALOR.Common.MelvenixException(this.Name + ": Object type not loaded, " + rowInterfaceTypeStr);
             }
+            return t;
+        }
+        private void CreateCollectionFromMtable(Nauticus.Hull.Basis.ResultDB.MTable table,
+        object rowInterfaceObject, ObjectEnumerator listEnum)
+        {
+            Type t = GetRowInterfaceType(rowInterfaceObject);
 
             PropertyInfo[] ps = t.GetProperties();
             List<ColumnToPropertyEntry> propertyToColumnMap = new List<ColumnToPropertyEntry>();
