@@ -184,7 +184,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             }
 
             // A load case is present from here on.
-            string pattern = GetCurrentLoadcase(context).LoadCaseIce.IceExcitationPattern; 
+            string pattern = currentLoadcase.LoadCaseIce.IceExcitationPattern; 
 
             if (selectedMassNumber.Count != 0)
             {
