@@ -59,17 +59,6 @@ namespace GALDALOR.Commons.ImportExport.Model
          // A file with unset units has no scale (UnitScale gives NaN) and is read as metres.
          double unitFact = srcFile.Settings.ModelUnitSystem == UnitSystem.Unset ? 1.0 : RhinoMath.UnitScale(UnitSystem.Meters, srcFile.Settings.ModelUnitSystem);
 
-
-         if (srcFile.Settings.ModelUnitSystem == UnitSystem.Meters)
-         {
-            unitFact = 1.0;
-         }
-
-         if (srcFile.Settings.ModelUnitSystem == UnitSystem.Millimeters)
-         {
-            unitFact = 1000;
-         }
-
          int surfaceCount = 0;
          foreach (var obj in srcFile.Objects)
          {
