@@ -251,18 +251,11 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                 signedSum += temp;
             }
 
-            // Divides by six times the signed area from the shoelace sum; a cell with zero area
-            // yields infinity or NaN here, not the origin.
-            cX /= (6 * Area);
-            cY /= (6 * Area);
-
-            // The shoelace sum is negative for one winding order, so both coordinates are flipped
-            // when its sign differs from the sign of Area.
-            if (signedSum * Area < 0)
-            {
-                cX = -cX;
-                cY = -cY;
-            }
+            // Divides by six times the signed area, three times the shoelace sum, so either
+            // winding order gives the same centroid; a cell with zero area yields infinity or NaN
+            // here, not the origin.
+            cX /= (3 * signedSum);
+            cY /= (3 * signedSum);
 
             return new Point(cX, cY);
         }
