@@ -188,17 +188,11 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             // cell-by-cell paste.
             if (clipData != null && clipData.Count > 0 && clipData[0].Length == expected)
             {
-                var isHandled = PasteFullRow(sender, clipData);
-                if (isHandled)
-                {
-                    // Emptying the clipboard list after a handled row paste stops the grid from
-                    // pasting the same rows again into the cells.
-                    clipData.Clear();
-                }
-                // A whole-row paste that fails is still not passed on to cell paste; the error has
-                // already been logged by PasteFullRow.
-                if (!isHandled)
-                    clipData.Clear();
+                PasteFullRow(sender, clipData);
+                // Emptying the clipboard list stops the grid from pasting the same rows again into
+                // the cells. A whole-row paste that fails is not passed on to cell paste either;
+                // the error has already been logged by PasteFullRow.
+                clipData.Clear();
                 return;
             }
 
