@@ -1149,19 +1149,11 @@ namespace GALDALOR.Commons.StructuralModelConcept
         {
             // A vertex that is already mapped is reused, but it is listed once for each
             // compartment that touches it.
-            if (dictVertexRefVertex.TryGetValue(vertex, out RefVertex refVertex))
-            {
-                if (!vertices.Contains(refVertex))
-                    vertices.Add(refVertex);
+            RefVertex refVertex = dictVertexRefVertex.GetOrAdd(vertex, v => new RefVertex() { Vertex = v });
+            if (!vertices.Contains(refVertex))
+                vertices.Add(refVertex);
 
-                return refVertex;
-            }
-
-            RefVertex newRefVertex = dictVertexRefVertex.GetOrAdd(vertex, new RefVertex() { Vertex = vertex });
-            if (!vertices.Contains(newRefVertex))
-                vertices.Add(newRefVertex);
-
-            return newRefVertex;
+            return refVertex;
         }
 
         private RefEdge GetRefEdge(ConcurrentDictionary<Edge, RefEdge> dictEdgeRefEdge, Edge edge, RefVertex start, RefVertex end)
