@@ -126,19 +126,15 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
             for( int i = 1; i + 1 < polygon.Count; i++ ) {
                 var p1 = polygon[i];
                 var p2 = polygon[i + 1];
-                // Triangles with a repeated vertex are skipped because their cross product is zero
-                // and could not be normalized.
-                if( p1.Equals( origin ) || p2.Equals( origin ) || p1.Equals( p2 ) )
-                    continue;
-
                 // Each triangle contributes its cross product, weighted by its area, so a triangle
-                // with collinear vertices adds nothing; the direction follows the vertex winding.
+                // with collinear or repeated vertices adds nothing; the direction follows the
+                // vertex winding.
                 var direction = Vector3D.CrossProduct( p1 - origin, p2 - origin );
                 dirX += direction.X;
                 dirY += direction.Y;
                 dirZ += direction.Z;
             }
-            // If every triangle was skipped, or the contributions cancel, the sum is the zero
+            // If every triangle is degenerate, or the contributions cancel, the sum is the zero
             // vector before normalizing.
             return new Vector3D( dirX, dirY, dirZ ).Normalized();
         }
