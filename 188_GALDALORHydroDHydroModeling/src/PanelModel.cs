@@ -466,18 +466,10 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
         // matches RequireLoadCase1 on ElementModel.
         em.SetLoadCase(1);
 
-        if (!renderAsPartOfMultiBody)
-        {
-            // With a standalone model, the translation is applied before the input-to-global
-            // transform. In a multibody the same order is used, so the translation is applied in
-            // the input box frame before the body placement. Swapping the two changes where the
-            // model lands whenever both are non-identity.
-            em.Transform = Direction3DExtensions.ToTranslationMatrix3D(Translation, Length.Metre) * (inputToGlobal ?? Matrix3D.Identity);
-        }
-        else
-        {
-            em.Transform = Direction3DExtensions.ToTranslationMatrix3D(Translation, Length.Metre) * (inputToGlobal ?? Matrix3D.Identity);
-        }
+        // The translation is applied before the input-to-global transform, standalone or in a
+        // multibody, so it acts in the input box frame before the body placement. Swapping the
+        // two changes where the model lands whenever both are non-identity.
+        em.Transform = Direction3DExtensions.ToTranslationMatrix3D(Translation, Length.Metre) * (inputToGlobal ?? Matrix3D.Identity);
 
         // In a multibody, symmetry copies follow the multibody flag, not this model's
         // ShowSymmetricParts.
