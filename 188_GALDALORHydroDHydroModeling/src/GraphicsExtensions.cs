@@ -21,11 +21,6 @@ public static class GraphicsExtensions
 {
 	// Cache for set member lookups, keyed by model and set name.
 	private static readonly Dictionary<(SuperElementModel Fem, string SetName), List<ElementIdentifier>> SetMembersCache = new();
-	/// <summary>
-	/// Shared by all renders. It is rebuilt only when a render has visible sets, and each set colour
-	/// function keeps the map that was current when it was created.
-	/// </summary>
-	private static Dictionary<ElementIdentifier, string>? elementToSetMap;
 
 	public static void RenderModel(
 		this IVisualElementModel vem,
@@ -59,8 +54,8 @@ public static class GraphicsExtensions
 			var hasVisibleSets = vem.Sets.Any(s => s.IsVisible);
 			if (hasVisibleSets)
 			{
-				// Build element-to-set mapping
-				elementToSetMap = CreateElementToSetMapping(vem, femModel!);
+				// Build element-to-set mapping; each render's set colour function keeps its own map.
+				var elementToSetMap = CreateElementToSetMapping(vem, femModel!);
 				
 				// A different key from ModelKey, so the sets model is added next to the main model
 				// instead of replacing it.
@@ -76,7 +71,7 @@ public static class GraphicsExtensions
 					showPointMasses: false,
 					showSolids: false,
 					showPlatesInPlateStyle: true);
-				ApplySetColoringToModel(setsRenderer, vem);
+				ApplySetColoringToModel(setsRenderer, vem, elementToSetMap);
 				setsRenderer.Model = femModel;
 				setsRenderer.EndInit();
 				context.AddModel(setsRenderer, (GALDALOR.Sesam.Commons.ConceptCore.Color)setsRenderer.PlateStyle.FaceColor);
@@ -143,10 +138,11 @@ public static class GraphicsExtensions
 
 	private static void ApplySetColoringToModel(
 		ElementModelRenderer setsModel,
-		IVisualElementModel vem)
+		IVisualElementModel vem,
+		Dictionary<ElementIdentifier, string> elementToSetMap)
 	{
 		// Nothing is mapped, so the sets renderer keeps the styles it was created with.
-		if (elementToSetMap == null || elementToSetMap.Count == 0) return;
+		if (elementToSetMap.Count == 0) return;
 
 		var visibleSets = vem.Sets.Where(s => s.IsVisible).ToList();
 		
@@ -176,14 +172,13 @@ public static class GraphicsExtensions
 		colorMap2.Initialize(setNames);
 
 		// Create the function that maps element identifier to set name
-		var setMap = elementToSetMap;
 		ElementStyle.ElementIndexedColorFunc colorFunction = (hierarchyNode, superElement, element, _) =>
 		{
 			// Must be built from the same three numbers as in GetMembers, or no element will
 			// match.
 			var key = new ElementIdentifier(element.ElementNumber, superElement.SuperElementTypeNumber, hierarchyNode.HierarchyReferenceNumber);
 			// Returns null for elements outside all visible sets.
-			return setMap.GetValueOrDefault(key);
+			return elementToSetMap.GetValueOrDefault(key);
 		};
 
 		// Apply to setsModel
