@@ -64,13 +64,6 @@ namespace GALDALOR.HydroD.HydroModeling
             List<Angle> identical = angles.OrderBy(x => x).Distinct().ToList();
             for (int i = 0; i < identical.Count; ++i) { 
 
-                // Headings of 360 degrees or more get zero weight without being integrated.
-                if (identical[i].ToDegrees() >= 360)
-                {
-                    integratedArea.Add(0);
-                    continue;
-                }
-
                 // Wraps around the list, so the first heading's left neighbour is the last one;
                 // with a single heading both neighbours are itself.
                 int leftIndex = (i + identical.Count - 1) % identical.Count;
