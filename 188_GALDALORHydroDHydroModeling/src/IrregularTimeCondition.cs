@@ -1038,9 +1038,9 @@ namespace GALDALOR.HydroD.HydroModeling
             // A missing or unset file gives an empty series rather than an error.
             var fileName = WaveElevationFileName;
             var workspacePath = GetWorkspace()?.GetPhysicalPath();
-            if (fileName != null && !Path.IsPathRooted(fileName) && workspacePath != null)
+            if (workspacePath != null)
             {
-                fileName = Path.Combine(workspacePath, fileName);
+                fileName = PathUtilities.GetAbsolutePath(workspacePath, fileName);
             }
             if (fileName == null || !File.Exists(fileName))
             {
