@@ -708,8 +708,8 @@ namespace GALDALOR.HydroD.HydroModeling
         }
 
         /// <summary>
-        /// Codes that are defined in HydroMeshExitCode are passed through; any other nonzero code is
-        /// treated as MeshFailed.
+        /// Codes that are defined in HydroMeshExitCode (0 among them) are passed through; any other
+        /// code is treated as MeshFailed.
         /// </summary>
         private static HydroMeshExitCode MapExitCode(int exitCode)
         {
@@ -718,7 +718,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 return (HydroMeshExitCode)exitCode;
             }
 
-            return exitCode == 0 ? HydroMeshExitCode.Success : HydroMeshExitCode.MeshFailed;
+            return HydroMeshExitCode.MeshFailed;
         }
 
         private static string GetExecutablePath(string hydroMeshPath, bool runSetup)
