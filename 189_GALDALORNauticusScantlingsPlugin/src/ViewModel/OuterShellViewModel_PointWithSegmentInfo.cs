@@ -15,8 +15,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         private bool _isSegmentAvailable;
         private bool _isKnuckle;
 
-        private Action _valueChanged;
-        private EventHandler _valueChangedHandler;
+        private EventHandler _valueChanged;
 
         /// <summary>
         /// Detaching before attaching keeps a repeated call from subscribing the same handler
@@ -34,8 +33,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             Radius.ValueChanged += valueChanged;
             // Segment type and knuckle changes have no sender or args of their own, so they reuse
             // the handler with nulls.
-            _valueChanged = () => valueChanged(null, null);
-            _valueChangedHandler = valueChanged;
+            _valueChanged = valueChanged;
         }
         public HullExpression A { get; } = new HullExpression() { ThrowExceptions = false};
         public HullExpression B { get; } = new HullExpression() { ThrowExceptions = false};
@@ -52,7 +50,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 RaisePropertyChanged(nameof(IsRadiusEnabled));
                 RaisePropertyChanged(() => IsKnuckleEnabled);
                 // Fires even when the value is unchanged, unlike IsKnuckle.
-                _valueChanged?.Invoke();
+                _valueChanged?.Invoke(null, null);
             }
         }
 
@@ -109,7 +107,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 }
                 _isKnuckle = value;
                 RaisePropertyChanged(nameof(IsKnuckle));
-                _valueChanged?.Invoke();
+                _valueChanged?.Invoke(null, null);
             }
         }
 
@@ -139,17 +137,16 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
         public void SetRadiusWithoutValueChangedEvent(string radiusExpression)
         {
             var valueChanged = _valueChanged;
-            var valueChangedHandler = _valueChangedHandler;
 
             _valueChanged = null;
-            Radius.ValueChanged -= valueChangedHandler;
+            Radius.ValueChanged -= valueChanged;
             try
             {
                 Radius.ExpressionUI = radiusExpression;
             }
             finally
             {
-                Radius.ValueChanged += valueChangedHandler;
+                Radius.ValueChanged += valueChanged;
                 _valueChanged = valueChanged;
             }
         }
