@@ -60,8 +60,10 @@ namespace GALDALORCommonsIOCommands.Tests
             writer.SaveCard(resultCase);
             writer.Close();
 
-            var command = new CopyCommand(NewFile("target.sin"));
+            var target = NewFile("target.sin");
+            var command = new CopyCommand(target);
             Assert.True(command.Execute(source));
+            Assert.Single(SifStreamFactory.GetInstance().AquireReader(target).ReadAll<Rdresref>());
         }
     }
 }
