@@ -11,7 +11,6 @@ using GALDALOR.Commons.StructuralModelConcept.Commands;
 using GALDALOR.Commons.SurfaceConcepts;
 using SurfaceGeometryConcepts;
 using GALDALOR.Commons.SurfaceGeometry;
-using OcxImport.OcxGeometryConverter;
 using OcxImport.Tools;
 using OcxReader.Interfaces;
 using Xunit;
@@ -121,17 +120,11 @@ namespace OcxImport.Tests
                 var part = StructuralModelCommands.Create3DModelPart();
                 var logger = new OcxLogger();
                 var factory = new OcxConverterFactory(part, null, logger);
-                var filtering = new Filtering(factory, logger);
-                var vessel = new SchemaReader(path, filtering, logger).ReadVessel();
+                var importer = new OcxImporter(factory, part, path, logger, false);
 
                 // The 3D model part is the workspace's one: the panels of other tests stand in it too.
                 var before = part.StructuralObjects.SelectMany(x => x.Panels).ToList();
-                factory.SetData(vessel);
-                // As OcxImporter.Import converts it: with the data flow suspended.
-                using (new GALDALOR.Commons.Plugin.Service.Model.SuspendDataFlowServiceScope())
-                {
-                    factory.Create<VesselConverter>(filtering).Convert();
-                }
+                importer.Import();
 
                 var panels = part.StructuralObjects.SelectMany(x => x.Panels).Except(before).ToList();
                 Assert.Equal(new[] { "P1", "P2" }, panels.Select(x => x.ExternalReference?.ID).OrderBy(x => x));
@@ -157,17 +150,11 @@ namespace OcxImport.Tests
                 var part = StructuralModelCommands.Create3DModelPart();
                 var logger = new OcxLogger();
                 var factory = new OcxConverterFactory(part, null, logger);
-                var filtering = new Filtering(factory, logger);
-                var vessel = new SchemaReader(path, filtering, logger).ReadVessel();
+                var importer = new OcxImporter(factory, part, path, logger, false);
 
                 // The 3D model part is the workspace's one: the panels of other tests stand in it too.
                 var before = part.StructuralObjects.SelectMany(x => x.Panels).ToList();
-                factory.SetData(vessel);
-                // As OcxImporter.Import converts it: with the data flow suspended.
-                using (new GALDALOR.Commons.Plugin.Service.Model.SuspendDataFlowServiceScope())
-                {
-                    factory.Create<VesselConverter>(filtering).Convert();
-                }
+                importer.Import();
 
                 var panels = part.StructuralObjects.SelectMany(x => x.Panels).Except(before).ToList();
                 var deck = panels.Single(x => x.ExternalReference?.ID == "P1");
@@ -177,7 +164,7 @@ namespace OcxImport.Tests
                 Assert.Equal(12.0, plane.Point1.Z.ValueInMeter, 6);
                 var limitIds = ((OwnerLimitsSurfaceObjectDefinition)surface.Definition).SurfaceLimits.Select(x => x.ExternalReference?.ID).Where(x => x != null);
                 Assert.Equal(new[] { "E1", "E2", "E3", "E4" }, limitIds);
-                Assert.Equal(2.86, vessel.SchemaVersionAsNumber, 6);
+                Assert.Equal(2.86, importer.GetVessel().SchemaVersionAsNumber, 6);
                 Assert.True(surface.IsWaterTight.Value);
                 var stiffener = deck.GetAllStiffeners().Single();
                 Assert.Equal("ST1", stiffener.ExternalReference.ID);
