@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using GALDALOR.BRIX.FileHandler;
 
 namespace GALDALOR.NMCP.WorkflowManager.BRUM
@@ -50,26 +51,17 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
             {
                 // If attributes are not null get the attribute values available in customerFile
                 // some of the attributes may not be available
-                var seen = new HashSet<string>();
                 foreach (FileAttribute attr in file.attributes)
                 {
                     // Unknown attribute types are skipped and duplicates resolve to the last one.
                     // A known type the record lacks keeps its placeholder, which is appended to
                     // file.attributes.
                     if (_fileAttributes.ContainsKey(attr.type))
-                    {
                         _fileAttributes[attr.type] = attr;
-                        seen.Add(attr.type);
-                    }
                 }
-                if (seen.Count < _fileAttributes.Count)
-                {
-                    var all = new List<FileAttribute>(file.attributes);
-                    foreach (KeyValuePair<string, FileAttribute> pair in _fileAttributes)
-                        if (!seen.Contains(pair.Key))
-                            all.Add(pair.Value);
-                    _file.attributes = all.ToArray();
-                }
+                var missing = _fileAttributes.Values.Except(file.attributes).ToArray();
+                if (missing.Length > 0)
+                    _file.attributes = file.attributes.Concat(missing).ToArray();
             }
         }
 

@@ -3,6 +3,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
     using System;
     using System.Collections.Generic;
     using System.Globalization;
+    using System.Linq;
 
     using GALDALOR.BRIX.Basis;
     using GALDALOR.BRIX.FileHandler;
@@ -80,15 +81,9 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                     }
                 }
 
-                var attributes = new List<FileAttribute>(file.attributes);
-                foreach (var attribute in _fileAttributes.Values)
-                {
-                    if (!attributes.Contains(attribute))
-                    {
-                        attributes.Add(attribute);
-                    }
-                }
-                _file.attributes = attributes.ToArray();
+                var missing = _fileAttributes.Values.Except(file.attributes).ToArray();
+                if (missing.Length > 0)
+                    _file.attributes = file.attributes.Concat(missing).ToArray();
             }
         }
 
