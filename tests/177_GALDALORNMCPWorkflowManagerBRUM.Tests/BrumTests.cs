@@ -42,11 +42,11 @@ namespace GALDALORNMCPWorkflowManagerBRUM.Tests
             Assert.Contains(crank.attributes, a => a.type == "DrawingNo" && a.value == "D-17");
             Assert.Single(crank.attributes, a => a.type == "CrankShaftType");
 
-            var mass = new File();
+            var mass = new File { attributes = new[] { new FileAttribute { type = "ID", value = "7" } } };
             new MANMassElasticFile(mass) { EngineType = "6S50" };
             Assert.Contains(mass.attributes, a => a.type == "EngineType" && a.value == "6S50");
 
-            var excitation = new File();
+            var excitation = new File { attributes = new[] { new FileAttribute { type = "ID", value = "8" } } };
             new EngineExcitationFile(excitation, new File()) { EngineMark = "MC-C" };
             Assert.Contains(excitation.attributes, a => a.type == "EngineMark" && a.value == "MC-C");
         }
