@@ -619,10 +619,6 @@ namespace GALDALOR.NMCP.ShaftFatigue.Data
                 FlowDocumentReport.WriteDecorationText(doc, title, true, true, TextDecorations.Underline);
 
                 Table tab_SectionData = new Table();
-                // The table is added to doc here, and it is moved to section_table at the
-                // end of this block. That same Table object then sits in one block
-                // collection only.
-                doc.Blocks.Add(tab_SectionData);
 
                 tab_SectionData.Columns.Add(new TableColumn());
                 tab_SectionData.Columns.Add(new TableColumn());
@@ -780,7 +776,6 @@ namespace GALDALOR.NMCP.ShaftFatigue.Data
                 Section section_table = new Section();
                 // Starts the section table on a new page in the printed document.
                 section_table.BreakPageBefore = true;
-                doc.Blocks.Remove(tab_SectionData);
                 section_table.Blocks.Add(tab_SectionData);
                 doc.Blocks.Add(section_table);
                 
