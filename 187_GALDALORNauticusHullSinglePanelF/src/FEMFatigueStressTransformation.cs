@@ -35,21 +35,12 @@ namespace GALDALOR.Nauticus.Hull.SinglePanelFatigueModel
             // Rotation is about local z, so the tauXZ and tauYZ fields are rotated with the same matrix.
             TransformStresses(elStresses, traMat);
 
-            Matrix3D shearTensor = new Matrix3D();
-            shearTensor[0, 2] = elStresses.tauXZ;
-            shearTensor[2, 0] = elStresses.tauXZ;
-            shearTensor[1, 2] = elStresses.tauYZ;
-            shearTensor[2, 1] = elStresses.tauYZ;
-            Matrix3D transShear = traMat.GetTranspose() * shearTensor * traMat;
-            elStresses.tauXZ = transShear[0, 2];
-            elStresses.tauYZ = transShear[1, 2];
-
         }
 
 
 
         /// <summary>
-        /// Transforms the X, Y and  XY stresses
+        /// Transforms the X, Y and  XY stresses, and the XZ and YZ shears with them
         /// </summary>
         /// <param name="elStresses"></param>
         /// <param name="stressTransformation"></param>
@@ -57,11 +48,15 @@ namespace GALDALOR.Nauticus.Hull.SinglePanelFatigueModel
         {
             //First stress tensor
             Matrix3D stressTensor = new Matrix3D();
-            // Only the in-plane 2x2 part is filled; the rest of the tensor stays zero.
+            // The normal stress in z stays zero.
             stressTensor[0, 0] = elStresses.sigX;
             stressTensor[1, 1] = elStresses.sigY;
             stressTensor[0, 1] = elStresses.tauXY;
             stressTensor[1, 0] = elStresses.tauXY;
+            stressTensor[0, 2] = elStresses.tauXZ;
+            stressTensor[2, 0] = elStresses.tauXZ;
+            stressTensor[1, 2] = elStresses.tauYZ;
+            stressTensor[2, 1] = elStresses.tauYZ;
 
             // Rotation of the stress tensor, T transpose times sigma times T.
             Matrix3D transStress = stressTransformation.GetTranspose() * stressTensor * stressTransformation;
@@ -69,8 +64,11 @@ namespace GALDALOR.Nauticus.Hull.SinglePanelFatigueModel
             elStresses.sigX = transStress[0, 0];
             elStresses.sigY = transStress[1, 1];
             elStresses.tauXY = transStress[1, 0];
+            elStresses.tauXZ = transStress[0, 2];
+            elStresses.tauYZ = transStress[1, 2];
 
             //Then membrane stress tensor
+            stressTensor = new Matrix3D();
             stressTensor[0, 0] = elStresses.sigXmemb;
             stressTensor[1, 1] = elStresses.sigYmemb;
             stressTensor[0, 1] = elStresses.tauXYmemb;

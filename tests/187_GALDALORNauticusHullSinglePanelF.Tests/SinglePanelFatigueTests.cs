@@ -161,7 +161,7 @@ namespace GALDALORNauticusHullSinglePanelF.Tests
         public void StressesTurnToTheWeldNormalInThePlaneOnly()
         {
             var trans = new FEMFatigueStressTransformation();
-            var s = new FEMFatigueStresses { sigX = 100, sigY = 20, tauXY = 5, sigXmemb = 80, sigYmemb = 10 };
+            var s = new FEMFatigueStresses { sigX = 100, sigY = 20, tauXY = 5, sigXmemb = 80, sigYmemb = 10, tauXZ = 3, tauYZ = 7 };
 
             trans.AlignXWithWeldNormalLine(s, new Matrix3D(0, 0, 0), new[] { 0.0, 2.0, 0.0 });
 
@@ -170,6 +170,8 @@ namespace GALDALORNauticusHullSinglePanelF.Tests
             Assert.Equal(-5, s.tauXY, 9);
             Assert.Equal(10, s.sigXmemb, 9);
             Assert.Equal(80, s.sigYmemb, 9);
+            Assert.Equal(7, s.tauXZ, 9);
+            Assert.Equal(-3, s.tauYZ, 9);
             Assert.Throws<Exception>(() => trans.AlignXWithWeldNormalLine(s, new Matrix3D(0, 0, 0), new[] { 0.0, 1.0, 1.0 }));
         }
 
