@@ -664,8 +664,6 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.ViewModel
 
                 var nhxInDepot = await ((PluginStorageService)pluginStorageService).FindInDepot(".nhx", PluginStorageService.SearchOptions.EndsWith);
 
-                ObservableCollection<GetFilesHelper> files = new ObservableCollection<GetFilesHelper>();
-                files.Clear();
                 getFilesInDepot.Clear();
                
                 foreach (var itemDepot in nhxInDepot)
