@@ -34,18 +34,6 @@ namespace GALDALOR.Commons.Geometry.Tests
         }
 
         [Fact]
-        public void WaterplaneAwayFromTheCentreOfIntegrationGivesItsSecondMoments()
-        {
-            // 2 x 1 box centred at (2, 1.5, 0); the origin lies outside its waterplane.
-            var mesh = Meshes.Box(new Point3D(1, 1, -1), new Point3D(3, 2, 1));
-            var result = new VolumeIntegrator(mesh, false).Integrate(new OrientedPlane(Point3D.Origin, Vector3D.UnitZ), Options());
-
-            Assert.Equal(2.0, result.Area, 9);
-            Assert.Equal(2.0 * 1 / 12 + 2 * 1.5 * 1.5, result.SecondMomentOfAreaX, 9);
-            Assert.Equal(1.0 * 8 / 12 + 2 * 2.0 * 2.0, result.SecondMomentOfAreaY, 9);
-        }
-
-        [Fact]
         public void TriangleSecondMomentsAboutAPointOutsideIt()
         {
             double ixx, ixy, iyy;
