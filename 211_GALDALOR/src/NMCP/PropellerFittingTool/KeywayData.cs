@@ -21,8 +21,8 @@ namespace GALDALOR.NMCP.PropellerFittingTool
                     _hasKeywayConnection = value;
                     OnPropertyChanged(() => HasKeywayConnection);
                     // The axial-force inputs are rechecked whenever the keyway choice changes;
-                    // AdvancedData must be assigned before this setter runs, or the call fails.
-                    AdvancedData.UpdateIsAxialForInputsValid();
+                    // the recheck is skipped while AdvancedData is not yet assigned.
+                    AdvancedData?.UpdateIsAxialForInputsValid();
                 }
             }
         }
