@@ -141,6 +141,12 @@ namespace GALDALOR.NMCP.PropellerFittingTool
                 if (_nominalTorque != value)
                 {
                     _nominalTorque = value;
+                    if (_propellerPitch != null)
+                    {
+                        var pitch = _propellerPitch;
+                        _propellerPitch = null;
+                        PropellerPitch = pitch;
+                    }
                 }
             }
         }
@@ -160,11 +166,18 @@ namespace GALDALOR.NMCP.PropellerFittingTool
                 if (_propellerPitch != value)
                 {
                     _propellerPitch = value;
+                    // Without a pitch, or a torque (T or the default To), no axial force is derived.
+                    if (_propellerPitch == null || NominalTorque == null)
+                    {
+                        _nominalAxialForce = null;
+                        OnPropertyChanged(() => NominalAxialForce);
+                        return;
+                    }
                     var unitService = new UnitService();
                     Helpers.RegisterUnit(unitService);
-                    // This reads the stored torque, not NominalTorque, so the default To is not
-                    // used here; this line assumes a torque was entered before the pitch.
-                    var nominalTorqueInDispValue = unitService.GetDisplayUnitAmount(_nominalTorque).Value;
+                    // This reads NominalTorque, so the default To is used when no torque was
+                    // entered before the pitch.
+                    var nominalTorqueInDispValue = unitService.GetDisplayUnitAmount(NominalTorque).Value;
                     var propellerPitchInDispValue = unitService.GetDisplayUnitAmount(_propellerPitch).Value;
                     // Axial force is T * 6000 / H_0.7 in display units; for example a torque of
                     // 100,000 and a pitch of 3000 give 200,000. A zero pitch here divides by zero.
