@@ -136,7 +136,7 @@ public static class PostrespValidator
             }
         }
         
-        var wadamAnalysisReferences = conceptsAndActivities.OfType<TaskProviderConcept<WadamAnalysis>>().Select(w => w.Data.Reference).ToHashSet();
+        var wadamAnalysisReferences = concepts.OfType<TaskProviderConcept<WadamAnalysis>>().Where(w => w.ExecutionActivity.IsEnabled).Select(w => w.Data.Reference).ToHashSet();
         var wasimReferences = conceptsAndActivities.OfType<TaskProviderConcept<WasimSolveAnalysis>>().Select(w => w.Data.Reference).ToHashSet();
 
         var mergedPostresps = activities
