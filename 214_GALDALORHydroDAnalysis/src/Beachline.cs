@@ -101,7 +101,7 @@ namespace GALDALOR.HydroD.Analysis
 
                 // Reached when the parent is a limit surface but no criterion was found, since
                 // points is then still null.
-                throw new InvalidOperationException();
+                return new List<BeachLineSegmentPoint>();
             }
         }
 
@@ -134,9 +134,9 @@ namespace GALDALOR.HydroD.Analysis
             {
 	            yield return limitSurface;
 
-                // Disabled stability runs are left out, so changes to them do not mark this item
-                // as out of date.
-                foreach (Reference<StabilityAnalysis> analysis in limitSurface.StabilityAnalyses.Where(a => a.IsEnabled))
+                // Null entries and disabled stability runs are left out, so changes to them do not
+                // mark this item as out of date.
+                foreach (Reference<StabilityAnalysis> analysis in limitSurface.StabilityAnalyses.Where(a => a != null && a.IsEnabled))
                 {
 	                yield return analysis.Object;
                 }
