@@ -331,8 +331,8 @@ namespace GALDALOR.HydroD.Analysis
 
         private bool ContainsCard(IList<SifCard> cards, SifCard card, out SifCard existingCard)
         {
-            // A match needs the same runtime type and the same id, but the ident is not compared.
-            existingCard = cards.FirstOrDefault(x => x.GetType().Equals(card.GetType()) && x.ID == card.ID);
+            // A match needs the same runtime type, the same ident and the same id.
+            existingCard = cards.FirstOrDefault(x => x.GetType().Equals(card.GetType()) && x.Ident == card.Ident && x.ID == card.ID);
             return !(existingCard == null);
         }
 
@@ -341,7 +341,7 @@ namespace GALDALOR.HydroD.Analysis
             // Only fields that are doubles in card1 and present in both cards are compared.
             // Non-double fields in card2 compare as NaN, which never exceeds the tolerance.
             for (int refLocation = (int)SifCardDescription.DataStartIndex;
-                 refLocation < card1.Data.Count;
+                 refLocation < card1.Data.Count && refLocation < card2.Data.Count;
                  refLocation++)
             {
                 if (card1.Data[refLocation] == null || card2.Data[refLocation] == null)
