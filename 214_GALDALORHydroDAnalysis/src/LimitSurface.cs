@@ -303,6 +303,8 @@ public partial class LimitSurface : ResultsCompositeConcept, IRenderable {
 
     protected override IEnumerable<object> GetDependencies() {
         foreach (var stabilityAnalysis in this.stabilityAnalyses) {
+            if (stabilityAnalysis == null)
+                continue;
             yield return stabilityAnalysis.Dereference();
         }
 
