@@ -78,7 +78,7 @@ namespace GALDALOR.HydroD.Analysis
             /// The criterion result status message
             /// </summary>
             [TableColumnOrder(10)]
-            public string Status { get; }
+            public string Status { get; set; }
 
             /// <summary>
             /// The description of the stability criterion
