@@ -32,7 +32,7 @@ namespace GALDALOR.HydroD.Analysis
         /// <returns>Parsed results as specified in _sectionalLoads.csv file.</returns>
         public static List<WasimSectionalLoadsResults> GetSectionalLoadsResults(int numberOfSections, string path)
         {
-            const int TimeStepIndex = 5;
+            const int TimeStepIndex = 4;
             const int DataIndex = 6;
             // 6 leading fields plus 12 results, so 18 fields at minimum.
             const int MinFieldCount = DataIndex + 12; // There are 12 independent results per plane
@@ -101,9 +101,8 @@ namespace GALDALOR.HydroD.Analysis
             // gives an out-of-range index.
             var planeNumber = int.Parse(planeNumberString) - 1; // Minus 1 since C# is counting from zero
             
-            // Data starts at field 5 + 8 + 1 = 14 and runs to field 25, so time-dependent rows
-            // need at least 26 fields, more than MinFieldCount checks.
-            const int IndicesShift = DataIndex - 1;
+            // Data starts at field 6 and runs to field 17, within the fields MinFieldCount checks.
+            const int IndicesShift = DataIndex - 1 - timePeriod;
 
             // TIME DEPENDENT (this will be a single value)
             var dampingQX = double.Parse(splitLine[IndicesShift + timePeriod + 1].Replace("*", "E"));
@@ -194,6 +193,11 @@ namespace GALDALOR.HydroD.Analysis
                 imagMY[f] = Double.Parse(splitLine[DataIndex - 1 + freqShift + 11].Replace("*", "E"));
                 imagMZ[f] = Double.Parse(splitLine[DataIndex - 1 + freqShift + 12].Replace("*", "E"));
 
+                var realQ = new[] { realQX[f], realQY[f], realQZ[f] };
+                var imagQ = new[] { imagQX[f], imagQY[f], imagQZ[f] };
+                var realM = new[] { realMX[f], realMY[f], realMZ[f] };
+                var imagM = new[] { imagMX[f], imagMY[f], imagMZ[f] };
+
                 for (int i = 0; i < Conf.NUMBER_OF_DIRECTIONS; i++)
                 {
                     // Off-diagonal force terms take a sign flip for each of i==1, i==2 and j==2
@@ -206,37 +210,37 @@ namespace GALDALOR.HydroD.Analysis
                         // Denormals are set to zero (there were no such results detected but this is safety procedure)
                         if (i != j)
                         {
-                            // Only the QX real and imaginary values fill the whole force block.
-                            // The QY and QZ values parsed above are not stored.
+                            // Each row of the force block is filled from its own QX, QY or QZ
+                            // real and imaginary values.
                             resultsPerTimeStep.TransverseSection[0]
                                               .TransverseShearPortUnit[planeNumber].DampingOmega[f]
-                                              .Des[j].AddsinValue[i].Value = Math.Abs(realQX[f]) > NonDenormalThreshold
-                                                                                 ? changeSignZ * changeSignY * changeSignX * realQX[f]
+                                              .Des[j].AddsinValue[i].Value = Math.Abs(realQ[i]) > NonDenormalThreshold
+                                                                                 ? changeSignZ * changeSignY * changeSignX * realQ[i]
                                                                                  : 0.0;
 
                             resultsPerTimeStep.TransverseSection[0]
                                               .TransverseShearPortUnit[planeNumber].DampingOmega[f]
-                                              .Des[j].AddcosValue[i].Value = Math.Abs(imagQX[f]) > NonDenormalThreshold
-                                                                                 ? changeSignZ * changeSignY * changeSignX * imagQX[f]
+                                              .Des[j].AddcosValue[i].Value = Math.Abs(imagQ[i]) > NonDenormalThreshold
+                                                                                 ? changeSignZ * changeSignY * changeSignX * imagQ[i]
                                                                                  : 0.0;
                         }
                         else
                         {
                             resultsPerTimeStep.TransverseSection[0].TransverseShearPortUnit[planeNumber].DampingOmega[f]
-                                              .Des[j].AddsinValue[i].Value = Math.Abs(realQX[f]) > NonDenormalThreshold
-                                                                                 ? realQX[f]
+                                              .Des[j].AddsinValue[i].Value = Math.Abs(realQ[i]) > NonDenormalThreshold
+                                                                                 ? realQ[i]
                                                                                  : 0.0;
                             resultsPerTimeStep.TransverseSection[0].TransverseShearPortUnit[planeNumber].DampingOmega[f]
-                                              .Des[j].AddcosValue[i].Value = Math.Abs(imagQX[f]) > NonDenormalThreshold
-                                                                                 ? imagQX[f]
+                                              .Des[j].AddcosValue[i].Value = Math.Abs(imagQ[i]) > NonDenormalThreshold
+                                                                                 ? imagQ[i]
                                                                                  : 0.0;
                         }
                     }
                 }
 
                 // The moment block uses directions NUMBER_OF_DIRECTIONS up to
-                // NUMBER_OF_DIRECTIONS2, with the signs at indices 4 and 5, and is filled from MX
-                // only.
+                // NUMBER_OF_DIRECTIONS2, with the signs at indices 4 and 5, and each row is filled
+                // from its own MX, MY or MZ value.
                 for (int i = Conf.NUMBER_OF_DIRECTIONS; i < Conf.NUMBER_OF_DIRECTIONS2; i++)
                 {
                     var changeSignY = i == 4 ? -1 : 1;
@@ -248,26 +252,26 @@ namespace GALDALOR.HydroD.Analysis
                         {
                             resultsPerTimeStep.TransverseSection[0]
                                               .TransverseShearPortUnit[planeNumber].DampingOmega[f]
-                                              .Des[j].AddsinValue[i].Value = Math.Abs(realMX[f]) > NonDenormalThreshold
-                                                                                 ? changeSignZ * changeSignY * changeSignX * realMX[f]
+                                              .Des[j].AddsinValue[i].Value = Math.Abs(realM[i - Conf.NUMBER_OF_DIRECTIONS]) > NonDenormalThreshold
+                                                                                 ? changeSignZ * changeSignY * changeSignX * realM[i - Conf.NUMBER_OF_DIRECTIONS]
                                                                                  : 0.0;
 
                             resultsPerTimeStep.TransverseSection[0]
                                               .TransverseShearPortUnit[planeNumber].DampingOmega[f]
-                                              .Des[j].AddcosValue[i].Value = Math.Abs(imagMX[f]) > NonDenormalThreshold
-                                                                                 ? changeSignZ * changeSignY * changeSignX * imagMX[f]
+                                              .Des[j].AddcosValue[i].Value = Math.Abs(imagM[i - Conf.NUMBER_OF_DIRECTIONS]) > NonDenormalThreshold
+                                                                                 ? changeSignZ * changeSignY * changeSignX * imagM[i - Conf.NUMBER_OF_DIRECTIONS]
                                                                                  : 0.0;
                         }
                         else
                         {
                             resultsPerTimeStep.TransverseSection[0].TransverseShearPortUnit[planeNumber].DampingOmega[f]
-                                              .Des[j].AddsinValue[i].Value = Math.Abs(realMX[f]) > NonDenormalThreshold
-                                                                                 ? realMX[f]
+                                              .Des[j].AddsinValue[i].Value = Math.Abs(realM[i - Conf.NUMBER_OF_DIRECTIONS]) > NonDenormalThreshold
+                                                                                 ? realM[i - Conf.NUMBER_OF_DIRECTIONS]
                                                                                  : 0.0;
 
                             resultsPerTimeStep.TransverseSection[0].TransverseShearPortUnit[planeNumber].DampingOmega[f]
-                                              .Des[j].AddcosValue[i].Value = Math.Abs(imagMX[f]) > NonDenormalThreshold
-                                                                                 ? imagMX[f]
+                                              .Des[j].AddcosValue[i].Value = Math.Abs(imagM[i - Conf.NUMBER_OF_DIRECTIONS]) > NonDenormalThreshold
+                                                                                 ? imagM[i - Conf.NUMBER_OF_DIRECTIONS]
                                                                                  : 0.0;
                         }
                     }
