@@ -177,9 +177,9 @@ namespace GALDALOR.HydroD.Analysis.Sestra
             // them out.
             if (!string.IsNullOrEmpty(path_without_filename))
             {
-                args.Add(new SestraArgument() { Name = Arguments.Instance.RESTART_INPUT_BETA_PATH_NAME, Value = path_without_filename + this.GetPrefix() });
-                args.Add(new SestraArgument() { Name = Arguments.Instance.RESTART_OUTPUT_BETA_PATH_NAME, Value = path_without_filename + this.GetPrefix() });
-                args.Add(new SestraArgument() { Name = Arguments.Instance.SET_OF_PLOTTER_FILES_BETA_PATH_NAME, Value = path_without_filename + this.GetPrefix() });
+                args.Add(new SestraArgument() { Name = Arguments.Instance.RESTART_INPUT_BETA_PATH_NAME, Value = path_without_filename + @"\" + this.GetPrefix() });
+                args.Add(new SestraArgument() { Name = Arguments.Instance.RESTART_OUTPUT_BETA_PATH_NAME, Value = path_without_filename + @"\" + this.GetPrefix() });
+                args.Add(new SestraArgument() { Name = Arguments.Instance.SET_OF_PLOTTER_FILES_BETA_PATH_NAME, Value = path_without_filename + @"\" + this.GetPrefix() });
 
                 args.Add(new SestraArgument() { Name = Arguments.Instance.INPUT_MATRIX_FILENAMEEXTENTION_NAME, Value = pr_file_name + this.GetPrefix() });
                 args.Add(new SestraArgument() { Name = Arguments.Instance.RESTART_INPUT_PATH_NAME, Value = path_without_filename + @"\SESTRA.IFS\input\" });
