@@ -145,7 +145,7 @@ namespace GALDALOR.HydroD.Analysis
         {
             get
             {
-                return constraint.Description;
+                return constraint != null ? constraint.Description : null;
             }
         }
 
