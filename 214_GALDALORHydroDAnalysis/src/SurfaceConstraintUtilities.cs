@@ -21,7 +21,7 @@ namespace GALDALOR.HydroD.Analysis
             // enumerated, not when this method is called. Results are sorted by Name, so callers
             // always get a stable, alphabetical order.
             var constraints = from type in PlanarConstraintTypes
-                              where ((int)domains & (int)type.ApplicableDomains) >= 1024
+                              where ((int)domains & (int)type.ApplicableDomains) != 0
                               orderby type.Name
                               select type;
             return constraints;
