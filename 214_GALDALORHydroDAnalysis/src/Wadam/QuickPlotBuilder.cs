@@ -257,8 +257,8 @@ internal class QuickPlotBuilder
     }
 
     /// <summary>
-    /// Returns null when the item does not implement the interface or the quantity is unset. Only
-    /// the three quantity names are accepted; any other name throws.
+    /// Returns null when the item does not implement the interface or the quantity is unset. Any
+    /// other name is read from a numeric property of that name on the item, or null.
     /// </summary>
     private static double? ResolveQuantityValue(PlotDataPoint item, string propertyName)
     {
@@ -267,7 +267,21 @@ internal class QuickPlotBuilder
             nameof(HasFrequency.Frequency) => item is HasFrequency { Frequency: { } frequency } ? frequency.Value : null,
             nameof(HasFrequency.Period) => item is HasFrequency { Period: { } period } ? period.Value : null,
             nameof(HasWavelength.WaveLength) => item is HasWavelength { WaveLength: { } waveLength } ? waveLength.Value : null,
-            _ => throw new ArgumentOutOfRangeException(nameof(propertyName), propertyName, "Expected a quantity property.")
+            _ => ResolvePropertyValue(item, propertyName)
+        };
+    }
+
+    private static readonly ConcurrentDictionary<(Type, string), PropertyInfo?> PropertyCache = new();
+
+    private static double? ResolvePropertyValue(PlotDataPoint item, string propertyName)
+    {
+        var property = PropertyCache.GetOrAdd((item.GetType(), propertyName), k => k.Item1.GetProperty(k.Item2));
+        return property?.GetValue(item) switch
+        {
+            double d => d,
+            float f => f,
+            decimal m => (double)m,
+            _ => null
         };
     }
 }
