@@ -41,7 +41,9 @@ internal class WadamPlotDataProvider(
     /// </summary>
     internal bool CheckCache(Func<WadamPlotDataCache, bool> predicate)
     {
-        return cache?.ResultFileHash == ComputeResultFileHash(g1SifFilePathProvider()) &&
+        string path = g1SifFilePathProvider();
+        return File.Exists(path) &&
+               cache?.ResultFileHash == ComputeResultFileHash(path) &&
                predicate(cache);
     }
 
