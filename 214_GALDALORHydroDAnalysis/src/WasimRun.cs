@@ -786,7 +786,7 @@ namespace GALDALOR.HydroD.Analysis
                 // input file name itself is not included.
                 string currentWasimSetupRelativePath = ConceptHelpers.GetRelativePath_min(GetInputFilePath(), wasimSetup.DirectoryPath);
 
-                currentWasimSetupRelativePath = new FileInfo(currentWasimSetupRelativePath).DirectoryName;
+                currentWasimSetupRelativePath = Path.GetDirectoryName(currentWasimSetupRelativePath);
 
                 return currentWasimSetupRelativePath;
             }
