@@ -71,7 +71,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         /// <inheritdoc />
         public override bool IsConstant()
         {
-            return true;
+            return Constant;
         }
     }
 }
