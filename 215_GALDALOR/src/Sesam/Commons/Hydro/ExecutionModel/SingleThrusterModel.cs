@@ -31,7 +31,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
         {
             var localCenterOfLateralResistanceTransform = inputToGlobalTransform.Inversed().Transform(centerOfLateralResistance);
             var localZHeight = localCenterOfLateralResistanceTransform.Z;
-            var localYHeight = centerOfLateralResistance.Z;
+            var localYHeight = CenterOfForce.Z;
             return localZHeight - localYHeight;
         }
     }
