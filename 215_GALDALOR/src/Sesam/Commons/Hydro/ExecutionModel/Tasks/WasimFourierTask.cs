@@ -107,8 +107,8 @@ public class WasimFourierTask : SesamExecutableTask<WasimFourierContext>
           // folder gets its own pair.
           ExecutionEnvironment environment1 = executionEnvironment1.CreateSubEnvironment(((IExecutableTask) context.WasimSetupTask).TaskName, (ISesamExecutableTask) context.WasimSetupTask, parameterSetName, parameterSet);
           scope.Tasks.ScheduleTaskInEnvironment(((IExecutableTask) context.WasimSetupTask).TaskName, environment1);
-          // This value is passed as a path that is read from, so it is resolved against the
-          // process working directory.
+          // This value is passed as a file name that is read from, so it is resolved against the
+          // folder of the solve input.
           string wasimSolveName = "wasim.sfd_solve";
           string folderName1 = Path.GetFileName(Path.GetDirectoryName(str1));
           WasimFourierTask.ModifySolveInput(str1, wasimSolveName, "wasim_run.fourier_", folderName1);
@@ -162,16 +162,16 @@ public class WasimFourierTask : SesamExecutableTask<WasimFourierContext>
       if (!string.IsNullOrEmpty(wasimSolveName))
       {
         string[] strArray1 = File.ReadAllLines(wasimRunInputPath);
-        string[] strArray2 = File.ReadAllLines(wasimSolveName);
+        string[] strArray2 = File.ReadAllLines(Path.Combine(Path.GetDirectoryName(wasimRunInputPath), wasimSolveName));
         for (int index1 = 0; index1 < strArray1.Length; ++index1)
         {
           if (strArray1[index1].Equals("begindata optional"))
           {
-            // Every line after "begindata optional" up to the next empty line is copied. Each one
-            // is prepended, so the block ends up in reverse order ahead of the solve file. With no
+            // Every line after "begindata optional" up to the next empty line is copied. The block
+            // is placed, in its original order, ahead of the solve file. With no
             // empty line the loop runs past the end and the error is only logged.
             for (int index2 = index1 + 1; strArray1[index2] != ""; ++index2)
-              strArray2 = ((IEnumerable<string>) strArray2).Prepend<string>(strArray1[index2]).ToArray<string>();
+              strArray2 = ((IEnumerable<string>) strArray2).Take<string>(index2 - index1 - 1).Append<string>(strArray1[index2]).Concat<string>(((IEnumerable<string>) strArray2).Skip<string>(index2 - index1 - 1)).ToArray<string>();
           }
         }
         File.WriteAllLines(wasimRunInputPath, strArray2);
