@@ -31,10 +31,14 @@ public static class WasimInfo
       }
       double result;
       // The stored fraction is scaled to a percentage. Example: 0.42 gives 42. Unparsable text
-      // gives 0, while invalid XML throws, since only IOException is caught.
+      // gives 0, as does invalid or incomplete XML.
       return double.TryParse((string) new XmlSerializer(typeof (string)).Deserialize((TextReader) new StringReader(xml)), NumberStyles.Float, (IFormatProvider) CultureInfo.InvariantCulture, out result) ? result * 100.0 : 0.0;
     }
     catch (IOException ex)
+    {
+      return 0.0;
+    }
+    catch (InvalidOperationException ex)
     {
       return 0.0;
     }
