@@ -19,8 +19,9 @@ namespace GALDALOR.Sesam.Commons.Quantities
         }
         public static Position3D ToPosition3D(this Point3D point, Length unit)
         {
-            // The coordinates are passed on without conversion and tagged with the given unit.
-            return new Position3D(point.X, point.Y, point.Z, unit);
+            // Divides each coordinate by the factor from the given unit to meters and tags it with the given unit.
+            double lengthFactor = unit.Convert(LengthUnit.meter);
+            return new Position3D(point.X / lengthFactor, point.Y / lengthFactor, point.Z / lengthFactor, unit);
         }
     }
 }
