@@ -156,7 +156,21 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services
                 // A task taken with null TaskData is dropped without being marked complete.
                 if (_tasks.TryTake(out var task) && task.TaskData != null)
                 {
-                    ProcessTask(worker, task);
+                    try
+                    {
+                        ProcessTask(worker, task);
+                    }
+                    catch (Exception ex)
+                    {
+                        LogService.Error(ex, false, false);
+                        if (!task.IsComplete)
+                        {
+                            task.IsComplete = true;
+                            task.NotifyTaskComplete();
+                        }
+                        if (worker != null)
+                            worker.CurrentTask = null;
+                    }
                 }
                 else
                 {
@@ -298,7 +312,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services
                             catch (Exception ex)
                             {
                                 // The exception is captured for the waiting caller and not thrown
-                                // here. Throwing would end this worker's loop.
+                                // here. Throwing would not reach the caller.
                                 taskData.Error = ExceptionDispatchInfo.Capture(ex);
                             }
                         }
