@@ -81,7 +81,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Triangle
             if (meshUv == null)
             {
                 LogService.WarningMessage("Meshing",
-                    $"Triangulation failed for patch {Patch.Face.Name}. Graphics may be incomplete.");
+                    $"Triangulation failed for patch {Patch.Face?.Name}. Graphics may be incomplete.");
                 this.AssignEmptyMesh();
                 return;
             }
@@ -214,7 +214,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Triangle
                 .Select(p => this.Patch.GetPoint3D(p.X / this.PatchProperties.ScalingU, p.Y / this.PatchProperties.ScalingV))
                 .Select(p => new Point3DS(p.X, p.Y, p.Z)).ToList();
             var newTris = PatchHelper.GetSurfaceTriangles(triangles);
-            var normals = vertices
+            var normals = verticesArray
                 .Select(t => this.Patch.GetNormalAtUVThisDomain(t.X / this.PatchProperties.ScalingU, t.Y / this.PatchProperties.ScalingV, false))
                 .Select(t => new Vector3DS(t.X, t.Y, t.Z)).ToList();
 
