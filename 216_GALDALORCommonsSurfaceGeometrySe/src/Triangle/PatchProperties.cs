@@ -366,14 +366,14 @@ public class PatchPropertiesProvider
 
     /// <summary>
     /// Sums the area element at inside nodes and multiplies by the cell area, a midpoint-style
-    /// estimate. Row and column 0 are skipped, so one strip of cells is not counted.
+    /// estimate. Every row and column of the grid is counted.
     /// </summary>
     private static double ComputeTotalArea(UvSamplingGrid grid)
     {
         var totalArea = 0.0;
 
-        // Start at 1 to ensure that we always have i - 1 and j - 1 for central difference
-        for (int i = 1; i < grid.NumSamplesU; i++)
+        // The central difference samples around each node itself, so every node is included
+        for (int i = 0; i < grid.NumSamplesU; i++)
         {
             var u = grid.UMin + i * grid.DeltaU;
 
@@ -382,7 +382,7 @@ public class PatchPropertiesProvider
                 continue;
             }
 
-            for (int j = 1; j < grid.NumSamplesV; j++)
+            for (int j = 0; j < grid.NumSamplesV; j++)
             {
                 var v = grid.VMin + j * grid.DeltaV;
                 if (grid.IsDegenerateV[j])
