@@ -94,7 +94,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Triangle
             }
             catch (Exception e)
             {
-                Service.LogService.WarningMessage("Meshing", $"Exception: {e.Message} for patch {Patch.Face.Name}. Graphics may be incomplete.");
+                Service.LogService.WarningMessage("Meshing", $"Exception: {e.Message} for patch {Patch.Face?.Name}. Graphics may be incomplete.");
                 exceptionOccurred = true;
             }
 
@@ -104,7 +104,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Triangle
                 // warning.
                 if (!exceptionOccurred)
                 {
-                    Service.LogService.WarningMessage("Meshing", $"Triangulation failed for patch {Patch.Face.Name}. Graphics may be incomplete.");
+                    Service.LogService.WarningMessage("Meshing", $"Triangulation failed for patch {Patch.Face?.Name}. Graphics may be incomplete.");
                 }
                 Patch.Mesh = new MeshTriangles(Patch);
                 return;
@@ -115,17 +115,17 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Triangle
             // Vertex IDs may be sparse or out of order. The array is indexed by ID so that
             // triangle vertex indices resolve directly.
             var result = vertices.ToDictionary(p => p.ID, p => p);
-            // Gaps in the ID range leave null entries, which the projection below would
-            // dereference.
+            // Gaps in the ID range leave null entries, which the projection below maps to the
+            // plane origin so that the indices stay aligned.
             var pointArray = new Vertex[result.Keys.Max() + 1];
             foreach (var kvp in result) { pointArray[kvp.Key] = kvp.Value; }
 
-            var unOrderedVertices = pointArray.Select(p => new Point3DS(p.X, p.Y, 0)).Select(p => planeDetector.ApplyInverseProjection(p)).ToList();
+            var unOrderedVertices = pointArray.Select(p => p == null ? new Point3DS(0, 0, 0) : new Point3DS(p.X, p.Y, 0)).Select(p => planeDetector.ApplyInverseProjection(p)).ToList();
             var triangles = PatchHelper.GetSurfaceTriangles(meshTriangles);
             var normal = planeDetector.Normal;
-            // A planar patch has one normal, shared by every vertex. The count follows the vertex
-            // list rather than the ID-indexed array.
-            var normals = vertices.Select(_ => new Vector3DS(normal.X, normal.Y, normal.Z)).ToList();
+            // A planar patch has one normal, shared by every vertex. The count follows the
+            // ID-indexed array so that every vertex has a normal.
+            var normals = pointArray.Select(_ => new Vector3DS(normal.X, normal.Y, normal.Z)).ToList();
             var meshT = new MeshTriangles(Patch);
             meshT.VertexList.AddRange(unOrderedVertices);
             meshT.Triangles.AddRange(triangles);
@@ -187,7 +187,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Triangle
             // A plane patch needs at least three points to span a plane.
             if (!(CurvePts?.Count > 2))
             {
-                Service.LogService.WarningMessage("Meshing", $"Invalid curve points for patch {PlanePatch.Face.Name}. Graphics may be incomplete.");
+                Service.LogService.WarningMessage("Meshing", $"Invalid curve points for patch {PlanePatch.Face?.Name}. Graphics may be incomplete.");
                 PlanePatch.Mesh = new MeshTriangles(PlanePatch);
                 return;
             }
@@ -212,7 +212,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Triangle
             }
             catch (Exception e)
             {
-                Service.LogService.WarningMessage("Meshing", $"Exception: {e.Message} for patch {PlanePatch.Face.Name}. Graphics may be incomplete.");
+                Service.LogService.WarningMessage("Meshing", $"Exception: {e.Message} for patch {PlanePatch.Face?.Name}. Graphics may be incomplete.");
                 exceptionOccurred = true;
             }
 
@@ -220,7 +220,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Triangle
             {
                 if (!exceptionOccurred)
                 {
-                    Service.LogService.WarningMessage("Meshing", $"Triangulation failed for patch {PlanePatch.Face.Name}. Graphics may be incomplete.");
+                    Service.LogService.WarningMessage("Meshing", $"Triangulation failed for patch {PlanePatch.Face?.Name}. Graphics may be incomplete.");
                 }
                 PlanePatch.Mesh = new MeshTriangles(PlanePatch);
                 return;
