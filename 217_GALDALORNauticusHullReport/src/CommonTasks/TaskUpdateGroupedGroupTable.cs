@@ -27,7 +27,6 @@ object tableHeaderRow = null;
 TableRow templateRow1 = null;
 TableRow templateRow2 = null;
 object templateRow3 = null;
-groupConfig = null;
  dynamic currentItem = null;
  dynamic entries = null;
  dynamic entry = null;
