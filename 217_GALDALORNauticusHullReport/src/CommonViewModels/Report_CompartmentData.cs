@@ -503,14 +503,13 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonViewModels
             }
         }
         /// <summary>
-        /// This flag is read from IsLiquidCargoTank, the same source as the IsLiquidCargoTank
-        /// property below.
+        /// This flag is read from the compartment's own IsLiquefiedGasTank flag.
         /// </summary>
         public string IsLiquefiedGasTank
         {
             get
             {
-                return _compartmentData.IsLiquidCargoTank ? "Yes" : "No";
+                return _compartmentData.IsLiquefiedGasTank ? "Yes" : "No";
             }
         }
         public string IsTankForLiquid
