@@ -138,6 +138,10 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
 			{
 				templatePath = context[TemplatePath] as string;
 			}
+			if (templatePath == null)
+			{
+				templatePath = TemplatePath;
+			}
 
 			string reportFileName = null;
 			if (ReportFileName != null)
