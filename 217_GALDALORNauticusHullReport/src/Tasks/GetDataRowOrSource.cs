@@ -207,7 +207,7 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
             context[DataRowObject] = dataRowObject;
 
             //Is Array Data
-            var isArrayData = dataRowObject is IEnumerable;
+            var isArrayData = dataRowObject is IEnumerable && !(dataRowObject is string);
             // With no key configured, the flag is stored under "isArrayData".
             if (string.IsNullOrEmpty(IsArrayData))
                 IsArrayData = "isArrayData";
@@ -234,7 +234,7 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
             // declare outputs
             dataRowObject = null;
 
-            // configItem is dynamic, so SourceType, ResultArray and fileName are bound at run
+            // configItem is dynamic, so SourceType, ResultArray and FileName are bound at run
             // time. A member missing on the passed object throws then, not at compile time.
             if (configItem == null)
             {
@@ -332,7 +332,7 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
                     case SourceTypeEnum.XmlFile:
                         {
                             // Pointed to XML file, get data inner XML path
-                            var navigator = dataPool[configItem.fileName] as System.Xml.XPath.XPathNavigator;
+                            var navigator = dataPool[configItem.FileName] as System.Xml.XPath.XPathNavigator;
                             if (navigator != null)
                                 dataRowObject = navigator.InnerXml;
                             break;
@@ -351,7 +351,7 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
 
 
             //Is Array Data
-            isArrayData = dataRowObject is IEnumerable;
+            isArrayData = dataRowObject is IEnumerable && !(dataRowObject is string);
 
 
         }
