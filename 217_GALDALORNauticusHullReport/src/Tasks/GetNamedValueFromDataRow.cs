@@ -69,9 +69,8 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
                     //  Find the first child by name which is the first token.
                     object currentObj = dataRow;    //  The member reached so far along the path.
 
-                    // Each token moves currentObj one member deeper; valueObj keeps the last
-                    // non-null value reached, so a break part way leaves the deepest resolved
-                    // member.
+                    // Each token moves currentObj one member deeper; valueObj keeps the value
+                    // reached, and a break part way leaves it null.
                     for (int iel = valueNames.GetLowerBound(0); iel <= valueNames.GetUpperBound(0); iel++)
                     {
                         // Without this reset, a member found in an earlier token would count as
@@ -173,11 +172,12 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
                         {
                             IEnumerator enumerator = ((IEnumerable)currentObj).GetEnumerator();
                             // Moves idx + 1 times, so index 0 stops on the first element. Past the
-                            // end, Current is undefined and may throw.
-                            for (int i = 0; i <= idx; i++)
-                                enumerator.MoveNext();
-                            currentObj = enumerator.Current;
-                            foundObject = true;
+                            // end, the member counts as not found.
+                            bool moved = true;
+                            for (int i = 0; i <= idx && moved; i++)
+                                moved = enumerator.MoveNext();
+                            currentObj = moved ? enumerator.Current : null;
+                            foundObject = moved;
                         }
 
                         // A null member stops the walk, and the failure text below then names the
@@ -185,7 +185,10 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
                         if (currentObj != null && foundObject)
                             valueObj = currentObj;
                         else
+                        {
+                            valueObj = null;
                             break;
+                        }
                     }
 
                     if (!foundObject)
@@ -333,16 +336,20 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
                         if (isIndxed && currentObj is IEnumerable)
                         {
                             IEnumerator enumerator = ((IEnumerable)currentObj).GetEnumerator();
-                            for (int i = 0; i <= idx; i++)
-                                enumerator.MoveNext();
-                            currentObj = enumerator.Current;
-                            foundObject = true;
+                            bool moved = true;
+                            for (int i = 0; i <= idx && moved; i++)
+                                moved = enumerator.MoveNext();
+                            currentObj = moved ? enumerator.Current : null;
+                            foundObject = moved;
                         }
 
                         if (currentObj != null && foundObject)
                             valueObj = currentObj;
                         else
+                        {
+                            valueObj = null;
                             break;
+                        }
                     }
 
                     if (!foundObject)
