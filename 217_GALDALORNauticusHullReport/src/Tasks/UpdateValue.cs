@@ -297,7 +297,7 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
 					// the old fragments stay and only the first one gets the error text.
 					if (numberOfItems > 1)
 					{
-						var textItemsToRemove = sdtRun.Descendants<Text>();
+						var textItemsToRemove = sdtRun.Descendants<Text>().ToList();
 						foreach (var textElem in textItemsToRemove)
 						{
 							if (textElem != textItem)
@@ -483,7 +483,7 @@ namespace GALDALOR.Nauticus.Hull.Report.Tasks
 					// place like UpdateContentControl and null is returned.
 					if (numberOfItems > 1)
 					{
-						var textItemsToRemove = sdtRun.Descendants<Text>();
+						var textItemsToRemove = sdtRun.Descendants<Text>().ToList();
 						foreach (var textElem in textItemsToRemove)
 						{
 							if (textElem != textItem)
