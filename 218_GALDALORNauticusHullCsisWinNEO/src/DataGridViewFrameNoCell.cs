@@ -27,7 +27,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
       DataGridViewTextBoxEditingControl tb = DataGridView.EditingControl as DataGridViewTextBoxEditingControl;
       if (DSFormat == FrameNoDataSetFormat.dsFrameNo)
       {
-        tb.Text = Value.ToString();
+        tb.Text = Convert.ToString(Value);
       }
       else
       {
