@@ -104,8 +104,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
               col.DataType == typeof(uint) ||
               col.DataType == typeof(ulong))
             {
-              // This is a boxed int for every integer column type, including long and ulong.
-              o = 0;
+              // A boxed zero of the column's own integer type.
+              o = Convert.ChangeType(0, col.DataType);
             }
             else if (col.DataType == typeof(char))
             {
@@ -119,8 +119,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
               col.DataType == typeof(double) ||
               col.DataType == typeof(float))
             {
-              // decimal and float columns also get a boxed double.
-              o = (double)(0.0);
+              // A boxed zero of the column's own numeric type.
+              o = Convert.ChangeType(0.0, col.DataType);
             }
 
 
