@@ -159,10 +159,10 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
             // The value is written only when the type matches the current cell value and the text
             // differs; this skips no-op changes and values of another type. A null cell value is
-            // not guarded against here.
+            // treated as another type and skipped.
             if (dataGridViewDeckLoads.EditingControl is DataGridViewComboBoxEditingControl comboBox &&
                 comboBox.SelectedValue != null &&
-                cell.Value.GetType() == comboBox.SelectedValue.GetType() &&
+                cell.Value?.GetType() == comboBox.SelectedValue.GetType() &&
                 cell.Value.ToString() != comboBox.SelectedValue.ToString())
             {
                 cell.Value = comboBox.SelectedValue;
@@ -393,7 +393,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
             if (dataGridViewWheelLoads.EditingControl is DataGridViewComboBoxEditingControl comboBox &&
                 comboBox.SelectedValue != null &&
-                cell.Value.GetType() == comboBox.SelectedValue.GetType() &&
+                cell.Value?.GetType() == comboBox.SelectedValue.GetType() &&
                 cell.Value.ToString() != comboBox.SelectedValue.ToString())
             {
                 cell.Value = comboBox.SelectedValue;
@@ -602,7 +602,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
             if (dataGridViewPointLoads.EditingControl is DataGridViewComboBoxEditingControl comboBox &&
                 comboBox.SelectedValue != null &&
-                cell.Value.GetType() == comboBox.SelectedValue.GetType() &&
+                cell.Value?.GetType() == comboBox.SelectedValue.GetType() &&
                 cell.Value.ToString() != comboBox.SelectedValue.ToString())
             {
                 cell.Value = comboBox.SelectedValue;
