@@ -455,8 +455,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 			catch (Exception)
 			{
 				// Clearing CurrentCell throws while a cell is in edit mode; the refresh is then
-				// abandoned, so the update flags stay off until ContinueUpdate is called
-				// elsewhere.
+				// abandoned after the update flags are turned back on.
+				ContinueUpdate();
 				return; //the remove current cell will throw exception while cell editing
 			}
 
