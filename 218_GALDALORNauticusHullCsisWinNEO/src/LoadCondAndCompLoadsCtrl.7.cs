@@ -155,8 +155,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     // Slave conditions are gathered for every selected master before any row is
                     // deleted, because GetSlaveLoadingConditions reads the table and would no
                     // longer see a master's slaves once the master row is gone. A slave that was
-                    // itself selected can appear twice in the list.
-                    selLoadConds.AddRange(slaveLoadConds);
+                    // itself selected is added only once.
+                    selLoadConds.AddRange(slaveLoadConds.Distinct().Where(s => !selLoadConds.Contains(s)).ToList());
                     _currentLoadCondition = null;
                     _ctrl.CurrentLoadCondition = null;
                     // The compartment load view is pointed at a condition ID no row can match
