@@ -198,12 +198,15 @@ public partial class LoadCondAndCompLoadsCtrl : CtrlToolBase
                                                                         excludedFields);
                             }
 
-                            // The copied-row index is not range-checked here, so
-                            // _lastCopiedWheelLoads must hold at least partialMatchingOffset +
-                            // numberOfNewRows rows when new rows are pasted.
-                            MultiEditOfWheelLoads.CopyLoadApplicationAreaForWheelLoads(_lastCopiedWheelLoads?[rowCnt + partialMatchingOffset],
-                                                                 newRow,
-                                                                 this._ctrl.Ship.CompAndLoads.DataSet);
+                            // The copied-row index is range-checked here, since fewer wheel loads
+                            // can have been copied than new rows are pasted.
+                            if (rowCnt + partialMatchingOffset >= 0 &&
+                                rowCnt + partialMatchingOffset < _lastCopiedWheelLoads.Count)
+                            {
+                                MultiEditOfWheelLoads.CopyLoadApplicationAreaForWheelLoads(_lastCopiedWheelLoads[rowCnt + partialMatchingOffset],
+                                                                     newRow,
+                                                                     this._ctrl.Ship.CompAndLoads.DataSet);
+                            }
                         }
                     }
                 }
