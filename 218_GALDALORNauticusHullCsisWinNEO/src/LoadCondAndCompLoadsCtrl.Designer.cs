@@ -411,7 +411,8 @@ public partial class LoadCondAndCompLoadsCtrl : CtrlToolBase
         for (int i = 0; i < dataGridViewPointLoads.Rows.Count && foundRow == null; i++)
         {
             global::System.Windows.Forms.DataGridViewRow gridRow = dataGridViewPointLoads.Rows[i];
-            if (gridRow != null && gridRow.DataBoundItem != null)
+            if (gridRow != null && gridRow.DataBoundItem != null &&
+               (object)((global::System.Data.DataRowView)gridRow.DataBoundItem).Row == (object)pointLoad)
             {
                 foundRow = gridRow;
             }
