@@ -446,8 +446,9 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 			DataGridViewComboBoxEditingControl ctrl = dataGridViewHatchCoverLoads.EditingControl as DataGridViewComboBoxEditingControl;
 			if (ctrl != null &&
 				ctrl.SelectedValue != null &&
-				currentCell.Value.GetType() == ctrl.SelectedValue.GetType() &&
-				currentCell.Value.ToString() != ctrl.SelectedValue.ToString())
+				(currentCell.Value == null ||
+				(currentCell.Value.GetType() == ctrl.SelectedValue.GetType() &&
+				currentCell.Value.ToString() != ctrl.SelectedValue.ToString())))
 			{
 				currentCell.Value = ctrl.SelectedValue;
 			}
@@ -707,8 +708,9 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 			DataGridViewComboBoxEditingControl ctrl = dataGridViewContOnDeckLoads.EditingControl as DataGridViewComboBoxEditingControl;
 			if (ctrl != null &&
 				ctrl.SelectedValue != null &&
-				currentCell.Value.GetType() == ctrl.SelectedValue.GetType() &&
-				currentCell.Value.ToString() != ctrl.SelectedValue.ToString())
+				(currentCell.Value == null ||
+				(currentCell.Value.GetType() == ctrl.SelectedValue.GetType() &&
+				currentCell.Value.ToString() != ctrl.SelectedValue.ToString())))
 			{
 				currentCell.Value = ctrl.SelectedValue;
 			}
