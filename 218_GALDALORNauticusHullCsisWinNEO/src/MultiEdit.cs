@@ -165,8 +165,8 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             // condition.
             var loads = GetCommonHeavyUnitLoadsForMultipleLoadingConditions(loadingConditions, currentLoadingCondition, allPointLoadProxies);
             // The -1 entry is always in the list, so with no common loads the filter reads "IN (
-            // -1,  )" and not an empty IN list. It relies on -1 never being a real LoadObject_Id.
-            string listString = "( -1, ";
+            // -1 )" and not an empty IN list. It relies on -1 never being a real LoadObject_Id.
+            string listString = loads.Count == 0 ? "( -1" : "( -1, ";
             int id = 0;
             int length = loads.Count;
             foreach (var l in loads)
