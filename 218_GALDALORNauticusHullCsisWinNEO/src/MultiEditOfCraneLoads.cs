@@ -89,16 +89,20 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
         /// <summary>
         /// The filter always holds -1 so the IN list is never empty. With no common loads the
-        /// result is "CCraneLoad_Id IN ( -1,  )". With ids 5 and 7 it is "CCraneLoad_Id IN ( -1, 5,
+        /// result is "CCraneLoad_Id IN ( -1 )". With ids 5 and 7 it is "CCraneLoad_Id IN ( -1, 5,
         /// 7 )".
         /// </summary>
         internal static string GetFilterForCommonCraneLoadsForMultipleLoadingConditions(List<CompAndLoadsDS.CLoadCondition> loadingConditions)
         {
             List<MultiEditCraneLoadDictionary> filteredLoads = GetCommonCraneLoadsForMultipleLoadingConditions(loadingConditions);
-            string craneLoadIdFilter = "( -1, ";
+            string craneLoadIdFilter = "( -1";
 
             int loadNo = 0;
             int totalNoOfLoads = filteredLoads.Count;
+            if (totalNoOfLoads > 0)
+            {
+                craneLoadIdFilter += ", ";
+            }
             foreach (MultiEditCraneLoadDictionary load in filteredLoads)
             {
                 int instanceId = load.VisibleCraneLoad;
@@ -217,37 +221,37 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                     {
                         if (dataPropertyName == "mSwlForce")
                         {
-                            matchingCraneLoad.mSwlForce = (double)dataRow[dataPropertyName];
+                            matchingCraneLoad[dataPropertyName] = dataRow[dataPropertyName];
                             break;
                         }
 
                         if (dataPropertyName == "mMomentArm")
                         {
-                            matchingCraneLoad.mMomentArm = (double)dataRow[dataPropertyName];
+                            matchingCraneLoad[dataPropertyName] = dataRow[dataPropertyName];
                             break;
                         }
 
                         if (dataPropertyName == "mDirectionAngle")
                         {
-                            matchingCraneLoad.mDirectionAngle = (double)dataRow[dataPropertyName];
+                            matchingCraneLoad[dataPropertyName] = dataRow[dataPropertyName];
                             break;
                         }
 
                         if (dataPropertyName == "mXPos")
                         {
-                            matchingCraneLoad.mXPos = (double)dataRow[dataPropertyName];
+                            matchingCraneLoad[dataPropertyName] = dataRow[dataPropertyName];
                             break;
                         }
 
                         if (dataPropertyName == "mYPos")
                         {
-                            matchingCraneLoad.mYPos = (double)dataRow[dataPropertyName];
+                            matchingCraneLoad[dataPropertyName] = dataRow[dataPropertyName];
                             break;
                         }
 
                         if (dataPropertyName == "mZPos")
                         {
-                            matchingCraneLoad.mZPos = (double)dataRow[dataPropertyName];
+                            matchingCraneLoad[dataPropertyName] = dataRow[dataPropertyName];
                             break;
                         }
 
