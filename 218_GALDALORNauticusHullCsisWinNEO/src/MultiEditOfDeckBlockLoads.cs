@@ -113,7 +113,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
             // The leading -1 keeps the IN list non-empty when there are no common loads; -1 is
             // assumed to be no valid id, so the filter then shows nothing.
-            string visibleKeysList = "( -1, ";
+            string visibleKeysList = commonLoadsDictionary.Count > 0 ? "( -1, " : "( -1";
             int index = 0;
             int lastIndex = commonLoadsDictionary.Count;
             foreach (MultiEditDeckBlockLoadDictionary commonLoadDictionary in commonLoadsDictionary)
@@ -265,21 +265,21 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                         // each assignment leaves further equal loads unchanged.
                         if (dataPropertyName == "mLoadType")
                         {
-                            // The casts assume the edited column holds a value of the matching
-                            // type; a DBNull value would throw here.
-                            deckLoad.mLoadType = (int)dataRow[dataPropertyName];
+                            // The value is copied as it is, so a cleared (DBNull) value is
+                            // copied too.
+                            deckLoad[dataPropertyName] = dataRow[dataPropertyName];
                             break;
                         }
 
                         if (dataPropertyName == "mZPos")
                         {
-                            deckLoad.mZPos = (double)dataRow[dataPropertyName];
+                            deckLoad[dataPropertyName] = dataRow[dataPropertyName];
                             break;
                         }
 
                         if (dataPropertyName == "mLoadIntensity")
                         {
-                            deckLoad.mLoadIntensity = (double)dataRow[dataPropertyName];
+                            deckLoad[dataPropertyName] = dataRow[dataPropertyName];
                             break;
                         }
 
@@ -291,43 +291,43 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
                         if (dataPropertyName == "mUserSpecifiedLoadArea")
                         {
-                            deckLoad.mUserSpecifiedLoadArea = (bool)dataRow[dataPropertyName];
+                            deckLoad[dataPropertyName] = dataRow[dataPropertyName];
                             break;
                         }
 
                         if (dataPropertyName == "mXMin")
                         {
-                            deckLoad.mXMin = (double)dataRow[dataPropertyName];
+                            deckLoad[dataPropertyName] = dataRow[dataPropertyName];
                             break;
                         }
 
                         if (dataPropertyName == "mXMax")
                         {
-                            deckLoad.mXMax = (double)dataRow[dataPropertyName];
+                            deckLoad[dataPropertyName] = dataRow[dataPropertyName];
                             break;
                         }
 
                         if (dataPropertyName == "mYMin")
                         {
-                            deckLoad.mYMin = (double)dataRow[dataPropertyName];
+                            deckLoad[dataPropertyName] = dataRow[dataPropertyName];
                             break;
                         }
 
                         if (dataPropertyName == "mYMax")
                         {
-                            deckLoad.mYMax = (double)dataRow[dataPropertyName];
+                            deckLoad[dataPropertyName] = dataRow[dataPropertyName];
                             break;
                         }
 
                         if (dataPropertyName == "mUseEnvelopeAcc")
                         {
-                            deckLoad.mUseEnvelopeAcc = (bool)dataRow[dataPropertyName];
+                            deckLoad[dataPropertyName] = dataRow[dataPropertyName];
                             break;
                         }
 
                         if (dataPropertyName == "mZTolerance")
                         {
-                            deckLoad.mZTolerance = (double)dataRow[dataPropertyName];
+                            deckLoad[dataPropertyName] = dataRow[dataPropertyName];
                             break;
                         }
 
