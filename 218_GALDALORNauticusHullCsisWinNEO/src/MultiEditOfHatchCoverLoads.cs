@@ -296,22 +296,22 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                             // after the first match.
                             if (dataPropertyName == "mCogZ")
                             {
-                                csisHatchCoverLoad.mCogZ = (double)dataRow[dataPropertyName];
+                                csisHatchCoverLoad[dataPropertyName] = dataRow[dataPropertyName];
                                 break;
                             }
                             if (dataPropertyName == "mLoadIntensity")
                             {
-                                csisHatchCoverLoad.mLoadIntensity = (double)dataRow[dataPropertyName];
+                                csisHatchCoverLoad[dataPropertyName] = dataRow[dataPropertyName];
                                 break;
                             }
                             if (dataPropertyName == "mDynamicAcc")
                             {
-                                csisHatchCoverLoad.mDynamicAcc = (int)dataRow[dataPropertyName];
+                                csisHatchCoverLoad[dataPropertyName] = dataRow[dataPropertyName];
                                 break;
                             }
                             if (dataPropertyName == "mLoadType")
                             {
-                                csisHatchCoverLoad.mLoadType = (int)dataRow[dataPropertyName];
+                                csisHatchCoverLoad[dataPropertyName] = dataRow[dataPropertyName];
                                 break;
                             }
                             if (dataPropertyName == "mContainersDescription")
@@ -329,7 +329,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                             }
                             if (dataPropertyName == "mUseEnvelopeAcc")
                             {
-                                csisHatchCoverLoad.mUseEnvelopeAcc = (bool)dataRow[dataPropertyName];
+                                csisHatchCoverLoad[dataPropertyName] = dataRow[dataPropertyName];
                                 break;
                             }
                         }
