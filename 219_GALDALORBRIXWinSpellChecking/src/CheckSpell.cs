@@ -450,13 +450,15 @@ namespace GALDALOR.BRIX.Win.SpellChecking
 
         /// <summary>
         /// One undo record: pos is the word's index in the edited text, undoWord the text before
-        /// the change, undoCount the speller Count taken when the next word was fetched.
+        /// the change, undoCount the speller Count taken when the next word was fetched,
+        /// newLength the length of the text that replaced undoWord.
         /// </summary>
         public struct UndoList
         {
             public int pos;
             public string undoWord;
             public int undoCount;
+            public int newLength;
         }
 
         /// <summary>
@@ -537,6 +539,7 @@ namespace GALDALOR.BRIX.Win.SpellChecking
             UndoList ul = new UndoList();
             ul.pos = _speller.WordIndex + _wordIndexAdjustment;
             ul.undoWord = _mispelledWord;
+            ul.newLength = newWord.Length;
             _undoreplaceList.Add(ul);
 
             // Splices newWord into the edited text. Example: "alot" at WordIndex 10 with
@@ -559,20 +562,8 @@ namespace GALDALOR.BRIX.Win.SpellChecking
         {
             // Assumes at least one change has been recorded; an empty list throws here.
             UndoList ul= (UndoList)_undoreplaceList[_undoreplaceList.Count-1];
-            // The current replacement's length is not stored, so it is recovered by reading from
-            // pos to the next space.
-            string sTemp = _newText.Substring(ul.pos);
-            if (sTemp.IndexOf(" ") != -1)
-                sTemp = _newText.Substring(ul.pos, sTemp.IndexOf(" "));
-            //remove weird characters from strings
-            for (int ifor = 0; ifor < _speller.SpecialList.Length; ifor++)
-            {
-                // The replacement is then cut at the first occurrence of any of the speller's
-                // special characters, such as trailing punctuation.
-                if (sTemp.IndexOf(_speller.SpecialList[ifor]) != -1)
-                    sTemp = sTemp.Substring(0, sTemp.IndexOf(_speller.SpecialList[ifor]));
-            }
-            
+            // The current replacement is recovered from pos using its stored length.
+            string sTemp = _newText.Substring(ul.pos, ul.newLength);
             // The original word is put back in place of the recovered replacement.
             _newText = _newText.Substring(0, ul.pos) + ul.undoWord + _newText.Substring(ul.pos + sTemp.Length);
            
