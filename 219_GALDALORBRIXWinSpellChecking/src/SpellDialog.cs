@@ -405,7 +405,6 @@ namespace GALDALOR.BRIX.Win.SpellChecking
 		
 			_spellCheck.ShowOptionsDialog(this, _spellCheck.OptionsDialogUpdatesDefaults, _spellCheck.Dictionary, _spellCheck.IgnoreUpperCase, _spellCheck.SuggestReplacements);
 			
-			InitializeComponent();
 			LoadSuggestions();
 			UpdateDialog();
 			
