@@ -356,6 +356,7 @@ namespace GALDALOR.BRIX.Win.SpellChecking
                     Console.WriteLine("Word Instance being re-initialized - error accessing doc object: " + exc.Message);
                     DisposeWord();
                     InitializeMSWord();
+                    _doc.Content.Text = text;
                 }
 
                 // The range is collapsed to the start of the content. WordIndex -1 then tells
