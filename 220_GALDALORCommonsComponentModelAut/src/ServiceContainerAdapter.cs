@@ -46,6 +46,7 @@ namespace GALDALOR.Commons.ComponentModel.Autofac
             {
                 this.registeredTypes.Add(service);
             } 
+            this.registeredTypes.Add(implementationType);
 
             // An unlisted option leaves Autofac's default of one instance per dependency.
             switch(scope)
@@ -89,9 +90,8 @@ namespace GALDALOR.Commons.ComponentModel.Autofac
 
         public void RegisterTypeIfMissing<TImplementation>(ServiceLifetimeOption scope)
         {
-            // The check uses the implementation type itself, but RegisterType<TImplementation>
-            // records only the public interfaces it exposes, so a class that is not also one of
-            // its own interfaces is never seen as registered and is registered again on each call.
+            // The check uses the implementation type itself, which RegisterType<TImplementation>
+            // records alongside the public interfaces it exposes.
             if (!this.IsRegistered(typeof(TImplementation)))
             {
                 this.RegisterType<TImplementation>(scope);
