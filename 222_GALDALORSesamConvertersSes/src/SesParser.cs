@@ -276,10 +276,12 @@ namespace GALDALOR.Sesam.Converters.Ses {
 
         private void TokenErrorEvent(LALRParser parser, TokenErrorEventArgs args) {
             var message = "Token error with input: '" + args.Token + "'";
+            throw new FormatException(message);
         }
 
         private void ParseErrorEvent(LALRParser parser, ParseErrorEventArgs args) {
             var message = "Parse error caused by token: '" + args.UnexpectedToken + "'";
+            throw new FormatException(message);
         }
     }
 
