@@ -136,16 +136,17 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore
             // pack://application:,,,/YourAssembly;component/SomeFolder/SomeResource.png
 
             // NAUT-17615: Use cache to reduce memory consumption
-            if (IconCache.ContainsKey(iconName))
+            var cacheKey = (assemblyName, iconName);
+            if (IconCache.ContainsKey(cacheKey))
             {
-                return IconCache[iconName];
+                return IconCache[cacheKey];
             }
 
             var image = GetIconFromResource(assemblyName, iconName);
 
             // Null results are cached as well, so a name whose image failed to load is not tried
             // again.
-            IconCache.Add(iconName, image);
+            IconCache.Add(cacheKey, image);
 
             return image;
         }
