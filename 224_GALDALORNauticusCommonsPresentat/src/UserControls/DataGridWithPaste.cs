@@ -97,7 +97,7 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.UserControls
             {
                 // where to start pasting data
                 int pastingRowIndex = this.Items.IndexOf(this.CurrentItem);
-                int pastingColumnIndex = this.Columns.IndexOf(this.CurrentColumn);
+                int pastingColumnIndex = this.CurrentColumn?.DisplayIndex ?? -1;
                 int remainingNewRows = 0;
                 int visibleColumns = this.Columns.Count(c => c.Visibility == Visibility.Visible);
                 // With a row selected, rows can be added, and the clipboard at least as wide as
@@ -106,7 +106,7 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.UserControls
                 if (this.SelectedItem != null && this.CanUserAddRows && clipboardData[0].Length >= visibleColumns)
                 {
                     pastingRowIndex = this.Items.Count - 1;
-                    pastingColumnIndex = this.Columns.FirstOrDefault(c => c.Visibility == Visibility.Visible).DisplayIndex;
+                    pastingColumnIndex = this.Columns.Where(c => c.Visibility == Visibility.Visible).Min(c => c.DisplayIndex);
                     remainingNewRows = clipboardData.Count;
                     this.UnselectAll(); // clear any current selection so we only get the new row.
                     this.CurrentCell = new DataGridCellInfo(this.Items[pastingRowIndex], this.ColumnFromDisplayIndex(0));
@@ -232,10 +232,10 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.UserControls
                 }
                 // only count visible column for indexes
                 int maxVisibleColumn = this.Columns.Count - 1;
-                var lastvisiblecolumn = this.Columns.LastOrDefault(c => c.Visibility == Visibility.Visible);
+                var lastvisiblecolumn = this.Columns.Where(c => c.Visibility == Visibility.Visible).OrderBy(c => c.DisplayIndex).LastOrDefault();
                 if (lastvisiblecolumn != null)
                 {
-                    maxVisibleColumn = this.Columns.IndexOf(lastvisiblecolumn);
+                    maxVisibleColumn = lastvisiblecolumn.DisplayIndex;
                 }
                 // update the new row if required
                 List<Object> dataGridItems = new List<object>();
