@@ -274,9 +274,9 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.UserControls
                                 // When the lower end is dragged past the upper one, the upper end
                                 // is pushed ahead to keep MIN_RANGE between them. The sign differs
                                 // when the slider is reversed.
-                                if (LowerValue < UpperValue - MIN_RANGE)
+                                if (LowerValue < UpperValue + MIN_RANGE)
                                 {
-                                    UpperValue = LowerValue + MIN_RANGE;
+                                    UpperValue = LowerValue - MIN_RANGE;
                                 }
                             }
                             else
@@ -291,9 +291,9 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.UserControls
                             UpperValue = ValueOfX(x);
                             if (Reverse)
                             {
-                                if (UpperValue > LowerValue + MIN_RANGE)
+                                if (UpperValue > LowerValue - MIN_RANGE)
                                 {
-                                    LowerValue = UpperValue - MIN_RANGE;
+                                    LowerValue = UpperValue + MIN_RANGE;
                                 }
                             }
                             else
