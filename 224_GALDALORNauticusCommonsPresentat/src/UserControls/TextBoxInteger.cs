@@ -45,12 +45,13 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.UserControls
 
         private void OnPaste(object sender, DataObjectPastingEventArgs e)
         {
-            // Only Unicode text can be pasted, and only when it parses as a whole number within
-            // the limits on its own.
+            // Only Unicode text can be pasted, and only when the resulting text parses as a whole
+            // number within the limits.
             if (e.SourceDataObject.GetDataPresent(DataFormats.UnicodeText, true))
             {
                 string text = e.SourceDataObject.GetData(DataFormats.UnicodeText) as string;
-                if (!IsValid(text)) e.CancelCommand();
+                string str = Text.Substring(0, SelectionStart) + text + Text.Substring(SelectionStart + SelectionLength);
+                if (!IsValid(str)) e.CancelCommand();
             }
             else e.CancelCommand();
         }
