@@ -77,7 +77,8 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils.Converters
             // to "NaN" so it shows in one form.
             if (value is string caseNaN && !string.IsNullOrEmpty(caseNaN))
             {
-                if (double.TryParse(caseNaN.Replace(DisplayUnit, string.Empty), out var nan) && double.IsNaN(nan))
+                var stripped = string.IsNullOrEmpty(DisplayUnit) ? caseNaN : caseNaN.Replace(DisplayUnit, string.Empty);
+                if (double.TryParse(stripped, out var nan) && double.IsNaN(nan))
                 {
                     return "NaN";
                 }
