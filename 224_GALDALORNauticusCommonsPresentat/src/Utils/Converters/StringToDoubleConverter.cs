@@ -41,7 +41,7 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils.Converters
                 {
                     stringValueWithoutUnit = stringValue.Substring(0, index);
                 }
-                if (!double.TryParse(stringValueWithoutUnit, out doubleValue))
+                if (!double.TryParse(stringValueWithoutUnit, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out doubleValue))
                 {
                     return value;
                 }
