@@ -8,7 +8,7 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 public class FrameConversionUtils
 {
     private const string LongFrameJsRegString =
-        @"FrameTable\.GetPosition\(\s*\""\#(\d+)\""\s*\)(?:(\s*[+|-]\s*\d+))?";
+        @"FrameTable\.(?:GetPosition|ToPos)\(\s*\""\#(\d+)\""\s*\)(?:(\s*[+|-]\s*\d+))?";
 
     /// <summary>
     /// The "|" in [+|-] is literal, so "#5|2" also matches.
@@ -38,8 +38,8 @@ public class FrameConversionUtils
                 // group gives an empty string.
                 if (m.Groups.Count == 3)
                     adjFactor = m.Groups[2].Value;
-                // Builds FrameTable.ToPos, while the long-form pattern below matches only
-                // FrameTable.GetPosition, so this output does not convert back. "#12 + 3" becomes
+                // Builds FrameTable.ToPos, which the long-form pattern matches as well as
+                // FrameTable.GetPosition, so this output converts back. "#12 + 3" becomes
                 // FrameTable.ToPos("#12")+ 3.
                 return string.Format("FrameTable.ToPos(\"#{0}\"){1}", frameNum, adjFactor);
             }
