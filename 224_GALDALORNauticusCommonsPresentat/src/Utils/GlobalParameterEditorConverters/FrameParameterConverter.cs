@@ -153,7 +153,7 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils.GlobalParameterEditor
 
             // Offsets come back in mm. With a metre display unit, an offset of 250 mm is shown as
             // 0.25.
-            if (DisplayUnit.CompareTo(InternalUnit) != 0)
+            if (DisplayUnit.CompareTo(Length.Millimetre) != 0)
             {
                 var offsetMeters = Length.Millimetre.MultiplyBy(offset).ConvertTo(DisplayUnit); // convert to actual display unit
 
@@ -480,7 +480,7 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils.GlobalParameterEditor
             }
             else
             {
-                if (MyUnitProvider.TryParse(typeof(Length), offsetString, InternalCulture, out var lengthWithUnit))
+                if (MyUnitProvider.TryParse(typeof(Length), offsetString, cultureInfo, out var lengthWithUnit))
                 {
                     offsetMilimeters = ((Length) lengthWithUnit).ConvertTo(Length.Millimetre);
                 }
