@@ -17,8 +17,21 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils
 
             for (int i = 0; i < sortableList.Count; i++)
             {
-                collection.Move(collection.IndexOf(sortableList[i]), i);
+                collection.Move(IndexOfFrom(collection, sortableList[i], i), i);
             }
+        }
+
+        private static int IndexOfFrom<T>(ObservableCollection<T> collection, T item, int start)
+        {
+            var comparer = EqualityComparer<T>.Default;
+            for (int j = start; j < collection.Count; j++)
+            {
+                if (comparer.Equals(collection[j], item))
+                {
+                    return j;
+                }
+            }
+            return -1;
         }
     }
 }
