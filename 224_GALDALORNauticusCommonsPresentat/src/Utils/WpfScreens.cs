@@ -41,7 +41,7 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils
             var screen = System.Windows.Forms.Screen.FromHandle(windowInteropHelper.Handle);
             // Matches the window's monitor against the snapshot by Screen equality. Returns null
             // when it isn't found there.
-            var wpfScreen = Screens.FirstOrDefault(s => s.screen == screen);
+            var wpfScreen = Screens.FirstOrDefault(s => s.screen.Equals(screen));
             return wpfScreen;
         }
 
