@@ -42,10 +42,17 @@ namespace GALDALOR.Nauticus.Hull.TSCF {
 				// Only the buffered card for this exact load case is used. Buffers kept for lower
 				// load cases are never removed.
 				loadContainer.AddCard(buffer[llc].Identificators[1], buffer[llc]);
+				buffer.Remove(llc);
 			}
 		}
 
 		private void ReadAllCardByCard(CardContainer<T> loadContainer, int loadCaseNumber) {
+			foreach (int bufferedLlc in buffer.Keys) {
+				if (bufferedLlc > loadCaseNumber) {
+					// The next card in the stream belongs to a later load case and is already buffered.
+					return;
+				}
+			}
 			T loadCard = cardReader.Read();
 			// Stops at the first card with a higher load case. Cards for lower load cases are
 			// skipped and lost for good.
