@@ -372,18 +372,18 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Commands
                             lhs.CVesselPrincipleDataAttrTable.Merge(rhs.CVesselPrincipleDataAttrTable);
                             lhs.CVesselHSLCAttrTable.Clear();
                             lhs.CVesselHSLCAttrTable.Merge(rhs.CVesselHSLCAttrTable);
+                            lhs.CVesselFlareAttrTable.Clear();
+                            lhs.CVesselFlareAttrTable.Merge(rhs.CVesselFlareAttrTable);
                         }
                         else if((scope & ShipDataContent.ApplicableRules) > 0)
                         {
                             lhs.CVesselClassNotationsAttrTable.Clear();
                             lhs.CVesselClassNotationsAttrTable.Merge(rhs.CVesselClassNotationsAttrTable);
-                            lhs.CVesselPrincipleDataAttrTable.Clear();
-                            lhs.CVesselPrincipleDataAttrTable.Merge(rhs.CVesselPrincipleDataAttrTable);
                             lhs.CVesselHSLCAttrTable.Clear();
                             lhs.CVesselHSLCAttrTable.Merge(rhs.CVesselHSLCAttrTable);
                             // The rule and conversion values live in the principal and ship data
-                            // tables. The principal table was already replaced, but the ship data
-                            // table was not, so those values are copied one by one where the file
+                            // tables. Those tables also hold general data and are not replaced,
+                            // so those values are copied one by one where the file
                             // holds them.
                             if(!csisship.ShipData.CVesselPrincipleDataAttr.IsmRuleEditionNull())
                                 shipData.CsisShipData.CVesselPrincipleDataAttr.mRuleEdition =
@@ -405,12 +405,12 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Commands
                         {
                             // This keeps the current rule and conversion values before their
                             // tables are overwritten, so the general data import leaves rules
-                            // alone. A value is kept only when the file also holds one.
-                            var ruleEdition = (!csisship.ShipData.CVesselPrincipleDataAttr.IsmRuleEditionNull()) ? shipData.CsisShipData.CVesselPrincipleDataAttr.mRuleEdition : (int?)null;
-                            var ruleClassText = (!csisship.ShipData.CVesselPrincipleDataAttr.IsmRuleClassTextNull()) ? shipData.CsisShipData.CVesselPrincipleDataAttr.mRuleClassText : null;
-                            var ruleClassCode = (!csisship.ShipData.CVesselPrincipleDataAttr.IsmRuleClassCodeNull()) ? shipData.CsisShipData.CVesselPrincipleDataAttr.mRuleClassCode : (int?)null;
-                            var conversion = (!csisship.ShipData.CVesselShipDataAttr.IsmConversionNull()) ? shipData.CsisShipData.CVesselShipDataAttr.mConversion : (bool?)null;
-                            var ageAtConversion = (!csisship.ShipData.CVesselShipDataAttr.IsmAgeAtConversionNull()) ? shipData.CsisShipData.CVesselShipDataAttr.mAgeAtConversion : (double?)null;
+                            // alone. A value is kept only when the workspace holds one.
+                            var ruleEdition = (!shipData.CsisShipData.CVesselPrincipleDataAttr.IsmRuleEditionNull()) ? shipData.CsisShipData.CVesselPrincipleDataAttr.mRuleEdition : (int?)null;
+                            var ruleClassText = (!shipData.CsisShipData.CVesselPrincipleDataAttr.IsmRuleClassTextNull()) ? shipData.CsisShipData.CVesselPrincipleDataAttr.mRuleClassText : null;
+                            var ruleClassCode = (!shipData.CsisShipData.CVesselPrincipleDataAttr.IsmRuleClassCodeNull()) ? shipData.CsisShipData.CVesselPrincipleDataAttr.mRuleClassCode : (int?)null;
+                            var conversion = (!shipData.CsisShipData.CVesselShipDataAttr.IsmConversionNull()) ? shipData.CsisShipData.CVesselShipDataAttr.mConversion : (bool?)null;
+                            var ageAtConversion = (!shipData.CsisShipData.CVesselShipDataAttr.IsmAgeAtConversionNull()) ? shipData.CsisShipData.CVesselShipDataAttr.mAgeAtConversion : (double?)null;
                             lhs.CVesselShipDataAttrTable.Clear();
                             lhs.CVesselShipDataAttrTable.Merge(rhs.CVesselShipDataAttrTable);
                             lhs.CVesselPrincipleDataAttrTable.Clear();
