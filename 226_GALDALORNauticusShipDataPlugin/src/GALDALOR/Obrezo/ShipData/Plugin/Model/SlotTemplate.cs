@@ -193,7 +193,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                 double res;
                 // Parsing uses invariant culture, so "1.5" reads as 1.5 whatever the user locale
                 // is; "0" or "-2" fall through to double.MaxValue.
-                if (double.TryParse(dataRow.mCriteria, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out res) && res > 0)
+                if (double.TryParse(_mCriteria, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out res) && res > 0)
                     return res;
                 else
                     return double.MaxValue;
