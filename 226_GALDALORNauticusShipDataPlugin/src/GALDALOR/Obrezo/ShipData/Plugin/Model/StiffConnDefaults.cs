@@ -186,7 +186,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                     return 9999999.0;
                 }
                 double res;
-                if (double.TryParse(dataRow.mCriteria, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out res) && res > 0)
+                if (double.TryParse(_mCriteria, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out res) && res > 0)
                     return res;
                 else
                     return double.MaxValue;
