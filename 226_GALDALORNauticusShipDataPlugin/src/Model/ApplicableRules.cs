@@ -370,8 +370,8 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 												 || !_csisShipData.CVesselClassNotationsAttr.mOffshoreShip);
 				BulkCarrier = (BulkClassNotation)(_vesselClassNotationsAttr.IsmBulkCarrierNull() ? 0 : _vesselClassNotationsAttr.mBulkCarrier);
 				// The ShipTypeRv5 setter runs CheckShipType, which rewrites mShipTypeNotation and
-				// DryCargo. It stores Undefined, and may log a warning, for Naval, NavalSupport,
-				// LandingCraft and Yacht.
+				// DryCargo. Outside RUNAV and RUYACHT it stores Undefined, and logs a warning, for
+				// Naval, NavalSupport, LandingCraft and Yacht.
 				ShipTypeRv5 = (ShipTypeRv5)(_vesselClassNotationsAttr.IsmShipTypeNotationNull() ? 0 : _vesselClassNotationsAttr.mShipTypeNotation);
 				AdditionalNotation = (AdditionalNotation)(_vesselClassNotationsAttr.IsmAdditionalNotationNull() ? 0 : _vesselClassNotationsAttr.mAdditionalNotation);
 				TankTypeForGasFuelTanks = (GasFuelTankType)(_vesselClassNotationsAttr.IsmGasFuelTankTypeNull() ? (int) GasFuelTankType.NotDefined : _vesselClassNotationsAttr.mGasFuelTankType);
@@ -805,10 +805,10 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 				{
 					var message = "Shiptype \"" + descirptionProvider.ShortTextOfIndex(currentIndex) + "\" no longer supported in RendaFen, changed to \"" + descirptionProvider.ShortTextOfIndex(undefinedIndex) + "\"!";
 					LogService.WarningMessage("Set ship type", message);
+					// Outside RUNAV and RUYACHT the four types are replaced by Undefined; under
+					// those two categories the type is kept.
+					rv5Type = ShipTypeRv5.Undefined;
 				}
-				// Reached for all four types under every category, so rv5Type is never one of them
-				// from here on. The category only decides whether the warning is logged.
-				rv5Type = ShipTypeRv5.Undefined;
 			}
 			_vesselClassNotationsAttr.mShipTypeNotation = (int)rv5Type;
 			// Derived afresh on every call, replacing any dry-cargo notation set by hand.
@@ -2111,7 +2111,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 				{
 					RuleCategory = RuleCategory.OBBEBEX_RUNAV;
 					// RuleCategory is set first, so CheckShipType sees OBBEBEX_RUNAV and logs no
-					// warning. The Naval type is still stored as Undefined.
+					// warning. The Naval type is stored as given.
 					ShipTypeRv5 = ShipTypeRv5.Naval;
 					OnRuleCategoryChange();
 				}
@@ -2127,7 +2127,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 				{
 					RuleCategory = RuleCategory.OBBEBEX_RUYACHT;
 					// RuleCategory is set first, so CheckShipType sees OBBEBEX_RUYACHT and logs no
-					// warning. The Yacht type is still stored as Undefined.
+					// warning. The Yacht type is stored as given.
 					ShipTypeRv5 = ShipTypeRv5.Yacht;
 					OnRuleCategoryChange();
 				}
@@ -2180,7 +2180,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 			{
 				VesselProfileGraphics.CurrentProfile = "M 0,75 V 0  H 675 L 725,75 Z";
 			}
-			else if(VesselProfileGraphics.CurrentProfile != "M -20,75 V 52 C 19,45 32,28 12,18 V 12 C 25,0 35,0 55,0 H 690 C 725,0 725,10 725,20 " +
+			else if(RuleCategory != RuleCategory.OBBEBEX_HSLC && RuleCategory != RuleCategory.OBBEBEX_RUNAV && RuleCategory != RuleCategory.OBBEBEX_RUYACHT && VesselProfileGraphics.CurrentProfile != "M -20,75 V 52 C 19,45 32,28 12,18 V 12 C 25,0 35,0 55,0 H 690 C 725,0 725,10 725,20 " +
 							  " C 725,29 719,34 708,35 " +                                    // Top corner
 							  " C 700,37 698,44 705,52 L 725,75 " +
 							  " Z")
@@ -2297,7 +2297,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 					if (!_isStandby && !_isOsv)
 					{
 						SetValue(ref _offshoreNotation, value);
-						_vesselClassNotationsAttr.mAdditionalNotation = (int)_additionalNotation;
+						_vesselClassNotationsAttr.mAdditionalNotation = (int)value;
 						SetValue(ref _additionalNotation, value, "AdditionalNotation");
 						if ((int)value <= 12) //see additionalnotation
 						{
@@ -2405,7 +2405,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 					if (!_isStandby && !_isOsv)
 					{
 						SetValue(ref _standbyNotation, value, "StandbyNotation");
-						_vesselClassNotationsAttr.mAdditionalNotation = (int)_additionalNotation;
+						_vesselClassNotationsAttr.mAdditionalNotation = (int)value;
 						SetValue(ref _additionalNotation, value, "AdditionalNotation");
 						if ((int)value <= 12) //see additionalnotation
 						{
