@@ -679,9 +679,9 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                             sb.Append($"{mRadius ?? 0}, {mToeHeight ?? 0}, {mHeelHeight ?? 0}, {mHeelRadius ?? 0}");
                             break;
                     }
-                    // This is appended straight after the text from the switch with no separator,
+                    // This is appended after the text from the switch with a comma separator,
                     // so both groups of dimensions appear in the result.
-                    sb.Append($"{mLength ?? 0}, {mHeight ?? 0}, {mToeHeight ?? 0}, {mHeelHeight ?? 0}, {mHeelRadius ?? 0}");
+                    sb.Append($", {mLength ?? 0}, {mHeight ?? 0}, {mToeHeight ?? 0}, {mHeelHeight ?? 0}, {mHeelRadius ?? 0}");
                 }
             }
             else if (mAttachmentType == StiffenerAttachmentTypes.BackingBracket)
