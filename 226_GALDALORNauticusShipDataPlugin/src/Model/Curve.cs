@@ -293,7 +293,10 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
             {
                 MAllowRuleCurve = CMomentAndShearForceCurves.mAllowRuleCurve;
             }
-            MAllowUserCurve = CMomentAndShearForceCurves.mAllowUserCurve;
+            if (!CMomentAndShearForceCurves.IsmAllowUserCurveNull())
+            {
+                MAllowUserCurve = CMomentAndShearForceCurves.mAllowUserCurve;
+            }
             C_OID = CMomentAndShearForceCurves.C_OID;
             MCurveType = CMomentAndShearForceCurves.mCurveType;
 
