@@ -307,7 +307,10 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 				{
 					_cCurveValueRow.AcceptChanges();
 				}
-				_cCurveValueRow.Delete();
+				if (_cCurveValueRow.RowState != DataRowState.Deleted)
+				{
+					_cCurveValueRow.Delete();
+				}
 
 				// The sister is resolved after the row is deleted but while this value is still
 				// under its parent, because Sister looks through the parent curve.
