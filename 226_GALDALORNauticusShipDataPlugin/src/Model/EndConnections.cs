@@ -160,7 +160,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         /// </summary>
         public void UpdateListFromCEndConnections()
         {
-            foreach (var row in csisShipData.DataSet.CEndConnections)
+            foreach (CEndConnectionsRow row in csisShipData.DataSet.CEndConnections.Select())
             {
                 _endConnectionList.Add(new EndConnection(row));
                 RaisePropertyChanged("EndConnectionList");
@@ -216,11 +216,11 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                             uRow.mDoubleSkin = ec.mDoubleSkin;
                             uRow.mSupportStiffener = ec.mSupportStiffener;
                             uRow.mWeldedTo = ec.mWeldedTo;
-                            // These three fields are written as 0 rather than copied from the
-                            // wrapper. mType is not copied in this block at all.
-                            uRow.mh_HS_Aft = 0;
-                            uRow.mh_HS_Fwd = 0;
-                            uRow.mDistStiffEdgeAndFaceEnd = 0;
+                            // These three fields are copied from the wrapper like the
+                            // others. mType is not copied in this block at all.
+                            uRow.mh_HS_Aft = ec.mMh_HS_Aft;
+                            uRow.mh_HS_Fwd = ec.mMh_HS_Fwd;
+                            uRow.mDistStiffEdgeAndFaceEnd = ec.mDistStiffEdgeAndFaceEnd;
                             uRow.mSoftToeLength = ec.mSoftToeLength;
                             uRow.mSoftToeHeight = ec.mSoftToeHeight;
                             uRow.mWebStiffenerMaterial = ec.mWebStiffenerMaterial;
