@@ -114,15 +114,14 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                 // The setter pushes every value from the new CsisShipData into this model, which
                 // only works if the value is non-null; a null assignment throws on the first read
                 // of CVesselShipDataAttr after the field is stored.
-                ServiceSpeed = csisShipData.CVesselShipDataAttr.mV;
+                SetValue(ref serviceSpeed, csisShipData.CVesselShipDataAttr.mV, nameof(ServiceSpeed), PropertyChangedFlags.NoUndo);
                 NoOfDecks = csisShipData.CVesselShipDataAttr.mDecks;
                 // A null mGT3ContDecks is read as false; the null check guards the typed accessor,
                 // which would otherwise be read on a null column.
                 GT3ContDecks = !csisShipData.CVesselShipDataAttr.IsmGT3ContDecksNull() && csisShipData.CVesselShipDataAttr.mGT3ContDecks;
-                // ServiceSpeed and NoOfDecks are set before these lines, so their side effects
-                // (the HSLC breadth reset and the automatic GT3ContDecks flag) run while the other
-                // breadths still hold their old values; those breadths are then overwritten from
-                // the stored data below.
+                // The service speed is loaded without the HSLC breadth reset, so the stored Ew and
+                // breadths read below are kept; NoOfDecks is set before these lines, so its side
+                // effect (the automatic GT3ContDecks flag) runs before the stored flag is read.
                 Tma.ValueInMeter = csisShipData.CVesselShipDataAttr.mTma;
                 Tmf.ValueInMeter = csisShipData.CVesselShipDataAttr.mTmf;
                 DWFreeboard = csisShipData.CVesselShipDataAttr.mDWFreeboard;
