@@ -778,10 +778,8 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                 SetRowFromHMX(myNewMat.dataRow, nm);
                 myNewMat.Init();  // Init the material after row has been set with internal flags...
 
-                // The type id is looked up by the new material's own id, so the type from the
-                // imported row is replaced by the table value, or 1 if that id is not in the
-                // table.
-                myNewMat.MaterialTypeId = GetMaterialTypeIdFromId(myNewMat.mId);
+                // The type id is taken from the imported material.
+                myNewMat.MaterialTypeId = nm.mMaterialTypeId;
 
 
                 MaterialList.Add(myNewMat);
