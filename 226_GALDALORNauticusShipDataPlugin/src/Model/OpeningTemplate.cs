@@ -179,6 +179,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                 SetValue(ref _mOpeningType, value);
                 if (dataRow.IsmOpeningTypeNull() || dataRow.mOpeningType != (int)value)
                     dataRow.mOpeningType = (int)value;
+                _graphicsPathDataStorage = string.Empty;
                 RaisePropertyChanged(nameof(GraphicsPathData));
             }
         }
@@ -318,15 +319,15 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                 r = h / 2;
             // Starts on the left edge below the top-left corner and runs counter-clockwise (sweep
             // flag 0): down, bottom, up, then top.
-            string graph = $"M{cx - w / 2},{cy - h / 2 + r} "
-                + $"v{h - r - r} "
-                + $"a{r},{r} 0 0 0 {r},{r} "
-                + $"h{w - r - r} "
-                + $"a{r},{r} 0 0 0 {r},{-r} "
-                + $"v{-h + r + r} "
-                + $"a{r},{r} 0 0 0 {-r},{-r} "
-                + $"h{-w + r + r} "
-                + $"a{r},{r} 0 0 0 {-r},{r}";
+            string graph = FormattableString.Invariant($"M{cx - w / 2},{cy - h / 2 + r} ")
+                + FormattableString.Invariant($"v{h - r - r} ")
+                + FormattableString.Invariant($"a{r},{r} 0 0 0 {r},{r} ")
+                + FormattableString.Invariant($"h{w - r - r} ")
+                + FormattableString.Invariant($"a{r},{r} 0 0 0 {r},{-r} ")
+                + FormattableString.Invariant($"v{-h + r + r} ")
+                + FormattableString.Invariant($"a{r},{r} 0 0 0 {-r},{-r} ")
+                + FormattableString.Invariant($"h{-w + r + r} ")
+                + FormattableString.Invariant($"a{r},{r} 0 0 0 {-r},{r}");
             return graph;
         }
 
@@ -372,10 +373,10 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 
             // The top arc uses the large-arc flag because it spans more than half of its circle
             // once the tangent points lie below its centre.
-            string graph = $"M{t.X},{t.Y} A{r1},{r1} 0 1 0 {t1.X},{t1.Y} "
-                + $" L{b1.X},{b1.Y} "
-                + $" A{r},{r} 0 0 0 {b2.X},{b2.Y} "
-                + $" L{t.X},{t.Y}";
+            string graph = FormattableString.Invariant($"M{t.X},{t.Y} A{r1},{r1} 0 1 0 {t1.X},{t1.Y} ")
+                + FormattableString.Invariant($" L{b1.X},{b1.Y} ")
+                + FormattableString.Invariant($" A{r},{r} 0 0 0 {b2.X},{b2.Y} ")
+                + FormattableString.Invariant($" L{t.X},{t.Y}");
             return graph;
         }
 
