@@ -165,7 +165,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         {
             get
             {
-                List<KeyValuePair<string, string>> list = OpeningList.Where(s => s.mOpeningType != OpeningTypes.TwoRadii && s.dataRow.RowState != System.Data.DataRowState.Deleted && s.dataRow.RowState != System.Data.DataRowState.Detached).Select(x =>
+                List<KeyValuePair<string, string>> list = OpeningList.Where(s => s.mOpeningType == OpeningTypes.TwoRadii && s.dataRow.RowState != System.Data.DataRowState.Deleted && s.dataRow.RowState != System.Data.DataRowState.Detached).Select(x =>
                                                                                    new KeyValuePair<string, string>(x.mName, x.mName)).ToList();
                 list.Insert(0, new KeyValuePair<string, string>(null, string.Empty));
                 list.Add(new KeyValuePair<string, string>("None", "None"));
