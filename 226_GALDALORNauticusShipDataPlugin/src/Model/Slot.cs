@@ -1110,10 +1110,10 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         }
 
         /// <summary>
-        /// Includes '.' and ',' as well as the space character. The mRTop, mRBot and offset setters
+        /// Includes the space character. The mRTop, mRBot and offset setters
         /// check their value's text against this list.
         /// </summary>
-        private static readonly char[] SpecialChars = ".,!@#$%^&*|§()¤/{}[]_<>?;:\"= ~`\\'¨".ToCharArray();
+        private static readonly char[] SpecialChars = "!@#$%^&*|§()¤/{}[]_<>?;:\"= ~`\\'¨".ToCharArray();
 
     }
 }
