@@ -145,7 +145,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
             // Only a zone that is still attached (it has a DataFlowEntry) is removed. A zone
             // detached from the list has already deleted its row in OnDetached, so removing it
             // again is skipped.
-            TugContactZone z = _zoneList.FirstOrDefault(p => p.CsisRow == (ShipDataDS.CTugContactZonesRow)e.Row);
+            TugContactZone z = _zoneList?.FirstOrDefault(p => p.CsisRow == (ShipDataDS.CTugContactZonesRow)e.Row);
             if (z != null && z.DataFlowEntry != null)
             {
                 _zoneList.Remove(z);
@@ -154,7 +154,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
 
         private void CTugContactZones_TableNewRow(object sender, DataTableNewRowEventArgs e)
         {
-            _zoneList.Add(new TugContactZone((ShipDataDS.CTugContactZonesRow)e.Row));
+            _zoneList?.Add(new TugContactZone((ShipDataDS.CTugContactZonesRow)e.Row));
         }
 
         private void CTugContactZones_ColumnChanged(object sender, DataColumnChangeEventArgs e)
@@ -168,7 +168,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         /// </summary>
         private void CTugContactZones_ColumnChanging(object sender, DataColumnChangeEventArgs e)
         {
-            TugContactZone z = _zoneList.FirstOrDefault(p => p.CsisRow == e.Row);
+            TugContactZone z = _zoneList?.FirstOrDefault(p => p.CsisRow == e.Row);
             if (z != null)
             {
                 if (e.Column.ColumnName == _csisShipData.DataSet.CTugContactZones.mXfwdExpressionColumn.ColumnName)
@@ -254,6 +254,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
             }
             else
             {
+                frame = value;
                 return EvaluateZ(value, out xpos, out err);
             }
         }
