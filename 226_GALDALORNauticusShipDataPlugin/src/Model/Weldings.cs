@@ -144,8 +144,10 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
             set
             {
                 csisShipData = value;
+                WeldingList.CollectionChanged -= _weldingList_CollectionChanged;
                 if (csisShipData != null)
                 {
+                    WeldingList.CollectionChanged += _weldingList_CollectionChanged;
                     if (csisShipData.DataSet.CWeldingDefaults.Any() == false)
                     {
                         csisShipData.DataSet.CWeldingDefaults.AddCWeldingDefaultsRow("2mm", false, 305, 375, 400);
