@@ -48,16 +48,21 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.UserControls
                 {
                     if (DataContext is CombinedShipDataViewModel csdvm)
                     {
-                        // BeginSuspend and EndSuspend bracket the updates. An exception between
-                        // them skips EndSuspend, and the catch below does not resume the data
-                        // flow.
+                        // BeginSuspend and EndSuspend bracket the updates. EndSuspend runs in a
+                        // finally block, so the data flow resumes even when an update throws.
                         DataFlowService.Service.BeginSuspend();
-                        // The expression is cleared before the new value is set, so the assignment
-                        // below is seen as a change even when the text equals the current
-                        // expression.
-                        csdvm.CombinedShipData.MainDimensions.Lbp.Expression = "";
-                        csdvm.CombinedShipData.MainDimensions.Lbp.Expression = LcWindow.TLbp.ToString() + " m";
-                        DataFlowService.Service.EndSuspend();
+                        try
+                        {
+                            // The expression is cleared before the new value is set, so the assignment
+                            // below is seen as a change even when the text equals the current
+                            // expression.
+                            csdvm.CombinedShipData.MainDimensions.Lbp.Expression = "";
+                            csdvm.CombinedShipData.MainDimensions.Lbp.Expression = LcWindow.TLbp.ToString() + " m";
+                        }
+                        finally
+                        {
+                            DataFlowService.Service.EndSuspend();
+                        }
 
                         // L is set after EndSuspend, outside the suspended block, so its change is
                         // handled by the data flow after the new Lbp is already in place.
@@ -81,9 +86,15 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.UserControls
                     // Cb and displacement are written together while the data flow is suspended,
                     // so neither value is recalculated from the other before both are set.
                     DataFlowService.Service.BeginSuspend();
-                    csdvm.CombinedShipData.MainDimensions.Cb = CBWindow.CalcCb;
-                    csdvm.CombinedShipData.MainDimensions.Displacement = CBWindow.CalcDisplacement;
-                    DataFlowService.Service.EndSuspend();
+                    try
+                    {
+                        csdvm.CombinedShipData.MainDimensions.Cb = CBWindow.CalcCb;
+                        csdvm.CombinedShipData.MainDimensions.Displacement = CBWindow.CalcDisplacement;
+                    }
+                    finally
+                    {
+                        DataFlowService.Service.EndSuspend();
+                    }
                 }
             }
         }
@@ -97,9 +108,15 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.UserControls
                     // Same pairing as the Cb calculator, applied to the HSLC coefficient and
                     // displacement.
                     DataFlowService.Service.BeginSuspend();
-                    csdvm.CombinedShipData.MainDimensions.CbHSLC = CBWindow.CalcCbHSLC;
-                    csdvm.CombinedShipData.MainDimensions.DisplacementHSLC = CBWindow.CalcDisplacementHSLC;
-                    DataFlowService.Service.EndSuspend();
+                    try
+                    {
+                        csdvm.CombinedShipData.MainDimensions.CbHSLC = CBWindow.CalcCbHSLC;
+                        csdvm.CombinedShipData.MainDimensions.DisplacementHSLC = CBWindow.CalcDisplacementHSLC;
+                    }
+                    finally
+                    {
+                        DataFlowService.Service.EndSuspend();
+                    }
                 }
             }
         }
@@ -255,25 +272,29 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.UserControls
                 {
                     if (this.DataContext is CombinedShipDataViewModel csdvm)
                     {
-                        // The moment is written with the data flow suspended. An exception before
-                        // EndSuspend leaves it suspended.
+                        // The moment is written with the data flow suspended. EndSuspend runs in
+                        // a finally block, so the data flow resumes even when an exception occurs.
                         DataFlowService.Service.BeginSuspend();
+                        try
+                        {
+                            var num = TorsionWindow.ContainersCount;
+                            var weight = TorsionWindow.ContainerMass; // mass (tons)
 
-                        var num = TorsionWindow.ContainersCount;
-                        var weight = TorsionWindow.ContainerMass; // mass (tons)
+                            var mass = num * weight;
+                            var beam = csdvm.CombinedShipData.MainDimensions.B.ValueInMeter;
 
-                        var mass = num * weight;
-                        var beam = csdvm.CombinedShipData.MainDimensions.B.ValueInMeter;
+                            // Worked example: 10 containers of 20 t give mass 200, and with B = 32 m
+                            // the moment is 20 * 32 * sqrt(200), about 9051. The result scales
+                            // linearly with beam and with the square root of total mass.
+                            var torsion = 20 * beam * Math.Sqrt(mass);
 
-                        // Worked example: 10 containers of 20 t give mass 200, and with B = 32 m
-                        // the moment is 20 * 32 * sqrt(200), about 9051. The result scales
-                        // linearly with beam and with the square root of total mass.
-                        var torsion = 20 * beam * Math.Sqrt(mass);
-
-                        csdvm.CombinedShipData.ApplicableRules.MaxStaticTorsionalMoment =
-                            torsion;
-
-                        DataFlowService.Service.EndSuspend();
+                            csdvm.CombinedShipData.ApplicableRules.MaxStaticTorsionalMoment =
+                                torsion;
+                        }
+                        finally
+                        {
+                            DataFlowService.Service.EndSuspend();
+                        }
                     }
                 }
             }
