@@ -168,7 +168,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Utils
                 }
                 else
                 {
-                    _scaleFactorZ = scaleFactorZ;
+                    _scaleFactorZ = _scaleFactorX;
                 }
                 _sheetHeight = sheetHeight;
                 // Centres the padded sheet vertically. Height 300, sheetHeightMM 16, factor 15.4
