@@ -191,9 +191,11 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.ViewModels.ApplicableRulesTabViewMod
 
             if (disposing)
             {
-                // This assumes the constructor got past its null check; if the rule model was
-                // null, this line throws.
-                _obbeBexRUNAVRules.PropertyChanged -= _obbeBexRUNAVRules_PropertyChanged;
+                // The handler is only attached when the constructor got past its null check.
+                if (_obbeBexRUNAVRules != null)
+                {
+                    _obbeBexRUNAVRules.PropertyChanged -= _obbeBexRUNAVRules_PropertyChanged;
+                }
             }
 
             this._disposed = true;
