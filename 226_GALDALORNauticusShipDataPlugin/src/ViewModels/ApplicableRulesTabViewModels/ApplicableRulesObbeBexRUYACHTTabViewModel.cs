@@ -191,10 +191,10 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.ViewModels.ApplicableRulesTabViewMod
                 return;
             }
 
-            if (disposing)
+            if (disposing && _obbeBexRUYACHTRules != null)
             {
-                // This assumes the constructor got past its null check; if the rule model was
-                // null, this line throws.
+                // The handler is only removed when the constructor found a rule model and
+                // subscribed to it.
                 _obbeBexRUYACHTRules.PropertyChanged -= _obbeBexRUYACHTRules_PropertyChanged;
             }
 
