@@ -625,7 +625,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.ViewModels.ApplicableRulesTabViewMod
 
         /// <summary>
         /// Only unhooks the rule handler. If the constructor returned early with no rule, _rv5Rule
-        /// is null and this line throws.
+        /// is null and there is no handler to unhook.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
@@ -634,7 +634,8 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.ViewModels.ApplicableRulesTabViewMod
 
             if (disposing)
             {
-                _rv5Rule.PropertyChanged -= _rv5Rule_PropertyChanged;
+                if (_rv5Rule != null)
+                    _rv5Rule.PropertyChanged -= _rv5Rule_PropertyChanged;
             }
             
             _disposed = true;
