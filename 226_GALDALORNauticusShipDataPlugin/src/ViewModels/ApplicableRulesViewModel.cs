@@ -312,7 +312,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.ViewModels
             int ruleVersionValue = 0;
             // When the last entry is an IACS version and there is another, the one before it is
             // chosen; for example with keys 3, 5 and an IACS 7, version 5 is selected.
-            if (this.RuleVersionList.LastOrDefault().Value.Contains("IACS") && (this.RuleVersionList.Count >= 2))
+            if ((this.RuleVersionList.Count >= 2) && this.RuleVersionList.LastOrDefault().Value.Contains("IACS"))
             {
                 ruleVersionValue = this.RuleVersionList[this.RuleVersionList.Count - 2].Key;
             }
