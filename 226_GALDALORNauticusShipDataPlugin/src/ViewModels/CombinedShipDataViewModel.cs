@@ -80,14 +80,14 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.ViewModels
 
         public void SelectionChanged(SelectionChanged selectionChanged)
         {
-            // Null if the selection is not combined data; the call below then fails when a
-            // ShipData item exists.
+            // Null if the selection is not combined data; the ShipData item is then not
+            // applied.
             this.CombinedShipData = selectionChanged.Selected as CombinedShipData;
 
             // Data is taken from the first ShipData item in the workspace, not from the selection.
             var selectedShipData = ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace.Items
                 .OfType<ShipData>().FirstOrDefault();
-            if (selectedShipData != null)
+            if (selectedShipData != null && this.CombinedShipData != null)
             {
                 this.CombinedShipData.GetDataFromShip(selectedShipData);
 
