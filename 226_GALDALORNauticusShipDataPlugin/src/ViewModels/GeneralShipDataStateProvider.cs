@@ -774,14 +774,22 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.ViewModels
             }
         }
 
-        public ControlState<string> RuleLengthSymbol { get; set; }
-        public ControlState<string> DepthSymbol { get; set; }
-        public ControlState<string> LCGSymbol { get; set; }
-        public ControlState<string> TscSymbol { get; set; }
-        public ControlState<string> BreadthAtWaterlineSymbol { get; set; }
-        public ControlState<string> DisplacementSymbol { get; set; }
-        public ControlState<string> TmaSymbol { get; set; }
-        public ControlState<string> ThbaSymbol { get; set; }
+        private ControlState<string> _ruleLengthSymbol;
+        public ControlState<string> RuleLengthSymbol { get => _ruleLengthSymbol; set { _ruleLengthSymbol = value; RaisePropertyChanged(); } }
+        private ControlState<string> _depthSymbol;
+        public ControlState<string> DepthSymbol { get => _depthSymbol; set { _depthSymbol = value; RaisePropertyChanged(); } }
+        private ControlState<string> _lcgSymbol;
+        public ControlState<string> LCGSymbol { get => _lcgSymbol; set { _lcgSymbol = value; RaisePropertyChanged(); } }
+        private ControlState<string> _tscSymbol;
+        public ControlState<string> TscSymbol { get => _tscSymbol; set { _tscSymbol = value; RaisePropertyChanged(); } }
+        private ControlState<string> _breadthAtWaterlineSymbol;
+        public ControlState<string> BreadthAtWaterlineSymbol { get => _breadthAtWaterlineSymbol; set { _breadthAtWaterlineSymbol = value; RaisePropertyChanged(); } }
+        private ControlState<string> _displacementSymbol;
+        public ControlState<string> DisplacementSymbol { get => _displacementSymbol; set { _displacementSymbol = value; RaisePropertyChanged(); } }
+        private ControlState<string> _tmaSymbol;
+        public ControlState<string> TmaSymbol { get => _tmaSymbol; set { _tmaSymbol = value; RaisePropertyChanged(); } }
+        private ControlState<string> _thbaSymbol;
+        public ControlState<string> ThbaSymbol { get => _thbaSymbol; set { _thbaSymbol = value; RaisePropertyChanged(); } }
 
         private const string MinimumNormalBallastDraughtText = "Ballast draught (minimum midship)";
         private const string MinimumDesignDraughtAtApText = "Minimum design draught at AP";
