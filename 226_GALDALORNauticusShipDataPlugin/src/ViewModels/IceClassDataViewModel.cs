@@ -907,7 +907,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.ViewModels
             else
             {
                 aftPnts[0].XPos = 0;
-                aftPnts[0].ZPos = GetLowerDraftAtXPos(aftPnts[0].XPos);
+                aftPnts[0].ZPos = GetUpperDraftAtXPos(aftPnts[0].XPos);
             }
             if (IceClassData.IsLiwlZeroDegAftEnabled)
             {
