@@ -400,7 +400,7 @@ namespace GALDALOR.ShipRules.Common
             if (curve.mHogOrSag == CSRCurveHogOrSag.Ballast)                           // ballast
                 iFull0Bal1Hbal2Homo3Alt4 = 1;
             else if (curve.mHogOrSag == CSRCurveHogOrSag.FullLoad)                    // full load
-                iFull0Bal1Hbal2Homo3Alt4 = 2;
+                iFull0Bal1Hbal2Homo3Alt4 = 0;
 
             //Sea State
             CSRCurveStillwaterOrWave stillWaterOrWave = CSRCurveStillwaterOrWave.Stillwater;
