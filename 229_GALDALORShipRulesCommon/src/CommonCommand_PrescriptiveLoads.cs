@@ -2522,6 +2522,7 @@ namespace GALDALOR.ShipRules.Common
         {
             List<CLoadCondition> loadingConditions = new List<CLoadCondition>();
             GetLoadingConditions((int)loadingConditionType, loadingConditions);
+            bool anyIllegalCoilTierNo = false;
             foreach (CLoadCondition loadCondition in loadingConditions)
             {
                 List<CCompLoad> compLoads = new List<CCompLoad>();
@@ -2546,15 +2547,16 @@ namespace GALDALOR.ShipRules.Common
                             }
                         }
                     }
-                    // The message has no reference object, so any condition with a bad tier sets
-                    // it and a later valid condition with loads clears it again; the last such
-                    // condition decides.
+                    // The message has no reference object, so it is set if any condition has a
+                    // bad tier and cleared only when none has.
                     if (isIllegalCoilTierNo)
-                        CreateError(_messageSteelCoilTierNoIllegalValue);
-                    else
-                        DeleteMessages(null, _messageSteelCoilTierNoIllegalValue);
+                        anyIllegalCoilTierNo = true;
                 }
             }
+            if (anyIllegalCoilTierNo)
+                CreateError(_messageSteelCoilTierNoIllegalValue);
+            else
+                DeleteMessages(null, _messageSteelCoilTierNoIllegalValue);
         }
 
         public double CalculateFatigueYearsAtSea(bool pastOperation, double fraction)
