@@ -1030,9 +1030,9 @@ namespace GALDALOR.ShipRules.Common
         out waterLineX2, out waterLineT2, out waterLineX3, out waterLineT3);
       if ((waterLineX2 > beltXpos) && (waterLineX2 < lpp))
       {
-        // This uses the plate lower offset, which differs from the upper offset that the band
-        // edges use. The resulting point is therefore not level with the band top.
-        iceBorderPoints.Add(new IceRegionPoint(waterLineX2, waterLineT2 + lowerPlateWlOffset + upperWlOffset));
+        // This uses the same upper offset that the band edges use, so the point is level with the
+        // band top.
+        iceBorderPoints.Add(new IceRegionPoint(waterLineX2, waterLineT2 + upperPlateWlOffset + upperWlOffset));
       }
 
       iceBorderPoints.Add(beltLiwlPoint);
@@ -1510,8 +1510,8 @@ namespace GALDALOR.ShipRules.Common
     /// <returns>stern region point collection for frame</returns>
     public static IceRegionPointCollection IceRegionSternForFrame(CsisShipData csisMod, double addAftExtend = 0)
     {
-      // Unlike the plate version, this does not check for a missing ice code before reading it.
-      if (csisMod == null)
+      // Like the plate version, this checks for a missing ice code before reading it.
+      if ((csisMod == null) || csisMod.CVesselClassNotationsAttr.IsmIceCodeNull())
       {
         return new IceRegionPointCollection();
       }
