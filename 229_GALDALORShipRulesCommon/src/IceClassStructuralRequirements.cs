@@ -735,7 +735,7 @@ namespace GALDALOR.ShipRules.Common
             // The bending requirement is magnified as gamma*A_shear approaches the total area. At
             // or beyond that ratio, the root is of a non-positive number and gives infinity or
             // NaN. When gamma is 0, the magnifier is 1.
-            sectModGross = Vp / yieldReH * Math.Sqrt(1 / (1 - (gammaFactor * effShearAreaGross / (destructionFactor)))) * 1000;
+            sectModGross = Vp / yieldReH * Math.Sqrt(1 / (1 - Math.Pow(gammaFactor * effShearAreaGross / (destructionFactor), 2))) * 1000;
         }
 
         private static void IceClassAlfaGammaFactorTable17(double flangeArea, double webArea, out double alfaFactor, out double gammaFactor)
