@@ -31,7 +31,7 @@ namespace GALDALOR.Commons.IO
             foreach (var item in arguments)
             {
                 // Parse.
-                var parts = RegexParse.Split(item, 3);
+                var parts = item.StartsWith("-") || item.StartsWith("/") ? RegexParse.Split(item, 3) : new[] { item };
 
                 // One part is a bare value. Two parts are a flag with no inline value. Three parts
                 // are a name with an inline value.
