@@ -101,7 +101,7 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
             // for an offset shear centre.
             double sy = Kx_end;
 
-            if (sx > 0  || sy > 0) // zero, if usual beam element
+            if (sx != 0  || sy != 0) // zero, if usual beam element
             {
 
 
@@ -362,9 +362,9 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
             load[11] = -L / (120 * (1 + By)) * L * ((4 + 5 * By) * P1y + (6 + 5 * By) * P2y);
 
 
-            // Only positive offsets skip the branch; if one is positive and the other negative the
-            // transform still runs.
-            if ((External_Iz_start <= 0) && (External_Kx_start <= 0)) { }
+            // Only zero offsets skip the branch; any nonzero offset, positive or negative, runs the
+            // transform.
+            if ((External_Iz_start == 0) && (External_Kx_start == 0)) { }
             else
             {
 
