@@ -94,7 +94,7 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
             // Search Area contains the entire partition.
             if (queryArea.Contains(this.QuadTreeNodeBounds))
             {
-                // A fully covered node returns all its items without testing each one.
+                // A fully covered node returns the items lying within its bounds without further testing.
                 values.AddRange(this.SearchAreaContainsPartition(queryArea));
             }
             else if (this.QuadTreeNodeBounds.Intersects(queryArea))
@@ -112,7 +112,13 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
 
             if (this.Contents.Count > 0)
             {
-                values.AddRange(this.Contents);
+                foreach (var quadIndex in this.Contents)
+                {
+                    if (this.QuadTreeNodeBounds.Contains(quadIndex.Rectangle) || queryArea.Contains(quadIndex.Rectangle))
+                    {
+                        values.Add(quadIndex);
+                    }
+                }
             }
 
             values.AddRange(this.ContinueDownTheTree(queryArea));
