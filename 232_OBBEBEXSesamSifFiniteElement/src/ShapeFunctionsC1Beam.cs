@@ -82,13 +82,13 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
         public static double BNr1(double xi)
         {
             // B is the differentiation operator
-            return 0.25 * (3 * Math.Pow(xi, 2) - 2 * xi - 1);
+            return 0.125 * (3 * Math.Pow(xi, 2) - 2 * xi - 1);
         }
 
         public static double BNr2(double xi)
         {
             // B is the differentiation operator
-            return 0.25 * (3 * Math.Pow(xi, 2) + 2 * xi - 1);
+            return 0.125 * (3 * Math.Pow(xi, 2) + 2 * xi - 1);
         }
 
     }
