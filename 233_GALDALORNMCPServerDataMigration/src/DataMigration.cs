@@ -130,8 +130,16 @@ namespace GALDALOR.NMCP.Server.DataMigration
                     efDepartment.IsHistorical = dep.IsHistorical;
                     _model.Departments.Add(efDepartment);
                     // Saving per item means one failure only loses that department; a failed
-                    // entity stays in the context, though, so later saves may fail again.
-                    _model.SaveChanges();
+                    // entity is detached from the context, so later saves are not affected.
+                    try
+                    {
+                        _model.SaveChanges();
+                    }
+                    catch
+                    {
+                        _model.Entry(efDepartment).State = EntityState.Detached;
+                        throw;
+                    }
                     MigrateProgressInfo("Department " + dep.ShortName + " is migrated to EF.");
                 }
                 catch (Exception ex)
@@ -173,7 +181,15 @@ namespace GALDALOR.NMCP.Server.DataMigration
                     efEmployee.IsOrgAdmin = emp.IsOrgAdmin;
                     efEmployee.IsToolAdmin = emp.IsToolAdmin;
                     _model.Employees.Add(efEmployee);
-                    _model.SaveChanges();
+                    try
+                    {
+                        _model.SaveChanges();
+                    }
+                    catch
+                    {
+                        _model.Entry(efEmployee).State = EntityState.Detached;
+                        throw;
+                    }
                     count++;
                     MigrateProgressInfo("Employee (" + emp.Signature + ") is migrated to EF.");
                 }
@@ -295,6 +311,7 @@ namespace GALDALOR.NMCP.Server.DataMigration
                     continue;
                 }
                 DateTime start = DateTime.Now;
+                List<object> pending = _model.ChangeTracker.Entries().Where(e => e.State == EntityState.Added).Select(e => e.Entity).ToList();
                 try
                 {
                     MigrateProgressInfo(string.Format("Start migrating [{0}]: [{1}].", i, project.ProjectName));
@@ -308,6 +325,7 @@ namespace GALDALOR.NMCP.Server.DataMigration
                 }
                 catch (InvalidCastException ice)
                 {
+                    DetachAddedExcept(pending);
                     statusList.Add(new ProjectMigrationStatus() { ProjectName = project.ProjectName, OriginalID = project.LightProjectID, IsSuccessfullyMigrated = false });
                     MigrateProgressError(ice, project.ProjectName + " encounters error in migrating. \nPlease manually export it and import in Entity Framework environment.");
                 }
@@ -318,6 +336,7 @@ namespace GALDALOR.NMCP.Server.DataMigration
                 }
                 catch (Exception ex)
                 {
+                    DetachAddedExcept(pending);
                     statusList.Add(new ProjectMigrationStatus() { ProjectName = project.ProjectName, OriginalID = project.LightProjectID, IsSuccessfullyMigrated = false });
                     MigrateProgressError(ex, project.ProjectName + " encounters error in migrating. \nPlease manually export it and import in Entity Framework environment.");
                 }
@@ -394,6 +413,14 @@ namespace GALDALOR.NMCP.Server.DataMigration
         #endregion
 
         #region Private Methods
+
+        private void DetachAddedExcept(List<object> keep)
+        {
+            foreach (var entry in _model.ChangeTracker.Entries().Where(e => e.State == EntityState.Added && !keep.Contains(e.Entity)).ToList())
+            {
+                entry.State = EntityState.Detached;
+            }
+        }
       
         private void MigrateEngineLibrary(IExcitationLibrary library)
         {
