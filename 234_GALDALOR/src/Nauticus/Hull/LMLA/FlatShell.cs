@@ -336,7 +336,7 @@ namespace GALDALOR.Nauticus.Hull.LMLA
             {
                 // NOTE: Only handles input MELM elements.
                 // Other type of element (ex P-element) does not have node lines and a boundary containing node lines at the ends.
-                if (!IsEdgeLine(gI))
+                if (!IsEdgeLine(GetOriginalLineNumber(orderedGlobalLines[gI - 1])))
                 {
                     tmpLocalNodeLines.Add(gI, null);
                     continue;
@@ -424,6 +424,19 @@ namespace GALDALOR.Nauticus.Hull.LMLA
             }
 
             return tmpLocalNodeLines;
+        }
+
+        // Method to find the line number in GetNodesLine that holds the same nodes as the input line.
+        private int GetOriginalLineNumber(List<Node> nodeLine)
+        {
+            for (var li = 1; li <= NumberOfLines; ++li)
+            {
+                var lineNodes = GetNodesLine(li);
+                if (lineNodes.Count == nodeLine.Count && lineNodes.All(x => nodeLine.Contains(x)))
+                    return li;
+            }
+
+            return 0;
         }
 
         // Method to order nodes in ascending order for all global element node lines.
