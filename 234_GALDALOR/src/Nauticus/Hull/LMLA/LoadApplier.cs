@@ -75,8 +75,8 @@ namespace GALDALOR.Nauticus.Hull.LMLA
         private List<Element> _gloTankBounaryElements;
         /// <summary>
         /// Holds one summed tank force per global load case, in the order of _globalFemDS.Loads.
-        /// AddSupportContactLoadOnElementGroupULS reads it by llc - 1, so it assumes the load cases
-        /// are numbered 1..n in that order.
+        /// AddSupportContactLoadOnElementGroupULS reads it by the position of the load case in
+        /// that order.
         /// </summary>
         private List<Vector> _tankForces = new List<Vector>();
 
@@ -667,9 +667,9 @@ namespace GALDALOR.Nauticus.Hull.LMLA
                 return;
 
             var locFlatShells = new List<FlatShell>();
-            // Casting in foreach throws InvalidCastException if a mapped local element is not a
-            // FlatShell. A null entry passes the cast and is skipped.
-            foreach (FlatShell locElement in locElements)
+            // Only mapped local elements that are FlatShells are taken. Other element types and
+            // null entries are skipped.
+            foreach (var locElement in locElements.OfType<FlatShell>())
             {
                 if (locElement == null)
                     continue;
@@ -1141,13 +1141,15 @@ namespace GALDALOR.Nauticus.Hull.LMLA
             {
                 var beam1 = beloads1[i];
 
+                p1 = new Vector(gloElementLines[0].Gcoord);
+                p2 = new Vector(gloElementLines[gloElementLines.Count - 1].Gcoord);
                 var d1 = new Vector(p1, p2);
                 var d2 = new Vector(p2, p1);
                 d1.scale(beam1.L1);
                 d2.scale(beam1.L2);
 
-                // The load-span ends are shifted inward by L1 and L2. These moves accumulate
-                // across loop iterations because p1 and p2 are not reset between cards.
+                // The load-span ends are shifted inward by L1 and L2, starting from the element
+                // ends again for each card.
                 p1.add(d1);
                 p2.add(d2);
 
@@ -1602,9 +1604,9 @@ namespace GALDALOR.Nauticus.Hull.LMLA
                 var trueMaxZ = Math.Min(100000 * _lengthUnitFactor, maxZ);
 
 
-                // The keys come from repeated floating-point addition, so they can drift from
-                // rounded node z values. When the TryGetValue lookups below miss, they fall back
-                // to the first table entry.
+                // The keys are rounded in the same way as node z values, so the TryGetValue
+                // lookups below can match them. When a lookup misses, it falls back to the first
+                // table entry.
                 for (var z = trueMinZ; z <= trueMaxZ; z += _lengthUnitFactor)
                 {
                     double val;
@@ -1621,7 +1623,7 @@ namespace GALDALOR.Nauticus.Hull.LMLA
                         val = temperaturesByZ.OrderBy(x => Math.Abs(x.Item1 - z)).First().Item2;
                     }
 
-                    dict.Add(z, val);
+                    dict[GetRoundUpLengthValue(z)] = val;
                 }
             }
 
@@ -1901,13 +1903,14 @@ namespace GALDALOR.Nauticus.Hull.LMLA
         {
             // The horizontal direction of the tank resultant. A zero resultant gives a zero-length
             // vector to unit().
-            var tankLoad = _tankForces[llc - 1];
+            var lcIndex = _globalFemDS.Loads.Keys.ToList().IndexOf(llc);
+            var tankLoad = _tankForces[lcIndex];
             var tractionForceVector = new Vector(tankLoad.x, tankLoad.y, 0);
             tractionForceVector.unit();
 
             foreach (var supportLoad in supportLoads)
             {
-                if (supportLoad.BnloadSums.Count < llc || supportLoad.AxialforceSums.Count < llc)
+                if (supportLoad.BnloadSums.Count <= lcIndex || supportLoad.AxialforceSums.Count <= lcIndex)
                     return;
 
                 if (supportLoad.SumLocElementsArea == 0)
@@ -1919,7 +1922,7 @@ namespace GALDALOR.Nauticus.Hull.LMLA
                 // across all load cases, not this case's value. Only anti-floating uses the
                 // current case, rounded to 0.1.
                 var contactForceSums = supportLoad.AxialforceSums.Where(x => x < 0).ToList();
-                var abslAxialForceSum = Math.Round(Math.Abs(Math.Min(supportLoad.AxialforceSums[llc-1], 0)), 1); // 1 is the rounding component.
+                var abslAxialForceSum = Math.Round(Math.Abs(Math.Min(supportLoad.AxialforceSums[lcIndex], 0)), 1); // 1 is the rounding component.
                 if(contactForceSums.Count > 0)
                 {
                     contactForceSum = Math.Abs(Math.Min(contactForceSums.Min(), 0));
@@ -1941,7 +1944,7 @@ namespace GALDALOR.Nauticus.Hull.LMLA
                     // which is related to vertical loads. Not actual tank friciton forces.
                     loads[2] = axialForceSum * fac;  // vertical Support forces
 
-                    var hfv = GetHorizontalForceVectorForVerticalSupport(tractionForceVector, supportLoad, llc);
+                    var hfv = GetHorizontalForceVectorForVerticalSupport(tractionForceVector, supportLoad, lcIndex);
 
                     loads[0] = parallV * hfv.x * supportLoad.TractionForceFactor;
                     loads[1] = parallV * hfv.y * supportLoad.TractionForceFactor;
@@ -2072,7 +2075,7 @@ namespace GALDALOR.Nauticus.Hull.LMLA
 
         /// <summary>
         /// Per-contact-group data. The sum lists hold one entry per global load case, in the order
-        /// of _globalFemDS.Loads, and are indexed by llc - 1.
+        /// of _globalFemDS.Loads, and are indexed by the position of the load case in that order.
         /// </summary>
         class SupportLoad
         {
@@ -2093,12 +2096,13 @@ namespace GALDALOR.Nauticus.Hull.LMLA
         /// reaction has no horizontal part it falls back to the tank resultant. It is rounded to
         /// three decimals.
         /// </summary>
-        private Vector GetHorizontalForceVectorForVerticalSupport(Vector tankLoadsVector, SupportLoad supportLoad, int llc)
+        private Vector GetHorizontalForceVectorForVerticalSupport(Vector tankLoadsVector, SupportLoad supportLoad, int lcIndex)
         {
             // allow loads only to be horizontal
-            var uniteF = new Vector(supportLoad.BnloadSums[llc - 1]);
+            var uniteF = new Vector(supportLoad.BnloadSums[lcIndex]);
             if (supportLoad.AxialForceVector.z < 0)
                 uniteF = new Vector(-uniteF.x, -uniteF.y, 0);
+            uniteF.z = 0;
 
             if (Math.Abs(uniteF.length()) < 1e-6)
                 uniteF = tankLoadsVector;
@@ -2115,13 +2119,14 @@ namespace GALDALOR.Nauticus.Hull.LMLA
         /// </summary>
         private void AddSupportContactLoadOnElementGroupFLS(int llc, List<SupportLoad> supportLoads)
         {
+            var lcIndex = _globalFemDS.Loads.Keys.ToList().IndexOf(llc);
             foreach(var supportLoad in supportLoads)
             {
-                if (supportLoad.BnloadSums.Count < llc || supportLoad.AxialforceSums.Count < llc)
+                if (supportLoad.BnloadSums.Count <= lcIndex || supportLoad.AxialforceSums.Count <= lcIndex)
                     return;
 
-                var bNLoadSum = supportLoad.BnloadSums[llc - 1];
-                var axialForceSum = Math.Min(supportLoad.AxialforceSums[llc - 1], 0);
+                var bNLoadSum = supportLoad.BnloadSums[lcIndex];
+                var axialForceSum = Math.Min(supportLoad.AxialforceSums[lcIndex], 0);
 
                 if(axialForceSum != 0)
                 {
