@@ -341,6 +341,19 @@ namespace GALDALOR.Nauticus.Hull.LMLA
                     if (GlobalMidNode != null)
                     {
                         Node localMidNode = LocalMidNode;
+                        if (localMidNode == null)
+                        {
+                            double minMid = 9.999e+100;
+                            foreach (Node edgeNode in ElementEdges[0].Nodes)
+                            {
+                                double dist = GlobalMidNode.Distace(edgeNode);
+                                if (dist < minMid)
+                                {
+                                    localMidNode = edgeNode;
+                                    minMid = dist;
+                                }
+                            }
+                        }
                         if (localMidNode != null)
                         {
                             localMidNode.PointLoad.AddForce(GlobalMidNode.PointLoad.Force);
