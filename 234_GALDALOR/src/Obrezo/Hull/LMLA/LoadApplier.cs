@@ -55,8 +55,8 @@ namespace GALDALOR.Obrezo.Hull.LMLA
                 }
                 else if (Math.Abs(F1.GetComp(i) + F2.GetComp(i)) < _zeroTol)
                 {
-                    _int1.SetComponent(i, 4.0 * F1.GetComp(i) / elemLength);
-                    _int2.SetComponent(i, 4.0 * F2.GetComp(i) / elemLength);
+                    _int1.SetComponent(i, 2.0 * F1.GetComp(i) / elemLength);
+                    _int2.SetComponent(i, 2.0 * F2.GetComp(i) / elemLength);
                 }
                 else
                 {
