@@ -141,6 +141,7 @@ namespace GALDALOR.BRIX.BRUM
         /// </summary>
         public void OnDataLoaded(IAsyncResult iar)
         {
+            this.iar = iar;
             if (callback != null)
                 callback(EndRead(), new EventArgs());
         }
