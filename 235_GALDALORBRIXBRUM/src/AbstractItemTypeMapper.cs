@@ -48,9 +48,9 @@ namespace GALDALOR.BRIX.BRUM
 
         private ItemType FindInDataSet(string name)
         {
-            // Quotes are doubled for the filter syntax. The trailing % does a prefix match,
+            // Quotes are doubled for the filter syntax. The name matches exactly or followed by ";",
             // because Save stores "Name;Code" in mName. Of several matches, the first row wins.
-            string filter = string.Format("mName LIKE '{0}%'", name == null ? null : name.Replace("'", "''"));
+            string filter = string.Format("mName = '{0}' OR mName LIKE '{0};%'", name == null ? null : name.Replace("'", "''"));
             DataRow[] rows = Table.Select(filter);
             if (rows.Length != 0)
                 return (ItemType)Find(rows[0]);
@@ -82,8 +82,11 @@ namespace GALDALOR.BRIX.BRUM
         {
             PmodKnownledgeData.CItemType itemTypeRow = (PmodKnownledgeData.CItemType)row;
             ItemType itemType = (ItemType)obj;
-            itemType.Name = itemTypeRow.mName;
             itemType.Code = itemTypeRow.mCode;
+            string suffix = ";" + itemType.Code;
+            itemType.Name = itemType.Code != null && itemTypeRow.mName != null && itemTypeRow.mName.EndsWith(suffix, StringComparison.Ordinal)
+                ? itemTypeRow.mName.Substring(0, itemTypeRow.mName.Length - suffix.Length)
+                : itemTypeRow.mName;
         }
 
         public override void Save(IBusinessObject obj, DataRow row)
