@@ -70,6 +70,10 @@ namespace GALDALOR.BRIX.BRUM
 					operatingscoperow.mReferences = string.Empty;
 				}
 			}
+			else
+			{
+				operatingscoperow.SetrItemNull();
+			}
 
 			operatingscoperow.mTypeCode = this.TypeCode;
 			operatingscoperow.mRights = operatingscope.Rights;
@@ -139,7 +143,7 @@ namespace GALDALOR.BRIX.BRUM
 					row["rOperatingScope"] = operatingscope.Oid;
 					row["mOperatingScopeTypeCode"] = this.TypeCode;
 					row["rItem"] = item.Oid;
-					row["mItemTypeCode"] = itemmapper.TypeCode;
+					row["mItemTypeCode"] = (this.MapperRegistry.Item().MapperFor(item) ?? this.MapperRegistry.ItemDesign().MapperFor(item) ?? itemmapper).TypeCode;
 					DataSet.Tables["R_OperatingScope_ItemReferences"].Rows.Add(row);
 				}
 			}
