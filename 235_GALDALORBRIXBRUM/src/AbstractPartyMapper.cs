@@ -78,9 +78,9 @@ namespace GALDALOR.BRIX.BRUM
 
         public Party FindByShortName(string aShortName)
         {
-            // look in the unit of work
+            // look in the unit of work, at new parties of this mapper's kind only
             foreach (IBusinessObject obj in MapperRegistry.UnitOfWork.NewObjects.Values)
-                if (obj is Party)
+                if (obj is Party && MapperRegistry.Mapper(obj.GetType().FullName) == this)
                     if (String.Compare(((Party)obj).ShortName, aShortName) == 0)
                         return obj as Party;
 
@@ -350,14 +350,13 @@ namespace GALDALOR.BRIX.BRUM
                     List<IDataParameter> allParameters = new List<IDataParameter>();
                     if (filter != null)
                     {
-                        // The builder starts from the current Filter, so each fill adds conditions
-                        // to it. Filter is then replaced with the combined text.
-                        StringBuilder filterBuilder = new StringBuilder(this.Filter);
-                        AppSettingsReader rdr = new AppSettingsReader();
+                        // The builder starts empty, so each fill builds its conditions anew.
+                        // Filter is then replaced with the combined text.
+                        StringBuilder filterBuilder = new StringBuilder();
                         // The "Data Source Type" app setting picks the parameter syntax. "Oracle"
                         // gives v_-prefixed Number parameters. Any other value, including a
                         // missing entry, gives @-prefixed Bit parameters for SQL Server.
-                        object container = rdr.GetValue("Data Source Type", typeof(string));
+                        object container = ConfigurationManager.AppSettings["Data Source Type"];
                         if ((string)container == "Oracle")
                         {
                             // This is all the tasks proposed by this party
