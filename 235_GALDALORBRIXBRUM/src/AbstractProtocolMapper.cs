@@ -100,7 +100,7 @@ namespace GALDALOR.BRIX.BRUM
 			Protocols protocols = new Protocols();
 			foreach (DataRow protocol in Table.Rows)
 			{
-				if ((string)protocol["mTypeCode"] == this.TypeCode)
+				if (protocol.RowState != DataRowState.Deleted && (string)protocol["mTypeCode"] == this.TypeCode)
 					protocols.Add((Protocol) AbstractFind((Guid)protocol["C_OID"]));
 			}
 			return protocols;
