@@ -160,6 +160,8 @@ namespace GALDALOR.BRIX.BRUM
 
             foreach (DataRow row in Table.Rows)
             {
+                if (row.RowState == DataRowState.Deleted)
+                    continue;
                 //don't return sub resource references
                 if (TypeCodeForRow(row) == AbstractRecordingProtocolMapper.TYPE_CODE || TypeCodeForRow(row) == AbstractRecordingProtocolMapper.TYPE_CODE)
                     retList.Add(AbstractFind((Guid) row["C_OID"]));
@@ -438,8 +440,7 @@ namespace GALDALOR.BRIX.BRUM
 
             if (recordingProtocol.ProtocolStepsList.IsLoaded)
 			{
-				foreach (Protocol protocol in recordingProtocol.ProtocolSteps.Values)
-					toDelete.Add(this.FindRow(recordingProtocol.Oid, "rParent", protocol.Oid, "rReferredProtocol", dataSetHolder.RecordingKnownledgeData.CProtocolReferenceTable));
+				toDelete.AddRange(this.FindRows(recordingProtocol.Oid, "rParent", "s", "mTypeCode", dataSetHolder.RecordingKnownledgeData.CProtocolReferenceTable));
 
                 // toDelete is shared, so the second loop below also meets rows already deleted
                 // here.
