@@ -53,14 +53,18 @@ namespace GALDALOR.BRIX.BRUM
             return null;
         }
         /// <summary>
-        /// Uses the same name view as the base mapper, so a row of another protocol kind with the
-        /// same name is also found. The cast in Find then throws.
+        /// Uses the same name view as the base mapper, but only returns a row of this mapper's
+        /// protocol kind, the type code its Save writes.
         /// </summary>
         private DataRowView FindInDataSet(string name)
         {
             DataView view = RecordingKnownledgeDataSetHolder.RecordingProtocolNameView;
-            int index = view.Find(name);
-            return index == -1 ? null : view[index];
+            foreach (DataRowView rowView in view.FindRows(name))
+            {
+                if (((RecordingKnownledgeData.CRecordingProtocol)rowView.Row).mTypeCode == this.TypeCode)
+                    return rowView;
+            }
+            return null;
                                               
         }
 
