@@ -303,6 +303,11 @@ namespace GALDALOR.BRIX.BRUM
                 accountabilityRow.rCommisioner = accountability.Commisioner.Oid;
                 accountabilityRow.mCommisioner_TypeCode = MapperRegistry.Party().MapperFor(accountability.Commisioner).TypeCode;
             }
+            else
+            {
+                accountabilityRow.SetrCommisionerNull();
+                accountabilityRow.SetmCommisioner_TypeCodeNull();
+            }
             accountabilityRow.rType = accountability.Type.Oid;
 
             if (accountability.Recordings.IsLoaded)
@@ -330,8 +335,8 @@ namespace GALDALOR.BRIX.BRUM
         private DataRow[] RecordingRows(Guid oid)
         {
             AccountabilityDataSetHolder mainDSH = (AccountabilityDataSetHolder)dataSetHolder;
-            // Rows are looked up by the accountability oid in the rRecording column.
-            return FindRows(oid, "rRecording", mainDSH.AccountabilityData.RRecording_accountability);
+            // Rows are looked up by the accountability oid in the rAccountability column.
+            return FindRows(oid, "rAccountability", mainDSH.AccountabilityData.RRecording_accountability);
         }
 
         private void AddRecordings(Accountability accountability)
@@ -367,7 +372,7 @@ namespace GALDALOR.BRIX.BRUM
         private DataRow[] RecordingDetailRows(Guid oid)
         {
             AccountabilityDataSetHolder mainDSH = (AccountabilityDataSetHolder)dataSetHolder;
-            return FindRows(oid, "rRecording", mainDSH.AccountabilityData.RRecordingDetail_accountability);
+            return FindRows(oid, "rAccountability", mainDSH.AccountabilityData.RRecordingDetail_accountability);
         }
 
         private void AddRecordingDetails(Accountability accountability)
