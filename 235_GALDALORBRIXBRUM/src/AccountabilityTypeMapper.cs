@@ -169,10 +169,11 @@ namespace GALDALOR.BRIX.BRUM
 
 
 			accountabilityRow.mName = accountabilityType.Name;
-            // A null SuperType leaves the previous rSuperType value in the row rather than
-            // clearing it.
+            // A null SuperType clears rSuperType in the row.
             if (accountabilityType.SuperType != null)
 			    accountabilityRow.rSuperType = accountabilityType.SuperType.Oid;
+            else
+                accountabilityRow.SetrSuperTypeNull();
 
 
             if (accountabilityType.Commisioners.IsLoaded)
