@@ -58,9 +58,11 @@ namespace GALDALOR.BRIX.BRUM
             AssociatedRecording recording = (AssociatedRecording) obj;
             DA.RecordingData.CRecording associatedRecordingRow = (DA.RecordingData.CRecording) row;
             associatedRecordingRow.mIsAssociatedRecording = true;
-            // A null function leaves the previous column value in the row rather than clearing it.
+            // A null function clears the column value in the row.
             if (recording.AssociativeFunction != null)
                 associatedRecordingRow.rAssociativeFunction = recording.AssociativeFunction.Oid;        
+            else
+                associatedRecordingRow.SetrAssociativeFunctionNull();
             // Links are rewritten on every save: all basis rows for this assessment are deleted,
             // then one row is added per current basis. With three bases, three rows are deleted
             // and three are added, even when nothing changed.
