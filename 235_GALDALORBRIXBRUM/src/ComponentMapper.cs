@@ -119,9 +119,8 @@ namespace GALDALOR.BRIX.BRUM
             }
             else
             {
-                DataRow row = FindRow(obj.Oid);
-                if (row != null)
-                    row[C_OIDColumn] = null;
+                foreach (DataRow row in Table.Select(string.Format("{0}='{1}'", C_OIDColumn, obj.Oid)))
+                    row[C_OIDColumn] = DBNull.Value;
             }
         }
 
@@ -152,7 +151,8 @@ namespace GALDALOR.BRIX.BRUM
             if (!itemRow.IsrWhole2Null())
                 component.Whole = this.MapperRegistry.Component().Find(itemRow.rWhole2);
             ProductTypeMapper productTypeMapper = this.MapperRegistry.ProductType();
-            component.ProductType = productTypeMapper.Find(itemRow.rType2);
+            if (!itemRow.IsrType2Null())
+                component.ProductType = productTypeMapper.Find(itemRow.rType2);
         }
 
         public void LoadParts(Component component)
@@ -206,10 +206,12 @@ namespace GALDALOR.BRIX.BRUM
             // declares with the same name.
             if (((Item)component).Type != null)
                 itemRow.rType2 = ((Item)component).Type.Oid;
-            // A null classifier or Type leaves the previous column value in place rather than
-            // clearing it, unlike rWhole2.
+            // A null Type leaves the previous column value in place rather than clearing it,
+            // unlike rWhole2 and the classifier.
             if (component.ComponentClassifier != null)
                 itemRow.rComponentClassifier = component.ComponentClassifier.Oid;
+            else
+                itemRow.SetrComponentClassifierNull();
         }
     }
 }
