@@ -44,7 +44,15 @@ namespace GALDALOR.BRIX.BRUM.DA
                             if (datasource == DataSource.Undefined)
                             {
                                 AppSettingsReader objAppsettings = new AppSettingsReader();
-                                object type = objAppsettings.GetValue("Data Source Type", System.Type.GetType("System.String"));
+                                object type = null;
+                                try
+                                {
+                                    type = objAppsettings.GetValue("Data Source Type", System.Type.GetType("System.String"));
+                                }
+                                catch (InvalidOperationException)
+                                {
+                                    type = null;
+                                }
                                 // A missing "Data Source Type" setting falls back to SQL Server;
                                 // any value that is not a DataSource name makes Enum.Parse throw.
                                 if (type == null)
@@ -129,6 +137,10 @@ namespace GALDALOR.BRIX.BRUM.DA
                     {
                         dataAccessAssemblyPath = (string)objAppsettingsReader.GetValue(assemblyNameConfigKey, System.Type.GetType("System.String"));
                         //if nothing was found in the configuration file then load the one in the bin directory
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        dataAccessAssemblyPath = null;
                     }
                     finally
                     {
