@@ -197,11 +197,10 @@ namespace GALDALOR.BRIX.BRUM.DA {
         /// </summary>
         public virtual void Commit(DbTransaction tx, string user, CommitMode mode) {
             if (Dirty) {
-                try {
-                    doCommit(tx, user, mode);
-                } finally {
-                    // Runs in finally, so for the listed modes the holder is marked clean even
-                    // when doCommit throws; other modes leave it dirty for a later pass.
+                doCommit(tx, user, mode);
+                {
+                    // Runs only after doCommit returns, so for the listed modes the holder stays
+                    // dirty when doCommit throws; other modes leave it dirty for a later pass.
                     switch (mode) {
                         case CommitMode.All:
                         case CommitMode.InsertUpdate:
