@@ -70,9 +70,9 @@ namespace GALDALOR.BRIX.BRUM.DA {
         }
 
         protected override void doFillFromReference(string table, string storedProcedure, System.Guid oid, bool trioving) {
-            // Passes the field, not the property, so it can be null if nothing touched DataSet or
+            // Passes the property, so the data set is created if nothing touched DataSet or
             // OrganisationData first.
-            if(!Filled) GetDataAccess().FillFromReference(table, storedProcedure, oid, (DataSet)organisationData);
+            if(!Filled) GetDataAccess().FillFromReference(table, storedProcedure, oid, DataSet);
         }
 
         protected override void doCommit(DbTransaction tx, string user, CommitMode mode) {
