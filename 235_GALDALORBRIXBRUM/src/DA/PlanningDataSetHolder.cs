@@ -41,10 +41,10 @@ namespace GALDALOR.BRIX.BRUM.DA {
         }
 
         /// <summary>
-        /// Both arguments are ignored; it always fills CTask from SPXBMR_FindPlan.
+        /// Fills the given table from the given stored procedure.
         /// </summary>
         public void Fill(string table, string storedProcedure) {
-            GetDataAccess().Fill("CTask", "SPXBMR_FindPlan", PlanningData);
+            GetDataAccess().Fill(table, storedProcedure, PlanningData);
         }
 
         public void FillReference(Guid oid) {
