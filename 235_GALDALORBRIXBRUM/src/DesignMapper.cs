@@ -284,8 +284,8 @@ namespace GALDALOR.BRIX.BRUM
          cDesign.mCode = design.Code;
          cDesign.mShortName = design.ShortName;
          cDesign.mNumber = design.Number;
-         // This writes Number into mNumber2, while DoLoad reads mNumber2 into Number2.
-         cDesign.mNumber2 = design.Number;
+         // This writes Number2 into mNumber2, matching DoLoad, which reads mNumber2 into Number2.
+         cDesign.mNumber2 = design.Number2;
          cDesign.mDescription = design.Description;
          cDesign.mPmodRef = design.PmodRef;
          cDesign.mContent = design.Content;
