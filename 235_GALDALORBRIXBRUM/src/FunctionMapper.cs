@@ -119,7 +119,7 @@ namespace GALDALOR.BRIX.BRUM
          {
             DataRow dr = FindRow(obj.Oid);
             if (dr != null)
-               dr[C_OIDColumn] = null; // disconnec from component
+               dr[C_OIDColumn] = DBNull.Value; // disconnec from component
          }
       }
 
