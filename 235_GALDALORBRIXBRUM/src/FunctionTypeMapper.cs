@@ -188,6 +188,8 @@ namespace GALDALOR.BRIX.BRUM
          cItemType.mCode = functionType.Code;
          if (functionType.MainSuperType != null)
             cItemType.rSuper = functionType.MainSuperType.Oid;
+         else
+            cItemType["rSuper"] = DBNull.Value;
          // Save other subtypes:
          // There is no "add" and "remove" for dictionary so
          // delete all and then insert the new ones
