@@ -116,7 +116,7 @@ namespace GALDALOR.BRIX.BRUM
             }
             else if (!(reader["mCompletedCostAmount"] == DBNull.Value)) // Leave cost empty, continue with manhours
             {
-                storable.ConcludedManHours =  (double)reader["mCompletedCostAmount"];
+                storable.ConcludedManHours =  (double)(decimal)reader["mCompletedCostAmount"];
             }
         }
         
