@@ -113,17 +113,27 @@ namespace GALDALOR.BRIX.BRUM
 				Area area;
 				area = (Area)geo;
 				recRow.rX1 = area.On.Oid;
-				// An optional pair is written only when both ends are set; otherwise the existing
-				// column values stay in the row unchanged.
+				// An optional pair is written only when both ends are set; otherwise its columns
+				// are set to null.
 				if (area.Between1 != null && area.And1 != null) 
 				{
 					recRow.rY1 = area.Between1.Oid;
 					recRow.rY2 = area.And1.Oid;
 				}
+				else
+				{
+					recRow.SetrY1Null();
+					recRow.SetrY2Null();
+				}
 				if (area.Between2 != null && area.And2 != null) 
 				{
 					recRow.rZ1 = area.Between2.Oid;
 					recRow.rZ2 = area.And2.Oid;
+				}
+				else
+				{
+					recRow.SetrZ1Null();
+					recRow.SetrZ2Null();
 				}
 				recRow.mGeometry = "A";
 			}	
@@ -138,6 +148,11 @@ namespace GALDALOR.BRIX.BRUM
 					recRow.rZ1 = line.Between.Oid;
 					recRow.rZ2 = line.And.Oid;
 				}
+				else
+				{
+					recRow.SetrZ1Null();
+					recRow.SetrZ2Null();
+				}
 				recRow.mGeometry = "L";
 			}
 			if (geo is Point3D)
@@ -146,20 +161,23 @@ namespace GALDALOR.BRIX.BRUM
 				p = (Point3D)geo;
 				recRow.rX1 = p.On.Oid;
 				recRow.rY1 = p.Iwo1.Oid;
-				// Load treats Z1 as optional, but here Iwo2 is read without a null check.
-				recRow.rZ1 = p.Iwo2.Oid;
+				// Load treats Z1 as optional, so it is cleared when Iwo2 is not set.
+				if (p.Iwo2 != null)
+					recRow.rZ1 = p.Iwo2.Oid;
+				else
+					recRow.SetrZ1Null();
 				recRow.mGeometry = "P";
 			}
-			// No mGeometry code is written in this branch, and a null concept leaves its column as
-			// it was.
+			// This branch writes the O code, and a null concept clears its column.
 			if (geo is OtherRecordingConcepts)
 			{
-				if (((OtherRecordingConcepts) geo).Data1 != null) recRow.rX1 = ((OtherRecordingConcepts) geo).Data1.Oid;
-				if (((OtherRecordingConcepts) geo).Data2 != null) recRow.rX2 = ((OtherRecordingConcepts) geo).Data2.Oid;
-				if (((OtherRecordingConcepts) geo).Data3 != null) recRow.rY1 = ((OtherRecordingConcepts) geo).Data3.Oid;
-				if (((OtherRecordingConcepts) geo).Data4 != null) recRow.rY2 = ((OtherRecordingConcepts) geo).Data4.Oid;
-				if (((OtherRecordingConcepts) geo).Data5 != null) recRow.rZ1 = ((OtherRecordingConcepts) geo).Data5.Oid;
-				if (((OtherRecordingConcepts) geo).Data6 != null) recRow.rZ2 = ((OtherRecordingConcepts) geo).Data6.Oid;
+				if (((OtherRecordingConcepts) geo).Data1 != null) recRow.rX1 = ((OtherRecordingConcepts) geo).Data1.Oid; else recRow.SetrX1Null();
+				if (((OtherRecordingConcepts) geo).Data2 != null) recRow.rX2 = ((OtherRecordingConcepts) geo).Data2.Oid; else recRow.SetrX2Null();
+				if (((OtherRecordingConcepts) geo).Data3 != null) recRow.rY1 = ((OtherRecordingConcepts) geo).Data3.Oid; else recRow.SetrY1Null();
+				if (((OtherRecordingConcepts) geo).Data4 != null) recRow.rY2 = ((OtherRecordingConcepts) geo).Data4.Oid; else recRow.SetrY2Null();
+				if (((OtherRecordingConcepts) geo).Data5 != null) recRow.rZ1 = ((OtherRecordingConcepts) geo).Data5.Oid; else recRow.SetrZ1Null();
+				if (((OtherRecordingConcepts) geo).Data6 != null) recRow.rZ2 = ((OtherRecordingConcepts) geo).Data6.Oid; else recRow.SetrZ2Null();
+				recRow.mGeometry = "O";
 			}
 		}
 
