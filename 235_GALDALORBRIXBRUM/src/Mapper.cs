@@ -458,6 +458,7 @@ namespace GALDALOR.BRIX.BRUM
 				// The new row is added and accepted so it is Unchanged; the values written by Save
 				// then make it Modified, so it is saved as an update rather than an insert.
 				row = this.Table.NewRow();
+				row["C_OID"] = obj.Oid;
 				this.Table.Rows.Add( row );
 				row.AcceptChanges();
 
