@@ -695,17 +695,16 @@ namespace GALDALOR.BRIX.BRUM
 					try
 					{
 						log.Debug("Got lock");
-						DoInitializeKnowledgeCache();
+						if (!knownLedgeCacheInitialized)
+							DoInitializeKnowledgeCache();
+						// The flag is set only after DoInitializeKnowledgeCache succeeds, so a
+						// failed load leaves it false and the next caller loads the holders again.
+						knownLedgeCacheInitialized = true;
 					}
 					finally
 					{
 						Monitor.Exit(assaabloy);
 						log.Debug("Exit lock");
-						// The flag is set in the finally block, so it becomes true even when
-						// DoInitializeKnowledgeCache throws. The exception still leaves this
-						// method, but later callers return at once and reuse whatever holders were
-						// built.
-						knownLedgeCacheInitialized = true;
 					}
 				}
 				else
@@ -841,6 +840,7 @@ namespace GALDALOR.BRIX.BRUM
 				{
 					// Any failure, including one from a knowledge commit, rolls back the whole
 					// save, so no holder's changes are partly written.
+					knownLedgeCacheInitialized = false;
 					dataaccess.Rollback(tx);
 					log.Fatal("Save failed", e);
 					throw e;
@@ -927,7 +927,8 @@ namespace GALDALOR.BRIX.BRUM
 			// Blocks while OnAsyncLoadComplete is relaying a notification. This keeps the callback
 			// list from being changed during that foreach, which would otherwise throw.
 			this.asyncloaderscompleteevent.WaitOne();
-			callbacks.Add(iac);
+			lock (callbacks)
+				callbacks.Add(iac);
 		}
 
 		private void OnAsyncLoadComplete(IAsyncResult ar)
@@ -936,9 +937,12 @@ namespace GALDALOR.BRIX.BRUM
 			{
 				// The event is reset while callbacks run so that RegisterAsyncCallback waits. The
 				// finally block sets it again even if a callback throws.
-				asyncloaderscompleteevent.Reset();
-				foreach (IAsyncCallback iac in callbacks)
-					iac.OnDataLoaded(ar);
+				lock (callbacks)
+				{
+					asyncloaderscompleteevent.Reset();
+					foreach (IAsyncCallback iac in callbacks)
+						iac.OnDataLoaded(ar);
+				}
 			}
 			finally
 			{
