@@ -41,9 +41,10 @@ namespace GALDALOR.BRIX.BRUM
 
             ///Load Phenomenon type                        
             PhenomenonTypeMapper _mapper = this.MapperRegistry.PhenomenonType();
-            // The phenomenon type is read from rPhenomenonType directly, without a null check on
-            // the column.
-            measurementObj.PhenomenonType = _mapper.Find(measurementRow.rPhenomenonType);
+            // A null rPhenomenonType, written by Save for a measurement without one, leaves the
+            // phenomenon type unset.
+            if (!measurementRow.IsrPhenomenonTypeNull())
+                measurementObj.PhenomenonType = _mapper.Find(measurementRow.rPhenomenonType);
 
             //loadnumber : We don't have a phenomenontype but a measurementdatatype for PhenomenonTypes
             //instead of loading a  phenomenontype we will load the value as a quantity
@@ -74,8 +75,9 @@ namespace GALDALOR.BRIX.BRUM
             base.Save(obj, row);
             Measurement measurementObj = (Measurement)obj;
             DA.RecordingData.CRecording measurementRow = (DA.RecordingData.CRecording)row;
-            // PhenomenonType must be set before saving; a null value throws here.
-            measurementRow.rPhenomenonType = measurementObj.PhenomenonType.Oid;
+            // Without a PhenomenonType, rPhenomenonType keeps its previous value.
+            if (measurementObj.PhenomenonType != null)
+                measurementRow.rPhenomenonType = measurementObj.PhenomenonType.Oid;
             measurementRow.mIsMeasurement = true;
             SaveQuantity(measurementObj.Quantity, measurementRow);
         }
