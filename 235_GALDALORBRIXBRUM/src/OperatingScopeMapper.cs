@@ -34,8 +34,8 @@ namespace GALDALOR.BRIX.BRUM
         }
 
         /// <summary>
-        /// On save, mUnit is written as the unit's Dimension text, but on load that text is passed
-        /// to new Currency. This is unlike BudgetMapper, which stores the Symbol. A null Quantity
+        /// On save, mUnit is written as the unit's Symbol, and on load that text is passed
+        /// to new Currency, as in BudgetMapper. A null Quantity
         /// leaves both columns unchanged.
         /// </summary>
         public override void Save(IBusinessObject obj, DataRow row)
@@ -47,7 +47,7 @@ namespace GALDALOR.BRIX.BRUM
             if (operatingScope.Quantity != null)
             {
                 resourceProvisionRow.mAmount = operatingScope.Quantity.Amount;
-                resourceProvisionRow.mUnit = operatingScope.Quantity.Unit.Dimension.ToString();
+                resourceProvisionRow.mUnit = operatingScope.Quantity.Unit.Symbol;
             }
         }
 
@@ -96,7 +96,7 @@ namespace GALDALOR.BRIX.BRUM
         }
 
         /// <summary>
-        /// base.Save first writes the Dimension text into mUnit, then this overwrites it with the
+        /// base.Save first writes the Symbol into mUnit, then this writes it again with the
         /// currency Symbol, so the Symbol is what gets stored for budgets.
         /// </summary>
         public override void Save(IBusinessObject obj, DataRow row)
