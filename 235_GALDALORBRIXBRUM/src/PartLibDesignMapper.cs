@@ -164,7 +164,7 @@ namespace GALDALOR.BRIX.BRUM
 				// costs a database round trip.
 				Pmod2DataSetHolder.Fill(type.Name);
 				string[] param = { type.Oid.ToString(), TypeCode };
-				string whereClause = String.Format("rType='{0}' and mTypeCode='{1}'",param); 
+				string whereClause = String.Format("rType1='{0}' and mTypeCode1='{1}'",param); 
 				DataRow[] rows = Table.Select(whereClause);
 				foreach (DataRow row in rows) 
 				{
@@ -254,7 +254,7 @@ namespace GALDALOR.BRIX.BRUM
 			{
 				DataRow row = FindRow(obj.Oid);
 				if (row != null)
-					row["C_OID1"] = null;
+					row["C_OID1"] = DBNull.Value;
 			}
 		}
 		#endregion
