@@ -220,11 +220,11 @@ namespace GALDALOR.BRIX.BRUM
         {
             // look in the unit of work
             foreach (IBusinessObject obj in MapperRegistry.UnitOfWork.NewObjects.Values)
-                if (obj is Party)
+                if (obj is Party && type.IsInstanceOfType(obj))
                     if (String.Compare(((Party)obj).ShortName, aShortName) == 0)
                         return obj as Party;
 
-            DataRow row = FindInDataSetByShortName(aShortName);
+            DataRow row = FindInDataSetByShortName(aShortName, this.MapperFor(type).TypeCode);
             Party party = row == null ? null : Find((Guid)row[C_OIDColumn]);
             if (party != null)
                 return party;
