@@ -129,10 +129,12 @@ namespace GALDALOR.BRIX.BRUM
             PartyType partyType = (PartyType)obj;
             OrganisationKnownledgeData.CPartyType cPartyType = (OrganisationKnownledgeData.CPartyType)row;
             cPartyType.mName = partyType.Name;
-            // When SuperType is null, rSuper is left as it is, so clearing a super type is not
+            // When SuperType is null, rSuper is set to null, so clearing a super type is
             // written back.
             if (partyType.SuperType != null)
                 cPartyType.rSuper = partyType.SuperType.Oid;
+            else
+                cPartyType.SetrSuperNull();
         }
     }
 
