@@ -123,7 +123,7 @@ namespace GALDALOR.BRIX.BRUM
             else
             {
 			    DataRow row = FindRow(obj.Oid);
-			    if(row != null) row["C_OID2"] = null;
+			    if(row != null) row["C_OID2"] = DBNull.Value;
             }
 		}
 
