@@ -54,7 +54,7 @@ namespace GALDALOR.BRIX.BRUM
 		
 		private ProductType FindInDataSet(string name)
 		{
-			string filter = string.Format("mName='{0}' and mTypecode='{1}'", name, TypeCode);
+			string filter = string.Format("mName='{0}' and mTypecode='{1}'", name == null ? null : name.Replace("'", "''"), TypeCode);
 			DataRow[] rows = Table.Select(filter);
 			if(rows.Length > 0)
 			{
@@ -141,6 +141,7 @@ namespace GALDALOR.BRIX.BRUM
 			data.mCode = itemType.Code;
 			data.mTypeCode = TypeCode;
 			if(itemType.MainSuperType != null) data.rSuper = ((BusinessObject)itemType.MainSuperType).Oid;
+			else data.SetrSuperNull();
 		}
 		
 		/// <summary>
