@@ -386,13 +386,15 @@ namespace GALDALOR.BRIX.BRUM
                 dataRow.SetrProposedImplementedByNull();
 
 
-		    // When there is no cost, the amount and currency columns are left as they were rather
-		    // than cleared.
+		    // When there is no cost, the amount column is cleared; rCurrency is shared with the
+		    // implemented and concluded costs on the same row and is left as it is.
 		    if (task.ProposedCost != null)
 		    {
 		        dataRow.mProposedCostAmount = ((Quantity)task.ProposedCost).Amount;
 		        dataRow.rCurrency = ((BusinessObject)((Quantity)task.ProposedCost).Unit).Oid;
 		    }
+		    else
+		        dataRow.SetmProposedCostAmountNull();
 		    dataRow.mProposedManhoursBottomUp = task.ProposedManHoursBottomUp;
 		    dataRow.mProposedManhoursTopDown = task.ProposedManHoursTopDown;
 		            
