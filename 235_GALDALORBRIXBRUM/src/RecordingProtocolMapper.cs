@@ -374,6 +374,8 @@ namespace GALDALOR.BRIX.BRUM
             ItemList<IBusinessObject> things = new ItemList<IBusinessObject>();
             foreach (DataRow row in this.Table.Rows)
             {
+                if (row.RowState == DataRowState.Deleted)
+                    continue;
                 string typeCode = this.TypeCodeForRow(row);
                 if((typeCode == this.measurementProtocolMapper.TypeCode
                     || typeCode == this.qualitativeRecordingProtocolMapper.TypeCode
@@ -432,7 +434,7 @@ namespace GALDALOR.BRIX.BRUM
 
             if (obj is CountRecordingProtocol) return this.countRecordingProtocolMapper;
 
-            if (obj is QualitativeRecordingProtocol) return this.qualitativeSoftwareRecordingProtocolMapper;
+            if (obj is QualitativeSoftwareRecordingProtocol) return this.qualitativeSoftwareRecordingProtocolMapper;
             if (obj is TypeRecordingProtocol) return this.typeRecordingProtocolMapper;
             if (obj is MeasurementProtocol) return this.measurementProtocolMapper;
             if (obj is QualitativeRecordingProtocol) return this.qualitativeRecordingProtocolMapper;
