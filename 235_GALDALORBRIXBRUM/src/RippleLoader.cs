@@ -105,17 +105,20 @@ namespace GALDALOR.BRIX.BRUM
 
                 if (secondpi != null)
                 {
-                    object second = secondpi.GetValue(first, null);
-
-                    if (SecondRippleLoader != null)
+                    foreach (V item in (first as BusinessObjectCollection<V>).Data.Values)
                     {
-                        // The second-level loader is reused for every item, so its reference is
-                        // set to the current first-level object's oid before each load.
-                        SecondRippleLoader.Reference = (Guid)oidpi.GetValue(first, null);
-                        SecondRippleLoader.Load((second as BusinessObjectCollection<W>).Data);
+                        object second = secondpi.GetValue(item, null);
+
+                        if (SecondRippleLoader != null)
+                        {
+                            // The second-level loader is reused for every item, so its reference is
+                            // set to the current first-level object's oid before each load.
+                            SecondRippleLoader.Reference = (Guid)oidpi.GetValue(item, null);
+                            SecondRippleLoader.Load((second as BusinessObjectCollection<W>).Data);
+                        }
+                        else if (second is BusinessObjectCollection<W>)
+                            ((BusinessObjectCollection<W>)second).DontLoadFromDB();
                     }
-                    else if (second is BusinessObjectCollection<W>)
-                        ((BusinessObjectCollection<W>)second).DontLoadFromDB();
                 }
             }
             return ret;
