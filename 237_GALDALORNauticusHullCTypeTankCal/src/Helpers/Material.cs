@@ -83,7 +83,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Helpers
             if (String.IsNullOrEmpty(MaterialGrade))
             {
                var shipData = GetShipData();
-                if (shipData.Materials.MaterialList.Count > 0)
+                if (shipData != null && shipData.Materials.MaterialList.Count > 0)
                 {
                     MaterialGrade = shipData.Materials.MaterialList.First().Name;
                 }
@@ -238,7 +238,11 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Helpers
             REH = double.PositiveInfinity;
             K = double.PositiveInfinity;
 
-            foreach (var material in GetShipData().Materials.MaterialList)
+            var shipData = GetShipData();
+            if (shipData == null)
+                return false;
+
+            foreach (var material in shipData.Materials.MaterialList)
             {
                 if (material.Name == materialName)
                 {
