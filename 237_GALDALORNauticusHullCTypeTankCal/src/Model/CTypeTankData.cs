@@ -106,9 +106,9 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
              {
                 _lpp = new RelationalProperty<LengthParameter>(this, "Lpp", CreateParameter<LengthParameter>);
              }
-             // A missing or zero length falls back to the ship's main dimensions, so 0 cannot be
+             // A zero length falls back to the ship's main dimensions, so 0 cannot be
              // kept as a user value.
-             if (_lpp.Value == null || _lpp.Value.ValueInMeter == 0)
+             if (_lpp.Value != null && _lpp.Value.ValueInMeter == 0)
              {
                  _lpp.Value.ValueInMeter = GetShipData().MainDimensions.Lbp.ValueInMeter;                
              }
@@ -141,7 +141,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
                     _scantLen = new RelationalProperty<LengthParameter>(this, "ScantLen", CreateParameter<LengthParameter>);
                 }
                 // A zero scantling length is replaced from the ship's rule length L on every read.
-                if (_scantLen.Value == null || _scantLen.Value.ValueInMeter == 0)
+                if (_scantLen.Value != null && _scantLen.Value.ValueInMeter == 0)
                 {
                     _scantLen.Value.ValueInMeter = GetShipData().MainDimensions.L.ValueInMeter;
                 }
@@ -174,7 +174,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
                 _b = new RelationalProperty<LengthParameter>(this, "B", CreateParameter<LengthParameter>);
              }
              // A zero breadth is replaced from the ship's main breadth on every read.
-             if (_b.Value == null || _b.Value.ValueInMeter == 0)
+             if (_b.Value != null && _b.Value.ValueInMeter == 0)
              {
                  _b.Value.ValueInMeter = GetShipData().MainDimensions.B.ValueInMeter;                                
              }
@@ -228,7 +228,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
                 _d = new RelationalProperty<LengthParameter>(this, "D", CreateParameter<LengthParameter>);
              }
              // A zero depth is replaced from the ship's main depth on every read.
-             if (_d.Value == null || _d.Value.ValueInMeter == 0)
+             if (_d.Value != null && _d.Value.ValueInMeter == 0)
              {
                  _d.Value.ValueInMeter = GetShipData().MainDimensions.D.ValueInMeter;                                               
              }
@@ -377,6 +377,11 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
               return;
             }
            SetValue(ref _tankType, value, () => this.TankType);
+           RaisePropertyChanged(() => this.P0);
+           RaisePropertyChanged(() => this.P0Check);
+           RaisePropertyChanged(() => this.PVacuumEnabled);
+           RaisePropertyChanged(() => this.PipingEnabled);
+           RaisePropertyChanged(() => this.PipingVisibility);
           }
         }
 
@@ -1108,7 +1113,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
                 result += "     : ";
                 // Each error row is followed by the caption of the property named in that error.
                 CTypeTankDataElement meme = new CTypeTankDataElement(this, item.Text);
-                result += meme.Caption.ToString();
+                result += meme.Caption != null ? meme.Caption.ToString() : "";
                 result += "\n";
             }
             return result;
@@ -1494,7 +1499,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
                 {
                     // The brackets are stripped and dots become underscores, so "[2.4.2]" becomes
                     // "2_4_2", matching the table key format.
-                    if (res[3].IndexOf("[") == 0)
+                    if (res[3].IndexOf("[") == 0 && res[3].IndexOf("]") > 0)
                     {
                         int pos1 = res[3].IndexOf("[");
                         int pos2 = res[3].IndexOf("]");                        
