@@ -256,9 +256,9 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.ViewModels
                     }
                 }
 
-                // This expects a closing ']' in the same token; without one, i2 is -1 and
-                // Substring throws.
-                if ((ruleInfo.Length > 3) && ruleInfo[3].IndexOf("[") == 0)
+                // This expects a closing ']' in the same token; without one, the bracketed part
+                // is skipped.
+                if ((ruleInfo.Length > 3) && ruleInfo[3].IndexOf("[") == 0 && ruleInfo[3].IndexOf("]") > 0)
                 {
                     int i1 = ruleInfo[3].IndexOf("[");
                     int i2 = ruleInfo[3].IndexOf("]");
