@@ -75,9 +75,10 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.ElementModel
         {
             VolumeIntegrationResult total = null;
             Matrix3D inputToModelTranslation = this.Translation;
+            object totalLock = new object();
 
             // The callback may run concurrently, so the shared dictionary is locked while the
-            // running total is updated without a lock.
+            // running total is updated under its own lock.
             this.model.ForEachSuperElement((shn, s, transform) =>
             {
                 // Cloned so that zeroing its translation below leaves the superelement's own
@@ -123,7 +124,10 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.ElementModel
                     TransformPartResult(options, partResult, superElementToInputTransform);
                 }
                 // The first part seeds the total, so a model with no superelements returns null.
-                total = total == null ? partResult : total + partResult;
+                lock (totalLock)
+                {
+                    total = total == null ? partResult : total + partResult;
+                }
             });
 
             return total;
