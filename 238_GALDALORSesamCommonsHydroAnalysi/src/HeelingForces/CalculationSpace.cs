@@ -151,7 +151,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
         // even though CheckX always returns false.
         while (i.YIndex >= minY && i.YIndex <= maxY && IsCellIndexValid(i) && CheckX(i, 1) | CheckX(GetNextCell(i, -1), -1))
         {
-          i = GetNextCell(i, i.YIndex > maxY ? -1 : 1);
+          i = GetNextCell(i, i.YIndex > maxY ? -1 : 1, 1);
         }
 
         return false;
@@ -159,9 +159,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
 
       bool CheckZ(SpaceCellIndex i)
       {
-        while (i.ZIndex >= minZ && i.ZIndex <= maxZ && IsCellIndexValid(i) && CheckY(i) | CheckY(GetNextCell(i, -1)))
+        while (i.ZIndex >= minZ && i.ZIndex <= maxZ && IsCellIndexValid(i) && CheckY(i) | CheckY(GetNextCell(i, -1, 1)))
         {
-          i = GetNextCell(i, i.ZIndex > maxZ ? -1 : 1);
+          i = GetNextCell(i, i.ZIndex > maxZ ? -1 : 1, 2);
         }
 
         return false;
@@ -204,7 +204,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
 
     private SpaceCellIndex GetNextCell(SpaceCellIndex index, int i)
     {
-      SpaceCellIndex tmpCellIndex = new SpaceCellIndex() { XIndex = index.XIndex + 1, YIndex = index.YIndex + i, ZIndex = index.ZIndex + i };
+      return GetNextCell(index, i, 0);
+    }
+
+    private SpaceCellIndex GetNextCell(SpaceCellIndex index, int i, int axis)
+    {
+      SpaceCellIndex tmpCellIndex = new SpaceCellIndex() { XIndex = index.XIndex + (axis == 0 ? i : 0), YIndex = index.YIndex + (axis == 1 ? i : 0), ZIndex = index.ZIndex + (axis == 2 ? i : 0) };
 
       if (IsCellIndexValid(tmpCellIndex))
         return tmpCellIndex;
