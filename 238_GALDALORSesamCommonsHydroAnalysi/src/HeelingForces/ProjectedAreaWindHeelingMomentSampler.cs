@@ -29,7 +29,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
             return new ProjectedAreaWindHeelingMomentResult
             {
                 Angle = rotationAngle,
-                AngleOfAttack = rotationAngle,
+                AngleOfAttack = rotationAxisAzimuthAngle,
                 RotationAngle = rotationAngle,
                 LoadCase = null,
                 WindForce=integrationResults.ProjectedArea*WindPressure ,
