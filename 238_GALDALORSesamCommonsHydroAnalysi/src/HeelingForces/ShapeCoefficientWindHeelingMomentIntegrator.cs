@@ -67,7 +67,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
         private double GetWindForce(double height, double area, ShapeType shapeType = ShapeType.LargeFlatSurface)
         {
             // Force is pressure times shape coefficient times area times the height coefficient.
-            // The height is measured above the underwater area centre, not above the waterline.
+            // The height is measured above the waterline.
             return WindPressure * ShapeConstants.GetShapeCoefficient(shapeType) * area * ShapeConstants.GetHeightCoefficient(height);
         }
 
@@ -90,10 +90,10 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
                     {
                         var triangleCenterZ = triangle.Centroid.Z;
 
-                        var force = GetWindForce(triangleCenterZ - underwaterAreaCenterZ, triangle.Area);
+                        var force = GetWindForce(triangleCenterZ, triangle.Area);
 
-                        // Force and moment are built up as negatives. The lever is the same height
-                        // that was passed to the height coefficient.
+                        // Force and moment are built up as negatives. The lever is the height
+                        // above the underwater area centre.
                         windForce -= force;
                         windHeelingMoment -= force * (triangleCenterZ - underwaterAreaCenterZ);
                     }
@@ -109,7 +109,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
                     {
                         var triangleCenterZ = triangle.Centroid.Z;
 
-                        var force = GetWindForce(triangleCenterZ - underwaterAreaCenterZ, triangle.Area);
+                        var force = GetWindForce(triangleCenterZ, triangle.Area);
 
                         windForce -= force;
                         windHeelingMoment -= force * (triangleCenterZ - underwaterAreaCenterZ);
