@@ -138,9 +138,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
         return codes.Min(c => SetShapeCoefficients[c]);
       }
 
-      // Without a matching set, shells and solids get 1 and every other element gets 0.5; the
-      // configured defaults are not used here.
-      return !(e is ShellElement || e is SolidElement) ? 0.5 : 1;
+      // Without a matching set, shells get the plate default, solids get the solid default and
+      // every other element gets the beam default.
+      return e is ShellElement ? DefaultPlateShapeCoefficient : e is SolidElement ? DefaultSolidShapeCoefficient : DefaultBeamShapeCoefficient;
     }
 
     /// <summary>
@@ -227,7 +227,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
             if (IsEqual(solution[0][1]))
               triangleList.Add(new TriangleShape(new Point3D(solution[0][2]), new Point3D(solution[0][1]), new Point3D(solution[0][3]), shapeCoefficient));
             else
-              triangleList.Add(new TriangleShape(new Point3D(solution[0][0]), new Point3D(solution[0][1]), new Point3D(solution[0][3]), shapeCoefficient));
+              triangleList.Add(new TriangleShape(new Point3D(solution[0][0]), new Point3D(solution[0][2]), new Point3D(solution[0][3]), shapeCoefficient));
           }
         }
       });
