@@ -81,9 +81,9 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
 
     private void CalculateWindForceAndMoment(double z0, double z1, double z2, double shapeCoefficient, double area, double f, double h, out double windMoment, out double windForce)
     {
-      // This divides by z2 - z0, so when z2 equals z0 the result is infinite or NaN.
+      // This divides by z2 - z0; when z2 equals z0 the height term is taken as zero.
       var d = z2 - z0;
-      var x = (z1 - z0) / d * h;
+      var x = d == 0d ? 0d : (z1 - z0) / d * h;
 
       windMoment = f * shapeCoefficient * (h * area + d * Math.Pow(x, 2));
       windForce = 0;
