@@ -33,7 +33,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
             }
 
             // Without explicit angles, samples exactly at the GZ result angles.
-            var angles = anglesToSample == null ? gzResultSet.Results.Select(r => r.AngleOfRotation).ToArray() : anglesToSample.ToArray();
+            var angles = anglesToSample == null ? gzResultSet.Results.Where(r => r != null).Select(r => r.AngleOfRotation).ToArray() : anglesToSample.ToArray();
 
             var results = new TOut[angles.Length];
             Action<int> sample;
