@@ -42,11 +42,12 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis.HeelingForces
                     // not less than 4 − 3 = 1, so a tie rounds up to index 2. When divided is the
                     // last requested position, it is kept as it is.
                     var divided = (int)(input / deltaRotAng);
-                    return divided == angLength - 1
+                    return Math.Min(gzResultSet.Results.Count - 1,
+                                    divided == angLength - 1
                                    ? divided
                                    : input - divided * deltaRotAng < (divided + 1) * deltaRotAng - input
                                        ? divided
-                                       : divided + 1;
+                                       : divided + 1);
                 }).ToArray();
             }
 
