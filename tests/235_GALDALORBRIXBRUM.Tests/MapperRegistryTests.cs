@@ -119,5 +119,18 @@ namespace GALDALOR.BRIX.BRUM.Mappers.Tests
             Assert.IsNotType<Image>(loaded[0]);
             Assert.IsType<Image>(loaded[1]);
         }
+        [Fact]
+        public void KnowledgeIsLoadedAgainAfterAFailedLoad()
+        {
+            IDataAccess unreachable = Substitute.For<IDataAccess>();
+            unreachable.When(d => d.Fill(Arg.Any<PlanningKnownledgeData>())).Do(c => throw new InvalidOperationException("unreachable"));
+            MapperRegistry failed = new MapperRegistry();
+            Assert.Throws<InvalidOperationException>(() => { failed.Initialize(unreachable); failed.ResetKnownledge(unreachable); });
+
+            IDataAccess dataAccess = Substitute.For<IDataAccess>();
+            new MapperRegistry().Initialize(dataAccess);
+
+            dataAccess.Received().Fill(Arg.Any<PlanningKnownledgeData>());
+        }
     }
 }
