@@ -132,5 +132,16 @@ namespace GALDALOR.BRIX.BRUM.Mappers.Tests
 
             dataAccess.Received().Fill(Arg.Any<PlanningKnownledgeData>());
         }
+
+        [Fact]
+        public void OtherRecordingConceptsGeometryIsLoadedBack()
+        {
+            RecordingData.CRecording row = new RecordingData().CRecordingTable.NewCRecording();
+            GeometryMapper mapper = new GeometryMapper(null);
+
+            mapper.Save(new OtherRecordingConcepts(), row);
+
+            Assert.IsType<OtherRecordingConcepts>(mapper.Load(row));
+        }
     }
 }
