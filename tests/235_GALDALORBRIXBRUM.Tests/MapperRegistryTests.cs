@@ -143,5 +143,15 @@ namespace GALDALOR.BRIX.BRUM.Mappers.Tests
 
             Assert.IsType<OtherRecordingConcepts>(mapper.Load(row));
         }
+
+        [Fact]
+        public void SelectFindsNewQualitativeRecordingProtocol()
+        {
+            UnitOfWork uow = NewUnitOfWork(Substitute.For<IDataAccess>());
+            QualitativeRecordingProtocol protocol = new QualitativeRecordingProtocol("Coating", uow);
+
+            MapperRegistry registry = (MapperRegistry)uow.MapperRegistry;
+            Assert.Same(protocol, Assert.Single(registry.RecordingProtocol().Select<QualitativeRecordingProtocol>("Coating", "")));
+        }
     }
 }
