@@ -40,6 +40,21 @@ namespace GALDALOR.BRIX.BRUM.Mappers.Tests
             Assert.Equal("ONO", row.mShortName);
             Assert.Equal("e", row.mTypeCode);
         }
+        [Fact]
+        public void FailedCommitIsWrittenAgainOnRetry()
+        {
+            IDataAccess dataAccess = Substitute.For<IDataAccess>();
+            int commits = 0;
+            dataAccess.When(d => d.CommitChanges(Arg.Any<OrganisationData>(), Arg.Any<DbTransaction>(), Arg.Any<CommitMode>()))
+                .Do(c => { if (++commits == 1) throw new DataException("database error"); });
+            OrganisationDataSetHolder holder = new OrganisationDataSetHolder(dataAccess);
+            holder.GetNewRowForTable("CParty");
+
+            Assert.Throws<DataException>(() => holder.Commit(null, "tester", CommitMode.All));
+            holder.Commit(null, "tester", CommitMode.All);
+
+            Assert.Equal(2, commits);
+        }
             [Fact]
         public void FindByShortNameLoadsPartyFromFetchedRows()
         {
