@@ -41,6 +41,22 @@ namespace GALDALOR.BRIX.BRUM.Mappers.Tests
             Assert.Equal("e", row.mTypeCode);
         }
         [Fact]
+        public void SaveWritesSecondNumberOfDesign()
+        {
+            IDataAccess dataAccess = Substitute.For<IDataAccess>();
+            PmodData saved = null;
+            dataAccess.When(d => d.CommitChanges(Arg.Any<PmodData>(), Arg.Any<DbTransaction>(), Arg.Any<CommitMode>()))
+                .Do(c => saved = c.Arg<PmodData>());
+            UnitOfWork uow = NewUnitOfWork(dataAccess);
+
+            Design design = new Design("Pump", (FunctionType)null, uow);
+            design.Number = "17";
+            design.Number2 = "18";
+            uow.Save();
+
+            Assert.Equal("18", saved.CDesignTable.FindByC_OID(design.Oid).mNumber2);
+        }
+        [Fact]
         public void FailedCommitIsWrittenAgainOnRetry()
         {
             IDataAccess dataAccess = Substitute.For<IDataAccess>();
