@@ -41,6 +41,24 @@ namespace GALDALOR.BRIX.BRUM.Mappers.Tests
             Assert.Equal("e", row.mTypeCode);
         }
         [Fact]
+        public void SavingAccountabilityTwiceKeepsOneDetailLink()
+        {
+            IDataAccess dataAccess = Substitute.For<IDataAccess>();
+            AccountabilityData saved = null;
+            dataAccess.When(d => d.CommitChanges(Arg.Any<AccountabilityData>(), Arg.Any<DbTransaction>(), Arg.Any<CommitMode>()))
+                .Do(c => saved = c.Arg<AccountabilityData>());
+            UnitOfWork uow = NewUnitOfWork(dataAccess);
+            Accountability accountability = new Accountability("Survey", new AccountabilityType("Class", uow),
+                new Person("Ola Nordmann", "ONO", uow), null, uow);
+            accountability.AddRecordingDetail(new RecordingCore(null, uow));
+            uow.Save();
+
+            accountability.Name = "Renewal survey";
+            uow.Save();
+
+            Assert.Single(saved.RRecordingDetail_accountability.Rows);
+        }
+        [Fact]
         public void SaveWritesSecondNumberOfDesign()
         {
             IDataAccess dataAccess = Substitute.For<IDataAccess>();
