@@ -305,9 +305,9 @@ namespace GALDALOR.Obrezo.Hull.LMLA
       }
 
       double retVal;
-      // Current culture is tried first, then invariant culture, so "1.5" still parses under a
-      // comma-decimal locale.
-      if (!double.TryParse(stringValue, out retVal) && !double.TryParse(stringValue, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out retVal))
+      // Current culture is tried first, without group separators, then invariant culture, so
+      // "1.5" is read as 1.5 under a comma-decimal locale.
+      if (!double.TryParse(stringValue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out retVal) && !double.TryParse(stringValue, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out retVal))
       {
         throw new Exception("Unable to read double value from string '" + stringValue + "'.");
       }
