@@ -176,6 +176,24 @@ namespace GALDALOR.Nauticus.Hull.LMLA.Tests
         }
 
         [Fact]
+        public void EachBeamLineLoadCardSpansFromTheElementEnds()
+        {
+            // Two equal cards on global beam 3, each starting 0.25 in from its first end.
+            var globalModel = Rec("GCOORD", 7, 0, 0.5, 0) + Rec("GCOORD", 8, 1, 0.5, 0) + Rec("GELMNT1", 3, 3, 15, 0, 7, 8);
+            var localModel = Rec("GCOORD", 110, 0, 0.5, 0) + Rec("GCOORD", 111, 0.5, 0.5, 0) + Rec("GCOORD", 112, 1, 0.5, 0) +
+                             Rec("GELMNT1", 205, 205, 15, 0, 110, 111) + Rec("GELMNT1", 206, 206, 15, 0, 111, 112) +
+                             Rec("GELREF1", 205, 1, 0, 0, 0, 0, 0, 0, 1, 0, 0, 1) + Rec("GELREF1", 206, 1, 0, 0, 0, 0, 0, 0, 1, 0, 0, 1);
+            var card = Rec("BELOAD1", 1, 1, 0, 0, 3, 0.25, 0, 6, 0, 0, 0, 10, 0, 0, 30);
+
+            var cards = Apply(card + card, globalModel: globalModel, localModel: localModel);
+
+            // Node 111 lies a third into the span 0.25..1, so both cards give it 10 + 20 / 3.
+            var mid = cards.OfType<Beload1>().Where(b => b.Elno == 205).Select(b => b.Rload[5]).ToList();
+            Assert.Equal(2, mid.Count);
+            Assert.All(mid, v => Assert.Equal(10.0 + 20.0 / 3, v, 9));
+        }
+
+        [Fact]
         public void ModelsApartAreNotMapped()
         {
             Assert.Null(Apply(Rec("BEUSLO", 1, 1, 0, 0, 1, 4, 0, 1, 10, 20, 30, 40), localZ: 50.0));
