@@ -216,5 +216,24 @@ namespace GALDALOR.Nauticus.Hull.LMLA.Tests
             Assert.False(wave);
             Assert.Equal(new[] { 1.5, 0, -2 }, new[] { translation.x, translation.y, translation.z });
         }
+
+        [Fact]
+        public void InputFileNumbersWithADotAreReadUnderACommaDecimalCulture()
+        {
+            var input = Path.Combine(_dir, "lmla.txt");
+            File.WriteAllLines(input, new[] { "--glo_sin=a.sin", "--loc_fem=b.fem", "--res_fem=c.fem", "--tol=0.01" });
+            var old = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.True(FEMCommands_LMLA.ReadLMLAInputFile(input, out _, out _, out _, out var distTol, out _, out _,
+                    out _, out _, out _, out _, out _, out _, out _, out _, out _, out _));
+                Assert.Equal(0.01, distTol);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = old;
+            }
+        }
     }
 }
