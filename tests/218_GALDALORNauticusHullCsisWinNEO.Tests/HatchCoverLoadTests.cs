@@ -38,5 +38,22 @@ namespace GALDALORNauticusHullCsisWinNEO.Tests
             Assert.Equal(35.0, loads2[0].mLoadIntensity);
             Assert.True(loads2[1].IsmLoadIntensityNull());
         }
+
+        [Fact]
+        public void AClearedIntensityReachesTheEqualLoadOfTheOtherCondition()
+        {
+            var ds = new CompAndLoadsDS();
+            var lc1 = csisCompAndLoadsDSF.CreateLoadCondition(ds, Guid.NewGuid(), "V1", 1, "LC1", 2);
+            var lc2 = csisCompAndLoadsDSF.CreateLoadCondition(ds, Guid.NewGuid(), "V1", 1, "LC2", 2);
+            var arrs = new List<CompAndLoadsDS.CHatchCoverArr> { NewArrangement(ds, "HC1", 2) };
+            CompAndLoadsDS.CHatchCoverLoad load1 = MultiEditOfHatchCoverLoads.CreateNewHatchCoverLoads(ds, lc1, arrs, 4)[0];
+            CompAndLoadsDS.CHatchCoverLoad load2 = MultiEditOfHatchCoverLoads.CreateNewHatchCoverLoads(ds, lc2, arrs, 4)[0];
+            load1.mLoadIntensity = load2.mLoadIntensity = 35.0;
+
+            load1.SetmLoadIntensityNull();
+            MultiEditOfHatchCoverLoads.CheckIfUpdateHatchCoverLoadsForMultiSelectedLoadConditions(load1, "mLoadIntensity",
+                new List<CompAndLoadsDS.CLoadCondition> { lc1, lc2 }, 35.0);
+            Assert.True(load2.IsmLoadIntensityNull());
+        }
     }
 }
