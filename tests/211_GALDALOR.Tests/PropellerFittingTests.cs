@@ -121,5 +121,30 @@ namespace GALDALORNMCPPropellerFittingTool.Tests
             Assert.Equal(new[] { "(Length of cone - length of hollow space) is less than given friction length! Correct data!" }, o.Warnings);
             Assert.Equal(0, o.SurfacePressureMin);
         }
+
+        [Fact]
+        public void PitchWithTheDefaultTorqueGivesTheAxialForce()
+        {
+            // No torque typed, so T is To (500 kNm); the force follows T * 6000 / H_0.7.
+            var a = Fitting().AdvancedData;
+            a.AxialForceInputWays = AxialForceInputWays.PropellerPitch;
+            a.PropellerPitch = Mm(3000);
+            Assert.NotNull(a.NominalAxialForce);
+            var withDefault = a.NominalAxialForce.Amount;
+
+            a.NominalTorque = a.MaxContinuousTorque / 2;
+            Assert.Equal(withDefault / 2, a.NominalAxialForce.Amount, 6);
+        }
+
+        [Fact]
+        public void SavedKeywayInputsLoadBack()
+        {
+            var m = Fitting();
+            m.KeywayData.HasKeywayConnection = true;
+            using (var stream = GALDALOR.NMCP.Common.Core.ObjectXMLSerializer<DataModel>.Save(m))
+            {
+                Assert.True(GALDALOR.NMCP.Common.Core.ObjectXMLSerializer<DataModel>.Load(stream).KeywayData.HasKeywayConnection);
+            }
+        }
     }
 }
