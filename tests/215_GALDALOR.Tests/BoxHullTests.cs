@@ -170,6 +170,14 @@ namespace _215_GALDALOR.Tests
         }
 
         [Fact]
+        public void ThrusterLeverIsTheHeightOfTheLateralResistanceCentreAboveTheThruster()
+        {
+            // Thruster at z = -2 and lateral resistance centre at z = -0.5, both in the input axes: 1.5 m.
+            var thruster = new SingleThrusterModel { CenterOfForce = new Point3D(5, 0, -2), MaximumForce = 1e5 };
+            Assert.Equal(1.5, thruster.GetVerticalLever(Matrix3D.Identity, new Point3D(5, 0, -0.5)), 9);
+        }
+
+        [Fact]
         public void AStabilityAnalysisOfTheBoxGivesItsRightingArmCurve()
         {
             // Draft 2 m, KG 1.5 m: GM = 1 + 4/6 - 1.5 = 1/6 m; a wall-sided box has GZ = sin(heel) (GM + BM/2 tan^2(heel)).
