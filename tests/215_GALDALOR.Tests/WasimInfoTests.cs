@@ -32,5 +32,13 @@ namespace _215_GALDALOR.Tests
             File.WriteAllText(Path.Combine(dir, "wasim.stat3"), "<?xml version=\"1.0\"?>\n<string>n/a</string>");
             Assert.Equal(0.0, WasimInfo.ReadSolveProgress(dir));
         }
+
+        [Fact]
+        public void SolveProgressIsZeroWhileTheStatFileIsHalfWritten()
+        {
+            var dir = NewRunFolder();
+            File.WriteAllText(Path.Combine(dir, "wasim.stat3"), "<?xml version=\"1.0\"?>\n<str");
+            Assert.Equal(0.0, WasimInfo.ReadSolveProgress(dir));
+        }
     }
 }
