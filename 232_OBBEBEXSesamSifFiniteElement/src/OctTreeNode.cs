@@ -100,7 +100,8 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
             // Search Box contains the entire partition.
             if (queryBox.Contains(this.OctTreeNodeBounds))
             {
-                // If the query covers this node, its items are returned without a per-item test.
+                // If the query covers this node, the items lying within its bounds are returned
+                // without further testing.
                 values.AddRange(this.SearchBoxContainsPartition(queryBox));
             }
             else if (this.OctTreeNodeBounds.Intersects(queryBox))
@@ -118,7 +119,13 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement
 
             if (this.Contents.Count > 0)
             {
-                values.AddRange(this.Contents);
+                foreach (var octIndex in this.Contents)
+                {
+                    if (this.OctTreeNodeBounds.Contains(octIndex.Box) || queryBox.Contains(octIndex.Box))
+                    {
+                        values.Add(octIndex);
+                    }
+                }
             }
 
             values.AddRange(this.ContinueDownTheTree(queryBox));
