@@ -17,6 +17,7 @@ using GALDALOR.Nauticus.ShipData.Plugin.ViewModels;
 using Xunit;
 using HullShip = GALDALOR.Nauticus.Hull.Model.Ship;
 using IWorkspaceService = GALDALOR.Commons.Plugin.Service.IWorkspaceService;
+using AdditionalNotation = GALDALOR.Nauticus.Hull.CsisModel.Enums.ShipTypeNotationsRV5.AdditionalNotations;
 
 namespace GALDALOR.Nauticus.ShipData.Plugin.Tests
 {
@@ -147,6 +148,18 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Tests
             Set(lbp, "125m");
             Assert.Equal("", Error(lbp));
             Assert.Equal(125.0, ws.ReadHullModel().MainDimensions.Lbp, 6);
+        }
+
+        [Fact]
+        public void OffshoreAndStandbyNotation_OnAShipThatIsNeitherOsvNorStandby_AreStoredInTheShipRecord()
+        {
+            var rules = ws.ApplicableRules;
+            rules.OffshoreNotation = AdditionalNotation.HC_A;
+            rules.OffshoreNotation = AdditionalNotation.HC_B;
+            Assert.Equal((int)AdditionalNotation.HC_B, ws.ShipRecord.CVesselClassNotationsAttr.mAdditionalNotation);
+
+            rules.StandbyNotation = AdditionalNotation.HC_A;
+            Assert.Equal((int)AdditionalNotation.HC_A, ws.ShipRecord.CVesselClassNotationsAttr.mAdditionalNotation);
         }
     }
 }
