@@ -161,5 +161,26 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Tests
             rules.StandbyNotation = AdditionalNotation.HC_A;
             Assert.Equal((int)AdditionalNotation.HC_A, ws.ShipRecord.CVesselClassNotationsAttr.mAdditionalNotation);
         }
+
+        [Fact]
+        public void AWeldDeletedFromTheWeldList_IsDeletedFromTheShipRecord()
+        {
+            // A record of its own, with a weld defaults row that holds no yield values: the yield
+            // defaults would show a WPF message box, which can't load under Mono.
+            var record = new CsisShipData("V1");
+            record.DataSet.CWeldingDefaults.AddCWeldingDefaultsRow(record.DataSet.CWeldingDefaults.NewCWeldingDefaultsRow());
+            var weldings = new RelationalProperty<Weldings>(ws.Workspace, "Weldings", () => new Weldings()).Value;
+            weldings.CsisShipData = record;
+            var row = record.DataSet.CWeldings.NewCWeldingsRow();
+            row.mId = 2;
+            row.mName = "Welding2";
+            record.DataSet.CWeldings.AddCWeldingsRow(row);
+            var weld = new Welding(row);
+            weldings.WeldingList.Add(weld);
+
+            weldings.DeleteWelding(weld);
+
+            Assert.Empty(record.DataSet.CWeldings.Select());
+        }
     }
 }
