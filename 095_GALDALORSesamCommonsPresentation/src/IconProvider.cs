@@ -22,9 +22,8 @@ namespace GALDALOR.Sesam.Commons.PresentationCore
     {
         private static readonly Assembly DefaultIconAssembly;
         /// <summary>
-        /// Keyed by icon name alone, not by assembly. The first assembly that supplies a name wins
-        /// for all later lookups of that name. Only successful loads are stored, so a missing icon
-        /// is retried on every call.
+        /// Keyed by assembly and icon name, so each assembly gets its own image for a name. Only
+        /// successful loads are stored, so a missing icon is retried on every call.
         /// </summary>
         private static readonly Dictionary<object, ImageSource> IconCache = new Dictionary<object, ImageSource>();
         private static ImageSource fallbackImage;
@@ -179,17 +178,17 @@ namespace GALDALOR.Sesam.Commons.PresentationCore
         /// </returns>
         public static ImageSource GetIcon(string assemblyName, string iconName)
         {
-            // The assembly is ignored on a cache hit; see the note on IconCache.
-            if (IconCache.ContainsKey(iconName))
+            var cacheKey = (assemblyName, iconName);
+            if (IconCache.ContainsKey(cacheKey))
             {
-                return IconCache[iconName];
+                return IconCache[cacheKey];
             }
 
             var result = GetIconFromResource(assemblyName, iconName);
 
             if (result != null)
             {
-                IconCache.Add(iconName, result);
+                IconCache.Add(cacheKey, result);
             }
 
             return result;
