@@ -177,8 +177,8 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                             LAppendixNumber = -1;
                     }
                 }
-                // The paragraph token must start with "[" and is expected to contain "]".
-                if (LStrList.Length > 3 && LStrList[3].IndexOf("[") == 0)
+                // The paragraph token must start with "[" and contain "]"; otherwise it is skipped.
+                if (LStrList.Length > 3 && LStrList[3].IndexOf("[") == 0 && LStrList[3].IndexOf("]") > 0)
                 {
                     int i1 = LStrList[3].IndexOf("[");
                     int i2 = LStrList[3].IndexOf("]");
