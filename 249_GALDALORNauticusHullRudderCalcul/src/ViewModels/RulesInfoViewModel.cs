@@ -220,7 +220,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
                 {
                     // The bookmark text must start with "["; the text between the brackets is
                     // taken as is, e.g. "[3.2.1]" gives "3.2.1".
-                    if (part[3].IndexOf("[") == 0)
+                    if (part[3].IndexOf("[") == 0 && part[3].IndexOf("]") > 0)
                     {
                         int ind, ind2;
                         ind = part[3].IndexOf("[");
