@@ -372,7 +372,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
                 // Find subsection number
                 if (linkElements.Length > 3)
                 {
-                    if (linkElements[3].IndexOf("[") == 0)
+                    if (linkElements[3].IndexOf("[") == 0 && linkElements[3].IndexOf("]") > 0)
                     {
                         int lindex = linkElements[3].IndexOf("[");
                         int rindex = linkElements[3].IndexOf("]");
