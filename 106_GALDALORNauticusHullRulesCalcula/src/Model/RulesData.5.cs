@@ -287,7 +287,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                             oAppendix = -1;
                     }
                 }
-                if ((links.Length > 3) && (links[3].IndexOf("[") == 0))
+                if ((links.Length > 3) && (links[3].IndexOf("[") == 0) && (links[3].IndexOf("]") > 0))
                 {
                     Int32 i1 = links[3].IndexOf("[");
                     Int32 i2 = links[3].IndexOf("]");
