@@ -1,3 +1,4 @@
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Obrezo.Commons.PresentationCore.Utils;
@@ -28,6 +29,14 @@ namespace GALDALORNauticusCommonsPresentat.Tests
             Assert.Equal("#12 + 3", FrameConversionUtils.ConvertFromLongJsToShortJs("FrameTable.GetPosition(\"#12\") + 3"));
             Assert.Equal("2.5", FrameConversionUtils.ConvertFromShortJsToLongJs("2.5"));
             Assert.Equal("", FrameConversionUtils.ConvertFromShortJsToLongJs(null));
+        }
+
+        [Fact]
+        public void SortOrdersACollectionHoldingEqualItems()
+        {
+            var items = new ObservableCollection<int> { 3, 1, 2, 1 };
+            items.Sort((a, b) => a.CompareTo(b));
+            Assert.Equal(new[] { 1, 1, 2, 3 }, items);
         }
 
         [Fact]
