@@ -940,7 +940,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
                 lString += "     : ";
                 // The caption is looked up by treating each error text as a data element name.
                 lPULSDataElement = new PULSDataElement(this, lItem.Text);
-                lString += lPULSDataElement.Caption.ToString();
+                lString += lPULSDataElement.Caption?.ToString();
                 lString += "\n";
             }
 
