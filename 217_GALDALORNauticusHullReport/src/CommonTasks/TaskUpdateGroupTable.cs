@@ -41,11 +41,6 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonTasks
             dynamic keyValueList = "", currentKeyValueList = null;
             int subproc_left2right_addedTableRowCount = 0;
 
-            // groupConfig is overwritten with null before use, so the caller's value never reaches
-            // GetDataRowOrSource; the data source is resolved from valueName and the data pool
-            // alone.
-            groupConfig = null;
-
             // 1. Updating group table design
             UpdateTable.Execute(
                 currDocItem,
