@@ -59,7 +59,7 @@ namespace GALDALORSesamConvertersSes.Tests
         public void Parse_StopsAtUnreadableInput()
         {
             var parser = new SesParser();
-            parser.Parse("ga_group_create(\"A\")\nga_group_create(\"B\" ; )\nga_group_create(\"C\")");
+            Assert.Throws<FormatException>(() => parser.Parse("ga_group_create(\"A\")\nga_group_create(\"B\" ; )\nga_group_create(\"C\")"));
 
             Assert.Single(parser.Functions);
             Assert.Equal("A", parser.Functions[0].Args[0].Value);
