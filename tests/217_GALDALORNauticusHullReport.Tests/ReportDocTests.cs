@@ -4,6 +4,7 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
 using GALDALOR.Nauticus.Hull.Report.CommonTasks;
+using GALDALOR.Nauticus.Hull.Report.Tasks;
 using GALDALOR.ShipRules.Common;
 using Weldetec.TaskExecution;
 using Run = DocumentFormat.OpenXml.Wordprocessing.Run;
@@ -97,6 +98,37 @@ namespace GALDALORNauticusHullReport217.Tests
             {
                 Directory.Delete(dir, true);
             }
+        }
+
+        [Fact]
+        public void AValueControlWhosePlaceholderIsSplitIntoThreeTextsGetsOnlyTheValue()
+        {
+            var control = new SdtRun(new SdtProperties(new SdtAlias { Val = "Ship.Name" }, new Tag { Val = "Value" }),
+                new SdtContentRun(new Run(new Text("[na"), new Text("m"), new Text("e]"))));
+
+            UpdateValue.Execute(control, "Aurora", "", false, new RuleErrorList(), out _);
+
+            Assert.Equal("Aurora", control.InnerText);
+        }
+
+        [Fact]
+        public void ANamedValueThatIsNullIsNotFoundRatherThanItsParent()
+        {
+            var ship = new ShipInfo { Holds = new System.Collections.Generic.List<HoldInfo> { new HoldInfo { Volume = 1200 } } };
+
+            GetNamedValueFromDataRow.Execute("Holds[0].Name", ship, out object value);
+
+            Assert.Equal("DataNotFound", value);
+        }
+
+        [Fact]
+        public void ANamedValueIndexedPastTheEndIsNotFound()
+        {
+            var ship = new ShipInfo { Holds = new System.Collections.Generic.List<HoldInfo> { new HoldInfo { Name = "H1" } } };
+
+            GetNamedValueFromDataRow.Execute("Holds[3]", ship, out object value);
+
+            Assert.StartsWith("Data_for_Holds[3]_not_found_in_", (string)value);
         }
     }
 }
