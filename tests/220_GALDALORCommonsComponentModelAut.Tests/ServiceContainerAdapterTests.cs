@@ -61,5 +61,15 @@ namespace GALDALOR.Commons.ComponentModel.Autofac.Tests
             Assert.NotSame(a, facade.Resolve<ISessionState>("a"));
             facade.ReleaseServiceLifeTimeScope("unknown");
         }
+
+        [Fact]
+        public void RegisterTypeIfMissing_OfAClassTwice_RegistersItOnce()
+        {
+            var adapter = new ServiceContainerAdapter();
+            adapter.RegisterTypeIfMissing<Clock>(ServiceLifetimeOption.SingleInstance);
+            adapter.RegisterTypeIfMissing<Clock>(ServiceLifetimeOption.SingleInstance);
+
+            Assert.Single(adapter.Resolve<System.Collections.Generic.IEnumerable<IClock>>());
+        }
     }
 }
