@@ -24,6 +24,12 @@ namespace GALDALOR.Commons.IO.Tests
         }
 
         [Fact]
+        public void CommandLine_SeparateValueWithAColonStaysTheFlagsValue()
+        {
+            Assert.Equal("C:\\a.csv", new CommandLine(new[] { "-in", "C:\\a.csv" })["in"]);
+        }
+
+        [Fact]
         public void CsvWriter_Output_ReadsBackWithCsvResultReader()
         {
             var ms = new MemoryStream();
