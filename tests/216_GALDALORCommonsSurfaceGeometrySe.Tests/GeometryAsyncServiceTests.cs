@@ -64,5 +64,20 @@ namespace GALDALORCommonsSurfaceGeometrySe.Tests
                 DataFlowService.Service = null;
             }
         }
+
+        [Fact]
+        public void MeshingAPatchWhoseTriangulationThrowsStillCompletes()
+        {
+            var service = new GeometryAsyncService(1);
+            service.Initialize();
+            // a trimmed patch with no surface yet: its triangulation throws in the worker
+            bool completed = service.CreateGraphicsMeshAsync(new SurfacePatch[] { new SurfaceTrimmedPatch() }).Wait(10000);
+            if (completed)
+                service.Terminate();
+            else
+                service.DoTerminate = true;
+
+            Assert.True(completed);
+        }
     }
 }
