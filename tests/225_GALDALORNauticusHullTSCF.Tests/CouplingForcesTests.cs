@@ -139,6 +139,27 @@ namespace GALDALORNauticusHullTSCF.Tests
             }
         }
 
+        [Fact]
+        public void PressuresOfALaterLoadCaseAreKeptAcrossACaseWithoutPressures()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "tscf_" + Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            string fem = Path.Combine(dir, "loads.FEM");
+            File.WriteAllText(fem, Mesh + Rec("BEUSLO", 1, 1, 0, 0, 1, 4, 0, 1, 100, 100, 100, 100) +
+                Rec("BEUSLO", 3, 1, 0, 0, 1, 4, 0, 1, 30, 30, 30, 30) + Rec("BEUSLO", 3, 1, 0, 0, 2, 4, 0, 1, 30, 30, 30, 30) +
+                Rec("IEND", 0, 0, 0, 0));
+            var file = SifStreamFactory.GetInstance().OpenDirectAccess(SifConverter.ConvertToSin(fem));
+            var loader = new LoadCardLoader<GALDALOR.Sesam.Commons.IO.SifLib.Cards.Loads.Beuslo>(SifStreamFactory.GetInstance().AquireReader(file));
+
+            loader.Load(1);
+            loader.Load(2);
+            var case3 = loader.Load(3);
+            file.Close();
+
+            Assert.True(case3.ContainsKey(1));
+            Assert.True(case3.ContainsKey(2));
+        }
+
         /// <summary>The fields of each record of the card name in a formatted file.</summary>
         private static List<double[]> Records(string[] lines, string name)
         {
