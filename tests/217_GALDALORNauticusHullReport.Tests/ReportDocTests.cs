@@ -101,6 +101,26 @@ namespace GALDALORNauticusHullReport217.Tests
         }
 
         [Fact]
+        public void CopyWordTemplateTakesALiteralTemplatePath()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "h217_" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                WriteTemplate(Path.Combine(dir, "Template.docx"));
+                var context = new BasicTaskExecutionContext();
+
+                new CopyWordTemplate { TemplateFileName = "Template.docx", TemplatePath = dir, ReportFileName = "Report.docx" }.Execute(context);
+
+                Assert.Single(Directory.GetFiles(dir, "Report*.docx"));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void AValueControlWhosePlaceholderIsSplitIntoThreeTextsGetsOnlyTheValue()
         {
             var control = new SdtRun(new SdtProperties(new SdtAlias { Val = "Ship.Name" }, new Tag { Val = "Value" }),
