@@ -121,6 +121,19 @@ namespace GALDALORNauticusHullReport217.Tests
         }
 
         [Fact]
+        public void ADataSourceThatIsTextIsNoArray()
+        {
+            var context = new BasicTaskExecutionContext();
+            context["Ship"] = new ShipInfo { Name = "Aurora" };
+            string name = "Ship.Name";
+
+            GetDataRowOrSource.Execute(context, null, ref name, new RuleErrorList(), out object row, out bool isArrayData);
+
+            Assert.Equal("Aurora", row);
+            Assert.False(isArrayData);
+        }
+
+        [Fact]
         public void AValueControlWhosePlaceholderIsSplitIntoThreeTextsGetsOnlyTheValue()
         {
             var control = new SdtRun(new SdtProperties(new SdtAlias { Val = "Ship.Name" }, new Tag { Val = "Value" }),
