@@ -121,6 +121,7 @@ namespace GALDALOR.BRIX.BRUM.Mappers.Tests
                 table.AddCParty(row);
             });
             UnitOfWork uow = NewUnitOfWork(dataAccess);
+            new OrganisationUnit("Ola's unit", "ONO", PartyType.GetPartyType("Employee", uow), uow);
 
             Person person = Person.FindByShortName("ONO", uow);
 
