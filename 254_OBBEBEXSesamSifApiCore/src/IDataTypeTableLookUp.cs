@@ -1,43 +1,39 @@
-using System.Collections.Generic;
-
-namespace OBBEBEX.Sesam.SifApi.Core {
+namespace OBBEBEX.Sesam.SifApi.Core
+{
     /// <summary>
-    /// Lookup table for one data type, keyed by up to three indices, holding the index increments
-    /// applied to each merge file so merged files do not collide.
+    /// This interface contains readonly attributes, and supports column selection in HYDROD, SESTRA, SESAM.FEM
+    /// connections and readers. This functionality is in High Performance mode, so the interface is Readonly.
     /// </summary>
-    public interface IDataTypeTableLookUp<T> {
-        string Name { get; set; }
+    public interface IDataTypeTableLookUp
+    {
+        /// <summary>
+        /// Classic: The number of columns read.
+        /// </summary>
         int Count { get; }
-        int AssignedCount { get; }
+
+        /// <summary>
+        /// The first index.
+        /// </summary>
         int FirstIndex { get; }
+
+        /// <summary>
+        /// The second index.
+        /// </summary>
         int SecndIndex { get; }
+
+        /// <summary>
+        /// The third index, which sits alongside FirstIndex and SecndIndex.
+        /// </summary>
         int ThirdIndex { get; }
+
+        /// <summary>
+        /// <see cref="SifIndexType"/>
+        /// </summary>
         SifIndexType IndexType { get; }
+
+        /// <summary>
+        /// <see cref="SifIndexRepeatCode"/>
+        /// </summary>
         SifIndexRepeatCode IndexRepeatCode { get; }
-        CoreDefinitions.SinDataIndexType DataTypeDefinitionCode { get; }
-        void UpdateAssignedCount();
-        void SetMergeFileNumber(int mergeFileNumber);
-        bool HasThisMergeFileNumber(int mergeFileNumber);
-        List<int> MergeFileNumbers { get; }
-        /// <summary>
-        /// Add, Compare and Merge take the significant index count so only that many leading
-        /// indices are matched.
-        /// </summary>
-        void Add(IDataTypeTableLookUp<T> toAdd);
-        void Compare(IDataTypeTableLookUp<T> toCompare, int numberOfSignificantIndices);
-        void Merge(IDataTypeTableLookUp<T> toMerge, int numberOfSignificantIndices);
-        void MergeFirst(int numberOfSignificantIndices);
-        /// <summary>
-        /// Returns how much the first index is shifted for records coming from the given merge
-        /// file.
-        /// </summary>
-        int GetFirstIndexIncrement(int mergeFileNumber);
-        int GetSecndIndexIncrement(int mergeFileNumber);
-        int GetThirdIndexIncrement(int mergeFileNumber);
-        void SetFirstIndexIncrement(int toIndex, int indexIncrement);
-        void SetSecndIndexIncrement(int toIndex, int indexIncrement);
-        void SetThirdIndexIncrement(int toIndex, int indexIncrement);
-        string ToStringCompare();
-        bool CompareTo(IDataTypeTableLookUp<T> other);
     }
 }
