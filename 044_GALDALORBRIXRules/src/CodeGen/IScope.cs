@@ -1,169 +1,81 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Reflection.Emit;
+using System.Xml.XPath;
 using GALDALOR.BRIX.Rules.Expressions;
+using GALDALOR.BRIX.Rules.Scripting;
+using GALDALOR.Brix.Scripting;
 
 namespace GALDALOR.BRIX.Rules.CodeGen
 {
-    public class VarTable
+    #region Scope
+    public enum TypeBindingScheme
     {
-        /// <summary>
-        /// Values are either a System.Type or a type name string. Only Type entries get IL locals.
-        /// </summary>
-        private Dictionary<string, object> _varTypeTable;   // Dictionary<string,Type> or Dictionary<string,string>, where the second string is the type name
-        private Dictionary<string, LocalBuilder> _localBuilderTable;
-
-        public VarTable()
-        {
-            _Initialize(null);
-        }
-        /// <summary>
-        /// The type table is shared with the source rather than copied, so adding or removing a
-        /// name affects both tables. Local builders are not shared.
-        /// </summary>
-        public VarTable(VarTable sourceTable)
-        {
-            _Initialize(sourceTable);
-        }
-
-        public IDictionary<string, object> TypeTable
-        {
-            get { return _varTypeTable; }
-        }
-
-        public int Count
-        {
-            get { return _varTypeTable.Count; }
-        }
-        
-        /// <summary>
-        /// Throws on a duplicate name. The first declaration is never overwritten.
-        /// </summary>
-        public void Add(string varName, Type varType)
-        {
-            _AddTypedVar(varName, varType);
-        }
-
-        public void Add(string varName, String type)
-        {
-            _AddTypedVar(varName, type);
-        }
-
-        /// <summary>
-        /// Returns a Type, a string or null, depending on how the variable was added.
-        /// </summary>
-        public object TypeOfVariable(string varName)
-        {
-            object varType = null;
-            if(HasVariable(varName))
-                varType = _varTypeTable[varName];
-            return varType;
-        }
-
-        public LocalBuilder GetLocal(string varName)
-        {
-            LocalBuilder localBuilder = null;
-            // Returns null for variables that are unknown, declared by string name, or not yet
-            // bound.
-            if (HasVariable(varName) && _localBuilderTable.ContainsKey(varName))
-                localBuilder = _localBuilderTable[varName];
-            return localBuilder;
-        }
-
-        public bool HasVariable(string varName)
-        {
-            return _varTypeTable.ContainsKey(varName);
-        }
-
-        public void Remove(string varName)
-        {
-            if(HasVariable(varName))
-                _varTypeTable.Remove(varName);
-
-            if (_localBuilderTable.ContainsKey(varName))
-                _localBuilderTable.Remove(varName);
-        }
-
-        private void _AddTypedVar(string varName, object type)
-        {
-            if (!HasVariable(varName))
-                _varTypeTable.Add(varName, type);
-            else
-                throw new ApplicationException(string.Format("Duplicate variable defined: {0}", varName));
-        }
-
-        private void _Initialize(VarTable sourceTable)
-        {
-            _localBuilderTable = new Dictionary<string, LocalBuilder>();
-            if (sourceTable != null)
-                _varTypeTable = sourceTable._varTypeTable;
-            else
-                _varTypeTable = new Dictionary<string, object>();
-        }
-
-        /// <summary>
-        /// Declares an IL local for every Type-typed variable that has none. Calling it again adds
-        /// only the new variables.
-        /// </summary>
-        public void BindVariables(IEmitter emitter)
-        {
-            LocalBuilder builder;
-            foreach (string key in _varTypeTable.Keys)
-            {
-                if (!_localBuilderTable.ContainsKey(key) && _varTypeTable[key] is System.Type)
-                {
-                    builder = emitter.ILGenerator.DeclareLocal((Type)_varTypeTable[key]);
-                    _localBuilderTable.Add(key, builder);
-                }
-            }
-        }
-
-        public void BindVariable(string varName, IEmitter emitter)
-        {
-            // Throws KeyNotFoundException if varName was never added to the type table.
-            if (!_localBuilderTable.ContainsKey(varName) && _varTypeTable[varName] is System.Type)
-            {
-                LocalBuilder builder = emitter.ILGenerator.DeclareLocal((Type)_varTypeTable[varName]);
-                _localBuilderTable.Add(varName, builder);
-            }
-        }
+        None = 0,
+        CLR = 1
     }
 
-    public class FunctionArgument
+	/// <summary>
+	/// Do not change the order of these members as they are used
+	/// to identify fields in a new instance of ParameterDeclaration
+	/// </summary>
+    public struct ParameterDeclaration
     {
-        public FunctionArgument(string name, Type t)
-        {
-            Name = name;
-            ArgumentType = t;
-            // This constructor records the short type name, while the one with attributes records
-            // the full name.
-            TypeName = t.Name;
-            Attributes = ParameterAttributes.None;
-        }
+        public string ParamName;
+        public string ParamTypeName;
+        public Type ParamType;
+        public ParameterAttributes ParamAttributes;
+    }
 
-        public FunctionArgument(string name, Type t, ParameterAttributes attributes)
-        {
-            Name = name;
-            ArgumentType = t;
-            TypeName = t.FullName;
-            Attributes = attributes;
-        }
+    /// <summary>
+    /// Scopes nest through OuterScope, and the outermost scope has no enclosing scope.
+    /// </summary>
+    public interface IScope
+    {
+        bool UseDispatcher { get; set; }
+        TypeBindingScheme TypeBinding { get; } 
+        VarTable TypedVariableList { get; set; }
+        List<ParameterDeclaration> Parameters { get; }
+        Dictionary<string, IVariable> VariableDeclarations { get; set; }
+        List<string> UsingNamespaces { get; }
 
         /// <summary>
-        /// ArgumentType stays null here, so callers must resolve the type from TypeName.
+        /// Returns a struct, so an unknown name cannot produce null; check HasParameter or
+        /// IndexOfParameter first.
         /// </summary>
-        public FunctionArgument(string name, string typeName, ParameterAttributes attributes)
-        {
-            Name = name;
-            TypeName = typeName;
-            Attributes = attributes;
-        }
+        ParameterDeclaration GetParameter(string paramName);
+        int IndexOfParameter(string paramName);
+        bool HasParameter(string paramName);
 
-        public string Name { get; set; }
-        public Type ArgumentType { get; set; }
-        public string TypeName { get; set; }
-        public ParameterAttributes Attributes { get; set; }
+        bool HasField(string fieldName);
+        bool HasVariable(string variableName);
+        /// <summary>
+        /// Held in a non-generic SortedList, so fields stay ordered by key and are untyped on read.
+        /// </summary>
+        SortedList TypedFieldsList { get; set; }
 
+        void AddVar(string varName, string typeName);
+        void SetVardec(IVariable var);
+        void RemoveVar(string varName);
+
+        void AddParameter(string varName, string typeName, ParameterAttributes attribs);
+
+        void AddField(string varName, string typeName);
+        void RemoveField(string varName);
+
+        ITypeSystemHost TypeSystemHost { get; }
+        IScriptableQuantityProvider QuantityProvider { get; }
+        IScope OuterScope { get; }
+        IList<Type> GlobalTypes { get; }
+        IList<Type> KnownTypes { get; }
+        /// <summary>
+        /// TypeBuilder of the type being generated for this scope.
+        /// </summary>
+        TypeBuilder This { get; }
+
+        void AddNamespaces(IEnumerable<string> namespaces);
     }
+	#endregion
 }
