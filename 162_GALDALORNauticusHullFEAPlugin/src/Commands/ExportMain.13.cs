@@ -1,6 +1,0 @@
-namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
-{
-    public partial class ExportMain
-    {
-    }
-}
