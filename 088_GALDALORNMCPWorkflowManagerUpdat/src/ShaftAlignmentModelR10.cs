@@ -9,7 +9,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Update
 {
     // The shaft alignment data model of release 10, as the legacy converter writes it (lengths in mm,
     // plain numbers): only read, so that DataConvertService10to11 can carry it over to the current model.
-    // Bearing and the condition inputs of this model stand in Bearing.cs and DataConvertService.2.cs.
+    // Bearing and the condition inputs of this model stand in Bearing.cs and DataConvertService12.cs.
 
     /// <summary>
     /// Common part of the release 10 shaft elements and bearings.
