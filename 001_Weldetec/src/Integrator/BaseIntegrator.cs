@@ -54,20 +54,20 @@ namespace Weldetec.Integrator
             else
             {
                 double x, sum, dt;
-                int num = 1;
+                int midpointCount = 1;
 
-                // num becomes 2^(n-2), the count of new midpoints added at stage n; for n = 4 that
+                // midpointCount becomes 2^(n-2), the count of new midpoints added at stage n; for n = 4 that
                 // is 4 points.
                 for (int i = 1; i < n - 1; i++)
-                    num <<= 1;
+                    midpointCount <<= 1;
 
-                double del = num;
+                double del = midpointCount;
                 dt = (b - a) / del;
                 // The new points sit halfway between the points already used, so no earlier value
                 // of f is computed again.
                 x = a + 0.5 * dt;
                 sum = 0.0;
-                for (int j = 1; j <= num; j++, x += dt)
+                for (int j = 1; j <= midpointCount; j++, x += dt)
                 {
                     sum += f(x);
                 }
