@@ -276,8 +276,8 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                 throw new InvalidOperationException(string.Format("No localized string found for key {0} in {1}", key, type));
             }
 
-            var str = td.GetItem(key, false);
-            return str;
+            var item = td.GetItem(key, false);
+            return item;
         }
 
 
