@@ -399,14 +399,14 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             menuItemEditComment.Text = this._shortcutEditComment.Title;
          }
 
-         string text6 = GALDALOR.BRIX.Basis.BxContext.GetStringValueFromContextOrAppSettings("ReassignJobResponsibilityName",Controller.ToolContext, "Reassign &Job Responsibility");
+         string reassignJobRespName = GALDALOR.BRIX.Basis.BxContext.GetStringValueFromContextOrAppSettings("ReassignJobResponsibilityName",Controller.ToolContext, "Reassign &Job Responsibility");
          // Either of these two setting values, in any letter case, counts as no name and hides the
          // job responsibility item, just as an empty name does.
-         if (String.Compare(text6, "USE_REASSIGN_ACTIVITIES", true) == 0 ||
-            String.Compare(text6, "USE_REASSIGN_ROLES", true) == 0)
-            text6 = null;
-         if (text6 != null && text6.Length > 0)
-            menuItemReassignJobResp.Text = text6;
+         if (String.Compare(reassignJobRespName, "USE_REASSIGN_ACTIVITIES", true) == 0 ||
+            String.Compare(reassignJobRespName, "USE_REASSIGN_ROLES", true) == 0)
+            reassignJobRespName = null;
+         if (reassignJobRespName != null && reassignJobRespName.Length > 0)
+            menuItemReassignJobResp.Text = reassignJobRespName;
          else
             menuItemReassignJobResp.Visible = false;
 
@@ -461,19 +461,19 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
 
       private void ShowDetails(bool show)
       {
-         string text;
+         string title;
          if(show)
          {
-            text = "Hide Details";
+            title = "Hide Details";
             // The overview is refreshed on opening because selection changes only refresh it while
             // it is visible.
             activityOverviewTool1.UpdateDetailsView();
          }
          else
-            text = "Activity Details";
+            title = "Activity Details";
          // Title and TitleDisplay both switch between "Hide Details" and "Activity Details".
-         this._shortcutDetails.Title = text;
-         this._shortcutDetails.TitleDisplay = text;
+         this._shortcutDetails.Title = title;
+         this._shortcutDetails.TitleDisplay = title;
          this.panelActivityDetails.Visible = show;
       }
 
