@@ -1834,9 +1834,9 @@ namespace GALDALOR.BRIX.Rules
         {
             writer.WriteElementString(xmlTagRuleDescription, rev.Description);
 
-            foreach (RevisionObject<Rulebase> obj in rev.RevisionObjects)
+            foreach (RevisionObject<Rulebase> revisionObject in rev.RevisionObjects)
             {
-                obj.WriteXML(writer);
+                revisionObject.WriteXML(writer);
             }
         }
 
