@@ -355,8 +355,8 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             _selected = current;
             if (current != null)
                 _selected.Selected = true;
-            var num = HitTest(e.Location, _selected); //test to see if the current node is hit
-            if (num == HitLocation.Outside)
+            var hitLocation = HitTest(e.Location, _selected); //test to see if the current node is hit
+            if (hitLocation == HitLocation.Outside)
             {
                 //this means a new node was selected (if not null)
                 if (_selected != null)
@@ -382,23 +382,23 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 Invalidate();
                 // The hit is tested again against the new selection so a drag can start on the
                 // same click.
-                num = HitTest(e.Location, _selected);
+                hitLocation = HitTest(e.Location, _selected);
             }
 
-            if (num != HitLocation.Outside)
+            if (hitLocation != HitLocation.Outside)
             {
                 _pt = e.Location;
                 // A locked node gets selected and reported, but neither moving nor sizing is
                 // started.
                 if (_selected != null && !_selected.Locked)
-                    if (num == HitLocation.Inside)
+                    if (hitLocation == HitLocation.Inside)
                     {
                         _moving = true;
                     }
                     else
                     {
                         _sizing = true;
-                        _hl = num;
+                        _hl = hitLocation;
                     }
 
                 // Capture keeps mouse moves and the release coming to this control while dragging,
@@ -433,42 +433,42 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                     // These deltas are old position minus new position, so they are negative when
                     // the mouse moves right or down. Edges that grow in that direction therefore
                     // subtract them.
-                    var num = (_pt.X - e.X) / (float) Width;
-                    var num2 = (_pt.Y - e.Y) / (float) Height;
+                    var deltaX = (_pt.X - e.X) / (float) Width;
+                    var deltaY = (_pt.Y - e.Y) / (float) Height;
                     switch (_hl)
                     {
                         case HitLocation.TopLeft:
                             if (_selected != null)
                             {
-                                _selected.X -= num;
-                                _selected.Y -= num2;
-                                _selected.Width += num;
-                                _selected.Height += num2;
+                                _selected.X -= deltaX;
+                                _selected.Y -= deltaY;
+                                _selected.Width += deltaX;
+                                _selected.Height += deltaY;
                             }
 
                             break;
                         case HitLocation.Top:
                             if (_selected != null)
                             {
-                                _selected.Y -= num2;
-                                _selected.Height += num2;
+                                _selected.Y -= deltaY;
+                                _selected.Height += deltaY;
                             }
 
                             break;
                         case HitLocation.TopRight:
                             if (_selected != null)
                             {
-                                _selected.Width -= num;
-                                _selected.Y -= num2;
-                                _selected.Height += num2;
+                                _selected.Width -= deltaX;
+                                _selected.Y -= deltaY;
+                                _selected.Height += deltaY;
                             }
 
                             break;
                         case HitLocation.Left:
                             if (_selected != null)
                             {
-                                _selected.X -= num;
-                                _selected.Width += num;
+                                _selected.X -= deltaX;
+                                _selected.Width += deltaX;
                             }
 
                             break;
@@ -480,34 +480,34 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                                 // dragging 0.01 to the right adds 0.02 to Width.
                                 if (_selected.Type == CalculationNodeType.Circle)
                                 {
-                                    num *= 2f;
+                                    deltaX *= 2f;
                                 }
 
-                                _selected.Width -= num;
+                                _selected.Width -= deltaX;
                             }
 
                             break;
                         case HitLocation.BottomLeft:
                             if (_selected != null)
                             {
-                                _selected.X -= num;
-                                _selected.Width += num;
-                                _selected.Height -= num2;
+                                _selected.X -= deltaX;
+                                _selected.Width += deltaX;
+                                _selected.Height -= deltaY;
                             }
 
                             break;
                         case HitLocation.BottomCenter:
                             if (_selected != null)
                             {
-                                _selected.Height -= num2;
+                                _selected.Height -= deltaY;
                             }
 
                             break;
                         case HitLocation.BottomRight:
                             if (_selected != null)
                             {
-                                _selected.Width -= num;
-                                _selected.Height -= num2;
+                                _selected.Width -= deltaX;
+                                _selected.Height -= deltaY;
                             }
 
                             break;
@@ -574,14 +574,14 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
         /// </summary>
         private double AngleFromPoints(float x1, float y1, float x2, float y2)
         {
-            var num = x2 - x1;
-            var num2 = y2 - y1;
+            var dx = x2 - x1;
+            var dy = y2 - y1;
 
             // A vertical line would divide by zero in the Atan ratio below, so it is handled
             // separately.
-            if (num == 0.0)
+            if (dx == 0.0)
             {
-                if (num2 < 0.0)
+                if (dy < 0.0)
                 {
                     return Math.PI;
                 }
@@ -589,24 +589,24 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 return 0.0;
             }
 
-            var num3 = Math.Sqrt(num * (double) num + num2 * (double) num2);
-            var num4 = Math.Atan(Math.Abs(num2 / num3) / Math.Abs(num / num3));
+            var length = Math.Sqrt(dx * (double) dx + dy * (double) dy);
+            var angle = Math.Atan(Math.Abs(dy / length) / Math.Abs(dx / length));
             // Atan gives the acute angle only. These branches pick the quadrant from the signs of
             // the deltas.
-            if (num > 0.0 && num2 < 0.0)
+            if (dx > 0.0 && dy < 0.0)
             {
-                num4 = Math.PI - num4;
+                angle = Math.PI - angle;
             }
-            else if (num > 0.0 && num2 >= 0.0)
+            else if (dx > 0.0 && dy >= 0.0)
             {
-                num4 = Math.PI + num4;
+                angle = Math.PI + angle;
             }
-            else if (num <= 0.0 && num2 >= 0.0)
+            else if (dx <= 0.0 && dy >= 0.0)
             {
-                num4 = 2.0 * Math.PI - num4;
+                angle = 2.0 * Math.PI - angle;
             }
 
-            return num4;
+            return angle;
         }
 
         private void DrawingHighlight_Paint(object sender, PaintEventArgs e)
@@ -631,88 +631,88 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 var brush = Brushes.DarkGray;
                 var font = new Font("Verdana", 11f, FontStyle.Bold);
                 var sizeF = e.Graphics.MeasureString("DRAG AND DROP DRAWINGS TO THIS AREA", font);
-                float num5 = Width / 2f - sizeF.Width / 2f;
-                var num6 = Height / 2f - sizeF.Height / 2f;
+                float textX = Width / 2f - sizeF.Width / 2f;
+                var textY = Height / 2f - sizeF.Height / 2f;
                 e.Graphics.DrawString("DRAG AND DROP DRAWINGS TO THIS AREA", font, brush,
-                    new PointF(num5, num6));
+                    new PointF(textX, textY));
             }
 
             //draw the highlight rectangles
             foreach (CalculationNode node in _nodes)
             {
                 if (!node.Visible) continue;
-                var num = Width * node.X;
-                var num2 = Height * node.Y;
-                var num3 = Width * node.Width;
-                var num4 = Height * node.Height;
+                var nodeLeft = Width * node.X;
+                var nodeTop = Height * node.Y;
+                var nodeWidth = Width * node.Width;
+                var nodeHeight = Height * node.Height;
 
                 // For a circle, X and Y are the centre and Width is the diameter, so the centre is
                 // moved back by a radius to get the bounding box's top left. Height is not used.
                 if (node.Type == CalculationNodeType.Circle)
                 {
-                    num -= num3 / 2f;
-                    num2 -= num3 / 2f;
+                    nodeLeft -= nodeWidth / 2f;
+                    nodeTop -= nodeWidth / 2f;
                 }
 
                 switch (node.Type)
                 {
                     case CalculationNodeType.Rectangle:
 
-                        if (num3 < 0f)
+                        if (nodeWidth < 0f)
                         {
-                            num += num3;
-                            num3 = -num3;
+                            nodeLeft += nodeWidth;
+                            nodeWidth = -nodeWidth;
                         }
 
-                        if (num4 < 0f)
+                        if (nodeHeight < 0f)
                         {
-                            num2 += num4;
-                            num4 = -num4;
+                            nodeTop += nodeHeight;
+                            nodeHeight = -nodeHeight;
                         }
 
-                        e.Graphics.DrawRectangle(node.Selected ? pen2 : pen, num, num2, num3, num4);
+                        e.Graphics.DrawRectangle(node.Selected ? pen2 : pen, nodeLeft, nodeTop, nodeWidth, nodeHeight);
                         break;
                     case CalculationNodeType.Ellipse:
 
-                        if (num3 < 0f)
+                        if (nodeWidth < 0f)
                         {
-                            num += num3;
-                            num3 = -num3;
+                            nodeLeft += nodeWidth;
+                            nodeWidth = -nodeWidth;
                         }
 
-                        if (num4 < 0f)
+                        if (nodeHeight < 0f)
                         {
-                            num2 += num4;
-                            num4 = -num4;
+                            nodeTop += nodeHeight;
+                            nodeHeight = -nodeHeight;
                         }
 
-                        e.Graphics.DrawEllipse(node.Selected ? pen2 : pen, num, num2, num3, num4);
+                        e.Graphics.DrawEllipse(node.Selected ? pen2 : pen, nodeLeft, nodeTop, nodeWidth, nodeHeight);
                         break;
                     case CalculationNodeType.Circle:
                         // The diameter is used for both sides so the circle stays round whatever
                         // Height holds.
-                        e.Graphics.DrawEllipse(node.Selected ? pen2 : pen, num, num2, num3, num3);
+                        e.Graphics.DrawEllipse(node.Selected ? pen2 : pen, nodeLeft, nodeTop, nodeWidth, nodeWidth);
                         break;
                     case CalculationNodeType.Pin:
-                        e.Graphics.DrawLine(node.Selected ? pen2 : pen, num, num2, num + num3, num2 + num4);
+                        e.Graphics.DrawLine(node.Selected ? pen2 : pen, nodeLeft, nodeTop, nodeLeft + nodeWidth, nodeTop + nodeHeight);
                         e.Graphics.FillEllipse(new SolidBrush(node.Selected ? pen2.Color : node.Colour),
-                            num + num3 - 5f, num2 + num4 - 5f, 10f, 10f);
+                            nodeLeft + nodeWidth - 5f, nodeTop + nodeHeight - 5f, 10f, 10f);
                         break;
                     case CalculationNodeType.Arrow:
                         // For Pin and Arrow, Width and Height are a signed vector from the start
                         // point to the head, so they are never normalised.
-                        e.Graphics.DrawLine(node.Selected ? pen2 : pen, num, num2, num + num3, num2 + num4);
+                        e.Graphics.DrawLine(node.Selected ? pen2 : pen, nodeLeft, nodeTop, nodeLeft + nodeWidth, nodeTop + nodeHeight);
                         // For non-vertical lines, this angle points from the head back toward the
                         // start. Each barb is 10 px long and sits 45 degrees either side of that
                         // direction. For a line running right (dx = 10, dy = 0) the angle is PI,
                         // so both barbs trail to the left.
-                        var x1 = AngleFromPoints(num, num2, num + num3, num2 + num4);
-                        e.Graphics.DrawLine(node.Selected ? pen2 : pen, num + num3, num2 + num4,
-                            num + num3 + (float) (10.0 * Math.Cos(x1 - Math.PI / 4.0)),
-                            num2 + num4 + (float) (10.0 * Math.Sin(x1 - Math.PI / 4.0)));
-                        e.Graphics.DrawLine(node.Selected ? pen2 : pen, num + num3, num2 + num4,
-                            num + num3 + (float) (10.0 * Math.Cos(x1 + Math.PI / 4.0)),
-                            num2 + num4 + (float) (10.0 * Math.Sin(x1 + Math.PI / 4.0)));
+                        var x1 = AngleFromPoints(nodeLeft, nodeTop, nodeLeft + nodeWidth, nodeTop + nodeHeight);
+                        e.Graphics.DrawLine(node.Selected ? pen2 : pen, nodeLeft + nodeWidth, nodeTop + nodeHeight,
+                            nodeLeft + nodeWidth + (float) (10.0 * Math.Cos(x1 - Math.PI / 4.0)),
+                            nodeTop + nodeHeight + (float) (10.0 * Math.Sin(x1 - Math.PI / 4.0)));
+                        e.Graphics.DrawLine(node.Selected ? pen2 : pen, nodeLeft + nodeWidth, nodeTop + nodeHeight,
+                            nodeLeft + nodeWidth + (float) (10.0 * Math.Cos(x1 + Math.PI / 4.0)),
+                            nodeTop + nodeHeight + (float) (10.0 * Math.Sin(x1 + Math.PI / 4.0)));
                         break;
                     case CalculationNodeType.Cloud:
                         break;
@@ -729,34 +729,34 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                         {
                             // A circle has a single handle, at the right end of its horizontal
                             // diameter. This matches HitLocation.CenterRight in HitTest.
-                            e.Graphics.FillRectangle(Brushes.White, num + num3 - 1f, num2 + num3 / 2f - 1f, 2f, 2f);
-                            e.Graphics.DrawRectangle(pen3, num + num3 - 2f, num2 + num3 / 2f - 2f, 3f, 3f);
+                            e.Graphics.FillRectangle(Brushes.White, nodeLeft + nodeWidth - 1f, nodeTop + nodeWidth / 2f - 1f, 2f, 2f);
+                            e.Graphics.DrawRectangle(pen3, nodeLeft + nodeWidth - 2f, nodeTop + nodeWidth / 2f - 2f, 3f, 3f);
                         }
                         else if (node.Type == CalculationNodeType.Pin || node.Type == CalculationNodeType.Arrow)
                         {
-                            e.Graphics.FillRectangle(Brushes.White, num - 1f, num2 - 1f, 2f, 2f);
-                            e.Graphics.DrawRectangle(pen3, num - 2f, num2 - 2f, 3f, 3f);
-                            e.Graphics.FillRectangle(Brushes.White, num + num3 - 1f, num2 + num4 - 1f, 2f, 2f);
-                            e.Graphics.DrawRectangle(pen3, num + num3 - 2f, num2 + num4 - 2f, 3f, 3f);
+                            e.Graphics.FillRectangle(Brushes.White, nodeLeft - 1f, nodeTop - 1f, 2f, 2f);
+                            e.Graphics.DrawRectangle(pen3, nodeLeft - 2f, nodeTop - 2f, 3f, 3f);
+                            e.Graphics.FillRectangle(Brushes.White, nodeLeft + nodeWidth - 1f, nodeTop + nodeHeight - 1f, 2f, 2f);
+                            e.Graphics.DrawRectangle(pen3, nodeLeft + nodeWidth - 2f, nodeTop + nodeHeight - 2f, 3f, 3f);
                         }
                         else
                         {
-                            e.Graphics.FillRectangle(Brushes.White, num - 1f, num2 - 1f, 2f, 2f);
-                            e.Graphics.DrawRectangle(pen3, num - 2f, num2 - 2f, 3f, 3f);
-                            e.Graphics.FillRectangle(Brushes.White, num + num3 / 2f - 1f, num2 - 1f, 2f, 2f);
-                            e.Graphics.DrawRectangle(pen3, num + num3 / 2f - 2f, num2 - 2f, 3f, 3f);
-                            e.Graphics.FillRectangle(Brushes.White, num + num3 - 1f, num2 - 1f, 2f, 2f);
-                            e.Graphics.DrawRectangle(pen3, num + num3 - 2f, num2 - 2f, 3f, 3f);
-                            e.Graphics.FillRectangle(Brushes.White, num - 1f, num2 + num4 / 2f - 1f, 2f, 2f);
-                            e.Graphics.DrawRectangle(pen3, num - 2f, num2 + num4 / 2f - 2f, 3f, 3f);
-                            e.Graphics.FillRectangle(Brushes.White, num + num3 - 1f, num2 + num4 / 2f - 1f, 2f, 2f);
-                            e.Graphics.DrawRectangle(pen3, num + num3 - 2f, num2 + num4 / 2f - 2f, 3f, 3f);
-                            e.Graphics.FillRectangle(Brushes.White, num - 1f, num2 + num4 - 1f, 2f, 2f);
-                            e.Graphics.DrawRectangle(pen3, num - 2f, num2 + num4 - 2f, 3f, 3f);
-                            e.Graphics.FillRectangle(Brushes.White, num + num3 / 2f - 1f, num2 + num4 - 1f, 2f, 2f);
-                            e.Graphics.DrawRectangle(pen3, num + num3 / 2f - 2f, num2 + num4 - 2f, 3f, 3f);
-                            e.Graphics.FillRectangle(Brushes.White, num + num3 - 1f, num2 + num4 - 1f, 2f, 2f);
-                            e.Graphics.DrawRectangle(pen3, num + num3 - 2f, num2 + num4 - 2f, 3f, 3f);
+                            e.Graphics.FillRectangle(Brushes.White, nodeLeft - 1f, nodeTop - 1f, 2f, 2f);
+                            e.Graphics.DrawRectangle(pen3, nodeLeft - 2f, nodeTop - 2f, 3f, 3f);
+                            e.Graphics.FillRectangle(Brushes.White, nodeLeft + nodeWidth / 2f - 1f, nodeTop - 1f, 2f, 2f);
+                            e.Graphics.DrawRectangle(pen3, nodeLeft + nodeWidth / 2f - 2f, nodeTop - 2f, 3f, 3f);
+                            e.Graphics.FillRectangle(Brushes.White, nodeLeft + nodeWidth - 1f, nodeTop - 1f, 2f, 2f);
+                            e.Graphics.DrawRectangle(pen3, nodeLeft + nodeWidth - 2f, nodeTop - 2f, 3f, 3f);
+                            e.Graphics.FillRectangle(Brushes.White, nodeLeft - 1f, nodeTop + nodeHeight / 2f - 1f, 2f, 2f);
+                            e.Graphics.DrawRectangle(pen3, nodeLeft - 2f, nodeTop + nodeHeight / 2f - 2f, 3f, 3f);
+                            e.Graphics.FillRectangle(Brushes.White, nodeLeft + nodeWidth - 1f, nodeTop + nodeHeight / 2f - 1f, 2f, 2f);
+                            e.Graphics.DrawRectangle(pen3, nodeLeft + nodeWidth - 2f, nodeTop + nodeHeight / 2f - 2f, 3f, 3f);
+                            e.Graphics.FillRectangle(Brushes.White, nodeLeft - 1f, nodeTop + nodeHeight - 1f, 2f, 2f);
+                            e.Graphics.DrawRectangle(pen3, nodeLeft - 2f, nodeTop + nodeHeight - 2f, 3f, 3f);
+                            e.Graphics.FillRectangle(Brushes.White, nodeLeft + nodeWidth / 2f - 1f, nodeTop + nodeHeight - 1f, 2f, 2f);
+                            e.Graphics.DrawRectangle(pen3, nodeLeft + nodeWidth / 2f - 2f, nodeTop + nodeHeight - 2f, 3f, 3f);
+                            e.Graphics.FillRectangle(Brushes.White, nodeLeft + nodeWidth - 1f, nodeTop + nodeHeight - 1f, 2f, 2f);
+                            e.Graphics.DrawRectangle(pen3, nodeLeft + nodeWidth - 2f, nodeTop + nodeHeight - 2f, 3f, 3f);
                         }
                     }
             }
