@@ -150,75 +150,75 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             int defaultEndConnectionId = this.DefaultEndConnectionId;
             if (this._spanOverrideMM > 0.0001)
             {
-                double num = this._spanOverrideMM / 1000.0;
-                int num2 = 0;
+                double spanM = this._spanOverrideMM / 1000.0;
+                int positionNumber = 0;
                 double i = this.MinX;
                 // The loop runs up to one span past MaxX, so the last position lies at or forward
                 // of MaxX. The 0.0001 m margin stops accumulated rounding from adding an extra
                 // point. Example: MinX 10, MaxX 12, span 800 mm gives 10, 10.8, 11.6 and 12.4.
-                while (i < this.MaxX + num - 0.0001)
+                while (i < this.MaxX + spanM - 0.0001)
                 {
-                    num2++;
+                    positionNumber++;
                     string frameNoAtPos = this._frameTable.GetFrameNoAtPos(i * 1000.0);
                     this.Positions.Add(new EndConnectionDistribution.EndConnPos
                     {
                         Frame = frameNoAtPos,
                         Meter = i,
-                        Name = "pos" + num2.ToString(),
+                        Name = "pos" + positionNumber.ToString(),
                         EndConnectionId = defaultEndConnectionId,
                         StructureType = TransverseStuctureType.WebFrame
                     });
-                    i += num;
+                    i += spanM;
                 }
                 return;
             }
             if (this.gb != null)
             {
-                List<GirderPosition> list = this.gb.GirderPositions.LocationList.Where((GirderPosition gp) => gp.HasBulkhead || gp.HasWebframe).ToList<GirderPosition>();
-                List<GirderPosition> list2 = list.OrderBy((GirderPosition p) => p.Meter).ToList<GirderPosition>();
+                List<GirderPosition> supports = this.gb.GirderPositions.LocationList.Where((GirderPosition gp) => gp.HasBulkhead || gp.HasWebframe).ToList<GirderPosition>();
+                List<GirderPosition> sortedSupports = supports.OrderBy((GirderPosition p) => p.Meter).ToList<GirderPosition>();
                 // The aft bound is the last support at or aft of MinX, and the forward bound is
                 // the first at or forward of MaxX. This lets both stiffener ends in the section
                 // find a support.
-                GirderPosition girderPosition = list.LastOrDefault((GirderPosition p) => p.Meter <= this.MinX);
-                GirderPosition girderPosition2 = list.FirstOrDefault((GirderPosition p) => p.Meter >= this.MaxX);
+                GirderPosition aftSupport = supports.LastOrDefault((GirderPosition p) => p.Meter <= this.MinX);
+                GirderPosition fwdSupport = supports.FirstOrDefault((GirderPosition p) => p.Meter >= this.MaxX);
                 // With no support aft of the section, a bulkhead named "Aft" is placed at the
                 // frame of MinX, so the first stiffener still has an aft end.
-                if (girderPosition == null)
+                if (aftSupport == null)
                 {
-                    string frameNoAtPos2 = this._frameTable.GetFrameNoAtPos(this.MinX * 1000.0);
-                    girderPosition = new GirderPosition("Aft", frameNoAtPos2, true, false, false);
-                    if (list2.Count > 0)
+                    string aftFrameNo = this._frameTable.GetFrameNoAtPos(this.MinX * 1000.0);
+                    aftSupport = new GirderPosition("Aft", aftFrameNo, true, false, false);
+                    if (sortedSupports.Count > 0)
                     {
-                        list2.Insert(0, girderPosition);
+                        sortedSupports.Insert(0, aftSupport);
                     }
                     else
                     {
-                        list2.Add(girderPosition);
+                        sortedSupports.Add(aftSupport);
                     }
                 }
                 // In the same way, a bulkhead named "Fwd" is placed at MaxX when no support lies
                 // forward of the section.
-                if (girderPosition2 == null)
+                if (fwdSupport == null)
                 {
-                    string frameNoAtPos3 = this._frameTable.GetFrameNoAtPos(this.MaxX * 1000.0);
-                    girderPosition2 = new GirderPosition("Fwd", frameNoAtPos3, true, false, false);
-                    list2.Add(girderPosition2);
+                    string fwdFrameNo = this._frameTable.GetFrameNoAtPos(this.MaxX * 1000.0);
+                    fwdSupport = new GirderPosition("Fwd", fwdFrameNo, true, false, false);
+                    sortedSupports.Add(fwdSupport);
                 }
                 // Copies every support between the two bounds, both included, in order of
                 // position. If both bounds are the same support, no positions are made.
-                if (girderPosition != null && girderPosition2 != null && girderPosition != girderPosition2)
+                if (aftSupport != null && fwdSupport != null && aftSupport != fwdSupport)
                 {
-                    int num3 = list2.IndexOf(girderPosition);
-                    int num4 = list2.IndexOf(girderPosition2);
-                    for (int j = num3; j <= num4; j++)
+                    int firstIndex = sortedSupports.IndexOf(aftSupport);
+                    int lastIndex = sortedSupports.IndexOf(fwdSupport);
+                    for (int j = firstIndex; j <= lastIndex; j++)
                     {
                         this.Positions.Add(new EndConnectionDistribution.EndConnPos
                         {
-                            Frame = list2[j].XPosition,
-                            Meter = list2[j].Meter,
-                            Name = list2[j].DynamicName,
+                            Frame = sortedSupports[j].XPosition,
+                            Meter = sortedSupports[j].Meter,
+                            Name = sortedSupports[j].DynamicName,
                             EndConnectionId = defaultEndConnectionId,
-                            StructureType = (list2[j].HasBulkhead ? TransverseStuctureType.Bulkhead : TransverseStuctureType.WebFrame)
+                            StructureType = (sortedSupports[j].HasBulkhead ? TransverseStuctureType.Bulkhead : TransverseStuctureType.WebFrame)
                         });
                     }
                 }
@@ -254,17 +254,17 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
         /// </summary>
         public List<int> DefaultPositionsMM()
         {
-            List<int> list = new List<int>();
+            List<int> positionsMM = new List<int>();
             if (this._spanOverrideMM > 0.0001)
             {
-                double num = this._spanOverrideMM / 1000.0;
+                double spanM = this._spanOverrideMM / 1000.0;
                 double i = this.MinX;
                 // The same 0.0001 m rounding margin as in MakePositions keeps the number of values
                 // equal to the number of positions.
-                while (i < this.MaxX + num - 0.0001)
+                while (i < this.MaxX + spanM - 0.0001)
                 {
-                    list.Add((int)Math.Round(i * 1000.0));
-                    i += num;
+                    positionsMM.Add((int)Math.Round(i * 1000.0));
+                    i += spanM;
                 }
             }
             else if (this.gb != null)
@@ -275,12 +275,12 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                 {
                     if (girderPosition.Meter > this.MinX - 0.01 && girderPosition.Meter < this.MaxX + 0.01)
                     {
-                        list.Add((int)Math.Round(girderPosition.Meter * 1000.0));
+                        positionsMM.Add((int)Math.Round(girderPosition.Meter * 1000.0));
                     }
                 }
-                list.Sort();
+                positionsMM.Sort();
             }
-            return list;
+            return positionsMM;
         }
 
         public double MinX
@@ -351,15 +351,15 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
         /// </summary>
         public EndConnectionDistribution.EndConnPos Nearest(double meter)
         {
-            double num = double.MaxValue;
+            double nearestDistance = double.MaxValue;
             EndConnectionDistribution.EndConnPos result = null;
             foreach (EndConnectionDistribution.EndConnPos endConnPos in this.Positions)
             {
-                double num2 = Math.Abs(endConnPos.Meter - meter);
-                if (num2 < num)
+                double distance = Math.Abs(endConnPos.Meter - meter);
+                if (distance < nearestDistance)
                 {
                     result = endConnPos;
-                    num = num2;
+                    nearestDistance = distance;
                 }
             }
             return result;
@@ -376,19 +376,19 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             {
                 return null;
             }
-            Dictionary<bool, IGrouping<bool, EndConnectionDistribution.EndConnPos>> dictionary = (from position in this.Positions
+            Dictionary<bool, IGrouping<bool, EndConnectionDistribution.EndConnPos>> sidesByAft = (from position in this.Positions
                                                                                                   group position by position.Meter <= positionInMeters).ToDictionary((IGrouping<bool, EndConnectionDistribution.EndConnPos> group) => group.Key);
-            if (dictionary.Count < 2)
+            if (sidesByAft.Count < 2)
             {
                 return null;
             }
-            EndConnectionDistribution.EndConnPos endConnPos = dictionary[true].LastOrDefault<EndConnectionDistribution.EndConnPos>();
-            EndConnectionDistribution.EndConnPos endConnPos2 = dictionary[false].FirstOrDefault<EndConnectionDistribution.EndConnPos>();
-            if (endConnPos == null || endConnPos2 == null)
+            EndConnectionDistribution.EndConnPos aftPos = sidesByAft[true].LastOrDefault<EndConnectionDistribution.EndConnPos>();
+            EndConnectionDistribution.EndConnPos fwdPos = sidesByAft[false].FirstOrDefault<EndConnectionDistribution.EndConnPos>();
+            if (aftPos == null || fwdPos == null)
             {
                 return null;
             }
-            return new EndConnectionDistribution.StiffenerEndConnections(endConnPos, endConnPos2);
+            return new EndConnectionDistribution.StiffenerEndConnections(aftPos, fwdPos);
         }
 
         public string GenerateDistributionString(IEnumerable<EndConnectionDistribution.IEndConnPos> xposMM)
@@ -397,16 +397,16 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             {
                 return string.Empty;
             }
-            List<int> list = xposMM.Select((EndConnectionDistribution.IEndConnPos p) => p.PosMM).ToList<int>();
-            List<int> list2 = this.DefaultPositionsMM();
+            List<int> givenPositionsMM = xposMM.Select((EndConnectionDistribution.IEndConnPos p) => p.PosMM).ToList<int>();
+            List<int> defaultPositionsMM = this.DefaultPositionsMM();
             // If the positions are the defaults, their ids are copied in order and the compact
             // notation is used. Any other set is written out as explicit "frame:id" tokens.
-            if (list.SequenceEqual(list2) && list.Count == this.Positions.Count)
+            if (givenPositionsMM.SequenceEqual(defaultPositionsMM) && givenPositionsMM.Count == this.Positions.Count)
             {
-                int num = 0;
+                int positionIndex = 0;
                 foreach (EndConnectionDistribution.IEndConnPos endConnPos in xposMM)
                 {
-                    this.Positions[num++].EndConnectionId = endConnPos.EndConnectionId;
+                    this.Positions[positionIndex++].EndConnectionId = endConnPos.EndConnectionId;
                 }
                 return this.GenerateDistributionString();
             }
@@ -417,10 +417,10 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                 throw new ApplicationException("When stiffener span is overridden it should not be possible to modify position of end connections.");
             }
             StringBuilder stringBuilder = new StringBuilder();
-            foreach (EndConnectionDistribution.IEndConnPos endConnPos2 in xposMM)
+            foreach (EndConnectionDistribution.IEndConnPos position in xposMM)
             {
-                string frameNoAtPos = this._frameTable.GetFrameNoAtPos((double)endConnPos2.PosMM);
-                stringBuilder.Append(frameNoAtPos + ":" + endConnPos2.EndConnectionId.ToString() + " ");
+                string frameNoAtPos = this._frameTable.GetFrameNoAtPos((double)position.PosMM);
+                stringBuilder.Append(frameNoAtPos + ":" + position.EndConnectionId.ToString() + " ");
             }
             return stringBuilder.ToString().TrimEnd();
         }
@@ -436,7 +436,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             {
                 if (!string.IsNullOrWhiteSpace(distributionString) && distributionString.Contains('#') && EndConnectionDistribution.IsExplicitFrameList(distributionString))
                 {
-                    string[] array = distributionString.Split(new char[]
+                    string[] tokens = distributionString.Split(new char[]
                     {
                         ' ',
                         ',',
@@ -445,7 +445,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                     // After splitting on space, comma and colon, every token starting with '#'
                     // must be followed by one id. That means exactly half of the tokens are
                     // frames.
-                    if (array.Count((string p) => p.StartsWith("#")) * 2 != array.Length)
+                    if (tokens.Count((string p) => p.StartsWith("#")) * 2 != tokens.Length)
                     {
                         throw new Exception("Incorrect distibution string. " + distributionString);
                     }
@@ -458,24 +458,24 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                         this.Positions.Clear();
                     }
                     int defaultEndConnectionId = 1;
-                    for (int i = 0; i < array.Length; i++)
+                    for (int i = 0; i < tokens.Length; i++)
                     {
-                        string text = array[i];
-                        if (text.StartsWith("#"))
+                        string token = tokens[i];
+                        if (token.StartsWith("#"))
                         {
                             // If the token after a frame is not an integer, TryParse sets the id
                             // to 0 and the index steps back, so that token is read again as the
                             // next frame. A frame at the end of the string reads past the array
                             // and ends in the catch below.
-                            if (!int.TryParse(array[++i], out defaultEndConnectionId))
+                            if (!int.TryParse(tokens[++i], out defaultEndConnectionId))
                             {
                                 i--;
                             }
-                            double posOfFrameNo = this._frameTable.GetPosOfFrameNo(text);
+                            double posOfFrameNo = this._frameTable.GetPosOfFrameNo(token);
                             this.Positions.Add(new EndConnectionDistribution.EndConnPos
                             {
                                 Meter = posOfFrameNo / 1000.0,
-                                Frame = text,
+                                Frame = token,
                                 EndConnectionId = defaultEndConnectionId
                             });
                         }
@@ -483,15 +483,15 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                 }
                 else if (!string.IsNullOrWhiteSpace(distributionString) && distributionString.StartsWith("WebSpan(", StringComparison.InvariantCultureIgnoreCase))
                 {
-                    int num = distributionString.IndexOf(')');
-                    if (num < 0)
+                    int closeParenIndex = distributionString.IndexOf(')');
+                    if (closeParenIndex < 0)
                     {
                         throw new Exception("Incorrect distibution string. " + distributionString);
                     }
                     double webSpanM;
                     // Substring(8) skips "WebSpan(" and reads the number up to the closing
                     // parenthesis. The part after ')' is parsed as the id notation.
-                    if (double.TryParse(distributionString.Substring(8, num - 8), NumberStyles.Any, CultureInfo.InvariantCulture, out webSpanM))
+                    if (double.TryParse(distributionString.Substring(8, closeParenIndex - 8), NumberStyles.Any, CultureInfo.InvariantCulture, out webSpanM))
                     {
                         // Values above 100 are taken as millimetres. WebSpan(800) becomes 0.8 m,
                         // while WebSpan(3.2) stays 3.2 m.
@@ -500,7 +500,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                             webSpanM /= 1000.0;
                         }
                         this.MakePositions(webSpanM);
-                        this.ParseDistributionStringInternal(distributionString.Substring(num + 1));
+                        this.ParseDistributionStringInternal(distributionString.Substring(closeParenIndex + 1));
                     }
                     else
                     {
@@ -524,8 +524,8 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
 
         private static bool IsExplicitFrameList(string distributionString)
         {
-            string[] array = distributionString.Split(new char[] { ' ', ',', ':' });
-            return array.Count((string p) => p.StartsWith("#")) * 2 == array.Length && !array.Any((string p) => Regex.Matches(p, "#").Count == 2);
+            string[] tokens = distributionString.Split(new char[] { ' ', ',', ':' });
+            return tokens.Count((string p) => p.StartsWith("#")) * 2 == tokens.Length && !tokens.Any((string p) => Regex.Matches(p, "#").Count == 2);
         }
 
         /// <summary>
@@ -539,185 +539,185 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             {
                 return string.Empty;
             }
-            string text = string.Empty;
-            bool flag = false;
-            if (!flag)
+            string distribution = string.Empty;
+            bool notationFound = false;
+            if (!notationFound)
             {
                 int firstId = this.Positions.First<EndConnectionDistribution.EndConnPos>().EndConnectionId;
                 if (this.Positions.All((EndConnectionDistribution.EndConnPos p) => p.EndConnectionId == firstId))
                 {
-                    text = firstId.ToString();
-                    flag = true;
+                    distribution = firstId.ToString();
+                    notationFound = true;
                 }
             }
             // This needs at least three positions, so that there is an interior. Every position
             // except the first and last must share one id.
-            if (!flag && this.Positions.Count > 2)
+            if (!notationFound && this.Positions.Count > 2)
             {
-                int num = this.Positions.First<EndConnectionDistribution.EndConnPos>().EndConnectionId;
-                int num2 = this.Positions.Last<EndConnectionDistribution.EndConnPos>().EndConnectionId;
+                int firstPosId = this.Positions.First<EndConnectionDistribution.EndConnPos>().EndConnectionId;
+                int lastPosId = this.Positions.Last<EndConnectionDistribution.EndConnPos>().EndConnectionId;
                 int endConnectionId = this.Positions[1].EndConnectionId;
-                flag = true;
+                notationFound = true;
                 for (int i = 1; i < this.Positions.Count - 1; i++)
                 {
                     if (endConnectionId != this.Positions[i].EndConnectionId)
                     {
-                        flag = false;
+                        notationFound = false;
                         break;
                     }
                 }
-                if (flag)
+                if (notationFound)
                 {
-                    if (num == endConnectionId)
+                    if (firstPosId == endConnectionId)
                     {
                         // "a .. b" works when the first id equals the interior id. The parser sets
                         // the first id, fills back from the end with b, then fills the gap with a.
-                        text = string.Format("{0} .. {1}", num, num2);
+                        distribution = string.Format("{0} .. {1}", firstPosId, lastPosId);
                     }
-                    else if (num2 == endConnectionId)
+                    else if (lastPosId == endConnectionId)
                     {
                         // "a b .." works when the last id equals the interior id. Here ".."
                         // repeats b up to the end.
-                        text = string.Format("{0} {1} ..", num, endConnectionId);
+                        distribution = string.Format("{0} {1} ..", firstPosId, endConnectionId);
                     }
                     else
                     {
-                        text = string.Format("{0} {1} .. {2}", num, endConnectionId, num2);
+                        distribution = string.Format("{0} {1} .. {2}", firstPosId, endConnectionId, lastPosId);
                     }
                 }
             }
             // BH/WF notation applies only if every position is a bulkhead or a web frame and each
             // of the two kinds uses a single id throughout. One Undefined position rules it out.
-            if (!flag)
+            if (!notationFound)
             {
-                int num3 = -1;
-                int num4 = -1;
-                flag = true;
+                int webFrameId = -1;
+                int bulkheadId = -1;
+                notationFound = true;
                 foreach (EndConnectionDistribution.EndConnPos endConnPos in this.Positions)
                 {
                     if (endConnPos.StructureType == EndConnectionDistribution.TransverseStuctureType.Bulkhead)
                     {
-                        if (num4 < 0)
+                        if (bulkheadId < 0)
                         {
-                            num4 = endConnPos.EndConnectionId;
+                            bulkheadId = endConnPos.EndConnectionId;
                             continue;
                         }
-                        if (num4 == endConnPos.EndConnectionId)
+                        if (bulkheadId == endConnPos.EndConnectionId)
                         {
                             continue;
                         }
-                        flag = false;
+                        notationFound = false;
                         break;
                     }
                     else
                     {
                         if (endConnPos.StructureType != EndConnectionDistribution.TransverseStuctureType.WebFrame)
                         {
-                            flag = false;
+                            notationFound = false;
                             break;
                         }
-                        if (num3 < 0)
+                        if (webFrameId < 0)
                         {
-                            num3 = endConnPos.EndConnectionId;
+                            webFrameId = endConnPos.EndConnectionId;
                             continue;
                         }
-                        if (num3 == endConnPos.EndConnectionId)
+                        if (webFrameId == endConnPos.EndConnectionId)
                         {
                             continue;
                         }
-                        flag = false;
+                        notationFound = false;
                         break;
                     }
                 }
-                if (flag)
+                if (notationFound)
                 {
-                    if (num3 >= 0 && num4 >= 0)
+                    if (webFrameId >= 0 && bulkheadId >= 0)
                     {
-                        text = string.Format("BH:{0} WF:{1}", num4, num3);
+                        distribution = string.Format("BH:{0} WF:{1}", bulkheadId, webFrameId);
                     }
-                    else if (num4 >= 0)
+                    else if (bulkheadId >= 0)
                     {
-                        text = string.Format("BH:{0}", num4);
+                        distribution = string.Format("BH:{0}", bulkheadId);
                     }
-                    else if (num3 >= 0)
+                    else if (webFrameId >= 0)
                     {
-                        text = string.Format("WF:{0}", num3);
+                        distribution = string.Format("WF:{0}", webFrameId);
                     }
                 }
             }
-            if (!flag)
+            if (!notationFound)
             {
-                // Finds the longest run of equal ids. num5 counts repeats after the first element
-                // of the run, num6 is the index where the run starts, and num7 is the index just
+                // Finds the longest run of equal ids. longestRunRepeats counts repeats after the first element
+                // of the run, longestRunStart is the index where the run starts, and longestRunEnd is the index just
                 // past its end.
-                int num5 = 0;
-                int num6 = 0;
-                int num7 = 0;
-                int num8 = 0;
-                int num9 = 0;
-                int num10 = -1;
-                int num11 = 0;
+                int longestRunRepeats = 0;
+                int longestRunStart = 0;
+                int longestRunEnd = 0;
+                int runRepeats = 0;
+                int runStart = 0;
+                int runId = -1;
+                int positionIndex = 0;
                 foreach (EndConnectionDistribution.EndConnPos endConnPos2 in this.Positions)
                 {
-                    if (endConnPos2.EndConnectionId == num10)
+                    if (endConnPos2.EndConnectionId == runId)
                     {
-                        num8++;
+                        runRepeats++;
                     }
-                    else if (num8 >= num5)
+                    else if (runRepeats >= longestRunRepeats)
                     {
-                        num5 = num8;
-                        num7 = num11;
-                        num6 = num9;
-                        num8 = 0;
-                        num9 = num11;
-                        num10 = endConnPos2.EndConnectionId;
+                        longestRunRepeats = runRepeats;
+                        longestRunEnd = positionIndex;
+                        longestRunStart = runStart;
+                        runRepeats = 0;
+                        runStart = positionIndex;
+                        runId = endConnPos2.EndConnectionId;
                     }
                     else
                     {
-                        num8 = 0;
-                        num9 = num11;
-                        num10 = endConnPos2.EndConnectionId;
+                        runRepeats = 0;
+                        runStart = positionIndex;
+                        runId = endConnPos2.EndConnectionId;
                     }
-                    num11++;
+                    positionIndex++;
                 }
-                if (num8 >= num5)
+                if (runRepeats >= longestRunRepeats)
                 {
-                    num5 = num8;
-                    num7 = num11;
-                    num6 = num9;
+                    longestRunRepeats = runRepeats;
+                    longestRunEnd = positionIndex;
+                    longestRunStart = runStart;
                 }
                 // A run of five or more equal ids is folded. Ids 1 2 2 2 2 2 3 give "1 2 .. 3".
                 // The parser turns this back into 2 at the front, 3 at the back, and 2 filling the
                 // gap.
-                if (num5 > 3)
+                if (longestRunRepeats > 3)
                 {
                     StringBuilder stringBuilder = new StringBuilder();
                     int i;
-                    for (i = 0; i <= num6; i++)
+                    for (i = 0; i <= longestRunStart; i++)
                     {
                         stringBuilder.Append(this.Positions[i].EndConnectionId.ToString() + " ");
                     }
                     stringBuilder.Append(".. ");
-                    i = num7;
+                    i = longestRunEnd;
                     while (i < this.Positions.Count)
                     {
                         stringBuilder.Append(this.Positions[i].EndConnectionId.ToString() + " ");
                         i++;
                     }
-                    text = stringBuilder.ToString().TrimEnd();
-                    flag = true;
+                    distribution = stringBuilder.ToString().TrimEnd();
+                    notationFound = true;
                 }
             }
-            if (!flag)
+            if (!notationFound)
             {
                 StringBuilder stringBuilder2 = new StringBuilder(this.Positions.Count * 3);
                 foreach (EndConnectionDistribution.EndConnPos endConnPos3 in this.Positions)
                 {
                     stringBuilder2.Append(endConnPos3.EndConnectionId.ToString() + " ");
                 }
-                text = stringBuilder2.ToString().TrimEnd();
+                distribution = stringBuilder2.ToString().TrimEnd();
             }
-            return text;
+            return distribution;
         }
 
         /// <summary>
@@ -731,31 +731,31 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             {
                 return true;
             }
-            string[] array = val.Split(new char[]
+            string[] tokens = val.Split(new char[]
             {
                 ' ',
                 ','
             }, StringSplitOptions.RemoveEmptyEntries);
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < tokens.Length; i++)
             {
-                string text = array[i];
-                if (Regex.Matches(text, "#").Count != 2 && !text.StartsWith("BH:", StringComparison.InvariantCultureIgnoreCase) && !text.StartsWith("WF:", StringComparison.InvariantCultureIgnoreCase) && !text.StartsWith("Start:", StringComparison.InvariantCultureIgnoreCase) && !text.StartsWith("End:", StringComparison.InvariantCultureIgnoreCase) && (!text.Contains('-') || !text.StartsWith("#", StringComparison.InvariantCultureIgnoreCase)) && !text.StartsWith("#", StringComparison.InvariantCultureIgnoreCase) && !(text == "..") && !(text == "..."))
+                string token = tokens[i];
+                if (Regex.Matches(token, "#").Count != 2 && !token.StartsWith("BH:", StringComparison.InvariantCultureIgnoreCase) && !token.StartsWith("WF:", StringComparison.InvariantCultureIgnoreCase) && !token.StartsWith("Start:", StringComparison.InvariantCultureIgnoreCase) && !token.StartsWith("End:", StringComparison.InvariantCultureIgnoreCase) && (!token.Contains('-') || !token.StartsWith("#", StringComparison.InvariantCultureIgnoreCase)) && !token.StartsWith("#", StringComparison.InvariantCultureIgnoreCase) && !(token == "..") && !(token == "..."))
                 {
-                    int num;
-                    if (int.TryParse(text, out num))
+                    int id;
+                    if (int.TryParse(token, out id))
                     {
-                        if (num <= 0 || num > 999)
+                        if (id <= 0 || id > 999)
                         {
                             return false;
                         }
                     }
                     else
                     {
-                        if (text.StartsWith("Span", StringComparison.InvariantCultureIgnoreCase))
+                        if (token.StartsWith("Span", StringComparison.InvariantCultureIgnoreCase))
                         {
                             return true;
                         }
-                        if (text.StartsWith("Frame", StringComparison.InvariantCultureIgnoreCase))
+                        if (token.StartsWith("Frame", StringComparison.InvariantCultureIgnoreCase))
                         {
                             return true;
                         }
@@ -779,67 +779,67 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             }
             if (!string.IsNullOrWhiteSpace(_distributionString))
             {
-                List<string> list = new List<string>();
-                List<string> list2 = new List<string>();
-                List<string> list3 = new List<string>();
-                List<string> list4 = new List<string>();
-                string[] array = _distributionString.Split(new char[]
+                List<string> frameTokens = new List<string>();
+                List<string> typedTokens = new List<string>();
+                List<string> rangeTokens = new List<string>();
+                List<string> idTokens = new List<string>();
+                string[] tokens = _distributionString.Split(new char[]
                 {
                     ' ',
                     ','
                 }, StringSplitOptions.RemoveEmptyEntries);
                 int i;
-                for (int n = 0; n < array.Length; n++)
+                for (int n = 0; n < tokens.Length; n++)
                 {
-                    string text = array[n];
+                    string token = tokens[n];
                     // A token with two '#' characters is a frame range, for example "#10-#20:3".
-                    if (Regex.Matches(text, "#").Count == 2)
+                    if (Regex.Matches(token, "#").Count == 2)
                     {
-                        list3.Add(text);
+                        rangeTokens.Add(token);
                     }
-                    else if (text.StartsWith("BH:", StringComparison.InvariantCultureIgnoreCase))
+                    else if (token.StartsWith("BH:", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        list2.Add(text);
+                        typedTokens.Add(token);
                     }
-                    else if (text.StartsWith("WF:", StringComparison.InvariantCultureIgnoreCase))
+                    else if (token.StartsWith("WF:", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        list2.Add(text);
+                        typedTokens.Add(token);
                     }
-                    else if (text.StartsWith("Start:", StringComparison.InvariantCultureIgnoreCase))
+                    else if (token.StartsWith("Start:", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        list2.Add(text);
+                        typedTokens.Add(token);
                     }
-                    else if (text.StartsWith("End:", StringComparison.InvariantCultureIgnoreCase))
+                    else if (token.StartsWith("End:", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        list2.Add(text);
+                        typedTokens.Add(token);
                     }
-                    else if (text.Contains('-') && text.StartsWith("#", StringComparison.InvariantCultureIgnoreCase))
+                    else if (token.Contains('-') && token.StartsWith("#", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        list3.Add(text);
+                        rangeTokens.Add(token);
                     }
-                    else if (text.StartsWith("#", StringComparison.InvariantCultureIgnoreCase))
+                    else if (token.StartsWith("#", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        list.Add(text);
+                        frameTokens.Add(token);
                     }
-                    else if (text == ".." || text == "...")
+                    else if (token == ".." || token == "...")
                     {
-                        list4.Add("..");
+                        idTokens.Add("..");
                     }
-                    else if (int.TryParse(text, out i))
+                    else if (int.TryParse(token, out i))
                     {
-                        list4.Add(text);
+                        idTokens.Add(token);
                     }
                     else
                     {
-                        LogService.Log.Error("Fail to parse part of end connection distribution string. '" + text + "'");
+                        LogService.Log.Error("Fail to parse part of end connection distribution string. '" + token + "'");
                     }
                 }
                 // A single integer sets every position. A single ".." on its own changes nothing.
-                if (list4.Count == 1)
+                if (idTokens.Count == 1)
                 {
-                    if (int.TryParse(list4[0], out i))
+                    if (int.TryParse(idTokens[0], out i))
                     {
-                        foreach (string p2 in list4)
+                        foreach (string p2 in idTokens)
                         {
                             foreach (EndConnectionDistribution.EndConnPos endConnPos in this.Positions)
                             {
@@ -848,71 +848,71 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                         }
                     }
                 }
-                else if (list4.Count > 1)
+                else if (idTokens.Count > 1)
                 {
                     // Only the first ".." expands. Integers before it fill from the front, and
                     // integers after it fill from the back. The gap is filled with the last id
                     // written at the front, or the default id if none was.
-                    if (list4.Count((string p) => p == "..") > 1)
+                    if (idTokens.Count((string p) => p == "..") > 1)
                     {
                         LogService.Log.Error("Can't use syntax '..' more than once.");
                     }
-                    int num = 0;
+                    int positionIndex = 0;
                     // j is the back fill index. Once the front and back indices cross, the
                     // remaining tokens are ignored, so surplus ids never run past the ends.
                     int j = this.Positions.Count - 1;
-                    int num2 = i = this.DefaultEndConnectionId;
-                    for (int k = 0; k < list4.Count; k++)
+                    int lastId = i = this.DefaultEndConnectionId;
+                    for (int k = 0; k < idTokens.Count; k++)
                     {
-                        string text2 = list4[k];
-                        if (int.TryParse(text2, out i))
+                        string idToken = idTokens[k];
+                        if (int.TryParse(idToken, out i))
                         {
-                            this.Positions[num++].EndConnectionId = i;
-                            num2 = i;
+                            this.Positions[positionIndex++].EndConnectionId = i;
+                            lastId = i;
                         }
-                        else if (text2 == "..")
+                        else if (idToken == "..")
                         {
-                            for (int l = list4.Count - 1; l > k; l--)
+                            for (int l = idTokens.Count - 1; l > k; l--)
                             {
                                 int endConnectionId;
-                                if (int.TryParse(list4[l], out endConnectionId))
+                                if (int.TryParse(idTokens[l], out endConnectionId))
                                 {
                                     this.Positions[j--].EndConnectionId = endConnectionId;
                                 }
-                                else if (text2 == "..")
+                                else if (idToken == "..")
                                 {
                                     break;
                                 }
                             }
-                            while (num <= j)
+                            while (positionIndex <= j)
                             {
-                                this.Positions[num++].EndConnectionId = num2;
+                                this.Positions[positionIndex++].EndConnectionId = lastId;
                             }
                         }
                         else
                         {
-                            LogService.Log.Error("Fail to parse part of end connection distribution string. '" + text2 + "'");
+                            LogService.Log.Error("Fail to parse part of end connection distribution string. '" + idToken + "'");
                         }
-                        if (num > j)
+                        if (positionIndex > j)
                         {
                             break;
                         }
                     }
                 }
-                foreach (string text3 in list3)
+                foreach (string rangeToken in rangeTokens)
                 {
-                    string[] array3 = text3.Split(new char[]
+                    string[] rangeParts = rangeToken.Split(new char[]
                     {
                         '-',
                         ':'
                     }, StringSplitOptions.RemoveEmptyEntries);
                     // A range needs exactly a start frame, an end frame and an id. Frames must
                     // match a position's Frame string exactly, or the token is silently skipped.
-                    if (array3.Length == 3)
+                    if (rangeParts.Length == 3)
                     {
-                        EndConnectionDistribution.EndConnPos startPos = this.Positions.FirstOrDefault((EndConnectionDistribution.EndConnPos p) => p.Frame == array3[0]);
-                        EndConnectionDistribution.EndConnPos endPos = this.Positions.FirstOrDefault((EndConnectionDistribution.EndConnPos p) => p.Frame == array3[1]);
-                        if (startPos != null && endPos != null && int.TryParse(array3[2], out i))
+                        EndConnectionDistribution.EndConnPos startPos = this.Positions.FirstOrDefault((EndConnectionDistribution.EndConnPos p) => p.Frame == rangeParts[0]);
+                        EndConnectionDistribution.EndConnPos endPos = this.Positions.FirstOrDefault((EndConnectionDistribution.EndConnPos p) => p.Frame == rangeParts[1]);
+                        if (startPos != null && endPos != null && int.TryParse(rangeParts[2], out i))
                         {
                             foreach (EndConnectionDistribution.EndConnPos endConnPos2 in this.Positions)
                             {
@@ -931,80 +931,80 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
                         LogService.Log.Error("Fail to parse end connection distribution string. '" + _distributionString + "'");
                     }
                 }
-                foreach (string text4 in list2)
+                foreach (string typedToken in typedTokens)
                 {
-                    string[] array4 = text4.Split(new char[]
+                    string[] typedParts = typedToken.Split(new char[]
                     {
                         ':'
                     }, StringSplitOptions.RemoveEmptyEntries);
                     // Unknown prefixes that still have a colon and a number are ignored without
                     // logging.
-                    if (array4.Length == 2)
+                    if (typedParts.Length == 2)
                     {
-                        if (int.TryParse(array4[1], out i))
+                        if (int.TryParse(typedParts[1], out i))
                         {
-                            if (string.Equals(array4[0], "BH", StringComparison.InvariantCultureIgnoreCase))
+                            if (string.Equals(typedParts[0], "BH", StringComparison.InvariantCultureIgnoreCase))
                             {
-                                foreach (EndConnectionDistribution.EndConnPos endConnPos3 in this.Positions)
+                                foreach (EndConnectionDistribution.EndConnPos bulkheadPos in this.Positions)
                                 {
-                                    if (endConnPos3.StructureType == EndConnectionDistribution.TransverseStuctureType.Bulkhead)
+                                    if (bulkheadPos.StructureType == EndConnectionDistribution.TransverseStuctureType.Bulkhead)
                                     {
-                                        endConnPos3.EndConnectionId = i;
+                                        bulkheadPos.EndConnectionId = i;
                                     }
                                 }
                             }
-                            else if (string.Equals(array4[0], "WF", StringComparison.InvariantCultureIgnoreCase))
+                            else if (string.Equals(typedParts[0], "WF", StringComparison.InvariantCultureIgnoreCase))
                             {
-                                foreach (EndConnectionDistribution.EndConnPos endConnPos4 in this.Positions)
+                                foreach (EndConnectionDistribution.EndConnPos webFramePos in this.Positions)
                                 {
-                                    if (endConnPos4.StructureType == EndConnectionDistribution.TransverseStuctureType.WebFrame)
+                                    if (webFramePos.StructureType == EndConnectionDistribution.TransverseStuctureType.WebFrame)
                                     {
-                                        endConnPos4.EndConnectionId = i;
+                                        webFramePos.EndConnectionId = i;
                                     }
                                 }
                             }
-                            else if (string.Equals(array4[0], "Start", StringComparison.InvariantCultureIgnoreCase))
+                            else if (string.Equals(typedParts[0], "Start", StringComparison.InvariantCultureIgnoreCase))
                             {
-                                EndConnectionDistribution.EndConnPos endConnPos5 = this.Positions.FirstOrDefault<EndConnectionDistribution.EndConnPos>();
-                                if (endConnPos5 != null)
+                                EndConnectionDistribution.EndConnPos firstPos = this.Positions.FirstOrDefault<EndConnectionDistribution.EndConnPos>();
+                                if (firstPos != null)
                                 {
-                                    endConnPos5.EndConnectionId = i;
+                                    firstPos.EndConnectionId = i;
                                 }
                             }
-                            else if (string.Equals(array4[0], "End", StringComparison.InvariantCultureIgnoreCase))
+                            else if (string.Equals(typedParts[0], "End", StringComparison.InvariantCultureIgnoreCase))
                             {
-                                EndConnectionDistribution.EndConnPos endConnPos6 = this.Positions.LastOrDefault<EndConnectionDistribution.EndConnPos>();
-                                if (endConnPos6 != null)
+                                EndConnectionDistribution.EndConnPos lastPos = this.Positions.LastOrDefault<EndConnectionDistribution.EndConnPos>();
+                                if (lastPos != null)
                                 {
-                                    endConnPos6.EndConnectionId = i;
+                                    lastPos.EndConnectionId = i;
                                 }
                             }
                         }
                     }
                     else
                     {
-                        LogService.Log.Error("Fail to parse part of end connection distribution string. '" + text4 + "'");
+                        LogService.Log.Error("Fail to parse part of end connection distribution string. '" + typedToken + "'");
                     }
                 }
-                foreach (string text5 in list)
+                foreach (string frameToken in frameTokens)
                 {
-                    string[] array5 = text5.Split(new char[]
+                    string[] frameParts = frameToken.Split(new char[]
                     {
                         ':'
                     }, StringSplitOptions.RemoveEmptyEntries);
-                    if (array5.Length == 2)
+                    if (frameParts.Length == 2)
                     {
                         // The id goes to the first position with this exact frame name. An unknown
                         // frame is skipped without logging.
-                        EndConnectionDistribution.EndConnPos endConnPos7 = this.Positions.FirstOrDefault((EndConnectionDistribution.EndConnPos p) => p.Frame == array5[0]);
-                        if (endConnPos7 != null && int.TryParse(array5[1], out i))
+                        EndConnectionDistribution.EndConnPos framePos = this.Positions.FirstOrDefault((EndConnectionDistribution.EndConnPos p) => p.Frame == frameParts[0]);
+                        if (framePos != null && int.TryParse(frameParts[1], out i))
                         {
-                            endConnPos7.EndConnectionId = i;
+                            framePos.EndConnectionId = i;
                         }
                     }
                     else
                     {
-                        LogService.Log.Error("Fail to parse part of end connection distribution string. '" + text5 + "'");
+                        LogService.Log.Error("Fail to parse part of end connection distribution string. '" + frameToken + "'");
                     }
                 }
             }
@@ -1018,32 +1018,32 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
         /// </summary>
         public static List<int> GetEndConIdArray(string distributionString)
         {
-            List<int> list = new List<int>();
+            List<int> ids = new List<int>();
             if (string.IsNullOrWhiteSpace(distributionString))
             {
-                return list;
+                return ids;
             }
-            string[] array = distributionString.Split(new char[]
+            string[] tokens = distributionString.Split(new char[]
             {
                 ' '
             });
-            foreach (string text in array)
+            foreach (string token in tokens)
             {
-                int num = text.IndexOf(':');
+                int colonIndex = token.IndexOf(':');
                 int item;
-                if (num > 0)
+                if (colonIndex > 0)
                 {
-                    if (int.TryParse(text.Substring(num + 1), out item))
+                    if (int.TryParse(token.Substring(colonIndex + 1), out item))
                     {
-                        list.Add(item);
+                        ids.Add(item);
                     }
                 }
-                else if (int.TryParse(text, out item))
+                else if (int.TryParse(token, out item))
                 {
-                    list.Add(item);
+                    ids.Add(item);
                 }
             }
-            return list;
+            return ids;
         }
     }
 }
