@@ -81,11 +81,11 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Commands
 		private List<FrameworkElement> CreateListOfAllItems(GALDALOR.Commons.Plugin.Model.PluginWorkspace iWorkSpace, int RuleSetIndex, ref List<int> RuleSetIndexList)
 		{
 			PULSPart pULSPart = iWorkSpace.CurrentItem as PULSPart;
-			List<int> list = null;
-			List<FrameworkElement> list2 = new List<FrameworkElement>();
+			List<int> ruleSetIndexes = null;
+			List<FrameworkElement> views = new List<FrameworkElement>();
 			if (pULSPart != null)
 			{
-				list = new List<int>();
+				ruleSetIndexes = new List<int>();
 				// The order of these checks fixes the order of views, and the report's config rows
 				// index into that order.
 				if (pULSPart.RulesDataChild.PULSUnstiffenedPanelModel.IsEnabled())
@@ -93,40 +93,40 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Commands
 					PULSUnstiffenedPanelView pULSUnstiffenedPanelView = new PULSUnstiffenedPanelView();
 					pULSUnstiffenedPanelView.DataContext = new PULSUnstiffenedPanelViewModel(pULSPart.RulesDataChild.PULSUnstiffenedPanelModel);
 					(pULSUnstiffenedPanelView.DataContext as PULSUnstiffenedPanelViewModel).TopTitle = pULSUnstiffenedPanelView.gdc.Title;
-					list2.Add(pULSUnstiffenedPanelView);
-					list.Add(RuleSetIndex);
+					views.Add(pULSUnstiffenedPanelView);
+					ruleSetIndexes.Add(RuleSetIndex);
 				}
 				if (pULSPart.RulesDataChild.PULS3DResultModel.IsEnabled())
 				{
 					PULS3DResultView pULS3DResultView = new PULS3DResultView();
 					pULS3DResultView.DataContext = new PULS3DResultViewModel(pULSPart.RulesDataChild.PULS3DResultModel);
 					(pULS3DResultView.DataContext as PULS3DResultViewModel).TopTitle = pULS3DResultView.gdc.Title;
-					list2.Add(pULS3DResultView);
-					list.Add(RuleSetIndex);
+					views.Add(pULS3DResultView);
+					ruleSetIndexes.Add(RuleSetIndex);
 				}
 				if (pULSPart.RulesDataChild.PULSStiffenedPanelModel.IsEnabled())
 				{
 					PULSStiffenedPanelView pULSStiffenedPanelView = new PULSStiffenedPanelView();
 					pULSStiffenedPanelView.DataContext = new PULSStiffenedPanelViewModel(pULSPart.RulesDataChild.PULSStiffenedPanelModel);
 					(pULSStiffenedPanelView.DataContext as PULSStiffenedPanelViewModel).TopTitle = pULSStiffenedPanelView.gdc.Title;
-					list2.Add(pULSStiffenedPanelView);
-					list.Add(RuleSetIndex);
+					views.Add(pULSStiffenedPanelView);
+					ruleSetIndexes.Add(RuleSetIndex);
 				}
 				if (pULSPart.RulesDataChild.PULSStiffened3DResultModel.IsEnabled())
 				{
 					PULSStiffened3DResultView pULSStiffened3DResultView = new PULSStiffened3DResultView();
 					pULSStiffened3DResultView.DataContext = new PULSStiffened3DResultViewModel(pULSPart.RulesDataChild.PULSStiffened3DResultModel);
 					(pULSStiffened3DResultView.DataContext as PULSStiffened3DResultViewModel).TopTitle = pULSStiffened3DResultView.gdc.Title;
-					list2.Add(pULSStiffened3DResultView);
-					list.Add(RuleSetIndex);
+					views.Add(pULSStiffened3DResultView);
+					ruleSetIndexes.Add(RuleSetIndex);
 				}
 				if (pULSPart.RulesDataChild.PULSCapacityCurvesModel.IsEnabled())
 				{
 					PULSCapacityCurvesView pULSCapacityCurvesView = new PULSCapacityCurvesView();
 					pULSCapacityCurvesView.DataContext = new PULSCapacityCurvesViewModel(pULSPart.RulesDataChild.PULSCapacityCurvesModel);
 					(pULSCapacityCurvesView.DataContext as PULSCapacityCurvesViewModel).TopTitle = pULSCapacityCurvesView.gdc.Title;
-					list2.Add(pULSCapacityCurvesView);
-					list.Add(RuleSetIndex);
+					views.Add(pULSCapacityCurvesView);
+					ruleSetIndexes.Add(RuleSetIndex);
 				}
 			}
 			// A null list may be passed by ref; it is created here so the caller gets it back.
@@ -134,8 +134,8 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Commands
 			{
 				RuleSetIndexList = new List<int>();
 			}
-			RuleSetIndexList.AddRange(list);
-			return list2;
+			RuleSetIndexList.AddRange(ruleSetIndexes);
+			return views;
 		}
 
 		/// <summary>
@@ -179,13 +179,13 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Commands
 				iDumpFile.WriteLine("DumpRules: PULSPart=null");
 				return;
 			}
-			// A non-null view name forces num to -1, so the do-while runs exactly once for index
+			// A non-null view name forces ruleSetCount to -1, so the do-while runs exactly once for index
 			// 0. With zero rule set entries it also runs once.
-			int num = pULSPart.RulesDataChild.RuleSetEntryList.Count;
-			int num2 = 0;
+			int ruleSetCount = pULSPart.RulesDataChild.RuleSetEntryList.Count;
+			int currentRuleSet = 0;
 			if (iviewName != null)
 			{
-				num = -1;
+				ruleSetCount = -1;
 			}
 			List<FrameworkElement> list = new List<FrameworkElement>();
 			List<int> ruleSetIndexList = new List<int>();
@@ -195,32 +195,32 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Commands
 				{
 					do
 					{
-						if (num2 < num)
+						if (currentRuleSet < ruleSetCount)
 						{
-							string name = pULSPart.RulesDataChild.RuleSetEntryList[num2].Name;
+							string name = pULSPart.RulesDataChild.RuleSetEntryList[currentRuleSet].Name;
 						}
-						List<int> list2 = null;
+						List<int> viewRuleSetIndexes = null;
 						// Capacity curves are switched off before building, so they never appear
 						// in a dump.
 						pULSPart.RulesDataChild.PULSCapacityCurvesModel.Disable();
-						List<FrameworkElement> list3 = this.CreateListOfAllItems(pluginWorkspace, num2, ref list2);
+						List<FrameworkElement> views = this.CreateListOfAllItems(pluginWorkspace, currentRuleSet, ref viewRuleSetIndexes);
 						if (iviewName != null)
 						{
 							// FrameworkElement.ToString yields the type name, so this keeps only
 							// views whose type name ends with iviewName.
-							list3.RemoveAll((FrameworkElement p) => !p.ToString().EndsWith(iviewName));
+							views.RemoveAll((FrameworkElement p) => !p.ToString().EndsWith(iviewName));
 						}
 						// An empty view list aborts the whole dump through the catch below, which
 						// writes the message to the dump file and the log.
-						if (list3.Count <= 0)
+						if (views.Count <= 0)
 						{
 							iDumpFile.WriteLine("DumpRules: itemlist==null");
 							throw new Exception();
 						}
-						listOfAllItems.AddRange(list3);
-						num2++;
+						listOfAllItems.AddRange(views);
+						currentRuleSet++;
 					}
-					while (num2 < num);
+					while (currentRuleSet < ruleSetCount);
 					// Published inside the using block, while the collected views are still
 					// undisposed.
 					ServiceContainer.Current.Resolve<IEventAggregator>().Publish<GenericDataControlDump>(new GenericDataControlDump(iNode, listOfAllItems, iDumpFile));
@@ -260,11 +260,11 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Commands
 			if (treeViewItem != null && this._workspaceService?.CurrentWorkspace is GALDALOR.Commons.Plugin.Model.PluginWorkspace)
 			{
 				// The result is null when the item's DataContext is not a BrowserNode.
-				bool? flag = (((FrameworkElement)treeViewItem).DataContext as GALDALOR.Commons.Plugin.Model.BrowserNode)?.HelpContextStartWith("3");
-				bool flag2 = true;
+				bool? startsWithHelpContext = (((FrameworkElement)treeViewItem).DataContext as GALDALOR.Commons.Plugin.Model.BrowserNode)?.HelpContextStartWith("3");
+				bool expected = true;
 				// True only when the nullable holds true. Otherwise the event is left unhandled so
 				// routing can reach other bindings.
-				if (flag.GetValueOrDefault() == flag2 & flag != null)
+				if (startsWithHelpContext.GetValueOrDefault() == expected & startsWithHelpContext != null)
 				{
 					e.CanExecute = true;
 					e.Handled = true;
@@ -294,9 +294,9 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Commands
 					List<string> viewNames = new List<string>();
 					using (ListOfAllItems listOfAllItems = new ListOfAllItems(true))
 					{
-						List<FrameworkElement> list = this.CreateListOfAllItems(pluginWorkspace, 0, ref ruleSetIndexList);
-						listOfAllItems.AddRange(list);
-						foreach (FrameworkElement item in list)
+						List<FrameworkElement> views = this.CreateListOfAllItems(pluginWorkspace, 0, ref ruleSetIndexList);
+						listOfAllItems.AddRange(views);
+						foreach (FrameworkElement item in views)
 						{
 							viewNames.Add((item.DataContext as GALDALOR.Commons.GenericDataControl.Interface.IGenericGlobalDataBaseViewModel)?.TopTitle);
 						}
@@ -345,9 +345,9 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Commands
 			pULSPart.DataSetString2Workspace(pULSPart.RulesDataChild, 0, false);
 			// The loop body runs at least once. With no rule set entries it uses the column name
 			// "Default".
-			int num = pULSPart.RulesDataChild.RuleSetEntryList.Count;
-			int num2 = 0;
-			List<FrameworkElement> list = new List<FrameworkElement>();
+			int ruleSetCount = pULSPart.RulesDataChild.RuleSetEntryList.Count;
+			int currentRuleSet = 0;
+			List<FrameworkElement> reportViews = new List<FrameworkElement>();
 			List<int> ruleSetIndexList = new List<int>();
 			try
 			{
@@ -355,21 +355,21 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Commands
 				{
 					for (; ; )
 					{
-						if (num2 < num)
+						if (currentRuleSet < ruleSetCount)
 						{
-							datasetName = pULSPart.RulesDataChild.RuleSetEntryList[num2].Name;
+							datasetName = pULSPart.RulesDataChild.RuleSetEntryList[currentRuleSet].Name;
 						}
 						else
 						{
 							datasetName = "Default";
 						}
 						List<int> ruleSetIndex = null;
-						List<FrameworkElement> list2 = this.CreateListOfAllItems(pluginWorkspace, num2, ref ruleSetIndex);
+						List<FrameworkElement> builtViews = this.CreateListOfAllItems(pluginWorkspace, currentRuleSet, ref ruleSetIndex);
 						// Every built view goes into the disposable list; only the configured
 						// subset goes into the report list.
-						listOfAllItems.AddRange(list2);
-						List<FrameworkElement> list3 = new List<FrameworkElement>();
-						List<int> list4 = new List<int>();
+						listOfAllItems.AddRange(builtViews);
+						List<FrameworkElement> selectedViews = new List<FrameworkElement>();
+						List<int> selectedRuleSetIndexes = new List<int>();
 						if (configTable != null)
 						{
 							// The table has one bool column per rule set name, and row i selects
@@ -377,36 +377,36 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Commands
 							// [unstiffened, 3D result, stiffened], views 0 and 2 are kept. More
 							// rows than views throws an out-of-range error, and a DBNull cell
 							// throws on the Field<bool> read.
-							List<bool> list5 = (from r in configTable.AsEnumerable()
+							List<bool> viewSelected = (from r in configTable.AsEnumerable()
 												select r.Field<bool>(datasetName)).ToList<bool>();
-							for (int i = 0; i < list5.Count; i++)
+							for (int i = 0; i < viewSelected.Count; i++)
 							{
-								if (list5[i])
+								if (viewSelected[i])
 								{
-									list3.Add(list2[i]);
-									list4.Add(ruleSetIndex[i]);
+									selectedViews.Add(builtViews[i]);
+									selectedRuleSetIndexes.Add(ruleSetIndex[i]);
 								}
 							}
 						}
-						list.AddRange(list3);
-						ruleSetIndexList.AddRange(list4);
-						num2++;
-						if (num2 >= num)
+						reportViews.AddRange(selectedViews);
+						ruleSetIndexList.AddRange(selectedRuleSetIndexes);
+						currentRuleSet++;
+						if (currentRuleSet >= ruleSetCount)
 						{
 							break;
 						}
 					}
 					// The report step runs only when at least one view was selected.
-					if (list.Count > 0)
+					if (reportViews.Count > 0)
 					{
-						this.ReportGeneration(this, list, ruleSetIndexList);
+						this.ReportGeneration(this, reportViews, ruleSetIndexList);
 					}
 				}
 			}
 			catch (Exception ex)
 			{
 				LogService.Error(ex.Message, true, false);
-				if (list.Count > 0)
+				if (reportViews.Count > 0)
 				{
 					pULSPart.DataSetString2Workspace(pULSPart.RulesDataChild, 0, false);
 					pULSPart.RulesDataChild.SetComboRuleSetEntryWithoutRuleSetEntry(null);
@@ -456,9 +456,9 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Commands
 			TreeViewItem treeViewItem = e.OriginalSource as TreeViewItem;
 			if (treeViewItem != null && this._workspaceService?.CurrentWorkspace is GALDALOR.Commons.Plugin.Model.PluginWorkspace)
 			{
-				bool? flag = (((FrameworkElement)treeViewItem).DataContext as GALDALOR.Commons.Plugin.Model.BrowserNode)?.HelpContextStartWith("3");
-				bool flag2 = true;
-				if (flag.GetValueOrDefault() == flag2 & flag != null)
+				bool? startsWithHelpContext = (((FrameworkElement)treeViewItem).DataContext as GALDALOR.Commons.Plugin.Model.BrowserNode)?.HelpContextStartWith("3");
+				bool expected = true;
+				if (startsWithHelpContext.GetValueOrDefault() == expected & startsWithHelpContext != null)
 				{
 					e.CanExecute = true;
 					e.Handled = true;
@@ -523,9 +523,9 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Commands
 			{
 				// Only tree nodes whose help context starts with this prefix enable the
 				// new-calculation command.
-				bool? flag = (((FrameworkElement)treeViewItem).DataContext as GALDALOR.Commons.Plugin.Model.BrowserNode)?.HelpContextStartWith("PULS_Xx");
-				bool flag2 = true;
-				if (flag.GetValueOrDefault() == flag2 & flag != null)
+				bool? startsWithHelpContext = (((FrameworkElement)treeViewItem).DataContext as GALDALOR.Commons.Plugin.Model.BrowserNode)?.HelpContextStartWith("PULS_Xx");
+				bool expected = true;
+				if (startsWithHelpContext.GetValueOrDefault() == expected & startsWithHelpContext != null)
 				{
 					e.CanExecute = true;
 					e.Handled = true;
