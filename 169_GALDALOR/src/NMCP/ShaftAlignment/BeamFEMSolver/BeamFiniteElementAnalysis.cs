@@ -448,55 +448,55 @@ namespace GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver
             int W = 12;
             //此处小于该值为非零行
             int t = n - W + 1;
-            // Banded storage: stiffnessMatrix1[i, d] holds the full entry at row i, column i+d.
+            // Banded storage: bandedStiffness[i, d] holds the full entry at row i, column i+d.
             // For example with W = 12, entry (5, 9) is kept at [5, 4].
-            DenseMatrix stiffnessMatrix1 = new DenseMatrix(stiffnessMatrix.RowCount, W);
+            DenseMatrix bandedStiffness = new DenseMatrix(stiffnessMatrix.RowCount, W);
             //这里用二次遍历将方程数RowCount，带宽N方程组存放至n*W的矩阵A（i,j）中
-            for (int i = 1; i <= stiffnessMatrix1.RowCount; i++)
+            for (int i = 1; i <= bandedStiffness.RowCount; i++)
             {
-                int num1 = 0;
+                int bandEndColumn = 0;
                 // Near the last rows the band is cut at n so the copy never reads past the matrix
                 // edge; t is the first 1-based row where that cut applies.
                 if (i < t)
                 {
-                    num1 = i + W - 1;
+                    bandEndColumn = i + W - 1;
                 }
                 else
                 {
-                    num1 = n;
+                    bandEndColumn = n;
                 }
-                for (int j = i; j <= num1; j++)
+                for (int j = i; j <= bandEndColumn; j++)
                 {
-                    stiffnessMatrix1[i - 1, j - i] = stiffnessMatrix[i - 1, j - 1];
+                    bandedStiffness[i - 1, j - i] = stiffnessMatrix[i - 1, j - 1];
                 }
             }
             for (int k = 1; k <= n - 1; k++)
             {
-                int num2 = 0;
+                int bandEndRow = 0;
                 if (k < t)
                 {
-                    num2 = k + W - 1;
+                    bandEndRow = k + W - 1;
                 }
                 else
                 {
-                    num2 = n;
+                    bandEndRow = n;
                 }
-                for (int i = k + 1; i <= num2; i++)
+                for (int i = k + 1; i <= bandEndRow; i++)
                 {
-                    int num3 = i - k + 1;
-                    if (stiffnessMatrix1[k - 1, num3 - 1] != 0)
+                    int pivotBandColumn = i - k + 1;
+                    if (bandedStiffness[k - 1, pivotBandColumn - 1] != 0)
                     {
                         // Because the matrix is symmetric, the multiplier for row i uses the entry
                         // in pivot row k instead of column k of row i, which is not stored.
-                        double num4 = (double)stiffnessMatrix1[k - 1, num3 - 1] / (double)stiffnessMatrix1[k - 1, 0];
-                        forceVector[i - 1, 0] -= num4 * forceVector[k - 1, 0];
-                        for (int j = i; j <= num2; j++)
+                        double multiplier = (double)bandedStiffness[k - 1, pivotBandColumn - 1] / (double)bandedStiffness[k - 1, 0];
+                        forceVector[i - 1, 0] -= multiplier * forceVector[k - 1, 0];
+                        for (int j = i; j <= bandEndRow; j++)
                         {
-                            int num5 = j - i + 1;
-                            int num6 = j - k + 1;
-                            if (stiffnessMatrix1[k - 1, num6 - 1] != 0)
+                            int targetBandColumn = j - i + 1;
+                            int sourceBandColumn = j - k + 1;
+                            if (bandedStiffness[k - 1, sourceBandColumn - 1] != 0)
                             {
-                                stiffnessMatrix1[i - 1, num5 - 1] -= num4 * stiffnessMatrix1[k - 1, num6 - 1];
+                                bandedStiffness[i - 1, targetBandColumn - 1] -= multiplier * bandedStiffness[k - 1, sourceBandColumn - 1];
                             }
                         }
                     }
@@ -504,27 +504,27 @@ namespace GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver
             }
             // Back substitution starts from the last row, whose band holds only its diagonal after
             // elimination.
-            displacementVector[n - 1, 0] = forceVector[n - 1, 0] / stiffnessMatrix1[n - 1, 0];
+            displacementVector[n - 1, 0] = forceVector[n - 1, 0] / bandedStiffness[n - 1, 0];
             for (int i = n - 1; i >= 1; i--)
             {
-                int num7 = 0;
+                int bandEndColumn = 0;
                 if (i < t)
                 {
-                    num7 = i + W - 1;
+                    bandEndColumn = i + W - 1;
                 }
                 else
                 {
-                    num7 = n;
+                    bandEndColumn = n;
                 }
-                for (int j = i + 1; j <= num7; j++)
+                for (int j = i + 1; j <= bandEndColumn; j++)
                 {
-                    int num8 = j - i + 1;
-                    if (stiffnessMatrix1[i - 1, num8 - 1] != 0)
+                    int bandColumn = j - i + 1;
+                    if (bandedStiffness[i - 1, bandColumn - 1] != 0)
                     {
-                        forceVector[i - 1, 0] -= stiffnessMatrix1[i - 1, num8 - 1] * displacementVector[j - 1, 0];
+                        forceVector[i - 1, 0] -= bandedStiffness[i - 1, bandColumn - 1] * displacementVector[j - 1, 0];
                     }
                 }
-                displacementVector[i - 1, 0] = forceVector[i - 1, 0] / stiffnessMatrix1[i - 1, 0];
+                displacementVector[i - 1, 0] = forceVector[i - 1, 0] / bandedStiffness[i - 1, 0];
             }
             return displacementVector;
         }
@@ -662,16 +662,16 @@ namespace GALDALOR.NMCP.ShaftAlignment.BeamFEMSolver
 
         private List<double> DeviationList()
         {
-            List<double> list = new List<double>();
+            List<double> deviations = new List<double>();
             foreach (Node node in NodeList)
             {
                 if (node is NodeWithRadialGap)
                 {
                     NodeWithRadialGap gapNode = node as NodeWithRadialGap;
-                    list.Add(gapNode.Deviation);
+                    deviations.Add(gapNode.Deviation);
                 }
             }
-            return list;
+            return deviations;
         }
 
         private bool SequenceEqual(IReadOnlyList<double> list1, IReadOnlyList<double> list2, double tolerance = 1e-9)
