@@ -79,10 +79,10 @@ public partial class GALRETOFEMCommands_LoadConditions : GALDALOR.ShipRules.Comm
         {
             if (currentLoadingCondition.mAdditionalLoadType == 1)
             {
-                double num = (currentLoadingCondition.IsmCollisionLongitudinalAccelerationFactorNull() ? 0.0 : currentLoadingCondition.mCollisionLongitudinalAccelerationFactor);
+                double collisionAccelerationFactor = (currentLoadingCondition.IsmCollisionLongitudinalAccelerationFactorNull() ? 0.0 : currentLoadingCondition.mCollisionLongitudinalAccelerationFactor);
                 // Collision gives a fixed longitudinal deceleration. A factor of 0.5 gives -9.81 *
                 // 0.5 = -4.905. A missing factor gives 0.
-                aSurge = (0.0 - 9.81) * num;
+                aSurge = (0.0 - 9.81) * collisionAccelerationFactor;
                 aSway = 0.0;
                 aHeave = 0.0;
             }
@@ -90,11 +90,11 @@ public partial class GALRETOFEMCommands_LoadConditions : GALDALOR.ShipRules.Comm
             {
                 // The heel angle is held in degrees and turned into radians here. A missing angle
                 // gives 0 rad, so aSway becomes 0.
-                double num2 = (currentLoadingCondition.IsmHeelAngleNull() ? 0.0 : currentLoadingCondition.mHeelAngle) * Math.PI / 180.0;
+                double heelAngleRad = (currentLoadingCondition.IsmHeelAngleNull() ? 0.0 : currentLoadingCondition.mHeelAngle) * Math.PI / 180.0;
                 aSurge = 0.0;
                 // Heel tilts gravity into the transverse direction: 30 degrees gives Gravity *
                 // sin(30°) = Gravity * 0.5.
-                aSway = Gravity * Math.Sin(num2);
+                aSway = Gravity * Math.Sin(heelAngleRad);
                 aHeave = 0.0;
             }
         }
