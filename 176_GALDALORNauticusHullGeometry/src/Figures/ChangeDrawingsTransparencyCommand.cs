@@ -48,7 +48,7 @@ public class ChangeDrawingsTransparencyCommand : IContextCommand
     {
         // The slider shows transparency while the setting stores opacity, so each converts as 100
         // minus the other; a stored 70 puts the slider at 30.
-        var num = 100;
+        var fullScale = 100;
         var stackPanel = new StackPanel
         {
             HorizontalAlignment = HorizontalAlignment.Left,
@@ -74,7 +74,7 @@ public class ChangeDrawingsTransparencyCommand : IContextCommand
             Width = 80.0,
             Minimum = 0.0,
             Maximum = 100.0,
-            Value = -Settings.Default.BitmapOpacity + num
+            Value = -Settings.Default.BitmapOpacity + fullScale
         };
         slider.ValueChanged += delegate(object sender, RoutedPropertyChangedEventArgs<double> args)
         {
@@ -89,10 +89,10 @@ public class ChangeDrawingsTransparencyCommand : IContextCommand
 
     private static void SaveCurrentTransparency(object sender, RoutedEventArgs e)
     {
-        var num = 100;
+        var fullScale = 100;
         // Reads back whichever slider the panel holds. Convert.ToUInt16 rounds the slider value
         // and throws if the result falls outside 0 to 65535.
-        Settings.Default.BitmapOpacity = Convert.ToUInt16(num - Convert.ToUInt16(((sender as StackPanel)?.Children?.OfType<Slider>().FirstOrDefault())?.Value ?? (Settings.Default.BitmapOpacity + 100)));
+        Settings.Default.BitmapOpacity = Convert.ToUInt16(fullScale - Convert.ToUInt16(((sender as StackPanel)?.Children?.OfType<Slider>().FirstOrDefault())?.Value ?? (Settings.Default.BitmapOpacity + 100)));
         Settings.Default.Save();
     }
 
@@ -100,29 +100,29 @@ public class ChangeDrawingsTransparencyCommand : IContextCommand
     {
         // Marked handled so the value change does not bubble further up the menu.
         args.Handled = true;
-        var array = context.Drawing.Figures.Where((DynamicGeometry.IFigure f) => f is GrBitmap).Cast<GrBitmap>().ToArray();
+        var bitmaps = context.Drawing.Figures.Where((DynamicGeometry.IFigure f) => f is GrBitmap).Cast<GrBitmap>().ToArray();
         // Bitmaps take opacity on the 0 to 100 scale; slider 25 gives 75.
-        var num2 = 100.0 - args.NewValue;
-        if (array.Any())
+        var opacity = 100.0 - args.NewValue;
+        if (bitmaps.Any())
         {
-            foreach (var grBitmap in array)
+            foreach (var grBitmap in bitmaps)
             {
-                grBitmap.Opacity = num2;
+                grBitmap.Opacity = opacity;
             }
         }
 
-        var array2 = context.Drawing.Figures.Where((DynamicGeometry.IFigure f) => f is GrVectorImage2D).Cast<GrVectorImage2D>().ToArray();
-        if (!array2.Any())
+        var vectorImages = context.Drawing.Figures.Where((DynamicGeometry.IFigure f) => f is GrVectorImage2D).Cast<GrVectorImage2D>().ToArray();
+        if (!vectorImages.Any())
         {
             return;
         }
 
         // Vector images take opacity on the 0 to 1 scale, so 75 becomes 0.75. This runs after the
         // bitmaps are set, because the division changes the shared value.
-        num2 /= 100.0;
-        foreach (var grVectorImage2D in array2)
+        opacity /= 100.0;
+        foreach (var grVectorImage2D in vectorImages)
         {
-            grVectorImage2D.SetOpacity(num2);
+            grVectorImage2D.SetOpacity(opacity);
         }
     }
 }
