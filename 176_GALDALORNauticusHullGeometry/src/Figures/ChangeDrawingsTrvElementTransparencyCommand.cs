@@ -36,7 +36,7 @@ public class ChangeDrawingsTrvElementTransparencyCommand : IContextCommand
     {
         // The slider shows transparency and TrvElementOpacity stores opacity, so each is 100 minus
         // the other; a stored 60 puts the slider at 40.
-        var num = 100;
+        var fullScale = 100;
         var stackPanel = new StackPanel
         {
             HorizontalAlignment = HorizontalAlignment.Left,
@@ -62,7 +62,7 @@ public class ChangeDrawingsTrvElementTransparencyCommand : IContextCommand
             Width = 80.0,
             Minimum = 0.0,
             Maximum = 100.0,
-            Value = -Settings.Default.TrvElementOpacity + num
+            Value = -Settings.Default.TrvElementOpacity + fullScale
         };
         slider.ValueChanged += delegate(object sender, RoutedPropertyChangedEventArgs<double> args)
         {
@@ -77,46 +77,46 @@ public class ChangeDrawingsTrvElementTransparencyCommand : IContextCommand
 
     private static void SaveCurrentTransparency(object sender, RoutedEventArgs e)
     {
-        var num = 100;
+        var fullScale = 100;
         // Reads back the slider the panel holds. Convert.ToUInt16 rounds the slider value and
         // throws if the result falls outside 0 to 65535.
-        Settings.Default.TrvElementOpacity = Convert.ToUInt16(num - Convert.ToUInt16(((sender as StackPanel)?.Children?.OfType<Slider>().FirstOrDefault())?.Value ?? (Settings.Default.TrvElementOpacity + 100)));
+        Settings.Default.TrvElementOpacity = Convert.ToUInt16(fullScale - Convert.ToUInt16(((sender as StackPanel)?.Children?.OfType<Slider>().FirstOrDefault())?.Value ?? (Settings.Default.TrvElementOpacity + 100)));
         Settings.Default.Save();
     }
 
     private static void SliderChange(object sender, RoutedPropertyChangedEventArgs<double> args, ContextMenuContext context)
     {
         args.Handled = true;
-        var array = context.Drawing.Figures.Where((DynamicGeometry.IFigure f) => f is GrTrvPlate).Cast<GrTrvPlate>().ToArray();
+        var plates = context.Drawing.Figures.Where((DynamicGeometry.IFigure f) => f is GrTrvPlate).Cast<GrTrvPlate>().ToArray();
         // All three transverse element kinds take opacity on the 0 to 100 scale, so this one value
         // is used unscaled; slider 10 gives 90.
-        var num2 = 100.0 - args.NewValue;
-        if (array.Any())
+        var opacity = 100.0 - args.NewValue;
+        if (plates.Any())
         {
-            foreach (var grTrvPlate in array)
+            foreach (var grTrvPlate in plates)
             {
-                grTrvPlate.Opacity = num2;
+                grTrvPlate.Opacity = opacity;
             }
         }
 
-        var array2 = context.Drawing.Figures.Where((DynamicGeometry.IFigure f) => f is GrTrvEppPlateIntersection).Cast<GrTrvEppPlateIntersection>().ToArray();
-        if (array2.Any())
+        var plateIntersections = context.Drawing.Figures.Where((DynamicGeometry.IFigure f) => f is GrTrvEppPlateIntersection).Cast<GrTrvEppPlateIntersection>().ToArray();
+        if (plateIntersections.Any())
         {
-            foreach (var grTrvEppPlateIntersection in array2)
+            foreach (var grTrvEppPlateIntersection in plateIntersections)
             {
-                grTrvEppPlateIntersection.Opacity = num2;
+                grTrvEppPlateIntersection.Opacity = opacity;
             }
         }
 
-        var array3 = context.Drawing.Figures.Where((DynamicGeometry.IFigure f) => f is GrTrvSurface).Cast<GrTrvSurface>().ToArray();
-        if (!array3.Any())
+        var surfaces = context.Drawing.Figures.Where((DynamicGeometry.IFigure f) => f is GrTrvSurface).Cast<GrTrvSurface>().ToArray();
+        if (!surfaces.Any())
         {
             return;
         }
 
-        foreach (var grTrvSurface in array3)
+        foreach (var grTrvSurface in surfaces)
         {
-            grTrvSurface.Opacity = num2;
+            grTrvSurface.Opacity = opacity;
         }
     }
 }
