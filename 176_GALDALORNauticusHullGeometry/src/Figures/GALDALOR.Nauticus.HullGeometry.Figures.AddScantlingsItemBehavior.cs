@@ -83,15 +83,15 @@ public class AddScantlingsItemBehavior : Dragger
 			return;
 		}
 		RectangularGridLinesCollection.GridLineInfo? gridLineInfo = Drawing.CoordinateGrid.GridLines.GridLineUnderPoint(ToLogical(e.GetPosition(ParentCanvas))).FirstOrDefault();
-		// flag stays true when no grid line is under the cursor, so any tooltip already open is
+		// closeTooltip stays true when no grid line is under the cursor, so any tooltip already open is
 		// closed.
-		bool flag = true;
+		bool closeTooltip = true;
 		if (gridLineInfo != null)
 		{
 			ToolTip toolTip = _tooltipCreationHelper.InitTooltip(sender, 50.0, 0.0);
 			StringBuilder stringBuilder = new StringBuilder();
-			flag = _tooltipCreationHelper.CreateGridLineTooltip(gridLineInfo, stringBuilder);
-			if (!flag)
+			closeTooltip = _tooltipCreationHelper.CreateGridLineTooltip(gridLineInfo, stringBuilder);
+			if (!closeTooltip)
 			{
 				_tooltipCreationHelper.AdjustToolTipForDisplay(toolTip, sender, e, stringBuilder);
 			}
@@ -100,7 +100,7 @@ public class AddScantlingsItemBehavior : Dragger
 				_tooltipCreationHelper.StopTooltipDelayTimer();
 			}
 		}
-		if (sender is FrameworkElement frameworkElement && flag && frameworkElement.ToolTip != null)
+		if (sender is FrameworkElement frameworkElement && closeTooltip && frameworkElement.ToolTip != null)
 		{
 			ResetTooltip(sender);
 			ResetHighlighted();
@@ -141,13 +141,13 @@ public class AddScantlingsItemBehavior : Dragger
 	/// </summary>
 	private bool GetSegmentAndPanelFromFiguresHitTest(Point point, out UVSegment? foundHitSegment, out Panel? foundHitPanel)
 	{
-		IGrUVSegment[] array = Drawing.Figures.HitTestMany(point).OfType<IGrUVSegment>().ToArray();
+		IGrUVSegment[] hitSegments = Drawing.Figures.HitTestMany(point).OfType<IGrUVSegment>().ToArray();
 		foundHitPanel = null;
 		foundHitSegment = null;
-		int num = 0;
-		for (int i = 0; i < array.Length; i++)
+		int multiHitPanelCount = 0;
+		for (int i = 0; i < hitSegments.Length; i++)
 		{
-			IGrUVSegment gruvSegment = array[i];
+			IGrUVSegment gruvSegment = hitSegments[i];
 			Panel? panelFromSelection = GetPanelFromSelection(gruvSegment);
 			if (SelectedPanel == panelFromSelection)
 			{
@@ -155,38 +155,38 @@ public class AddScantlingsItemBehavior : Dragger
 				foundHitSegment = gruvSegment?.Segment;
 				return true;
 			}
-			for (int j = i + 1; j < array.Length; j++)
+			for (int j = i + 1; j < hitSegments.Length; j++)
 			{
-				Panel? panelFromSelection2 = GetPanelFromSelection(array[j]);
-				if (panelFromSelection != panelFromSelection2)
+				Panel? otherPanel = GetPanelFromSelection(hitSegments[j]);
+				if (panelFromSelection != otherPanel)
 				{
 					continue;
 				}
-				// num counts the distinct panels that have at least two hits; only a count of
+				// multiHitPanelCount counts the distinct panels that have at least two hits; only a count of
 				// exactly 1 gives a clear winner.
-				if (num != 0)
+				if (multiHitPanelCount != 0)
 				{
 					if (foundHitPanel != panelFromSelection)
 					{
-						num++;
+						multiHitPanelCount++;
 					}
 				}
 				else
 				{
-					num++;
+					multiHitPanelCount++;
 					foundHitPanel = panelFromSelection;
 					foundHitSegment = gruvSegment.Segment;
 				}
 			}
 		}
-		if (num == 1)
+		if (multiHitPanelCount == 1)
 		{
 			return true;
 		}
-		if (array.Length != 0)
+		if (hitSegments.Length != 0)
 		{
-			foundHitSegment = array[0].Segment;
-			foundHitPanel = GetPanelFromSelection(array[0]);
+			foundHitSegment = hitSegments[0].Segment;
+			foundHitPanel = GetPanelFromSelection(hitSegments[0]);
 			return true;
 		}
 		return false;
@@ -356,26 +356,26 @@ public class AddScantlingsItemBehavior : Dragger
 	{
 		n1 = new global::GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Point2D();
 		n2 = new global::GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Point2D();
-		double num = double.MaxValue;
+		double nearestDistance = double.MaxValue;
 		foreach (IPoint2D item in points)
 		{
-			double num2 = point.Distance(new Point(item.X, item.Y));
-			if (num2 < num)
+			double distance = point.Distance(new Point(item.X, item.Y));
+			if (distance < nearestDistance)
 			{
 				n1 = item;
-				num = num2;
+				nearestDistance = distance;
 			}
 		}
-		num = double.MaxValue;
+		nearestDistance = double.MaxValue;
 		foreach (IPoint2D point2D in points)
 		{
 			if (point2D != n1)
 			{
-				double num2 = point.Distance(new Point(point2D.X, point2D.Y));
-				if (num2 < num)
+				double distance = point.Distance(new Point(point2D.X, point2D.Y));
+				if (distance < nearestDistance)
 				{
 					n2 = point2D;
-					num = num2;
+					nearestDistance = distance;
 				}
 			}
 		}
