@@ -63,18 +63,18 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 				}
 				double materiaYieldlById = base.GetMateriaYieldlById(endBracketsRow.mMaterialId);
 				bool withEdgeStiff = !endBracketsRow.IsmEdgeProfileNull() && !string.IsNullOrEmpty(endBracketsRow.mEdgeProfile);
-				double num = 0.0;
+				double appliedCorrAddition = 0.0;
 				// Under CSR-H the entered corrosion addition is used as is; otherwise the rule
 				// derives the applied value from thickness and input.
 				if (Ship.ShipData.IsCSR_H())
 				{
-					num = endBracketsRow.mCorrAdditionInp;
+					appliedCorrAddition = endBracketsRow.mCorrAdditionInp;
 				}
 				else
 				{
-					base.Invoke_GetAppliedCorrAdd_OK(endBracketsRow.mThickness, endBracketsRow.mCorrAdditionInp, out num);
+					base.Invoke_GetAppliedCorrAdd_OK(endBracketsRow.mThickness, endBracketsRow.mCorrAdditionInp, out appliedCorrAddition);
 				}
-				endBracketsRow.mCorrAdditionApplied = num;
+				endBracketsRow.mCorrAdditionApplied = appliedCorrAddition;
 				// Reset to zero so a bracket without edge stiffener stores no web or flange
 				// corrosion from an earlier run.
 				endBracketsRow.mTcWebUsed = 0.0;
@@ -85,7 +85,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 				double t_b_net;
 				double t_b_gross;
 				string statusString;
-				this.InvokeRule_EndBrackets_GrossWebThickness_OK(withEdgeStiff, endBracketsRow.mDepth, endBracketsRow.mLength, materiaYieldlById, num, endBracketsRow.mThickness, out ruleReference, out dbOnlb_status, out C, out t_b_net, out t_b_gross, out statusString);
+				this.InvokeRule_EndBrackets_GrossWebThickness_OK(withEdgeStiff, endBracketsRow.mDepth, endBracketsRow.mLength, materiaYieldlById, appliedCorrAddition, endBracketsRow.mThickness, out ruleReference, out dbOnlb_status, out C, out t_b_net, out t_b_gross, out statusString);
 				endBracketsRow.mSlendCoefficientCtb = C;
 				endBracketsRow.mRec_tb_net = t_b_net;
 				endBracketsRow.mRec_tb_gross = t_b_gross;
@@ -122,16 +122,16 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 						throw new System.Exception("Check input: Stiffener type not supported.");
 					default:
 					{
-						double num2 = 0.0;
-						double num3 = 0.0;
+						double webCorrAddition = 0.0;
+						double flangeCorrAddition = 0.0;
 						if (Ship.ShipData.IsCSR_H())
 						{
-							num2 = endBracketsRow.mCorrAdditionInp;
-							num3 = endBracketsRow.mCorrAdditionInp;
+							webCorrAddition = endBracketsRow.mCorrAdditionInp;
+							flangeCorrAddition = endBracketsRow.mCorrAdditionInp;
 						}
 						else
 						{
-							base.Invoke_GetAppliedCorrAddForStiffener_OK(stiffenerType == StiffenerTypeEnum.TBar, ((DimensionBaseImplementation)identificationData).WebThicknessInMillimeter, flangeThicknessInMillimeter, endBracketsRow.mCorrAdditionInp, out num2, out num3);
+							base.Invoke_GetAppliedCorrAddForStiffener_OK(stiffenerType == StiffenerTypeEnum.TBar, ((DimensionBaseImplementation)identificationData).WebThicknessInMillimeter, flangeThicknessInMillimeter, endBracketsRow.mCorrAdditionInp, out webCorrAddition, out flangeCorrAddition);
 						}
 						// Only T and L profiles are passed to the height rule as having a bracket.
 						bool withBracket = stiffenerType == StiffenerTypeEnum.TBar || stiffenerType == StiffenerTypeEnum.RolledAngles;
@@ -140,9 +140,9 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 						double single_hw_net_rc;
 						double single_hw_gross_rc;
 						string statusString2;
-						// The bracket corrosion addition and the stiffener flange value num3 are
-						// passed here, not the web value num2.
-						this.InvokeRule_EdgeStiffener_hw_gross_OK(isTrippingBracket: false, isEndBracket: true, edgeStiffenerFlatbarOrBulb: !withBracket, endBracketsRow.mLength, materiaYieldlById2, endBracketsRow.mActual_hw, num, num3, out ruleReference2, out single_slend_gross_rc, out single_hw_net_rc, out single_hw_gross_rc, out statusString2);
+						// The bracket corrosion addition and the stiffener flange value flangeCorrAddition are
+						// passed here, not the web value webCorrAddition.
+						this.InvokeRule_EdgeStiffener_hw_gross_OK(isTrippingBracket: false, isEndBracket: true, edgeStiffenerFlatbarOrBulb: !withBracket, endBracketsRow.mLength, materiaYieldlById2, endBracketsRow.mActual_hw, appliedCorrAddition, flangeCorrAddition, out ruleReference2, out single_slend_gross_rc, out single_hw_net_rc, out single_hw_gross_rc, out statusString2);
 						endBracketsRow.mSlendCoefficientChw = single_slend_gross_rc;
 						endBracketsRow.mRec_hw_net = single_hw_net_rc;
 						endBracketsRow.mRec_hw_gross = single_hw_gross_rc;
@@ -159,7 +159,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 							// Note that the flange thickness passed here is the identifier value,
 							// not the hat-profile equivalent used for the corrosion addition
 							// above.
-							this.Invoke_StiffenerSlendernessRequirements_gross_RC_CSR_OK(stiffenerType, endBracketsRow.mThickness, profileHeightInMillimeter, ((DimensionBaseImplementation)identificationData).WebThicknessInMillimeter, ((DimensionBaseImplementation)identificationData).FlangeWidthInMillimeter, ((DimensionBaseImplementation)identificationData).FlangeThicknessInMillimeter, materiaYieldlById2, num, num2, num3, out resStiffSsGross, out resStiffSwGross, out resStiffSfGross, out resStiffBf, out resStiffStf, out statusString3);
+							this.Invoke_StiffenerSlendernessRequirements_gross_RC_CSR_OK(stiffenerType, endBracketsRow.mThickness, profileHeightInMillimeter, ((DimensionBaseImplementation)identificationData).WebThicknessInMillimeter, ((DimensionBaseImplementation)identificationData).FlangeWidthInMillimeter, ((DimensionBaseImplementation)identificationData).FlangeThicknessInMillimeter, materiaYieldlById2, appliedCorrAddition, webCorrAddition, flangeCorrAddition, out resStiffSsGross, out resStiffSwGross, out resStiffSfGross, out resStiffBf, out resStiffStf, out statusString3);
 						}
 						else
 						{
@@ -168,15 +168,15 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 							bool option2 = false;
 							bool option3 = false;
 							bool option4 = false;
-							this.Invoke_StiffenerSlendernessRequirements_gross_RC_OK(stiffenerType, option1, option2, option3, option4, endBracketsRow.mThickness, profileHeightInMillimeter, ((DimensionBaseImplementation)identificationData).WebThicknessInMillimeter, ((DimensionBaseImplementation)identificationData).FlangeWidthInMillimeter, ((DimensionBaseImplementation)identificationData).FlangeThicknessInMillimeter, materiaYieldlById2, num, num2, num3, out resStiffSsGross, out resStiffSwGross, out resStiffSfGross, out resStiffBf, out resStiffStf, out statusString3);
+							this.Invoke_StiffenerSlendernessRequirements_gross_RC_OK(stiffenerType, option1, option2, option3, option4, endBracketsRow.mThickness, profileHeightInMillimeter, ((DimensionBaseImplementation)identificationData).WebThicknessInMillimeter, ((DimensionBaseImplementation)identificationData).FlangeWidthInMillimeter, ((DimensionBaseImplementation)identificationData).FlangeThicknessInMillimeter, materiaYieldlById2, appliedCorrAddition, webCorrAddition, flangeCorrAddition, out resStiffSsGross, out resStiffSwGross, out resStiffSfGross, out resStiffBf, out resStiffStf, out statusString3);
 						}
 						// The slenderness results resStiffSsGross and resStiffSfGross are not
 						// stored in the row.
 						endBracketsRow.mResStfTwSlendGr = resStiffSwGross;
 						endBracketsRow.mResStfTfSlendGr = resStiffStf;
 						endBracketsRow.mResStfBf = resStiffBf;
-						endBracketsRow.mTcWebUsed = num2;
-						endBracketsRow.mTcFlangeUsed = num3;
+						endBracketsRow.mTcWebUsed = webCorrAddition;
+						endBracketsRow.mTcFlangeUsed = flangeCorrAddition;
 						endBracketsRow.mStatus_slenderness = statusString3;
 						break;
 					}
