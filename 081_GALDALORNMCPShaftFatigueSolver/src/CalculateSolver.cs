@@ -103,10 +103,10 @@ namespace GALDALOR.NMCP.ShaftFatigue.Solver
             #endregion
             for (int i = 0; i < _dm.CommonData.SpeedCaseData.Count; i++)
             {
-                var num = _dm.CommonData.SpeedCaseData[i].SpeedRatio;
+                var speedRatio = _dm.CommonData.SpeedCaseData[i].SpeedRatio;
                 //calculate stress range using speed ratio: stress range∝ torque∝ speed ^2
-                tauL_temp = _dm.NominalTorsionStressLCF * num * num;
-                tauH_temp = _dm.NominalTorsionStressHCF * num * num;
+                tauL_temp = _dm.NominalTorsionStressLCF * speedRatio * speedRatio;
+                tauH_temp = _dm.NominalTorsionStressHCF * speedRatio * speedRatio;
                 // A ratio of 0 means no zero-pitch case. The zero-pitch variables then keep their
                 // initial zeros and the zero-pitch lists stay empty.
                 if (_dm.ZeroPitchTorqueRatio != 0)
@@ -114,8 +114,8 @@ namespace GALDALOR.NMCP.ShaftFatigue.Solver
                     // The zero-pitch stresses are the nominal stresses scaled by
                     // ZeroPitchTorqueRatio as a percentage and by the squared speed ratio. For
                     // example, 30 and a ratio of 0.5 give 0.3 × 0.25 = 0.075 of nominal.
-                    tauf_zero = _dm.ZeroPitchTorqueRatio / 100 * _dm.NominalTorsionStressLCF * num * num;
-                    sigmaf_zero = _dm.ZeroPitchTorqueRatio / 100 * _dm.NominalTorsionStressHCF * num * num;
+                    tauf_zero = _dm.ZeroPitchTorqueRatio / 100 * _dm.NominalTorsionStressLCF * speedRatio * speedRatio;
+                    sigmaf_zero = _dm.ZeroPitchTorqueRatio / 100 * _dm.NominalTorsionStressHCF * speedRatio * speedRatio;
                     stressRankLCF_T_zero = CN.tauf_ordinary(sigmaf_zero);
                     // A longitudinal slot gets no bending fatigue strength for zero pitch, so that
                     // term is 0.
@@ -140,7 +140,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Solver
                 // Transient vibration limits are recorded only for speed ratios up to 0.8. The
                 // transient list can therefore be shorter than the low and high cycle lists, and
                 // its indices need not line up with the speed cases.
-                if (num <= 0.8)
+                if (speedRatio <= 0.8)
                 {
                     _dm.ListTransientVibrationCriteria.Add(stressRankLCF_T);
                 }
@@ -167,7 +167,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Solver
                 
                     _dm.ListHighCycleCriteriaOfZeroPitch.Add(stressRankHCF);
                     _dm.ListLowCycleCriteriaOfZeroPitch.Add(stressRankLCF);
-                    if (num <= 0.8)
+                    if (speedRatio <= 0.8)
                     {
                         _dm.ListTransientVibrationCriteriaOfZeroPitch.Add(stressRankLCF_T);
                     }
