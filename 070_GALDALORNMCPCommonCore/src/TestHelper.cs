@@ -110,10 +110,10 @@ namespace GALDALOR.NMCP.Common.Core
                 return false;
             }
 
-            var array1 = File.ReadAllLines(file1);
-            var array2 = File.ReadAllLines(file2);
+            var lines1 = File.ReadAllLines(file1);
+            var lines2 = File.ReadAllLines(file2);
 
-            return StringArrayCompare(array1, array2, ignoreBlankLines, ignoreBlankSpace, ignoreNumberDecimalSeparator);
+            return StringArrayCompare(lines1, lines2, ignoreBlankLines, ignoreBlankSpace, ignoreNumberDecimalSeparator);
         }
 
         /// <summary>
@@ -133,9 +133,9 @@ namespace GALDALOR.NMCP.Common.Core
             {
                 return false;
             }
-            var array1 = SplitString(str1);
-            var array2 = SplitString(str2);
-            return StringArrayCompare(array1, array2, ignoreBlankLines, ignoreBlankSpace, ignoreNumberDecimalSeparator);
+            var lines1 = SplitString(str1);
+            var lines2 = SplitString(str2);
+            return StringArrayCompare(lines1, lines2, ignoreBlankLines, ignoreBlankSpace, ignoreNumberDecimalSeparator);
         }
 
         /// <summary>
@@ -154,9 +154,9 @@ namespace GALDALOR.NMCP.Common.Core
             {
                 return false;
             }
-            var array1 = SplitString(str1);
-            var array2 = SplitString(str2);
-            return StringArrayCompareSubstringValues(array1, array2, ignoreBlankLines, ignoreBlankSpace,
+            var lines1 = SplitString(str1);
+            var lines2 = SplitString(str2);
+            return StringArrayCompareSubstringValues(lines1, lines2, ignoreBlankLines, ignoreBlankSpace,
                 ignoreNumberDecimalSeparator);
         }
 
@@ -182,10 +182,10 @@ namespace GALDALOR.NMCP.Common.Core
                 return false;
             }
 
-            var array1 = File.ReadAllLines(file1);
-            var array2 = File.ReadAllLines(file2);
+            var lines1 = File.ReadAllLines(file1);
+            var lines2 = File.ReadAllLines(file2);
 
-            return StringArrayContain(array1, array2, ignoreBlankLines, ignoreBlankSpace, ignoreNumberDecimalSeparator);
+            return StringArrayContain(lines1, lines2, ignoreBlankLines, ignoreBlankSpace, ignoreNumberDecimalSeparator);
         }
 
         public static bool StringContain(string str1, string str2, bool ignoreBlankLines, bool ignoreBlankSpace,
@@ -196,9 +196,9 @@ namespace GALDALOR.NMCP.Common.Core
                 return false;
             }
 
-            var array1 = SplitString(str1);
-            var array2 = SplitString(str2);
-            return StringArrayContain(array1, array2, ignoreBlankLines, ignoreBlankSpace,
+            var lines1 = SplitString(str1);
+            var lines2 = SplitString(str2);
+            return StringArrayContain(lines1, lines2, ignoreBlankLines, ignoreBlankSpace,
                 ignoreNumberDecimalSeparator);
         }
 
@@ -426,8 +426,8 @@ namespace GALDALOR.NMCP.Common.Core
             var linesAfter = new List<string>();
             foreach (var allString in lines)
             {
-                var str1 = MergeSpace(allString);
-                linesAfter.Add(str1);
+                var mergedLine = MergeSpace(allString);
+                linesAfter.Add(mergedLine);
             }
 
             // The list is changed in place, so the caller's list object is rewritten rather than
