@@ -140,18 +140,18 @@ namespace GALDALOR.Nauticus.Hull.Basis.HDF5v16
         //     True if OK, False if an error occured.
         public bool Close()
         {
-            int num;
+            int closed;
             // A failed H5Fclose and an id of -1 both make the result false.
             if (_fileid == -1 || HDF5.H5Fclose(_fileid) != 0)
             {
-                num = 0;
+                closed = 0;
             }
             else
             {
-                num = 1;
+                closed = 1;
             }
 
-            if (num == 1 && _openFiles > 0)
+            if (closed == 1 && _openFiles > 0)
             {
                 _openFiles--;
             }
@@ -161,8 +161,8 @@ namespace GALDALOR.Nauticus.Hull.Basis.HDF5v16
             {
                 HDF5.H5close();
             }
-            // The byte cast has no effect; this just returns num != 0.
-            return (byte)num != 0;
+            // The byte cast has no effect; this just returns closed != 0.
+            return (byte)closed != 0;
         }
 
         //
@@ -187,21 +187,21 @@ namespace GALDALOR.Nauticus.Hull.Basis.HDF5v16
         //     The created dataset or null if an error occurred.
         public HDF5DataSet CreateDataSet(string datasetname, int type, int space, int plist)
         {
-            byte[] array = new byte[datasetname.Length + 1];
+            byte[] nameBytes = new byte[datasetname.Length + 1];
             for (int i = 0; i < datasetname.Length; i++)
             {
-                array[i] = (byte)datasetname[i];
+                nameBytes[i] = (byte)datasetname[i];
             }
 
             // The name is resolved relative to the file, so a path with '/' separators reaches
             // into groups.
-            int num = HDF5.H5Dcreate(_fileid, array, type, space, plist);
-            if (num == -1)
+            int datasetId = HDF5.H5Dcreate(_fileid, nameBytes, type, space, plist);
+            if (datasetId == -1)
             {
                 return null;
             }
 
-            return new HDF5DataSet(datasetname, num);
+            return new HDF5DataSet(datasetname, datasetId);
         }
 
         //
@@ -210,21 +210,21 @@ namespace GALDALOR.Nauticus.Hull.Basis.HDF5v16
         //     An opened data set or null if an error occurr.
         public HDF5DataSet OpenDataSet(string datasetname)
         {
-            byte[] array = new byte[datasetname.Length + 1];
+            byte[] nameBytes = new byte[datasetname.Length + 1];
             for (int i = 0; i < datasetname.Length; i++)
             {
-                array[i] = (byte)datasetname[i];
+                nameBytes[i] = (byte)datasetname[i];
             }
 
             // A return of -1 becomes null; other negative values are treated as success by this
             // check.
-            int num = HDF5.H5Dopen(_fileid, array);
-            if (num == -1)
+            int datasetId = HDF5.H5Dopen(_fileid, nameBytes);
+            if (datasetId == -1)
             {
                 return null;
             }
 
-            return new HDF5DataSet(datasetname, num);
+            return new HDF5DataSet(datasetname, datasetId);
         }
 
         //
@@ -243,13 +243,13 @@ namespace GALDALOR.Nauticus.Hull.Basis.HDF5v16
         {
             // The int class is narrowed to short for the native call; for a compound type dtsize
             // must be non-zero.
-            int num = HDF5.H5Tcreate((short)datatypename, dtsize);
-            if (num == -1)
+            int datatypeId = HDF5.H5Tcreate((short)datatypename, dtsize);
+            if (datatypeId == -1)
             {
                 return null;
             }
 
-            return new HDF5DataType(num);
+            return new HDF5DataType(datatypeId);
         }
 
         //
@@ -264,21 +264,21 @@ namespace GALDALOR.Nauticus.Hull.Basis.HDF5v16
         //     A group object or null if something went wrong.
         public HDF5Group CreateGroup(string groupname)
         {
-            byte[] array = new byte[groupname.Length + 1];
+            byte[] nameBytes = new byte[groupname.Length + 1];
             for (int i = 0; i < groupname.Length; i++)
             {
-                array[i] = (byte)groupname[i];
+                nameBytes[i] = (byte)groupname[i];
             }
 
             // The size hint of 0 lets the library pick its own default.
-            int num = HDF5.H5Gcreate(_fileid, array, 0);
+            int groupId = HDF5.H5Gcreate(_fileid, nameBytes, 0);
 
-            if (num == -1)
+            if (groupId == -1)
             {
                 return null;
             }
 
-            return new HDF5Group(groupname, num);
+            return new HDF5Group(groupname, groupId);
         }
 
         //
@@ -302,14 +302,14 @@ namespace GALDALOR.Nauticus.Hull.Basis.HDF5v16
         //     True if OK, False if something went wrong.
         public bool UnlinkGroup(string groupname)
         {
-            byte[] array = new byte[groupname.Length + 1];
+            byte[] nameBytes = new byte[groupname.Length + 1];
             for (int i = 0; i < groupname.Length; i++)
             {
-                array[i] = (byte)groupname[i];
+                nameBytes[i] = (byte)groupname[i];
             }
 
             // Succeeds on any non-negative result, while HDF5Group.Unlink needs exactly zero.
-            return HDF5.H5Gunlink(_fileid, array) >= 0;
+            return HDF5.H5Gunlink(_fileid, nameBytes) >= 0;
         }
     }
 }
