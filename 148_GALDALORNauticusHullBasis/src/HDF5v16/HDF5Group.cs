@@ -57,21 +57,21 @@ namespace GALDALOR.Nauticus.Hull.Basis.HDF5v16
         //     A new dataset or null if an error occured.
         public HDF5DataSet CreateDataSet(string datasetname, int type, int space, int plist)
         {
-            byte[] array = new byte[datasetname.Length + 1];
+            byte[] nameBytes = new byte[datasetname.Length + 1];
             for (int i = 0; i < datasetname.Length; i++)
             {
-                array[i] = (byte)datasetname[i];
+                nameBytes[i] = (byte)datasetname[i];
             }
 
             // The dataset is created relative to this group, so its name is a path inside the
             // group.
-            int num = HDF5.H5Dcreate(this._groupid, array, type, space, plist);
-            if (num == -1)
+            int datasetId = HDF5.H5Dcreate(this._groupid, nameBytes, type, space, plist);
+            if (datasetId == -1)
             {
                 return null;
             }
 
-            return new HDF5DataSet(datasetname, num);
+            return new HDF5DataSet(datasetname, datasetId);
         }
 
         //
@@ -87,20 +87,20 @@ namespace GALDALOR.Nauticus.Hull.Basis.HDF5v16
         public HDF5Group CreateGroup(string groupname)
         {
 
-            byte[] array = new byte[groupname.Length + 1];
+            byte[] nameBytes = new byte[groupname.Length + 1];
             for (int i = 0; i < groupname.Length; i++)
             {
-                array[i] = (byte)groupname[i];
+                nameBytes[i] = (byte)groupname[i];
             }
 
             // The new group is placed under this group; a size hint of 0 uses the library default.
-            int num = HDF5.H5Gcreate(this._groupid, array, 0);
-            if (num == -1)
+            int groupId = HDF5.H5Gcreate(this._groupid, nameBytes, 0);
+            if (groupId == -1)
             {
                 return null;
             }
 
-            return new HDF5Group(groupname, num);
+            return new HDF5Group(groupname, groupId);
         }
 
         //
@@ -115,15 +115,15 @@ namespace GALDALOR.Nauticus.Hull.Basis.HDF5v16
         //     True if OK, False if something went wrong.
         public bool Unlink(string objectname)
         {
-            byte[] array = new byte[objectname.Length + 1];
+            byte[] nameBytes = new byte[objectname.Length + 1];
             for (int i = 0; i < objectname.Length; i++)
             {
-                array[i] = (byte)objectname[i];
+                nameBytes[i] = (byte)objectname[i];
             }
 
             // Only an exact zero counts as success here, a stricter rule than
             // HDF5File.UnlinkGroup.
-            return HDF5.H5Gunlink(this._groupid, array) == 0;
+            return HDF5.H5Gunlink(this._groupid, nameBytes) == 0;
         }
 
         //
@@ -156,21 +156,21 @@ namespace GALDALOR.Nauticus.Hull.Basis.HDF5v16
         //     An opened data set or null if an error occurr.
         public HDF5DataSet OpenDataSet(string datasetname)
         {
-            byte[] array = new byte[datasetname.Length + 1];
+            byte[] nameBytes = new byte[datasetname.Length + 1];
             for (int i = 0; i < datasetname.Length; i++)
             {
-                array[i] = (byte)datasetname[i];
+                nameBytes[i] = (byte)datasetname[i];
             }
 
             // Opened relative to this group; the returned wrapper owns the dataset id and must be
             // closed.
-            int num = HDF5.H5Dopen(this._groupid, array);
-            if (num == -1)
+            int datasetId = HDF5.H5Dopen(this._groupid, nameBytes);
+            if (datasetId == -1)
             {
                 return null;
             }
 
-            return new HDF5DataSet(datasetname, num);
+            return new HDF5DataSet(datasetname, datasetId);
         }
     }
 }
