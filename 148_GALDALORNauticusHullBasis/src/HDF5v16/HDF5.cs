@@ -421,11 +421,11 @@ namespace GALDALOR.Nauticus.Hull.Basis.HDF5v16
         //     is returned.
         public static int H5Gget_num_objs(int groupOrFileId, ref int size)
         {
-            ulong num = 0;
-            int res = H5Gget_num_objs_native(groupOrFileId, ref num);
+            ulong objectCount = 0;
+            int res = H5Gget_num_objs_native(groupOrFileId, ref objectCount);
             if (res >= 0)
             {
-                size = (int)num;
+                size = (int)objectCount;
             }
             return res;
         }
@@ -1173,13 +1173,13 @@ namespace GALDALOR.Nauticus.Hull.Basis.HDF5v16
         {
             // The extra trailing byte stays zero and ends the string for native code; characters
             // above 255 are cut to their low byte.
-            byte[] array = new byte[text.Length + 1];
+            byte[] bytes = new byte[text.Length + 1];
             for (int i = 0; i < text.Length; i++)
             {
-                array[i] = (byte)text[i];
+                bytes[i] = (byte)text[i];
             }
 
-            return array;
+            return bytes;
         }
 
         // Summary:
@@ -1195,20 +1195,20 @@ namespace GALDALOR.Nauticus.Hull.Basis.HDF5v16
         {
             // A leading '/' gives an empty first segment and a trailing '/' an empty last one;
             // both are skipped below.
-            string[] array = groupname.Split('/');
+            string[] segments = groupname.Split('/');
             // A name without '/' skips the loop and is opened directly with a single H5Gopen.
-            if (array.Length > 1)
+            if (segments.Length > 1)
             {
                 HDF5Group hDF5Group = null;
-                string[] array2 = array;
-                foreach (string text in array2)
+                string[] segmentsToOpen = segments;
+                foreach (string segment in segmentsToOpen)
                 {
-                    if (text != "")
+                    if (segment != "")
                     {
                         // Each segment has no '/', so this recursion always takes the single-name
                         // branch.
                         HDF5Group parent = hDF5Group;
-                        hDF5Group = OpenGroup(loc_id, text);
+                        hDF5Group = OpenGroup(loc_id, segment);
                         if (parent != null)
                         {
                             H5Gclose(parent.ID);
@@ -1230,20 +1230,20 @@ namespace GALDALOR.Nauticus.Hull.Basis.HDF5v16
                 return hDF5Group;
             }
 
-            byte[] array3 = new byte[groupname.Length + 1];
+            byte[] nameBytes = new byte[groupname.Length + 1];
             for (int j = 0; j < groupname.Length; j++)
             {
-                array3[j] = (byte)groupname[j];
+                nameBytes[j] = (byte)groupname[j];
             }
 
-            int num = H5Gopen(loc_id, array3);
+            int groupId = H5Gopen(loc_id, nameBytes);
             // Only -1 is treated as failure; other negative results are wrapped as a group.
-            if (num == -1)
+            if (groupId == -1)
             {
                 return null;
             }
 
-            return new HDF5Group(groupname, num);
+            return new HDF5Group(groupname, groupId);
         }
     }
 }
