@@ -34,10 +34,10 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
                 strbuilder.AppendLine(conceptName + ".Type = CurrentProfileType.AlongHeading;");
             }
 
-            // Example: with seven entries, num is 2; item 1 takes z from entry 1, direction from
+            // Example: with seven entries, groupCount is 2; item 1 takes z from entry 1, direction from
             // entry 3 and velocity from entry 5.
-            int num = (strarr.Length - 1) / 3;//Number of z/dir/v groups
-            for (int i = 0; i < num; i++)
+            int groupCount = (strarr.Length - 1) / 3;//Number of z/dir/v groups
+            for (int i = 0; i < groupCount; i++)
 			{
 				strbuilder.AppendLine(conceptName + ".Items.Add(new CurrentProfileItem());");
                 strbuilder.AppendLine(string.Format("{0}.Items[{1}].Z = {2};", new object[]
@@ -50,13 +50,13 @@ namespace GALDALOR.HydroD.HydroD4JsTranslate.HydroD4Concept
 				{
 					conceptName,
 					i,
-                    strarr[i+num]
+                    strarr[i+groupCount]
 				}));
 				strbuilder.AppendLine(string.Format("{0}.Items[{1}].Velocity = {2};", new object[]
 				{
 					conceptName,
 					i,
-                    strarr[i+2*num]
+                    strarr[i+2*groupCount]
 				}));
 			}
 			return strbuilder.ToString();
