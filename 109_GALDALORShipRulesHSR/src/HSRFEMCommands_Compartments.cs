@@ -115,7 +115,7 @@ namespace GALDALOR.ShipRules.HSR
             else
                 GetCSISCompartments(csisComps, 3);
 
-            int num = 0;
+            int holdCompartmentCount = 0;
             double xCrSum = 0.0;
             foreach (CCompartment csisComp in csisComps)
             {
@@ -125,13 +125,13 @@ namespace GALDALOR.ShipRules.HSR
                 Vector minVector = new Vector();
                 Vector maxVector = new Vector();
                 GetCSISCompartmentBoundingBox(csisComp, minVector, maxVector);
-                ++num;
+                ++holdCompartmentCount;
                 xCrSum += (minVector.x + maxVector.x) / 2.0;
             }
 
-            if (num > 0)
+            if (holdCompartmentCount > 0)
             {
-                double xCr = xCrSum / ((double)num * 1.0);
+                double xCr = xCrSum / ((double)holdCompartmentCount * 1.0);
                 double minDistance = 9.999e+100;
                 foreach (CCompartment csisComp in csisComps)
                 {
