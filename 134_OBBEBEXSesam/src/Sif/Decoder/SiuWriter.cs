@@ -122,11 +122,11 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                     // Data[2] packs the line count and line length as count*100+length, so 305
                     // means 3 lines of 5 characters. Lines are written only when the length is at
                     // most 64.
-                    var text1 = (int)dataType.Data[2];
-                    var nline1 = text1 / 100;
+                    var packedGroup1 = (int)dataType.Data[2];
+                    var nline1 = packedGroup1 / 100;
                     if (nline1 > 0)
                     {
-                        var lineLength1 = text1 % 100;
+                        var lineLength1 = packedGroup1 % 100;
                         if (lineLength1 >= 0 && lineLength1 <= MaximalTextLengthTdData)
                         {
                             for (var index = 0; index < nline1; index++)
@@ -138,11 +138,11 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                     // The second group packs Data[3] the same way, and its lines follow the first
                     // group's lines in TextList. TextList must therefore hold at least
                     // nline1+nline2 entries.
-                    var text2 = (int)dataType.Data[3];
-                    var nline2 = text2 / 100;
+                    var packedGroup2 = (int)dataType.Data[3];
+                    var nline2 = packedGroup2 / 100;
                     if (nline2 > 0)
                     {
-                        var lineLength2 = text2 % 100;
+                        var lineLength2 = packedGroup2 % 100;
                         if (lineLength2 >= 0 && lineLength2 <= MaximalTextLengthTdData)
                         {
                             for (var index = nline1; index < nline1 + nline2; index++)
@@ -214,7 +214,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                     {
                         if (remainder != 0)
                         {
-                            for (var i1 = 0; i1 < 4 - remainder; i1++)
+                            for (var padIndex = 0; padIndex < 4 - remainder; padIndex++)
                             {
                                 bytes.AddRange(BitConverter.GetBytes(0.0f));
                             }
