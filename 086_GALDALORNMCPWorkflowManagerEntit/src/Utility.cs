@@ -236,12 +236,12 @@ This attempt has a high risk of breaking the database from its existing usage, a
                 Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(ext);
                 if (rk != null)
                 {
-                    string ext2 = rk.GetValue("") as string;
+                    string progId = rk.GetValue("") as string;
 
-                    Microsoft.Win32.RegistryKey rk2 = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(ext2 + @"\shell\open\command");
-                    if (rk2 != null)
+                    Microsoft.Win32.RegistryKey commandKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(progId + @"\shell\open\command");
+                    if (commandKey != null)
                     {
-                        string cmdln = rk2.GetValue("") as string;
+                        string cmdln = commandKey.GetValue("") as string;
 
                         Int32 ixq1 = cmdln.IndexOf(@"""");
                         Int32 ixq2 = cmdln.IndexOf(@"""", ixq1 + 1);
@@ -249,7 +249,7 @@ This attempt has a high risk of breaking the database from its existing usage, a
 
                         toolpath = ((ixq1 == 0 && ixq2 > ixq1) ? cmdln.Substring(ixq1 + 1, ixq2 - ixq1 - 1) : ((ixq1 > 0) ? cmdln.Substring(0, ixq1) : ((ixs > 0) ? cmdln.Substring(0, ixs) : cmdln)));
 
-                        rk2.Close();
+                        commandKey.Close();
 
                     }
                     rk.Close();
@@ -383,7 +383,7 @@ This attempt has a high risk of breaking the database from its existing usage, a
         public static void SetDatabaseVersion(String versionInfo)
         {
 
-            int num = 0;
+            int entryNumber = 0;
 
             MiscEntityServices svc = new MiscEntityServices(null);
 
@@ -397,15 +397,15 @@ This attempt has a high risk of breaking the database from its existing usage, a
                 {
                     int tnum;
                     bool ok = Int32.TryParse(item.Key.Substring(6), out tnum);//skip DBINFO
-                    if (ok && tnum > num)
-                        num = tnum;
+                    if (ok && tnum > entryNumber)
+                        entryNumber = tnum;
                 }
 
             }
 
-            num++;
+            entryNumber++;
 
-            svc.CreateMiscEntity(@"DBINFO" + num.ToString(), versionInfo);
+            svc.CreateMiscEntity(@"DBINFO" + entryNumber.ToString(), versionInfo);
         }
 
         /// <summary>
