@@ -477,12 +477,12 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
             }
 
             // Adding a calculation this node already holds throws instead of being ignored.
-            var ex1 = new NotImplementedException(
+            var alreadyExists = new NotImplementedException(
                 "Not implemented when calculation already exists.");
 
-            this.log.Warn(typeof(TreeObjectEntity), ex1.Message, ex1);
+            this.log.Warn(typeof(TreeObjectEntity), alreadyExists.Message, alreadyExists);
 
-            throw ex1;
+            throw alreadyExists;
         }
         /// <summary>
         /// Adds the component.
@@ -1463,23 +1463,23 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
             {
                 return false;
             }
-            var t2 = targetTreeObject as TreeObjectEntity;
-            if (t2 == null)
+            var targetEntity = targetTreeObject as TreeObjectEntity;
+            if (targetEntity == null)
             {
                 return false;
             }
 
             // Both id strings are checked first: the move is refused when the calculation is not
             // here or is already in the target.
-            var pl1 = new PersistentList(calculationOIDs);
-            if (!pl1.GetList().Contains(calculationOid))
+            var sourceOids = new PersistentList(calculationOIDs);
+            if (!sourceOids.GetList().Contains(calculationOid))
             {
                 // does not belong to current object.
                 return false;
             }
 
-            var pl2 = new PersistentList(t2.calculationOIDs);
-            if (pl2.GetList().Contains(calculationOid))
+            var targetOids = new PersistentList(targetEntity.calculationOIDs);
+            if (targetOids.GetList().Contains(calculationOid))
             {
                 // Already belong to target object.
                 return false;
@@ -1491,7 +1491,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
 
             // In case of failure, should be able to roll back.
             var saveThis = calculationOIDs;
-            var saveT2   = t2.calculationOIDs;
+            var savedTargetOids   = targetEntity.calculationOIDs;
             var saveP    = calc?.ParentTreeObject;
 
             try
@@ -1505,17 +1505,17 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
                 }
 
                 // Update the target
-                t2.calculationOIDs = Utility.Add(t2.calculationOIDs, calculationOid);
+                targetEntity.calculationOIDs = Utility.Add(targetEntity.calculationOIDs, calculationOid);
 
                 if (calc != null)
                 {
-                    if (t2._calculations == null)
+                    if (targetEntity._calculations == null)
                     {
-                        t2._calculations = new List<CalculationEntity>();
+                        targetEntity._calculations = new List<CalculationEntity>();
                     }
-                    t2._calculations.Add(calc);
+                    targetEntity._calculations.Add(calc);
 
-                    calc.ParentTreeObject = t2;
+                    calc.ParentTreeObject = targetEntity;
                 }
 
                 // Persist changes
@@ -1523,9 +1523,9 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
                 // The two saves are separate. If the second fails, the first is already stored
                 // while the in-memory state rolls back, so the database can end with the id in
                 // neither node.
-                new TreeObjectServices().UpdateTreeObject(t2);
+                new TreeObjectServices().UpdateTreeObject(targetEntity);
 
-                log.Info(typeof(TreeObjectEntity), $"Moved calculation {calculationOid} from {this.OID} to {t2.OID}");
+                log.Info(typeof(TreeObjectEntity), $"Moved calculation {calculationOid} from {this.OID} to {targetEntity.OID}");
 
                 return true;
             }
@@ -1533,13 +1533,13 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
             {
                 // Restores in-memory state only; nothing already saved is undone.
                 calculationOIDs = saveThis;
-                t2.calculationOIDs = saveT2;
+                targetEntity.calculationOIDs = savedTargetOids;
 
                 if (calc != null)
                 {
-                    if (t2._calculations != null && t2._calculations.Contains(calc))
+                    if (targetEntity._calculations != null && targetEntity._calculations.Contains(calc))
                     {
-                        t2._calculations.Remove(calc);
+                        targetEntity._calculations.Remove(calc);
                     }
 
                     if (_calculations != null && !_calculations.Contains(calc))
@@ -1551,7 +1551,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
                 }
 
                 log.Error(typeof(TreeObjectEntity),
-                    $"Failed to move calculation {calculationOid} from {this.OID} to {t2.OID}",
+                    $"Failed to move calculation {calculationOid} from {this.OID} to {targetEntity.OID}",
                     ex);
 
                 return false;
