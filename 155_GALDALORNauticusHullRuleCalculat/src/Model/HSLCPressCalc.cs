@@ -187,11 +187,11 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                         HSLCLoadScenarioEnum loadScenario = (HSLCLoadScenarioEnum)scenario.Key;
                         double pressure1;
                         double pressure2;
-                        string text1;
-                        string text2;
+                        string loadRef1;
+                        string loadRef2;
 
                         //  compare one load scenario at a time
-                        PressureCalculation(DataShip, loadScenario, row, comp1, comp2, out text1, out pressure1, out text2, out pressure2);
+                        PressureCalculation(DataShip, loadScenario, row, comp1, comp2, out loadRef1, out pressure1, out loadRef2, out pressure2);
 
                         // In the all-scenarios branch the governing value is the one with the
                         // largest magnitude, and its sign is kept. With scenario results of -12
@@ -203,26 +203,26 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                             // P_A and P_SI references are stored without the scenario name. Every
                             // other reference is prefixed with the scenario, so the governing
                             // scenario can be seen.
-                            if (text1 == "P_A" || text1 == "P_SI")
+                            if (loadRef1 == "P_A" || loadRef1 == "P_SI")
                             {
-                                row.mLoadRef1 = text1;
+                                row.mLoadRef1 = loadRef1;
                             }
                             else
                             {
-                                row.mLoadRef1 = loadScenario + ", " + text1;
+                                row.mLoadRef1 = loadScenario + ", " + loadRef1;
                             }
                         }
 
                         if (row.IsmPressure2Null() || Math.Abs(row.mPressure2) < Math.Abs(pressure2))
                         {
                             row.mPressure2 = pressure2;
-                            if (text2 == "P_A" || text2 == "P_SI")
+                            if (loadRef2 == "P_A" || loadRef2 == "P_SI")
                             {
-                                row.mLoadRef2 = text2;
+                                row.mLoadRef2 = loadRef2;
                             }
                             else
                             {
-                                row.mLoadRef2 = loadScenario + ", " + text2;
+                                row.mLoadRef2 = loadScenario + ", " + loadRef2;
                             }
                         }
 
@@ -248,19 +248,19 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
                     double pressure1;
                     double pressure2;
-                    string text1;
-                    string text2;
+                    string loadRef1;
+                    string loadRef2;
                     HSLCLoadScenarioEnum loadScenario = (HSLCLoadScenarioEnum)row.mLoadScenario;
 
-                    PressureCalculation(DataShip, loadScenario, row, comp1, comp2, out text1, out pressure1, out text2, out pressure2);
+                    PressureCalculation(DataShip, loadScenario, row, comp1, comp2, out loadRef1, out pressure1, out loadRef2, out pressure2);
 
                     // With a single scenario the references are stored as returned, with no
                     // scenario prefix.
                     row.mPressure1 = pressure1;
-                    row.mLoadRef1 = text1;
+                    row.mLoadRef1 = loadRef1;
 
                     row.mPressure2 = pressure2;
-                    row.mLoadRef2 = text2;
+                    row.mLoadRef2 = loadRef2;
 
                     if (row.IsmMaxStaticPNull() || Math.Max(Math.Abs(pressure1), Math.Abs(pressure2)) > Math.Abs(row.mMaxStaticP))
                     {
