@@ -465,42 +465,42 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
                 // and the table stays empty.
                 for (int i = 0; i < iArrayPULSResults?.GetLength(1); i++)
                 {
-                    var str1 = "";
-                    var str2 = "";
-                    var str3 = "";
-                    var str4 = "";
-                    var str5 = "";
+                    var dataString1 = "";
+                    var dataString2 = "";
+                    var dataString3 = "";
+                    var dataString4 = "";
+                    var dataString5 = "";
                     // Each table row is one column of the array, split into five strings of five
-                    // values each. For example, a dimension-0 length of 12 fills str1 and str2
-                    // with 5 values each, str3 with 2, and leaves str4 and str5 empty. Values past
+                    // values each. For example, a dimension-0 length of 12 fills dataString1 and dataString2
+                    // with 5 values each, dataString3 with 2, and leaves dataString4 and dataString5 empty. Values past
                     // index 24 are not shown.
                     for (int j = 0; j < Math.Min(iArrayPULSResults.GetLength(0), 5); j++)
                     {
-                        str1 = str1 + iArrayPULSResults[j, i].ToString("00.0") + " ";
+                        dataString1 = dataString1 + iArrayPULSResults[j, i].ToString("00.0") + " ";
                     }
                     for (int j = 5; j < Math.Min(iArrayPULSResults.GetLength(0), 10); j++)
                     {
-                        str2 = str2 + iArrayPULSResults[j, i].ToString("00.0") + " ";
+                        dataString2 = dataString2 + iArrayPULSResults[j, i].ToString("00.0") + " ";
                     }
                     for (int j = 10; j < Math.Min(iArrayPULSResults.GetLength(0), 15); j++)
                     {
-                        str3 = str3 + iArrayPULSResults[j, i].ToString("00.0") + " ";
+                        dataString3 = dataString3 + iArrayPULSResults[j, i].ToString("00.0") + " ";
                     }
                     for (int j = 15; j < Math.Min(iArrayPULSResults.GetLength(0), 20); j++)
                     {
-                        str4 = str4 + iArrayPULSResults[j, i].ToString("00.0") + " ";
+                        dataString4 = dataString4 + iArrayPULSResults[j, i].ToString("00.0") + " ";
                     }
                     for (int j = 20; j < Math.Min(iArrayPULSResults.GetLength(0), 25); j++)
                     {
-                        str5 = str5 + iArrayPULSResults[j, i].ToString("00.0") + " ";
+                        dataString5 = dataString5 + iArrayPULSResults[j, i].ToString("00.0") + " ";
                     }
                     PULS_DataTable.Add(new PULS_DataStrings()
                     {
-                        DataString1 = str1,
-                        DataString2 = str2,
-                        DataString3 = str3,
-                        DataString4 = str4,
-                        DataString5 = str5
+                        DataString1 = dataString1,
+                        DataString2 = dataString2,
+                        DataString3 = dataString3,
+                        DataString4 = dataString4,
+                        DataString5 = dataString5
                     });
                 }
             }
