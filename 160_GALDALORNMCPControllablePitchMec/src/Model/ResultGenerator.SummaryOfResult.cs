@@ -330,22 +330,22 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 // These three locals are reused by the thrust bearing, blade carrier and
                 // equivalent stress blocks below. Each block overwrites all three before using
                 // them.
-                string @string, string1;
+                string text, symbol;
                 double ind;
 
                 // The case with the larger magnitude is reported. Equal magnitudes select Ff here.
                 // The sign of the chosen value is kept.
                 if (Math.Abs(output.PrbblcFf) < Math.Abs(output.PrbblcFb))
                 {
-                    @string = "P";
-                    string1 = "rbblcFb";
+                    text = "P";
+                    symbol = "rbblcFb";
                     ind = output.PrbblcFb;
                 }
                 else
                 {
                     ind = output.PrbblcFf;
-                    @string = "P";
-                    string1 = "rbblcFf";
+                    text = "P";
+                    symbol = "rbblcFf";
                 }
                 var newTable = new Table();
                 CreateSummaryTable(document, newTable);
@@ -355,7 +355,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 {
                         new Paragraph(new Run("Ice load")),
                         new Paragraph(new Run(string.Empty)),
-                        FlowDocumentReport.AddTypographySymbol(@string, string1, FontVariants.Subscript),
+                        FlowDocumentReport.AddTypographySymbol(text, symbol, FontVariants.Subscript),
                         FlowDocumentReport.AddTypographySymbol("N/mm", "2", FontVariants.Superscript),
                         new Paragraph(new Run(ind.ToString("F2"))),
                         new Paragraph(new Run(((Quantity<VibratoryStress>) model.SigmaY_blc).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F2"))),
@@ -382,14 +382,14 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 // block.
                 if (Math.Abs(output.PbblcmaxFf) > Math.Abs(output.PbblcmaxFb))
                 {
-                    @string = "P";
-                    string1 = "bblcmax_Ff";
+                    text = "P";
+                    symbol = "bblcmax_Ff";
                     ind = output.PbblcmaxFf;
                 }
                 else
                 {
-                    @string = "P";
-                    string1 = "bblcmax_Fb";
+                    text = "P";
+                    symbol = "bblcmax_Fb";
                     ind = output.PbblcmaxFb;
                 }
                 var s1 = "P";
@@ -404,7 +404,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 {
                         new Paragraph(new Run("Ice load")),
                         new Paragraph(new Run(string.Empty)),
-                        FlowDocumentReport.AddTypographySymbol(@string, string1, FontVariants.Subscript),
+                        FlowDocumentReport.AddTypographySymbol(text, symbol, FontVariants.Subscript),
                         FlowDocumentReport.AddTypographySymbol("N/mm", "2", FontVariants.Superscript),
                         new Paragraph(new Run(ind.ToString("F2"))),
                         new Paragraph(new Run(((Quantity<VibratoryStress>) model.SigmaY_blc).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F2"))),
@@ -460,14 +460,14 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 // Equal magnitudes select Fb here as well. The displayed value keeps its sign.
                 if (Math.Abs(output.SigmaeblcFf) > Math.Abs(output.SigmaeblcFb))
                 {
-                    @string = "σ";
-                    string1 = "eblc_Ff";
+                    text = "σ";
+                    symbol = "eblc_Ff";
                     ind = output.SigmaeblcFf;
                 }
                 else
                 {
-                    @string = "σ";
-                    string1 = "eblc_Fb";
+                    text = "σ";
+                    symbol = "eblc_Fb";
                     ind = output.SigmaeblcFb;
                 }
                 s1 = "σ";
@@ -480,7 +480,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 {
                         new Paragraph(new Run("Ice load")),
                         new Paragraph(new Run(string.Empty)),
-                        FlowDocumentReport.AddTypographySymbol(@string, string1, FontVariants.Subscript),
+                        FlowDocumentReport.AddTypographySymbol(text, symbol, FontVariants.Subscript),
                         FlowDocumentReport.AddTypographySymbol("N/mm", "2", FontVariants.Superscript),
                         new Paragraph(new Run(ind.ToString("F2"))),
                         new Paragraph(new Run(((Quantity<VibratoryStress>) model.SigmaY_blc).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F2"))),
@@ -541,10 +541,10 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                     {
                         sigmaText = "Cumulative fatigue damage due to ice loads (Based on stress from FEM)";
                     }
-                    @string = sigmaText;
+                    text = sigmaText;
                     FlowDocumentReport.AddTableRow(newTable3, new[]
                     {
-                            new Paragraph(new Run(@string)),
+                            new Paragraph(new Run(text)),
                             new Paragraph(new Run(string.Empty)),
                             FlowDocumentReport.AddTypographySymbol("MDR", "tot_Hub", FontVariants.Subscript),
                             new Paragraph(new Run("-")),
@@ -904,8 +904,8 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 var ind = Math.Max(output.PcrPinMaxFf, output.PcrPinMaxFb);
                 // A FEM ice value of 0 or less hides the FEM row below. It still feeds
                 // CreateCriterion.
-                var num = output.PcrPinMaxIceLoad_FEM;
-                var criteria8 = CreateCriterion(ind, num, criterion, out var addStress8);
+                var crankPinIceLoadFem = output.PcrPinMaxIceLoad_FEM;
+                var criteria8 = CreateCriterion(ind, crankPinIceLoadFem, criterion, out var addStress8);
 
                 FlowDocumentReport.AddTableRow(table, new[]
                 {
@@ -917,7 +917,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                         new Paragraph(new Run(((Quantity<VibratoryStress>) model.SigmaYCrp).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F2"))),
                     }, new[] { "Left", "Left", "Left", "Right", "Right", "Right" },
                     criteria8);
-                if (model.UseStressFromFemForStaticStrengthCrp && num > 0.0)
+                if (model.UseStressFromFemForStaticStrengthCrp && crankPinIceLoadFem > 0.0)
                 {
                     FlowDocumentReport.AddTableRow(table, new[]
                     {
@@ -925,7 +925,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                             new Paragraph(new Run(string.Empty)),
                             FlowDocumentReport.AddTypographySymbol("P", "crp_max_Iceload_FEM", FontVariants.Subscript),
                             FlowDocumentReport.AddTypographySymbol("N/mm", "2", FontVariants.Superscript),
-                            new Paragraph(new Run(num.ToString("F2"))),
+                            new Paragraph(new Run(crankPinIceLoadFem.ToString("F2"))),
                             new Paragraph(new Run(((Quantity<VibratoryStress>) model.SigmaYCrp).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F2"))),
                         }, new[] { "Left", "Left", "Left", "Right", "Right", "Right" },
                         addStress8);
@@ -956,17 +956,17 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 }
                 // The equivalent stress at ice load is the larger of the Fb and Ff results,
                 // checked against the crank pin yield strength.
-                var num1 = Math.Max(output.SigmaECrPinMaxFb, output.SigmaECrPinMaxFf);
+                var crankPinEquivStress = Math.Max(output.SigmaECrPinMaxFb, output.SigmaECrPinMaxFf);
                 FlowDocumentReport.AddTableRow(table, new[]
                 {
                         new Paragraph(new Run("Max. equiv. stress at ice load")),
                         new Paragraph(new Run(string.Empty)),
                         FlowDocumentReport.AddTypographySymbol("σ", "e_crp_max_Iceload", FontVariants.Subscript),
                         FlowDocumentReport.AddTypographySymbol("N/mm", "2", FontVariants.Superscript),
-                        new Paragraph(new Run(num1.ToString("F2"))),
+                        new Paragraph(new Run(crankPinEquivStress.ToString("F2"))),
                         new Paragraph(new Run(((Quantity<VibratoryStress>) model.SigmaYCrp).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F2"))),
                     }, new[] { "Left", "Left", "Left", "Right", "Right", "Right" },
-                    FlowDocumentReport.AddCriterionSymbol(num1 < ((Quantity<VibratoryStress>) model.SigmaYCrp).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared)));
+                    FlowDocumentReport.AddCriterionSymbol(crankPinEquivStress < ((Quantity<VibratoryStress>) model.SigmaYCrp).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared)));
                 FlowDocumentReport.AddTableRow(table, new[]
                 {
                         new Paragraph(new Run("Max. equiv. stress at blade failure load")),
@@ -1107,18 +1107,18 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 // The larger of the Ff and Fb pressures is reported. The subscript names the case
                 // it came from.
                 var ind = Math.Max(output.PgbFf, output.PgbFb);
-                string str;
+                string caseSymbol;
                 // When Ff equals the maximum, including a tie, the label is gb_Ff. Otherwise it is
                 // gb_Fb.
                 if (ind != output.PgbFf)
                 {
-                    str = "gb_Fb";
+                    caseSymbol = "gb_Fb";
                 }
                 else
                 {
-                    str = "gb_Ff";
+                    caseSymbol = "gb_Ff";
                 }
-                var s = str;
+                var s = caseSymbol;
                 FlowDocumentReport.AddTableRow(table, new[]
                 {
                         new Paragraph(new Run("Maximum surface pressure at ice load")),
@@ -1266,8 +1266,8 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 // The retaining wall ice pressure is the larger signed value of Ff and Fb, paired
                 // with its FEM counterpart through one criterion call.
                 var ind = Math.Max(output.PRwMaxFf, output.PRwMaxFb);
-                var num = output.PRwMaxIceLoad_FEM;
-                var criteria12 = CreateCriterion(ind, num, criterion, out var addStress12);
+                var retainingWallIceLoadFem = output.PRwMaxIceLoad_FEM;
+                var criteria12 = CreateCriterion(ind, retainingWallIceLoadFem, criterion, out var addStress12);
                 FlowDocumentReport.AddTableRow(table, new[]
                 {
                         new Paragraph(new Run("Max. surface pressure at ice load")),
@@ -1278,7 +1278,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                         new Paragraph(new Run(((Quantity<VibratoryStress>) model.SigmaY_rw).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F2"))),
                     }, new[] { "Left", "Left", "Left", "Right", "Right", "Right" },
                     criteria12);
-                if (model.UseStressFromFemForStaticStrengthRw && num > 0.0)
+                if (model.UseStressFromFemForStaticStrengthRw && retainingWallIceLoadFem > 0.0)
                 {
                     FlowDocumentReport.AddTableRow(table, new[]
                     {
@@ -1286,7 +1286,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                             new Paragraph(new Run(string.Empty)),
                             FlowDocumentReport.AddTypographySymbol("P", "rw_Max_Iceload_FEM", FontVariants.Subscript),
                             FlowDocumentReport.AddTypographySymbol("N/mm", "2", FontVariants.Superscript),
-                            new Paragraph(new Run(num.ToString("F2"))),
+                            new Paragraph(new Run(retainingWallIceLoadFem.ToString("F2"))),
                             new Paragraph(new Run(((Quantity<VibratoryStress>) model.SigmaY_rw).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F2"))),
                         }, new[] { "Left", "Left", "Left", "Right", "Right", "Right" },
                         addStress12);
@@ -1315,17 +1315,17 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                         }, new[] { "Left", "Left", "Left", "Right", "Right", "Right" },
                         addStress13);
                 }
-                var num1 = Math.Max(output.SigmaERwMaxFf, output.SigmaERwMaxFb);
+                var retainingWallEquivStress = Math.Max(output.SigmaERwMaxFf, output.SigmaERwMaxFb);
                 FlowDocumentReport.AddTableRow(table, new[]
                 {
                         new Paragraph(new Run("Max. equiv. stress at ice load")),
                         new Paragraph(new Run(string.Empty)),
                         FlowDocumentReport.AddTypographySymbol("σ", "e_rw_max_Iceload", FontVariants.Subscript),
                         FlowDocumentReport.AddTypographySymbol("N/mm", "2", FontVariants.Superscript),
-                        new Paragraph(new Run(num1.ToString("F2"))),
+                        new Paragraph(new Run(retainingWallEquivStress.ToString("F2"))),
                         new Paragraph(new Run(((Quantity<VibratoryStress>) model.SigmaY_rw).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F2"))),
                     }, new[] { "Left", "Left", "Left", "Right", "Right", "Right" },
-                    FlowDocumentReport.AddCriterionSymbol(num1 < ((Quantity<VibratoryStress>) model.SigmaY_rw).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared)));
+                    FlowDocumentReport.AddCriterionSymbol(retainingWallEquivStress < ((Quantity<VibratoryStress>) model.SigmaY_rw).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared)));
                 FlowDocumentReport.AddTableRow(table, new[]
                 {
                         new Paragraph(new Run("Max. equiv. stress at blade failure load")),
