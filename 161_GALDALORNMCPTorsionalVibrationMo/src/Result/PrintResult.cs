@@ -280,9 +280,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 if (SelectedMassesList.Count != 0)
                 {
                     sb.Append("Mass ");
-                    foreach (int num in SelectedMassesList)
+                    foreach (int massNumber in SelectedMassesList)
                     {
-                        sb.Append(num.ToString());
+                        sb.Append(massNumber.ToString());
                         sb.Append("-");
                     }
                     // Removes the trailing "-" left after the last number.
@@ -291,9 +291,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 else if (SelectedShaftsList.Count != 0)
                 {
                     sb.Append("Shaft ");
-                    foreach (int num in SelectedShaftsList)
+                    foreach (int shaftNumber in SelectedShaftsList)
                     {
-                        sb.Append(num.ToString());
+                        sb.Append(shaftNumber.ToString());
                         sb.Append("-");
                     }
                     sb.Remove(sb.ToString().Length - 1, 1);
@@ -301,9 +301,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 else if (SelectedEnginesList.Count != 0)
                 {
                     sb.Append("Engine ");
-                    foreach (int num in SelectedEnginesList)
+                    foreach (int engineNumber in SelectedEnginesList)
                     {
-                        sb.Append(num.ToString());
+                        sb.Append(engineNumber.ToString());
                         sb.Append("-");
                     }
                     sb.Remove(sb.ToString().Length - 1, 1);
@@ -311,9 +311,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 else if (SelectedCylindersList.Count != 0)
                 {
                     sb.Append("Cylinder ");
-                    foreach (int num in SelectedCylindersList)
+                    foreach (int cylinderNumber in SelectedCylindersList)
                     {
-                        sb.Append(num.ToString());
+                        sb.Append(cylinderNumber.ToString());
                         sb.Append("-");
                     }
                     sb.Remove(sb.ToString().Length - 1, 1);
@@ -321,9 +321,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 else if (SelectedMotorsList.Count != 0)
                 {
                     sb.Append("Motor ");
-                    foreach (int num in SelectedMotorsList)
+                    foreach (int motorNumber in SelectedMotorsList)
                     {
-                        sb.Append(num.ToString());
+                        sb.Append(motorNumber.ToString());
                         sb.Append("-");
                     }
                     sb.Remove(sb.ToString().Length - 1, 1);
@@ -331,9 +331,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 else if (SelectedGasTurbinesList.Count != 0)
                 {
                     sb.Append("Gas Turbine ");
-                    foreach (int num in SelectedGasTurbinesList)
+                    foreach (int gasTurbineNumber in SelectedGasTurbinesList)
                     {
-                        sb.Append(num.ToString());
+                        sb.Append(gasTurbineNumber.ToString());
                         sb.Append("-");
                     }
                     sb.Remove(sb.ToString().Length - 1, 1);
@@ -341,9 +341,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 else if (SelectedSteamTurbinesList.Count != 0)
                 {
                     sb.Append("Steam Turbine ");
-                    foreach (int num in SelectedSteamTurbinesList)
+                    foreach (int steamTurbineNumber in SelectedSteamTurbinesList)
                     {
-                        sb.Append(num.ToString());
+                        sb.Append(steamTurbineNumber.ToString());
                         sb.Append("-");
                     }
                     sb.Remove(sb.ToString().Length - 1, 1);
@@ -351,9 +351,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 else if (SelectedGeneratorsList.Count != 0)
                 {
                     sb.Append("Generator ");
-                    foreach (int num in SelectedGeneratorsList)
+                    foreach (int generatorNumber in SelectedGeneratorsList)
                     {
-                        sb.Append(num.ToString());
+                        sb.Append(generatorNumber.ToString());
                         sb.Append("-");
                     }
                     sb.Remove(sb.ToString().Length - 1, 1);
