@@ -1350,21 +1350,21 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                 // written only when ten speed ratios exist.
                 if (loadcase.LoadCaseIce.HasTenSpeedRatios)
                 {
-                    string filePath2 = Path.Combine(loadcase.LoadCaseFolderPath, "IceExcitationDataWordAdaptedSI.txt");
-                    using (StreamWriter sw = new StreamWriter(filePath2, false, Encoding.Default))
+                    string siFilePath = Path.Combine(loadcase.LoadCaseFolderPath, "IceExcitationDataWordAdaptedSI.txt");
+                    using (StreamWriter sw = new StreamWriter(siFilePath, false, Encoding.Default))
                     {
                         sw.WriteLine(this.ExportIceExcitationWordAdaptedData(iceCommonData.IceExcitationHarmonicSinPart, iceCommonData.IceExcitationHarmonicCosPart, iceCommonData.MaxPropellerIceTorqueList));
                     }
 
-                    loadcase.LoadCaseIce.IceExcitationDataPathWordAdaptedSi = filePath2;
+                    loadcase.LoadCaseIce.IceExcitationDataPathWordAdaptedSi = siFilePath;
 
-                    string path3 = Path.Combine(loadcase.LoadCaseFolderPath, "IceExcitationDataWordAdaptedUS.txt");
-                    using (StreamWriter sw = new StreamWriter(path3, false, Encoding.Default))
+                    string usFilePath = Path.Combine(loadcase.LoadCaseFolderPath, "IceExcitationDataWordAdaptedUS.txt");
+                    using (StreamWriter sw = new StreamWriter(usFilePath, false, Encoding.Default))
                     {
                         sw.WriteLine(this.ExportIceExcitationWordAdaptedData(iceCommonData.IceExcitationHarmonicSinPart, iceCommonData.IceExcitationHarmonicCosPart, iceCommonData.MaxPropellerIceTorqueList, true));
                     }
 
-                    loadcase.LoadCaseIce.IceExcitationDataPathWordAdaptedUs = path3;
+                    loadcase.LoadCaseIce.IceExcitationDataPathWordAdaptedUs = usFilePath;
                 }
 
                 return true;
@@ -1394,11 +1394,11 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
         /// <returns>The string to output.</returns>
         private string ExportIceExcitationWordAdaptedData(List<double[]> iceExcitationHarmonicSinPart, List<double[]> iceExcitationHarmonicCosPart, List<double> maxPropellerIceTorqueList, bool isUS = false)
         {
-            double num = 1;
+            double torqueFactor = 1;
             if (isUS)
             {
                 // This converts Nm to lbf*in, about 8.851 per Nm.
-                num = MomentOfForce.NewtonMeter / MomentOfForce.PoundforceInch;
+                torqueFactor = MomentOfForce.NewtonMeter / MomentOfForce.PoundforceInch;
             }
 
             StringBuilder sb = new StringBuilder();
@@ -1433,10 +1433,10 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                 sb.AppendLine("Tmax");
                 // The first Tmax is padded to 30, which is the 15-wide label column plus one
                 // 15-wide value column, so it lines up under the first speed ratio.
-                temp = (maxPropellerIceTorqueList[startSpeedIndex - 1] * num).ToString("F0").PadLeft(30);
+                temp = (maxPropellerIceTorqueList[startSpeedIndex - 1] * torqueFactor).ToString("F0").PadLeft(30);
                 for (int i = startSpeedIndex; i < endSpeedIndex; i++)
                 {
-                    temp += (maxPropellerIceTorqueList[i] * num).ToString("F0").PadLeft(15);
+                    temp += (maxPropellerIceTorqueList[i] * torqueFactor).ToString("F0").PadLeft(15);
                 }
 
                 sb.AppendLine(temp);
@@ -1444,7 +1444,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                 temp = "0".PadLeft(15);
                 for (int i = startSpeedIndex - 1; i < endSpeedIndex; i++)
                 {
-                    string item = (iceExcitationHarmonicCosPart[i][0] * num).ToString("F0").PadLeft(15);
+                    string item = (iceExcitationHarmonicCosPart[i][0] * torqueFactor).ToString("F0").PadLeft(15);
                     temp += item;
                 }
 
@@ -1460,7 +1460,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                     temp = i.ToString().PadLeft(15);
                     for (int j = startSpeedIndex - 1; j < endSpeedIndex; j++)
                     {
-                        string item = (iceExcitationHarmonicCosPart[j][i] * num).ToString("F0").PadLeft(15);
+                        string item = (iceExcitationHarmonicCosPart[j][i] * torqueFactor).ToString("F0").PadLeft(15);
                         temp += item;
                     }
 
@@ -1476,7 +1476,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
                     temp = i.ToString().PadLeft(15);
                     for (int j = startSpeedIndex - 1; j < endSpeedIndex; j++)
                     {
-                        string item = (iceExcitationHarmonicSinPart[j][i] * num).ToString("F0").PadLeft(15);
+                        string item = (iceExcitationHarmonicSinPart[j][i] * torqueFactor).ToString("F0").PadLeft(15);
                         temp += item;
                     }
 
