@@ -252,28 +252,28 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
             }
             set
             {
-                bool flag = false;
-                foreach (string str in Utility.LoadCaseSettings)
+                bool isKnownType = false;
+                foreach (string setting in Utility.LoadCaseSettings)
                 {
-                    if (str == value)
+                    if (setting == value)
                     {
-                        flag = true;
+                        isKnownType = true;
                         break;
                     }
                 }
-                if (!flag)
+                if (!isKnownType)
                 {
                     // The error lists every allowed type except index 2, though index 2 is still
                     // accepted.
-                    string str2 = string.Empty;
-                    foreach (string str3 in Utility.LoadCaseSettings)
+                    string validSettings = string.Empty;
+                    foreach (string listedSetting in Utility.LoadCaseSettings)
                     {
-                        if (str3 != Utility.LoadCaseSettings[2])
+                        if (listedSetting != Utility.LoadCaseSettings[2])
                         {
-                            str2 = str2 + str3 + "\r\n";
+                            validSettings = validSettings + listedSetting + "\r\n";
                         }
                     }
-                    throw new NmcpException(string.Format("The type value: \"{0}\" is incorrect. Please input a correct type value:\r\n{1}", value, str2));
+                    throw new NmcpException(string.Format("The type value: \"{0}\" is incorrect. Please input a correct type value:\r\n{1}", value, validSettings));
                 }
                 this._type = value;
                 // Switching to type 2 clamps values over 150 so the 150 limit of the setters
