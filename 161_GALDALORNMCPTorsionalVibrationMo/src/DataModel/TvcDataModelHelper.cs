@@ -1244,16 +1244,16 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
         {
             foreach (T bc in model.GetElements<T>())
             {
-                bool flag1 = false, flag2 = false;
+                bool hasOrigin = false, hasDestination = false;
                 foreach (Guid id in bc.ListInertiaOid)
                 {
                     if (id == element.OriginalInertiaOid)
-                        flag1 = true;
+                        hasOrigin = true;
                     if (id == element.DestinationInertiaOid)
-                        flag2 = true;
+                        hasDestination = true;
                 }
 
-                if (flag1 && flag2)
+                if (hasOrigin && hasDestination)
                     return true;
             }
             return false;
