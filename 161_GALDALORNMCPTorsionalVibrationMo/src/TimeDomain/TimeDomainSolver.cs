@@ -827,7 +827,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain
             int massAmount = _tvcTransientData.MassAmount;
             Matrix massInverse = _tvcTransientData.MassMatrix.Inverse();
             Matrix stiffness = _tvcTransientData.StiffnessMatrix;
-            List<double[]> y2 = new List<double[]>();
+            List<double[]> stepResults = new List<double[]>();
             Matrix unitZeroMatrix = new Matrix(massAmount, massAmount, 0);
             Matrix unitMatrix = Matrix.Identity(massAmount, massAmount);
             Matrix stiffnessMatrix = -1 * (massInverse * stiffness);
@@ -851,7 +851,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain
                 velocityArr[i] = velocity0[i, 0];
                 tempFilteredAccelerations[i] = velocity0[i, 0];
             }
-            y2.Add(y.GetColumnVector(0).CopyToArray());
+            stepResults.Add(y.GetColumnVector(0).CopyToArray());
             _tvcTransientData.TimeStep = deltaT;
 
             _filteredVelocityRad = new List<double[]>();
@@ -907,12 +907,12 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain
                     _velocityReach0 = true;
                     break;
                 }
-                y2.Add(y.GetColumnVector(0).CopyToArray());
+                stepResults.Add(y.GetColumnVector(0).CopyToArray());
 
                 //speed filter
                 if (toFilterSpeed)
                 {
-                    FilterSpeedWhileCalculating(y2[i], y2[i - 1], deltaT, ref filteredVelocities, ref filteredAccelerations);
+                    FilterSpeedWhileCalculating(stepResults[i], stepResults[i - 1], deltaT, ref filteredVelocities, ref filteredAccelerations);
                     filteredVelocities.CopyTo(velocityArr, 0);
                 }
 
@@ -936,16 +936,16 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain
                         temp[i] = 0;
                     }
                 }
-                y2.Add(temp);
-                while (y2.Count < t.Length)
+                stepResults.Add(temp);
+                while (stepResults.Count < t.Length)
                 {
-                    y2.Add(new double[2 * massAmount]);
+                    stepResults.Add(new double[2 * massAmount]);
                 }
             }
             //add to meet length with iceExcitation list
-            double temp2 = _tvcTransientData.IceExcitationList[_tvcTransientData.IceExcitationList.Count - 1];
-            _tvcTransientData.IceExcitationList.Add(temp2);
-            return y2;
+            double lastIceExcitation = _tvcTransientData.IceExcitationList[_tvcTransientData.IceExcitationList.Count - 1];
+            _tvcTransientData.IceExcitationList.Add(lastIceExcitation);
+            return stepResults;
         }
 
         private void FilterSpeedWhileCalculating(double[] currentStepResults, double[] previousStepResults, double deltaT, ref double[] lastFilteredVelocities, ref double[] lastFilteredAccelerations)
@@ -1030,11 +1030,11 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain
         {
             List<double> result = new List<double>();
             var absoluteTorqueList = GetTorqueAtWorstAngleRefShaftAfterIceImpact(indexOfIceImpact, indexEndOfImpact, worstCriteriaShaftIndex);
-            var number1 = absoluteTorqueList.Max();
-            var number2 = absoluteTorqueList.Min();
-            result.Add(number1);
-            result.Add(number2);
-            result.Add((number1 - number2) / 2);
+            var maxTorque = absoluteTorqueList.Max();
+            var minTorque = absoluteTorqueList.Min();
+            result.Add(maxTorque);
+            result.Add(minTorque);
+            result.Add((maxTorque - minTorque) / 2);
             return result;
         }
 
