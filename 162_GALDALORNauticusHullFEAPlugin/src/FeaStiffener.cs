@@ -203,17 +203,17 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin
             /// Any other entry is treated as a surface name and is quoted, as in "'name', true".
             /// The Y prefix is tested first.
             /// </summary>
-            private string GetHullSideBeamLimitString(string str)
+            private string GetHullSideBeamLimitString(string trimSurfaceEntry)
             {
-                if (str.Contains(FeaConstants.YPlane3dPrefix))
+                if (trimSurfaceEntry.Contains(FeaConstants.YPlane3dPrefix))
                 {
-                    return str.Replace(FeaConstants.YPlane3dPrefix, string.Empty) + "m, true";
+                    return trimSurfaceEntry.Replace(FeaConstants.YPlane3dPrefix, string.Empty) + "m, true";
                 }
-                if (str.Contains(FeaConstants.ZPlane3dPrefix))
+                if (trimSurfaceEntry.Contains(FeaConstants.ZPlane3dPrefix))
                 {
-                    return str.Replace(FeaConstants.ZPlane3dPrefix, string.Empty) + "m, false";
+                    return trimSurfaceEntry.Replace(FeaConstants.ZPlane3dPrefix, string.Empty) + "m, false";
                 }
-                return "'" + str + "', true";
+                return "'" + trimSurfaceEntry + "', true";
             }
 
             private List<FeaSet> GetStiffenerFeaSets()
@@ -1516,20 +1516,20 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin
             {
                 StringBuilder jsCodeText = new StringBuilder();
                 FeaPlane feaPlane = stiffener.GetWebPlaneNormalToParent();
-                int num = 0;
+                int nearZeroCoefficients = 0;
                 // This counts the plane coefficients that are near zero. Two or more near-zero
                 // coefficients mean the web plane is axis-aligned.
                 if (Math.Abs(feaPlane.NhPlane.A) < Tolerance.Snap)
                 {
-                    num++;
+                    nearZeroCoefficients++;
                 }
                 if (Math.Abs(feaPlane.NhPlane.B) < Tolerance.Snap)
                 {
-                    num++;
+                    nearZeroCoefficients++;
                 }
                 if (Math.Abs(feaPlane.NhPlane.C) < Tolerance.Snap)
                 {
-                    num++;
+                    nearZeroCoefficients++;
                 }
 
                 string feaEdgeName = FeaModelHelper.GetStiffenerCurveName(stiffener);
@@ -1537,7 +1537,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin
                 // normal to the dominant axis. The plane is then rebuilt through that dummy
                 // curve's ends and a point one unit along the plate normal, and the shell is cut
                 // again.
-                if (!stiffener.ParentPlate.IsOnHullform && num < 2)
+                if (!stiffener.ParentPlate.IsOnHullform && nearZeroCoefficients < 2)
                 {
                     //create a plane on the given point with its normal along the dominant axis of the web plane normal
                     var nor = new Vector3D(1, 0, 0);
