@@ -563,16 +563,16 @@ namespace GALDALOR.Nauticus.Hull.R3DB
             nodes[0].AppendChild(node);
             foreach (String msg in errorMessageList)
             {
-                String msg2 = msg;
+                String storedMsg = msg;
                 // Messages over 512 characters are cut down before they are stored as an
                 // attribute.
-                if (msg2.Length > 512)
-                    msg2 = msg2.Substring(0, 511);
+                if (storedMsg.Length > 512)
+                    storedMsg = storedMsg.Substring(0, 511);
 
                 var child = _xmlDoc.CreateElement("error_message");
                 node.AppendChild(child);
                 var elem = child as XmlElement;
-                elem.SetAttribute("message", msg2);
+                elem.SetAttribute("message", storedMsg);
             }
         }
 
