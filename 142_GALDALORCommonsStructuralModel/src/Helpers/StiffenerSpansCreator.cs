@@ -1900,15 +1900,15 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
             if (tempConnectionObjects.Count > 0)
             {
-                var obj1 = tempConnectionObjects.First();
-                var obj2 = tempConnectionObjects.Last();
+                var firstConnection = tempConnectionObjects.First();
+                var lastConnection = tempConnectionObjects.Last();
                 double x1, x2;
                 
-                if (obj1 is StiffenerConnectionConcept scc1)
+                if (firstConnection is StiffenerConnectionConcept scc1)
                 {
                     x1 = scc1.LogicalPosition.X;
                 }
-                else if (obj1 is StiffenerIntersectionPoint sip1)
+                else if (firstConnection is StiffenerIntersectionPoint sip1)
                 {
                     x1 = sip1.Point.X;
                 }
@@ -1917,11 +1917,11 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     return;
                 }
 
-                if (obj2 is StiffenerConnectionConcept scc2)
+                if (lastConnection is StiffenerConnectionConcept scc2)
                 {
                     x2 = scc2.LogicalPosition.X;
                 }
-                else if (obj2 is StiffenerIntersectionPoint sip2)
+                else if (lastConnection is StiffenerIntersectionPoint sip2)
                 {
                     x2 = sip2.Point.X;
                 }
