@@ -2494,12 +2494,12 @@ and to have net web thickness not less than the net web thickness of the transve
             foreach (var limitName in limitsInGroup)
             {
                 limitsInGroupSet.Add(limitName);
-                object obj;
-                if (combinedSurfaceLimitsMap.TryGetValue(limitName, out obj))
+                object combinedGroup;
+                if (combinedSurfaceLimitsMap.TryGetValue(limitName, out combinedGroup))
                 {
                     // Names that share the same map object as limitName are combined with it, so
                     // they are counted as present in the group as well.
-                    limitsInGroupSet.UnionWith(possibleLimitNames.Where(l => !limitsInGroupSet.Contains(l) && combinedSurfaceLimitsMap.TryGetValue(l, out object o) && o == obj));
+                    limitsInGroupSet.UnionWith(possibleLimitNames.Where(l => !limitsInGroupSet.Contains(l) && combinedSurfaceLimitsMap.TryGetValue(l, out object o) && o == combinedGroup));
                 }
             }
 
