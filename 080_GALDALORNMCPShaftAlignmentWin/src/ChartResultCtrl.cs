@@ -661,8 +661,8 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                 var numberOfSeriesPerCondition = chartResult.Series.Count / conditions.Count;
                 for (var i = 0; i < conditions.Count; i++)
                 {
-                    var obj = _results.OperatingConditions.FirstOrDefault(oc => oc.Index == conditions[i]);
-                    var name = obj == null ? null : obj.Name;
+                    var operatingCondition = _results.OperatingConditions.FirstOrDefault(oc => oc.Index == conditions[i]);
+                    var name = operatingCondition == null ? null : operatingCondition.Name;
                     chartResult.Series[i * numberOfSeriesPerCondition].Text = name + " - New";
                     if(numberOfSeriesPerCondition > 1)
                     {
@@ -822,7 +822,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
             if (category == DEFLECTIONSOPENSHAFTVERTICAL)
             {
                 int openFlanges = 0;
-                var dictionary = new Dictionary<int, double>();
+                var sectionPositions = new Dictionary<int, double>();
                 var filtered = new Dictionary<int, int>();
                 var endMinusOffsetPairs = new Dictionary<int, double>();
                 foreach (var conditionIndex in conditions)
@@ -831,11 +831,11 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                     {
                         var oc = _results.DataModel.GetOperatingConditionByIndex(conditionIndex);
                         //Refresh due to magnetic force
-                        dictionary = _results.DataModel.GetShaftSectionPositions(oc, filtered, endMinusOffsetPairs);
+                        sectionPositions = _results.DataModel.GetShaftSectionPositions(oc, filtered, endMinusOffsetPairs);
                         // The n-th condition with an open flange is split using the x data of
                         // series n. filtered and endMinusOffsetPairs are filled again by each
                         // GetShaftSectionPositions call.
-                        SplitOpenShaftDeflectionCurve(openFlanges, dictionary, resultsX[openFlanges]);
+                        SplitOpenShaftDeflectionCurve(openFlanges, sectionPositions, resultsX[openFlanges]);
                         openFlanges++;
                     }
                 }
@@ -844,12 +844,12 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                 if (openFlanges == 1 && _showGapsagAnnotations)
                 {
                     SetGapSagResults(false, conditions);
-                    var positions = dictionary.Keys.ToList();
-                    for (var i = 0; i < dictionary.Count; i++)
+                    var positions = sectionPositions.Keys.ToList();
+                    for (var i = 0; i < sectionPositions.Count; i++)
                     {
                         // Position i is paired with gap i and sag i, so the text is drawn only
                         // when the two lists have the same length.
-                        if (dictionary.Count == _gaps.Count)
+                        if (sectionPositions.Count == _gaps.Count)
                         {
                             var flangeEndMinusBearingOffset = 0.0;
                             var showFlangeEndMinusOffsetPair = false;
@@ -858,7 +858,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                                 flangeEndMinusBearingOffset = endMinusOffsetPairs[positions[i]];
                                 showFlangeEndMinusOffsetPair = true;
                             }
-                            ShowAnnotationForGapSagShift(UnitSettingMgr.GetDisplayAmount(dictionary[positions[i]] * Length.Millimeter, "Length (large)") * (Length.Meter / Length.Millimeter), maxY, _gaps[i], _sags[i], flangeEndMinusBearingOffset, showFlangeEndMinusOffsetPair);
+                            ShowAnnotationForGapSagShift(UnitSettingMgr.GetDisplayAmount(sectionPositions[positions[i]] * Length.Millimeter, "Length (large)") * (Length.Meter / Length.Millimeter), maxY, _gaps[i], _sags[i], flangeEndMinusBearingOffset, showFlangeEndMinusOffsetPair);
                         }
                     }
                 }
@@ -1294,10 +1294,10 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                 string longestText = string.Empty;
                 foreach (object item in combo.Items)
                 {
-                    string text = Convert.ToString(item, CultureInfo.CurrentCulture) ?? string.Empty;
-                    if (text.Length > longestText.Length)
+                    string itemText = Convert.ToString(item, CultureInfo.CurrentCulture) ?? string.Empty;
+                    if (itemText.Length > longestText.Length)
                     {
-                        longestText = text;
+                        longestText = itemText;
                     }
                 }
 
@@ -1499,9 +1499,9 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
         {
             if (_annots.List.Count > 0)
             {
-                foreach (AnnotationPicture obj in _annots.List)
+                foreach (AnnotationPicture annotation in _annots.List)
                 {
-                    obj.Visible = false;
+                    annotation.Visible = false;
                 }
             }
             foreach (SeriesAttributes c in chartResult.Series)
@@ -2480,8 +2480,8 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
             {
                 var bearing2 = group.Bearings[1];
                 double thermalExpansionNext, hullDefelctionNext, offsetNext;
-                var tem1 = bearing2.Clearance.ConvertTo(Length.Millimeter);
-                GetBearingData(bearing2, category, conditionIndex, out offsetNext, ref tem1, out thermalExpansionNext, out hullDefelctionNext);
+                var nextClearance = bearing2.Clearance.ConvertTo(Length.Millimeter);
+                GetBearingData(bearing2, category, conditionIndex, out offsetNext, ref nextClearance, out thermalExpansionNext, out hullDefelctionNext);
                 var bear2Offset = offsetNext + thermalExpansionNext + hullDefelctionNext;
                 var slope = GetBearingSlope(bearing, bearing2, bearingOffset, bear2Offset);
                 slopes[0] = slope;
@@ -2491,8 +2491,8 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
             {
                 var bearing2 = group.Bearings[index-1];
                 double thermalExpansionNext, hullDefelctionNext, offsetNext;
-                var tem1 = bearing2.Clearance.ConvertTo(Length.Millimeter);
-                GetBearingData(bearing2, category, conditionIndex, out offsetNext, ref tem1, out thermalExpansionNext, out hullDefelctionNext);
+                var nextClearance = bearing2.Clearance.ConvertTo(Length.Millimeter);
+                GetBearingData(bearing2, category, conditionIndex, out offsetNext, ref nextClearance, out thermalExpansionNext, out hullDefelctionNext);
                 var bear2Offset = offsetNext + thermalExpansionNext + hullDefelctionNext;
                 var slope = GetBearingSlope(bearing, bearing2, bearingOffset, bear2Offset);
                 slopes[0] = slope;
@@ -2502,8 +2502,8 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
             {
                 var bearing2 = group.Bearings[index - 1];
                 double thermalExpansionNext, hullDefelctionNext, offsetNext;
-                var tem1 = bearing2.Clearance.ConvertTo(Length.Millimeter);
-                GetBearingData(bearing2, category, conditionIndex, out offsetNext, ref tem1, out thermalExpansionNext, out hullDefelctionNext);
+                var nextClearance = bearing2.Clearance.ConvertTo(Length.Millimeter);
+                GetBearingData(bearing2, category, conditionIndex, out offsetNext, ref nextClearance, out thermalExpansionNext, out hullDefelctionNext);
                 var bear2Offset = offsetNext + thermalExpansionNext + hullDefelctionNext;
                 var slope = GetBearingSlope(bearing, bearing2, bearingOffset, bear2Offset);
                 slopes[0] = slope;
@@ -2756,7 +2756,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
         /// </summary>
         private void RefreshWhenFrequenciesListBoxSelectedIndexChanged()
         {
-            string text = "";
+            string frequenciesText = "";
             List<int> cks = new List<int>();
             for (int i = 1; i <= checkedListBoxFrequencies.Items.Count; i++)
             {
@@ -2764,7 +2764,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                 {
                     string tem = checkedListBoxFrequencies.Items[i - 1].ToString();
                     if (tem == SelectAll) continue;
-                    text += tem + " ";
+                    frequenciesText += tem + " ";
                     // i is 1-based and the list starts with "Select all", so i - 2 is the
                     // zero-based mode number. Item position 3 (text "2") stores mode 1. The stored
                     // array is only written back for vibration categories.
@@ -2773,12 +2773,12 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
             }
             tscbFrequencies.ToolTipText = tscbCategory.Text == JACKLOADNAME ||
                 tscbCategory.Text == JACKLOADINCLUDINGMAGNETICFORCE ? "Select jack index" : "Select vibratory mode(s)";
-            text = text.Trim();
+            frequenciesText = frequenciesText.Trim();
             // The summary text in the combo lists checked rows separated by semicolons, e.g.
             // "1;3".
-            text = text.Replace(" ", ";");
+            frequenciesText = frequenciesText.Replace(" ", ";");
             tscbFrequencies.Items.Clear();
-            tscbFrequencies.Items.Add(text);
+            tscbFrequencies.Items.Add(frequenciesText);
             tscbFrequencies.SelectedIndex = 0;
             if (checkedListBoxFrequencies.Items.Count > 0)
             {
@@ -2827,13 +2827,13 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                 preSelected = (int)tscbAnnotations.SelectedItem;
             }
             tscbAnnotations.Items.Clear();
-            string text = "";
+            string conditionsText = "";
             int times = 0;
             for (int i = 1; i <= checkedListBoxConditions.Items.Count; i++)
             {
                 if (checkedListBoxConditions.GetItemCheckState(i - 1) == CheckState.Checked)
                 {
-                    text += i.ToString() + " ";
+                    conditionsText += i.ToString() + " ";
                     tscbAnnotations.Items.Add(i);
 
                     if (i == preSelected)
@@ -2845,10 +2845,10 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                 }
 
             }
-            text = text.Trim();
-            text = text.Replace(" ", ";");
+            conditionsText = conditionsText.Trim();
+            conditionsText = conditionsText.Replace(" ", ";");
             tscbConditions.Items.Clear();
-            tscbConditions.Items.Add(text);
+            tscbConditions.Items.Add(conditionsText);
             tscbConditions.SelectedIndex = 0;
             if (tscbCategory.Text == DEFLECTIONSOPENSHAFTVERTICAL)
             {
