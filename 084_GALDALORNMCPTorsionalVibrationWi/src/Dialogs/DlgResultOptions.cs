@@ -2520,99 +2520,99 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
             currentCtrl.SelectedShafts.Clear();
             foreach (var item in _originalDlgSetting._selectedShafts)
             {
-                var str = item.Split(KeyValueSeparator[0]);
-                var key = Convert.ToInt32(str[0]);
-                var value = Convert.ToInt32(str[1]);
+                var keyAndValue = item.Split(KeyValueSeparator[0]);
+                var key = Convert.ToInt32(keyAndValue[0]);
+                var value = Convert.ToInt32(keyAndValue[1]);
                 currentCtrl.SelectedShafts.Add(key, value);
             }
 
             currentCtrl.SelectedEngines.Clear();
             foreach (var item in _originalDlgSetting._selectedEngines)
             {
-                var str = item.Split(KeyValueSeparator[0]);
-                var key = Convert.ToInt32(str[0]);
-                var value = Convert.ToInt32(str[1]);
+                var keyAndValue = item.Split(KeyValueSeparator[0]);
+                var key = Convert.ToInt32(keyAndValue[0]);
+                var value = Convert.ToInt32(keyAndValue[1]);
                 currentCtrl.SelectedEngines.Add(key, value);
             }
 
             currentCtrl.SelectedCylinders.Clear();
             foreach (var item in _originalDlgSetting._selectedCylinders)
             {
-                var str = item.Split(KeyValueSeparator[0]);
-                var key = Convert.ToInt32(str[0]);
-                var value = Convert.ToInt32(str[1]);
+                var keyAndValue = item.Split(KeyValueSeparator[0]);
+                var key = Convert.ToInt32(keyAndValue[0]);
+                var value = Convert.ToInt32(keyAndValue[1]);
                 currentCtrl.SelectedCylinders.Add(key, value);
             }
 
             currentCtrl.SelectedGenerators.Clear();
             foreach (var item in _originalDlgSetting._selectedGenerators)
             {
-                var str = item.Split(KeyValueSeparator[0]);
-                var key = Convert.ToInt32(str[0]);
-                var value = Convert.ToInt32(str[1]);
+                var keyAndValue = item.Split(KeyValueSeparator[0]);
+                var key = Convert.ToInt32(keyAndValue[0]);
+                var value = Convert.ToInt32(keyAndValue[1]);
                 currentCtrl.SelectedGenerators.Add(key, value);
             }
 
             currentCtrl.SelectedMotors.Clear();
             foreach (var item in _originalDlgSetting._selectedMotors)
             {
-                var str = item.Split(KeyValueSeparator[0]);
-                var key = Convert.ToInt32(str[0]);
-                var value = Convert.ToInt32(str[1]);
+                var keyAndValue = item.Split(KeyValueSeparator[0]);
+                var key = Convert.ToInt32(keyAndValue[0]);
+                var value = Convert.ToInt32(keyAndValue[1]);
                 currentCtrl.SelectedMotors.Add(key, value);
             }
 
             currentCtrl.SelectedGasTurbines.Clear();
             foreach (var item in _originalDlgSetting._selectedGasTurbines)
             {
-                var str = item.Split(KeyValueSeparator[0]);
-                var key = Convert.ToInt32(str[0]);
-                var value = Convert.ToInt32(str[1]);
+                var keyAndValue = item.Split(KeyValueSeparator[0]);
+                var key = Convert.ToInt32(keyAndValue[0]);
+                var value = Convert.ToInt32(keyAndValue[1]);
                 currentCtrl.SelectedGasTurbines.Add(key, value);
             }
 
             currentCtrl.SelectedSteamTurbines.Clear();
             foreach (var item in _originalDlgSetting._selectedSteamTurbines)
             {
-                var str = item.Split(KeyValueSeparator[0]);
-                var key = Convert.ToInt32(str[0]);
-                var value = Convert.ToInt32(str[1]);
+                var keyAndValue = item.Split(KeyValueSeparator[0]);
+                var key = Convert.ToInt32(keyAndValue[0]);
+                var value = Convert.ToInt32(keyAndValue[1]);
                 currentCtrl.SelectedSteamTurbines.Add(key, value);
             }
 
             currentCtrl.SelectedMasses.Clear();
             foreach (var item in _originalDlgSetting._selectedMasses)
             {
-                var str = item.Split(KeyValueSeparator[0]);
-                var key = Convert.ToInt32(str[0]);
-                var value = Convert.ToInt32(str[1]);
+                var keyAndValue = item.Split(KeyValueSeparator[0]);
+                var key = Convert.ToInt32(keyAndValue[0]);
+                var value = Convert.ToInt32(keyAndValue[1]);
                 currentCtrl.SelectedMasses.Add(key, value);
             }
 
             currentCtrl.SelectedLoadCases.Clear();
             foreach (var item in _originalDlgSetting._selectedLoadCase)
             {
-                var str = item.Split(KeyValueSeparator[0]);
-                var key = Convert.ToInt32(str[0]);
-                var value = Convert.ToInt32(str[1]);
+                var keyAndValue = item.Split(KeyValueSeparator[0]);
+                var key = Convert.ToInt32(keyAndValue[0]);
+                var value = Convert.ToInt32(keyAndValue[1]);
                 currentCtrl.SelectedLoadCases.Add(key, value);
             }
 
             currentCtrl.SelectedSpeed.Clear();
             foreach (var item in _originalDlgSetting._selectedSpeed)
             {
-                var str = item.Split(KeyValueSeparator[0]);
-                var key = Convert.ToInt32(str[0]);
-                var value = Convert.ToDouble(str[1]);
+                var keyAndValue = item.Split(KeyValueSeparator[0]);
+                var key = Convert.ToInt32(keyAndValue[0]);
+                var value = Convert.ToDouble(keyAndValue[1]);
                 currentCtrl.SelectedSpeed.Add(key, value);
             }
 
             currentCtrl.SelectedOrders.Clear();
             foreach (var item in _originalDlgSetting._selectedOrders)
             {
-                var str = item.Split(KeyValueSeparator[0]);
-                var key = Convert.ToInt32(str[0]);
-                var value = str[1];
+                var keyAndValue = item.Split(KeyValueSeparator[0]);
+                var key = Convert.ToInt32(keyAndValue[0]);
+                var value = keyAndValue[1];
                 currentCtrl.SelectedOrders.Add(key, value);
             }
             currentCtrl.SelectedOperatingMode = _originalDlgSetting._selectedOperatingMode;
@@ -2831,8 +2831,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
                                     var index = stringItem.IndexOf(" - ", StringComparison.Ordinal);
                                     stringItem = stringItem.Substring(0, index);
                                 }
-                                var localInt32 = Convert.ToInt32(stringItem);
-                                indexList.Add(localInt32);
+                                var itemIndex = Convert.ToInt32(stringItem);
+                                indexList.Add(itemIndex);
                             }
 
                             var topFiveList = chartResult.GetTopFiveIndex(_resultCtrl, indexList);
@@ -3197,8 +3197,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
                         var shaftItem = tscbShaftOrMass.CheckedItems[0].ToString();
                         if (shaftItem.Contains(" - "))
                         {
-                            var index2 = shaftItem.IndexOf(" - ", StringComparison.Ordinal);
-                            shaftItem = shaftItem.Substring(0, index2);
+                            var separatorIndex = shaftItem.IndexOf(" - ", StringComparison.Ordinal);
+                            shaftItem = shaftItem.Substring(0, separatorIndex);
                         }
                         else
                         {
@@ -3275,8 +3275,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
                         var shaftItem = tscbShaftOrMass.CheckedItems[0].ToString();
                         if (shaftItem.Contains(" - "))
                         {
-                            var index2 = shaftItem.IndexOf(" - ", StringComparison.Ordinal);
-                            shaftItem = shaftItem.Substring(0, index2);
+                            var separatorIndex = shaftItem.IndexOf(" - ", StringComparison.Ordinal);
+                            shaftItem = shaftItem.Substring(0, separatorIndex);
                         }
                         else
                         {
