@@ -519,27 +519,27 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                 fileContent.Close();
             }
 
-            string text1 = rtbPreview.Text;
+            string originalText = rtbPreview.Text;
 
             // The Excitation object is serialized to XML in memory and rewound to the start so the
-            // whole stream can be copied into a byte array. bytes2 holds the converted copy;
-            // bytes1 holds the original text.
-            byte[] bytes2;
+            // whole stream can be copied into a byte array. convertedBytes holds the converted copy;
+            // originalBytes holds the original text.
+            byte[] convertedBytes;
             using (Stream nauticusExcitationStream = ObjectXMLSerializer<Excitation>.Save(_excitation))
             {
                 nauticusExcitationStream.Flush();
                 nauticusExcitationStream.Seek(0, SeekOrigin.Begin);
-                bytes2 = new byte[(int)nauticusExcitationStream.Length];
-                nauticusExcitationStream.Read(bytes2, 0, bytes2.Length);
+                convertedBytes = new byte[(int)nauticusExcitationStream.Length];
+                nauticusExcitationStream.Read(convertedBytes, 0, convertedBytes.Length);
             }
 
             // The original text is stored with the system ANSI code page (Encoding.Default). The
             // preview and export paths decode it with the same encoding, so changing one side
             // alone would garble non-ASCII characters.
-            byte[] bytes1 = Encoding.Default.GetBytes(text1);
+            byte[] originalBytes = Encoding.Default.GetBytes(originalText);
 
             // store data
-            this._engineLibrary.AddFile(excitationFile, bytes1, bytes2);
+            this._engineLibrary.AddFile(excitationFile, originalBytes, convertedBytes);
 
             // Refresh library
             engineLibraryBindingSource.ResetBindings(false);
@@ -583,11 +583,11 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                     fileContent.Close();
                 }
 
-                string text1 = rtfMAN.Text;
-                byte[] bytes1 = Encoding.Default.GetBytes(text1);
+                string massElasticText = rtfMAN.Text;
+                byte[] massElasticBytes = Encoding.Default.GetBytes(massElasticText);
 
                 // store data
-                this._massElasticLibrary.AddFile(massElasticFile, bytes1, null);
+                this._massElasticLibrary.AddFile(massElasticFile, massElasticBytes, null);
 
                 // Refresh library
                 massElasticLibraryBindingSource.ResetBindings(false);
