@@ -416,13 +416,13 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
                     }
                     else
                     {
-                        string text = System.Windows.Clipboard.GetText();
-                        if (!String.IsNullOrEmpty(SelectedBrowserNode.PasteFullTypeName) && !String.IsNullOrEmpty(text))
+                        string clipboardText = System.Windows.Clipboard.GetText();
+                        if (!String.IsNullOrEmpty(SelectedBrowserNode.PasteFullTypeName) && !String.IsNullOrEmpty(clipboardText))
                         {
                             // Takes the first component of the category that can validate
                             // clipboard text. If there is none, any non-empty text is accepted.
                             ICanPaste valueCPaste = (SelectedBrowserNode.Object as PluginCategory)?.ComponentTypes.Select(c => c.Component).Where(p => p is ICanPaste).FirstOrDefault() as ICanPaste;
-                            return valueCPaste?.CanPaste(text) ?? true;
+                            return valueCPaste?.CanPaste(clipboardText) ?? true;
                         }
                     }
                 }
@@ -449,11 +449,11 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
                 }
                 else
                 {
-                    string text = System.Windows.Clipboard.GetText();
-                    if (!String.IsNullOrEmpty(SelectedBrowserNode.PasteFullTypeName) && !String.IsNullOrEmpty(text))
+                    string clipboardText = System.Windows.Clipboard.GetText();
+                    if (!String.IsNullOrEmpty(SelectedBrowserNode.PasteFullTypeName) && !String.IsNullOrEmpty(clipboardText))
                     {
                         ICanPaste valueCPaste = (SelectedBrowserNode.Object as PluginCategory)?.ComponentTypes.Select(c => c.Component).Where(p => p is ICanPaste).FirstOrDefault() as ICanPaste;
-                        return (valueCPaste == null || valueCPaste.CanPaste(text));
+                        return (valueCPaste == null || valueCPaste.CanPaste(clipboardText));
                     }
                 }
             }
@@ -675,9 +675,9 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
 
             if (dlg.ShowDialog(Application.Current.MainWindow) == true)
             {
-                foreach (string file2 in dlg.FileNames)
+                foreach (string fileName in dlg.FileNames)
                 {
-                    ImportCsPartFile(file2);
+                    ImportCsPartFile(fileName);
                 }
             }
         }
@@ -999,7 +999,7 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
                         }
                     }
 
-                    Dictionary<int, List<BrowserNode>> dictionary = new Dictionary<int, List<BrowserNode>>();
+                    Dictionary<int, List<BrowserNode>> nodesByFrame = new Dictionary<int, List<BrowserNode>>();
 
                     IEnumerable<IConceptCategory> enumerable = workspace.Children.OfType<IConceptCategory>().Where(wItem => wItem.Category == currCat);
 
@@ -1073,15 +1073,15 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
                                 // and are then sorted among themselves by Name.
                                 int myFrame = (int)fp.ValueInMillimeter;
 
-                                if (!dictionary.ContainsKey(myFrame))
+                                if (!nodesByFrame.ContainsKey(myFrame))
                                 {
                                     List<BrowserNode> list = new List<BrowserNode>();
                                     list.Add(i);
-                                    dictionary.Add(myFrame, list);
+                                    nodesByFrame.Add(myFrame, list);
                                 }
                                 else
                                 {
-                                    dictionary[myFrame].Add(i);
+                                    nodesByFrame[myFrame].Add(i);
                                 }
                                 //Remove it then we're gonna re-add it
                                 itemsContainer.Children.Remove(i);
@@ -1092,13 +1092,13 @@ namespace GALDALOR.Commons.Plugin.Container.ViewModels
                     //Added when items found and doing some handing
                     if (itemsContainer.Category == "CrossSections" || itemsContainer.Category == "TransverseBulkheads")
                     {
-                        if (dictionary.Count > 0)
+                        if (nodesByFrame.Count > 0)
                         {
-                            List<int> intList = dictionary.Keys.ToList();
+                            List<int> intList = nodesByFrame.Keys.ToList();
                             intList.Sort();
-                            foreach (var num in intList)
+                            foreach (var frame in intList)
                             {
-                                var btch = dictionary[num].OrderBy(o => o.Name);
+                                var btch = nodesByFrame[frame].OrderBy(o => o.Name);
                                 foreach (var batch in btch)
                                 {
                                     itemsContainer.Children.Add(batch);
