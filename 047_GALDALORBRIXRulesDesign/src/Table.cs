@@ -2851,23 +2851,23 @@ namespace GALDALOR.BRIX.Rules.Design
 			}
 
 			// Rename variable in premises
-			IObjectEdit<IPredicate> edit;
+			IObjectEdit<IPredicate> rowPredicateEdit;
 			foreach (Premise rowPremise in this.RowPremises)
 			{
-				edit = rowPremise.Predicate as IObjectEdit<IPredicate>;
-				if (edit != null)
+				rowPredicateEdit = rowPremise.Predicate as IObjectEdit<IPredicate>;
+				if (rowPredicateEdit != null)
 				{
-					edit.EditObject(_EditPremiseAction, new Change<string>(varName, newVarName));
+					rowPredicateEdit.EditObject(_EditPremiseAction, new Change<string>(varName, newVarName));
 				}
 			}
 
-			IObjectEdit<IPredicate> edit2;
+			IObjectEdit<IPredicate> colPredicateEdit;
 			foreach (Premise colPremise in this.ColumnPremises)
 			{
-				edit2 = colPremise.Predicate as IObjectEdit<IPredicate>;
-				if (edit2 != null)
+				colPredicateEdit = colPremise.Predicate as IObjectEdit<IPredicate>;
+				if (colPredicateEdit != null)
 				{
-					edit2.EditObject(_EditPremiseAction, new Change<string>(varName, newVarName));
+					colPredicateEdit.EditObject(_EditPremiseAction, new Change<string>(varName, newVarName));
 				}
 			}
 
