@@ -285,15 +285,15 @@ namespace GALDALOR.Brix.Units
             // Types are compared exactly, so units of subclasses of the given type are not
             // included.
             InitializeUnitLookupCache();
-            Dictionary<string, Quantity> d = new Dictionary<string, Quantity>();
+            Dictionary<string, Quantity> unitsOfType = new Dictionary<string, Quantity>();
             foreach (KeyValuePair<string, Quantity> kvp in _unitLookup)
             {
                 if (kvp.Value.GetType() == type)
                 {
-                    d.Add(kvp.Key, kvp.Value);
+                    unitsOfType.Add(kvp.Key, kvp.Value);
                 }
             }
-            return d;
+            return unitsOfType;
         }
 
         /// <summary>
@@ -336,10 +336,10 @@ namespace GALDALOR.Brix.Units
             InitializeUnitLookupCache();
 
             // First check if unit is prefix free
-            Quantity u = LookupUnit(unit, type);
-            if (null != u)
+            Quantity prefixFreeUnit = LookupUnit(unit, type);
+            if (null != prefixFreeUnit)
             {
-                return u;
+                return prefixFreeUnit;
             }
             // If a unit was not found based on the direct unit name, we try to find units that
             // have a decimal symbol attached
