@@ -330,11 +330,11 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                     xCriteriaValues.Add(value);
                 }
 
-                Dictionary<string, List<string>> dictionary =
+                Dictionary<string, List<string>> namesBySeries =
                     ResultHelper.GetLstName(curveData, out var xSpeedValues, out bool isXYSeries);
                 if (xSpeedValues.Count > 0)
                 {
-                    for (int m = 0; m < dictionary.Count; m++)
+                    for (int m = 0; m < namesBySeries.Count; m++)
                     {
                         criteria.Add(new List<double>());
                     }
@@ -342,9 +342,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 
                 for (int j = 1; j <= xSpeedValues.Count; j++)
                 {
-                    for (int k = 0; k < dictionary.Count; k++)
+                    for (int k = 0; k < namesBySeries.Count; k++)
                     {
-                        SeriaName.Add(dictionary.Values.ElementAt(k).First());
+                        SeriaName.Add(namesBySeries.Values.ElementAt(k).First());
                         xSpeedValues.Values.ElementAt(j - 1)[k] = xSpeedValues.Values.ElementAt(j - 1)[k]
                             .FormatDecimalSeparator();
                         criteria[k].Add(Convert.ToDouble(xSpeedValues.Values.ElementAt(j - 1)[k]));
@@ -484,9 +484,9 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             strListDeflectionOrTorque.Add("Mode number");
             for (int idx = 0; idx < criteria.Count; idx++)
             {
-                double[] temp2 = new double[1];
-                temp2[0] = idx + 1;
-                tempRelativeModeDeflectionOrTorque.Add(temp2);
+                double[] modeNumberRow = new double[1];
+                modeNumberRow[0] = idx + 1;
+                tempRelativeModeDeflectionOrTorque.Add(modeNumberRow);
             }
 
             if (relativeDeflectionOrTorqueData.Count > 0)
