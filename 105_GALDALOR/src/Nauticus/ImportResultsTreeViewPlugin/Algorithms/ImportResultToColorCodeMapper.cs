@@ -104,14 +104,14 @@ public class ImportResultToColorCodeMapper
 
         // Materialised once because the list is read twice, first for the legend and then for the
         // map.
-        var list = _resultDataSet.Select(c => new {Id = GetConceptReference(c), Result = c}).Where(c => c.Id != Guid.Empty).Where(c=> allowedObjects == null || allowedObjects.Contains(c.Result)).ToList();
+        var conceptResults = _resultDataSet.Select(c => new {Id = GetConceptReference(c), Result = c}).Where(c => c.Id != Guid.Empty).Where(c=> allowedObjects == null || allowedObjects.Contains(c.Result)).ToList();
         var valueGetter = PropertyGettersCache<string>.GetDelegate(_resultType, metaDataColumn.PropertyName);
 
         // Sorting fixes legend order, so the same set of strings always gets the same indices
         // regardless of row order.
         var uniqueValues = new SortedSet<string>();  // Uses a container that sorts the entries
 
-        foreach (var entry in list)
+        foreach (var entry in conceptResults)
         {
             var currentValue = valueGetter(entry.Result);
             if (currentValue != null)
@@ -122,17 +122,17 @@ public class ImportResultToColorCodeMapper
 
         try
         {
-            var map = new Dictionary<Guid, double>();
-            foreach (var entry in list)
+            var legendIndexById = new Dictionary<Guid, double>();
+            foreach (var entry in conceptResults)
             {
                 // A null value is never in the legend, so it maps to -1.
                 var index = legendEntries.FindIndex(s => s == valueGetter(entry.Result));
                 // Add throws on a second result with the same concept id; the catch then logs and
                 // returns null for the whole column.
-                map.Add(entry.Id, index); // Uses the index of the list as a value
+                legendIndexById.Add(entry.Id, index); // Uses the index of the list as a value
             }
 
-            return map;
+            return legendIndexById;
         }
         catch (Exception e)
         {
