@@ -266,22 +266,22 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             UpdateCrossPoints(cornerEnum, out var leftPoint, out var rightPoin,
                 out var topPoint, out var bottomPoint);
 
-            var point1 = new Point2D(leftPoint.X, leftPoint.Y);
-            var point2 = new Point2D(rightPoin.X, rightPoin.Y);
-            var point3 = new Point2D(topPoint.X, topPoint.Y);
-            var point4 = new Point2D(bottomPoint.X, bottomPoint.Y);
+            var leftPoint2D = new Point2D(leftPoint.X, leftPoint.Y);
+            var rightPoint2D = new Point2D(rightPoin.X, rightPoin.Y);
+            var topPoint2D = new Point2D(topPoint.X, topPoint.Y);
+            var bottomPoint2D = new Point2D(bottomPoint.X, bottomPoint.Y);
 
             horzPolyline = Factory.CreatePolyline(drawing, new List<IFigure>()
             {
-                GetPoint(point1,"LabelPointLeft"),
-                GetPoint(point2,"LabelPointRight"),
+                GetPoint(leftPoint2D,"LabelPointLeft"),
+                GetPoint(rightPoint2D,"LabelPointRight"),
             });
             horzPolyline.Style = GetLineStyle();
 
             vertPolyline = Factory.CreatePolyline(drawing, new List<IFigure>()
             {
-                GetPoint(point3,"LabelPointTop"),
-                GetPoint(point4,"LabelPointBottom"),
+                GetPoint(topPoint2D,"LabelPointTop"),
+                GetPoint(bottomPoint2D,"LabelPointBottom"),
             });
             vertPolyline.Style = GetLineStyle();
         }
@@ -447,19 +447,19 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         /// </summary>
         private GrLabel GetLabel(double x, double y, double z)
         {
-            var text1 = $"{System.Math.Round(x*1000, 0)}";
+            var xText = $"{System.Math.Round(x*1000, 0)}";
             if (_frameTable != null)
             {
-                text1 = _frameTable.GetFrameNoAtPos(x*1000);
+                xText = _frameTable.GetFrameNoAtPos(x*1000);
             }
 
-            var text2 = $"{System.Math.Round(y*1000, 0)}";
-            var text3 = $"{System.Math.Round(z*1000, 0)}";
+            var yText = $"{System.Math.Round(y*1000, 0)}";
+            var zText = $"{System.Math.Round(z*1000, 0)}";
 
             var grLabel = new GrLabel
             {
                 Drawing = drawing,
-                Text = CoordinateText(text1, text2, text3)
+                Text = CoordinateText(xText, yText, zText)
             };
 
             return grLabel;
@@ -950,16 +950,16 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             out Point topPoint,
             out Point bottomPoint)
         {
-            var point1 = GetPosition(cornerEnum);
+            var cornerPoint = GetPosition(cornerEnum);
             var offset = ToLogical(GetLabelTextHeight() / 2 );
 
-            leftPoint = point1;
-            rightPoint = point1;
+            leftPoint = cornerPoint;
+            rightPoint = cornerPoint;
             leftPoint.X += offset;
             rightPoint.X -= offset;
 
-            topPoint = point1;
-            bottomPoint = point1;
+            topPoint = cornerPoint;
+            bottomPoint = cornerPoint;
             topPoint.Y += offset;
             bottomPoint.Y -= offset;
         }
