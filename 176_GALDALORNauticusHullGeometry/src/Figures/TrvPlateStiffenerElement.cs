@@ -212,10 +212,10 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         return;
 
       Point centrePoint = this.GetCentrePoint();
-      Vector vector1 = this.StartPoint - centrePoint;
-      vector1.Normalize();
-      Vector vector2 = this.EndPoint - centrePoint;
-      vector2.Normalize();
+      Vector startDirection = this.StartPoint - centrePoint;
+      startDirection.Normalize();
+      Vector endDirection = this.EndPoint - centrePoint;
+      endDirection.Normalize();
       FlangeOrientations flangeOrientationValue = this.TrvPlateStiffener.Stiffener.FlangeOrientationValue;
       LengthParameter flangeBreadth = profile.FlangeBreadth;
 
@@ -225,23 +225,23 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         flangeBreadth /= 2.0;
       }
 
-      Vector vector3 = this.StartPoint - this.EndPoint;
+      Vector webVector = this.StartPoint - this.EndPoint;
       // The flange segment is 1.0 long but never longer than a third of the web; for a 1.8 web it
       // becomes 0.6.
-      double num1 = 1.0;
-      if (num1 * 3.0 > vector3.Length)
-        num1 = vector3.Length / 3.0;
-      Vector vector5 = new Vector(-vector1.Y, vector1.X);
-      Point point1 = centrePoint + vector5 * flangeBreadth.ValueInMeter;
+      double flangeSegmentLength = 1.0;
+      if (flangeSegmentLength * 3.0 > webVector.Length)
+        flangeSegmentLength = webVector.Length / 3.0;
+      Vector normal = new Vector(-startDirection.Y, startDirection.X);
+      Point point1 = centrePoint + normal * flangeBreadth.ValueInMeter;
       // Each flange segment is centred on the web midpoint, running half its length toward each
       // end.
-      Point point2 = point1 + vector1 * (num1 / 2.0);
-      Point point3 = point1 + vector2 * (num1 / 2.0);
-      Vector vector7 = new Vector(vector1.Y, -vector1.X);
+      Point point2 = point1 + startDirection * (flangeSegmentLength / 2.0);
+      Point point3 = point1 + endDirection * (flangeSegmentLength / 2.0);
+      Vector oppositeNormal = new Vector(startDirection.Y, -startDirection.X);
       // Points 4 to 6 mirror points 1 to 3 on the opposite side of the web.
-      Point point4 = centrePoint + vector7 * flangeBreadth.ValueInMeter;
-      Point point5 = point4 + vector1 * (num1 / 2.0);
-      Point point6 = point4 + vector2 * (num1 / 2.0);
+      Point point4 = centrePoint + oppositeNormal * flangeBreadth.ValueInMeter;
+      Point point5 = point4 + startDirection * (flangeSegmentLength / 2.0);
+      Point point6 = point4 + endDirection * (flangeSegmentLength / 2.0);
 
       _flangeBreadthMeter = flangeBreadth.ValueInMeter;
 
@@ -277,25 +277,25 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
     {
       Vector vector = otherPointOnStiffener - pointOnStiffener;
       vector.Normalize();
-      Vector vector1 = TrvPlateStiffenerElement.Rotate(vector, angle / 2.0);
-      arrowEnd1 = pointOnStiffener + vector1 * scalar;
-      Vector vector2 = TrvPlateStiffenerElement.Rotate(vector, -angle / 2.0);
-      arrowEnd2 = pointOnStiffener + vector2 * scalar;
-      Vector vector3 = TrvPlateStiffenerElement.Rotate(vector, 90.0);
+      Vector arrowEnd1Direction = TrvPlateStiffenerElement.Rotate(vector, angle / 2.0);
+      arrowEnd1 = pointOnStiffener + arrowEnd1Direction * scalar;
+      Vector arrowEnd2Direction = TrvPlateStiffenerElement.Rotate(vector, -angle / 2.0);
+      arrowEnd2 = pointOnStiffener + arrowEnd2Direction * scalar;
+      Vector helper1Direction = TrvPlateStiffenerElement.Rotate(vector, 90.0);
       // The helper points lie a negligible distance (scalar / 10000) to either side of the tip,
       // giving the arrow a nearly closed point without a zero-length segment.
-      arrowHelperPoint1 = pointOnStiffener + vector3 * scalar / 10000.0;
-      Vector vector4 = TrvPlateStiffenerElement.Rotate(vector, -90.0);
-      arrowHelperPoint2 = pointOnStiffener + vector4 * scalar / 10000.0;
+      arrowHelperPoint1 = pointOnStiffener + helper1Direction * scalar / 10000.0;
+      Vector helper2Direction = TrvPlateStiffenerElement.Rotate(vector, -90.0);
+      arrowHelperPoint2 = pointOnStiffener + helper2Direction * scalar / 10000.0;
     }
 
     private static Vector Rotate(Vector vector, double degrees)
     {
-      double num = System.Math.PI * degrees / 180.0;
+      double radians = System.Math.PI * degrees / 180.0;
       // The result is narrowed to float precision.
       return new Vector(
-        (float) (vector.X * System.Math.Cos(num) - vector.Y * System.Math.Sin(num)),
-        (float) (vector.X * System.Math.Sin(num) + vector.Y * System.Math.Cos(num)));
+        (float) (vector.X * System.Math.Cos(radians) - vector.Y * System.Math.Sin(radians)),
+        (float) (vector.X * System.Math.Sin(radians) + vector.Y * System.Math.Cos(radians)));
     }
 
     private void CreatePolyline(params Point[] points)
