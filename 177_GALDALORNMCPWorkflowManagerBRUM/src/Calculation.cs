@@ -549,9 +549,9 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
             get
             {
                 string[] versionData = this.ToolVersion.Split('.');
-                int num = 0;
-                Int32.TryParse(versionData[0], out num);
-                return num;
+                int mainVersion = 0;
+                Int32.TryParse(versionData[0], out mainVersion);
+                return mainVersion;
             }
         }
 
@@ -563,9 +563,9 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
             get
             {
                 string[] versionData = this.ToolVersion.Split('.');
-                int num = 0;
-                if (versionData.Length >= 2) Int32.TryParse(versionData[1], out num);
-                return num;
+                int minVersion = 0;
+                if (versionData.Length >= 2) Int32.TryParse(versionData[1], out minVersion);
+                return minVersion;
             }
         }
 
