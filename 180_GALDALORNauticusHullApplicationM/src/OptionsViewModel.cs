@@ -18,7 +18,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu
     private readonly IEventAggregator eventAggregator;
     private ObservableCollection<IOptionsEntryViewModel> optionsEntries;
     private IOptionsEntryViewModel selectedEntry;
-    private IDictionary<IOptionsEntryViewModel, object> dictionary;
+    private IDictionary<IOptionsEntryViewModel, object> entryViews;
 
     public OptionsViewModel(IOptionsViewService optionsViewService, IEventAggregator eventAggregator) : base(false)
     {
@@ -65,7 +65,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu
           return null;
         // Every entry comes from the dictionary's keys, so the lookup finds a match for any entry
         // the list shows.
-        return dictionary[selectedEntry];
+        return entryViews[selectedEntry];
       }
     }
 
@@ -87,8 +87,8 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu
 
     private void InitializeOptionsEntries()
     {
-      dictionary = optionsViewService.GetOptionsEntryViews();
-      ICollection<IOptionsEntryViewModel> keys = dictionary.Keys;
+      entryViews = optionsViewService.GetOptionsEntryViews();
+      ICollection<IOptionsEntryViewModel> keys = entryViews.Keys;
       // The General page comes first and the rest follow in name order, e.g. General, Display,
       // Units. If several pages are named General they all go first, in dictionary order.
       var orderedEnumerable = keys.Where(x => x.Name == "General").Concat(keys.Where(x => x.Name != "General").OrderBy(x => x.Name));
