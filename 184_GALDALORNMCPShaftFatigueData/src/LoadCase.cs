@@ -1344,20 +1344,20 @@ namespace GALDALOR.NMCP.ShaftFatigue.Data
             FlowDocumentReport.AddTableRow(tab_icResult, FlowDocumentReport.AddTypographySymbol("Slope parameter m", "2", FontVariants.Subscript, ":"), new Paragraph(new Run(CommonData.GetFormattedValue(SlopeParameterM2, 3))), new Paragraph(new Run("-")));
 
 
-            string str1 = "Palmgren-Miner’s damage ratio:";
+            string damageRatioLabel = "Palmgren-Miner’s damage ratio:";
             // The values 1000, -1000 and -500 are sentinel values, not real ratios. They are
             // compared exactly, so a computed ratio must never land on them.
             if (DamageRatio == 1000)
             {
-                FlowDocumentReport.AddTableRow(tab_icResult, new string[] { str1, CommonData.GetFormattedValue("Damage ratio >1.0, since allowable static torsion stress is exceeded!", 1, false), "-" });
+                FlowDocumentReport.AddTableRow(tab_icResult, new string[] { damageRatioLabel, CommonData.GetFormattedValue("Damage ratio >1.0, since allowable static torsion stress is exceeded!", 1, false), "-" });
             }
             else if (DamageRatio == -1000 || DamageRatio == -500)
             {
-                FlowDocumentReport.AddTableRow(tab_icResult, new string[] { str1, CommonData.GetFormattedValue("Not available!", 1, false), "-" });
+                FlowDocumentReport.AddTableRow(tab_icResult, new string[] { damageRatioLabel, CommonData.GetFormattedValue("Not available!", 1, false), "-" });
             }
             else
             {
-                FlowDocumentReport.AddTableRow(tab_icResult, new string[] { str1, CommonData.GetFormattedValue(DamageRatio, 3, true), "-" });
+                FlowDocumentReport.AddTableRow(tab_icResult, new string[] { damageRatioLabel, CommonData.GetFormattedValue(DamageRatio, 3, true), "-" });
             }
             FlowDocumentReport.AddTableRow(tab_icResult, new string[] { "Fatigue damage criterion:", string.Empty, "-" }, FlowDocumentReport.AddCriterionSymbol(CommonData.ToAddCriterionSymbol(CriterionFatigue), 0, 0, false), 13, true, 2, TextAlignment.Right);
         }
