@@ -612,12 +612,12 @@ namespace GALDALOR.HydroD.HydroModeling
                     }
                     else
                     {
-                        var t1 = connectedTuples[0];
+                        var firstComponent = connectedTuples[0];
 
-                        t1.Item1.Add(p1Index);
-                        t1.Item1.Add(p2Index);
-                        t1.Item2.Add(p1Index);
-                        t1.Item2.Add(p2Index);
+                        firstComponent.Item1.Add(p1Index);
+                        firstComponent.Item1.Add(p2Index);
+                        firstComponent.Item2.Add(p1Index);
+                        firstComponent.Item2.Add(p2Index);
 
                         // A new edge can bridge several existing components. They are merged into
                         // the first one and removed, so each vertex belongs to at most one
@@ -626,8 +626,8 @@ namespace GALDALOR.HydroD.HydroModeling
                         for (var k = 1; k < connectedTuples.Count; k++)
                         {
                             var other = connectedTuples[k];
-                            t1.Item1.AddRange(other.Item1);
-                            t1.Item2.AddRange(other.Item2);
+                            firstComponent.Item1.AddRange(other.Item1);
+                            firstComponent.Item2.AddRange(other.Item2);
                             boundaryDE.Remove(other);
                         }
                     }
@@ -738,8 +738,8 @@ namespace GALDALOR.HydroD.HydroModeling
                 containedPolygons.Add(tupRes);
             }
 
-            var list2 = containedPolygons;
-            foreach (Tuple<Contour, List<Contour>> tuple in list2)
+            var polygonsWithHoles = containedPolygons;
+            foreach (Tuple<Contour, List<Contour>> tuple in polygonsWithHoles)
             {
                 var outer = tuple.Item1;
                 var inner = tuple.Item2;
@@ -1073,9 +1073,9 @@ namespace GALDALOR.HydroD.HydroModeling
                     noFreeSurfaceCount = false;
                 }
             }
-            var flag1 = adjustableCount > 0 && noFreeSurfaceCount;
+            var canAdjust = adjustableCount > 0 && noFreeSurfaceCount;
 
-            return flag1;
+            return canAdjust;
         }
 
         private CompartmentBalancingContext CreateBalancingContext( LoadingCondition loadingCondition )
