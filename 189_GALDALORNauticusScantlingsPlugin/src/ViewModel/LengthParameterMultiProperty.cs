@@ -66,14 +66,14 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
         public void SetExpression(string expression)
         {
-            var dictionary = _listeners?.Where(listener => listener.Expression != expression)
+            var listenersToUpdate = _listeners?.Where(listener => listener.Expression != expression)
                 .ToDictionary(listener => (ParameterWithScriptingExpression) listener,
                     listener => expression);
 
             // Nothing is started or raised when every listener already holds the expression.
-            if(dictionary?.Count > 0)
+            if(listenersToUpdate?.Count > 0)
             {
-                ParameterWithScriptingExpression.StartDataFlowUpdateMultiSource(dictionary, "Geometry");
+                ParameterWithScriptingExpression.StartDataFlowUpdateMultiSource(listenersToUpdate, "Geometry");
                 _parent.RaisePropertyChange();
             
                 // The data-flow update is started before the geometry update begins, and the grid
