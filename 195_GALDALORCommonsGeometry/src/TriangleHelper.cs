@@ -458,27 +458,27 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
             result.IsTriangleChanged = true;
 
             // Vertex 3 is alone. Only the triangles on the non-positive side are written: two from
-            // the 1-2 side when da <= 0, and the corner at vertex 3 when dc <= 0. num counts them
+            // the 1-2 side when da <= 0, and the corner at vertex 3 when dc <= 0. triangleCount counts them
             // and pos is the next free slot.
             if (dc_da < 0.0 && db_dc < 0.0)
             {
                 // special case 1
-                int num;
+                int triangleCount;
                 int pos;
                 double[][] tri = result.triangleFractions;
                 if (da <= 0.0)
                 {
                     tri[0] = w1; tri[1] = w2; tri[2] = w31;
                     tri[3] = w2; tri[4] = w23; tri[5] = w31;
-                    pos = 6; num = 2;
+                    pos = 6; triangleCount = 2;
                 }
                 else
                 {
-                    num = pos = 0;
+                    triangleCount = pos = 0;
                 }
                 if (dc <= 0.0)
                 {
-                    num++;
+                    triangleCount++;
                     tri[pos++] = w23; tri[pos++] = w3; tri[pos] = w31;
                 }
                 result.NumberOfSegmentFractions = 2;
@@ -491,29 +491,29 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                 {
                     segments[0] = w23; segments[1] = w31;
                 }
-                return num;
+                return triangleCount;
             }
             
             // Vertex 1 is alone. Same layout as above, rotated.
             if (da_db < 0.0 && dc_da < 0.0)
             {
                 // special case 2
-                int num;
+                int triangleCount;
                 int pos;
                 double[][] tri = result.triangleFractions;
                 if (db <= 0.0)
                 {
                     tri[0] = w2; tri[1] = w3; tri[2] = w12;
                     tri[3] = w3; tri[4] = w31; tri[5] = w12;
-                    pos = 6; num = 2;
+                    pos = 6; triangleCount = 2;
                 }
                 else
                 {
-                    num = pos = 0;
+                    triangleCount = pos = 0;
                 }
                 if (da <= 0.0)
                 {
-                    num++;
+                    triangleCount++;
                     tri[pos++] = w31; tri[pos++] = w1; tri[pos] = w12;
                 }
                 result.NumberOfSegmentFractions = 2;
@@ -526,29 +526,29 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                 {
                     segments[0] = w31; segments[1] = w12;
                 }
-                return num;
+                return triangleCount;
             }
             
             // Vertex 2 is alone. Same layout as above, rotated.
             if (db_dc < 0.0 && da_db < 0.0)
             {
                 // special case 3
-                int num;
+                int triangleCount;
                 int pos;
                 double[][] tri = result.triangleFractions;
                 if (dc <= 0.0)
                 {
                     tri[0] = w3; tri[1] = w1; tri[2] = w23;
                     tri[3] = w1; tri[4] = w12; tri[5] = w23;
-                    pos = 6; num = 2;
+                    pos = 6; triangleCount = 2;
                 }
                 else
                 {
-                    num = pos = 0;
+                    triangleCount = pos = 0;
                 }
                 if (db <= 0.0)
                 {
-                    num++;
+                    triangleCount++;
                     tri[pos++] = w12; tri[pos++] = w2; tri[pos] = w23;
                 }
                 result.NumberOfSegmentFractions = 2;
@@ -561,7 +561,7 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                 {
                     segments[0] = w12; segments[1] = w23;
                 }
-                return num;
+                return triangleCount;
             }
             // Vertex 3 is on the plane and edge 1-2 crosses it. Each half is kept only if its side
             // is non-positive.
@@ -569,12 +569,12 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
             {
                 if (separate_a)
                 {
-                    int num;
+                    int triangleCount;
                     int pos;
                     double[][] tri = result.triangleFractions;
                     if (da <= 0.0)
                     {
-                        num = 1;
+                        triangleCount = 1;
                         tri[0] = w1;
                         tri[1] = w12;
                         tri[2] = w3;
@@ -582,11 +582,11 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                     }
                     else
                     {
-                        num = pos = 0;
+                        triangleCount = pos = 0;
                     }
                     if (db <= 0.0)
                     {
-                        num++;
+                        triangleCount++;
                         tri[pos++] = w3;
                         tri[pos++] = w12;
                         tri[pos] = w2;
@@ -603,7 +603,7 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                         segments[0] = w3;
                         segments[1] = w12;
                     }
-                    return num;
+                    return triangleCount;
                 }
             }
             
@@ -611,12 +611,12 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
             {
                 if (separate_b)
                 {
-                    int num;
+                    int triangleCount;
                     int pos;
                     double[][] tri = result.triangleFractions;
                     if (db <= 0.0)
                     {
-                        num = 1;
+                        triangleCount = 1;
                         tri[0] = w2;
                         tri[1] = w23;
                         tri[2] = w1;
@@ -624,12 +624,12 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                     }
                     else
                     {
-                        num = 0;
+                        triangleCount = 0;
                         pos = 0;
                     }
                     if (dc <= 0.0)
                     {
-                        num++;
+                        triangleCount++;
                         tri[pos++] = w1;
                         tri[pos++] = w23;
                         tri[pos] = w3;
@@ -646,7 +646,7 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                         segments[0] = w1;
                         segments[1] = w23;
                     }
-                    return num;
+                    return triangleCount;
                 }
             }
 
@@ -654,12 +654,12 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
             {
                 if (separate_c)
                 {
-                    int num;
+                    int triangleCount;
                     int pos;
                     double[][] tri = result.triangleFractions;
                     if (dc <= 0.0)
                     {
-                        num = 1;
+                        triangleCount = 1;
                         tri[0] = w3;
                         tri[1] = w31;
                         tri[2] = w2;
@@ -667,12 +667,12 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                     }
                     else
                     {
-                        num = 0;
+                        triangleCount = 0;
                         pos = 0;
                     }
                     if (da <= 0.0)
                     {
-                        num++;
+                        triangleCount++;
                         tri[pos++] = w2;
                         tri[pos++] = w31;
                         tri[pos] = w1;
@@ -689,7 +689,7 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                         segments[0] = w2;
                         segments[1] = w31;
                     }
-                    return num;
+                    return triangleCount;
                 }
             }
             // No cut happened. One vertex touches the plane and the other two share a side, which
