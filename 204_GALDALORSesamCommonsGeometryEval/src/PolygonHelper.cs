@@ -75,13 +75,13 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                 z += p.Z;
             }
 
-            int num = polygon.Count;
+            int vertexCount = polygon.Count;
             // An empty list leaves the sums at zero and returns the origin rather than dividing by
             // zero.
-            if( num != 0 ) {
-                x /= num;
-                y /= num;
-                z /= num;
+            if( vertexCount != 0 ) {
+                x /= vertexCount;
+                y /= vertexCount;
+                z /= vertexCount;
             }
             return new Point3D( x, y, z );
         }
@@ -101,11 +101,11 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
                 y += p.Y;
             }
 
-            int num = polygon.Count;
+            int vertexCount = polygon.Count;
             // An empty list returns (0,0).
-            if( num != 0 ) {
-                x /= num;
-                y /= num;
+            if( vertexCount != 0 ) {
+                x /= vertexCount;
+                y /= vertexCount;
             }
             return new Point( x, y );
         }
