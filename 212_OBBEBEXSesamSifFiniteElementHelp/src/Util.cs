@@ -26,10 +26,10 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.Helper
 				{
 					// A is column-major, so entry [a, b] sits at a + b*N; with N = 3, entry [1, 2]
 					// is A[7].
-					double num = A[Idx(a, b, N)];
+					double entry = A[Idx(a, b, N)];
 					// Invariant culture keeps the decimal point a dot whatever the machine locale,
 					// and padding to 24 keeps the columns aligned.
-					anSW.Write(string.Format(CultureInfo.InvariantCulture, "{0:0.0000000000000000E+00}", num).PadLeft(24));
+					anSW.Write(string.Format(CultureInfo.InvariantCulture, "{0:0.0000000000000000E+00}", entry).PadLeft(24));
 					// A comma follows every entry except the very last one, so line ends still
 					// carry commas between rows.
 					if (a != N - 1 || b != N - 1)
@@ -60,8 +60,8 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.Helper
 				{
 					// The stride is M, the row count, which keeps column-major layout for an
 					// M-by-N matrix; A needs at least M*N entries.
-					double num = A[Idx(a, b, M)];
-					anSW.Write(string.Format(CultureInfo.InvariantCulture, "{0:0.0000000000000000E+00}", num).PadLeft(24));
+					double entry = A[Idx(a, b, M)];
+					anSW.Write(string.Format(CultureInfo.InvariantCulture, "{0:0.0000000000000000E+00}", entry).PadLeft(24));
 					if (a != M - 1 || b != N - 1)
 					{
 						anSW.Write(",");
@@ -85,13 +85,13 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.Helper
 		public static void PrintDoubleVector(StreamWriter anSW, double[] vec, int rowLength = 0, string indent = "", bool prec = false)
 		{
 			anSW.WriteLine("{");
-			int num = 0;
-			int num2 = 1;
-			// num counts the entries written so far, and num2 is the 1-based position within the
+			int writtenCount = 0;
+			int rowPosition = 1;
+			// writtenCount counts the entries written so far, and rowPosition is the 1-based position within the
 			// current row.
 			foreach (double d in vec)
 			{
-				if (num == 0)
+				if (writtenCount == 0)
 				{
 					anSW.Write(indent);
 				}
@@ -101,43 +101,43 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.Helper
 				// gets a comma.
 				if (prec)
 				{
-					if (num < vec.Length - 1)
+					if (writtenCount < vec.Length - 1)
 					{
 						anSW.Write("d,");
 					}
-					else if (num < vec.Length)
+					else if (writtenCount < vec.Length)
 					{
 						anSW.Write("d");
 					}
 
-					num++;
+					writtenCount++;
 					// rowLength 0 never breaks a line, so all values stay on one line.
-					if (rowLength > 0 && num2 == rowLength)
+					if (rowLength > 0 && rowPosition == rowLength)
 					{
 						anSW.WriteLine("");
-						num2 = 0;
+						rowPosition = 0;
 					}
 				}
 				else
 				{
-					if (num++ < vec.Length - 1)
+					if (writtenCount++ < vec.Length - 1)
 					{
 						anSW.Write(",");
 					}
 
-					if (rowLength > 0 && num2 == rowLength)
+					if (rowLength > 0 && rowPosition == rowLength)
 					{
 						anSW.WriteLine("");
-						num2 = 0;
+						rowPosition = 0;
 					}
 				}
 
-				num2++;
+				rowPosition++;
 			}
 
-			// num2 returns to 1 right after a break, so this adds a newline only when the last row
+			// rowPosition returns to 1 right after a break, so this adds a newline only when the last row
 			// is partial.
-			if (num2 != 1)
+			if (rowPosition != 1)
 			{
 				anSW.WriteLine("");
 			}
@@ -158,8 +158,8 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.Helper
 			{
 				for (int b = 0; b < N; b++)
 				{
-					double num = A[Idx(a, b, N)];
-					anSW.Write(string.Format(CultureInfo.InvariantCulture, "{0:0.0000000000000000E+00}", num).PadLeft(24));
+					double entry = A[Idx(a, b, N)];
+					anSW.Write(string.Format(CultureInfo.InvariantCulture, "{0:0.0000000000000000E+00}", entry).PadLeft(24));
 				}
 
 				anSW.WriteLine("");
@@ -183,8 +183,8 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.Helper
 				{
 					// Swapping the indices prints row a as column a of A, which writes the
 					// transpose.
-					double num = A[Idx(b, a, N)];
-					anSW.Write(string.Format(CultureInfo.InvariantCulture, "{0:0.0000000000000000E+00}", num).PadLeft(24));
+					double entry = A[Idx(b, a, N)];
+					anSW.Write(string.Format(CultureInfo.InvariantCulture, "{0:0.0000000000000000E+00}", entry).PadLeft(24));
 				}
 
 				anSW.WriteLine("");
@@ -219,22 +219,22 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.Helper
 		// QR factorisation of v = QR
 		public static double[] Orthogonalize(double[] a, int n = 3)
 		{
-			double[] array = new double[n * n];
-			double[] array2 = new double[n * n];
-			double[] array3 = new double[n * n];
+			double[] inputCopy = new double[n * n];
+			double[] q = new double[n * n];
+			double[] r = new double[n * n];
 			for (int i = 0; i < n; i++)
 			{
 				for (int j = 0; j < n; j++)
 				{
 					// Copies the input, because MgsLoop overwrites the columns of its v argument.
-					array[Idx(j, i, n)] = a[Idx(j, i, n)];
+					inputCopy[Idx(j, i, n)] = a[Idx(j, i, n)];
 				}
 			}
 
-			MgsLoop(n, array, array2, array3);
+			MgsLoop(n, inputCopy, q, r);
 			// After MgsLoop, the copy holds the orthogonalised columns of the input, and they are
 			// scaled here to unit length.
-			return Normalize(n, array);
+			return Normalize(n, inputCopy);
 		}
 
 		/// <summary>
@@ -270,30 +270,30 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.Helper
 
 		private static double[] GetColumn(int i, double[] v, int n)
 		{
-			double[] array = new double[n];
+			double[] column = new double[n];
 			for (int j = 0; j < n; j++)
 			{
-				array[j] = v[Idx(j, i, n)];
+				column[j] = v[Idx(j, i, n)];
 			}
 
-			return array;
+			return column;
 		}
 
 		public static double[] Normalize(int n, double[] v)
 		{
-			double[] array = new double[n * n];
+			double[] normalized = new double[n * n];
 			for (int i = 0; i < n; i++)
 			{
 				double[] column = GetColumn(i, v, n);
 				// A zero-length column divides by zero and yields NaN entries.
-				double num = Length(column);
+				double columnLength = Length(column);
 				for (int j = 0; j < n; j++)
 				{
-					array[Idx(j, i, n)] = v[Idx(j, i, n)] / num;
+					normalized[Idx(j, i, n)] = v[Idx(j, i, n)] / columnLength;
 				}
 			}
 
-			return array;
+			return normalized;
 		}
 
 		private static double Length(double[] v)
@@ -303,13 +303,13 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.Helper
 
 		private static double Dot(double[] q, double[] v)
 		{
-			double num = 0.0;
+			double sum = 0.0;
 			for (int i = 0; i < v.Length; i++)
 			{
-				num += q[i] * v[i];
+				sum += q[i] * v[i];
 			}
 
-			return num;
+			return sum;
 		}
 	}
 }
