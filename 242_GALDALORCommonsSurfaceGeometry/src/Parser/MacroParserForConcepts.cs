@@ -1722,12 +1722,12 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
         /// </summary>
         private void BuildGeometryObject(Definition def)
         {
-            Concept obj = null;
+            Concept concept = null;
 
             switch (def.DefinitionType)
             {
                 case EnumDefinitionType.Curve:
-                    obj = this.FindCurve(def.Name);
+                    concept = this.FindCurve(def.Name);
                     break;
                 case EnumDefinitionType.Surface:
                 case EnumDefinitionType.Plane:
@@ -1735,10 +1735,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 case EnumDefinitionType.SurfaceObject:
                 case EnumDefinitionType.FacetSurface:
                 case EnumDefinitionType.ConnectionSurface:
-                    obj = this.FindSurface(def.Name);
+                    concept = this.FindSurface(def.Name);
                     break;
                 case EnumDefinitionType.Point:
-                    obj = this.FindPoint(def.Name);
+                    concept = this.FindPoint(def.Name);
                     break;
                 case EnumDefinitionType.Undefined:
                 case EnumDefinitionType.TangentFunction:
@@ -1751,12 +1751,12 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                     throw new ArgumentOutOfRangeException();
             }
 
-            if (obj == null)
+            if (concept == null)
             {
                 return;
             }
 
-            var surfCon = obj as SurfaceConceptBase;
+            var surfCon = concept as SurfaceConceptBase;
             if (surfCon != null)
             {
                 var pq = surfCon.PrepOptions;
@@ -1768,7 +1768,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
             }
             else
             {
-                ((IGeometryConcept)obj).BuildGeometry();
+                ((IGeometryConcept)concept).BuildGeometry();
             }
         }
 
@@ -3387,19 +3387,19 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                             i++;
                             var point = next.Tokens[i];
 
-                            var value = point.DoubleList[0];
-                            startPlane = GetPlaneFromAxisAndValue(token.CommandType.Type, value);
+                            var startValue = point.DoubleList[0];
+                            startPlane = GetPlaneFromAxisAndValue(token.CommandType.Type, startValue);
 
-                            var value1 = point.DoubleList[1];
-                            endPlane = GetPlaneFromAxisAndValue(token.CommandType.Type, value1);
+                            var endValue = point.DoubleList[1];
+                            endPlane = GetPlaneFromAxisAndValue(token.CommandType.Type, endValue);
                         }
                         else
                         {
-                            string[] str1 = token.Value.Split("=".ToCharArray());
-                            if (str1.Length > 1)
+                            string[] assignmentParts = token.Value.Split("=".ToCharArray());
+                            if (assignmentParts.Length > 1)
                             {
                                 double val;
-                                if (!double.TryParse(str1[1].Trim(" ".ToCharArray()), NumberStyles.Any,
+                                if (!double.TryParse(assignmentParts[1].Trim(" ".ToCharArray()), NumberStyles.Any,
                                                      CultureInfo.InvariantCulture, out val))
                                 {
                                     LogService.Error(
