@@ -887,13 +887,13 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
         { 
             get
             {
-				bool flag = false;
+				bool isPatrolM = false;
 				// Null HSLC notations give false for both patrol checks rather than throwing.
 				if (!CVesselClassNotationsAttr.IsmNotationsHSLCNull())
 				{
-					flag = CVesselClassNotationsAttr.mNotationsHSLC == (int)ShipDataDSF.OBBEBEX_NotationsHSLC.PatrolM;
+					isPatrolM = CVesselClassNotationsAttr.mNotationsHSLC == (int)ShipDataDSF.OBBEBEX_NotationsHSLC.PatrolM;
 				}
-				return flag;
+				return isPatrolM;
 			}
         }
     
@@ -901,12 +901,12 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
         { 
             get
             {
-				bool flag = false;
+				bool isPatrolS = false;
 				if (!CVesselClassNotationsAttr.IsmNotationsHSLCNull())
 				{
-					flag = CVesselClassNotationsAttr.mNotationsHSLC == (int)ShipDataDSF.OBBEBEX_NotationsHSLC.PatrolS;
+					isPatrolS = CVesselClassNotationsAttr.mNotationsHSLC == (int)ShipDataDSF.OBBEBEX_NotationsHSLC.PatrolS;
 				}
-				return flag;
+				return isPatrolS;
 			}
         }
 
