@@ -748,10 +748,10 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
                                     }
                                     if (numStr.Length > 0)
                                     {
-                                        int num = 0;
-                                        if (Int32.TryParse(numStr, out num))
+                                        int holdNumber = 0;
+                                        if (Int32.TryParse(numStr, out holdNumber))
                                         {
-                                            holdNumbers.Add(num);
+                                            holdNumbers.Add(holdNumber);
                                         }
                                     }
                                 }
@@ -761,11 +761,11 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 
                     // copy and numbers
                     bool changed = false;
-                    foreach (int num in holdNoWithWbhAtSea)
+                    foreach (int holdNumber in holdNoWithWbhAtSea)
                     {
-                        if (!holdNumbers.Contains(num))
+                        if (!holdNumbers.Contains(holdNumber))
                         {
-                            holdNumbers.Add(num);
+                            holdNumbers.Add(holdNumber);
                             changed = true;
                         }
                     }
@@ -776,14 +776,14 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 
                         // build the new string
                         string strNums = "";
-                        foreach (int num in holdNumbers)
+                        foreach (int holdNumber in holdNumbers)
                         {
                             if (strNums.Length > 0)
                             {
                                 strNums += ",";
                             }
 
-                            strNums += (num.ToString());
+                            strNums += (holdNumber.ToString());
                         }
 
                         // save it back
