@@ -283,16 +283,16 @@ namespace GALDALOR.Obrezo.Hull.SpreadsheetLauncher
                 else
                 {
                     path = Path.Combine(_temporaryHullFiles.FullName, Path.GetFileName(spreadsheetPath));
-                    int num = 1;
+                    int nextSuffix = 1;
                     // Counts up until a name is free, for example "Tpl.xlsm", then "Tpl1.xlsm",
                     // then "Tpl2.xlsm".
                     while (File.Exists(path))
                     {
                         string folder = _temporaryHullFiles.FullName;
-                        string str = Path.GetFileNameWithoutExtension(spreadsheetPath);
-                        int num1 = num;
-                        num = num1 + 1;
-                        path = Path.Combine(folder, string.Concat(str, num1.ToString(), Path.GetExtension(spreadsheetPath)));
+                        string baseName = Path.GetFileNameWithoutExtension(spreadsheetPath);
+                        int suffix = nextSuffix;
+                        nextSuffix = suffix + 1;
+                        path = Path.Combine(folder, string.Concat(baseName, suffix.ToString(), Path.GetExtension(spreadsheetPath)));
                     }
                 }
                 File.Copy(spreadsheetPath, path);
