@@ -181,7 +181,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
                     }
                     else
                     {
-                        String str1;
+                        String dimensionsText;
                         double profileHeight = Dimension.ProfileHeightInMillimeter;
                         if (ProfileType == ProfileType.BuiltUpTbar)
                         {
@@ -205,12 +205,12 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
                             // "300 x 100 x 10 x 15". "0.###" keeps at most three decimals and
                             // drops trailing zeros, and the invariant culture always writes a
                             // decimal point.
-                            str1 = profileHeight.ToString(DefaultMmFormat, CultureInfo.InvariantCulture) + " x " +
+                            dimensionsText = profileHeight.ToString(DefaultMmFormat, CultureInfo.InvariantCulture) + " x " +
                                    Dimension.WebThicknessInMillimeter.ToString(DefaultMmFormat, CultureInfo.InvariantCulture);
                         }
                         else
                         {
-                            str1 = profileHeight.ToString(DefaultMmFormat, CultureInfo.InvariantCulture) + " x " +
+                            dimensionsText = profileHeight.ToString(DefaultMmFormat, CultureInfo.InvariantCulture) + " x " +
                                    Dimension.FlangeWidthInMillimeter.ToString(DefaultMmFormat, CultureInfo.InvariantCulture) + " x " +
                                    Dimension.WebThicknessInMillimeter.ToString(DefaultMmFormat, CultureInfo.InvariantCulture) + " x " +
                                    Dimension.FlangeThicknessInMillimeter.ToString(DefaultMmFormat, CultureInfo.InvariantCulture);
@@ -218,11 +218,11 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
 
                         if (!String.IsNullOrEmpty(Dimension.RussianCode))
                         {                           
-                            return ProfileType + " " + Dimension.RussianCode + " " + str1;
+                            return ProfileType + " " + Dimension.RussianCode + " " + dimensionsText;
                         }
                         else
                         {
-                            return ProfileType + " " + str1;
+                            return ProfileType + " " + dimensionsText;
                         }
                         
                     }
@@ -1431,22 +1431,22 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
                     profileHeight = GrossWebHeightInMillimeter;
                 }
 
-                string str1;
+                string dimensionsText;
                 // Profiles without a flange, flat bars and bulbs show only height and thickness.
                 if (Dimension.FlangeWidthInMillimeter + Dimension.FlangeThicknessInMillimeter < 1.0e-7 ||
                     ProfileType == ProfileType.FlatBar ||  Category == ProfileCategory.BulbsCategory)
                 {
-                    str1 = profileHeight.ToString(DefaultMmFormat, CultureInfo.InvariantCulture) + " x " +
+                    dimensionsText = profileHeight.ToString(DefaultMmFormat, CultureInfo.InvariantCulture) + " x " +
                            Dimension.WebThicknessInMillimeter.ToString(DefaultMmFormat, CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    str1 = profileHeight.ToString(DefaultMmFormat, CultureInfo.InvariantCulture) + " x " +
+                    dimensionsText = profileHeight.ToString(DefaultMmFormat, CultureInfo.InvariantCulture) + " x " +
                            Dimension.FlangeWidthInMillimeter.ToString(DefaultMmFormat, CultureInfo.InvariantCulture) + " x " +
                            Dimension.WebThicknessInMillimeter.ToString(DefaultMmFormat, CultureInfo.InvariantCulture) + " x " +
                            Dimension.FlangeThicknessInMillimeter.ToString(DefaultMmFormat, CultureInfo.InvariantCulture);
                 }
-                return str1;
+                return dimensionsText;
             }
             else
             {
