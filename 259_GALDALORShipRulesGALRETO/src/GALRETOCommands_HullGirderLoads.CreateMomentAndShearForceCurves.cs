@@ -41,10 +41,10 @@ namespace GALDALOR.ShipRules.GALRETO
 				CreateMomentAndShearForceCurvesRUNAV();
 				return;
 			}
-			string text;
-			string text2;
-			string text3;
-			string text5;
+			string sagOrPositiveLabel;
+			string hogOrNegativeLabel;
+			string survivalLabel;
+			string ruleValuesLabel;
 			// This condition is the key for every "main" curve below. Offshore rule sets store
 			// them under Transit rather than Seagoing. Drilling, well-intervention and production
 			// units add their extra conditions as separate curves on top.
@@ -69,10 +69,10 @@ namespace GALDALOR.ShipRules.GALRETO
 					// filter matches the same five keys CurveExist checks, and only the first
 					// matching row is touched.
 					string filterExpression = "mShipType = '" + (string)(StringEnum)CSRCurveShipType.GALRETO + "' AND mBendingOrShear = '" + (string)(StringEnum)CSRCurveBendingOrShear.Bending + "' AND mStillWaterOrWave = '" + (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater + "' AND mCondition = '" + (string)(StringEnum)condition + "' AND mHogOrSag = '" + (string)(StringEnum)CSRCurveHogOrSag.Hogging + "'";
-					DataRow[] array = _csisShip.ShipData.DataSet.CMomentAndShearForceCurvesTable.Select(filterExpression);
-					if (array.Length != 0)
+					DataRow[] curveRows = _csisShip.ShipData.DataSet.CMomentAndShearForceCurvesTable.Select(filterExpression);
+					if (curveRows.Length != 0)
 					{
-						ShipDataDS.CMomentAndShearForceCurves cMomentAndShearForceCurvesRow = (ShipDataDS.CMomentAndShearForceCurves)array[0];
+						ShipDataDS.CMomentAndShearForceCurves cMomentAndShearForceCurvesRow = (ShipDataDS.CMomentAndShearForceCurves)curveRows[0];
 						// Only a missing label or the default generic label is replaced. Any other
 						// description is treated as user text and kept.
 						if (cMomentAndShearForceCurvesRow.IsmDescriptionNull() || cMomentAndShearForceCurvesRow.mDescription == "User defined/Minimum")
@@ -148,10 +148,10 @@ namespace GALDALOR.ShipRules.GALRETO
 					// Same relabelling as for the main condition, but keyed on the Fatigue
 					// condition. Each condition's hogging curve is checked on its own.
 					string filterExpression2 = "mShipType = '" + (string)(StringEnum)CSRCurveShipType.GALRETO + "' AND mBendingOrShear = '" + (string)(StringEnum)CSRCurveBendingOrShear.Bending + "' AND mStillWaterOrWave = '" + (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater + "' AND mCondition = '" + (string)(StringEnum)CSRCurveCondition.Fatigue + "' AND mHogOrSag = '" + (string)(StringEnum)CSRCurveHogOrSag.Hogging + "'";
-					DataRow[] array2 = _csisShip.ShipData.DataSet.CMomentAndShearForceCurvesTable.Select(filterExpression2);
-					if (array2.Length != 0)
+					DataRow[] fatigueCurveRows = _csisShip.ShipData.DataSet.CMomentAndShearForceCurvesTable.Select(filterExpression2);
+					if (fatigueCurveRows.Length != 0)
 					{
-						ShipDataDS.CMomentAndShearForceCurves cMomentAndShearForceCurvesRow2 = (ShipDataDS.CMomentAndShearForceCurves)array2[0];
+						ShipDataDS.CMomentAndShearForceCurves cMomentAndShearForceCurvesRow2 = (ShipDataDS.CMomentAndShearForceCurves)fatigueCurveRows[0];
 						if (cMomentAndShearForceCurvesRow2.IsmDescriptionNull() || cMomentAndShearForceCurvesRow2.mDescription == "User defined/Minimum")
 						{
 							cMomentAndShearForceCurvesRow2.mDescription = "Maximum hogging";
@@ -196,16 +196,16 @@ namespace GALDALOR.ShipRules.GALRETO
 			// Wave bending labels: with direct calculated loads present, sagging is labelled HSM-1
 			// and hogging HSM-2. The shear block further down assigns the two HSM labels to
 			// positive and negative shear the other way round.
-			text = "Rule minimum";
-			text2 = "Rule minimum";
+			sagOrPositiveLabel = "Rule minimum";
+			hogOrNegativeLabel = "Rule minimum";
 			if (base.ShipHM.DirectCalculatedLoads.HasData)
 			{
-				text = "Direct calculated values, HSM-1";
-				text2 = "Direct calculated values, HSM-2";
+				sagOrPositiveLabel = "Direct calculated values, HSM-1";
+				hogOrNegativeLabel = "Direct calculated values, HSM-2";
 			}
 			if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Sagging, text, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Sagging, sagOrPositiveLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 			}
 			// Operating wave bending curves are user specified and carry no rule-minimum label.
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit)
@@ -221,19 +221,19 @@ namespace GALDALOR.ShipRules.GALRETO
 			// and 100 years otherwise.
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || (base.ShipHM.ApplicableRules.IsWellInterventionUnit && !base.ShipHM.ApplicableRules.IsOffshoreOBBEBEX_RU_SHIP) || base.ShipHM.ApplicableRules.IsProductionAndStorageUnit)
 			{
-				text3 = "User specified (100yr)";
+				survivalLabel = "User specified (100yr)";
 				if (base.ShipHM.ApplicableRules.IsWellInterventionUnit)
 				{
-					text3 = "User specified (50yr)";
+					survivalLabel = "User specified (50yr)";
 				}
 				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Sagging, text3, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Sagging, survivalLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Hogging))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Hogging, text2, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Hogging, hogOrNegativeLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 			}
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit)
 			{
@@ -247,91 +247,91 @@ namespace GALDALOR.ShipRules.GALRETO
 			// the survival sagging and hogging curves will diverge.
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || (base.ShipHM.ApplicableRules.IsWellInterventionUnit && !base.ShipHM.ApplicableRules.IsOffshoreOBBEBEX_RU_SHIP) || base.ShipHM.ApplicableRules.IsProductionAndStorageUnit)
 			{
-				text3 = "User specified (100yr)";
+				survivalLabel = "User specified (100yr)";
 				if (base.ShipHM.ApplicableRules.IsWellInterventionUnit)
 				{
-					text3 = "User specified (50yr)";
+					survivalLabel = "User specified (50yr)";
 				}
 				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Hogging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Hogging, text3, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Hogging, survivalLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Horizontal wave bending label. It reads "Scaled" only for offshore rule sets whose
 			// wave sagging curve in the same condition has user values. This label is reset before
-			// each block because text5 carries over from one block to the next.
-			text5 = "Rule values at draught moulded (T)";
+			// each block because ruleValuesLabel carries over from one block to the next.
+			ruleValuesLabel = "Rule values at draught moulded (T)";
 			if (base.ShipHM.ApplicableRules.IsOBBEBEX_Offshore && IsUserValuesApplicable((string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
 			{
-				text5 = "Scaled rule values at draught moulded (T)";
+				ruleValuesLabel = "Scaled rule values at draught moulded (T)";
 			}
 			if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Horizontal))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Horizontal, text5, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Horizontal, ruleValuesLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 			}
 			// Operating horizontal curve. Here the "Scaled" label depends on user values in the
 			// operating sagging curve, and it does not require the offshore rule set.
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit)
 			{
-				text5 = "Rule values at draught moulded (T)";
+				ruleValuesLabel = "Rule values at draught moulded (T)";
 				if (IsUserValuesApplicable((string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
 				{
-					text5 = "Scaled rule values at draught moulded (T)";
+					ruleValuesLabel = "Scaled rule values at draught moulded (T)";
 				}
 				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Horizontal))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Horizontal, text5, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Horizontal, ruleValuesLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Survival horizontal curve, gated by the same condition as the survival wave bending
 			// curves, including the offshore-ship exclusion for well-intervention units.
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || (base.ShipHM.ApplicableRules.IsWellInterventionUnit && !base.ShipHM.ApplicableRules.IsOffshoreOBBEBEX_RU_SHIP) || base.ShipHM.ApplicableRules.IsProductionAndStorageUnit)
 			{
-				text5 = "Rule values at draught moulded (T)";
+				ruleValuesLabel = "Rule values at draught moulded (T)";
 				if (IsUserValuesApplicable((string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
 				{
-					text5 = "Scaled rule values at draught moulded (T)";
+					ruleValuesLabel = "Scaled rule values at draught moulded (T)";
 				}
 				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Horizontal))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Horizontal, text5, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Horizontal, ruleValuesLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// The wave torsion label follows the same sagging-based scaling rule as the horizontal
 			// curve for the main condition.
-			text5 = "Rule values at draught moulded (T)";
+			ruleValuesLabel = "Rule values at draught moulded (T)";
 			if (base.ShipHM.ApplicableRules.IsOBBEBEX_Offshore && IsUserValuesApplicable((string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
 			{
-				text5 = "Scaled rule values at draught moulded (T)";
+				ruleValuesLabel = "Scaled rule values at draught moulded (T)";
 			}
 			if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Torsion))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Torsion, text5, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Torsion, ruleValuesLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 			}
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit)
 			{
-				text5 = "Rule values at draught moulded (T)";
+				ruleValuesLabel = "Rule values at draught moulded (T)";
 				if (IsUserValuesApplicable((string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
 				{
-					text5 = "Scaled rule values at draught moulded (T)";
+					ruleValuesLabel = "Scaled rule values at draught moulded (T)";
 				}
 				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Torsion))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Torsion, text5, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Torsion, ruleValuesLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Unlike the survival horizontal curve, survival wave torsion is added for every
 			// well-intervention unit. The offshore-ship exclusion is not applied here.
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit || base.ShipHM.ApplicableRules.IsProductionAndStorageUnit)
 			{
-				text5 = "Rule values at draught moulded (T)";
+				ruleValuesLabel = "Rule values at draught moulded (T)";
 				if (IsUserValuesApplicable((string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
 				{
-					text5 = "Scaled rule values at draught moulded (T)";
+					ruleValuesLabel = "Scaled rule values at draught moulded (T)";
 				}
 				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Torsion))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Torsion, text5, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Torsion, ruleValuesLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Warping bi-moment curves are added only for non-tankers with large deck openings.
@@ -377,37 +377,37 @@ namespace GALDALOR.ShipRules.GALRETO
 			// curves depends on user values in the FullLoad fatigue curve rather than a sagging
 			// curve.
 			CreateVerticalWaveBendingMomentCurvesForFatigue(dataSet);
-			text5 = "Rule values at draught moulded (T)";
+			ruleValuesLabel = "Rule values at draught moulded (T)";
 			if (base.ShipHM.ApplicableRules.IsOBBEBEX_Offshore && IsUserValuesApplicable((string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.FullLoad))
 			{
-				text5 = "Scaled rule values at draught moulded (T)";
+				ruleValuesLabel = "Scaled rule values at draught moulded (T)";
 			}
 			if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.Horizontal))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.Horizontal, text5, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.Horizontal, ruleValuesLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 			}
-			text5 = "Rule values at draught moulded (T)";
+			ruleValuesLabel = "Rule values at draught moulded (T)";
 			if (base.ShipHM.ApplicableRules.IsOBBEBEX_Offshore && IsUserValuesApplicable((string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.FullLoad))
 			{
-				text5 = "Scaled rule values at draught moulded (T)";
+				ruleValuesLabel = "Scaled rule values at draught moulded (T)";
 			}
 			if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.Torsion))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.Torsion, text5, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.Torsion, ruleValuesLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 			}
 			// Combined stillwater-plus-wave bending curves are added only for IACS rule sets and
 			// are always labelled "Rule minimum", even when direct calculated loads exist.
 			if (base.ShipHM.ApplicableRules.IsMelvenix_IACS)
 			{
-				text = "Rule minimum";
-				text2 = "Rule minimum";
+				sagOrPositiveLabel = "Rule minimum";
+				hogOrNegativeLabel = "Rule minimum";
 				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Sagging, text, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Sagging, sagOrPositiveLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 				}
 				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Hogging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Hogging, text2, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Hogging, hogOrNegativeLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Stillwater shear for the main condition is always added, as a positive/negative
@@ -456,16 +456,16 @@ namespace GALDALOR.ShipRules.GALRETO
 			// Wave shear labels are recomputed from scratch, because the IACS block above may have
 			// overwritten them. With direct calculated loads, positive shear is labelled HSM-2 and
 			// negative shear HSM-1.
-			text = "Rule minimum";
-			text2 = "Rule minimum";
+			sagOrPositiveLabel = "Rule minimum";
+			hogOrNegativeLabel = "Rule minimum";
 			if (base.ShipHM.DirectCalculatedLoads.HasData)
 			{
-				text = "Direct calculated values, HSM-2";
-				text2 = "Direct calculated values, HSM-1";
+				sagOrPositiveLabel = "Direct calculated values, HSM-2";
+				hogOrNegativeLabel = "Direct calculated values, HSM-1";
 			}
 			if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Positive))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Positive, text, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Positive, sagOrPositiveLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 			}
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit)
 			{
@@ -479,19 +479,19 @@ namespace GALDALOR.ShipRules.GALRETO
 			// 50-year/100-year rule.
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit || base.ShipHM.ApplicableRules.IsProductionAndStorageUnit)
 			{
-				text3 = "User specified (100yr)";
+				survivalLabel = "User specified (100yr)";
 				if (base.ShipHM.ApplicableRules.IsWellInterventionUnit)
 				{
-					text3 = "User specified (50yr)";
+					survivalLabel = "User specified (50yr)";
 				}
 				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Positive))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Positive, text3, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Positive, survivalLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Negative))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Negative, text2, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Negative, hogOrNegativeLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 			}
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit)
 			{
@@ -502,14 +502,14 @@ namespace GALDALOR.ShipRules.GALRETO
 			}
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit || base.ShipHM.ApplicableRules.IsProductionAndStorageUnit)
 			{
-				text3 = "User specified (100yr)";
+				survivalLabel = "User specified (100yr)";
 				if (base.ShipHM.ApplicableRules.IsWellInterventionUnit)
 				{
-					text3 = "User specified (50yr)";
+					survivalLabel = "User specified (50yr)";
 				}
 				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Negative))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Negative, text3, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Negative, survivalLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Combined shear curves reuse the wave shear labels set above. When direct calculated
@@ -518,11 +518,11 @@ namespace GALDALOR.ShipRules.GALRETO
 			{
 				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Positive))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Positive, text, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Positive, sagOrPositiveLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 				}
 				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Negative))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Negative, text2, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Negative, hogOrNegativeLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Ice shear uses the same ice-code threshold and null-as-0 rule as the ice bending
