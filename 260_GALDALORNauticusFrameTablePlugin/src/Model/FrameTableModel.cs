@@ -236,9 +236,9 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
                 .Where(x => x != stern)
                 .Select(x =>
                               {
-                                  int num;
-                                  var parseOk = int.TryParse(x.FrameNo, out num);
-                                  return new { FrameSection = x, FrameNo = num, ParseOk = parseOk };
+                                  int frameNo;
+                                  var parseOk = int.TryParse(x.FrameNo, out frameNo);
+                                  return new { FrameSection = x, FrameNo = frameNo, ParseOk = parseOk };
                               }).ToList();
 
             // If any non-stern frame number is not an integer, no index is changed and no refresh
@@ -375,11 +375,11 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
             int frameCount = 0; string frameStr = "Stern";
             foreach (string tempStr in macroString)
             {
-                string str2 = tempStr.Trim();
+                string token = tempStr.Trim();
                 if (0 == count)
                 {
                     // Throws on bad input, unlike the spacing values.
-                    double startPosMM = double.Parse(str2, NumberStyles.Any, CultureInfo.InvariantCulture);
+                    double startPosMM = double.Parse(token, NumberStyles.Any, CultureInfo.InvariantCulture);
                     csisFrameTable.CFrametable.mFrame0Offset = startPosMM * 1000; // convert m to mm
                     count++;
                     continue;
@@ -388,7 +388,7 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
                 // follows; the first spacing uses "Stern".
                 if (count % 2 == 0) // parse out frameNo string
                 {
-                    frameStr = str2;
+                    frameStr = token;
                     count++;
                     continue;
                 }
@@ -396,7 +396,7 @@ namespace GALDALOR.Nauticus.FrameTable.Plugin.Model
                 double tempDBL = 0;
                 // A spacing that does not parse is skipped, and its slot still counts toward the
                 // even/odd alternation.
-                if (double.TryParse(str2, NumberStyles.Any, CultureInfo.InvariantCulture, out tempDBL))
+                if (double.TryParse(token, NumberStyles.Any, CultureInfo.InvariantCulture, out tempDBL))
                 {
                     tempDBL *= 1000; // get value in mm for csis db
                     csisFrameTable.DataSet.CFrameSectionTable.AddCFrameSection(csisFrameTable.CFrametable,
