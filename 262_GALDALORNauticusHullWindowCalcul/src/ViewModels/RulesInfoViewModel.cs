@@ -243,18 +243,18 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
                     int f = location.IndexOf(@".Fig");
                     if ((t >= 0) || (f >= 0))
                     {
-                        int num = -1;
+                        int tableOrFigureNo = -1;
                         // The split character is the last letter of ".Tab" or ".Fig", so
                         // "3.1.Tab2" splits into "3.1.Ta" and "2".
                         char splitw = 'b';
                         if (f >= 0) splitw = 'g';
                         string[] splitT = location.Split(splitw);
                         if (splitT.Length == 2)
-                            if (!Int32.TryParse(splitT[1], out num)) { num = -1; }
-                        if (num > 0)
+                            if (!Int32.TryParse(splitT[1], out tableOrFigureNo)) { tableOrFigureNo = -1; }
+                        if (tableOrFigureNo > 0)
                         {
-                            if (t >= 0) location = string.Format(@"T{0:0}", num);
-                            if (f >= 0) location = string.Format(@"F{0:0}", num);
+                            if (t >= 0) location = string.Format(@"T{0:0}", tableOrFigureNo);
+                            if (f >= 0) location = string.Format(@"F{0:0}", tableOrFigureNo);
                         }
                         else
                         {
