@@ -196,12 +196,12 @@ namespace GALDALOR.BRIX.BRUM
 			int n = 0;
 			// The count fills tempNum in descending order, so numbers are handed out from the
 			// highest down.
-			int num = NumberOfSubCompartments(ref n);
-			for(int i = num; i > 0; --i)
+			int subCompartmentCount = NumberOfSubCompartments(ref n);
+			for(int i = subCompartmentCount; i > 0; --i)
 				tempNum.Add(i);
 			// The starting direction depends on whether the total count is even, and the flag
 			// flips after each compartment across all types.
-			bool invert = num%2 == 0;
+			bool invert = subCompartmentCount%2 == 0;
 			foreach(string type in this.typelist.Values)
 				DoNumbering(ref invert, tempNum, type);
 		}
@@ -213,11 +213,11 @@ namespace GALDALOR.BRIX.BRUM
 			compartmentstonumber.Sort(new SpaceComparer(invert, false));
 			foreach(Compartment compartment in compartmentstonumber)
 			{
-				int num = (int)numbers[0];
+				int compartmentNumber = (int)numbers[0];
 				// Remove drops the first equal value, which is the head since each number occurs
 				// once; running out of numbers throws.
-				numbers.Remove(num);
-				compartment.Function.Number = num.ToString();
+				numbers.Remove(compartmentNumber);
+				compartment.Function.Number = compartmentNumber.ToString();
 
 				invert = !invert;
 			}
