@@ -231,8 +231,8 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 			{
 				Point3D startPoint = globalModelStiffener.Path.StartPoint;
 				Point3D endPoint = globalModelStiffener.Path.EndPoint;
-				double num = Math.Abs(endPoint.Y - startPoint.Y);
-				if (!(Math.Abs(endPoint.Z - startPoint.Z) > num + Tolerance.Snap))
+				double yExtent = Math.Abs(endPoint.Y - startPoint.Y);
+				if (!(Math.Abs(endPoint.Z - startPoint.Z) > yExtent + Tolerance.Snap))
 				{
 					return WebOrientations.PortSide;
 				}
@@ -266,28 +266,28 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 			foreach (TrvStiffener2DIntersect trvStiffener2DIntersect in panelIntersection.TrvStiffeners.OfType<TrvStiffener2DIntersect>())
 			{
 				Stiffener stiffener;
-				List<Point3D> list;
+				List<Point3D> clickPoints;
 				// The stiffener data is built first because IsTrvStiffNearEnough needs the
 				// temporary stiffener. Because of the && it is not called when creation fails.
-				if (CreateCrossSectionFrom3DModelCommand.TryCreateTrvStiffenerInputData(panelIntersection, crossSectionPanel, surfacePanel2D, proj, xInMeter, trvStiffener2DIntersect, boundingBox, out stiffener, out list) && CreateCrossSectionFrom3DModelCommand.IsTrvStiffNearEnough(stiffener, crossSectionPanel, trvStiffener2DIntersect))
+				if (CreateCrossSectionFrom3DModelCommand.TryCreateTrvStiffenerInputData(panelIntersection, crossSectionPanel, surfacePanel2D, proj, xInMeter, trvStiffener2DIntersect, boundingBox, out stiffener, out clickPoints) && CreateCrossSectionFrom3DModelCommand.IsTrvStiffNearEnough(stiffener, crossSectionPanel, trvStiffener2DIntersect))
 				{
-					List<ResultItem> list2 = CreateStiffenerHelper.AddIdealisedTrvStiffener(crossSectionPanel, stiffener, list, 0, true, true, true);
+					List<ResultItem> results = CreateStiffenerHelper.AddIdealisedTrvStiffener(crossSectionPanel, stiffener, clickPoints, 0, true, true, true);
 					// Any failed result is logged once as a merged warning. The successful objects
 					// are still linked below.
-					if (list2.Any((ResultItem r) => r.Status != ResultStatus.Completed))
+					if (results.Any((ResultItem r) => r.Status != ResultStatus.Completed))
 					{
-						C.LogService.Warning(C.Model.Constants.LogServiceModellingCategory, ResultItem.MergeResults(list2).Message, null, false, true, true, null);
+						C.LogService.Warning(C.Model.Constants.LogServiceModellingCategory, ResultItem.MergeResults(results).Message, null, false, true, true, null);
 					}
-					foreach (ResultItem resultItem in list2)
+					foreach (ResultItem resultItem in results)
 					{
-						Stiffener stiffener2;
+						Stiffener createdStiffener;
 						// Back-references to the 3D stiffener are set only for stiffeners created
 						// on a calculation part. The graphic tags are copied into a new list, or
 						// left null when the source has none.
-						if ((stiffener2 = (resultItem.ObjectCreated as Stiffener)) != null && surfacePanel2D.ParentPart is CrossSectionCalculationPart)
+						if ((createdStiffener = (resultItem.ObjectCreated as Stiffener)) != null && surfacePanel2D.ParentPart is CrossSectionCalculationPart)
 						{
-							stiffener2.GlobalModelReference = (Reference<Stiffener>)trvStiffener2DIntersect.Stiffener;
-							Stiffener stiffener3 = stiffener2;
+							createdStiffener.GlobalModelReference = (Reference<Stiffener>)trvStiffener2DIntersect.Stiffener;
+							Stiffener stiffener3 = createdStiffener;
 							IEnumerable<object> tagForGraphicModel = trvStiffener2DIntersect.Stiffener.TagForGraphicModel;
 							stiffener3.TagForGraphicModel = ((tagForGraphicModel != null) ? tagForGraphicModel.ToList<object>() : null);
 						}
@@ -416,18 +416,18 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
 		{
 			// Both ends count as port when the higher end is clearly positive and neither end is
 			// clearly negative.
-			double num = Math.Max(point1.Y, point2.Y);
-			double num2 = Math.Min(point1.Y, point2.Y);
-			return num > Tolerance.Snap1D && num2 > -Tolerance.Snap1D;
+			double maxY = Math.Max(point1.Y, point2.Y);
+			double minY = Math.Min(point1.Y, point2.Y);
+			return maxY > Tolerance.Snap1D && minY > -Tolerance.Snap1D;
 		}
 
 				private static bool ArePointsOnStarboard(Point3D point1, Point3D point2)
 		{
 			// Mirror of the port test: the lower end is clearly negative and neither end is
 			// clearly positive.
-			double num = Math.Max(point1.Y, point2.Y);
-			double num2 = Math.Min(point1.Y, point2.Y);
-			return num < Tolerance.Snap1D && num2 < -Tolerance.Snap1D;
+			double maxY = Math.Max(point1.Y, point2.Y);
+			double minY = Math.Min(point1.Y, point2.Y);
+			return maxY < Tolerance.Snap1D && minY < -Tolerance.Snap1D;
 		}
 	}
 }
