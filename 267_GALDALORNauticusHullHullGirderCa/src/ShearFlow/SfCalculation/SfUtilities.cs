@@ -371,13 +371,13 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfCalculation
       internal static SfCells CopyAllCells(SfCells oldCells, ref RuleErrorList errorList)
       {
          SfCells newCells = new SfCells();
-         Dictionary<SfCell, SfCell> dictionary = new Dictionary<SfCell, SfCell>();
+         Dictionary<SfCell, SfCell> newCellByOldCell = new Dictionary<SfCell, SfCell>();
          foreach (SfCell currOldCell in oldCells)
          {
             SfCell currNewCell = new SfCell();
             currNewCell.CopyFrom(currOldCell);
             newCells.AddAtTail(currNewCell);
-            dictionary.Add(currOldCell, currNewCell);
+            newCellByOldCell.Add(currOldCell, currNewCell);
          }
          // Then update the references
          foreach (SfCell currNewCell in newCells)
@@ -390,9 +390,9 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfCalculation
                // logged and set to null.
                if (newLeft != null)
                {
-                  if (dictionary.ContainsKey(newLeft))
+                  if (newCellByOldCell.ContainsKey(newLeft))
                   {
-                     SfCell currOldNewCell = dictionary[newLeft];
+                     SfCell currOldNewCell = newCellByOldCell[newLeft];
                      currNewSegm.LeftSlittedCell = currOldNewCell;
                   }
                   else
@@ -406,9 +406,9 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfCalculation
                SfCell newRight = currNewSegm.RightCell;
                if (newRight != null)
                {
-                  if (dictionary.ContainsKey(newRight))
+                  if (newCellByOldCell.ContainsKey(newRight))
                   {
-                     SfCell currOldNewCell = dictionary[newRight];
+                     SfCell currOldNewCell = newCellByOldCell[newRight];
                      currNewSegm.RightSlittedCell = currOldNewCell;
                   }
                   else
@@ -421,7 +421,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfCalculation
                }
             }
          }
-         dictionary.Clear();
+         newCellByOldCell.Clear();
          return newCells;
       }
 
