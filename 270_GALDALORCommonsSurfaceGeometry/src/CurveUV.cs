@@ -158,7 +158,7 @@ public class CurveUV
       return;
     // Rhino's knot vector holds count + degree - 1 values, two fewer than the classic NURBS knot
     // vector. Example: 4 points at degree 3 need 6 Rhino knots against 8 classic ones.
-    int num1 = count + degree - 1;
+    int rhinoKnotCount = count + degree - 1;
     int order = degree + 1;
     this.Degree = degree;
     this.Knots = knotsDistinct;
@@ -174,17 +174,17 @@ public class CurveUV
       double weight = weights[index];
       nurbsCurve.Points.SetPoint(index, location, weight);
     }
-    // A classic knot vector of num1 + 2 values is trimmed by skipping its first value; the last
-    // value is then dropped because only num1 values are copied. Any other length is taken as
+    // A classic knot vector of rhinoKnotCount + 2 values is trimmed by skipping its first value; the last
+    // value is then dropped because only rhinoKnotCount values are copied. Any other length is taken as
     // already in Rhino form.
-    if (knotsDistinct.Length == num1 + 2)
+    if (knotsDistinct.Length == rhinoKnotCount + 2)
     {
-      for (int index = 0; index < num1; ++index)
+      for (int index = 0; index < rhinoKnotCount; ++index)
         nurbsCurve.Knots[index] = knotsDistinct[index + 1];
     }
     else
     {
-      for (int index = 0; index < num1; ++index)
+      for (int index = 0; index < rhinoKnotCount; ++index)
         nurbsCurve.Knots[index] = knotsDistinct[index];
     }
     this._nurbsCurve = nurbsCurve;
@@ -215,7 +215,7 @@ public class CurveUV
       }
       else
       {
-        int num = count + degree - 1;
+        int rhinoKnotCount = count + degree - 1;
         // The walk runs backwards so that a RemoveAt leaves the indices still to be visited
         // unchanged.
         for (int index = ctrlPtsDistinct.Count - 1; index > 0; --index)
@@ -227,7 +227,7 @@ public class CurveUV
             // One knot is removed for each removed point so the knot count stays at count + degree
             // - 1, or + 1 for the classic form. The offset by one for the classic form matches the
             // skipped leading knot in SetNurbsData.
-            if (knots.Length == num + 2)
+            if (knots.Length == rhinoKnotCount + 2)
               doubleList.RemoveAt(index + 1);
             else
               doubleList.RemoveAt(index);
@@ -298,19 +298,19 @@ public class CurveUV
     this.GetSpanT(out tStart, out tEnd);
     // The step divides the span into numPoints intervals. Together with the optional ends this
     // gives up to numPoints + 1 samples, plus any knuckles inserted between them.
-    double num1 = (tEnd - tStart) / (double) numPoints;
-    double num2 = !this.Reversed ? tStart : tEnd;
+    double tStep = (tEnd - tStart) / (double) numPoints;
+    double tSample = !this.Reversed ? tStart : tEnd;
     // For a degree-1 curve with one sample per control point, the control points themselves are
     // returned. This keeps every polyline corner exactly instead of sampling between corners.
     if (this.Degree == 1 && numPoints == this.CtrlPts.Count && this.CtrlPts.Count > 1)
     {
-      // When reversed, the walk still goes from a low index to a high one, so num3 > num4 and the
+      // When reversed, the walk still goes from a low index to a high one, so firstIndex > lastIndex and the
       // loop adds nothing. Only the forward direction yields points in this branch.
-      int num3 = this.Reversed ? includeStartPoint ? this.CtrlPts.Count - 1 : this.CtrlPts.Count - 2 : includeStartPoint ? 0 : 1;
-      int num4 = this.Reversed ? includeEndPoint ? 0 : 1 : includeEndPoint ? this.CtrlPts.Count - 1 : this.CtrlPts.Count - 2;
-      for (int i = num3; i <= num4; ++i)
+      int firstIndex = this.Reversed ? includeStartPoint ? this.CtrlPts.Count - 1 : this.CtrlPts.Count - 2 : includeStartPoint ? 0 : 1;
+      int lastIndex = this.Reversed ? includeEndPoint ? 0 : 1 : includeEndPoint ? this.CtrlPts.Count - 1 : this.CtrlPts.Count - 2;
+      for (int i = firstIndex; i <= lastIndex; ++i)
       {
-        if (i == num3 || i == num4)
+        if (i == firstIndex || i == lastIndex)
           this.AddPoint(i, (IList<PointAtCurveUV>) pointList, false);
         else
           this.AddPoint(i, (IList<PointAtCurveUV>) pointList);
@@ -322,16 +322,16 @@ public class CurveUV
     }
     if (includeStartPoint)
     {
-      this.AddPoint(num2, (IList<PointAtCurveUV>) pointList, false);
-      this.InsertKnucklePointsAfterPoint(tStart, tEnd, num1, num2, 0, pointList, uvTolerance, new double?(Tolerance.AngleCurveDiscontinuity));
+      this.AddPoint(tSample, (IList<PointAtCurveUV>) pointList, false);
+      this.InsertKnucklePointsAfterPoint(tStart, tEnd, tStep, tSample, 0, pointList, uvTolerance, new double?(Tolerance.AngleCurveDiscontinuity));
     }
     else
-      this.InsertKnucklePointsAfterPoint(tStart, tEnd, num1, num2, 0, pointList, uvTolerance, new double?(Tolerance.AngleCurveDiscontinuity));
+      this.InsertKnucklePointsAfterPoint(tStart, tEnd, tStep, tSample, 0, pointList, uvTolerance, new double?(Tolerance.AngleCurveDiscontinuity));
     for (int index = 1; index <= numPoints - 1; ++index)
     {
-      num2 = !this.Reversed ? tStart + num1 * (double) index : tEnd - num1 * (double) index;
-      this.AddPoint(num2, (IList<PointAtCurveUV>) pointList, true, angleTolerance);
-      this.InsertKnucklePointsAfterPoint(tStart, tEnd, num1, num2, index, pointList, uvTolerance, new double?(Tolerance.AngleCurveDiscontinuity));
+      tSample = !this.Reversed ? tStart + tStep * (double) index : tEnd - tStep * (double) index;
+      this.AddPoint(tSample, (IList<PointAtCurveUV>) pointList, true, angleTolerance);
+      this.InsertKnucklePointsAfterPoint(tStart, tEnd, tStep, tSample, index, pointList, uvTolerance, new double?(Tolerance.AngleCurveDiscontinuity));
     }
     if (includeEndPoint)
     {
@@ -359,10 +359,10 @@ public class CurveUV
       {
         Vector3d vector3d1 = this._nurbsCurve.TangentAt(tPoint - Tolerance.Intersect);
         Vector3d vector3d2 = this._nurbsCurve.TangentAt(tPoint + Tolerance.Intersect);
-        double num = Vector3D.AngleBetween(new Vector3D(vector3d1.X, vector3d1.Y, vector3d1.Z), new Vector3D(vector3d2.X, vector3d2.Y, vector3d2.Z));
+        double tangentAngle = Vector3D.AngleBetween(new Vector3D(vector3d1.X, vector3d1.Y, vector3d1.Z), new Vector3D(vector3d2.X, vector3d2.Y, vector3d2.Z));
         double? nullable = angleTolerance;
         double uv = nullable.Value;
-        if (num > uv)
+        if (tangentAngle > uv)
           isKnuckle = true;
       }
       else
@@ -376,8 +376,8 @@ public class CurveUV
       }
       else
       {
-        double num = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point2);
-        if (num > Tolerance.SnapSquared)
+        double distanceSquared = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point2);
+        if (distanceSquared > Tolerance.SnapSquared)
         {
           pointList.Add(new PointAtCurveUV(point2, true));
         }
@@ -389,8 +389,8 @@ public class CurveUV
           if (pointList.Count <= 1 || pointList[pointList.Count - 1].IsKnuckle)
             return;
           pointList.RemoveAt(pointList.Count - 1);
-          num = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point2);
-          if (num <= Tolerance.SnapSquared)
+          distanceSquared = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point2);
+          if (distanceSquared <= Tolerance.SnapSquared)
             return;
           pointList.Add(new PointAtCurveUV(point2, true));
         }
@@ -402,20 +402,20 @@ public class CurveUV
     }
     else
     {
-      double num;
+      double distanceSquared;
       // End points, added without the knuckle check, also replace a previous point within snap
       // distance. This holds only when at least two points exist, so the start point survives.
       if (!createKnuckleIfNeeded)
       {
-        num = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point2);
-        if (pointList.Count > 1 && num <= Tolerance.SnapSquared)
+        distanceSquared = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point2);
+        if (pointList.Count > 1 && distanceSquared <= Tolerance.SnapSquared)
           pointList.RemoveAt(pointList.Count - 1);
         pointList.Add(new PointAtCurveUV(point1, false));
       }
       else
       {
-        num = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point2);
-        if (num <= Tolerance.SnapSquared)
+        distanceSquared = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point2);
+        if (distanceSquared <= Tolerance.SnapSquared)
           return;
         pointList.Add(new PointAtCurveUV(point1, false));
       }
@@ -440,10 +440,10 @@ public class CurveUV
         Point3D point3D3 = this.PointAt(iPoint + 1);
         Vector3D a = point3D1 - point3D2;
         Vector3D b = point3D3 - point3D1;
-        double num = Vector3D.AngleBetween(new Vector3D(a.X, a.Y, a.Z), new Vector3D(b.X, b.Y, b.Z));
+        double turnAngle = Vector3D.AngleBetween(new Vector3D(a.X, a.Y, a.Z), new Vector3D(b.X, b.Y, b.Z));
         double? nullable = angleTolerance;
         double uv = nullable.Value;
-        if (num > uv)
+        if (turnAngle > uv)
           isKnuckle = true;
       }
       else
@@ -456,8 +456,8 @@ public class CurveUV
         }
         else
         {
-          double num = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point3D1);
-          if (num > Tolerance.SnapSquared)
+          double distanceSquared = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point3D1);
+          if (distanceSquared > Tolerance.SnapSquared)
           {
             pointList.Add(new PointAtCurveUV(point3D1, true));
           }
@@ -466,8 +466,8 @@ public class CurveUV
             if (pointList.Count <= 1 || pointList[pointList.Count - 1].IsKnuckle)
               return;
             pointList.RemoveAt(pointList.Count - 1);
-            num = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point3D1);
-            if (num <= Tolerance.SnapSquared)
+            distanceSquared = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point3D1);
+            if (distanceSquared <= Tolerance.SnapSquared)
               return;
             pointList.Add(new PointAtCurveUV(point3D1, true));
           }
@@ -481,8 +481,8 @@ public class CurveUV
         }
         else
         {
-          double num = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point3D1);
-          if (num <= Tolerance.SnapSquared)
+          double distanceSquared = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point3D1);
+          if (distanceSquared <= Tolerance.SnapSquared)
             return;
           pointList.Add(new PointAtCurveUV(point3D1, false));
         }
@@ -490,11 +490,11 @@ public class CurveUV
     }
     else
     {
-      double num;
+      double distanceSquared;
       if (pointList.Count > 1)
       {
-        num = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point3D1);
-        if (num <= Tolerance.SnapSquared)
+        distanceSquared = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point3D1);
+        if (distanceSquared <= Tolerance.SnapSquared)
           pointList.RemoveAt(pointList.Count - 1);
       }
       pointList.Add(new PointAtCurveUV(point3D1, false));
@@ -511,13 +511,13 @@ public class CurveUV
     double uvTolerance = 0.1,
     double? angleTolerance = null)
   {
-    // num is the parameter of the next regular sample, clamped to the span. The search for
+    // tNextSample is the parameter of the next regular sample, clamped to the span. The search for
     // discontinuities stays strictly between the current sample and that bound.
-    double num;
+    double tNextSample;
     if (this.Reversed)
-      num = Math.Max(tStart - tStep * (double) (iPoint + 1), tStart);
+      tNextSample = Math.Max(tStart - tStep * (double) (iPoint + 1), tStart);
     else
-      num = Math.Min(tStart + tStep * (double) (iPoint + 1), tEnd);
+      tNextSample = Math.Min(tStart + tStep * (double) (iPoint + 1), tEnd);
     double tStart1 = tPoint;
     while (true)
     {
@@ -526,10 +526,10 @@ public class CurveUV
       // When reversed, the search interval runs from the higher value to the lower one. Rhino's
       // GetNextDiscontinuity then searches in the decreasing direction.
       if (this.Reversed)
-        nextDiscontinuity = this._nurbsCurve.GetNextDiscontinuity(Continuity.C1_continuous, num + Tolerance.Intersect, tStart1, out tDiscontinuity);
+        nextDiscontinuity = this._nurbsCurve.GetNextDiscontinuity(Continuity.C1_continuous, tNextSample + Tolerance.Intersect, tStart1, out tDiscontinuity);
       else
-        nextDiscontinuity = this._nurbsCurve.GetNextDiscontinuity(Continuity.C1_continuous, tStart1, num - Tolerance.Intersect, out tDiscontinuity);
-      bool flag = nextDiscontinuity;
+        nextDiscontinuity = this._nurbsCurve.GetNextDiscontinuity(Continuity.C1_continuous, tStart1, tNextSample - Tolerance.Intersect, out tDiscontinuity);
+      bool addKnuckle = nextDiscontinuity;
       double? nullable1 = angleTolerance;
       // A discontinuity whose tangent turn is below the angle tolerance is skipped. The search
       // still moves past it, so the loop ends.
@@ -537,13 +537,13 @@ public class CurveUV
       {
         Vector3d vector3d1 = this._nurbsCurve.TangentAt(tDiscontinuity - Tolerance.Intersect);
         Vector3d vector3d2 = this._nurbsCurve.TangentAt(tDiscontinuity + Tolerance.Intersect);
-        double num3 = Vector3D.AngleBetween(new Vector3D(vector3d1.X, vector3d1.Y, vector3d1.Z), new Vector3D(vector3d2.X, vector3d2.Y, vector3d2.Z));
+        double tangentAngle = Vector3D.AngleBetween(new Vector3D(vector3d1.X, vector3d1.Y, vector3d1.Z), new Vector3D(vector3d2.X, vector3d2.Y, vector3d2.Z));
         double? nullable2 = angleTolerance;
         double uv = nullable2.Value;
-        if (num3 < uv)
-          flag = false;
+        if (tangentAngle < uv)
+          addKnuckle = false;
       }
-      if (flag)
+      if (addKnuckle)
       {
         tStart1 = tDiscontinuity;
         Point3D point3D = this.PointAt(tDiscontinuity);
@@ -553,10 +553,10 @@ public class CurveUV
         }
         else
         {
-          double num4 = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point3D);
+          double distanceSquared = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point3D);
           // Knuckles closer than uvTolerance to the previous point replace it instead of being
           // added, unless that point is already a knuckle.
-          if (num4 > uvTolerance * uvTolerance)
+          if (distanceSquared > uvTolerance * uvTolerance)
           {
             pointList.Add(new PointAtCurveUV(point3D, true));
           }
@@ -567,8 +567,8 @@ public class CurveUV
               if (!pointList[pointList.Count - 1].IsKnuckle)
               {
                 pointList.RemoveAt(pointList.Count - 1);
-                num4 = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point3D);
-                if (num4 > Tolerance.SnapSquared)
+                distanceSquared = Point3DExtensions.DistanceToSquared(pointList[pointList.Count - 1].Point, point3D);
+                if (distanceSquared > Tolerance.SnapSquared)
                   pointList.Add(new PointAtCurveUV(point3D, true));
               }
             }
@@ -602,7 +602,7 @@ public class CurveUV
     List<PointAtCurveUV> pointsWithSmallAngle = new List<PointAtCurveUV>();
     PointAtCurveUV pointAtCurveUv1 = pointsList[0];
     pointsWithSmallAngle.Add(pointAtCurveUv1);
-    int num1 = 0;
+    int droppedInRow = 0;
     // The first and last points are always kept. An interior point is kept if it is a knuckle, if
     // the direction turns by more than 1.0 from the last kept point (in the unit of
     // Vector3D.AngleBetween), or if more than four points in a row were dropped.
@@ -613,22 +613,22 @@ public class CurveUV
       {
         pointsWithSmallAngle.Add(pointAtCurveUv2);
         pointAtCurveUv1 = pointAtCurveUv2;
-        num1 = 0;
+        droppedInRow = 0;
       }
       else
       {
         PointAtCurveUV pointAtCurveUv3 = pointsList[index];
         Vector3D vector3D1 = new Vector3D(pointAtCurveUv2.X - pointAtCurveUv1.X, pointAtCurveUv2.Y - pointAtCurveUv1.Y, pointAtCurveUv2.Z - pointAtCurveUv1.Z);
         Vector3D vector3D2 = new Vector3D(pointAtCurveUv3.X - pointAtCurveUv2.X, pointAtCurveUv3.Y - pointAtCurveUv2.Y, pointAtCurveUv3.Z - pointAtCurveUv2.Z);
-        double num2 = Vector3D.AngleBetween(vector3D1, vector3D2);
-        if (num2 > 1.0 || num1 > 4)
+        double turnAngle = Vector3D.AngleBetween(vector3D1, vector3D2);
+        if (turnAngle > 1.0 || droppedInRow > 4)
         {
           pointsWithSmallAngle.Add(pointAtCurveUv2);
           pointAtCurveUv1 = pointAtCurveUv2;
-          num1 = 0;
+          droppedInRow = 0;
         }
         else
-          ++num1;
+          ++droppedInRow;
       }
     }
     pointsWithSmallAngle.Add(pointsList.Last<PointAtCurveUV>());
@@ -702,10 +702,10 @@ public class CurveUV
         // A fixed offset of 0.0001 is used here, not Tolerance.Intersect as in the sampling code.
         Vector3d vector3d1 = nurbsCurve.TangentAt(tDiscontinuity - 0.0001);
         Vector3d vector3d2 = nurbsCurve.TangentAt(tDiscontinuity + 0.0001);
-        double num = Vector3D.AngleBetween(new Vector3D(vector3d1.X, vector3d1.Y, vector3d1.Z), new Vector3D(vector3d2.X, vector3d2.Y, vector3d2.Z));
+        double tangentAngle = Vector3D.AngleBetween(new Vector3D(vector3d1.X, vector3d1.Y, vector3d1.Z), new Vector3D(vector3d2.X, vector3d2.Y, vector3d2.Z));
         double? nullable = angleTolerance;
         double uv = nullable.Value;
-        if (num > uv)
+        if (tangentAngle > uv)
           disconList.Add(tDiscontinuity);
       }
       else
@@ -756,9 +756,9 @@ public class CurveUV
     if (!IntersectHelper.FindRoots((Func<double, double>) (t => curve.PointAt(t).X - u), tStart, tEnd, tolerance, out retRoots1, 20))
       return new List<Point3D>();
     List<Point3D> point3DList = new List<Point3D>();
-    foreach (double num in retRoots1)
+    foreach (double tRoot in retRoots1)
     {
-      Point3d point = curve.PointAt(num);
+      Point3d point = curve.PointAt(tRoot);
       // A root is replaced by the end point, or failing that the start point, when that end lies
       // within twice the tolerance of u. This test does not depend on the root, so in that case
       // every root maps to the same end.
@@ -778,7 +778,7 @@ public class CurveUV
         // rather than the root finder's approximation.
         point.X = u;
         point3DList.Add(CurveUV.ConvertAndTransformPoint(point));
-        retRoots.Add(num);
+        retRoots.Add(tRoot);
       }
     }
     return point3DList;
@@ -799,9 +799,9 @@ public class CurveUV
     if (!IntersectHelper.FindRoots((Func<double, double>) (t => curve.PointAt(t).Y - v), tStart, tEnd, tolerance, out retRoots1, 20))
       return new List<Point3D>();
     List<Point3D> point3DList = new List<Point3D>();
-    foreach (double num in retRoots1)
+    foreach (double tRoot in retRoots1)
     {
-      Point3d point = curve.PointAt(num);
+      Point3d point = curve.PointAt(tRoot);
       // This works like IntersectU, with Y in place of X.
       if (Math.Abs(point3d2.Y - v) < tolerance * 2.0)
       {
@@ -817,7 +817,7 @@ public class CurveUV
       {
         point.Y = v;
         point3DList.Add(CurveUV.ConvertAndTransformPoint(point));
-        retRoots.Add(num);
+        retRoots.Add(tRoot);
       }
     }
     return point3DList;
@@ -888,28 +888,28 @@ public class CurveUV
     double tStart;
     double tEnd;
     this.GetSpanT(out tStart, out tEnd);
-    double num1 = double.MaxValue;
-    double num2 = tStart;
+    double minDistanceSquared = double.MaxValue;
+    double tClosest = tStart;
     List<Point3DS> ctrlPts = this.CtrlPts;
     // The brute-force sampling uses ten samples per control point and at least 100. Without
     // control points it uses 100. For example, 30 control points give 300 intervals.
-    int num3 = Math.Max(ctrlPts == null ? 100 : ctrlPts.Count * 10, 100);
-    double num4 = (tEnd - tStart) / (double) num3;
-    for (int index = 0; index <= num3; ++index)
+    int sampleCount = Math.Max(ctrlPts == null ? 100 : ctrlPts.Count * 10, 100);
+    double tStep = (tEnd - tStart) / (double) sampleCount;
+    for (int index = 0; index <= sampleCount; ++index)
     {
-      double num5 = tStart + (double) index * num4;
-      Point3d point3d2 = nurbsCurve.PointAt(num5);
-      double num6 = (point3d2.X - point3d.X) * (point3d2.X - point3d.X) + (point3d2.Y - point3d.Y) * (point3d2.Y - point3d.Y) + (point3d2.Z - point3d.Z) * (point3d2.Z - point3d.Z);
-      if (num6 < num1)
+      double tSample = tStart + (double) index * tStep;
+      Point3d point3d2 = nurbsCurve.PointAt(tSample);
+      double distanceSquared = (point3d2.X - point3d.X) * (point3d2.X - point3d.X) + (point3d2.Y - point3d.Y) * (point3d2.Y - point3d.Y) + (point3d2.Z - point3d.Z) * (point3d2.Z - point3d.Z);
+      if (distanceSquared < minDistanceSquared)
       {
-        num1 = num6;
-        num2 = num5;
+        minDistanceSquared = distanceSquared;
+        tClosest = tSample;
       }
     }
-    t = num2;
+    t = tClosest;
     // The nearest sample parameter is always returned in t. True is returned only when that sample
     // lies within Tolerance.Default of the point.
-    return num1 < Tolerance.Default * Tolerance.Default;
+    return minDistanceSquared < Tolerance.Default * Tolerance.Default;
   }
 
   public List<GALDALOR.Commons.SurfaceGeometry.Model.Intersection2D.Point2D> IntersectLineSegment(
