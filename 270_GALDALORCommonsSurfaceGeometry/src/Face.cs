@@ -173,11 +173,11 @@ namespace GALDALOR.Commons.SurfaceGeometry
             // recorded in e1Holder. Any other angle means a real corner, so the face is not
             // collapsed. If the forward walk reaches the last edge without turning back, the face
             // is not collapsed either.
-            List<Edge?> list1 = new List<Edge?>();
+            List<Edge?> outgoingRun = new List<Edge?>();
             Edge? e1Holder = null;
             Edge? e2Holder = null;
             Edge edge = Edges[0];
-            list1.Add(edge);
+            outgoingRun.Add(edge);
             for (int i = 1; i < Edges.Count; i++)
             {
                 Edge edgeTwo = Edges[i];
@@ -188,7 +188,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     break;
                 }
 
-                if (angle > 179.0) { list1.Add(edgeTwo); }
+                if (angle > 179.0) { outgoingRun.Add(edgeTwo); }
                 else { return false; }
 
                 edge = edgeTwo;
@@ -204,7 +204,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             for (int i = Edges.Count - 1; i >= 0; i--)
             {
                 Edge edgeTwo = Edges[i];
-                if (list1.Contains(edgeTwo)) { break; }
+                if (outgoingRun.Contains(edgeTwo)) { break; }
 
                 double angle = edge.AngleBetween(edgeTwo);
                 if (angle < 1.0)
@@ -213,7 +213,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     break;
                 }
 
-                if (angle > 179.0) { list1.Add(edgeTwo); }
+                if (angle > 179.0) { outgoingRun.Add(edgeTwo); }
                 else { return false; }
 
                 edge = edgeTwo;
@@ -226,7 +226,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 // curve.
                 if (e1Holder == e2Holder)
                 {
-                    foreach (Edge e in list1)
+                    foreach (Edge e in outgoingRun)
                     {
                         if (!e.IsEdgeAlongCurve(
                                 e1Holder.Curve,
@@ -239,10 +239,10 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 // Otherwise the edges from e1Holder around to e2Holder, wrapping past the end of
                 // Edges, form the return run. Each must continue in a near-straight line and must
                 // not reuse any edge from the outgoing run.
-                List<Edge> list2 = new List<Edge>();
+                List<Edge> returnRun = new List<Edge>();
                 int index1 = Edges.IndexOf(e1Holder);
                 edge = e1Holder;
-                list2.Add(edge);
+                returnRun.Add(edge);
                 for (int j = 1; j < Edges.Count; j++)
                 {
                     index1++;
@@ -251,14 +251,14 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     Edge edgeTwo = Edges[index1];
                     if (edgeTwo == e2Holder)
                     {
-                        list2.Add(edgeTwo);
+                        returnRun.Add(edgeTwo);
                         break;
                     }
 
-                    if (list2.Contains(edgeTwo) || list1.Contains(edgeTwo)) { return false; }
+                    if (returnRun.Contains(edgeTwo) || outgoingRun.Contains(edgeTwo)) { return false; }
 
                     double angle = edge.AngleBetween(edgeTwo);
-                    if (angle > 179.0) { list2.Add(edgeTwo); }
+                    if (angle > 179.0) { returnRun.Add(edgeTwo); }
                     else { return false; }
 
                     edge = edgeTwo;
@@ -267,10 +267,10 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 // Every edge of the return run must lie along some edge of the outgoing run,
                 // checked in both directions because edges can differ in length. Then both runs
                 // trace the same path and the face has no area.
-                foreach (Edge edge1 in list2)
+                foreach (Edge edge1 in returnRun)
                 {
                     bool found = false;
-                    foreach (Edge d in list1)
+                    foreach (Edge d in outgoingRun)
                     {
                         if (d.IsEdgeAlongCurve(
                                 edge1.Curve,
@@ -1948,13 +1948,13 @@ namespace GALDALOR.Commons.SurfaceGeometry
             Vertex v = edge.End;
             bool found = false;
             int i = 0;
-            int n1 = Edges.Count;
+            int edgeCount = Edges.Count;
             // The walk starts from the first edge's end vertex and, on each pass, takes the first
             // other edge touching the current vertex. It stops when it returns to the starting
             // vertex, or after Edges.Count + 1 passes, so an open or branching loop still ends. If
             // the loop closes, the first vertex appears again as the last item. Throws if Edges is
             // empty.
-            while (!found && (i <= n1))
+            while (!found && (i <= edgeCount))
             {
                 i++;
                 foreach (Edge e in Edges)
