@@ -100,11 +100,11 @@ public partial class FaceIntersectHelper
 			// apart. The choice is made by comparing it with a neighbouring range in list order.
 			if (uvIntersectionRange2.Entries.Count == 1 && _listOfUvIntersectionRanges.Count > 1)
 			{
-				int num = _listOfUvIntersectionRanges.IndexOf(uvIntersectionRange2);
+				int foundIndex = _listOfUvIntersectionRanges.IndexOf(uvIntersectionRange2);
 				// The last range in the list has no successor, so it is compared with the one
 				// before it. Otherwise the found range is passed as "before" and its successor as
 				// "after".
-				if (num == _listOfUvIntersectionRanges.Count - 1)
+				if (foundIndex == _listOfUvIntersectionRanges.Count - 1)
 				{
 					UVIntersectionRange rangeFound = _listOfUvIntersectionRanges[_listOfUvIntersectionRanges.Count - 1];
 					UVIntersectionRange otherRangeBefore = _listOfUvIntersectionRanges[_listOfUvIntersectionRanges.Count - 2];
@@ -112,8 +112,8 @@ public partial class FaceIntersectHelper
 				}
 				else
 				{
-					UVIntersectionRange rangeFound2 = _listOfUvIntersectionRanges[num + 1];
-					UVIntersectionRange otherRangeBefore2 = _listOfUvIntersectionRanges[num];
+					UVIntersectionRange rangeFound2 = _listOfUvIntersectionRanges[foundIndex + 1];
+					UVIntersectionRange otherRangeBefore2 = _listOfUvIntersectionRanges[foundIndex];
 					SetRangeSortingDirectionsCompareOtherRange(uvIntersectionRange, uvEntry3, uvEntry3 == uvEntry, uvIntersectionRange2, rangeFound2, otherRangeBefore2, list, out atExistingStart, out opposite);
 				}
 			}
@@ -134,8 +134,8 @@ public partial class FaceIntersectHelper
 		{
 			if (uvIntersectionRange2.Entries.Count == 1 && _listOfUvIntersectionRanges.Count > 1)
 			{
-				int num2 = _listOfUvIntersectionRanges.IndexOf(uvIntersectionRange2);
-				if (num2 == _listOfUvIntersectionRanges.Count - 1)
+				int foundIndex = _listOfUvIntersectionRanges.IndexOf(uvIntersectionRange2);
+				if (foundIndex == _listOfUvIntersectionRanges.Count - 1)
 				{
 					UVIntersectionRange rangeFound3 = _listOfUvIntersectionRanges[_listOfUvIntersectionRanges.Count - 1];
 					UVIntersectionRange otherRangeBefore3 = _listOfUvIntersectionRanges[_listOfUvIntersectionRanges.Count - 2];
@@ -143,8 +143,8 @@ public partial class FaceIntersectHelper
 				}
 				else
 				{
-					UVIntersectionRange rangeFound4 = _listOfUvIntersectionRanges[num2 + 1];
-					UVIntersectionRange otherRangeBefore4 = _listOfUvIntersectionRanges[num2];
+					UVIntersectionRange rangeFound4 = _listOfUvIntersectionRanges[foundIndex + 1];
+					UVIntersectionRange otherRangeBefore4 = _listOfUvIntersectionRanges[foundIndex];
 					SetRangeSortingDirectionsCompareOtherRange(uvIntersectionRange, uvEntry3, uvEntry3 == uvEntry, uvIntersectionRange2, rangeFound4, otherRangeBefore4, list, out atExistingStart, out opposite);
 				}
 			}
@@ -165,9 +165,9 @@ public partial class FaceIntersectHelper
 		opposite = false;
 		UVEntry item = ((!GetUVEntryFromRangeCandidateWithShortestDist(otherRangeBefore, candidates).Item5) ? otherRangeBefore.Entries[otherRangeBefore.Entries.Count - 1] : otherRangeBefore.Entries[0]);
 		UVEntry uVEntry = (GetUVEntryFromRangeCandidateWithShortestDist(otherRangeAfter, candidates).Item5 ? otherRangeAfter.Entries[0] : otherRangeAfter.Entries[otherRangeAfter.Entries.Count - 1]);
-		double num = item.Point3D.DistanceToSquared(uVEntry.Point3D);
-		double num2 = uvEntry.Point3D.DistanceToSquared(uVEntry.Point3D);
-		if (num < num2)
+		double neighbourEndsDistSquared = item.Point3D.DistanceToSquared(uVEntry.Point3D);
+		double entryToAfterEndDistSquared = uvEntry.Point3D.DistanceToSquared(uVEntry.Point3D);
+		if (neighbourEndsDistSquared < entryToAfterEndDistSquared)
 		{
 			if (rangeFound == otherRangeBefore)
 			{
@@ -239,12 +239,12 @@ public partial class FaceIntersectHelper
 	private static Tuple<int, double, UVIntersectionRange, UVEntry, bool, bool> GetUVEntryFromRangeCandidateWithShortestDist(UVIntersectionRange range, List<Tuple<int, double, UVIntersectionRange, UVEntry, bool, bool>> candidates)
 	{
 		Tuple<int, double, UVIntersectionRange, UVEntry, bool, bool> result = null;
-		double num = double.MaxValue;
+		double shortestDist = double.MaxValue;
 		foreach (var item in candidates.Where((Tuple<int, double, UVIntersectionRange, UVEntry, bool, bool> c) => c.Item3 == range))
 		{
-			if (item.Item2 < num)
+			if (item.Item2 < shortestDist)
 			{
-				num = item.Item2;
+				shortestDist = item.Item2;
 				result = item;
 			}
 		}
@@ -292,16 +292,16 @@ public partial class FaceIntersectHelper
 	/// </summary>
 	private bool OverlapAndAddUvIntersectionRanges(UVIntersectionRange existingUvIntersectionRange, UVIntersectionRange uvIntersectionRange, List<UVIntersectionRange> newRangesCreated, double toleranceSquared, double uvTolerance)
 	{
-		bool flag = false;
-		bool flag2;
+		bool anyAbsorbed = false;
+		bool rangeWasSplit;
 		// A split shortens Entries, so the scan restarts on the remaining part until a full pass
 		// makes no split. Pieces that are split off go to newRangesCreated and are not scanned
 		// here.
 		do
 		{
-			bool flag3 = false;
-			bool flag4 = false;
-			flag2 = false;
+			bool previousAbsorbed = false;
+			bool crossedIn = false;
+			rangeWasSplit = false;
 			// Iterates over a copy because matching entries are removed from Entries inside the
 			// loop.
 			List<UVEntry> list = uvIntersectionRange.Entries.ToList();
@@ -316,38 +316,38 @@ public partial class FaceIntersectHelper
 					}
 					uvIntersectionRange.Entries.Remove(uvEntry);
 					uvIntersectionRange.Update();
-					flag = true;
-					// flag3 marks that the previous entry was absorbed. flag4 marks that absorbing
+					anyAbsorbed = true;
+					// previousAbsorbed marks that the previous entry was absorbed. crossedIn marks that absorbing
 					// began after the first entry, or that a segment spans the whole existing
 					// range. Together they mean the new range crossed into the existing range and
 					// out again, so it is split at the current entry.
-					if (i > 0 && !flag3)
+					if (i > 0 && !previousAbsorbed)
 					{
-						flag4 = true;
+						crossedIn = true;
 					}
-					flag3 = true;
+					previousAbsorbed = true;
 					continue;
 				}
 				// This catches the case where the existing range lies wholly between two
 				// consecutive new entries, so none of its points were matched one by one.
 				if (i > 0 && UvRangeBetweenTwoEntries(existingUvIntersectionRange, uvEntry, list[i - 1], uvTolerance))
 				{
-					flag3 = true;
-					flag4 = true;
-					flag = true;
+					previousAbsorbed = true;
+					crossedIn = true;
+					anyAbsorbed = true;
 				}
-				if (flag3 && flag4)
+				if (previousAbsorbed && crossedIn)
 				{
 					UVIntersectionRange item = uvIntersectionRange.Split(uvEntry);
 					newRangesCreated.Add(item);
-					flag2 = true;
+					rangeWasSplit = true;
 					break;
 				}
-				flag3 = false;
+				previousAbsorbed = false;
 			}
 		}
-		while (flag2);
-		return flag;
+		while (rangeWasSplit);
+		return anyAbsorbed;
 	}
 
 	/// <summary>
@@ -357,17 +357,17 @@ public partial class FaceIntersectHelper
 	/// </summary>
 	private static bool UvRangeBetweenTwoEntries(UVIntersectionRange existingUvIntersectionRange, UVEntry uvEntry1, UVEntry uvEntry2, double uvTolerance)
 	{
-		double num = Math.Min(uvEntry1.U, uvEntry2.U);
-		double num2 = Math.Max(uvEntry1.U, uvEntry2.U);
-		double num3 = Math.Min(uvEntry1.V, uvEntry2.V);
-		double num4 = Math.Max(uvEntry1.V, uvEntry2.V);
+		double minU = Math.Min(uvEntry1.U, uvEntry2.U);
+		double maxU = Math.Max(uvEntry1.U, uvEntry2.U);
+		double minV = Math.Min(uvEntry1.V, uvEntry2.V);
+		double maxV = Math.Max(uvEntry1.V, uvEntry2.V);
 		if (existingUvIntersectionRange.Direction == EnumIntersectDirection.UDir)
 		{
 			double minVal = existingUvIntersectionRange.MinVal;
 			double maxVal = existingUvIntersectionRange.MaxVal;
 			double minLockVal = existingUvIntersectionRange.MinLockVal;
 			double maxLockVal = existingUvIntersectionRange.MaxLockVal;
-			if (minVal > num - uvTolerance && maxVal < num2 + uvTolerance && minLockVal > num3 - uvTolerance && maxLockVal < num4 + uvTolerance)
+			if (minVal > minU - uvTolerance && maxVal < maxU + uvTolerance && minLockVal > minV - uvTolerance && maxLockVal < maxV + uvTolerance)
 			{
 				return true;
 			}
@@ -378,7 +378,7 @@ public partial class FaceIntersectHelper
 			double maxLockVal2 = existingUvIntersectionRange.MaxLockVal;
 			double minVal2 = existingUvIntersectionRange.MinVal;
 			double maxVal2 = existingUvIntersectionRange.MaxVal;
-			if (minLockVal2 > num - uvTolerance && maxLockVal2 < num2 + uvTolerance && minVal2 > num3 - uvTolerance && maxVal2 < num4 + uvTolerance)
+			if (minLockVal2 > minU - uvTolerance && maxLockVal2 < maxU + uvTolerance && minVal2 > minV - uvTolerance && maxVal2 < maxV + uvTolerance)
 			{
 				return true;
 			}
@@ -484,8 +484,8 @@ public partial class FaceIntersectHelper
 			// part-segments point roughly the same way.
 			FaceIntersectHelper helper = new FaceIntersectHelper(this, uvEntry.U, EnumIntersectDirection.VDir);
 			double numMin = ((entryPrev.V < entryCurr.V) ? entryPrev.V : entryCurr.V);
-			double num = ((entryPrev.V < entryCurr.V) ? entryCurr.V : entryPrev.V);
-			if (FindRoot(helper.DiffSurfPlane, numMin, num, toleranceSquared, out var root, false, false))
+			double numMax = ((entryPrev.V < entryCurr.V) ? entryCurr.V : entryPrev.V);
+			if (FindRoot(helper.DiffSurfPlane, numMin, numMax, toleranceSquared, out var root, false, false))
 			{
 				if (Math.Abs(helper.DiffSurfPlane(uvEntry.U, root, _intersectPlane, false)) < toleranceSquared && (Math.Abs(root - uvEntry.V) < uvTolerance * 10.0 || (Math.Abs(entryPrev.V - entryCurr.V) / (VMax - VMin) < uvTolerance && Vector3D.AngleBetween(uvEntry.Point3D - entryPrev.Point3D, entryCurr.Point3D - uvEntry.Point3D) < 90.0)))
 				{
@@ -494,18 +494,18 @@ public partial class FaceIntersectHelper
 			}
 			else if (FindRoots(helper.DiffSurfPlane, VMin + uvTolerance, VMax - uvTolerance, toleranceSquared, out var rootPoints, 40))
 			{
-				double num2 = double.MaxValue;
-				double num3 = double.MaxValue;
+				double nearestRoot = double.MaxValue;
+				double minRootDistanceSum = double.MaxValue;
 				foreach (double item in rootPoints)
 				{
-					double num4 = Math.Abs(item - entryPrev.V) + Math.Abs(item - entryCurr.V);
-					if (num4 < num3)
+					double rootDistanceSum = Math.Abs(item - entryPrev.V) + Math.Abs(item - entryCurr.V);
+					if (rootDistanceSum < minRootDistanceSum)
 					{
-						num3 = num4;
-						num2 = item;
+						minRootDistanceSum = rootDistanceSum;
+						nearestRoot = item;
 					}
 				}
-				if (Math.Abs(num2 - uvEntry.V) < uvTolerance * 10.0 || (Math.Abs(entryPrev.V - entryCurr.V) / (VMax - VMin) < uvTolerance && Vector3D.AngleBetween(uvEntry.Point3D - entryPrev.Point3D, entryCurr.Point3D - uvEntry.Point3D) < 90.0))
+				if (Math.Abs(nearestRoot - uvEntry.V) < uvTolerance * 10.0 || (Math.Abs(entryPrev.V - entryCurr.V) / (VMax - VMin) < uvTolerance && Vector3D.AngleBetween(uvEntry.Point3D - entryPrev.Point3D, entryCurr.Point3D - uvEntry.Point3D) < 90.0))
 				{
 					return true;
 				}
@@ -532,8 +532,8 @@ public partial class FaceIntersectHelper
 			}
 			FaceIntersectHelper helper = new FaceIntersectHelper(this, uvEntry.V, EnumIntersectDirection.UDir);
 			double numMin = ((entryPrev.U < entryCurr.U) ? entryPrev.U : entryCurr.U);
-			double num = ((entryPrev.U < entryCurr.U) ? entryCurr.U : entryPrev.U);
-			if (FindRoot(helper.DiffSurfPlane, numMin, num, toleranceSquared, out var root, false, false))
+			double numMax = ((entryPrev.U < entryCurr.U) ? entryCurr.U : entryPrev.U);
+			if (FindRoot(helper.DiffSurfPlane, numMin, numMax, toleranceSquared, out var root, false, false))
 			{
 				if (Math.Abs(helper.DiffSurfPlane(root, uvEntry.V, _intersectPlane, false)) < toleranceSquared && (Math.Abs(root - uvEntry.U) < uvTolerance * 10.0 || (Math.Abs(entryPrev.U - entryCurr.U) / (UMax - UMin) < uvTolerance && Vector3D.AngleBetween(uvEntry.Point3D - entryPrev.Point3D, entryCurr.Point3D - uvEntry.Point3D) < 90.0)))
 				{
@@ -542,18 +542,18 @@ public partial class FaceIntersectHelper
 			}
 			else if (FindRoots(helper.DiffSurfPlane, UMin + uvTolerance, UMax - uvTolerance, toleranceSquared, out var rootPoints, 40))
 			{
-				double num2 = double.MaxValue;
-				double num3 = double.MaxValue;
+				double nearestRoot = double.MaxValue;
+				double minRootDistanceSum = double.MaxValue;
 				foreach (double item in rootPoints)
 				{
-					double num4 = Math.Abs(item - entryPrev.U) + Math.Abs(item - entryCurr.U);
-					if (num4 < num3)
+					double rootDistanceSum = Math.Abs(item - entryPrev.U) + Math.Abs(item - entryCurr.U);
+					if (rootDistanceSum < minRootDistanceSum)
 					{
-						num3 = num4;
-						num2 = item;
+						minRootDistanceSum = rootDistanceSum;
+						nearestRoot = item;
 					}
 				}
-				if (Math.Abs(num2 - uvEntry.U) < uvTolerance * 10.0 || (Math.Abs(entryPrev.U - entryCurr.U) / (UMax - UMin) < uvTolerance && Vector3D.AngleBetween(uvEntry.Point3D - entryPrev.Point3D, entryCurr.Point3D - uvEntry.Point3D) < 90.0))
+				if (Math.Abs(nearestRoot - uvEntry.U) < uvTolerance * 10.0 || (Math.Abs(entryPrev.U - entryCurr.U) / (UMax - UMin) < uvTolerance && Vector3D.AngleBetween(uvEntry.Point3D - entryPrev.Point3D, entryCurr.Point3D - uvEntry.Point3D) < 90.0))
 				{
 					return true;
 				}
