@@ -117,7 +117,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
 			List<CurvePoint> curvePointList = new List<CurvePoint>();
 			foreach (CurvePoint curvePoint in curvePoints)
 			{
-				bool flag = false;
+				bool inserted = false;
 				if (curvePointList.Count == 0)
 				{
 					curvePointList.Add(curvePoint);
@@ -133,19 +133,19 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
 							if (index == curvePointList.Count - 1)
 							{
 								curvePointList.Add(curvePoint);
-								flag = true;
+								inserted = true;
 								break;
 							}
 
 							curvePointList.Insert(index + 1, curvePoint);
-							flag = true;
+							inserted = true;
 							break;
 						}
 					}
 
 					// No element compared <= 0, so the point is smaller than all of them and goes
 					// first.
-					if (!flag)
+					if (!inserted)
 					{
 						curvePointList.Insert(0, curvePoint);
 					}
@@ -163,12 +163,12 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
 			for (int index = 1; index < curvePointList.Count; ++index)
 			{
 				CurvePoint p2 = curvePointList[index];
-				double num1 = curvePoint1.X - p2.X;
-				double num2 = curvePoint1.Y - p2.Y;
-				double num3 = curvePoint1.Z - p2.Z;
+				double dx = curvePoint1.X - p2.X;
+				double dy = curvePoint1.Y - p2.Y;
+				double dz = curvePoint1.Z - p2.Z;
 				// Only adjacent points in the sorted order are compared, so points that lie
 				// together but are separated by a third point are not merged.
-				if (num1 * num1 + num2 * num2 + num3 * num3 < Tolerance.SnapSquared)
+				if (dx * dx + dy * dy + dz * dz < Tolerance.SnapSquared)
 				{
 					// The first point of a merged run is kept, but it takes the outgoing angle and
 					// direction of each later duplicate. A run of three takes the third's values.
