@@ -42,19 +42,19 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
             // each line segment
             if (dmax > maxDistanceSquared)
             {
-                List<Point3D> list1 = new List<Point3D>();
+                List<Point3D> leftHalf = new List<Point3D>();
                 for (var i = 0; i <= index; i++)
                 {
-                    list1.Add(points[i]);
+                    leftHalf.Add(points[i]);
                 }
 
-                List<Point3D> list2 = new List<Point3D>();
+                List<Point3D> rightHalf = new List<Point3D>();
                 for (var i = index; i <= end; i++)
                 {
-                    list2.Add(points[i]);
+                    rightHalf.Add(points[i]);
                 }
-                var reduced1 = ReducePoints(list1, maxDistance);
-                var reduced2 = ReducePoints(list2, maxDistance);
+                var reduced1 = ReducePoints(leftHalf, maxDistance);
+                var reduced2 = ReducePoints(rightHalf, maxDistance);
 
                 // The last point of the left half is skipped because it is also the first point of
                 // the right half.
@@ -106,20 +106,20 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
             // each line segment
             if (dmax > maxDistanceSquared)
             {
-                var list1 = new List<CurvePoint>();
+                var leftHalf = new List<CurvePoint>();
                 for (var i = 0; i <= index; i++)
                 {
-                    list1.Add(points[i]);
+                    leftHalf.Add(points[i]);
                 }
 
-                var list2 = new List<CurvePoint>();
+                var rightHalf = new List<CurvePoint>();
                 for (var i = index; i <= end; i++)
                 {
-                    list2.Add(points[i]);
+                    rightHalf.Add(points[i]);
                 }
 
-                var reduced1 = ReducePoints(list1, maxDistance);
-                var reduced2 = ReducePoints(list2, maxDistance);
+                var reduced1 = ReducePoints(leftHalf, maxDistance);
+                var reduced2 = ReducePoints(rightHalf, maxDistance);
 
                 // Skips the shared split point so it appears only once.
                 for (var i = 0; i < reduced1.Count - 1; i++)
