@@ -383,12 +383,12 @@ namespace GALDALOR.Commons.SurfaceGeometry
             {
                 for (int j = 1; j < firstLine.Points.Count; j++)
                 {
-                    // The four corners of one grid cell: num4 and num5 on line i-1, num6 and num7
-                    // on line i. The cell is split along the diagonal from num5 to num6.
-                    int num4 = firstLine.Points.Count * (i - 1) + (j - 1);
-                    int num5 = firstLine.Points.Count * (i - 1) + j;
-                    int num6 = firstLine.Points.Count * i + (j - 1);
-                    int num7 = firstLine.Points.Count * i + j;
+                    // The four corners of one grid cell: corner00 and corner01 on line i-1, corner10 and corner11
+                    // on line i. The cell is split along the diagonal from corner01 to corner10.
+                    int corner00 = firstLine.Points.Count * (i - 1) + (j - 1);
+                    int corner01 = firstLine.Points.Count * (i - 1) + j;
+                    int corner10 = firstLine.Points.Count * i + (j - 1);
+                    int corner11 = firstLine.Points.Count * i + j;
                     var isTriangle0Good = true;
                     var isTriangle1Good = true;
 
@@ -396,16 +396,16 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     // follow the curves.
                     if (interpolatedIndices.Count > 0)
                     {
-                        if (interpolatedIndices.Contains(num4) ||
-                                    interpolatedIndices.Contains(num5) ||
-                                    interpolatedIndices.Contains(num6))
+                        if (interpolatedIndices.Contains(corner00) ||
+                                    interpolatedIndices.Contains(corner01) ||
+                                    interpolatedIndices.Contains(corner10))
                         {
                             isTriangle0Good = false;
                         }
 
-                        if (interpolatedIndices.Contains(num6) ||
-                                   interpolatedIndices.Contains(num5) ||
-                                   interpolatedIndices.Contains(num7))
+                        if (interpolatedIndices.Contains(corner10) ||
+                                   interpolatedIndices.Contains(corner01) ||
+                                   interpolatedIndices.Contains(corner11))
                         {
                             isTriangle1Good = false;
                         }
@@ -413,16 +413,16 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
                     if (isTriangle0Good)
                     {
-                        triangleIndices.Add(num4);
-                        triangleIndices.Add(num5);
-                        triangleIndices.Add(num6);
+                        triangleIndices.Add(corner00);
+                        triangleIndices.Add(corner01);
+                        triangleIndices.Add(corner10);
                     }
 
                     if (isTriangle1Good)
                     {
-                        triangleIndices.Add(num6);
-                        triangleIndices.Add(num5);
-                        triangleIndices.Add(num7);
+                        triangleIndices.Add(corner10);
+                        triangleIndices.Add(corner01);
+                        triangleIndices.Add(corner11);
                     }
 
                 }
@@ -431,12 +431,12 @@ namespace GALDALOR.Commons.SurfaceGeometry
             if (interpolatedIndices.Count > 0)
             {
                 //Remove all the interpolated points.
-                for (int num = 0; num < interpolatedIndices.Count; num++)
+                for (int removedCount = 0; removedCount < interpolatedIndices.Count; removedCount++)
                 {
                     // interpolatedIndices is in ascending order, so each earlier removal shifts
                     // the later indices down by one. For example, 3 and 7 are removed at 3 and
                     // then at 6. Triangle indices above the removed spot are moved down to match.
-                    int shiftedInterpolatedIndex = interpolatedIndices[num] - num;
+                    int shiftedInterpolatedIndex = interpolatedIndices[removedCount] - removedCount;
                     points.RemoveAt(shiftedInterpolatedIndex);
                     for (int j = 0; j < triangleIndices.Count; j++)
                     {
