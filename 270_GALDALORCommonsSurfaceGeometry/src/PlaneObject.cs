@@ -988,20 +988,20 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 // placed at distance 1 from P1 in that direction, within the plane perpendicular
                 // to Axis, and the coordinate along Axis is set to 0.
                 double d = (this.Value * 3.1415926535897931) / 180;
-                double num = Math.Cos(d);
-                double num2 = Math.Sin(d);
+                double cosAngle = Math.Cos(d);
+                double sinAngle = Math.Sin(d);
                 switch (this.Axis)
                 {
                     case EnumIntersectPlane.X:
-                        this.P2 = new PointObject(0, this.P1.Y + num, this.P1.Z + num2);
+                        this.P2 = new PointObject(0, this.P1.Y + cosAngle, this.P1.Z + sinAngle);
                         this.P3 = new PointObject(50, this.P2.Y, this.P2.Z);
                         break;
                     case EnumIntersectPlane.Y:
-                        this.P2 = new PointObject(this.P1.X + num, 0, this.P1.Z + num2);
+                        this.P2 = new PointObject(this.P1.X + cosAngle, 0, this.P1.Z + sinAngle);
                         this.P3 = new PointObject(this.P2.X, 50, this.P2.Z);
                         break;
                     case EnumIntersectPlane.Z:
-                        this.P2 = new PointObject(this.P1.X + num, this.P1.Y + num2, 0);
+                        this.P2 = new PointObject(this.P1.X + cosAngle, this.P1.Y + sinAngle, 0);
                         this.P3 = new PointObject(this.P2.X, this.P2.Y, 50);
                         break;
                 }
