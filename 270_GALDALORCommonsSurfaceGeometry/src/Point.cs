@@ -143,18 +143,18 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
         public double DistanceToSquared(Point3DS otherPoint)
         {
-	        double num = x - otherPoint.x;
-	        double num2 = y - otherPoint.y;
-	        double num3 = z - otherPoint.z;
-	        return num * num + num2 * num2 + num3 * num3;
+	        double dx = x - otherPoint.x;
+	        double dy = y - otherPoint.y;
+	        double dz = z - otherPoint.z;
+	        return dx * dx + dy * dy + dz * dz;
         }
 
         public double DistanceToSquared(Point3D otherPoint)
         {
-	        double num = x - otherPoint.X;
-	        double num2 = y - otherPoint.Y;
-	        double num3 = z - otherPoint.Z;
-	        return num * num + num2 * num2 + num3 * num3;
+	        double dx = x - otherPoint.X;
+	        double dy = y - otherPoint.Y;
+	        double dz = z - otherPoint.Z;
+	        return dx * dx + dy * dy + dz * dz;
         }
 
         /// <summary>
@@ -164,44 +164,44 @@ namespace GALDALOR.Commons.SurfaceGeometry
         /// </summary>
         public bool SamePos(Point3D otherPoint, double tolerance)
         {
-            double num = x - otherPoint.X;
-            if (num * num > tolerance * tolerance)
+            double dx = x - otherPoint.X;
+            if (dx * dx > tolerance * tolerance)
             {
                 return false;
             }
 
-            double num2 = y - otherPoint.Y;
-            if (num2 * num2 > tolerance * tolerance)
+            double dy = y - otherPoint.Y;
+            if (dy * dy > tolerance * tolerance)
             {
                 return false;
             }
 
-            double num3 = z - otherPoint.Z;
-            if (num3 * num3 > tolerance * tolerance)
+            double dz = z - otherPoint.Z;
+            if (dz * dz > tolerance * tolerance)
             {
                 return false;
             }
-            return num * num + num2 * num2 + num3 * num3 < tolerance * tolerance;
+            return dx * dx + dy * dy + dz * dz < tolerance * tolerance;
         }
 
         public bool SamePos(Point3DS otherPoint, double tolerance)
         {
-            double num = x - otherPoint.x;
-            if (num * num > tolerance * tolerance)
+            double dx = x - otherPoint.x;
+            if (dx * dx > tolerance * tolerance)
             {
                 return false;
             }
-            double num2 = y - otherPoint.y;
-            if (num2 * num2 > tolerance * tolerance)
+            double dy = y - otherPoint.y;
+            if (dy * dy > tolerance * tolerance)
             {
                 return false;
             }
-            double num3 = z - otherPoint.z;
-            if (num3 * num3 > tolerance * tolerance)
+            double dz = z - otherPoint.z;
+            if (dz * dz > tolerance * tolerance)
             {
                 return false;
             }
-            return num * num + num2 * num2 + num3 * num3 < tolerance * tolerance;
+            return dx * dx + dy * dy + dz * dz < tolerance * tolerance;
         }
         public double GetCoordinate(EnumCoordinate axis)
         {
@@ -762,13 +762,13 @@ namespace GALDALOR.Commons.SurfaceGeometry
             // The ratio of lengths gives the step along v1 in units of v1, and since Length is
             // never negative the dot product restores the sign for crossings behind p1. Example:
             // p1 (0,0,0), v1 (1,0,0), p2 (3,-1,0), v2 (0,1,0) give 3/1 and pI1 (3,0,0).
-            double num = crossProduct2.Length / crossProduct.Length;
+            double stepAlongV1 = crossProduct2.Length / crossProduct.Length;
             if (Vector3D.DotProduct(crossProduct, crossProduct2) < 0.0)
             {
-                num *= -1.0;
+                stepAlongV1 *= -1.0;
             }
 
-            pI1 = p1 + num * v1;
+            pI1 = p1 + stepAlongV1 * v1;
             return true;
         }
 
