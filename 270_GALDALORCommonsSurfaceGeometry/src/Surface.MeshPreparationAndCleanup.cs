@@ -147,16 +147,16 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 // NumberOfIntersectedEdges never returns zero, so the first face always beats the
                 // starting value of zero and becomes the candidate; ties with the current best are
                 // collected so that ambiguity can be detected below.
-                var num = NumberOfIntersectedEdges(faceOnBorder);
-                if (num > numberOfIntersectedEdges)
+                var faceScore = NumberOfIntersectedEdges(faceOnBorder);
+                if (faceScore > numberOfIntersectedEdges)
                 {
                     faceToRemove = faceOnBorder;
-                    numberOfIntersectedEdges = num;
+                    numberOfIntersectedEdges = faceScore;
                     // A strictly better face discards the earlier ties, so otherFacesSameNumber
                     // only ever holds faces tied with the current best.
                     otherFacesSameNumber.Clear();
                 }
-                else if (num == numberOfIntersectedEdges)
+                else if (faceScore == numberOfIntersectedEdges)
                 {
                     otherFacesSameNumber.Add(faceOnBorder);
                 }
@@ -230,7 +230,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         private static int NumberOfIntersectedEdges(Face face)
         {
             var vertices = face.GetVerticesSorted();
-            var num = 0;
+            var junctionCount = 0;
             // The loop starts at index one, so the first sorted vertex is never counted.
             for (var i = 1; i < vertices.Count; i++)
             {
@@ -239,19 +239,19 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 // face loop.
                 if (vertex.Edges.Count > 2)
                 {
-                    num++;
+                    junctionCount++;
                 }
             }
 
             // Zero is lifted to one so every face scores at least one and can still be picked as a
             // removal candidate.
-            if (num == 0)
+            if (junctionCount == 0)
             {
                 return 1;
             }
             else
             {
-                return num;
+                return junctionCount;
             }
         }
         #endregion cleanup
