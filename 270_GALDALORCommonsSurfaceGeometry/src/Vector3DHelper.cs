@@ -342,12 +342,12 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 vR.X = 0;
                 vP.X = 0;
                 // Scalar projection factor (vP·vR)/(vR·vR) over the two in-plane components. For
-                // example, in plane Y with v = (1,2,3) and vRef = (1,0,7), num = 22 and denom =
+                // example, in plane Y with v = (1,2,3) and vRef = (1,0,7), numerator = 22 and denom =
                 // 50. vProj is then (0.44, 0, 3.08), and the rejection is (0.56, 0, -0.08) before
                 // Y is restored to 2.
-                double num = vR.Y * vP.Y + vR.Z * vP.Z;
+                double numerator = vR.Y * vP.Y + vR.Z * vP.Z;
                 var denom = vR.Y * vR.Y + vR.Z * vR.Z;
-                vProj = num / denom * vR;
+                vProj = numerator / denom * vR;
                 rejection = (Vector3DS)(vP - vProj);
                 // Parallelism is judged on the in-plane rejection, before the out-of-plane
                 // coordinate of v is written back.
@@ -365,9 +365,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
             {
                 vR.Y = 0;
                 vP.Y = 0;
-                double num = vR.X * vP.X + vR.Z * vP.Z;
+                double numerator = vR.X * vP.X + vR.Z * vP.Z;
                 var denom = vR.X * vR.X + vR.Z * vR.Z;
-                vProj = num / denom * vR;
+                vProj = numerator / denom * vR;
                 rejection = (Vector3DS)(vP - vProj);
                 if (rejection.Length < Tolerance.Snap1D)
                 {
@@ -381,9 +381,9 @@ namespace GALDALOR.Commons.SurfaceGeometry
             {
                 vR.Z = 0;
                 vP.Z = 0;
-                double num = vR.X * vP.X + vR.Y * vP.Y;
+                double numerator = vR.X * vP.X + vR.Y * vP.Y;
                 var denom = vR.X * vR.X + vR.Y * vR.Y;
-                vProj = num / denom * vR;
+                vProj = numerator / denom * vR;
                 rejection = (Vector3DS)(vP - vProj);
                 if (rejection.Length < Tolerance.Snap1D)
                 {
