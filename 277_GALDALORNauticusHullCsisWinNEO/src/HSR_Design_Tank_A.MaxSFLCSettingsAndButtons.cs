@@ -159,7 +159,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
         protected bool WriteXML(string fileName)
         {
             bool writeResult = false;
-            string str1 = "";
+            string xmlLine = "";
             // The constructor creates the file or overwrites an existing one. An exception from
             // it, such as DirectoryNotFoundException, goes to the caller.
             System.IO.StreamWriter sw = new System.IO.StreamWriter(fileName);
@@ -172,57 +172,57 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 sw.WriteLine("<HSR_Design_Tank_A>");
 
                 // Draught
-                str1 = "\t<Tlc";
+                xmlLine = "\t<Tlc";
                 // Attribute names match the IDs from GetLoadingPatternID, and ReadXML looks them
                 // up by the same names. All sixteen patterns have a draught.
-                str1 += " A1=\"" + textDraughtA1.Text + "\"";
-                str1 += " A2=\"" + textDraughtA2.Text + "\"";
-                str1 += " A3=\"" + textDraughtA3.Text + "\"";
-                str1 += " A4=\"" + textDraughtA4.Text + "\"";
-                str1 += " A5=\"" + textDraughtA5.Text + "\"";
-                str1 += " A6=\"" + textDraughtA6.Text + "\"";
-                str1 += " A7a=\"" + textDraughtA7a.Text + "\"";
-                str1 += " A7b=\"" + textDraughtA7b.Text + "\"";
-                str1 += " A8=\"" + textDraughtA8.Text + "\"";
-                str1 += " A9=\"" + textDraughtA9.Text + "\"";
-                str1 += " A10=\"" + textDraughtA10.Text + "\"";
-                str1 += " A11=\"" + textDraughtA11.Text + "\"";
-                str1 += " A12a=\"" + textDraughtA12a.Text + "\"";
-                str1 += " A12b=\"" + textDraughtA12b.Text + "\"";
-                str1 += " A13=\"" + textDraughtA13.Text + "\"";
-                str1 += " A14=\"" + textDraughtA14.Text + "\"";
-                str1 += "></Tlc>";
-                sw.WriteLine(str1);
+                xmlLine += " A1=\"" + textDraughtA1.Text + "\"";
+                xmlLine += " A2=\"" + textDraughtA2.Text + "\"";
+                xmlLine += " A3=\"" + textDraughtA3.Text + "\"";
+                xmlLine += " A4=\"" + textDraughtA4.Text + "\"";
+                xmlLine += " A5=\"" + textDraughtA5.Text + "\"";
+                xmlLine += " A6=\"" + textDraughtA6.Text + "\"";
+                xmlLine += " A7a=\"" + textDraughtA7a.Text + "\"";
+                xmlLine += " A7b=\"" + textDraughtA7b.Text + "\"";
+                xmlLine += " A8=\"" + textDraughtA8.Text + "\"";
+                xmlLine += " A9=\"" + textDraughtA9.Text + "\"";
+                xmlLine += " A10=\"" + textDraughtA10.Text + "\"";
+                xmlLine += " A11=\"" + textDraughtA11.Text + "\"";
+                xmlLine += " A12a=\"" + textDraughtA12a.Text + "\"";
+                xmlLine += " A12b=\"" + textDraughtA12b.Text + "\"";
+                xmlLine += " A13=\"" + textDraughtA13.Text + "\"";
+                xmlLine += " A14=\"" + textDraughtA14.Text + "\"";
+                xmlLine += "></Tlc>";
+                sw.WriteLine(xmlLine);
 
                 // GM
-                str1 = "\t<GM";
+                xmlLine = "\t<GM";
                 // GM and kr cover only A1 to A8, which are indices 1 to 9. ReadXML reads the same
                 // nine names.
-                str1 += " A1=\"" + textGMA1.Text + "\"";
-                str1 += " A2=\"" + textGMA2.Text + "\"";
-                str1 += " A3=\"" + textGMA3.Text + "\"";
-                str1 += " A4=\"" + textGMA4.Text + "\"";
-                str1 += " A5=\"" + textGMA5.Text + "\"";
-                str1 += " A6=\"" + textGMA6.Text + "\"";
-                str1 += " A7a=\"" + textGMA7a.Text + "\"";
-                str1 += " A7b=\"" + textGMA7b.Text + "\"";
-                str1 += " A8=\"" + textGMA8.Text + "\"";
-                str1 += "></GM>";
-                sw.WriteLine(str1);
+                xmlLine += " A1=\"" + textGMA1.Text + "\"";
+                xmlLine += " A2=\"" + textGMA2.Text + "\"";
+                xmlLine += " A3=\"" + textGMA3.Text + "\"";
+                xmlLine += " A4=\"" + textGMA4.Text + "\"";
+                xmlLine += " A5=\"" + textGMA5.Text + "\"";
+                xmlLine += " A6=\"" + textGMA6.Text + "\"";
+                xmlLine += " A7a=\"" + textGMA7a.Text + "\"";
+                xmlLine += " A7b=\"" + textGMA7b.Text + "\"";
+                xmlLine += " A8=\"" + textGMA8.Text + "\"";
+                xmlLine += "></GM>";
+                sw.WriteLine(xmlLine);
 
                 // kr
-                str1 = "\t<kr";
-                str1 += " A1=\"" + textkrA1.Text + "\"";
-                str1 += " A2=\"" + textkrA2.Text + "\"";
-                str1 += " A3=\"" + textkrA3.Text + "\"";
-                str1 += " A4=\"" + textkrA4.Text + "\"";
-                str1 += " A5=\"" + textkrA5.Text + "\"";
-                str1 += " A6=\"" + textkrA6.Text + "\"";
-                str1 += " A7a=\"" + textkrA7a.Text + "\"";
-                str1 += " A7b=\"" + textkrA7b.Text + "\"";
-                str1 += " A8=\"" + textkrA8.Text + "\"";
-                str1 += "></kr>";
-                sw.WriteLine(str1);
+                xmlLine = "\t<kr";
+                xmlLine += " A1=\"" + textkrA1.Text + "\"";
+                xmlLine += " A2=\"" + textkrA2.Text + "\"";
+                xmlLine += " A3=\"" + textkrA3.Text + "\"";
+                xmlLine += " A4=\"" + textkrA4.Text + "\"";
+                xmlLine += " A5=\"" + textkrA5.Text + "\"";
+                xmlLine += " A6=\"" + textkrA6.Text + "\"";
+                xmlLine += " A7a=\"" + textkrA7a.Text + "\"";
+                xmlLine += " A7b=\"" + textkrA7b.Text + "\"";
+                xmlLine += " A8=\"" + textkrA8.Text + "\"";
+                xmlLine += "></kr>";
+                sw.WriteLine(xmlLine);
 
                 // load cases
                 sw.WriteLine("\t<LoadCaseSelections>");
@@ -230,17 +230,17 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 // 1-based index back to SetSelectedLoadCases.
                 for (int i = 1; i <= GetLoadingPatternCount(); i++)
                 {
-                    str1 = "\t\t<LoadCaseSelection";
+                    xmlLine = "\t\t<LoadCaseSelection";
                     // XML allows spaces around the equals sign, so ReadXML still finds the
                     // LoadingPattern attribute.
-                    str1 += " LoadingPattern = \"";
-                    str1 += i.ToString();
-                    str1 += "\"";
-                    str1 += " LoadCases = \"";
-                    str1 += GetSelectedLoadCases(i);
-                    str1 += "\"";
-                    str1 += "></LoadCaseSelection>";
-                    sw.WriteLine(str1);
+                    xmlLine += " LoadingPattern = \"";
+                    xmlLine += i.ToString();
+                    xmlLine += "\"";
+                    xmlLine += " LoadCases = \"";
+                    xmlLine += GetSelectedLoadCases(i);
+                    xmlLine += "\"";
+                    xmlLine += "></LoadCaseSelection>";
+                    sw.WriteLine(xmlLine);
                 }
                 sw.WriteLine("\t</LoadCaseSelections>");
 
@@ -248,18 +248,18 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 sw.WriteLine("\t<StillWaterBendingMomentFactors>");
                 for (int i = 1; i <= GetLoadingPatternCount(); i++)
                 {
-                    str1 = "\t\t<StillWaterBendingMomentFactorsLP";
-                    str1 += " LoadingPattern = \"";
-                    str1 += i.ToString();
-                    str1 += "\"";
-                    str1 += " FactorsBMHog = \"";
-                    str1 += GetBendingMomentFactors(i, HSRHogSagEnum.Hog);
-                    str1 += "\"";
-                    str1 += " FactorsBMSag = \"";
-                    str1 += GetBendingMomentFactors(i, HSRHogSagEnum.Sag);
-                    str1 += "\"";
-                    str1 += "></StillWaterBendingMomentFactorsLP>";
-                    sw.WriteLine(str1);
+                    xmlLine = "\t\t<StillWaterBendingMomentFactorsLP";
+                    xmlLine += " LoadingPattern = \"";
+                    xmlLine += i.ToString();
+                    xmlLine += "\"";
+                    xmlLine += " FactorsBMHog = \"";
+                    xmlLine += GetBendingMomentFactors(i, HSRHogSagEnum.Hog);
+                    xmlLine += "\"";
+                    xmlLine += " FactorsBMSag = \"";
+                    xmlLine += GetBendingMomentFactors(i, HSRHogSagEnum.Sag);
+                    xmlLine += "\"";
+                    xmlLine += "></StillWaterBendingMomentFactorsLP>";
+                    sw.WriteLine(xmlLine);
                 }
                 sw.WriteLine("\t</StillWaterBendingMomentFactors>");
 
@@ -267,41 +267,41 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 sw.WriteLine("\t<StillWaterShearForceFactors>");
                 for (int i = 1; i <= GetLoadingPatternCount(); i++)
                 {
-                    str1 = "\t\t<StillWaterShearForceFactorsLP";
-                    str1 += " LoadingPattern = \"";
-                    str1 += i.ToString();
-                    str1 += "\"";
-                    str1 += " FactorsSFHog = \"";
-                    str1 += GetShearForceFactors(i, HSRHogSagEnum.Hog);
-                    str1 += "\"";
-                    str1 += " FactorsSFSag = \"";
-                    str1 += GetShearForceFactors(i, HSRHogSagEnum.Sag);
-                    str1 += "\"";
-                    str1 += "></StillWaterShearForceFactorsLP>";
-                    sw.WriteLine(str1);
+                    xmlLine = "\t\t<StillWaterShearForceFactorsLP";
+                    xmlLine += " LoadingPattern = \"";
+                    xmlLine += i.ToString();
+                    xmlLine += "\"";
+                    xmlLine += " FactorsSFHog = \"";
+                    xmlLine += GetShearForceFactors(i, HSRHogSagEnum.Hog);
+                    xmlLine += "\"";
+                    xmlLine += " FactorsSFSag = \"";
+                    xmlLine += GetShearForceFactors(i, HSRHogSagEnum.Sag);
+                    xmlLine += "\"";
+                    xmlLine += "></StillWaterShearForceFactorsLP>";
+                    sw.WriteLine(xmlLine);
                 }
                 sw.WriteLine("\t</StillWaterShearForceFactors>");
 
                 // Density
-                str1 = "\t<Density";
-                str1 += " Cargo = \"" + textCargoDensity.Text + "\"";
-                str1 += " Ballast = \"" + textBallastDensity.Text + "\"";
-                str1 += "></Density>";
-                sw.WriteLine(str1);
+                xmlLine = "\t<Density";
+                xmlLine += " Cargo = \"" + textCargoDensity.Text + "\"";
+                xmlLine += " Ballast = \"" + textBallastDensity.Text + "\"";
+                xmlLine += "></Density>";
+                sw.WriteLine(xmlLine);
 
                 // Pressure/Valve Setting
-                str1 = "\t<PressureValveSetting";
-                str1 += " CargoTanks = \"" + textSettingPressureCargo.Text + "\"";
-                str1 += "></PressureValveSetting>";
-                sw.WriteLine(str1);
+                xmlLine = "\t<PressureValveSetting";
+                xmlLine += " CargoTanks = \"" + textSettingPressureCargo.Text + "\"";
+                xmlLine += "></PressureValveSetting>";
+                sw.WriteLine(xmlLine);
 
                 // Target positions
-                str1 = "\t<TargetPositions";
+                xmlLine = "\t<TargetPositions";
                 // _targetPositions is written as held, in the same form ReadXML stores back into
                 // it.
-                str1 += " Positions = \"" + _targetPositions + "\"";
-                str1 += "></TargetPositions>";
-                sw.WriteLine(str1);
+                xmlLine += " Positions = \"" + _targetPositions + "\"";
+                xmlLine += "></TargetPositions>";
+                sw.WriteLine(xmlLine);
 
                 // Closing
                 sw.WriteLine("</HSR_Design_Tank_A>");
