@@ -384,7 +384,7 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
         [XmlIgnore]
         public string PieDataGreen { get; private set; }
         /// <summary>
-        /// Counts only the overall status; other status text is counted in num but neither as ok
+        /// Counts only the overall status; other status text is counted in total but neither as ok
         /// nor as fail.
         /// </summary>
         void UpdateSummaryStatus()
@@ -395,13 +395,13 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
                 UpdatePieGraphic(0, 0, 0);
                 return;
             }
-            var num = 0;
+            var total = 0;
             var ok = 0;
             var fail = 0;
             var rows = DS.ReqCalcLSM.Select();
             foreach (PressCalcDS.ReqCalcLSMRow row in rows)
             {
-                num += 1;
+                total += 1;
                 if (!row.IsmStatusNull())
                 {
                     if (row.mStatus.StartsWith("Not"))
@@ -410,29 +410,29 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
                         ok += 1;
                 }
             }
-            if (num == 0)
+            if (total == 0)
                 Status = "No calculations.";
-            else if (num == ok)
-                Status = (num == 1) ? "One checked OK" : ("All " + num + " checked OK");
+            else if (total == ok)
+                Status = (total == 1) ? "One checked OK" : ("All " + total + " checked OK");
             else
-                Status = ok + " of " + num + " checked OK";
+                Status = ok + " of " + total + " checked OK";
 
-            UpdatePieGraphic(num, ok, fail);
+            UpdatePieGraphic(total, ok, fail);
         }
 
         /// <summary>
         /// Builds pie paths on a 60x60 box with radius 30 and centre (30,30), starting at the top
         /// and running clockwise.
         /// </summary>
-        private void UpdatePieGraphic(int num, int ok, int fail)
+        private void UpdatePieGraphic(int total, int ok, int fail)
         {
-            if (num == 0)
+            if (total == 0)
             {
                 PieDataGreen = "";
                 PieDataRed = "";
                 return;
             }
-            if (num == fail)
+            if (total == fail)
             {
                 PieDataGreen = "";
                 // A full circle is drawn as two half arcs, since one arc whose start and end meet
@@ -440,7 +440,7 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
                 PieDataRed = "M30,30 L30,0 A30,30 0 1 1 30,60 M30,30 L30,0 A30,30 0 1 0 30,60";
                 return;
             }
-            if (num == ok)
+            if (total == ok)
             {
                 PieDataGreen = "M30,30 L30,0 A30,30 0 1 1 30,60 M30,30 L30,0 A30,30 0 1 0 30,60";
                 PieDataRed = "";
@@ -448,7 +448,7 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
             }
             // e.g. 3 ok of 4 gives 270 degrees, the large-arc flag 1, and an end point
             // (0.00,30.00).
-            var angleOk = (double)ok / num * 2 * Math.PI;
+            var angleOk = (double)ok / total * 2 * Math.PI;
             var islargeArcOk = (angleOk > Math.PI) ? 1 : 0;
             var xOk = 30 + 30 * Math.Sin(angleOk);
             var yOk = 30 - 30 * Math.Cos(angleOk);
@@ -456,7 +456,7 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
                     xOk.ToString("F2", CultureInfo.InvariantCulture), yOk.ToString("F2", CultureInfo.InvariantCulture));
 
             // The red slice starts where green ends; rows neither ok nor fail leave a blank gap.
-            var angleFail = (double)fail / num * 2 * Math.PI;
+            var angleFail = (double)fail / total * 2 * Math.PI;
             var islargeArcFail = (angleFail > Math.PI) ? 1 : 0;
             var xFail = 30 + 30 * Math.Sin(angleOk + angleFail);
             var yFail = 30 - 30 * Math.Cos(angleOk + angleFail);
