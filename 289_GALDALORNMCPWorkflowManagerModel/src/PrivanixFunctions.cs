@@ -124,7 +124,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
 
         public static Dictionary<string, DepartmentInfo> GetDepartmentInfo(List<string> employeeSigns)
         {
-            var dictionary = new Dictionary<string, DepartmentInfo>();
+            var departmentBySign = new Dictionary<string, DepartmentInfo>();
 
             // employeeSigns must not be null; this line runs outside the try block and would
             // throw.
@@ -155,9 +155,9 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
 
                         // A person with several jobs keeps the first department returned; rows
                         // arrive in no guaranteed order.
-                        if (!dictionary.ContainsKey(sign))
+                        if (!departmentBySign.ContainsKey(sign))
                         {
-                            dictionary.Add(sign, new DepartmentInfo(nameShort, nameLong));
+                            departmentBySign.Add(sign, new DepartmentInfo(nameShort, nameLong));
                         }
                     }
                 }
@@ -167,7 +167,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
                 BxLog.LogException(_tracePrefix, "Error in method", ex, Environment.UserName, _traceSwitch, true);
             }
 
-            return dictionary;
+            return departmentBySign;
         }
 
         /// <summary>
