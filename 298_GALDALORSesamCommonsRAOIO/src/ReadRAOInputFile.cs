@@ -416,10 +416,10 @@ namespace GALDALOR.Sesam.Commons.RAO.IO
                     {
                         // With only one axis defined, the system cannot be completed. The fatal
                         // flag is set and the norm diagnostics are skipped.
-                        var text1 = name + ": Only one coordinate is input. Must be 0 (default is employed), 2 (the third is calculated) or 3.";
-                        DataStorage.Logger.WriteLine(text1);
-                        text1 = string.Empty;
-                        DataStorage.Logger.WriteLine(text1);
+                        var message = name + ": Only one coordinate is input. Must be 0 (default is employed), 2 (the third is calculated) or 3.";
+                        DataStorage.Logger.WriteLine(message);
+                        message = string.Empty;
+                        DataStorage.Logger.WriteLine(message);
                         DataStorage.FatalErrorOccurred = true;
                         return;
                     }
