@@ -136,13 +136,13 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         List<CompartmentType> list = new List<CompartmentType>();
         GetXMLCompartments(list);
         CompartmentType result = null;
-        bool flag = false;
-        for (int i = 0; i < list.Count && !flag; i++)
+        bool found = false;
+        for (int i = 0; i < list.Count && !found; i++)
         {
             CompartmentType compartmentType = list[i];
             if (GetXMLCompartmentCSISId(compartmentType) == csisComp.C_OID)
             {
-                flag = true;
+                found = true;
                 result = compartmentType;
             }
         }
@@ -184,39 +184,39 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         }
         // These defaults hold when the XML has no bounding box. In that case every extent is zero
         // and the callers' volume and length results are 0.0.
-        double num = 0.0;
-        double num2 = 0.0;
-        double num3 = 0.0;
-        double num4 = 0.0;
-        double num5 = 0.0;
-        double num6 = 0.0;
+        double pmaxX = 0.0;
+        double pmaxY = 0.0;
+        double pmaxZ = 0.0;
+        double pminX = 0.0;
+        double pminY = 0.0;
+        double pminZ = 0.0;
         if (xmlComp.BoundingBox != null && xmlComp.BoundingBox.Count > 0)
         {
             BoundingBoxType boundingBoxType = xmlComp.BoundingBox.First;
             if (boundingBoxType != null && boundingBoxType.Pmax != null && boundingBoxType.Pmax.Count > 0)
             {
                 PointType pointType = boundingBoxType.Pmax.First;
-                num = xXMLtoGLOBAL(pointType.X.Value);
-                num2 = yXMLtoGLOBAL(pointType.Y.Value);
-                num3 = zXMLtoGLOBAL(pointType.Z.Value);
+                pmaxX = xXMLtoGLOBAL(pointType.X.Value);
+                pmaxY = yXMLtoGLOBAL(pointType.Y.Value);
+                pmaxZ = zXMLtoGLOBAL(pointType.Z.Value);
             }
             if (boundingBoxType != null && boundingBoxType.Pmin != null && boundingBoxType.Pmin.Count > 0)
             {
                 PointType pointType2 = boundingBoxType.Pmin.First;
-                num4 = xXMLtoGLOBAL(pointType2.X.Value);
-                num5 = yXMLtoGLOBAL(pointType2.Y.Value);
-                num6 = zXMLtoGLOBAL(pointType2.Z.Value);
+                pminX = xXMLtoGLOBAL(pointType2.X.Value);
+                pminY = yXMLtoGLOBAL(pointType2.Y.Value);
+                pminZ = zXMLtoGLOBAL(pointType2.Z.Value);
             }
         }
         // Min and max are taken per axis, so a box whose Pmin and Pmax are stored swapped still
         // comes out ordered. A missing Pmin or Pmax leaves that corner at 0.0, so the box then
         // reaches the origin on every axis.
-        xmin = Math.Min(num, num4);
-        ymin = Math.Min(num2, num5);
-        zmin = Math.Min(num3, num6);
-        xmax = Math.Max(num, num4);
-        ymax = Math.Max(num2, num5);
-        zmax = Math.Max(num3, num6);
+        xmin = Math.Min(pmaxX, pminX);
+        ymin = Math.Min(pmaxY, pminY);
+        zmin = Math.Min(pmaxZ, pminZ);
+        xmax = Math.Max(pmaxX, pminX);
+        ymax = Math.Max(pmaxY, pminY);
+        zmax = Math.Max(pmaxZ, pminZ);
     }
 
     public void GetXMLCompartmentBoundingBox(CompartmentType xmlComp, Vector pmin, Vector pmax)
@@ -357,12 +357,12 @@ public class FEMCommands_Compartments : FEMCommands_Parent
                 // 1.2e6 against 1200 gives log10(1000) = 3, so the result is divided by 1000 and
                 // becomes 1200. The rounded exponent must exceed 2, so ratios below roughly 316
                 // (10^2.5) are left alone. Real differences in volume are therefore never touched.
-                double num = Math.Round(Math.Log10(result / cSISCompartmentVolume), 0, MidpointRounding.AwayFromZero);
+                double magnitudeExponent = Math.Round(Math.Log10(result / cSISCompartmentVolume), 0, MidpointRounding.AwayFromZero);
                 // An exponent of 0, 1 or 2 means the two sources already agree in magnitude, and
                 // the value passes through unchanged.
-                if (Math.Abs(num) > 2.0)
+                if (Math.Abs(magnitudeExponent) > 2.0)
                 {
-                    result /= Math.Pow(10.0, num);
+                    result /= Math.Pow(10.0, magnitudeExponent);
                 }
             }
         }
@@ -532,34 +532,34 @@ public class FEMCommands_Compartments : FEMCommands_Parent
     {
         if (xmlComp != null && xmlPlates != null)
         {
-            List<PlatesType> list = new List<PlatesType>();
-            GetXMLCompartmentPlates(xmlComp, list);
-            List<string> list2 = new List<string>();
+            List<PlatesType> plates = new List<PlatesType>();
+            GetXMLCompartmentPlates(xmlComp, plates);
+            List<string> truncatedIds = new List<string>();
             { 
-                foreach (var platesType in list)
+                foreach (var platesType in plates)
                 {
-                    list2.Add(FEMCommands_Plates.GetXMLPlateTruncatedID(platesType));
+                    truncatedIds.Add(FEMCommands_Plates.GetXMLPlateTruncatedID(platesType));
                 }
             }
 
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < plates.Count; i++)
             {
                 // Plates are compared by truncated ID. Two plate entries with the same truncated
                 // ID count as the same physical plate met from both sides.
-                string text = list2[i];
-                int num = 0;
+                string truncatedId = truncatedIds[i];
+                int idCount = 0;
                 // The count stops at 2 because only "exactly one" matters here. A plate ID seen
                 // once is on the boundary, and a repeated one is shared inside the compartment.
-                for (int j = 0; j < list2.Count&&num <= 1; j++)
+                for (int j = 0; j < truncatedIds.Count&&idCount <= 1; j++)
                 {
-                    if (list2[j] == text)
+                    if (truncatedIds[j] == truncatedId)
                     {
-                        num++;
+                        idCount++;
                     }
                 }
-                if (num == 1)
+                if (idCount == 1)
                 {
-                    xmlPlates.Add(list[i]);
+                    xmlPlates.Add(plates[i]);
                 }
             }
         }
@@ -569,33 +569,33 @@ public class FEMCommands_Compartments : FEMCommands_Parent
     {
         if (xmlComp != null && xmlPlates != null)
         {
-            List<PlatesType> list = new List<PlatesType>();
-            GetXMLCompartmentPlates(xmlComp, list);
-            List<string> list2 = new List<string>();
+            List<PlatesType> plates = new List<PlatesType>();
+            GetXMLCompartmentPlates(xmlComp, plates);
+            List<string> truncatedIds = new List<string>();
             { 
-                foreach (var platesType in list)
+                foreach (var platesType in plates)
                 {
-                    list2.Add(FEMCommands_Plates.GetXMLPlateTruncatedID(platesType));
+                    truncatedIds.Add(FEMCommands_Plates.GetXMLPlateTruncatedID(platesType));
                 }
             }
 
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < plates.Count; i++)
             {
-                string text = list2[i];
-                int num = 0;
-                for (int j = 0; j < list2.Count; j++)
+                string truncatedId = truncatedIds[i];
+                int idCount = 0;
+                for (int j = 0; j < truncatedIds.Count; j++)
                 {
-                    if (list2[j] == text)
+                    if (truncatedIds[j] == truncatedId)
                     {
-                        num++;
+                        idCount++;
                     }
                 }
                 // This is the counterpart of GetXMLCompartmentBoundingPlates. Any truncated ID
                 // seen two or more times marks an internal plate, and every duplicate entry is
                 // returned.
-                if (num >= 2)
+                if (idCount >= 2)
                 {
-                    xmlPlates.Add(list[i]);
+                    xmlPlates.Add(plates[i]);
                 }
             }
         }
@@ -646,59 +646,59 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return vector;
         }
-        List<Vector> list = new List<Vector>();
-        GetXMLCompartmentGeometryPoints(xmlComp, list);
+        List<Vector> points = new List<Vector>();
+        GetXMLCompartmentGeometryPoints(xmlComp, points);
         // Without explicit geometry points, the section outline is rebuilt from the bounding
         // plates. This applies only to plates that IsXMLPlateLongitudinal accepts with the 20.0
         // argument, which is passed unchanged to that check.
-        if (list.Count <= 0)
+        if (points.Count <= 0)
         {
-            List<PlatesType> list2 = new List<PlatesType>();
-            GetXMLCompartmentBoundingPlates(xmlComp, list2);
-            foreach (PlatesType item in list2)
+            List<PlatesType> boundingPlates = new List<PlatesType>();
+            GetXMLCompartmentBoundingPlates(xmlComp, boundingPlates);
+            foreach (PlatesType plate in boundingPlates)
             {
-                if (plateCmd.IsXMLPlateLongitudinal(item, 20.0))
+                if (plateCmd.IsXMLPlateLongitudinal(plate, 20.0))
                 {
                     Vector pmin = new Vector();
                     Vector pmax = new Vector();
-                    plateCmd.GetXMLPlateBoundingBox(item, pmin, pmax);
-                    Vector vector2 = plateCmd.GetXMLPlateNormalVector(item);
-                    Vector vector3 = new Vector(0.0, pmax.y - pmin.y, pmax.z - pmin.z);
-                    Vector vector4 = new Vector(0.0, pmax.y - pmin.y, pmin.z - pmax.z);
+                    plateCmd.GetXMLPlateBoundingBox(plate, pmin, pmax);
+                    Vector plateNormal = plateCmd.GetXMLPlateNormalVector(plate);
+                    Vector diagonal1 = new Vector(0.0, pmax.y - pmin.y, pmax.z - pmin.z);
+                    Vector diagonal2 = new Vector(0.0, pmax.y - pmin.y, pmin.z - pmax.z);
                     // A longitudinal plate spans its y-z box along one of the two diagonals. The
                     // diagonal closer to perpendicular to the plate normal is the one lying in the
                     // plate, and its two end points are used as outline points.
-                    double num = Math.Abs(vector2.angle(vector3) - 90.0);
-                    double num2 = Math.Abs(vector2.angle(vector4) - 90.0);
-                    if (num < num2)
+                    double diagonal1Deviation = Math.Abs(plateNormal.angle(diagonal1) - 90.0);
+                    double diagonal2Deviation = Math.Abs(plateNormal.angle(diagonal2) - 90.0);
+                    if (diagonal1Deviation < diagonal2Deviation)
                     {
                         // Only y and z matter in heel, so x is set to 0.
-                        list.Add(new Vector(0.0, pmin.y, pmin.z));
-                        list.Add(new Vector(0.0, pmax.y, pmax.z));
+                        points.Add(new Vector(0.0, pmin.y, pmin.z));
+                        points.Add(new Vector(0.0, pmax.y, pmax.z));
                     }
                     else
                     {
-                        list.Add(new Vector(0.0, pmin.y, pmax.z));
-                        list.Add(new Vector(0.0, pmax.y, pmin.z));
+                        points.Add(new Vector(0.0, pmin.y, pmax.z));
+                        points.Add(new Vector(0.0, pmax.y, pmin.z));
                     }
                 }
             }
         }
         // This sentinel is lower than any real projected height, so the first point always
         // replaces it. With an empty point list the result stays at (0,0,0).
-        double num3 = -9.999E+100;
-        foreach (Vector item2 in list)
+        double bestHeight = -9.999E+100;
+        foreach (Vector point in points)
         {
             // The point is projected on the vertical axis of a ship heeled by the given angle in
             // degrees: z·cos + y·sin. A positive angle favours starboard-side y > 0. For example,
             // at 2°, y = 10 and z = 20 give 20·0.99939 + 10·0.03490 ≈ 20.33.
-            double num8 = item2.z * Math.Cos(angle * Math.PI / 180.0) + item2.y * Math.Sin(angle * Math.PI / 180.0);
-            if (num8 > num3)
+            double height = point.z * Math.Cos(angle * Math.PI / 180.0) + point.y * Math.Sin(angle * Math.PI / 180.0);
+            if (height > bestHeight)
             {
-                num3 = num8;
+                bestHeight = height;
                 // Only y and z are copied. The x of the returned vector stays 0.
-                vector.y = item2.y;
-                vector.z = item2.z;
+                vector.y = point.y;
+                vector.z = point.z;
             }
         }
         return vector;
@@ -711,51 +711,51 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return vector;
         }
-        List<Vector> list = new List<Vector>();
-        GetXMLCompartmentGeometryPoints(xmlComp, list);
-        if (list.Count <= 0)
+        List<Vector> points = new List<Vector>();
+        GetXMLCompartmentGeometryPoints(xmlComp, points);
+        if (points.Count <= 0)
         {
-            List<PlatesType> list2 = new List<PlatesType>();
-            GetXMLCompartmentBoundingPlates(xmlComp, list2);
-            foreach (PlatesType item in list2)
+            List<PlatesType> boundingPlates = new List<PlatesType>();
+            GetXMLCompartmentBoundingPlates(xmlComp, boundingPlates);
+            foreach (PlatesType plate in boundingPlates)
             {
-                Vector vector2 = plateCmd.GetXMLPlateNormalVector(item);
+                Vector plateNormal = plateCmd.GetXMLPlateNormalVector(plate);
                 // For pitch, plates whose normal is within 20° of the x-z plane are kept, using
                 // asin(|ny|). These are the plates that show up in a profile view.
-                if (vector2 != null && Math.Asin(Math.Abs(vector2.y)) * 180.0 / Math.PI < 20.0)
+                if (plateNormal != null && Math.Asin(Math.Abs(plateNormal.y)) * 180.0 / Math.PI < 20.0)
                 {
                     Vector pmin = new Vector();
                     Vector pmax = new Vector();
-                    plateCmd.GetXMLPlateBoundingBox(item, pmin, pmax);
-                    Vector v = new Vector(pmax.x - pmin.x, 0.0, pmax.z - pmin.z);
-                    Vector v2 = new Vector(pmax.x - pmin.x, 0.0, pmin.z - pmax.z);
-                    double num = Math.Abs(vector2.angle(v) - 90.0);
-                    double num2 = Math.Abs(vector2.angle(v2) - 90.0);
-                    if (num < num2)
+                    plateCmd.GetXMLPlateBoundingBox(plate, pmin, pmax);
+                    Vector diagonal1 = new Vector(pmax.x - pmin.x, 0.0, pmax.z - pmin.z);
+                    Vector diagonal2 = new Vector(pmax.x - pmin.x, 0.0, pmin.z - pmax.z);
+                    double diagonal1Deviation = Math.Abs(plateNormal.angle(diagonal1) - 90.0);
+                    double diagonal2Deviation = Math.Abs(plateNormal.angle(diagonal2) - 90.0);
+                    if (diagonal1Deviation < diagonal2Deviation)
                     {
-                        list.Add(new Vector(pmin.x, 0.0, pmin.z));
-                        list.Add(new Vector(pmax.x, 0.0, pmax.z));
+                        points.Add(new Vector(pmin.x, 0.0, pmin.z));
+                        points.Add(new Vector(pmax.x, 0.0, pmax.z));
                     }
                     else
                     {
-                        list.Add(new Vector(pmin.x, 0.0, pmax.z));
-                        list.Add(new Vector(pmax.x, 0.0, pmin.z));
+                        points.Add(new Vector(pmin.x, 0.0, pmax.z));
+                        points.Add(new Vector(pmax.x, 0.0, pmin.z));
                     }
                 }
             }
         }
-        double num3 = -9.999E+100;
-        foreach (Vector item2 in list)
+        double bestHeight = -9.999E+100;
+        foreach (Vector point in points)
         {
             // This is the pitch projection, z·cos − x·sin. A positive angle favours smaller x. For
             // example, at 2°, x = 100 and z = 20 give 20·0.99939 − 100·0.03490 ≈ 16.50.
-            double num8 = item2.z * Math.Cos(angle * Math.PI / 180.0) - item2.x * Math.Sin(angle * Math.PI / 180.0);
-            if (num8 > num3)
+            double height = point.z * Math.Cos(angle * Math.PI / 180.0) - point.x * Math.Sin(angle * Math.PI / 180.0);
+            if (height > bestHeight)
             {
-                num3 = num8;
+                bestHeight = height;
                 // Only x and z are copied. The y of the returned vector stays 0.
-                vector.x = item2.x;
-                vector.z = item2.z;
+                vector.x = point.x;
+                vector.z = point.z;
             }
         }
         return vector;
@@ -768,48 +768,48 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return vector;
         }
-        List<Vector> list = new List<Vector>();
-        GetXMLCompartmentGeometryPoints(xmlComp, list);
-        if (list.Count <= 0)
+        List<Vector> points = new List<Vector>();
+        GetXMLCompartmentGeometryPoints(xmlComp, points);
+        if (points.Count <= 0)
         {
-            List<PlatesType> list2 = new List<PlatesType>();
-            GetXMLCompartmentBoundingPlates(xmlComp, list2);
-            foreach (PlatesType item in list2)
+            List<PlatesType> boundingPlates = new List<PlatesType>();
+            GetXMLCompartmentBoundingPlates(xmlComp, boundingPlates);
+            foreach (PlatesType plate in boundingPlates)
             {
-                if (plateCmd.IsXMLPlateLongitudinal(item, 20.0))
+                if (plateCmd.IsXMLPlateLongitudinal(plate, 20.0))
                 {
                     Vector pmin = new Vector();
                     Vector pmax = new Vector();
-                    plateCmd.GetXMLPlateBoundingBox(item, pmin, pmax);
-                    Vector vector2 = plateCmd.GetXMLPlateNormalVector(item);
-                    Vector vector3 = new Vector(0.0, pmax.y - pmin.y, pmax.z - pmin.z);
-                    Vector vector4 = new Vector(0.0, pmax.y - pmin.y, pmin.z - pmax.z);
-                    double num = Math.Abs(vector2.angle(vector3) - 90.0);
-                    double num2 = Math.Abs(vector2.angle(vector4) - 90.0);
-                    if (num < num2)
+                    plateCmd.GetXMLPlateBoundingBox(plate, pmin, pmax);
+                    Vector plateNormal = plateCmd.GetXMLPlateNormalVector(plate);
+                    Vector diagonal1 = new Vector(0.0, pmax.y - pmin.y, pmax.z - pmin.z);
+                    Vector diagonal2 = new Vector(0.0, pmax.y - pmin.y, pmin.z - pmax.z);
+                    double diagonal1Deviation = Math.Abs(plateNormal.angle(diagonal1) - 90.0);
+                    double diagonal2Deviation = Math.Abs(plateNormal.angle(diagonal2) - 90.0);
+                    if (diagonal1Deviation < diagonal2Deviation)
                     {
-                        list.Add(new Vector(0.0, pmin.y, pmin.z));
-                        list.Add(new Vector(0.0, pmax.y, pmax.z));
+                        points.Add(new Vector(0.0, pmin.y, pmin.z));
+                        points.Add(new Vector(0.0, pmax.y, pmax.z));
                     }
                     else
                     {
-                        list.Add(new Vector(0.0, pmin.y, pmax.z));
-                        list.Add(new Vector(0.0, pmax.y, pmin.z));
+                        points.Add(new Vector(0.0, pmin.y, pmax.z));
+                        points.Add(new Vector(0.0, pmax.y, pmin.z));
                     }
                 }
             }
         }
         // This sentinel is higher than any real projected height, so the first point always
         // replaces it. An empty list returns (0,0,0).
-        double num3 = 9.999E+100;
-        foreach (Vector item2 in list)
+        double bestHeight = 9.999E+100;
+        foreach (Vector point in points)
         {
-            double num8 = item2.z * Math.Cos(angle * Math.PI / 180.0) + item2.y * Math.Sin(angle * Math.PI / 180.0);
-            if (num8 < num3)
+            double height = point.z * Math.Cos(angle * Math.PI / 180.0) + point.y * Math.Sin(angle * Math.PI / 180.0);
+            if (height < bestHeight)
             {
-                num3 = num8;
-                vector.y = item2.y;
-                vector.z = item2.z;
+                bestHeight = height;
+                vector.y = point.y;
+                vector.z = point.z;
             }
         }
         return vector;
@@ -822,46 +822,46 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return vector;
         }
-        List<Vector> list = new List<Vector>();
-        GetXMLCompartmentGeometryPoints(xmlComp, list);
-        if (list.Count <= 0)
+        List<Vector> points = new List<Vector>();
+        GetXMLCompartmentGeometryPoints(xmlComp, points);
+        if (points.Count <= 0)
         {
-            List<PlatesType> list2 = new List<PlatesType>();
-            GetXMLCompartmentBoundingPlates(xmlComp, list2);
-            foreach (PlatesType item in list2)
+            List<PlatesType> boundingPlates = new List<PlatesType>();
+            GetXMLCompartmentBoundingPlates(xmlComp, boundingPlates);
+            foreach (PlatesType plate in boundingPlates)
             {
-                Vector vector2 = plateCmd.GetXMLPlateNormalVector(item);
-                if (vector2 != null && Math.Asin(Math.Abs(vector2.y)) * 180.0 / Math.PI < 20.0)
+                Vector plateNormal = plateCmd.GetXMLPlateNormalVector(plate);
+                if (plateNormal != null && Math.Asin(Math.Abs(plateNormal.y)) * 180.0 / Math.PI < 20.0)
                 {
                     Vector pmin = new Vector();
                     Vector pmax = new Vector();
-                    plateCmd.GetXMLPlateBoundingBox(item, pmin, pmax);
-                    Vector v = new Vector(pmax.x - pmin.x, 0.0, pmax.z - pmin.z);
-                    Vector v2 = new Vector(pmax.x - pmin.x, 0.0, pmin.z - pmax.z);
-                    double num = Math.Abs(vector2.angle(v) - 90.0);
-                    double num2 = Math.Abs(vector2.angle(v2) - 90.0);
-                    if (num < num2)
+                    plateCmd.GetXMLPlateBoundingBox(plate, pmin, pmax);
+                    Vector diagonal1 = new Vector(pmax.x - pmin.x, 0.0, pmax.z - pmin.z);
+                    Vector diagonal2 = new Vector(pmax.x - pmin.x, 0.0, pmin.z - pmax.z);
+                    double diagonal1Deviation = Math.Abs(plateNormal.angle(diagonal1) - 90.0);
+                    double diagonal2Deviation = Math.Abs(plateNormal.angle(diagonal2) - 90.0);
+                    if (diagonal1Deviation < diagonal2Deviation)
                     {
-                        list.Add(new Vector(pmin.x, 0.0, pmin.z));
-                        list.Add(new Vector(pmax.x, 0.0, pmax.z));
+                        points.Add(new Vector(pmin.x, 0.0, pmin.z));
+                        points.Add(new Vector(pmax.x, 0.0, pmax.z));
                     }
                     else
                     {
-                        list.Add(new Vector(pmin.x, 0.0, pmax.z));
-                        list.Add(new Vector(pmax.x, 0.0, pmin.z));
+                        points.Add(new Vector(pmin.x, 0.0, pmax.z));
+                        points.Add(new Vector(pmax.x, 0.0, pmin.z));
                     }
                 }
             }
         }
-        double num3 = 9.999E+100;
-        foreach (Vector item2 in list)
+        double bestHeight = 9.999E+100;
+        foreach (Vector point in points)
         {
-            double num8 = item2.z * Math.Cos(angle * Math.PI / 180.0) - item2.x * Math.Sin(angle * Math.PI / 180.0);
-            if (num8 < num3)
+            double height = point.z * Math.Cos(angle * Math.PI / 180.0) - point.x * Math.Sin(angle * Math.PI / 180.0);
+            if (height < bestHeight)
             {
-                num3 = num8;
-                vector.x = item2.x;
-                vector.z = item2.z;
+                bestHeight = height;
+                vector.x = point.x;
+                vector.z = point.z;
             }
         }
         return vector;
@@ -937,15 +937,15 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         List<CCompartment> list = new List<CCompartment>();
         GetCSISCompartments(list);
         CCompartment result = null;
-        bool flag = false;
-        for (int i = 0; i < list.Count && !flag; i++)
+        bool found = false;
+        for (int i = 0; i < list.Count && !found; i++)
         {
             CCompartment cCompartment = list[i];
             // Rows with a null C_OID are skipped before comparing. An empty XML id already
             // returned null above, so an empty string never matches.
             if (!cCompartment.IsC_OIDNull() && cCompartment.C_OID == xMLCompartmentCSISId)
             {
-                flag = true;
+                found = true;
                 result = cCompartment;
             }
         }
@@ -965,8 +965,8 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         CompAndLoadsDS dataSet = _csisShip.CompAndLoads.DataSet;
         if (dataSet != null)
         {
-            DataRow[] array = dataSet.CCompartmentTable.Select();
-            foreach (DataRow dataRow in array)
+            DataRow[] rows = dataSet.CCompartmentTable.Select();
+            foreach (DataRow dataRow in rows)
             {
                 CCompartment cCompartment = (CCompartment)dataRow;
                 // Only top-level compartments are listed. Rows with a parent C_OID are
@@ -1034,8 +1034,8 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             GetCSISCompartmentBoundingBox(cCompartment, pmin, pmax);
             // The filter uses the longitudinal centre of the bounding box. A compartment
             // straddling minx or maxx is included only if its middle lies strictly between them.
-            double num = (pmin.x + pmax.x) / 2.0;
-            if (num > minx && num < maxx)
+            double xMid = (pmin.x + pmax.x) / 2.0;
+            if (xMid > minx && xMid < maxx)
             {
                 csisCompartments.Add(cCompartment);
             }
@@ -1178,13 +1178,13 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return;
         }
-        CCompGeometryAttr[] array = null;
-        array = csisComp.GetCCompGeometryAttrRows();
-        if (array != null && array.Length != 0)
+        CCompGeometryAttr[] geometryAttrRows = null;
+        geometryAttrRows = csisComp.GetCCompGeometryAttrRows();
+        if (geometryAttrRows != null && geometryAttrRows.Length != 0)
         {
             // Only the first geometry attribute row is written. A compartment with no such row
             // keeps no volume and is left unchanged.
-            array[0].mVolume = volume;
+            geometryAttrRows[0].mVolume = volume;
         }
     }
 
@@ -1234,9 +1234,9 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return false;
         }
-        double num = 0.0;
-        double num2 = 0.0;
-        double num3 = 0.0;
+        double totalArea = 0.0;
+        double areaMomentY = 0.0;
+        double areaMomentZ = 0.0;
         foreach (MCell cell in mCompartment.Cells)
         {
             double miny = 0.0;
@@ -1273,20 +1273,20 @@ public class FEMCommands_Compartments : FEMCommands_Parent
 
             // Each cell adds its area-weighted moment. The combined centroid is the sum of area·y
             // and area·z divided by the total area.
-            num += area;
-            num2 += area * y;
-            num3 += area * z;
+            totalArea += area;
+            areaMomentY += area * y;
+            areaMomentZ += area * z;
         }
 
         bool result = true;
         // A total area of zero means nothing lies below zMax. The result is then false, and yCOG
         // and zCOG keep the database values.
-        if (num > 0.0)
+        if (totalArea > 0.0)
         {
             // Only y and z are recomputed. xCOG keeps the value from the database, because a cross
             // section gives no longitudinal extent.
-            yCOG = num2 / num;
-            zCOG = num3 / num;
+            yCOG = areaMomentY / totalArea;
+            zCOG = areaMomentZ / totalArea;
         }
         else
         {
@@ -1307,11 +1307,11 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return;
         }
-        CCompGeometryAttr[] array = null;
-        array = csisComp.GetCCompGeometryAttrRows();
-        if (array != null && array.Length != 0)
+        CCompGeometryAttr[] geometryAttrRows = null;
+        geometryAttrRows = csisComp.GetCCompGeometryAttrRows();
+        if (geometryAttrRows != null && geometryAttrRows.Length != 0)
         {
-            CCompGeometryAttr cCompGeometryAttr = array[0];
+            CCompGeometryAttr cCompGeometryAttr = geometryAttrRows[0];
             // The database stores centres of gravity in millimetres. Input in metres is scaled by
             // 1000.
             cCompGeometryAttr.mCompXcog = xCOG * 1000.0;
@@ -1425,11 +1425,11 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             return 0;
         }
         int result = 0;
-        CPointInTank[] array = null;
-        array = csisComp.GetCPointInTankRows();
-        if (array != null)
+        CPointInTank[] pointRows = null;
+        pointRows = csisComp.GetCPointInTankRows();
+        if (pointRows != null)
         {
-            result = array.Length;
+            result = pointRows.Length;
         }
         return result;
     }
@@ -1441,14 +1441,14 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             return false;
         }
         bool result = false;
-        CPointInTank[] array = null;
-        array = csisComp.GetCPointInTankRows();
+        CPointInTank[] pointRows = null;
+        pointRows = csisComp.GetCPointInTankRows();
         // An index at or beyond the row count returns false and leaves x, y and z untouched. A
         // null coordinate inside a valid row also keeps the caller's value, yet the result is
         // true.
-        if (array != null && array.Length > pointIndex)
+        if (pointRows != null && pointRows.Length > pointIndex)
         {
-            CPointInTank cPointInTank = array[pointIndex];
+            CPointInTank cPointInTank = pointRows[pointIndex];
             if (!cPointInTank.IsmXNull())
             {
                 // Points in tank are stored in millimetres and are returned in metres.
@@ -1555,7 +1555,7 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return 0.0;
         }
-        double num = 0.0;
+        double hatchVolume = 0.0;
         double scantlingDraught = ShipHM.MainDimensions.D;
         double bB = ShipHM.MainDimensions.B;
         double cSISCompartmentTopOfHatch = GetCSISCompartmentTopOfHatch(csisComp);
@@ -1587,27 +1587,27 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             // This is the flat part between the camber knuckles: height above the crown × breadth
             // (capped at the knuckle span 2·yKnuckle) × hatch length. For example, a top at 27, D
             // = 24, crown 0.5, breadth 16, knuckle y 10 and length 14 give 2.5·16·14 = 560.
-            num = (cSISCompartmentTopOfHatch - (scantlingDraught + crownHeight)) * Math.Min(cSISCompartmentBreadthOfHatch, 2.0 * deckCamberKnuckleY) * cSISCompartmentLengthOfHatch;
+            hatchVolume = (cSISCompartmentTopOfHatch - (scantlingDraught + crownHeight)) * Math.Min(cSISCompartmentBreadthOfHatch, 2.0 * deckCamberKnuckleY) * cSISCompartmentLengthOfHatch;
             if (cSISCompartmentBreadthOfHatch > 2.0 * deckCamberKnuckleY)
             {
                 // Where the hatch is wider than the knuckle span, the parts outboard of the
                 // knuckles are added as trapezoids. The deck falls linearly from the crown at the
                 // knuckle to 0 at B/2, so the outboard height grows.
-                double num2 = cSISCompartmentTopOfHatch - (scantlingDraught + crownHeight);
-                double num3 = num2;
+                double innerHeight = cSISCompartmentTopOfHatch - (scantlingDraught + crownHeight);
+                double outerHeight = innerHeight;
                 if (bB / 2.0 - deckCamberKnuckleY > 0.0)
                 {
                     // Extra height at the hatch side = crown × (half hatch breadth − yKnuckle) /
                     // (B/2 − yKnuckle). The divisor guard keeps a knuckle at or beyond B/2 from
                     // dividing by zero.
-                    num3 = num2 + crownHeight * (cSISCompartmentBreadthOfHatch / 2.0 - deckCamberKnuckleY) / (bB / 2.0 - deckCamberKnuckleY);
+                    outerHeight = innerHeight + crownHeight * (cSISCompartmentBreadthOfHatch / 2.0 - deckCamberKnuckleY) / (bB / 2.0 - deckCamberKnuckleY);
                 }
-                // The trapezoid averages the inner height num2 and the outer height num3 over the
+                // The trapezoid averages the inner height innerHeight and the outer height outerHeight over the
                 // outboard breadth on both sides.
-                num += (num2 + num3) / 2.0 * (cSISCompartmentBreadthOfHatch - 2.0 * deckCamberKnuckleY) * cSISCompartmentLengthOfHatch;
+                hatchVolume += (innerHeight + outerHeight) / 2.0 * (cSISCompartmentBreadthOfHatch - 2.0 * deckCamberKnuckleY) * cSISCompartmentLengthOfHatch;
             }
         }
-        return num;
+        return hatchVolume;
     }
 
     public static bool GetCSISCompartmentMaxPointsInHeel(CCompartment csisComp, ref double yPo, ref double zPo, ref double ySb, ref double zSb)
@@ -1761,14 +1761,14 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             Vector pmin = new Vector();
             Vector pmax = new Vector();
             GetCSISCompartmentBoundingBox(csisComp, pmin, pmax);
-            double num = (pmax.x + pmin.x) / 2.0;
+            double xMid = (pmax.x + pmin.x) / 2.0;
             double cSISCompartmentBreadthOfHatch = GetCSISCompartmentBreadthOfHatch(csisComp);
             double cSISCompartmentLengthOfHatch = GetCSISCompartmentLengthOfHatch(csisComp);
             double cSISCompartmentTopOfHatch = GetCSISCompartmentTopOfHatch(csisComp);
-            points.Add(new Vector(num - cSISCompartmentLengthOfHatch / 2.0, cSISCompartmentBreadthOfHatch / 2.0, cSISCompartmentTopOfHatch));
-            points.Add(new Vector(num - cSISCompartmentLengthOfHatch / 2.0, (0.0 - cSISCompartmentBreadthOfHatch) / 2.0, cSISCompartmentTopOfHatch));
-            points.Add(new Vector(num + cSISCompartmentLengthOfHatch / 2.0, cSISCompartmentBreadthOfHatch / 2.0, cSISCompartmentTopOfHatch));
-            points.Add(new Vector(num + cSISCompartmentLengthOfHatch / 2.0, (0.0 - cSISCompartmentBreadthOfHatch) / 2.0, cSISCompartmentTopOfHatch));
+            points.Add(new Vector(xMid - cSISCompartmentLengthOfHatch / 2.0, cSISCompartmentBreadthOfHatch / 2.0, cSISCompartmentTopOfHatch));
+            points.Add(new Vector(xMid - cSISCompartmentLengthOfHatch / 2.0, (0.0 - cSISCompartmentBreadthOfHatch) / 2.0, cSISCompartmentTopOfHatch));
+            points.Add(new Vector(xMid + cSISCompartmentLengthOfHatch / 2.0, cSISCompartmentBreadthOfHatch / 2.0, cSISCompartmentTopOfHatch));
+            points.Add(new Vector(xMid + cSISCompartmentLengthOfHatch / 2.0, (0.0 - cSISCompartmentBreadthOfHatch) / 2.0, cSISCompartmentTopOfHatch));
         }
     }
 
@@ -1779,17 +1779,17 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return vector;
         }
-        List<Vector> list = new List<Vector>();
-        GetCSISCompartmentGeometryPoints(csisComp, list);
-        double num = -9.999E+100;
-        foreach (Vector item in list)
+        List<Vector> points = new List<Vector>();
+        GetCSISCompartmentGeometryPoints(csisComp, points);
+        double bestHeight = -9.999E+100;
+        foreach (Vector point in points)
         {
-            double num6 = item.z * Math.Cos(angle * Math.PI / 180.0) + item.y * Math.Sin(angle * Math.PI / 180.0);
-            if (num6 > num)
+            double height = point.z * Math.Cos(angle * Math.PI / 180.0) + point.y * Math.Sin(angle * Math.PI / 180.0);
+            if (height > bestHeight)
             {
-                num = num6;
-                vector.y = item.y;
-                vector.z = item.z;
+                bestHeight = height;
+                vector.y = point.y;
+                vector.z = point.z;
             }
         }
         return vector;
@@ -1802,17 +1802,17 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return vector;
         }
-        List<Vector> list = new List<Vector>();
-        GetCSISCompartmentGeometryPoints(csisComp, list);
-        double num = -9.999E+100;
-        foreach (Vector item in list)
+        List<Vector> points = new List<Vector>();
+        GetCSISCompartmentGeometryPoints(csisComp, points);
+        double bestHeight = -9.999E+100;
+        foreach (Vector point in points)
         {
-            double num6 = item.z * Math.Cos(angle * Math.PI / 180.0) - item.x * Math.Sin(angle * Math.PI / 180.0);
-            if (num6 > num)
+            double height = point.z * Math.Cos(angle * Math.PI / 180.0) - point.x * Math.Sin(angle * Math.PI / 180.0);
+            if (height > bestHeight)
             {
-                num = num6;
-                vector.x = item.x;
-                vector.z = item.z;
+                bestHeight = height;
+                vector.x = point.x;
+                vector.z = point.z;
             }
         }
         return vector;
@@ -1825,17 +1825,17 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return vector;
         }
-        List<Vector> list = new List<Vector>();
-        GetCSISCompartmentGeometryPoints(csisComp, list);
-        double num = 9.999E+100;
-        foreach (Vector item in list)
+        List<Vector> points = new List<Vector>();
+        GetCSISCompartmentGeometryPoints(csisComp, points);
+        double bestHeight = 9.999E+100;
+        foreach (Vector point in points)
         {
-            double num6 = item.z * Math.Cos(angle * Math.PI / 180.0) + item.y * Math.Sin(angle * Math.PI / 180.0);
-            if (num6 < num)
+            double height = point.z * Math.Cos(angle * Math.PI / 180.0) + point.y * Math.Sin(angle * Math.PI / 180.0);
+            if (height < bestHeight)
             {
-                num = num6;
-                vector.y = item.y;
-                vector.z = item.z;
+                bestHeight = height;
+                vector.y = point.y;
+                vector.z = point.z;
             }
         }
         return vector;
@@ -1848,17 +1848,17 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return vector;
         }
-        List<Vector> list = new List<Vector>();
-        GetCSISCompartmentGeometryPoints(csisComp, list);
-        double num = 9.999E+100;
-        foreach (Vector item in list)
+        List<Vector> points = new List<Vector>();
+        GetCSISCompartmentGeometryPoints(csisComp, points);
+        double bestHeight = 9.999E+100;
+        foreach (Vector point in points)
         {
-            double num6 = item.z * Math.Cos(angle * Math.PI / 180.0) - item.x * Math.Sin(angle * Math.PI / 180.0);
-            if (num6 < num)
+            double height = point.z * Math.Cos(angle * Math.PI / 180.0) - point.x * Math.Sin(angle * Math.PI / 180.0);
+            if (height < bestHeight)
             {
-                num = num6;
-                vector.x = item.x;
-                vector.z = item.z;
+                bestHeight = height;
+                vector.x = point.x;
+                vector.z = point.z;
             }
         }
         return vector;
@@ -1954,10 +1954,10 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         }
         double cSISContainerBayXAft = GetCSISContainerBayXAft(containerBay);
         double cSISContainerBayXFwd = GetCSISContainerBayXFwd(containerBay);
-        double num = 12.192;
+        double fortyFootBayLength = 12.192;
         // A bay counts as 40 ft when its length exceeds 80 % of 12.192 m, that is more than 9.7536
         // m. A 20 ft bay of about 6.1 m fails this test.
-        return cSISContainerBayXFwd - cSISContainerBayXAft > 0.8 * num;
+        return cSISContainerBayXFwd - cSISContainerBayXAft > 0.8 * fortyFootBayLength;
     }
 
     public static void GetCSCompartmentBoundingBox(MCompartment csCompartment, ref double miny, ref double minz, ref double maxy, ref double maxz)
@@ -2020,34 +2020,34 @@ public class FEMCommands_Compartments : FEMCommands_Parent
 
     protected static List<MSegment> GetCSCompartmentBoundingSegments(MCompartment csCompartment)
     {
-        List<MSegment> list = new List<MSegment>();
+        List<MSegment> boundarySegments = new List<MSegment>();
         if (csCompartment != null)
         {
-            List<MSegment> list2 = new List<MSegment>();
+            List<MSegment> allSegments = new List<MSegment>();
             foreach (MCell cell in csCompartment.Cells)
             {
-                list2.AddRange(cell.Segments);
+                allSegments.AddRange(cell.Segments);
             }
-            for (int i = 0; i < list2.Count; i++)
+            for (int i = 0; i < allSegments.Count; i++)
             {
-                MSegment item = list2[i];
-                int num = 0;
-                for (int j = 0; j < list2.Count; j++)
+                MSegment segment = allSegments[i];
+                int occurrences = 0;
+                for (int j = 0; j < allSegments.Count; j++)
                 {
-                    if (list2[j] == item)
+                    if (allSegments[j] == segment)
                     {
-                        num++;
+                        occurrences++;
                     }
                 }
                 // A segment listed by only one cell is on the compartment boundary. Segments
                 // listed by two cells separate cells inside it.
-                if (num == 1)
+                if (occurrences == 1)
                 {
-                    list.Add(item);
+                    boundarySegments.Add(segment);
                 }
             }
         }
-        return list;
+        return boundarySegments;
     }
 
     protected static void GetCSCellBoundingBox(MCell csCell, ref double miny, ref double minz, ref double maxy, ref double maxz)
@@ -2084,39 +2084,39 @@ public class FEMCommands_Compartments : FEMCommands_Parent
 
     protected List<MSegment> GetCSCellSegments(MCell csCell)
     {
-        List<MSegment> list = new List<MSegment>();
+        List<MSegment> segments = new List<MSegment>();
         if (csCell != null)
         {
-            list.AddRange(csCell.Segments);
+            segments.AddRange(csCell.Segments);
             // A symmetric cell stores only the half on one side of the centreline. The two nodes
             // lying on y ≈ 0 (within 0.1) are joined by a new segment so that the half polygon
             // closes.
             if (csCell.IsSymmetric)
             {
-                List<MNode> list2 = new List<MNode>();
-                foreach (MSegment item in list)
+                List<MNode> centrelineNodes = new List<MNode>();
+                foreach (MSegment segment in segments)
                 {
-                    if (Math.Abs(item.StartNode.Y) < 0.1)
+                    if (Math.Abs(segment.StartNode.Y) < 0.1)
                     {
-                        list2.Add(item.StartNode);
+                        centrelineNodes.Add(segment.StartNode);
                     }
-                    else if (Math.Abs(item.EndNode.Y) < 0.1)
+                    else if (Math.Abs(segment.EndNode.Y) < 0.1)
                     {
-                        list2.Add(item.EndNode);
+                        centrelineNodes.Add(segment.EndNode);
                     }
                 }
                 // The closing segment is added only when exactly two centreline nodes are found.
                 // Otherwise the half polygon stays open.
-                if (list2.Count == 2)
+                if (centrelineNodes.Count == 2)
                 {
                     MSegment mSegment = new MSegment();
-                    mSegment.StartNode = list2[0];
-                    mSegment.EndNode = list2[1];
-                    list.Add(mSegment);
+                    mSegment.StartNode = centrelineNodes[0];
+                    mSegment.EndNode = centrelineNodes[1];
+                    segments.Add(mSegment);
                 }
             }
         }
-        return list;
+        return segments;
     }
 
     /// <summary>
@@ -2128,7 +2128,7 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return 0.0;
         }
-        double num = 0.0;
+        double breadth = 0.0;
         double yPo = 0.0;
         double zPo = 0.0;
         double ySb = 0.0;
@@ -2138,7 +2138,7 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         // from database geometry.
         if (GetCSISCompartmentMaxPointsInHeel(csisComp, ref yPo, ref zPo, ref ySb, ref zSb))
         {
-            num = Math.Abs(yPo - ySb);
+            breadth = Math.Abs(yPo - ySb);
         }
         else if (xmlComp != null)
         {
@@ -2146,15 +2146,15 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             // breadth is their y distance.
             Vector vector = GetXMLCompartmentHighestPointInHeel(xmlComp, 0.0 - rotAngle);
             Vector vector2 = GetXMLCompartmentHighestPointInHeel(xmlComp, rotAngle);
-            num = Math.Abs(vector.y - vector2.y);
+            breadth = Math.Abs(vector.y - vector2.y);
         }
         else
         {
             Vector vector3 = GetCSISCompartmentHighestPointInHeel(csisComp, 0.0 - rotAngle);
             Vector vector4 = GetCSISCompartmentHighestPointInHeel(csisComp, rotAngle);
-            num = Math.Abs(vector3.y - vector4.y);
+            breadth = Math.Abs(vector3.y - vector4.y);
         }
-        return num;
+        return breadth;
     }
 
     public double GetCompartmentTankTopLength(CCompartment csisComp, CompartmentType xmlComp, double rotAngle)
@@ -2163,15 +2163,15 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return 0.0;
         }
-        double num = 0.0;
+        double topLength = 0.0;
         if (xmlComp != null)
         {
             Vector pmin = new Vector();
             Vector pmax = new Vector();
             GetCSISCompartmentBoundingBox(csisComp, pmin, pmax);
-            double num2 = pmax.x - pmin.x;
+            double databaseLength = pmax.x - pmin.x;
             // A zero-length database box would divide by zero below, so 0 is returned.
-            if (num2 < 0.01)
+            if (databaseLength < 0.01)
             {
                 return 0.0;
             }
@@ -2181,25 +2181,25 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             // The XML geometry is used only when its length covers more than 80 % of the database
             // length. Otherwise the database geometry is used, as the XML model is taken to be
             // only part of the compartment.
-            if ((pmax2.x - pmin2.x) / num2 > 0.8)
+            if ((pmax2.x - pmin2.x) / databaseLength > 0.8)
             {
                 Vector vector = GetXMLCompartmentHighestPointInPitch(xmlComp, rotAngle);
                 // Pitch by +angle favours the aft end and −angle the forward end. The top length
                 // is the x distance between the two highest points.
-                num = Math.Abs(GetXMLCompartmentHighestPointInPitch(xmlComp, 0.0 - rotAngle).x - vector.x);
+                topLength = Math.Abs(GetXMLCompartmentHighestPointInPitch(xmlComp, 0.0 - rotAngle).x - vector.x);
             }
             else
             {
                 Vector vector2 = GetCSISCompartmentHighestPointInPitch(csisComp, rotAngle);
-                num = Math.Abs(GetCSISCompartmentHighestPointInPitch(csisComp, 0.0 - rotAngle).x - vector2.x);
+                topLength = Math.Abs(GetCSISCompartmentHighestPointInPitch(csisComp, 0.0 - rotAngle).x - vector2.x);
             }
         }
         else
         {
             Vector vector3 = GetCSISCompartmentHighestPointInPitch(csisComp, rotAngle);
-            num = Math.Abs(GetCSISCompartmentHighestPointInPitch(csisComp, 0.0 - rotAngle).x - vector3.x);
+            topLength = Math.Abs(GetCSISCompartmentHighestPointInPitch(csisComp, 0.0 - rotAngle).x - vector3.x);
         }
-        return num;
+        return topLength;
     }
 
     public double GetCompartmentTankBottomLength(CCompartment csisComp, CompartmentType xmlComp, double rotAngle)
@@ -2208,14 +2208,14 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return 0.0;
         }
-        double num = 0.0;
+        double bottomLength = 0.0;
         if (xmlComp != null)
         {
             Vector pmin = new Vector();
             Vector pmax = new Vector();
             GetCSISCompartmentBoundingBox(csisComp, pmin, pmax);
-            double num2 = pmax.x - pmin.x;
-            if (num2 < 0.01)
+            double databaseLength = pmax.x - pmin.x;
+            if (databaseLength < 0.01)
             {
                 return 0.0;
             }
@@ -2223,24 +2223,24 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             Vector pmax2 = new Vector();
             GetXMLCompartmentBoundingBox(xmlComp, pmin2, pmax2);
             // The bottom length requires 90 % coverage, stricter than the 80 % for the top length.
-            if ((pmax2.x - pmin2.x) / num2 > 0.9)
+            if ((pmax2.x - pmin2.x) / databaseLength > 0.9)
             {
                 // The lowest points in pitch give the aft and forward ends of the tank bottom.
                 Vector vector = GetXMLCompartmentLowestPointInPitch(xmlComp, 0.0 - rotAngle);
-                num = Math.Abs(GetXMLCompartmentLowestPointInPitch(xmlComp, rotAngle).x - vector.x);
+                bottomLength = Math.Abs(GetXMLCompartmentLowestPointInPitch(xmlComp, rotAngle).x - vector.x);
             }
             else
             {
                 Vector vector2 = GetCSISCompartmentLowestPointInPitch(csisComp, 0.0 - rotAngle);
-                num = Math.Abs(GetCSISCompartmentLowestPointInPitch(csisComp, rotAngle).x - vector2.x);
+                bottomLength = Math.Abs(GetCSISCompartmentLowestPointInPitch(csisComp, rotAngle).x - vector2.x);
             }
         }
         else
         {
             Vector vector3 = GetCSISCompartmentLowestPointInPitch(csisComp, 0.0 - rotAngle);
-            num = Math.Abs(GetCSISCompartmentLowestPointInPitch(csisComp, rotAngle).x - vector3.x);
+            bottomLength = Math.Abs(GetCSISCompartmentLowestPointInPitch(csisComp, rotAngle).x - vector3.x);
         }
-        return num;
+        return bottomLength;
     }
 
     public double GetCompartmentTankHeight(CCompartment csisComp, CompartmentType xmlComp)
@@ -2256,7 +2256,7 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         Vector pmin = new Vector();
         Vector pmax = new Vector();
         GetXMLCompartmentBoundingBox(xmlComp, pmin, pmax);
-        double num = pmax.z - pmin.z;
+        double height = pmax.z - pmin.z;
         double yPo = 0.0;
         double zPo = 0.0;
         double ySb = 0.0;
@@ -2266,9 +2266,9 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             // The height is raised to reach the higher of the port and starboard heel points when
             // these lie above the XML box top.
             double val = Math.Max(zPo, zSb);
-            num = Math.Max(num, val - pmin.z);
+            height = Math.Max(height, val - pmin.z);
         }
-        return num;
+        return height;
     }
 
     /// <summary>
@@ -2323,30 +2323,30 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         result = true;
         if (xmlComp == null)
         {
-            Vector vector = new Vector();
-            Vector vector2 = new Vector();
-            GetCSISCompartmentBoundingBox(csisComp, vector, vector2);
-            List<double> list = new List<double>();
-            transBhdCmd.GetTransBulkheadPositions(list);
-            double num = vector.x;
-            double num2 = vector2.x;
-            double num3 = 9.999E+100;
-            double num4 = 9.999E+100;
+            Vector pmin = new Vector();
+            Vector pmax = new Vector();
+            GetCSISCompartmentBoundingBox(csisComp, pmin, pmax);
+            List<double> bulkheadPositions = new List<double>();
+            transBhdCmd.GetTransBulkheadPositions(bulkheadPositions);
+            double aftBulkheadX = pmin.x;
+            double fwdBulkheadX = pmax.x;
+            double aftBulkheadDistance = 9.999E+100;
+            double fwdBulkheadDistance = 9.999E+100;
             // Each end of the box snaps to the nearest transverse bulkhead. With no bulkheads
             // listed, the box ends are kept.
-            for (int j = 0; j < list.Count; j++)
+            for (int j = 0; j < bulkheadPositions.Count; j++)
             {
-                double num5 = Math.Abs((double)list[j] - vector.x);
-                if (num5 < num3)
+                double aftDistance = Math.Abs((double)bulkheadPositions[j] - pmin.x);
+                if (aftDistance < aftBulkheadDistance)
                 {
-                    num3 = num5;
-                    num = (double)list[j];
+                    aftBulkheadDistance = aftDistance;
+                    aftBulkheadX = (double)bulkheadPositions[j];
                 }
-                double num6 = Math.Abs((double)list[j] - vector2.x);
-                if (num6 < num4)
+                double fwdDistance = Math.Abs((double)bulkheadPositions[j] - pmax.x);
+                if (fwdDistance < fwdBulkheadDistance)
                 {
-                    num4 = num6;
-                    num2 = (double)list[j];
+                    fwdBulkheadDistance = fwdDistance;
+                    fwdBulkheadX = (double)bulkheadPositions[j];
                 }
             }
             double cSISCompartmentLengthOfHatch = GetCSISCompartmentLengthOfHatch(csisComp);
@@ -2357,8 +2357,8 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             zTop = GetCSISCompartmentTopOfHatch(csisComp);
             // The hatch is centred between the two bulkheads. For example, bulkheads at 100 and
             // 130 with hatch length 20 give xAft = 105, xFwd = 125, xKnu = 115.
-            xAft = num + (num2 - num - cSISCompartmentLengthOfHatch) / 2.0;
-            xFwd = num2 - (num2 - num - cSISCompartmentLengthOfHatch) / 2.0;
+            xAft = aftBulkheadX + (fwdBulkheadX - aftBulkheadX - cSISCompartmentLengthOfHatch) / 2.0;
+            xFwd = fwdBulkheadX - (fwdBulkheadX - aftBulkheadX - cSISCompartmentLengthOfHatch) / 2.0;
             xKnu = (xAft + xFwd) / 2.0;
             isRectangular = true;
         }
@@ -2367,69 +2367,69 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             // A small 2° tilt makes the highest point in pitch or heel fall on a corner of the
             // flat hatch top, not at a random point of it.
             double angle = 2.0;
-            Vector vector3 = GetXMLCompartmentHighestPointInPitch(xmlComp, angle);
-            Vector vector4 = GetXMLCompartmentHighestPointInPitch(xmlComp, 0.0 - angle);
-            Vector vector5 = GetXMLCompartmentHighestPointInHeel(xmlComp, angle);
-            Vector vector6 = GetXMLCompartmentHighestPointInHeel(xmlComp, 0.0 - angle);
-            xAft = vector3.x;
-            xFwd = vector4.x;
+            Vector aftTopPoint = GetXMLCompartmentHighestPointInPitch(xmlComp, angle);
+            Vector fwdTopPoint = GetXMLCompartmentHighestPointInPitch(xmlComp, 0.0 - angle);
+            Vector heelTopPoint = GetXMLCompartmentHighestPointInHeel(xmlComp, angle);
+            Vector oppositeHeelTopPoint = GetXMLCompartmentHighestPointInHeel(xmlComp, 0.0 - angle);
+            xAft = aftTopPoint.x;
+            xFwd = fwdTopPoint.x;
             xKnu = (xAft + xFwd) / 2.0;
-            yPoAft = vector5.y;
-            yPoKnu = vector5.y;
-            yPoFwd = vector5.y;
+            yPoAft = heelTopPoint.y;
+            yPoKnu = heelTopPoint.y;
+            yPoFwd = heelTopPoint.y;
             // zTop is the highest of the four corner heights, so a sloped top still gives the
             // coaming top.
-            zTop = Math.Max(Math.Max(vector3.z, vector4.z), Math.Max(vector5.z, vector6.z));
+            zTop = Math.Max(Math.Max(aftTopPoint.z, fwdTopPoint.z), Math.Max(heelTopPoint.z, oppositeHeelTopPoint.z));
             isRectangular = true;
-            double num7 = 9.999E+100;
-            double num8 = -9.999E+100;
-            List<Vector> list2 = new List<Vector>();
+            double aftMinY = 9.999E+100;
+            double aftMaxY = -9.999E+100;
+            List<Vector> aftEdgePoints = new List<Vector>();
             // Points on the hatch top along the aft edge, within 0.01, give the real half breadth
             // there.
-            GetXMLCompartmentGeometryPoints(xmlComp, new Vector(xAft, 0.0 - yPoAft, zTop), new Vector(xAft, yPoAft, zTop), 0.01, list2);
-            foreach (Vector item in list2)
+            GetXMLCompartmentGeometryPoints(xmlComp, new Vector(xAft, 0.0 - yPoAft, zTop), new Vector(xAft, yPoAft, zTop), 0.01, aftEdgePoints);
+            foreach (Vector point in aftEdgePoints)
             {
-                num7 = Math.Min(num7, item.y);
-                num8 = Math.Max(num8, item.y);
+                aftMinY = Math.Min(aftMinY, point.y);
+                aftMaxY = Math.Max(aftMaxY, point.y);
             }
-            double num9 = 9.999E+100;
-            double num10 = -9.999E+100;
-            List<Vector> list3 = new List<Vector>();
-            GetXMLCompartmentGeometryPoints(xmlComp, new Vector(xFwd, 0.0 - yPoFwd, zTop), new Vector(xFwd, yPoFwd, zTop), 0.01, list3);
-            foreach (Vector item2 in list3)
+            double fwdMinY = 9.999E+100;
+            double fwdMaxY = -9.999E+100;
+            List<Vector> fwdEdgePoints = new List<Vector>();
+            GetXMLCompartmentGeometryPoints(xmlComp, new Vector(xFwd, 0.0 - yPoFwd, zTop), new Vector(xFwd, yPoFwd, zTop), 0.01, fwdEdgePoints);
+            foreach (Vector point in fwdEdgePoints)
             {
-                num9 = Math.Min(num9, item2.y);
-                num10 = Math.Max(num10, item2.y);
+                fwdMinY = Math.Min(fwdMinY, point.y);
+                fwdMaxY = Math.Max(fwdMaxY, point.y);
             }
             // If the half breadth at the aft and forward edges differs by more than 0.01, the
             // hatch is tapered. It is then treated as non-rectangular with a knuckle.
-            if (Math.Abs(num8 - num10) > 0.01)
+            if (Math.Abs(aftMaxY - fwdMaxY) > 0.01)
             {
-                double num11 = Math.Max(num8, num10);
-                double num12 = 9.999E+100;
-                double num13 = -9.999E+100;
-                List<Vector> list4 = new List<Vector>();
+                double widerHalfBreadth = Math.Max(aftMaxY, fwdMaxY);
+                double knuckleMinX = 9.999E+100;
+                double knuckleMaxX = -9.999E+100;
+                List<Vector> sidePoints = new List<Vector>();
                 // The knuckle is the x where the wider half breadth starts along the hatch top
                 // side.
-                GetXMLCompartmentGeometryPoints(xmlComp, new Vector(xAft, num11, zTop), new Vector(xFwd, num11, zTop), 0.01, list4);
-                foreach (Vector item3 in list4)
+                GetXMLCompartmentGeometryPoints(xmlComp, new Vector(xAft, widerHalfBreadth, zTop), new Vector(xFwd, widerHalfBreadth, zTop), 0.01, sidePoints);
+                foreach (Vector point in sidePoints)
                 {
-                    num12 = Math.Min(num12, item3.x);
-                    num13 = Math.Max(num13, item3.x);
+                    knuckleMinX = Math.Min(knuckleMinX, point.x);
+                    knuckleMaxX = Math.Max(knuckleMaxX, point.x);
                 }
                 // The knuckle is taken from the end farther from its own hatch edge. A point at
                 // the aft edge itself tells nothing about where the taper starts.
-                if (Math.Abs(num12 - xAft) < Math.Abs(num13 - xFwd))
+                if (Math.Abs(knuckleMinX - xAft) < Math.Abs(knuckleMaxX - xFwd))
                 {
-                    xKnu = num13;
+                    xKnu = knuckleMaxX;
                 }
                 else
                 {
-                    xKnu = num12;
+                    xKnu = knuckleMinX;
                 }
-                yPoAft = num8;
-                yPoKnu = num11;
-                yPoFwd = num10;
+                yPoAft = aftMaxY;
+                yPoKnu = widerHalfBreadth;
+                yPoFwd = fwdMaxY;
                 isRectangular = false;
             }
         }
@@ -2475,70 +2475,70 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return false;
         }
-        List<Vector> list = new List<Vector>();
-        GetXMLCompartmentGeometryPoints(xmlComp, list);
-        if (list.Count <= 0)
+        List<Vector> points = new List<Vector>();
+        GetXMLCompartmentGeometryPoints(xmlComp, points);
+        if (points.Count <= 0)
         {
-            GetCSISCompartmentGeometryPoints(csisComp, list);
+            GetCSISCompartmentGeometryPoints(csisComp, points);
         }
-        if (list.Count <= 0)
+        if (points.Count <= 0)
         {
             return false;
         }
-        double num = 0.1;
+        double zTolerance = 0.1;
         // The tolerance on z is 0.1 throughout. The tolerance on y is opened to 1.0 for
         // non-prismatic holds, whose top-wing corner shifts along the length.
-        double num2 = 0.1;
+        double yTolerance = 0.1;
         if (!GetCSISCompartmentPrismaticHold(csisComp))
         {
-            num2 = 1.0;
+            yTolerance = 1.0;
         }
-        List<Vector> list2 = new List<Vector>();
-        foreach (Vector item in list)
+        List<Vector> cornerPoints = new List<Vector>();
+        foreach (Vector point in points)
         {
             // These are points at the lower corner of the top wing tank. Their x span, once
             // sorted, gives the hold length at that height.
-            if (Math.Abs(item.y - yTop) < num2 && Math.Abs(item.z - zTop) < num)
+            if (Math.Abs(point.y - yTop) < yTolerance && Math.Abs(point.z - zTop) < zTolerance)
             {
-                list2.Add(item);
+                cornerPoints.Add(point);
             }
         }
         // Sorts the corner points by x, so the first is the aft end and the last the forward end.
-        for (int i = 0; i < list2.Count - 1; i++)
+        for (int i = 0; i < cornerPoints.Count - 1; i++)
         {
-            for (int j = i + 1; j < list2.Count; j++)
+            for (int j = i + 1; j < cornerPoints.Count; j++)
             {
-                Vector vector = list2[i];
-                Vector vector2 = list2[j];
-                if (vector2.x < vector.x)
+                Vector pointI = cornerPoints[i];
+                Vector pointJ = cornerPoints[j];
+                if (pointJ.x < pointI.x)
                 {
-                    list2[i] = vector2;
-                    list2[j] = vector;
+                    cornerPoints[i] = pointJ;
+                    cornerPoints[j] = pointI;
                 }
             }
         }
         // Without at least two corner points, the database length is used as the top length.
-        double num3 = GetCSISCompartmentLength(csisComp);
-        if (list2.Count > 1)
+        double topLength = GetCSISCompartmentLength(csisComp);
+        if (cornerPoints.Count > 1)
         {
-            num3 = list2[list2.Count - 1].x - list2[0].x;
+            topLength = cornerPoints[cornerPoints.Count - 1].x - cornerPoints[0].x;
         }
         double cSISCompartmentLength = GetCSISCompartmentLength(csisComp);
-        List<MNode> list3 = new List<MNode>();
+        List<MNode> polygon = new List<MNode>();
         // This closed quadrilateral, in millimetres, is the hold section between the top-wing
         // sloping plates, mirrored to port. The repeated first node closes it.
-        list3.Add(new MNode(yBot * 1000.0, zBot * 1000.0));
-        list3.Add(new MNode((0.0 - yBot) * 1000.0, zBot * 1000.0));
-        list3.Add(new MNode((0.0 - yTop) * 1000.0, zTop * 1000.0));
-        list3.Add(new MNode(yTop * 1000.0, zTop * 1000.0));
-        list3.Add(new MNode(yBot * 1000.0, zBot * 1000.0));
+        polygon.Add(new MNode(yBot * 1000.0, zBot * 1000.0));
+        polygon.Add(new MNode((0.0 - yBot) * 1000.0, zBot * 1000.0));
+        polygon.Add(new MNode((0.0 - yTop) * 1000.0, zTop * 1000.0));
+        polygon.Add(new MNode(yTop * 1000.0, zTop * 1000.0));
+        polygon.Add(new MNode(yBot * 1000.0, zBot * 1000.0));
         double y = 0.0;
         double z = 0.0;
-        double area = CalcualteAreaPolygon(list3, ref y, ref z) / 1000000.0;
+        double area = CalcualteAreaPolygon(polygon, ref y, ref z) / 1000000.0;
         z /= 1000.0;
         // The section area times a length from InterpolateValue, evaluated at the section's
         // centroid height, gives the prismatic volume between the sloping plates.
-        double num4 = area * InterpolateValue(zBot, zTop, cSISCompartmentLength, num3, z);
+        double subtractedVolume = area * InterpolateValue(zBot, zTop, cSISCompartmentLength, topLength, z);
         double hatchXAft = 0.0;
         double hatchXKnu = 0.0;
         double hatchXFwd = 0.0;
@@ -2550,41 +2550,41 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         GetCompartmentHatcDimensions(csisComp, xmlComp, out hatchXAft, out hatchXKnu, out hatchXFwd, out hatchYPoAft, out hatchYPoKnu, out hatchYPoFwd, out hatchZTop, out isRectangular);
         double tolerance = 0.01;
         // The widest hatch half breadth bounds the coaming region on both sides.
-        double num5 = Math.Max(hatchYPoAft, hatchYPoFwd);
-        double num6 = 0.0 - num5;
-        double num7 = pointmin.x;
-        if (list2.Count > 1)
+        double hatchHalfBreadth = Math.Max(hatchYPoAft, hatchYPoFwd);
+        double minusHatchHalfBreadth = 0.0 - hatchHalfBreadth;
+        double aftX = pointmin.x;
+        if (cornerPoints.Count > 1)
         {
-            num7 = list2[0].x;
+            aftX = cornerPoints[0].x;
         }
         // These are the highest points above the top-wing corner at the aft end of the hold, at
         // the hatch side. They catch a raised end bulkhead or stool.
-        double num8 = zTop;
-        foreach (Vector item2 in list)
+        double aftEndHeight = zTop;
+        foreach (Vector point in points)
         {
-            if (Math.Abs(item2.x - num7) < tolerance && Math.Abs(item2.y - num5) < tolerance && item2.z > zTop + tolerance)
+            if (Math.Abs(point.x - aftX) < tolerance && Math.Abs(point.y - hatchHalfBreadth) < tolerance && point.z > zTop + tolerance)
             {
-                num8 = Math.Max(num8, item2.z);
+                aftEndHeight = Math.Max(aftEndHeight, point.z);
             }
         }
-        double num9 = pointmax.x;
-        if (list2.Count > 1)
+        double fwdX = pointmax.x;
+        if (cornerPoints.Count > 1)
         {
-            num9 = list2[list2.Count - 1].x;
+            fwdX = cornerPoints[cornerPoints.Count - 1].x;
         }
-        double num10 = zTop;
-        foreach (Vector item3 in list)
+        double fwdEndHeight = zTop;
+        foreach (Vector point in points)
         {
-            if (Math.Abs(item3.x - num9) < tolerance && Math.Abs(item3.y - num5) < tolerance && item3.z > zTop + tolerance)
+            if (Math.Abs(point.x - fwdX) < tolerance && Math.Abs(point.y - hatchHalfBreadth) < tolerance && point.z > zTop + tolerance)
             {
-                num10 = Math.Max(num10, item3.z);
+                fwdEndHeight = Math.Max(fwdEndHeight, point.z);
             }
         }
         // The lowest bounding plate at the aft hatch end gives where the hatch end coaming meets
         // the deck.
-        double num11 = hatchZTop;
-        Vector boxMinAft = new Vector(hatchXAft - tolerance, num6 - tolerance, zTop - tolerance);
-        Vector boxMaxAft = new Vector(hatchXAft + tolerance, num5 + tolerance, hatchZTop + tolerance);
+        double aftCoamingBottomZ = hatchZTop;
+        Vector boxMinAft = new Vector(hatchXAft - tolerance, minusHatchHalfBreadth - tolerance, zTop - tolerance);
+        Vector boxMaxAft = new Vector(hatchXAft + tolerance, hatchHalfBreadth + tolerance, hatchZTop + tolerance);
         foreach (PlatesType boundingPlate in boundingPlates)
         {
             if (plateCmd.IsXMLPlateInsideBox(boundingPlate, boxMinAft, boxMaxAft))
@@ -2592,12 +2592,12 @@ public class FEMCommands_Compartments : FEMCommands_Parent
                 Vector pmin = new Vector();
                 Vector pmax = new Vector();
                 plateCmd.GetXMLPlateBoundingBox(boundingPlate, pmin, pmax);
-                num11 = Math.Min(num11, pmin.z);
+                aftCoamingBottomZ = Math.Min(aftCoamingBottomZ, pmin.z);
             }
         }
-        double num12 = hatchZTop;
-        Vector boxMinFwd = new Vector(hatchXFwd - tolerance, num6 - tolerance, zTop - tolerance);
-        Vector boxMaxFwd = new Vector(hatchXFwd + tolerance, num5 + tolerance, hatchZTop + tolerance);
+        double fwdCoamingBottomZ = hatchZTop;
+        Vector boxMinFwd = new Vector(hatchXFwd - tolerance, minusHatchHalfBreadth - tolerance, zTop - tolerance);
+        Vector boxMaxFwd = new Vector(hatchXFwd + tolerance, hatchHalfBreadth + tolerance, hatchZTop + tolerance);
         foreach (PlatesType boundingPlate2 in boundingPlates)
         {
             if (plateCmd.IsXMLPlateInsideBox(boundingPlate2, boxMinFwd, boxMaxFwd))
@@ -2605,36 +2605,36 @@ public class FEMCommands_Compartments : FEMCommands_Parent
                 Vector pmin2 = new Vector();
                 Vector pmax2 = new Vector();
                 plateCmd.GetXMLPlateBoundingBox(boundingPlate2, pmin2, pmax2);
-                num12 = Math.Min(num12, pmin2.z);
+                fwdCoamingBottomZ = Math.Min(fwdCoamingBottomZ, pmin2.z);
             }
         }
         // This is the longitudinal profile, in x-z and millimetres, of the space above the
         // top-wing corner up to the hatch top. Optional nodes are added only where the end heights
         // rise above zTop.
-        list3 = new List<MNode>();
-        list3.Add(new MNode(num7 * 1000.0, zTop * 1000.0));
-        list3.Add(new MNode(num9 * 1000.0, zTop * 1000.0));
-        if (num10 > zTop)
+        polygon = new List<MNode>();
+        polygon.Add(new MNode(aftX * 1000.0, zTop * 1000.0));
+        polygon.Add(new MNode(fwdX * 1000.0, zTop * 1000.0));
+        if (fwdEndHeight > zTop)
         {
-            list3.Add(new MNode(num9 * 1000.0, num10 * 1000.0));
+            polygon.Add(new MNode(fwdX * 1000.0, fwdEndHeight * 1000.0));
         }
-        list3.Add(new MNode(hatchXFwd * 1000.0, num12 * 1000.0));
-        list3.Add(new MNode(hatchXFwd * 1000.0, hatchZTop * 1000.0));
-        list3.Add(new MNode(hatchXAft * 1000.0, hatchZTop * 1000.0));
-        list3.Add(new MNode(hatchXAft * 1000.0, num11 * 1000.0));
-        if (num8 > zTop)
+        polygon.Add(new MNode(hatchXFwd * 1000.0, fwdCoamingBottomZ * 1000.0));
+        polygon.Add(new MNode(hatchXFwd * 1000.0, hatchZTop * 1000.0));
+        polygon.Add(new MNode(hatchXAft * 1000.0, hatchZTop * 1000.0));
+        polygon.Add(new MNode(hatchXAft * 1000.0, aftCoamingBottomZ * 1000.0));
+        if (aftEndHeight > zTop)
         {
-            list3.Add(new MNode(num7 * 1000.0, num8 * 1000.0));
+            polygon.Add(new MNode(aftX * 1000.0, aftEndHeight * 1000.0));
         }
-        list3.Add(new MNode(num7 * 1000.0, zTop * 1000.0));
-        double num13 = CalcualteAreaPolygon(list3, ref y, ref z);
-        num13 /= 1000000.0;
+        polygon.Add(new MNode(aftX * 1000.0, zTop * 1000.0));
+        double profileArea = CalcualteAreaPolygon(polygon, ref y, ref z);
+        profileArea /= 1000000.0;
         // The profile area times the full hatch breadth (2·half breadth) adds the space above the
         // wing tanks to the subtracted volume.
-        num4 += num13 * 2.0 * num5;
+        subtractedVolume += profileArea * 2.0 * hatchHalfBreadth;
         // The volume below the top wing tank is whatever remains of the compartment volume after
         // the wing-tank section and hatch spaces are subtracted.
-        volumeBelowTopWingTank = GetXMLCompartmentVolume(xmlComp) - num4;
+        volumeBelowTopWingTank = GetXMLCompartmentVolume(xmlComp) - subtractedVolume;
         // This is the plan area at the bottom of the top-side tank: full length × twice the half
         // breadth there.
         areaAtTopSideTankBottom = 2.0 * cSISCompartmentLength * yBot;
@@ -2661,26 +2661,26 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             return false;
         }
         double crossSectionInnerBottomHeight = crossSecCmd.GetCrossSectionInnerBottomHeight(crossSectionAtX);
-        List<double> values = new List<double>();
-        List<double> values2 = new List<double>();
-        crossSecCmd.GetCrossSectionTopWingGeometry(crossSectionAtX, values, values2);
-        if (values.Count < 2)
+        List<double> yValues = new List<double>();
+        List<double> zValues = new List<double>();
+        crossSecCmd.GetCrossSectionTopWingGeometry(crossSectionAtX, yValues, zValues);
+        if (yValues.Count < 2)
         {
             return false;
         }
-        yTop = values[0];
-        zTop = values2[0];
+        yTop = yValues[0];
+        zTop = zValues[0];
         // The last value is skipped on purpose. It is the bottom corner, read separately below.
-        for (int i = 1; i < values.Count - 1; i++)
+        for (int i = 1; i < yValues.Count - 1; i++)
         {
-            if (Math.Abs(values[0] - values[i]) < 0.01)
+            if (Math.Abs(yValues[0] - yValues[i]) < 0.01)
             {
-                yTop = values[i];
-                zTop = values2[i];
+                yTop = yValues[i];
+                zTop = zValues[i];
             }
         }
-        yBot = values[values.Count - 1];
-        zBot = values2[values2.Count - 1];
+        yBot = yValues[yValues.Count - 1];
+        zBot = zValues[zValues.Count - 1];
         // hHPU is the height from the inner bottom to the lower corner of the top wing.
         hHPU = zBot - crossSectionInnerBottomHeight;
         return true;
@@ -2691,110 +2691,110 @@ public class FEMCommands_Compartments : FEMCommands_Parent
     /// </summary>
     public bool MapCompartments(bool showResult)
     {
-        List<CompartmentType> list = new List<CompartmentType>();
-        GetXMLCompartments(list);
-        List<CCompartment> list2 = new List<CCompartment>();
-        for (int i = 0; i < list.Count; i++)
+        List<CompartmentType> xmlCompartments = new List<CompartmentType>();
+        GetXMLCompartments(xmlCompartments);
+        List<CCompartment> matchedCompartments = new List<CCompartment>();
+        for (int i = 0; i < xmlCompartments.Count; i++)
         {
-            list2.Add(null);
+            matchedCompartments.Add(null);
         }
-        List<CCompartment> list3 = new List<CCompartment>();
-        GetCSISCompartments(list3);
+        List<CCompartment> csisCompartments = new List<CCompartment>();
+        GetCSISCompartments(csisCompartments);
         // Matching runs from strictest to loosest. Point in tank, then box volume, then section
         // area. Each step fills only the entries still null and removes the matched database
         // compartment, so one database compartment maps once.
-        MapCompartmentsByPointInTank(list, list2, list3);
-        MapCompartmentsByBoundingBoxVolume(list, list2, list3);
-        MapCompartmentsByBoundingBoxAreaYZ(list, list2, list3);
-        for (int j = 0; j < list.Count; j++)
+        MapCompartmentsByPointInTank(xmlCompartments, matchedCompartments, csisCompartments);
+        MapCompartmentsByBoundingBoxVolume(xmlCompartments, matchedCompartments, csisCompartments);
+        MapCompartmentsByBoundingBoxAreaYZ(xmlCompartments, matchedCompartments, csisCompartments);
+        for (int j = 0; j < xmlCompartments.Count; j++)
         {
-            CCompartment cCompartment = list2[j];
+            CCompartment cCompartment = matchedCompartments[j];
             // Only successful matches write a database id back to the XML. Unmatched XML
             // compartments keep their old id.
             if (cCompartment != null && !cCompartment.IsC_OIDNull())
             {
-                SetXMLCompartmentCSISId(list[j], cCompartment.C_OID);
+                SetXMLCompartmentCSISId(xmlCompartments[j], cCompartment.C_OID);
             }
         }
         // The log is overwritten on each run, not appended.
         using (StreamWriter streamWriter = new StreamWriter(Path.Combine(_logDirectory, "CompartmentLog.txt"), append: false))
         {
-            string value = "Genie compartment".PadRight(60, ' ');
-            string value2 = "Nauticus Hull compartment";
+            string xmlColumn = "Genie compartment".PadRight(60, ' ');
+            string csisColumn = "Nauticus Hull compartment";
             streamWriter.WriteLine("----------------------------------------------------------------------------------------------------");
-            streamWriter.WriteLine(value + value2);
+            streamWriter.WriteLine(xmlColumn + csisColumn);
             streamWriter.WriteLine("----------------------------------------------------------------------------------------------------");
-            for (int k = 0; k < list.Count; k++)
+            for (int k = 0; k < xmlCompartments.Count; k++)
             {
-                double num = 0.0;
-                double num2 = 0.0;
-                double num3 = 0.0;
-                CompartmentType compartmentType = list[k];
-                value = GetXMLCompartmentName(compartmentType);
+                double pointX = 0.0;
+                double pointY = 0.0;
+                double pointZ = 0.0;
+                CompartmentType compartmentType = xmlCompartments[k];
+                xmlColumn = GetXMLCompartmentName(compartmentType);
                 // An unnamed XML compartment is listed by its point in tank, converted back to XML
                 // coordinates. Log lines can then be traced to the model file.
-                if (value.Length == 0)
+                if (xmlColumn.Length == 0)
                 {
-                    GetXMLCompartmentPointInTank(compartmentType, ref num, ref num2, ref num3);
-                    num = xGLOBALtoXML(num);
-                    num2 = yGLOBALtoXML(num2);
-                    num3 = zGLOBALtoXML(num3);
-                    value = "(" + num.ToString("F03") + ", " + num2.ToString("F03") + ", " + num3.ToString("F03") + ")";
+                    GetXMLCompartmentPointInTank(compartmentType, ref pointX, ref pointY, ref pointZ);
+                    pointX = xGLOBALtoXML(pointX);
+                    pointY = yGLOBALtoXML(pointY);
+                    pointZ = zGLOBALtoXML(pointZ);
+                    xmlColumn = "(" + pointX.ToString("F03") + ", " + pointY.ToString("F03") + ", " + pointZ.ToString("F03") + ")";
                 }
-                value = value.PadRight(60, ' ');
-                CCompartment cCompartment2 = list2[k];
-                value2 = ((cCompartment2 != null) ? cCompartment2.mName : "No mapping found!");
-                streamWriter.WriteLine(value + value2);
+                xmlColumn = xmlColumn.PadRight(60, ' ');
+                CCompartment cCompartment2 = matchedCompartments[k];
+                csisColumn = ((cCompartment2 != null) ? cCompartment2.mName : "No mapping found!");
+                streamWriter.WriteLine(xmlColumn + csisColumn);
             }
 
-            value = "Genie compartment";
-            value2 = "Nauticus Hull compartment".PadRight(30, ' ');
+            xmlColumn = "Genie compartment";
+            csisColumn = "Nauticus Hull compartment".PadRight(30, ' ');
             streamWriter.WriteLine("");
             streamWriter.WriteLine("----------------------------------------------------------------------------------------------------");
-            streamWriter.WriteLine(value2 + value);
+            streamWriter.WriteLine(csisColumn + xmlColumn);
             streamWriter.WriteLine("----------------------------------------------------------------------------------------------------");
-            double num4 = 9.999E+100;
-            double num5 = -9.999E+100;
+            double modelMinX = 9.999E+100;
+            double modelMaxX = -9.999E+100;
             // The x extent of all XML compartments bounds the second table. Only database
             // compartments overlapping the modelled length by more than 0.5 are listed.
-            foreach (CompartmentType item in list)
+            foreach (CompartmentType compartment in xmlCompartments)
             {
                 Vector pmin = new Vector();
                 Vector pmax = new Vector();
-                GetXMLCompartmentBoundingBox(item, pmin, pmax);
-                num4 = Math.Min(num4, pmin.x);
-                num5 = Math.Max(num5, pmax.x);
+                GetXMLCompartmentBoundingBox(compartment, pmin, pmax);
+                modelMinX = Math.Min(modelMinX, pmin.x);
+                modelMaxX = Math.Max(modelMaxX, pmax.x);
             }
-            List<CCompartment> list4 = new List<CCompartment>();
+            List<CCompartment> overlappingCompartments = new List<CCompartment>();
             // The list is reloaded because the matching steps removed every mapped compartment
             // from it.
-            list3.Clear();
-            GetCSISCompartments(list3);
-            foreach (CCompartment item2 in list3)
+            csisCompartments.Clear();
+            GetCSISCompartments(csisCompartments);
+            foreach (CCompartment csisCompartment in csisCompartments)
             {
                 Vector pmin2 = new Vector();
                 Vector pmax2 = new Vector();
-                GetCSISCompartmentBoundingBox(item2, pmin2, pmax2);
-                if (GetOverlapLength(num4, num5, pmin2.x, pmax2.x) > 0.5)
+                GetCSISCompartmentBoundingBox(csisCompartment, pmin2, pmax2);
+                if (GetOverlapLength(modelMinX, modelMaxX, pmin2.x, pmax2.x) > 0.5)
                 {
-                    list4.Add(item2);
+                    overlappingCompartments.Add(csisCompartment);
                 }
             }
-            foreach (CCompartment item3 in list4)
+            foreach (CCompartment csisCompartment in overlappingCompartments)
             {
-                value2 = GetCSISCompartmentName(item3).PadRight(30, ' ');
-                CompartmentType xMLCompartment = GetXMLCompartment(item3);
-                value = ((xMLCompartment == null) ? "No mapping found!" : GetXMLCompartmentName(xMLCompartment));
-                streamWriter.WriteLine(value2 + value);
+                csisColumn = GetCSISCompartmentName(csisCompartment).PadRight(30, ' ');
+                CompartmentType xMLCompartment = GetXMLCompartment(csisCompartment);
+                xmlColumn = ((xMLCompartment == null) ? "No mapping found!" : GetXMLCompartmentName(xMLCompartment));
+                streamWriter.WriteLine(csisColumn + xmlColumn);
             }
         }
         if (showResult)
         {
             CompartmentMappingDlg compartmentMappingDlg = new CompartmentMappingDlg();
-            for (int l = 0; l < list.Count; l++)
+            for (int l = 0; l < xmlCompartments.Count; l++)
             {
-                CompartmentType xmlComp = list[l];
-                CCompartment cCompartment3 = list2[l];
+                CompartmentType xmlComp = xmlCompartments[l];
+                CCompartment cCompartment3 = matchedCompartments[l];
                 if (xmlComp != null && cCompartment3 == null)
                 {
                     string xMLCompartmentName = GetXMLCompartmentName(xmlComp);
@@ -2819,7 +2819,7 @@ public class FEMCommands_Compartments : FEMCommands_Parent
 
     private void MapCompartmentsByPointInTank(List<CompartmentType> xmlCompartments, List<CCompartment> csisCompartments, List<CCompartment> csisAllComps)
     {
-        double num = 0.1;
+        double maxDistance = 0.1;
         for (int i = 0; i < csisCompartments.Count; i++)
         {
             if (csisCompartments[i] != null)
@@ -2831,22 +2831,22 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             double y = 0.0;
             double z = 0.0;
             GetXMLCompartmentPointInTank(compartmentType, ref x, ref y, ref z);
-            bool flag = false;
-            for (int j = 0; j < csisAllComps.Count && !flag; j++)
+            bool found = false;
+            for (int j = 0; j < csisAllComps.Count && !found; j++)
             {
                 CCompartment cCompartment = csisAllComps[j];
-                int num2 = GetCSISCompartmentPointsInTank(cCompartment);
-                for (int k = 0; k < num2 && !flag; k++)
+                int pointCount = GetCSISCompartmentPointsInTank(cCompartment);
+                for (int k = 0; k < pointCount && !found; k++)
                 {
-                    double x2 = 0.0;
-                    double y2 = 0.0;
-                    double z2 = 0.0;
-                    GetCSISCompartmentPointInTank(cCompartment, k, ref x2, ref y2, ref z2);
+                    double csisX = 0.0;
+                    double csisY = 0.0;
+                    double csisZ = 0.0;
+                    GetCSISCompartmentPointInTank(cCompartment, k, ref csisX, ref csisY, ref csisZ);
                     // A match needs a point in tank within 0.1 of the XML point in tank. The first
                     // database compartment found wins.
-                    if (Math.Sqrt(Math.Pow(x - x2, 2.0) + Math.Pow(y - y2, 2.0) + Math.Pow(z - z2, 2.0)) < num)
+                    if (Math.Sqrt(Math.Pow(x - csisX, 2.0) + Math.Pow(y - csisY, 2.0) + Math.Pow(z - csisZ, 2.0)) < maxDistance)
                     {
-                        flag = true;
+                        found = true;
                         csisCompartments[i] = cCompartment;
                         // Removing at j is safe because the flag ends both inner loops at once.
                         csisAllComps.RemoveAt(j);
@@ -2877,28 +2877,28 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             double ymax = 0.0;
             double zmax = 0.0;
             GetXMLCompartmentBoundingBox(xmlComp, ref xmin, ref ymin, ref zmin, ref xmax, ref ymax, ref zmax);
-            CCompartment cCompartment = null;
-            double num = 0.0;
+            CCompartment bestMatch = null;
+            double bestScore = 0.0;
             for (int j = 0; j < csisAllComps.Count; j++)
             {
-                CCompartment cCompartment2 = csisAllComps[j];
-                double cSISCompartmentMaxBoundingBoxVolume = GetCSISCompartmentMaxBoundingBoxVolume(cCompartment2);
+                CCompartment candidate = csisAllComps[j];
+                double cSISCompartmentMaxBoundingBoxVolume = GetCSISCompartmentMaxBoundingBoxVolume(candidate);
                 if (!(cSISCompartmentMaxBoundingBoxVolume > 0.0))
                 {
                     continue;
                 }
-                double num2 = 0.0;
+                double volumeRatio = 0.0;
                 if (cSISCompartmentMaxBoundingBoxVolume > xMLCompartmentBoundingBoxVolume)
                 {
                     // The ratio of the smaller to the larger box volume must exceed 0.8 before
                     // overlap is checked.
-                    num2 = xMLCompartmentBoundingBoxVolume / cSISCompartmentMaxBoundingBoxVolume;
+                    volumeRatio = xMLCompartmentBoundingBoxVolume / cSISCompartmentMaxBoundingBoxVolume;
                 }
                 else
                 {
-                    num2 = cSISCompartmentMaxBoundingBoxVolume / xMLCompartmentBoundingBoxVolume;
+                    volumeRatio = cSISCompartmentMaxBoundingBoxVolume / xMLCompartmentBoundingBoxVolume;
                 }
-                if (!(num2 > 0.8))
+                if (!(volumeRatio > 0.8))
                 {
                     continue;
                 }
@@ -2908,27 +2908,27 @@ public class FEMCommands_Compartments : FEMCommands_Parent
                 double xmax2 = 0.0;
                 double ymax2 = 0.0;
                 double zmax2 = 0.0;
-                GetCSISCompartmentMaxBoundingBox(cCompartment2, ref xmin2, ref ymin2, ref zmin2, ref xmax2, ref ymax2, ref zmax2);
+                GetCSISCompartmentMaxBoundingBox(candidate, ref xmin2, ref ymin2, ref zmin2, ref xmax2, ref ymax2, ref zmax2);
                 double overlapLength = GetOverlapLength(xmax, xmin, xmax2, xmin2);
                 double overlapLength2 = GetOverlapLength(ymax, ymin, ymax2, ymin2);
                 double overlapLength3 = GetOverlapLength(zmax, zmin, zmax2, zmin2);
-                double num3 = overlapLength * overlapLength2 * overlapLength3;
-                double num4 = num3 / xMLCompartmentBoundingBoxVolume;
-                double num5 = num3 / cSISCompartmentMaxBoundingBoxVolume;
+                double overlapVolume = overlapLength * overlapLength2 * overlapLength3;
+                double xmlOverlapFraction = overlapVolume / xMLCompartmentBoundingBoxVolume;
+                double csisOverlapFraction = overlapVolume / cSISCompartmentMaxBoundingBoxVolume;
                 // The score is the overlap volume as a fraction of the larger of the two boxes
                 // (the min of both fractions). It is 1 only for identical boxes.
-                double num6 = Math.Min(num4, num5);
-                if (num6 > num)
+                double score = Math.Min(xmlOverlapFraction, csisOverlapFraction);
+                if (score > bestScore)
                 {
-                    cCompartment = cCompartment2;
-                    num = num6;
+                    bestMatch = candidate;
+                    bestScore = score;
                 }
             }
             // The best candidate is accepted only above 0.8, so a poor best match stays unmapped.
-            if (cCompartment != null && num > 0.8)
+            if (bestMatch != null && bestScore > 0.8)
             {
-                csisCompartments[i] = cCompartment;
-                csisAllComps.Remove(cCompartment);
+                csisCompartments[i] = bestMatch;
+                csisAllComps.Remove(bestMatch);
             }
         }
     }
@@ -2951,38 +2951,38 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             GetXMLCompartmentBoundingBox(xmlComp, ref xmin, ref ymin, ref zmin, ref xmax, ref ymax, ref zmax);
             // This step uses only the y-z section area, for compartments whose length differs
             // between the two models.
-            double num = (ymax - ymin) * (zmax - zmin);
-            if (!(num > 0.0))
+            double xmlSectionArea = (ymax - ymin) * (zmax - zmin);
+            if (!(xmlSectionArea > 0.0))
             {
                 continue;
             }
-            CCompartment cCompartment = null;
-            double num2 = 0.0;
+            CCompartment bestMatch = null;
+            double bestScore = 0.0;
             for (int j = 0; j < csisAllComps.Count; j++)
             {
-                CCompartment cCompartment2 = csisAllComps[j];
+                CCompartment candidate = csisAllComps[j];
                 double xmin2 = 0.0;
                 double ymin2 = 0.0;
                 double zmin2 = 0.0;
                 double xmax2 = 0.0;
                 double ymax2 = 0.0;
                 double zmax2 = 0.0;
-                GetCSISCompartmentMaxBoundingBox(cCompartment2, ref xmin2, ref ymin2, ref zmin2, ref xmax2, ref ymax2, ref zmax2);
-                double num3 = (ymax2 - ymin2) * (zmax2 - zmin2);
-                if (!(num3 > 0.0))
+                GetCSISCompartmentMaxBoundingBox(candidate, ref xmin2, ref ymin2, ref zmin2, ref xmax2, ref ymax2, ref zmax2);
+                double csisSectionArea = (ymax2 - ymin2) * (zmax2 - zmin2);
+                if (!(csisSectionArea > 0.0))
                 {
                     continue;
                 }
-                double num4 = 0.0;
-                if (num3 > num)
+                double areaRatio = 0.0;
+                if (csisSectionArea > xmlSectionArea)
                 {
-                    num4 = num / num3;
+                    areaRatio = xmlSectionArea / csisSectionArea;
                 }
                 else
                 {
-                    num4 = num3 / num;
+                    areaRatio = csisSectionArea / xmlSectionArea;
                 }
-                if (!(num4 > 0.9))
+                if (!(areaRatio > 0.9))
                 {
                     continue;
                 }
@@ -2994,22 +2994,22 @@ public class FEMCommands_Compartments : FEMCommands_Parent
                 // section would match.
                 if (overlapLength > 0.0 && xmax - xmin > 0.0 && overlapLength / (xmax - xmin) > 0.75)
                 {
-                    double num5 = overlapLength2 * overlapLength3;
-                    double num6 = num5 / num;
-                    double num7 = num5 / num3;
-                    double num8 = Math.Min(num6, num7);
-                    if (num8 > num2)
+                    double overlapArea = overlapLength2 * overlapLength3;
+                    double xmlOverlapFraction = overlapArea / xmlSectionArea;
+                    double csisOverlapFraction = overlapArea / csisSectionArea;
+                    double score = Math.Min(xmlOverlapFraction, csisOverlapFraction);
+                    if (score > bestScore)
                     {
-                        cCompartment = cCompartment2;
-                        num2 = num8;
+                        bestMatch = candidate;
+                        bestScore = score;
                     }
                 }
             }
             // The section threshold is 0.9, stricter than the 0.8 volume threshold.
-            if (cCompartment != null && num2 > 0.9)
+            if (bestMatch != null && bestScore > 0.9)
             {
-                csisCompartments[i] = cCompartment;
-                csisAllComps.Remove(cCompartment);
+                csisCompartments[i] = bestMatch;
+                csisAllComps.Remove(bestMatch);
             }
         }
     }
@@ -3029,17 +3029,17 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             return null;
         }
         double miny = 0.0;
-        double num = 0.0;
+        double maxy = 0.0;
         double minz = 0.0;
         double maxz = 0.0;
-        GetCSCompartmentBoundingBox(csCompartment, ref miny, ref minz, ref num, ref maxz);
-        double num2 = (num - miny) * (maxz - minz);
-        if (num2 <= 0.0)
+        GetCSCompartmentBoundingBox(csCompartment, ref miny, ref minz, ref maxy, ref maxz);
+        double sectionArea = (maxy - miny) * (maxz - minz);
+        if (sectionArea <= 0.0)
         {
             return null;
         }
-        CCompartment cCompartment = null;
-        double num3 = 0.0;
+        CCompartment bestMatch = null;
+        double bestScore = 0.0;
         foreach (CCompartment csisCompartment in csisCompartments)
         {
             Vector pmin = new Vector();
@@ -3051,42 +3051,42 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             {
                 continue;
             }
-            double num4 = (pmax.y - pmin.y) * (pmax.z - pmin.z);
-            if (!(num4 > 0.0))
+            double csisSectionArea = (pmax.y - pmin.y) * (pmax.z - pmin.z);
+            if (!(csisSectionArea > 0.0))
             {
                 continue;
             }
-            double num5 = 0.0;
-            if (num4 > num2)
+            double areaRatio = 0.0;
+            if (csisSectionArea > sectionArea)
             {
-                num5 = num2 / num4;
+                areaRatio = sectionArea / csisSectionArea;
             }
             else
             {
-                num5 = num4 / num2;
+                areaRatio = csisSectionArea / sectionArea;
             }
             // Section areas must agree within a factor of 0.85.
-            if (!(num5 > 0.85))
+            if (!(areaRatio > 0.85))
             {
                 continue;
             }
-            double num6 = GetOverlapLength(num, miny, pmax.y, pmin.y);
-            double num7 = GetOverlapLength(maxz, minz, pmax.z, pmin.z);
-            double num8 = num6 * num7;
-            double num9 = num8 / num2;
-            double num10 = num8 / num4;
-            double num11 = Math.Min(num9, num10);
-            if (num11 > num3)
+            double overlapY = GetOverlapLength(maxy, miny, pmax.y, pmin.y);
+            double overlapZ = GetOverlapLength(maxz, minz, pmax.z, pmin.z);
+            double overlapArea = overlapY * overlapZ;
+            double sectionOverlapFraction = overlapArea / sectionArea;
+            double csisOverlapFraction = overlapArea / csisSectionArea;
+            double score = Math.Min(sectionOverlapFraction, csisOverlapFraction);
+            if (score > bestScore)
             {
-                cCompartment = csisCompartment;
-                num3 = num11;
+                bestMatch = csisCompartment;
+                bestScore = score;
             }
         }
         CCompartment result = null;
         // The best overlap score must exceed 0.85, or null is returned.
-        if (cCompartment != null && num3 > 0.85)
+        if (bestMatch != null && bestScore > 0.85)
         {
-            result = cCompartment;
+            result = bestMatch;
         }
         return result;
     }
@@ -3107,14 +3107,14 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             return null;
         }
         MCompartment result = null;
-        List<CCompartment> list = new List<CCompartment>();
-        GetCSISCompartments(list);
+        List<CCompartment> csisCompartments = new List<CCompartment>();
+        GetCSISCompartments(csisCompartments);
         for (int i = 0; i < crossSectionAtX.Compartments.Count && result == null; i++)
         {
             MCompartment mCompartment = crossSectionAtX.Compartments[i];
             // Each cross-section compartment is mapped back, and the one landing on the requested
             // compartment is returned. The mapping rules then match in both directions.
-            CCompartment cCompartment = MapCrossSectionCompartmentToCSISCompartment(mCompartment, xPos, list);
+            CCompartment cCompartment = MapCrossSectionCompartmentToCSISCompartment(mCompartment, xPos, csisCompartments);
             if (cCompartment == csisCompartment)
             {
                 result = mCompartment;
@@ -3161,7 +3161,7 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         GetXMLCompartments(list);
         foreach (CompartmentType item in list)
         {
-            bool flag = true;
+            bool keepUpdateName = true;
             if (useCSISNames)
             {
                 CCompartment cSISCompartment = GetCSISCompartment(item);
@@ -3170,12 +3170,12 @@ public class FEMCommands_Compartments : FEMCommands_Parent
                     string cSISCompartmentName = GetCSISCompartmentName(cSISCompartment);
                     SetXMLCompartmentName(item, GetValidGenieName(cSISCompartmentName));
                     SetXMLCompartmentUpdateName(item, update: true);
-                    flag = false;
+                    keepUpdateName = false;
                 }
             }
             // Compartments not renamed from the database lose their UpdateName flag, so it marks
             // only names set on this run.
-            if (flag && item.UpdateName.Exists())
+            if (keepUpdateName && item.UpdateName.Exists())
             {
                 item.UpdateName.Remove();
             }
@@ -3256,29 +3256,29 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             return;
         }
         char[] separator = new char[1] { ',' };
-        string[] array = holdsString.Split(separator);
-        if (array == null || array.Length == 0)
+        string[] parts = holdsString.Split(separator);
+        if (parts == null || parts.Length == 0)
         {
             return;
         }
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < parts.Length; i++)
         {
-            string text = "";
-            string text2 = array[i];
+            string digits = "";
+            string part = parts[i];
             // Only digits are kept from each part. For example, "No.4" gives 4, and parts without
             // digits are dropped.
-            for (int j = 0; j < text2.Length; j++)
+            for (int j = 0; j < part.Length; j++)
             {
-                char c = text2[j];
+                char c = part[j];
                 if (c >= '0' && c <= '9')
                 {
-                    text += c;
+                    digits += c;
                 }
             }
-            if (text.Length > 0)
+            if (digits.Length > 0)
             {
-                int item = Convert.ToInt32(text);
-                holdNos.Add(item);
+                int holdNo = Convert.ToInt32(digits);
+                holdNos.Add(holdNo);
             }
         }
     }
@@ -3307,24 +3307,24 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return;
         }
-        List<CCompartment> list = new List<CCompartment>();
+        List<CCompartment> candidates = new List<CCompartment>();
         foreach (int compartmentType in compartmentTypes)
         {
-            GetCSISCompartments(list, compartmentType);
+            GetCSISCompartments(candidates, compartmentType);
         }
-        List<int> list2 = new List<int>();
+        List<int> holdNos = new List<int>();
         // This covers the middle hold and one hold on each side, the three-hold stretch of the
         // model.
-        list2.Add(midHoldNo + 1);
-        list2.Add(midHoldNo);
-        list2.Add(midHoldNo - 1);
-        for (int i = 0; i < list.Count; i++)
+        holdNos.Add(midHoldNo + 1);
+        holdNos.Add(midHoldNo);
+        holdNos.Add(midHoldNo - 1);
+        for (int i = 0; i < candidates.Count; i++)
         {
-            CCompartment cCompartment = list[i];
+            CCompartment cCompartment = candidates[i];
             if (cCompartment != null)
             {
                 int cSISCompartmentHoldNo = GetCSISCompartmentHoldNo(cCompartment);
-                if (list2.IndexOf(cSISCompartmentHoldNo) >= 0)
+                if (holdNos.IndexOf(cSISCompartmentHoldNo) >= 0)
                 {
                     cargoHoldCompartments.Add(cCompartment);
                 }
@@ -3340,11 +3340,11 @@ public class FEMCommands_Compartments : FEMCommands_Parent
                 Vector pmin = new Vector();
                 Vector pmax = new Vector();
                 GetCSISCompartmentBoundingBox(cCompartment2, pmin, pmax);
-                double num = (pmin.x + pmax.x) / 2.0;
+                double firstCentreX = (pmin.x + pmax.x) / 2.0;
                 Vector pmin2 = new Vector();
                 Vector pmax2 = new Vector();
                 GetCSISCompartmentBoundingBox(cCompartment3, pmin2, pmax2);
-                if ((pmin2.x + pmax2.x) / 2.0 < num)
+                if ((pmin2.x + pmax2.x) / 2.0 < firstCentreX)
                 {
                     cargoHoldCompartments[j] = cCompartment3;
                     cargoHoldCompartments[k] = cCompartment2;
@@ -3360,17 +3360,17 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             return false;
         }
         bool result = true;
-        List<int> list = new List<int>();
-        list.Add(12);
-        GetCSISCargoHoldCompartments(midHoldNo, list, containerHoldCompartments);
+        List<int> containerHoldTypes = new List<int>();
+        containerHoldTypes.Add(12);
+        GetCSISCargoHoldCompartments(midHoldNo, containerHoldTypes, containerHoldCompartments);
         // Fewer than three container holds in the three-hold stretch fails. The message names the
         // hold range.
         if (containerHoldCompartments.Count < 3)
         {
-            int num = midHoldNo + 1;
-            int num2 = midHoldNo - 1;
+            int firstHoldNo = midHoldNo + 1;
+            int lastHoldNo = midHoldNo - 1;
             message = ((containerHoldCompartments.Count != 0) ? ("Only " + Convert.ToString(containerHoldCompartments.Count)) : "No");
-            message = message + " compartments of type \"Cellular container hold\" were found in the area Hold " + num.ToString() + " to Hold " + num2.ToString() + "\n\n";
+            message = message + " compartments of type \"Cellular container hold\" were found in the area Hold " + firstHoldNo.ToString() + " to Hold " + lastHoldNo.ToString() + "\n\n";
             message += "Was not able to create standard loading conditions\n\n";
             message += "Please check \"Compartment type\" and \"Tank/Hold No\" for the compartments";
             result = false;
@@ -3389,29 +3389,29 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             return false;
         }
         bool result = true;
-        List<CCompartment> list2 = new List<CCompartment>();
-        GetCSISCompartments(list2, 12);
-        CCompartment cCompartment = null;
-        CCompartment cCompartment2 = null;
-        for (int i = 0; i < list2.Count; i++)
+        List<CCompartment> containerHolds = new List<CCompartment>();
+        GetCSISCompartments(containerHolds, 12);
+        CCompartment aftHold = null;
+        CCompartment fwdHold = null;
+        for (int i = 0; i < containerHolds.Count; i++)
         {
-            CCompartment cCompartment3 = list2[i];
-            if (GetCSISCompartmentHoldNo(cCompartment3) == aftHoldNo)
+            CCompartment hold = containerHolds[i];
+            if (GetCSISCompartmentHoldNo(hold) == aftHoldNo)
             {
-                cCompartment = cCompartment3;
+                aftHold = hold;
             }
-            if (GetCSISCompartmentHoldNo(cCompartment3) == fwdHoldNo)
+            if (GetCSISCompartmentHoldNo(hold) == fwdHoldNo)
             {
-                cCompartment2 = cCompartment3;
+                fwdHold = hold;
             }
         }
-        if (cCompartment == null || cCompartment2 == null)
+        if (aftHold == null || fwdHold == null)
         {
-            if (cCompartment == null)
+            if (aftHold == null)
             {
                 message = "Aftmost container hold (hold no" + aftHoldNo.ToString() + ") was not found";
             }
-            if (cCompartment2 == null)
+            if (fwdHold == null)
             {
                 if (message.Length > 0)
                 {
@@ -3422,36 +3422,36 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             message += "\n\nPlease check compartment type and hold no for the container holds.";
             return false;
         }
-        double num = 0.0;
-        double num2 = 0.0;
+        double rangeStartX = 0.0;
+        double rangeEndX = 0.0;
         Vector pmin = new Vector();
         Vector pmax = new Vector();
-        GetCSISCompartmentBoundingBox(cCompartment, pmin, pmax);
-        num = pmax.x;
-        GetCSISCompartmentBoundingBox(cCompartment2, pmin, pmax);
-        num2 = pmin.x;
+        GetCSISCompartmentBoundingBox(aftHold, pmin, pmax);
+        rangeStartX = pmax.x;
+        GetCSISCompartmentBoundingBox(fwdHold, pmin, pmax);
+        rangeEndX = pmin.x;
         // The aft hold's aft end and the forward hold's forward start are ordered, so hold numbers
         // given in either direction still bound the range.
-        if (num > num2)
+        if (rangeStartX > rangeEndX)
         {
-            double num3 = num;
-            num = num2;
-            num2 = num3;
+            double swap = rangeStartX;
+            rangeStartX = rangeEndX;
+            rangeEndX = swap;
         }
-        containerHoldCompartments.Add(cCompartment);
-        for (int j = 0; j < list2.Count; j++)
+        containerHoldCompartments.Add(aftHold);
+        for (int j = 0; j < containerHolds.Count; j++)
         {
-            CCompartment cCompartment4 = list2[j];
-            GetCSISCompartmentBoundingBox(cCompartment4, pmin, pmax);
-            double num4 = (pmin.x + pmax.x) / 2.0;
+            CCompartment hold = containerHolds[j];
+            GetCSISCompartmentBoundingBox(hold, pmin, pmax);
+            double centreX = (pmin.x + pmax.x) / 2.0;
             // Only holds whose centre lies strictly between the two end holds are added between
             // them. The end holds are always added once.
-            if (num4 > num && num4 < num2)
+            if (centreX > rangeStartX && centreX < rangeEndX)
             {
-                containerHoldCompartments.Add(cCompartment4);
+                containerHoldCompartments.Add(hold);
             }
         }
-        containerHoldCompartments.Add(cCompartment2);
+        containerHoldCompartments.Add(fwdHold);
         // A final sort by centre x puts the list in aft-to-forward order.
         for (int k = 0; k < containerHoldCompartments.Count - 1; k++)
         {
@@ -3462,11 +3462,11 @@ public class FEMCommands_Compartments : FEMCommands_Parent
                 Vector pmin2 = new Vector();
                 Vector pmax2 = new Vector();
                 GetCSISCompartmentBoundingBox(cCompartment5, pmin2, pmax2);
-                double num5 = (pmin2.x + pmax2.x) / 2.0;
+                double firstCentreX = (pmin2.x + pmax2.x) / 2.0;
                 Vector pmin3 = new Vector();
                 Vector pmax3 = new Vector();
                 GetCSISCompartmentBoundingBox(cCompartment6, pmin3, pmax3);
-                if ((pmin3.x + pmax3.x) / 2.0 < num5)
+                if ((pmin3.x + pmax3.x) / 2.0 < firstCentreX)
                 {
                     containerHoldCompartments[k] = cCompartment6;
                     containerHoldCompartments[l] = cCompartment5;
@@ -3485,36 +3485,36 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return;
         }
-        List<CCompartment> list = new List<CCompartment>();
-        GetCSISCompartments(list);
-        List<int> list2 = new List<int>();
-        list2.Add(1);
-        list2.Add(4);
-        for (int i = 0; i < list.Count; i++)
+        List<CCompartment> ballastCompartments = new List<CCompartment>();
+        GetCSISCompartments(ballastCompartments);
+        List<int> ballastTypes = new List<int>();
+        ballastTypes.Add(1);
+        ballastTypes.Add(4);
+        for (int i = 0; i < ballastCompartments.Count; i++)
         {
-            CCompartment cCompartment = list[i];
-            bool flag = false;
+            CCompartment cCompartment = ballastCompartments[i];
+            bool isBallast = false;
             int cSISCompartmentCSRType = GetCSISCompartmentCSRType(cCompartment);
             // Only compartments of CSR type 1 or 4 with a nonzero box volume are kept as ballast
             // candidates.
             if (GetCSISCompartmentBoundingBoxVolume(cCompartment) > 0.0)
             {
-                flag = list2.Contains(cSISCompartmentCSRType);
+                isBallast = ballastTypes.Contains(cSISCompartmentCSRType);
             }
-            if (!flag)
+            if (!isBallast)
             {
-                list.RemoveAt(i);
+                ballastCompartments.RemoveAt(i);
                 // The index steps back after removal so that the next item is not skipped.
                 i--;
             }
         }
         // A compartment that is neither double bottom nor top wing falls into the double-side
         // list.
-        GetCSISDoubleBottomTanks(list, doubleBottomCompartments);
-        GetCSISTopWingTanks(list, topWingCompartments);
-        for (int j = 0; j < list.Count; j++)
+        GetCSISDoubleBottomTanks(ballastCompartments, doubleBottomCompartments);
+        GetCSISTopWingTanks(ballastCompartments, topWingCompartments);
+        for (int j = 0; j < ballastCompartments.Count; j++)
         {
-            CCompartment cCompartment2 = list[j];
+            CCompartment cCompartment2 = ballastCompartments[j];
             if (!doubleBottomCompartments.Contains(cCompartment2) && !topWingCompartments.Contains(cCompartment2))
             {
                 doubleSideCompartments.Add(cCompartment2);
@@ -3528,7 +3528,7 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return;
         }
-        double num = 0.1;
+        double tolerance = 0.1;
         for (int i = 0; i < csisCompartments.Count; i++)
         {
             CCompartment cCompartment = csisCompartments[i];
@@ -3545,16 +3545,16 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             GetCSISCompartmentBoundingBox(cCompartment, ref xmin, ref ymin, ref zmin, ref xmax, ref ymax, ref zmax);
             // A double bottom tank starts within 0.1 of the baseline and overlaps the inner bottom
             // breadth in y by more than 0.1.
-            if (zmin < num)
+            if (zmin < tolerance)
             {
                 double xPos = (xmin + xmax) / 2.0;
                 MCrossSection crossSectionAtX = crossSecCmd.GetCrossSectionAtX(xPos);
                 if (crossSectionAtX != null)
                 {
-                    double num2 = crossSecCmd.GetCrossSectionInnerBottomBreadth(crossSectionAtX);
-                    double segMin = num2 / 2.0;
-                    double segMax = (0.0 - num2) / 2.0;
-                    if (GetOverlapLength(ymax, ymin, segMin, segMax) > num)
+                    double innerBottomBreadth = crossSecCmd.GetCrossSectionInnerBottomBreadth(crossSectionAtX);
+                    double segMin = innerBottomBreadth / 2.0;
+                    double segMax = (0.0 - innerBottomBreadth) / 2.0;
+                    if (GetOverlapLength(ymax, ymin, segMin, segMax) > tolerance)
                     {
                         doubleBottomTanks.Add(cCompartment);
                     }
@@ -3569,7 +3569,7 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return;
         }
-        double num = 0.1;
+        double tolerance = 0.1;
         for (int i = 0; i < csisCompartments.Count; i++)
         {
             CCompartment cCompartment = csisCompartments[i];
@@ -3584,10 +3584,10 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             double ymax = 0.0;
             double zmax = 0.0;
             GetCSISCompartmentBoundingBox(cCompartment, ref xmin, ref ymin, ref zmin, ref xmax, ref ymax, ref zmax);
-            double num2 = Math.Max(Math.Abs(ymin), Math.Abs(ymax));
+            double maxAbsY = Math.Max(Math.Abs(ymin), Math.Abs(ymax));
             // A top wing tank reaches within 0.1 of depth D and extends beyond B/2 − 1.0 from the
             // centreline.
-            if (zmax > Ship.MainDimensions.D - num && num2 > Ship.MainDimensions.B / 2.0 - 10.0 * num)
+            if (zmax > Ship.MainDimensions.D - tolerance && maxAbsY > Ship.MainDimensions.B / 2.0 - 10.0 * tolerance)
             {
                 topWingTanks.Add(cCompartment);
             }
@@ -3613,47 +3613,47 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return;
         }
-        CCompartment cCompartment = containerHolds[0];
-        CCompartment cCompartment2 = containerHolds[containerHolds.Count - 1];
+        CCompartment aftHold = containerHolds[0];
+        CCompartment fwdHold = containerHolds[containerHolds.Count - 1];
         Vector pmax = new Vector();
         Vector pmax2 = new Vector();
         Vector pmin = new Vector();
-        GetCSISCompartmentBoundingBox(cCompartment, pmin, pmax);
-        GetCSISCompartmentBoundingBox(cCompartment2, pmax2, pmin);
-        List<CCompartment> list = new List<CCompartment>();
-        GetCSISCompartments(list, 16);
-        GetCSISCompartments(list, 24);
-        GetCSISCompartments(list, 4);
-        foreach (CCompartment item in list)
+        GetCSISCompartmentBoundingBox(aftHold, pmin, pmax);
+        GetCSISCompartmentBoundingBox(fwdHold, pmax2, pmin);
+        List<CCompartment> candidates = new List<CCompartment>();
+        GetCSISCompartments(candidates, 16);
+        GetCSISCompartments(candidates, 24);
+        GetCSISCompartments(candidates, 4);
+        foreach (CCompartment candidate in candidates)
         {
             Vector pmin2 = new Vector();
             Vector pmax3 = new Vector();
-            GetCSISCompartmentBoundingBox(item, pmin2, pmax3);
-            double num = (pmin2.x + pmax3.x) / 2.0;
+            GetCSISCompartmentBoundingBox(candidate, pmin2, pmax3);
+            double centreX = (pmin2.x + pmax3.x) / 2.0;
             double hLSectionHoldLength = pmax3.x - pmin2.x;
             // The required x overlap with the hold range is 2.0, or just under the compartment's
             // own length if that is shorter.
-            double num2 = Math.Min(2.0, hLSectionHoldLength - 0.01);
-            if (!(GetOverlapLength(pmax.x, pmax2.x, pmin2.x, pmax3.x) > num2))
+            double requiredOverlap = Math.Min(2.0, hLSectionHoldLength - 0.01);
+            if (!(GetOverlapLength(pmax.x, pmax2.x, pmin2.x, pmax3.x) > requiredOverlap))
             {
                 continue;
             }
             // The inner side half breadth sets the y limit. If it cannot be found (≤ 0), the limit
             // falls back to half the ship breadth, plus 0.1.
-            double num3 = crossSecCmd.GetCrossSectionInnerSideY(num) + 0.1;
-            if (!(num3 > 0.1))
+            double yLimit = crossSecCmd.GetCrossSectionInnerSideY(centreX) + 0.1;
+            if (!(yLimit > 0.1))
             {
-                num3 = crossSecCmd.ShipHM.MainDimensions.B / 2.0 + 0.1;
+                yLimit = crossSecCmd.ShipHM.MainDimensions.B / 2.0 + 0.1;
             }
-            if (!(pmin2.y > 0.0 - num3) || !(pmax3.y < num3))
+            if (!(pmin2.y > 0.0 - yLimit) || !(pmax3.y < yLimit))
             {
                 continue;
             }
-            double num4 = crossSecCmd.GetCrossSectionInnerBottomHeight(num, 0.0) - 0.1;
-            double num5 = pmax.z + 0.1;
-            if ((pmin2.z > num4 && pmax3.z < num5) || num4 > 10.0)
+            double zLowerLimit = crossSecCmd.GetCrossSectionInnerBottomHeight(centreX, 0.0) - 0.1;
+            double zUpperLimit = pmax.z + 0.1;
+            if ((pmin2.z > zLowerLimit && pmax3.z < zUpperLimit) || zLowerLimit > 10.0)
             {
-                fuelOilCompartments.Add(item);
+                fuelOilCompartments.Add(candidate);
             }
         }
 
@@ -3666,12 +3666,12 @@ public class FEMCommands_Compartments : FEMCommands_Parent
                 Vector pmax4 = new Vector();
                 Vector pmax5 = new Vector();
                 GetCSISCompartmentBoundingBox(cCompartment3, pmax4, pmax5);
-                double num6 = (pmax4.y + pmax5.y) / 2.0;
+                double firstCentreY = (pmax4.y + pmax5.y) / 2.0;
                 CCompartment cCompartment4 = fuelOilCompartments[l];
                 Vector pmax6 = new Vector();
                 Vector pmax7 = new Vector();
                 GetCSISCompartmentBoundingBox(cCompartment4, pmax6, pmax7);
-                if ((pmax6.y + pmax7.y) / 2.0 > num6)
+                if ((pmax6.y + pmax7.y) / 2.0 > firstCentreY)
                 {
                     fuelOilCompartments[k] = cCompartment4;
                     fuelOilCompartments[l] = cCompartment3;
@@ -3680,31 +3680,31 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         }
         if (fuelOilCompartments.Count > 0)
         {
-            double num7 = 9.999E+100;
-            double num8 = -9.999E+100;
-            foreach (CCompartment item2 in fuelOilCompartments)
+            double minX = 9.999E+100;
+            double maxX = -9.999E+100;
+            foreach (CCompartment tank in fuelOilCompartments)
             {
                 Vector pmin3 = new Vector();
                 Vector pmin4 = new Vector();
-                GetCSISCompartmentBoundingBox(item2, pmin3, pmin4);
-                num7 = Math.Min(num7, pmin3.x);
-                num8 = Math.Max(num8, pmin4.x);
+                GetCSISCompartmentBoundingBox(tank, pmin3, pmin4);
+                minX = Math.Min(minX, pmin3.x);
+                maxX = Math.Max(maxX, pmin4.x);
             }
             // The container bay closest to the middle of the fuel tanks' x range is returned. Only
             // the inner holds, without the first and last, are searched.
-            double num9 = (num7 + num8) / 2.0;
-            double num10 = 9.999E+100;
-            List<CContainerBay> list2 = new List<CContainerBay>();
+            double midX = (minX + maxX) / 2.0;
+            double bestDistance = 9.999E+100;
+            List<CContainerBay> containerBays = new List<CContainerBay>();
             for (int m = 1; m < containerHolds.Count - 1; m++)
             {
-                GetCSISCompartmentContainerBays(containerHolds[m], list2);
-                foreach (CContainerBay item3 in list2)
+                GetCSISCompartmentContainerBays(containerHolds[m], containerBays);
+                foreach (CContainerBay bay in containerBays)
                 {
-                    double num11 = Math.Abs(num9 - (GetCSISContainerBayXAft(item3) + GetCSISContainerBayXFwd(item3)) / 2.0);
-                    if (num11 < num10)
+                    double distance = Math.Abs(midX - (GetCSISContainerBayXAft(bay) + GetCSISContainerBayXFwd(bay)) / 2.0);
+                    if (distance < bestDistance)
                     {
-                        containerBay = item3;
-                        num10 = num11;
+                        containerBay = bay;
+                        bestDistance = distance;
                     }
                 }
             }
@@ -3728,30 +3728,30 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         Vector holdMin = new Vector();
         Vector holdMax = new Vector();
         GetCSISCompartmentBoundingBox(containerHold, holdMin, holdMax);
-        double num = holdMax.x - holdMin.x;
-        List<CCompartment> list = new List<CCompartment>();
-        GetCSISCompartments(list);
-        foreach (CCompartment item in list)
+        double holdLength = holdMax.x - holdMin.x;
+        List<CCompartment> candidates = new List<CCompartment>();
+        GetCSISCompartments(candidates);
+        foreach (CCompartment candidate in candidates)
         {
             Vector pmin = new Vector();
             Vector pmax = new Vector();
-            GetCSISCompartmentBoundingBox(item, pmin, pmax);
-            double num2 = (pmin.x + pmax.x) / 2.0;
+            GetCSISCompartmentBoundingBox(candidate, pmin, pmax);
+            double centreX = (pmin.x + pmax.x) / 2.0;
             // The tank must overlap more than 40 % of the hold length.
-            if (!(GetOverlapLength(holdMin.x, holdMax.x, pmin.x, pmax.x) > 0.4 * num))
+            if (!(GetOverlapLength(holdMin.x, holdMax.x, pmin.x, pmax.x) > 0.4 * holdLength))
             {
                 continue;
             }
-            double num3 = crossSecCmd.GetCrossSectionInnerSideY(num2) + 0.1;
-            if (pmin.y > 0.0 - num3 && pmax.y < num3)
+            double yLimit = crossSecCmd.GetCrossSectionInnerSideY(centreX) + 0.1;
+            if (pmin.y > 0.0 - yLimit && pmax.y < yLimit)
             {
-                double num4 = crossSecCmd.GetCrossSectionInnerBottomHeight(num2, 0.0) - 0.1;
-                double num5 = crossSecCmd.GetCrossSectionHoldBottomHeight(num2, 0.0) + 0.1;
+                double zLowerLimit = crossSecCmd.GetCrossSectionInnerBottomHeight(centreX, 0.0) - 0.1;
+                double zUpperLimit = crossSecCmd.GetCrossSectionHoldBottomHeight(centreX, 0.0) + 0.1;
                 // The tank must lie between the inner bottom and the hold bottom, within 0.1, so
                 // it sits below the hold floor.
-                if (pmin.z > num4 && pmax.z < num5)
+                if (pmin.z > zLowerLimit && pmax.z < zUpperLimit)
                 {
-                    fuelOilCompartments.Add(item);
+                    fuelOilCompartments.Add(candidate);
                 }
             }
         }
@@ -3763,12 +3763,12 @@ public class FEMCommands_Compartments : FEMCommands_Parent
                 Vector pmax3 = new Vector();
                 Vector pmax4 = new Vector();
                 GetCSISCompartmentBoundingBox(cCompartment, pmax3, pmax4);
-                double num6 = (pmax3.y + pmax4.y) / 2.0;
+                double firstCentreY = (pmax3.y + pmax4.y) / 2.0;
                 CCompartment cCompartment2 = fuelOilCompartments[j];
                 Vector pmax5 = new Vector();
                 Vector pmax6 = new Vector();
                 GetCSISCompartmentBoundingBox(cCompartment2, pmax5, pmax6);
-                if ((pmax5.y + pmax6.y) / 2.0 > num6)
+                if ((pmax5.y + pmax6.y) / 2.0 > firstCentreY)
                 {
                     fuelOilCompartments[i] = cCompartment2;
                     fuelOilCompartments[j] = cCompartment;
@@ -3777,27 +3777,27 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         }
         if (fuelOilCompartments.Count > 0)
         {
-            double num7 = 9.999E+100;
-            double num8 = -9.999E+100;
-            foreach (CCompartment item2 in fuelOilCompartments)
+            double minX = 9.999E+100;
+            double maxX = -9.999E+100;
+            foreach (CCompartment tank in fuelOilCompartments)
             {
                 Vector pmin2 = new Vector();
                 Vector pmin3 = new Vector();
-                GetCSISCompartmentBoundingBox(item2, pmin2, pmin3);
-                num7 = Math.Min(num7, pmin2.x);
-                num8 = Math.Max(num8, pmin3.x);
+                GetCSISCompartmentBoundingBox(tank, pmin2, pmin3);
+                minX = Math.Min(minX, pmin2.x);
+                maxX = Math.Max(maxX, pmin3.x);
             }
-            double num9 = (num7 + num8) / 2.0;
-            double num10 = 9.999E+100;
-            List<CContainerBay> list2 = new List<CContainerBay>();
-            GetCSISCompartmentContainerBays(containerHold, list2);
-            foreach (CContainerBay item3 in list2)
+            double midX = (minX + maxX) / 2.0;
+            double bestDistance = 9.999E+100;
+            List<CContainerBay> containerBays = new List<CContainerBay>();
+            GetCSISCompartmentContainerBays(containerHold, containerBays);
+            foreach (CContainerBay bay in containerBays)
             {
-                double num11 = Math.Abs(num9 - (GetCSISContainerBayXAft(item3) + GetCSISContainerBayXFwd(item3)) / 2.0);
-                if (num11 < num10)
+                double distance = Math.Abs(midX - (GetCSISContainerBayXAft(bay) + GetCSISContainerBayXFwd(bay)) / 2.0);
+                if (distance < bestDistance)
                 {
-                    containerBay = item3;
-                    num10 = num11;
+                    containerBay = bay;
+                    bestDistance = distance;
                 }
             }
         }
@@ -3810,21 +3810,21 @@ public class FEMCommands_Compartments : FEMCommands_Parent
         {
             return;
         }
-        List<CCompartment> list = new List<CCompartment>();
-        List<CCompartment> list2 = new List<CCompartment>();
-        GetCSISCompartments(list, 12);
-        for (int i = 0; i < list.Count; i++)
+        List<CCompartment> containerHolds = new List<CCompartment>();
+        List<CCompartment> holdsWithNumber = new List<CCompartment>();
+        GetCSISCompartments(containerHolds, 12);
+        for (int i = 0; i < containerHolds.Count; i++)
         {
-            if (GetCSISCompartmentHoldNo(list[i]) == holdNo)
+            if (GetCSISCompartmentHoldNo(containerHolds[i]) == holdNo)
             {
-                list2.Add(list[i]);
+                holdsWithNumber.Add(containerHolds[i]);
             }
         }
         // The holds with the given number are searched in turn, and the search stops at the first
         // one that yields any fuel tanks.
-        for (int j = 0; j < list2.Count && fuelOilCompartments.Count <= 0; j++)
+        for (int j = 0; j < holdsWithNumber.Count && fuelOilCompartments.Count <= 0; j++)
         {
-            GetCSISFuelOilCompartmentsInHold(list2[j], fuelOilCompartments, out containerBay);
+            GetCSISFuelOilCompartmentsInHold(holdsWithNumber[j], fuelOilCompartments, out containerBay);
         }
     }
 
@@ -3846,22 +3846,22 @@ public class FEMCommands_Compartments : FEMCommands_Parent
 
     public CCompartment GetContainerHoldBelowHatchCoverArr(double xAft, double xFwd)
     {
-        List<CCompartment> list = new List<CCompartment>();
-        GetCSISCompartments(list, 12);
+        List<CCompartment> containerHolds = new List<CCompartment>();
+        GetCSISCompartments(containerHolds, 12);
         CCompartment result = null;
-        double num = 0.0;
-        foreach (CCompartment item in list)
+        double maxOverlap = 0.0;
+        foreach (CCompartment hold in containerHolds)
         {
             Vector pmin = new Vector();
             Vector pmax = new Vector();
-            GetCSISCompartmentBoundingBox(item, pmin, pmax);
+            GetCSISCompartmentBoundingBox(hold, pmin, pmax);
             double overlapLength = GetOverlapLength(xAft, xFwd, pmin.x, pmax.x);
             // The container hold with the largest x overlap with the hatch cover arrangement wins.
             // With no overlap at all, the result is null.
-            if (overlapLength > num)
+            if (overlapLength > maxOverlap)
             {
-                result = item;
-                num = overlapLength;
+                result = hold;
+                maxOverlap = overlapLength;
             }
         }
         return result;
@@ -3886,10 +3886,10 @@ public class FEMCommands_Compartments : FEMCommands_Parent
             // longer mirrored.
             if (compartment.IsMirrorObject)
             {
-                bool flag = false;
+                bool spansCentreline = false;
                 if (cell.IsSymmetric)
                 {
-                    flag = true;
+                    spansCentreline = true;
                 }
                 else
                 {
@@ -3897,12 +3897,12 @@ public class FEMCommands_Compartments : FEMCommands_Parent
                     {
                         if (segment.Panel.Cutouts.Count > 0 && Math.Abs(segment.StartNode.Y) < 1.0 && Math.Abs(segment.EndNode.Y) < 1.0 && segment.Panel.CutOutOnSegment(segment))
                         {
-                            flag = true;
+                            spansCentreline = true;
                             break;
                         }
                     }
                 }
-                if (flag)
+                if (spansCentreline)
                 {
                     compartment.SymmetricCompartment = true;
                     compartment.IsMirrorObject = false;
