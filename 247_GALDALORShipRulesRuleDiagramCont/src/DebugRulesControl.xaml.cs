@@ -640,11 +640,11 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                     // two.
                     if (ruleNodeData.RuleEventEnd != null && listView.SelectedItem != ruleNodeData.RuleEventEnd)
                     {
-                        listView.SelectedItem = ruleNodeData.RuleEventEnd as RuleEventReference;
+                        listView.SelectedItem = ruleNodeData.RuleEventEnd;
                     }
                     else if (ruleNodeData.RuleEventBegin != null && listView.SelectedItem != ruleNodeData.RuleEventBegin)
                     {
-                        listView.SelectedItem = ruleNodeData.RuleEventBegin as RuleEventReference;
+                        listView.SelectedItem = ruleNodeData.RuleEventBegin;
                     }
 
                 }

@@ -90,11 +90,11 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 //Do not create the ModelViewConnection if this is a data connection.
                 if (ModelViewConnection.AlreadyExists(fromNodeData.TaskItem.ModelView, fromNodeData.TaskItem, toNodeData.TaskItem))
                 {
-                    link.Route = new MyRoute((DiaLinkData)((Link)link).Data);
+                    link.Route = new MyRoute((DiaLinkData)link.Data);
                     return;
                 }
 
-                (((Link)link).Data as DiaLinkData).Connection 
+                (link.Data as DiaLinkData).Connection 
                     = new ModelViewConnection(fromNodeData.TaskItem.ModelView,
                         fromNodeData.TaskItem,
                         toNodeData.TaskItem,
@@ -238,7 +238,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         /// </summary>
         private void AddNode(Northwoods.GoXam.Node node)
         {
-            Node diaNode = node as Node;
+            Node diaNode = node;
             DiaNodeData nodeData = diaNode.Data as DiaNodeData;
             if (nodeData == null) return;
             // Nodes that already have a task item, such as loaded ones, are left alone.

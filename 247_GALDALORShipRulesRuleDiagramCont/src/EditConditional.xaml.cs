@@ -29,7 +29,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         {
             if (popup != null)
             {
-                ((Part)popup).Visible = false;
+                popup.Visible = false;
                 // The popup's data context is expected to be a DiaNodeData that has a TaskItem.
                 DiaNodeData nodeData = (DiaNodeData)popup.LocationElement.DataContext;
 

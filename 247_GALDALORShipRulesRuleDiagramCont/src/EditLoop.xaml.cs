@@ -108,7 +108,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         {
             if (popup != null)
             {
-                ((Part)popup).Visible = false;
+                popup.Visible = false;
                 DiaNodeData nodeData = (DiaNodeData)popup.LocationElement.DataContext;
             }
         }

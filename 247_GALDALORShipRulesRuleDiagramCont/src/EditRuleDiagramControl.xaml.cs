@@ -254,7 +254,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
 
                 if (node != null)
                 {
-                    Rule ruleItem = node.Rule as Rule;
+                    Rule ruleItem = node.Rule;
 
                     if (ruleItem != null)
                     {

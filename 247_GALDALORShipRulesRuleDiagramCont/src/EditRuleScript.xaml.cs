@@ -42,7 +42,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             if (rule != null && rule.Rule != null)
             {
                 this._rule = rule.Rule;
-                _rule_revisionId = (int)rule.Rule.RevisionId;
+                _rule_revisionId = rule.Rule.RevisionId;
 
                 try
                 {

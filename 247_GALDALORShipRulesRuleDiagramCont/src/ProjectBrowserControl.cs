@@ -610,7 +610,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         private void RefreshTreeNode(TreeViewItem node)
         {
             if (node.Header is string && (string)node.Header == RulebaseTagName &&
-                ((ItemCollection)node.Items).Count == 1 &&
+                node.Items.Count == 1 &&
                 ((TreeViewItem)node.Items[0]).Tag is string &&
                 (string)((TreeViewItem)node.Items[0]).Tag == DummyTagName)
             {
@@ -628,7 +628,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 return;
             }
             else if (node.Header is string && (string)node.Header == InterfaceTagName &&
-                    ((ItemCollection)node.Items).Count == 1 && ((TreeViewItem)node.Items[0]).Tag is string &&
+                    node.Items.Count == 1 && ((TreeViewItem)node.Items[0]).Tag is string &&
                     (string)((TreeViewItem)node.Items[0]).Tag == DummyTagName)
             {
                 node.Items.Clear();
@@ -879,7 +879,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                             nodeProjectSub.Header = "Unavailable";
                             nodeProjectSub.ToolTip = "Test script file is not available.";
 
-                            foreach (var item in ((ContextMenu)nodeProjectSub.ContextMenu).Items)
+                            foreach (var item in nodeProjectSub.ContextMenu.Items)
                             {
                                 (item as MenuItem).IsEnabled = false;
                             }
@@ -1912,7 +1912,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             if (_copyNode.Tag is Rule)
             {
                 //Paste a rule to a rulebase
-                Rulebase rulebase = Registry.GetRulebaseFromFilename((String)((TreeViewItem)treeViewItemSelectedItem).Header);
+                Rulebase rulebase = Registry.GetRulebaseFromFilename((String)treeViewItemSelectedItem.Header);
                 Rule rule = _copyNode.Tag as Rule;
                 string ruleName = "Copy of " + rule.RuleName;
                 int i = 2;
@@ -1928,7 +1928,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             else if (_copyNode.Tag is RuleInterfaceClass)
             {
                 //Paste class to an class/enum node
-                RuleInterface ruleInterface = Registry.GetInterfaceFromFilename((String)((TreeViewItem)((TreeViewItem)treeViewItemSelectedItem).Parent).Header);
+                RuleInterface ruleInterface = Registry.GetInterfaceFromFilename((String)((TreeViewItem)treeViewItemSelectedItem.Parent).Header);
                 RuleInterfaceClass interfaceClass = _copyNode.Tag as RuleInterfaceClass;
                 string interfaceClassName = "Copy of " + interfaceClass.TypeName;
                 int i = 2;
@@ -1943,7 +1943,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             else if (_copyNode.Tag is RuleInterfaceEnum)
             {
                 //Paste enum to an class/enum node
-                RuleInterface ruleInterface = Registry.GetInterfaceFromFilename((String)((TreeViewItem)((TreeViewItem)treeViewItemSelectedItem).Parent).Header);
+                RuleInterface ruleInterface = Registry.GetInterfaceFromFilename((String)((TreeViewItem)treeViewItemSelectedItem.Parent).Header);
                 RuleInterfaceEnum interfaceEnum = _copyNode.Tag as RuleInterfaceEnum;
                 string interfaceEnumName = "Copy of " + interfaceEnum.TypeName;
                 int i = 2;
@@ -2101,7 +2101,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 if (Common.ConfirmDelete("class '" + treeViewItem.Header.ToString() + "'"))
                 {
                     RuleInterface ruleInterface = registry.GetInterfaceFromFilename((string)((TreeViewItem)((TreeViewItem)treeViewItem.Parent).Parent).Header);
-                    ruleInterface.RemoveInterfaceType(((RuleInterfaceType)((RuleInterfaceClass)treeViewItem.Header)).TypeName);
+                    ruleInterface.RemoveInterfaceType(((RuleInterfaceClass)treeViewItem.Header).TypeName);
                     ((TreeViewItem)treeViewItem.Parent).Items.Remove(treeViewItem);
                 }
             }
@@ -2110,7 +2110,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
                 if (Common.ConfirmDelete("enum '" + (string)treeViewItem.Header + "'"))
                 {
                     RuleInterface ruleInterface = registry.GetInterfaceFromFilename((string)((TreeViewItem)((TreeViewItem)treeViewItem.Parent).Parent).Header);
-                    ruleInterface.RemoveInterfaceType(((RuleInterfaceType)((RuleInterfaceEnum)treeViewItem.Header)).TypeName);
+                    ruleInterface.RemoveInterfaceType(((RuleInterfaceEnum)treeViewItem.Header).TypeName);
                     ((TreeViewItem)treeViewItem.Parent).Items.Remove(treeViewItem);
                 }
             }

@@ -173,7 +173,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             // is being enumerated.
             foreach(KeyValuePair<string,Rulebase> i in rbToRemove)
             {
-                ((ICollection<KeyValuePair<string, Rulebase>>)_rulebaseManager.Rulebases).Remove(i);
+                _rulebaseManager.Rulebases.Remove(i);
             }
 
             _currentRulebase = _rulebaseManager.LoadRulebaseFromFile(path);

@@ -96,19 +96,19 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         /// </summary>
         public string Consequent
         {
-            get { return ((FunctionalObject)Rule).Consequent.Name; }
+            get { return Rule.Consequent.Name; }
         }
 
         public string Rulebase
         {
-            get { return ((RuleObject)Rule).Rulebase.Name; }
+            get { return Rule.Rulebase.Name; }
         }
 
         public string Public { get; set; }
 
         public string Tooltip
         {
-            get { return ((RuleObject)Rule).Description; }
+            get { return Rule.Description; }
         }
 
         private string _color = "White";

@@ -357,7 +357,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             int ixOffsetBegin = -1;
             if (curPos.Parent is System.Windows.Documents.Run)
             {
-                ixOffsetBegin = ((System.Windows.Documents.Run)((System.Windows.Documents.Run)curPos.Parent)).ContentStart.GetOffsetToPosition(curPos);
+                ixOffsetBegin = ((System.Windows.Documents.Run)curPos.Parent).ContentStart.GetOffsetToPosition(curPos);
             }
             TextRange textRange = new TextRange(_flowDocument.ContentStart, _flowDocument.ContentEnd);
             textRange.ClearAllProperties();
@@ -378,7 +378,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
             t = curPos.GetPointerContext(LogicalDirection.Backward);
             if (newPos.Parent is System.Windows.Documents.Run)
             {
-                int ixOffsetEnd = ((System.Windows.Documents.Run)((System.Windows.Documents.Run)newPos.Parent)).ContentStart.GetOffsetToPosition(curPos);
+                int ixOffsetEnd = ((System.Windows.Documents.Run)newPos.Parent).ContentStart.GetOffsetToPosition(curPos);
                 if (ixOffsetEnd < ixOffsetBegin)
                     _caretAddPos = +2;
                 else if (ixOffsetEnd > ixOffsetBegin)

@@ -332,7 +332,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         ctrl = grid.Children[0] as DebugRulesControl;
         if (ctrl != null)
         {
-          return ctrl.myDiagram as Diagram;
+          return ctrl.myDiagram;
         }
       }
       return null;
@@ -1232,7 +1232,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
       {
         // A rule break expects a DebugRulesControl tab and a task break expects a plain Diagram
         // tab. A mismatch throws an invalid-cast exception, which the callers catch.
-        tabDiagram = ((DebugRulesControl)grid.Children[0]).myDiagram as Diagram;
+        tabDiagram = ((DebugRulesControl)grid.Children[0]).myDiagram;
       }
       else
       {
@@ -1262,7 +1262,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
         return;
       }
       // Only task diagram nodes carry a debug port; rule-debug nodes are ignored.
-      DiaNodeData nodeData = ((Part)selectedNode).Data as DiaNodeData;
+      DiaNodeData nodeData = selectedNode.Data as DiaNodeData;
       if (nodeData == null)
       {
         return;
@@ -1971,7 +1971,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Controls
     /// </summary>
     private void SetPortsVisible(UIElement uielement, bool visible)
     {
-      Palette palette = Part.FindAncestor<Palette>(uielement as Visual);
+      Palette palette = Part.FindAncestor<Palette>(uielement);
       if (palette != null)
       {
         // If we are in the palette then we are done
