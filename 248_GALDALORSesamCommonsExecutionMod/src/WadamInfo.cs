@@ -87,7 +87,7 @@ namespace GALDALOR.Sesam.Commons.ExecutionModel
             var numcalc = GetNumberOfWaveLengths(workingDirectory);
             // Maps completed calculations onto the range; for example 5 of 20 with 0.1 to 0.9
             // gives 0.1 + 0.8 * 0.25 = 0.3. With a missing or zero count it gives startProgress.
-            double result = numcalc > 0 ? (double)calculationCount / (double)numcalc : 0;
+            double result = numcalc > 0 ? calculationCount / (double)numcalc : 0;
 
             return startProgress + (endProgress - startProgress) * result;
         }
