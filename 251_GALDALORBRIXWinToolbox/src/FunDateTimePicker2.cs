@@ -16,7 +16,7 @@ namespace GALDALOR.BRIX.Win.Toolbox
 
 		public new object Value
 		{
-			get { return Checked ? (object)base.Value : DBNull.Value; }
+			get { return Checked ? base.Value : DBNull.Value; }
 			set
 			{
 				if (value == null || value is DBNull)
