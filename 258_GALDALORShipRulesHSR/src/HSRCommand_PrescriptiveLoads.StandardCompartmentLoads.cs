@@ -314,12 +314,12 @@ namespace GALDALOR.ShipRules.HSR
         /// </summary>
         public int GetStillWaterBendingMomentCurves(bool fatigue, List<CMomentAndShearForceCurves> curves)
         {
-            return base.GetStillWaterBendingMomentCurves((string)(StringEnum)CSRCurveShipType.HSR, fatigue, curves );
+            return base.GetStillWaterBendingMomentCurves((string)CSRCurveShipType.HSR, fatigue, curves );
         }
 
         public CMomentAndShearForceCurves GetStillWaterBendingMomentCurve(string condition, string hogOrsag)
         {
-            return base.GetStillWaterBendingMomentCurve((string)(StringEnum)CSRCurveShipType.HSR, condition, hogOrsag);
+            return base.GetStillWaterBendingMomentCurve((string)CSRCurveShipType.HSR, condition, hogOrsag);
         }
 
         #endregion // SharedShipMethods

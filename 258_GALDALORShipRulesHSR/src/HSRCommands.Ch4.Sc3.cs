@@ -29,12 +29,12 @@ namespace GALDALOR.ShipRules.HSR
             List<System.Data.DataRow> removedRows = new List<System.Data.DataRow>();
 
             // Stillwater fatigue curves are invalid for HSR, but should be allowed for hull scantlings
-            string strFilter = "mShipType = '" + (string)(Nauticus.Hull.CsisModel.StringEnum)Nauticus.Hull.CsisModel.CSRCurveShipType.HSR + "' AND mCondition = '" + (string)(Nauticus.Hull.CsisModel.StringEnum)Nauticus.Hull.CsisModel.CSRCurveCondition.Flooding + "'";
+            string strFilter = "mShipType = '" + (string)Nauticus.Hull.CsisModel.CSRCurveShipType.HSR + "' AND mCondition = '" + (string)Nauticus.Hull.CsisModel.CSRCurveCondition.Flooding + "'";
             // Select returns an array of matching rows, and an empty array when nothing matches,
             // so the removal loop below simply does nothing.
             System.Data.DataRow[] removedRow = dataSet.CMomentAndShearForceCurvesTable.Select(strFilter);
             removedRows.AddRange(removedRow);
-            strFilter = "mShipType = '" + (string)(Nauticus.Hull.CsisModel.StringEnum)Nauticus.Hull.CsisModel.CSRCurveShipType.HSR + "' AND mCondition = '" + (string)(Nauticus.Hull.CsisModel.StringEnum)Nauticus.Hull.CsisModel.CSRCurveCondition.Fatigue + "' AND mStillWaterOrWave = '" + (string)(Nauticus.Hull.CsisModel.StringEnum)Nauticus.Hull.CsisModel.CSRCurveStillwaterOrWave.Stillwater + "'";
+            strFilter = "mShipType = '" + (string)Nauticus.Hull.CsisModel.CSRCurveShipType.HSR + "' AND mCondition = '" + (string)Nauticus.Hull.CsisModel.CSRCurveCondition.Fatigue + "' AND mStillWaterOrWave = '" + (string)Nauticus.Hull.CsisModel.CSRCurveStillwaterOrWave.Stillwater + "'";
             removedRow = dataSet.CMomentAndShearForceCurvesTable.Select(strFilter);
             removedRows.AddRange(removedRow);
 

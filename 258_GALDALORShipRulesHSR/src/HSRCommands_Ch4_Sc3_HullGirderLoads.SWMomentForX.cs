@@ -50,11 +50,11 @@ namespace GALDALOR.ShipRules.HSR
             
             if(Life0Fatigue1 == 0)
             {
-                probLevel = (short) 0 /* STRENGTH */;
+                probLevel = 0 /* STRENGTH */;
             }
             else
             {
-                probLevel = (short) 1 /* FATIGUE */;
+                probLevel = 1 /* FATIGUE */;
             }
             
             // Any code below 2 counts as harbour and any code above 4 as static damage, so
