@@ -603,33 +603,33 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Model
         /// </summary>
         public WindowCalcData()
         {
-            ((Observable)this.X).PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
-            ((Observable)this.Y).PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
-            ((Observable)this.Z).PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
-            ((Observable)this.Bb).PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
-            ((Observable)this.BB_).PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
-            ((Observable)this.X1).PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
-            ((Observable)this.X2).PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
-            ((Observable)this.Y1).PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
-            ((Observable)this.Y2).PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
-            ((Observable)this.TExist).PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
-            ((Observable)this.X).PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
-            ((Observable)this.Y).PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
-            ((Observable)this.Z).PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
-            ((Observable)this.Bb).PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
-            ((Observable)this.BB_).PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
-            ((Observable)this.X1).PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
-            ((Observable)this.X2).PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
-            ((Observable)this.Y1).PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
-            ((Observable)this.Y2).PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
-            ((Observable)this.TExist).PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.X.PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.Y.PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.Z.PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.Bb.PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.BB_.PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.X1.PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.X2.PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.Y1.PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.Y2.PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.TExist.PropertyChanged -= new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.X.PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.Y.PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.Z.PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.Bb.PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.BB_.PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.X1.PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.X2.PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.Y1.PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.Y2.PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
+            this.TExist.PropertyChanged += new PropertyChangedEventHandler(this.PropertyChangedEventHandler);
         }
 
         /// <summary>
         /// This constructor does not subscribe to the parameters, so their changes are not
         /// forwarded as changes of the whole object.
         /// </summary>
-        public WindowCalcData(CompositeConcept parent, string name) : base((WorkspaceObject)parent, name)
+        public WindowCalcData(CompositeConcept parent, string name) : base(parent, name)
         {
         }
     }

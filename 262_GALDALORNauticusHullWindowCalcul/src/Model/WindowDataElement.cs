@@ -243,7 +243,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.Model
                 if (tDecimal != null)
                 {
                     // Two decimals give "{0:0.00}", so 3.14159 is shown as "3.14".
-                    return "{0:0." + new string('0', (int)tDecimal.Value) + "}";
+                    return "{0:0." + new string('0', tDecimal.Value) + "}";
                 }
                 return null;
             }

@@ -36,7 +36,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
 				RaisePropertyChanged(() => PropertyList);
 				// The cast assumes WindowData derives from GenericDataBaseModel; otherwise it
 				// throws InvalidCastException.
-				ErrorMatching((GenericDataBaseModel)WindowData, propertyName);
+				ErrorMatching(WindowData, propertyName);
 				}
 			}
 		protected override void ModelDataPropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -412,7 +412,7 @@ namespace GALDALOR.Nauticus.Hull.WindowCalculationsPlugin.ViewModels
                     while (i >= 0)
                     {
                         // Compares references, not values, since entries may share names or data.
-                        if ((object)WindowData.RuleSetEntryList[i] != (object)reorder[i])
+                        if (WindowData.RuleSetEntryList[i] != reorder[i])
                         {
                             j = reorder.IndexOf(WindowData.RuleSetEntryList[i]);
                             WindowData.RuleSetEntryList.Move(i, j);

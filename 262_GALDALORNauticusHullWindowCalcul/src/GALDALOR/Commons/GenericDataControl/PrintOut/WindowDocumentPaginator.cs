@@ -227,7 +227,7 @@ namespace GALDALOR.Commons.GenericDataControl.PrintOut
                 row++;
             }
 
-            ((UIElement)table).UpdateLayout();
+            table.UpdateLayout();
 
             // Page format
             page = ConstructPage(table as Grid, _documentOnPage[pageNumber].Footer, pageNumber, _documentOnPage[pageNumber].Title);
