@@ -12,7 +12,7 @@ namespace GALDALOR.BRIX.BRUM
             // The finder is looked up by its interface name from the unit of work and returns
             // every record. The result is a plain base list, not Accountabilities.
             IAccountabilityFinder finder = (IAccountabilityFinder)unitOfWork.Finder("IAccountabilityFinder");
-            return new BusinessObjectList<Accountability>(((IFinder)finder).Find());
+            return new BusinessObjectList<Accountability>(finder.Find());
         }
 
         /// <summary>

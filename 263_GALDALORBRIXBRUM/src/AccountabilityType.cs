@@ -125,7 +125,7 @@ namespace GALDALOR.BRIX.BRUM {
 		/// </summary>
 		public override BusinessObjectList<AccountabilityType> FindAll(IUnitOfWork unitOfWork) {
 			IAccountabilityTypeFinder finder = (IAccountabilityTypeFinder)unitOfWork.Finder("IAccountabilityTypeFinder");
-			return new BusinessObjectList<AccountabilityType>(((IFinder)finder).Find());
+			return new BusinessObjectList<AccountabilityType>(finder.Find());
 		}
 	}
 }

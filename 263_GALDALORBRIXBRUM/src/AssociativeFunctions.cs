@@ -20,7 +20,7 @@ namespace GALDALOR.BRIX.BRUM
 		public AssociativeFunctions(IUnitOfWork unitOfWork)
 		{
 			IAssociativeFunctionFinder finder = (IAssociativeFunctionFinder)unitOfWork.Finder("IAssociativeFunctionFinder");
-			foreach (AssociativeFunction function in ((IFinder)finder).Find())
+			foreach (AssociativeFunction function in finder.Find())
 			{
 				Add(function);
 			}
@@ -58,7 +58,7 @@ namespace GALDALOR.BRIX.BRUM
 		public override BusinessObjectList<AssociativeFunction> FindAll(IUnitOfWork unitOfWork)
 		{
 			IAssociativeFunctionFinder finder = (IAssociativeFunctionFinder)unitOfWork.Finder("IAssociativeFunctionFinder");
-			return new BusinessObjectList<AssociativeFunction>(((IFinder)finder).Find());
+			return new BusinessObjectList<AssociativeFunction>(finder.Find());
 		}
 	}
 }

@@ -630,7 +630,7 @@ namespace GALDALOR.BRIX.BRUM
             IQualitativeRecording previous = GetQualitativeRecording(concept);
             IPresence qualitativeRecording =
                 RecordingFactory.GetInstance().CreatePresence(name,
-                                                                 (IRecordable)this,
+                                                                 this,
                                                                  concept,
                                                                  this.UnitOfWork);
             // Any earlier qualitative recording for the concept is invalidated and linked to the

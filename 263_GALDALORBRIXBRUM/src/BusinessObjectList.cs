@@ -143,7 +143,7 @@ namespace GALDALOR.BRIX.BRUM
                 this.markDirty = markDirty;
                 // The record's own Oid becomes the dictionary key. A null record adds nothing, but
                 // it still updates the stored flag.
-                IBusinessObject item = (IBusinessObject)aBizObject;
+                IBusinessObject item = aBizObject;
                 this.Add(item.Oid, aBizObject);
             }
             this.markDirty = markDirty;

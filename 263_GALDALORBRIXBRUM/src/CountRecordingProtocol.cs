@@ -71,7 +71,7 @@ namespace GALDALOR.BRIX.BRUM
 		public ItemType GetSingleType()
 		{
 			// Takes index 0 with no count check; throws when there are no possible types.
-			return PossibleTypes.Data.Items[0] as ItemType;
+			return PossibleTypes.Data.Items[0];
 		}
 
 		/// <summary>

@@ -336,7 +336,7 @@ namespace GALDALOR.BRIX.BRUM
         public override BusinessObjectList<FunctionType> FindAll(IUnitOfWork unitOfWork)
         {
             IFunctionTypeFinder finder = (IFunctionTypeFinder)unitOfWork.Finder("IFunctionTypeFinder");
-            ItemList<IBusinessObject> coll = ((IFinder)finder).Find();
+            ItemList<IBusinessObject> coll = finder.Find();
 
             return new BusinessObjectList<FunctionType>(coll);
         }

@@ -39,8 +39,8 @@ namespace GALDALOR.BRIX.BRUM {
             float wRatio = 0;
             float hRatio = 0;
             
-            wRatio = ((float)Width / (float)OriginalWidth);
-            hRatio = ((float)Height / (float)OriginalHeight);
+            wRatio = (Width / (float)OriginalWidth);
+            hRatio = (Height / (float)OriginalHeight);
             
             // The smaller ratio wins so the whole picture fits. The spare space on the other axis
             // is split evenly between its two sides.
@@ -109,8 +109,8 @@ namespace GALDALOR.BRIX.BRUM {
             float wRatio = 0;
             float hRatio = 0;
 
-            wRatio = ((float)Width / (float)OriginalWidth);
-            hRatio = ((float)Height / (float)OriginalHeight);
+            wRatio = (Width / (float)OriginalWidth);
+            hRatio = (Height / (float)OriginalHeight);
 
             if (hRatio < wRatio) {
                 ratio = hRatio;

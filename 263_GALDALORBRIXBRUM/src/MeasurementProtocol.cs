@@ -43,7 +43,7 @@ namespace GALDALOR.BRIX.BRUM
 		{
             // The null is cast to Quantity to choose that factory overload; the recording starts
             // without a quantity.
-            return RecordingFactory.GetInstance().CreateMeasurement(name, location, (Quantity)null, this, this.UnitOfWork);
+            return RecordingFactory.GetInstance().CreateMeasurement(name, location, null, this, this.UnitOfWork);
 		}
 
 		public IMeasurement CreateRecording (string name,  Item location, Quantity quantity)

@@ -64,7 +64,7 @@ namespace GALDALOR.BRIX.BRUM
         {
             IPhenomenonFinder finder = unitOfWork.Finder("IPhenomenonFinder") as IPhenomenonFinder;
             // Returns every phenomenon the finder holds, not just those in this list.
-            return new BusinessObjectList<Phenomenon>(((IFinder)finder).Find());
+            return new BusinessObjectList<Phenomenon>(finder.Find());
         }
         /// <summary>
         /// Calls the "in built" ArrayList algorithm to, sort the content

@@ -24,7 +24,7 @@ namespace GALDALOR.BRIX.BRUM
 		{
 			IPhenomenonTypeFinder finder = (IPhenomenonTypeFinder)unitOfWork.Finder("IPhenomenonTypeFinder");
 
-            return new BusinessObjectList<PhenomenonType>(((IFinder)finder).Find());
+            return new BusinessObjectList<PhenomenonType>(finder.Find());
 		}
 	}
 }

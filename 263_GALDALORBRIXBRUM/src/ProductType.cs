@@ -236,7 +236,7 @@ namespace GALDALOR.BRIX.BRUM
 				(IProductTypeFinder)unitOfWork.Finder
 				("IProductTypeFinder");
 			BusinessObjectList<ProductType> productTypes =
-				new BusinessObjectList<ProductType>(((IFinder)finder).Find());
+				new BusinessObjectList<ProductType>(finder.Find());
 			return productTypes;
 		}
 	}

@@ -403,7 +403,7 @@ namespace GALDALOR.BRIX.BRUM
 			set
 			{
 				Load();
-				this.markDirty((object)proposedBy == (object)value);
+				this.markDirty(proposedBy == value);
 				proposedBy = value;
 				// The cached display name is refreshed only when loaded and non-null, so clearing
 				// the party keeps the old name.
@@ -444,7 +444,7 @@ namespace GALDALOR.BRIX.BRUM
 			set
 			{
 				Load();
-				this.markDirty((object)proposedImplementedBy == (object)value);
+				this.markDirty(proposedImplementedBy == value);
 				proposedImplementedBy = value;
 			}
 		}
@@ -554,7 +554,7 @@ namespace GALDALOR.BRIX.BRUM
 			set
 			{
 				Load();
-				this.markDirty((object)proposedCost == (object)value);
+				this.markDirty(proposedCost == value);
 				proposedCost = value;
 			}
 		}
@@ -585,7 +585,7 @@ namespace GALDALOR.BRIX.BRUM
 
 		public void SetProposedCost(Money cost)
 		{
-			if ((object)ProposedCost == (object)cost) return;
+			if (ProposedCost == cost) return;
 
 			// Cost is only set on leaf tasks; aggregated parents receive it through the roll-up
 			// below.
@@ -604,7 +604,7 @@ namespace GALDALOR.BRIX.BRUM
 					{
 						setAggregatedCost(Parent.ProposedTask, cost);
 					}
-					else if ((object)cost.Unit == (object)Parent.ProposedTask.ProposedCost.Unit)
+					else if (cost.Unit == Parent.ProposedTask.ProposedCost.Unit)
 					{
 						// Example: a child cost of 100 added to a parent at 250 in the same
 						// currency gives 350, which then climbs further up.

@@ -16,12 +16,12 @@ namespace GALDALOR.BRIX.BRUM
         {
             // Collections built here are not marked loaded, so a protocol created from an existing
             // oid fills them later through loading. Its occurrence is not created here either.
-            steps = new BusinessObjectCollection<Protocol>((BusinessObjectList<Protocol>)new Protocols(this));
-            referredProtocols = new BusinessObjectCollection<Protocol>((BusinessObjectList<Protocol>)new Protocols(this));
-            derivedProtocols = new BusinessObjectCollection<Protocol>((BusinessObjectList<Protocol>)new Protocols(this));
-            recordingProtocols = new BusinessObjectCollection<RecordingProtocol>((BusinessObjectList<RecordingProtocol>)new RecordingProtocols(this));
-            tasks = new BusinessObjectCollection<ITask>((BusinessObjectList<ITask>)new Tasks(this));
-            startFunctions = new BusinessObjectCollection<StartFunction>((BusinessObjectList<StartFunction>)new StartFunctions(this));
+            steps = new BusinessObjectCollection<Protocol>(new Protocols(this));
+            referredProtocols = new BusinessObjectCollection<Protocol>(new Protocols(this));
+            derivedProtocols = new BusinessObjectCollection<Protocol>(new Protocols(this));
+            recordingProtocols = new BusinessObjectCollection<RecordingProtocol>(new RecordingProtocols(this));
+            tasks = new BusinessObjectCollection<ITask>(new Tasks(this));
+            startFunctions = new BusinessObjectCollection<StartFunction>(new StartFunctions(this));
             applicableTypes = new BusinessObjectCollection<ItemType>(this);
             applicableConcepts = new BusinessObjectCollection<RecordingConcept>(this);
         }
@@ -32,12 +32,12 @@ namespace GALDALOR.BRIX.BRUM
             name = aName;
             code = "";
             description = "";
-            steps = new BusinessObjectCollection<Protocol>((BusinessObjectList<Protocol>)new Protocols(this));
-            referredProtocols = new BusinessObjectCollection<Protocol>((BusinessObjectList<Protocol>)new Protocols(this));
-            derivedProtocols = new BusinessObjectCollection<Protocol>((BusinessObjectList<Protocol>)new Protocols(this));
-            recordingProtocols = new BusinessObjectCollection<RecordingProtocol>((BusinessObjectList<RecordingProtocol>)new RecordingProtocols(this));
-            tasks = new BusinessObjectCollection<ITask>((BusinessObjectList<ITask>)new Tasks(this));
-            startFunctions = new BusinessObjectCollection<StartFunction>((BusinessObjectList<StartFunction>)new StartFunctions(this));
+            steps = new BusinessObjectCollection<Protocol>(new Protocols(this));
+            referredProtocols = new BusinessObjectCollection<Protocol>(new Protocols(this));
+            derivedProtocols = new BusinessObjectCollection<Protocol>(new Protocols(this));
+            recordingProtocols = new BusinessObjectCollection<RecordingProtocol>(new RecordingProtocols(this));
+            tasks = new BusinessObjectCollection<ITask>(new Tasks(this));
+            startFunctions = new BusinessObjectCollection<StartFunction>(new StartFunctions(this));
             applicableTypes = new BusinessObjectCollection<ItemType>(this);
             applicableConcepts = new BusinessObjectCollection<RecordingConcept>(this);
             // A new protocol has nothing stored yet, so its collections are marked loaded to keep
@@ -679,9 +679,9 @@ namespace GALDALOR.BRIX.BRUM
         /// </summary>
         public void RemoveSteps()
         {
-            steps = new BusinessObjectCollection<Protocol>((BusinessObjectList<Protocol>)new Protocols(this));
+            steps = new BusinessObjectCollection<Protocol>(new Protocols(this));
             steps.MarkLoaded();
-            recordingProtocols = new BusinessObjectCollection<RecordingProtocol>((BusinessObjectList<RecordingProtocol>)new RecordingProtocols(this));
+            recordingProtocols = new BusinessObjectCollection<RecordingProtocol>(new RecordingProtocols(this));
             recordingProtocols.MarkLoaded();
             markDirty();
         }

@@ -133,7 +133,7 @@ namespace GALDALOR.BRIX.BRUM
         #region Finders
         public IRecording CreateRecording(string name, Item location)
 		{
-			return RecordingFactory.GetInstance().CreatePresence(name, location, (RecordingConcept)null, this, UnitOfWork);
+			return RecordingFactory.GetInstance().CreatePresence(name, location, null, this, UnitOfWork);
 		}
 
         public IQualitativeRecording CreateRecording(string name, Item location, RecordingConcept recordingConcept)
@@ -149,7 +149,7 @@ namespace GALDALOR.BRIX.BRUM
             bool absence = true;
             foreach (IRecording rec in basis.Values)
             {
-                absence = rec.IsMeasurement() && (rec.Measurement.Quantity.Amount == (decimal)0) && absence;
+                absence = rec.IsMeasurement() && (rec.Measurement.Quantity.Amount == 0) && absence;
             }
             if (absence)
                 return RecordingFactory.GetInstance().CreateAssociatedAbsence(name, location, recordingConcept, this, basis, UnitOfWork);
@@ -165,7 +165,7 @@ namespace GALDALOR.BRIX.BRUM
             bool absence = true;
             foreach (IRecording rec in basis.Values)
             {
-                absence = rec.IsMeasurement() && (rec.Measurement.Quantity.Amount == (decimal)0) && absence;
+                absence = rec.IsMeasurement() && (rec.Measurement.Quantity.Amount == 0) && absence;
             }
             if (absence)
                 return RecordingFactory.GetInstance().CreateAssociatedAbsence(name, location, af.Product, this, basis, UnitOfWork);

@@ -257,7 +257,7 @@ namespace GALDALOR.BRIX.BRUM
         public int GetBestSeverity()
         {
             //Find the actual asscoiated phenomenon ie if traverse was attached to obstruction it would return "Obstructed"
-            Phenomenon superSeverity = GetSuperType("Severity") as Phenomenon;
+            Phenomenon superSeverity = GetSuperType("Severity");
 
             if (superSeverity != null)//could be just type severity
             {

@@ -54,16 +54,16 @@ namespace GALDALOR.BRIX.BRUM {
                 RecordingConcept recordingConcept = null;
                 // Only the first entry of the possible concepts is used, in the dictionary's
                 // enumeration order, as the initial concept of the presence.
-                IEnumerator pRcEnum = (IEnumerator)qualitativeRecordingProtocol.PossibleRecordingConcepts.Data.GetEnumerator();
+                IEnumerator pRcEnum = qualitativeRecordingProtocol.PossibleRecordingConcepts.Data.GetEnumerator();
                 if (pRcEnum.MoveNext()) recordingConcept = ((KeyValuePair<Guid, RecordingConcept>)pRcEnum.Current).Value;
                 else throw new Exception("No recording concepts available");
-                recording = (IRecording)CreatePresence("", (IRecordable)location, (RecordingConcept)recordingConcept, qualitativeRecordingProtocol, unitOfWork);
+                recording = CreatePresence("", location, recordingConcept, qualitativeRecordingProtocol, unitOfWork);
             }
             
             if (rp is MeasurementProtocol) {
                 MeasurementProtocol measurementProtocol = (MeasurementProtocol)rp;
                 // The measurement starts with no quantity; the value is filled in later.
-                recording = (IRecording)CreateMeasurement("", (BusinessObject)location, (Quantity)null, measurementProtocol, unitOfWork);
+                recording = CreateMeasurement("", location, null, measurementProtocol, unitOfWork);
             }
             return recording;
         }
@@ -76,7 +76,7 @@ namespace GALDALOR.BRIX.BRUM {
     		Guid recordingOid = Guid.NewGuid();
     		// The location is cast to IRecordable, so it must implement it or the cast throws. A
     		// null location is allowed and simply stays unattached.
-    		RecordingCore recordingCore = new RecordingCore((IRecordable)location, unitOfWork);
+    		RecordingCore recordingCore = new RecordingCore(location, unitOfWork);
     		recordingCore.Oid = recordingOid;
     		recordingCore.Name = name;
     		// The core takes the measurement role first, so the Role lookup in the return
@@ -119,7 +119,7 @@ namespace GALDALOR.BRIX.BRUM {
         /// </summary>
         public IMeasurement CreateAssociatedMeasurement(string name, BusinessObject location, PhenomenonType phenomenonType, Quantity quantity, Recordings basis, IUnitOfWork unitOfWork) {
     		Guid recordingOid = Guid.NewGuid();
-    		RecordingCore recordingCore = new RecordingCore((IRecordable)location, unitOfWork);
+    		RecordingCore recordingCore = new RecordingCore(location, unitOfWork);
     		recordingCore.Oid = recordingOid;
     		recordingCore.Name = name;
     		recordingCore.MakeMeasurement(phenomenonType, quantity);
@@ -149,7 +149,7 @@ namespace GALDALOR.BRIX.BRUM {
         /// </summary>
         public IPresence CreatePresence(string name, IRecordable location, RecordingConcept recordingConcept, IUnitOfWork unitOfWork) {
     		Guid recordingOid = Guid.NewGuid();
-    		RecordingCore recordingCore = new RecordingCore((IRecordable)location, unitOfWork);
+    		RecordingCore recordingCore = new RecordingCore(location, unitOfWork);
     		recordingCore.Oid = recordingOid;
     		recordingCore.Name = name;
     		recordingCore.MakePresence(recordingConcept);
@@ -175,7 +175,7 @@ namespace GALDALOR.BRIX.BRUM {
         }
         
         public IPresence CreatePresence(string name, BusinessObject location, ITask task, RecordingConcept recordingConcept, QualitativeRecordingProtocol qualitativeRecordingProtocol, IUnitOfWork unitOfWork) {
-            IPresence presence = CreatePresence(name, (IRecordable)location, recordingConcept, qualitativeRecordingProtocol, unitOfWork);
+            IPresence presence = CreatePresence(name, location, recordingConcept, qualitativeRecordingProtocol, unitOfWork);
             presence.Task = task;
             return presence;
         }
@@ -188,7 +188,7 @@ namespace GALDALOR.BRIX.BRUM {
         public IPresence CreateAssociatedPresence(string name, BusinessObject location, RecordingConcept recordingConcept, Recordings basis, IUnitOfWork unitOfWork) {
             IPresence recording = null;
     		Guid recordingOid = Guid.NewGuid();
-    		RecordingCore recordingCore = new RecordingCore((IRecordable)location, unitOfWork);
+    		RecordingCore recordingCore = new RecordingCore(location, unitOfWork);
     		recordingCore.Oid = recordingOid;
     		recordingCore.Name = name;
     		// Here the associated role is set before the presence role, the reverse of the
@@ -229,7 +229,7 @@ namespace GALDALOR.BRIX.BRUM {
         
         public IAbsence CreateAbsence(string name, BusinessObject location, RecordingConcept recordingConcept, IUnitOfWork unitOfWork) {
     		Guid recordingOid = Guid.NewGuid();
-    		RecordingCore recordingCore = new RecordingCore((IRecordable)location, unitOfWork);
+    		RecordingCore recordingCore = new RecordingCore(location, unitOfWork);
     		recordingCore.Oid = recordingOid;
     		recordingCore.Name = name;
     		recordingCore.MakeAbsence(recordingConcept);
@@ -257,7 +257,7 @@ namespace GALDALOR.BRIX.BRUM {
         /// </summary>
         public IAbsence CreateAssociatedAbsence(string name, BusinessObject location, RecordingConcept recordingConcept, Recordings basis, IUnitOfWork unitOfWork) {
     		Guid recordingOid = Guid.NewGuid();
-    		RecordingCore recordingCore = new RecordingCore((IRecordable)location, unitOfWork);
+    		RecordingCore recordingCore = new RecordingCore(location, unitOfWork);
     		recordingCore.Oid = recordingOid;
     		recordingCore.Name = name;
     		recordingCore.MakeAbsence(recordingConcept);
@@ -296,7 +296,7 @@ namespace GALDALOR.BRIX.BRUM {
         /// </summary>
         public ISimpleRecording CreateSimpleRecording(string name, BusinessObject location, object value, IUnitOfWork unitOfWork) {
     		Guid recordingOid = Guid.NewGuid();
-    		RecordingCore recordingCore = new RecordingCore((IRecordable)location, unitOfWork);
+    		RecordingCore recordingCore = new RecordingCore(location, unitOfWork);
     		recordingCore.Oid = recordingOid;
     		recordingCore.Name = name;
 		// The simple-recording role is returned straight from MakeSimpleRecording and not looked

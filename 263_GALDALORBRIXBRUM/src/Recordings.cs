@@ -44,7 +44,7 @@ namespace GALDALOR.BRIX.BRUM {
 			} else {
 				// A value that is neither a core nor a role is null after the as cast, so the Core
 				// access throws.
-				base.Add(key, (IRecording)(aValue as RecordingRole).Core);
+				base.Add(key, (aValue as RecordingRole).Core);
 			}
 		}
 

@@ -24,7 +24,7 @@ namespace GALDALOR.BRIX.BRUM {
 			if (phenomenonType != null) isAttribute = phenomenonType.Unit == null;
 		}
 
-		public SoftwareMeasurementProtocol(string aName, string aCode, string aDescription, SoftwareMeasurementProtocol extends, IUnitOfWork unitOfWork) : base(aName, aCode, aDescription, (SoftwareRecordingProtocol)extends, unitOfWork) {
+		public SoftwareMeasurementProtocol(string aName, string aCode, string aDescription, SoftwareMeasurementProtocol extends, IUnitOfWork unitOfWork) : base(aName, aCode, aDescription, extends, unitOfWork) {
 			if (phenomenonType != null) isAttribute = phenomenonType.Unit == null;
 		}
 

@@ -891,7 +891,7 @@ namespace GALDALOR.BRIX.BRUM
 				return null;
 
 			if ( isConcludedTask() )
-				return ( IConcludedTask ) ConcludedTask;
+				return ConcludedTask;
 
 			AddRole( TaskRoleSpec.Concluded );
 			// The role is read back through Role so the instance used below is the one stored in
@@ -999,7 +999,7 @@ namespace GALDALOR.BRIX.BRUM
 				return null;
 
 			if ( isImplemented() )
-				return ( IImplementedTask ) ImplementedTask;
+				return ImplementedTask;
 
 			AddRole( TaskRoleSpec.ImplementedTask );
 			ImplementedTask task = ( ImplementedTask ) ( IImplementedTask ) Role( TaskRoleSpec.ImplementedTask );
@@ -1035,7 +1035,7 @@ namespace GALDALOR.BRIX.BRUM
 		public override IProposedTask Propose( DateTime proposedOn )
 		{
 			if ( isProposed() )
-				return ( IProposedTask ) ProposedTask;
+				return ProposedTask;
 
 			AddRole( TaskRoleSpec.ProposedTask );
 			ProposedTask task = ( ProposedTask ) ( IProposedTask ) Role( TaskRoleSpec.ProposedTask );

@@ -117,7 +117,7 @@ namespace GALDALOR.BRIX.BRUM
 
             // The cast throws if the parent is not a Plan, and a null parent fails on plan.Core;
             // the parent is required here.
-            Plan plan = (Plan)parent;
+            Plan plan = parent;
             // The parent's core, not its role, is what links the new task into the hierarchy.
             TaskCore core = new TaskCore(name, description, location, protocol, plan.Core, unitOfWork);
             core.MakePlan();

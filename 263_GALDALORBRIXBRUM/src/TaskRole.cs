@@ -535,15 +535,15 @@ namespace GALDALOR.BRIX.BRUM
         public static TaskRole CreateFor(TaskRoleSpec spec, TaskCore core) {
             TaskRole aTask;
             if (spec == TaskRoleSpec.ImplementedTask)
-                aTask = new ImplementedTask((Guid)core.Oid, core, core.UnitOfWork);
+                aTask = new ImplementedTask(core.Oid, core, core.UnitOfWork);
             else if (spec == TaskRoleSpec.ProposedTask)
-                aTask = new ProposedTask((Guid)core.Oid, core, core.UnitOfWork);
+                aTask = new ProposedTask(core.Oid, core, core.UnitOfWork);
             else if (spec == TaskRoleSpec.Concluded)
-                aTask = new ConcludedTask((Guid)core.Oid, core, core.UnitOfWork);
+                aTask = new ConcludedTask(core.Oid, core, core.UnitOfWork);
             else if (spec == TaskRoleSpec.Plan)
-                aTask = new Plan((Guid)core.Oid, core, core.UnitOfWork);
+                aTask = new Plan(core.Oid, core, core.UnitOfWork);
             else if (spec == TaskRoleSpec.Abandoned)
-                aTask = new AbandonedTask((Guid)core.Oid, core, core.UnitOfWork);
+                aTask = new AbandonedTask(core.Oid, core, core.UnitOfWork);
             else
                 throw new Exception(spec.ToString() + "Not implemeneted in class TaskRole");
             return aTask;

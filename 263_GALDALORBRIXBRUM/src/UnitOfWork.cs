@@ -178,7 +178,7 @@ namespace GALDALOR.BRIX.BRUM
 		public void Load(IBusinessObject obj)
 		{
             Log2.DebugFormat("Load object {0}, oid {1}", obj.GetType(), obj.Oid);
-			((IMapperRegistry)MapperRegistry).Load(obj);
+			MapperRegistry.Load(obj);
 		}
         /// <summary>
         /// While saving is set, registerClean ignores calls, so mappers that report objects as
@@ -241,14 +241,14 @@ namespace GALDALOR.BRIX.BRUM
 				log2.DebugFormat(@"Deleting {0} objects(s)", RemovedObjects.Count.ToString()); 
 			foreach( IBusinessObject businessObj in RemovedObjects.Values) 
 			{ 
-				((IMapperRegistry)MapperRegistry).Mapper(businessObj.GetType().ToString()).Delete(businessObj);
+				MapperRegistry.Mapper(businessObj.GetType().ToString()).Delete(businessObj);
 				Log.IncrementProgress();
 			}
 			if (RemovedObjectsExternal.Count > 0) 
 				log2.DebugFormat("Deleting {0} external objects(s)", RemovedObjectsExternal.Count.ToString()); 
 			foreach( IBusinessObject businessObj in RemovedObjectsExternal.Values) 
 			{ 
-				((IMapperRegistry)MapperRegistry).Mapper(businessObj.GetType().ToString()).Delete(businessObj);
+				MapperRegistry.Mapper(businessObj.GetType().ToString()).Delete(businessObj);
 				Log.IncrementProgress();
 			}
 		}
@@ -258,7 +258,7 @@ namespace GALDALOR.BRIX.BRUM
 				log2.DebugFormat(@"Updating {0} objects(s)", DirtyObjects.Count.ToString()); 
 			foreach(IBusinessObject businessObj in DirtyObjects.Values) { 
 				string type = businessObj.GetType().ToString();
-                ((IMapperRegistry)MapperRegistry).Mapper(type).Update(businessObj);
+                MapperRegistry.Mapper(type).Update(businessObj);
                 businessObj.markClean();
 				Log.IncrementProgress();
 			}
@@ -270,7 +270,7 @@ namespace GALDALOR.BRIX.BRUM
 			{
                 businessObj.markClean();
                 string type = businessObj.GetType().ToString();
-                ((IMapperRegistry)MapperRegistry).Mapper(type).Update(businessObj);
+                MapperRegistry.Mapper(type).Update(businessObj);
                 Log.IncrementProgress();
 			}
 			
@@ -283,7 +283,7 @@ namespace GALDALOR.BRIX.BRUM
 			foreach( IBusinessObject businessObj in NewObjects.Values) 
 			{
 				string type = businessObj.GetType().ToString();
-				((IMapperRegistry)MapperRegistry).Mapper(type).Insert(businessObj);
+				MapperRegistry.Mapper(type).Insert(businessObj);
                 businessObj.markClean();
 				Log.IncrementProgress();
 			}
@@ -295,7 +295,7 @@ namespace GALDALOR.BRIX.BRUM
 			{
                 businessObj.markClean();
                 string type = businessObj.GetType().ToString();
-                ((IMapperRegistry)MapperRegistry).Mapper(type).Insert(businessObj);
+                MapperRegistry.Mapper(type).Insert(businessObj);
                 Log.IncrementProgress();
 			}
 		}
