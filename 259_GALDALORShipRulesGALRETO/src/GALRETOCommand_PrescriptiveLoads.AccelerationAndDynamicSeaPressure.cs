@@ -294,19 +294,19 @@ namespace GALDALOR.ShipRules.GALRETO
         {
             // These wrappers fix the curve ship type so the shared curve lookups return the curves
             // for this rule set.
-            return GetStillWaterBendingMomentCurves((string)(StringEnum)CSRCurveShipType.GALRETO, fatigue, curves);
+            return GetStillWaterBendingMomentCurves((string)CSRCurveShipType.GALRETO, fatigue, curves);
         }
         public CMomentAndShearForceCurves GetStillWaterBendingMomentCurve(string condition, string hogOrsag)
         {
-            return GetStillWaterBendingMomentCurve((string)(StringEnum)CSRCurveShipType.GALRETO, condition, hogOrsag);
+            return GetStillWaterBendingMomentCurve((string)CSRCurveShipType.GALRETO, condition, hogOrsag);
         }
         public int GetWaveBendingMomentCurves(bool fatigue, List<CMomentAndShearForceCurves> curves)
         {
-            return GetWaveBendingMomentCurves((string)(StringEnum)CSRCurveShipType.GALRETO, fatigue, curves);
+            return GetWaveBendingMomentCurves((string)CSRCurveShipType.GALRETO, fatigue, curves);
         }
         public CMomentAndShearForceCurves GetWaveBendingMomentCurve(string condition, string hogOrsag)
         {
-            return GetWaveBendingMomentCurve((string)(StringEnum)CSRCurveShipType.GALRETO, condition, hogOrsag);
+            return GetWaveBendingMomentCurve((string)CSRCurveShipType.GALRETO, condition, hogOrsag);
         }
 
         /// <summary>

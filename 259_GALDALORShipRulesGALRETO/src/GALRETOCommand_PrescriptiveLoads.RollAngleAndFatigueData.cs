@@ -54,7 +54,7 @@ namespace GALDALOR.ShipRules.GALRETO
             // Half breadth in millimetres, placing the point at the ship side. B 32 gives 16000.
             dynamicRules.yl = ShipHM.MainDimensions.B*1000/2.0;
             // Vertical position at the mid-ship draught of this loading condition, in millimetres.
-            dynamicRules.zl = ((GALDALOR.Nauticus.Hull.Model.LoadingCondition)lc).TlcMid * 1000;
+            dynamicRules.zl = lc.TlcMid * 1000;
             dynamicRules.rlsdef = Getrlsdef(lc, isFatigue, 11); // 11 indicates from within prescritptive load
             dynamicRules.HSRDesignLoads = GetHSRDesignLoads(0, 0);
 

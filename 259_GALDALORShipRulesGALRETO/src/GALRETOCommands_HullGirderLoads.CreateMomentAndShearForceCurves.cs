@@ -57,9 +57,9 @@ namespace GALDALOR.ShipRules.GALRETO
 			// hogging, ballast) in place of the generic sagging/hogging pair.
 			if (base.ClassNotationContainerCarrier)
 			{
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Hogging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)condition, (string)CSRCurveHogOrSag.Hogging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Hogging, "Maximum hogging", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)condition, (string)CSRCurveHogOrSag.Hogging, "Maximum hogging", (string)CSRCurveType.EnvelopeCurve);
 				}
 				else
 				{
@@ -68,7 +68,7 @@ namespace GALDALOR.ShipRules.GALRETO
 					// Its label is upgraded so the hogging curve reads as the maximum one. The
 					// filter matches the same five keys CurveExist checks, and only the first
 					// matching row is touched.
-					string filterExpression = "mShipType = '" + (string)(StringEnum)CSRCurveShipType.GALRETO + "' AND mBendingOrShear = '" + (string)(StringEnum)CSRCurveBendingOrShear.Bending + "' AND mStillWaterOrWave = '" + (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater + "' AND mCondition = '" + (string)(StringEnum)condition + "' AND mHogOrSag = '" + (string)(StringEnum)CSRCurveHogOrSag.Hogging + "'";
+					string filterExpression = "mShipType = '" + (string)CSRCurveShipType.GALRETO + "' AND mBendingOrShear = '" + (string)CSRCurveBendingOrShear.Bending + "' AND mStillWaterOrWave = '" + (string)CSRCurveStillwaterOrWave.Stillwater + "' AND mCondition = '" + (string)condition + "' AND mHogOrSag = '" + (string)CSRCurveHogOrSag.Hogging + "'";
 					DataRow[] curveRows = _csisShip.ShipData.DataSet.CMomentAndShearForceCurvesTable.Select(filterExpression);
 					if (curveRows.Length != 0)
 					{
@@ -81,26 +81,26 @@ namespace GALDALOR.ShipRules.GALRETO
 						}
 					}
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.MinHogging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)condition, (string)CSRCurveHogOrSag.MinHogging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.MinHogging, "Minimum hogging", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)condition, (string)CSRCurveHogOrSag.MinHogging, "Minimum hogging", (string)CSRCurveType.EnvelopeCurve);
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Ballast))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)condition, (string)CSRCurveHogOrSag.Ballast))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Ballast, "BM in ballast condition", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)condition, (string)CSRCurveHogOrSag.Ballast, "BM in ballast condition", (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			else
 			{
 				// Non-container vessels: a generic sagging/hogging stillwater envelope pair, both
 				// labelled as user defined with the rule minimum as fallback.
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)condition, (string)CSRCurveHogOrSag.Sagging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Sagging, "User defined/Minimum", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)condition, (string)CSRCurveHogOrSag.Sagging, "User defined/Minimum", (string)CSRCurveType.EnvelopeCurve);
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Hogging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)condition, (string)CSRCurveHogOrSag.Hogging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Hogging, "User defined/Minimum", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)condition, (string)CSRCurveHogOrSag.Hogging, "User defined/Minimum", (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Production and storage units share the survival stillwater curves with drilling and
@@ -108,46 +108,46 @@ namespace GALDALOR.ShipRules.GALRETO
 			// drilling and well-intervention units.
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit || base.ShipHM.ApplicableRules.IsProductionAndStorageUnit)
 			{
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Sagging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Sagging, "User defined (Minimum seagoing as default)", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Sagging, "User defined (Minimum seagoing as default)", (string)CSRCurveType.EnvelopeCurve);
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Hogging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Hogging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Hogging, "User defined (Minimum seagoing as default)", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Hogging, "User defined (Minimum seagoing as default)", (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit)
 			{
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Sagging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Sagging, "User defined (Minimum seagoing as default)", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Sagging, "User defined (Minimum seagoing as default)", (string)CSRCurveType.EnvelopeCurve);
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Hogging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Hogging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Hogging, "User defined (Minimum seagoing as default)", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Hogging, "User defined (Minimum seagoing as default)", (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// A missing ice code counts as 0, so a null code never adds the ice curve. The ice
 			// curve is always stored under Seagoing, even for offshore rule sets where the main
 			// condition is Transit.
-			if (((!base.ShipHM.CsisShip.ShipData.CVesselClassNotationsAttr.IsmIceCodeNull()) ? base.ShipHM.CsisShip.ShipData.CVesselClassNotationsAttr.mIceCode : 0) >= 8 && !CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Ice, (string)(StringEnum)CSRCurveCondition.Seagoing, (string)(StringEnum)CSRCurveHogOrSag.Positive))
+			if (((!base.ShipHM.CsisShip.ShipData.CVesselClassNotationsAttr.IsmIceCodeNull()) ? base.ShipHM.CsisShip.ShipData.CVesselClassNotationsAttr.mIceCode : 0) >= 8 && !CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Ice, (string)CSRCurveCondition.Seagoing, (string)CSRCurveHogOrSag.Positive))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Ice, (string)(StringEnum)CSRCurveCondition.Seagoing, (string)(StringEnum)CSRCurveHogOrSag.Positive, "Ice bending moment", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Ice, (string)CSRCurveCondition.Seagoing, (string)CSRCurveHogOrSag.Positive, "Ice bending moment", (string)CSRCurveType.EnvelopeCurve);
 			}
 			// Stillwater fatigue curves repeat the container-carrier and generic split used for
 			// the main condition, including the relabelling of an existing hogging curve.
 			if (base.ClassNotationContainerCarrier)
 			{
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.Hogging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.Fatigue, (string)CSRCurveHogOrSag.Hogging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.Hogging, "Maximum hogging", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.Fatigue, (string)CSRCurveHogOrSag.Hogging, "Maximum hogging", (string)CSRCurveType.EnvelopeCurve);
 				}
 				else
 				{
 					// Same relabelling as for the main condition, but keyed on the Fatigue
 					// condition. Each condition's hogging curve is checked on its own.
-					string filterExpression2 = "mShipType = '" + (string)(StringEnum)CSRCurveShipType.GALRETO + "' AND mBendingOrShear = '" + (string)(StringEnum)CSRCurveBendingOrShear.Bending + "' AND mStillWaterOrWave = '" + (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater + "' AND mCondition = '" + (string)(StringEnum)CSRCurveCondition.Fatigue + "' AND mHogOrSag = '" + (string)(StringEnum)CSRCurveHogOrSag.Hogging + "'";
+					string filterExpression2 = "mShipType = '" + (string)CSRCurveShipType.GALRETO + "' AND mBendingOrShear = '" + (string)CSRCurveBendingOrShear.Bending + "' AND mStillWaterOrWave = '" + (string)CSRCurveStillwaterOrWave.Stillwater + "' AND mCondition = '" + (string)CSRCurveCondition.Fatigue + "' AND mHogOrSag = '" + (string)CSRCurveHogOrSag.Hogging + "'";
 					DataRow[] fatigueCurveRows = _csisShip.ShipData.DataSet.CMomentAndShearForceCurvesTable.Select(filterExpression2);
 					if (fatigueCurveRows.Length != 0)
 					{
@@ -158,39 +158,39 @@ namespace GALDALOR.ShipRules.GALRETO
 						}
 					}
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.MinHogging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.Fatigue, (string)CSRCurveHogOrSag.MinHogging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.MinHogging, "Minimum hogging", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.Fatigue, (string)CSRCurveHogOrSag.MinHogging, "Minimum hogging", (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			else
 			{
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.Fatigue, (string)CSRCurveHogOrSag.Sagging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.Sagging, "User defined (Minimum seagoing as default)", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.Fatigue, (string)CSRCurveHogOrSag.Sagging, "User defined (Minimum seagoing as default)", (string)CSRCurveType.EnvelopeCurve);
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.Hogging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.Fatigue, (string)CSRCurveHogOrSag.Hogging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.Hogging, "User defined (Minimum seagoing as default)", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.Fatigue, (string)CSRCurveHogOrSag.Hogging, "User defined (Minimum seagoing as default)", (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// The stillwater torsion curve is added only when torsion applies. The wave torsion
 			// curves further down are added whether or not it applies.
-			if (IsTorsionApplicable && !CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Torsion))
+			if (IsTorsionApplicable && !CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)condition, (string)CSRCurveHogOrSag.Torsion))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Torsion, "User defined/Minimum", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)condition, (string)CSRCurveHogOrSag.Torsion, "User defined/Minimum", (string)CSRCurveType.EnvelopeCurve);
 			}
 			// Harbour stillwater bending curves are added only when harbour loads apply. The
 			// matching harbour shear curves are added under the same flag further down.
 			if (base.ShipHM.HullGirderLoads.IsHarbourStillWaterLoadsApplicable)
 			{
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.Harbour, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.Harbour, (string)CSRCurveHogOrSag.Sagging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.Harbour, (string)(StringEnum)CSRCurveHogOrSag.Sagging, "User defined (Minimum seagoing as default)", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.Harbour, (string)CSRCurveHogOrSag.Sagging, "User defined (Minimum seagoing as default)", (string)CSRCurveType.EnvelopeCurve);
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.Harbour, (string)(StringEnum)CSRCurveHogOrSag.Hogging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.Harbour, (string)CSRCurveHogOrSag.Hogging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.Harbour, (string)(StringEnum)CSRCurveHogOrSag.Hogging, "User defined (Minimum seagoing as default)", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.Harbour, (string)CSRCurveHogOrSag.Hogging, "User defined (Minimum seagoing as default)", (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Wave bending labels: with direct calculated loads present, sagging is labelled HSM-1
@@ -203,16 +203,16 @@ namespace GALDALOR.ShipRules.GALRETO
 				sagOrPositiveLabel = "Direct calculated values, HSM-1";
 				hogOrNegativeLabel = "Direct calculated values, HSM-2";
 			}
-			if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
+			if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.Sagging))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Sagging, sagOrPositiveLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.Sagging, sagOrPositiveLabel, (string)CSRCurveType.EnvelopeCurve);
 			}
 			// Operating wave bending curves are user specified and carry no rule-minimum label.
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit)
 			{
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Sagging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Sagging, "User specified", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Sagging, "User specified", (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Survival wave bending curves skip well-intervention units that also fall under the
@@ -226,20 +226,20 @@ namespace GALDALOR.ShipRules.GALRETO
 				{
 					survivalLabel = "User specified (50yr)";
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Sagging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Sagging, survivalLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Sagging, survivalLabel, (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
-			if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Hogging))
+			if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.Hogging))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Hogging, hogOrNegativeLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.Hogging, hogOrNegativeLabel, (string)CSRCurveType.EnvelopeCurve);
 			}
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit)
 			{
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Hogging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Hogging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Hogging, "User specified", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Hogging, "User specified", (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Same condition and label choice as the survival sagging block above, repeated for
@@ -252,35 +252,35 @@ namespace GALDALOR.ShipRules.GALRETO
 				{
 					survivalLabel = "User specified (50yr)";
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Hogging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Hogging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Hogging, survivalLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Hogging, survivalLabel, (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Horizontal wave bending label. It reads "Scaled" only for offshore rule sets whose
 			// wave sagging curve in the same condition has user values. This label is reset before
 			// each block because ruleValuesLabel carries over from one block to the next.
 			ruleValuesLabel = "Rule values at draught moulded (T)";
-			if (base.ShipHM.ApplicableRules.IsOBBEBEX_Offshore && IsUserValuesApplicable((string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
+			if (base.ShipHM.ApplicableRules.IsOBBEBEX_Offshore && IsUserValuesApplicable((string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.Sagging))
 			{
 				ruleValuesLabel = "Scaled rule values at draught moulded (T)";
 			}
-			if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Horizontal))
+			if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.Horizontal))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Horizontal, ruleValuesLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.Horizontal, ruleValuesLabel, (string)CSRCurveType.EnvelopeCurve);
 			}
 			// Operating horizontal curve. Here the "Scaled" label depends on user values in the
 			// operating sagging curve, and it does not require the offshore rule set.
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit)
 			{
 				ruleValuesLabel = "Rule values at draught moulded (T)";
-				if (IsUserValuesApplicable((string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
+				if (IsUserValuesApplicable((string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Sagging))
 				{
 					ruleValuesLabel = "Scaled rule values at draught moulded (T)";
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Horizontal))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Horizontal))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Horizontal, ruleValuesLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Horizontal, ruleValuesLabel, (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Survival horizontal curve, gated by the same condition as the survival wave bending
@@ -288,36 +288,36 @@ namespace GALDALOR.ShipRules.GALRETO
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || (base.ShipHM.ApplicableRules.IsWellInterventionUnit && !base.ShipHM.ApplicableRules.IsOffshoreOBBEBEX_RU_SHIP) || base.ShipHM.ApplicableRules.IsProductionAndStorageUnit)
 			{
 				ruleValuesLabel = "Rule values at draught moulded (T)";
-				if (IsUserValuesApplicable((string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
+				if (IsUserValuesApplicable((string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Sagging))
 				{
 					ruleValuesLabel = "Scaled rule values at draught moulded (T)";
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Horizontal))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Horizontal))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Horizontal, ruleValuesLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Horizontal, ruleValuesLabel, (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// The wave torsion label follows the same sagging-based scaling rule as the horizontal
 			// curve for the main condition.
 			ruleValuesLabel = "Rule values at draught moulded (T)";
-			if (base.ShipHM.ApplicableRules.IsOBBEBEX_Offshore && IsUserValuesApplicable((string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
+			if (base.ShipHM.ApplicableRules.IsOBBEBEX_Offshore && IsUserValuesApplicable((string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.Sagging))
 			{
 				ruleValuesLabel = "Scaled rule values at draught moulded (T)";
 			}
-			if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Torsion))
+			if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.Torsion))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Torsion, ruleValuesLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.Torsion, ruleValuesLabel, (string)CSRCurveType.EnvelopeCurve);
 			}
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit)
 			{
 				ruleValuesLabel = "Rule values at draught moulded (T)";
-				if (IsUserValuesApplicable((string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
+				if (IsUserValuesApplicable((string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Sagging))
 				{
 					ruleValuesLabel = "Scaled rule values at draught moulded (T)";
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Torsion))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Torsion))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Torsion, ruleValuesLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Torsion, ruleValuesLabel, (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Unlike the survival horizontal curve, survival wave torsion is added for every
@@ -325,13 +325,13 @@ namespace GALDALOR.ShipRules.GALRETO
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit || base.ShipHM.ApplicableRules.IsProductionAndStorageUnit)
 			{
 				ruleValuesLabel = "Rule values at draught moulded (T)";
-				if (IsUserValuesApplicable((string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
+				if (IsUserValuesApplicable((string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Sagging))
 				{
 					ruleValuesLabel = "Scaled rule values at draught moulded (T)";
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Torsion))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Torsion))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Torsion, ruleValuesLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Torsion, ruleValuesLabel, (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Warping bi-moment curves are added only for non-tankers with large deck openings.
@@ -339,37 +339,37 @@ namespace GALDALOR.ShipRules.GALRETO
 			// their labels.
 			if (!base.ShipHM.ApplicableRules.IsTanker && base.ShipHM.ApplicableRules.HasLargeDeckOpening)
 			{
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.BiMoment, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.BiMoment_OST_1P))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.BiMoment, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.BiMoment_OST_1P))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.BiMoment, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.BiMoment_OST_1P, "Bi-moment related to warping stresses, OST-1P", (string)(StringEnum)CSRCurveType.Curve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.BiMoment, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.BiMoment_OST_1P, "Bi-moment related to warping stresses, OST-1P", (string)CSRCurveType.Curve);
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.BiMoment, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.BiMoment_OST_2P))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.BiMoment, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.BiMoment_OST_2P))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.BiMoment, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.BiMoment_OST_2P, "Bi-moment related to warping stresses, OST-2P", (string)(StringEnum)CSRCurveType.Curve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.BiMoment, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.BiMoment_OST_2P, "Bi-moment related to warping stresses, OST-2P", (string)CSRCurveType.Curve);
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.BiMoment, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.BiMoment_OST_1S))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.BiMoment, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.BiMoment_OST_1S))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.BiMoment, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.BiMoment_OST_1S, "Bi-moment related to warping stresses, OST-1S", (string)(StringEnum)CSRCurveType.Curve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.BiMoment, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.BiMoment_OST_1S, "Bi-moment related to warping stresses, OST-1S", (string)CSRCurveType.Curve);
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.BiMoment, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.BiMoment_OST_2S))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.BiMoment, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.BiMoment_OST_2S))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.BiMoment, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.BiMoment_OST_2S, "Bi-moment related to warping stresses, OST-2S", (string)(StringEnum)CSRCurveType.Curve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.BiMoment, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.BiMoment_OST_2S, "Bi-moment related to warping stresses, OST-2S", (string)CSRCurveType.Curve);
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.BiMoment, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.BiMoment_OSA_1P))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.BiMoment, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.BiMoment_OSA_1P))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.BiMoment, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.BiMoment_OSA_1P, "Bi-moment related to warping stresses, OSA-1P", (string)(StringEnum)CSRCurveType.Curve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.BiMoment, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.BiMoment_OSA_1P, "Bi-moment related to warping stresses, OSA-1P", (string)CSRCurveType.Curve);
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.BiMoment, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.BiMoment_OSA_2P))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.BiMoment, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.BiMoment_OSA_2P))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.BiMoment, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.BiMoment_OSA_2P, "Bi-moment related to warping stresses, OSA-2P", (string)(StringEnum)CSRCurveType.Curve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.BiMoment, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.BiMoment_OSA_2P, "Bi-moment related to warping stresses, OSA-2P", (string)CSRCurveType.Curve);
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.BiMoment, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.BiMoment_OSA_1S))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.BiMoment, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.BiMoment_OSA_1S))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.BiMoment, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.BiMoment_OSA_1S, "Bi-moment related to warping stresses, OSA-1S", (string)(StringEnum)CSRCurveType.Curve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.BiMoment, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.BiMoment_OSA_1S, "Bi-moment related to warping stresses, OSA-1S", (string)CSRCurveType.Curve);
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.BiMoment, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.BiMoment_OSA_2S))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.BiMoment, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.BiMoment_OSA_2S))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.BiMoment, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.BiMoment_OSA_2S, "Bi-moment related to warping stresses, OSA-2S", (string)(StringEnum)CSRCurveType.Curve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.BiMoment, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.BiMoment_OSA_2S, "Bi-moment related to warping stresses, OSA-2S", (string)CSRCurveType.Curve);
 				}
 			}
 			// Vertical wave fatigue curves are created by a separate helper before the horizontal
@@ -378,22 +378,22 @@ namespace GALDALOR.ShipRules.GALRETO
 			// curve.
 			CreateVerticalWaveBendingMomentCurvesForFatigue(dataSet);
 			ruleValuesLabel = "Rule values at draught moulded (T)";
-			if (base.ShipHM.ApplicableRules.IsOBBEBEX_Offshore && IsUserValuesApplicable((string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.FullLoad))
+			if (base.ShipHM.ApplicableRules.IsOBBEBEX_Offshore && IsUserValuesApplicable((string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.Fatigue, (string)CSRCurveHogOrSag.FullLoad))
 			{
 				ruleValuesLabel = "Scaled rule values at draught moulded (T)";
 			}
-			if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.Horizontal))
+			if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.Fatigue, (string)CSRCurveHogOrSag.Horizontal))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.Horizontal, ruleValuesLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.Fatigue, (string)CSRCurveHogOrSag.Horizontal, ruleValuesLabel, (string)CSRCurveType.EnvelopeCurve);
 			}
 			ruleValuesLabel = "Rule values at draught moulded (T)";
-			if (base.ShipHM.ApplicableRules.IsOBBEBEX_Offshore && IsUserValuesApplicable((string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.FullLoad))
+			if (base.ShipHM.ApplicableRules.IsOBBEBEX_Offshore && IsUserValuesApplicable((string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.Fatigue, (string)CSRCurveHogOrSag.FullLoad))
 			{
 				ruleValuesLabel = "Scaled rule values at draught moulded (T)";
 			}
-			if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.Torsion))
+			if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.Fatigue, (string)CSRCurveHogOrSag.Torsion))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.Fatigue, (string)(StringEnum)CSRCurveHogOrSag.Torsion, ruleValuesLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.Fatigue, (string)CSRCurveHogOrSag.Torsion, ruleValuesLabel, (string)CSRCurveType.EnvelopeCurve);
 			}
 			// Combined stillwater-plus-wave bending curves are added only for IACS rule sets and
 			// are always labelled "Rule minimum", even when direct calculated loads exist.
@@ -401,56 +401,56 @@ namespace GALDALOR.ShipRules.GALRETO
 			{
 				sagOrPositiveLabel = "Rule minimum";
 				hogOrNegativeLabel = "Rule minimum";
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Sagging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)condition, (string)CSRCurveHogOrSag.Sagging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Sagging, sagOrPositiveLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)condition, (string)CSRCurveHogOrSag.Sagging, sagOrPositiveLabel, (string)CSRCurveType.EnvelopeCurve);
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Hogging))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)condition, (string)CSRCurveHogOrSag.Hogging))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Hogging, hogOrNegativeLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)condition, (string)CSRCurveHogOrSag.Hogging, hogOrNegativeLabel, (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Stillwater shear for the main condition is always added, as a positive/negative
 			// envelope pair.
-			if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Positive))
+			if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Stillwater, (string)condition, (string)CSRCurveHogOrSag.Positive))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Positive, "User defined permissible/Minimum", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Stillwater, (string)condition, (string)CSRCurveHogOrSag.Positive, "User defined permissible/Minimum", (string)CSRCurveType.EnvelopeCurve);
 			}
-			if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Negative))
+			if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Stillwater, (string)condition, (string)CSRCurveHogOrSag.Negative))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Negative, "User defined permissible/Minimum", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Stillwater, (string)condition, (string)CSRCurveHogOrSag.Negative, "User defined permissible/Minimum", (string)CSRCurveType.EnvelopeCurve);
 			}
 			if (base.ShipHM.HullGirderLoads.IsHarbourStillWaterLoadsApplicable)
 			{
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.Harbour, (string)(StringEnum)CSRCurveHogOrSag.Positive))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.Harbour, (string)CSRCurveHogOrSag.Positive))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.Harbour, (string)(StringEnum)CSRCurveHogOrSag.Positive, "User defined permissible/Minimum", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.Harbour, (string)CSRCurveHogOrSag.Positive, "User defined permissible/Minimum", (string)CSRCurveType.EnvelopeCurve);
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.Harbour, (string)(StringEnum)CSRCurveHogOrSag.Negative))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.Harbour, (string)CSRCurveHogOrSag.Negative))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.Harbour, (string)(StringEnum)CSRCurveHogOrSag.Negative, "User defined permissible/Minimum", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.Harbour, (string)CSRCurveHogOrSag.Negative, "User defined permissible/Minimum", (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit || base.ShipHM.ApplicableRules.IsProductionAndStorageUnit)
 			{
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Positive))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Positive))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Positive, "User defined (Minimum seagoing as default)", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Positive, "User defined (Minimum seagoing as default)", (string)CSRCurveType.EnvelopeCurve);
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Negative))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Negative))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Negative, "User defined (Minimum seagoing as default)", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Negative, "User defined (Minimum seagoing as default)", (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit)
 			{
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Positive))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Positive))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Positive, "User defined (Minimum seagoing as default)", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Positive, "User defined (Minimum seagoing as default)", (string)CSRCurveType.EnvelopeCurve);
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Negative))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Negative))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Negative, "User defined (Minimum seagoing as default)", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Negative, "User defined (Minimum seagoing as default)", (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Wave shear labels are recomputed from scratch, because the IACS block above may have
@@ -463,15 +463,15 @@ namespace GALDALOR.ShipRules.GALRETO
 				sagOrPositiveLabel = "Direct calculated values, HSM-2";
 				hogOrNegativeLabel = "Direct calculated values, HSM-1";
 			}
-			if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Positive))
+			if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.Positive))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Positive, sagOrPositiveLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.Positive, sagOrPositiveLabel, (string)CSRCurveType.EnvelopeCurve);
 			}
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit)
 			{
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Positive))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Positive))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Positive, "User specified", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Positive, "User specified", (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Survival wave shear covers all three offshore unit kinds without the offshore-ship
@@ -484,20 +484,20 @@ namespace GALDALOR.ShipRules.GALRETO
 				{
 					survivalLabel = "User specified (50yr)";
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Positive))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Positive))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Positive, survivalLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Positive, survivalLabel, (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
-			if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Negative))
+			if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.Negative))
 			{
-				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Negative, hogOrNegativeLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+				CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Wave, (string)condition, (string)CSRCurveHogOrSag.Negative, hogOrNegativeLabel, (string)CSRCurveType.EnvelopeCurve);
 			}
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit)
 			{
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Negative))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Negative))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingOperating, (string)(StringEnum)CSRCurveHogOrSag.Negative, "User specified", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingOperating, (string)CSRCurveHogOrSag.Negative, "User specified", (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			if (base.ShipHM.ApplicableRules.IsDrillingUnit || base.ShipHM.ApplicableRules.IsWellInterventionUnit || base.ShipHM.ApplicableRules.IsProductionAndStorageUnit)
@@ -507,35 +507,35 @@ namespace GALDALOR.ShipRules.GALRETO
 				{
 					survivalLabel = "User specified (50yr)";
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Negative))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Negative))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Wave, (string)(StringEnum)CSRCurveCondition.SeagoingSurvival, (string)(StringEnum)CSRCurveHogOrSag.Negative, survivalLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Wave, (string)CSRCurveCondition.SeagoingSurvival, (string)CSRCurveHogOrSag.Negative, survivalLabel, (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Combined shear curves reuse the wave shear labels set above. When direct calculated
 			// loads exist, they carry the HSM labels rather than "Rule minimum".
 			if (base.ShipHM.ApplicableRules.IsMelvenix_IACS)
 			{
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Positive))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)condition, (string)CSRCurveHogOrSag.Positive))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Positive, sagOrPositiveLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)condition, (string)CSRCurveHogOrSag.Positive, sagOrPositiveLabel, (string)CSRCurveType.EnvelopeCurve);
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Negative))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)condition, (string)CSRCurveHogOrSag.Negative))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)(StringEnum)condition, (string)(StringEnum)CSRCurveHogOrSag.Negative, hogOrNegativeLabel, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.StillwaterPlusWave, (string)condition, (string)CSRCurveHogOrSag.Negative, hogOrNegativeLabel, (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 			// Ice shear uses the same ice-code threshold and null-as-0 rule as the ice bending
 			// curve. It adds both signs with the same label.
 			if (((!base.ShipHM.CsisShip.ShipData.CVesselClassNotationsAttr.IsmIceCodeNull()) ? base.ShipHM.CsisShip.ShipData.CVesselClassNotationsAttr.mIceCode : 0) >= 8)
 			{
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Ice, (string)(StringEnum)CSRCurveCondition.Seagoing, (string)(StringEnum)CSRCurveHogOrSag.Positive))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Ice, (string)CSRCurveCondition.Seagoing, (string)CSRCurveHogOrSag.Positive))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Ice, (string)(StringEnum)CSRCurveCondition.Seagoing, (string)(StringEnum)CSRCurveHogOrSag.Positive, "Ice shear force", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Ice, (string)CSRCurveCondition.Seagoing, (string)CSRCurveHogOrSag.Positive, "Ice shear force", (string)CSRCurveType.EnvelopeCurve);
 				}
-				if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Ice, (string)(StringEnum)CSRCurveCondition.Seagoing, (string)(StringEnum)CSRCurveHogOrSag.Negative))
+				if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Ice, (string)CSRCurveCondition.Seagoing, (string)CSRCurveHogOrSag.Negative))
 				{
-					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, (string)(StringEnum)CSRCurveBendingOrShear.Shear, (string)(StringEnum)CSRCurveStillwaterOrWave.Ice, (string)(StringEnum)CSRCurveCondition.Seagoing, (string)(StringEnum)CSRCurveHogOrSag.Negative, "Ice shear force", (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+					CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, (string)CSRCurveBendingOrShear.Shear, (string)CSRCurveStillwaterOrWave.Ice, (string)CSRCurveCondition.Seagoing, (string)CSRCurveHogOrSag.Negative, "Ice shear force", (string)CSRCurveType.EnvelopeCurve);
 				}
 			}
 		}

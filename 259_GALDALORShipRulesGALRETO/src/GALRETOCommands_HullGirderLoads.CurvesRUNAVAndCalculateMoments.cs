@@ -40,10 +40,10 @@ namespace GALDALOR.ShipRules.GALRETO
 
             foreach (var (bendingOrShear, stillOrWave, condition, hogOrSag, description) in curves)
             {
-                if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.RUNAV, (string)(StringEnum)bendingOrShear, (string)(StringEnum)stillOrWave, (string)(StringEnum)condition, (string)(StringEnum)hogOrSag))
+                if (!CurveExist(dataSet, (string)CSRCurveShipType.RUNAV, (string)bendingOrShear, (string)stillOrWave, (string)condition, (string)hogOrSag))
                 {
-                    CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.RUNAV, (string)(StringEnum)bendingOrShear, (string)(StringEnum)stillOrWave,
-                        (string)(StringEnum)condition, (string)(StringEnum)hogOrSag, description, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+                    CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.RUNAV, (string)bendingOrShear, (string)stillOrWave,
+                        (string)condition, (string)hogOrSag, description, (string)CSRCurveType.EnvelopeCurve);
                 }
             }
         }
@@ -56,16 +56,16 @@ namespace GALDALOR.ShipRules.GALRETO
         /// </summary>
         private void CreateVerticalWaveBendingMomentCurvesForFatigue(ShipDataDS dataSet)
         {
-            string bending = (string)(StringEnum)CSRCurveBendingOrShear.Bending;
-            string wave = (string)(StringEnum)CSRCurveStillwaterOrWave.Wave;
-            string fatigue = (string)(StringEnum)CSRCurveCondition.Fatigue;
+            string bending = (string)CSRCurveBendingOrShear.Bending;
+            string wave = (string)CSRCurveStillwaterOrWave.Wave;
+            string fatigue = (string)CSRCurveCondition.Fatigue;
 
             var curves = new List<(CSRCurveHogOrSag, string)>();
             if (ShipHM.ApplicableRules.IsOBBEBEX_Offshore)
             {
                 foreach (CSRCurveHogOrSag hogOrSag in new[] { CSRCurveHogOrSag.FullLoad, CSRCurveHogOrSag.Ballast })
                 {
-                    if (IsUserValuesApplicable(bending, wave, fatigue, (string)(StringEnum)hogOrSag))
+                    if (IsUserValuesApplicable(bending, wave, fatigue, (string)hogOrSag))
                         curves.Add((hogOrSag, "User specified"));
                 }
             }
@@ -82,10 +82,10 @@ namespace GALDALOR.ShipRules.GALRETO
 
             foreach (var (hogOrSag, description) in curves)
             {
-                if (!CurveExist(dataSet, (string)(StringEnum)CSRCurveShipType.GALRETO, bending, wave, fatigue, (string)(StringEnum)hogOrSag))
+                if (!CurveExist(dataSet, (string)CSRCurveShipType.GALRETO, bending, wave, fatigue, (string)hogOrSag))
                 {
-                    CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)(StringEnum)CSRCurveShipType.GALRETO, bending, wave, fatigue,
-                        (string)(StringEnum)hogOrSag, description, (string)(StringEnum)CSRCurveType.EnvelopeCurve);
+                    CreateMomentAndShearForceCurve(Guid.NewGuid().ToString(), (string)CSRCurveShipType.GALRETO, bending, wave, fatigue,
+                        (string)hogOrSag, description, (string)CSRCurveType.EnvelopeCurve);
                 }
             }
         }

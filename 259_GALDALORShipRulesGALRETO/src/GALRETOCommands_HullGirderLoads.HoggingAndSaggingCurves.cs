@@ -233,13 +233,13 @@ namespace GALDALOR.ShipRules.GALRETO
             // A harbour copy is created only for seagoing still-water bending curves. It is
             // skipped when a harbour user curve with the same hog/sag already exists, so repeated
             // creation does not duplicate it.
-            if (curve.mCondition == (string)(StringEnum)CSRCurveCondition.Seagoing &&
-                    curve.mBendingOrShear == (string)(StringEnum)CSRCurveBendingOrShear.Bending &&
-                    curve.mStillWaterOrWave == (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater &&
-                    !CurveExist(_csisShip.ShipData.DataSet, "UserCurve", (string)(StringEnum)CSRCurveBendingOrShear.Bending, (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater, (string)(StringEnum)CSRCurveCondition.Harbour, curve.mHogOrSag))
+            if (curve.mCondition == (string)CSRCurveCondition.Seagoing &&
+                    curve.mBendingOrShear == (string)CSRCurveBendingOrShear.Bending &&
+                    curve.mStillWaterOrWave == (string)CSRCurveStillwaterOrWave.Stillwater &&
+                    !CurveExist(_csisShip.ShipData.DataSet, "UserCurve", (string)CSRCurveBendingOrShear.Bending, (string)CSRCurveStillwaterOrWave.Stillwater, (string)CSRCurveCondition.Harbour, curve.mHogOrSag))
             {
                 CMomentAndShearForceCurves harborStillwaterBendingCurve = _csisShip.ShipData.DataSet.CMomentAndShearForceCurvesTable.AddCMomentAndShearForceCurves(Guid.NewGuid().ToString(),
-                    "UserCurve", curve.mBendingOrShear, curve.mStillWaterOrWave, (string)(StringEnum)CSRCurveCondition.Harbour, curve.mHogOrSag, curve.mDescription, curve.mCurveType,
+                    "UserCurve", curve.mBendingOrShear, curve.mStillWaterOrWave, (string)CSRCurveCondition.Harbour, curve.mHogOrSag, curve.mDescription, curve.mCurveType,
                     true, 1, true, false);
 
                 CCurveValues[] values = curve.GetCCurveValuesRows();
@@ -265,11 +265,11 @@ namespace GALDALOR.ShipRules.GALRETO
                 return null;
 
             CMomentAndShearForceCurves harborCurve = null;
-            if (curve.mCondition == (string)(StringEnum)CSRCurveCondition.Seagoing && curve.mBendingOrShear == (string)(StringEnum)CSRCurveBendingOrShear.Bending && curve.mStillWaterOrWave == (string)(StringEnum)CSRCurveStillwaterOrWave.Stillwater)
+            if (curve.mCondition == (string)CSRCurveCondition.Seagoing && curve.mBendingOrShear == (string)CSRCurveBendingOrShear.Bending && curve.mStillWaterOrWave == (string)CSRCurveStillwaterOrWave.Stillwater)
             {
                 // The match includes curve type as well as hog/sag, so only the harbour
                 // curve paired with this seagoing curve is picked.
-                string filterCriteria = "mShipType = 'UserCurve' AND mCondition = '" + (string)(StringEnum)CSRCurveCondition.Harbour +
+                string filterCriteria = "mShipType = 'UserCurve' AND mCondition = '" + (string)CSRCurveCondition.Harbour +
                    "' AND mHogOrSag = '" + curve.mHogOrSag + "' AND mBendingOrShear = '" + curve.mBendingOrShear +
                    "' AND mCurveType = '" + curve.mCurveType + "' AND mStillWaterOrWave = '" + curve.mStillWaterOrWave + "'";
 
@@ -321,8 +321,8 @@ namespace GALDALOR.ShipRules.GALRETO
                 return rulePositions;
             string filterCriteria = "";
             List<double> requestedCurvePositions = new List<double>();
-            filterCriteria = "mShipType = '" + (string)(StringEnum)CSRCurveShipType.UserCurve + "' AND mBendingOrShear = '" + (string)(StringEnum)CSRCurveBendingOrShear.Bending + "' AND mStillWaterOrWave = '" + (string)(StringEnum)CSRCurveStillwaterOrWave.Wave +
-                 "' AND mCondition = '" + (string)(StringEnum)condition + "' AND mHogOrSag = '" + (string)(StringEnum)CSRCurveHogOrSag.Sagging + "'";
+            filterCriteria = "mShipType = '" + (string)CSRCurveShipType.UserCurve + "' AND mBendingOrShear = '" + (string)CSRCurveBendingOrShear.Bending + "' AND mStillWaterOrWave = '" + (string)CSRCurveStillwaterOrWave.Wave +
+                 "' AND mCondition = '" + (string)condition + "' AND mHogOrSag = '" + (string)CSRCurveHogOrSag.Sagging + "'";
 
             // Only the first matching sagging curve contributes positions. Any further matching
             // rows are ignored. The same applies to the hogging lookup below.
@@ -339,8 +339,8 @@ namespace GALDALOR.ShipRules.GALRETO
                 }
             }
 
-            filterCriteria = "mShipType = '" + (string)(StringEnum)CSRCurveShipType.UserCurve + "' AND mBendingOrShear = '" + (string)(StringEnum)CSRCurveBendingOrShear.Bending + "' AND mStillWaterOrWave = '" + (string)(StringEnum)CSRCurveStillwaterOrWave.Wave +
-               "' AND mCondition = '" + (string)(StringEnum)condition + "' AND mHogOrSag = '" + (string)(StringEnum)CSRCurveHogOrSag.Hogging + "'";
+            filterCriteria = "mShipType = '" + (string)CSRCurveShipType.UserCurve + "' AND mBendingOrShear = '" + (string)CSRCurveBendingOrShear.Bending + "' AND mStillWaterOrWave = '" + (string)CSRCurveStillwaterOrWave.Wave +
+               "' AND mCondition = '" + (string)condition + "' AND mHogOrSag = '" + (string)CSRCurveHogOrSag.Hogging + "'";
 
             DataRow[] hoggingCurveRows = ShipHM.CsisShip.ShipData.DataSet.CMomentAndShearForceCurvesTable.Select(filterCriteria);
 

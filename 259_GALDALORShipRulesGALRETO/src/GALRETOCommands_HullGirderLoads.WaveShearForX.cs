@@ -100,23 +100,23 @@ namespace GALDALOR.ShipRules.GALRETO
             }
 
             // Stillwater bending in a condition not listed below stays not applicable.
-            if (stillOrWave == (string)(StringEnum)Csis.CSRCurveStillwaterOrWave.Stillwater)
+            if (stillOrWave == (string)Csis.CSRCurveStillwaterOrWave.Stillwater)
             {
                 // hog sag only for BM in harbour - seagoing
-                if (bendingOrShear == (string)(StringEnum)Csis.CSRCurveBendingOrShear.Bending)
+                if (bendingOrShear == (string)Csis.CSRCurveBendingOrShear.Bending)
                 {
-                    if (seagoingOrHarbour == (string)(StringEnum)Csis.CSRCurveCondition.Seagoing ||
-                        seagoingOrHarbour == (string)(StringEnum)Csis.CSRCurveCondition.Transit ||
-                        seagoingOrHarbour == (string)(StringEnum)Csis.CSRCurveCondition.SeagoingSurvival ||
-                        seagoingOrHarbour == (string)(StringEnum)Csis.CSRCurveCondition.SeagoingOperating ||
-                        seagoingOrHarbour == (string)(StringEnum)Csis.CSRCurveCondition.Fatigue)
+                    if (seagoingOrHarbour == (string)Csis.CSRCurveCondition.Seagoing ||
+                        seagoingOrHarbour == (string)Csis.CSRCurveCondition.Transit ||
+                        seagoingOrHarbour == (string)Csis.CSRCurveCondition.SeagoingSurvival ||
+                        seagoingOrHarbour == (string)Csis.CSRCurveCondition.SeagoingOperating ||
+                        seagoingOrHarbour == (string)Csis.CSRCurveCondition.Fatigue)
                     {
                         // Ballast: only occurs in harbour at SF distribution with hog/sag
-                        retval = hoggOrSagg != (string)(StringEnum)Csis.CSRCurveHogOrSag.Ballast;
+                        retval = hoggOrSagg != (string)Csis.CSRCurveHogOrSag.Ballast;
                     }
 
                     //Harbour == Flooded or BW, need "bendingOrShear == Bending"
-                    if (seagoingOrHarbour == (string)(StringEnum)Csis.CSRCurveCondition.Harbour)
+                    if (seagoingOrHarbour == (string)Csis.CSRCurveCondition.Harbour)
                     {
                         retval = true;
                     }
@@ -126,7 +126,7 @@ namespace GALDALOR.ShipRules.GALRETO
                     retval = true;
                 }
             }
-            else if (bendingOrShear != (string)(StringEnum)Csis.CSRCurveBendingOrShear.BiMoment)
+            else if (bendingOrShear != (string)Csis.CSRCurveBendingOrShear.BiMoment)
             {
                 retval = true;
             }
