@@ -1322,7 +1322,7 @@ namespace GALDALOR.ShipRules.Common
             {
                 PlatesType xmlMem = array[j];
                 if (xmlMem != null && xmlMem.Node != null)
-                    found = ((object)(xmlMem.Node) == xmlPlate.Node);
+                    found = (xmlMem.Node == xmlPlate.Node);
             }
             return found;
         }
@@ -1574,8 +1574,8 @@ namespace GALDALOR.ShipRules.Common
             double endCurveDistance = plate.getEndCurveDistance();
             foreach (MSegment segment in panel.Segments)
             {
-                double spStart = panel.curLen((MPoint)segment.StartNode);
-                double epEnd = panel.curLen((MPoint)segment.EndNode);
+                double spStart = panel.curLen(segment.StartNode);
+                double epEnd = panel.curLen(segment.EndNode);
                 // Overlap of a segment with the plate's stretch along the panel curve, in the
                 // panel's units. Lengths and points are divided by 1000 on output, and x is set to
                 // 0 because cross-section points lie in the y-z plane.
@@ -1641,7 +1641,7 @@ namespace GALDALOR.ShipRules.Common
             PointsType poly = xmlPlate.Points.First;
             if (( poly == null ) || ( poly.Point == null ))
                 return vertices;
-            for (int i = 0; i < (int)poly.Point.Count; i++)
+            for (int i = 0; i < poly.Point.Count; i++)
             {
                 PointType point = poly.Point.At(i);
                 Vector vertice = new Vector();

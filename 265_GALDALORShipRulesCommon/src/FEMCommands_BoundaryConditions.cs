@@ -50,11 +50,11 @@ namespace GALDALOR.ShipRules.Common
             {
                 doc.Load(path);
                 XmlElement root = doc.DocumentElement;
-                var extent = (XmlElement)root["ModelExtent"];
+                var extent = root["ModelExtent"];
                 aftPos = extent.GetAttribute("aft");
                 fwdPos = extent.GetAttribute("fwd");
                 cargoRegion = (CargoRegionEnum)int.Parse(extent.GetAttribute("region"));
-                var axis = (XmlElement)root["NeutralAxis"];
+                var axis = root["NeutralAxis"];
                 nay = double.Parse(axis.GetAttribute("y"));
                 naz = double.Parse(axis.GetAttribute("z"));
                 ReadBoundaryConditions(root, "IndependentAft", bcIndependentAft);
@@ -85,7 +85,7 @@ namespace GALDALOR.ShipRules.Common
 
         private static void ReadBoundaryConditions(XmlElement root, string name, int[] bc)
         {
-            var element = (XmlElement)root[name];
+            var element = root[name];
             for (int i = 0; i < DofNames.Length; i++)
                 bc[i] = int.Parse(element.GetAttribute(DofNames[i]));
         }

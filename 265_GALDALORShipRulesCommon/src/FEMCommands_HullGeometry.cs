@@ -668,10 +668,10 @@ namespace GALDALOR.ShipRules.Common
         public static HullGeometryCurveTypeEnum GetCurveType(HullGeometryDS.CHullGeometryCurveRow curve)
         {
             if (curve == null)
-                return (HullGeometryCurveTypeEnum)0;
+                return 0;
 
             // A null curve or a null type yields enum value 0.
-            HullGeometryCurveTypeEnum retType = (HullGeometryCurveTypeEnum)0;
+            HullGeometryCurveTypeEnum retType = 0;
             if (!curve.IsmTypeNull())
                 retType = (HullGeometryCurveTypeEnum)curve.mType;
 
@@ -744,9 +744,9 @@ namespace GALDALOR.ShipRules.Common
         public static HullGeometryCurveTypeEnum GetCurvePointParentType(HullGeometryDS.CHullGeometryCurvePointRow curvePoint)
         {
             if (curvePoint == null)
-                return (HullGeometryCurveTypeEnum)0;
+                return 0;
 
-            HullGeometryCurveTypeEnum retType = (HullGeometryCurveTypeEnum)0;
+            HullGeometryCurveTypeEnum retType = 0;
             if (!curvePoint.IsmParentCurveTypeNull())
                 retType = (HullGeometryCurveTypeEnum)curvePoint.mParentCurveType;
 

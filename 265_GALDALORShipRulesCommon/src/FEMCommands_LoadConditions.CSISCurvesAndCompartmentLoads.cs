@@ -39,9 +39,9 @@ namespace GALDALOR.ShipRules.Common
 
 			// For backward compatibility 
 			// CSR H does not have Seagoing condition for BM and SF curves. Need to check operational instead
-			if (curve == null && condition == (string)(StringEnum)CSRCurveCondition.Seagoing)
+			if (curve == null && condition == (string)CSRCurveCondition.Seagoing)
 			{
-				condition = (string)(StringEnum)CSRCurveCondition.Transit;
+				condition = (string)CSRCurveCondition.Transit;
 				foreach (ShipDataDS.CMomentAndShearForceCurves curve1 in dataSet.CMomentAndShearForceCurvesTable)
 				{
 					if (curve1.RowState == DataRowState.Deleted || curve1.RowState == DataRowState.Detached) continue;
@@ -71,9 +71,9 @@ namespace GALDALOR.ShipRules.Common
 			ShipDataDS.CMomentAndShearForceCurves curve = GetCSISCurve(csisShip, shipType, bmORsf, condition, sagORhog, stillwaterORwave);
 			// This repeats the Transit fallback that GetCSISCurve already performs, so it only
 			// adds a second identical lookup.
-			if(curve == null && condition == (string)(StringEnum)CSRCurveCondition.Seagoing)
+			if(curve == null && condition == (string)CSRCurveCondition.Seagoing)
 			{
-				condition = (string)(StringEnum)CSRCurveCondition.Transit;
+				condition = (string)CSRCurveCondition.Transit;
 				curve = GetCSISCurve(csisShip, shipType, bmORsf, condition, sagORhog, stillwaterORwave);
 			}
 			if (curve == null) return false;

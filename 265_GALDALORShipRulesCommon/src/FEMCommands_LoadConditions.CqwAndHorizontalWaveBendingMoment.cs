@@ -17,7 +17,7 @@ public partial class FEMCommands_LoadConditions : FEMCommands_Parent
   /// </summary>
   protected double GetLoadFactorCqw(double x)
   {
-    if(!GetCSISLoadConditionIsDynamic((int)GetLoadCase()))
+    if(!GetCSISLoadConditionIsDynamic(GetLoadCase()))
         return 0.0;
 
     dynamic r = Getrlsdef();
@@ -69,7 +69,7 @@ public partial class FEMCommands_LoadConditions : FEMCommands_Parent
     {
       // The dynamic check sits inside the try, so errors from the load-case lookup are also logged
       // and give 0.0.
-      if (!GetCSISLoadConditionIsDynamic((int) GetLoadCase()))
+      if (!GetCSISLoadConditionIsDynamic(GetLoadCase()))
         return 0.0;
 
       dynamic HSRCommon = GetHSRCommon();

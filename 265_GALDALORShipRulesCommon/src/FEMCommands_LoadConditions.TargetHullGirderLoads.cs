@@ -624,7 +624,7 @@ namespace GALDALOR.ShipRules.Common
             object assessment = Getassessment();
             try
             {
-                dynamic ruleClient = ((dynamic)RuleClient.Rules).fBeta_OK;
+                dynamic ruleClient = RuleClient.Rules.fBeta_OK;
                 ruleClient.shipHM = ShipHM;
                 ruleClient.rlsdef = rlsdef;
                 ruleClient.assessment = assessment;

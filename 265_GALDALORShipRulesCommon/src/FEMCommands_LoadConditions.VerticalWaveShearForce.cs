@@ -21,7 +21,7 @@ namespace GALDALOR.ShipRules.Common
                 dynamic assessment = Getassessment();
                 // The rule is bound at run time through dynamic, so a misspelled rule or property
                 // name only fails at run time and ends in the catch below.
-                var rules = ((dynamic)RuleClient.Rules).Qwvpos_OK;
+                var rules = RuleClient.Rules.Qwvpos_OK;
                 dynamic RuleList = rules;
                 RuleList.shipHM = ShipHM;
                 RuleList.HSRCommon = HSRCommon;
@@ -52,7 +52,7 @@ namespace GALDALOR.ShipRules.Common
                 dynamic rlsdef = Getrlsdef(0);
                 dynamic HSRDesignLoads = GetHSRDesignLoads(0, 0);
                 dynamic assessment = Getassessment();
-                var rules = ((dynamic)RuleClient.Rules).Qwvneg_OK;
+                var rules = RuleClient.Rules.Qwvneg_OK;
                 dynamic RuleList = rules;
                 RuleList.shipHM = ShipHM;
                 RuleList.HSRCommon = HSRCommon;

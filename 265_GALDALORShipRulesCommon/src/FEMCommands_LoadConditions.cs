@@ -306,7 +306,7 @@ namespace GALDALOR.ShipRules.Common
         protected void AppendAccelerationVectorToLiquidLoad(GRAPI.LiquidCargoLoadType xmlLiquidCargoLoad,
                                                             double ax, double ay, double az)
         {
-            var xmlAccelVector = (GRAPI.PointType)xmlLiquidCargoLoad.AccelerationVector.Append();
+            var xmlAccelVector = xmlLiquidCargoLoad.AccelerationVector.Append();
             xmlAccelVector.X.Value = accelerationRULEtoXML(ax);
             xmlAccelVector.Y.Value = accelerationRULEtoXML(ay);
             xmlAccelVector.Z.Value = accelerationRULEtoXML(az);

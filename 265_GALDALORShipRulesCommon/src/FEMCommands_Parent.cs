@@ -1363,7 +1363,7 @@ namespace GALDALOR.ShipRules.Common
 
             if (node0 != null)
             {
-                XmlNode node1 = (XmlElement)node0.OwnerDocument.CreateElement("Zone");
+                XmlNode node1 = node0.OwnerDocument.CreateElement("Zone");
                 node0.AppendChild(node1);
 
                 XmlAttribute attr_minCoord = node1.OwnerDocument.CreateAttribute("minCoord");

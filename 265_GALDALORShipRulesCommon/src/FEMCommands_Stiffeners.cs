@@ -1175,7 +1175,7 @@ namespace GALDALOR.ShipRules.Common
                     if (element.Node != null)
                     {
                         // References are compared
-                        found = ((object)element.Node == (object)xmlStiffener.Node);
+                        found = (element.Node == xmlStiffener.Node);
                     }
                 }
             }

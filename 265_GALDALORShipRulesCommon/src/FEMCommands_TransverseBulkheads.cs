@@ -265,7 +265,7 @@ namespace GALDALOR.ShipRules.Common
             {
                 MCrossSectionExtent bhdExtent = crossSecComp.TransBulkheadExtents[i];
                 if (bhdExtent == null || bhdExtent.IsTransverseBulkhead == false) continue;
-                if (((MPilotObject)bhdExtent).ScriptId != transStructure) continue;
+                if (bhdExtent.ScriptId != transStructure) continue;
                 // A large starting value, so the first valid cross section is always taken.
                 double minVaue = 9.999e+100;
                 for (int j = 0; j < bhdExtent.CrossSections.Count; j++)
@@ -436,7 +436,7 @@ namespace GALDALOR.ShipRules.Common
             GetTransBulkheadSegments(transBhdGeo, (int)MCrossSection.StructureType.CmnCrossStructTransBulkheadPlatingTP, segments);
             foreach (MSegment segment in segments)
             {
-                MPanel panel = (segment).Panel as MPanel;
+                MPanel panel = (segment).Panel;
                 if (panel == null) continue;
                 returnVal = Math.Max(returnVal, panel.hVCorrug / 1000.0);
             }

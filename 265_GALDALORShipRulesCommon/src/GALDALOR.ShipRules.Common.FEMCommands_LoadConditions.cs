@@ -1058,7 +1058,7 @@ namespace GALDALOR.ShipRules.Common
 
 
                 //If only one bottom container we may add it only once, but with the two sub containers summed together.
-                if (stackBottomContainerAft != null && stackBottomContainerFwd != null && (object)stackBottomContainerAft == (object)stackBottomContainerFwd)
+                if (stackBottomContainerAft != null && stackBottomContainerFwd != null && stackBottomContainerAft == stackBottomContainerFwd)
                 {
                     // Aft and fwd bottom are the same object (one long container spanning both
                     // halves), so it is added once and the two mid shares are summed into one

@@ -2766,10 +2766,10 @@ namespace GALDALOR.ShipRules.Common
       Vector refStartPoint = new Vector();
       Vector refEndPoint = new Vector();
       GetTractionLoadDirection(refTL, refStartPoint, refEndPoint);
-      double refK1 = ((LoadFunctionType)refTL).K1.Value;
-      double refK2 = ((LoadFunctionType)refTL).K2.Value;
-      double refK3 = ((LoadFunctionType)refTL).K3.Value;
-      double refK4 = ((LoadFunctionType)refTL).K4.Value;
+      double refK1 = refTL.K1.Value;
+      double refK2 = refTL.K2.Value;
+      double refK3 = refTL.K3.Value;
+      double refK4 = refTL.K4.Value;
       DryTractionType cmpTL = null;
       for (int i = 0; (i < tractionLoads.Count) && (cmpTL == null); i++)
       {
@@ -2777,10 +2777,10 @@ namespace GALDALOR.ShipRules.Common
         Vector startPoint = new Vector();
         Vector endPoint = new Vector();
         GetTractionLoadDirection(tl, startPoint, endPoint);
-        double k1 = ((LoadFunctionType)tl).K1.Value;
-        double k2 = ((LoadFunctionType)tl).K2.Value;
-        double k3 = ((LoadFunctionType)tl).K3.Value;
-        double k4 = ((LoadFunctionType)tl).K4.Value;
+        double k1 = tl.K1.Value;
+        double k2 = tl.K2.Value;
+        double k3 = tl.K3.Value;
+        double k4 = tl.K4.Value;
         if (refStartPoint.distance(startPoint) < _tolDistance &&
             refEndPoint.distance(endPoint) < _tolDistance &&
             Math.Abs(refK1 - k1) < _tolPressureFunction &&
