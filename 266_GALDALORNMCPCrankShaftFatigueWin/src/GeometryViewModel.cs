@@ -71,7 +71,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
         [ParameterDescription(DisplayName = "Angular position of crankpin oil bore", DisplayNameForVerit = "      Angular position of crankpin oil bore", Symbol = "Ψ<sub>H</sub>", StringFormat = "{0:F1}")]
         public Brix.Units.Angle PSIHUpper
         {
-            get { return (Brix.Units.Angle)Model.Geometry.PSIH; }
+            get { return Model.Geometry.PSIH; }
             set
             {
                 // The equality check keeps a binding echo from running the stress concentration
@@ -93,7 +93,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
         [ParameterDescription(DisplayName = "Angular deviation of crankpin oil hole", DisplayNameForVerit = "      Angular deviation of crankpin oil hole", Symbol = "Φ<sub>H</sub>", StringFormat = "{0:F1}")]
         public Brix.Units.Angle PhiHUpper
         {
-            get { return (Brix.Units.Angle)Model.Geometry.PhiH; }
+            get { return Model.Geometry.PhiH; }
             set
             {
                 if (Model.Geometry.PhiH != value)
@@ -151,7 +151,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
         [ParameterDescription(DisplayName = "Angular position of journal oil bore", DisplayNameForVerit = "      Angular position of journal oil bore", Symbol = "Ψ<sub>G</sub>", StringFormat = "{0:F1}")]
         public Brix.Units.Angle PSIGUpper
         {
-            get { return (Brix.Units.Angle)Model.Geometry.PSIG; }
+            get { return Model.Geometry.PSIG; }
             set
             {
                 if (Model.Geometry.PSIG != value)
@@ -167,7 +167,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
         [ParameterDescription(DisplayName = "Angular deviation of journal oil hole", DisplayNameForVerit = "      Angular deviation of journal oil hole", Symbol = "Φ<sub>G</sub>", StringFormat = "{0:F1}")]
         public Brix.Units.Angle PhiGUpper
         {
-            get { return (Brix.Units.Angle)Model.Geometry.PhiG; }
+            get { return Model.Geometry.PhiG; }
             set
             {
                 if (Model.Geometry.PhiG != value)

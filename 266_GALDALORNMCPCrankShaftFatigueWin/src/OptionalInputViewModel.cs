@@ -32,7 +32,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Win
             // The clone has manual fatigue strength and manual load input switched off, so
             // _calculationResult always yields the calculated values, never the user's overrides;
             // these are the defaults restored when manual input is cleared.
-            _modelCloned = project.Clone() as Project;
+            _modelCloned = project.Clone();
             _modelCloned.Material.IsFatigueStrengthManualInput = false;
             _modelCloned.IsLoadDataOptionalInput = false;
             _calculationResult = new CalculationResult(_modelCloned, context);
