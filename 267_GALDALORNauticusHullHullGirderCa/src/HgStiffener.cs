@@ -493,8 +493,8 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent
 			// These equivalent flange values will be in the wrong order, with wider values for bulbs,
 			// while other moduli expect a wider flange for non-bulb sections. The calling code will deal
 			// with compensating for this mismatch.
-			flangeBreadth = (double)(Quantity)stiffenerProfile.Property.EquivFlangeWidth;
-			flangeThickness = (double)(Quantity)stiffenerProfile.Property.EquivFlangeThick;
+			flangeBreadth = (double)stiffenerProfile.Property.EquivFlangeWidth;
+			flangeThickness = (double)stiffenerProfile.Property.EquivFlangeThick;
 
 			// The library gives metres, so multiplying by 1000 returns mm.
 			flangeBreadth = flangeBreadth * 1000.0;

@@ -608,7 +608,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
 
           hgCrossSection.Iy += hgStiffener.IyGlobalAxis * efficiencyFactor + (hgCrossSection.Area * dy_Z * dy_Z + randomEfficiencyFactor * dY_Z * dY_Z) / 1000000; // Convert to meter^4
           hgCrossSection.Iz += hgStiffener.IzGlobalAxis * efficiencyFactor + (hgCrossSection.Area * dx_Y * dx_Y + randomEfficiencyFactor * dX_Y * dX_Y) / 1000000; // Convert to meter^4
-          hgCrossSection.Iyz += hgStiffener.IyzGlobalAxis * efficiencyFactor * tempSymmetry + (hgCrossSection.Area * dx_Y * dy_Z + randomEfficiencyFactor * dX_Y * dY_Z * (double)tempSymmetry) / 1000000; // Convert to meter^4
+          hgCrossSection.Iyz += hgStiffener.IyzGlobalAxis * efficiencyFactor * tempSymmetry + (hgCrossSection.Area * dx_Y * dy_Z + randomEfficiencyFactor * dX_Y * dY_Z * tempSymmetry) / 1000000; // Convert to meter^4
 
           hgCrossSection.Area += randomEfficiencyFactor;
           hgCrossSection.Centroid.SetCoordinates(centroid);

@@ -559,7 +559,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
         private bool GetNextDamageIntersection(MPanel mPanel, double curveDistance, out double intersection)
         {
             intersection = 0.0;
-            HgCrossSection hgCrossSection = ((MCrossSection)mPanel.CrossSection).GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
+            HgCrossSection hgCrossSection = mPanel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
             if (hgCrossSection.HgDamageList == null)
                 return false;
             foreach (HgDamage damage in hgCrossSection.HgDamageList)
@@ -781,7 +781,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
         /// <param name="hgPlatePart">The hg plate part.</param>
         private void setHgPlatePartIsDamageProperty(MPanel mPanel, HgPlatePart hgPlatePart)
         {
-            HgCrossSection hgCrossSection = ((MCrossSection)mPanel.CrossSection).GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
+            HgCrossSection hgCrossSection = mPanel.CrossSection.GetAnalysisObject(MEnumAnalysisObjectType.HullGirderCalc) as HgCrossSection;
             if (hgCrossSection.HgDamageList != null)
             {
                 foreach (HgDamage damage in hgCrossSection.HgDamageList)

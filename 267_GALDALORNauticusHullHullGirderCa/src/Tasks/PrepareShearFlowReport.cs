@@ -482,7 +482,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.Tasks
                 var node = table.AddGroupEntry(obj.PanelId, null);
                 foreach (var panel in obj.Objects)
                 {
-                    node.AddGroupEntry(panel.PlateId, (object[])panel.Objects.ToArray());
+                    node.AddGroupEntry(panel.PlateId, panel.Objects.ToArray());
                 }
             }
             return table;

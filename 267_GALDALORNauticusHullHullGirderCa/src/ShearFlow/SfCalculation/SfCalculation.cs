@@ -1479,7 +1479,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfCalculation
                                 {
                                     sum2Point = nextPoint;
                                 }
-                                var stepArea = (SFObjectModel.SfAreaValue)sum2Point.StepArea * shearXZorXY;
+                                var stepArea = sum2Point.StepArea * shearXZorXY;
                                 var ym = sum2Point.Ym;
                                 var zm = sum2Point.Zm;
                                 // Open-section unit shear flow increment for an unsymmetric
