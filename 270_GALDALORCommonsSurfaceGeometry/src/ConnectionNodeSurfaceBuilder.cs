@@ -621,7 +621,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             // The four points of two neighbouring pairs must be coplanar. If the fourth point lies
             // off the plane, an error is logged and no plane is returned.
-            if (!plane.IsPointInPlane((PointObject)previousPoint2, Tolerance.Snap))
+            if (!plane.IsPointInPlane(previousPoint2, Tolerance.Snap))
             {
                 //should never occurr
                 LogService.Error(System.Reflection.MethodBase.GetCurrentMethod()?.ToString() + " => " 

@@ -229,7 +229,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         public bool IsUntrimmedOriginalCurve(Curve curve)
         {
             // Reference comparison, which deliberately skips any overloaded equality on Curve.
-            if ((object)unSplitOriginal?.Curve == (object)curve)
+            if (unSplitOriginal?.Curve == curve)
                 return true;
             
             // A curve that records an unsplit original is matched only by that reference, never by

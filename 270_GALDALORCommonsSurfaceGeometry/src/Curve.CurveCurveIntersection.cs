@@ -755,7 +755,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
                         // When this curve is the outer curve, Item1 lies on this curve. Otherwise
                         // the tuple order is swapped.
-                        if ((object)outerCurve == (object)this)
+                        if (outerCurve == this)
                         {
                             //Sjekk om den allerede eksisterer
                             if (result.Count + pointsOnThisCurve.Count == solMax)

@@ -408,7 +408,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         public bool IsPointOnCurveStartOrEnd(CurvePoint point, double tolerance)
         {
             // The casts select the PointObject overloads.
-            return IsPointOnCurveStart((PointObject)point, tolerance) || IsPointOnCurveEnd((PointObject)point, tolerance);
+            return IsPointOnCurveStart(point, tolerance) || IsPointOnCurveEnd(point, tolerance);
         }
 
         public bool IsConnectedToAtStartOrEnd(Curve otherCurve)

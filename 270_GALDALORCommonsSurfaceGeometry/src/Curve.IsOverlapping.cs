@@ -353,7 +353,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             // Handle case where curves are exactly equal
             if (beginCurveOverlapPoint != null && lastPoint != null && endCurveOverlapPoint != null && lastPoint2 != null 
                 && IsClosedCurve() && otherCurve.IsClosedCurve() // Closed curves.
-                && beginCurveOverlapPoint.SamePos((PointObject)lastPoint) && endCurveOverlapPoint.SamePos((PointObject)lastPoint2) // All points overlap.
+                && beginCurveOverlapPoint.SamePos(lastPoint) && endCurveOverlapPoint.SamePos(lastPoint2) // All points overlap.
                 && IsEqualToOnInterval(otherCurve, beginCurveOverlapPoint, lastPoint, out var maxDistance1, toleranceInternalPoints)
                 && IsEqualToOnInterval(otherCurve, endCurveOverlapPoint, lastPoint2, out var maxDistance2, toleranceInternalPoints)) // Check that:
             {
@@ -551,7 +551,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     {
                         // A squared distance below 1e-10, about 1e-5 in length, counts as lying on
                         // the first point of curve1.
-                        if (curve1OverlapPoint.OverlapPoint.DistanceToSquared((PointObject)curve1.CurvePoints[0]) < 1e-10)
+                        if (curve1OverlapPoint.OverlapPoint.DistanceToSquared(curve1.CurvePoints[0]) < 1e-10)
                         {
                             curve1OverlapPoints.Remove(curve1OverlapPoint);
                             if (curve1OverlapPointOnStart.Count == 0)
@@ -579,7 +579,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 {
                     if (curve2OverlapPoint.Curve1OnStart || curve2OverlapPoint.Curve1OnEnd)
                     {
-                        if (curve2OverlapPoint.OverlapPoint.DistanceToSquared((PointObject)curve1.CurvePoints[0]) < 1e-10)
+                        if (curve2OverlapPoint.OverlapPoint.DistanceToSquared(curve1.CurvePoints[0]) < 1e-10)
                         {
                             curve2OverlapPoints.Remove(curve2OverlapPoint);
                             if (curve1OverlapPointOnStart.Count == 0)
@@ -598,7 +598,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             {
                 // Drops points within snap distance of one already kept, so that two ends found
                 // from each curve do not create a zero-length interval.
-                if (!allCurveOverlapPoints.Any(n => n.OverlapPoint.DistanceToSquared((PointObject)c1n.OverlapPoint) < Tolerance.SnapSquared))
+                if (!allCurveOverlapPoints.Any(n => n.OverlapPoint.DistanceToSquared(c1n.OverlapPoint) < Tolerance.SnapSquared))
                 {
                     allCurveOverlapPoints.Add(c1n);
                 }
@@ -606,7 +606,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             foreach (OverlapPointInfo c2n in curve2OverlapPoints)
             {
-                if (!allCurveOverlapPoints.Any(n => n.OverlapPoint.DistanceToSquared((PointObject)c2n.OverlapPoint) < Tolerance.SnapSquared))
+                if (!allCurveOverlapPoints.Any(n => n.OverlapPoint.DistanceToSquared(c2n.OverlapPoint) < Tolerance.SnapSquared))
                 {
                     // Points taken from curve2's list were recorded with the curves the other way
                     // round. Switching makes their Curve1 fields refer to curve1 like all the
@@ -633,7 +633,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                         if (ReferenceEquals(p.OverlapPoint, curve1.CurvePoints[0]))
                             continue;
 
-                        var d = p.OverlapPoint.DistanceToSquared((PointObject)curve1.CurvePoints[0]);
+                        var d = p.OverlapPoint.DistanceToSquared(curve1.CurvePoints[0]);
                         // Only points behind the start count, meaning more than 90 degrees away
                         // from the outgoing direction at the first point. Points ahead of the
                         // start keep their own offsets.
@@ -691,7 +691,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                         if (ReferenceEquals(p.OverlapPoint, curve1.CurvePoints[^1]))
                             continue;
 
-                        var d = p.OverlapPoint.DistanceToSquared((PointObject)curve1.CurvePoints[^1]);
+                        var d = p.OverlapPoint.DistanceToSquared(curve1.CurvePoints[^1]);
                         // Only points beyond the end count, meaning within 90 degrees of the
                         // incoming direction at the last point. Their squared distance is added to
                         // t1 so they sort after the last offset.
@@ -911,7 +911,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             // Handle case where curves are exactly equal
             if (firstPoint != null && lastPoint != null && firstPoint2 != null && lastPoint2 != null
                 && IsClosedCurve() && otherCurve.IsClosedCurve() // Closed curves.
-                && firstPoint.SamePos((PointObject)lastPoint) && firstPoint2.SamePos((PointObject)lastPoint2) // All points overlap.
+                && firstPoint.SamePos(lastPoint) && firstPoint2.SamePos(lastPoint2) // All points overlap.
                 && IsEqualToOnInterval(otherCurve, firstPoint, lastPoint, out var maxDistance1, toleranceInternalPoints)
                 && IsEqualToOnInterval(otherCurve, firstPoint2, lastPoint2, out var maxDistance2, toleranceInternalPoints)) // Check that:
             {

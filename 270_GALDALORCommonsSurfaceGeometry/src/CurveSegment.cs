@@ -1053,13 +1053,13 @@ namespace GALDALOR.Commons.SurfaceGeometry
             splineWithoutPoint.Create(pointsOnSegment.Where(cp => cp.Item2 && !ReferenceEquals(cp.Item1, pointToRemove))
                 .Select(cp => cp.Item1.Point3D).ToList(), null, Spline3D.StartVector, Spline3D.EndVector, SplineType, EllipseType);
 
-            var testPoints = new List<PointObject>() { (PointObject)pointToRemove };
+            var testPoints = new List<PointObject>() { pointToRemove };
 
             //Closer to left end of segment 
             int nFound = 0;
             for (int i = iPoint - 1; i > 0 && nFound < 2; i--) // 0 skipp start Point of segment, also 
             {
-                if (pointsOnSegment[i].Item2 == false) testPoints.Add((PointObject)pointsOnSegment[i].Item1); //add removed points as well
+                if (pointsOnSegment[i].Item2 == false) testPoints.Add(pointsOnSegment[i].Item1); //add removed points as well
                 else nFound++;
             }
 
@@ -1067,7 +1067,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             nFound = 0;
             for (int i = iPoint + 1; i < pointsOnSegment.Count - 1 && nFound < 2; i++)
             {
-                if (pointsOnSegment[i].Item2 == false) testPoints.Add((PointObject)pointsOnSegment[i].Item1); //add removed points as well
+                if (pointsOnSegment[i].Item2 == false) testPoints.Add(pointsOnSegment[i].Item1); //add removed points as well
                 else nFound++;
             }
 
@@ -1687,17 +1687,17 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     return false;
                 }
 
-                return IsLocationSegmentPointOnSegment((PointObject)point, commonCoordinates[0], otherKnownCoordinate, out p);
+                return IsLocationSegmentPointOnSegment(point, commonCoordinates[0], otherKnownCoordinate, out p);
             }
             else if (commonCoordinates.Count == 2)
             {
-                if (IsLocationSegmentPointOnSegment((PointObject)point, commonCoordinates[0], commonCoordinates[1], out p))
+                if (IsLocationSegmentPointOnSegment(point, commonCoordinates[0], commonCoordinates[1], out p))
                 {
                     return true;
                 }
                 else
                 {
-                    if (IsLocationSegmentPointOnSegment((PointObject)point, commonCoordinates[1], commonCoordinates[0], out p))
+                    if (IsLocationSegmentPointOnSegment(point, commonCoordinates[1], commonCoordinates[0], out p))
                     {
                         return true;
                     }

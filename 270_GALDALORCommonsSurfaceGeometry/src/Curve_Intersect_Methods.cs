@@ -112,7 +112,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 // edge is not accepted.
                 double toleranceSurfaceBoundary = Tolerance.Snap / 10;
 
-                if (planeObj.IsPointInPlane((PointObject)StartPoint, Tolerance.Snap))
+                if (planeObj.IsPointInPlane(StartPoint, Tolerance.Snap))
                 {
                     if (planeObj.IsPointWithinBoundary(StartPoint.Point3D, toleranceSurfaceBoundary))
                     {
@@ -120,7 +120,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     }
                 }
 
-                if (planeObj.IsPointInPlane((PointObject)EndPoint, Tolerance.Snap))
+                if (planeObj.IsPointInPlane(EndPoint, Tolerance.Snap))
                 {
                     if (planeObj.IsPointWithinBoundary(EndPoint.Point3D, toleranceSurfaceBoundary))
                     {
@@ -289,7 +289,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         {
             for (var i = iSegStart; i <= iSegEnd; i++)
             {
-                CurveSegment s = (CurveSegment)Segments[i];
+                CurveSegment s = Segments[i];
                 double tMin = i == iSegStart ? tStart : 0;
                 double tMax = s.TLength;
                 if (i == iSegEnd)

@@ -80,7 +80,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 DisplayName = DisplayName,
                 GeometryPart = part,
                 Axis = Axis,
-                MinValue = MinValue.HasValue ? transInfo.TransformCoordinate(MinValue.Value, Axis) : (double?)null,
+                MinValue = MinValue.HasValue ? transInfo.TransformCoordinate(MinValue.Value, Axis) : null,
                 MaxValue = transInfo.TransformCoordinate(MaxValue, Axis),
                 IsClosed = IsClosed,
                 Radius = Radius,

@@ -311,7 +311,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             // A curved face needs a helper to test the point against the cut on the intersection
             // plane.
-            var helper = new FaceIntersectHelper(Face, (SurfaceIntersectionOptions)null);
+            var helper = new FaceIntersectHelper(Face, null);
             return helper.IsPointOnIntersection(IntersectionPlane, p, null);
         }
 

@@ -109,7 +109,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             int count = internalPoints.Count;
 
             if (edgePoints.Any(edgePoint =>
-                internalPoints[0].Point.DistanceToSquared((PointObject)edgePoint.Point) < 700 *
+                internalPoints[0].Point.DistanceToSquared(edgePoint.Point) < 700 *
                 Tolerance.SnapSquared))
             {
                 internalPoints.RemoveAt(0);
@@ -129,7 +129,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             // is addressed correctly either way.
             int numberOfPointsAfterRemovalOfFirstPoint = internalPoints.Count;
             if (edgePoints.Any(edgePoint =>
-                internalPoints[numberOfPointsAfterRemovalOfFirstPoint - 1].Point.DistanceToSquared((PointObject)edgePoint.Point) < 700 *
+                internalPoints[numberOfPointsAfterRemovalOfFirstPoint - 1].Point.DistanceToSquared(edgePoint.Point) < 700 *
                 Tolerance.SnapSquared))
             {
                 internalPoints.RemoveAt(numberOfPointsAfterRemovalOfFirstPoint - 1);

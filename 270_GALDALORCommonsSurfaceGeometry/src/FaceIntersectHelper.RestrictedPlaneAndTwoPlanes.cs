@@ -100,7 +100,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 					var directionVector = boundarySegment.EndPoint.Point3D - boundarySegment.StartPoint.Point3D;
 					var restrictedNormal = restrictedPlane.GetNormal();
 					var crossProduct = Vector3D.CrossProduct(directionVector, restrictedNormal);
-					axisAlignedModelPlaneXY = new PlaneObject(boundarySegment.StartPoint, (Vector3D)crossProduct);
+					axisAlignedModelPlaneXY = new PlaneObject(boundarySegment.StartPoint, crossProduct);
 					arcIntersections = Face.IntersectPlanePlane(restrictedPlane, axisAlignedModelPlaneXY, null, true, 2, Tolerance.Intersect, tolerancePlaneBoundaryCheck);
 				}
 

@@ -141,7 +141,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 }
             }
             // Copy curves and create faces - the default part for them is now copySurface.
-            copySurface.CopyFrom(this, transInfo, (ICopyMappings)null);
+            copySurface.CopyFrom(this, transInfo, null);
             return copySurface;
         }
 

@@ -35,7 +35,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     // vertex. If the first edge already ends at vEnd, its start moves back to
                     // vStart. Otherwise its end moves forward to vEnd. Either way, that one edge
                     // then spans the whole stretch.
-                    if ((object)(vEnd.Vertex.TolerantVertex ?? vEnd.Vertex) == (object)currEdgeEnd)
+                    if ((vEnd.Vertex.TolerantVertex ?? vEnd.Vertex) == currEdgeEnd)
                     {
                         firstEdge.SetStart(vStart.Vertex, curveRef);
                         // The last edge of the run is unhooked from the vertex the first edge now
@@ -616,15 +616,15 @@ namespace GALDALOR.Commons.SurfaceGeometry
                                 {
                                     Vertex vertEdgeStart = vertEdge.Start.TolerantVertex ?? vertEdge.Start;
                                     Vertex vertEdgeEnd = vertEdge.End.TolerantVertex ?? vertEdge.End;
-                                    if ((object)vertEdgeStart == (object)mainVert)
+                                    if (vertEdgeStart == mainVert)
                                     {
                                         vertEdge.SetStart(vertEdgeStart, vertEdge.CurveReference);
                                     }
-                                    if ((object)vertEdgeEnd == (object)mainVert)
+                                    if (vertEdgeEnd == mainVert)
                                     {
                                         vertEdge.SetEnd(vertEdgeEnd, vertEdge.CurveReference);
                                     }
-                                    if ((object)vertEdgeStart == (object)vertEdgeEnd)
+                                    if (vertEdgeStart == vertEdgeEnd)
                                     {
                                         foreach (Face removeFrom in vertEdge.Faces.ToList())
                                         {
@@ -715,7 +715,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         {
             //There could be edges connected to this edge that are from other curve references.
             //we want to check if this vRef is being used for any other edges on another curve.
-            Edge? otherEdge = edgeToReplace == null ? null : edgeCurve.Edges.FirstOrDefault(e => (object)e != (object)edgeToReplace && (e.Start.IsEqualToTolerant(vRef.Vertex) || e.End.IsEqualToTolerant(vRef.Vertex)));
+            Edge? otherEdge = edgeToReplace == null ? null : edgeCurve.Edges.FirstOrDefault(e => e != edgeToReplace && (e.Start.IsEqualToTolerant(vRef.Vertex) || e.End.IsEqualToTolerant(vRef.Vertex)));
             // When another edge on the curve still bounds a face at this vertex, vRef is cleared
             // so this reference stays on the curve.
             if (otherEdge != null && otherEdge.NumberOfFaces > 0)
@@ -731,7 +731,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             {
                 foreach (VertexReference notEvalVRef in vRef.Vertex.GetTolerantVertexReferences())
                 {
-                    if ((object)notEvalVRef != (object)vRef)
+                    if (notEvalVRef != vRef)
                     {
                         if (!_connectedNotEvaluatedVRefs.ContainsKey(notEvalVRef))
                         {

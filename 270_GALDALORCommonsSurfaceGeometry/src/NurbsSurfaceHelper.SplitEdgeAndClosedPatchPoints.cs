@@ -459,8 +459,8 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 neighbourPoint = null;
                 return false;
             }
-            Point3D? previousPoint = currentIndex > 0 ? uvPoints[currentIndex - 1] : (Point3D?)null;
-            Point3D? nextPoint = currentIndex < uvPoints.Count - 1 ? uvPoints[currentIndex + 1] : (Point3D?)null;
+            Point3D? previousPoint = currentIndex > 0 ? uvPoints[currentIndex - 1] : null;
+            Point3D? nextPoint = currentIndex < uvPoints.Count - 1 ? uvPoints[currentIndex + 1] : null;
 
             if (previousPoint.HasValue && !IsPointOnClosedPatchStartEnd(currentCoordinate, previousPoint.Value, patch))
             {

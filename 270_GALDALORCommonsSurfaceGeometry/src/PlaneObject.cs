@@ -866,7 +866,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             //if the curve touches there will be two intersections which are the same point - we only have to count one of them.
             if (nrOfIntersections.Count == 2 &&
                 this.BoundaryCurve.BoundingBox.MaxPoint.DistanceToSquared(this.BoundaryCurve.BoundingBox.MinPoint) > 10000 &&
-                nrOfIntersections[0].DistanceToSquared((PointObject)nrOfIntersections[1]) < 1e-05)
+                nrOfIntersections[0].DistanceToSquared(nrOfIntersections[1]) < 1e-05)
             {
                 return true;
             }

@@ -905,7 +905,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         {
             // Each planar face's plane is built from the start of its first edge. Only
             // constant-coordinate planes are kept.
-            var allPlaneObjects = Faces.Where(f => f.IsPlane).Select(f => new PlaneObject((PointObject)f.Edges[0].Start.Point, f.GetPlaneNormal())).Where(p => p.HasConstantCoordinateValue());
+            var allPlaneObjects = Faces.Where(f => f.IsPlane).Select(f => new PlaneObject(f.Edges[0].Start.Point, f.GetPlaneNormal())).Where(p => p.HasConstantCoordinateValue());
             return allPlaneObjects;
         }
     }

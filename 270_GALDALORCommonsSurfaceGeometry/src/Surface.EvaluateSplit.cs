@@ -740,7 +740,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                         if (faceIDAciton != null)
                         {
                             newCurveSplitCurvePairsFaceIA = new List<Tuple<Curve, Curve>>();
-                            newCurveSplitCurvePairsFaceIA.AddRange(faceIDAciton.Select(c => new Tuple<Curve, Curve>(c, (Curve)null)));
+                            newCurveSplitCurvePairsFaceIA.AddRange(faceIDAciton.Select(c => new Tuple<Curve, Curve>(c, null)));
                         }
                         InsertOldAndNewCurvesInList(curvesAddedAndRemoved, oldCurves,
                             newCurveSplitCurvePairsFinalCurve, newCurveSplitCurvePairsFaceIA, curveWithSelectedPoints);
@@ -767,7 +767,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                             if (faceIAction != null)
                             {
                                 newCurveSplitCurvePairsFaceIA = new List<Tuple<Curve, Curve>>();
-                                newCurveSplitCurvePairsFaceIA.AddRange(faceIAction.Select(c => new Tuple<Curve, Curve>(c, (Curve)null)));
+                                newCurveSplitCurvePairsFaceIA.AddRange(faceIAction.Select(c => new Tuple<Curve, Curve>(c, null)));
                             }
                             InsertOldAndNewCurvesInList(curvesAddedAndRemoved, oldCurves,
                                 newCurveSplitCurvePairsFinalCurve, newCurveSplitCurvePairsFaceIA, notSelectedCurve);
@@ -788,7 +788,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                         if (faceIDAction != null)
                         {
                             newCurveSplitCurvePairsFaceIA = new List<Tuple<Curve, Curve>>();
-                            newCurveSplitCurvePairsFaceIA.AddRange(faceIDAction.Select(c => new Tuple<Curve, Curve>(c, (Curve)null)));
+                            newCurveSplitCurvePairsFaceIA.AddRange(faceIDAction.Select(c => new Tuple<Curve, Curve>(c, null)));
                         }
                         InsertOldAndNewCurvesInList(curvesAddedAndRemoved, oldCurves2,
                             newCurveSplitCurvePairsFinalCurve, newCurveSplitCurvePairsFaceIA, splitCurveTuple.Item1);
@@ -808,7 +808,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     if (faceIDAction != null)
                     {
                         newCurveSplitCurvePairsFaceIA = new List<Tuple<Curve, Curve>>();
-                        newCurveSplitCurvePairsFaceIA.AddRange(faceIDAction.Select(c => new Tuple<Curve, Curve>(c, (Curve)null)));
+                        newCurveSplitCurvePairsFaceIA.AddRange(faceIDAction.Select(c => new Tuple<Curve, Curve>(c, null)));
                     }
                     InsertOldAndNewCurvesInList(curvesAddedAndRemoved, oldCurves,
                         newCurveSplitCurvePairsFinalCurve, newCurveSplitCurvePairsFaceIA, splitCurveTuple.Item1);

@@ -148,7 +148,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 {
                     //Two conncetions are being merged
                     TVertex tVertex = (TVertex)vertex;
-                    if ((object)tVertex != (object)this)
+                    if (tVertex != this)
                     {
                         _vertices.AddRange(tVertex._vertices);
                         Surface surface = null;
@@ -175,7 +175,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     if (vertex.TolerantVertex!=null)
                     {
                         // Check to see if this vertex has already been added
-                        if ((object)vertex.TolerantVertex != (object)this)
+                        if (vertex.TolerantVertex != this)
                         {
                             _vertices.Add(vertex);
                             Surface surface=null;
@@ -382,7 +382,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             {
                 return null;
             }
-            if ((object)vertex.TolerantVertex != (object)this)
+            if (vertex.TolerantVertex != this)
             {
                 return null;
             }
@@ -390,7 +390,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             double closestDist = double.MaxValue;
             foreach (Vertex v in _vertices)
             {
-                if ((object)v != (object)vertex)//differe checking as this was not a speed bottleneck.
+                if (v != vertex)//differe checking as this was not a speed bottleneck.
                 {
                     if (v.Point != null)//should not get real vertex of null point.
                     {

@@ -251,7 +251,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
         {
             // A vertex with no TolerantVertex stands in for itself, so two standalone vertices
             // match only if they are the same object.
-            return (TolerantVertex ?? (Vertex)this) == (otherVertex.TolerantVertex ?? otherVertex);
+            return (TolerantVertex ?? this) == (otherVertex.TolerantVertex ?? otherVertex);
         }
 
         /// <summary>

@@ -170,7 +170,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Helpers
         {
             // The cast selects the private overload. Without it the call would bind back to this
             // parameterless method.
-            return GetSurfacesForScantlingsToList((IGeometryPart)null);
+            return GetSurfacesForScantlingsToList(null);
         }
 
         private static List<Surface> GetSurfacesForScantlingsToList(IGeometryPart part)

@@ -39,7 +39,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Interfaces
             {
                 // The other box is cast to the concrete BoundingBox type, so IsEqualTo receives
                 // that type rather than the interface value.
-                return limit1.BoundingBox.IsEqualTo((BoundingBox)limit2.BoundingBox);
+                return limit1.BoundingBox.IsEqualTo(limit2.BoundingBox);
             }
 
             return false;

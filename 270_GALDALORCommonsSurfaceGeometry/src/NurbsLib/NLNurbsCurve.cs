@@ -89,7 +89,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.NurbsLib {
 	        }
 
 	        double saved, Uleft, Uright, temp;
-	        double[] ndu = new double[(int)p + 1];
+	        double[] ndu = new double[p + 1];
 	        
             int j = p;
         	while(j >= 0)
