@@ -195,11 +195,11 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
         {
             // The loop runs backwards so that RemoveAt does not shift the items still to be
             // visited. Only top-level nodes are removed; empty children under a kept parent stay.
-            for (int i = ((System.Collections.Generic.List<MStatus>)cs.StatusList).Count -1; i >= 0; i--)
+            for (int i = cs.StatusList.Count -1; i >= 0; i--)
             {
                 if (IsEmptyStatusNode(((System.Collections.Generic.List<MStatus>)cs.StatusList)[i]))
                 {
-                    ((System.Collections.Generic.List<MStatus>)cs.StatusList).RemoveAt(i);
+                    cs.StatusList.RemoveAt(i);
                 } 
             }
         }
