@@ -290,7 +290,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
             {
                 if (v.Edges.Count > 0)
                 {
-                    Point3D vertex = ((PointObject)v.Point).Point3D;
+                    Point3D vertex = v.Point.Point3D;
                     BoundingBox bb = new BoundingBox();
                     bb.Reset();
                     bb.Update(vertex.X, vertex.Y, vertex.Z);

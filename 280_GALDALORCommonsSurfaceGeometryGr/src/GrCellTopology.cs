@@ -155,9 +155,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
                     RefEdge edge = refEdges[i];
                     CurvePoint p1 = edge.Vertex1.Vertex.Point;
                     CurvePoint p2 = edge.Vertex2.Vertex.Point;
-                    Point3D edgeCentre = new Point3D((((PointObject)p1).X + ((PointObject)p2).X) / 2,
-                                                     (((PointObject)p1).Y + ((PointObject)p2).Y) / 2,
-                                                     (((PointObject)p1).Z + ((PointObject)p2).Z) / 2);
+                    Point3D edgeCentre = new Point3D((p1.X + p2.X) / 2,
+                                                     (p1.Y + p2.Y) / 2,
+                                                     (p1.Z + p2.Z) / 2);
                     foreach (RefCoEdge coedge in edge.CoEdges)
                     {
                         // Each co-edge is labelled once, even though an edge shared by several
@@ -245,7 +245,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
             // once per call, whatever faces contains.
             foreach (RefVertex refV in _topology.Vertices)
             {
-                Point3D p = ((PointObject)(refV.Vertex.Point)).Point3D;
+                Point3D p = refV.Vertex.Point.Point3D;
                 BoundingBox meshBb = new BoundingBox();
                 meshBb.Reset();
                 meshBb.Update(p.X, p.Y, p.Z);

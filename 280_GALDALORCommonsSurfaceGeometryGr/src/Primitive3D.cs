@@ -440,8 +440,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
             if (foundEdge.Edges[0].IsEdgeStraight())
             {
                 lst = new List<Point3D>();
-                lst.Add(((PointObject)foundEdge.Vertex1.Point).Point3D);
-                lst.Add(((PointObject)foundEdge.Vertex2.Point).Point3D);
+                lst.Add(foundEdge.Vertex1.Point.Point3D);
+                lst.Add(foundEdge.Vertex2.Point.Point3D);
             }
             else
             {
@@ -466,7 +466,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
                     // The cast below expects every CurvePoint returned here to be a PointObject.
                     foundEdge.Edges[0].GetGeometry(castGeomPoints, noVertex, false, true, false);
 
-                    lst = castGeomPoints.Select(point => (point as PointObject).Point3D).ToList();
+                    lst = castGeomPoints.Select(point => point.Point3D).ToList();
                 }
             }
 
@@ -913,7 +913,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics
                     _originalLineColor[lineModel] = lineModel.Color;
                 }
                 // Hover doubles the given thickness, or uses 10 when none is given.
-                AssignStyleLineModel(lineModel, DefaultHoverColor, lineThickness.HasValue ? lineThickness * 2 : (double?) 10, isSelected);
+                AssignStyleLineModel(lineModel, DefaultHoverColor, lineThickness.HasValue ? lineThickness * 2 : 10, isSelected);
             }
             else
             {

@@ -68,7 +68,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
             {
                 // Assumes the concept's Point is a PointObject; any other type throws an invalid
                 // cast, which lands in the catch below.
-                _pointModel = CreatePointModel(((PointObject)PointConcept.Point).Point3D, _factory, Color, Size, this.Tag, PointConcept.Name);
+                _pointModel = CreatePointModel(PointConcept.Point.Point3D, _factory, Color, Size, this.Tag, PointConcept.Name);
                 
                 Add(_pointModel);
             }
@@ -166,7 +166,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
 
         public override string GetTooltipText()
         {
-            var point3D = ((PointObject)this.PointConcept.Point).Point3D;
+            var point3D = this.PointConcept.Point.Point3D;
             return PointConcept.Name + "\n" + GetPoint3DLabeltext(point3D, GetFrameNoLabeltext(point3D.X));
         }
 

@@ -88,7 +88,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Graphics.Model
             base(target, "GSurface_" + surface.Surface.Name, factory)
         {
             SurfaceConcept = surface;
-            ((IGraphicModelProvider)SurfaceConcept).GraphicModel = this;
+            SurfaceConcept.GraphicModel = this;
             _graphicsLastLoaded = DateTime.Now;
             Tag = surface;
             AddReference(surface.GraphicsContainer);
