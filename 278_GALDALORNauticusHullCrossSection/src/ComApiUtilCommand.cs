@@ -104,7 +104,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 	        {
                 for (int j = 0; j < cross.Extents.Count; ++j)
                 {
-                    currentExtent = (MExtent)cross.Extents[j];
+                    currentExtent = cross.Extents[j];
                     _geometryBase.Ship.FrameTable.GetPosOfFrameNo(currentExtent.FromFrameNo,out fromPos, out temp);
                     _geometryBase.Ship.FrameTable.GetPosOfFrameNo(currentExtent.ToFrameNo,out toPos, out temp);
 

@@ -245,7 +245,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
     {
       foreach (CommandCollectionCS ex in this._commandsExtents)
       {
-        if (((CommandCollectionCS)ex).CurrentCrossSectionExtent == extent)
+        if (ex.CurrentCrossSectionExtent == extent)
         {
           return ex;
         }

@@ -493,7 +493,7 @@ public class CreateOSGeometry : GeometryBase
 		// through bottom, bilge, side and deck, so segments must be in order from keel to deck.
 		foreach (MSegment s in outerShell.Segments)
 		{
-			if ((int)s.Level1Position == 0)
+			if (s.Level1Position == 0)
 			{
 				if (level1PosIndex == 0)
 				{

@@ -157,12 +157,12 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			if (panel.Segments.Count > 0)
 			{
 				//First node
-				MSegment mSegment = (MSegment)panel.Segments[0];
+				MSegment mSegment = panel.Segments[0];
 				WriteNode(writer, mSegment.StartNode.Y, mSegment.StartNode.Z, 0);
 				//All segments
 				for (int j = 0; j < panel.Segments.Count; j++)
 				{
-					mSegment = (MSegment)panel.Segments[j];
+					mSegment = panel.Segments[j];
 					WriteSegment(writer, mSegment.EndNode.Y, mSegment.EndNode.Z, j + 1, (int)mSegment.Level1Position, (int)mSegment.Level2Position, mSegment.Radius.ToString(CultureInfo.InvariantCulture), ((int)mSegment.Form).ToString());
 				}
 			}

@@ -356,7 +356,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 for (MPanelIterator<MSegment> it = pPanelIt.Current().Segments.InitIterator(); it.Current() != null; it++)
                 {
                     segment = it.Current();
-                    if ((int)segment.Level1Position == (int)MEnumLevel1.Deck && (int)segment.Level2Position == (int)MEnumLevel2.Undefined)
+                    if ((int)segment.Level1Position == (int)MEnumLevel1.Deck && segment.Level2Position == (int)MEnumLevel2.Undefined)
                     {
                         p.SetCoordinates(segment.StartNode); // find ends of deck segments
                         // bFirst only seeds the guess from the first start node; end nodes are
@@ -629,7 +629,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
             {
                 foreach (MSegment pSeg in aNode.Segments)
                 {
-                    if ((MEnumLevel1)pSeg.Level1Position == MEnumLevel1.HopperTank && (int)pSeg.Level2Position == (int)MEnumLevel2.Undefined)
+                    if (pSeg.Level1Position == MEnumLevel1.HopperTank && pSeg.Level2Position == (int)MEnumLevel2.Undefined)
                     {
                         double s = pSeg.GetCurveDistanceAt(aNode);
                         MPoint p1 = new MPoint(), p2 = new MPoint();

@@ -341,7 +341,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
     public MExtent Extent(int iIndex)
     { // Index from 0. An index of 1 means the second extent etc.
       if (iIndex >= 0 && iIndex < Extents.Count)
-        return Extents[iIndex] as MExtent;
+        return Extents[iIndex];
       return null;
     }
     public void ExtentsClear()

@@ -1476,7 +1476,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 }
                 else if (transStiff1.NodeAtStartPoint != null)
                 {
-                    prevEnd1 = curLen((MPoint)transStiff1.NodeAtStartPoint);
+                    prevEnd1 = curLen(transStiff1.NodeAtStartPoint);
                 }
                 else
                 {
@@ -1491,7 +1491,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 }
                 else if (transStiff1.NodeAtEndPoint != null)
                 {
-                    prevEnd2 = curLen((MPoint)transStiff1.NodeAtEndPoint);
+                    prevEnd2 = curLen(transStiff1.NodeAtEndPoint);
                 }
                 else
                 {

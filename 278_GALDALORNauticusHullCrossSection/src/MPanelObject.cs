@@ -194,7 +194,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 			set
 			{
 				_nodeAtEndPoint = value;
-				Breadth = Panel.curLen(Position, (MPoint)_nodeAtEndPoint);
+				Breadth = Panel.curLen(Position, _nodeAtEndPoint);
 			}
 		}
 		
@@ -221,14 +221,14 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 		{
 			if (Panel == null) { return 0.0; }
 			MSegment seg = getSegment();
-			return Panel.curLen((MPoint)seg.StartNode, Position);
+			return Panel.curLen(seg.StartNode, Position);
 		}
 		
 		public double DistSeg_EndPoint()
 		{
 			if (Panel == null) { return 0.0; }
 			MSegment seg = getSegment(EndPoint);
-			return Panel.curLen((MPoint)seg.StartNode, EndPoint);
+			return Panel.curLen(seg.StartNode, EndPoint);
 		}
 
 		public virtual void updateCurveDistance()

@@ -115,7 +115,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 // On an empty curve this is null, so StartPoint is null as well.
                 if (Segments.Count > 0)
                 {
-                    return (MNode)(Segments[0].StartNode);
+                    return Segments[0].StartNode;
                 }
                 return null;
             }
@@ -128,7 +128,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 // On an empty curve this is null, so EndPoint is null as well.
                 if (Segments.Count > 0)
                 {
-                    return (MNode)(Segments[Segments.Count - 1].EndNode);
+                    return Segments[Segments.Count - 1].EndNode;
                 }
                 return null;
             }
@@ -136,12 +136,12 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
         public MPoint StartPoint
         {
-            get { return (MPoint)StartNode; }
+            get { return StartNode; }
         }
 
         public MPoint EndPoint
         {
-            get { return (MPoint)EndNode; }
+            get { return EndNode; }
         }
 
         public MSegment StartSegment
@@ -204,7 +204,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
 
                 MContainerIterator<MSegment> cIter = this.Segments.InitIterator();
 
-                MPoint p1 = new MPoint((MPoint)cIter.Current().StartNode);
+                MPoint p1 = new MPoint(cIter.Current().StartNode);
 
                 positions[0] = new MPoint(p1);
                 knP[0] = 0;
@@ -213,7 +213,7 @@ namespace GALDALOR.Nauticus.Hull.CrossSection
                 int i = 0;
                 while (i < geoItem)
                 {
-                    MPoint p2 = new MPoint((MPoint)cIter.Current().EndNode);
+                    MPoint p2 = new MPoint(cIter.Current().EndNode);
                     positions[i + 1] = new MPoint(p2);
 
                     double aRadius = cIter.Current().Radius;

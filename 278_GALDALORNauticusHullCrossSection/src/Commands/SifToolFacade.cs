@@ -40,10 +40,10 @@ public class SifToolFacade : IDisposable
         // Both ends are always loaded, even when the aft load fails, so messages come back for
         // both.
         bool aftOk = CreateDeflectionFile.LoadDeflections(stiffener, panel, "aft", 
-                                                (ICheckDeflection)_sifTool, analysisModel, csRow, 
+                                                _sifTool, analysisModel, csRow, 
                                                 unit, compAndLoads, loadConditionType, messages);
         bool fwdOk = CreateDeflectionFile.LoadDeflections(stiffener, panel, "fwd",
-                                                (ICheckDeflection)_sifTool, analysisModel, csRow,
+                                                _sifTool, analysisModel, csRow,
                                                 unit, compAndLoads, loadConditionType, messages);
         return (aftOk && fwdOk);
     }

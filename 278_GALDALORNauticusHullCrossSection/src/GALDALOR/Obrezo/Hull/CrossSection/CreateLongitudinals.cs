@@ -446,8 +446,8 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
             MPilotObject.SkipScripting = true;
 
             MPanel cpanel = currentPanel;
-            MPoint firstPoint = (MPoint)listSels[0].StartNode;
-            MPoint lastPoint = (MPoint)listSels[(listSels.Count - 1)].EndNode;
+            MPoint firstPoint = listSels[0].StartNode;
+            MPoint lastPoint = listSels[(listSels.Count - 1)].EndNode;
             // first and last are distances along the panel curve, and the stiffeners are placed
             // between them.
             double first = cpanel.curLen(firstPoint);
@@ -560,7 +560,7 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
             MStiffener curStiff = null;
 
             MPoint currentP = new MPoint();
-            MPoint sPositions = (MPoint)cpanel.StartPoint;
+            MPoint sPositions = cpanel.StartPoint;
             int refptset = -1;
             double tmpLen = 0;
             if (eDistRef == MEnumDistRef.LOCALY)
@@ -631,12 +631,12 @@ namespace GALDALOR.Obrezo.Hull.CrossSection
                 // curNewPoint.
                 for (int i = 0; i < refptset; i++)
                     segIt++;
-                MSegment intSeg = (MSegment)segIt.Current();
+                MSegment intSeg = segIt.Current();
                 MNode firstNode = intSeg.StartNode;
                 MNode lastNode = intSeg.EndNode;
 
-                double distIntPFs = cpanel.curLen(currentP, (MPoint)firstNode);
-                double distIntPLs = cpanel.curLen(currentP, (MPoint)lastNode);
+                double distIntPFs = cpanel.curLen(currentP, firstNode);
+                double distIntPLs = cpanel.curLen(currentP, lastNode);
 
                 int itemNum = firstNode.Segments.GetItemsInContainer();
                 int itemNum2 = lastNode.Segments.GetItemsInContainer();
