@@ -180,7 +180,7 @@ namespace Weldetec.Mathlib
 			string fileName = libraryContext.BesselFileLocation;
 			double x0 = 0.0;
 			double xMax = libraryContext.xMax;
-			double nPeriodSamples = (double)libraryContext.nPeriodSamples;
+			double nPeriodSamples = libraryContext.nPeriodSamples;
 			// One period of two pi divided in nPeriodSamples
 			double dx = (2.0*Math.PI)/nPeriodSamples;		
 			int l = libraryContext.l;

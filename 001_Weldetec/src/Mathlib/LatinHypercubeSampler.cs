@@ -165,7 +165,7 @@ namespace Weldetec.Mathlib
 			// for each parameter use the selection index to generate a random
 			// value within the selected hypercube range
 
-			double samplesInv = 1.0/(double)_nSamples;
+			double samplesInv = 1.0/_nSamples;
 
 			for (int param = 0; param < _nParams; param++)
 			{
