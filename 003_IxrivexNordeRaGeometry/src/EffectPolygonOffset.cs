@@ -23,7 +23,7 @@ public class EffectPolygonOffset : Effect {
   }
 
   public static HandleRef getCPtr(EffectPolygonOffset obj) {
-    return ((object)obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
+    return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
   }
 
     ~EffectPolygonOffset() {

@@ -17,7 +17,7 @@ public class EffectTexture : Effect {
   }
 
   public static HandleRef getCPtr(EffectTexture obj) {
-    return ((object)obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
+    return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
   }
 
     ~EffectTexture() {

@@ -22,7 +22,7 @@ public class PartSettings : RefCountedObject {
   /// A null object maps to a zero handle, which the native side receives as a null pointer.
   /// </summary>
   public static HandleRef getCPtr(PartSettings obj) {
-    return ((object)obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
+    return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
   }
 
     ~PartSettings() {

@@ -25,7 +25,7 @@ public class TextureCoordinates : RefCountedObject {
   }
 
   public static HandleRef getCPtr(TextureCoordinates obj) {
-    return ((object)obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
+    return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
   }
 
     ~TextureCoordinates() {
