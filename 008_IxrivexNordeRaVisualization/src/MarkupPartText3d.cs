@@ -20,7 +20,7 @@ public class MarkupPartText3d : MarkupPart {
   public static HandleRef getCPtr(MarkupPartText3d obj) {
     // The cast to object compares by reference, so no == overload on the type is used. A null
     // wrapper becomes a zero handle for the native side.
-    return ((object)obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
+    return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
   }
 
   ~MarkupPartText3d() {

@@ -17,7 +17,7 @@ public class MarkupPartTriangles : MarkupPart {
   }
 
   public static HandleRef getCPtr(MarkupPartTriangles obj) {
-    return ((object)obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
+    return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
   }
 
   ~MarkupPartTriangles() {

@@ -14,7 +14,7 @@ public class OpenGLContextGroup : RefCountedObject {
   }
 
   public static HandleRef getCPtr(OpenGLContextGroup obj) {
-    return ((object)obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
+    return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
   }
 
   ~OpenGLContextGroup() {
