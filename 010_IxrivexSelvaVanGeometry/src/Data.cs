@@ -15,7 +15,7 @@ public class Data : RefCountedObject {
 	}
 
 	public static HandleRef getCPtr(Data obj) {
-		return ((object)obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
+		return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
 	}
 
 	/// <summary>
