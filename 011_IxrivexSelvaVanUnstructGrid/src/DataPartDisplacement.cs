@@ -10,15 +10,15 @@ namespace Ixrivex.SelvaVan.UnstructGrid {
         /// cMemoryOwn decides whether Dispose deletes the native object.
         /// </summary>
         public DataPartDisplacement(nint cPtr, bool cMemoryOwn) : base(ugPINVOKE.DataPartDisplacement_SWIGUpcast(cPtr), cMemoryOwn) {
-            swigCPtr = new System.Runtime.InteropServices.HandleRef((object)this, cPtr);
+            swigCPtr = new System.Runtime.InteropServices.HandleRef(this, cPtr);
         }
         public static System.Runtime.InteropServices.HandleRef getCPtr(DataPartDisplacement obj) {
             // A null wrapper yields a zero handle, so native code sees a null pointer.
-            if ((object)obj != null) {
+            if (obj != null) {
                 return obj.swigCPtr;
             }
             else {
-                return new System.Runtime.InteropServices.HandleRef((object)null, System.IntPtr.Zero);
+                return new System.Runtime.InteropServices.HandleRef(null, System.IntPtr.Zero);
             }
         }
         protected override void Dispose(bool disposing) {
@@ -30,7 +30,7 @@ namespace Ixrivex.SelvaVan.UnstructGrid {
                         swigCMemOwn = false;
                         ugPINVOKE.delete_DataPartDisplacement(swigCPtr);
                     }
-                    swigCPtr = new System.Runtime.InteropServices.HandleRef((object)null, System.IntPtr.Zero);
+                    swigCPtr = new System.Runtime.InteropServices.HandleRef(null, System.IntPtr.Zero);
                 }
                 base.Dispose(disposing);
             }

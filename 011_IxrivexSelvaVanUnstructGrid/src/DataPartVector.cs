@@ -9,15 +9,15 @@ namespace Ixrivex.SelvaVan.UnstructGrid {
         /// pointer for this class. With cMemoryOwn false, Dispose leaves the native object alive.
         /// </summary>
         public DataPartVector(nint cPtr, bool cMemoryOwn) : base(ugPINVOKE.DataPartVector_SWIGUpcast(cPtr), cMemoryOwn) {
-            swigCPtr = new System.Runtime.InteropServices.HandleRef((object)this, cPtr);
+            swigCPtr = new System.Runtime.InteropServices.HandleRef(this, cPtr);
         }
         public static System.Runtime.InteropServices.HandleRef getCPtr(DataPartVector obj) {
             // A null wrapper maps to a zero handle, so the native side receives a null pointer.
-            if ((object)obj != null) {
+            if (obj != null) {
                 return obj.swigCPtr;
             }
             else {
-                return new System.Runtime.InteropServices.HandleRef((object)null, System.IntPtr.Zero);
+                return new System.Runtime.InteropServices.HandleRef(null, System.IntPtr.Zero);
             }
         }
         protected override void Dispose(bool disposing) {
@@ -30,7 +30,7 @@ namespace Ixrivex.SelvaVan.UnstructGrid {
                         swigCMemOwn = false;
                         ugPINVOKE.delete_DataPartVector(swigCPtr);
                     }
-                    swigCPtr = new System.Runtime.InteropServices.HandleRef((object)null, System.IntPtr.Zero);
+                    swigCPtr = new System.Runtime.InteropServices.HandleRef(null, System.IntPtr.Zero);
                 }
                 base.Dispose(disposing);
             }

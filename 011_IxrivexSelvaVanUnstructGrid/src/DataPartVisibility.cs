@@ -9,15 +9,15 @@ namespace Ixrivex.SelvaVan.UnstructGrid {
         /// owning wrapper deletes the native object.
         /// </summary>
         public DataPartVisibility(nint cPtr, bool cMemoryOwn) : base(ugPINVOKE.DataPartVisibility_SWIGUpcast(cPtr), cMemoryOwn) {
-            swigCPtr = new System.Runtime.InteropServices.HandleRef((object)this, cPtr);
+            swigCPtr = new System.Runtime.InteropServices.HandleRef(this, cPtr);
         }
         public static System.Runtime.InteropServices.HandleRef getCPtr(DataPartVisibility obj) {
             // A null wrapper becomes a zero handle for the native call.
-            if ((object)obj != null) {
+            if (obj != null) {
                 return obj.swigCPtr;
             }
             else {
-                return new System.Runtime.InteropServices.HandleRef((object)null, System.IntPtr.Zero);
+                return new System.Runtime.InteropServices.HandleRef(null, System.IntPtr.Zero);
             }
         }
         protected override void Dispose(bool disposing) {
@@ -29,7 +29,7 @@ namespace Ixrivex.SelvaVan.UnstructGrid {
                         swigCMemOwn = false;
                         ugPINVOKE.delete_DataPartVisibility(swigCPtr);
                     }
-                    swigCPtr = new System.Runtime.InteropServices.HandleRef((object)null, System.IntPtr.Zero);
+                    swigCPtr = new System.Runtime.InteropServices.HandleRef(null, System.IntPtr.Zero);
                 }
                 base.Dispose(disposing);
             }

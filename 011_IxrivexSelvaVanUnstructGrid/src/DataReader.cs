@@ -13,14 +13,14 @@ namespace Ixrivex.SelvaVan.UnstructGrid {
         /// routed for that instance.
         /// </summary>
         public DataReader(nint cPtr, bool cMemoryOwn) : base(ugPINVOKE.DataReader_SWIGUpcast(cPtr), cMemoryOwn) {
-            swigCPtr = new System.Runtime.InteropServices.HandleRef((object)this, cPtr);
+            swigCPtr = new System.Runtime.InteropServices.HandleRef(this, cPtr);
         }
         public static System.Runtime.InteropServices.HandleRef getCPtr(DataReader obj) {
-            if ((object)obj != null) {
+            if (obj != null) {
                 return obj.swigCPtr;
             }
             else {
-                return new System.Runtime.InteropServices.HandleRef((object)null, System.IntPtr.Zero);
+                return new System.Runtime.InteropServices.HandleRef(null, System.IntPtr.Zero);
             }
         }
         protected override void Dispose(bool disposing) {
@@ -32,7 +32,7 @@ namespace Ixrivex.SelvaVan.UnstructGrid {
                         swigCMemOwn = false;
                         ugPINVOKE.delete_DataReader(swigCPtr);
                     }
-                    swigCPtr = new System.Runtime.InteropServices.HandleRef((object)null, System.IntPtr.Zero);
+                    swigCPtr = new System.Runtime.InteropServices.HandleRef(null, System.IntPtr.Zero);
                 }
                 base.Dispose(disposing);
             }

@@ -78,7 +78,7 @@ class VectorSettings : Ixrivex.SelvaVan.RefCountedObject {
     // Only 0 is tested, so any other value prints RELATIVE_SCALING. Example: a factor of 2.5 with
     // relative mode gives "scaleFactor=2.5 - scaleMode=RELATIVE_SCALING", formatted in the current
     // culture. This makes two native calls, and either can throw.
-    return "scaleFactor=" + ScaleFactor + " - scaleMode=" + ((int)VectorScaleMode == 0 ? "ABSOLUTE_SCALING" : "RELATIVE_SCALING") ;
+    return "scaleFactor=" + ScaleFactor + " - scaleMode=" + (VectorScaleMode == 0 ? "ABSOLUTE_SCALING" : "RELATIVE_SCALING") ;
   }
 
   /// <summary>
