@@ -84,7 +84,6 @@ namespace GALDALOR.BRIX.Rules.CodeGen
             ICollection<string> nameList = rulebase.MangledPredicateNames;
             foreach (string mangledName in nameList)
             {
-                // Ticket#74183
                 // Make sure that we don't redefine ConsequentMethods to methods that already exist
                 // in our store.  This can happen if the current rulebase IMPORT/INHERITS from other
                 // rulebases, because all visible consequents will appear in the "consequent gathering"
@@ -349,7 +348,7 @@ namespace GALDALOR.BRIX.Rules.CodeGen
                 // the consequent case because we add the variables of the
                 // importing rulebases as well as our own
 
-                // Next test added for Ticket 100628. Also, because a query
+                // Next test added. Also, because a query
                 // can reference different rulebases, a rulebase may already have been
                 // instantiated within a context - variable definitions would be a repeat.
 
@@ -368,7 +367,6 @@ namespace GALDALOR.BRIX.Rules.CodeGen
                 }
             }
         }
-        // Ticket#74183
         // Changed to internal to allow access by CodeGenNonStatic.
         /// <summary>
         /// Defines a BRIX consequent as method.
@@ -391,7 +389,6 @@ namespace GALDALOR.BRIX.Rules.CodeGen
             Typelist arglist = BuildArglist(cgContext, cons);
             string methodName = cons.Name;
 
-            // Ticket#74183
             // Make sure we define the ConsequentMethod to use the correct MethodAttributes per the definition of the consequent,
             // i.e. if the consequent has been defined as PUBLIC, use MethodAttributes.Public.
             MethodAttributes methodAttribs = cons.IsPublic ? MethodAttributes.Public : MethodAttributes.Private;
