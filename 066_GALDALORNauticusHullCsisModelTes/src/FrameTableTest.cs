@@ -240,15 +240,14 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Test
         }
 
         /// <summary>
-        /// Test Bug 618122, Open Hull 600105 - Frametable: GetFramePosAftAndFwdOfPos returns wrong values.
+        /// Test Frametable: GetFramePosAftAndFwdOfPos returns wrong values.
         /// </summary>
         /// <date>2015-08-06 Created.</date>
         [Test]
         [Description("Create new frame table from scratch.")]
-        public void Test09_Bug618122GetFramePosAftAndFwdOfPos()
+        public void Test09_GetFramePosAftAndFwdOfPos()
         {
             Console.WriteLine("Test checksum for normal frame table from AP.");
-            //Using test case from bug 618122
             CsisFrameTable ft = new CsisFrameTable("MT_FrameTable");
             // Stern spacing 800, 955 from frame 0 up to frame 49, then 800 from frame 300; 156187
             // therefore falls in the 800 mm range after frame 49.
