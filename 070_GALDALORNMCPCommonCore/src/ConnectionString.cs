@@ -42,7 +42,7 @@ namespace GALDALOR.NMCP.Common.Core
 		private const string _USERNAME_DEFAULT = "MachineryUser";
 		private const string _DATABASENAME_DEFAULT = "MachineryDataEF";
 
-		public const string EFADDITIONAL = "MultipleActiveResultSets=True;App=EntityFramework";		// TFS20065
+		public const string EFADDITIONAL = "MultipleActiveResultSets=True;App=EntityFramework";
 
 		public ConnectionString()
 		{
@@ -108,27 +108,27 @@ namespace GALDALOR.NMCP.Common.Core
 			}																			// 15.0.0.0
 		}																				// 15.0.0.0
 
-		public static ConnectionString NullConnectionString							// TFS24702
-		{																			// TFS24702
-			get																		// TFS24702
-			{																		// TFS24702
-				if (_nullConnectionString == null)									// TFS24702
-				{																	// TFS24702
+		public static ConnectionString NullConnectionString
+		{
+			get
+			{
+				if (_nullConnectionString == null)
+				{
 					// Created on first use and shared. AuthenticationMode is not set, so it keeps
 					// the enum's default value.
-					_nullConnectionString = new ConnectionString					// TFS24702
-					{																// TFS24702
-						ServerKey = String.Empty,									// TFS24702
-						ServerName = String.Empty,									// TFS24702
-						DatabaseKey = String.Empty,									// TFS24702
-						DatabaseName = String.Empty,								// TFS24702
-						UserName = String.Empty,									// TFS24702
-						Password = String.Empty										// TFS24702
-					};																// TFS24702
-				}																	// TFS24702
-				return _nullConnectionString;										// TFS24702
-			}																		// TFS24702
-		}																			// TFS24702
+					_nullConnectionString = new ConnectionString
+					{
+						ServerKey = String.Empty,
+						ServerName = String.Empty,
+						DatabaseKey = String.Empty,
+						DatabaseName = String.Empty,
+						UserName = String.Empty,
+						Password = String.Empty
+					};
+				}
+				return _nullConnectionString;
+			}
+		}
 
 		//---------------------------------------------------------
 
@@ -194,7 +194,7 @@ namespace GALDALOR.NMCP.Common.Core
 					// A key whose name already appears anywhere in the extra text is not added
 					// again, so a repeated key keeps its first value.
 					if (string.IsNullOrEmpty(_additional) || !_additional.ToLower().Contains(facet.ToLower()))
-					{											// TFS3651
+					{
 						_additional += (facet + "=" + value + ";");
 					}
 				}
@@ -412,17 +412,17 @@ namespace GALDALOR.NMCP.Common.Core
 			}
 		}
 		
-		public bool TrustServerCertificate												// TFS30132
-		{																				// TFS30132
-			get																			// TFS30132
-			{																			// TFS30132
-				return _trustServerCertificate;											// TFS30132
-			}																			// TFS30132
-			set																			// TFS30132
-			{																			// TFS30132
-				_trustServerCertificate = value;									    // TFS30132
-			}																			// TFS30132
-		}																				// TFS30132
+		public bool TrustServerCertificate
+		{
+			get
+			{
+				return _trustServerCertificate;
+			}
+			set
+			{
+				_trustServerCertificate = value;
+			}
+		}
 
 		public string AdditionalString
 		{
@@ -486,10 +486,10 @@ namespace GALDALOR.NMCP.Common.Core
 				connectionstring = "provider=" + ProviderName + ";" + connectionstring;
 			}
 			// The certificate flag is added last, in both the full and the simple form.
-			if (_trustServerCertificate)												// TFS30132
-			{																			// TFS30132
-				connectionstring += "TrustServerCertificate=True;";					// TFS30132
-			}																			// TFS30132
+			if (_trustServerCertificate)
+			{
+				connectionstring += "TrustServerCertificate=True;";
+			}
 			return connectionstring;
 		}
 	}
