@@ -246,8 +246,7 @@ namespace GALDALOR.NMCP.GearRating.Model
                 return false;
             }
 
-            //  05.07.2019 NMGR-FP-004 OTML Div1 CR-001
-            // 06.07.2021 ZALRELIO-FP-016 - CR-003 similar to above change done for load.IsAdequateTipRelief, #6980
+            // similar to above change done for load.IsAdequateTipRelief
             double KA = load.ApplicationFactor;
             // The mean tip relief of both members is counted as adequate when it lies within 60%
             // to 140% of the required effective value.
@@ -260,7 +259,6 @@ namespace GALDALOR.NMCP.GearRating.Model
                 load.IsAdequateTipRelief = true;
             else  // case 2
                 load.IsAdequateTipRelief = false;
-            // 05.07.2019 NMGR-FP-004 OTML Div1 CR-001
 
             CheckLimitDepthTo550Hv(load, DrivingMember.Pinion);
             CheckLimitDepthTo550Hv(load, DrivingMember.Wheel);
@@ -516,7 +514,7 @@ namespace GALDALOR.NMCP.GearRating.Model
         }
 
         /// <summary>
-        /// 04.04.2011 7860: Created to centralize the hard coded factor
+        /// Created to centralize the hard coded factor
         /// </summary>
         /// <param name="unit"></param>
         /// <remarks>
@@ -788,7 +786,7 @@ namespace GALDALOR.NMCP.GearRating.Model
         }
 
         /// <summary>
-        /// 02.03.2011 #7860 - merged with 6053, all other load cases should be calculated the same
+        /// all other load cases should be calculated the same
         /// </summary>
         public void FixKFbInAllLoadcases()
         {
@@ -811,12 +809,12 @@ namespace GALDALOR.NMCP.GearRating.Model
             {
                 if ((_data.IceClassData.InputKfBeta) &&
                     _data.IceClassData.KfBetasInterpolated != null &&
-                    _data.IceClassData.KfBetasInterpolated.Count > iceBlockNo) // 11.03.2011 5415 - enough rows to avoid exception.
+                    _data.IceClassData.KfBetasInterpolated.Count > iceBlockNo) // enough rows to avoid exception.
                 {
                     retVal = _data.IceClassData.KfBetasInterpolated[iceBlockNo];
                 }
                 else if (_data.IceClassData.KhBetas != null &&
-                    _data.IceClassData.KhBetas.Count > iceBlockNo)  // 11.03.2011 5415 - enough rows to avoid exception.
+                    _data.IceClassData.KhBetas.Count > iceBlockNo)  // enough rows to avoid exception.
                 {
                     retVal = FixKFb(_data.IceClassData.KhBetas[iceBlockNo]);
                 }

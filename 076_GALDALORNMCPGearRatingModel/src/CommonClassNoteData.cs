@@ -7,7 +7,7 @@ namespace GALDALOR.NMCP.GearRating.Model
     /// Common class note data
     /// </summary>
     /// <remarks>
-    /// IQS Task ID: 93694 (ISO version for OBBEBEX-CP-0043 - HSGears)
+    /// (ISO version for OBBEBEX-CP-0043 - HSGears)
     /// </remarks>
     [Serializable]
     public class CommonClassNoteData : ICloneable

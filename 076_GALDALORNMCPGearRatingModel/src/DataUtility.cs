@@ -17,7 +17,7 @@ namespace GALDALOR.NMCP.GearRating.Model
         /// <param name="matMELVENIX"></param>
         /// <param name="isMELVENIXClass"></param>
         /// <remarks>
-        /// FB-2080 Implementation of ISO 6336:2019
+        /// Implementation of ISO 6336:2019
         /// </remarks>
         /// <returns></returns>
         public static bool IsAllowLimitedPittingMaterialISO(MaterialTypeIso mat, TreatmentIso treatment = TreatmentIso.Unknown,
@@ -43,7 +43,7 @@ namespace GALDALOR.NMCP.GearRating.Model
         /// <param name="mat"></param>
         /// <param name="treatment"></param>
         /// <remarks>
-        /// FB-2080 Implementation of ISO 6336:2019
+        /// Implementation of ISO 6336:2019
         /// </remarks>
         /// <returns></returns>
         public static double GetDefaultZnStaticFactorISO(MaterialTypeIso mat, TreatmentIso treatment)
@@ -74,7 +74,7 @@ namespace GALDALOR.NMCP.GearRating.Model
         /// <param name="mat"></param>
         /// <param name="treatment"></param>
         /// <remarks>
-        /// FB-2080 Implementation of ISO 6336:2019
+        /// Implementation of ISO 6336:2019
         /// </remarks>
         /// <returns></returns>
         public static double GetDefaultYnStaticFactorISO(MaterialTypeIso mat, TreatmentIso treatment)
@@ -106,7 +106,7 @@ namespace GALDALOR.NMCP.GearRating.Model
         /// <param name="mat"></param>
         /// <param name="treatment"></param>
         /// <remarks>
-        /// FB-2080 Implementation of ISO 6336:2019
+        /// Implementation of ISO 6336:2019
         /// </remarks>
         /// <returns></returns>
         public static MaterialGroupEnum? ClassifyZnCurveGroup(MaterialTypeIso mat, TreatmentIso treatment)
@@ -153,7 +153,7 @@ namespace GALDALOR.NMCP.GearRating.Model
         /// <param name="mat"></param>
         /// <param name="treatment"></param>
         /// <remarks>
-        /// FB-2080 Implementation of ISO 6336:2019
+        /// Implementation of ISO 6336:2019
         /// </remarks>
         /// <returns></returns>
         public static MaterialGroupEnum? ClassifyYnCurveGroup(MaterialTypeIso mat, TreatmentIso treatment)
