@@ -236,7 +236,6 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
             fileDialog.RestoreDirectory = true;
             if (fileDialog.ShowDialog() == DialogResult.OK)
             {
-                //[BUG-25172]
                 Util.UnlockOpenFileDialog(fileDialog);
 
                 // If the file is refused, the previous attachment path is kept.
