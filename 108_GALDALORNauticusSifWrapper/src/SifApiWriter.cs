@@ -353,7 +353,6 @@ namespace GALDALOR.Nauticus.SifWrapper
         }
 
         /// <summary>
-        /// GENIE-1335 
         /// dm_martran fails to read FEM file if last line does not contain 5 scientific float numbers.
         /// sesam-api writes only "IEND     " to the files that are loadcases free so this function
         /// adds an empty space column and 4 more floats of value "0.00000000E+00"
