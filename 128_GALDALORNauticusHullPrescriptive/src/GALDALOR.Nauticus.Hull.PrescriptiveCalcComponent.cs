@@ -1275,7 +1275,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             {
                 //CommentWarning se06a102: W_t, W_b multiplied wrong. Occurd at least in noware2_new, v2-model_from, see also s1502108 below In
                 //calculation of WyTop, WyBot, WySea, I_y; for stiffeners with slope unequal 90 degrees.
-                //Changed to new calculation including task WAREHOUSE109581: yz > 5 check caused by hereby changed calculation
+                //Changed to new calculation including yz > 5 check caused by hereby changed calculation
 
                 double radAlpha = stiffenerSlopeAngle * Math.PI / 180;
                 inertiaIyy *= Math.Sin(radAlpha);
@@ -1368,7 +1368,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             {
                 //CommentWarning se06a102: W_t, W_b multiplied wrong. Occurd at least in noware2_new, v2-model_from, see also s1502108 in Ref1 below
                 //In calculation of WyTop, WyBot, WySea, I_y; for stiffeners with slope unequal 90 degrees.
-                //Changed to new calculation including task WAREHOUSE109581: yz > 5 check caused by hereby changed calculation
+                //Changed to new calculation including yz > 5 check caused by hereby changed calculation
 
                 double radAlpha = stiffenerSlopeAngle * Math.PI / 180;
                 inertiaOverFOfMinZ *= Math.Sin(radAlpha);
@@ -1394,11 +1394,6 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
 
         //Does not need to switch from Stiffener PlateEffectiveWidth to pScriptr.PlateEffectiveWidth
-        //For difference, see tasks:
-        //WAREHOUSE103782Seite 191 Compatibility issues
-        //WAREHOUSE104332 	2.3.2 M801 and M700 Reports
-        //WAREHOUSE104751	Value in formula should be correct in the Pr report
-        //WAREHOUSE105397	Calculation of section modulus for stiffener report incorrect
 
         public SectionVariableProperties GetGrossPropertiesWithPlate(double newPlateThickness, double newEffectiveWidth, double angleBetweenWebAndPlate)
         {
@@ -1481,7 +1476,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 {
                     //CommentWarning se06a102: W_t, W_b multiplied wrong. Occurd at least in noware2_new, v2-model_from, see also s1502108 above In
                     //calculation of WyTop, WyBot, WySea, I_y; for stiffeners with slope unequal 90 degrees.
-                    //Changed to new calculation including task WAREHOUSE109581: yz > 5 check caused by hereby changed calculation
+                    //Changed to new calculation including yz > 5 check caused by hereby changed calculation
 
                     double radAlpha = stiffSlope * Math.PI / 180;
                     inertiaIyy *= Math.Sin(radAlpha);
