@@ -119,7 +119,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 
         private static void MigratePropertiesToJanuary2023(T part)
         {
-            // Bug 56105:[Master node disappeared on opposite seam] MasterNode is cleared of Plate seams beloning to another panel (can't be the case)
+            // [Master node disappeared on opposite seam] MasterNode is cleared of Plate seams beloning to another panel (can't be the case)
             // The orignal bug also cleared the masternodes of regular plates however it is not handled since plate edge nodes cannot become invalid.
             ClearMasterNodeOnPlateSeams(part);
         }

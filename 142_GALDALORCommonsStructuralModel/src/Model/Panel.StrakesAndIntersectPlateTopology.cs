@@ -645,7 +645,7 @@ public partial class Panel : CompositeConcept, IPanel
                 "Cannot PerformAction on Panel, StructuralPart or StructuralObject not set.");
         }
 
-        // If IShapingInput has requested this Panel to update, refsurfaces should not be reinitialized (CSD-10733)
+        // If IShapingInput has requested this Panel to update, refsurfaces should not be reinitialized
         if (sourceArray.OfType<GeometryContainer>()
                 .Count() == sourceArray.Length)
         {

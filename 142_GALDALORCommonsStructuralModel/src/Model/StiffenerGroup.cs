@@ -121,7 +121,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
             if (originalGroup.Stiffeners.Any(s =>
                 transInfo != null &&
                 SurfaceGeometryTransformationInfoExtensions.IsReflectionAboutCentreLine(transInfo) &&
-                (!s.CanMirror() && !s.IsOnCL()))) // CBA-6613 - handle the special case stiffeners on CL
+                (!s.CanMirror() && !s.IsOnCL()))) // handle the special case stiffeners on CL
             {
                 // If any stiffener can neither be mirrored nor lies on the centre line, a
                 // centre-line reflection copies nothing from the group, not just that one
