@@ -247,7 +247,6 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                     _xml.SetAttribute("LastModified", value.ToString());
             }
         }
-        //CR#495
         private class Details : DetailsBase
         {
             readonly BRIX.BRUM.Attachment _attachment;
@@ -265,7 +264,6 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                 // Loads the packed items from the record's Description field.
                 SetData( _attachment.Description );
             }
-            //CR#495 End
 
             public void Save()
             {
