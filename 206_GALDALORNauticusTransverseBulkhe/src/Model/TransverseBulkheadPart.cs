@@ -2367,7 +2367,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
                 Func<UVSegment, bool> isStringer = segment => PcUtils.IsSideStringer((MEnumLevel1)segment.FunctionType.Value.ToMEnum(), (MEnumLevel2)segment.FunctionTypeLevel2.Value.ToMEnum())
                                                               || PcUtils.IsStringerOnTransverseBulkhead((MEnumLevel1)segment.FunctionType.Value.ToMEnum(), (MEnumLevel2)segment.FunctionTypeLevel2.Value.ToMEnum());
 
-                // Special turn for car carrier added here according to issue STRUCTMODELLING-2608
+                // Special turn for car carrier added here
                 var isCarCarrier = (ship.ApplicableRules.IsGALRETO || ship.ApplicableRules.IsOBBEBEX_Offshore) && ship.ApplicableRules.IsRoRo;
 
                 Func<UVSegment, bool> isTierSegregation = segment => isDeck(segment) || (isCarCarrier && isStringer(segment));

@@ -108,10 +108,10 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.ViewModels
                 {
                     SetField(ref _positionFrameNo, _frame);
 
-                    //#12371 When navigating in the FrameTableWindow, the Scripter is crashing when fetching the assigned values.
+                    //When navigating in the FrameTableWindow, the Scripter is crashing when fetching the assigned values.
                     if (_frame != null)
                     {
-                        //#12371 Workaround: rebuilding the FrameReference tree in the ViewModel, so it uses the most current FrameTable.
+                        //Workaround: rebuilding the FrameReference tree in the ViewModel, so it uses the most current FrameTable.
                         Position.Expression = FrameUtils.FrameToFrameExpression(_frame);
                     }
 
@@ -345,7 +345,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.ViewModels
                 return false;
             }
 
-            //#12519: We can not have two 'CrossSectionParts' with same name (even from different categories),
+            //We can not have two 'CrossSectionParts' with same name (even from different categories),
             //        so checking all nodes in current workspace.
             bool doesNameExist = false;
             // Names must be unique among all cross section parts in the workspace, whatever their
@@ -358,14 +358,14 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.ViewModels
                     // is still valid.
                     if (BulkheadPartToEdit == null)
                     {
-                        // #12519: New TB created, have/found a CrossSectionPart node with same name.
+                        // New TB created, have/found a CrossSectionPart node with same name.
                         if (string.Equals(item.Name, _transverseBulkheadPartName, System.StringComparison.CurrentCultureIgnoreCase))
                         {
                             doesNameExist = true;
                             break;
                         }
                     }
-                    // #12519: Existing TB renamed, have/found a '_other_' CrossSectionPart node with same name.
+                    // Existing TB renamed, have/found a '_other_' CrossSectionPart node with same name.
                     else if (string.Equals(item.Name, _transverseBulkheadPartName, System.StringComparison.CurrentCultureIgnoreCase)
                         && item != BulkheadPartToEdit)
                     {
