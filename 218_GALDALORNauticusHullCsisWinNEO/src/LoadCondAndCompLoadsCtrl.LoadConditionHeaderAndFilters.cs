@@ -137,7 +137,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
               {
                 // prevent problem with combo mustshow the same index as the data has
                 var tmp = (ArrayList)toolStripLCComboBoxTrading.ComboBox.DataSource;
-                //See #18450 - setting to null below prevents an exception being thrown 
+                //setting to null below prevents an exception being thrown 
                 toolStripLCComboBoxTrading.ComboBox.DataSource = null;
                
                 foreach (TradingEntry ent in tmp)
