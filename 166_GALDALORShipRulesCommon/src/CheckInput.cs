@@ -50,7 +50,7 @@ namespace GALDALOR.ShipRules.Common
                     ContextHelper.SetVariableValue(context, VariableName, val);
                     if (DoLogVariables)
                         Console.WriteLine("Optional default value used for: " + VariableName + " = " + OptionalValue);
-                    // SR-1407 - For some reason adding the variable to innermost context doesn't propagate out so setting at root level.
+                    // For some reason adding the variable to innermost context doesn't propagate out so setting at root level.
                     if (context.RootContext != null)
                         ContextHelper.SetVariableValue(context.RootContext, VariableName, val);
                 }
