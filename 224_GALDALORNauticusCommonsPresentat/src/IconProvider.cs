@@ -18,7 +18,7 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore
     {
         private static readonly Assembly DefaultIconAssembly;
 
-        // **** NAUT-17615: Icon cache to reduce memory consumption ****
+        // **** Icon cache to reduce memory consumption ****
         private static readonly Dictionary<object, ImageSource> IconCache;
         /// <summary>
         /// Loaded lazily by FallbackImage on first use.
@@ -135,7 +135,7 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore
             // Actually the recommended way of loading an image from the compiled resources is using the pack URI format as follows:
             // pack://application:,,,/YourAssembly;component/SomeFolder/SomeResource.png
 
-            // NAUT-17615: Use cache to reduce memory consumption
+            // Use cache to reduce memory consumption
             var cacheKey = (assemblyName, iconName);
             if (IconCache.ContainsKey(cacheKey))
             {
