@@ -475,7 +475,6 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 							else 
 							{
 								numFrameAft = numFrame - GetFrameNoFwdInc(frmTbl);
-								//#140
 								if (IsShipLengthenedBetweenFrames(frmTbl, numFrame, numFrameAft)) 
 								{
 									//we need a half extra frame spacing
@@ -543,7 +542,6 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 				else 
 				{
 					numFrameFwd = numFrame + GetFrameNoFwdInc(frmTbl);
-					//issue #140
 					if (IsShipLengthenedBetweenFrames(frmTbl, numFrame, numFrameFwd))
 					{
 						//we need a half frame spacing
@@ -642,7 +640,6 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 			return frmTbl.mFrame0Offset;
 		}
 
-		//#140
 		public static double ShipLbp
 		{
 			get;
@@ -1173,7 +1170,6 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 		private static double GetSpacingAftExFrames(FrameTableDS.CFrametable frmTbl, FrameTableDS.CFrameSection[] FrameSections)
 		{
 			int exSection = GetExSectionFromFrameNo(frmTbl);
-			//changes for #146
 			if (!IsFrameNoIncrementingFwd(frmTbl))
 			{
 				// When numbering runs aft, the frame on the aft side of the block is from+1, so
@@ -1700,7 +1696,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 				{
 					numOffset = Convert.ToDouble(offsetSub, CultureInfo.InvariantCulture);
 				}
-				//#140 - make sure limit error to do not grow!
+				//make sure limit error to do not grow!
 				numOffset = Convert.ToDouble(floor(numOffset * 1000.0 + 0.5), CultureInfo.InvariantCulture);
 			}
 			return isAllLegal;
