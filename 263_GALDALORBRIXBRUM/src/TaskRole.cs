@@ -87,7 +87,7 @@ namespace GALDALOR.BRIX.BRUM
         #region Task
 
         #region Overrides of Task Precondition: Implemented Tasks
-        //[#38] Types of roles
+        //Types of roles
         public override bool isConcludedTask()
         {
            return Core.isConcludedTask();
