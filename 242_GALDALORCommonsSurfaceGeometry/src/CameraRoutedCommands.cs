@@ -125,7 +125,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     DisplayOptions.ViewerBottomColor = Colors.White;
                     DisplayOptions.GradientBackground = false;
 
-                    //[SIGMA-5952] : Re-registering these commands to ensure that they remain in correct order (used for Keyboard listener).
+                    //Re-registering these commands to ensure that they remain in correct order (used for Keyboard listener).
                     ((UIElement)(sender as View3DControl))?.CommandBindings.Add(new CommandBinding(FitCameraToSelectionCommand, FitCameraToSelectionExecute, FitCameraToSelectionCanExecute));
                 }
                 // Published after either branch, so listeners reapply the display options whenever

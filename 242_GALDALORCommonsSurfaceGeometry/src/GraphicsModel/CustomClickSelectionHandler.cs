@@ -181,7 +181,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.GraphicsModel
 					var targetPrimitive = model.Parent as Primitive3D;
 					if (targetPrimitive != null)
 					{
-                        // #1674818 If the group is a combined surface, the user can select nested faces.
+                        // If the group is a combined surface, the user can select nested faces.
 						if (targetPrimitive.Tag is SurfaceTag && targetPrimitive.IsPartOfCombined(out var fillModeObjects))
 						{
 							// Collects every mesh whose surface tag parent is one of the combined

@@ -1491,7 +1491,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Parser
                 }
                 else
                 {
-                    // STGEO-17281: Spline type attribute is set to style 2 (cubic) by default for curve with projection type (CCS) not equal to -
+                    // Spline type attribute is set to style 2 (cubic) by default for curve with projection type (CCS) not equal to -
                     // This is done so that all the spline types can be preserved in the vertex, instead of converting it to cubit by default
                     // Optimization work can be done here to avoid this default spline type after all combination of spline types are handled
                     if (projection == EnumProjection.YZ)
