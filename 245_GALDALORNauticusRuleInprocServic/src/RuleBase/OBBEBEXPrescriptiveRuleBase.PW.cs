@@ -30,7 +30,6 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
             classesDyn.displacement = iDisplLC;
             classesDyn.waterPlaneArea = iAwLC;
 
-            //NESRO-1370
             classesDyn.r_rollGyr = iKr;
             classesDyn.GM = iGM;
 
