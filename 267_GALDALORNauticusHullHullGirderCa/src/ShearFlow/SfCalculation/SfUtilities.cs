@@ -138,15 +138,11 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfCalculation
                   else if (crossSect.IsSymmetricHalfHullModel
                      && (numberOfInstances == 1))
                   {
-                     // Changes to address CR8342
-                     // Part of the CR8342 Changes addresses problems found with Centre Bottoms on 
+                     // addresses problems found with Centre Bottoms on 
                      // symetric hulls. This code is seperate to the normal stiffener on symmetric
                      // hulls and it was causing the single skins to have their area halfed as well.
                      //
                      stepArea = stepArea / 2;
-                     //
-                     // CR8342 Section END
-                     //
                   }
                   // Parallel-axis (Steiner) terms: each point's area times the squared or mixed
                   // distance from the centre of gravity.

@@ -1207,7 +1207,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfFacade
         /// Stiffeners that will be modelled as flange-stiffeners in shear flow.
         /// Abita stiffeners require a seperate panel in itself, in order to take care of the
         /// XZ area and not read both of the areas from the stiffener web.
-        /// (JIRA Issue:2222 Area and thickness from stiffener abita stiffener when not normal orientation
+        /// (Area and thickness from stiffener abita stiffener when not normal orientation
         /// is not calculated properly)
         /// </summary>
         /// <param name="mStiff">Hull model stiffener, so we can mirror some data we need.</param>
@@ -1383,7 +1383,7 @@ namespace GALDALOR.Nauticus.Hull.HullGirderCalcComponent.ShearFlow.SfFacade
             stiffRootNode.Segments.AddAtTail(stiffEndSegment);
             stiffEndSegment.EndNode = stiffEndNode;
 
-            //Jira 2039: suspect web thickness for bulb on GenOri panels
+            //suspect web thickness for bulb on GenOri panels
             var eqvWebThickness = sfStiff.EffWebThick;
             var plateWeb = new SfPlate(stiffenerHeight, eqvWebThickness, stiffenerHeight, mStiff.ScriptId);
             plateWeb.ShearEfficiency = shearEfficiency;
