@@ -346,7 +346,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 return;
             }
 
-            // The ParentPart was null in some gld This is to avoid a NRE and we las that the connection has been observed (SA-14684) 
+            // The ParentPart was null in some gld This is to avoid a NRE and we las that the connection has been observed 
             if (!(os.ParentPart is CrossSectionPart part))
             {
                 return;
@@ -424,7 +424,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 }
             }
             else
-            {   // SA-16230 Use the omegaLimit profile if we can't snap to the inner structure
+            {   // Use the omegaLimit profile if we can't snap to the inner structure
                 // Fallback: the end node sits at half breadth and depth, and the side limit
                 // profile at the forward X drives both of the extra expressions.
                 string omegaLimitSide = part.GetOuterShellSideLimit(part.XStart.ValueInMeter, onStarboard);
@@ -460,7 +460,7 @@ namespace GALDALOR.Nauticus.CrossSection.Plugin.Commands
                 return;
             }
 
-            // The ParentPart was null in some glds This is to avoid a NRE and we las that the connection has been observed (SA-14684) 
+            // The ParentPart was null in some glds This is to avoid a NRE and we las that the connection has been observed 
             if (!(os.ParentPart is CrossSectionPart part))
             {
                 return;
