@@ -1932,7 +1932,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
 
             // Sort edgePoints
             int firstDirection = directionVectors?.Count ?? 0;
-            if (tryKeepKnucklePoints && iSegV1 != iSegV2 && numOfPoints > Math.Abs(iSegV2 - iSegV1) + 1) // #1509711
+            if (tryKeepKnucklePoints && iSegV1 != iSegV2 && numOfPoints > Math.Abs(iSegV2 - iSegV1) + 1)
             {
                 CurveReference.Curve.GetPointList3DKnucklePreserving(pointOnSegment, directionVectors, iP1, tV1, iP2, tV2, numOfPoints);
             }
@@ -2626,7 +2626,6 @@ namespace GALDALOR.Commons.SurfaceGeometry
             tEnd = segEnd;
 
             //Some measures to ensure correct segment listing on edge, irrespective of arbitrarily determined start and end vertices for an edge
-            //For a discussion with practical examples, see bug report: #1251064
             if (iSegStart1 == iSegEnd1)
             {
                 segmentsOnEdge.Add(CurveReference.Curve.Segments[iSegStart1]);

@@ -275,7 +275,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             }
 
             //Special operation here: remove unremoved edges that are already removed on the other side of the edge
-            //This is to adress SURFACE-4732. A bug, but this is a possible fit without too much overhead.
+            //A bug, but this is a possible fit without too much overhead.
             foreach (CurveReference cRef in surface.CurveReferences)
             {
                 // This applies only to split curves (more than two vertex references) whose edges

@@ -383,7 +383,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                 if (edgeIntersectionInfo.HasPartiallyInPlaneEdges())
                 {
                     // We need to investigate the possibility of edges beeing partially in the intersection plane. 
-                    // This can only oncurr for adjacent faces of a face adjacent to the intersection surface. See OWT-418
+                    // This can only oncurr for adjacent faces of a face adjacent to the intersection surface.
                     // We only compute the midpoint of each edge an perform point in plane intersections. This works well 
                     // since it can never be a corner edge and there is at least one face containing the whole edge.
 

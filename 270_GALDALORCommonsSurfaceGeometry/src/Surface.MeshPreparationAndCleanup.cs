@@ -752,7 +752,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
             }
 
             //b.c. we bring curves on the central line closer to the center (in the actual fix), the surface bounding box
-            //would change after this preparation step is done (one side shrinks), that causes missing of boundaries, see issue 50409 (comment 1)
+            //would change after this preparation step is done (one side shrinks), that causes missing of boundaries
             //That's why we use there a separate versionof setting boundaries (before creating faces from found edges)
             BoundingBox bboxSurface = GetBoundingBoxWhenNoFacesAreCreated();
             foreach (var curveReference in CurveReferences)

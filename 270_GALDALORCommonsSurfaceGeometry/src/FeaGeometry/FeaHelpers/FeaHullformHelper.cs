@@ -1181,7 +1181,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers
 
             var partialBowL = GetCurveSegmentBtwPoints(centerCurves, limitPntA, limitPntB);
             FeaPoint tipPoint = new FeaPoint();
-            //GALDALOR-5479: CL參考線宣告調大後界定底邊超過此線的解決方法
+            //CL參考線宣告調大後界定底邊超過此線的解決方法
             if (isAftEnd)
                 tipPoint = partialBowL.FeaPoints.OrderBy(x => x.X).First();
             else
@@ -1459,7 +1459,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.FeaGeometry.FeaHelpers
             {
                 // When both limits snap to the same node, the range is widened by two nodes so
                 // that the segment has length. Past the end of the list, an empty list comes back.
-                index1 = index1 + 2;    //GALDALOR-3486. Fixed issue of zero length line.
+                index1 = index1 + 2;    //Fixed issue of zero length line.
             }
 
             if (index0 == -1 || index1 > points.Count - 1)

@@ -1291,7 +1291,7 @@ namespace GALDALOR.Commons.RefGeometry
 		{
 			// A curve whose name is already present is not added again, and the topology is left
 			// untouched.
-			if (this.CurveReferences.Any(curve => curve.Curve.Name == curveToAdd.Name))//RS-45860
+			if (this.CurveReferences.Any(curve => curve.Curve.Name == curveToAdd.Name))
 			{
 				return false;
 			}
