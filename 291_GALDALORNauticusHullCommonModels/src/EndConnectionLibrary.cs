@@ -409,7 +409,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels
                 if (!discardUserSpanOverrides)
                 {
                     // We need the user input xe values from the tape file
-                    // Differences for NDT Spans issue #72
+                    // Differences for NDT Spans
                     effectiveSpans = EffectiveSpansCommands.GetEffectiveSpans(mStiffener, spacing);
 
                     // Each missing override is filled from the calculation, rounded to whole
