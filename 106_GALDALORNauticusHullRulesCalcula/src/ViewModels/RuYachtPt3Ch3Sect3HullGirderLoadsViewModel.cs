@@ -229,7 +229,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 {
                     _selectedEntry = value;
                 }
-                //515978 - fix for not reaching valueconverter value where no itemproperties
+                //fix for not reaching valueconverter value where no itemproperties
                 RaisePropertyChanged("SelectedEntry");
             }
         }
