@@ -81,7 +81,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
                 }
 
 
-                //#571 === Add new button for Cs data ==============
+                //=== Add new button for Cs data ==============
                 List<CrossSectDataViewModel.CsDsInfo> csDataFields = new List<CrossSectDataViewModel.CsDsInfo>
                 {
                     new CrossSectDataViewModel.CsDsInfo(
@@ -281,7 +281,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
         /// </summary>
         private void CompComboBox_DropDownOpened(object sender, EventArgs e)
         {
-            //fix for #936. prevent the entire dialog from being resized when the combobox is disposed and re-created
+            //prevent the entire dialog from being resized when the combobox is disposed and re-created
             try
             {
                 comboOpen = true;
