@@ -760,7 +760,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                             MelvenixRv5CommandLoad.CalculateShearForceCorrectionAtBulkheadPositions(newLoadCondition);
                             MelvenixRv5CommandLoad.GetTargetHullGirderLoads(newLoadCondition);
 
-                            //User defined accelerations add to load condition #1338193:
+                            //User defined accelerations add to load condition:
                             if (userDefAccelerations != null)
                             {
                                 CAccelerationRow csisAccelRow =
@@ -774,7 +774,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                                 csisAccelRow.mRollAngle = userDefAccelerations.RollAngle;
                             }
 
-                            //User defined dynamic sea pressure #1338193:
+                            //User defined dynamic sea pressure:
                             if (userDefPressure != null)
                             {
                                 var seaPres = base.MelvenixRv5Command.CreateDynamicSeaPressure(
