@@ -27,7 +27,6 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.ViewModels
         private CompAndLoadsDS.CLoadObject? _originalFootPrint = null;
         private EditCompartmentController _ctrl;
 
-        //[SESAMINANIMATION-19166]
         public ObservableCollection<HeavyUnitLoadSupportPoint> SupportPointRows { get; set; }
         public List<HeavyUnitLoadEquipmentSize> EquipmentSizeRow { get; set; }
 
@@ -470,7 +469,6 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.ViewModels
                     }
 
                     this.OnPropertyChanged();
-                    //[SESAMINANIMATION-19166]
                     // This is needed to change the visibility of the grids
                     this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(this.ShowSupportPoints)));
                     this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(this.ShowEquipmentSize)));
