@@ -29,7 +29,7 @@ public class Fluid : Concept, IColorable
         density = (1025.0 * QT.Density.KilogramPerCubicMetre);
         color = SuggestColor<Fluid>(parent, Graphics.Colors.SeaGreen, Graphics.Colors.SandyBrown, Graphics.Colors.DarkOliveGreen);
 
-        // QSH-1200 Force validation of the initial values in case the concept is added programmatically in the script.
+        // Force validation of the initial values in case the concept is added programmatically in the script.
         Validate();
     }
 
