@@ -317,7 +317,7 @@ namespace GALDALOR.HydroD.Analysis
                 return optimizedLists;
             }
 
-            // Known issue : for heave response reference  Bug 73315
+            // Known issue : for heave response reference
 
             bool isAllPositiveFrequenciesNegativeResponseFrequencies = frequencies.All(fk => fk.Frequency.Hz > 0)
 
