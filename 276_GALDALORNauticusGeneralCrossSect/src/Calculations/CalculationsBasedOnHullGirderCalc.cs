@@ -62,7 +62,7 @@ namespace GALDALOR.Nauticus.GeneralCrossSection.Plugin.Calculations
             localVessel.CsisShip.SetShipData(new CsisShipData());
 
 
-            // From HG component. Only execute generator to avoid null reference exception. See TFS for details.
+            // From HG component. Only execute generator to avoid null reference exception.
             foreach (MPanel panel in localCrossSection.Panels)
             {
                 // Non-positive shear efficiencies are replaced by 100 before the hull girder
