@@ -145,7 +145,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
             NonterminalToken nterm = (NonterminalToken)Token;
             // Only the non-empty form can be compiled. '[]' is rejected here, before ComputeType
             // would throw.
-            if (nterm.Rule.Id != 020)
+            if (nterm.Rule.Id != (int)RuleConstants.RULE_ARRAYLITERAL_LBRACKET_RBRACKET2)
             {
                 string msg = string.Format("Unable to compile array literal: {0}. Line {1}, column {2}", Expression, LineNo, ColumnNo);
                 LogUtility.Error(msg, null, LogEventTypes.OtherEvent);

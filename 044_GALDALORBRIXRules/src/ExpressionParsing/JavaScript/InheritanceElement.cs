@@ -15,13 +15,13 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript {
       switch (ruleNr) {
         // Tokens[0] is the keyword, so the base name is at index 1. In the combined rule the
         // implemented name is at index 3.
-        case 235: // <opt_inheritance> ::= extends <base_class>
+        case (int)RuleConstants.RULE_CLASSINHERITANCE_EXTENDS: // <opt_inheritance> ::= extends <base_class>
         this.Extends = nt.Tokens[1].UserObject as Element;
         break;
-        case 236: // <opt_inheritance> ::= implements <base_class>
+        case (int)RuleConstants.RULE_CLASSINHERITANCE_IMPLEMENTS: // <opt_inheritance> ::= implements <base_class>
         this.Implements = nt.Tokens[1].UserObject as Element;
         break;
-        case 237: // <opt_inheritance> ::= extends <base_class> implements <base_class>
+        case (int)RuleConstants.RULE_CLASSINHERITANCE_EXTENDS_IMPLEMENTS: // <opt_inheritance> ::= extends <base_class> implements <base_class>
         this.Extends = nt.Tokens[1].UserObject as Element;
         this.Implements = nt.Tokens[3].UserObject as Element;
         break;

@@ -218,13 +218,13 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
             com.calitha.goldparser.NonterminalToken tk = this.Token as com.calitha.goldparser.NonterminalToken;
             switch (tk.Rule.Id)
             {
-                case 35:
+                case (int)RuleConstants.RULE_MEMBEREXPRESSION_NEW:
                     // Rule 35 takes token 1 as a MemberExpression, so a non-member target would
                     // cause a null dereference here.
                     MemberExpression member = tk.Tokens[1].UserObject as MemberExpression;
                     tp = member.MemberType(scope).TypeSystemType as Type;
                     break;
-                case 37:
+                case (int)RuleConstants.RULE_NEWEXPRESSION_NEW:
                     if (_arrayExpression != null)
                     {
                         Element arrayElement = _arrayExpression.Member;
@@ -289,7 +289,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
             Element expr = null;
             switch (tk.Rule.Id)
             {
-                case 35:
+                case (int)RuleConstants.RULE_MEMBEREXPRESSION_NEW:
                     expr = member = tk.Tokens[1].UserObject as MemberExpression;
                     tp = member.MemberType(scope).TypeSystemType as Type;
                     if (tp == null)
@@ -300,7 +300,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                         throw new ApplicationException(msg1);
                     }
                     break;
-                case 37:
+                case (int)RuleConstants.RULE_NEWEXPRESSION_NEW:
                     if (_arrayExpression != null)
                     {
                         //Array delcaration translates to newarr expression
@@ -431,7 +431,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
             input.Append(" new ");
             switch (tk.Rule.Id)
             {
-                case 35:
+                case (int)RuleConstants.RULE_MEMBEREXPRESSION_NEW:
                     {
                         Element member = tk.Tokens[1].UserObject as Element;
                         member.EvaluateLiteral(context, ref input);
@@ -439,7 +439,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                         argList.EvaluateLiteral(context, ref input);
                     }
                     break;
-                case 37:
+                case (int)RuleConstants.RULE_NEWEXPRESSION_NEW:
                     {
                         Element member = tk.Tokens[1].UserObject as Element;
                         member.EvaluateLiteral(context, ref input);
@@ -454,7 +454,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
             scriptBuilder.Append(" new ");
             switch (tk.Rule.Id)
             {
-                case 35:
+                case (int)RuleConstants.RULE_MEMBEREXPRESSION_NEW:
                     {
                         Element member = GetSubElement(1);
                         member.ToScript(scriptBuilder);
@@ -462,7 +462,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                         argList.ToScript(scriptBuilder);
                     }
                     break;
-                case 37:
+                case (int)RuleConstants.RULE_NEWEXPRESSION_NEW:
                     {
                         Element member = GetSubElement(1);
                         member.ToScript(scriptBuilder);

@@ -31,7 +31,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                 _prefixElement.Token as com.calitha.goldparser.NonterminalToken;
                 // Rule 155 is the prefix form that carries an attribute; other prefixes leave the
                 // declarations private.
-                if (prefixNonterminalToken.Rule.Id == 155)
+                if (prefixNonterminalToken.Rule.Id == (int)RuleConstants.RULE_VARIABLEDECLARATIONPREFIX_VAR2)
                 {
                     _attributesElement =  prefixNonterminalToken.Tokens[0].UserObject as Element;
                     // Only the exact text "public" counts; any other attribute keeps the
