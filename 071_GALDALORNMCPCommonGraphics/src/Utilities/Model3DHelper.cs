@@ -192,9 +192,9 @@ namespace GALDALOR.NMCP.Common.Graphics.Utilities
                 averageZ += points[i].Z;
             }
 
-            averageX = averageX / 26.0;
-            averageY = averageY / 26.0;
-            averageZ = averageZ / 26.0;
+            averageX = averageX / PointsPerSection;
+            averageY = averageY / PointsPerSection;
+            averageZ = averageZ / PointsPerSection;
 
             for (int R = 0; R < Divides; R++)
             {
