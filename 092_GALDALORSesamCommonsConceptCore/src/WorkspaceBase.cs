@@ -95,7 +95,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             // and no NumberFormatChangedMessage goes out while the object is being built. The
             // defaults are 100000, 0.1 and 5 digits, the same fallbacks InitializeFromPreferences
             // uses.
-            SetNumberFormat(100000d, 0.1, 5);
+            SetNumberFormat(PreferenceDefaults.ShowScientificNotationGreaterThanOrEqualTo, PreferenceDefaults.ShowScientificNotationLessThan, PreferenceDefaults.NumberOfDigits);
         }
 
         private static string GetAccelerationUnit(string length)
@@ -733,10 +733,10 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             // Load preferences; separated from this.preferenceService so we 
             // don't trigger number format changed message
             SetNumberFormat(thePreferenceService.Get(PreferenceKeys.ShowScientificNotationGreaterThanOrEqualTo,
-                                                     100000d),
+                                                     PreferenceDefaults.ShowScientificNotationGreaterThanOrEqualTo),
                             thePreferenceService.Get(PreferenceKeys.ShowScientificNotationLessThan,
-                                                     0.1),
-                            thePreferenceService.Get(PreferenceKeys.NumberOfDigits, 5));
+                                                     PreferenceDefaults.ShowScientificNotationLessThan),
+                            thePreferenceService.Get(PreferenceKeys.NumberOfDigits, PreferenceDefaults.NumberOfDigits));
         }
 
         /// <summary>Gets the display unit.</summary>
