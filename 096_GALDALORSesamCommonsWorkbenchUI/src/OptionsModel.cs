@@ -360,12 +360,12 @@ public override void Reset()
     this.CsvCultureLocal = Culture.Local;
     this.NumberOfLocalExecutionThreads = PreferenceDefaults.NumberOfLocalExecutionThreads;
 
-    this.BrowserIndentation = 16;
-    this.ConceptMenuMaximumAddConceptItems = 6;
+    this.BrowserIndentation = PreferenceDefaults.BrowserIndentation;
+    this.ConceptMenuMaximumAddConceptItems = PreferenceDefaults.ConceptMenuMaximumAddConceptItems;
 
-    this.ShowScientificNotationGreaterThanOrEqualTo = 100000.0;
-    this.ShowScientificNotationLessThan = 0.1;
-    this.NumberOfDigits = 5;
+    this.ShowScientificNotationGreaterThanOrEqualTo = PreferenceDefaults.ShowScientificNotationGreaterThanOrEqualTo;
+    this.ShowScientificNotationLessThan = PreferenceDefaults.ShowScientificNotationLessThan;
+    this.NumberOfDigits = PreferenceDefaults.NumberOfDigits;
 }
 
 public override void Save()
@@ -379,14 +379,14 @@ public override void Save()
     // range even if validation was bypassed.
     double shellWindowScale = this.ShellWindowScale * 0.01;
 
-    if (shellWindowScale < 0.5)
+    if (shellWindowScale < PresentationConstants.MinimumShellWindowScale)
     {
-        shellWindowScale = 0.5;
+        shellWindowScale = PresentationConstants.MinimumShellWindowScale;
     }
 
-    if (shellWindowScale > 4.0)
+    if (shellWindowScale > PresentationConstants.MaximumShellWindowScale)
     {
-        shellWindowScale = 4.0;
+        shellWindowScale = PresentationConstants.MaximumShellWindowScale;
     }
 
     // The window scale is kept under the ShellWindowScale key; Initialize reads the same key and
@@ -451,7 +451,7 @@ private void Initialize()
     this.StartupAction = this.Get(PreferenceKeys.StartupAction, StartupAction.OpenRecentWorkspace);
 
     // The stored value is a factor; 1.0 becomes 100 here for display.
-    this.ShellWindowScale = this.Get(PreferenceKeys.ShellWindowScale, 1.0)*100;
+    this.ShellWindowScale = this.Get(PreferenceKeys.ShellWindowScale, PreferenceDefaults.ShellWindowScale)*100;
     this.CsvCultureLocal = this.Get(PreferenceKeys.CsvCultureLocal, Culture.Local);
     this.RotationMode = this.Get(PreferenceKeys.RotationMode, RotationMode.Turntable);
     this.RotateAroundPoint = this.Get(PreferenceKeys.RotateAroundPoint, false);
@@ -460,12 +460,12 @@ private void Initialize()
 
     this.NumberOfLocalExecutionThreads = this.Get(PreferenceKeys.NumberOfLocalExecutionThreads, PreferenceDefaults.NumberOfLocalExecutionThreads);
 
-    this.BrowserIndentation = this.Get(PreferenceKeys.BrowserIndentation, 16.0);
-    this.ConceptMenuMaximumAddConceptItems = this.Get(PreferenceKeys.ConceptMenuMaximumAddConceptItems, 6);
+    this.BrowserIndentation = this.Get(PreferenceKeys.BrowserIndentation, PreferenceDefaults.BrowserIndentation);
+    this.ConceptMenuMaximumAddConceptItems = this.Get(PreferenceKeys.ConceptMenuMaximumAddConceptItems, PreferenceDefaults.ConceptMenuMaximumAddConceptItems);
 
-    this.ShowScientificNotationGreaterThanOrEqualTo = this.Get(PreferenceKeys.ShowScientificNotationGreaterThanOrEqualTo, 100000.0);
-    this.ShowScientificNotationLessThan = this.Get(PreferenceKeys.ShowScientificNotationLessThan, 0.1);
-    this.NumberOfDigits = this.Get(PreferenceKeys.NumberOfDigits, 5);
+    this.ShowScientificNotationGreaterThanOrEqualTo = this.Get(PreferenceKeys.ShowScientificNotationGreaterThanOrEqualTo, PreferenceDefaults.ShowScientificNotationGreaterThanOrEqualTo);
+    this.ShowScientificNotationLessThan = this.Get(PreferenceKeys.ShowScientificNotationLessThan, PreferenceDefaults.ShowScientificNotationLessThan);
+    this.NumberOfDigits = this.Get(PreferenceKeys.NumberOfDigits, PreferenceDefaults.NumberOfDigits);
 }
 
 private void ResetDefaultFolders()
