@@ -159,7 +159,7 @@ namespace GALDALOR.ShipRules.HSR
          // Sea-water density here is 1.025, in the same units as the bulk cargo densities, whose
          // fallback value is 1.
          _HSRCommon.g = 9.81;
-         _HSRCommon.pi = 3.141592653589793;
+         _HSRCommon.pi = Math.PI;
          _HSRCommon.rho_seawater = 1.025;
       }
 
