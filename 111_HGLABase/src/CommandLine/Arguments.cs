@@ -158,7 +158,7 @@ namespace HGLA.Base.CommandLine
         /// The initializer repeats DefaultDensity; keep the two in step if either changes.
         /// </summary>
         [Option('d', "density", HelpText = "Density of steel to be used in calculations [t/m^3].")]
-        public double Density { get; set; } = 7.850;
+        public double Density { get; set; } = DefaultDensity;
 
         [Option('n', "fem_file", Required = false, HelpText = "Yes - HGLA will export an adjusted FEM file (T1.FEM). No - HGLA will not export an adjusted FEM file.")]
         public string ExportFem { get; set; } = "Yes";
@@ -179,10 +179,10 @@ namespace HGLA.Base.CommandLine
         /// Same value as DefaultPrecision, given in millimetres.
         /// </summary>
         [Option('m', "model_precision", HelpText = "Modeling precision [mm] - precision to be used in arithmetic’s.")]
-        public int Precision { get; set; } = 50;
+        public int Precision { get; set; } = DefaultPrecision;
 
         [Option('p', "print_precision", HelpText = "Print precision, describes how many numeric characters will be printed after decimal point.")]
-        public int PrintPrecision { get; set; } = 2;
+        public int PrintPrecision { get; set; } = DefaultPrintPrecision;
 
         [Option('s', "ship", Required = false, HelpText = "Input ship data *.xml file path with ship main dimensions and ship type data defined.")]
         public string ShipFilePath { get; set; } = string.Empty;
@@ -194,7 +194,7 @@ namespace HGLA.Base.CommandLine
         /// Only 0, 1 and 2 are described; nothing here rejects other values.
         /// </summary>
         [Option('v', "verbosity", HelpText = "Verbosity - defines how output should be reported. 0 = no console, no log file, no charts, no debug info (slightly speeds up execution). 1 =    console,    log file,    charts, no debug info (default). 2 =    console,    log file,    charts,    debug info (for developers, exports debug data to additional files)")]
-        public int Verbosity { get; set; } = 1;
+        public int Verbosity { get; set; } = DefaultVerbosity;
 
 
         private static readonly HeadingInfo HeadingInfo = new HeadingInfo("Hull Girder Load Adjuster", Env.Version);
