@@ -287,7 +287,7 @@ namespace GALDALOR.Sesam.Converters.Nastran.Bdf.Formatting
         /// </summary>
         public override bool Needs16
         {
-            get { return this.value.Length > 8; }
+            get { return this.value.Length > SmallFormatLength; }
         }
 
         public override string ToString(FormattingOptions format)

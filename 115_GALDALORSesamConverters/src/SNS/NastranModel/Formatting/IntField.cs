@@ -38,7 +38,7 @@ namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Formatting
           output.Append(" ");
         }
         output.Append(value);
-        if (output.Length > 8)
+        if (output.Length > SmallFormatLength)
         {
           return true;
         }

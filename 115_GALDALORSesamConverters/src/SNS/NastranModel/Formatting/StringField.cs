@@ -29,7 +29,7 @@ namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Formatting
         {
             get
             {
-                return value.Length > 8;
+                return value.Length > SmallFormatLength;
             }
         }
     }
