@@ -248,7 +248,7 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
             {
                 // Names and lines get 8 leading blanks after their own leading blanks are
                 // stripped.
-                Gsname = string.Empty.PadLeft(8) + text.First().TrimStart();
+                Gsname = string.Empty.PadLeft(NumberOfBlanks) + text.First().TrimStart();
 
                 Gstext = new List<string>();
                 if (text.Count > 1)
@@ -260,7 +260,7 @@ namespace OBBEBEX.Sesam.SifApi.DataTypes
                         // input.
                         if (!string.IsNullOrEmpty(s))
                         {
-                            Gstext.Add(string.Empty.PadLeft(8) + s);
+                            Gstext.Add(string.Empty.PadLeft(NumberOfBlanks) + s);
                         }
                     }
                 }
