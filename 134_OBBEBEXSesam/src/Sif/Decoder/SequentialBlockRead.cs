@@ -106,7 +106,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             // The last position is read first to learn the length of the last set, which fixes how
             // many bytes one block read must cover.
             this._sinFileStream.Seek(last, System.IO.SeekOrigin.Begin);
-            byte[] bytesToRead = new byte[4];
+            byte[] bytesToRead = new byte[NumberOfBytesInAFloat];
             this._sinFileStream.Read(bytesToRead, 0, bytesToRead.Length);
             // For first 100, last 200 and a last set of 5 words, 100 + 5 * 4 = 120 bytes are read
             // starting at first.
@@ -208,7 +208,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
                             // The 3 header words are already read, so a 10-word set leaves (10 -
                             // 3) * 4 = 28 bytes.
-                            int bytesToRead = ((int)numberOfWords - 3) * 4;
+                            int bytesToRead = ((int)numberOfWords - 3) * NumberOfBytesInAFloat;
 
                             if (usableSizeOfDataArray < bytesToRead)
                             {
@@ -323,7 +323,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                         // rounded-up bounds check.
                         for (int dataIndex = 1; dataIndex < numberOfDoubles; dataIndex++)
                         {
-                            localIndex += 4;
+                            localIndex += NumberOfBytesInAFloat;
 
                             generatedSet.Add(BitConverter.ToSingle(bytesToRead, localIndex));
                         }
