@@ -789,9 +789,9 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                     var noOfFlangePoints = 0;
                     // Ten rows per bay take both ends at rows s*9 and s*9+9, so the rows at each
                     // primary web are shared by two bays.
-                    for (var wY = 0; wY <= 9; wY++)
+                    for (var wY = 0; wY <= Span; wY++)
                     {
-                        var xi = s * 9 + wY;
+                        var xi = s * Span + wY;
                         var norm = this.GetNormalVectorAndPos(wX, xi, noOfXValues, noOfYValues, deformationData,
                             new[]
                             {
@@ -813,7 +813,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                             {
                                 p.Y = p.Y + 1.0 / (numOfZValues - 1) * wZ * Scale[1];
                             }
-                            else if (this.PULSData.PULSSecStiffSniped && wY == 9)
+                            else if (this.PULSData.PULSSecStiffSniped && wY == Span)
                             {
                                 p.Y = p.Y - 1.0 / (numOfZValues - 1) * wZ * Scale[1];
                             }
@@ -906,7 +906,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                 {
                     for (var wY = -2; wY <= 2; wY++)
                     {
-                        var xi = s * 9 + wY;
+                        var xi = s * Span + wY;
                         var norm = this.GetNormalVectorAndPos(wX, xi, noOfXValues, noOfYValues, deformationData,
                             new[]
                             {
@@ -1184,7 +1184,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                         var bracketCutMidthicknessSize = 0.0;
                         // Sniped secondary stiffeners draw a gap of twice this size at each bay
                         // end, so the lines show the cut on both sides of a primary web.
-                        if (this.PULSData.PULSSecStiffSniped && y % 9 == 0)
+                        if (this.PULSData.PULSSecStiffSniped && y % Span == 0)
                         {
                             bracketCutMidthicknessSize = 0.25 * zQuota * Scale[1];
                         }
@@ -1355,9 +1355,9 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                     0.0);
                 for (var s = 0; s <= this.PULSData.PULSNumberOfStiffeners; s++)
                 {
-                    for (var wY = 0; wY <= 9; wY++)
+                    for (var wY = 0; wY <= Span; wY++)
                     {
-                        var xi = s * 9 + wY;
+                        var xi = s * Span + wY;
                         var norm = this.GetNormalVectorAndPos(wX, xi, noOfXValues, noOfYValues, deformationData,
                             new[]
                             {
@@ -1376,7 +1376,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                             {
                                 endCorner.Y = endCorner.Y + 0.25 * z * Scale[1];
                             }
-                            else if (this.PULSData.PULSSecStiffSniped && wY == 9)
+                            else if (this.PULSData.PULSSecStiffSniped && wY == Span)
                             {
                                 endCorner.Y = endCorner.Y - 0.25 * z * Scale[1];
                             }
@@ -1430,9 +1430,9 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                     0.0);
                 for (var s = 0; s <= this.PULSData.PULSNumberOfStiffeners; s++)
                 {
-                    for (var wY = 0; wY <= 9; wY++)
+                    for (var wY = 0; wY <= Span; wY++)
                     {
-                        var xi = s * 9 + wY;
+                        var xi = s * Span + wY;
                         var norm = this.GetNormalVectorAndPos(wX, xi, noOfXValues, noOfYValues, deformationData,
                             new[]
                             {
@@ -1448,8 +1448,8 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
                             endCorner.Y = pos.Y + norm.Y * z;
                             endCorner.Z = pos.Z + norm.Z * z * stiffenerSizeZFactor;
 
-                            var isEdgeRow = (xi % 9 == 2 || xi % 9 == 7);
-                            isEdgeRow = isEdgeRow || (((xi % 9 == 1 || xi % 9 == 8) && z == 1));
+                            var isEdgeRow = (xi % Span == 2 || xi % Span == 7);
+                            isEdgeRow = isEdgeRow || (((xi % Span == 1 || xi % Span == 8) && z == 1));
                             // A single & is used here, so both sides are evaluated; the result
                             // matches && for these bools.
                             if (endCorner.Z > startCorner.Z & isEdgeRow && xi > 2 && xi < noOfYValues - 3)
@@ -1521,8 +1521,8 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
 
                         // Grid lines on brackets keep only the bay-end rows at all heights and the
                         // rows near the brackets at plate level.
-                        var isEdgeZOrXValue = (xi % 9 == 2 || xi % 9 >= 8) && z == 0;
-                        isEdgeZOrXValue = isEdgeZOrXValue || (xi % 9 <= 1);
+                        var isEdgeZOrXValue = (xi % Span == 2 || xi % Span >= 8) && z == 0;
+                        isEdgeZOrXValue = isEdgeZOrXValue || (xi % Span <= 1);
                         if (endCorner.Y > startCorner.Y && isEdgeZOrXValue && xi > 2 && xi < noOfYValues - 2)
                         {
                             // Bracket ends curve inwards from the second height on, matching the
