@@ -25,12 +25,12 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.View
         {
             get
             {
-                if (photos != null && (photos.Children != null && photos.Children.Count == 5))
+                if (photos != null && (photos.Children != null && photos.Children.Count == MaximumPhotoInStack))
                 {
 
                     // Five is the number of thumbnails the strip keeps; it matches
                     // MaximumPhotoInStack, which is not read anywhere.
-                    for (int i = 0; i < 5; i++)
+                    for (int i = 0; i < MaximumPhotoInStack; i++)
                     {
                         if (((ThumbnailPhoto)photos.Children[i]).IsSelected)
                         {
@@ -71,7 +71,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.View
         {
             photos.Children.Clear();
             int k = 0;
-            for (int i = rearIndex; i < rearIndex + 5; i++)
+            for (int i = rearIndex; i < rearIndex + MaximumPhotoInStack; i++)
             {
                 AddPhotoToStack(PhotoCollection[i]);
                 ((ThumbnailPhoto)photos.Children[k]).ImageName = PhotoCollection[i].ImageName;
@@ -129,7 +129,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.View
                 // strip; the button is disabled at the last photo, so RearIndex + 5 stays in
                 // range.
                 photos.Children.RemoveAt(0);
-                AddPhotoToStack(PhotoCollection[RearIndex + 5 ]);
+                AddPhotoToStack(PhotoCollection[RearIndex + MaximumPhotoInStack ]);
                 RearIndex++;
                 ((ThumbnailPhoto)photos.Children[3]).IsSelected = false;
                 ((ThumbnailPhoto)photos.Children[4]).IsSelected = true;
@@ -170,7 +170,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.View
 
         private void UpdatePhotoSize()
         {
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < MaximumPhotoInStack; i++)
             {
                 ((ThumbnailPhoto)photos.Children[i]).ImageHeight = this.ActualWidth / 12;
                 ((ThumbnailPhoto)photos.Children[i]).VerticalAlignment = VerticalAlignment.Bottom;
