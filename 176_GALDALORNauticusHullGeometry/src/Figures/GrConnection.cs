@@ -188,7 +188,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         // Implemented like a Blackbox, from Stackoverflow, but is a generalized and proper use of Matrices in .NET, so should be ok
         static Vector Rotate(Vector vector, double degrees)
         {
-            double angle = 3.141592653589793D * degrees / 180.0D; // rotate 90 degrees
+            double angle = System.Math.PI * degrees / 180.0D; // rotate 90 degrees
 
             // Insted of performing proper Rotation Vector = Matrix X Vector, where Matrix is the matrix
             // representing our chosen rotation angle, we are simply doing the end result directly on the

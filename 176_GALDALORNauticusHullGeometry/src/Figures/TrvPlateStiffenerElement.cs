@@ -60,7 +60,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         return;
 
       Polyline polyline = Factory.CreatePolyline(this.drawing, (IList<IFigure>)points);
-      polyline.Style = (IFigureStyle)this.GetStyle(this.DefaultColor, 1.5);
+      polyline.Style = (IFigureStyle)this.GetStyle(this.DefaultColor, DefaultStrokeWidth);
       this.Children.Add((IFigure)polyline);
     }
 
@@ -306,7 +306,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
         return;
 
       Polyline polyline = Factory.CreatePolyline(this.drawing, (IList<IFigure>)points1);
-      polyline.Style = (IFigureStyle)this.GetStyle(this.DefaultColor, 1.5);
+      polyline.Style = (IFigureStyle)this.GetStyle(this.DefaultColor, DefaultStrokeWidth);
       this.Children.Add((IFigure)polyline);
     }
 
