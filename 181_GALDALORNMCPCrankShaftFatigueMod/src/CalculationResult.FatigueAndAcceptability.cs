@@ -343,7 +343,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 // Q is rounded to 2 decimals before it is compared with 1.15. For example, 1.1496
                 // rounds to 1.15 and passes, while 1.144 rounds to 1.14 and fails. Rounding the
                 // constant itself has no effect.
-                bool IsPinSuccess = Math.Round((this.dQH_CIMAC), 2) >= Math.Round(1.15, 2);
+                bool IsPinSuccess = Math.Round((this.dQH_CIMAC), 2) >= Math.Round(Utility.SafetyFactor_CIMAC, 2);
                 // The required value is written with 1.15.ToString(), not F2, so it follows the
                 // culture and shows as "1.15" without padding.
                 FlowDocumentReport.AddTableRow(table, new string[] { "IACS Acceptability factor in crankpin fillet", this.dQH_CIMAC.ToString("F2"), 1.15.ToString() }, FlowDocumentReport.AddCriterionSymbol(IsPinSuccess));
@@ -354,7 +354,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 // As with MELVENIX, the journal fillet factor is reported only for solid crank types.
                 if (Model.Geometry.Type == Utility.CrankShaftType.SolidForged)
                 {
-                    bool IsJourSuccess = Math.Round((this.dQG_CIMAC), 2) >= Math.Round(1.15, 2);
+                    bool IsJourSuccess = Math.Round((this.dQG_CIMAC), 2) >= Math.Round(Utility.SafetyFactor_CIMAC, 2);
                     FlowDocumentReport.AddTableRow(table, new string[] { "IACS Acceptability factor in journal fillet", this.dQG_CIMAC.ToString("F2"), 1.15.ToString() }, FlowDocumentReport.AddCriterionSymbol(IsJourSuccess));
                     FlowDocumentReport.AddTableRow(table1, new string[] { "IACS Acceptability factor in journal fillet (Q = " + Math.Round(this.dQG_CIMAC, 2) + ")." }, FlowDocumentReport.AddCriterionSymbol(IsJourSuccess));
                     FlowDocumentReport.AddTableRow(table1, FlowDocumentReport.AddTypographySymbol("Allowable nominal torsional stress is " + ShowAllowableStress(this.dTauGAllowable_CIMAC) + " N/mm", "2", FontVariants.Superscript));
@@ -364,7 +364,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 // this branch.
                 if (Model.Geometry.ShowOilBoreResults)
                 {
-                    bool IsOilPinSuccess = Math.Round((this.dQOH_CIMAC), 2) >= Math.Round(1.15, 2);
+                    bool IsOilPinSuccess = Math.Round((this.dQOH_CIMAC), 2) >= Math.Round(Utility.SafetyFactor_CIMAC, 2);
                     FlowDocumentReport.AddTableRow(table, new string[] { "IACS Acceptability factor in crankpin oil bore", this.dQOH_CIMAC.ToString("F2"), 1.15.ToString() }, FlowDocumentReport.AddCriterionSymbol(IsOilPinSuccess));
                     FlowDocumentReport.AddTableRow(table1, new string[] { "IACS Acceptability factor in crankpin oil bore (Q = " + Math.Round(this.dQOH_CIMAC, 2) + ")." }, FlowDocumentReport.AddCriterionSymbol(IsOilPinSuccess));
 

@@ -492,7 +492,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                     // rounds to 1.15 and passes, and Q = 1.144 rounds to 1.14 and fails. This uses
                     // the same 1.15 as the header line and the "Required" column, so all three
                     // must change together.
-                    var check = Math.Round(dQH_Subsurface_CIMAC, 2) >= Math.Round(1.15, 2);
+                    var check = Math.Round(dQH_Subsurface_CIMAC, 2) >= Math.Round(Utility.SafetyFactor_CIMAC, 2);
 
                     FlowDocumentReport.AddTableRow(tableCriteria,
                                    new string[] {
@@ -523,7 +523,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 // journal fillet row.
                 if (Model.Geometry.Type == CrankShaftType.SolidForged && isJournalFilletSubsurfaceRelevant == true)
                 {
-                    var check = Math.Round(dQG_Subsurface_CIMAC, 2) >= Math.Round(1.15, 2);
+                    var check = Math.Round(dQG_Subsurface_CIMAC, 2) >= Math.Round(Utility.SafetyFactor_CIMAC, 2);
                     FlowDocumentReport.AddTableRow(tableCriteria,
                                    new string[] {
                                    "IACS Acceptability factor in journal fillet",
@@ -553,7 +553,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 {
                     if (isCrankPinBearingSurfaceSubsurfaceRelevant == true)
                     {
-                        var check = Math.Round(dQOH_Subsurface_CIMAC, 2) >= Math.Round(1.15, 2);
+                        var check = Math.Round(dQOH_Subsurface_CIMAC, 2) >= Math.Round(Utility.SafetyFactor_CIMAC, 2);
                         FlowDocumentReport.AddTableRow(tableCriteria,
                                        new string[] {
                                    "IACS Acceptability factor in crankpin oil bore",

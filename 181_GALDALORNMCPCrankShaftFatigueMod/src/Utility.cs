@@ -921,7 +921,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
             }
 
             /* For Each Cylinder, Find Minimum and Maximum Torsional Stress (MPa) */
-            const double PI = 3.1415926535897932384626433832795;
+            const double PI = Math.PI;
             // Requires a solid or hollow pin with a positive diameter and a bore smaller than the
             // pin, so the polar moment is non-zero. When this fails, the stress arrays stay
             // untouched.
@@ -1086,14 +1086,14 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                 if (AlfaT_CIMAC > 0 && RH > 0 && D > 0)
                 {
                     // exp in excel is 2.718281828459045
-                    AlfaT_CIMAC = (AlfaT_CIMAC - 1) * Math.Pow(2.718281828459045, (-1) * tbH / RH) + 1 - (Math.Pow((2 * tbH / D), 1 / Math.Sqrt(AlfaT_CIMAC)));
+                    AlfaT_CIMAC = (AlfaT_CIMAC - 1) * Math.Pow(Math.E, (-1) * tbH / RH) + 1 - (Math.Pow((2 * tbH / D), 1 / Math.Sqrt(AlfaT_CIMAC)));
                 }
 
                 // MELVENIX
                 // SCF for torsion
                 if (AlfaT_MELVENIX > 0 && RH > 0 && D > 0)
                 {
-                    AlfaT_MELVENIX = (AlfaT_MELVENIX - 1) * Math.Pow(2.718281828459045, (-1) * tbH / RH) + 1 - (Math.Pow((2 * tbH / D), (1 / Math.Sqrt(AlfaT_MELVENIX))));
+                    AlfaT_MELVENIX = (AlfaT_MELVENIX - 1) * Math.Pow(Math.E, (-1) * tbH / RH) + 1 - (Math.Pow((2 * tbH / D), (1 / Math.Sqrt(AlfaT_MELVENIX))));
                 }
 
                 // Semi-built shafts have no journal fillet SCFs and no oil-bore SCFs, so those
@@ -1118,14 +1118,14 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                     // SCF for torsion
                     if (BetaT_CIMAC > 0 && RG > 0 && DG > 0)
                     {
-                        BetaT_CIMAC = (BetaT_CIMAC - 1) * Math.Pow(2.718281828459045, (-1) * tbG / RG) + 1 - (Math.Pow((2 * tbG / DG), 1 / Math.Sqrt(BetaT_CIMAC)));
+                        BetaT_CIMAC = (BetaT_CIMAC - 1) * Math.Pow(Math.E, (-1) * tbG / RG) + 1 - (Math.Pow((2 * tbG / DG), 1 / Math.Sqrt(BetaT_CIMAC)));
                     }
 
                     // MELVENIX
                     // SCF for torsion
                     if (BetaT_MELVENIX > 0 && RG > 0 && DG > 0)
                     {
-                        BetaT_MELVENIX = (BetaT_MELVENIX - 1) * Math.Pow(2.718281828459045, (-1) * tbG / RG) + 1 - (Math.Pow((2 * tbG / DG), (1 / Math.Sqrt(BetaT_MELVENIX))));
+                        BetaT_MELVENIX = (BetaT_MELVENIX - 1) * Math.Pow(Math.E, (-1) * tbG / RG) + 1 - (Math.Pow((2 * tbG / DG), (1 / Math.Sqrt(BetaT_MELVENIX))));
                     }
 
                     // SCF for compressive load on journal
@@ -1146,28 +1146,28 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                     {
                         // Oil-bore bending decays with 4t/D0. For example, γ = 3 and t/D0 = 0.25
                         // give 2·e⁻¹ + 1 ≈ 1.74.
-                        GammaB_CIMAC = (GammaB_CIMAC - 1) * Math.Pow(2.718281828459045, (-4 * ttH / D0)) + 1;
-                        GammaB_MELVENIX = (GammaB_MELVENIX - 1) * Math.Pow(2.718281828459045, (-4 * ttH / D0)) + 1;
+                        GammaB_CIMAC = (GammaB_CIMAC - 1) * Math.Pow(Math.E, (-4 * ttH / D0)) + 1;
+                        GammaB_MELVENIX = (GammaB_MELVENIX - 1) * Math.Pow(Math.E, (-4 * ttH / D0)) + 1;
                     }
 
                     // SCF's for oil hole at crankpin is same for torsion in CIMAC and MELVENIX (due to same formula)
                     if (D0 > 0)
                     {
                         // Oil-bore torsion decays more slowly, with 2t/D0 instead of 4t/D0.
-                        GammaT_CIMAC = (GammaT_CIMAC - 1) * Math.Pow(2.718281828459045, (-2 * ttH / D0)) + 1;
-                        GammaT_MELVENIX = (GammaT_MELVENIX - 1) * Math.Pow(2.718281828459045, (-2 * ttH / D0)) + 1;
+                        GammaT_CIMAC = (GammaT_CIMAC - 1) * Math.Pow(Math.E, (-2 * ttH / D0)) + 1;
+                        GammaT_MELVENIX = (GammaT_MELVENIX - 1) * Math.Pow(Math.E, (-2 * ttH / D0)) + 1;
                     }
 
                     // SCF for oil hole at journal for bending in MELVENIX
                     if (D0G > 0)
                     {
-                        GammaBG_MELVENIX = (GammaBG_MELVENIX - 1) * Math.Pow(2.718281828459045, (-4 * ttG / D0G)) + 1;
+                        GammaBG_MELVENIX = (GammaBG_MELVENIX - 1) * Math.Pow(Math.E, (-4 * ttG / D0G)) + 1;
                     }
 
                     // SCF for oil hole at journal for torsion in MELVENIX
                     if (D0G > 0)
                     {
-                        GammaTG_MELVENIX = (GammaTG_MELVENIX - 1) * Math.Pow(2.718281828459045, (-2 * ttG / D0G)) + 1;
+                        GammaTG_MELVENIX = (GammaTG_MELVENIX - 1) * Math.Pow(Math.E, (-2 * ttG / D0G)) + 1;
                     }
                 }
             }
@@ -1179,7 +1179,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
         /// </summary>
         private static double ScfForBendingAndCompression(double tb, double radius, double DW, double DS, double scf)
         {
-            scf = ((scf) - 1) * (Math.Pow(2.718281828459045, (-2 * tb / radius))) + 1 -
+            scf = ((scf) - 1) * (Math.Pow(Math.E, (-2 * tb / radius))) + 1 -
                 (Math.Pow((2 * tb / Math.Sqrt(Math.Pow(DW, 2) + Math.Pow(DS, 2))), 0.6 / Math.Sqrt(scf)));
             return scf;
         }
