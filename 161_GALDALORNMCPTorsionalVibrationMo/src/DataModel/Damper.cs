@@ -121,7 +121,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
 
             // Converted to N·s·m/rad with three decimals and US culture so the solver always reads
             // a dot decimal separator.
-            var relDampingString = ((Quantity) damperStiffness.RelDamping).ConvertTo(TvcDamping.N_s_m_per_rad).ToString("F3", Utility.UsCulture);
+            var relDampingString = damperStiffness.RelDamping.ConvertTo(TvcDamping.N_s_m_per_rad).ToString("F3", Utility.UsCulture);
 
             if (damperStiffness.Type == DamperStiffnessType.Viscous)
             {

@@ -349,8 +349,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
             // RpmRatio is the computed value, so it can come from the reference mass or a powered
             // element rather than from this mass's stored value.
             inertiaPart.Append(RpmRatio.ToString("F3", Utility.UsCulture).PadRight(RpmRatio.ToString("F3", Utility.UsCulture).Length + 3));
-            inertiaPart.Append(((MassMomentOfInertia)MomentOfInertia).ConvertTo(MassMomentOfInertia.KilogramMeterSquared).ToString("F5", Utility.UsCulture).PadRight(((MassMomentOfInertia)MomentOfInertia).ConvertTo(MassMomentOfInertia.KilogramMeterSquared).ToString("F5", Utility.UsCulture).Length + 3));
-            inertiaPart.Append(((TvcDamping)AbsDamping).ConvertTo(TvcDamping.N_s_m_per_rad).ToString("F3", Utility.UsCulture).PadRight(((TvcDamping)AbsDamping).ConvertTo(TvcDamping.N_s_m_per_rad).ToString("F3", Utility.UsCulture).Length + 3));
+            inertiaPart.Append(MomentOfInertia.ConvertTo(MassMomentOfInertia.KilogramMeterSquared).ToString("F5", Utility.UsCulture).PadRight(MomentOfInertia.ConvertTo(MassMomentOfInertia.KilogramMeterSquared).ToString("F5", Utility.UsCulture).Length + 3));
+            inertiaPart.Append(AbsDamping.ConvertTo(TvcDamping.N_s_m_per_rad).ToString("F3", Utility.UsCulture).PadRight(AbsDamping.ConvertTo(TvcDamping.N_s_m_per_rad).ToString("F3", Utility.UsCulture).Length + 3));
             inertiaPart.Append(DynamicMagnifier.ToString("F3", Utility.UsCulture).PadRight(DynamicMagnifier.ToString("F3", Utility.UsCulture).Length + 3));
             inertiaPart.AppendLine();
         }

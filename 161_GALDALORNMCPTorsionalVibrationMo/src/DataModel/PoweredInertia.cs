@@ -300,7 +300,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.DataModel
             {
                 // The cast makes this a null check on the quantity, which avoids any user-defined
                 // comparison on Percentage. A null value leaves the setting unchanged.
-                if ((Quantity<Percentage>)value == null)
+                if (value == null)
                 {
                     return;
                 }

@@ -225,8 +225,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 {
                     if (dieselElement.ListInertiaOid.Contains(shaftMassID))
                     {
-                        minSpeed = (double)(Quantity)dieselElement.MinBarredSpeed;
-                        maxSpeed = (double)(Quantity)dieselElement.MaxBarredSpeed;
+                        minSpeed = (double)dieselElement.MinBarredSpeed;
+                        maxSpeed = (double)dieselElement.MaxBarredSpeed;
                         return;
                     }
                 }
@@ -481,7 +481,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             double vMaxUsedInBerekenDynLouw = 0;
             double t5 = 0;
             List<double> jList = new List<double>();
-            double MCRSpeed = ((Quantity)TvcDataModel.Current.GetReferenceMass().SpeedMCR).Amount;
+            double MCRSpeed = TvcDataModel.Current.GetReferenceMass().SpeedMCR.Amount;
 
             for (int j = 0; j < loadCase.SpeedCount; j++)
             {
@@ -499,7 +499,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             }
 
             // if d = 0,does not permit calculation.
-            if (((Quantity)stiffness.DiamOuter).Amount == 0)
+            if (stiffness.DiamOuter.Amount == 0)
             {
                 listTauC_Simplified = new List<double>();
                 listTauT_Simplified = new List<double>();
@@ -507,11 +507,11 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             }
 
             ShaftFatigueSolver.CalculateIACSURM68(
-                ((Quantity)stiffness.DiamOuter).ConvertTo(Length.Millimeter),
+                stiffness.DiamOuter.ConvertTo(Length.Millimeter),
                 0,
                 0,
                 0,
-                ((Quantity)stiffness.TensileStrength).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared),
+                stiffness.TensileStrength.ConvertTo(VibratoryStress.NewtonPerMilimeterSquared),
                 false,
                 0,
                 0,
@@ -1356,19 +1356,19 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 {
                     if (printResult1.IsTextResult && printResult2.IsTextResult)
                     {
-                        if ((string)printResult1.SelectedCategory != "Input data (all data)" && (string)printResult2.SelectedCategory == "Input data (all data)")
+                        if (printResult1.SelectedCategory != "Input data (all data)" && printResult2.SelectedCategory == "Input data (all data)")
                         {
                             return 1;
                         }
-                        if ((string)printResult1.SelectedCategory != "Input data (all data)" && (string)printResult2.SelectedCategory == "Natural frequencies and mode shapes")
+                        if (printResult1.SelectedCategory != "Input data (all data)" && printResult2.SelectedCategory == "Natural frequencies and mode shapes")
                         {
 
                             return 1;
                         }
 
-                        if ((string)printResult1.SelectedCategory != "Input data (all data)" &&
-                            (string)printResult2.SelectedCategory != "Input data (all data)" && (string)printResult1.SelectedCategory != "Natural frequencies and mode shapes" &&
-                            (string)printResult2.SelectedCategory != "Natural frequencies and mode shapes" &&
+                        if (printResult1.SelectedCategory != "Input data (all data)" &&
+                            printResult2.SelectedCategory != "Input data (all data)" && printResult1.SelectedCategory != "Natural frequencies and mode shapes" &&
+                            printResult2.SelectedCategory != "Natural frequencies and mode shapes" &&
                             printResult1.SelectedCategory.CompareTo(printResult2.SelectedCategory) > 0)
                         {
                             return 1;
@@ -1445,11 +1445,11 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             }
             // Fixed-limit methods need a non-zero limit, and the limit-curve method needs a
             // non-empty limit string.
-            if (stiffness.AcceptanceCriteriaMethod == Utility.AcceptanceCriteriaMethodType[0] && Math.Abs(((Quantity)stiffness.MaxVibratoryStress).Amount) > 0.000001)
+            if (stiffness.AcceptanceCriteriaMethod == Utility.AcceptanceCriteriaMethodType[0] && Math.Abs(stiffness.MaxVibratoryStress.Amount) > 0.000001)
             {
                 stressCriteria.Add(stiffness);
             }
-            else if (stiffness.AcceptanceCriteriaMethod == Utility.AcceptanceCriteriaMethodType[1] && Math.Abs(((Quantity)stiffness.TensileStrength).Amount) > 0.000000001)
+            else if (stiffness.AcceptanceCriteriaMethod == Utility.AcceptanceCriteriaMethodType[1] && Math.Abs(stiffness.TensileStrength.Amount) > 0.000000001)
             {
                 stressCriteria.Add(stiffness);
             }
@@ -1461,7 +1461,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
 
         private static void CheckVibratoryTorqueCriteria(Stiffness stiffness, ref List<Element> torqueCriteria)
         {
-            if (stiffness.AcceptanceCriteriaMethodVibratoryTorque == Utility.AcceptanceCriteriaMethodWithoutIacs[0] && Math.Abs(((Quantity)stiffness.MaxVibratoryTorque).Amount) > 0.000000001)
+            if (stiffness.AcceptanceCriteriaMethodVibratoryTorque == Utility.AcceptanceCriteriaMethodWithoutIacs[0] && Math.Abs(stiffness.MaxVibratoryTorque.Amount) > 0.000000001)
             {
                 torqueCriteria.Add(stiffness);
             }
@@ -1477,7 +1477,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             var coupling = stiffness as Coupling;
             if (coupling != null)
             {
-                if (coupling.AcceptanceCriteriaMethodDissipatedHeat == Utility.AcceptanceCriteriaMethodWithoutIacs[0] && Math.Abs(((Quantity)coupling.MaxDissipatedHeat).Amount) > 0.000000001)
+                if (coupling.AcceptanceCriteriaMethodDissipatedHeat == Utility.AcceptanceCriteriaMethodWithoutIacs[0] && Math.Abs(coupling.MaxDissipatedHeat.Amount) > 0.000000001)
                 {
                     dissipateHeatCriteria.Add(stiffness);
                 }
@@ -1491,7 +1491,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
                 var dampingStiffness = stiffness as DamperStiffness;
                 if (dampingStiffness != null)
                 {
-                    if (dampingStiffness.AcceptanceCriteriaMethodDissipatedHeat == Utility.AcceptanceCriteriaMethodWithoutIacs[0] && Math.Abs(((Quantity)dampingStiffness.MaxDissipatedHeat).Amount) > 0.000000001)
+                    if (dampingStiffness.AcceptanceCriteriaMethodDissipatedHeat == Utility.AcceptanceCriteriaMethodWithoutIacs[0] && Math.Abs(dampingStiffness.MaxDissipatedHeat.Amount) > 0.000000001)
                     {
                         dissipateHeatCriteria.Add(stiffness);
                     }
@@ -1508,7 +1508,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
             var dampingStiffness = stiffness as DamperStiffness;
             if (dampingStiffness != null)
             {
-                if (dampingStiffness.AcceptanceCriteriaMethodDampingTorque == Utility.AcceptanceCriteriaMethodWithoutIacs[0] && Math.Abs(((Quantity)dampingStiffness.MaxDampingTorque).Amount) > 0.000000001)
+                if (dampingStiffness.AcceptanceCriteriaMethodDampingTorque == Utility.AcceptanceCriteriaMethodWithoutIacs[0] && Math.Abs(dampingStiffness.MaxDampingTorque.Amount) > 0.000000001)
                 {
                     dampingTorqueCriteria.Add(stiffness);
                 }

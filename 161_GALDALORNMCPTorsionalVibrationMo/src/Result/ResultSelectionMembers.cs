@@ -118,11 +118,11 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.Result
         public static List<BsrChartInfo> GetBarredSpeedInfoForDrawingChart(IResultContext context)
         {
             return TvcDataModel.Current.GetElements<DieselEngine>().Cast<DieselEngine>()
-                .Where(d => (double)(Quantity)d.MaxBarredSpeed > (double)(Quantity)d.MinBarredSpeed)
+                .Where(d => (double)d.MaxBarredSpeed > (double)d.MinBarredSpeed)
                 .Select(d => new BsrChartInfo
                 {
-                    MinSpeed = (double)(Quantity)d.MinBarredSpeed,
-                    MaxSpeed = (double)(Quantity)d.MaxBarredSpeed,
+                    MinSpeed = (double)d.MinBarredSpeed,
+                    MaxSpeed = (double)d.MaxBarredSpeed,
                     RpmRatio = d.RpmRatio
                 }).ToList();
         }

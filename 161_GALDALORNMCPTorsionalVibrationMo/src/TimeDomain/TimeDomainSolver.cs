@@ -406,8 +406,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain
                     new Dictionary<int, List<double>>(_tvcTransientData.MassForces);
                 foreach (DieselEngine de in _tvcTransientData.DieselEngines)
                 {
-                    _tmResult.GasTorqueInTimeResults.Add(de.Index, _tvcTransientData.GasForceCyl[(int)de.Index]);
-                    _tmResult.MassTorqueInTimeResults.Add(de.Index, _tvcTransientData.MassForceCyl[(int)de.Index]);
+                    _tmResult.GasTorqueInTimeResults.Add(de.Index, _tvcTransientData.GasForceCyl[de.Index]);
+                    _tmResult.MassTorqueInTimeResults.Add(de.Index, _tvcTransientData.MassForceCyl[de.Index]);
                     foreach (Cylinder cy in de.ListCylinder())
                     {
                         _tmResult.GasTorqueInTimeResults[de.Index][cy.Index]

@@ -386,7 +386,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Model.TimeDomain
         public static double GetDefaultInitialRunningSpeed(ITvcModel model, bool isIceClassCalculation)
         {
             PoweredInertia inertia = isIceClassCalculation
-                ? (PoweredInertia)model?.Data.Elements.OfType<Propeller>().FirstOrDefault()
+                ? model?.Data.Elements.OfType<Propeller>().FirstOrDefault()
                 : model?.Data.Elements.OfType<Generator>().FirstOrDefault();
             return inertia == null ? 0 : inertia.SpeedMCR.ConvertTo(RotationalSpeed.rpm);
         }
