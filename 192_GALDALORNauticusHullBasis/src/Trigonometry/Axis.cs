@@ -13,26 +13,26 @@ namespace GALDALOR.Nauticus.Hull.Basis.Trigonometry
 		/// <summary>
 		///Represents the Axis on which web and flange is placed.
 		/// </summary>
-		X = ((int)'X'),
+		X = 'X',
 		/// <summary>
 		///Represents the Axis on which flange thickness and width is placed.
 		/// </summary>
-		Y = ((int)'Y'),
+		Y = 'Y',
 		/// <summary>
 		/// Represents the Axis where the web height is placed.
 		/// </summary>
-		Z = ((int)'Z'),
+		Z = 'Z',
 		/// <summary>
 		/// Represents a situation where none of the other options are valid, e.g. input int is negative.
 		/// </summary>
-		Undefined = ((int)'?'),
+		Undefined = '?',
 		/// <summary>
 		/// Represents a situation where none of the other options are valid, e.g. input int is negative.
 		/// </summary>
-		Others = ((int)'O'),
+		Others = 'O',
 		// Cell planes the cross-section commands name: the longitudinal direction and the transverse YZ plane.
-		L = ((int)'L'),
-		YZ = ((int)'Y' * 256 + (int)'Z')
+		L = 'L',
+		YZ = ('Y' * 256 + 'Z')
 	}
 	#endregion Axis
 

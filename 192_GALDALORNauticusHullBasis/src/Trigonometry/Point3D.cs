@@ -63,9 +63,9 @@ namespace GALDALOR.Nauticus.Hull.Basis.Trigonometry
 			// A null point gives distance 0, not an exception.
 			if(p == null) return 0;
 
-			return Math.Sqrt(Math.Pow(this.X - p.X,(double)2) +
-						Math.Pow(this.Y - p.Y,(double)2) +
-						Math.Pow(this.Z - p.Z,(double)2));
+			return Math.Sqrt(Math.Pow(this.X - p.X,2) +
+						Math.Pow(this.Y - p.Y,2) +
+						Math.Pow(this.Z - p.Z,2));
 		}
 
 		/// <summary>
@@ -77,9 +77,9 @@ namespace GALDALOR.Nauticus.Hull.Basis.Trigonometry
 		/// <returns></returns>
 		public double Dist(double x, double y, double z)
 		{
-			return Math.Sqrt(Math.Pow(this.X - x,(double)2) +
-				Math.Pow(this.Y - y,(double)2) +
-				Math.Pow(this.Z - z,(double)2));
+			return Math.Sqrt(Math.Pow(this.X - x,2) +
+				Math.Pow(this.Y - y,2) +
+				Math.Pow(this.Z - z,2));
 		}
 
         public static Point3D operator +(Point3D lp, Point3D rp)
