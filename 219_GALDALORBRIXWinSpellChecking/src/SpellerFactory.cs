@@ -65,7 +65,7 @@ namespace GALDALOR.BRIX.Win.SpellChecking {
 				if (_appMainForm != null)
 					_appMainForm.Closed -= new EventHandler(AppMainForm_Closed);
 
-				((IDisposable)_speller).Dispose();
+				_speller.Dispose();
 				// Clearing the cache lets a later GetSpeller create a fresh engine.
 				_speller = null;
 				_appMainForm = null;
