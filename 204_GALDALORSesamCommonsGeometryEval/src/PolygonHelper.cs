@@ -227,7 +227,7 @@ namespace GALDALOR.Sesam.Commons.Geometry.Evaluation
             var ax = Math.Abs( normal.X );
             var ay = Math.Abs( normal.Y );
             var az = Math.Abs( normal.Z );
-            Func<Point3D, Point> project = ax >= ay && ax >= az ? p => new Point( p.Y, p.Z ) : ay >= az ? (Func<Point3D, Point>)( p => new Point( p.X, p.Z ) ) : p => new Point( p.X, p.Y );
+            Func<Point3D, Point> project = ax >= ay && ax >= az ? p => new Point( p.Y, p.Z ) : ay >= az ? p => new Point( p.X, p.Z ) : p => new Point( p.X, p.Y );
             var pt = project( point );
             var inside = false;
             for( int i = 0, j = polygon.Length - 1; i < polygon.Length; j = i++ ) {
