@@ -114,7 +114,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
             else {
                 if (curve.mAllowUserCurve) {
                     // User curve was found, or was user curve type has been selected above
-                    if (user != null || curve.mHogOrSag == (string)(StringEnum)CSRCurveHogOrSag.UserDefined) {
+                    if (user != null || curve.mHogOrSag == (string)CSRCurveHogOrSag.UserDefined) {
                         proper = curveByUserValues;
                     }
                     else {
@@ -262,7 +262,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
                         else {
                             if (curve.mAllowUserCurve) {
                                 // User curve was found, or was user curve type has been selected above
-                                if (user != null || curve.mHogOrSag == (string)(StringEnum)CSRCurveHogOrSag.UserDefined) {
+                                if (user != null || curve.mHogOrSag == (string)CSRCurveHogOrSag.UserDefined) {
                                     foreach (double u in curveByUserValues) {
                                         curveValues.Add(u);
                                     }
@@ -337,7 +337,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel {
             curve.mBendingOrShear = type.ToString(); // How the curve are seached for in the repo
             curve.mStillWaterOrWave = string.Empty; // Not displayed in GUI
             curve.mCondition = HULL_GIRDER_PROP_CURVE_CONDITION;
-            curve.mHogOrSag = (string)(StringEnum)CSRCurveHogOrSag.UserDefined; // Not really used
+            curve.mHogOrSag = (string)CSRCurveHogOrSag.UserDefined; // Not really used
             curve.mDescription = type.ToString().Replace("_", " ");
             curve.mCurveType = "Curve";
             // A fresh GUID each time, so repeated creation gives distinct rows.

@@ -60,7 +60,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
             }
             catch
             {
-                return (int)0;
+                return 0;
             }
         }
 

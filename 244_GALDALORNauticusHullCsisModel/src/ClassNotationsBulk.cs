@@ -46,7 +46,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
             }
             catch
             {
-                return (int)0;
+                return 0;
             }
         }
 

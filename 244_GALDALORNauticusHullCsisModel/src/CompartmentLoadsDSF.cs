@@ -271,7 +271,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
                 {
                     // Element [0] is read without checking the length, so a load with no attribute
                     // row throws here.
-                    CompAndLoadsDS.CCompLoadAttr csisCompLoadAttr = (CompAndLoadsDS.CCompLoadAttr)csisCompLoad.GetCCompLoadAttrRows()[0];
+                    CompAndLoadsDS.CCompLoadAttr csisCompLoadAttr = csisCompLoad.GetCCompLoadAttrRows()[0];
                     if (csisCompLoadAttr != null)
                     {
                         if (csisCompLoad.IsrCompartmentNull() == false)

@@ -19,23 +19,23 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 
     internal enum CSRRuleGroupsCategories
     {
-        oilTankers = (int)RuleCategories.CSR_Tank,
-        bulk = (int)RuleCategories.CSR_Bulk,
-        hightDensity = (int)RuleCategories.CSR_H,
+        oilTankers = RuleCategories.CSR_Tank,
+        bulk = RuleCategories.CSR_Bulk,
+        hightDensity = RuleCategories.CSR_H,
     }
 
     internal enum OBBEBEXRuleGroupsCategories
     {
-        offshore = (int)RuleCategories.OBBEBEX_Offshore,
-        HSLC = (int)RuleCategories.OBBEBEX_HSLC,
-        RUNAV = (int)RuleCategories.OBBEBEX_RUNAV,
-        RUYACHT = (int)RuleCategories.OBBEBEX_RUYACHT,
+        offshore = RuleCategories.OBBEBEX_Offshore,
+        HSLC = RuleCategories.OBBEBEX_HSLC,
+        RUNAV = RuleCategories.OBBEBEX_RUNAV,
+        RUYACHT = RuleCategories.OBBEBEX_RUYACHT,
     }
 
     /// <summary>Tanker codes as stored in mTanker (see Tankers.Types).</summary>
     internal enum CSRTankerType
     {
-        OilTanker = (int)Tankers.Types.Oil,
+        OilTanker = Tankers.Types.Oil,
     }
 
     /// <summary>Load condition types as stored in mType (see LoadConditionTypeEnum).</summary>
@@ -128,7 +128,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
     /// <summary>Compartment load type of a container stowage load (see CompLoadTypeEnum.ContainerLoad).</summary>
     internal enum eCompLoadBasedOn
     {
-        STOW = (int)CompLoadTypeEnum.ContainerLoad,
+        STOW = CompLoadTypeEnum.ContainerLoad,
     }
 }
 
@@ -155,8 +155,8 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.ShipDataDSF
     /// <summary>HSLC craft notations in mNotationsHSLC (see Enums.NotationsHSLC).</summary>
     public enum OBBEBEX_NotationsHSLC
     {
-        PatrolS = (int)Enums.NotationsHSLC.PatrolS,
-        PatrolM = (int)Enums.NotationsHSLC.PatrolM,
+        PatrolS = Enums.NotationsHSLC.PatrolS,
+        PatrolM = Enums.NotationsHSLC.PatrolM,
     }
 
     /// <summary>Rule editions in mRuleEdition, stored as yyyymm.</summary>

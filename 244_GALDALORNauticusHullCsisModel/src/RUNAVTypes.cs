@@ -31,7 +31,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 		{
 			get
 			{
-				return (Int32)(Enum.GetValues(EnumType)).Length;
+				return Enum.GetValues(EnumType).Length;
 			}
 		}
 

@@ -34,7 +34,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 			for( int i = 0; i < values.Length; i++ )
 			{
 				// The cast is a no-op on an int; a value with no matching member gives -1.
-				if( values[ i ] == (int) enumValue )
+				if( values[ i ] == enumValue )
 				{
 					return i;
 				}

@@ -68,7 +68,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 			// Type of the MELVENIX-RV-C5 rule edition
 
 			string stype = "Unknown";
-			switch ((RuleEditionsGALRETO_HEnum)type)
+			switch (type)
 			{
 				case RuleEditionsGALRETO_HEnum.July2016:
 					stype = "July 2016";
@@ -122,12 +122,12 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 		public static RuleEditionsGALRETO_HEnum GetLatestRuleEdition()
 		{
 			// The newest edition is the member with the largest numeric value.
-			RuleEditionsGALRETO_HEnum e = (RuleEditionsGALRETO_HEnum)Enum.GetValues(typeof(RuleEditionsGALRETO_HEnum)).Cast<RuleEditionsGALRETO_HEnum>().Max();
+			RuleEditionsGALRETO_HEnum e = Enum.GetValues(typeof(RuleEditionsGALRETO_HEnum)).Cast<RuleEditionsGALRETO_HEnum>().Max();
 			if (ShortText(e).Contains("IACS"))
 			{
 				IEnumerable<RuleEditionsGALRETO_HEnum> ie = Enum.GetValues(typeof(RuleEditionsGALRETO_HEnum)).Cast<RuleEditionsGALRETO_HEnum>();
 				RuleEditionsGALRETO_HEnum latest = e;
-				e = (RuleEditionsGALRETO_HEnum)0;
+				e = 0;
 				// This loop takes the largest value strictly below the maximum, so the entry just
 				// before the newest one is chosen.
 				foreach(var k in ie)

@@ -32,7 +32,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 			int[ ] values = (int[]) Enum.GetValues(typeof(RuleEditionsOBBEBEX_OffshoreEnum));
 			for( int i = 0; i < values.Length; i++ )
 			{
-				if( values[ i ] == (int) enumValue )
+				if( values[ i ] == enumValue )
 				{
 					return i;
 				}

@@ -34,7 +34,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 		{
 			get
 			{
-				return (Int32)(Enum.GetValues(EnumType)).Length;
+				return Enum.GetValues(EnumType).Length;
 			}
 		}
 

@@ -97,13 +97,13 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
             switch (attr.mAttributeType)
             {
                 case (int)DynAttrType.Bool:
-                    return ((bool)attr.mBoolVal);
+                    return attr.mBoolVal;
                 case (int)DynAttrType.Date:
-                    return ((DateTime)attr.mDateVal);
+                    return attr.mDateVal;
                 case (int)DynAttrType.Double:
-                    return ((double)attr.mDblVal);
+                    return attr.mDblVal;
                 case (int)DynAttrType.Long:
-                    return ((int)attr.mLVal);
+                    return attr.mLVal;
                 case (int)DynAttrType.String:
                     return (attr.mBstrVal);
                 default:
@@ -130,13 +130,13 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
             switch (attr.mAttributeType)
             {
                 case (int)DynAttrType.Bool:
-                    return ((bool)attr.mBoolVal);
+                    return attr.mBoolVal;
                 case (int)DynAttrType.Date:
-                    return ((DateTime)attr.mDateVal);
+                    return attr.mDateVal;
                 case (int)DynAttrType.Double:
-                    return ((double)attr.mDblVal);
+                    return attr.mDblVal;
                 case (int)DynAttrType.Long:
-                    return ((int)attr.mLVal);
+                    return attr.mLVal;
                 case (int)DynAttrType.String:
                     return (attr.mBstrVal);
                 default:
@@ -429,7 +429,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 
             if (comp != null)
             {
-                CompAndLoadsDS.CCompAttr[] rows = (CompAndLoadsDS.CCompAttr[])comp.GetCCompAttrRows();
+                CompAndLoadsDS.CCompAttr[] rows = comp.GetCCompAttrRows();
                 // With more than one attribute row, the assert below fires and the first row is
                 // updated. Any other rows stay as they are.
                 if (rows.Length == 1)
@@ -540,7 +540,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 
             if (comp != null)
             {
-                CompAndLoadsDS.CCompGeometryAttr[] rows = (CompAndLoadsDS.CCompGeometryAttr[])comp.GetCCompGeometryAttrRows();
+                CompAndLoadsDS.CCompGeometryAttr[] rows = comp.GetCCompGeometryAttrRows();
                 if (rows.Length != 0)
                 {
                     Trace.Assert(rows.Length == 1, "There are more than one CCompGeometryAttr for compartment " + comp.mName);
@@ -604,7 +604,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 
             if (comp != null)
             {
-                CompAndLoadsDS.CBoundingBox[] rows = (CompAndLoadsDS.CBoundingBox[])comp.GetCBoundingBoxRows();
+                CompAndLoadsDS.CBoundingBox[] rows = comp.GetCBoundingBoxRows();
                 if (rows.Length != 0)
                 {
                     Trace.Assert(rows.Length == 1, "There are more than one CBoundingBox for compartment " + comp.mName);
@@ -657,7 +657,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 
             if (comp != null)
             {
-                CompAndLoadsDS.CMOLocation[] rows = (CompAndLoadsDS.CMOLocation[])comp.GetCMOLocationRows();
+                CompAndLoadsDS.CMOLocation[] rows = comp.GetCMOLocationRows();
                 if (rows.Length != 0)
                 {
                     Trace.Assert(rows.Length == 1, "There are more than one CMOLocation for compartment " + comp.mName);
@@ -994,7 +994,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 
             if (compLoad != null)
             {
-                CompAndLoadsDS.CCompLoadAttr[] rows = (CompAndLoadsDS.CCompLoadAttr[])compLoad.GetCCompLoadAttrRows();
+                CompAndLoadsDS.CCompLoadAttr[] rows = compLoad.GetCCompLoadAttrRows();
                 if (rows.Length >= 1)
                 {
                     compLoadAttr = rows[0];
@@ -1828,7 +1828,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
         {
             if (toContainerArr != null)
             {
-                CompAndLoadsDS.CContainer[] rows = (CompAndLoadsDS.CContainer[])toContainerArr.GetCContainerRows();
+                CompAndLoadsDS.CContainer[] rows = toContainerArr.GetCContainerRows();
                 if (rows != null)
                 {
                     foreach (CompAndLoadsDS.CContainer thisChild in rows)
@@ -1872,7 +1872,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
                     CopyContainerArrAttributes(fromContainerArr, toContainerArr);
 
                     // Copy all the containers
-                    CompAndLoadsDS.CContainer[] rows = (CompAndLoadsDS.CContainer[])fromContainerArr.GetCContainerRows();
+                    CompAndLoadsDS.CContainer[] rows = fromContainerArr.GetCContainerRows();
                     if (rows != null)
                     {
                         foreach (CompAndLoadsDS.CContainer thisContainer in rows)

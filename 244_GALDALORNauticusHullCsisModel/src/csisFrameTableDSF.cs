@@ -23,7 +23,7 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 		public const int EX_FRAME_FORMAT_ILL     = -1;
 		public const int EX_FRAME_FORMAT_NUM     = 1;
 		public const int EX_FRAME_FORMAT_ALPH    = 2;
-		public const double INVALID_FRAMENO_ENTRY = (double)4.294967295e9;
+		public const double INVALID_FRAMENO_ENTRY = 4.294967295e9;
 		#endregion
 
 		public static int[] SectionFrames = new int[0];
@@ -1540,11 +1540,11 @@ namespace GALDALOR.Nauticus.Hull.CsisModel
 				}
 				if (isUpperCase) 
 				{
-					exFrameChar = Convert.ToChar ( (int)'A'+exFrameNo-1);
+					exFrameChar = Convert.ToChar ( 'A'+exFrameNo-1);
 				}
 				else 
 				{
-					exFrameChar = Convert.ToChar ( (int)'a'+exFrameNo-1);
+					exFrameChar = Convert.ToChar ( 'a'+exFrameNo-1);
 				}
 				exFrameNoStr = Convert.ToString(exFrameChar);
 

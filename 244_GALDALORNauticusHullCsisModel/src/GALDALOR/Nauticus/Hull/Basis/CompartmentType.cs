@@ -162,7 +162,7 @@ namespace GALDALOR.Nauticus.Hull.Basis
       {
         var list = new System.Collections.ArrayList()
         {
-          new CompartmentTypeEntry((int)0,"<all>"),
+          new CompartmentTypeEntry(0,"<all>"),
           new CompartmentTypeEntry((int)CompartmentTypeEnum.CentreTank, ShortText(CompartmentTypeEnum.CentreTank)),
           new CompartmentTypeEntry((int)CompartmentTypeEnum.WingTank, ShortText(CompartmentTypeEnum.WingTank)),
           new CompartmentTypeEntry((int)CompartmentTypeEnum.CargoTank, ShortText(CompartmentTypeEnum.CargoTank)),
