@@ -73,7 +73,7 @@ namespace GALDALOR.BRIX.BRUM
             // Recordings located on an item go through an association table, since one recording
             // can be on many items.
             AssociationTableLoader<IRecording> loader = new AssociationTableLoader<IRecording>(
-                this.MapperRegistry.RecordingCore().DataSetHolder, (Mapper)this.MapperRegistry.RecordingCore(), Cache);
+                this.MapperRegistry.RecordingCore().DataSetHolder, this.MapperRegistry.RecordingCore(), Cache);
             loader.Table = (this.MapperRegistry.RecordingCore().DataSetHolder as RecordingDataSetHolder).RecordingData.RRecording_items;
             loader.StoredProcedure = "SPXBMR_ItemRecordings";
             loader.Reference = item.Oid;
@@ -96,7 +96,7 @@ namespace GALDALOR.BRIX.BRUM
             // This one is public, unlike its siblings, so callers can reload referred scopes on
             // their own.
             AssociationTableLoader<OperatingScope> loader = new AssociationTableLoader<OperatingScope>(
-                this.MapperRegistry.OperatingScope().DataSetHolder, (Mapper)this.MapperRegistry.OperatingScope(), Cache);
+                this.MapperRegistry.OperatingScope().DataSetHolder, this.MapperRegistry.OperatingScope(), Cache);
             loader.Table = this.MapperRegistry.OperatingScope().DataSetHolder.DataSet.Tables["R_OperatingScope_ItemReferences"];
             loader.StoredProcedure = "SPXBMR_Item_OperatingScopeReferences";
             loader.Reference = item.Oid;

@@ -80,12 +80,12 @@ namespace GALDALOR.BRIX.BRUM
 			operatingscoperow.mWeight = operatingscope.Weight;
 
 			if ( operatingscope.StartedOn.HasValue )
-				operatingscoperow.mStartedOn = (DateTime)( operatingscope.StartedOn.Value );
+				operatingscoperow.mStartedOn = operatingscope.StartedOn.Value;
 			else
 				operatingscoperow.SetmStartedOnNull();
 
 			if ( operatingscope.EndedOn.HasValue )
-				operatingscoperow.mEndedOn = (DateTime)( operatingscope.EndedOn.Value );
+				operatingscoperow.mEndedOn = operatingscope.EndedOn.Value;
 			else
 				operatingscoperow.SetmEndedOnNull();
 		}

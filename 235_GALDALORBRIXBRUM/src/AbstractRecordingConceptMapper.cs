@@ -80,7 +80,7 @@ namespace GALDALOR.BRIX.BRUM{
     /// Assumes OtherSuperTypes.Data is a Dictionary keyed by oid; one link row per supertype.
     /// </summary>
     private void AddSuperType(RecordingConcept recordingConcept) {
-      foreach(RecordingConcept superType in ((Dictionary<Guid,RecordingConcept>)recordingConcept.OtherSuperTypes.Data).Values){
+      foreach(RecordingConcept superType in recordingConcept.OtherSuperTypes.Data.Values){
         DataRow row=DataSetHolder.DataSet.Tables["RRecordingConcept_superType"].NewRow();
         row["rSuperType"]=superType.Oid;
         row["rSubType"]=recordingConcept.Oid;
@@ -108,7 +108,7 @@ namespace GALDALOR.BRIX.BRUM{
 
   private void AddStartFunctionReference(RecordingConcept recordingConcept) {
       DataSetHolder holder=MapperRegistry.StartFunctionDataSetHolder;
-      foreach(StartFunction startFunction in ((Dictionary<Guid,StartFunction>)recordingConcept.StartFunctions.Data).Values){
+      foreach(StartFunction startFunction in recordingConcept.StartFunctions.Data.Values){
         // The start function tables are filled on first use so new link rows land in populated
         // tables; this check runs only when the concept has at least one start function.
         if(!holder.Filled) {

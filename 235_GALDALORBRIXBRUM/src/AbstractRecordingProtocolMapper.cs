@@ -194,7 +194,7 @@ namespace GALDALOR.BRIX.BRUM
             {
                 // Resolving Extends goes through Find, so the extended protocol is loaded, or
                 // taken from the identity map, before this one finishes loading.
-                protocol.Extends = (IProtocol) this.Find((Guid)(recordingProtocolRow.rExtendsProtocol));
+                protocol.Extends = this.Find(recordingProtocolRow.rExtendsProtocol);
             }
 			protocol.ProtocolOccurrence = recordingProtocolRow.IsmOccurenceNull() ?  new Protocol.Occurrence(protocol) :  new Protocol.Occurrence(recordingProtocolRow.mOccurence, protocol);
 			
@@ -212,7 +212,7 @@ namespace GALDALOR.BRIX.BRUM
 		/// </summary>
 		public void LoadReferredProtocols(RecordingProtocol protocol)
 		{
-		  	AssociationTableLoader<Protocol> ProtocolRefLoader = new AssociationTableLoader<Protocol>(this.DataSetHolder, (Mapper) this.MapperRegistry.Protocol(), this.Cache);
+		  	AssociationTableLoader<Protocol> ProtocolRefLoader = new AssociationTableLoader<Protocol>(this.DataSetHolder, this.MapperRegistry.Protocol(), this.Cache);
 			ProtocolRefLoader.Table = this.RecordingKnownledgeDataSetHolder.RecordingKnownledgeData.CProtocolReferenceTable;
 			ProtocolRefLoader.Reference = protocol.Oid;
 			
@@ -231,7 +231,7 @@ namespace GALDALOR.BRIX.BRUM
 		/// </summary>
 		public void LoadReferredRecordingProtocols(RecordingProtocol protocol)
 		{
-		  	AssociationTableLoader<RecordingProtocol> ProtocolRefLoader = new AssociationTableLoader<RecordingProtocol>(this.DataSetHolder, (Mapper) this.MapperRegistry.RecordingProtocol(), this.Cache);
+		  	AssociationTableLoader<RecordingProtocol> ProtocolRefLoader = new AssociationTableLoader<RecordingProtocol>(this.DataSetHolder, this.MapperRegistry.RecordingProtocol(), this.Cache);
 			ProtocolRefLoader.Table = this.RecordingKnownledgeDataSetHolder.RecordingKnownledgeData.CProtocolReferenceTable;
 			ProtocolRefLoader.Reference = protocol.Oid;
 			
@@ -254,7 +254,7 @@ namespace GALDALOR.BRIX.BRUM
         /// </summary>
         public void LoadSteps(RecordingProtocol recordingProtocol)
 		{
-		  	AssociationTableLoader<RecordingProtocol> ProtocolRefLoader = new AssociationTableLoader<RecordingProtocol>(this.DataSetHolder, (Mapper) this.MapperRegistry.RecordingProtocol(), this.Cache);
+		  	AssociationTableLoader<RecordingProtocol> ProtocolRefLoader = new AssociationTableLoader<RecordingProtocol>(this.DataSetHolder, this.MapperRegistry.RecordingProtocol(), this.Cache);
 			ProtocolRefLoader.Table = this.RecordingKnownledgeDataSetHolder.RecordingKnownledgeData.CProtocolReferenceTable;
 			ProtocolRefLoader.Reference = recordingProtocol.Oid;
             ProtocolRefLoader.Filter = "mTypeCode = 'q'";
@@ -268,7 +268,7 @@ namespace GALDALOR.BRIX.BRUM
 		/// </summary>
 		public void LoadProtocolSteps(RecordingProtocol recordingProtocol)
 		{
-		  	AssociationTableLoader<Protocol> ProtocolRefLoader = new AssociationTableLoader<Protocol>(this.DataSetHolder, (Mapper) this.MapperRegistry.Protocol(), this.Cache);
+		  	AssociationTableLoader<Protocol> ProtocolRefLoader = new AssociationTableLoader<Protocol>(this.DataSetHolder, this.MapperRegistry.Protocol(), this.Cache);
 			ProtocolRefLoader.Table = this.RecordingKnownledgeDataSetHolder.RecordingKnownledgeData.CProtocolReferenceTable;
 			ProtocolRefLoader.Reference = recordingProtocol.Oid;
             ProtocolRefLoader.Filter = "mTypeCode = 's'";
@@ -282,7 +282,7 @@ namespace GALDALOR.BRIX.BRUM
 		/// </summary>
 		public void LoadRelevantPartyTypes(RecordingProtocol recordingProtocol)
 		{
-		  	AssociationTableLoader<PartyType> PartyTypeLoader = new AssociationTableLoader<PartyType>(this.DataSetHolder, (Mapper) this.MapperRegistry.PartyType(), this.Cache);
+		  	AssociationTableLoader<PartyType> PartyTypeLoader = new AssociationTableLoader<PartyType>(this.DataSetHolder, this.MapperRegistry.PartyType(), this.Cache);
 			PartyTypeLoader.Table = this.RecordingKnownledgeDataSetHolder.RecordingKnownledgeData.R_PartyType_protocolsTable;
 			PartyTypeLoader.Reference = recordingProtocol.Oid;
 		    PartyTypeLoader.CollectionSort = "rProtocol";

@@ -204,8 +204,8 @@ namespace GALDALOR.BRIX.BRUM
                 itemRow.SetrWhole2Null();
             // Type is read through Item, so Item's member is used rather than any member Component
             // declares with the same name.
-            if (((Item)component).Type != null)
-                itemRow.rType2 = ((Item)component).Type.Oid;
+            if (component.Type != null)
+                itemRow.rType2 = component.Type.Oid;
             // A null Type leaves the previous column value in place rather than clearing it,
             // unlike rWhole2 and the classifier.
             if (component.ComponentClassifier != null)

@@ -59,7 +59,7 @@ namespace GALDALOR.BRIX.BRUM
         ItemList<IBusinessObject> IFinder.Find()
         {
             ItemList<IBusinessObject> designs = new ItemList<IBusinessObject>();
-            designs.AddRange(this.pmodDesignMapper.Find() as IEnumerable<IBusinessObject>);
+            designs.AddRange(this.pmodDesignMapper.Find());
             return designs;
         }
 

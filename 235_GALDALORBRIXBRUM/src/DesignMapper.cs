@@ -149,7 +149,7 @@ namespace GALDALOR.BRIX.BRUM
       /// </summary>
       protected Designs FindInDataSet(string type)
       {
-         FunctionTypeMapper ftm = (FunctionTypeMapper)MapperRegistry.FunctionType();
+         FunctionTypeMapper ftm = MapperRegistry.FunctionType();
          FunctionType functionType = ftm.Find(type);
          Designs result = new Designs();
          if (functionType == null) return result; //not found
@@ -231,10 +231,10 @@ namespace GALDALOR.BRIX.BRUM
          design.NumberOfChildren = cDesign.mNChildren;
          if (!cDesign.IsrProductNull())
          {
-            ProductMapper pm = (ProductMapper)MapperRegistry.Product();
-            design.Product = (ProductCommon)pm.Find(cDesign.rProduct);
+            ProductMapper pm = MapperRegistry.Product();
+            design.Product = pm.Find(cDesign.rProduct);
          }
-         FunctionTypeMapper ftm = (FunctionTypeMapper)MapperRegistry.FunctionType();
+         FunctionTypeMapper ftm = MapperRegistry.FunctionType();
          design.FunctionType = ftm.Find(cDesign.rType);
 
          LoadInstances(design);

@@ -163,7 +163,7 @@ namespace GALDALOR.BRIX.BRUM
          {
             if (cItem.mFunctionClassifierTypeCode == MapperRegistry.PartLibDesign().TypeCode)
                function.FunctionClassifier =
-                  (Design)MapperRegistry.PartLibDesign().Find(cItem.rFunctionClassifier);
+                  MapperRegistry.PartLibDesign().Find(cItem.rFunctionClassifier);
             else
                function.FunctionClassifier =
                   MapperRegistry.ItemDesign().FindByTypeCode(
@@ -173,13 +173,13 @@ namespace GALDALOR.BRIX.BRUM
          // C_OID2 links the row to the component that fulfils this function.
          if (!cItem.IsC_OID2Null())
          {
-            ComponentMapper cm = (ComponentMapper)MapperRegistry.Component();
+            ComponentMapper cm = MapperRegistry.Component();
             Component c = cm.Find(cItem.C_OID2);
             function.FulfilledBy = c;
          }
          if (!cItem.IsrWhole1Null())
             function.Whole = MapperRegistry.Function().Find(cItem.rWhole1);
-         FunctionTypeMapper ftm = (FunctionTypeMapper)MapperRegistry.FunctionType();
+         FunctionTypeMapper ftm = MapperRegistry.FunctionType();
          function.FunctionType = ftm.Find(cItem.rType1);
          LoadParts(function);
       }

@@ -134,7 +134,7 @@ namespace GALDALOR.BRIX.BRUM
          functionType.Name = cItemType.mName;
          if (!cItemType.IsrSuperNull())
             functionType.MainSuperType =
-               (ItemType)MapperRegistry.FunctionType().Find(cItemType.rSuper);
+               MapperRegistry.FunctionType().Find(cItemType.rSuper);
          LoadMainSubTypes(functionType);
          LoadOtherSuperTypes(functionType);
          LoadOtherSubTypes(functionType);
@@ -267,7 +267,7 @@ namespace GALDALOR.BRIX.BRUM
                ft.MainSuperType.Connect(server);
             else
                ft.MainSuperType =
-                  (ItemType)MapperRegistry.FunctionType().Find(ft.MainSuperType.Oid);
+                  MapperRegistry.FunctionType().Find(ft.MainSuperType.Oid);
          }
          ft.MainSubTypes.Connect(server);
          LoadMainSubTypes(ft);

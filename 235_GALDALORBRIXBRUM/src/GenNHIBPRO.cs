@@ -191,8 +191,8 @@ namespace GALDALOR.BRIX.BRUM
 
             if (storable.ConcludedCost != null)
             {
-                cTaskRow.mCompletedCostAmount = ((Quantity)storable.ConcludedCost).Amount;
-                cTaskRow.rCurrency = ((Quantity)storable.ConcludedCost).Unit.Oid;
+                cTaskRow.mCompletedCostAmount = storable.ConcludedCost.Amount;
+                cTaskRow.rCurrency = storable.ConcludedCost.Unit.Oid;
             }
             else // save manhours
             {
@@ -435,8 +435,8 @@ namespace GALDALOR.BRIX.BRUM
             // With no cost, the amount and currency columns are left as they were.
             if (storable.ImplementedCost != null)
             {
-                cTaskRow.mImplementedCostAmount = ((Quantity)storable.ImplementedCost).Amount;
-                cTaskRow.rCurrency = ((Quantity)storable.ImplementedCost).Unit.Oid;
+                cTaskRow.mImplementedCostAmount = storable.ImplementedCost.Amount;
+                cTaskRow.rCurrency = storable.ImplementedCost.Unit.Oid;
             }
 
             cTaskRow.mImplementedManhoursBottomUp = storable.ImplementedManHoursBottomUp;
@@ -508,7 +508,7 @@ namespace GALDALOR.BRIX.BRUM
             // searched first by exact, case-sensitive name.
             foreach (Object obj in MapperRegistry.UnitOfWork.NewObjects.Values)
                     if (obj is SoftwareProtocol)
-                        if (String.Compare(((Protocol)(obj as SoftwareProtocol)).Name, name) == 0)
+                        if (String.Compare((obj as SoftwareProtocol).Name, name) == 0)
                             return obj as SoftwareProtocol;
 
             // The first lookup uses only the rows already in the data set; the holder is filled
@@ -539,7 +539,7 @@ namespace GALDALOR.BRIX.BRUM
             // New, unsaved protocols are matched first by exact, case-sensitive code.
             foreach (Object obj in MapperRegistry.UnitOfWork.NewObjects.Values)
                     if (obj is SoftwareProtocol)
-                        if (String.Compare(((Protocol)(obj as SoftwareProtocol)).Code, code) == 0)
+                        if (String.Compare((obj as SoftwareProtocol).Code, code) == 0)
                             return obj as SoftwareProtocol;
 
             // Same lazy-fill order as the name lookup: cached rows, then one fill, then a second
@@ -711,7 +711,7 @@ namespace GALDALOR.BRIX.BRUM
                 if (expressions.Length == 2)
                     try
                     {
-                        storable.SetExpression = (string)expressions[0];
+                        storable.SetExpression = expressions[0];
                         storable.SetExecuteMethod = (ExecuteMethod)Convert.ToInt32(expressions[1]);
                     }
                     catch
@@ -731,7 +731,7 @@ namespace GALDALOR.BRIX.BRUM
 				if (expressions.Length == 2)
 					try
 					{
-						storable.GetExpression = (string)expressions[0];
+						storable.GetExpression = expressions[0];
 						storable.GetExecuteMethod = (ExecuteMethod)Convert.ToInt32(expressions[1]);
 					}
 					catch
@@ -997,8 +997,8 @@ namespace GALDALOR.BRIX.BRUM
             // With no planned cost, the stored amount and currency are left unchanged.
             if (storable.PlannedCost != null)
             {
-                cTaskRow.mProposedCostAmount = ((Quantity)storable.PlannedCost).Amount;
-                cTaskRow.rCurrency = ((Quantity)storable.PlannedCost).Unit.Oid;
+                cTaskRow.mProposedCostAmount = storable.PlannedCost.Amount;
+                cTaskRow.rCurrency = storable.PlannedCost.Unit.Oid;
             }
 
             // A default DateTime (zero ticks) means "no estimate" and is stored as a database

@@ -682,7 +682,7 @@ namespace GALDALOR.BRIX.BRUM
 			// The timestamp is written only when the row has none; an existing row timestamp is
 			// never replaced by Save.
 			if ( row.IsNull("C_TSTAMP") && obj.TimeStamp == null  )
-				row["C_TSTAMP"] = new byte[]{(byte)255,(byte)255,(byte)255,(byte)255,(byte)255,(byte)255,(byte)255,(byte)255};//Neighter object or dataset know timestamp.
+				row["C_TSTAMP"] = new byte[]{255,255,255,255,255,255,255,255};//Neighter object or dataset know timestamp.
 			else if ( row.IsNull("C_TSTAMP") && obj.TimeStamp != null   )
 				row["C_TSTAMP"]  = obj.TimeStamp;//Dataset has no timestamp but inserted object has.
 
@@ -741,7 +741,7 @@ namespace GALDALOR.BRIX.BRUM
 			{
 				List<byte> list = new List<byte>( bytes );
 				for(int i = 0; i<(length-remainder);i++)
-					list.Add((byte)0);
+					list.Add(0);
 			
 				bytes = list.ToArray();
 			}

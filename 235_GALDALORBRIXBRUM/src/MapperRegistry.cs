@@ -96,7 +96,7 @@ namespace GALDALOR.BRIX.BRUM
 		{
 			//ItemType tree
 			ItemTypeMapper itemTypeMapper = new ItemTypeMapper(
-					(PmodKnownledgeDataSetHolder) pmodKnownledgeDataSetHolder, 
+					pmodKnownledgeDataSetHolder, 
 						this);
 			mappers.Add("GALDALOR.BRIX.BRUM.ItemType", itemTypeMapper);
 			mappers.Add("GALDALOR.BRIX.BRUM.FunctionType", itemTypeMapper.FunctionTypeMapper);
@@ -110,7 +110,7 @@ namespace GALDALOR.BRIX.BRUM
 
 			//Protocol tree
 			PlanningKnownledgeMapper planningKnownledgeMapper = new PlanningKnownledgeMapper(
-					(PlanningKnownledgeDataSetHolder) planningKnownledgeDataSetHolder, 
+					planningKnownledgeDataSetHolder, 
 						this);
 			mappers.Add("GALDALOR.BRIX.BRUM.Protocol", planningKnownledgeMapper);
 			mappers.Add("GALDALOR.BRIX.BRUM.SoftwareProtocol", 
@@ -124,27 +124,27 @@ namespace GALDALOR.BRIX.BRUM
 
 			//Recording tree
 			RecordingKnownledgeMapper recordingKnownledgeMapper = new RecordingKnownledgeMapper(
-				(RecordingKnownledgeDataSetHolder) recordingKnownledgeDataSetHolder, 
+				recordingKnownledgeDataSetHolder, 
 				this);
 			mappers.Add("GALDALOR.BRIX.BRUM.RecordingConcept", recordingKnownledgeMapper);
 			mappers.Add("GALDALOR.BRIX.BRUM.Phenomenon", 
 				recordingKnownledgeMapper.PhenomenonMapper);
 
 			PhenomenonTypeMapper phenomenonTypeMapper = new PhenomenonTypeMapper(
-				(RecordingKnownledgeDataSetHolder) recordingKnownledgeDataSetHolder, 
+				recordingKnownledgeDataSetHolder, 
 				this);
 			mappers.Add("GALDALOR.BRIX.BRUM.PhenomenonType", phenomenonTypeMapper);
 
 			AssociativeFunctionsMapper associativeFunctionsMapper = 
 				new AssociativeFunctionsMapper(
-					(RecordingKnownledgeDataSetHolder) recordingKnownledgeDataSetHolder,
+					recordingKnownledgeDataSetHolder,
 					this);
 			mappers.Add("GALDALOR.BRIX.BRUM.AssociativeFunction", associativeFunctionsMapper);
 			mappers.Add("GALDALOR.BRIX.BRUM.RealRangeFunction", 
 				associativeFunctionsMapper.RealRangeFunctionMapper);
 
 			RecordingProtocolMapper recordingProtocolMapper	=	new RecordingProtocolMapper(
-				(RecordingKnownledgeDataSetHolder) recordingKnownledgeDataSetHolder, this);
+				recordingKnownledgeDataSetHolder, this);
 			mappers.Add("GALDALOR.BRIX.BRUM.RecordingProtocol", recordingProtocolMapper);
 			mappers.Add("GALDALOR.BRIX.BRUM.QualitativeRecordingProtocol", 
 				recordingProtocolMapper.QualitativeRecordingProtocolMapper);
@@ -174,14 +174,14 @@ namespace GALDALOR.BRIX.BRUM
 
 			//Accountability tree
 			AccountabilityTypeMapper accountabilityTypeMapper = new 
-				AccountabilityTypeMapper((AccountabilityKnownledgeDataSetHolder) 
+				AccountabilityTypeMapper(
 					accKnownledgeDataSetHolder, this);
 			mappers.Add("GALDALOR.BRIX.BRUM.AccountabilityType", accountabilityTypeMapper);
 			finders.Add("IAccountabilityTypeFinder", accountabilityTypeMapper);
 
 			//Organisation tree
 			PartyTypeMapper partyTypeMapper = new 
-				PartyTypeMapper((OrganisationKnownledgeDataSetHolder) 
+				PartyTypeMapper(
 					orgKnownledgeDataSetHolder, this);
 			mappers.Add("GALDALOR.BRIX.BRUM.PartyType", partyTypeMapper);
 			finders.Add("IPartyTypeFinder", partyTypeMapper);
@@ -724,19 +724,15 @@ namespace GALDALOR.BRIX.BRUM
 			finders = new Hashtable();
 
 			pmodKnownledgeDataSetHolder = new PmodKnownledgeDataSetHolder(dataaccess);
-			((PmodKnownledgeDataSetHolder) pmodKnownledgeDataSetHolder).Initialize();
+			pmodKnownledgeDataSetHolder.Initialize();
 			accKnownledgeDataSetHolder = new AccountabilityKnownledgeDataSetHolder(dataaccess);
-			((AccountabilityKnownledgeDataSetHolder) 
-				accKnownledgeDataSetHolder).Initialize();
+			accKnownledgeDataSetHolder.Initialize();
 			orgKnownledgeDataSetHolder = new OrganisationKnownledgeDataSetHolder(dataaccess);
-			((OrganisationKnownledgeDataSetHolder) 
-				orgKnownledgeDataSetHolder).Initialize();
+			orgKnownledgeDataSetHolder.Initialize();
 			recordingKnownledgeDataSetHolder = new RecordingKnownledgeDataSetHolder(dataaccess);
-			((RecordingKnownledgeDataSetHolder) 
-				recordingKnownledgeDataSetHolder).Initialize();
+			recordingKnownledgeDataSetHolder.Initialize();
 			planningKnownledgeDataSetHolder = new PlanningKnownledgeDataSetHolder(dataaccess);
-			((PlanningKnownledgeDataSetHolder) 
-				planningKnownledgeDataSetHolder).Initialize();
+			planningKnownledgeDataSetHolder.Initialize();
 		}
 		#endregion
 
@@ -752,7 +748,7 @@ namespace GALDALOR.BRIX.BRUM
 		{
 			IMapper mapper = Mapper(type);
 			if (mapper != null)
-				return ((IFinder) mapper).Find(oid);
+				return mapper.Find(oid);
 			return null;
 		}
 		

@@ -47,7 +47,7 @@ namespace GALDALOR.BRIX.BRUM
             {
                 DataRow row = Table.Rows[i];
                 if ((string)row["mTypeCode"] == TypeCode)
-                    persons.Add(Find((Guid)row["C_OID"]) as IBusinessObject);
+                    persons.Add(Find((Guid)row["C_OID"]));
             }
             foreach (IBusinessObject obj in MapperRegistry.UnitOfWork.NewObjects.Values)
             {

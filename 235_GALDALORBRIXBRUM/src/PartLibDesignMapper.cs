@@ -143,7 +143,7 @@ namespace GALDALOR.BRIX.BRUM
 		protected Designs FindInDataSet(string type)
 		{
 			
-			FunctionTypeMapper funcTypeMapper = (FunctionTypeMapper) MapperRegistry.FunctionType();
+			FunctionTypeMapper funcTypeMapper = MapperRegistry.FunctionType();
 			FunctionType root = funcTypeMapper.Find(type);
 			Designs result = new Designs();
 			if (root==null)return result;
@@ -289,10 +289,10 @@ namespace GALDALOR.BRIX.BRUM
 			// C_OID2 set means this design shares its row with a product.
 			if (!itemRow.IsC_OID2Null())
 			{
-				ProductMapper mapper = (ProductMapper) MapperRegistry.Product();
-				partLibDesign.Product = (ProductCommon) mapper.Find(itemRow.C_OID2);
+				ProductMapper mapper = MapperRegistry.Product();
+				partLibDesign.Product = mapper.Find(itemRow.C_OID2);
 			}
-			FunctionTypeMapper mapper1 = (FunctionTypeMapper) MapperRegistry.FunctionType();
+			FunctionTypeMapper mapper1 = MapperRegistry.FunctionType();
 			partLibDesign.FunctionType = mapper1.Find(itemRow.rType1);
 			LoadInstances(partLibDesign);
 			LoadParts(partLibDesign);

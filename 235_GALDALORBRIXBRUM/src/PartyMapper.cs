@@ -158,7 +158,7 @@ namespace GALDALOR.BRIX.BRUM
             for (int i = 0; i < Table.Rows.Count; i++)
             {
                 DataRow row = Table.Rows[i];
-                persons.Add(Find((Guid)row["C_OID"]) as Party);
+                persons.Add(Find((Guid)row["C_OID"]));
             }
             foreach (IBusinessObject obj in MapperRegistry.UnitOfWork.NewObjects.Values)
                 if (obj is Party)

@@ -35,7 +35,7 @@ namespace GALDALOR.BRIX.BRUM
 			{						
 				base.DoLoad(obj, row);				
 				Product product = obj as Product;										  
-				if(!row.IsNull("C_OID1")) product.Fulfills = (Design)MapperRegistry.PartLibDesign().Find((Guid)row["C_OID1"]);				
+				if(!row.IsNull("C_OID1")) product.Fulfills = MapperRegistry.PartLibDesign().Find((Guid)row["C_OID1"]);				
 				
 				LoadInstances(product);	
 			}

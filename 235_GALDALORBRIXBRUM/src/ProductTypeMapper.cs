@@ -110,7 +110,7 @@ namespace GALDALOR.BRIX.BRUM
 			itemType.Name = data.mName;
 			itemType.Code = data.mCode;
 			// The main super type is optional; a null rSuper leaves it unset.
-			if(!data.IsrSuperNull()) itemType.MainSuperType = (ItemType)MapperRegistry.ProductType().Find(data.rSuper);
+			if(!data.IsrSuperNull()) itemType.MainSuperType = MapperRegistry.ProductType().Find(data.rSuper);
 			LoadSuperTypes(itemType);
 			LoadSubTypes(itemType);
 
@@ -140,7 +140,7 @@ namespace GALDALOR.BRIX.BRUM
 			data.mName = itemType.Name;
 			data.mCode = itemType.Code;
 			data.mTypeCode = TypeCode;
-			if(itemType.MainSuperType != null) data.rSuper = ((BusinessObject)itemType.MainSuperType).Oid;
+			if(itemType.MainSuperType != null) data.rSuper = itemType.MainSuperType.Oid;
 			else data.SetrSuperNull();
 		}
 		
@@ -157,9 +157,9 @@ namespace GALDALOR.BRIX.BRUM
 			if(uow == null) return;
 			if(productType.MainSuperType != null) 
 			{
-				if(((BusinessObject)productType.MainSuperType).IsLoaded)
-					((BusinessObject)productType.MainSuperType).Connect(uow);
-				else productType.MainSuperType =(ItemType) MapperRegistry.ProductType().Find(((BusinessObject)productType.MainSuperType).Oid);
+				if(productType.MainSuperType.IsLoaded)
+					productType.MainSuperType.Connect(uow);
+				else productType.MainSuperType =MapperRegistry.ProductType().Find(productType.MainSuperType.Oid);
 			}
 
 			productType.MainSubTypes.Connect(uow);
@@ -172,7 +172,7 @@ namespace GALDALOR.BRIX.BRUM
 		{
 			base.Disconnect(obj);
 			ProductType productType = obj as ProductType;
-			if(productType.MainSuperType != null) ((BusinessObject)productType.MainSuperType).Disconnect();
+			if(productType.MainSuperType != null) productType.MainSuperType.Disconnect();
 			productType.MainSubTypes.Disconnect();
 			productType.SuperTypes.Disconnect();
 		}

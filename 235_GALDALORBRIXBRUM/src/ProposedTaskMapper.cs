@@ -149,7 +149,7 @@ namespace GALDALOR.BRIX.BRUM
 			// A cost is set only when both the amount and the currency are present. An amount
 			// without a currency is dropped.
 			if (cost != System.DBNull.Value && reader["rCurrency"] != System.DBNull.Value)
-				task.ProposedCost = new Money((decimal) cost, (Unit) MapperRegistry.Currency().Find((Guid) reader["rCurrency"]), task);
+				task.ProposedCost = new Money((decimal) cost, MapperRegistry.Currency().Find((Guid) reader["rCurrency"]), task);
 
 			// Oracle returns these columns in other types, so they are read by name and converted
 			// from their string form. The other path casts directly by ordinal. An implemented
@@ -252,7 +252,7 @@ namespace GALDALOR.BRIX.BRUM
 		    }
 
 		    if(!r.IsmProposedCostAmountNull() && !r.IsrCurrencyNull())
-                task.ProposedCost = new Money(r.mProposedCostAmount, (Unit)MapperRegistry.Currency().Find(r.rCurrency), task);
+                task.ProposedCost = new Money(r.mProposedCostAmount, MapperRegistry.Currency().Find(r.rCurrency), task);
 
 			task.ProposedManHoursBottomUp = r.mProposedManhoursBottomUp;
 			task.ProposedManHoursTopDown  = r.mProposedManhoursTopDown;
@@ -379,7 +379,7 @@ namespace GALDALOR.BRIX.BRUM
 
 		    if (task.ProposedImplementedBy != null)
 		    {
-		        dataRow.rProposedImplementedBy=((BusinessObject)task.ProposedImplementedBy).Oid;
+		        dataRow.rProposedImplementedBy=task.ProposedImplementedBy.Oid;
 		        dataRow.mProposedImplementedBy_TypeCode = MapperRegistry.Party().MapperFor(task.ProposedImplementedBy).TypeCode;
 		    }
             else
@@ -390,8 +390,8 @@ namespace GALDALOR.BRIX.BRUM
 		    // implemented and concluded costs on the same row and is left as it is.
 		    if (task.ProposedCost != null)
 		    {
-		        dataRow.mProposedCostAmount = ((Quantity)task.ProposedCost).Amount;
-		        dataRow.rCurrency = ((BusinessObject)((Quantity)task.ProposedCost).Unit).Oid;
+		        dataRow.mProposedCostAmount = task.ProposedCost.Amount;
+		        dataRow.rCurrency = task.ProposedCost.Unit.Oid;
 		    }
 		    else
 		        dataRow.SetmProposedCostAmountNull();

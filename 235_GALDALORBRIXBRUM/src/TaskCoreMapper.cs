@@ -96,7 +96,7 @@ namespace GALDALOR.BRIX.BRUM
 				if (reader[37] == null || reader[37] == DBNull.Value)
 					task.Item = MapperRegistry.Item().Find(GetGuid(itemId)) as Item;
 				else
-					task.Item = (Item)MapperRegistry.Item().FindByTypeCode(
+					task.Item = MapperRegistry.Item().FindByTypeCode(
 						GetGuid(itemId), (string)reader[37]);
 			}
 			
@@ -166,7 +166,7 @@ namespace GALDALOR.BRIX.BRUM
 				if (taskData.IsmItem_TypeCodeNull())
 					task.Item = MapperRegistry.Item().Find(taskData.rItem) as Item;
 				else
-					task.Item = (Item)MapperRegistry.Item().FindByTypeCode(
+					task.Item = MapperRegistry.Item().FindByTypeCode(
 						taskData.rItem, taskData.mItem_TypeCode);
 			}
 

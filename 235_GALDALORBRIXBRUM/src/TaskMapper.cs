@@ -232,7 +232,7 @@ namespace GALDALOR.BRIX.BRUM
                 {
                     // Compares references, so only the same accountability type instance matches,
                     // not an equal copy.
-                    if ((object)accountability.Type == (object)accountabilityType)
+                    if (accountability.Type == accountabilityType)
                     {
                         if (accountability.Tasks.IsLoaded)
                             result.AddCollection(accountability.Tasks.Data);

@@ -86,7 +86,7 @@ namespace GALDALOR.BRIX.BRUM
                     }
                     else
                     {
-                        IBusinessObject parent = (IBusinessObject)Mapper.Find(parentoid);
+                        IBusinessObject parent = Mapper.Find(parentoid);
                         BusinessObjectCollection<T> collection = pi.GetValue(parent, null) as BusinessObjectCollection<T>;
                         collection.MarkLoading();
                         collection.Add((T)found);
