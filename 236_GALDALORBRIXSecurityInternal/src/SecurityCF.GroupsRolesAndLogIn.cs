@@ -20,7 +20,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		// The trace prefix is built from the ISecurity proxy. Methods that go through
 		// ISecurityAuth build it from that proxy instead, so the prefix follows the interface that
 		// carries the call.
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetUsersForServiceByAlias");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetUsersForServiceByAlias");
 		// DateTime.Now is wall-clock time. A clock change during a call skews the logged span, and
 		// a span can even come out negative.
 		DateTime _traceStartTime = DateTime.Now;
@@ -40,7 +40,7 @@ namespace GALDALOR.BRIX.Security.Internal
 			GetLatestTicket ();
 			// Arguments are passed through unchanged. Empty or null alias handling is left
 			// entirely to the service.
-			DSSecurity _result = ((ISecurity)_security).GetUsersForServiceByAlias(serviceAlias, includeRelatedConcepts);
+			DSSecurity _result = _security.GetUsersForServiceByAlias(serviceAlias, includeRelatedConcepts);
 			// SetLatestTicket runs only after the inner call returns normally, so a call that
 			// throws never stores the ticket state from that failed call.
 			SetLatestTicket ();
@@ -74,7 +74,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	/// </summary>
 	public virtual DSSecurity GetGroup(System.Guid groupId, bool includeUsers)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetGroup");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetGroup");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -82,7 +82,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetGroup(groupId, includeUsers);
+			DSSecurity _result = _security.GetGroup(groupId, includeUsers);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -104,7 +104,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	/// </summary>
 	public virtual DSSecurity GetGroupByAlias(string alias, string domainAlias, bool includeUsers)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetGroupByAlias");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetGroupByAlias");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -112,7 +112,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetGroupByAlias(alias, domainAlias, includeUsers);
+			DSSecurity _result = _security.GetGroupByAlias(alias, domainAlias, includeUsers);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -134,7 +134,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	/// </summary>
 	public virtual DSSecurity GetGroups(string aliasLike, string nameLike, string descriptionLike, string responsibleLike, string roleAlias, string[] serviceAlias, bool includeUsers, GALDALOR.BRIX.Security.QueryCondition condition)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetGroups");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetGroups");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -144,7 +144,7 @@ namespace GALDALOR.BRIX.Security.Internal
 			GetLatestTicket ();
 			// serviceAlias is an array passed by reference. The service receives the caller's own
 			// array instance.
-			DSSecurity _result = ((ISecurity)_security).GetGroups(aliasLike, nameLike, descriptionLike, responsibleLike, roleAlias, serviceAlias, includeUsers, condition);
+			DSSecurity _result = _security.GetGroups(aliasLike, nameLike, descriptionLike, responsibleLike, roleAlias, serviceAlias, includeUsers, condition);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -162,7 +162,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	}
 	public virtual DSSecurity GetGroupsForRole(System.Guid roleId, bool includeRelatedConcepts)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetGroupsForRole");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetGroupsForRole");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -170,7 +170,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetGroupsForRole(roleId, includeRelatedConcepts);
+			DSSecurity _result = _security.GetGroupsForRole(roleId, includeRelatedConcepts);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -188,7 +188,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	}
 	public virtual DSSecurity GetGroupsForRoleByAlias(string roleAlias, bool includeRelatedConcepts)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetGroupsForRoleByAlias");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetGroupsForRoleByAlias");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -196,7 +196,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetGroupsForRoleByAlias(roleAlias, includeRelatedConcepts);
+			DSSecurity _result = _security.GetGroupsForRoleByAlias(roleAlias, includeRelatedConcepts);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -214,7 +214,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	}
 	public virtual DSSecurity GetGroupsForService(System.Guid serviceId, bool includeRelatedConcepts)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetGroupsForService");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetGroupsForService");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -222,7 +222,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetGroupsForService(serviceId, includeRelatedConcepts);
+			DSSecurity _result = _security.GetGroupsForService(serviceId, includeRelatedConcepts);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -240,7 +240,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	}
 	public virtual DSSecurity GetGroupsForServiceByAlias(string serviceAlias, bool includeRelatedConcepts)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetGroupsForServiceByAlias");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetGroupsForServiceByAlias");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -248,7 +248,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetGroupsForServiceByAlias(serviceAlias, includeRelatedConcepts);
+			DSSecurity _result = _security.GetGroupsForServiceByAlias(serviceAlias, includeRelatedConcepts);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -266,7 +266,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	}
 	public virtual DSSecurity GetRole(System.Guid roleId)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetRole");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetRole");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -274,7 +274,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetRole(roleId);
+			DSSecurity _result = _security.GetRole(roleId);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -292,7 +292,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	}
 	public virtual DSSecurity GetRoleByAlias(string alias)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetRoleByAlias");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetRoleByAlias");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -300,7 +300,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetRoleByAlias(alias);
+			DSSecurity _result = _security.GetRoleByAlias(alias);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -318,7 +318,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	}
 	public virtual DSSecurity GetRolesForGroup(System.Guid groupId, bool includeRelatedConcepts)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetRolesForGroup");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetRolesForGroup");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -326,7 +326,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetRolesForGroup(groupId, includeRelatedConcepts);
+			DSSecurity _result = _security.GetRolesForGroup(groupId, includeRelatedConcepts);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -344,7 +344,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	}
 	public virtual DSSecurity GetRolesForGroupByAlias(string groupAlias, string domainAlias, bool includeRelatedConcepts)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetRolesForGroupByAlias");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetRolesForGroupByAlias");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -352,7 +352,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetRolesForGroupByAlias(groupAlias, domainAlias, includeRelatedConcepts);
+			DSSecurity _result = _security.GetRolesForGroupByAlias(groupAlias, domainAlias, includeRelatedConcepts);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -370,7 +370,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	}
 	public virtual DSSecurity GetRolesForUser(System.Guid userId, bool includeRelatedConcepts)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetRolesForUser");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetRolesForUser");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -378,7 +378,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetRolesForUser(userId, includeRelatedConcepts);
+			DSSecurity _result = _security.GetRolesForUser(userId, includeRelatedConcepts);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -400,7 +400,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	/// </summary>
 	public virtual DSSecurity GetRolesForUserBySignature(string signature, string domainAlias, bool includeRelatedConcepts)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetRolesForUserBySignature");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetRolesForUserBySignature");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -408,7 +408,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetRolesForUserBySignature(signature, domainAlias, includeRelatedConcepts);
+			DSSecurity _result = _security.GetRolesForUserBySignature(signature, domainAlias, includeRelatedConcepts);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -426,7 +426,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	}
 	public virtual DSSecurity GetRolesForService(System.Guid serviceId, bool includeRelatedConcepts)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetRolesForService");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetRolesForService");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -434,7 +434,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetRolesForService(serviceId, includeRelatedConcepts);
+			DSSecurity _result = _security.GetRolesForService(serviceId, includeRelatedConcepts);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -452,7 +452,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	}
 	public virtual DSSecurity GetRolesForServiceByAlias(string serviceAlias, bool includeRelatedConcepts)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetRolesForServiceByAlias");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetRolesForServiceByAlias");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -460,7 +460,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetRolesForServiceByAlias(serviceAlias, includeRelatedConcepts);
+			DSSecurity _result = _security.GetRolesForServiceByAlias(serviceAlias, includeRelatedConcepts);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -478,7 +478,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	}
 	public virtual DSSecurity GetRolesForOrgUnit(System.Guid orgUnitId, bool includeRelatedConcepts)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetRolesForOrgUnit");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetRolesForOrgUnit");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -486,7 +486,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetRolesForOrgUnit(orgUnitId, includeRelatedConcepts);
+			DSSecurity _result = _security.GetRolesForOrgUnit(orgUnitId, includeRelatedConcepts);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -504,7 +504,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	}
 	public virtual DSSecurity GetRolesForOrgUnitCategory(System.Guid catId, bool includeRelatedConcepts)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetRolesForOrgUnitCategory");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetRolesForOrgUnitCategory");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -512,7 +512,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetRolesForOrgUnitCategory(catId, includeRelatedConcepts);
+			DSSecurity _result = _security.GetRolesForOrgUnitCategory(catId, includeRelatedConcepts);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -530,7 +530,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	}
 	public virtual DSSecurity GetRolesForOrgUnitCategoryByAlias(string alias, bool includeRelatedConcepts)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetRolesForOrgUnitCategoryByAlias");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetRolesForOrgUnitCategoryByAlias");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -538,7 +538,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetRolesForOrgUnitCategoryByAlias(alias, includeRelatedConcepts);
+			DSSecurity _result = _security.GetRolesForOrgUnitCategoryByAlias(alias, includeRelatedConcepts);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -556,7 +556,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	}
 	public virtual DSSecurity GetRolesForOrgUnitByAlias(string orgUnitAlias, string domainAlias, bool includeRelatedConcepts)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetRolesForOrgUnitByAlias");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetRolesForOrgUnitByAlias");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -564,7 +564,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetRolesForOrgUnitByAlias(orgUnitAlias, domainAlias, includeRelatedConcepts);
+			DSSecurity _result = _security.GetRolesForOrgUnitByAlias(orgUnitAlias, domainAlias, includeRelatedConcepts);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -585,7 +585,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	/// </summary>
 	public virtual DSSecurity GetRoles(string aliasLike, string nameLike, string descriptionLike, GALDALOR.BRIX.Security.QueryCondition condition)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetRoles");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetRoles");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -593,7 +593,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetRoles(aliasLike, nameLike, descriptionLike, condition);
+			DSSecurity _result = _security.GetRoles(aliasLike, nameLike, descriptionLike, condition);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -615,7 +615,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	/// </summary>
 	public virtual DSSecurity GetAllRoles()
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetAllRoles");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetAllRoles");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -623,7 +623,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetAllRoles();
+			DSSecurity _result = _security.GetAllRoles();
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -641,7 +641,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	}
 	public virtual DSSecurity GetService(System.Guid serviceId)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetService");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetService");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -649,7 +649,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetService(serviceId);
+			DSSecurity _result = _security.GetService(serviceId);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -667,7 +667,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	}
 	public virtual DSSecurity GetServiceByAlias(string alias)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetServiceByAlias");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetServiceByAlias");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -675,7 +675,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetServiceByAlias(alias);
+			DSSecurity _result = _security.GetServiceByAlias(alias);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -697,7 +697,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	/// </summary>
 	public virtual DSSecurity GetServices(string aliasLike, string nameLike, string descriptionLike, string applicationLike, GALDALOR.BRIX.Security.QueryCondition condition)
 	{
-		string _traceName = GetTracePrefix (((ISecurity)_security), "SecurityCF.GetServices");
+		string _traceName = GetTracePrefix (_security, "SecurityCF.GetServices");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -705,7 +705,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			DSSecurity _result = ((ISecurity)_security).GetServices(aliasLike, nameLike, descriptionLike, applicationLike, condition);
+			DSSecurity _result = _security.GetServices(aliasLike, nameLike, descriptionLike, applicationLike, condition);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -729,7 +729,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	{
 		// The trace prefix comes from the ISecurityAuth proxy here, because the call is forwarded
 		// through that interface.
-		string _traceName = GetTracePrefix (((ISecurityAuth)_securityAuth), "SecurityCF.ChangePassword");
+		string _traceName = GetTracePrefix (_securityAuth, "SecurityCF.ChangePassword");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -737,7 +737,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		try
 		{
 			GetLatestTicket ();
-			((ISecurityAuth)_securityAuth).ChangePassword(userName, domain, oldPassword, newPassword, encrypt);
+			_securityAuth.ChangePassword(userName, domain, oldPassword, newPassword, encrypt);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 		}
@@ -760,7 +760,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	/// </summary>
 	public virtual bool LogIn(string userName, string password)
 	{
-		string _traceName = GetTracePrefix (((ISecurityAuth)_securityAuth), "SecurityCF.LogIn");
+		string _traceName = GetTracePrefix (_securityAuth, "SecurityCF.LogIn");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -769,7 +769,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		{
 			GetLatestTicket ();
 			// The ticket is stored after this returns whether the login result is true or false.
-			bool _result = ((ISecurityAuth)_securityAuth).LogIn(userName, password);
+			bool _result = _securityAuth.LogIn(userName, password);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -791,7 +791,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	/// </summary>
 	public virtual bool LogInWithSession(string userName, string password, out System.Guid sessionId)
 	{
-		string _traceName = GetTracePrefix (((ISecurityAuth)_securityAuth), "SecurityCF.LogInWithSession");
+		string _traceName = GetTracePrefix (_securityAuth, "SecurityCF.LogInWithSession");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -801,7 +801,7 @@ namespace GALDALOR.BRIX.Security.Internal
 			GetLatestTicket ();
 			// The out argument is passed straight through, so no local copy is kept here. The
 			// value the service assigns is the one the caller gets.
-			bool _result = ((ISecurityAuth)_securityAuth).LogInWithSession(userName, password, out sessionId);
+			bool _result = _securityAuth.LogInWithSession(userName, password, out sessionId);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;
@@ -822,7 +822,7 @@ namespace GALDALOR.BRIX.Security.Internal
 	/// </summary>
 	public virtual bool LogInWithFixedSession(string userName, string password, System.Guid sessionId)
 	{
-		string _traceName = GetTracePrefix (((ISecurityAuth)_securityAuth), "SecurityCF.LogInWithFixedSession");
+		string _traceName = GetTracePrefix (_securityAuth, "SecurityCF.LogInWithFixedSession");
 		DateTime _traceStartTime = DateTime.Now;
 		Cursor _currentCursor = Cursor.Current;
 		if (_currentCursor != null)
@@ -831,7 +831,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		{
 			GetLatestTicket ();
 			// The given sessionId goes to the service as is. Guid.Empty is not rejected here.
-			bool _result = ((ISecurityAuth)_securityAuth).LogInWithFixedSession(userName, password, sessionId);
+			bool _result = _securityAuth.LogInWithFixedSession(userName, password, sessionId);
 			SetLatestTicket ();
 			LogTimeSpan (_traceName, _traceStartTime, _traceSwitch);
 			return _result;

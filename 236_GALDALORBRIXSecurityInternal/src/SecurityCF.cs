@@ -127,7 +127,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual void AddAuditLogEntry(AuditOperationEnum operation,AuditedObjectEnum auditedObject,string objectName,Guid guid1,Guid guid2,string value,string application)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.AddAuditLogEntry");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.AddAuditLogEntry");
             // Timing starts here, so the logged span includes the cursor change and ticket
             // handling, not only the remote call.
             DateTime startTime = DateTime.Now;
@@ -181,7 +181,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual DSSecurity GetAllAuditLogEntries()
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.GetAllAuditLogEntries");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.GetAllAuditLogEntries");
             // GetAllAuditLogEntries returns every entry with no filter. Over SOAP, a very large
             // result can run into the 20-minute proxy timeout.
             DateTime startTime = DateTime.Now;
@@ -222,7 +222,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual DSSecurity GetAuditLogEntriesFromDateTime(DateTime fromDateTime)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.GetAuditLogEntriesFromDateTime");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.GetAuditLogEntriesFromDateTime");
             // The start is given as a DateTime. Its Kind and time zone are forwarded unchanged,
             // and how the service compares them is up to the service.
             DateTime startTime = DateTime.Now;
@@ -262,7 +262,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual DSSecurity GetAuditLogEntriesFromTstamp(Byte[] fromTstamp)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.GetAuditLogEntriesFromTstamp");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.GetAuditLogEntriesFromTstamp");
             // This variant takes the starting point as a byte array timestamp instead of a
             // DateTime. The array is forwarded unchanged, and null or empty input is not checked
             // here.
@@ -303,7 +303,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual DSSecurity GetNewestAuditLogEntry(AuditOperationEnum operation)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.GetNewestAuditLogEntry");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.GetNewestAuditLogEntry");
             // Only the operation is used as a filter, and the newest matching entry comes back
             // inside a DSSecurity, not as a single row.
             DateTime startTime = DateTime.Now;
@@ -343,7 +343,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual DSSecurity GetAuditLogEntries(Byte[] TstampGT, DateTime logTimeGT,int operationEqual,int auditedObjectEqual,string objectNameLike,Guid guid1Equal,Guid guid2Equal,string valueLike,string applicationLike,bool andCondition)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.GetAuditLogEntries");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.GetAuditLogEntries");
             // Every filter argument is forwarded unchanged. The andCondition flag decides how the
             // set filters are combined, and the TstampGT and logTimeGT names point to strict
             // greater-than tests.
@@ -384,7 +384,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual DSSecurity GetAuditLogEntry(Guid OID)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.GetAuditLogEntry");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.GetAuditLogEntry");
             // The id is forwarded as given. Guid.Empty is not rejected here.
             DateTime startTime = DateTime.Now;
             // save old cursor and display WaitCursor
@@ -424,7 +424,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual bool AddGroupToRole(Guid groupId,Guid roleId)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.AddGroupToRole");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.AddGroupToRole");
             // This links one group to one role. The bool result comes straight from the service
             // and is returned unchanged.
             DateTime startTime = DateTime.Now;
@@ -464,7 +464,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual bool AddGroupToRoles(Guid groupId,Guid[] roleIds)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.AddGroupToRoles");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.AddGroupToRoles");
             // This is the multi-role form of AddGroupToRole, done in a single remote call rather
             // than one call per role.
             DateTime startTime = DateTime.Now;
@@ -504,7 +504,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual bool AddRoleToService(Guid roleId,Guid serviceId)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.AddRoleToService");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.AddRoleToService");
             // The argument order is role first, then service, matching the method name.
             DateTime startTime = DateTime.Now;
             // save old cursor and display WaitCursor
@@ -543,7 +543,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual bool AddRoleToServices(Guid roleId,Guid[] serviceIds)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.AddRoleToServices");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.AddRoleToServices");
             // This links one role to several services in a single call. The existing comment
             // speaks of multiple roles, but the code takes one roleId and an array of serviceIds.
             DateTime startTime = DateTime.Now;
@@ -582,7 +582,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual bool AddDataDomainToCategory(Guid dataDomainId,string dataDomainAlias,Guid catId,string categoryAlias)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.AddDataDomainToCategory");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.AddDataDomainToCategory");
             // The ids are sent together with alias strings, and both are forwarded without
             // checking that an alias matches its id.
             DateTime startTime = DateTime.Now;
@@ -622,7 +622,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual bool AddDataDomainToOrgUnit(Guid dataDomainId,string dataDomainAlias,Guid ouId,string orgUnitAlias,string domainAlias)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.AddDataDomainToOrgUnit");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.AddDataDomainToOrgUnit");
             // domainAlias is a separate argument from dataDomainAlias. Both strings are forwarded
             // unchanged.
             DateTime startTime = DateTime.Now;
@@ -662,7 +662,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual bool AddDataDomainToGroup(Guid dataDomainId,string dataDomainAlias,Guid groupId,string groupAlias,string domainAlias,bool inheritAccess)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.AddDataDomainToGroup");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.AddDataDomainToGroup");
             // inheritAccess is forwarded as given. Its effect on access is decided by the service.
             DateTime startTime = DateTime.Now;
             // save old cursor and display WaitCursor
@@ -700,7 +700,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual bool AddDataDomainToRole(Guid dataDomainId,string dataDomainAlias,Guid roleId,string roleAlias)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.AddDataDomainToRole");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.AddDataDomainToRole");
             // This links a single role. The alias is forwarded with the id.
             DateTime startTime = DateTime.Now;
             // save old cursor and display WaitCursor
@@ -738,7 +738,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual bool AddDataDomainToRoles(Guid dataDomainId,string dataDomainAlias,Guid[] roleIds,string[] roleAliases)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.AddDataDomainToRoles");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.AddDataDomainToRoles");
             // roleIds and roleAliases are separate parallel arrays. Their lengths are not compared
             // here, so keeping them in step is left to the caller and the service.
             DateTime startTime = DateTime.Now;
@@ -777,7 +777,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual bool RemoveDataDomainFromRole(Guid domainId,Guid roleId)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.RemoveDataDomainFromRole");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.RemoveDataDomainFromRole");
             // Unlike AddDataDomainToRole, removal takes only the two ids and no aliases.
             DateTime startTime = DateTime.Now;
             // save old cursor and display WaitCursor
@@ -816,7 +816,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual bool RemoveDataDomainFromRoles(Guid domainId,Guid[] roleIds)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.RemoveDataDomainFromRoles");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.RemoveDataDomainFromRoles");
             // This removes the data domain from every role in the array in one remote call.
             DateTime startTime = DateTime.Now;
             // save old cursor and display WaitCursor
@@ -854,7 +854,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual bool RemoveDataDomainFromOrgUnit(Guid dataDomainId,string dataDomainAlias,Guid orgUnitId,string orgUnitAlias,string domainAlias)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.RemoveDataDomainFromOrgUnit");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.RemoveDataDomainFromOrgUnit");
             // Removal from an orgunit keeps the id-and-alias form of its add counterpart,
             // including domainAlias.
             DateTime startTime = DateTime.Now;
@@ -893,7 +893,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual bool RemoveDataDomainFromGroup(Guid domainId,Guid groupId)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.RemoveDataDomainFromGroup");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.RemoveDataDomainFromGroup");
             // Only ids are passed, even though AddDataDomainToGroup also takes aliases and
             // inheritAccess.
             DateTime startTime = DateTime.Now;
@@ -932,7 +932,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual bool RemoveItemFromScheme(Guid itemId,Guid schemeId)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.RemoveItemFromScheme");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.RemoveItemFromScheme");
             // The argument order is item first, then scheme.
             DateTime startTime = DateTime.Now;
             // save old cursor and display WaitCursor
@@ -970,7 +970,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual bool RemoveSchemeFromCategory(Guid schemeId,Guid catId)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.RemoveSchemeFromCategory");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.RemoveSchemeFromCategory");
             // This removes only the usage link between the scheme and the category.
             DateTime startTime = DateTime.Now;
             // save old cursor and display WaitCursor
@@ -1008,7 +1008,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual bool RemoveSchemeFromOrgUnit(Guid schemeId,Guid ouId)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.RemoveSchemeFromOrgUnit");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.RemoveSchemeFromOrgUnit");
             // This removes only the usage link between the scheme and the orgunit.
             DateTime startTime = DateTime.Now;
             // save old cursor and display WaitCursor
@@ -1046,7 +1046,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual bool RemoveSchemeFromGroup(Guid schemeId,Guid groupId)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.RemoveSchemeFromGroup");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.RemoveSchemeFromGroup");
             // This removes only the usage link between the scheme and the group.
             DateTime startTime = DateTime.Now;
             // save old cursor and display WaitCursor
@@ -1084,7 +1084,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual bool RemoveSchemeFromRole(Guid schemeId,Guid roleId)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.RemoveSchemeFromRole");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.RemoveSchemeFromRole");
             // This removes only the usage link between the scheme and the role.
             DateTime startTime = DateTime.Now;
             // save old cursor and display WaitCursor
@@ -1122,7 +1122,7 @@ namespace GALDALOR.BRIX.Security.Internal
         public virtual bool RemoveSchemeFromRoles(Guid schemeId,Guid[] roleIds)
         {
             // infrastructure code
-            string tracePrefix = GetTracePrefix((object)_security, "SecurityCF.RemoveSchemeFromRoles");
+            string tracePrefix = GetTracePrefix(_security, "SecurityCF.RemoveSchemeFromRoles");
             // This is the multi-role form of RemoveSchemeFromRole, done in a single remote call.
             DateTime startTime = DateTime.Now;
             // save old cursor and display WaitCursor
