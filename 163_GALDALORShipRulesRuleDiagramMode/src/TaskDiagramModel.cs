@@ -445,7 +445,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
             {
                 // Mother
                 item.TaskRef = new TaskReference() { ParentTaskReference = parentTask };
-                ModelViewConnection nextConnection = (ModelViewConnection)fromConnections[0];
+                ModelViewConnection nextConnection = fromConnections[0];
                 ModelViewItem nextModelViewItem = item.ModelView.GetModelViewItemFromID(nextConnection.To.Oid, false);
 
                 // LoopEnd closes the innermost open loop. The stack entry pushed at LoopStart
@@ -463,7 +463,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
             {
                 // Mother
                 item.TaskRef = new TaskReference() { ParentTaskReference = parentTask };
-                ModelViewConnection nextConnection = (ModelViewConnection)fromConnections[0];
+                ModelViewConnection nextConnection = fromConnections[0];
                 ModelViewItem nextModelViewItem = item.ModelView.GetModelViewItemFromID(nextConnection.To.Oid, false);
 
                 // EndConditional closes the innermost conditional. Items after it attach to the
@@ -478,7 +478,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
             }
             else if (fromConnections.Count == 1 && item.ItemType == EnumItemTypes.LoopStart)
             {
-                ModelViewConnection nextConnection = (ModelViewConnection)fromConnections[0];
+                ModelViewConnection nextConnection = fromConnections[0];
                 ModelViewItem nextModelViewItem = item.ModelView.GetModelViewItemFromID(nextConnection.To.Oid, false);
                 // The loop item's TaskRef is the Do task. Its parent is the ForEach or While task,
                 // and that task's parent is the task enclosing the loop. The enclosing task is
@@ -492,7 +492,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
             }
             else if (fromConnections.Count == 1)
             {
-                ModelViewConnection nextConnection = (ModelViewConnection)fromConnections[0];
+                ModelViewConnection nextConnection = fromConnections[0];
                 ModelViewItem nextModelViewItem = item.ModelView.GetModelViewItemFromID(nextConnection.To.Oid, false);
 
                 // A false result here means the next item already had a task, which marks a join
@@ -514,7 +514,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
                 TaskReference taskRefThen = item.TaskRef.TaskRefThen;
                 TaskReference taskRefElse = item.TaskRef.TaskRefElse;
 
-                ModelViewConnection nextConnection = (ModelViewConnection)fromConnections[0];
+                ModelViewConnection nextConnection = fromConnections[0];
                 ModelViewItem nextModelViewItem = item.ModelView.GetModelViewItemFromID(nextConnection.To.Oid, false);
                 List<ModelViewConnection> toConnections = nextModelViewItem.GetConnectionsToModelViewItem();
                 // A branch target is only expanded when this conditional is its single incoming
@@ -536,7 +536,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
                         parentStack.Push(new ParentEntry(item, item.TaskRef.ParentTaskReference));
                         if (nextModelViewItem.TaskRef != null)
                         {
-                            LoopConnections(client, nextModelViewItem, (TaskReference)parent, rootTask, parentStack, testScript, taskModelDir, doCompileChildLinks, manager);
+                            LoopConnections(client, nextModelViewItem, parent, rootTask, parentStack, testScript, taskModelDir, doCompileChildLinks, manager);
                         }
                     }
                     else
@@ -551,14 +551,14 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
                         parentStack.Push(new ParentEntry(item, item.TaskRef.ParentTaskReference));
                         if (nextModelViewItem.TaskRef != null)
                         {
-                            LoopConnections(client, nextModelViewItem, (TaskReference)parent, rootTask, parentStack, testScript, taskModelDir, doCompileChildLinks, manager);
+                            LoopConnections(client, nextModelViewItem, parent, rootTask, parentStack, testScript, taskModelDir, doCompileChildLinks, manager);
                         }
                     }
                 }
                 // The second outgoing edge is handled the same way as the first. The Then or Else
                 // choice again depends only on its connector orientation, not on its position in
                 // the list.
-                nextConnection = (ModelViewConnection)fromConnections[1];
+                nextConnection = fromConnections[1];
                 nextModelViewItem = item.ModelView.GetModelViewItemFromID(nextConnection.To.Oid, false);
                 toConnections = nextModelViewItem.GetConnectionsToModelViewItem();
                 if (nextModelViewItem is TaskItem && toConnections.Count <= 1 || (nextModelViewItem is TaskItem && toConnections.Count == 2 && nextModelViewItem.ItemType == EnumItemTypes.Conditional) || (nextModelViewItem is TaskItem && toConnections.Count == 2 && nextModelViewItem.ItemType == EnumItemTypes.LoopStart))
@@ -573,7 +573,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
                         parentStack.Push(new ParentEntry(item, item.TaskRef.ParentTaskReference));
                         if (nextModelViewItem.TaskRef != null)
                         {
-                            LoopConnections(client, nextModelViewItem, (TaskReference)parent, rootTask, parentStack, testScript, taskModelDir, doCompileChildLinks, manager);
+                            LoopConnections(client, nextModelViewItem, parent, rootTask, parentStack, testScript, taskModelDir, doCompileChildLinks, manager);
                         }
                     }
                     else
@@ -586,7 +586,7 @@ namespace GALDALOR.ShipRules.RuleDiagram.Model
                         parentStack.Push(new ParentEntry(item, item.TaskRef.ParentTaskReference));
                         if (nextModelViewItem.TaskRef != null)
                         {
-                            LoopConnections(client, nextModelViewItem, (TaskReference)parent, rootTask, parentStack, testScript, taskModelDir, doCompileChildLinks, manager);
+                            LoopConnections(client, nextModelViewItem, parent, rootTask, parentStack, testScript, taskModelDir, doCompileChildLinks, manager);
                         }
                     }
                 }
