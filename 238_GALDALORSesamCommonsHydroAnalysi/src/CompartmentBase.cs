@@ -112,7 +112,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             if (matrix == null)
                 return geometry;
 
-            return (TriangularMesh3D)geometry.Transform(matrix);
+            return geometry.Transform(matrix);
         }
 
         public void SetGeometry(TriangularMesh3D value)
@@ -120,7 +120,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             // The value is taken in input coordinates and stored transformed. Setting
             // Transformation afterwards does not re-transform the stored mesh, so set the
             // transform first.
-            geometry = Transformation == null ? value : (TriangularMesh3D)value.Transform(Transformation);
+            geometry = Transformation == null ? value : value.Transform(Transformation);
         }
 
         public Matrix3D Transformation
@@ -353,7 +353,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
             
             var mesh = builder.GetItem();
             
-            var volumeIntegrator = VolumeIntegrator.VolumeIntegrator as InertiaPropertiesCalculator;
+            var volumeIntegrator = VolumeIntegrator.VolumeIntegrator;
 
             // Re-initialising creates a new integrator, so the transformation is saved here and
             // restored afterwards.
@@ -365,7 +365,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
 
             GeometryVolume = VolumeIntegrator.Volume;
 
-            volumeIntegrator = VolumeIntegrator.VolumeIntegrator as InertiaPropertiesCalculator;
+            volumeIntegrator = VolumeIntegrator.VolumeIntegrator;
 
             // To compute the mass, use a density of one. Thereafter multiply by the density to get the true mass for a specific density
 

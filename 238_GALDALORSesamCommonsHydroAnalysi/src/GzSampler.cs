@@ -483,7 +483,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
                             LoadCase = loadCase,
                             RotationAxis = GetRotationAxis()
                         };
-                        var tempResult = GetResult(input) as Result;
+                        var tempResult = GetResult(input);
                         // Only these fields are copied.
                         var saveResult = new Result
                         {
@@ -546,7 +546,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.Analysis
                     LoadCase = loadCaseWithoutDeckTanks,
                     RotationAxis = GetRotationAxis()
                 };
-                var tempResult = GetResult(input) as Result;
+                var tempResult = GetResult(input);
                 // Only the righting arm and moment are taken from the rerun. All other fields keep
                 // the flooded-run values.
                 r.RightingArmWithoutDeckTanks = tempResult.RightingArm;
