@@ -357,7 +357,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
             var scale = lc.CompartmentModel.LengthUnit.ConvertTo(lc.LengthUnit);
             var translation = lc.CompartmentModel.GetTranslation();
             analysisCompartment.Transformation = Matrix3D.Identity;
-            analysisCompartment.SetGeometry((TriangularMesh3D)geometry.Transform(Matrix3D.Scaling(scale, scale, scale) *
+            analysisCompartment.SetGeometry(geometry.Transform(Matrix3D.Scaling(scale, scale, scale) *
                 Matrix3D.Translation(translation.X * scale, translation.Y * scale, translation.Z * scale)));
         }
 

@@ -144,7 +144,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.ExecutionModel
                 {
                     var lowest = Enumerable.Range(0, System.Math.Min(openings.Count, result.OpeningHeights.Length)).Where(i => filter(openings[i]))
                         .OrderBy(i => result.OpeningHeights[i]).Select(i => (int?)i).FirstOrDefault();
-                    return lowest == null ? ((Length?)null, null) : (result.OpeningHeights[lowest.Value] * lengthUnit, openings[lowest.Value].Name);
+                    return lowest == null ? (null, null) : (result.OpeningHeights[lowest.Value] * lengthUnit, openings[lowest.Value].Name);
                 }
                 (minimumOpeningHeight, minimumOpening) = Lowest(o => true);
                 (minimumUnprotectedOpeningHeight, minimumUnprotectedOpening) = Lowest(o => !o.IsWeathertight);

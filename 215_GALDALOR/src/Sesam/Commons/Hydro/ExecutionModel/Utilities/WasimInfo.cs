@@ -26,13 +26,13 @@ public static class WasimInfo
       // Opening with ReadWrite sharing lets the file be read while the solver still writes it.
       using (FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
       {
-        using (StreamReader streamReader = new StreamReader((Stream) fileStream, Encoding.UTF8))
+        using (StreamReader streamReader = new StreamReader(fileStream, Encoding.UTF8))
           xml = streamReader.ReadToEnd();
       }
       double result;
       // The stored fraction is scaled to a percentage. Example: 0.42 gives 42. Unparsable text
       // gives 0, as does invalid or incomplete XML.
-      return double.TryParse((string) new XmlSerializer(typeof (string)).Deserialize((TextReader) new StringReader(xml)), NumberStyles.Float, (IFormatProvider) CultureInfo.InvariantCulture, out result) ? result * 100.0 : 0.0;
+      return double.TryParse((string) new XmlSerializer(typeof (string)).Deserialize(new StringReader(xml)), NumberStyles.Float, CultureInfo.InvariantCulture, out result) ? result * 100.0 : 0.0;
     }
     catch (IOException ex)
     {
