@@ -611,7 +611,7 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
             }
             else if (hmx.ApplicableRules.Item is TankOptionsType)
             {
-                csisShipData.CVesselClassNotationsAttr.mTanker = (int)Convert.ToInt32((hmx.ApplicableRules.Item as TankOptionsType).Notation.ToCsis());
+                csisShipData.CVesselClassNotationsAttr.mTanker = Convert.ToInt32((hmx.ApplicableRules.Item as TankOptionsType).Notation.ToCsis());
                 csisShipData.CVesselClassNotationsAttr.mBulkCarrier = 0;
             }
             else if (hmx.ApplicableRules.Item is ContainerOptionsType)
@@ -764,7 +764,7 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
             {
                 // The tank notation is converted to an integer code the same way as the bulk
                 // notation.
-                csisShipData.CVesselClassNotationsAttr.mTanker = (int)Convert.ToInt32((hmx.ApplicableRules.Item as TankOptionsType).Notation.ToCsis());
+                csisShipData.CVesselClassNotationsAttr.mTanker = Convert.ToInt32((hmx.ApplicableRules.Item as TankOptionsType).Notation.ToCsis());
                 csisShipData.CVesselClassNotationsAttr.mBulkCarrier = 0;
             }
            

@@ -129,7 +129,7 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 					xPanel.SHAPE.SEGMENT[segmentIndex].Z = segment.EndNode.Z;
 
 					Level1Position level1;
-					var level1Pos = (MEnumLevel1)segment.Level1Position;
+					var level1Pos = segment.Level1Position;
 					// Level enums are mapped by name, ignoring case. Any name missing on the other
 					// side becomes Undefined instead of throwing.
 					if (Enum.TryParse(level1Pos.ToString(), true, out level1)) //Level1Position
@@ -138,7 +138,7 @@ namespace GALDALOR.Nauticus.Hull.ExportImportHMX
 						xPanel.SHAPE.SEGMENT[segmentIndex].Position = Level1Position.Undefined;
 
 					Level2Position level2;
-					var level2Pos = (MEnumLevel2)segment.Level2Position;
+					var level2Pos = segment.Level2Position;
 					if (Enum.TryParse(level2Pos.ToString(), true, out level2)) //Level2Position
 						xPanel.SHAPE.SEGMENT[segmentIndex].Girder = level2;
 					else
