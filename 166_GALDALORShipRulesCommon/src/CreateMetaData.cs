@@ -181,7 +181,7 @@ namespace GALDALOR.ShipRules.Common
 
         private void ResolveResultsStorage(string path)
         {
-            ResultsStorageWriter = new ResulstStorageResolverWithDefaultStorage((IResolveResultsStorage)ResultsStorageService.Instance, () => new ResultDBStorage(path)).Resolve(path); 
+            ResultsStorageWriter = new ResulstStorageResolverWithDefaultStorage(ResultsStorageService.Instance, () => new ResultDBStorage(path)).Resolve(path); 
         }
 
         public void Execute(string h5Path, string tablePath, CustomMetaDataAttributesList customMetaDataAttributes)

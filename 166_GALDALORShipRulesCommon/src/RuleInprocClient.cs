@@ -123,7 +123,7 @@ namespace GALDALOR.ShipRules.Common
         /// </summary>
         public void ClearMessages()
         {
-            ((List<Message>)RuleService.ErrorList).Clear();
+            RuleService.ErrorList.Clear();
         }
 
         /// <summary>

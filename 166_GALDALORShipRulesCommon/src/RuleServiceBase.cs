@@ -921,7 +921,7 @@ namespace GALDALOR.ShipRules.Common
                 .Skip(1)//Skip "Service.CompileAndLoadsRuleAssemblies()" line
                 .Aggregate(new StringBuilder(), (builder, line) => builder.AppendLine(line)).ToString();
             expression.Parse(data);
-            expression.Evaluate((GALDALOR.BRIX.Rules.Expressions.IContext)_context);
+            expression.Evaluate(_context);
         }
 
         /// <summary>
@@ -951,7 +951,7 @@ namespace GALDALOR.ShipRules.Common
                 // command added so far.
                 AddStartupCommandsToContext();
 
-                _jsExpression.Evaluate((BRIX.Rules.Expressions.IContext)_context);
+                _jsExpression.Evaluate(_context);
 
             }
             catch (Exception e)
@@ -1613,7 +1613,7 @@ namespace GALDALOR.ShipRules.Common
             {
                 var expresion = GetNewJavaScriptExpression();
                 expresion.Parse(script);
-                result = expresion.Evaluate((BRIX.Rules.Expressions.IContext)_context);
+                result = expresion.Evaluate(_context);
             }
             catch (Exception ex)
             {
@@ -1774,7 +1774,7 @@ namespace GALDALOR.ShipRules.Common
                 if (!BuildAndLoadAssemblies())
                     throw new FatalTaskExecutionException("Build and Load of Assemblies failed !");
 
-                var result = expression.Evaluate((GALDALOR.BRIX.Rules.Expressions.IContext)_context);
+                var result = expression.Evaluate(_context);
 
                 _task = (Weldetec.TaskExecution.ITask)result;
             }

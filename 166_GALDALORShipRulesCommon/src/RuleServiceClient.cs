@@ -2360,7 +2360,7 @@ namespace GALDALOR.ShipRules.Common
         /// </summary>
         public DataObjectReference ProfilerGetResult(ref TimeSpan totTime, ref TimeSpan taskTime, ref TimeSpan wasteTime)
         {
-            TaskReference root = RootTask as TaskReference;
+            TaskReference root = RootTask;
             DataObjectReference profile = new DataObjectReference();
             totTime = root.EllapsedTime;
             taskTime = TimeSpan.Zero;

@@ -883,7 +883,7 @@ namespace GALDALOR.ShipRules.Common
                 }
             }
 
-            return taskOutput.Task as ITask;
+            return taskOutput.Task;
         }
 
         /// <summary>
@@ -968,7 +968,7 @@ namespace GALDALOR.ShipRules.Common
                 sequence = "false";
             writer.WriteLine(indent + "   InSequence = " + sequence + ";");
 
-            ICompositeTask? parent = task as ICompositeTask;
+            ICompositeTask? parent = task;
             if( parent != null )
             {
                 foreach( Task childTask in parent.Tasks )
@@ -1162,7 +1162,7 @@ namespace GALDALOR.ShipRules.Common
 
             WriteTask(writer, client, (Task)task.Do, lead + "   ", "Do = ");
 
-            ICompositeTask? parent = task as ICompositeTask;
+            ICompositeTask? parent = task;
             if (parent != null)
             {
                 foreach (Task childTask in parent.Tasks)
@@ -1192,7 +1192,7 @@ namespace GALDALOR.ShipRules.Common
 
             WriteTask(writer, client, (Task)task.Do, lead + "   ", "Do = ");
 
-            ICompositeTask? parent = task as ICompositeTask;
+            ICompositeTask? parent = task;
             if (parent != null)
             {
                 foreach (Task childTask in parent.Tasks)
@@ -1431,7 +1431,7 @@ namespace GALDALOR.ShipRules.Common
             // from the parent section.
             DiagramClassScope? innerScope = parentSection.AddScope(indent + 1);
 
-            ICompositeTask? parent = task as ICompositeTask;
+            ICompositeTask? parent = task;
             if (parent != null)
             {
                 foreach (var childTask in parent.Tasks)
@@ -1448,7 +1448,7 @@ namespace GALDALOR.ShipRules.Common
 
         public static void CreateClassExecuteScript(DiagramScriptClass DiagramClass, DiagramClassSection parentSection, RuleServiceClient? client, ExecuteScript task, int indent, string prefix)
         {
-            TaskReference taskReference = client.FindTaskReference(task as ITask);
+            TaskReference taskReference = client.FindTaskReference(task);
 
             DiagramClassScope? diagram = parentSection as DiagramClassScope;
             // A unique method name is derived from the task name, so tasks with the same name do
@@ -1667,7 +1667,7 @@ namespace GALDALOR.ShipRules.Common
 
             CreateJavaScriptClassTask( DiagramClass, innerScope, client, task.Do, indent + 1, "");
 
-            ICompositeTask? parent = task as ICompositeTask;
+            ICompositeTask? parent = task;
             if (parent != null)
             {
                 foreach (var childTask in parent.Tasks)
@@ -1713,7 +1713,7 @@ namespace GALDALOR.ShipRules.Common
 
             CreateJavaScriptClassTask(DiagramClass, innerScope, client, task.Do, indent + 1, "");
 
-            ICompositeTask? parent = task as ICompositeTask;
+            ICompositeTask? parent = task;
             if (parent != null)
             {
                 foreach (var childTask in parent.Tasks)

@@ -146,11 +146,11 @@ namespace Weldetec.TaskExecution
                 object propertyValue = 0;
                 if (column.ParameterType == typeof(Double))
                 {
-                    propertyValue = (Double)0.0;
+                    propertyValue = 0.0;
                 }
                 else if (column.ParameterType == typeof(int))
                 {
-                    propertyValue = (int)0;
+                    propertyValue = 0;
                 }
                 else if (column.ParameterType == typeof(string))
                 {
