@@ -113,7 +113,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
 					origin = enumOrigin.Other,  //first time file is loaded into DB it has to be calculated
 					group = fileGuid,
 					type = "CalculationToolType",
-					size = (long)fileBytes.Length,
+					size = fileBytes.Length,
 					versionNumber = ((searchResult != null)?  searchResult.Length + 1 : 1)
 				};
 				// Any earlier version stops the add, so this constructor only ever stores version

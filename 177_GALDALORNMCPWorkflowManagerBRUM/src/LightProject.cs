@@ -349,7 +349,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
             // one enumerated is kept.
             foreach (ITask scope in scopes)
             {
-                Guid sPOid = ((IBusinessObject) scope.Parent).Oid;
+                Guid sPOid = scope.Parent.Oid;
 
                 if (!s.ContainsKey(sPOid))
                 {
@@ -361,15 +361,15 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
             {
                 data.SetData(task.Description);
                 ITask currentscope = null;
-                if (s.ContainsKey(((IBusinessObject) task).Oid))
+                if (s.ContainsKey(task.Oid))
                 {
-                    currentscope = s[((IBusinessObject) task).Oid];
+                    currentscope = s[task.Oid];
                 }
 
                 // Projects without any scope are left out of the result.
                 if (currentscope != null)
                 {
-                    LightProjectProxy light = new LightProjectProxy(((IBusinessObject) task).Oid)
+                    LightProjectProxy light = new LightProjectProxy(task.Oid)
                     {
                         // A project counts as completed only if its concluded time is already
                         // past; CompletedDate is then the concluded time.
@@ -378,12 +378,12 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                         Description = currentscope.Description,
                         Manufacturer = data.GetString(0),
                         ProjectCategory = data.GetString(1),
-                        ProjectName = ((INamedObject) task).Name,
+                        ProjectName = task.Name,
                         ProjectReference = task.Number,
                         CompletedDate = (task.ConcludedTask != null && task.ConcludedTask.ConcludedOn < DateTime.Now) ? task.ConcludedTask.ConcludedOn.ToString() : string.Empty,
                         CreatedDate = (task.ProposedTask != null && task.ProposedTask.ProposedOn < DateTime.Now) ? task.ProposedTask.ProposedOn.ToString() : string.Empty,
-                        Responsible = ((INamedObject) currentscope).Name,
-                        Department = Utilities.GetDepartmentName(((INamedObject) currentscope).Name),
+                        Responsible = currentscope.Name,
+                        Department = Utilities.GetDepartmentName(currentscope.Name),
                         NumberOfCalculations = 0,
                         PorjectTasks = projectTasks,
                         ScopeTasks = scopeTasks
@@ -535,7 +535,7 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
                         // one wins.
                         foreach (ITask task in projectTasks.Values)
                         {
-                            if (((IBusinessObject) task).Oid == _lightProjectID)
+                            if (task.Oid == _lightProjectID)
                             {
                                 _realLightProject = new LightProject(new Project(task), scopeTasks);
                             }
