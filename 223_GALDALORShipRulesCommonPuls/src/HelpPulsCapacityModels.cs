@@ -27,7 +27,7 @@ namespace GALDALOR.ShipRules.Common.Puls
             int iLinearCalculation, iMembraneBound;
             // InPlaneSupport is an enum, and its integer value is passed through unchanged.
             // Renumbering the enum would therefore change what the engine receives.
-            iMembraneBound = (int)U3Plate.InPlaneSupport;                   // sets the boundary condition for the inplane stress/strain
+            iMembraneBound = U3Plate.InPlaneSupport;                   // sets the boundary condition for the inplane stress/strain
 
             // initialise input parameters
             T = U3Plate.PlateThickness;
@@ -300,7 +300,7 @@ namespace GALDALOR.ShipRules.Common.Puls
             // local variable declarations
             double LA, LB, T, LP1, rSig10A_1, rSig10B_1, rSig20A_1, rSig20B_1, rTau12_1, rSig10A_2, rSig10B_2, rSig20A_2, rSig20B_2, rTau12_2, E, NY, SIGF;
             int iLinearCalculation, iMembraneBound;
-            iMembraneBound = (int)U3Plate.InPlaneSupport;                   // sets the boundary condition for the inplane stress/strain
+            iMembraneBound = U3Plate.InPlaneSupport;                   // sets the boundary condition for the inplane stress/strain
 
             // initialise input parameters
             T = U3Plate.PlateThickness;
