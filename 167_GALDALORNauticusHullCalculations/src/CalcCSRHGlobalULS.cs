@@ -36,7 +36,7 @@ namespace GALDALOR.Nauticus.Hull.Calculations
 
             // The ExtendedOutput user setting is passed on as its stored text, defaulting to
             // "False" when the setting is absent.
-            string val = UserSettings.GetSetting(USERSETTINGS_KEY, "ExtendedOutput", ((bool)false).ToString());
+            string val = UserSettings.GetSetting(USERSETTINGS_KEY, "ExtendedOutput", false.ToString());
             startUpXML.AddCommand("AddContext(ExtendedOutput)", val);
             // Only optional parameters whose current value is a double are added, formatted with
             // the invariant culture so the decimal separator stays a dot.

@@ -49,7 +49,7 @@ namespace GALDALOR.Nauticus.Hull.Calculations
             startUpXML.AddCommand("CallingContext", CallingContext);
             startUpXML.AddCommand("ResultFile", ExecutionParameters["ResultFile"].Value.ToString());
 
-            string val = UserSettings.GetSetting(USERSETTINGS_KEY, "ExtendedOutput", ((bool)false).ToString());
+            string val = UserSettings.GetSetting(USERSETTINGS_KEY, "ExtendedOutput", false.ToString());
             startUpXML.AddCommand("AddContext(ExtendedOutput)", val);
 
             // bool.ToString gives "True" or "False", which is the text the engine receives for

@@ -57,7 +57,7 @@ namespace GALDALOR.Nauticus.Hull.Calculations
             startUpXML.AddCommand("CallingContext", CallingContext);
             startUpXML.AddCommand("ResultFile", ExecutionParameters["ResultFile"].Value.ToString());
 
-            string val = UserSettings.GetSetting(USERSETTINGS_KEY, "ExtendedOutput", ((bool)false).ToString());
+            string val = UserSettings.GetSetting(USERSETTINGS_KEY, "ExtendedOutput", false.ToString());
             startUpXML.AddCommand("AddContext(ExtendedOutput)", val);
 
             // Adds every optional double parameter to the startup XML, formatted with the
