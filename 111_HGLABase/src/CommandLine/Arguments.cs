@@ -155,7 +155,7 @@ namespace HGLA.Base.CommandLine
         public static readonly string[] DefaultBlksPos = null;
 
         /// <summary>
-        /// The initializer repeats DefaultDensity; keep the two in step if either changes.
+        /// Defaults to DefaultDensity.
         /// </summary>
         [Option('d', "density", HelpText = "Density of steel to be used in calculations [t/m^3].")]
         public double Density { get; set; } = DefaultDensity;

@@ -22,7 +22,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
     {
         /// <summary>
         /// Primary stiffener webs stand on every ninth plate row; bay, bracket and snipe positions
-        /// elsewhere hard-code the same 9.
+        /// elsewhere use the same span.
         /// </summary>
         private const int Span = 9;
         /// <summary>

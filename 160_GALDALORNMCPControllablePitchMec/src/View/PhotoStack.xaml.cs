@@ -28,8 +28,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.View
                 if (photos != null && (photos.Children != null && photos.Children.Count == MaximumPhotoInStack))
                 {
 
-                    // Five is the number of thumbnails the strip keeps; it matches
-                    // MaximumPhotoInStack, which is not read anywhere.
+                    // MaximumPhotoInStack is the number of thumbnails the strip keeps.
                     for (int i = 0; i < MaximumPhotoInStack; i++)
                     {
                         if (((ThumbnailPhoto)photos.Children[i]).IsSelected)
