@@ -446,17 +446,17 @@ namespace GALDALOR.Commons.DataFlow
                     {
                         foreach (var message in (List<Message>)entry.MessageLog)
                         {
-                            if (!((List<Message>)MessageLog).Contains(message))
+                            if (!MessageLog.Contains(message))
                             {
                                 // Messages whose text contains this marker are inherited only when
                                 // they are errors.
                                 if (!message.Description.Contains("RUNAVAL_Pt"))
                                 {
-                                    ((List<Message>)MessageLog).Add(message);
+                                    MessageLog.Add(message);
                                 }
                                 else if (message.Type == MessageType.Error)
                                 {
-                                    ((List<Message>)MessageLog).Add(message);
+                                    MessageLog.Add(message);
                                 }
                             }
 
@@ -485,7 +485,7 @@ namespace GALDALOR.Commons.DataFlow
                 // logged. The inner exceptions are always logged.
                 if (a.Message != "One or more errors occurred.")
                 {
-                    ((List<Message>)MessageLog).Add(
+                    MessageLog.Add(
                         new Message(a.Message, string.Empty, MessageType.Error, null)
                         {
                             ReferenceObject = a.Source + " " + a.TargetSite
@@ -494,7 +494,7 @@ namespace GALDALOR.Commons.DataFlow
 
                 foreach (var e in a.InnerExceptions)
                 {
-                    ((List<Message>)MessageLog).Add(
+                    MessageLog.Add(
                         new Message(e.Message, string.Empty, MessageType.Error, e)
                         {
                             ReferenceObject = e.Source + " " + e.TargetSite
@@ -505,7 +505,7 @@ namespace GALDALOR.Commons.DataFlow
             }
             catch (Exception e)
             {
-                ((List<Message>)MessageLog).Add(
+                MessageLog.Add(
                     new Message(e.Message, string.Empty, MessageType.Error, e)
                     {
                         ReferenceObject = e.Source + " " + e.TargetSite

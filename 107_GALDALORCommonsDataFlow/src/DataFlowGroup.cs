@@ -21,7 +21,7 @@ namespace GALDALOR.Commons.DataFlow
                 if (e.Key != null)
                 {
                     e.Key.Level = -1;
-                    ((List<GALDALOR.Common.Message>)e.Key.MessageLog).Clear();
+                    e.Key.MessageLog.Clear();
                     e.Key.Init();
                 }
             }
