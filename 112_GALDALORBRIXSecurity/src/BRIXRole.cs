@@ -205,7 +205,7 @@ namespace GALDALOR.BRIX.Security
 				_aliasIndex = new Hashtable(this.Count);
 				for(int i=0;i<this.Count;i++)
 				{
-					role = (BRIXRole)this[i];
+					role = this[i];
 					// Hashtable.Add throws on a duplicate key, so two roles with the same alias
 					// cannot both be indexed.
 					_aliasIndex.Add(role.Alias, role);
@@ -318,7 +318,7 @@ namespace GALDALOR.BRIX.Security
 
 				// The entry is taken out of the index before the list removal, while this[index]
 				// still refers to the same role.
-				BRIXRole role = (BRIXRole)this[index];
+				BRIXRole role = this[index];
 				this._aliasIndex.Remove(role.Alias);
 				base.RemoveItem(index);//No, no no, also it does not have to be Mark for Delete, 
 							//if we are doing Garbage collection, because if we have
@@ -328,7 +328,7 @@ namespace GALDALOR.BRIX.Security
 			}	
 			else
 			{
-				BRIXRole role = (BRIXRole)this[index];
+				BRIXRole role = this[index];
 				//Only services in BRIX, so there is no need to check for this here, it is redundant
 				if(_owner is BRIXService)
 				{

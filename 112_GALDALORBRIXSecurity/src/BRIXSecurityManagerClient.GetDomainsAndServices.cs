@@ -185,7 +185,7 @@ namespace GALDALOR.BRIX.Security {
 				d = _domains.FindByAlias(domainAlias);
 				if (d == null) {
 					foreach (BRIXDomain d2 in _domains) {
-						BRIXDomain d3 = (BRIXDomain)d2;
+						BRIXDomain d3 = d2;
 						// A domain can be named either by its alias or by its Windows name, e.g. a
 						// logon prefix; the comparison ignores case.
 						if (String.Compare(d3.WindowsName, domainAlias, true) == 0) {
@@ -210,7 +210,7 @@ namespace GALDALOR.BRIX.Security {
 						d = GetDomains().FindByAlias(domainAlias);
 						if (d == null) {
 							foreach (BRIXDomain d2 in GetDomains()) {
-								BRIXDomain d3 = (BRIXDomain)d2;
+								BRIXDomain d3 = d2;
 								if (String.Compare(d3.WindowsName, domainAlias, true) == 0) {
 									d = d3;
 									break;

@@ -239,28 +239,28 @@ namespace GALDALOR.BRIX.Security
 			if( null != _groups )
 				foreach( BRIXGroup grp in _groups ) 
 				{
-					BRIXGroup group = (BRIXGroup)grp;
-					if ((object)group.OrgUnit == (object)orgUnit)
+					BRIXGroup group = grp;
+					if (group.OrgUnit == orgUnit)
 						groupsRef.Add( group );
 				}
 
 			if( null != _users )
 				foreach( BRIXUser usr in _users ) 
 				{
-					BRIXUser user = (BRIXUser)usr;
-					if ((object)user.OrgUnit == (object)orgUnit)
+					BRIXUser user = usr;
+					if (user.OrgUnit == orgUnit)
 						usersRef.Add( user );
 				}
 
 			foreach( BRIXUser usr in usersRef ) 
 			{
-				BRIXUser user = (BRIXUser)usr;
+				BRIXUser user = usr;
 				_users.RemoveInternal( user );
 			}
 
 			foreach(  BRIXGroup grp in groupsRef ) 
 			{
-				BRIXGroup group = (BRIXGroup)grp;
+				BRIXGroup group = grp;
 				_groups.RemoveInternal( group );
 			}
 

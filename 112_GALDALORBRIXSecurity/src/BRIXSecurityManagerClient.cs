@@ -135,41 +135,41 @@ namespace GALDALOR.BRIX.Security
 			
 			// Empty values are treated like absent ones, so the built-in patterns stay in force
 			// unless a non-empty replacement is given.
-			if (!String.IsNullOrEmpty(config["passwordStrengthRegularExpression"])) this._passwordStrengthRegularExpression=((string) config["passwordStrengthRegularExpression"]);
-			if (!String.IsNullOrEmpty(config["aliasStrengthRegularExpression"])) this._aliasStrengthRegularExpression=((string) config["aliasStrengthRegularExpression"]);
+			if (!String.IsNullOrEmpty(config["passwordStrengthRegularExpression"])) this._passwordStrengthRegularExpression=config["passwordStrengthRegularExpression"];
+			if (!String.IsNullOrEmpty(config["aliasStrengthRegularExpression"])) this._aliasStrengthRegularExpression=config["aliasStrengthRegularExpression"];
 			// Only the text "true" in any letter case turns this on. Any other non-empty text,
 			// such as "yes", turns it off.
 			if (!String.IsNullOrEmpty(config["requiresEMail"]))
 			{
-				this._requiresEMail =((string) config["requiresEMail"]).ToUpper().Equals("TRUE");
+				this._requiresEMail =config["requiresEMail"].ToUpper().Equals("TRUE");
 			}
 			if (!String.IsNullOrEmpty(config["passwordFormat"]))
 			{
 				// Whatever text is configured is stored as the mode. It is not checked against
 				// known formats here.
-				this._mode = ((string) config["passwordFormat"]);
+				this._mode = config["passwordFormat"];
 			}
 
 			// Both service addresses are checked before either is assigned, so a failure leaves
 			// neither field half-set.
-			if (((string) config["securityServiceURL"]) == null || ((string) config["securityServiceURL"])==String.Empty) 
+			if (config["securityServiceURL"] == null || config["securityServiceURL"]==String.Empty) 
 			{
 				ThrowArgumentException("The config attribute must include 'securityServiceURL'.", "");
 			}
 
-			if (((string) config["loginServiceURL"]) == null || ((string) config["loginServiceURL"])==String.Empty) 
+			if (config["loginServiceURL"] == null || config["loginServiceURL"]==String.Empty) 
 			{
 				ThrowArgumentException("The config attribute must include 'loginServiceURL'.", "");
 			}
 			
-			this._securityServiceURL = ((string) config["securityServiceURL"]);
-			this._loginServiceURL = ((string) config["loginServiceURL"]);			
+			this._securityServiceURL = config["securityServiceURL"];
+			this._loginServiceURL = config["loginServiceURL"];			
 
 			// The encryption settings are overwritten only by non-empty values; otherwise the
 			// field initialisers remain.
-			if (!String.IsNullOrEmpty(config["encryptionKey"])) this._encryptionKey = ((string) config["encryptionKey"]);
+			if (!String.IsNullOrEmpty(config["encryptionKey"])) this._encryptionKey = config["encryptionKey"];
 				
-			if (!String.IsNullOrEmpty(config["initializationVector"])) this._initializationVector = ((string) config["initializationVector"]);						
+			if (!String.IsNullOrEmpty(config["initializationVector"])) this._initializationVector = config["initializationVector"];						
 		}
 
 		/// <summary>
@@ -728,7 +728,7 @@ namespace GALDALOR.BRIX.Security
 				// group and AssignServiceToOrgUnit methods refresh it after every call.
 				this.UpdateAuthenticationResult();
 
-				category cat = (category)retur.category[0];
+				category cat = retur.category[0];
 
 				/*kontroller at det som kommer tilbake samsvarer med det som skulle sendes inn*/
 				if (!cat.oid.Equals(category.OID.ToString()))
@@ -809,7 +809,7 @@ namespace GALDALOR.BRIX.Security
 			//updates the cached information if needed
 			if (retur.group != null && retur.group.Length==1) 
 			{
-				group gr = (group)retur.group[0];
+				group gr = retur.group[0];
 
 				/*kontroller at det som kommer tilbake samsvarer med det som skulle sendes inn*/
 				if (!gr.oid.Equals(group.OID.ToString()))
@@ -883,7 +883,7 @@ namespace GALDALOR.BRIX.Security
 			//updates the cached information if needed
 			if (retur.group != null && retur.group.Length==1) 
 			{
-				group gr = (group)retur.group[0];
+				group gr = retur.group[0];
 
 				/*kontroller at det som kommer tilbake samsvarer med det som skulle sendes inn*/
 				if (!gr.oid.Equals(group.OID.ToString()))
@@ -958,7 +958,7 @@ namespace GALDALOR.BRIX.Security
 			//updates the cached information if needed
 			if (retur.orgUnit != null && retur.orgUnit.Length==1) 
 			{
-				orgUnit orgUn = (orgUnit)retur.orgUnit[0];
+				orgUnit orgUn = retur.orgUnit[0];
 
 				/*kontroller at det som kommer tilbake samsvarer med det som skulle sendes inn*/
 				if (!orgUn.oid.Equals(orgUnit.OID.ToString()))
@@ -1025,7 +1025,7 @@ namespace GALDALOR.BRIX.Security
 			{
 				UpdateAuthenticationResult();
 
-				orgUnit orgUn = (orgUnit)retur.orgUnit[0];
+				orgUnit orgUn = retur.orgUnit[0];
 
 				/*kontroller at det som kommer tilbake samsvarer med det som skulle sendes inn*/
 				if (!orgUn.oid.Equals(orgUnit.OID.ToString()))
@@ -1088,7 +1088,7 @@ namespace GALDALOR.BRIX.Security
 			//updates the cached information if needed
 			if (retur.category != null && retur.category.Length==1) 
 			{
-				category cat = (category)retur.category[0];
+				category cat = retur.category[0];
 
 				/*kontroller at det som kommer tilbake samsvarer med det som skulle sendes inn*/
 				if (!cat.oid.Equals(category.OID.ToString()))

@@ -118,7 +118,7 @@ using System;
 			
 			// When either alias is unknown, nothing is linked and no error is raised.
 			if(roleId!= System.Guid.Empty && categoryId != System.Guid.Empty)
-				AddRoleToCategory(roleId, (string)null, categoryId, (string)null);
+				AddRoleToCategory(roleId, null, categoryId, null);
 		}
 		
 		public Guid CreateRoleInit(string name, string description, string alias, bool system)

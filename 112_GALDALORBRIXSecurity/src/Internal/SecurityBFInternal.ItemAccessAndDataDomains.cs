@@ -126,9 +126,9 @@ namespace GALDALOR.BRIX.Security.Internal{
 					StartTransaction();
 					// Runs in the same transaction as the removal above, so the data read here
 					// already has the cleared item links and mUseFilters reset to true.
-					DSSecurity ds = SecurityDataFacade.GetServicesForItems(null, groupAlias, null, domainAlias, dataDomainAlias, (string[]) new string[0], true);
+					DSSecurity ds = SecurityDataFacade.GetServicesForItems(null, groupAlias, null, domainAlias, dataDomainAlias, new string[0], true);
 					//Indlæser også rels til group for at sikre items 
-					DSSecurity dsg = SecurityDataFacade.GetServicesForItems(null, groupAlias, null, domainAlias, dataDomainAlias, (string[])new string[0], true);
+					DSSecurity dsg = SecurityDataFacade.GetServicesForItems(null, groupAlias, null, domainAlias, dataDomainAlias, new string[0], true);
 					DSSecurity dsDomains = SecurityDataFacade.GetDataDomainsForGroup(groupId, null, null, true);
 					// Merging the group's data domains brings the CGroupInDomain rows into ds, so
 					// the inheritance flag can be set on the row found below.
@@ -260,7 +260,7 @@ namespace GALDALOR.BRIX.Security.Internal{
 				try
 				{
 					ArrayList deletedItems = new ArrayList();
-					DSSecurity ds = SecurityDataFacade.GetServicesForItems(null, groupAlias, null, domainAlias, dataDomainAlias, (string[]) new string[0], true);
+					DSSecurity ds = SecurityDataFacade.GetServicesForItems(null, groupAlias, null, domainAlias, dataDomainAlias, new string[0], true);
 
 					foreach (DSSecurity.CDataAccessScheme scheme in ds.CDataAccessSchemeTable)
 					{

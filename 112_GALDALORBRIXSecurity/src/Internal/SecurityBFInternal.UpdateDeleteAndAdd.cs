@@ -28,7 +28,7 @@ namespace GALDALOR.BRIX.Security.Internal
 			// Method name for the log entry, built by reflection so it follows renames of the
 			// method or class.
 			string stringToBeLogged = MethodBase.GetCurrentMethod().DeclaringType +"." + MethodBase.GetCurrentMethod().Name;
-			DSSecurity.CUser user = (DSSecurity.CUser)ds.CUserTable.FindByC_OID(userId);
+			DSSecurity.CUser user = ds.CUserTable.FindByC_OID(userId);
 			
 			// The caller's DataSet must already hold the user row for userId; the assertion stops
 			// here before any transaction is opened.
@@ -92,7 +92,7 @@ namespace GALDALOR.BRIX.Security.Internal
 			string stringToBeLogged = MethodBase.GetCurrentMethod().DeclaringType +"." + MethodBase.GetCurrentMethod().Name;
 			// FindByC_OID returns null when the id is not in the caller's DataSet; the next line
 			// then throws a NullReferenceException before a transaction is started.
-			DSSecurity.CGroup newGroup = (DSSecurity.CGroup)ds.CGroupTable.FindByC_OID(groupId);
+			DSSecurity.CGroup newGroup = ds.CGroupTable.FindByC_OID(groupId);
 			DSSecurity.COrgUnit orgUnitNew = newGroup.rCInOU;
 
 			string oldName = string.Empty;
@@ -104,7 +104,7 @@ namespace GALDALOR.BRIX.Security.Internal
 			try
 			{
 				DSSecurity dsOld = SecurityDataFacade.GetGroup(groupId, null, null, true);
-				DSSecurity.CGroup oldGroup = (DSSecurity.CGroup)dsOld.CGroupTable.FindByC_OID(groupId);
+				DSSecurity.CGroup oldGroup = dsOld.CGroupTable.FindByC_OID(groupId);
 				
 				if (oldGroup == null)
                     throw new InvalidOperationException(
@@ -146,7 +146,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		public void UpdateRole(DSSecurity ds, Guid roleId)
 		{
 			string stringToBeLogged = MethodBase.GetCurrentMethod().DeclaringType +"." + MethodBase.GetCurrentMethod().Name;
-			DSSecurity.CRole newRole = (DSSecurity.CRole)ds.CRoleTable.FindByC_OID(roleId);
+			DSSecurity.CRole newRole = ds.CRoleTable.FindByC_OID(roleId);
 			string oldName = string.Empty;
 
 			StartTransaction();
@@ -154,7 +154,7 @@ namespace GALDALOR.BRIX.Security.Internal
 			{
 				// The stored role is reloaded so the audit diff and the write use database values.
 				DSSecurity dsOld = SecurityDataFacade.GetRole(roleId, null);
-				DSSecurity.CRole oldRole = (DSSecurity.CRole)dsOld.CRoleTable.FindByC_OID(roleId);
+				DSSecurity.CRole oldRole = dsOld.CRoleTable.FindByC_OID(roleId);
 				if (oldRole == null)
                     throw new InvalidOperationException(
                         "Role not found in the database: " + newRole.C_OID.ToString());
@@ -184,14 +184,14 @@ namespace GALDALOR.BRIX.Security.Internal
 		public void UpdateDomain(DSSecurity ds, Guid domId)
 		{
 			string stringToBeLogged = MethodBase.GetCurrentMethod().DeclaringType +"." + MethodBase.GetCurrentMethod().Name;
-			DSSecurity.CDomain newDomain = (DSSecurity.CDomain)ds.CDomainTable.FindByC_OID(domId);
+			DSSecurity.CDomain newDomain = ds.CDomainTable.FindByC_OID(domId);
 
 			StartTransaction();
 			try
 			{
 				// Reload the stored domain; the caller's row only supplies the new values.
 				DSSecurity dsOld = SecurityDataFacade.GetDomain(domId, null);
-				DSSecurity.CDomain oldDomain = (DSSecurity.CDomain)dsOld.CDomainTable.FindByC_OID(domId);
+				DSSecurity.CDomain oldDomain = dsOld.CDomainTable.FindByC_OID(domId);
 				if (oldDomain == null)
                     throw new InvalidOperationException(
                         "Domain not found in the database: " + newDomain.C_OID.ToString());
@@ -220,14 +220,14 @@ namespace GALDALOR.BRIX.Security.Internal
 		public void UpdateCategory(DSSecurity ds, Guid catId)
 		{
 			string stringToBeLogged = MethodBase.GetCurrentMethod().DeclaringType +"." + MethodBase.GetCurrentMethod().Name;
-			DSSecurity.COrgUnitCategory newCategory = (DSSecurity.COrgUnitCategory)ds.COrgUnitCategoryTable.FindByC_OID(catId);
+			DSSecurity.COrgUnitCategory newCategory = ds.COrgUnitCategoryTable.FindByC_OID(catId);
 
 			StartTransaction();
 			try
 			{
 				// Reload the stored category so the audit entry compares stored and new values.
 				DSSecurity dsOld = SecurityDataFacade.GetOrgUnitCategory(catId, null);
-				DSSecurity.COrgUnitCategory oldCategory = (DSSecurity.COrgUnitCategory)dsOld.COrgUnitCategoryTable.FindByC_OID(catId);
+				DSSecurity.COrgUnitCategory oldCategory = dsOld.COrgUnitCategoryTable.FindByC_OID(catId);
 
 				if (oldCategory == null)
                     throw new InvalidOperationException(
@@ -262,13 +262,13 @@ namespace GALDALOR.BRIX.Security.Internal
 			
 			// A service id missing from the caller's DataSet gives null here, which fails at the
 			// first use below inside the transaction.
-			DSSecurity.CService newService = (DSSecurity.CService)ds.CServiceTable.FindByC_OID(serviceId);
+			DSSecurity.CService newService = ds.CServiceTable.FindByC_OID(serviceId);
 
 			StartTransaction();
 			try
 			{
 				DSSecurity dsOld = SecurityDataFacade.GetService(serviceId, null);
-				DSSecurity.CService oldService = (DSSecurity.CService)dsOld.CServiceTable.FindByC_OID(serviceId);
+				DSSecurity.CService oldService = dsOld.CServiceTable.FindByC_OID(serviceId);
 				
 				if (oldService == null)
                     throw new InvalidOperationException(
@@ -304,7 +304,7 @@ namespace GALDALOR.BRIX.Security.Internal
 			try
 			{
 				DSSecurity dsDomain = SecurityDataFacade.GetDomain(domainId, null);
-				DSSecurity.CDomain domainRow = (DSSecurity.CDomain)dsDomain.CDomainTable.FindByC_OID(domainId);
+				DSSecurity.CDomain domainRow = dsDomain.CDomainTable.FindByC_OID(domainId);
 
 				if(domainRow != null)
 				{
@@ -570,11 +570,11 @@ namespace GALDALOR.BRIX.Security.Internal
 				// Scheme and item are loaded into one DataSet so the new relation row and the
 				// audit entry can be committed together.
 				DSSecurity ds = SecurityDataFacade.GetScheme(schemeId, false, false);
-				DSSecurity.CDataAccessScheme schemeRow = (DSSecurity.CDataAccessScheme)ds.CDataAccessSchemeTable.FindByC_OID(schemeId);
+				DSSecurity.CDataAccessScheme schemeRow = ds.CDataAccessSchemeTable.FindByC_OID(schemeId);
 		
 				DSSecurity dsItem = SecurityDataFacade.GetDataItem(itemId);
 				ds.Merge(dsItem);
-				DSSecurity.CDataItem item = (DSSecurity.CDataItem)ds.CDataItemTable.FindByC_OID(itemId);
+				DSSecurity.CDataItem item = ds.CDataItemTable.FindByC_OID(itemId);
 
 				// Creates the scheme-to-item relation row in ds; the audit entry is then taken
 				// from the relation table.
@@ -607,13 +607,13 @@ namespace GALDALOR.BRIX.Security.Internal
 			try
 			{
 				DSSecurity ds = SecurityDataFacade.GetScheme(schemeId, false, false);
-				DSSecurity.CDataAccessScheme scheme = (DSSecurity.CDataAccessScheme)ds.CDataAccessSchemeTable.FindByC_OID(schemeId);
+				DSSecurity.CDataAccessScheme scheme = ds.CDataAccessSchemeTable.FindByC_OID(schemeId);
 				domId = scheme.rDomain;
 
 				DSSecurity dsTmp = SecurityDataFacade.GetOrgUnit(ouId, null,null, false,false,false);
 				ds.Merge(dsTmp);
 
-				DSSecurity.COrgUnit orgUnit = (DSSecurity.COrgUnit)ds.COrgUnitTable.FindByC_OID(ouId);
+				DSSecurity.COrgUnit orgUnit = ds.COrgUnitTable.FindByC_OID(ouId);
 
 				// A scheme may belong to at most one organisational object: a category, an org
 				// unit or a group. Any existing link blocks a second one.
@@ -658,11 +658,11 @@ namespace GALDALOR.BRIX.Security.Internal
 			try
 			{
 				DSSecurity ds = SecurityDataFacade.GetScheme(schemeId, true, false);
-				DSSecurity.CDataAccessScheme scheme = (DSSecurity.CDataAccessScheme)ds.CDataAccessSchemeTable.FindByC_OID(schemeId);
+				DSSecurity.CDataAccessScheme scheme = ds.CDataAccessSchemeTable.FindByC_OID(schemeId);
 				DSSecurity dsTmp = SecurityDataFacade.GetOrgUnitCategory(catId,null);
 				ds.Merge(dsTmp);
 
-				DSSecurity.COrgUnitCategory category = (DSSecurity.COrgUnitCategory)ds.COrgUnitCategoryTable.FindByC_OID(catId);
+				DSSecurity.COrgUnitCategory category = ds.COrgUnitCategoryTable.FindByC_OID(catId);
 
 				// Same one-owner rule as for org units: an existing category, org unit or group
 				// link rejects the call.
@@ -698,7 +698,7 @@ namespace GALDALOR.BRIX.Security.Internal
 		{
 				// The scheme row must already be in ds; a missing row gives a
 				// NullReferenceException.
-				DSSecurity.CDataAccessScheme scheme = (DSSecurity.CDataAccessScheme)ds.CDataAccessSchemeTable.FindByC_OID(schemeId);
+				DSSecurity.CDataAccessScheme scheme = ds.CDataAccessSchemeTable.FindByC_OID(schemeId);
 
 				scheme.rCategory = catId;
 
@@ -717,11 +717,11 @@ namespace GALDALOR.BRIX.Security.Internal
 			try
 			{
 				DSSecurity ds = SecurityDataFacade.GetScheme(schemeId, false, false);
-				DSSecurity.CDataAccessScheme scheme = (DSSecurity.CDataAccessScheme)ds.CDataAccessSchemeTable.FindByC_OID(schemeId);
+				DSSecurity.CDataAccessScheme scheme = ds.CDataAccessSchemeTable.FindByC_OID(schemeId);
 				DSSecurity dsTmp = SecurityDataFacade.GetGroup(groupId, null,null,false);
 				ds.Merge(dsTmp);
 
-				DSSecurity.CGroup group = (DSSecurity.CGroup)ds.CGroupTable.FindByC_OID(groupId);
+				DSSecurity.CGroup group = ds.CGroupTable.FindByC_OID(groupId);
 
 				// Same one-owner rule: a scheme already linked elsewhere cannot be assigned to a
 				// group.
@@ -755,13 +755,13 @@ namespace GALDALOR.BRIX.Security.Internal
 			try
 			{
 				DSSecurity ds = SecurityDataFacade.GetScheme(schemeId, true, false);
-				DSSecurity.CDataAccessScheme scheme = (DSSecurity.CDataAccessScheme)ds.CDataAccessSchemeTable.FindByC_OID(schemeId);
+				DSSecurity.CDataAccessScheme scheme = ds.CDataAccessSchemeTable.FindByC_OID(schemeId);
 				// All roles of the scheme's domain are merged in so the role row exists in ds for
 				// the new relation.
 				DSSecurity dsTmp = SecurityDataFacade.GetRolesForDataDomain(scheme.rDomain,null, true);
 
 				ds.Merge(dsTmp);
-				DSSecurity.CRole role = (DSSecurity.CRole)ds.CRoleTable.FindByC_OID(roleId);
+				DSSecurity.CRole role = ds.CRoleTable.FindByC_OID(roleId);
 
 				// Adds the role-to-scheme relation row to ds and writes the audit entry for it.
 				SchemeRoleDSF.Create(ds, roleId, schemeId);
@@ -798,14 +798,14 @@ namespace GALDALOR.BRIX.Security.Internal
 				try
 				{
 					DSSecurity ds = SecurityDataFacade.GetScheme(schemeId, true, false);
-					DSSecurity.CDataAccessScheme scheme = (DSSecurity.CDataAccessScheme)ds.CDataAccessSchemeTable.FindByC_OID(schemeId);
+					DSSecurity.CDataAccessScheme scheme = ds.CDataAccessSchemeTable.FindByC_OID(schemeId);
 					// Roles of the scheme's domain are loaded once for all ids, not per role.
 					DSSecurity dsTemp = SecurityDataFacade.GetRolesForDataDomain(scheme.rDomain, null, true);
 					ds.Merge(dsTemp);
 
 					foreach(Guid roleId in roleIds)
 					{
-						DSSecurity.CRole role = (DSSecurity.CRole)ds.CRoleTable.FindByC_OID(roleId);
+						DSSecurity.CRole role = ds.CRoleTable.FindByC_OID(roleId);
 						// An existing role-scheme pair is skipped, so repeated or already linked
 						// role ids do not create duplicate relation rows.
 						DSSecurity.RRole_accessScheme roleRow = ds.RRole_accessSchemeTable.FindByrRolerAccessScheme(roleId,schemeId);
@@ -894,12 +894,12 @@ namespace GALDALOR.BRIX.Security.Internal
 			try
 			{
 				ds = SecurityDataFacade.GetOrgUnit(id, null, null, true, false, true);
-				DSSecurity.COrgUnit orgUnit = (DSSecurity.COrgUnit)ds.COrgUnitTable.FindByC_OID(id);
+				DSSecurity.COrgUnit orgUnit = ds.COrgUnitTable.FindByC_OID(id);
 				DSSecurity dsTmp = SecurityDataFacade.GetOrgUnitCategory(categoryId, null);
 
 				ds.Merge(dsTmp);
 				DSSecurity.COrgUnitCategory category = 
-					(DSSecurity.COrgUnitCategory)ds.COrgUnitCategoryTable.FindByC_OID(categoryId);
+					ds.COrgUnitCategoryTable.FindByC_OID(categoryId);
 
 				// An org unit already in the category is left as is and the call still returns
 				// true.

@@ -143,7 +143,7 @@ namespace GALDALOR.BRIX.Security.Internal
 				minRequiredNonalphanumericCharacters,
 				passwordStrengthRegularExpression,
 				signatureStrengthRegularExpression,
-				(string)null,
+				null,
 				internalDomainAlias,
 				90,
 				365);
@@ -200,7 +200,7 @@ namespace GALDALOR.BRIX.Security.Internal
 				minRequiredNonalphanumericCharacters,
 				passwordStrengthRegularExpression,
 				signatureStrengthRegularExpression,
-				(string)null,
+				null,
 				internalDomainAlias,
 				passwordExpirationPeriod,
 				passwordExpirationLockOutPeriod);

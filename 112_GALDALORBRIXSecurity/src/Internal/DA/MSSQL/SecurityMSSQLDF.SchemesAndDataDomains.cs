@@ -14,7 +14,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
         /// </summary>
         public GALDALOR.BRIX.Security.Internal.DSSecurity GetSchemesForGroup(System.Guid groupId, string alias, string domainAlias, System.Guid domainId, string dataDomainAlias, bool includeRoles, bool includeItems) {
             GALDALOR.BRIX.Security.Internal.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DSSecurity();
-            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(((System.Data.SqlClient.SqlConnection)(null)), ((System.Data.SqlClient.SqlTransaction)(null)), System.Data.CommandType.StoredProcedure)) {
+            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(null, null, System.Data.CommandType.StoredProcedure)) {
                 try {
                     dbCommand.Connection = this.OpenSQLConnection();
                     dbCommand.Transaction = this.SQLTX;
@@ -77,7 +77,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     // relation and key at once. On failure it throws and marks the offending rows
                     // with row errors.
                     ds.EnforceConstraints = false;
-                    da.Fill(((System.Data.DataSet)(ds)), "ResultSet");
+                    da.Fill(ds, "ResultSet");
                     ds.EnforceConstraints = true;
                 }
                 catch (System.Exception ex) {
@@ -120,7 +120,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
         /// </summary>
         public GALDALOR.BRIX.Security.Internal.DSSecurity GetSchemesForCategory(System.Guid categoryId, string alias, System.Guid domainId, string domainAlias, bool includeRoles, bool includeItems) {
             GALDALOR.BRIX.Security.Internal.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DSSecurity();
-            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(((System.Data.SqlClient.SqlConnection)(null)), ((System.Data.SqlClient.SqlTransaction)(null)), System.Data.CommandType.StoredProcedure)) {
+            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(null, null, System.Data.CommandType.StoredProcedure)) {
                 try {
                     dbCommand.Connection = this.OpenSQLConnection();
                     dbCommand.Transaction = this.SQLTX;
@@ -168,7 +168,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     // Constraints are off while loading, so rows can arrive in any table order.
                     // They are checked once everything is loaded.
                     ds.EnforceConstraints = false;
-                    da.Fill(((System.Data.DataSet)(ds)), "ResultSet");
+                    da.Fill(ds, "ResultSet");
                     ds.EnforceConstraints = true;
                 }
                 catch (System.Exception ex) {
@@ -242,7 +242,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                             // Batches after the first are merged into the dataset already
                             // returned.
                             GALDALOR.BRIX.Security.Internal.DSSecurity tDS = this.InternalGetServicesForItemsCore(signature, groupAlias, ouAlias, domainAlias, dataDomainAlias, itemString, ignoreItemIds);
-                            ds.Merge(((System.Data.DataSet)(tDS)));
+                            ds.Merge(tDS);
                         }
                         else {
                             // The first batch's dataset replaces the empty one created above,
@@ -266,7 +266,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
             if ((ignoreItemIds || (itemString.Length > 0))) {
                 if (batched) {
                     GALDALOR.BRIX.Security.Internal.DSSecurity tDS = this.InternalGetServicesForItemsCore(signature, groupAlias, ouAlias, domainAlias, dataDomainAlias, itemString, ignoreItemIds);
-                    ds.Merge(((System.Data.DataSet)(tDS)));
+                    ds.Merge(tDS);
                 }
                 else {
                     ds = this.InternalGetServicesForItemsCore(signature, groupAlias, ouAlias, domainAlias, dataDomainAlias, itemString, ignoreItemIds);
@@ -281,7 +281,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
         /// </summary>
         private GALDALOR.BRIX.Security.Internal.DSSecurity InternalGetServicesForItemsCore(string signature, string groupAlias, string ouAlias, string domainAlias, string dataDomainAlias, string itemString, bool ignoreItemIds) {
             GALDALOR.BRIX.Security.Internal.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DSSecurity();
-            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(((System.Data.SqlClient.SqlConnection)(null)), ((System.Data.SqlClient.SqlTransaction)(null)), System.Data.CommandType.StoredProcedure)) {
+            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(null, null, System.Data.CommandType.StoredProcedure)) {
                 try {
                     dbCommand.Connection = this.OpenSQLConnection();
                     dbCommand.Transaction = this.SQLTX;
@@ -361,7 +361,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     ds.EnforceConstraints = false;
                     // Errors from Fill itself leave this method without being logged here. Only
                     // the constraint check below is logged and rewrapped.
-                    da.Fill(((System.Data.DataSet)(ds)), "ResultSet");
+                    da.Fill(ds, "ResultSet");
                     try {
                         // Turning constraints back on checks all the relations across the fifteen
                         // tables loaded above.
@@ -401,7 +401,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
         /// </summary>
         public GALDALOR.BRIX.Security.Internal.DSSecurity GetDataDomains() {
             GALDALOR.BRIX.Security.Internal.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DSSecurity();
-            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(((System.Data.SqlClient.SqlConnection)(null)), ((System.Data.SqlClient.SqlTransaction)(null)), System.Data.CommandType.StoredProcedure)) {
+            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(null, null, System.Data.CommandType.StoredProcedure)) {
                 try {
                     dbCommand.Connection = this.OpenSQLConnection();
                     dbCommand.Transaction = this.SQLTX;
@@ -413,7 +413,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     // Constraints are off during the load and checked afterwards, as in the other
                     // loaders.
                     ds.EnforceConstraints = false;
-                    da.Fill(((System.Data.DataSet)(ds)), "ResultSet");
+                    da.Fill(ds, "ResultSet");
                     ds.EnforceConstraints = true;
                 }
                 catch (System.Exception ex) {
@@ -449,7 +449,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
         /// </summary>
         public GALDALOR.BRIX.Security.Internal.DSSecurity GetDataDomainsForCategory(System.Guid catgeoryId, string categoryAlias, bool includeRelatedConcepts) {
             GALDALOR.BRIX.Security.Internal.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DSSecurity();
-            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(((System.Data.SqlClient.SqlConnection)(null)), ((System.Data.SqlClient.SqlTransaction)(null)), System.Data.CommandType.StoredProcedure)) {
+            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(null, null, System.Data.CommandType.StoredProcedure)) {
                 try {
                     dbCommand.Connection = this.OpenSQLConnection();
                     dbCommand.Transaction = this.SQLTX;
@@ -485,7 +485,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     // Constraints are relaxed during the load so that relation rows can arrive
                     // before their parents.
                     ds.EnforceConstraints = false;
-                    da.Fill(((System.Data.DataSet)(ds)), "ResultSet");
+                    da.Fill(ds, "ResultSet");
                     ds.EnforceConstraints = true;
                 }
                 catch (System.Exception ex) {
@@ -522,7 +522,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
         /// </summary>
         public GALDALOR.BRIX.Security.Internal.DSSecurity GetDataDomainsForOrgUnit(System.Guid ouId, string ouAlias, string domainAlias, bool includeRelatedConcepts) {
             GALDALOR.BRIX.Security.Internal.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DSSecurity();
-            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(((System.Data.SqlClient.SqlConnection)(null)), ((System.Data.SqlClient.SqlTransaction)(null)), System.Data.CommandType.StoredProcedure)) {
+            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(null, null, System.Data.CommandType.StoredProcedure)) {
                 try {
                     dbCommand.Connection = this.OpenSQLConnection();
                     dbCommand.Transaction = this.SQLTX;
@@ -562,7 +562,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     da.MissingSchemaAction = System.Data.MissingSchemaAction.Error;
                     // Constraints are off for the load and are validated when re-enabled.
                     ds.EnforceConstraints = false;
-                    da.Fill(((System.Data.DataSet)(ds)), "ResultSet");
+                    da.Fill(ds, "ResultSet");
                     ds.EnforceConstraints = true;
                 }
                 catch (System.Exception ex) {
@@ -599,7 +599,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
         /// </summary>
         public GALDALOR.BRIX.Security.Internal.DSSecurity GetDataDomainsForGroup(System.Guid groupId, string groupAlias, string domainAlias, bool includeRelatedConcepts) {
             GALDALOR.BRIX.Security.Internal.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DSSecurity();
-            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(((System.Data.SqlClient.SqlConnection)(null)), ((System.Data.SqlClient.SqlTransaction)(null)), System.Data.CommandType.StoredProcedure)) {
+            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(null, null, System.Data.CommandType.StoredProcedure)) {
                 try {
                     dbCommand.Connection = this.OpenSQLConnection();
                     dbCommand.Transaction = this.SQLTX;
@@ -645,7 +645,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     da.MissingSchemaAction = System.Data.MissingSchemaAction.Error;
                     // Constraints are off for the load and are validated when re-enabled.
                     ds.EnforceConstraints = false;
-                    da.Fill(((System.Data.DataSet)(ds)), "ResultSet");
+                    da.Fill(ds, "ResultSet");
                     ds.EnforceConstraints = true;
                 }
                 catch (System.Exception ex) {
@@ -682,7 +682,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
         /// </summary>
         public GALDALOR.BRIX.Security.Internal.DSSecurity GetDataDomain(System.Guid domainId, string domainAlias, bool includeFilters, bool includeSchemes) {
             GALDALOR.BRIX.Security.Internal.DSSecurity ds = new GALDALOR.BRIX.Security.Internal.DSSecurity();
-            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(((System.Data.SqlClient.SqlConnection)(null)), ((System.Data.SqlClient.SqlTransaction)(null)), System.Data.CommandType.StoredProcedure)) {
+            using (System.Data.SqlClient.SqlCommand dbCommand = GALDALOR.BRIX.Security.Internal.DataObjectUtility.CreateCommand(null, null, System.Data.CommandType.StoredProcedure)) {
                 try {
                     dbCommand.Connection = this.OpenSQLConnection();
                     dbCommand.Transaction = this.SQLTX;
@@ -728,7 +728,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL {
                     da.MissingSchemaAction = System.Data.MissingSchemaAction.Error;
                     // Constraints are off for the load and are validated when re-enabled.
                     ds.EnforceConstraints = false;
-                    da.Fill(((System.Data.DataSet)(ds)), "ResultSet");
+                    da.Fill(ds, "ResultSet");
                     ds.EnforceConstraints = true;
                 }
                 catch (System.Exception ex) {

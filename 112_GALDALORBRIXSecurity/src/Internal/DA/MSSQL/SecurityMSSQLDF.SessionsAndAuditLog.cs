@@ -396,7 +396,7 @@ namespace GALDALOR.BRIX.Security.Internal.DA.MSSQL
          
         // The user and id are read from the created row itself. That row must therefore contain
         // C_UID and C_OID columns with a string and a Guid.
-        DSSecurity.CAuditLog drCAuditLog = (DSSecurity.CAuditLog)ds.CAuditLogTable.NewCAuditLog();
+        DSSecurity.CAuditLog drCAuditLog = ds.CAuditLogTable.NewCAuditLog();
         drCAuditLog.BeginEdit();
         drCAuditLog.C_OID             = Guid.NewGuid();
         drCAuditLog.C_UID             = (string)dr["C_UID"];
