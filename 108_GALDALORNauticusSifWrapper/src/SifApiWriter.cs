@@ -128,12 +128,12 @@ namespace GALDALOR.Nauticus.SifWrapper
             // its Name instead.
             string cardName = card.GetType().Name.ToUpper().Trim();
             if (cardName == typeof(Card).Name.ToUpper())
-                cardName = ((Card)card).Name.ToUpper().Trim();
+                cardName = card.Name.ToUpper().Trim();
 
             var textRef = card as Textref;
             if (textRef != null)
             {
-                _writer.WriteText(cardName, (long)textRef.Id, textRef.Gstext);
+                _writer.WriteText(cardName, textRef.Id, textRef.Gstext);
                 return;
             }
 
@@ -149,7 +149,7 @@ namespace GALDALOR.Nauticus.SifWrapper
 
             // Every other card is written as its raw numeric field array under the upper-cased
             // card name.
-            double[] data = ((Card)card).GetLfData();
+            double[] data = card.GetLfData();
             _writer.Write(cardName, data);
         }
 
@@ -206,7 +206,7 @@ namespace GALDALOR.Nauticus.SifWrapper
 
                     // The tab's indices are taken as the starting max ids. Merging only ever
                     // raises them, never lowers them.
-                    long[] maxIds = t.Value.AllIndices.Select(item => (long)item).ToArray();
+                    long[] maxIds = t.Value.AllIndices.Select(item => item).ToArray();
                     long numElements = t.Value.Count;
 
                     List<Card> cardsOnTab;
@@ -293,7 +293,7 @@ namespace GALDALOR.Nauticus.SifWrapper
                 long maxElementId = 0, maxLcode = 0; // initialize max-ids
                 foreach (Card item in cardList)
                 {
-                    var data = ((Card)item).GetLfData();
+                    var data = item.GetLfData();
                     if ((long)data[1] > maxElementId) maxElementId = (long)data[1];
                     if ((long)data[5] > maxLcode) maxLcode = (long)data[5];
                 }
@@ -309,7 +309,7 @@ namespace GALDALOR.Nauticus.SifWrapper
             {
                 // Other types use the max of field 1. An empty list throws, but callers pass only
                 // non-empty groups.
-                long maxId = (long)cardList.Max(c => ((Card)c).GetLfData()[1]);
+                long maxId = (long)cardList.Max(c => c.GetLfData()[1]);
                 maxIds = new long[] { maxId };
             }
             return maxIds;
