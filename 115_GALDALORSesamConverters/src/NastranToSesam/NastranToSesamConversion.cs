@@ -337,7 +337,7 @@ namespace GALDALOR.Sesam.Converters.NastranToSesam
             // be a List.
             tempdConverter.ConvertDefaultTemperature(nastranCardProvider.GetContainer<Tempd>(),
                 oFem.GetContainer<Bntemp>(), oFem.GetContainer<Gnode>(), logger);
-            ((List<Beiste>)oFem.GetContainer<Beiste>()).AddRange(
+            oFem.GetContainer<Beiste>().AddRange(
                 tempConverter.ConvertTemp(nastranCardProvider.GetContainer<Temp>()));
             // Plate temperatures need the node count per element computed before any element was
             // converted.
@@ -478,7 +478,7 @@ namespace GALDALOR.Sesam.Converters.NastranToSesam
             // RBE2 produces Bldep dependencies, which are appended after all other elements are
             // converted. RBE1 and RBE3 converters are built but not used in this method.
             rbe2Converter.ConvertAll(oBdf.GetContainer<Rbe2>(), out var rbe2Bldeps);
-            ((List<Bldep>)oFem.GetContainer<Bldep>()).AddRange(rbe2Bldeps);
+            oFem.GetContainer<Bldep>().AddRange(rbe2Bldeps);
             oProgress.UpdateProgress("Beam Loads. ", 30);
             logger += "Converting Beam Loads.";
 

@@ -88,7 +88,7 @@ namespace GALDALOR.Sesam.Converters.SNS
                 // Adding 0.49 before rounding makes this work like a ceiling for most lengths, so
                 // a partly filled last field still counts. For example, a length of 20 with nCol 8
                 // gives 2.5 + 0.49 = 2.99, which rounds to 3.
-                fieldCnt = (int)Math.Round((float)readText.Length / (float)nCol + 0.49, 0);
+                fieldCnt = (int)Math.Round(readText.Length / (float)nCol + 0.49, 0);
             }
             else
             {

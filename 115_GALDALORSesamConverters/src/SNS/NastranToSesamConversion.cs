@@ -1010,7 +1010,7 @@ namespace GALDALOR.Sesam.Converters.SNS
                     nameLength = 64;
                 // A name longer than 64 characters is still stored in full in SETNAME; only CODNAM
                 // is clamped.
-                setName.CODNAM = (int)(100 + nameLength);
+                setName.CODNAM = 100 + nameLength;
                 setName.CODTXT = 0;
                 oFem_tdSetNam.Add(setName);
 

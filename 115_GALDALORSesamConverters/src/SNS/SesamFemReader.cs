@@ -1089,7 +1089,7 @@ namespace GALDALOR.Sesam.Converters.SNS
                                                                                                                                                                     // diagonal, n(n+1)/2. For example, NDOF 6 needs 21
                                                                                                                                                                     // values. The long arithmetic avoids int overflow
                                                                                                                                                                     // for very large NDOF.
-                                                                                                                                                                    long kijCount = (long)theMGSPRNG.NDOF * ((long)theMGSPRNG.NDOF + 1) / 2;
+                                                                                                                                                                    long kijCount = theMGSPRNG.NDOF * ((long)theMGSPRNG.NDOF + 1) / 2;
                                                                                                                                                                     // Values start at field 3 of line 0, so a card with
                                                                                                                                                                     // L lines has 4L-2 value slots. For example, 21
                                                                                                                                                                     // values need at least 6 lines, since 4*6-2 = 22. A
@@ -1509,7 +1509,7 @@ namespace GALDALOR.Sesam.Converters.SNS
                 // Field 1 starts at character 8, after the card-name area, and each field is 16
                 // characters wide. Fields 1 to 4 start at 8, 24, 40 and 56.
                 currentStart = (col - 1) * 16 + 8; // datastart                       
-                string strLine = (string)tmpList[row];
+                string strLine = tmpList[row];
 
                 // A line that ends before the field starts gives 0.
                 if (strLine.Length > currentStart)

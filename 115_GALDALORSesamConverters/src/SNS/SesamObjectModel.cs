@@ -88,9 +88,9 @@ namespace GALDALOR.Sesam.Converters.SNS
                 // Write GNODE & GCOORD cards.
                 for (int i = 0; i < _arGNODE.Count; i++)
                 {
-                    GNODE g1 = (GNODE)_arGNODE[i];
+                    GNODE g1 = _arGNODE[i];
                     writer.Write(GetSESAMFormat("GNODE", g1.NODEX, g1.NODENO, g1.NDOF, g1.ODOF));
-                    GCOORD g2 = (GCOORD)_arGCOORD[i];
+                    GCOORD g2 = _arGCOORD[i];
                     writer.Write(GetSESAMFormat("GCOORD", g2.NODENO, g2.XCOORD, g2.YCOORD, g2.ZCOORD));
                 }
                 oProgress.UpdateProgress(5);
@@ -798,7 +798,7 @@ namespace GALDALOR.Sesam.Converters.SNS
         /// </summary>
         private static int GetId(int id, GELMNT1 oElem)
         {
-            return oElem.InternalNodes.Length <= id ? 0 : (int)oElem.InternalNodes[id];
+            return oElem.InternalNodes.Length <= id ? 0 : oElem.InternalNodes[id];
         }
 
         /// <summary>

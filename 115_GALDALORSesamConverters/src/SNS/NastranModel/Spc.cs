@@ -43,32 +43,32 @@ namespace GALDALOR.Sesam.Converters.SNS.NastranModel
     /// </summary>
     private ICardField G2Field
     {
-      get { return Gi.Count > 1 ? (ICardField) new IntField(Gi[1]) : new EmptyField(); }
+      get { return Gi.Count > 1 ? new IntField(Gi[1]) : new EmptyField(); }
     }
 
     private ICardField C2Field
     {
-      get { return Ci.Count > 1 ? (ICardField) new IntField(Ci[1]) : new EmptyField(); }
+      get { return Ci.Count > 1 ? new IntField(Ci[1]) : new EmptyField(); }
     }
 
     private ICardField D2Field
     {
-      get { return Di.Count > 1 ? (ICardField) new DoubleField(Di[1]) : new EmptyField(); }
+      get { return Di.Count > 1 ? new DoubleField(Di[1]) : new EmptyField(); }
     }
 
     private ICardField G1Field
     {
-      get { return Gi.Count > 0 ? (ICardField) new IntField(Gi[0]) : new EmptyField(); }
+      get { return Gi.Count > 0 ? new IntField(Gi[0]) : new EmptyField(); }
     }
 
     private ICardField C1Field
     {
-      get { return Ci.Count > 0 ? (ICardField) new IntField(Ci[0]) : new EmptyField(); }
+      get { return Ci.Count > 0 ? new IntField(Ci[0]) : new EmptyField(); }
     }
 
     private ICardField D1Field
     {
-      get { return Di.Count > 0 ? (ICardField) new DoubleField(Di[0]) : new EmptyField(); }
+      get { return Di.Count > 0 ? new DoubleField(Di[0]) : new EmptyField(); }
     }
 
     /// <summary>

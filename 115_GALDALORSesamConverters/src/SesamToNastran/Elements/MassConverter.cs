@@ -52,13 +52,13 @@ public sealed class MassConverter
         {
             Conm2 conm2Element = ConvertToLumpedMassElement(elementId, gelmnt1, elementPropertyReference, massOnX,
                 mgmass);
-            ((List<Conm2>)conm2).Add(conm2Element);
+            conm2.Add(conm2Element);
         }
         else
         {
             Conm1 conm1Element = ConvertToCoupledMassElement(elementId, gelmnt1, elementPropertyReference, mgmass);
 
-            ((List<Conm1>)conm1).Add(conm1Element);
+            conm1.Add(conm1Element);
         }
     }
 

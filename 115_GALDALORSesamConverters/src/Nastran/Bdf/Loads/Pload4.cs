@@ -65,8 +65,8 @@ namespace GALDALOR.Sesam.Converters.Nastran.Bdf.Loads
         /// A range is written only when EID2 is above EID; otherwise the grid ids are written even
         /// if they are zero.
         /// </summary>
-        private ICardField IntOrStringField => EID2 > EID ? (ICardField)new StringField("THRU") : new IntField(G1);
-        private ICardField GridOrElementIdentification => EID2 > EID ? (ICardField)new IntField(EID2) : new IntField(G34);
+        private ICardField IntOrStringField => EID2 > EID ? new StringField("THRU") : new IntField(G1);
+        private ICardField GridOrElementIdentification => EID2 > EID ? new IntField(EID2) : new IntField(G34);
 
         public string Name => "PLOAD4";
         public string AdditionalName { get; set; }
@@ -125,10 +125,10 @@ namespace GALDALOR.Sesam.Converters.Nastran.Bdf.Loads
             {
                 new IntField(Sid),
                 new IntField(EID),
-                P1.HasValue ? (ICardField)new DoubleField(P1.Value) : new EmptyField(),
-                P2.HasValue ? (ICardField)new DoubleField(P2.Value) : new EmptyField(),
-                P3.HasValue ? (ICardField)new DoubleField(P3.Value) : new EmptyField(),
-                P4.HasValue ? (ICardField)new DoubleField(P4.Value) : new EmptyField(),
+                P1.HasValue ? new DoubleField(P1.Value) : new EmptyField(),
+                P2.HasValue ? new DoubleField(P2.Value) : new EmptyField(),
+                P3.HasValue ? new DoubleField(P3.Value) : new EmptyField(),
+                P4.HasValue ? new DoubleField(P4.Value) : new EmptyField(),
                 IntOrStringField,
                 GridOrElementIdentification
             };

@@ -91,47 +91,47 @@ namespace GALDALOR.Sesam.Converters.Nastran.Bdf.Model
         /// </summary>
         public void AddCard(Prod card)
         {
-            ((List<Prod>)cardProvider.GetContainer<Prod>()).Add(card);
+            cardProvider.GetContainer<Prod>().Add(card);
         }
 
         public void AddCard(Cbeam card)
         {
-            ((List<Cbeam>)cardProvider.GetContainer<Cbeam>()).Add(card);
+            cardProvider.GetContainer<Cbeam>().Add(card);
         }
 
         public void AddCard(Pbeaml card)
         {
-            ((List<Pbeaml>)cardProvider.GetContainer<Pbeaml>()).Add(card);
+            cardProvider.GetContainer<Pbeaml>().Add(card);
         }
 
         internal void AddCard(Crod card)
         {
-            ((List<Crod>)cardProvider.GetContainer<Crod>()).Add(card);
+            cardProvider.GetContainer<Crod>().Add(card);
         }
 
         internal void AddCard(Pbeam card)
         {
-            ((List<Pbeam>)cardProvider.GetContainer<Pbeam>()).Add(card);
+            cardProvider.GetContainer<Pbeam>().Add(card);
         }
 
         internal void AddCard(Cbar card)
         {
-            ((List<Cbar>)cardProvider.GetContainer<Cbar>()).Add(card);
+            cardProvider.GetContainer<Cbar>().Add(card);
         }
 
         internal void AddCard(Pbarl card)
         {
-            ((List<Pbarl>)cardProvider.GetContainer<Pbarl>()).Add(card);
+            cardProvider.GetContainer<Pbarl>().Add(card);
         }
 
         public void AddCard(Pshell pshell)
         {
-            ((List<Pshell>)cardProvider.GetContainer<Pshell>()).Add(pshell);
+            cardProvider.GetContainer<Pshell>().Add(pshell);
         }
 
         public void AddCard(Mat1 material)
         {
-            ((List<Mat1>)cardProvider.GetContainer<Mat1>()).Add(material);
+            cardProvider.GetContainer<Mat1>().Add(material);
         }
     }
 }

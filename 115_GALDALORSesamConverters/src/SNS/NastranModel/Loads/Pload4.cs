@@ -171,10 +171,10 @@ namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Loads
             fields.Add(new IntField(Sid));
             fields.Add(new IntField(EID));
             // Blank pressures are written as empty fields so blanks survive the round trip.
-            fields.Add(P1 == null ? (ICardField)new EmptyField() : new DoubleField(P1.Value));
-            fields.Add(P2 == null ? (ICardField)new EmptyField() : new DoubleField(P2.Value));
-            fields.Add(P3 == null ? (ICardField)new EmptyField() : new DoubleField(P3.Value));
-            fields.Add(P4 == null ? (ICardField)new EmptyField() : new DoubleField(P4.Value));
+            fields.Add(P1 == null ? new EmptyField() : new DoubleField(P1.Value));
+            fields.Add(P2 == null ? new EmptyField() : new DoubleField(P2.Value));
+            fields.Add(P3 == null ? new EmptyField() : new DoubleField(P3.Value));
+            fields.Add(P4 == null ? new EmptyField() : new DoubleField(P4.Value));
             fields.Add(IntOrStringField);
             fields.Add(GridOrElementIdentification);
             // The direction block is written only when some component is nonzero, since all-zero

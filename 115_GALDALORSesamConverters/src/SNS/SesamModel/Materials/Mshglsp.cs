@@ -55,10 +55,10 @@ namespace GALDALOR.Sesam.Converters.SNS.SesamModel.Materials
         /// </summary>
         public List<double> GetValues()
         {
-            var result = new List<double> {(double)Matno, 
-                                          (double)Matknd,
-                                          (double)Ndof1, 
-                                          (double)Ndof2};
+            var result = new List<double> {Matno,
+                                          Matknd,
+                                          Ndof1,
+                                          Ndof2};
             var bigN = Ndof1 + Ndof2;
             for (int j = 0; j < bigN; j++)
             {

@@ -273,7 +273,7 @@ namespace GALDALOR.Sesam.Converters.Sesam.Sif.IO
                 int iRow = 1;
                 // Members are read from row 1, column 2 onward. Zero and negative values are
                 // skipped, not stored.
-                while (iRow < (int)data.Count())
+                while (iRow < data.Count())
                 {
                     int value = Convert.ToInt32(GetFEMParameter(data, iRow, iCol));
                     iCol = iCol + 1;
@@ -1050,7 +1050,7 @@ namespace GALDALOR.Sesam.Converters.Sesam.Sif.IO
             gm.TRANSNOS = ReadGelRefValuesForNodes(gm.TRANSNO, nodeCount, data, ref iCol, ref iRow);
 
             //Note: Each supercell does not appear more than once (therefore no checks for existing gelrefs)
-            ((List<Gelref1>)sesamObjectModel.GetContainer<Gelref1>()).Add(gm);
+            sesamObjectModel.GetContainer<Gelref1>().Add(gm);
         }
 
         private int[] ReadGelRefValuesForNodes(double opt, int nodeCount, double[] tmpList, ref int col, ref int row)

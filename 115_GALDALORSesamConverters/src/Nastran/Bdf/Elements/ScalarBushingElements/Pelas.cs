@@ -60,14 +60,14 @@ namespace GALDALOR.Sesam.Converters.Nastran.Bdf.Elements.ScalarBushingElements
         public IList<ICardField> GetFields()
         {
             var fields = new List<ICardField>();
-            fields.Add(PID1 == null ? (ICardField)new EmptyField() : new IntField(PID1.Value));
-            fields.Add(K1 == null ? (ICardField)new EmptyField() : new DoubleField(K1.Value));
-            fields.Add(GE1 == null ? (ICardField)new EmptyField() : new DoubleField(GE1.Value));
-            fields.Add(S1 == null ? (ICardField)new EmptyField() : new DoubleField(S1.Value));
-            fields.Add(PID2 == null ? (ICardField)new EmptyField() : new IntField(PID2.Value));
-            fields.Add(K2 == null ? (ICardField)new EmptyField() : new DoubleField(K2.Value));
-            fields.Add(GE2 == null ? (ICardField)new EmptyField() : new DoubleField(GE2.Value));
-            fields.Add(S2 == null ? (ICardField)new EmptyField() : new DoubleField(S2.Value));
+            fields.Add(PID1 == null ? new EmptyField() : new IntField(PID1.Value));
+            fields.Add(K1 == null ? new EmptyField() : new DoubleField(K1.Value));
+            fields.Add(GE1 == null ? new EmptyField() : new DoubleField(GE1.Value));
+            fields.Add(S1 == null ? new EmptyField() : new DoubleField(S1.Value));
+            fields.Add(PID2 == null ? new EmptyField() : new IntField(PID2.Value));
+            fields.Add(K2 == null ? new EmptyField() : new DoubleField(K2.Value));
+            fields.Add(GE2 == null ? new EmptyField() : new DoubleField(GE2.Value));
+            fields.Add(S2 == null ? new EmptyField() : new DoubleField(S2.Value));
             return fields;
         }
 

@@ -102,8 +102,8 @@ namespace GALDALOR.Sesam.Converters.Nastran.Bdf.Elements.SurfaceElements
 
             // A null offset is written as an empty field so the positions of the later fields,
             // including MID4, stay fixed.
-            fields.Add(Z1 == null ? (ICardField)new EmptyField() : new DoubleField(Z1.Value));
-            fields.Add(Z2 == null ? (ICardField)new EmptyField() : new DoubleField(Z2.Value));
+            fields.Add(Z1 == null ? new EmptyField() : new DoubleField(Z1.Value));
+            fields.Add(Z2 == null ? new EmptyField() : new DoubleField(Z2.Value));
             fields.Add(new IntField(MID4));
 
             return fields;

@@ -70,9 +70,9 @@ namespace GALDALOR.Sesam.Converters.Nastran.Bdf.Materials.Isotropic
             return new List<ICardField>
                        {
                            new IntField(this.Mid),
-                           this.E == null ? (ICardField)new EmptyField() : new DoubleField(this.E.Value),
-                           this.G == null ? (ICardField)new EmptyField() : new DoubleField(this.G.Value),
-                           this.Nu == null ? (ICardField)new EmptyField() : new DoubleField(this.Nu.Value),
+                           this.E == null ? new EmptyField() : new DoubleField(this.E.Value),
+                           this.G == null ? new EmptyField() : new DoubleField(this.G.Value),
+                           this.Nu == null ? new EmptyField() : new DoubleField(this.Nu.Value),
                            new DoubleField(this.Rho),
                            new DoubleField(this.A),
                            new EmptyField(),
@@ -110,7 +110,7 @@ namespace GALDALOR.Sesam.Converters.Nastran.Bdf.Materials.Isotropic
                 double? b = e;
                 double c = 2 * (1 + (nu.HasValue ? nu.Value : 0));
                 // With E 208000 and Nu 0.3, G becomes 208000 / 2.6 = 80000.
-                g = b == null ? (double?)null : b.GetValueOrDefault() / c;
+                g = b == null ? null : b.GetValueOrDefault() / c;
             }
 
             // Nu is only derived when G is above 1e-6, which avoids dividing by a zero G;
@@ -121,7 +121,7 @@ namespace GALDALOR.Sesam.Converters.Nastran.Bdf.Materials.Isotropic
                 double div = 2 * g.Value;
                 double minus = 1;
                 // With E 208000 and G 80000, Nu becomes 208000 / 160000 - 1 = 0.3.
-                nu = b == null ? (double?)null : b.GetValueOrDefault() / div - minus;
+                nu = b == null ? null : b.GetValueOrDefault() / div - minus;
             }
 
             this.Mid = mid;

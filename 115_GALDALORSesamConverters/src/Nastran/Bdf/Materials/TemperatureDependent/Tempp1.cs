@@ -58,8 +58,8 @@ namespace GALDALOR.Sesam.Converters.Nastran.Bdf.Materials.TemperatureDependent
                 new DoubleField(this.TBAR),
                 new DoubleField(this.TPRIME),
 
-                this.T1 == null ? (ICardField)new EmptyField() : new DoubleField((double)this.T1),
-                this.T2 == null ? (ICardField)new EmptyField() : new DoubleField((double)this.T2),
+                this.T1 == null ? new EmptyField() : new DoubleField((double)this.T1),
+                this.T2 == null ? new EmptyField() : new DoubleField((double)this.T2),
                 new EmptyField(), new EmptyField()
             };
 

@@ -112,14 +112,14 @@ namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.ScalarBushingEleme
             List<ICardField> fields = new List<ICardField>();
             // Always writes eight fields. Any unset value becomes an empty field, so a single-set
             // entry is written with four trailing blanks.
-            fields.Add((PID1.HasValue ? new IntField(PID1.Value) : (ICardField)new EmptyField()));
-            fields.Add((K1.HasValue ? new DoubleField(K1.Value) : (ICardField)new EmptyField()));
-            fields.Add((GE1.HasValue ? new DoubleField(GE1.Value) : (ICardField)new EmptyField()));
-            fields.Add((S1.HasValue ? new DoubleField(S1.Value) : (ICardField)new EmptyField()));
-            fields.Add((PID2.HasValue ? new IntField(PID2.Value) : (ICardField)new EmptyField()));
-            fields.Add((K2.HasValue ? new DoubleField(K2.Value) : (ICardField)new EmptyField()));
-            fields.Add((GE2.HasValue ? new DoubleField(GE2.Value) : (ICardField)new EmptyField()));
-            fields.Add((S2.HasValue ? new DoubleField(S2.Value) : (ICardField)new EmptyField()));
+            fields.Add((PID1.HasValue ? new IntField(PID1.Value) : new EmptyField()));
+            fields.Add((K1.HasValue ? new DoubleField(K1.Value) : new EmptyField()));
+            fields.Add((GE1.HasValue ? new DoubleField(GE1.Value) : new EmptyField()));
+            fields.Add((S1.HasValue ? new DoubleField(S1.Value) : new EmptyField()));
+            fields.Add((PID2.HasValue ? new IntField(PID2.Value) : new EmptyField()));
+            fields.Add((K2.HasValue ? new DoubleField(K2.Value) : new EmptyField()));
+            fields.Add((GE2.HasValue ? new DoubleField(GE2.Value) : new EmptyField()));
+            fields.Add((S2.HasValue ? new DoubleField(S2.Value) : new EmptyField()));
             return fields;
         }
 

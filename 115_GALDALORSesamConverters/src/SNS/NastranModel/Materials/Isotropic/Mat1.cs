@@ -74,9 +74,9 @@ namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Materials.Isotropic
         {
             var result = new List<ICardField>();
             result.Add(new IntField(Mid));
-            result.Add(!E.HasValue ? (ICardField)new EmptyField() : new DoubleField(E.Value));
-            result.Add(!G.HasValue ? (ICardField)new EmptyField() : new DoubleField(G.Value));
-            result.Add(!Nu.HasValue ? (ICardField)new EmptyField() : new DoubleField(Nu.Value));
+            result.Add(!E.HasValue ? new EmptyField() : new DoubleField(E.Value));
+            result.Add(!G.HasValue ? new EmptyField() : new DoubleField(G.Value));
+            result.Add(!Nu.HasValue ? new EmptyField() : new DoubleField(Nu.Value));
             result.Add(new DoubleField(Rho));
             result.Add(new DoubleField(A));
             // The blank slot keeps Ge in the field after the unused reference-temperature

@@ -46,8 +46,8 @@ namespace GALDALOR.Sesam.Converters.SNS.NastranModel.Materials.TemperatureDepend
             fields.Add(new IntField(this.EIDi[0]));
             fields.Add(new DoubleField(this.TBAR));
             fields.Add(new DoubleField(this.TPRIME));
-            fields.Add((this.T1 == null) ? new EmptyField() : (ICardField)new DoubleField((double)this.T1));
-            fields.Add((this.T2 == null) ? new EmptyField() : (ICardField)new DoubleField((double)this.T2));
+            fields.Add((this.T1 == null) ? new EmptyField() : new DoubleField((double)this.T1));
+            fields.Add((this.T2 == null) ? new EmptyField() : new DoubleField((double)this.T2));
             // Two blank fields pad the first eight-field line, so the extra element IDs begin on a
             // new line.
             fields.Add(new EmptyField());
