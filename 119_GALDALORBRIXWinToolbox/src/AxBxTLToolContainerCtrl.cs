@@ -855,7 +855,7 @@ namespace GALDALOR.BRIX.Win.Toolbox
 				//See if it is already in the context
 				if (tc.Contains(key))
 				{
-					ContextProperty origVal = (ContextProperty) tc[key];
+					ContextProperty origVal = tc[key];
 					ContextProperty chkVal = new ContextProperty("dummy", vcProp.varValue);
 					// The value is copied back only when the types match and the text differs,
 					// ignoring case; otherwise only a changed display value is copied.
@@ -986,7 +986,7 @@ namespace GALDALOR.BRIX.Win.Toolbox
 			try
 			{
 				IPMModelManagerProxy ifManagerProxy = new Interop.NaPMManager.NaPMModelManagerProxyClass();
-				m_ifModelManager = ifManagerProxy.GetModelManager((string)null);
+				m_ifModelManager = ifManagerProxy.GetModelManager(null);
 				ifManagerProxy.AddEventCategory("EC.PMEXPL");
 				ifManagerProxy.AddEventCategory("PM.NAVIGATOR");
 				ifManagerProxy.AddEventCategory("EC.WMJOBMODULE");
