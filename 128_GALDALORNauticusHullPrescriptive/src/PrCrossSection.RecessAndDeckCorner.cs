@@ -295,14 +295,14 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
         // The candidate panel must start and end at the mirrored ends of this panel, with Y
         // negated and Z kept.
         MNode mirrorNodeMin = new MNode(
-            -((MPoint)panel.StartNode).Y,
-            ((MPoint)panel.StartNode).Z);
+            -panel.StartNode.Y,
+            panel.StartNode.Z);
         MNode mirrorNodeMax = new MNode(
-            -((MPoint)panel.EndNode).Y,
-            ((MPoint)panel.EndNode).Z);
+            -panel.EndNode.Y,
+            panel.EndNode.Z);
         // The curve length up to the end node is compared as well. This separates panels that
         // share mirrored end points but follow different paths.
-        double curLen = panel.curLen((MPoint)panel.EndNode);
+        double curLen = panel.curLen(panel.EndNode);
         MPanel mirrorPanel = null;
 
         // The loop stops at the first match. A tolerance of 1.0 in node units applies to the start
@@ -312,7 +312,7 @@ public partial class PrCrossSection : MAnalysisObject, IPcStructurePart
             if (_crossSection.Panels[i] != panel &&
                 _crossSection.Panels[i].StartNode.Distance(mirrorNodeMin) < 1.0 &&
                 _crossSection.Panels[i].EndNode.Distance(mirrorNodeMax) < 1.0 &&
-                Math.Abs(_crossSection.Panels[i].curLen((MPoint)mirrorNodeMax) - curLen) < 1.0)
+                Math.Abs(_crossSection.Panels[i].curLen(mirrorNodeMax) - curLen) < 1.0)
             {
                 mirrorPanel = _crossSection.Panels[i];
             }

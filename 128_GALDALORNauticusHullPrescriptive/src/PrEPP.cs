@@ -4524,7 +4524,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             MNode node = theNode as MNode;
             foreach (MSegment segment in node.Segments)
             {
-                PrPanel prPanel = ((MPanel)(segment.Panel)).GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc) as PrPanel;
+                PrPanel prPanel = segment.Panel.GetAnalysisObject(MEnumAnalysisObjectType.PrescriptiveCalc) as PrPanel;
                 double curLen = segment.Panel.GetCurveLengthAtPoint(node) - offset;
                 double maxCurLen = segment.Panel.GetCurveLengthAtPoint(node) + offset;
 

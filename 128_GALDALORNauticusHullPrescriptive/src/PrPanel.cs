@@ -146,7 +146,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 {
                     return 0;
                 }
-                return ((MSegmentedObject)Panel).curLen(Panel.EndPoint);
+                return Panel.curLen(Panel.EndPoint);
             }
         }
 
@@ -230,7 +230,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 .Where(s => !s.ExcludeFromPr)
                 .Select(stiffener => new PrStiffener(stiffener, this, true))
                 .Where(prStiffener => prStiffener.IsValid(prCrossSection.Messages))
-                .OrderBy(prStiffener => ((MSegmentedObject)Panel).curLen(prStiffener.Stiffener.Position))
+                .OrderBy(prStiffener => Panel.curLen(prStiffener.Stiffener.Position))
                 .ToList();
 
             prStiffeners = AllPrStiffeners.Where(b => !(b.IsIndependentTankScantling)).ToList();
@@ -239,7 +239,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             AllPrTransverseStiffeners = _panel.TransverseStiffeners
                 .Select(transverseStiffener => new PrTransverseStiffener(transverseStiffener, this, true))
                 .Where(prTransverseStiffener => prTransverseStiffener.IsValid(prCrossSection.Messages))
-                .OrderBy(prTransverseStiffener =>((MSegmentedObject)Panel).curLen(prTransverseStiffener.Stiffener.StartPoint))
+                .OrderBy(prTransverseStiffener =>Panel.curLen(prTransverseStiffener.Stiffener.StartPoint))
                 .ToList();
 
             prTransverseStiffeners = AllPrTransverseStiffeners.Where(b => !(b.IsIndependentTankScantling)).ToList();
@@ -248,7 +248,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             AllPrPlates = _panel.Plates
                 .Select(plate => new PrPlate(plate, this, true))
                 .Where(prPlate => prPlate.IsValid(prCrossSection.Messages))
-                .OrderBy(prPlate => ((MSegmentedObject)Panel).curLen(prPlate.Plate.StartPoint))
+                .OrderBy(prPlate => Panel.curLen(prPlate.Plate.StartPoint))
                 .ToList();
 
             // prPlatesArray is only assigned here. prPlates reads through it, so prPlates fails if
@@ -275,7 +275,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             GetStiffenerPositions(positions);
             GetHardPointPositions(positions);
 
-            double endDistance = ((MSegmentedObject)_panel).curLen(_panel.EndPoint);
+            double endDistance = _panel.curLen(_panel.EndPoint);
 
             bool modelWarning = false;
             // The panel start (0) and the end length must be EPP ends, matched within 5 mm. A
@@ -320,7 +320,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return;
             }
 
-            positions.AddRange(_panel.Stiffeners.Where(stiffener => stiffener.Position != null).Select(stiffener => ((MSegmentedObject) _panel).curLen(stiffener.Position)));
+            positions.AddRange(_panel.Stiffeners.Where(stiffener => stiffener.Position != null).Select(stiffener => _panel.curLen(stiffener.Position)));
             PrUtils.DoubleListSort(positions);
             PrUtils.DoubleListDeleteIdentical(positions, 5);
         }
@@ -488,7 +488,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
             MPoint p1 = null, p2 = null;
 
-            double pl = ((MSegmentedObject)_panel).curLen(pos);
+            double pl = _panel.curLen(pos);
 
             int nRetCode = 0;
 
@@ -498,12 +498,12 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             {
                 p1 = pos;
                 p2 = new MPoint();
-                ((MSegmentedObject)_panel).curNewPoint(((MSegmentedObject) _panel).StartNode, pl + 10, MEnumDistRef.DISTCURVE, p2, ref nRetCode);
+                _panel.curNewPoint(_panel.StartNode, pl + 10, MEnumDistRef.DISTCURVE, p2, ref nRetCode);
             }
             else
             {
                 p1 = new MPoint();
-                ((MSegmentedObject)_panel).curNewPoint(((MSegmentedObject)_panel).StartNode, pl - 10, MEnumDistRef.DISTCURVE, p1, ref nRetCode);
+                _panel.curNewPoint(_panel.StartNode, pl - 10, MEnumDistRef.DISTCURVE, p1, ref nRetCode);
                 p2 = pos;
             }
             var v = new Vector(0, p2.Y - p1.Y, p2.Z - p1.Z);
@@ -518,7 +518,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 throw new ArgumentNullException("point");
             }
 
-            double pl = ((MSegmentedObject) _panel).curLen(point);
+            double pl = _panel.curLen(point);
             return GetSegment(pl);
         }
 
@@ -562,8 +562,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return;
             }
 
-            double sl = ((MSegmentedObject) _panel).curLen(sp);
-            double el = ((MSegmentedObject) _panel).curLen(ep);
+            double sl = _panel.curLen(sp);
+            double el = _panel.curLen(ep);
 
             GetSegments(sl, el, segments);
         }
@@ -575,7 +575,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return null;
             }
 
-            double pl = ((MSegmentedObject)_panel).curLen(pos);
+            double pl = _panel.curLen(pos);
 
             return GetPlate(pl);
         }
@@ -593,8 +593,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                     {
                         if (curPlate.EndPoint != null)
                         {
-                            double pl1 = ((MSegmentedObject)_panel).curLen(curPlate.StartPoint);
-                            double pl2 = ((MSegmentedObject)_panel).curLen(curPlate.EndPoint);
+                            double pl1 = _panel.curLen(curPlate.StartPoint);
+                            double pl2 = _panel.curLen(curPlate.EndPoint);
                             // The tolerance is 0.01 mm on each side. At a shared plate boundary
                             // the first plate in list order wins.
                             if (pl + 0.01 >= Math.Min(pl1, pl2) && pl - 0.01 <= Math.Max(pl1, pl2))
@@ -651,8 +651,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return;
             }
 
-            double sl = ((MSegmentedObject)_panel).curLen(sp);
-            double el = ((MSegmentedObject)_panel).curLen(ep);
+            double sl = _panel.curLen(sp);
+            double el = _panel.curLen(ep);
 
             GetPlates(sl, el, plates);
         }
@@ -679,7 +679,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return null;
             }
 
-            double sl = ((MSegmentedObject)_panel).curLen(pos);
+            double sl = _panel.curLen(pos);
 
             MTransverseStiffener stiffener = null;
 
@@ -715,7 +715,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return null;
             }
 
-            double sl = ((MSegmentedObject)_panel).curLen(pos);
+            double sl = _panel.curLen(pos);
 
             MTransverseStiffener stiffener = null;
 
@@ -757,7 +757,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return null;
             }
 
-            double pl = ((MSegmentedObject)_panel).curLen(pos);
+            double pl = _panel.curLen(pos);
 
             MTransverseStiffener cts = null;
 
@@ -866,7 +866,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return null;
             }
 
-            double pl = ((MSegmentedObject)_panel).curLen(pos);
+            double pl = _panel.curLen(pos);
 
             return GetClosestLongitudinalStiffener(pl);
         }
@@ -916,8 +916,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return;
             }
 
-            double sl = ((MSegmentedObject)_panel).curLen(sp);
-            double el = ((MSegmentedObject)_panel).curLen(ep);
+            double sl = _panel.curLen(sp);
+            double el = _panel.curLen(ep);
 
             GetTransverseStiffeners(sl, el, stiffeners);
         }
@@ -970,8 +970,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return;
             }
 
-            double sl = ((MSegmentedObject)_panel).curLen(sp);
-            double el = ((MSegmentedObject)_panel).curLen(ep);
+            double sl = _panel.curLen(sp);
+            double el = _panel.curLen(ep);
 
             GetLongitudinalStiffeners(sl, el, stiffeners);
         }
@@ -1016,8 +1016,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return;
             }
 
-            double sl = ((MSegmentedObject)_panel).curLen(sp);
-            double el = ((MSegmentedObject)_panel).curLen(ep);
+            double sl = _panel.curLen(sp);
+            double el = _panel.curLen(ep);
 
             GetCutOuts(sl, el, cutOuts);
         }
@@ -1817,7 +1817,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return minDist;
             }
 
-            double pl = ((MSegmentedObject)_panel).curLen(pos);
+            double pl = _panel.curLen(pos);
             List<MNode> nodes = new List<MNode>();
 
             foreach (MSegment segment in _panel.Segments)
@@ -1853,7 +1853,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                         // Distance is measured along this panel's curve to a node where another
                         // panel with a matching code joins. dy and dz are the straight-line
                         // offsets to that node.
-                        double nodeDist = ((MSegmentedObject)_panel).curLen(node);
+                        double nodeDist = _panel.curLen(node);
                         if (Math.Abs(nodeDist - pl) < minDist)
                         {
                             minDist = Math.Abs(nodeDist - pl);
@@ -1904,7 +1904,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return false;
             }
 
-            double sl = 0, el = ((MSegmentedObject)Panel).curLen(((MSegmentedObject)Panel).EndNode);
+            double sl = 0, el = Panel.curLen(Panel.EndNode);
             MEnumLevel1 level1Pos;
             MEnumLevel2 level2Pos;
             bool overlapsBilge;
@@ -1922,8 +1922,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return false;
             }
 
-            ySb = Math.Min(((MSegmentedObject)Panel).StartPoint.Y, ((MSegmentedObject)Panel).EndPoint.Y);
-            yPo = Math.Max(((MSegmentedObject)Panel).StartPoint.Y, ((MSegmentedObject)Panel).EndPoint.Y);
+            ySb = Math.Min(Panel.StartPoint.Y, Panel.EndPoint.Y);
+            yPo = Math.Max(Panel.StartPoint.Y, Panel.EndPoint.Y);
 
             // With rule calculator settings active, both outputs are replaced by the
             // stringer/girder breadth from those settings, overriding the panel geometry.
@@ -1945,7 +1945,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return false;
             }
 
-            double sl = 0, el = ((MSegmentedObject)Panel).curLen(((MSegmentedObject)Panel).EndNode);
+            double sl = 0, el = Panel.curLen(Panel.EndNode);
             MEnumLevel1 level1Pos;
             MEnumLevel2 level2Pos;
             bool overlapsBilge;
@@ -1964,8 +1964,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
                 return false;
             }
 
-            zMin = Math.Min(((MSegmentedObject)Panel).StartPoint.Z, ((MSegmentedObject)Panel).EndPoint.Z);
-            zMax = Math.Max(((MSegmentedObject)Panel).StartPoint.Z, ((MSegmentedObject)Panel).EndPoint.Z);
+            zMin = Math.Min(Panel.StartPoint.Z, Panel.EndPoint.Z);
+            zMax = Math.Max(Panel.StartPoint.Z, Panel.EndPoint.Z);
 
             if (prCrossSection.IsRunningFromRuleCalculator && prCrossSection.RuleCalculatorSettings.UseRuleCalculatorSettings)
             {

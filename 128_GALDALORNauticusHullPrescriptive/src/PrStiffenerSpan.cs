@@ -2108,7 +2108,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
 
         public string GetCompartmentName(CCompartment curComp)
         {
-            return PcCompartmentHelper.GetCompartmentName(curComp as CCompartment);
+            return PcCompartmentHelper.GetCompartmentName(curComp);
         }
 
         public string GetCompartmentTypeAsString(CSRCompartmentTypeEnum compType)
@@ -2133,7 +2133,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
         {
             var currentVesselArea = VesselAreaEnum.Undefined;
 
-            var currentCompartment = this.GetCurrentCsisCompartment() as CCompartment;
+            var currentCompartment = this.GetCurrentCsisCompartment();
             if (currentCompartment != null)
             {
                 currentVesselArea = (VesselAreaEnum)CompartmentsDSF.GetCSISCompartmentVesselArea(currentCompartment);

@@ -1870,7 +1870,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             CCompartment curComp = null;
             if (csisId >= 0)
             {
-                curComp = GALDALOR.Nauticus.Hull.CsisModel.CompartmentsDSF.GetCompartmentByCCompartment_Id(prPanel.prCrossSection.CSISShip.CompAndLoads.DataSet, (int)csisId);
+                curComp = GALDALOR.Nauticus.Hull.CsisModel.CompartmentsDSF.GetCompartmentByCCompartment_Id(prPanel.prCrossSection.CSISShip.CompAndLoads.DataSet, csisId);
             }
             else if (csisId == -2)
             {
@@ -1908,7 +1908,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             CCompartment adjComp = null;
             if (csisId >= 0)
             {
-                adjComp = GALDALOR.Nauticus.Hull.CsisModel.CompartmentsDSF.GetCompartmentByCCompartment_Id(prPanel.prCrossSection.CSISShip.CompAndLoads.DataSet, (int)csisId);
+                adjComp = GALDALOR.Nauticus.Hull.CsisModel.CompartmentsDSF.GetCompartmentByCCompartment_Id(prPanel.prCrossSection.CSISShip.CompAndLoads.DataSet, csisId);
             }
             else if (csisId == -2)
             {

@@ -18,7 +18,7 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent.Results
         /// </summary>
         public StiffenerFatigueStressRange(PrStiffener stiffener)
         {
-            PanelScriptId = ((MPilotObject)stiffener.prPanel.Panel).ScriptId;
+            PanelScriptId = stiffener.prPanel.Panel.ScriptId;
             StiffenerScriptId = stiffener.ScriptId;
         }
         
