@@ -147,7 +147,7 @@ public class RuleTasksRuleTest
         CLoadCondition bulkDensityOverride = dummyShip.CompAndLoads.DataSet.CLoadConditionTable.NewCLoadCondition();
         // A current loading condition is attached before the call, because the acceleration
         // methods read it from ShipHM.Loads; it is built from a new, empty CLoadCondition row.
-        femCommandsLoadConditions.ShipHM.Loads.CurrentLoadingCondition = new DNVRV5LoadingCondition((CLoadCondition) bulkDensityOverride, femCommandsLoadConditions.ShipHM);
+        femCommandsLoadConditions.ShipHM.Loads.CurrentLoadingCondition = new DNVRV5LoadingCondition(bulkDensityOverride, femCommandsLoadConditions.ShipHM);
         // The array carries inputs and outputs: the first three entries are x, y and z, and the
         // method writes results into the later slots, which are read back as loads[4] and
         // loads[5].
@@ -584,7 +584,7 @@ public class RuleTasksRuleTest
         CLoadCondition bulkDensityOverride = dummyShip.CompAndLoads.DataSet.CLoadConditionTable.NewCLoadCondition();
         // The same empty loading condition is passed to the method and also set as current, so
         // both paths see one object.
-        femCommandsLoadConditions.ShipHM.Loads.CurrentLoadingCondition = new DNVRV5LoadingCondition((CLoadCondition) bulkDensityOverride, femCommandsLoadConditions.ShipHM);
+        femCommandsLoadConditions.ShipHM.Loads.CurrentLoadingCondition = new DNVRV5LoadingCondition(bulkDensityOverride, femCommandsLoadConditions.ShipHM);
         double loadX = 0;
         double loadY = 0;
         double loadZ = 0;
@@ -643,7 +643,7 @@ public class RuleTasksRuleTest
         femCommandsLoadConditions.SetIsHoggingCondition(false);
         
         CLoadCondition bulkDensityOverride = dummyShip.CompAndLoads.DataSet.CLoadConditionTable.NewCLoadCondition();
-        femCommandsLoadConditions.ShipHM.Loads.CurrentLoadingCondition = new DNVRV5LoadingCondition((CLoadCondition) bulkDensityOverride, femCommandsLoadConditions.ShipHM);
+        femCommandsLoadConditions.ShipHM.Loads.CurrentLoadingCondition = new DNVRV5LoadingCondition(bulkDensityOverride, femCommandsLoadConditions.ShipHM);
         double loadX = 0;
         double loadY = 0;
         double loadZ = 0;
