@@ -114,7 +114,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
             // elements use it. This must run before the bootstrapper creates any views.
             FrameworkElement.LanguageProperty.OverrideMetadata(typeof(FrameworkElement), new FrameworkPropertyMetadata(XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag)));
             bootstrapper = new Bootstrapper();
-            ((ServiceContainerBootstrapper)bootstrapper).Run();
+            bootstrapper.Run();
 
             // A zero timespan closes the splash at once, with no fade. This happens before
             // RunStartup runs.

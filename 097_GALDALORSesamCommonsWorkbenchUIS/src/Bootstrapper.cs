@@ -445,7 +445,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
 			string templateFile = SelectTemplateFile(workspaceHelper, commandLineResult);
 
 			// Get the currently selected unit file from the preference service.
-			string unitFile = preferencesService.Get<string>(PreferenceKeys.DefaultInputUnitDefinitionFile, (string)null);
+			string unitFile = preferencesService.Get<string>(PreferenceKeys.DefaultInputUnitDefinitionFile, null);
 
 			if (commandLineResult.IsNewWorkspace)
 			{

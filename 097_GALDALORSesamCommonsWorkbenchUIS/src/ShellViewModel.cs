@@ -326,7 +326,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Shell
 			Title = string.Format(
 				"{0}{1} - {2}",
 				workspace.GetFileName(),
-				((IModifiableObject)workspace).IsModified ? "*" : string.Empty,
+				workspace.IsModified ? "*" : string.Empty,
 				applicationName);
 		}
 
