@@ -68,7 +68,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
                 // CreateRequiredLengthValueText divides by 1000 for the reverse direction.
                 // Example: 3.2 m gives 3200 mm.
                 double _PlateLengthInMillimeter =
-                    ((Quantity<Length>)Quantity<Length>.Parse(PlateL.Text, _displayCulture)).Amount * 1000.0;
+                    Quantity<Length>.Parse(PlateL.Text, _displayCulture).Amount * 1000.0;
 
                 // Panel properties
                 calculationPhase = "Getting Panel data: ";
@@ -78,8 +78,8 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
                 panelGeom.PlateLength = _PlateLengthInMillimeter;
                 panelGeom.PlateWidth = ParseLengthValue(PlateW);
 
-                panelGeom.HoleLength = ((Quantity<Length>)Quantity<Length>.Parse(PlateDa.Text, _displayCulture)).Amount * 1000;
-                panelGeom.HoleWidth = ((Quantity<Length>)Quantity<Length>.Parse(PlateDb.Text, _displayCulture)).Amount * 1000;
+                panelGeom.HoleLength = Quantity<Length>.Parse(PlateDa.Text, _displayCulture).Amount * 1000;
+                panelGeom.HoleWidth = Quantity<Length>.Parse(PlateDb.Text, _displayCulture).Amount * 1000;
                 // A collapsed hole-detail panel means no eccentricity or corner radius. Zeros are
                 // passed so that stale text in the hidden boxes is ignored.
                 if (HoleDetailStack.Visibility == System.Windows.Visibility.Collapsed)
@@ -91,13 +91,13 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
                 else
                 {// ie visible, get values from textboxes
                     panelGeom.HoleEcceA =
-                            ((Quantity<Length>)Quantity<Length>.Parse(HoleEccentricityX.Text, _displayCulture)).Amount *
+                            Quantity<Length>.Parse(HoleEccentricityX.Text, _displayCulture).Amount *
                             1000;
                     panelGeom.HoleEcceB =
-                            ((Quantity<Length>)Quantity<Length>.Parse(HoleEccentricityY.Text, _displayCulture)).Amount *
+                            Quantity<Length>.Parse(HoleEccentricityY.Text, _displayCulture).Amount *
                             1000;
                     panelGeom.HoleRadiR =
-                            ((Quantity<Length>)Quantity<Length>.Parse(HoleRadius.Text, _displayCulture)).Amount * 1000;
+                            Quantity<Length>.Parse(HoleRadius.Text, _displayCulture).Amount * 1000;
                 }
 
                 // The opening option is passed as a code from 0 to 4. If nothing matches, the
@@ -128,7 +128,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
                 panelGeom.LTor = ParseLengthValue(StiffLTor);
                 calculationPhase = "Getting plate thickness: ";
                 double plateThicknessInMillimeter =
-                    ((Quantity<Length>)Quantity<Length>.Parse(PlateT.Text, _displayCulture)).Amount * 1000;
+                    Quantity<Length>.Parse(PlateT.Text, _displayCulture).Amount * 1000;
 
                 double corrosionAdditionInMillimeter = 0;
                 // When a library profile is selected for stiffener 1, its gross plate thickness
@@ -143,7 +143,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
                 else if (AddCorrosion.IsChecked == true)
                 {
                     corrosionAdditionInMillimeter =
-                        ((Quantity<Length>)Quantity<Length>.Parse(CorrPla.Text, _displayCulture)).Amount * 1000;
+                        Quantity<Length>.Parse(CorrPla.Text, _displayCulture).Amount * 1000;
                 }
 
                 // Net thickness = gross minus corrosion. Example: 15 mm gross with 1.5 mm
@@ -369,9 +369,9 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
                 if (CurvedPlateCheck.IsChecked == true)
                 {
                     panelGeom.LongSideRadius =
-                        ((Quantity<Length>)Quantity<Length>.Parse(LongEdgeRadius.Text, _displayCulture)).Amount * 1000;
+                        Quantity<Length>.Parse(LongEdgeRadius.Text, _displayCulture).Amount * 1000;
                     panelGeom.ShortSideRadius =
-                        ((Quantity<Length>)Quantity<Length>.Parse(ShortEdgeRadius.Text, _displayCulture)).Amount * 1000;
+                        Quantity<Length>.Parse(ShortEdgeRadius.Text, _displayCulture).Amount * 1000;
                     if (IsBilgePlate.IsChecked == true)
                     {
                         panelGeom.IsBilgePlate = true;
@@ -780,7 +780,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
             }
             try
             {
-                return ((Quantity<Length>)Quantity<Length>.Parse(input.Text, _displayCulture))
+                return Quantity<Length>.Parse(input.Text, _displayCulture)
                     .GetDisplayUnitAmount(); // ie back to mm
             } catch(Exception)
             {
@@ -813,7 +813,7 @@ namespace GALDALOR.Nauticus.WpfBucklingWindows
             }
             try
             {
-                return ((Quantity<Stress>)Quantity<Stress>.Parse(input, _displayCulture))
+                return Quantity<Stress>.Parse(input, _displayCulture)
                     .GetDisplayUnitAmount(); // ie back to MPa
             }
             catch (Exception)
