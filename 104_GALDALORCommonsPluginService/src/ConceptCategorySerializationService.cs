@@ -51,7 +51,7 @@ namespace GALDALOR.Commons.Plugin.Service
             }
             // Null also comes back if the serializer returns something that is not an
             // IConceptCategory.
-            return registeredSerializers[type].Deserialize(stream) as IConceptCategory;
+            return registeredSerializers[type].Deserialize(stream);
         }
 
         public bool HasSerializer(Type type)

@@ -64,7 +64,7 @@ namespace GALDALOR.Commons.Plugin.Service
             // below is recorded.
             using (new InitializationScope(false, false))
             {
-                concept = (Concept)CreateConcept<T>(source, parent);
+                concept = CreateConcept<T>(source, parent);
             }
             var ws = source.CurrentWorkspace as PluginWorkspace;
             // Returns default(T) when the current workspace is not a PluginWorkspace; the concept

@@ -14,7 +14,7 @@ namespace GALDALOR.Commons.Plugin.Service.Helpers
             // has finished.
             Parallel.For(0, parts.Count, i =>
             {
-                ((IRelationalObject)parts[i]).OnDeserialized();
+                parts[i].OnDeserialized();
             });
 
             foreach (IStructuralPart part in parts)

@@ -289,7 +289,7 @@ namespace GALDALOR.Commons.Plugin.Service.Model
             // Validation runs against the old parent, so names that clashed there are checked
             // again after the move.
             TriggerDynamicNameValidation(oldRelation != null
-                ? ((IRelationalObject)oldRelation.Target)
+                ? oldRelation.Target
                 : GetParent());
 
             if (_changingRelation)

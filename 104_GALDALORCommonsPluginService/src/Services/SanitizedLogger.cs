@@ -16,7 +16,7 @@ namespace GALDALOR.Commons.Plugin.Service.Services
             RawLogger = rawLogger ?? throw new ArgumentNullException(paramName: nameof(rawLogger));
             // Needs the wrapped logger to also implement ILoggerWrapper; any other ILog fails here
             // with an InvalidCastException.
-            Logger = ((ILoggerWrapper)rawLogger).Logger;
+            Logger = rawLogger.Logger;
         }
         public ILogger Logger { get; }
         private ILog RawLogger { get; }
