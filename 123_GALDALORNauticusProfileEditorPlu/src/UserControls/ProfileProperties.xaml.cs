@@ -41,7 +41,7 @@ namespace GALDALOR.Nauticus.ProfileEditor.Plugin.UserControls
 			this.InitializeComponent();
 			// The plot background follows the zoom host's background and falls back to WhiteSmoke
 			// when the host has none, so the drawing never sits on a null brush.
-			this.ProfGeomControl.MakeNEOConfiguration((zoomContentControl1.Background == null ? (Brush)Brushes.WhiteSmoke: zoomContentControl1.Background ),Brushes.Black,2.0);
+			this.ProfGeomControl.MakeNEOConfiguration((zoomContentControl1.Background == null ? Brushes.WhiteSmoke: zoomContentControl1.Background ),Brushes.Black,2.0);
 
 		// The checkbox starts from the grid view's shared StandardPlateSize setting, so every view
 		// opens in the same plate mode.
