@@ -102,7 +102,7 @@ namespace GALDALOR.BRIX.Navigation
             _initialised = true;
             // Reading DataFacade here creates the provider-specific facade, so a missing or
             // unknown provider throws from the constructor rather than from the first call.
-            if ((object)DataFacade != null) InitialiseLateCreatedDataFacade(DataFacade);
+            if (DataFacade != null) InitialiseLateCreatedDataFacade(DataFacade);
         }
         #endregion
 

@@ -27,8 +27,8 @@ namespace GALDALOR.BRIX.Navigation.DA.MSSQL
         internal static void Insert(Types.CToolParameter dr, SqlConnection conn, SqlTransaction tx) {
 
             // Check Input -------------------------
-            BxAssert.ArgNotNull((System.Object)conn, "connection");
-            BxAssert.ArgNotNull((System.Object)dr, "data row");
+            BxAssert.ArgNotNull(conn, "connection");
+            BxAssert.ArgNotNull(dr, "data row");
 
             // Create Command with Connection/Transaction and set Stored Proc name.
             SqlCommand cmd   = DataObjectUtility.CreateCommand(conn, tx, CommandType.StoredProcedure);
@@ -66,8 +66,8 @@ namespace GALDALOR.BRIX.Navigation.DA.MSSQL
         internal static void Update(Types.CToolParameter dr, SqlConnection conn, SqlTransaction tx, bool useOptimisticConcurrencyControl)
         {
             // Check Input
-            BxAssert.ArgNotNull((System.Object)conn, "conn");
-            BxAssert.ArgNotNull((System.Object)dr, "data row");
+            BxAssert.ArgNotNull(conn, "conn");
+            BxAssert.ArgNotNull(dr, "data row");
 
             // Create Command with Connection/Transaction and set Stored Proc name.
             SqlCommand cmd = DataObjectUtility.CreateCommand(conn, tx, CommandType.StoredProcedure);
@@ -115,8 +115,8 @@ namespace GALDALOR.BRIX.Navigation.DA.MSSQL
         internal static void Delete(Types.CToolParameter dr, string C_UID, SqlConnection conn, SqlTransaction tx, bool useOptimisticConcurrencyControl)
         {
             // Check Input
-            BxAssert.ArgNotNull((System.Object)conn, "conn");
-            BxAssert.ArgNotNull((System.Object)dr, "data row");
+            BxAssert.ArgNotNull(conn, "conn");
+            BxAssert.ArgNotNull(dr, "data row");
 
             // Create Command with Connection/Transaction and set Stored Proc name.
             SqlCommand cmd = DataObjectUtility.CreateCommand(conn, tx, CommandType.StoredProcedure);

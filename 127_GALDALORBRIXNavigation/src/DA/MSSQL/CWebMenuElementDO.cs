@@ -27,8 +27,8 @@ namespace GALDALOR.BRIX.Navigation.DA.MSSQL
         internal static void Insert(Types.CMenuElement dr, SqlConnection conn, SqlTransaction tx) {
 
             // Check Input -------------------------
-            BxAssert.ArgNotNull((System.Object)conn, "connection");
-            BxAssert.ArgNotNull((System.Object)dr, "data row");
+            BxAssert.ArgNotNull(conn, "connection");
+            BxAssert.ArgNotNull(dr, "data row");
 
             // Create Command with Connection/Transaction and set Stored Proc name.
             SqlCommand cmd   = DataObjectUtility.CreateCommand(conn, tx, CommandType.StoredProcedure);
@@ -82,8 +82,8 @@ namespace GALDALOR.BRIX.Navigation.DA.MSSQL
         internal static void Update(Types.CMenuElement dr, SqlConnection conn, SqlTransaction tx, bool useOptimisticConcurrencyControl)
         {
             // Check Input
-            BxAssert.ArgNotNull((System.Object)conn, "conn");
-            BxAssert.ArgNotNull((System.Object)dr, "data row");
+            BxAssert.ArgNotNull(conn, "conn");
+            BxAssert.ArgNotNull(dr, "data row");
 
             // Create Command with Connection/Transaction and set Stored Proc name.
             SqlCommand cmd = DataObjectUtility.CreateCommand(conn, tx, CommandType.StoredProcedure);
@@ -146,8 +146,8 @@ namespace GALDALOR.BRIX.Navigation.DA.MSSQL
         internal static void Delete(Types.CMenuElement dr, string C_UID, SqlConnection conn, SqlTransaction tx, bool useOptimisticConcurrencyControl)
         {
             // Check Input
-            BxAssert.ArgNotNull((System.Object)conn, "conn");
-            BxAssert.ArgNotNull((System.Object)dr, "data row");
+            BxAssert.ArgNotNull(conn, "conn");
+            BxAssert.ArgNotNull(dr, "data row");
 
             // Create Command with Connection/Transaction and set Stored Proc name.
             SqlCommand cmd = DataObjectUtility.CreateCommand(conn, tx, CommandType.StoredProcedure);

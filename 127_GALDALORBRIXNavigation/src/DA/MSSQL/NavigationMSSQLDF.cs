@@ -271,7 +271,7 @@ namespace GALDALOR.BRIX.Navigation.DA.MSSQL
 		/// </summary>
 		public DSNavigation GetMenuGroups( string menuGroupAlias )
 		{
-			SqlCommand cmd = DataObjectUtility.CreateCommand( (SqlConnection)null, (SqlTransaction)null, CommandType.StoredProcedure);
+			SqlCommand cmd = DataObjectUtility.CreateCommand( null, null, CommandType.StoredProcedure);
 			cmd.Connection = this.OpenSQLConnection();
 			cmd.Transaction = this.SQLTX;
 
@@ -345,7 +345,7 @@ namespace GALDALOR.BRIX.Navigation.DA.MSSQL
 			if( menuGroupOID == Guid.Empty && menuGroupAlias == null )
 				return new DSNavigation();
 
-			SqlCommand cmd = DataObjectUtility.CreateCommand( (SqlConnection)null, (SqlTransaction)null, CommandType.StoredProcedure);
+			SqlCommand cmd = DataObjectUtility.CreateCommand( null, null, CommandType.StoredProcedure);
 			cmd.Connection = this.OpenSQLConnection();
 			cmd.Transaction = this.SQLTX;
 
