@@ -115,7 +115,7 @@ namespace GALDALOR.BRIX.Basis
 				try
 				{
 					Uri uri = new Uri(onlineCheckUriKey);
-					req = (WebRequest)(WebRequest.Create(uri));
+					req = WebRequest.Create(uri);
 
 					// Only some web exception statuses are interpreted as being offline,
 					// any other web exception means the server could be reached
@@ -123,7 +123,7 @@ namespace GALDALOR.BRIX.Basis
 					try
 					{
 						req.Timeout = onlineCheckTimeout;
-						WebResponse response = (WebResponse)req.GetResponse();
+						WebResponse response = req.GetResponse();
 						response.Close();
 					}
 					catch (WebException exc)

@@ -51,7 +51,7 @@ namespace GALDALOR.BRIX.Basis
 
 		public ContextPropertyCollection(int capacity, int loadFactor)
 		{
-			_innerHash = new System.Collections.Hashtable(capacity, (float)loadFactor);
+			_innerHash = new System.Collections.Hashtable(capacity, loadFactor);
 		}
 
 		public ContextPropertyCollection(System.Collections.IDictionary dictionary, IHashCodeProvider codeProvider, System.Collections.IComparer comparer)

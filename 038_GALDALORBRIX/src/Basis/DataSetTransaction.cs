@@ -79,7 +79,7 @@ namespace GALDALOR.BRIX.Basis
 				al.Add(dst.Name);
 				dst = dst.NestedTransaction;
 			}
-			return (IList)al;
+			return al;
 		}
 
 		//==============================================================================
