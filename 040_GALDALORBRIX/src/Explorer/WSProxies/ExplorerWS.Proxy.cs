@@ -51,14 +51,14 @@ namespace GALDALOR.BRIX.Explorer.WSProxies
 				// A value that is already a header is used as-is and shared with the caller, so
 				// later changes show up on both sides. Any other IUserInfo is copied into a fresh
 				// header instead.
-				if (((IUserInfo)value) is UserInfoSoapHeader)
+				if (value is UserInfoSoapHeader)
 				{
-					UserInfoSoapHeaderValue = (UserInfoSoapHeader)((IUserInfo)value);
+					UserInfoSoapHeaderValue = (UserInfoSoapHeader)value;
 				}
 				else
 				{
 					UserInfoSoapHeaderValue = new UserInfoSoapHeader();
-					UserInfoSoapHeaderValue.CopyUserInfo((IUserInfo)value);
+					UserInfoSoapHeaderValue.CopyUserInfo(value);
 				}
 			}
 		}

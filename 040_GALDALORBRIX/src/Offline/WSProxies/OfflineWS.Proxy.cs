@@ -43,14 +43,14 @@ namespace GALDALOR.BRIX.Offline.WSProxies
 			{
 				// An existing header object is shared, not copied; any other IUserInfo is copied
 				// into a new header.
-				if (((IUserInfo)value) is UserInfoSoapHeader)
+				if (value is UserInfoSoapHeader)
 				{
-					UserInfoSoapHeaderValue = (UserInfoSoapHeader)((IUserInfo)value);
+					UserInfoSoapHeaderValue = (UserInfoSoapHeader)value;
 				}
 				else
 				{
 					UserInfoSoapHeaderValue = new UserInfoSoapHeader();
-					UserInfoSoapHeaderValue.CopyUserInfo((IUserInfo)value);
+					UserInfoSoapHeaderValue.CopyUserInfo(value);
 				}
 			}
 		}
