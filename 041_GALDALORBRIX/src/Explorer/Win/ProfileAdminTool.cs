@@ -75,8 +75,8 @@ namespace GALDALOR.BRIX.Explorer.Win
 			// 
 			this.profileSearchTool.ActiveOnly = false;
 			this.profileSearchTool.ActiveOnlyEnabled = true;
-			this.profileSearchTool.ButtonCancel = (System.Windows.Forms.Button) null;
-			this.profileSearchTool.ButtonOK = (System.Windows.Forms.Button) null;
+			this.profileSearchTool.ButtonCancel = null;
+			this.profileSearchTool.ButtonOK = null;
 			this.profileSearchTool.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.profileSearchTool.Font = new System.Drawing.Font("Verdana", 8.25F);
 			this.profileSearchTool.ForeColor = System.Drawing.Color.Black;

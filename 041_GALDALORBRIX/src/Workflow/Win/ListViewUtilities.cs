@@ -249,7 +249,7 @@ namespace GALDALOR.BRIX.Workflow.Win
         public static int[] GetDisplayColumnOrders(ListView listview)
         {
             const Int32 LVM_GETCOLUMNORDERARRAY = 0x1000 + 59;
-            Int32 count = (Int32)listview.Columns.Count;
+            Int32 count = listview.Columns.Count;
             Int32[] arr = new Int32[count];
             // The native control fills arr in place; the return value is ignored, so a failed call
             // leaves zeros.

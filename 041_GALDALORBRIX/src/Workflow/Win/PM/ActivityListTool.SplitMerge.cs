@@ -466,7 +466,7 @@ namespace GALDALOR.BRIX.Workflow.Win.PM
             txt = "Edit " + Config.ResolveActivityCommentName() + " - " + txt;
 
             form.Text = txt;
-            form.SetToolChild(tool, null, (IController)_ctrl);
+            form.SetToolChild(tool, null, _ctrl);
             form.ShowButtons = true;
             form.ShowDialog();
         }
