@@ -192,7 +192,7 @@ namespace GALDALOR.BRIX.FileHandler
         /// </summary>
         /// <param name="userInfo"></param>
         public FileHandlerBF(IUserInfo userInfo)
-            : base(userInfo, (OfflineSession)null)
+            : base(userInfo, null)
         {
             this.intitiateDataFacade = true;
         }

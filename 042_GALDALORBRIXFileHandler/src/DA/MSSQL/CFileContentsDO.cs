@@ -68,7 +68,7 @@ namespace GALDALOR.BRIX.FileHandler.DA.MSSQL
             // off.
             if (useOptimisticConcurrencyControl)
                 p = DataObjectUtility.AddTimeStampParameter(cmd, "@C_TSTAMP", 
-                    SqlDbType.Timestamp, 8, (System.Data.DataRow) dr, 
+                    SqlDbType.Timestamp, 8, dr, 
                     dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original);
             else
             p = DataObjectUtility.AddParameter(cmd, "@C_TSTAMP", SqlDbType.Timestamp,8,
@@ -77,7 +77,7 @@ namespace GALDALOR.BRIX.FileHandler.DA.MSSQL
             // The blob is sent only when AddUpdateParameter returns non-null; a null result leaves
             // the stored blob as it is.
             if (DataObjectUtility.AddUpdateParameter(cmd, "@mBlob", "@UPD_mBlob", 
-                    SqlDbType.Image, 0, (System.Data.DataRow) dr, 
+                    SqlDbType.Image, 0, dr, 
                     dr.Table.Columns["mBlob"]) != null)
                     isAnyInputParameterSelected = true;
 
@@ -115,7 +115,7 @@ namespace GALDALOR.BRIX.FileHandler.DA.MSSQL
 
             if (useOptimisticConcurrencyControl)
                 p = DataObjectUtility.AddTimeStampParameter(cmd, "@C_TSTAMP", 
-                SqlDbType.Timestamp, 8, (System.Data.DataRow) dr, 
+                SqlDbType.Timestamp, 8, dr, 
                 dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original);
             else
                 p = DataObjectUtility.AddParameter(cmd, "@C_TSTAMP", SqlDbType.Timestamp, 

@@ -115,7 +115,7 @@ namespace GALDALOR.BRIX.FileHandler.DA.MSSQL
             // timestamp is sent instead.
             if (useOptimisticConcurrencyControl)
                 p = DataObjectUtility.AddTimeStampParameter(cmd, "@C_TSTAMP",
-                    SqlDbType.Timestamp, 8, (System.Data.DataRow)dr, 
+                    SqlDbType.Timestamp, 8, dr, 
                     dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original);
             else
             p = DataObjectUtility.AddParameter(cmd, "@C_TSTAMP", SqlDbType.Timestamp,8,
@@ -125,82 +125,82 @@ namespace GALDALOR.BRIX.FileHandler.DA.MSSQL
             // records whether at least one was, so unchanged fields are left alone in the
             // database.
             if (DataObjectUtility.AddUpdateParameter(cmd, "@mNameOriginal", "@UPD_mNameOriginal", 
-                    SqlDbType.VarChar, 255, (System.Data.DataRow) dr, 
+                    SqlDbType.VarChar, 255, dr, 
                     dr.Table.Columns["mNameOriginal"]) != null)
                     isAnyInputParameterSelected = true;
 
             if (DataObjectUtility.AddUpdateParameter(cmd, "@mGroup", "@UPD_mGroup", 
-                    SqlDbType.UniqueIdentifier, 0, (System.Data.DataRow) dr, 
+                    SqlDbType.UniqueIdentifier, 0, dr, 
                     dr.Table.Columns["mGroup"]) != null)
                     isAnyInputParameterSelected = true;
 
             if (DataObjectUtility.AddUpdateParameter(cmd, "@mVersionNumber", "@UPD_mVersionNumber", 
-                    SqlDbType.Int, 0, (System.Data.DataRow) dr, 
+                    SqlDbType.Int, 0, dr, 
                     dr.Table.Columns["mVersionNumber"]) != null)
                     isAnyInputParameterSelected = true;
 
             if (DataObjectUtility.AddUpdateParameter(cmd, "@mFileExtension", "@UPD_mFileExtension", 
-                    SqlDbType.VarChar, 32, (System.Data.DataRow) dr, 
+                    SqlDbType.VarChar, 32, dr, 
                     dr.Table.Columns["mFileExtension"]) != null)
                     isAnyInputParameterSelected = true;
 
             if (DataObjectUtility.AddUpdateParameter(cmd, "@mOrigin", "@UPD_mOrigin", 
-                    SqlDbType.Int, 0, (System.Data.DataRow) dr, 
+                    SqlDbType.Int, 0, dr, 
                     dr.Table.Columns["mOrigin"]) != null)
                     isAnyInputParameterSelected = true;
 
             if (DataObjectUtility.AddUpdateParameter(cmd, "@mThumbnail", "@UPD_mThumbnail", 
-                    SqlDbType.Image, 0, (System.Data.DataRow) dr, 
+                    SqlDbType.Image, 0, dr, 
                     dr.Table.Columns["mThumbnail"]) != null)
                     isAnyInputParameterSelected = true;
 
             if (DataObjectUtility.AddUpdateParameter(cmd, "@rFolder", "@UPD_rFolder", 
-                    SqlDbType.UniqueIdentifier, 0, (System.Data.DataRow) dr, 
+                    SqlDbType.UniqueIdentifier, 0, dr, 
                     dr.Table.Columns["rFolder"]) != null)
                     isAnyInputParameterSelected = true;
 
             if (DataObjectUtility.AddUpdateParameter(cmd, "@rThumbnail", "@UPD_rThumbnail", 
-                    SqlDbType.UniqueIdentifier, 0, (System.Data.DataRow) dr, 
+                    SqlDbType.UniqueIdentifier, 0, dr, 
                     dr.Table.Columns["rThumbnail"]) != null)
                     isAnyInputParameterSelected = true;
 
             if (DataObjectUtility.AddUpdateParameter(cmd, "@mServerName", "@UPD_mServerName", 
-                    SqlDbType.VarChar, 80, (System.Data.DataRow) dr, 
+                    SqlDbType.VarChar, 80, dr, 
                     dr.Table.Columns["mServerName"]) != null)
                     isAnyInputParameterSelected = true;
 
             if (DataObjectUtility.AddUpdateParameter(cmd, "@mName", "@UPD_mName", 
-                    SqlDbType.VarChar, 255, (System.Data.DataRow) dr, 
+                    SqlDbType.VarChar, 255, dr, 
                     dr.Table.Columns["mName"]) != null)
                     isAnyInputParameterSelected = true;
 
             if (DataObjectUtility.AddUpdateParameter(cmd, "@mPath", "@UPD_mPath", 
-                    SqlDbType.VarChar, 1000, (System.Data.DataRow) dr, 
+                    SqlDbType.VarChar, 1000, dr, 
                     dr.Table.Columns["mPath"]) != null)
                     isAnyInputParameterSelected = true;
 
             if (DataObjectUtility.AddUpdateParameter(cmd, "@mSize", "@UPD_mSize", 
-                    SqlDbType.BigInt, 0, (System.Data.DataRow) dr, 
+                    SqlDbType.BigInt, 0, dr, 
                     dr.Table.Columns["mSize"]) != null)
                     isAnyInputParameterSelected = true;
 
             if (DataObjectUtility.AddUpdateParameter(cmd, "@mCreated", "@UPD_mCreated", 
-                    SqlDbType.DateTime, 0, (System.Data.DataRow) dr, 
+                    SqlDbType.DateTime, 0, dr, 
                     dr.Table.Columns["mCreated"]) != null)
                     isAnyInputParameterSelected = true;
 
             if (DataObjectUtility.AddUpdateParameter(cmd, "@mLastModified", "@UPD_mLastModified", 
-                    SqlDbType.DateTime, 0, (System.Data.DataRow) dr, 
+                    SqlDbType.DateTime, 0, dr, 
                     dr.Table.Columns["mLastModified"]) != null)
                     isAnyInputParameterSelected = true;
 
             if (DataObjectUtility.AddUpdateParameter(cmd, "@mStorageMethod", "@UPD_mStorageMethod", 
-                    SqlDbType.Int, 0, (System.Data.DataRow) dr, 
+                    SqlDbType.Int, 0, dr, 
                     dr.Table.Columns["mStorageMethod"]) != null)
                     isAnyInputParameterSelected = true;
 
             if (DataObjectUtility.AddUpdateParameter(cmd, "@rType_Name", "@UPD_rType_Name", 
-                    SqlDbType.VarChar, 80, (System.Data.DataRow) dr, 
+                    SqlDbType.VarChar, 80, dr, 
                     dr.Table.Columns["rType_Name"]) != null)
                     isAnyInputParameterSelected = true;
 
@@ -242,7 +242,7 @@ namespace GALDALOR.BRIX.FileHandler.DA.MSSQL
 
             if (useOptimisticConcurrencyControl)
                 p = DataObjectUtility.AddTimeStampParameter(cmd, "@C_TSTAMP", 
-                SqlDbType.Timestamp, 8, (System.Data.DataRow) dr, 
+                SqlDbType.Timestamp, 8, dr, 
                 dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original);
             else
                 p = DataObjectUtility.AddParameter(cmd, "@C_TSTAMP", SqlDbType.Timestamp, 
