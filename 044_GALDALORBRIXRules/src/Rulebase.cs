@@ -441,7 +441,7 @@ namespace GALDALOR.BRIX.Rules
 			var enumerator = rule.Consequents.GetEnumerator();
 
 			enumerator.MoveNext();
-			NamedConsequent namedConsequent = (NamedConsequent)enumerator.Current;
+			NamedConsequent namedConsequent = enumerator.Current;
 
 			return namedConsequent;
 		}

@@ -382,7 +382,7 @@ namespace GALDALOR.BRIX.Rules.CodeGen
             // change.
 
  
-            if (((Object)rule.Scope) is ICLRScope && ruleScope.MemberAccessRecords.Count > 0)
+            if (rule.Scope is ICLRScope && ruleScope.MemberAccessRecords.Count > 0)
             {
                 ICLRScope ruleCLRScope = (Object)rule.Scope as ICLRScope;
                 foreach (RuleDependencyRecord r in ruleScope.MemberAccessRecords)
@@ -706,7 +706,7 @@ namespace GALDALOR.BRIX.Rules.CodeGen
                     {
                         // Special case, no stind opcode, special constructor
                         ConstructorInfo ctor = memberType.GetConstructor(new Type[] { typeof(int) });
-                        methodIL.Emit(OpCodes.Ldc_I4, (int)0);
+                        methodIL.Emit(OpCodes.Ldc_I4, 0);
                         methodIL.Emit(OpCodes.Newobj, ctor);
                         methodIL.Emit(OpCodes.Stobj, memberType);
                     }
@@ -923,7 +923,7 @@ namespace GALDALOR.BRIX.Rules.CodeGen
 
             // Member access records are passed back to the rule's own scope so the rulebase knows
             // which rules depend on which fields.
-            if (((Object)rule.Scope) is ICLRScope && ruleScope.MemberAccessRecords.Count > 0)
+            if (rule.Scope is ICLRScope && ruleScope.MemberAccessRecords.Count > 0)
             {
                 ICLRScope ruleCLRScope = (Object)rule.Scope as ICLRScope;
                 foreach (RuleDependencyRecord r in ruleScope.MemberAccessRecords)

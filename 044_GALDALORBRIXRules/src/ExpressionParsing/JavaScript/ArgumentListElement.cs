@@ -78,7 +78,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                     // not change the attributes.
                     if(outRef1 == "out")
                     {
-                        ((PrimaryExpression)Parameter).Attributes = _paramAttributes = ParameterAttributes.Out;
+                        Parameter.Attributes = _paramAttributes = ParameterAttributes.Out;
                         _nOutArgs = 1;
                     }
                     _nArgs = 1;
@@ -101,7 +101,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                     string outRef2 = ((Element)nterm.Tokens[2].UserObject).Expression;
                     if (outRef2 == "out")
                     {
-                        ((PrimaryExpression)Parameter).Attributes = _paramAttributes = ParameterAttributes.Out;
+                        Parameter.Attributes = _paramAttributes = ParameterAttributes.Out;
                         // The out count of the left part was taken above. This adds one for the
                         // current argument.
                         _nOutArgs++;

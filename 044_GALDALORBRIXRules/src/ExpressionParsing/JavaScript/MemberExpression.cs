@@ -837,7 +837,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                                         // A non-null This means class scope, which is rejected as
                                         // unsupported. A null This means the expression is not in
                                         // class scope.
-                                        if ((Type)_scope.This != null)
+                                        if (_scope.This != null)
                                         {
                                             throw new NotImplementedException("keyword 'this' not yet supported");
                                         }

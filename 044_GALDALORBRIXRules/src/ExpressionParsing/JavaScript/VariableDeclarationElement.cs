@@ -108,7 +108,7 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
 					break;
 
                 case 160:
-                    element = ((com.calitha.goldparser.NonterminalToken) nonterminalToken).Tokens[1].UserObject as Element;
+                    element = nonterminalToken.Tokens[1].UserObject as Element;
 					value = element.Evaluate(context, input);
 					_varElement.Assign(context, value);
 					break;
