@@ -147,9 +147,9 @@ namespace GALDALOR.BRIX.Rules.Design
         internal void Complete(CodeGenContextCSharp cgContext, StringBuilder output)
         {
             cgContext.TemplateHandler.ElementSubstitution(_methodElement, "FunctionAttributes", _parameterListBuilder.ToString());
-            cgContext.TemplateHandler.ElementSubstitution(_methodElement, "functionbody", cgContext.TemplateHandler.GeneratedDocAsString((XmlNode)_bodyElement));
+            cgContext.TemplateHandler.ElementSubstitution(_methodElement, "functionbody", cgContext.TemplateHandler.GeneratedDocAsString(_bodyElement));
 
-            output.Append(cgContext.TemplateHandler.GeneratedDocAsString((XmlNode)_methodElement));
+            output.Append(cgContext.TemplateHandler.GeneratedDocAsString(_methodElement));
         }
 
 

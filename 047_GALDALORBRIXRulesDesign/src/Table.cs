@@ -895,7 +895,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			ArrayList maxAtBottomColumnPremises = new ArrayList();
 			for (int i = 0; i < RowPremises.Count; i++)
 			{
-				Premise premise = (Premise)RowPremises[i];
+				Premise premise = RowPremises[i];
 				topRow = premise.CellRange.StartRow;
 				bottomRow = premise.CellRange.EndRow;
 				// Ranges below the deleted row move up by one. A range that reaches the row loses
@@ -918,7 +918,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			}
 			for (int i = 0; i < this.ColumnPremises.Count; i++)
 			{
-				Premise premise = (Premise)this.ColumnPremises[i];
+				Premise premise = this.ColumnPremises[i];
 				topRow = premise.CellRange.StartRow;
 				bottomRow = premise.CellRange.EndRow;
 				if (topRow > row)
@@ -937,7 +937,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			}
 			for (int i = 0; i < this.TextPanels.Count; i++)
 			{
-				CellRange cellRange = (CellRange)this.TextPanels[i];
+				CellRange cellRange = this.TextPanels[i];
 				topRow = cellRange.StartRow;
 				bottomRow = cellRange.EndRow;
 				if (topRow > row)
@@ -956,7 +956,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			}
 			for (int i = 0; i < this.CellRules.Count; i++)
 			{
-				CellRule cellRule = (CellRule)this.CellRules[i];
+				CellRule cellRule = this.CellRules[i];
 				topRow = cellRule.CellRange.StartRow;
 				bottomRow = cellRule.CellRange.EndRow;
 				if (topRow > row)
@@ -978,7 +978,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			// The lowest row reached by any column premise marks the bottom of the premise header.
 			for (int i = 0; i < this.ColumnPremises.Count; i++)
 			{
-				Premise premise = (Premise)this.ColumnPremises[i];
+				Premise premise = this.ColumnPremises[i];
 				topRow = premise.CellRange.StartRow;
 				bottomRow = premise.CellRange.EndRow;
 				if (bottomRow > tmpMaxRow)
@@ -988,7 +988,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			}
 			for (int i = 0; i < this.ColumnPremises.Count; i++)
 			{
-				Premise premise = (Premise)this.ColumnPremises[i];
+				Premise premise = this.ColumnPremises[i];
 				topRow = premise.CellRange.StartRow;
 				bottomRow = premise.CellRange.EndRow;
 				if (tmpMaxRow == bottomRow)
@@ -1034,7 +1034,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			ArrayList maxAtEndColumnPremises = new ArrayList();
 			for (int i = 0; i < this.ColumnPremises.Count; i++)
 			{
-				Premise premise = (Premise)this.ColumnPremises[i];
+				Premise premise = this.ColumnPremises[i];
 				topRow = premise.CellRange.StartColumn;
 				bottomRow = premise.CellRange.EndColumn;
 				if (topRow > column)
@@ -1053,7 +1053,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			}
 			for (int i = 0; i < this.RowPremises.Count; i++)
 			{
-				Premise premise = (Premise)this.RowPremises[i];
+				Premise premise = this.RowPremises[i];
 				topRow = premise.CellRange.StartColumn;
 				bottomRow = premise.CellRange.EndColumn;
 				if (topRow > column)
@@ -1072,7 +1072,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			}
 			for (int i = 0; i < this.TextPanels.Count; i++)
 			{
-				CellRange cellRange = (CellRange)this.TextPanels[i];
+				CellRange cellRange = this.TextPanels[i];
 				topRow = cellRange.StartColumn;
 				bottomRow = cellRange.EndColumn;
 				if (topRow > column)
@@ -1091,7 +1091,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			}
 			for (int i = 0; i < this.CellRules.Count; i++)
 			{
-				CellRule cellRule = (CellRule)this.CellRules[i];
+				CellRule cellRule = this.CellRules[i];
 				topRow = cellRule.CellRange.StartColumn;
 				bottomRow = cellRule.CellRange.EndColumn;
 				if (topRow > column)
@@ -1114,7 +1114,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			// find all premises on last Column
 			for (int i = 0; i < this.RowPremises.Count; i++)
 			{
-				Premise premise = (Premise)this.RowPremises[i];
+				Premise premise = this.RowPremises[i];
 				topRow = premise.CellRange.StartColumn;
 				bottomRow = premise.CellRange.EndColumn;
 				if (bottomRow > tmpMaxColumn)
@@ -1124,7 +1124,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			}
 			for (int i = 0; i < this.RowPremises.Count; i++)
 			{
-				Premise premise = (Premise)this.RowPremises[i];
+				Premise premise = this.RowPremises[i];
 				topRow = premise.CellRange.StartColumn;
 				bottomRow = premise.CellRange.EndColumn;
 				if (bottomRow == tmpMaxColumn)
@@ -1198,7 +1198,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			CellType senderCellType = CellType.None;
 			for (int i = 0; i < this.RowPremises.Count; i++)
 			{
-				Premise rowPremise = (Premise)this.RowPremises[i];
+				Premise rowPremise = this.RowPremises[i];
 				start = rowPremise.CellRange.StartRow;
 				end = rowPremise.CellRange.EndRow;
 				col = rowPremise.CellRange.StartColumn;
@@ -1214,7 +1214,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			{
 				for (int i = 0; i < this.ColumnPremises.Count; i++)
 				{
-					Premise columnPremise = (Premise)this.ColumnPremises[i];
+					Premise columnPremise = this.ColumnPremises[i];
 					start = columnPremise.CellRange.StartRow;
 					end = columnPremise.CellRange.EndRow;
 					col = columnPremise.CellRange.StartColumn;
@@ -1231,7 +1231,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			{
 				for (int i = 0; i < this.TextPanels.Count; i++)
 				{
-					CellRange cellRange = (CellRange)this.TextPanels[i];
+					CellRange cellRange = this.TextPanels[i];
 					start = cellRange.StartRow;
 					end = cellRange.EndRow;
 					col = cellRange.StartColumn;
@@ -1250,28 +1250,28 @@ namespace GALDALOR.BRIX.Rules.Design
 			int cellRangesLength = this.RowPremises.Count;
 			for (int i = 0; i < cellRangesLength; i++)
 			{
-				Premise rowPremise = (Premise)this.RowPremises[i];
+				Premise rowPremise = this.RowPremises[i];
 				this.UpdateCellRangeAfterRowSplitting(rowPremise.CellRange, CellType.RowPremise, startColumn
 						, endColumn, startRow, endRow, splitBefore, senderCellType);
 			}
 			cellRangesLength = this.ColumnPremises.Count;
 			for (int i = 0; i < cellRangesLength; i++)
 			{
-				Premise columnPremise = (Premise)this.ColumnPremises[i];
+				Premise columnPremise = this.ColumnPremises[i];
 				this.UpdateCellRangeAfterRowSplitting(columnPremise.CellRange, CellType.ColumnPremise, startColumn
 						, endColumn, startRow, endRow, splitBefore, senderCellType);
 			}
 			cellRangesLength = this.TextPanels.Count;
 			for (int i = 0; i < cellRangesLength; i++)
 			{
-				CellRange textPanel = (CellRange)this.TextPanels[i];
+				CellRange textPanel = this.TextPanels[i];
 				this.UpdateCellRangeAfterRowSplitting(textPanel, CellType.Text, startColumn, endColumn
 						, startRow, endRow, splitBefore, senderCellType);
 			}
 			cellRangesLength = this.CellRules.Count;
 			for (int i = 0; i < cellRangesLength; i++)
 			{
-				CellRule cellRule = (CellRule)this.CellRules[i];
+				CellRule cellRule = this.CellRules[i];
 				this.UpdateCellRangeAfterRowSplitting(cellRule.CellRange, CellType.ResultAction, startColumn
 						, endColumn, startRow, endRow, splitBefore, senderCellType);
 			}
@@ -1321,7 +1321,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			CellType senderCellType = CellType.None;
 			for (int i = 0; i < this.RowPremises.Count; i++)
 			{
-				Premise rowPremise = (Premise)this.RowPremises[i];
+				Premise rowPremise = this.RowPremises[i];
 				start = rowPremise.CellRange.StartRow;
 				end = rowPremise.CellRange.EndRow;
 				row = rowPremise.CellRange.StartColumn;
@@ -1337,7 +1337,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			{
 				for (int i = 0; i < this.ColumnPremises.Count; i++)
 				{
-					Premise columnPremise = (Premise)this.ColumnPremises[i];
+					Premise columnPremise = this.ColumnPremises[i];
 					start = columnPremise.CellRange.StartRow;
 					end = columnPremise.CellRange.EndRow;
 					row = columnPremise.CellRange.StartColumn;
@@ -1354,7 +1354,7 @@ namespace GALDALOR.BRIX.Rules.Design
 			{
 				for (int i = 0; i < this.TextPanels.Count; i++)
 				{
-					CellRange textPanel = (CellRange)this.TextPanels[i];
+					CellRange textPanel = this.TextPanels[i];
 					start = textPanel.StartRow;
 					end = textPanel.EndRow;
 					row = textPanel.StartColumn;
@@ -1373,28 +1373,28 @@ namespace GALDALOR.BRIX.Rules.Design
 			int cellRangesLength = this.RowPremises.Count;
 			for (int i = 0; i < cellRangesLength; i++)
 			{
-				Premise rowPremise = (Premise)this.RowPremises[i];
+				Premise rowPremise = this.RowPremises[i];
 				this.UpdateCellRangeAfterColumnSplitting(rowPremise.CellRange, CellType.RowPremise, startColumn
 						, endColumn, startRow, endRow, splitBefore, senderCellType);
 			}
 			cellRangesLength = this.ColumnPremises.Count;
 			for (int i = 0; i < cellRangesLength; i++)
 			{
-				Premise columnPremise = (Premise)this.ColumnPremises[i];
+				Premise columnPremise = this.ColumnPremises[i];
 				this.UpdateCellRangeAfterColumnSplitting(columnPremise.CellRange, CellType.ColumnPremise, startColumn
 						, endColumn, startRow, endRow, splitBefore, senderCellType);
 			}
 			cellRangesLength = this.TextPanels.Count;
 			for (int i = 0; i < cellRangesLength; i++)
 			{
-				CellRange textPanel = (CellRange)this.TextPanels[i];
+				CellRange textPanel = this.TextPanels[i];
 				this.UpdateCellRangeAfterColumnSplitting(textPanel, CellType.Text, startColumn, endColumn
 						, startRow, endRow, splitBefore, senderCellType);
 			}
 			cellRangesLength = this.CellRules.Count;
 			for (int i = 0; i < cellRangesLength; i++)
 			{
-				CellRule cellRule = (CellRule)this.CellRules[i];
+				CellRule cellRule = this.CellRules[i];
 				this.UpdateCellRangeAfterColumnSplitting(cellRule.CellRange, CellType.ResultAction, startColumn
 						, endColumn, startRow, endRow, splitBefore, senderCellType);
 			}
@@ -1882,7 +1882,7 @@ namespace GALDALOR.BRIX.Rules.Design
 					for (int i = 0; i < this.TextPanels.Count; i++)
 					{
 						writer.WriteStartElement("TextPanel");
-						textPanel = (CellRange)this.TextPanels[i];
+						textPanel = this.TextPanels[i];
 						textPanel.WriteXML(writer);
 						writer.WriteEndElement();
 					}
@@ -1895,7 +1895,7 @@ namespace GALDALOR.BRIX.Rules.Design
 				Row row;
 				for (int i = 0; i < this.Rows.Count; i++)
 				{
-					row = (Row)this.Rows[i];
+					row = this.Rows[i];
 					row.WriteXML(writer);
 				}
 			}
@@ -1906,7 +1906,7 @@ namespace GALDALOR.BRIX.Rules.Design
 				Column column;
 				for (int i = 0; i < this.Columns.Count; i++)
 				{
-					column = (Column)this.Columns[i];
+					column = this.Columns[i];
 					column.WriteXML(writer);
 				}
 			}
