@@ -356,7 +356,7 @@ namespace GALDALOR.BRIX.Rules.Tasks
                     var td = self as ITaskData;
                     if (td.TaskContext == null)
                     {
-                        td.TaskContext = (IExecutionContext) innerContext;
+                        td.TaskContext = innerContext;
                     }
 #pragma warning restore 0618
                 }
