@@ -51,7 +51,7 @@ namespace GALDALOR.BRIX.Rules.Win
             // The object casts force a reference comparison, so only events for this exact rule
             // instance count, even if Rule overloads ==. Changes to the rule refresh the
             // tabs; the overview is left as is.
-            if ((object)rule == (object)_rule
+            if (rule == _rule
                 && eventInfo.EventType == RuleEventTypes.RuleModified)
             {
                 // Update each view individually.
