@@ -188,7 +188,7 @@ namespace GALDALOR.BRIX.TaskExecution
                     }
                     else if (queuedJob.JobScope != null)
                     {
-                        ((ITaskController)queuedJob.JobScope).Abort();
+                        queuedJob.JobScope.Abort();
                     }
                     else
                     {
