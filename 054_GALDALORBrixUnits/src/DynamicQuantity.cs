@@ -20,7 +20,7 @@ namespace GALDALOR.Brix.Units {
 
         public override Quantity Multiply(double factor) {
             // Clone keeps the dimensions, so the scaled result keeps the same dimensions.
-            var result = (Quantity)Clone((Quantity)this);
+            var result = Clone(this);
             result.Amount = result.Amount * factor;
             return result;
         }

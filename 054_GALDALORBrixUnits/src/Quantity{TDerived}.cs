@@ -351,7 +351,7 @@ namespace GALDALOR.Brix.Units {
         /// A null value sorts before any instance, as IComparable expects.
         /// </summary>
         public int CompareTo(TDerived value) {
-            if ((object) value == null) {
+            if (value == null) {
                 return 1;
             }
 

@@ -217,7 +217,7 @@ namespace GALDALOR.Brix.Units
 
         public static void RegisterUnit<T>(string name, T unit) where T : Quantity
         {
-            RegisterUnit((Quantity)unit, name);
+            RegisterUnit(unit, name);
         }
 
         /// <summary>
