@@ -319,7 +319,7 @@ namespace GALDALOR.BRIX.Win.PLA
 					}
 					// Booleans arrive as numbers: "0" becomes "False" and every other value, empty
 					// included, becomes "True".
-					if ((PropertyType)attType == PropertyType.Boolean)
+					if (attType == PropertyType.Boolean)
 					{
 						if (attValue == "0")
 							attValue = "False";
@@ -327,7 +327,7 @@ namespace GALDALOR.BRIX.Win.PLA
 							attValue = "True";
 					}
 
-					_pmaAttributes.Add(new ContextProperty(attName, attValue, (PropertyType)attType));
+					_pmaAttributes.Add(new ContextProperty(attName, attValue, attType));
 					xpIter.Current.MoveToParent();
 				}
 			}

@@ -251,7 +251,7 @@ namespace GALDALOR.BRIX.Win.Toolbox
             ArrayList keysList = new ArrayList(context.Keys);
             foreach (string key in keysList)
             {
-                property = (ContextProperty)context[key];
+                property = context[key];
                 if (sourceContext.Contains(property.Key))
                 {
                     if (String.Compare(sourceContext[property.Key].ValueAsString, property.ValueAsString, true) == 0)
