@@ -159,7 +159,7 @@ namespace GALDALOR.Commons.ModelCore
 
         public void BeginUndoTransaction()
         {
-            this.BeginUndoTransaction((UndoDescription)null);
+            this.BeginUndoTransaction(null);
         }
 
         public bool CanRedo()

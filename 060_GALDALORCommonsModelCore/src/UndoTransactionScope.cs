@@ -14,7 +14,7 @@ namespace GALDALOR.Commons.ModelCore
         #region Constructors
 
         public UndoTransactionScope(IUndoRedoService undoRedoService)
-            : this(undoRedoService, (Expression<Action>)null)
+            : this(undoRedoService, null)
         {
         }
 

@@ -70,7 +70,7 @@ namespace GALDALOR.Commons.ModelCore
         if (undoRedoService != null)
         {
           // Create an undo record for the entire move operation
-          using (var scope = new UndoTransactionScope(undoRedoService, () => ((ObservableCollection<T>)this).Move(oldIndex, newIndex)))
+          using (var scope = new UndoTransactionScope(undoRedoService, () => this.Move(oldIndex, newIndex)))
           {
             MoveItemInternal(oldIndex, newIndex);
             scope.Complete();
