@@ -578,7 +578,7 @@ namespace GALDALOR.Commons.ObservableModel.Scripting
         {
             // The buffer is filled from the right: every handler inserts at position 0, so the
             // outermost member is handled first and ends up last.
-            var expression = (Expression) propertyExpression.Body;
+            var expression = propertyExpression.Body;
             MemberExpression memberExpression;
             MethodCallExpression methodCallExpression;
             var scriptBuffer = new StringBuilder(BufferSize);

@@ -297,12 +297,12 @@ namespace GALDALOR.Commons.ObservableModel.Serialization
                                 string value;
                                 if (re != null)
                                 {
-                                    var question = ScriptBuilder.BuildRelationalStatement((IRelationalObject)re, root as IRelationalObject);
+                                    var question = ScriptBuilder.BuildRelationalStatement(re, root as IRelationalObject);
                                     value = ScriptBuilder.BuildPropertySetterStatement(question, property.Name, propertyValue);
                                 }
                                 else
                                 {
-                                    value = ReferenceEquals(graph, root) ? ScriptBuilder.BuildPropertySetterStatement(CurrentVariableName, property.Name, propertyValue) : ScriptBuilder.BuildPropertySetterStatement((object)graph, property.Name, propertyValue);
+                                    value = ReferenceEquals(graph, root) ? ScriptBuilder.BuildPropertySetterStatement(CurrentVariableName, property.Name, propertyValue) : ScriptBuilder.BuildPropertySetterStatement(graph, property.Name, propertyValue);
                                 }
                                 if (customScriptExporter != null)
                                 {

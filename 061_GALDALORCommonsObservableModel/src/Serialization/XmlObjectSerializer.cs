@@ -35,7 +35,7 @@ namespace GALDALOR.Commons.ObservableModel.Serialization
 
             using (writer)
             {
-                Serialize(graph, (XmlWriter)writer);
+                Serialize(graph, writer);
             }
         }
 

@@ -16,7 +16,7 @@ namespace GALDALOR.Commons.ObservableModel.UndoRedo
         /// </summary>
         /// <param name="undoRedoService">The undo redo service the scope should work with.</param>
         public UndoTransactionScope(IUndoRedoService undoRedoService)
-            : this(undoRedoService, (Expression<Action>)null)
+            : this(undoRedoService, null)
         {
         }
 
