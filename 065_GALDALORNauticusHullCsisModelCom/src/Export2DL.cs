@@ -505,11 +505,11 @@ namespace GALDALOR.Nauticus.Hull.CsisModel.Commands
         {
             bool lev1ok = lev1pos != null && pList.Count == lev1pos.Length;
             WritePanelStart(writer, "Outer Shell");
-            WriteNode(writer, (double)pList[0].Y, (double)pList[0].Z, 1);
+            WriteNode(writer, pList[0].Y, pList[0].Z, 1);
             for (int i = 1; i < pList.Count; i++)
             {
                 int l1pos = lev1ok ? lev1pos[i] : 0;
-                WriteSegment(writer, (double)pList[i].Y, (double)pList[i].Z, 1, l1pos, 0, "0", "");
+                WriteSegment(writer, pList[i].Y, pList[i].Z, 1, l1pos, 0, "0", "");
             }
             WritePanelEnd(writer);
         }
