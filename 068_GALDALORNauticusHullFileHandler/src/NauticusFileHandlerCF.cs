@@ -405,7 +405,7 @@ namespace GALDALOR.Nauticus.Hull.FileHandler
                         // bytes to 849 is kept (0.849), but 1000 bytes to 850 is sent
                         // uncompressed. compressedSize keeps the gzip length even when the gzip
                         // output is discarded.
-                        double relSize = (double)compressed.Length / (double)blob.Length;
+                        double relSize = compressed.Length / (double)blob.Length;
                         if (relSize < 0.85)
                         {
                             retCompressionType = CompressionType.GZip;
