@@ -128,9 +128,9 @@ namespace ProfLibCore.Utils
 				//a=97		
 				//z=122
 				//Root13 Decryption of a character
-				int tmpInt1 = (int)('a');
-				int tmpInt2 = (int)('z');
-				int ch1 = (int)(ch[i]);
+				int tmpInt1 = 'a';
+				int tmpInt2 = 'z';
+				int ch1 = ch[i];
 				
 				if( ch1 >= tmpInt1 && ch1 <= tmpInt2 )
 				{
