@@ -43,7 +43,7 @@ namespace GALDALOR.NMCP.Common.Core
         public static int GetScaledValue(int original)
         {
             // Truncates, e.g. 10 at 1.25 gives 12.
-            return (int)((float)original * ScaleFactor);
+            return (int)(original * ScaleFactor);
         }
 
         public static SizeF GetScalingSizeF()
