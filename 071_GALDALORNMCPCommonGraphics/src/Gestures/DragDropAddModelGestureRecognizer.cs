@@ -72,9 +72,9 @@ namespace GALDALOR.NMCP.Common.Graphics.Gestures
             else if(args is DragDropInputEventArgs dropEventArgs && !string.IsNullOrEmpty((string)dropEventArgs.DragEventArgs.Data.GetData(DataFormats.Text)))
             {
                 // Takes the first hit that has a model.
-                var treeItemViewModel = sender.HitTest(new OBBEBEX.One.Geometry.Point(dropEventArgs.Point.X, (double)dropEventArgs.Point.Y))
+                var treeItemViewModel = sender.HitTest(new OBBEBEX.One.Geometry.Point(dropEventArgs.Point.X, dropEventArgs.Point.Y))
                     ?.Where(h => h != null)
-                    ?.Select(h => ((HitTestResult)h).Model)
+                    ?.Select(h => h.Model)
                     ?.FirstOrDefault(m => m != null);
                 if (treeItemViewModel != null) //hit ray
                 {

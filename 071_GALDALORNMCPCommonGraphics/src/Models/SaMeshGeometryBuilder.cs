@@ -75,7 +75,7 @@ namespace GALDALOR.NMCP.Common.Graphics.Models
                 // The normal uses the neighbours on both sides and wraps around the ends. For a
                 // partial arc this also wraps across the gap.
                 var dObj = arcs[(i + 1) % numberOfCircumferentialDirectionVectors] - arcs[i > 0 ? i - 1 : numberOfCircumferentialDirectionVectors - 1];
-                normalVectors[i] = (OBBEBEX.One.Geometry.Vector)dObj.Perpendicular().Normalized();
+                normalVectors[i] = dObj.Perpendicular().Normalized();
             }
 
             var directionVectors = new OBBEBEX.One.Geometry.Vector[profileLength];
