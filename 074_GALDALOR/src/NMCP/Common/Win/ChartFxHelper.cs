@@ -808,7 +808,7 @@ namespace GALDALOR.NMCP.Common.Win
                 }
             }
 
-            decimals = Math.Max(0, 2 - (int)ll);
+            decimals = Math.Max(0, 2 - ll);
             minor = major / 10;
         }
         public static double CalculateStep(double min, double max)
