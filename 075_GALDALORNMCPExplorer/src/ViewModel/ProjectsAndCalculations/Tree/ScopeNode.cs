@@ -22,7 +22,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel.ProjectsAndCalculations.Tree
 
             // The cast is read before the null check that follows, so a null scope fails on this
             // line.
-            var calculations = ((ITreeObject)scope).LightCalculations;
+            var calculations = scope.LightCalculations;
             if (scope != null && calculations != null)
             {
                 foreach (var c in calculations)
@@ -41,7 +41,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel.ProjectsAndCalculations.Tree
                 }
             }
 
-            var functions = ((ITreeObject)scope).Functions;
+            var functions = scope.Functions;
             if (scope != null && functions != null)
             {
                 foreach (var m in functions)
@@ -83,7 +83,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel.ProjectsAndCalculations.Tree
 
         public override void AddDrawing(IDrawing drawing)
         {
-            ((ITreeObject)Scope).AddAttachment(drawing);
+            Scope.AddAttachment(drawing);
         }
 
         public override void RemoveFunction(IMachineryFunction function)
@@ -91,7 +91,7 @@ namespace GALDALOR.NMCP.Explorer.ViewModel.ProjectsAndCalculations.Tree
             // As in MachineryFunctionNode: the calculations are rescued before the function is removed.
             var calcs = GetAllCalculations(function);
             Util.RescueDeletedCalculationsToRecycleFolder(this.Tree.ScopeName, calcs);
-            ((ITreeObject)Scope).RemoveComponent(function.OID);
+            Scope.RemoveComponent(function.OID);
             this.Nodes.Remove(Nodes.FirstOrDefault(n => n.TreeObject == function));
         }
     }
