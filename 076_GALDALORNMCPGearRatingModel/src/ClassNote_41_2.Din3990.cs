@@ -459,7 +459,7 @@ namespace GALDALOR.NMCP.GearRating.Model
                 {
                     int iZ = (unit == DrivingMember.Pinion) ? _data.PTeeth : _data.WTeeth; //Pinion or wheel teeth
                     // A helix of 90° or more, or zero teeth, leaves the diameter at 0.
-                    if ((int)iZ != 0 && _data.HelixAngle < 90)
+                    if (iZ != 0 && _data.HelixAngle < 90)
                         dRef = (iZ * _data.Module) / Math.Cos(_data.HelixAngle * DEG2RAD);
                 }
             }
@@ -938,13 +938,13 @@ namespace GALDALOR.NMCP.GearRating.Model
                 // The contact ratio uses the minimum of three limits per side: the working angle,
                 // the start-of-active-profile diameter and the mating tip. The sum is then divided
                 // by the angular pitch 2π/z1. Zero tooth counts give division by zero.
-                double temp3 = ((double)_data.WTeeth / (double)_data.PTeeth) * (Math.Tan(Math.Acos(dBaseDia2 / _data.WTipDiameter)) - temp1);
+                double temp3 = (_data.WTeeth / (double)_data.PTeeth) * (Math.Tan(Math.Acos(dBaseDia2 / _data.WTipDiameter)) - temp1);
                 double temp4 = Math.Min(temp1, temp2);
                 temp4 = Math.Min(temp4, temp3);
 
                 //------------this is for the block 3----------------
                 temp2 = temp1 - Math.Tan(Math.Acos(dBaseDia2 / D_soi(DrivingMember.Wheel)));
-                temp3 = ((double)_data.PTeeth / (double)_data.WTeeth) * (Math.Tan(Math.Acos(dBaseDia1 / _data.PTipDiameter)) - temp1);
+                temp3 = (_data.PTeeth / (double)_data.WTeeth) * (Math.Tan(Math.Acos(dBaseDia1 / _data.PTipDiameter)) - temp1);
 
                 double temp5 = Math.Min(temp1, temp2);
                 temp5 = Math.Min(temp5, temp3);

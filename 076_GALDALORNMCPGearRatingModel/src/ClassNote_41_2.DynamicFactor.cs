@@ -258,10 +258,10 @@ namespace GALDALOR.NMCP.GearRating.Model
                 double dDo, dB;
                 double dDi, dBi;
                 // 기본값은 속이 꽉찬 원형으로 하여 구한다. (Default is about how solid the shape is.
-                dDo = (int)_commonClassNoteData.PInertiaGearWithWeb == 0 ? _commonClassNoteData.PInertiaInsideDiameter : _commonClassNoteData.PInertiaRimDiameter;
-                dBi = (int)_commonClassNoteData.PInertiaGearWithWeb == 0 ? 0 : _commonClassNoteData.PInertiaWebThickness;
-                dDi = (int)_commonClassNoteData.WInertiaGearWithWeb == 0 ? _commonClassNoteData.WInertiaInsideDiameter : _commonClassNoteData.WInertiaRimDiameter;
-                dB = (int)_commonClassNoteData.WInertiaGearWithWeb == 0 ? 0 : _commonClassNoteData.WInertiaWebThickness;
+                dDo = _commonClassNoteData.PInertiaGearWithWeb == 0 ? _commonClassNoteData.PInertiaInsideDiameter : _commonClassNoteData.PInertiaRimDiameter;
+                dBi = _commonClassNoteData.PInertiaGearWithWeb == 0 ? 0 : _commonClassNoteData.PInertiaWebThickness;
+                dDi = _commonClassNoteData.WInertiaGearWithWeb == 0 ? _commonClassNoteData.WInertiaInsideDiameter : _commonClassNoteData.WInertiaRimDiameter;
+                dB = _commonClassNoteData.WInertiaGearWithWeb == 0 ? 0 : _commonClassNoteData.WInertiaWebThickness;
                 dIp1 = Ip(GetReferenceDia_d(DrivingMember.Pinion), _data.PRootFacewidth, dDo, dBi);
                 dIp2 = Ip(GetReferenceDia_d(DrivingMember.Wheel), _data.WRootFacewidth, dDi, dB);
 

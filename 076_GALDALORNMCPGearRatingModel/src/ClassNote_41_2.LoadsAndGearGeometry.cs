@@ -362,7 +362,7 @@ namespace GALDALOR.NMCP.GearRating.Model
                 {
                     // For internal gears the ratio comes out negative because WTeeth is already
                     // signed.
-                    _data.Ratio = (double)_data.WTeeth / (double)_data.PTeeth;
+                    _data.Ratio = _data.WTeeth / (double)_data.PTeeth;
                 }
                 else
                 {
@@ -461,7 +461,7 @@ namespace GALDALOR.NMCP.GearRating.Model
                 // Wheel pitch angle from tan(d2) = sin(S) / (z1/z2 + cos(S)), with the pinion
                 // taking the rest of the shaft angle S. Example: at S = 90 degrees this reduces to
                 // tan(d2) = z2/z1. The result is in radians, and it is zero when WTeeth is 0.
-                del2 = (double)_data.PTeeth / (double)_data.WTeeth + Math.Cos(_data.IntersectAngle * DEG2RAD);
+                del2 = _data.PTeeth / (double)_data.WTeeth + Math.Cos(_data.IntersectAngle * DEG2RAD);
                 del2 = Math.Sin(_data.IntersectAngle * DEG2RAD) / del2;
                 del2 = Math.Atan(del2);
                 del1 = _data.IntersectAngle * DEG2RAD - del2;
@@ -663,7 +663,7 @@ namespace GALDALOR.NMCP.GearRating.Model
         {
             if (_data.PTeeth == 0)
                 return 0.0;
-            return this.PitchDiaOuter(DrivingMember.Pinion) / (double)_data.PTeeth;
+            return this.PitchDiaOuter(DrivingMember.Pinion) / _data.PTeeth;
         }
 
         public double KA_Max(LoadData load)

@@ -882,7 +882,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 					if (cycles >= 3e6)
 					{
 						// Interpolates linearly from 1 at 3e6 cycles to the 1e10 value.
-						lifeFactor = Utilities.LinearInterpolate(3e6, 1e10, (double)1, lifeBeforeFracture, cycles, true);
+						lifeFactor = Utilities.LinearInterpolate(3e6, 1e10, 1, lifeBeforeFracture, cycles, true);
 					}
 					else if (cycles > 1e3)
 					{
@@ -1157,7 +1157,7 @@ namespace GALDALOR.NMCP.GearRating.Model
 		// * ISO *
 		public double GetRefPermissibleContactStressIso(LoadData load, DrivingMember unit)
 		{
-			return Utilities.PermissibleContactStressIso(SigmaHlim(unit), (double)1, Z_L_factor(unit),
+			return Utilities.PermissibleContactStressIso(SigmaHlim(unit), 1, Z_L_factor(unit),
 				this.Z_V_factor(unit, load), this.Z_R_factor(unit), this.ZwFactorInUse(load, unit, false), 1,
 				this._data.Hinp);
 		}
