@@ -59,7 +59,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                 // Both counts are cast to double so the ratio is not truncated by integer division
                 // (20/40 would otherwise be 0). The zero-teeth return above keeps the divisor
                 // non-zero.
-                double U = (double)_data.PTeeth / (double)_data.WTeeth;
+                double U = _data.PTeeth / (double)_data.WTeeth;
                 // Wheel pitch cone angle from the shaft angle Σ and U = z1/z2: δ2 = atan(sin Σ /
                 // (U + cos Σ)). For Σ = 90°, z1 = 20 and z2 = 40, U = 0.5 and δ2 = atan(1/0.5) ≈
                 // 63.4°, so the pinion gets 26.6°.
