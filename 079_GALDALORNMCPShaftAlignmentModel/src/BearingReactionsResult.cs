@@ -168,7 +168,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                 _bearingLoads.Add(load);
                 // Pressure is the load in N over the projected area in m², so it is in Pa; a zero
                 // area gives an infinite or NaN pressure.
-                double projectedAreaSquareMeter = ((Quantity)bearing.AreaProjected).ConvertTo(Area.MeterSquared);
+                double projectedAreaSquareMeter = bearing.AreaProjected.ConvertTo(Area.MeterSquared);
                 double tPressure = load / projectedAreaSquareMeter;
                 _pressures.Add(tPressure);
 
@@ -419,7 +419,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                             // Find the shaft deflection at the aft and fwd ends of the current bearing using linear interpolation
 
                             // Shaft position at the aft end of the bearing
-                            double aftEndPosition = ((Quantity)(bearing.Position - bearing.AftExtension)).Amount;
+                            double aftEndPosition = (bearing.Position - bearing.AftExtension).Amount;
                             int aftIndex1 = -1;
                             int aftIndex2 = spr.Positions.Count;
 
@@ -470,7 +470,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                             }
 
                             // Shaft position at the fwd end of the bearing
-                            double fwdEndPosition = ((Quantity)(bearing.Position + bearing.FwdExtension)).Amount;
+                            double fwdEndPosition = (bearing.Position + bearing.FwdExtension).Amount;
                             int fwdIndex1 = -1;
                             int fwdIndex2 = spr.Positions.Count;
 
@@ -513,7 +513,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                             }
 
                             // Find slope of the shaft over the bearing length
-                            double diffSlope = (shaftFwdDeflection - shaftAftDeflection) / ((Quantity)bearing.Extension).Amount;
+                            double diffSlope = (shaftFwdDeflection - shaftAftDeflection) / bearing.Extension.Amount;
 
                             // Bearing group of 3 bearings: slopes of the aft and fwd parts of the group.
                             if (bearing.Group != 0)

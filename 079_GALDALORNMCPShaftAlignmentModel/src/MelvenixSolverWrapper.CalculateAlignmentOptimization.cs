@@ -281,8 +281,8 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                         // Row 0 of each section's influence data is taken as the vertical
                         // deflection of that section end. Sections 2k and 2k+1 are the start and
                         // end of element k by position.
-                        Matrix<double> A2k_iMat = ((Matrix<double>)_dataModel.SectionDataInfluenceNumber[2 * k]).SubMatrix(0, 1, 1, bearingCount - 1);
-                        Matrix<double> A2kp1_iMat = ((Matrix<double>)_dataModel.SectionDataInfluenceNumber[2 * k + 1]).SubMatrix(0, 1, 1, bearingCount - 1);
+                        Matrix<double> A2k_iMat = _dataModel.SectionDataInfluenceNumber[2 * k].SubMatrix(0, 1, 1, bearingCount - 1);
+                        Matrix<double> A2kp1_iMat = _dataModel.SectionDataInfluenceNumber[2 * k + 1].SubMatrix(0, 1, 1, bearingCount - 1);
 
                         // Only one side is bounded (LE on end minus start). A slope in the
                         // opposite direction is not limited by this constraint.

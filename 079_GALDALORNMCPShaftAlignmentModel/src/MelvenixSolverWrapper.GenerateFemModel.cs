@@ -206,7 +206,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                 // these branches except the ShrinkFit pattern at the end.
                 if (element.GetType() == typeof(Shaft))
                 {
-                    Shaft shaft = (Shaft)element;
+                    Shaft shaft = element;
 
                     Node startNode = new Node { Coordinate = new Coordinate(element.PositionFwd.Amount, 0, 0) };
 

@@ -182,7 +182,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                     {
                         // Elements without material data fall back to the default material, so
                         // that density and moduli are never left at zero for the solver.
-                        p.Density = ((Density)MaterialProperties.DefaultDensity).Amount;
+                        p.Density = MaterialProperties.DefaultDensity.Amount;
                         p.ElasticModulus = MaterialProperties.DefaultElasticModulus;
                         p.ShearModulus = MaterialProperties.DefaultShearModulus;
                     }
@@ -209,7 +209,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                     }
                     else
                     {
-                        p.Density = ((Density)MaterialProperties.DefaultDensity).Amount;
+                        p.Density = MaterialProperties.DefaultDensity.Amount;
                         p.ElasticModulus = MaterialProperties.DefaultElasticModulus;
                         p.ShearModulus = MaterialProperties.DefaultShearModulus;
                     }
@@ -238,7 +238,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                     }
                     else
                     {
-                        p.Density = ((Density)MaterialProperties.DefaultDensity).Amount;
+                        p.Density = MaterialProperties.DefaultDensity.Amount;
                         p.ElasticModulus = MaterialProperties.DefaultElasticModulus;
                         p.ShearModulus = MaterialProperties.DefaultShearModulus;
                     }
@@ -305,7 +305,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
                         }
                         else
                         {
-                            item.Density = ((Density)MaterialProperties.DefaultDensity).Amount;
+                            item.Density = MaterialProperties.DefaultDensity.Amount;
                             item.ElasticModulus = MaterialProperties.DefaultElasticModulus;
                             item.ShearModulus = MaterialProperties.DefaultShearModulus;
                         }
@@ -462,7 +462,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
             if (index > 0)
                 prevDiameterOuter = _dataModel.ElementsByPosition[index - 1].DiameterOuterFwd.Amount;
 
-            var v = skf.Length.Amount * (Math.PI / 4 * (Math.Pow(skf.DiameterOuterAft.Amount, 2) - Math.Pow(prevDiameterOuter, 2))) * (skf.MaterialProperties != null ? skf.MaterialProperties.Density.Amount : ((Density)MaterialProperties.DefaultDensity).Amount) * BeamFiniteElementAnalysis.G;
+            var v = skf.Length.Amount * (Math.PI / 4 * (Math.Pow(skf.DiameterOuterAft.Amount, 2) - Math.Pow(prevDiameterOuter, 2))) * (skf.MaterialProperties != null ? skf.MaterialProperties.Density.Amount : MaterialProperties.DefaultDensity.Amount) * BeamFiniteElementAnalysis.G;
             massLoad = -v;
             // The load acts at mid-length of the fit, moved by Shift.
             actingPosition = skf.PositionFwd.Amount - 0.5 * skf.Length.Amount + skf.Shift.Amount;
