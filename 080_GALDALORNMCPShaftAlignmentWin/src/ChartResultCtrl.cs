@@ -1982,7 +1982,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                 // The height of the first label (10 if none) is the margin used to flip labels
                 // inside near the top edge. The width of the second label (50 if none) is the same
                 // margin for the right edge.
-                var adjustYValue = _annotsCampbellDiagram.List.Count >= 1 ? (int)_annotsCampbellDiagram.List[0].Height : 10;
+                var adjustYValue = _annotsCampbellDiagram.List.Count >= 1 ? _annotsCampbellDiagram.List[0].Height : 10;
                 var align = StringAlignment.Far;
                 var plumbAlign = StringAlignment.Far;
                 var textAlign = StringAlignment.Far;
@@ -2000,7 +2000,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                 ChartFxHelper.AddAnnotationText(_annotsCampbellDiagram, "1st Shaft Order", color,
                     finalX, finalY, fontSize, align, plumbAlign, textAlign);
 
-                var adjustXValue = _annotsCampbellDiagram.List.Count >= 2 ? (int)_annotsCampbellDiagram.List[1].Width : 50;
+                var adjustXValue = _annotsCampbellDiagram.List.Count >= 2 ? _annotsCampbellDiagram.List[1].Width : 50;
                 var numberOfBlands = _results.DataModel.Propeller != null ? _results.DataModel.Propeller.NumberOfBlades : 1;
                 if (numberOfBlands >= 2)
                 {
@@ -3391,12 +3391,12 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
 
         private void xAxisToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            chartResult.ShowPropertiesDialog((object)chartResult.AxisX, 2);
+            chartResult.ShowPropertiesDialog(chartResult.AxisX, 2);
         }
 
         private void yAxisToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            chartResult.ShowPropertiesDialog((object)chartResult.AxisY, 2);
+            chartResult.ShowPropertiesDialog(chartResult.AxisY, 2);
         }
         #endregion
 

@@ -65,7 +65,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                         // The file value is multiplied by 1e5 and taken as pascals, then converted
                         // to the user's pressure unit. For example, 2.5 becomes 250000 Pa before
                         // conversion.
-                        z = Convert.ToDouble(UnitSettingMgr.GetDisplayNumber((Quantity)(z * 1e5 * (Quantity<Pressure>)Pressure.Pa), "Pressure"));
+                        z = Convert.ToDouble(UnitSettingMgr.GetDisplayNumber(z * 1e5 * Pressure.Pa, "Pressure"));
                         // Only points whose position is a multiple of 10 are kept. For example, 20
                         // is kept, while 25 and 20.5 are dropped.
                         if (y%10 == 0)

@@ -137,16 +137,16 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                 #region Shaft rectangle
                 // Centres the rectangle vertically. shaftX holds the rectangle's pixel height, not
                 // an x coordinate.
-                float shaftY = 0.5f * (height - (float)(double)(Quantity)shaft.DiameterOuterAft * (float)h2h);
-                float shaftW = (float)(double)(Quantity)shaft.Length * (float)h2w;
-                float shaftX = (float)(double)(Quantity)shaft.DiameterOuterAft * (float)h2h;
+                float shaftY = 0.5f * (height - (float)(double)shaft.DiameterOuterAft * (float)h2h);
+                float shaftW = (float)(double)shaft.Length * (float)h2w;
+                float shaftX = (float)(double)shaft.DiameterOuterAft * (float)h2h;
                 g.DrawRectangle(penLgr, fts, shaftY, shaftW, shaftX);
                 float x0 = fts;
-                float x1 = fts + (float)(double)(Quantity)shaft.Length * (float)h2w;
-                float y0 = 0.5f * height - 0.5f * (float)(double)(Quantity)shaft.DiameterInner * (float)h2h;
-                float y1 = y0 + (float)(double)(Quantity)shaft.DiameterInner * (float)h2h;
+                float x1 = fts + (float)(double)shaft.Length * (float)h2w;
+                float y0 = 0.5f * height - 0.5f * (float)(double)shaft.DiameterInner * (float)h2h;
+                float y1 = y0 + (float)(double)shaft.DiameterInner * (float)h2h;
                 // The dashed bore lines are drawn only for hollow segments.
-                if (((Quantity)shaft.DiameterInner).Amount > 0)
+                if (shaft.DiameterInner.Amount > 0)
                 {
                     g.DrawLine(penLgrDash, x0, y0, x1, y0);
                     g.DrawLine(penLgrDash, x0, y1, x1, y1);
@@ -220,7 +220,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                 {
                     brngCount++;
                     #region Bearing extension
-                    float extensionW = (float)(double)(Quantity)brng.Extension * (float)h2w;
+                    float extensionW = (float)(double)brng.Extension * (float)h2w;
                     g.DrawLine(
                     penBlk,
                     (int)(x1 - 0.5 * extensionW),
@@ -282,7 +282,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win
                 }
                 // Must run after drawing, since x0 and x1 of this segment are taken from fts. The
                 // final value gives the centreline length.
-                fts = fts + (float)(double)(Quantity)shaft.Length * (float)h2w;
+                fts = fts + (float)(double)shaft.Length * (float)h2w;
             }
             // Closes each dimension chain with an end tick at its last point.
             if (prevFlange != null)

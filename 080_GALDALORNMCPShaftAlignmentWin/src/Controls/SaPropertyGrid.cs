@@ -100,7 +100,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Win.Controls
                                 // than the aft and forward lengths together. The 0.000001 margin
                                 // keeps floating-point rounding from showing it when the lengths
                                 // are equal.
-                                groupBrowsable = ((Shaft)sft).Length.Amount - (sft.AftLength.Amount + sft.ForwardLength.Amount) > 0.000001;
+                                groupBrowsable = sft.Length.Amount - (sft.AftLength.Amount + sft.ForwardLength.Amount) > 0.000001;
                                 bHandle = true;
                             }
                         }
