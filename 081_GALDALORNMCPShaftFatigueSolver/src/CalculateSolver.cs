@@ -306,13 +306,13 @@ namespace GALDALOR.NMCP.ShaftFatigue.Solver
             }
             // This cast assumes IceClassDataShaft is an IceCommonData, and the cast throws if it
             // is not.
-            if (((IceCommonData)_dm.CommonData.IceClassDataShaft).IceClassNotation == "ICE C")
+            if (_dm.CommonData.IceClassDataShaft.IceClassNotation == "ICE C")
             {
                 // ICE C takes 5% over the governing diameter, capped by DiceC. For example, dmin
                 // 200 gives 210 unless DiceC is smaller.
                 _dm.CommonData.IceClassDataShaft.DminIceC = Math.Min(1.05 * dmin, _dm.CommonData.IceClassDataShaft.DiceC);
             }
-            if (((IceCommonData)_dm.CommonData.IceClassDataShaft).IceClassNotation == "ICE E")
+            if (_dm.CommonData.IceClassDataShaft.IceClassNotation == "ICE E")
             {
                 // ICE E scales the governing diameter by Cew.
                 _dm.CommonData.IceClassDataShaft.DminIceE = _dm.CommonData.IceClassDataShaft.Cew * dmin;
@@ -541,7 +541,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Solver
             //check ice information if shaft type is propeller shaft
             if (_dm.CommonData.ShaftTypeDetailed == "Propeller shaft")
             {
-                if (((IceCommonData)_dm.CommonData.IceClassDataShaft).IceClassNotation == "ICE C")
+                if (_dm.CommonData.IceClassDataShaft.IceClassNotation == "ICE C")
                 {
                     if (_dm.CommonData.IceClassDataShaft.BladeTensileStrengthIceC <= 0)
                     {
@@ -560,7 +560,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Solver
                         _dm.ListErrorMessage.Add("Blade gross thickness at 0.35R for ICE C is not specified \n");
                     }
                 }
-                if (((IceCommonData)_dm.CommonData.IceClassDataShaft).IceClassNotation == "ICE E")
+                if (_dm.CommonData.IceClassDataShaft.IceClassNotation == "ICE E")
                 {
                     if (_dm.CommonData.IceClassDataShaft.ShaftPowerIceE <= 0)
                     {
