@@ -165,7 +165,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Controller
                         // and speed 85.5. Any fields after the second are ignored.
                         string[] speedItem = speed.Split('#');
                         int key = Convert.ToInt32(speedItem[0]);
-                        double value = Convert.ToDouble(new Localization().FormatDecimalSeparator(speedItem[1], (CultureInfo)null));
+                        double value = Convert.ToDouble(new Localization().FormatDecimalSeparator(speedItem[1], null));
                         // A repeated key throws, and that fails the whole load.
                         result.SelectedSpeed.Add(key, value);
                     }
