@@ -72,7 +72,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
             rtf.AddFont("Calibri");
             rtf.MainFont = new RTFFont(context.FontName);
 
-            ((Action<object>)context.HeaderFooterApplier)?.Invoke(rtf);
+            context.HeaderFooterApplier?.Invoke(rtf);
 
             rtf.AddHeadline("Nauticus Machinery Calculation Package", RTFAlignment.Center, true, 25);
             rtf.AddHeadline("Results exported from Torsional Vibration tool", RTFAlignment.Center, true, 25);
@@ -416,7 +416,7 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win
                         rtf.AddHeadline(printResult.SelectedCategory, RTFAlignment.Left, true, titleFontSize, outlineLevel);
 
                         RTFBuilder segmentRtf = ctrl.RTFBuilder;
-                        ((Action<object>)context.HeaderFooterApplier)?.Invoke(segmentRtf);
+                        context.HeaderFooterApplier?.Invoke(segmentRtf);
                         // The segment gets the same header and footer applier, and is trimmed
                         // before being added.
                         rtf.AddUniSpaceText(segmentRtf?.RichText.Trim());

@@ -74,10 +74,10 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
             CellStyles.FormatDialog(this, true, true);
 
             _wizardModel = wizardModel;
-            txtDensity.Value = ((TvcWizardModel)_wizardModel).Density;
+            txtDensity.Value = _wizardModel.Density;
             // The model keeps the modulus in base units while the box shows GPa, so it is divided
             // by 10^9 here and multiplied back on OK. For example, 8.0E10 shows as 80.0.
-            txtModulus.Value = ((TvcWizardModel)_wizardModel).Modulus/Math.Pow(10, 9);
+            txtModulus.Value = _wizardModel.Modulus/Math.Pow(10, 9);
         }
 
         #region Control Event
@@ -87,8 +87,8 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.Dialogs
             // first, so when both are invalid only density gets focus and a message.
             if (txtDensity.Value > 0 && txtModulus.Value > 0)
             {
-                ((TvcWizardModel)_wizardModel).Density = txtDensity.Value;
-                ((TvcWizardModel)_wizardModel).Modulus = txtModulus.Value*Math.Pow(10, 9);
+                _wizardModel.Density = txtDensity.Value;
+                _wizardModel.Modulus = txtModulus.Value*Math.Pow(10, 9);
 
                 // Only this path sets DialogResult, so a rejected entry leaves the dialog open.
                 // The model has already been changed by the time the caller sees OK.

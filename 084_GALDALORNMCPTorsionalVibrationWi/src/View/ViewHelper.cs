@@ -73,11 +73,11 @@ namespace GALDALOR.NMCP.TorsionalVibration.Win.View
             {
                 // Endpoints are matched by Oid. If either one is missing, no link is made and the
                 // stiffness ViewObject is set to null.
-                if (stiffness.OriginalInertiaOid == ((TvcObject)node.Data).Oid)
+                if (stiffness.OriginalInertiaOid == node.Data.Oid)
                 {
                     fromNode = node;
                 }
-                if (stiffness.DestinationInertiaOid == ((TvcObject)node.Data).Oid)
+                if (stiffness.DestinationInertiaOid == node.Data.Oid)
                 {
                     toNode = node;
                 }
