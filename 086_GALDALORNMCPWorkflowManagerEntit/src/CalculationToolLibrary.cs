@@ -49,7 +49,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
                 CalculationTools tools = new CalculationTools();
                 foreach (ICalculationTool item in toolsFromLib)
                 {
-                    ((Collection<ICalculationTool>)tools).Add(item);
+                    tools.Add(item);
                 }
                 return tools;
             }

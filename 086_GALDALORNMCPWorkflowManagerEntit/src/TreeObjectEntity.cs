@@ -390,7 +390,7 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework
 
             // The cast picks the IAttachment overload rather than calling this string overload
             // again.
-            return this.AddAttachment((IAttachment)attachment);
+            return this.AddAttachment(attachment);
         }
         /// <summary>
         /// Adds the new calculation.

@@ -341,7 +341,7 @@ This attempt has a high risk of breaking the database from its existing usage, a
             {
                 return tmpl;
             }
-            return (double)0;
+            return 0;
         }
 
         public static void SetMaximumAttachmentSize(Double val)
