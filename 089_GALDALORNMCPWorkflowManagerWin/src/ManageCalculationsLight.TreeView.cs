@@ -741,7 +741,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                     }
 
                     mailItem.Attachments.Add(filepath, Type.Missing, Type.Missing, Type.Missing);
-                    ((Outlook._MailItem) mailItem).Display(Type.Missing);
+                    mailItem.Display(Type.Missing);
                 }
                 catch (Exception ex)
                 {
