@@ -46,7 +46,7 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
                                          Action<Activity> progressNotification = null, int priority = 1) where T : class
         {
             return Enqueue(new Activity(owner, new Scope(context), s => action(s, context),
-                completedAction == null ? (Action)null : () => completedAction(context),
+                completedAction == null ? null : () => completedAction(context),
                 faultedAction, abortedAction, progressNotification, priority));
         }
 
@@ -56,7 +56,7 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
                                      Action<Activity> progressNotification = null, int priority = 1)
         {
             return Enqueue(new Activity(owner, new Scope(workTask, context), s => workTask.Execute(s, context),
-                completedAction == null ? (Action)null : () => completedAction(context),
+                completedAction == null ? null : () => completedAction(context),
                 faultedAction, abortedAction, progressNotification, priority));
         }
 
