@@ -1505,7 +1505,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
             // If the VFS path is absolute, replace this node with the root node
             // and adjust the token array.
-            var node = (Concept)this;
+            var node = this;
             // An absolute path must name the root as its first segment, otherwise the result is
             // null. For example, "/ws/a/b" becomes the tokens "a" and "b" walked from the root.
             if (conceptPath[0] == '/')
@@ -1729,7 +1729,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             // then walks up to the root.
             if (includeThisConcept && this is CompositeConcept)
             {
-                yield return (CompositeConcept)(Concept)this;
+                yield return (CompositeConcept)this;
             }
 
             var parent = GetParent();
@@ -1790,7 +1790,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         {
             // This walk goes up the parent chain and returns the nearest ancestor that is an
             // instance of parentType, including subclasses.
-            var parent = includeThisConcept ? (Concept)this : GetParent();
+            var parent = includeThisConcept ? this : GetParent();
             while (parent != null)
             {
                 if (parentType.IsInstanceOfType(parent))

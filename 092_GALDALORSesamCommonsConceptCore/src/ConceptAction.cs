@@ -83,7 +83,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             Register<TOwner>(
                 localizationKey,
                 x => action(x, new Concept[] { x }),
-                canExecute == null ? (Func<TOwner, bool>)null : x => canExecute(x, new Concept[] { x }),
+                canExecute == null ? null : x => canExecute(x, new Concept[] { x }),
                 applyToMultipleConcepts,
                 groupLocalizationKey,
                 showIcon);

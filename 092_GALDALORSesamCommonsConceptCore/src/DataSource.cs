@@ -69,7 +69,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                 // Totals are appended after the ordinary items, so the total rows always come
                 // last.
                 if (TotalItems != null)
-                    return ((IEnumerable)Items).Cast<object>().Concat(((IEnumerable)TotalItems).Cast<object>());
+                    return Items.Cast<object>().Concat(TotalItems.Cast<object>());
 
                 // When there are no totals this is Items itself, which may be null.
                 return Items;

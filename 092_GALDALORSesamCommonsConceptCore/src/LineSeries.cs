@@ -555,7 +555,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             var parentConcept = this.FindParent(typeof(IUpdatable), false);
             if (parentConcept != null)
             {
-                list.Add((IUpdatable)parentConcept);
+                list.Add(parentConcept);
             }
 
             return list;

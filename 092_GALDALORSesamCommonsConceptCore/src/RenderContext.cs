@@ -52,7 +52,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             {
                 // Any colour with alpha below 255 marks the model as transparent. With no colours
                 // given, the model counts as opaque.
-                if (c.A < (byte)255)
+                if (c.A < 255)
                 {
                     hasTransparency = true;
                 }

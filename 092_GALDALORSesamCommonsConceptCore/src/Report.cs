@@ -242,7 +242,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         {
             // The call is recorded as a script command and committed as an empty undo scope before
             // generation starts, so the action shows in history even if generation then fails.
-            var command = GetScriptBuilder().InvokeMethod((string)null, this, ExpressionUtilities.GetName(() => GenerateReport()));
+            var command = GetScriptBuilder().InvokeMethod(null, this, ExpressionUtilities.GetName(() => GenerateReport()));
             using (var transaction = this.BeginUndoScope(command))
             {
                 // The scope is completed with no changes made inside it; the document is written

@@ -121,7 +121,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
 
             // The lookup runs through IRelationalObject, so the current workspace must implement
             // it or this cast throws.
-            return ((GALDALOR.Commons.ModelCore.IRelationalObject)Workspace).Find(path) as IConcept;
+            return Workspace.Find(path) as IConcept;
         }
 
         public void ExportAsTemplate(IConcept concept, string filePath)

@@ -37,6 +37,6 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         /// <summary>
         /// Retrives the distinct Concepts that the Parts belong to.
         /// </summary>
-        public IEnumerable<Concept> Concepts { get { return Parts.Select(w => w.GetAncestor<Concept>(true)).Where(x => (object)x != null).Distinct(); } }
+        public IEnumerable<Concept> Concepts { get { return Parts.Select(w => w.GetAncestor<Concept>(true)).Where(x => x != null).Distinct(); } }
     }
 }

@@ -504,7 +504,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             HashSet<IConcept> selectionSet = new HashSet<IConcept>(selection);
             // The selection is copied into a hash set once so the per-concept membership test does
             // not rescan the selection for every concept in the workspace.
-            GetWorkspace().ForAll<IRenderable>(c => SetVisibility((Concept)c, selectionSet.Contains((IConcept)c)));
+            GetWorkspace().ForAll<IRenderable>(c => SetVisibility((Concept)c, selectionSet.Contains(c)));
         }
 
         public override void OnReferenceStateChanged(Concept source)

@@ -174,7 +174,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
         {
             // Flipped tables are built by FlippedTableCreator. All others use the base
             // TableCreator, and both share the same value converter.
-            return concept.IsFlipped ? (TableCreator)new FlippedTableCreator(this.converter) : new TableCreator(this.converter);
+            return concept.IsFlipped ? new FlippedTableCreator(this.converter) : new TableCreator(this.converter);
         }
 
         private void CreateDocument(Report root, string path, string templatePath, bool isDefaultTemplate)

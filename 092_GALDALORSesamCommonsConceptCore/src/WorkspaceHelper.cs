@@ -86,7 +86,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
                     // Copy the bytes from the stream to output file
                     var bytesInStream = new byte[stream.Length];
                     // A single Read call is relied on to fill the whole buffer.
-                    stream.Read(bytesInStream, 0, (int)bytesInStream.Length);
+                    stream.Read(bytesInStream, 0, bytesInStream.Length);
                     fileStream.Write(bytesInStream, 0, bytesInStream.Length);
                     fileStream.Flush();
                 }
