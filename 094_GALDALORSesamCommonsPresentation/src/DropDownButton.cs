@@ -52,13 +52,13 @@ namespace GALDALOR.Sesam.Commons.Presentation.Controls
         CoerceIsDropDownOpen));
 
       CommandProperty = DependencyProperty.Register("Command", typeof(ICommand),
-      typeof(DropDownButton), new FrameworkPropertyMetadata((ICommand)null, OnCommandChanged));
+      typeof(DropDownButton), new FrameworkPropertyMetadata(null, OnCommandChanged));
 
       CommandParameterProperty = DependencyProperty.Register("CommandParameter", typeof(object),
-        typeof(DropDownButton), new FrameworkPropertyMetadata((PropertyChangedCallback)null));
+        typeof(DropDownButton), new FrameworkPropertyMetadata(null));
 
       CommandTargetProperty = DependencyProperty.Register("CommandTarget", typeof(IInputElement),
-        typeof(DropDownButton), new FrameworkPropertyMetadata((PropertyChangedCallback)null));
+        typeof(DropDownButton), new FrameworkPropertyMetadata(null));
 
       ContentProperty = ContentControl.ContentProperty.AddOwner(typeof(DropDownButton));
       ContentStringFormatProperty = ContentControl.ContentStringFormatProperty.AddOwner(typeof(DropDownButton));
@@ -67,7 +67,7 @@ namespace GALDALOR.Sesam.Commons.Presentation.Controls
         ContentControl.ContentTemplateSelectorProperty.AddOwner(typeof(DropDownButton));
 
       ItemCommandProperty = DependencyProperty.Register("ItemCommand", typeof(ICommand),
-        typeof(DropDownButton), new FrameworkPropertyMetadata((PropertyChangedCallback)null));
+        typeof(DropDownButton), new FrameworkPropertyMetadata(null));
 
       // A format change invalidates DropDownFooterContent, so the footer is evaluated again.
       DropDownFooterFormatProperty = DependencyProperty.Register("DropDownFooterFormat",
@@ -79,7 +79,7 @@ namespace GALDALOR.Sesam.Commons.Presentation.Controls
 
       DropDownFooterContentPropertyKey = DependencyProperty.RegisterReadOnly("DropDownFooterContent",
         typeof(string), typeof(DropDownButton),
-        new FrameworkPropertyMetadata((PropertyChangedCallback)null));
+        new FrameworkPropertyMetadata(null));
 
       DropDownFooterContentProperty = DropDownFooterContentPropertyKey.DependencyProperty;
 

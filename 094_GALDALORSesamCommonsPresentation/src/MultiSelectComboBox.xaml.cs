@@ -21,7 +21,7 @@ namespace GALDALOR.Sesam.Commons.Presentation.Controls
     /// </summary>
     public static readonly DependencyProperty ItemsSourceProperty =
        DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(MultiSelectComboBox),
-           new FrameworkPropertyMetadata((IEnumerable)null,
+           new FrameworkPropertyMetadata(null,
                OnItemsSourceChanged));
     public static readonly DependencyProperty SelectedItemsTextProperty =
         DependencyProperty.Register("SelectedItemsText", typeof(string), typeof(MultiSelectComboBox), null);
