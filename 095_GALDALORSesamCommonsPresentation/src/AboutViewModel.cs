@@ -38,17 +38,17 @@ namespace GALDALOR.Sesam.Commons.PresentationCore
             ProductFamily = entryAssembly.GetProductFamily ();
 
             // version information
-            Version = ((ILocalizable) this).FormatLocalizedString (AboutViewModel.LocalizationKeys.VersionFormatString, entryAssembly.GetSesamVersionString (), entryAssembly.GetName ().Version.Revision);
+            Version = this.FormatLocalizedString (AboutViewModel.LocalizationKeys.VersionFormatString, entryAssembly.GetSesamVersionString (), entryAssembly.GetName ().Version.Revision);
 
             // product information
             ProductDescription = entryAssembly.GetDescription ();
             // The date pattern uses the invariant culture, so month names stay in English whatever
             // the UI language; only the surrounding format string is localized.
-            ReleaseDate = ((ILocalizable) this).FormatLocalizedString (AboutViewModel.LocalizationKeys.ReleaseDateFormatString, entryAssembly.GetBuildDateTime ().ToString ("dd MMMM yyyy", CultureInfo.InvariantCulture));
+            ReleaseDate = this.FormatLocalizedString (AboutViewModel.LocalizationKeys.ReleaseDateFormatString, entryAssembly.GetBuildDateTime ().ToString ("dd MMMM yyyy", CultureInfo.InvariantCulture));
             HomePage = entryAssembly.GetProductHomePage ();
 
             // dialog title
-            Title = ((ILocalizable) this).FormatLocalizedString (AboutViewModel.LocalizationKeys.TitleFormatString, ProductName);
+            Title = this.FormatLocalizedString (AboutViewModel.LocalizationKeys.TitleFormatString, ProductName);
         }
 
         #endregion Constructors

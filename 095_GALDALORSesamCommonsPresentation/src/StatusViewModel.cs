@@ -237,7 +237,7 @@ switch (m.Action)
 private void HandleWorkspaceObjectDetaching(WorkspaceObjectMessage message)
 {
 // 1. Remove all status items that have the detached object or one of its descendants as source.
-foreach (var workspaceObject in ((IRelationalObject)message.WorkspaceObject).GetDescendants(true))
+foreach (var workspaceObject in message.WorkspaceObject.GetDescendants(true))
 	{
 		// ToArray takes a snapshot, because the collection is modified inside the loop.
 		foreach (var item in this.StatusItems.Where(si => si.Source == workspaceObject || si.Concept == workspaceObject).ToArray())
