@@ -16,7 +16,7 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI
             {
                 // A null source still gives a view model, so a missing angle shows as an empty
                 // name instead of breaking the binding.
-                return new AngleViewModel((Angle?)null);
+                return new AngleViewModel(null);
             }
             var angle = value as Angle?;
             if (angle != null)
