@@ -40,7 +40,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Behavior
       }
       public static object GetRowFilterObject(DependencyObject element)
       {
-         return (object)element.GetValue(RowFilterObjectProperty);
+         return element.GetValue(RowFilterObjectProperty);
       }
 
       /// <summary>

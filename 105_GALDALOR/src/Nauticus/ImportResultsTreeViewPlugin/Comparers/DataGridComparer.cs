@@ -75,7 +75,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Comparers
             if (s == null)
                 return null;
             var digits = new string((from c in s where char.IsDigit(c) select c).ToArray());
-            return digits.Length == 0 ? (int?)null : int.Parse(digits);
+            return digits.Length == 0 ? null : int.Parse(digits);
         }
     }
 }

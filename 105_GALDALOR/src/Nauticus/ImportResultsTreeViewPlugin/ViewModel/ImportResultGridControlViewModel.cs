@@ -476,7 +476,7 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.ViewModel
                 return;
 
             // The cast requires SelectedObjects to actually be a List<object>.
-            _eventAggregator.Publish(new SelectionChanged() { Item = ws.CurrentItem, Selected = (List<object>)ws.SelectionContext.SelectedObjects, Sender = this });
+            _eventAggregator.Publish(new SelectionChanged() { Item = ws.CurrentItem, Selected = ws.SelectionContext.SelectedObjects, Sender = this });
         }
 
         public void OnColorPlotDataChanged(ColorPlotDataChanged colorPlotDataChanged)
