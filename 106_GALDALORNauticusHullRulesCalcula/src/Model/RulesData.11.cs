@@ -326,7 +326,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             RuleInprocService.RuleBase.OBBEBEXRuYachtRuleBase.OBBEBEX_RUYACHT_Pt3_Ch5_Sec6_3_2_8_rc(1, mCurvature.ValueInMillimeter, mRuYacht_UnsupportedL.ValueInMillimeter, out bc_coeff, out convError, messageLog);
             mRplateRc = bc_coeff;
             // Ratio of curvature height to unsupported length, set to 0 when the length is 0.
-            mRplateRelative = (mRuYacht_UnsupportedL.ValueInMillimeter != 0.0) ? ((double) (mCurvature.ValueInMillimeter / mRuYacht_UnsupportedL.ValueInMillimeter)) : ((double) 0);
+            mRplateRelative = (mRuYacht_UnsupportedL.ValueInMillimeter != 0.0) ? ((double) (mCurvature.ValueInMillimeter / mRuYacht_UnsupportedL.ValueInMillimeter)) : 0;
 
             var lists = new List<RelationalList<PlyLayer>>();
             lists.Add(this.InnerSkinLayerTable);

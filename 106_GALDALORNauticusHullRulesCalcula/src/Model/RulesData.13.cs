@@ -19,12 +19,12 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
             // ParameterWithScriptingExpression. If mHeightDeck is null this throws
             // NullReferenceException, and if it is another type it throws InvalidCastException.
             // The text is stored on that parameter object, not in a field of this class.
-            get { return ((ParameterWithScriptingExpression)mHeightDeck).Expression; }
+            get { return mHeightDeck.Expression; }
             // Setting the text does not go through SetValue here, so no change notice for
             // mHeightDeckExpression is raised from this class.
             set
             {
-                ((ParameterWithScriptingExpression)mHeightDeck).Expression = value;
+                mHeightDeck.Expression = value;
             }
         }
         /// <summary>
@@ -180,23 +180,23 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
         {
             // Same pattern as mHeightDeckExpression: the text lives on mLength, which must be a
             // ParameterWithScriptingExpression or this getter throws.
-            get { return ((ParameterWithScriptingExpression)mLength).Expression; }
+            get { return mLength.Expression; }
             // No change notice for mLengthExpression is raised here; whatever reacts to the new
             // text must be notified through mLength itself.
             set
             {
-                ((ParameterWithScriptingExpression)mLength).Expression = value;
+                mLength.Expression = value;
             }
         }
         public string mLsPillarExpression
         {
             // Same pattern again: the expression text is stored on mLsPillar, which must be a
             // non-null ParameterWithScriptingExpression.
-            get { return ((ParameterWithScriptingExpression)mLsPillar).Expression; }
+            get { return mLsPillar.Expression; }
             // No change notice for mLsPillarExpression is raised from this setter.
             set
             {
-                ((ParameterWithScriptingExpression)mLsPillar).Expression = value;
+                mLsPillar.Expression = value;
             }
         }
         /// <summary>

@@ -67,7 +67,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                     ShipHM.CsisShip.ShipData.CVesselFlareAttr.mDeckArea,
                     ShipHM.CsisShip.ShipData.CVesselFlareAttr.mWLArea,
                     ShipHM.CsisShip.ShipData.CVesselFlareAttr.mZDeckFP / 1000,
-                    ((double)i) / ((double)maxPoints),
+                    i / ((double)maxPoints),
                     (int)OBBEBEXTaskModelRunner.PrescritiveRuleClient.Enums.AssessmentType.Strength,
                     out double mwNewHog, out double mwNewSag, out errorCode, messageLog);
 
@@ -82,7 +82,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                     ShipHM.CsisShip.ShipData.CVesselFlareAttr.mDeckArea,
                     ShipHM.CsisShip.ShipData.CVesselFlareAttr.mWLArea,
                     ShipHM.CsisShip.ShipData.CVesselFlareAttr.mZDeckFP / 1000,
-                    ((double)i) / ((double)maxPoints),
+                    i / ((double)maxPoints),
                     (int)OBBEBEXTaskModelRunner.PrescritiveRuleClient.Enums.AssessmentType.Strength,
                     out qfPos, out qfNeg,
                     out errorCode, messageLog);
@@ -91,7 +91,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                 // the positive and negative shear forces computed for that same station.
                 BendingGraph.Add(new BendingGraphEntry(
                     "",
-                    ((double)i) / ((double)maxPoints),
+                    i / ((double)maxPoints),
                     mwNewHog, mwNewSag, qfPos, qfNeg));
             }
 

@@ -71,7 +71,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // through DoRefresh by the entries marked AutoPropertyChangeRefresh.
             if (e.PropertyName == "SelectedEntry")
             {
-                ((GenericBaseViewModelHelper)this).Refresh(e.PropertyName);
+                this.Refresh(e.PropertyName);
             }
         }
 

@@ -98,7 +98,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 // shown without error matching.
                 if (RulesData.IsPerformValidation)
                 {
-                    ErrorMatching((GenericDataBaseModel)RulesData, propertyName);
+                    ErrorMatching(RulesData, propertyName);
                 }
             }
         }

@@ -29,7 +29,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
         {
             // The chart data must exist before UpdateModelViewDependingOnData and the later steps
             // run.
-            ChartData = new XYChartData((Palette)null);
+            ChartData = new XYChartData(null);
             // This order matters: the factor selection is synced from the model first, then the
             // CSIS data is loaded, then the property list is built from the current data, and the
             // base initialization runs last.

@@ -44,7 +44,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             // left to the auto-refresh entries.
             if (e.PropertyName == "SelectedEntry")
             {
-                ((GenericBaseViewModelHelper)this).Refresh(e.PropertyName);
+                this.Refresh(e.PropertyName);
             }
         }
 
