@@ -131,7 +131,7 @@ namespace GALDALOR.ShipRules.HSR
 
             if (holdCompartmentCount > 0)
             {
-                double xCr = xCrSum / ((double)holdCompartmentCount * 1.0);
+                double xCr = xCrSum / (holdCompartmentCount * 1.0);
                 double minDistance = 9.999e+100;
                 foreach (CCompartment csisComp in csisComps)
                 {

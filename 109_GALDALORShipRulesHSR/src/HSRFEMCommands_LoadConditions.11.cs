@@ -56,7 +56,7 @@ namespace GALDALOR.ShipRules.HSR
         {
             // Static load cases have no wave bending moment, so zero is returned before any rule
             // inputs are gathered or the rule is evaluated.
-            if (!GetCSISLoadConditionIsDynamic((int)GetLoadCase()))
+            if (!GetCSISLoadConditionIsDynamic(GetLoadCase()))
             {
                 return 0.0;
             }

@@ -25,7 +25,7 @@ namespace GALDALOR.ShipRules.HSR
 
             bool isFEA = true;
 
-            if (GetCSISLoadConditionIsDynamic((int)this.GetLoadCase()))
+            if (GetCSISLoadConditionIsDynamic(this.GetLoadCase()))
             {
                 dynamic rule = RuleClient.Rules.pExternalPressure_OK;
                 rule.shipHM = ShipHM;

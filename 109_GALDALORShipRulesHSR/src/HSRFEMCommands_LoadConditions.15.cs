@@ -29,7 +29,7 @@ namespace GALDALOR.ShipRules.HSR
 
             // Dynamic load cases evaluate wave pressure per point and station; other cases use
             // static pressure at the case draught.
-            if (Common.FEMCommands_LoadConditions.GetCSISLoadConditionIsDynamic((int)GetLoadCase()))
+            if (Common.FEMCommands_LoadConditions.GetCSISLoadConditionIsDynamic(GetLoadCase()))
             {
                 // The rule object is configured once and only the per-point inputs change in the
                 // loop, so p is read after each point's inputs are set.

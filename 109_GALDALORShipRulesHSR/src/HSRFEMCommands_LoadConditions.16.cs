@@ -13,7 +13,7 @@ namespace GALDALOR.ShipRules.HSR
         private double GetExternalSeaPressureOnExposedDeck(double x, double y, double z, double wlBreadth, double yDC, double zDC)
         {
             double result = 0d;
-            if (GetCSISLoadConditionIsDynamic((int)this.GetLoadCase()) == true)
+            if (GetCSISLoadConditionIsDynamic(this.GetLoadCase()) == true)
             {
                 var hsrCommon = this.GetHSRCommon();
                 // Width passes through scaled by 1000, so the rule object receives it in
@@ -25,7 +25,7 @@ namespace GALDALOR.ShipRules.HSR
                 var assessment = this.Getassessment();
                 // The rule object is bound late, so a misspelled member name fails only at run
                 // time, when it is set or read.
-                dynamic dynamicUseRuleVersion = ((dynamic)RuleClient.Rules).pExternalPressure_OK;
+                dynamic dynamicUseRuleVersion = RuleClient.Rules.pExternalPressure_OK;
                 dynamicUseRuleVersion.shipHM = this.ShipHM;
                 dynamicUseRuleVersion.HSRCommon = hsrCommon;
                 // Only the longitudinal distance passes through unscaled; y and z are multiplied

@@ -24,7 +24,7 @@ namespace GALDALOR.ShipRules.HSR
 
             // Static load cases append one zero per point, so the output list always gains
             // xPos.Count entries on either path.
-            if (GetCSISLoadConditionIsDynamic((int)GetLoadCase()))
+            if (GetCSISLoadConditionIsDynamic(GetLoadCase()))
             {
                 dynamic HSRCommon = GetHSRCommon();
                 dynamic assessment = Getassessment();

@@ -291,9 +291,9 @@ namespace GALDALOR.ShipRules.HSR
 			String strBase64 = System.Convert.ToBase64String( UTF8Encoding.UTF8.GetBytes( csrXtraRule ) );
             //
             JSPressureFunctionType jsPressureFunction = normalLoad.JSFunction.Append();
-            XmlDocument xmlJSDoc = ((TypeBase)normalLoad).Node.OwnerDocument;
+            XmlDocument xmlJSDoc = normalLoad.Node.OwnerDocument;
             XmlCDataSection xmlJSCData = xmlJSDoc.CreateCDataSection( strBase64 );
-            ((TypeBase)jsPressureFunction).Node.AppendChild(xmlJSCData);
+            jsPressureFunction.Node.AppendChild(xmlJSCData);
             jsPressureFunction.Encoding.Value = "base64";
             // Add nice human readable commenting
             string loadCaseString = HSRLoadCase.ShortText((HSRLoadCaseEnum)GetCSISLoadConditionLoadCase(csisCompLoad.CLoadCondition));
@@ -305,7 +305,7 @@ namespace GALDALOR.ShipRules.HSR
             // The readable copy gets begin and end banner lines added after the base64 was taken,
             // so the banners appear only in the XML comment and never in the evaluated script.
             XmlComment xmlComment = xmlJSDoc.CreateComment(" This is readable text for the base64 Java script function above: \n" + csrXtraRule);
-            ((TypeBase)compCargoLiquid).Node.AppendChild(xmlComment);
+            compCargoLiquid.Node.AppendChild(xmlComment);
 			//
             SetXmlReferencePointToOriginForJavaScriptLoads( compCargoLiquid );
             //
@@ -458,7 +458,7 @@ namespace GALDALOR.ShipRules.HSR
             // Find loading condition number
 			CSRHLoadingCondition stkLoadingCondition = new CSRHLoadingCondition(csisLoadCondition, ShipHM);
 			//
-            HSRLoadScenarioEnum csisLoadScenario = (HSRLoadScenarioEnum)GetCSISLoadConditionLoadScenario(csisCompLoad.CLoadCondition);
+            HSRLoadScenarioEnum csisLoadScenario = GetCSISLoadConditionLoadScenario(csisCompLoad.CLoadCondition);
             // Fatigue scenarios are handled entirely by the fatigue writer, and none of the
             // strength logic below runs for them.
             if (csisLoadScenario == HSRLoadScenarioEnum.Fatigue)

@@ -92,7 +92,7 @@ namespace GALDALOR.ShipRules.HSR
             {
                 // Adds the quarter points of the extent. Example: min 10, max 30 gives 15, 20 and
                 // 25.
-                xVals.Add(minCo.x + count * nPointsHorizontal * (maxCo.x - minCo.x) / (double)(4));
+                xVals.Add(minCo.x + count * nPointsHorizontal * (maxCo.x - minCo.x) / 4);
             }
             FEMCommands_Parent.DoubleListSort(true, xVals);
             // Values within 0.001 of each other are merged. A flat box would otherwise give
@@ -107,7 +107,7 @@ namespace GALDALOR.ShipRules.HSR
             int nPointsTransversal = 1;
             for (int count = 1; count < 4; count++)
             {
-                yVals.Add(minCo.y + count * nPointsTransversal * (maxCo.y - minCo.y) / (double)(4));
+                yVals.Add(minCo.y + count * nPointsTransversal * (maxCo.y - minCo.y) / 4);
             }
             FEMCommands_Parent.DoubleListSort(true, yVals);
             FEMCommands_Parent.DoubleListDeleteIdentical(0.001, yVals);
@@ -123,7 +123,7 @@ namespace GALDALOR.ShipRules.HSR
                 // Pitch amplitude is in degrees, hence the conversion to radians. Example:
                 // reference z 20.0, breadth 10.0 and pitch 6 deg give 20.0 - 0.5 * 10 * 0.1047 =
                 // 19.476. The height is only added when it lies strictly inside the bounding box.
-                double zValAroundLongitudinalAxis = referencePoint.z - 0.5 * hatchBreadth * pitchAmp * Math.PI / (double)180;
+                double zValAroundLongitudinalAxis = referencePoint.z - 0.5 * hatchBreadth * pitchAmp * Math.PI / 180;
                 if (zValAroundLongitudinalAxis > minCo.z && zValAroundLongitudinalAxis < maxCo.z)
                 {
                     zVals.Add(zValAroundLongitudinalAxis);
@@ -133,7 +133,7 @@ namespace GALDALOR.ShipRules.HSR
             // uses the roll amplitude.
             if (Math.Abs(ay) > 0)
             {
-                double zValAroundTransversalAxis = referencePoint.z - 0.5 * hatchLength * rollAmp * Math.PI / (double)180;
+                double zValAroundTransversalAxis = referencePoint.z - 0.5 * hatchLength * rollAmp * Math.PI / 180;
                 if (zValAroundTransversalAxis > minCo.z && zValAroundTransversalAxis < maxCo.z)
                 {
                     zVals.Add(zValAroundTransversalAxis);
@@ -142,7 +142,7 @@ namespace GALDALOR.ShipRules.HSR
             int nPointsVertical = 1;
             for (int count = 1; count < 4; count++)
             {
-                zVals.Add(minCo.z + count * nPointsVertical * (maxCo.z - minCo.z) / (double)(4));
+                zVals.Add(minCo.z + count * nPointsVertical * (maxCo.z - minCo.z) / 4);
             }
             FEMCommands_Parent.DoubleListSort(true, zVals);
             FEMCommands_Parent.DoubleListDeleteIdentical(0.001, zVals);

@@ -175,8 +175,8 @@ namespace GALDALOR.ShipRules.HSR
                                   useSimpleBulkLoad, loadDirection, XG, YG, ZG, accx, accy, accz, headingCorrectionFactor, edition);
 
             DryTractionType shearTraction = dryCargoLoad.ShearTraction.Append();
-            JSPressureFunctionType bulkLoadShears = ((LoadFunctionType)shearTraction).JSFunction.Append();
-            AddPressureOrTractionScript(bulkScript, loadDoc, bulkLoadShears, cargoType, loadCase, loadDirection, (LoadFunctionType)shearTraction,
+            JSPressureFunctionType bulkLoadShears = shearTraction.JSFunction.Append();
+            AddPressureOrTractionScript(bulkScript, loadDoc, bulkLoadShears, cargoType, loadCase, loadDirection, shearTraction,
                                                 compartmentName, useSimpleBulkLoad);
 
 
@@ -190,8 +190,8 @@ namespace GALDALOR.ShipRules.HSR
                                       useSimpleBulkLoad, loadDirection, XG, YG, ZG, accx, accy, accz, headingCorrectionFactor, edition);
 
                 DryTractionType shearTractionX = dryCargoLoad.ShearTraction.Append();
-                JSPressureFunctionType bulkLoadShearsX = ((LoadFunctionType)shearTractionX).JSFunction.Append();
-                AddPressureOrTractionScript(bulkScript, loadDoc, bulkLoadShearsX, cargoType, loadCase, loadDirection, (LoadFunctionType)shearTractionX,
+                JSPressureFunctionType bulkLoadShearsX = shearTractionX.JSFunction.Append();
+                AddPressureOrTractionScript(bulkScript, loadDoc, bulkLoadShearsX, cargoType, loadCase, loadDirection, shearTractionX,
                                                     compartmentName, useSimpleBulkLoad);
                 AddLoadDirectionForTractionLoad(shearTractionX, loadDirection);
             }
@@ -204,8 +204,8 @@ namespace GALDALOR.ShipRules.HSR
                           useSimpleBulkLoad, loadDirection, XG, YG, ZG, accx, accy, accz, headingCorrectionFactor, edition);
 
                 DryTractionType shearTractionY = dryCargoLoad.ShearTraction.Append();
-                JSPressureFunctionType bulkLoadShearsY = ((LoadFunctionType)shearTractionY).JSFunction.Append();
-                AddPressureOrTractionScript(bulkScript, loadDoc, bulkLoadShearsY, cargoType, loadCase, loadDirection, (LoadFunctionType)shearTractionY,
+                JSPressureFunctionType bulkLoadShearsY = shearTractionY.JSFunction.Append();
+                AddPressureOrTractionScript(bulkScript, loadDoc, bulkLoadShearsY, cargoType, loadCase, loadDirection, shearTractionY,
                                                     compartmentName, useSimpleBulkLoad);
                 AddLoadDirectionForTractionLoad(shearTractionY, loadDirection);
             }
