@@ -906,7 +906,7 @@ internal class SuperElementLoader
         int i = 0;
         int n = (int)card[i++];
         int m = (int)card[i++];
-        if (m < 0 || card.Length < 2L + (long)m * (m + 1L) / 2)
+        if (m < 0 || card.Length < 2L + m * (m + 1L) / 2)
         {
             ReportError(card, "Wrong number of fields.");
             return;
@@ -934,7 +934,7 @@ internal class SuperElementLoader
         int i = 0;
         int n = (int)card[i++];
         int m = (int)card[i++];
-        if (m < 0 || card.Length < 2L + (long)m * (m + 1L) / 2)
+        if (m < 0 || card.Length < 2L + m * (m + 1L) / 2)
         {
             ReportError(card, "Wrong number of fields.");
             return;
