@@ -350,13 +350,13 @@ public class PDFCanvas : PDFCanvasSerialize, INotifyPropertyChanged
 
             if (shape.Stroke != null)
             {
-                shape.Stroke = (Brush)ColorExtensions.InvertColor(shape.Stroke as SolidColorBrush);
+                shape.Stroke = ColorExtensions.InvertColor(shape.Stroke as SolidColorBrush);
                 return;
             }
 
             if (shape.Fill != null)
             {
-                shape.Fill = (Brush)ColorExtensions.InvertColor(shape.Fill as SolidColorBrush);
+                shape.Fill = ColorExtensions.InvertColor(shape.Fill as SolidColorBrush);
             }
         }
     }
@@ -375,13 +375,13 @@ public class PDFCanvas : PDFCanvasSerialize, INotifyPropertyChanged
             // and Fill is only touched when there is no stroke.
             if (shape.Stroke != null)
             {
-                shape.Stroke = (Brush)ColorExtensions.InvertColor(shape.Stroke as SolidColorBrush);
+                shape.Stroke = ColorExtensions.InvertColor(shape.Stroke as SolidColorBrush);
                 return;
             }
 
             if (shape.Fill != null)
             {
-                shape.Fill = (Brush)ColorExtensions.InvertColor(shape.Fill as SolidColorBrush);
+                shape.Fill = ColorExtensions.InvertColor(shape.Fill as SolidColorBrush);
             }
         }
     }
