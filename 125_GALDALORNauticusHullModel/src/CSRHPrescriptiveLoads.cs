@@ -27,7 +27,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                     // deleted DataRow throws, and a null mType would throw on access, so the null
                     // check must come before the comparison.
                     if (condition.RowState != System.Data.DataRowState.Detached && condition.RowState != System.Data.DataRowState.Deleted &&
-                        !condition.IsmTypeNull() && (int)condition.mType == 22)
+                        !condition.IsmTypeNull() && condition.mType == 22)
                     {
                         list.Add(new CSRHLoadingCondition(condition, _ship));
                     }
@@ -53,7 +53,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                     // Both mType and mLoadingType are null-checked before use, because the typed
                     // row accessors throw on a null column value.
                     if (condition.RowState != System.Data.DataRowState.Detached && condition.RowState != System.Data.DataRowState.Deleted &&
-                        !condition.IsmTypeNull() && !condition.IsmLoadingTypeNull() && (int)condition.mType == 22 && loadingTypeList.Contains(condition.mLoadingType))
+                        !condition.IsmTypeNull() && !condition.IsmLoadingTypeNull() && condition.mType == 22 && loadingTypeList.Contains(condition.mLoadingType))
                     {
                         list.Add(new CSRHLoadingCondition(condition, _ship));
                     }
@@ -70,7 +70,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                 foreach (GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CLoadCondition condition in _ship.CsisShip.CompAndLoads.DataSet.CLoadConditionTable)
                 {
                     if (condition.RowState != System.Data.DataRowState.Detached && condition.RowState != System.Data.DataRowState.Deleted &&
-                        !condition.IsmTypeNull() && (int)condition.mType == 24)
+                        !condition.IsmTypeNull() && condition.mType == 24)
                     {
                         // A flooding condition with no application set is treated the same as
                         // application 0; application 1 goes only to
@@ -95,7 +95,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                 {
                     // Unlike the general flooding list, a null application excludes the row here.
                     if (condition.RowState != System.Data.DataRowState.Detached && condition.RowState != System.Data.DataRowState.Deleted &&
-                        !condition.IsmTypeNull() && !condition.IsmApplicationNull() && (int)condition.mType == 24 && (int)condition.mApplication == 1)
+                        !condition.IsmTypeNull() && !condition.IsmApplicationNull() && condition.mType == 24 && condition.mApplication == 1)
                     {
                         list.Add(new CSRHLoadingCondition(condition, _ship));
                     }
@@ -112,7 +112,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                 foreach (GALDALOR.Nauticus.Hull.CsisModel.CompAndLoadsDS.CLoadCondition condition in _ship.CsisShip.CompAndLoads.DataSet.CLoadConditionTable)
                 {
                     if (condition.RowState != System.Data.DataRowState.Detached && condition.RowState != System.Data.DataRowState.Deleted &&
-                        !condition.IsmTypeNull() && !condition.IsmLoadingTypeNull() && (int)condition.mType == 22)
+                        !condition.IsmTypeNull() && !condition.IsmLoadingTypeNull() && condition.mType == 22)
                     {
                         // Sloshing uses loading type 2 for a plain bulk carrier, but types 2 and
                         // 10 for a combination carrier and for every non-bulk ship.
@@ -120,14 +120,14 @@ namespace GALDALOR.Nauticus.Hull.Model
                         {
                             if (_ship.CsisShip.ShipData.IsCSRCombinationCarrier)
                             {
-                                if ((int)condition.mLoadingType == 2 || (int)condition.mLoadingType == 10)
+                                if (condition.mLoadingType == 2 || condition.mLoadingType == 10)
                                 {
                                     list.Add(new CSRHLoadingCondition(condition, _ship));
                                 }
                             }
                             else // CSR Bulk Carrier
                             {
-                                if ((int)condition.mLoadingType == 2)
+                                if (condition.mLoadingType == 2)
                                 {
                                     list.Add(new CSRHLoadingCondition(condition, _ship));
                                 }
@@ -135,7 +135,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                         }
                         else
                         {
-                            if ((int)condition.mLoadingType == 2 || (int)condition.mLoadingType == 10)
+                            if (condition.mLoadingType == 2 || condition.mLoadingType == 10)
                             {
                                 list.Add(new CSRHLoadingCondition(condition, _ship));
                             }

@@ -1685,7 +1685,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             {
                 CsComponent = _ship.CrossSectionComponent,
             };
-            ((CsisCmdBase)tempCompartmentData).Ship = _ship.CsisShip;
+            tempCompartmentData.Ship = _ship.CsisShip;
 
             var yMidCL = 0.0;
             var yMidSide = 0.0;

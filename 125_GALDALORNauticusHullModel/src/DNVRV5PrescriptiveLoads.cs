@@ -129,7 +129,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                     if (IsRowValid(lcrow))
                     {
                         if (lcrow.mType == 27 &&
-                            exchangeLoadingTyps.Contains((int)lcrow.mLoadingType))
+                            exchangeLoadingTyps.Contains(lcrow.mLoadingType))
                         {
                             ll.Add(new DNVRV5LoadingCondition(lcrow, _ship));
                         }
@@ -334,7 +334,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                     if (IsRowValid(lcrow))
                     {
                         if (lcrow.mType == 27 &&
-                            sloshingLoadingTyps.Contains((int)lcrow.mLoadingType))
+                            sloshingLoadingTyps.Contains(lcrow.mLoadingType))
                         {
                             ll.Add(new DNVRV5LoadingCondition(lcrow, _ship));
                         }

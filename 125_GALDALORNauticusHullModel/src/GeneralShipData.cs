@@ -747,7 +747,7 @@ namespace GALDALOR.Nauticus.Hull.Model
         {
             get
             {
-                return (double)_cav;
+                return _cav;
             }
             set
             {

@@ -42,7 +42,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             {
                 return null;
             }
-            return (HSLCCompartmentLoad)CompartmentLoad(compData.CsisComp);
+            return CompartmentLoad(compData.CsisComp);
         }
         /// <summary>
         /// Gets the compartment load by a CCompartment.

@@ -20,11 +20,11 @@ namespace GALDALOR.Nauticus.Hull.Model.HullGirderLoads
             // Each enum is turned into its string through StringEnum and quoted as a literal. The
             // five conditions are joined with AND, so a row must match all of them. A value
             // containing a quote would break the expression.
-            rowFilter = "mShipType = '" + (string)(StringEnum)(shipType) + "' AND " +
-                "mBendingOrShear = '" + (string)(StringEnum)(forceType) + "' AND " +
-                "mHogOrSag = '" + (string)(StringEnum)(loadCase) + "' AND " +
-                "mStillWaterOrWave = '" + (string)(StringEnum)(loadSource) + "' AND " +
-                "mCondition = '" + (string)(StringEnum)(loadCondition) + "'";
+            rowFilter = "mShipType = '" + (string)shipType + "' AND " +
+                "mBendingOrShear = '" + (string)forceType + "' AND " +
+                "mHogOrSag = '" + (string)loadCase + "' AND " +
+                "mStillWaterOrWave = '" + (string)loadSource + "' AND " +
+                "mCondition = '" + (string)loadCondition + "'";
 
         }
 
