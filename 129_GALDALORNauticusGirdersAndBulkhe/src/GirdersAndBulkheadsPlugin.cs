@@ -194,7 +194,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin
             var workspace = sp?.CurrentWorkspace as PluginWorkspace;
             // Takes the first matching child; any further instances are ignored.
             var concept = workspace != null
-                ? ((CompositeConcept)workspace).Children.OfType<Model.GirdersAndBulkheads>().FirstOrDefault()
+                ? workspace.Children.OfType<Model.GirdersAndBulkheads>().FirstOrDefault()
                 : null;
 
             // Runs only when a workspace exists and holds no GirdersAndBulkheads child, so

@@ -419,7 +419,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
             StringBuilder stringBuilder = new StringBuilder();
             foreach (EndConnectionDistribution.IEndConnPos position in xposMM)
             {
-                string frameNoAtPos = this._frameTable.GetFrameNoAtPos((double)position.PosMM);
+                string frameNoAtPos = this._frameTable.GetFrameNoAtPos(position.PosMM);
                 stringBuilder.Append(frameNoAtPos + ":" + position.EndConnectionId.ToString() + " ");
             }
             return stringBuilder.ToString().TrimEnd();

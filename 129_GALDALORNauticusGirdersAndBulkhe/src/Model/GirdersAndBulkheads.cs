@@ -656,7 +656,7 @@ namespace GALDALOR.Nauticus.GirdersAndBulkheads.Plugin.Model
 				{
 					// Y lines within the snap tolerance of a line already taken are left out as
 					// duplicates. Z lines get no such check, so coincident Z lines all appear.
-					List<IGridLineConcept> existingGridLines = gridLineYList.Where(b => Math.Abs(((IGridLine)b).GetValue(0).Value - entry.AxisValue) <= Tolerance.Snap1D).ToList();
+					List<IGridLineConcept> existingGridLines = gridLineYList.Where(b => Math.Abs(b.GetValue(0).Value - entry.AxisValue) <= Tolerance.Snap1D).ToList();
 					if ((entry.AxisValue >= (mpMinY - Tolerance.Snap1D) && entry.AxisValue <= (mpMaxY + Tolerance.Snap1D)) && existingGridLines.Count == 0)
 					{
 						gridLineYList.Add(entry);
