@@ -149,7 +149,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
 				// polygon. The points where segments meet may appear twice.
 				foreach (var seg in _cutOut.GetCurve().Segments)
 				{
-					foreach (var point in ((CurveSegment)seg).GetPointList3D(50, false))
+					foreach (var point in seg.GetPointList3D(50, false))
 					{
 						meshPolygonPointsArray.Add(point);
 					}

@@ -120,7 +120,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
                 {
                     if (Panel.OcxGeometryContainer.LimitSurfaceNames != null)
                     {
-                        foreach (var limitSurface in ((GeometryPartConceptModel)Panel.StructuralPart).Surfaces.Where(x => Panel.OcxGeometryContainer.LimitSurfaceNames.Contains(x.Name)))
+                        foreach (var limitSurface in Panel.StructuralPart.Surfaces.Where(x => Panel.OcxGeometryContainer.LimitSurfaceNames.Contains(x.Name)))
                         {
                             var grLimitSurface = new GSurface(null, _factory, limitSurface.Surface, limitSurface)
                             {
@@ -365,7 +365,7 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Model
                 {
                     if (!cr.Curve.SeamNames.All(allCutoutSeamNamesInModel.Contains))
                     {
-                        var cutoutSeamGraphic = new GCurve(null, _factory, cr.Curve, (ISurfaceConcept)null)
+                        var cutoutSeamGraphic = new GCurve(null, _factory, cr.Curve, null)
                         {
                             Color = Colors.Brown,
                             LineThickness = 3,
