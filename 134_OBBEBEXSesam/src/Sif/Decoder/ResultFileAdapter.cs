@@ -40,7 +40,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             // Read the pointer table.
             if (headerReader.ResultsFound) // ((IHeaderAdmin)headerReader) is not null at this point
             {
-                pointerTableReader.Create(ref _sinFileStream, ((IHeaderAdmin)headerReader).Results, headerReader.NSPI);
+                pointerTableReader.Create(ref _sinFileStream, headerReader.Results, headerReader.NSPI);
                 DataGroupHeadAddresses.CreateSetOfOneSorted(ref _sinFileStream, pointerTableReader.PointerTableArrays, headerReader.NSPI);
             }
         }

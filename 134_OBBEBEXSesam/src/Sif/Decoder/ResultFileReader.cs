@@ -144,14 +144,14 @@ namespace OBBEBEX.Sesam.Sif.Decoder
                 {
                     // Pointer tables need the stream and NSPI from the header; the data groups
                     // need the arrays built here, so this order is fixed.
-                    pointerTableReader.Create(ref sinFileStream, ((IHeaderAdmin)headerReader).Results, headerReader.NSPI);
+                    pointerTableReader.Create(ref sinFileStream, headerReader.Results, headerReader.NSPI);
                     dataGroupReader.Create(ref sinFileStream, pointerTableReader.PointerTableArrays, headerReader.NSPI);
                 }
 
 
                 if (headerReader.ResultsFound) // ((IHeaderAdmin)headerReader) is not null at this point.
                 {
-                    var superElements = DataGroupTableAlgorithm.BuildSuperElementsToOneList(ref sinFileStream, ((IDataGroupAdmin)dataGroupReader).DataGroupTables, bResultReader);
+                    var superElements = DataGroupTableAlgorithm.BuildSuperElementsToOneList(ref sinFileStream, dataGroupReader.DataGroupTables, bResultReader);
 
                     // The stream is closed before returning; the using block then disposes the
                     // reader over an already closed stream.
