@@ -268,7 +268,7 @@ namespace GALDALOR.Commons.Plugin.Container.Helpers
                                 string methodDescription = method.GetSummary();
                                 declaration.FunctionDescription = methodDescription;
                                 string contentString =
-                                    new FunctionContentProvider((FunctionDeclaration)declaration, false)
+                                    new FunctionContentProvider(declaration, false)
                                     {
                                         Description = method.GetSummary(),
                                         ParameterIndex = -1
