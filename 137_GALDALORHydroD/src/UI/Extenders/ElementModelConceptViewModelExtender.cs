@@ -61,7 +61,7 @@ namespace GALDALOR.HydroD.UI.Extenders
         /// </summary>
         public override void HandleConceptPropertyChanged(PropertyChangedMessage m)
         {
-            if (ExpressionUtilities.Equals<ElementModel, bool>(m.Arguments.PropertyName, (Expression<Func<ElementModel, bool>>)(x => x.IsSectionModelUpToDate)))
+            if (ExpressionUtilities.Equals<ElementModel, bool>(m.Arguments.PropertyName, x => x.IsSectionModelUpToDate))
             {
                 RaisePropertyChanged("IsSectionModelUpToDate");
                 RaisePropertyChanged("SectionModelNotUpToDateToolTip");
