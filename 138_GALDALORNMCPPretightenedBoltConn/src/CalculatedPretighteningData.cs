@@ -62,7 +62,7 @@ namespace GALDALOR.NMCP.PretightenedBoltConnection
         {
             // Items come out in dictionary order, which for these three insertions with no
             // removals matches the order they were added.
-            return (IEnumerator<CalculatedPretighteningDataItem>)InternalData.Values.GetEnumerator();
+            return InternalData.Values.GetEnumerator();
         }
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
