@@ -111,7 +111,7 @@ namespace GALDALOR.Nauticus.ImageMapper
                                 {
                                     if (bmp.IsVectorImage())
                                     {
-                                        PDFCanvasSerialize pdfCanvas = (PDFCanvasSerialize)bmp.PDFCanvas;
+                                        PDFCanvasSerialize pdfCanvas = bmp.PDFCanvas;
                                         pdfCanvas.SerializeToFileStream(fs);
                                     }
                                     else if (bmp.IsBitmap())
@@ -214,7 +214,7 @@ namespace GALDALOR.Nauticus.ImageMapper
                                             {
                                                 itm.PDFCanvas = new PDFCanvas();
 
-                                                PDFCanvasSerialize pdfCanvas = (PDFCanvasSerialize)itm.PDFCanvas;
+                                                PDFCanvasSerialize pdfCanvas = itm.PDFCanvas;
                                                 pdfCanvas.DeSerializeFromXML(imageFile);
                                             });
                                         }

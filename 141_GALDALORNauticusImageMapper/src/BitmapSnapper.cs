@@ -91,7 +91,7 @@ namespace GALDALOR.Nauticus.ImageMapper
             for (int x = (int)minX; x < maxX; x++)
             {
                 pixelLine pl = new pixelLine();
-                pl.pos = (int)x;
+                pl.pos = x;
                 pl.lines = new List<System.Windows.Shapes.Line>();
                 for (int y = (int)minY; y < maxY; y++)
                 {
@@ -149,7 +149,7 @@ namespace GALDALOR.Nauticus.ImageMapper
             for (int y = (int)minY; y < maxY; y++)
             {
                 pixelLine pl = new pixelLine();
-                pl.pos = (int)y;
+                pl.pos = y;
                 pl.lines = new List<System.Windows.Shapes.Line>();
                 for (int x = (int)minX; x < maxX; x++)
                 {
@@ -202,7 +202,7 @@ namespace GALDALOR.Nauticus.ImageMapper
             for (int y = (int)minY; y < maxY; y++)
             {
                 pixelLine pl = new pixelLine();
-                pl.pos = (int)y;
+                pl.pos = y;
                 pl.lines = new List<System.Windows.Shapes.Line>();
                 for (int x = (int)minX; x < maxX; x++)
                 {

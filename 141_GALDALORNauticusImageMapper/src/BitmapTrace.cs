@@ -117,7 +117,7 @@ namespace GALDALOR.Nauticus.ImageMapper
                 // The stop point is the pixel above the first non-matching pixel. The walk starts
                 // at the pixel scanned just before it, which is inside the region.
                 int y0 = y - 1; int x0 = x;
-                if (x == 0) { x = (int)bmp.Width; y = y - 1; }
+                if (x == 0) { x = bmp.Width; y = y - 1; }
                 x = x - 1; boundaryPixels.Add(new Point(x, y));
 
                 int dx = 0;

@@ -871,7 +871,7 @@ namespace GALDALOR.Nauticus.ImageMapper
         {
             // The caller owns the returned stream. It is rewound so reading starts at the PNG
             // header.
-            BitmapFrame beatmapFrame = BitmapFrame.Create((BitmapSource)new WriteableBitmap(Image));
+            BitmapFrame beatmapFrame = BitmapFrame.Create(new WriteableBitmap(Image));
             PngBitmapEncoder encoder = new PngBitmapEncoder();
             encoder.Frames.Add(beatmapFrame);
             Stream stream = new MemoryStream();
