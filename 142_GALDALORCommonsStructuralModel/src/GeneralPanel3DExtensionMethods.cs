@@ -56,8 +56,8 @@ namespace GALDALOR.Commons.StructuralModel
                 // Cross-section parts take the literal plane expression, while other parts get a
                 // script reference such as "Frame1.LocationPlaneValue" that follows later changes
                 // of that panel.
-                var expression1 = spm is ICrossSectionCalculationPart ? ((GeneralPanel)genPanels.First()).LocationPlaneValue.Expression : genPanels.First().ScriptableName + ".LocationPlaneValue";
-                var expression2 = spm is ICrossSectionCalculationPart ? ((GeneralPanel)genPanels.Last()).LocationPlaneValue.Expression : genPanels.Last().ScriptableName + ".LocationPlaneValue";
+                var expression1 = spm is ICrossSectionCalculationPart ? genPanels.First().LocationPlaneValue.Expression : genPanels.First().ScriptableName + ".LocationPlaneValue";
+                var expression2 = spm is ICrossSectionCalculationPart ? genPanels.Last().LocationPlaneValue.Expression : genPanels.Last().ScriptableName + ".LocationPlaneValue";
 
                 return CreatePanel(spm, structure, genPan3D, expression1, expression2, EnumStrakeDirection.Longitudinal);
 

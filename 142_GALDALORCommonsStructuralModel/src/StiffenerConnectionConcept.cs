@@ -509,7 +509,7 @@ namespace GALDALOR.Commons.StructuralModel
                     // into the asymmetric range of SlotTypes; for example primary value 3 becomes
                     // slot value 7. Values 0 and 1 map unchanged, so the two enums must keep this
                     // spacing.
-                    return (SlotTypes)((int)type + (int)4);
+                    return (SlotTypes)((int)type + 4);
                 }
             }
 
@@ -1332,7 +1332,7 @@ namespace GALDALOR.Commons.StructuralModel
             get
             {
                 var val = GetUserOverride(Overrideables.StiffenerAttachment);
-                return Enum.TryParse<StiffenerAttachmentTypes>(val, out var value) ? value : (StiffenerAttachmentTypes?)null;
+                return Enum.TryParse<StiffenerAttachmentTypes>(val, out var value) ? value : null;
             }
             set
             {
@@ -1349,7 +1349,7 @@ namespace GALDALOR.Commons.StructuralModel
             get
             {
                 var val = GetUserOverride(Overrideables.WebStifTripBr_Orientation);
-                return Enum.TryParse<StiffenerAttachmentOrientatations>(val, out var value) ? value : (StiffenerAttachmentOrientatations?)null;
+                return Enum.TryParse<StiffenerAttachmentOrientatations>(val, out var value) ? value : null;
             }
             set
             {
@@ -1398,7 +1398,7 @@ namespace GALDALOR.Commons.StructuralModel
             get
             {
                 var val = GetUserOverride(Overrideables.SlotType);
-                return Enum.TryParse<PrimarySlotTypes>(val, out var value) ? value : (PrimarySlotTypes?)null;
+                return Enum.TryParse<PrimarySlotTypes>(val, out var value) ? value : null;
             }
             set
             {

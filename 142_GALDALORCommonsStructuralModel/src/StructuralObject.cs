@@ -77,7 +77,7 @@ namespace GALDALOR.Commons.StructuralModel
             panel.Name = name;
             // The index passed is Panels.Count - 1, which assumes CreateChild has already appended
             // the new panel through AddChild.
-            GetUndoRedoService()?.AddUndoRedoAction(new NewInstanceUndoRedoAction(this, (IUndoableList)Panels, panel, Panels.Count - 1, name, string.Empty));
+            GetUndoRedoService()?.AddUndoRedoAction(new NewInstanceUndoRedoAction(this, Panels, panel, Panels.Count - 1, name, string.Empty));
             return panel;
         }
 
@@ -85,7 +85,7 @@ namespace GALDALOR.Commons.StructuralModel
         {
             var panel = CreateChild<Panel>(name, "Geometry");
             panel.Name = name;
-            GetUndoRedoService()?.AddUndoRedoAction(new NewInstanceUndoRedoAction(this, (IUndoableList)Panels, panel, Panels.Count - 1, name, string.Empty));
+            GetUndoRedoService()?.AddUndoRedoAction(new NewInstanceUndoRedoAction(this, Panels, panel, Panels.Count - 1, name, string.Empty));
             return panel;
         }
 
@@ -105,7 +105,7 @@ namespace GALDALOR.Commons.StructuralModel
         {
             var pillar = CreateChild<Pillar>(name, "Geometry");
             pillar.Name = name;
-            GetUndoRedoService()?.AddUndoRedoAction(new NewInstanceUndoRedoAction(this, (IUndoableList)Pillars, pillar, Pillars.Count - 1, name, string.Empty));
+            GetUndoRedoService()?.AddUndoRedoAction(new NewInstanceUndoRedoAction(this, Pillars, pillar, Pillars.Count - 1, name, string.Empty));
             return pillar;
         }
 

@@ -2336,7 +2336,7 @@ namespace GALDALOR.Commons.StructuralModel
         public override void OnSurfaceExploded(SurfaceConceptBase surface, List<SurfaceConceptBase> explodedSurfaces)
         {
             // Create scantlings for members if needed
-            var explodedPanels = explodedSurfaces.Select(b => (IPanel) (b.ScantlingsPanel ?? b.CreateScantlingsPanel()))
+            var explodedPanels = explodedSurfaces.Select(b => b.ScantlingsPanel ?? b.CreateScantlingsPanel())
                                                  .OfType<Panel>().ToList();
             var panel = surface.ScantlingsPanel as Panel;
             if (panel == null || !panel.HasScantlingsObjects)

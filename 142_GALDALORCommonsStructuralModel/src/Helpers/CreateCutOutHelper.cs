@@ -37,7 +37,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 // Replaying it reproduces the user's input rather than any evaluated values.
                 string scriptCommand = CreateCutoutCommandString(panel, segment, breadth.Expression, referenceDistance.Expression, mode, nodeReference, stiffenerReference);
 
-                using (var scope = ((UndoableObject)scopeOwner).BeginUndoScope(scriptCommand))
+                using (var scope = scopeOwner.BeginUndoScope(scriptCommand))
                 {
                     SimplifiedCutout cutout;
 
@@ -91,7 +91,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
             // One undo scope covers every cutout in the list. It uses the first cutout's part, so
             // all cutouts are expected to share that part.
-            using (var scope = ((UndoableObject)cutouts[0].ParentPart).BeginUndoScope())
+            using (var scope = cutouts[0].ParentPart.BeginUndoScope())
             {
                 foreach (var cutout in cutouts)
                 {

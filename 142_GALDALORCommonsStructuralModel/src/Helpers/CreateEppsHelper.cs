@@ -69,7 +69,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 
             // The topology is first split at an x-plane for each transverse web or bulkhead
             // position; an empty position list gives no planes.
-            var hasLooseEdges = currentPanel.EppTopology.Split((IEnumerable<PlaneObject>)GetIntersectionPlanes(transverseStructuresPositionsInMeters));
+            var hasLooseEdges = currentPanel.EppTopology.Split(GetIntersectionPlanes(transverseStructuresPositionsInMeters));
 
             // Surface edges are cleaned while adding intersection and loose-edge curves only when
             // no split operations follow; otherwise the split passes decide cleanup.

@@ -363,7 +363,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         // If there are only two clickpoints, there is no pointOnPath
                         pointOnPath = clickData.ClickPoints.Count > 2 
                             ? clickData.ClickPoints[clickData.ClickPoints.Count/2]
-                            : (Point3D?)null;
+                            : null;
                         return true;
                     }
 

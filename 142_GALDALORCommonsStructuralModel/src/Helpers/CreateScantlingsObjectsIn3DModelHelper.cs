@@ -53,7 +53,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 return;
             }
 
-            List<Curve> stiffenerCurves = stiffenerList.Select(s => ((ICurveSnappableTo)s).GetCurve()).ToList();
+            List<Curve> stiffenerCurves = stiffenerList.Select(s => s.GetCurve()).ToList();
             foreach (Curve validationCurve in validationCurves)
             {
                 if (!TryGetIntersectionPoint(validationCurve, stiffenerCurves[0], out Point3D firstPoint))
@@ -136,7 +136,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         private static bool ValidateSpacingOnCurveAlongCoordinate(double? givenSpacingInMeter, ref double largestSpacingDifferenceInMillimeter, Curve curve, 
             Point3D firstPoint, List<Curve> stiffenerCurves, EnumCoordinate coordinateDirection)
         {
-            double startValue = ((PointObject)curve.CurvePoints[0]).GetCoordinate(coordinateDirection);
+            double startValue = curve.CurvePoints[0].GetCoordinate(coordinateDirection);
             // Stiffener positions are compared as absolute coordinates, while the start offset
             // uses the signed difference. On a panel that crosses zero in this axis, the two
             // measures do not line up.
@@ -175,7 +175,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // absolute value is taken.
             if (!givenSpacingInMeter.HasValue)
             {
-                double absoluteLengthDifferenceInMillimeter = Math.Abs(Math.Abs(((PointObject)curve.CurvePoints.Last()).GetCoordinate(coordinateDirection) - lastValue) - spacing) * 1000;
+                double absoluteLengthDifferenceInMillimeter = Math.Abs(Math.Abs(curve.CurvePoints.Last().GetCoordinate(coordinateDirection) - lastValue) - spacing) * 1000;
                 if (absoluteLengthDifferenceInMillimeter > largestSpacingDifferenceInMillimeter)
                     largestSpacingDifferenceInMillimeter = absoluteLengthDifferenceInMillimeter;
             }

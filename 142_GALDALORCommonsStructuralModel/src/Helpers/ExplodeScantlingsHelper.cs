@@ -70,7 +70,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 // Rebuild topology only after every plate, seam, stiffener and cutout has been
                 // placed on every split; the options keep items that fail to build so nothing is
                 // silently dropped. Null entries in the list are skipped here.
-                Parallel.ForEach((IEnumerable<Panel>)explodedPanels,
+                Parallel.ForEach(explodedPanels,
                                  p => p?.BuildTopology(
                                           new BuildTopologyOptions() { DeleteFailingObjects = false }));
             }

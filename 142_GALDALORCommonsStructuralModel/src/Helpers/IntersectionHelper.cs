@@ -209,7 +209,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             if (AreCriteriaOpposite(sortCriterion, curve))
             {
                 prevPoint = previousLength > 0.0 ? curve.GetPointAtArcLength(previousLength) :
-                  ((PointObject)curve.CurvePoints.Last()).Point3D;
+                  curve.CurvePoints.Last().Point3D;
                 previousOpposite = true;
             }
             else
@@ -431,14 +431,14 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
 		        point = direction == EnumDistRefDirection.Forward ?
 					        previousLength > 0.0
 						        ? curve.GetPointAtArcLength(previousLength)
-						        : ((PointObject)curve.CurvePoints.Last()).Point3D :
+						        : curve.CurvePoints.Last().Point3D :
 					        curve.GetPointAtArcLength(previousLength);
 	        }
 	        else
 	        {
 		        point = direction == EnumDistRefDirection.Forward
 			        ? curve.GetPointAtArcLength(previousLength) : 
-					        previousLength > 0.0 ? curve.GetPointAtArcLength(previousLength) : ((PointObject)curve.CurvePoints.Last()).Point3D;
+					        previousLength > 0.0 ? curve.GetPointAtArcLength(previousLength) : curve.CurvePoints.Last().Point3D;
 	        }
 
 		    double prevPlusValue;
@@ -637,18 +637,18 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             {
                 if (direction == EnumDistRefDirection.Backward)
                 {
-                    return ((PointObject)curve.CurvePoints.First()).Point3D;
+                    return curve.CurvePoints.First().Point3D;
                 }
 
-                return ((PointObject)curve.CurvePoints.Last()).Point3D;
+                return curve.CurvePoints.Last().Point3D;
             }
 
 	        if (direction == EnumDistRefDirection.Backward)
 	        {
-		        return ((PointObject)curve.CurvePoints.Last()).Point3D;
+		        return curve.CurvePoints.Last().Point3D;
 	        }
 
-	        return ((PointObject)curve.CurvePoints.First()).Point3D;
+	        return curve.CurvePoints.First().Point3D;
         }
 
         /// <summary>
@@ -665,18 +665,18 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             {
                 if (direction == EnumDistRefDirection.Backward)
                 {
-                    return ((PointObject)curve.CurvePoints.Last()).Point3D;
+                    return curve.CurvePoints.Last().Point3D;
                 }
 
-                return ((PointObject)curve.CurvePoints.First()).Point3D;
+                return curve.CurvePoints.First().Point3D;
             }
 
 	        if (direction == EnumDistRefDirection.Backward)
 	        {
-		        return ((PointObject)curve.CurvePoints.First()).Point3D;
+		        return curve.CurvePoints.First().Point3D;
 	        }
 
-	        return ((PointObject)curve.CurvePoints.Last()).Point3D;
+	        return curve.CurvePoints.Last().Point3D;
         }
         public static double GetArcLengthAtStartPointInModellingDirection(EnumSortCriterion sortBy, EnumDistRefDirection direction, Curve curve)
         {
@@ -964,8 +964,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // Same end-vertex guard as the forward case. A point within MinSizeDelta of either end
             // is refused when ignoreZero is set.
             if (ignoreZero
-                && (((data3D.Point - ((PointObject)curve.CurvePoints.First()).Point3D).Length < MinSizeDelta)
-                || ((data3D.Point - ((PointObject)curve.CurvePoints.Last()).Point3D).Length < MinSizeDelta)))
+                && (((data3D.Point - curve.CurvePoints.First().Point3D).Length < MinSizeDelta)
+                || ((data3D.Point - curve.CurvePoints.Last().Point3D).Length < MinSizeDelta)))
             {
                 data3D = null;
                 return IntersectionResult.Error;
@@ -1846,8 +1846,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             // MinSizeDelta is refused when ignoreZero is set. That would create a zero-size piece
             // at the boundary.
             if (ignoreZero
-                && (((data3D.Point - ((PointObject)curve.CurvePoints.First()).Point3D).Length < MinSizeDelta)
-                || ((data3D.Point - ((PointObject)curve.CurvePoints.Last()).Point3D).Length < MinSizeDelta)))
+                && (((data3D.Point - curve.CurvePoints.First().Point3D).Length < MinSizeDelta)
+                || ((data3D.Point - curve.CurvePoints.Last().Point3D).Length < MinSizeDelta)))
             {
                 data3D = null;
                 return IntersectionResult.Error;
@@ -1890,8 +1890,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             data3D.Normal = (Vector3DS)GetNormalVector(topology, curve, data3D.Point);
 
             if (ignoreZero
-                && (((data3D.Point - ((PointObject)curve.CurvePoints.First()).Point3D).Length < MinSizeDelta)
-                || ((data3D.Point - ((PointObject)curve.CurvePoints.Last()).Point3D).Length < MinSizeDelta)))
+                && (((data3D.Point - curve.CurvePoints.First().Point3D).Length < MinSizeDelta)
+                || ((data3D.Point - curve.CurvePoints.Last().Point3D).Length < MinSizeDelta)))
             {
                 data3D = null;
                 return IntersectionResult.Error;

@@ -485,13 +485,13 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
       foreach (var edge in face.Edges)
       {
         // Only edge start points are read, and each must be a PointObject or the cast throws.
-        if (((PointObject)edge.GetStartPoint()).X < minX)
+        if (edge.GetStartPoint().X < minX)
         {
-          minX = ((PointObject)edge.GetStartPoint()).X;
+          minX = edge.GetStartPoint().X;
         }
-        if (((PointObject)edge.GetStartPoint()).X > maxX)
+        if (edge.GetStartPoint().X > maxX)
         {
-          maxX = ((PointObject)edge.GetStartPoint()).X;
+          maxX = edge.GetStartPoint().X;
         }
       }
       return minX + (maxX - minX) / 2.0;
@@ -503,13 +503,13 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
       var maxY = -1000.0;
       foreach (var edge in face.Edges)
       {
-        if (((PointObject)edge.GetStartPoint()).Y < minY)
+        if (edge.GetStartPoint().Y < minY)
         {
-          minY = ((PointObject)edge.GetStartPoint()).Y;
+          minY = edge.GetStartPoint().Y;
         }
-        if (((PointObject)edge.GetStartPoint()).Y > maxY)
+        if (edge.GetStartPoint().Y > maxY)
         {
-          maxY = ((PointObject)edge.GetStartPoint()).Y;
+          maxY = edge.GetStartPoint().Y;
         }
       }
       return minY + (maxY - minY) / 2.0;
@@ -521,13 +521,13 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
       var maxZ = -1000.0;
       foreach (var edge in face.Edges)
       {
-        if (((PointObject)edge.GetStartPoint()).Z < minZ)
+        if (edge.GetStartPoint().Z < minZ)
         {
-          minZ = ((PointObject)edge.GetStartPoint()).Z;
+          minZ = edge.GetStartPoint().Z;
         }
-        if (((PointObject)edge.GetStartPoint()).Z > maxZ)
+        if (edge.GetStartPoint().Z > maxZ)
         {
-          maxZ = ((PointObject)edge.GetStartPoint()).Z;
+          maxZ = edge.GetStartPoint().Z;
         }
       }
       return minZ + (maxZ - minZ) / 2.0;

@@ -110,8 +110,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 // A limit name is matched on both the seam names and the limit names of the curve.
                 if (edge.Curve.SeamNames.Contains(limitName) || edge.Curve.LimitNames.Contains(limitName))
                 {
-                    bb.Update(((PointObject)edge.Start.Point).Point3D.X, ((PointObject)edge.Start.Point).Point3D.Y, ((PointObject)edge.Start.Point).Point3D.Z);
-                    bb.Update(((PointObject)edge.End.Point).Point3D.X, ((PointObject)edge.End.Point).Point3D.Y, ((PointObject)edge.End.Point).Point3D.Z);
+                    bb.Update(edge.Start.Point.Point3D.X, edge.Start.Point.Point3D.Y, edge.Start.Point.Point3D.Z);
+                    bb.Update(edge.End.Point.Point3D.X, edge.End.Point.Point3D.Y, edge.End.Point.Point3D.Z);
                     containsLimit = true;
                 }
             }

@@ -347,7 +347,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                     else if (curvePoint.SurfaceNormalIn.LengthSquared < Tolerance.SnapSquared)
                     {
                         // This could lead to an error in cases where the surface normals in and out are completely different.
-                        var surfaceNormalPoint = coEdge.Edge.Edges[0].CurveReference.SurfaceNormalVectors.FirstOrDefault(b => ((PointObject)b.VertexReference.Point).DistanceToSquared(curvePoint) < Tolerance.SnapSquared);
+                        var surfaceNormalPoint = coEdge.Edge.Edges[0].CurveReference.SurfaceNormalVectors.FirstOrDefault(b => b.VertexReference.Point.DistanceToSquared(curvePoint) < Tolerance.SnapSquared);
 
                         if (surfaceNormalPoint != null)
                         {
@@ -392,7 +392,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         double offSide = stiffener.PanelSideValue == PanelSides.BackSide ? -1 : 1;
 
                         // start intersect with offset of the actual plate
-                        Vector2D actualPlateOffset = MouldedLineHelper.GetLongitudinalStiffenerPlateOffset(((PointObject)curvePoint).Point3D, curvePoint.SurfaceNormalIn,
+                        Vector2D actualPlateOffset = MouldedLineHelper.GetLongitudinalStiffenerPlateOffset(curvePoint.Point3D, curvePoint.SurfaceNormalIn,
                             offSide, panelIntersection, projection, out Plate intersectionPlate);
 
                         // A centered stiffener stays on the moulded position. Otherwise the

@@ -122,7 +122,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             var weldLenght = GetDoubleDistributionStringArray(stiffener.Connections.Value.WeldingLegLengthShearConnDistributionString);
             // The forward leg needs at least two values; "5" gives null, "5 6" gives 6.
-            return weldLenght.Count <= 1 ? (double?)null : weldLenght.Last();
+            return weldLenght.Count <= 1 ? null : weldLenght.Last();
         }
 
         public static double? GetAftLegLengthDirect(this Stiffener stiffener)
@@ -139,7 +139,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         public static double? GetFwdLegLengthDirect(this Stiffener stiffener)
         {
             var weldLenght = GetDoubleDistributionStringArray(stiffener.Connections.Value.WeldingLegLengthDirectConnDistributionString);
-            return weldLenght.Count <= 1 ? (double?)null : weldLenght.Last();
+            return weldLenght.Count <= 1 ? null : weldLenght.Last();
         }
 
         /// <summary>
@@ -186,7 +186,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
         {
             var stringArray = GetDoubleDistributionStringArray(stiffener.Connections.Value.PSMWebAngleToAttachedPlateDistributionString);
             // The stored aft angle, if any, overrides the computed default.
-            double? val = stringArray.Count <= 0 ? (double?)null : stringArray.First();
+            double? val = stringArray.Count <= 0 ? null : stringArray.First();
             return val ?? GetAftPSMWebAngleToAttachedPlateDefault(stiffener);
         }
 
@@ -213,7 +213,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             var stringArray = GetDoubleDistributionStringArray(stiffener.Connections.Value.PSMWebAngleToAttachedPlateDistributionString);
             // As with leg lengths, a forward value needs at least two entries. Otherwise the
             // default is computed at the path end.
-            double? val1 = stringArray.Count <= 1 ? (double?)null : stringArray.Last();
+            double? val1 = stringArray.Count <= 1 ? null : stringArray.Last();
             return val1 ?? GetFwdPSMWebAngleToAttachedPlateDefault(stiffener);
         }
 

@@ -137,7 +137,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                                     {
                                         continue;
                                     }
-                                    var dirVector = u.CurvePoint.Curve.GetDirectionVector(((PointObject)u.CurvePoint).Point3D);
+                                    var dirVector = u.CurvePoint.Curve.GetDirectionVector(u.CurvePoint.Point3D);
                                     var candidateAngle = Vector3D.AngleBetween(perpendicularVector, dirVector);
                                     var minusAngle = Vector3D.AngleBetween(perpendicularVector, -1 * dirVector);
                                     outVectors.Add(new { Direction = dirVector, Angle = candidateAngle, IsCurveIntersection = false, Curve = u.CurvePoint.Curve });

@@ -25,9 +25,9 @@ namespace GALDALOR.Commons.StructuralModel.Model
         /// ParameterWithScriptingExpression. Reading and writing go through the expression text,
         /// not the evaluated length.
         /// </summary>
-        public string DiameterExpression { get { return ((ParameterWithScriptingExpression)Diameter).Expression; } set { ((ParameterWithScriptingExpression)Diameter).Expression = value; } }
-        public string BoundaryOneDistValueExpression { get { return ((ParameterWithScriptingExpression)BoundaryOneDistValue).Expression; } set { ((ParameterWithScriptingExpression)BoundaryOneDistValue).Expression = value; } }
-        public string BoundaryTwoDistValueExpression { get { return ((ParameterWithScriptingExpression)BoundaryTwoDistValue).Expression; } set { ((ParameterWithScriptingExpression)BoundaryTwoDistValue).Expression = value; } }
+        public string DiameterExpression { get { return Diameter.Expression; } set { Diameter.Expression = value; } }
+        public string BoundaryOneDistValueExpression { get { return BoundaryOneDistValue.Expression; } set { BoundaryOneDistValue.Expression = value; } }
+        public string BoundaryTwoDistValueExpression { get { return BoundaryTwoDistValue.Expression; } set { BoundaryTwoDistValue.Expression = value; } }
         public EnumDistRef BoundaryOneDistRefValue { get { return BoundaryOneDistRef.Value; } set { BoundaryOneDistRef.Value = value; } }
         public EnumDistRef BoundaryTwoDistRefValue { get { return BoundaryTwoDistRef.Value; } set { BoundaryTwoDistRef.Value = value; } }
         #endregion

@@ -145,7 +145,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 //Add the source of any master panel if applicable
                 if (node.MasterNode.HasValue)
                 {
-                    var ancestorPanelM = ((IRelationalObject)node.MasterNode.Value).GetAncestor<Panel>();
+                    var ancestorPanelM = node.MasterNode.Value.GetAncestor<Panel>();
                     if (ancestorPanelM != null && ancestorPanelM != currentPanel && !sources.Contains(ancestorPanelM))
                         sources.Add(ancestorPanelM);
                 }

@@ -25,14 +25,14 @@ namespace GALDALOR.Commons.StructuralModel.Model
         /// ParameterWithScriptingExpression. The boundary distance expressions below follow the
         /// same rule.
         /// </summary>
-        public string Radius1Expression { get { return ((ParameterWithScriptingExpression)Radius1).Expression; } set { ((ParameterWithScriptingExpression)Radius1).Expression = value; } }
-        public string Radius2Expression { get { return ((ParameterWithScriptingExpression)Radius2).Expression; } set { ((ParameterWithScriptingExpression)Radius2).Expression = value; } }
-        public string Radius3Expression { get { return ((ParameterWithScriptingExpression)Radius3).Expression; } set { ((ParameterWithScriptingExpression)Radius3).Expression = value; } }
-        public string Radius4Expression { get { return ((ParameterWithScriptingExpression)Radius4).Expression; } set { ((ParameterWithScriptingExpression)Radius4).Expression = value; } }
-        public string BoundaryOneDistValueExpression { get { return ((ParameterWithScriptingExpression)BoundaryOneDistValue).Expression; } set { ((ParameterWithScriptingExpression)BoundaryOneDistValue).Expression = value; } }
-        public string BoundaryTwoDistValueExpression { get { return ((ParameterWithScriptingExpression)BoundaryTwoDistValue).Expression; } set { ((ParameterWithScriptingExpression)BoundaryTwoDistValue).Expression = value; } }
-        public string BoundaryThreeDistValueExpression { get { return ((ParameterWithScriptingExpression)BoundaryThreeDistValue).Expression; } set { ((ParameterWithScriptingExpression)BoundaryThreeDistValue).Expression = value; } }
-        public string BoundaryFourDistValueExpression { get { return ((ParameterWithScriptingExpression)BoundaryFourDistValue).Expression; } set { ((ParameterWithScriptingExpression)BoundaryFourDistValue).Expression = value; } }
+        public string Radius1Expression { get { return Radius1.Expression; } set { Radius1.Expression = value; } }
+        public string Radius2Expression { get { return Radius2.Expression; } set { Radius2.Expression = value; } }
+        public string Radius3Expression { get { return Radius3.Expression; } set { Radius3.Expression = value; } }
+        public string Radius4Expression { get { return Radius4.Expression; } set { Radius4.Expression = value; } }
+        public string BoundaryOneDistValueExpression { get { return BoundaryOneDistValue.Expression; } set { BoundaryOneDistValue.Expression = value; } }
+        public string BoundaryTwoDistValueExpression { get { return BoundaryTwoDistValue.Expression; } set { BoundaryTwoDistValue.Expression = value; } }
+        public string BoundaryThreeDistValueExpression { get { return BoundaryThreeDistValue.Expression; } set { BoundaryThreeDistValue.Expression = value; } }
+        public string BoundaryFourDistValueExpression { get { return BoundaryFourDistValue.Expression; } set { BoundaryFourDistValue.Expression = value; } }
         public EnumDistRef BoundaryOneDistRefValue { get { return BoundaryOneDistRef.Value; } set { BoundaryOneDistRef.Value = value; } }
         public EnumDistRef BoundaryTwoDistRefValue { get { return BoundaryTwoDistRef.Value; } set { BoundaryTwoDistRef.Value = value; } }
         public EnumDistRef BoundaryThreeDistRefValue { get { return BoundaryThreeDistRef.Value; } set { BoundaryThreeDistRef.Value = value; } }

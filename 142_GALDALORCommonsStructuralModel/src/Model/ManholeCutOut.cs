@@ -26,11 +26,11 @@ namespace GALDALOR.Commons.StructuralModel.Model
         /// ParameterWithScriptingExpression. The other expression properties below follow the same
         /// rule for their own parameters.
         /// </summary>
-        public string RadiusExpression { get { return ((ParameterWithScriptingExpression)Radius).Expression; } set { ((ParameterWithScriptingExpression)Radius).Expression = value; } }
-        public string WidthExpression { get { return ((ParameterWithScriptingExpression)Width).Expression; } set { ((ParameterWithScriptingExpression)Width).Expression = value; } }
-        public string HeightExpression { get { return ((ParameterWithScriptingExpression)Height).Expression; } set { ((ParameterWithScriptingExpression)Height).Expression = value; } }
-        public string BoundaryOneDistValueExpression { get { return ((ParameterWithScriptingExpression)BoundaryOneDistValue).Expression; } set { ((ParameterWithScriptingExpression)BoundaryOneDistValue).Expression = value; } }
-        public string BoundaryTwoDistValueExpression { get { return ((ParameterWithScriptingExpression)BoundaryTwoDistValue).Expression; } set { ((ParameterWithScriptingExpression)BoundaryTwoDistValue).Expression = value; } }
+        public string RadiusExpression { get { return Radius.Expression; } set { Radius.Expression = value; } }
+        public string WidthExpression { get { return Width.Expression; } set { Width.Expression = value; } }
+        public string HeightExpression { get { return Height.Expression; } set { Height.Expression = value; } }
+        public string BoundaryOneDistValueExpression { get { return BoundaryOneDistValue.Expression; } set { BoundaryOneDistValue.Expression = value; } }
+        public string BoundaryTwoDistValueExpression { get { return BoundaryTwoDistValue.Expression; } set { BoundaryTwoDistValue.Expression = value; } }
         public EnumDistRef BoundaryOneDistRefValue { get { return BoundaryOneDistRef.Value; } set { BoundaryOneDistRef.Value = value; } }
         public EnumDistRef BoundaryTwoDistRefValue { get { return BoundaryTwoDistRef.Value; } set { BoundaryTwoDistRef.Value = value; } }
         public bool IsInHorizontalPositionValue { get { return IsInHorizontalPosition.Value; } set { IsInHorizontalPosition.Value = value; } }

@@ -162,7 +162,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
             
         }
 
-        public ProfileProperties(CompositeConcept parent, string name):base((WorkspaceObject)parent, name)
+        public ProfileProperties(CompositeConcept parent, string name):base(parent, name)
         {
            
         }

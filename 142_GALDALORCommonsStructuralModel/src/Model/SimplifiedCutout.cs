@@ -218,10 +218,10 @@ namespace GALDALOR.Commons.StructuralModel.Model
         {
             // Breadth and distance are registered as sources, so changing them re-triggers this
             // cut-out.
-            base.AddReference((IDataFlowSource)Breadth);
-            base.AddReference((IDataFlowSource)DistanceFromReference);
+            base.AddReference(Breadth);
+            base.AddReference(DistanceFromReference);
 
-            ((this.GetParent() as Panel))?.AddReference((IDataFlowSource)this);
+            ((this.GetParent() as Panel))?.AddReference(this);
         }
     }
 }

@@ -2010,7 +2010,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 {
                     if (delete)
                     {
-                        uvNode.MasterNode = (Reference<UVNode>)(UVNode)null;
+                        uvNode.MasterNode = (Reference<UVNode>)null;
                     }
                     hasReference = true;
                 }

@@ -100,7 +100,7 @@ namespace GALDALOR.Commons.StructuralModel.Helpers.MouldedLine
         /// </summary>
         internal bool? IsBasePlateContinuous
         {
-            get => PlatePoint == EnumPlatePoints.StartPoint ? BasePlate.IsContinuousAtStart : (PlatePoint == EnumPlatePoints.EndPoint ? BasePlate.IsContinuousAtEnd : (bool?)null);
+            get => PlatePoint == EnumPlatePoints.StartPoint ? BasePlate.IsContinuousAtStart : (PlatePoint == EnumPlatePoints.EndPoint ? BasePlate.IsContinuousAtEnd : null);
             set
             {
                 if (PlatePoint == EnumPlatePoints.StartPoint) BasePlate.IsContinuousAtStart = value;
