@@ -296,27 +296,27 @@ namespace GALDALOR.ShipRules.Common.Puls
                 // terms along LA. A ratio of 9 would be capped at 10.
                 if (rRatio + _numericalSetting.NumTermsAspectRatioAdditionUnstiff < _numericalSetting.NumTermsLongestUnstiff)
                 {
-                    _LocSinNumTerms1 = rRatio + (Int32)_numericalSetting.NumTermsAspectRatioAdditionUnstiff;
+                    _LocSinNumTerms1 = rRatio + _numericalSetting.NumTermsAspectRatioAdditionUnstiff;
                 }
                 else
                 {
-                    _LocSinNumTerms1 = (Int32)_numericalSetting.NumTermsLongestUnstiff;
+                    _LocSinNumTerms1 = _numericalSetting.NumTermsLongestUnstiff;
                 }
-                _LocSinNumTerms2 = (Int32)_numericalSetting.NumTermsShortestUnstiff;
+                _LocSinNumTerms2 = _numericalSetting.NumTermsShortestUnstiff;
             }
             else if ((LA < LB) && (LA > 0.0))
             {
                 rRatio = (int)Math.Round(LB / LA);
                 if (rRatio + _numericalSetting.NumTermsAspectRatioAdditionUnstiff < _numericalSetting.NumTermsLongestUnstiff)
                 {
-                    _LocSinNumTerms2 = rRatio + (Int32)_numericalSetting.NumTermsAspectRatioAdditionUnstiff;
+                    _LocSinNumTerms2 = rRatio + _numericalSetting.NumTermsAspectRatioAdditionUnstiff;
                 }
                 else
                 {
-                    _LocSinNumTerms2 = (Int32)_numericalSetting.NumTermsLongestUnstiff;
+                    _LocSinNumTerms2 = _numericalSetting.NumTermsLongestUnstiff;
                 }
 
-                _LocSinNumTerms1 = (Int32)_numericalSetting.NumTermsShortestUnstiff;
+                _LocSinNumTerms1 = _numericalSetting.NumTermsShortestUnstiff;
             }
 
             //Finds the number of grid points in the long(_diskret1) and the short(_diskret2) direction.
@@ -324,22 +324,22 @@ namespace GALDALOR.ShipRules.Common.Puls
 
             if (LB < LA)//The solution is done with the largest number of grid points in the
             {                                               //numerical integration in the direction with the largest amplitude
-                _diskret1 = (Int32)_numericalSetting.NumGridPointsLongestUnstiff;
-                _diskret2 = (Int32)_numericalSetting.NumGridPointsShortestUnstiff;
+                _diskret1 = _numericalSetting.NumGridPointsLongestUnstiff;
+                _diskret2 = _numericalSetting.NumGridPointsShortestUnstiff;
                 // The iteration grids are kept the same as the plot grids in both orientations.
                 _diskretCalc1 = _diskret1;
                 _diskretCalc2 = _diskret2;
             }
             else
             {
-                _diskret1 = (Int32)_numericalSetting.NumGridPointsShortestUnstiff;
-                _diskret2 = (Int32)_numericalSetting.NumGridPointsLongestUnstiff;
+                _diskret1 = _numericalSetting.NumGridPointsShortestUnstiff;
+                _diskret2 = _numericalSetting.NumGridPointsLongestUnstiff;
                 _diskretCalc1 = _diskret1;
                 _diskretCalc2 = _diskret2;
             }
 
             //MaxNI is maximum number of iterations before convergence is forced.
-            _MAXNI = (Int32)_numericalSetting.MaxNiUnstiff;
+            _MAXNI = _numericalSetting.MaxNiUnstiff;
 
             //Tolerance is the ratio between the first determinant before iteration and the last 
             //  determinant as shown:  (det(C(1))-det(C(MAXNI))/det(C(1)) 
@@ -871,7 +871,7 @@ namespace GALDALOR.ShipRules.Common.Puls
                 if (minLocalValue > aLoadFactors[i])
                 {
                     iCriticalFailureMode = i + 1;
-                    minLocalValue = (double)aLoadFactors[i];
+                    minLocalValue = aLoadFactors[i];
                 }
             }
             ULSLoadFactor = minLocalValue;
@@ -1648,7 +1648,7 @@ namespace GALDALOR.ShipRules.Common.Puls
                 // the limit checked in Calculate_S3_extended only while that object starts with
                 // the same values.
                 PNumericalSettings _numericalSetting = new PNumericalSettings();
-                sErrorString = sErrorString + "The number of secondary stiffeners can not exceed" + ((int)(_numericalSetting.LocSinNumTerms1Stiff - 13)).ToString() + ".";
+                sErrorString = sErrorString + "The number of secondary stiffeners can not exceed" + (_numericalSetting.LocSinNumTerms1Stiff - 13).ToString() + ".";
             }
             else if (iErrorCode == 1003)
             {
