@@ -113,7 +113,7 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
             bool fillDataInMemory;
             // The second coordinate list is read from the result file through the element's record
             // at element.Value, so it holds global-model node coordinates, not sub-model ones.
-            List<Gcoord> gcoords_1 = GetGcoord(new Gelmnt1(((ISifCardBase)adminElementResultData.ResultFileAdm.GetDataGroupOnIndex("GELMNT1 ", element.Value, true, out fillDataInMemory)[0]).Data, false), adminElementResultData);
+            List<Gcoord> gcoords_1 = GetGcoord(new Gelmnt1(adminElementResultData.ResultFileAdm.GetDataGroupOnIndex("GELMNT1 ", element.Value, true, out fillDataInMemory)[0].Data, false), adminElementResultData);
 
             return new StressTransformationData(gelths, gcoords, gcoords_1);
         }

@@ -144,7 +144,7 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
             logFile.Write(string.Format(CultureInfo.InvariantCulture, "{0:0}", resCaseIndex).PadLeft(8) + "        ");
             for (int i = 0; i < rsum.Length; i++)
             {
-                double d = (double)rsum[i];
+                double d = rsum[i];
                 // Invariant culture keeps a '.' decimal point on any machine, e.g. 1234.5 prints
                 // as 1.23450000E+03.
                 logFile.Write(string.Format(CultureInfo.InvariantCulture, "{0:0.00000000E+00}", d).PadLeft(16));
@@ -161,7 +161,7 @@ namespace OBBEBEX.Sesam.SuperElementResultLib
             {
                 // The two are added instead of subtracted, so a reaction equal and opposite to the
                 // load gives 0; e.g. load 100 and reaction -100 print 0.00000000E+00.
-                double d = (double)rsumLoad[i] + rsumReac[i];
+                double d = rsumLoad[i] + rsumReac[i];
                 logFile.Write(string.Format(CultureInfo.InvariantCulture, "{0:0.00000000E+00}", d).PadLeft(16));
             }
             logFile.WriteLine();
