@@ -570,7 +570,7 @@ namespace GALDALOR.Nauticus.Hull.Basis.ResultDB
 						}
 						for (int i = byteOut; i < ColSizes[col]; i++)
 						{
-							Marshal.WriteByte(ptr, ColOffsets[col] + i, (byte)0);
+							Marshal.WriteByte(ptr, ColOffsets[col] + i, 0);
 						}
 					}
 				}

@@ -92,7 +92,7 @@ namespace GALDALOR.Nauticus.Hull.Basis.ResultDB
             MRow row;
             foreach (MRow nextRow in Rows)
             {
-                row = (MRow)nextRow;
+                row = nextRow;
                 if (value.Equals(row.Cells[columnName]))
                 {
                     result.Add(row);

@@ -334,7 +334,7 @@ namespace GALDALOR.Nauticus.Hull.Basis.ResultDB
                     // All existing rows are removed first, so the dataset keeps its definition but
                     // ends up holding only the new rows. If the append later fails, the old rows
                     // are already gone.
-                    if (HDF5.H5TBdelete_record(groupId, dataSetNameStr, (ulong)0, numRecordsOld) < 0)
+                    if (HDF5.H5TBdelete_record(groupId, dataSetNameStr, 0, numRecordsOld) < 0)
                         throw new H5Exception("Fail to delete old rows from H5 table.");
                 }
 
@@ -625,7 +625,7 @@ namespace GALDALOR.Nauticus.Hull.Basis.ResultDB
                 if (keyColIndex.Length != keyValue.Length)
                     throw new ArgumentException("Length of key arrays differ.");
                 foreach(var i in keyColIndex)
-                    if((int)i < 0 || i >= h5comp.NumCol)
+                    if(i < 0 || i >= h5comp.NumCol)
                         throw new ArgumentException("Column index "+i.ToString()+" does not exist.");
                 foreach(var d in keyValue)
                     if(d == null)
@@ -636,7 +636,7 @@ namespace GALDALOR.Nauticus.Hull.Basis.ResultDB
                     // A fixed-length column stores at most ColSizes bytes, so a longer key could
                     // never equal a stored value. It is rejected here instead of silently matching
                     // nothing.
-                    if (s != null && s.Length > (int)h5comp.ColSizes[keyColIndex[i]] && !h5comp.ColIsVariableLength[keyColIndex[i]])
+                    if (s != null && s.Length > h5comp.ColSizes[keyColIndex[i]] && !h5comp.ColIsVariableLength[keyColIndex[i]])
                         throw new ArgumentException($"Key string '{s}' exceeds fixed column size {h5comp.ColSizes[keyColIndex[i]]}.");
                 }
 
@@ -700,7 +700,7 @@ namespace GALDALOR.Nauticus.Hull.Basis.ResultDB
                                 else
                                 {
                                     byte[] cellStr2 = new byte[h5comp.ColSizes[iCol2]];
-                                    Marshal.Copy(cellPtr2, cellStr2, 0, (int)h5comp.ColSizes[iCol2]);
+                                    Marshal.Copy(cellPtr2, cellStr2, 0, h5comp.ColSizes[iCol2]);
                                     Encoding dataEncoding;
                                     if (h5comp.ColCharSet != null && h5comp.ColCharSet[iCol2] == HDF5.H5T_CharSet.H5T_CSET_UTF8)
                                         dataEncoding = Encoding.UTF8;
