@@ -37,7 +37,7 @@ namespace GALDALOR.Nauticus.Hull.Model
             if (!enableCache) {
                 return null;
             }
-            return !assemblyDict.ContainsKey(script) ? null : (Assembly)assemblyDict[script];
+            return !assemblyDict.ContainsKey(script) ? null : assemblyDict[script];
         }
 
         public static void AddAssembly(string script, Assembly assembly)
@@ -62,7 +62,7 @@ namespace GALDALOR.Nauticus.Hull.Model
                 classCounter++;
                 scriptToFunctionName.Add(script, className);
             }
-            return (string)scriptToFunctionName[script];
+            return scriptToFunctionName[script];
         }
     }
 }
