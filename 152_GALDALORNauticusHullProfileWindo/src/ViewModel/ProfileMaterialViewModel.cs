@@ -104,7 +104,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileWindows.ViewModel
             // A null separator splits on any white space, and the count of 2 keeps the rest of the
             // description whole: "12 Mild steel" gives "12" and "Mild steel". A null string throws
             // here.
-            string[] parts = materialString.Split((char[])null, 2);
+            string[] parts = materialString.Split(null, 2);
             if (parts.Length > 0)
             {
                 // A failed parse leaves index at 0, so text prefixes, zero and negative numbers
