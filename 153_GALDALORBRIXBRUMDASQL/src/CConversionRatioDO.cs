@@ -52,13 +52,13 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 			// With concurrency control the original timestamp is sent, so the procedure can detect
 			// that another writer changed the row after it was read. Without it the maximum
 			// timestamp is sent instead.
-			if (useOptimisticConcurrencyControl) parameter = AddTimeStampParameter( "@C_TSTAMP", SqlDbType.Timestamp, 8, (System.Data.DataRow)dr, dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original);
+			if (useOptimisticConcurrencyControl) parameter = AddTimeStampParameter( "@C_TSTAMP", SqlDbType.Timestamp, 8, dr, dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original);
 			else parameter = AddParameter("@C_TSTAMP", SqlDbType.Timestamp, 8, DOBase.MaximumTimeStamp);
 			// Each update parameter pairs a value with a second "@UPD_" flag parameter so that the
 			// procedure can tell which columns to write.
-			parameter = AddUpdateParameter("@mNumber", "@UPD_mNumber", SqlDbType.Float, 0, (System.Data.DataRow)dr, dr.Table.Columns["mNumber"]);
-			parameter = AddUpdateParameter("@rToUnit", "@UPD_rToUnit", SqlDbType.UniqueIdentifier, 0, (System.Data.DataRow)dr, dr.Table.Columns["rToUnit"]);
-			parameter = AddUpdateParameter("@rFromUnit", "@UPD_rFromUnit", SqlDbType.UniqueIdentifier, 0, (System.Data.DataRow)dr, dr.Table.Columns["rFromUnit"]);
+			parameter = AddUpdateParameter("@mNumber", "@UPD_mNumber", SqlDbType.Float, 0, dr, dr.Table.Columns["mNumber"]);
+			parameter = AddUpdateParameter("@rToUnit", "@UPD_rToUnit", SqlDbType.UniqueIdentifier, 0, dr, dr.Table.Columns["rToUnit"]);
+			parameter = AddUpdateParameter("@rFromUnit", "@UPD_rFromUnit", SqlDbType.UniqueIdentifier, 0, dr, dr.Table.Columns["rFromUnit"]);
             if (sqlConn.State != ConnectionState.Open ) sqlConn.Open();
             
             Execute();            
@@ -81,7 +81,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 			// deleted.
 			parameter = AddParameter("@C_OID", SqlDbType.UniqueIdentifier, 0, dr["C_OID", DataRowVersion.Original]);
 			parameter = AddParameter("@C_UID", SqlDbType.VarChar, 100, dr["C_UID", DataRowVersion.Original]);
-			if (useOptimisticConcurrencyControl) parameter = AddTimeStampParameter( "@C_TSTAMP", SqlDbType.Timestamp, 8, (System.Data.DataRow)dr, dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original);
+			if (useOptimisticConcurrencyControl) parameter = AddTimeStampParameter( "@C_TSTAMP", SqlDbType.Timestamp, 8, dr, dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original);
 			else parameter = AddParameter("@C_TSTAMP", SqlDbType.Timestamp, 8, DOBase.MaximumTimeStamp);
             if (sqlConn.State != ConnectionState.Open ) sqlConn.Open();
             

@@ -107,7 +107,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
 			parameter = AddParameter("@C_UID", SqlDbType.VarChar, 100, dr["C_UID", DataRowVersion.Original]);
 			// Without concurrency control the maximum timestamp is passed instead of the row's own
 			// value.
-			if (useOptimisticConcurrencyControl) parameter = AddTimeStampParameter( "@C_TSTAMP", SqlDbType.Timestamp, 8, (System.Data.DataRow)dr, dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original);
+			if (useOptimisticConcurrencyControl) parameter = AddTimeStampParameter( "@C_TSTAMP", SqlDbType.Timestamp, 8, dr, dr.Table.Columns["C_TSTAMP"], DataRowVersion.Original);
 			else parameter = AddParameter("@C_TSTAMP", SqlDbType.Timestamp, 8, DOBase.MaximumTimeStamp);
             if (sqlConn.State != ConnectionState.Open ) sqlConn.Open();
             

@@ -665,7 +665,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
         {
             using (SqlConnection connection = this.GetConnectionInternal())
             {
-                this.PlanningDF.FillFromReference(table, storedProcedure, oid, (DataSet)planningData, connection, this.trioving);
+                this.PlanningDF.FillFromReference(table, storedProcedure, oid, planningData, connection, this.trioving);
                 connection.Close();
             }
         }
@@ -735,7 +735,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
         {
             using (SqlConnection connection = this.GetConnectionInternal())
             {
-                this.PlanningKnownledgeDF.FillFromReference(table, storedProcedure, oid, (DataSet)planningKnownledgeData, connection, this.trioving);
+                this.PlanningKnownledgeDF.FillFromReference(table, storedProcedure, oid, planningKnownledgeData, connection, this.trioving);
                 connection.Close();
             }
         }
@@ -857,7 +857,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
         {
             using (SqlConnection connection = this.GetConnectionInternal())
             {
-                this.OperatingScopeDF.FillFromReference(table, storedProcedure, oid, (DataSet)opData, connection, this.trioving);
+                this.OperatingScopeDF.FillFromReference(table, storedProcedure, oid, opData, connection, this.trioving);
                 connection.Close();
             }
         }
@@ -884,7 +884,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
         {
             using (SqlConnection connection = this.GetConnectionInternal())
             {
-                this.AccountabilityDF.FillFromReference(table, storedProcedure, oid, (DataSet)accData, connection, this.trioving);
+                this.AccountabilityDF.FillFromReference(table, storedProcedure, oid, accData, connection, this.trioving);
                 connection.Close();
             }
         }
@@ -946,7 +946,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
         {
             using (SqlConnection connection = this.GetConnectionInternal())
             {
-                this.PmodDF.FillFromReference(table, storedProcedure, oid, (DataSet)pmodData, connection, this.trioving);
+                this.PmodDF.FillFromReference(table, storedProcedure, oid, pmodData, connection, this.trioving);
                 connection.Close();
             }
         }
@@ -957,7 +957,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
         {
             using (SqlConnection connection = this.GetConnectionInternal())
             {
-                this.Pmod2DF.FillFromReference(table, storedProcedure, oid, (DataSet)pmod2Data, connection, this.trioving);
+                this.Pmod2DF.FillFromReference(table, storedProcedure, oid, pmod2Data, connection, this.trioving);
                 connection.Close();
             }
         }
@@ -1026,7 +1026,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
         {
             using(SqlConnection connection = this.GetConnectionInternal())
             {
-                this.RecordingDF.FillFromReference(table, storedProcedure, oid, (DataSet)recordingData, connection, this.trioving);
+                this.RecordingDF.FillFromReference(table, storedProcedure, oid, recordingData, connection, this.trioving);
                 connection.Close();
             }
         }
@@ -1050,7 +1050,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
         public void FillFromReference(string table, string storedProcedure, Guid oid, RecordingKnownledgeData recordingKnownledgeData)
         {
             using(SqlConnection connection = this.GetConnectionInternal()){
-                this.RecordingKnownledgeDF.FillFromReference(table, storedProcedure, oid, (DataSet)recordingKnownledgeData, connection, this.trioving);
+                this.RecordingKnownledgeDF.FillFromReference(table, storedProcedure, oid, recordingKnownledgeData, connection, this.trioving);
                 connection.Close();
             }
         }
@@ -1064,7 +1064,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
         {
             using (SqlConnection connection = this.GetConnectionInternal())
             {
-                this.RecordingDF.FillFromReference("CRecording", "SPXBMR_FindRecordingsByItem", oid, (DataSet)recordingData, connection, this.trioving);
+                this.RecordingDF.FillFromReference("CRecording", "SPXBMR_FindRecordingsByItem", oid, recordingData, connection, this.trioving);
                 connection.Close();
             }
         }
@@ -1156,7 +1156,7 @@ namespace GALDALOR.BRIX.BRUM.DA.SQL
         {
             using (SqlConnection connection = this.GetConnectionInternal())
             {
-                this.ImageDF.FillFromReference(table, storedProcedure, oid, (DataSet)imageData, connection, this.trioving);
+                this.ImageDF.FillFromReference(table, storedProcedure, oid, imageData, connection, this.trioving);
                 connection.Close();
             }
         }
