@@ -34,7 +34,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
         public static double? GetStabilityLimit(this IStabilityRulesInput input)
         {
             var range = new CapsizingResult(input).FullStabilityRange;
-            return double.IsInfinity(range.Max) ? (double?)null : range.Max - range.Min;
+            return double.IsInfinity(range.Max) ? null : range.Max - range.Min;
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace GALDALOR.Sesam.Commons.Hydro.StabilityRules.Core
         private static double? Immersion(IStabilityRuleContext context, IHeightCurve heights)
         {
             var angle = heights.GetHeightCrossing(0, context.StabilityAnalysis.EquilibriumInclinationAngle, 180);
-            return double.IsInfinity(angle) ? (double?)null : angle;
+            return double.IsInfinity(angle) ? null : angle;
         }
 
         /// <summary>
