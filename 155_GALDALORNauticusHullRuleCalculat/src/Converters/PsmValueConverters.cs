@@ -39,7 +39,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Converters
                 var text = value as string;
                 if (string.IsNullOrWhiteSpace(text))
                     return DBNull.Value;
-                return double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out double d) ? (object)d : Binding.DoNothing;
+                return double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out double d) ? d : Binding.DoNothing;
             }
         }
     }

@@ -95,7 +95,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 // Ref 4.4.1.6 a)
                 row.mZInnerBottom_CL = HullGirderProperties.ZInnerBottom_CL(this.Ship, row.mXPosMM);
 
-                if (PcUtils.IsExposedDeck((GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1)row.mPositionLev1, (GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel2)(0)))
+                if (PcUtils.IsExposedDeck((GALDALOR.Nauticus.Hull.CrossSection.MEnumLevel1)row.mPositionLev1, 0))
                 {
                     if (this.Ship.ShipData.IsTanker())
                     {

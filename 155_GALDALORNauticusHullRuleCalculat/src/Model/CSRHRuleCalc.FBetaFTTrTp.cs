@@ -137,7 +137,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
                 //NEEDED FOR THIRD:
                 // RlsDefinition 
-                rules.rlsdef = GetRLSDEF(null, loadingCondition, loadCase, loadScenario, ((LoadingCondition)loadingCondition).TlcMid);
+                rules.rlsdef = GetRLSDEF(null, loadingCondition, loadCase, loadScenario, loadingCondition.TlcMid);
 
                 //NEEDED FOR FOURTH:
                 //input HSRDesignLoads
@@ -189,7 +189,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
                 //NEEDED FOR THIRD:
                 // RlsDefinition 
-                rules.rlsdef = GetRLSDEF(null, loadingCondition, loadCase, loadScenario, ((LoadingCondition)loadingCondition).TlcMid);
+                rules.rlsdef = GetRLSDEF(null, loadingCondition, loadCase, loadScenario, loadingCondition.TlcMid);
 
                 //run method
                 Tp = rules.Tp;

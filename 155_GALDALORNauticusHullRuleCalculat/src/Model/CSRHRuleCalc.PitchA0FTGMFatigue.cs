@@ -26,7 +26,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 rule.HSRDesignLoads = GetHSRDesignLoadsForFatigue();
                 // Selects the fatigue assessment so the rule evaluates fatigue loads rather than
                 // another assessment type.
-                rule.assessment = ((dynamic)_ruleClient.Enums).AssessmentType.Fatigue;
+                rule.assessment = _ruleClient.Enums.AssessmentType.Fatigue;
                 // Reading the property runs the rule, so every input must be set before this line.
                 aPitch = (double)rule.aPitch;
             }

@@ -174,11 +174,11 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                     // The GM of the loading condition feeds the transverse formula. The cast
                     // requires loadingCondition to be a Hull.Model.LoadingCondition, otherwise it
                     // throws.
-                    P_slh_t_OK(compartment.DensitySloshing, f_slh, lsl_y, theShip.MainDimensions.B, ((GALDALOR.Nauticus.Hull.Model.LoadingCondition)loadingCondition).GM, out P_sld_trans);
+                    P_slh_t_OK(compartment.DensitySloshing, f_slh, lsl_y, theShip.MainDimensions.B, loadingCondition.GM, out P_sld_trans);
                 }
                 else if (IsStringerOnLongitudinalBulkhead(position, girder))
                 {
-                    P_slh_t_OK(compartment.DensitySloshing, f_slh, lsl_y, theShip.MainDimensions.B, ((GALDALOR.Nauticus.Hull.Model.LoadingCondition)loadingCondition).GM, out P_sld_trans);
+                    P_slh_t_OK(compartment.DensitySloshing, f_slh, lsl_y, theShip.MainDimensions.B, loadingCondition.GM, out P_sld_trans);
                     // Stringers on longitudinal bulkheads drop linearly to half pressure at
                     // slosh_BreadthStringerGirder, measured by their distance from the
                     // longitudinal bulkhead.
@@ -186,7 +186,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 }
                 else if (IsLongitudinalDeckGirder(position, girder))
                 {
-                    P_slh_t_OK(compartment.DensitySloshing, f_slh, lsl_y, theShip.MainDimensions.B, ((GALDALOR.Nauticus.Hull.Model.LoadingCondition)loadingCondition).GM, out P_sld_trans);
+                    P_slh_t_OK(compartment.DensitySloshing, f_slh, lsl_y, theShip.MainDimensions.B, loadingCondition.GM, out P_sld_trans);
                     Double P_slh_grd;
                     // For deck girders, the girder pressure replaces the plain transverse value,
                     // so only P_slh_grd counts towards p_tot.

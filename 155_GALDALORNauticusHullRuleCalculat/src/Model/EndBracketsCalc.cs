@@ -21,13 +21,13 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 
 		public EndBracketsCalc(RuleInprocClient ruleClient)
 		{
-			CalcBase.Log.DebugFormat("{0}", (object)System.Reflection.MethodBase.GetCurrentMethod());
+			CalcBase.Log.DebugFormat("{0}", System.Reflection.MethodBase.GetCurrentMethod());
 			this._ruleClient = ruleClient;
 		}
 
 		public override bool Execute(System.Data.DataRow datarow)
 		{
-			CalcBase.Log.DebugFormat("{0}", (object)System.Reflection.MethodBase.GetCurrentMethod());
+			CalcBase.Log.DebugFormat("{0}", System.Reflection.MethodBase.GetCurrentMethod());
 			GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS.EndBracketsRow endBracketsRow = datarow as GALDALOR.Nauticus.Hull.RuleCalculator.Model.PressCalcDS.EndBracketsRow;
 			if (endBracketsRow == null)
 			{
@@ -105,7 +105,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 					// Flange thickness is taken from the profile identifier; hat profiles replace
 					// it with the equivalent thickness, which is known only after
 					// RecalculateProperties.
-					double flangeThicknessInMillimeter = ((DimensionBaseImplementation)identificationData).FlangeThicknessInMillimeter;
+					double flangeThicknessInMillimeter = identificationData.FlangeThicknessInMillimeter;
 					profile.RecalculateProperties();
 					if (profile.Category == ProfileCategory.HollowBoxCategory)
 					{
@@ -131,7 +131,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 						}
 						else
 						{
-							base.Invoke_GetAppliedCorrAddForStiffener_OK(stiffenerType == StiffenerTypeEnum.TBar, ((DimensionBaseImplementation)identificationData).WebThicknessInMillimeter, flangeThicknessInMillimeter, endBracketsRow.mCorrAdditionInp, out webCorrAddition, out flangeCorrAddition);
+							base.Invoke_GetAppliedCorrAddForStiffener_OK(stiffenerType == StiffenerTypeEnum.TBar, identificationData.WebThicknessInMillimeter, flangeThicknessInMillimeter, endBracketsRow.mCorrAdditionInp, out webCorrAddition, out flangeCorrAddition);
 						}
 						// Only T and L profiles are passed to the height rule as having a bracket.
 						bool withBracket = stiffenerType == StiffenerTypeEnum.TBar || stiffenerType == StiffenerTypeEnum.RolledAngles;
@@ -147,7 +147,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 						endBracketsRow.mRec_hw_net = single_hw_net_rc;
 						endBracketsRow.mRec_hw_gross = single_hw_gross_rc;
 						endBracketsRow.mStatus_hw = statusString2;
-						double profileHeightInMillimeter = ((DimensionBaseImplementation)identificationData).ProfileHeightInMillimeter;
+						double profileHeightInMillimeter = identificationData.ProfileHeightInMillimeter;
 						double resStiffSsGross;
 						double resStiffSwGross;
 						double resStiffSfGross;
@@ -159,7 +159,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 							// Note that the flange thickness passed here is the identifier value,
 							// not the hat-profile equivalent used for the corrosion addition
 							// above.
-							this.Invoke_StiffenerSlendernessRequirements_gross_RC_CSR_OK(stiffenerType, endBracketsRow.mThickness, profileHeightInMillimeter, ((DimensionBaseImplementation)identificationData).WebThicknessInMillimeter, ((DimensionBaseImplementation)identificationData).FlangeWidthInMillimeter, ((DimensionBaseImplementation)identificationData).FlangeThicknessInMillimeter, materiaYieldlById2, appliedCorrAddition, webCorrAddition, flangeCorrAddition, out resStiffSsGross, out resStiffSwGross, out resStiffSfGross, out resStiffBf, out resStiffStf, out statusString3);
+							this.Invoke_StiffenerSlendernessRequirements_gross_RC_CSR_OK(stiffenerType, endBracketsRow.mThickness, profileHeightInMillimeter, identificationData.WebThicknessInMillimeter, identificationData.FlangeWidthInMillimeter, identificationData.FlangeThicknessInMillimeter, materiaYieldlById2, appliedCorrAddition, webCorrAddition, flangeCorrAddition, out resStiffSsGross, out resStiffSwGross, out resStiffSfGross, out resStiffBf, out resStiffStf, out statusString3);
 						}
 						else
 						{
@@ -168,7 +168,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 							bool option2 = false;
 							bool option3 = false;
 							bool option4 = false;
-							this.Invoke_StiffenerSlendernessRequirements_gross_RC_OK(stiffenerType, option1, option2, option3, option4, endBracketsRow.mThickness, profileHeightInMillimeter, ((DimensionBaseImplementation)identificationData).WebThicknessInMillimeter, ((DimensionBaseImplementation)identificationData).FlangeWidthInMillimeter, ((DimensionBaseImplementation)identificationData).FlangeThicknessInMillimeter, materiaYieldlById2, appliedCorrAddition, webCorrAddition, flangeCorrAddition, out resStiffSsGross, out resStiffSwGross, out resStiffSfGross, out resStiffBf, out resStiffStf, out statusString3);
+							this.Invoke_StiffenerSlendernessRequirements_gross_RC_OK(stiffenerType, option1, option2, option3, option4, endBracketsRow.mThickness, profileHeightInMillimeter, identificationData.WebThicknessInMillimeter, identificationData.FlangeWidthInMillimeter, identificationData.FlangeThicknessInMillimeter, materiaYieldlById2, appliedCorrAddition, webCorrAddition, flangeCorrAddition, out resStiffSsGross, out resStiffSwGross, out resStiffSfGross, out resStiffBf, out resStiffStf, out statusString3);
 						}
 						// The slenderness results resStiffSsGross and resStiffSfGross are not
 						// stored in the row.
@@ -203,7 +203,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
 			{
 				// Any failure, including invalid input, is logged, its message stored in mInfo,
 				// and the method returns false with mStatus left unset.
-				CalcBase.Log.ErrorFormat("Exception: {0}", (object)ex);
+				CalcBase.Log.ErrorFormat("Exception: {0}", ex);
 				endBracketsRow.mInfo = ex.Message;
 				System.Console.WriteLine(ex.ToString());
 			}

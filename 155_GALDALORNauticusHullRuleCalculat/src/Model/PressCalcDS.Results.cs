@@ -256,7 +256,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             public double? GetBreadth(string xPos, double draughtMM)
             {
                 var row = GetBreadthRow(xPos, draughtMM);
-                return row == null || row.IsmBreadthMMNull() ? (double?)null : row.mBreadthMM;
+                return row == null || row.IsmBreadthMMNull() ? null : row.mBreadthMM;
             }
         }
     }

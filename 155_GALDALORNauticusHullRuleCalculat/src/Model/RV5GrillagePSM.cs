@@ -2926,7 +2926,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             dataSet.InputXMLGrillagePSM.Rows[1]["mXMLString"] = DBNull.Value;
 
             R3DBModel beamModel = new R3DBModel(fileName);
-            bool readOK = beamModel.ReadXML((MessageLog)null);
+            bool readOK = beamModel.ReadXML(null);
             if (!readOK)
                 return false;
 
@@ -3094,7 +3094,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             }
 
             R3DBModel beamModel = new R3DBModel(fileName);
-            beamModel.ReadXML(rowInput.mXMLString, (MessageLog)null);
+            beamModel.ReadXML(rowInput.mXMLString, null);
             bool retVal = this.AddLoadsTo3DBeamModel(lcTable, dataSet, loadCaseList, ref beamModel);
 
             if (retVal)
@@ -4346,7 +4346,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 PressCalcDS.InputXMLGrillagePSMRow row2 = (dataSet.InputXMLGrillagePSM.Rows[1]) as PressCalcDS.InputXMLGrillagePSMRow;
                 if (!row2.IsmXMLStringNull())
                 {
-                    responseModel.ReadXML(row2.mXMLString, (MessageLog)null);
+                    responseModel.ReadXML(row2.mXMLString, null);
                 }
                 foreach (R3DBResponseCase response in responseModel.GetResponseCases())
                 {

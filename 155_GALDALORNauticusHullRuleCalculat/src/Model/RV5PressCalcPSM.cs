@@ -283,7 +283,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             }
 
             // Now we have to calculate it also assuming that both sides of the pointare external tanks:
-            compartment = new DNVRV5CompartmentData(theShip, (CCompartment)null, true);
+            compartment = new DNVRV5CompartmentData(theShip, null, true);
             bool ok2 = CalcPSMPressure(theShip, loadScenario, loadingCondition, loadCase, compartment, false,
                         row, out _intPressure, out _extPressure, out _totalPressure, out _loadRef);
             // The governing value is the larger magnitude of the two side assumptions. The second
@@ -332,7 +332,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                                         otherCompartmentIsExternal,
                                         true, row.mXPos, row.mY1, row.mZ1, row.mY2, row.mZ2, row.mZInnerBottom_CL,
                                         (GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel1)row.mPositionLev1,
-                                        (GALDALOR.Nauticus.Hull.CsisModel.Enums.MEnumLevel2)0, row.mSlope, true,
+                                        0, row.mSlope, true,
                                         row.mYDeckCorner, row.mZDeckCorner, IsTanker,
                                         out intPressure, out extPressure, out pressureLoadCase, out loadRef);
         }

@@ -14,7 +14,7 @@ public partial class RV5RuleCalc : CommonRuleCalc
         try
         {
             // Bound at run time, so a missing rule or member throws into the catch below.
-            dynamic aZenvRule = ((dynamic)_ruleClient.Rules).aZenv_OK;
+            dynamic aZenvRule = _ruleClient.Rules.aZenv_OK;
             aZenvRule.shipHM = theShip;
             aZenvRule.HSRCommon = GetHSRCommon();
             aZenvRule.rlsdef = rlsdef;
@@ -22,8 +22,8 @@ public partial class RV5RuleCalc : CommonRuleCalc
             // Only loadApplication 3 selects fatigue; any other value selects strength.
             aZenvRule.assessment =
                 rlsdef.loadApplication == 3
-                    ? ((dynamic)_ruleClient.Enums).AssessmentType.Fatigue
-                    : ((dynamic)_ruleClient.Enums).AssessmentType.Strength;
+                    ? _ruleClient.Enums.AssessmentType.Fatigue
+                    : _ruleClient.Enums.AssessmentType.Strength;
             aZenvRule.x = x;
             aZenvRule.y = y;
             aZenv = (double)aZenvRule.aZenv;

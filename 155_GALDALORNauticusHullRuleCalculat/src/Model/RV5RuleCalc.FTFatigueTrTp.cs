@@ -53,7 +53,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 // The cast exposes TlcMid, which DNVRV5LoadingCondition does not show itself; it
                 // fails when the value is not a LoadingCondition, and the catch then turns that
                 // into NaN.
-                dRule.rlsdef = GetRLSDEF(null, loadingCondition, loadCase, loadScenario, ((LoadingCondition)loadingCondition).TlcMid);
+                dRule.rlsdef = GetRLSDEF(null, loadingCondition, loadCase, loadScenario, loadingCondition.TlcMid);
                 // The design-load block is filled with zero and false values here, while the
                 // fatigue variant uses GetHSRDesignLoadsForFatigue.
                 dRule.HSRDesignLoads = GetHSRDesignLoads(false, 0d, 0d, 0, 0d, 0d, false);
@@ -96,7 +96,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
                 dynamic dRule = _ruleClient.Rules.Tp_OK;
                 dRule.shipHM = theShip;
                 dRule.HSRCommon = GetHSRCommon();
-                dRule.rlsdef = GetRLSDEF(null, loadingCondition, loadCase, loadScenario, ((LoadingCondition)loadingCondition).TlcMid);
+                dRule.rlsdef = GetRLSDEF(null, loadingCondition, loadCase, loadScenario, loadingCondition.TlcMid);
                 Tp = dRule.Tp;
             }
             catch (Exception e)

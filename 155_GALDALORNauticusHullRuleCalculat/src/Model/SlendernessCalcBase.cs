@@ -29,7 +29,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             {
                 // The cast to object forces a reference null check, bypassing any overloaded
                 // equality operator on Ship.
-                if ((object)_shipHM == null)
+                if (_shipHM == null)
                 {
                     _shipHM = new GALDALOR.Nauticus.Hull.Model.Ship { CsisShip = _ship };
                     _shipHM.Init();
@@ -43,7 +43,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.Model
             CMaterialsRow materialRow = Ship.ShipData.GetMaterial(materialId);
             // A missing material row and a row with a null yield both throw, so callers never
             // receive a default yield of zero.
-            if ((object)materialRow == null || materialRow.IsmYieldNull())
+            if (materialRow == null || materialRow.IsmYieldNull())
             {
                 throw new Exception("Can't get yield of material");
             }

@@ -1036,10 +1036,10 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
                 return;
             }
 
-            ((System.Windows.FrameworkElement)combobox).ToolTip = null;
+            combobox.ToolTip = null;
 
             var rowView =
-                ((System.Windows.FrameworkElement)combobox).DataContext as
+                combobox.DataContext as
                     System.Data.DataRowView;
 
             if (rowView != null)
@@ -1085,7 +1085,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
                 return;
             }
 
-            var rowView = ((System.Windows.FrameworkElement)combobox).DataContext as System.Data.DataRowView;
+            var rowView = combobox.DataContext as System.Data.DataRowView;
             
             if (rowView == null)
             {
@@ -1106,7 +1106,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
                 if (currentRow.IsmOrientationNull() == false &&
                     currentRow.mOrientation == "")
                 {
-                    ((System.Windows.FrameworkElement)combobox).ToolTip = "Orientation must be set before selecting position";
+                    combobox.ToolTip = "Orientation must be set before selecting position";
                 }
             }
             else

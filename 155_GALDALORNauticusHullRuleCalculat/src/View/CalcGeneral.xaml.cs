@@ -792,7 +792,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
             }
             catch (Exception ex)
             {
-                e.Content = (int)0;
+                e.Content = 0;
                 Log.ErrorFormat("Exception in:{0} => {1}", MethodBase.GetCurrentMethod(), ex);
             }
         }
@@ -808,7 +808,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.View
             }
             catch (Exception ex)
             {
-                e.Content = (int)0;
+                e.Content = 0;
                 Log.ErrorFormat("Exception in:{0} => {1}", MethodBase.GetCurrentMethod(), ex);
             }
         }

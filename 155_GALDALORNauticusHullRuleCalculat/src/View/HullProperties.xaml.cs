@@ -161,7 +161,7 @@ Normally it's recommended to press 'No' and input new data by using 'Redefine fr
     {
         // Items that are not csTmpPropData are skipped. Only CsDG has this menu, so the HSLC grid
         // is never changed here.
-        foreach (var item in ((System.Collections.IEnumerable)CsDG.ItemsSource).OfType<csTmpPropData>())
+        foreach (var item in CsDG.ItemsSource.OfType<csTmpPropData>())
         {
             item.Select = true;
         }
@@ -169,7 +169,7 @@ Normally it's recommended to press 'No' and input new data by using 'Redefine fr
 
     private void MenuItemUncheckAll_Click(object sender, RoutedEventArgs e)
     {
-        foreach (var item in ((System.Collections.IEnumerable)CsDG.ItemsSource).OfType<csTmpPropData>())
+        foreach (var item in CsDG.ItemsSource.OfType<csTmpPropData>())
         {
             item.Select = false;
         }

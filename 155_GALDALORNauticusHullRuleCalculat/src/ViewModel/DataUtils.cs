@@ -78,7 +78,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
                             // rewriting because a row can briefly hold an id another row still
                             // has.
                             table.DataSet.EnforceConstraints = false;
-                            long id = (long)column.AutoIncrementSeed;
+                            long id = column.AutoIncrementSeed;
                             foreach (DataRow row in table.Rows)
                             {
                                 if (row.RowState != DataRowState.Deleted

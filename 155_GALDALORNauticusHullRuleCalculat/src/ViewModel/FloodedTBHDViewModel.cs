@@ -8,7 +8,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
         public FloodedTBHDViewModel(MainViewModel mainViewModel)
             : base(mainViewModel, mainViewModel.IsRV5
                 ? new RV5PressCalcFloodedTBHD(mainViewModel.RuleClient) { Ship = mainViewModel.Ship }
-                : (PressCalcBase)new CSRHPressCalcFloodedTBHD(mainViewModel.RuleClient) { Ship = mainViewModel.Ship })
+                : new CSRHPressCalcFloodedTBHD(mainViewModel.RuleClient) { Ship = mainViewModel.Ship })
         {
         }
     }

@@ -8,7 +8,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
         public PressCalcViewModel(MainViewModel mainViewModel)
             : base(mainViewModel, mainViewModel.IsHSLC ? new HSLCPressCalc(mainViewModel.RuleClient) { Ship = mainViewModel.Ship }
                 : mainViewModel.IsRV5 ? new RV5PressCalc(mainViewModel.RuleClient) { Ship = mainViewModel.Ship }
-                : (PressCalcBase)new CSRHPressCalc(mainViewModel.RuleClient) { Ship = mainViewModel.Ship })
+                : new CSRHPressCalc(mainViewModel.RuleClient) { Ship = mainViewModel.Ship })
         {
         }
     }

@@ -1435,7 +1435,7 @@ namespace GALDALOR.Nauticus.Hull.RuleCalculator.ViewModel
                         Description = "Circular Tube",
                         Corrosions = "0 / 0 / Rule0"
                     };
-                _PSMprofileList.Add(new KeyValuePair<New3DBeamProfManInputViewModel.ProfileListItem, ProfileType>(profItem, (ProfileType)ProfileType.CircularTube));
+                _PSMprofileList.Add(new KeyValuePair<New3DBeamProfManInputViewModel.ProfileListItem, ProfileType>(profItem, ProfileType.CircularTube));
             }
         }
         public void OnEditFile(PSMEdit editView)
