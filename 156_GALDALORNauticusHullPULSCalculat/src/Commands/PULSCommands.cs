@@ -260,7 +260,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Commands
 			if (treeViewItem != null && this._workspaceService?.CurrentWorkspace is GALDALOR.Commons.Plugin.Model.PluginWorkspace)
 			{
 				// The result is null when the item's DataContext is not a BrowserNode.
-				bool? startsWithHelpContext = (((FrameworkElement)treeViewItem).DataContext as GALDALOR.Commons.Plugin.Model.BrowserNode)?.HelpContextStartWith("3");
+				bool? startsWithHelpContext = (treeViewItem.DataContext as GALDALOR.Commons.Plugin.Model.BrowserNode)?.HelpContextStartWith("3");
 				bool expected = true;
 				// True only when the nullable holds true. Otherwise the event is left unhandled so
 				// routing can reach other bindings.
@@ -456,7 +456,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Commands
 			TreeViewItem treeViewItem = e.OriginalSource as TreeViewItem;
 			if (treeViewItem != null && this._workspaceService?.CurrentWorkspace is GALDALOR.Commons.Plugin.Model.PluginWorkspace)
 			{
-				bool? startsWithHelpContext = (((FrameworkElement)treeViewItem).DataContext as GALDALOR.Commons.Plugin.Model.BrowserNode)?.HelpContextStartWith("3");
+				bool? startsWithHelpContext = (treeViewItem.DataContext as GALDALOR.Commons.Plugin.Model.BrowserNode)?.HelpContextStartWith("3");
 				bool expected = true;
 				if (startsWithHelpContext.GetValueOrDefault() == expected & startsWithHelpContext != null)
 				{
@@ -523,7 +523,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Commands
 			{
 				// Only tree nodes whose help context starts with this prefix enable the
 				// new-calculation command.
-				bool? startsWithHelpContext = (((FrameworkElement)treeViewItem).DataContext as GALDALOR.Commons.Plugin.Model.BrowserNode)?.HelpContextStartWith("PULS_Xx");
+				bool? startsWithHelpContext = (treeViewItem.DataContext as GALDALOR.Commons.Plugin.Model.BrowserNode)?.HelpContextStartWith("PULS_Xx");
 				bool expected = true;
 				if (startsWithHelpContext.GetValueOrDefault() == expected & startsWithHelpContext != null)
 				{
@@ -578,7 +578,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Commands
 			TreeViewItem treeViewItem = e.OriginalSource as TreeViewItem;
 			// Rename is enabled only for nodes whose help context is exactly "X".
 			if (treeViewItem != null && this._workspaceService?.CurrentWorkspace is GALDALOR.Commons.Plugin.Model.PluginWorkspace &&
-				(((FrameworkElement)treeViewItem).DataContext as GALDALOR.Commons.Plugin.Model.BrowserNode)?.HelpContext == "X")
+				(treeViewItem.DataContext as GALDALOR.Commons.Plugin.Model.BrowserNode)?.HelpContext == "X")
 			{
 				e.CanExecute = true;
 				e.Handled = true;

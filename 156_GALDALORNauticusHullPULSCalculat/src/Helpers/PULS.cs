@@ -33,7 +33,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers
 
                     foreach (EPULSType entry in values)
                     {
-                        _pulsList.Add(new PULS((EPULSType)entry));
+                        _pulsList.Add(new PULS(entry));
                     }
                
                 }

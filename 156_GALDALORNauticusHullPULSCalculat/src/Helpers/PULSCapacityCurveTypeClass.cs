@@ -88,7 +88,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Helpers
                 // with a standard prefix also counts as present and blocks the standard entry.
                 if (_PULSCapacityCurveTypeList.FirstOrDefault(p => p.PULSCapacityCurveType == entry) == null)
                 {
-                    _PULSCapacityCurveTypeList.Add(new PULSCapacityCurveTypeClass((EPULSCapacityCurveType)entry));
+                    _PULSCapacityCurveTypeList.Add(new PULSCapacityCurveTypeClass(entry));
                 }
             }
             

@@ -865,7 +865,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
 			/// </summary>
 			public bool Equals(RulesEntry other)
 			{
-				if ((object)other != null)
+				if (other != null)
 				{
 					if (Text == other.Text && LinkText == other.LinkText && Link == other.Link)
 					{

@@ -449,7 +449,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
                 // Each result type number picks an array. Case 7 (pressure) is listed out of
                 // numeric order, but the mapping is by value. Unknown values fall back to the
                 // eigenmodes.
-                switch ((int)mPULS_3DResultType)
+                switch (mPULS_3DResultType)
                 {
                     case 0: iArrayPULSResults = PULSEigenModes; break;
                     case 1: iArrayPULSResults = PULSModelImperfection; break;

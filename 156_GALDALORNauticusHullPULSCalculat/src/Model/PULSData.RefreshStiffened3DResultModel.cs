@@ -25,7 +25,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
 
             // Holds the log size before validation, so that only messages added by this check
             // count as a failure.
-            var messageCountBefore = ((List<Message>)messageLog).Count;
+            var messageCountBefore = messageLog.Count;
 
             // The flag is true only when the plate material or the aluminium classification is the
             // property that changed.
@@ -33,7 +33,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
 
             // New validation messages mean the input is not fit to calculate. The tables are left
             // as they were and the call still reports success.
-            if (((List<Message>)messageLog).Count > messageCountBefore)
+            if (messageLog.Count > messageCountBefore)
             {
                 return true;
             }
@@ -164,19 +164,19 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
                 // the order local, global, top of stiffener, whole web.
                 if (locULS >= globULS && locULS >= topStiff && locULS >= totStiff)
                 {
-                    PULSStrengtheningAction = (string)Resources.ResourceManager.GetString("StrengtheningActionLocULS");
+                    PULSStrengtheningAction = Resources.ResourceManager.GetString("StrengtheningActionLocULS");
                 }
                 else if (globULS >= topStiff && globULS >= totStiff)
                 {
-                    PULSStrengtheningAction = (string)Resources.ResourceManager.GetString("StrengtheningActionGlobULS");
+                    PULSStrengtheningAction = Resources.ResourceManager.GetString("StrengtheningActionGlobULS");
                 }
                 else if (topStiff >= totStiff)
                 {
-                    PULSStrengtheningAction = (string)Resources.ResourceManager.GetString("StrengtheningActionTopStiff");
+                    PULSStrengtheningAction = Resources.ResourceManager.GetString("StrengtheningActionTopStiff");
                 }
                 else
                 {
-                    PULSStrengtheningAction = (string)Resources.ResourceManager.GetString("StrengtheningActionTotStiff");
+                    PULSStrengtheningAction = Resources.ResourceManager.GetString("StrengtheningActionTotStiff");
                 }
 
                 // Each stiffness matrix is shown as three rows, so these arrays are expected to

@@ -41,7 +41,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.Model
 				return false;
 			}
 			PULSDataElement other = obj as PULSDataElement;
-			if ((object)other == null)
+			if (other == null)
 			{
 				return false;
 			}

@@ -36,7 +36,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.UserControls
             // re-added to the visual tree; any other DataContext type leaves the grid as it is.
             if (DataContext is RulesInfoViewModel)
             {
-                ((GenericBaseViewModelHelper)(DataContext as RulesInfoViewModel)).Refresh(null);
+                (DataContext as RulesInfoViewModel).Refresh(null);
             }
         }
     }

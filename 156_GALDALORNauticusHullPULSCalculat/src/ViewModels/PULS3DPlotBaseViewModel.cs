@@ -1863,8 +1863,8 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             var upDirection = new Vector3D(0, 0, -1);
 
             // aRatio is the larger of the two side ratios capped at 2; a 45 by 15 grid gives 2.
-            var aRatio = Math.Max(Math.Min(2, (double) xRange / (double) yRange),
-                Math.Min(2, (double) yRange / (double) xRange));
+            var aRatio = Math.Max(Math.Min(2, xRange / (double) yRange),
+                Math.Min(2, yRange / (double) xRange));
             // The field of view is the angle the grid diagonal subtends at the camera distance,
             // widened by aRatio for long thin panels.
             var fow = Math.Atan(Math.Sqrt(xRange * xRange + yRange * yRange) / lookDirection.Length) * 180 /
@@ -1908,7 +1908,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             {
                 Viewport3D viewport3D = null;
 
-                foreach (var child in ((Canvas) (sender as Canvas)).Children)
+                foreach (var child in (sender as Canvas).Children)
                 {
                     if (child is Viewport3D) viewport3D = child as Viewport3D;
                 }
@@ -2008,7 +2008,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             try
             {
 
-                var canvas = (Canvas) (sender as Canvas);
+                var canvas = sender as Canvas;
                 if (canvas == null) return;
 
                 var child = canvas.Children[0];

@@ -312,7 +312,7 @@ namespace GALDALOR.Nauticus.Hull.PULSCalculationsPlugin.ViewModels
             // The rule-service message group is added after the parameter groups, so it appears
             // last, and it is read-only.
             group = new ItemGroup { GroupHeader = Resources.ResourceManager.GetString("GH_RuleInfo") };
-            DataEntry item = new DataEntry(Resources.ResourceManager, "PULSData.RuleMessages", (string)null) { PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true" };
+            DataEntry item = new DataEntry(Resources.ResourceManager, "PULSData.RuleMessages", null) { PropertyType = DataEntry.EPropertyType.Text, IsReadOnly = "true" };
             group.ItemsCollection.Add(item);
             // add messages from rule services to the right panel in the GUI
             PropertyList.Add(group);
