@@ -74,7 +74,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 // The default blade mass is 60·D³/Z kg, with D in metres and Z the number of
                 // blades. For example, D = 4 m and Z = 4 give 64·60/4 = 960 kg. The guard above
                 // keeps Z from being zero, so this division cannot fail.
-                Mass defValue = (Math.Pow(PropellerDiameter.ConvertTo(Length.Meter), 3) * 60) / (double)NumberOfBlades * Mass.Kilogram;
+                Mass defValue = (Math.Pow(PropellerDiameter.ConvertTo(Length.Meter), 3) * 60) / NumberOfBlades * Mass.Kilogram;
                 VerifyIfDefaultValue("Wblade", " [kg]", defValue.ConvertTo(Mass.Kilogram), this.Wblade.ConvertTo(Mass.Kilogram));
             }
 

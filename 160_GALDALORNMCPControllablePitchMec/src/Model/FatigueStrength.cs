@@ -105,7 +105,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             SigmaLocAmp = _fatigueModel.SigmaLocAmp;
             SigmaNomAmp = _fatigueModel.SigmaNomAmp;
             IsUseStressFromFem = _fatigueModel.IsUseStressFromFem;
-            SigmaFatE7 = ((Quantity)_fatigueModel.SigmaFatE7).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared);
+            SigmaFatE7 = _fatigueModel.SigmaFatE7.ConvertTo(VibratoryStress.NewtonPerMilimeterSquared);
             mLC = _fatigueModel.mLC;
             mHC = _fatigueModel.mHC;
             Alpha = _fatigueModel.Alpha;
@@ -241,7 +241,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             _fatigueModel.SigmaFatE7Default = ControllablePitchMechanismUtilities.DefaultSigmaFatE7(MaterialType, SigmaU) * VibratoryStress.NewtonPerMilimeterSquared;
             if (useDefault)
             {
-                SigmaFatE7 = ((Quantity)_fatigueModel.SigmaFatE7Default).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared);
+                SigmaFatE7 = _fatigueModel.SigmaFatE7Default.ConvertTo(VibratoryStress.NewtonPerMilimeterSquared);
             }
 
             _fatigueModel.mLCDefault = ControllablePitchMechanismUtilities.DefaultmLC(MaterialType, SigmaU, SigmaFatE7);

@@ -165,13 +165,13 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             FlowDocumentReport.AddTableRow(bbOptionalInputTable,
                     new Paragraph(new Run("Tilting line angle for dynamic hydr. load")),
                     FlowDocumentReport.AddTypographySymbol("β", "Mean", FontVariants.Subscript, string.Empty),
-                    new Paragraph(new Run(((Quantity)model.BetaMean).ConvertTo(Angle.Degree).ToString("F3"))),
+                    new Paragraph(new Run(model.BetaMean.ConvertTo(Angle.Degree).ToString("F3"))),
                     new Paragraph(new Run("deg")));
 
             FlowDocumentReport.AddTableRow(bbOptionalInputTable,
                     new Paragraph(new Run("Tilting line angle for maximum hydr. load")),
                     FlowDocumentReport.AddTypographySymbol("β", "Max", FontVariants.Subscript, string.Empty),
-                    new Paragraph(new Run(((Quantity)model.BetaMax).ConvertTo(Angle.Degree).ToString("F3"))),
+                    new Paragraph(new Run(model.BetaMax.ConvertTo(Angle.Degree).ToString("F3"))),
                     new Paragraph(new Run("deg")));
 
             // The plain factors Kbb, KsupMean and KsupMax are printed without unit conversion.
@@ -336,7 +336,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             FlowDocumentReport.AddTableRow(bcOptionalInputTable,
                     new Paragraph(new Run("Initial fatigue strength at 10^7 cycles")),
                     FlowDocumentReport.AddTypographySymbol("σ", "fat_E7", FontVariants.Subscript, string.Empty),
-                    new Paragraph(new Run(((Quantity)model.FatigueModelBlc.SigmaFatE7).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F2"))),
+                    new Paragraph(new Run(model.FatigueModelBlc.SigmaFatE7.ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F2"))),
                     FlowDocumentReport.AddTypographySymbol("N/mm", "2", FontVariants.Superscript, string.Empty));
 
             FlowDocumentReport.AddTableRow(bcOptionalInputTable,
@@ -504,7 +504,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             FlowDocumentReport.AddTableRow(cpOptionalInputTable,
                     new Paragraph(new Run("Crank pin angle corresponding to maximum servo pressure")),
                     FlowDocumentReport.AddTypographySymbol("φ", "SS", FontVariants.Subscript, string.Empty),
-                    new Paragraph(new Run(((Quantity)model.PhiSs).ConvertTo(Angle.Degree).ToString("F3"))),
+                    new Paragraph(new Run(model.PhiSs.ConvertTo(Angle.Degree).ToString("F3"))),
                     new Paragraph(new Run("deg")));
 
             // The crank pin heading depends on four FEM flags: dynamic, pitch, start/stop and ice.
@@ -647,7 +647,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             FlowDocumentReport.AddTableRow(cpFatGnlInputTable,
                     new Paragraph(new Run("Initial fatigue strength at 10^7 cycles")),
                     FlowDocumentReport.AddTypographySymbol("σ", "fat_E7", FontVariants.Subscript, string.Empty),
-                    new Paragraph(new Run(((Quantity)model.FatigueModelCrPin.SigmaFatE7).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F2"))),
+                    new Paragraph(new Run(model.FatigueModelCrPin.SigmaFatE7.ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F2"))),
                     FlowDocumentReport.AddTypographySymbol("N/mm", "2", FontVariants.Superscript, string.Empty));
 
             FlowDocumentReport.AddTableRow(cpFatGnlInputTable,
@@ -876,7 +876,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
             FlowDocumentReport.AddTableRow(gbFatGnlInputTable,
                     new Paragraph(new Run("Initial fatigue strength at 10^7 cycles")),
                     FlowDocumentReport.AddTypographySymbol("σ", "fat_E7", FontVariants.Subscript, string.Empty),
-                    new Paragraph(new Run(((Quantity)model.FatigueModelRw.SigmaFatE7).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F2"))),
+                    new Paragraph(new Run(model.FatigueModelRw.SigmaFatE7.ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F2"))),
                     FlowDocumentReport.AddTypographySymbol("N/mm", "2", FontVariants.Superscript, string.Empty));
 
             FlowDocumentReport.AddTableRow(gbFatGnlInputTable,
@@ -954,7 +954,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                 FlowDocumentReport.AddTableRow(ppOptionalInputTable,
                         new Paragraph(new Run("Elasticity modulus of material")),
                         FlowDocumentReport.AddTypographySymbol("E", "pp", FontVariants.Subscript, string.Empty),
-                        new Paragraph(new Run(((Quantity)model.Epp).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F2"))),
+                        new Paragraph(new Run(model.Epp.ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F2"))),
                         FlowDocumentReport.AddTypographySymbol("N/mm", "2", FontVariants.Superscript, string.Empty));
 
                 // The shrink fit safety factor and the friction coefficient are listed only when
@@ -1072,7 +1072,7 @@ namespace GALDALOR.NMCP.ControllablePitchMechanism.Model
                     FlowDocumentReport.AddTableRow(ppFatGnlInputTable,
                             new Paragraph(new Run("Initial fatigue strength at 10^7 cycles")),
                             FlowDocumentReport.AddTypographySymbol("σ", "fat_E7", FontVariants.Subscript, string.Empty),
-                            new Paragraph(new Run(((Quantity)model.FatigueModelPushPullRod.SigmaFatE7).ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F2"))),
+                            new Paragraph(new Run(model.FatigueModelPushPullRod.SigmaFatE7.ConvertTo(VibratoryStress.NewtonPerMilimeterSquared).ToString("F2"))),
                             FlowDocumentReport.AddTypographySymbol("N/mm", "2", FontVariants.Superscript, string.Empty));
 
                     FlowDocumentReport.AddTableRow(ppFatGnlInputTable,
