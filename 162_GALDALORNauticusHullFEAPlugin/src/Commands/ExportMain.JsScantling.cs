@@ -49,7 +49,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
         internal List<Panel> GetPanels()
         {
 
-            var retPanels = ((StructuralPartModel)GetWorkSpaceStructuralPart()).GetPanels().ToList().Where(p => _modelExtent.IsOverlappingOrTouching(p.BoundingBox, Tolerance.Default)).ToList();
+            var retPanels = GetWorkSpaceStructuralPart().GetPanels().ToList().Where(p => _modelExtent.IsOverlappingOrTouching(p.BoundingBox, Tolerance.Default)).ToList();
             return retPanels;
 
 

@@ -254,7 +254,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
             {
                 // Slots come from the first ShipData child of the workspace; with none, no shear
                 // connections are written at all.
-                ShipData.Plugin.Model.ShipData shipData = ((CompositeConcept)GetPluginWorkspace()).Children.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault();
+                ShipData.Plugin.Model.ShipData shipData = GetPluginWorkspace().Children.OfType<ShipData.Plugin.Model.ShipData>().FirstOrDefault();
 
                 if (shipData == null)
                 {

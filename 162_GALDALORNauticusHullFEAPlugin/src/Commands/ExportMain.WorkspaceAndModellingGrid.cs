@@ -389,19 +389,19 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
                 case "y":
                     
                     //condition to pick the first grid value that considers negative symmetric grid value
-                    Func<GridLineY, bool> yComparer = x => ((GridLine)x).GetValueInMillimeter() > 0;
+                    Func<GridLineY, bool> yComparer = x => x.GetValueInMillimeter() > 0;
                     //collect the positive Y grid values
-                    gridInfoList = yzGrid.GridLinesY.Where(yComparer).Select(x => ((GridLine)x).GetValueInMillimeter()).ToList();
+                    gridInfoList = yzGrid.GridLinesY.Where(yComparer).Select(x => x.GetValueInMillimeter()).ToList();
                     //suppress any no-symm value (like 0) at the centerline
-                    addAtEndCount = Math.Max(yzGrid.GridLinesY.Where(x => Math.Abs(((GridLine)x).GetValueInMillimeter()) < Tolerance.Snap).ToList().Count-1, 0);
+                    addAtEndCount = Math.Max(yzGrid.GridLinesY.Where(x => Math.Abs(x.GetValueInMillimeter()) < Tolerance.Snap).ToList().Count-1, 0);
                     break;
                 case "z":
                     //condition to pick the first grid value that considers negative symmetric grid value
-                    Func<GridLineZ, bool> zComparer = x => ((GridLine)x).GetValueInMillimeter() > 0;
+                    Func<GridLineZ, bool> zComparer = x => x.GetValueInMillimeter() > 0;
                     //collect the positive Z grid values
-                    gridInfoList = yzGrid.GridLinesZ.Where(zComparer).Select(x => ((GridLine)x).GetValueInMillimeter()).ToList();
+                    gridInfoList = yzGrid.GridLinesZ.Where(zComparer).Select(x => x.GetValueInMillimeter()).ToList();
                     //suppress any no-symm value (like 0) at the centerline 
-                    addAtEndCount = Math.Max(yzGrid.GridLinesZ.Where(x => Math.Abs(((GridLine)x).GetValueInMillimeter()) < Tolerance.Snap).ToList().Count-1, 0);
+                    addAtEndCount = Math.Max(yzGrid.GridLinesZ.Where(x => Math.Abs(x.GetValueInMillimeter()) < Tolerance.Snap).ToList().Count-1, 0);
                     break;
                 default:
                     return null;

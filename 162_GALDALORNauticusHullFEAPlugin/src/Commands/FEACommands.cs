@@ -185,7 +185,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Commands
 
             if (!HasValidWorkspace()) return;
 
-            BrowserNode dataContext = ((FrameworkElement)treeItem).DataContext as BrowserNode;
+            BrowserNode dataContext = treeItem.DataContext as BrowserNode;
             // Only tree nodes whose help context starts with "7_2" enable the command.
             var isHelpContextStartWithShell = dataContext?.HelpContextStartWith("7_2") ?? false;
             if (isHelpContextStartWithShell)

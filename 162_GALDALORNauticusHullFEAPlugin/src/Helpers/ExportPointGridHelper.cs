@@ -170,7 +170,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Helpers
                 {
                     // A point within snap tolerance is replaced by the intersection point, except
                     // the first point, which is kept so the curve's start never moves.
-                    if (IKest.DistanceToSquared((PointObject)ReturnCPList[i]) < Tolerance.SnapSquared)
+                    if (IKest.DistanceToSquared(ReturnCPList[i]) < Tolerance.SnapSquared)
                     {
                         if (i == 0)
                             newCpList.Add(ReturnCPList[i]);

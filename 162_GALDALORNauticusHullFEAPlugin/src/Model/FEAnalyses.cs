@@ -254,7 +254,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Model
             if (workspace != null)
             {
                 // Makes the category the current item, then selects the given concept inside it.
-                workspace.CurrentItem = (IWorkspaceItem)this;
+                workspace.CurrentItem = this;
                 workspace.SelectionContext.SetSelected(concept);
             }
         }

@@ -70,7 +70,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.Model
         /// This overload creates ModelExtent, BHDPosition and the position helper as the parameterless
         /// one does, since the setters and UpdateBulkheadsWithinRegion use all three.
         /// </summary>
-        public GeneralSettings(CompositeConcept parent, string name) : base((WorkspaceObject)parent, name)
+        public GeneralSettings(CompositeConcept parent, string name) : base(parent, name)
         {
             XPosStrHelper = new XPositionStringHelper();
             _girdersAndBulkheads = _workspaceService.CurrentWorkspace.Children.OfType<GirdersAndBulkheads>().FirstOrDefault();

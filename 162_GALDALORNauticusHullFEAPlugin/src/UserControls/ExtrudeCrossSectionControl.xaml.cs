@@ -18,7 +18,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.UserControls
 
         object IUserControl.Tag
         {
-            get { return ((UserControl)this).Tag; }
+            get { return this.Tag; }
         }
 
         private void RadioButton_Checked(object sender, RoutedEventArgs e)

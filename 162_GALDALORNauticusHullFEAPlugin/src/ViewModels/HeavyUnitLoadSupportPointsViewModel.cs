@@ -57,9 +57,9 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.ViewModels
             {
                 // A null CoG component keeps the previous value: 0 on a fresh dialog, or whatever
                 // SetCurrentCog set.
-                if (!originalFootPrint.IsmXcogNull()) { _currentCogPosX = (double)originalFootPrint.mXcog; }
-                if (!originalFootPrint.IsmYcogNull()) { _currentCogPosY = (double)originalFootPrint.mYcog; }
-                if (!originalFootPrint.IsmZcogNull()) { _currentCogPosZ = (double)originalFootPrint.mZcog; }
+                if (!originalFootPrint.IsmXcogNull()) { _currentCogPosX = originalFootPrint.mXcog; }
+                if (!originalFootPrint.IsmYcogNull()) { _currentCogPosY = originalFootPrint.mYcog; }
+                if (!originalFootPrint.IsmZcogNull()) { _currentCogPosZ = originalFootPrint.mZcog; }
 
                 // EquipmentSizeRow[0] is read below and in UpdateLoadObject, so at least one entry
                 // must exist.
@@ -398,7 +398,7 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.ViewModels
             int loadConditionID = 0;
             if (currentLoadCondition is not null)
             {
-                loadConditionID = (int)currentLoadCondition.CLoadCondition_Id;
+                loadConditionID = currentLoadCondition.CLoadCondition_Id;
             }
 
             if (pointLoadRows.Length != 0)
@@ -431,13 +431,13 @@ namespace GALDALOR.Nauticus.Hull.FEAPlugin.ViewModels
         {
             get
             {
-                return _useEquipmentSize.HasValue ? !_useEquipmentSize.GetValueOrDefault() : (bool?)null;
+                return _useEquipmentSize.HasValue ? !_useEquipmentSize.GetValueOrDefault() : null;
             }
             set
             {
                 if (value.HasValue)
                 {
-                    this.UseEquipmentSize = (bool?)(!value);
+                    this.UseEquipmentSize = !value;
                 }
 
                 this.OnPropertyChanged();
