@@ -416,43 +416,43 @@ namespace GALDALOR.NMCP.GearFaceloadDistribution.Win
                 switch (v.ID)
                 {
                     case PersonalizeCommand:
-                        btnPersonalizedCharts.Image = GetIconFromChartFXToolbar(image, (int)v.ImageIndex);
+                        btnPersonalizedCharts.Image = GetIconFromChartFXToolbar(image, v.ImageIndex);
                         break;
                     case CopyToClipboardCommand:
-                        btnCopyToClipboard.Image = GetIconFromChartFXToolbar(image, (int)v.ImageIndex);
+                        btnCopyToClipboard.Image = GetIconFromChartFXToolbar(image, v.ImageIndex);
                         break;
                     case PrintCommand:
-                        btnPrint.Image = GetIconFromChartFXToolbar(image, (int)v.ImageIndex);
+                        btnPrint.Image = GetIconFromChartFXToolbar(image, v.ImageIndex);
                         break;
                     case AxesSettingsCommand:
-                        btnAxesSettings.Image = GetIconFromChartFXToolbar(image, (int)v.ImageIndex);
+                        btnAxesSettings.Image = GetIconFromChartFXToolbar(image, v.ImageIndex);
                         break;
                     case DataGridCommand:
-                        btnDataGrid.Image = GetIconFromChartFXToolbar(image, (int)v.ImageIndex);
+                        btnDataGrid.Image = GetIconFromChartFXToolbar(image, v.ImageIndex);
                         break;
                     case LegendCommand:
-                        btnLegendBox.Image = GetIconFromChartFXToolbar(image, (int)v.ImageIndex);
+                        btnLegendBox.Image = GetIconFromChartFXToolbar(image, v.ImageIndex);
                         break;
                     case ZoomCommand:
-                        btnZoom.Image = GetIconFromChartFXToolbar(image, (int)v.ImageIndex);
+                        btnZoom.Image = GetIconFromChartFXToolbar(image, v.ImageIndex);
                         break;
                     case CopyAsBitmapCommand:
-                        asABitmapToolStripMenuItem.Image = GetIconFromChartFXToolbar(image, (int)v.ImageIndex);
+                        asABitmapToolStripMenuItem.Image = GetIconFromChartFXToolbar(image, v.ImageIndex);
                         break;
                     case CopyAsMetafileCommand:
-                        asAMetafileToolStripMenuItem.Image = GetIconFromChartFXToolbar(image, (int)v.ImageIndex);
+                        asAMetafileToolStripMenuItem.Image = GetIconFromChartFXToolbar(image, v.ImageIndex);
                         break;
                     case CopyAsTextCommand:
-                        asTextToolStripMenuItem.Image = GetIconFromChartFXToolbar(image, (int)v.ImageIndex);
+                        asTextToolStripMenuItem.Image = GetIconFromChartFXToolbar(image, v.ImageIndex);
                         break;
                     case LoadStyleCommand:
-                        loadStyleToolStripMenuItem.Image = GetIconFromChartFXToolbar(image, (int)v.ImageIndex);
+                        loadStyleToolStripMenuItem.Image = GetIconFromChartFXToolbar(image, v.ImageIndex);
                         break;
                     case SaveStyleCommand:
-                        saveStyleToolStripMenuItem.Image = GetIconFromChartFXToolbar(image, (int)v.ImageIndex);
+                        saveStyleToolStripMenuItem.Image = GetIconFromChartFXToolbar(image, v.ImageIndex);
                         break;
                     case RestoreStyleCommand:
-                        restoreDefaultsToolStripMenuItem.Image = GetIconFromChartFXToolbar(image, (int)v.ImageIndex);
+                        restoreDefaultsToolStripMenuItem.Image = GetIconFromChartFXToolbar(image, v.ImageIndex);
                         break;
                 }
             }
