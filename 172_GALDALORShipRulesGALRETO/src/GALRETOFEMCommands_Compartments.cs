@@ -1309,7 +1309,7 @@ namespace GALDALOR.ShipRules.GALRETO
             // modify fillingheight with tank filling percentage if it is not 100%
             if (fillingPercentage < 100)
             {
-                double ratio = 0.01 * (double)fillingPercentage;
+                double ratio = 0.01 * fillingPercentage;
                 filHeight = hullOffsetZmax + ratio * (filHeight - hullOffsetZmax);
             }
             // The result is an absolute height rounded to 3 decimals, not a percentage.

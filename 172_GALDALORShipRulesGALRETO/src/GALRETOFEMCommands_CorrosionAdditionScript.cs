@@ -25,7 +25,7 @@ namespace GALDALOR.ShipRules.GALRETO
             // The cast means the given command must derive from FEMCommands_CorrosionAdditions;
             // GetTcString later casts it back to GALRETOFEMCommands_CorrosionAdditions, so that
             // is the type it has to be.
-            MasterCommand = (FEMCommands_CorrosionAdditions) melvenixCorrAddCommand;
+            MasterCommand = melvenixCorrAddCommand;
         }
 
         /// <summary>

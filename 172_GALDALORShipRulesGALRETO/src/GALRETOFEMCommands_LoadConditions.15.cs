@@ -22,7 +22,7 @@ namespace GALDALOR.ShipRules.GALRETO
             {
                 // Non-dynamic load cases have no wave component, so 0 is returned without calling
                 // the rule.
-                if (!GetCSISLoadConditionIsDynamic((int)GetLoadCase()))
+                if (!GetCSISLoadConditionIsDynamic(GetLoadCase()))
                 {
                     return 0;
                 }

@@ -22,7 +22,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
             bool isFEA = true;
 
-            if (GetCSISLoadConditionIsDynamic((int)GetLoadCase()))
+            if (GetCSISLoadConditionIsDynamic(GetLoadCase()))
             {
                 //Dynamic external pressure
                 try

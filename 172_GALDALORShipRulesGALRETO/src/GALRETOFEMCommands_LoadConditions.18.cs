@@ -27,7 +27,7 @@ namespace GALDALOR.ShipRules.GALRETO
             dynamic commods = this.GetHSRCommon();
             dynamic designloadsinp = this.GetHSRDesignLoads(0.0, 0.0);
             dynamic assessment = this.Getassessment();
-            if (GetCSISLoadConditionIsDynamic((int)this.GetLoadCase()))
+            if (GetCSISLoadConditionIsDynamic(this.GetLoadCase()))
             {
                 try
                 {

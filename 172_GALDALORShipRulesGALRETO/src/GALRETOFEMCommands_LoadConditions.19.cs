@@ -24,7 +24,7 @@ namespace GALDALOR.ShipRules.GALRETO
             if (yPos.Count != xPos.Count || zPos.Count != xPos.Count || wlBreadth.Count != xPos.Count || yDC.Count != xPos.Count || zDC.Count != xPos.Count)
                 return;
 
-            if (GetCSISLoadConditionIsDynamic((int) GetLoadCase()))
+            if (GetCSISLoadConditionIsDynamic(GetLoadCase()))
             {
                 // A failure part way through leaves the pressures already added for earlier
                 // elements in the list, so it can end up shorter than xPos.

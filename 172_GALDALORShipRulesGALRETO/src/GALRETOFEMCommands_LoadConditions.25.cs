@@ -354,7 +354,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 // A Target position adds nothing here.
                 default: break;
             }
-            return ((double)pos.Count);
+            return pos.Count;
         }
 
         // Cannot be enforced for tankers since the actual cargo distribution is not available when the LCs are defined

@@ -161,7 +161,7 @@ namespace GALDALOR.ShipRules.GALRETO
             DNVRV5LoadingCondition LoadingCondition = new DNVRV5LoadingCondition(csisLoadCondition, ShipHM);
 
             // Differ between full and static loads
-            HSRLoadScenarioEnum loadScenario = (HSRLoadScenarioEnum)GetCSISLoadConditionLoadScenario(csisCompLoad.CLoadCondition);
+            HSRLoadScenarioEnum loadScenario = GetCSISLoadConditionLoadScenario(csisCompLoad.CLoadCondition);
             CompLoadTypeEnum compLoadType = (CompLoadTypeEnum)GetCSISCompartmentLoadType(csisCompLoad);
             double density = GetCSISCompartmentLoadDensity(csisCompLoad);
             // Fatigue-dynamic conditions use a 3D pressure table; static flooded gas-carrier loads

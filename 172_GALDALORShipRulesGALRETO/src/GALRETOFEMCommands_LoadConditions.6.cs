@@ -336,10 +336,10 @@ namespace GALDALOR.ShipRules.GALRETO
                     Math.Abs(wPlateShear1[4]) > 0.0)
                 {
                     DryTractionType dryShearTraction = plateLoad.ShearTraction.Append();
-                    ((LoadFunctionType)dryShearTraction).K1.Value = pressureFactorRULEtoXML(-wPlateShear1[1]);
-                    ((LoadFunctionType)dryShearTraction).K2.Value = pressureFactorRULEtoXML(-wPlateShear1[2]);
-                    ((LoadFunctionType)dryShearTraction).K3.Value = pressureFactorRULEtoXML(-wPlateShear1[3]);
-                    ((LoadFunctionType)dryShearTraction).K4.Value = pressureRULEtoXML(wPlateShear1[4]);
+                    dryShearTraction.K1.Value = pressureFactorRULEtoXML(-wPlateShear1[1]);
+                    dryShearTraction.K2.Value = pressureFactorRULEtoXML(-wPlateShear1[2]);
+                    dryShearTraction.K3.Value = pressureFactorRULEtoXML(-wPlateShear1[3]);
+                    dryShearTraction.K4.Value = pressureRULEtoXML(wPlateShear1[4]);
                     dryShearTraction.TractionType.Value = "vertical";
                     // The direction argument is 1 for vertical, 3 for transversal and 2 for
                     // longitudinal.
@@ -369,10 +369,10 @@ namespace GALDALOR.ShipRules.GALRETO
                     Math.Abs(wPlateShear2[4]) > 0.0)
                 {
                     DryTractionType dryShearTraction = plateLoad.ShearTraction.Append();
-                    ((LoadFunctionType)dryShearTraction).K1.Value = pressureFactorRULEtoXML(-wPlateShear2[1]);
-                    ((LoadFunctionType)dryShearTraction).K2.Value = pressureFactorRULEtoXML(-wPlateShear2[2]);
-                    ((LoadFunctionType)dryShearTraction).K3.Value = pressureFactorRULEtoXML(-wPlateShear2[3]);
-                    ((LoadFunctionType)dryShearTraction).K4.Value = pressureRULEtoXML(wPlateShear2[4]);
+                    dryShearTraction.K1.Value = pressureFactorRULEtoXML(-wPlateShear2[1]);
+                    dryShearTraction.K2.Value = pressureFactorRULEtoXML(-wPlateShear2[2]);
+                    dryShearTraction.K3.Value = pressureFactorRULEtoXML(-wPlateShear2[3]);
+                    dryShearTraction.K4.Value = pressureRULEtoXML(wPlateShear2[4]);
                     dryShearTraction.TractionType.Value = "transversal";
                     Vector loadDirection = PlateCmd.GetTractionLoadDirection(plate, 3);
                     Vector plateNormal = new Vector();
@@ -398,10 +398,10 @@ namespace GALDALOR.ShipRules.GALRETO
                     Math.Abs(wPlateShear3[4]) > 0.0)
                 {
                     DryTractionType dryShearTraction = plateLoad.ShearTraction.Append();
-                    ((LoadFunctionType)dryShearTraction).K1.Value = pressureFactorRULEtoXML(-wPlateShear3[1]);
-                    ((LoadFunctionType)dryShearTraction).K2.Value = pressureFactorRULEtoXML(-wPlateShear3[2]);
-                    ((LoadFunctionType)dryShearTraction).K3.Value = pressureFactorRULEtoXML(-wPlateShear3[3]);
-                    ((LoadFunctionType)dryShearTraction).K4.Value = pressureRULEtoXML(wPlateShear3[4]);
+                    dryShearTraction.K1.Value = pressureFactorRULEtoXML(-wPlateShear3[1]);
+                    dryShearTraction.K2.Value = pressureFactorRULEtoXML(-wPlateShear3[2]);
+                    dryShearTraction.K3.Value = pressureFactorRULEtoXML(-wPlateShear3[3]);
+                    dryShearTraction.K4.Value = pressureRULEtoXML(wPlateShear3[4]);
                     dryShearTraction.TractionType.Value = "longitudinal";
                     Vector loadDirection = PlateCmd.GetTractionLoadDirection(plate, 2);
                     Vector plateNormal = new Vector();
@@ -632,7 +632,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 loadingCondition, this, includeAccelerations, loadDirection, cogX, cogY, cogZ, acc_X, acc_Y, acc_Z, -1.0, 0);
             {
                 var shearTraction = drycargoLoadRule.ShearTraction.Append();
-                var jsFunctionRoot = ((LoadFunctionType)shearTraction).JSFunction.Append();
+                var jsFunctionRoot = shearTraction.JSFunction.Append();
                 AddPressureOrTractionScript(script, doc, jsFunctionRoot, loadTypeLabel, loadCase, loadDirection, shearTraction,
                     compartmentName, includeAccelerations);
                 AddLoadDirectionForTractionLoad(shearTraction, loadDirection);
@@ -646,7 +646,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 script = bulkLoadScript.GetScriptForBulkCompartmentLoad(loadCase, loadScenario, ship, csisComp, csisCompLoad,
                     loadingCondition, this, includeAccelerations, loadDirection, cogX, cogY, cogZ, acc_X, acc_Y, acc_Z, -1.0, 0);
                 var shearTraction = drycargoLoadRule.ShearTraction.Append();
-                var jsFunctionRoot = ((LoadFunctionType)shearTraction).JSFunction.Append();
+                var jsFunctionRoot = shearTraction.JSFunction.Append();
                 AddPressureOrTractionScript(script, doc, jsFunctionRoot, loadTypeLabel,
                     loadCase, loadDirection, shearTraction, compartmentName, includeAccelerations);
                 AddLoadDirectionForTractionLoad(shearTraction, loadDirection);
@@ -658,7 +658,7 @@ namespace GALDALOR.ShipRules.GALRETO
                 script = bulkLoadScript.GetScriptForBulkCompartmentLoad(loadCase, loadScenario, ship, csisComp, csisCompLoad,
                     loadingCondition, this, includeAccelerations, loadDirection, cogX, cogY, cogZ, acc_X, acc_Y, acc_Z, -1.0, 0);
                 var shearTraction = drycargoLoadRule.ShearTraction.Append();
-                var jsFunctionRoot = ((LoadFunctionType)shearTraction).JSFunction.Append();
+                var jsFunctionRoot = shearTraction.JSFunction.Append();
                 AddPressureOrTractionScript(script, doc, jsFunctionRoot, loadTypeLabel,
                     loadCase, loadDirection, shearTraction, compartmentName, includeAccelerations);
                 AddLoadDirectionForTractionLoad(shearTraction, loadDirection);

@@ -204,7 +204,7 @@ namespace GALDALOR.ShipRules.GALRETO
       // Draught, kr, GM, displacement and waterplane area are read from the current hydrostatic
       // state at creation time, not passed in. The hogging flag is stored inverted.
       CompAndLoadsDS.CLoadCondition csisLc = csisCompAndLoadsDSF.CreateHSRDesignLoadCondition(_csisCompAndLoadsDS, id, _vesselID,
-        (int)LoadConditionTypeEnum.DNVRV5FEA, name, midHoldNo, (int)loadScenario, (int)GetLoadCase(),
+        (int)LoadConditionTypeEnum.DNVRV5FEA, name, midHoldNo, (int)loadScenario, GetLoadCase(),
         GetDraught(), Getkr(), GetGM(), GetDisplacement(), GetWaterPlaneArea(),
         (int)adjustVBM, (int)targetCalcPosVBM, factorSWVBM,
         (int)adjustVSF, factorSWVSF, (int)adjustHBM, (int)targetCalcPosHBM, (int)adjustTM, (int)targetCalcPosTM,
@@ -300,7 +300,7 @@ namespace GALDALOR.ShipRules.GALRETO
 
       CompAndLoadsDS.CLoadCondition csisLc =
         csisCompAndLoadsDSF.CreateHSRDesignLoadCondition(_csisCompAndLoadsDS, id, _vesselID,
-        (int)LoadConditionTypeEnum.DNVRV5FEAFatigue, name, midHoldNo, loadScenario, (int)GetLoadCase(),
+        (int)LoadConditionTypeEnum.DNVRV5FEAFatigue, name, midHoldNo, loadScenario, GetLoadCase(),
         GetDraught(), Getkr(), GetGM(), GetDisplacement(), GetWaterPlaneArea(),
         (int)adjustVBM, (int)targetCalcPosVBM, factorSWVBM,
         (int)adjustVSF, factorSWVSF, (int)adjustHBM, (int)targetCalcPosHBM, (int)adjustTM, (int)targetCalcPosTM,

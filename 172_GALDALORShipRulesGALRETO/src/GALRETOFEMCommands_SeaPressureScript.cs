@@ -30,8 +30,8 @@ namespace GALDALOR.ShipRules.GALRETO
             {
                 // The port factor is read at a roll angle of +1 and the starboard factor at -1.
                 // The sign picks the side; the magnitude is only a unit value.
-                double offshoreFactorP = shipHullModel.DirectCalculatedLoads.GetSeaPressureFactor((int)rlsDef.dynLoadCaseNo, 1.0); // For Fp we always consider positive unit roll angle.
-                double offshoreFactorS = shipHullModel.DirectCalculatedLoads.GetSeaPressureFactor((int)rlsDef.dynLoadCaseNo, -1.0);  // For Fs we always consider negative unit roll angle.
+                double offshoreFactorP = shipHullModel.DirectCalculatedLoads.GetSeaPressureFactor(rlsDef.dynLoadCaseNo, 1.0); // For Fp we always consider positive unit roll angle.
+                double offshoreFactorS = shipHullModel.DirectCalculatedLoads.GetSeaPressureFactor(rlsDef.dynLoadCaseNo, -1.0);  // For Fs we always consider negative unit roll angle.
 
                 // Both direct factors must be non-zero for this branch to be used. A zero from
                 // either side counts as no data, and the code falls through to the single

@@ -21,7 +21,7 @@ namespace GALDALOR.ShipRules.GALRETO
             string output = "";
 
             //Find rule
-            var rule = ((dynamic)ruleClient.Rules).fps_OK;
+            var rule = ruleClient.Rules.fps_OK;
 
             //Link in the SCL arguments
             rule.shipHM = shipHM;
@@ -81,7 +81,7 @@ namespace GALDALOR.ShipRules.GALRETO
         public override string GetScriptForCB(GALDALOR.Nauticus.Hull.Model.Ship shipHM, out double c_B)
         {
             string output = "";
-            dynamic rule = ((dynamic)ruleClient.Rules).Cb_LC_OK;
+            dynamic rule = ruleClient.Rules.Cb_LC_OK;
 
             rule.shipHM = shipHM;
             rule.rlsdef = rlsdef;

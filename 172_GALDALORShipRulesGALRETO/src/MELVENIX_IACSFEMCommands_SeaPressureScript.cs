@@ -18,8 +18,8 @@ namespace GALDALOR.ShipRules.GALRETO
             if (shipHullModel.DirectCalculatedLoads.HasData && !isForFatigue)
             {
                 //get value of kEPo kESb and write text;
-                double FactorForPort = shipHullModel.DirectCalculatedLoads.GetSeaPressureFactor((int)rlsDef.dynLoadCaseNo, 1); //port 
-                double FactorForStb = shipHullModel.DirectCalculatedLoads.GetSeaPressureFactor((int)rlsDef.dynLoadCaseNo, -1);//stb
+                double FactorForPort = shipHullModel.DirectCalculatedLoads.GetSeaPressureFactor(rlsDef.dynLoadCaseNo, 1); //port 
+                double FactorForStb = shipHullModel.DirectCalculatedLoads.GetSeaPressureFactor(rlsDef.dynLoadCaseNo, -1);//stb
 
                 // Both side factors must be non-zero to use the per-side script; if either is
                 // zero, the single factor from the loading condition is written instead.
