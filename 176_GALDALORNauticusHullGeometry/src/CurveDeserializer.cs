@@ -564,7 +564,7 @@ namespace GALDALOR.Nauticus.HullGeometry
                     }
                     else if (IsSegmentOutOfSync(grSegment, segment))
                     {
-                        segmentsToAdd.Add(segment, ((IFigure)grSegment).Selected);
+                        segmentsToAdd.Add(segment, grSegment.Selected);
                     }
                     else
                     {

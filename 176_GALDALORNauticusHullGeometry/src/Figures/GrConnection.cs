@@ -176,7 +176,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             this._boundingBox.Update(new Point3D(0, topRight.X, topRight.Y));
             this._boundingBox.Update(new Point3D(0, bottomRight.X, bottomRight.Y));
 
-            var pointList = (List<IFigure>)TrvBulkHelper.GetPointList(pointCollection, false);
+            var pointList = TrvBulkHelper.GetPointList(pointCollection, false);
             if (pointList.Count > 0)
             {
                 var polyLine = Factory.CreatePolyline(drawing, pointList);

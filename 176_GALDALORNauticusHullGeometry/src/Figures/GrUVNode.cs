@@ -278,9 +278,9 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
                 {
                     if (snapable is GALDALOR.Commons.StructuralModel.Model.Stiffener stf)
                     {
-                        return $"Node {NodeLabel.Text} - {((GALDALOR.Commons.StructuralModel.Model.ScantlingsObjectBase)stf).Name}/{stf.IdNo}";
+                        return $"Node {NodeLabel.Text} - {stf.Name}/{stf.IdNo}";
                     }
-                    return $"Node {NodeLabel.Text} - {((ISortableObject)snapable).Name}";
+                    return $"Node {NodeLabel.Text} - {snapable.Name}";
                 }
             }
             return base.ToString();

@@ -182,10 +182,10 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             var stiffenerHeight = Stiffener.Stiffener.ProfilePropertyEntries[0].Properties.WebHeight;
 
             var startTopCurveIntersectPoint = _pointsList.FirstOrDefault(p =>
-                (((PointObject) p.CurvePoint).Point3D - Stiffener.StartPoint).Length < Tolerance.Snap);
+                (p.CurvePoint.Point3D - Stiffener.StartPoint).Length < Tolerance.Snap);
             var endTopCurveIntersectPoint =
                 _pointsList.FirstOrDefault(p =>
-                    (((PointObject) p.CurvePoint).Point3D - Stiffener.EndPoint).Length < Tolerance.Snap);
+                    (p.CurvePoint.Point3D - Stiffener.EndPoint).Length < Tolerance.Snap);
 
             if (startTopCurveIntersectPoint != null)
             {
@@ -717,7 +717,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             }
 
             return Stiffener.Stiffener.GetReferrers().OfType<Stiffener>()
-                .Any(s => (object)s.GlobalModelReference.Value == Stiffener.Stiffener
+                .Any(s => s.GlobalModelReference.Value == Stiffener.Stiffener
                           && s.Panel == panel);
         }
 
@@ -734,7 +734,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             }
 
             return Stiffener.Stiffener.GetReferrers().OfType<Stiffener>()
-                .Any(s => (object)s.GlobalModelReference.Value == Stiffener.Stiffener && s == stiffener);
+                .Any(s => s.GlobalModelReference.Value == Stiffener.Stiffener && s == stiffener);
         }
 
         /// <summary>
@@ -977,7 +977,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
             // bracket length along the flange.
             var anglePart = Math.Abs(Vector3D.DotProduct(tmpTopVec, tmpLowVec));
 
-            var h = ((ProfilePropertiesEntry)stiffener.Stiffener.ProfilePropertyEntries[0]).Properties.WebHeight
+            var h = stiffener.Stiffener.ProfilePropertyEntries[0].Properties.WebHeight
                 .ValueInMeter;
             var lowerWebHeight = endBackets.LowerBracketWebHeight.ValueInMeter;
             // The bracket web height falls back to the profile web height when it is flagged as
@@ -1017,7 +1017,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
             if (brackets.LowerBracketLa.ValueInMeter > 0)
             {
-                lowerBracketPoint += anglePart * ((ProfilePropertiesEntry)stiffener.Stiffener.ProfilePropertyEntries[0]).Properties
+                lowerBracketPoint += anglePart * stiffener.Stiffener.ProfilePropertyEntries[0].Properties
                     .WebHeight.ValueInMeter;
 
                 // If the line from the h point to the La point meets the flange exactly once, the
@@ -1043,7 +1043,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures
 
             if (brackets.UpperBracketLa.ValueInMeter > 0)
             {
-                upperBracketPoint += anglePart2 * ((ProfilePropertiesEntry)stiffener.Stiffener.ProfilePropertyEntries[0]).Properties
+                upperBracketPoint += anglePart2 * stiffener.Stiffener.ProfilePropertyEntries[0].Properties
                     .WebHeight.ValueInMeter;
 
                 if (IntersectHelper.IntersectLineCurve(hUpperPoint, laUpperPoint.Point3D, curve,

@@ -14,7 +14,7 @@ namespace GALDALOR.Nauticus.HullGeometry.Styles
         /// </summary>
         public override FrameworkElement GetSampleGlyph()
         {
-            FrameworkElement glyph = (FrameworkElement)Factory.CreatePointShape();
+            FrameworkElement glyph = Factory.CreatePointShape();
             glyph.Apply(GetWpfStyle());
             glyph.Tag = this;
             return glyph;

@@ -56,18 +56,18 @@ namespace GALDALOR.Nauticus.HullGeometry.Figures.Points
                     // of the same status share a style instance.
                     case RuleCheckStatus.OK:
                     {
-                        Style = Drawing.StyleManager.FindExistingOrAddNew((IFigureStyle)PointStyles.GreenDotPointStyle);
+                        Style = Drawing.StyleManager.FindExistingOrAddNew(PointStyles.GreenDotPointStyle);
                         break;
                     }
                     case RuleCheckStatus.NotOK:
                     {
-                        Style = Drawing.StyleManager.FindExistingOrAddNew((IFigureStyle)PointStyles.RedDotPointStyle);
+                        Style = Drawing.StyleManager.FindExistingOrAddNew(PointStyles.RedDotPointStyle);
                         break;
                     }
                     // Not calculated and any other value fall back to the gray dot.
                     default:
                     {
-                        Style = Drawing.StyleManager.FindExistingOrAddNew((IFigureStyle)PointStyles.GrayDotPointStyle);
+                        Style = Drawing.StyleManager.FindExistingOrAddNew(PointStyles.GrayDotPointStyle);
                         break;
                     }
                 }

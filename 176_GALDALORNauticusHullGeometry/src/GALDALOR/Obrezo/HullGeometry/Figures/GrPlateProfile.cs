@@ -349,7 +349,7 @@ namespace GALDALOR.Obrezo.HullGeometry.Figures
 
             // Besides its own panel, the plate also belongs to any panel of a plate that refers to
             // it through its global model reference.
-            return ((RelationalObject)Plate.Plate).GetReferrers().OfType<Plate>().Any(s => s.GlobalModelReference.Value == Plate.Plate && s.Panel == panel);
+            return Plate.Plate.GetReferrers().OfType<Plate>().Any(s => s.GlobalModelReference.Value == Plate.Plate && s.Panel == panel);
         }
 
         public bool ModelPlateEquals(Plate plate)
@@ -360,7 +360,7 @@ namespace GALDALOR.Obrezo.HullGeometry.Figures
             if (Plate.Plate == plate)
                 return true;
 
-            return ((RelationalObject)Plate.Plate).GetReferrers().OfType<Plate>().Any(s => s.GlobalModelReference.Value == Plate.Plate && s == plate);
+            return Plate.Plate.GetReferrers().OfType<Plate>().Any(s => s.GlobalModelReference.Value == Plate.Plate && s == plate);
         }
 
         public Plate2DIntersect Plate { get; set; }

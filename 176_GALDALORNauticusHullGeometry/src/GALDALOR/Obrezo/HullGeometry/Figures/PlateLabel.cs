@@ -78,7 +78,7 @@ namespace GALDALOR.Obrezo.HullGeometry.Figures
         public override void ApplyStyle()
         {
             if (Style == null) return;
-            StyleExtensions.Apply((IFigure)this, TextBlock, this.Style);
+            StyleExtensions.Apply(this, TextBlock, this.Style);
             selection.Background = null;
 
             if (Drawing != null)
