@@ -70,7 +70,7 @@ namespace GALDALOR.ShipRules.Common
                 if (scantlings == null)
                 {
                     RuleErrorList.Add(context, ("Error in task LoadScantlingsAtPos - Pos = " + xpos), "ship.CrossSections.GetCrossectionAtPos(pos); returned null", MessageType.Error);
-                    throw new MelvenixException(Name + ": LoadScantlingsAtPos failed!", (Exception)null, (MessageLog)null, MessageType.Error);
+                    throw new MelvenixException(Name + ": LoadScantlingsAtPos failed!", null, null, MessageType.Error);
                 }
                 
                 // The root context is preferred so the cross-section stays visible after this
@@ -173,7 +173,7 @@ namespace GALDALOR.ShipRules.Common
             {
                 // Any failure, including one in base.Execute, is wrapped with the task name, and
                 // the inner exception is kept.
-                throw new MelvenixException(Name + ": LoadShipDataTask failed!", ex, (MessageLog)null, MessageType.Error);
+                throw new MelvenixException(Name + ": LoadShipDataTask failed!", ex, null, MessageType.Error);
             }
         }
     }
