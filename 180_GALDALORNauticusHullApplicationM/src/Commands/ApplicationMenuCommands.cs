@@ -2272,7 +2272,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.Commands
                     _progressDlg.ProgressBarData.Detailed3RowName = "Elapsed time ";
                     _progressDlg.Owner = Application.Current.MainWindow;
                     _progressDlg.Show();
-                    ImportOptions.ProgressFunc = (WorkspaceOpenProgressUpdate) UpdateOpenWorkspaceProgress;
+                    ImportOptions.ProgressFunc = UpdateOpenWorkspaceProgress;
                     ImportOptions.StartTime = DateTime.Now;
                     
                     PublishImportModelIsImporting();
@@ -2390,7 +2390,7 @@ namespace GALDALOR.Nauticus.Hull.ApplicationMenu.Commands
                     _progressDlg.ProgressBarData.Detailed3RowName = "Elapsed time ";
                     _progressDlg.Owner = Application.Current.MainWindow;
                     _progressDlg.Show();
-                    ExportOptions.ProgressFunc = (WorkspaceOpenProgressUpdate)UpdateOpenWorkspaceProgress;
+                    ExportOptions.ProgressFunc = UpdateOpenWorkspaceProgress;
                     ExportOptions.StartTime = DateTime.Now;
 
                     try
