@@ -56,14 +56,14 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
 			// converts it for display, e.g. 2.5E-4 m³ times 1E9 gives 250000.00 mm³.
 			FlowDocumentReport.AddTableRow(table, new Paragraph(new Run("First moment of area (cross section of web)")),
 							FlowDocumentReport.AddTypographySymbol("W", "eqw", FontVariants.Subscript),
-							new Paragraph(new Run((dWeqw * ((Quantity<Volume>)Volume.MeterCubed / (Quantity<Volume>)Volume.MillimeterCubed)).ToString("F2"))),
+							new Paragraph(new Run((dWeqw * (Volume.MeterCubed / Volume.MillimeterCubed)).ToString("F2"))),
 							FlowDocumentReport.AddTypographySymbol("mm", "3", FontVariants.Superscript));
 
 			// The web area is held in square metres and shown in mm² by the same ratio, e.g. 0.012
 			// m² times 1E6 gives 12000.00 mm².
 			FlowDocumentReport.AddTableRow(table, new Paragraph(new Run("Area (cross section of web)")),
 							new Paragraph(new Run("F")),
-							new Paragraph(new Run((dF * ((Quantity<Area>)Area.MeterSquared / (Quantity<Area>)Area.MillimeterSquared)).ToString("F2"))),
+							new Paragraph(new Run((dF * (Area.MeterSquared / Area.MillimeterSquared)).ToString("F2"))),
 							FlowDocumentReport.AddTypographySymbol("mm", "2", FontVariants.Superscript));
 
 			// Max and min rows appear only when the method name is exactly "Load", compared
@@ -139,7 +139,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
 			// is in mm³ even though the unit cell reads N/mm³.
 			FlowDocumentReport.AddTableRow(table, new Paragraph(new Run("First moment of area")),
 							FlowDocumentReport.AddTypographySymbol("W", "e", FontVariants.Subscript),
-							new Paragraph(new Run((dWe * ((Quantity<Volume>)Volume.MeterCubed / (Quantity<Volume>)Volume.MillimeterCubed)).ToString("F2"))),
+							new Paragraph(new Run((dWe * (Volume.MeterCubed / Volume.MillimeterCubed)).ToString("F2"))),
 							FlowDocumentReport.AddTypographySymbol("N/mm", "3", FontVariants.Superscript));
 
 			// Every oil-bore row, crankpin and journal alike, sits inside this flag, so with it

@@ -473,7 +473,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                             // Dividing by the ratio of square metres to square millimetres
                             // converts a stress per square metre to a stress per square
                             // millimetre, a factor of 1e6; for example, 2.5e8 becomes 250.
-                            dMaxStress = Model.LoadProject.AmpTorsStress.Where((c, index) => index < Model.Engine.CylindersPerBank).Max() / ((Quantity<Area>)Area.MeterSquared / (Quantity<Area>)Area.MillimeterSquared);
+                            dMaxStress = Model.LoadProject.AmpTorsStress.Where((c, index) => index < Model.Engine.CylindersPerBank).Max() / (Area.MeterSquared / Area.MillimeterSquared);
                         }
                         if (Model.LoadProject.AmpTorque.Where((c, index) => index < Model.Engine.CylindersPerBank).Count() > 0)
                         {
@@ -509,7 +509,7 @@ namespace GALDALOR.NMCP.CrankShaftFatigue.Model
                         // Same peak extraction as in the "Load" case, reading the imported
                         // amplitudes.
                         if (Model.ImportProject.AmpTorsStress.Where((c, index) => index < Model.Engine.CylindersPerBank).Count() > 0)
-                        { dMaxStress = Model.ImportProject.AmpTorsStress.Where((c, index) => index < Model.Engine.CylindersPerBank).Max() / ((Quantity<Area>)Area.MeterSquared / (Quantity<Area>)Area.MillimeterSquared); }
+                        { dMaxStress = Model.ImportProject.AmpTorsStress.Where((c, index) => index < Model.Engine.CylindersPerBank).Max() / (Area.MeterSquared / Area.MillimeterSquared); }
                         if (Model.ImportProject.AmpTorque.Where((c, index) => index < Model.Engine.CylindersPerBank).Count() > 0)
                         { dMaxTorque = Model.ImportProject.AmpTorque.Where((c, index) => index < Model.Engine.CylindersPerBank).Max(); }
                     }
