@@ -28,7 +28,7 @@ namespace GALDALOR.HydroD.HydroModeling
 		}
 
 		[Scriptable(true)]
-		public RelationalList<CorrespondenceItem> CorrespondenceTable => correspondenceTable ??= new((IRelationalObject)this, nameof(CorrespondenceTable), true);
+		public RelationalList<CorrespondenceItem> CorrespondenceTable => correspondenceTable ??= new(this, nameof(CorrespondenceTable), true);
 
 		public PanelModel? GetPanelModel()
 		{

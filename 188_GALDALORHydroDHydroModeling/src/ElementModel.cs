@@ -468,7 +468,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 if (sets == null)
                 {
                     sets = new RelationalList<SetInfo>(this, nameof(Sets));
-                    ((ObservableCollection<SetInfo>)sets).CollectionChanged += (_, _) => RequestUpdate();
+                    sets.CollectionChanged += (_, _) => RequestUpdate();
                 }
                 return this.sets;
             }

@@ -61,17 +61,17 @@ namespace GALDALOR.HydroD.HydroModeling
 		[XmlIgnore]
 		[Browsable(false)]
 		[Description("COG X")]
-		public Length? CenterOfGravityX => CenterOfGravity == null ? (Length?)null : CenterOfGravity.Value.X;
+		public Length? CenterOfGravityX => CenterOfGravity == null ? null : CenterOfGravity.Value.X;
 
 		[XmlIgnore]
 		[Browsable(false)]
 		[Description("COG Y")]
-		public Length? CenterOfGravityY => CenterOfGravity == null ? (Length?)null : CenterOfGravity.Value.Y;
+		public Length? CenterOfGravityY => CenterOfGravity == null ? null : CenterOfGravity.Value.Y;
 
 		[XmlIgnore]
 		[Browsable(false)]
 		[Description("COG Z")]
-		public Length? CenterOfGravityZ => CenterOfGravity == null ? (Length?)null : CenterOfGravity.Value.Z;
+		public Length? CenterOfGravityZ => CenterOfGravity == null ? null : CenterOfGravity.Value.Z;
 
 		[XmlIgnore]
 		[Browsable(false)]

@@ -63,7 +63,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
 			// The null entry is passed to the exclude filter too, so the filter must accept null.
 			candidates.Add(null);
-			return candidates.Where(c => !exclude((IElementModel)c));
+			return candidates.Where(c => !exclude(c));
 		}
 
 		#endregion

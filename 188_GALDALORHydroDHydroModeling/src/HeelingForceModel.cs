@@ -218,7 +218,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
             // The reference value is assumed to also implement IElementModel; any other type makes
             // the cast throw.
-            var linear = ((IElementModel)ElementModel.Value).GetModel();
+            var linear = ElementModel.Value.GetModel();
             if (linear == null)
             {
                 return null;
@@ -239,7 +239,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 return string.Empty;
             }
 
-            return ((IElementModel)ElementModel.Value).GetModelInfo();
+            return ElementModel.Value.GetModelInfo();
         }
 
         /// <summary>
@@ -295,7 +295,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // When a referenced element model changes state, the reference is set again from
                 // its id, which goes through SetElementModel and may request an update.
-                ElementModel = Reference<IElementModelConcept>.Parse(((RelationalObject)source).Id);
+                ElementModel = Reference<IElementModelConcept>.Parse(source.Id);
             }
         }
 
@@ -344,7 +344,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
                 // A model that is set but gives no structure model is reported as invalid rather
                 // than missing.
-                if (((IElementModel)r1.Value).GetModel() == null)
+                if (r1.Value.GetModel() == null)
                 {
                     return this.CreateLocalizedValidationResult(LocalizationKeys.InvalidElementModel);
                 }

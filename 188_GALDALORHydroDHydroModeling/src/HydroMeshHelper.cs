@@ -150,7 +150,7 @@ namespace GALDALOR.HydroD.HydroModeling
 
             // The waterline is converted to this unit so the "dz" value in the defaults file
             // matches the coordinates in the FEM model.
-            var lengthUnit = ((IElementModel)elementModel).GetLengthUnit();
+            var lengthUnit = elementModel.GetLengthUnit();
 
             var femFiles = elementModel.GetFiles(false).ToList();
             if (femFiles.Count == 0)
@@ -256,7 +256,7 @@ namespace GALDALOR.HydroD.HydroModeling
         /// <returns></returns>
         private static SuperElementModel CreateSuperElementModelForSingleBodyWithTranslation(PanelModel pm, int topLevelSuperElementNumber)
         {
-            var model = ((IElementModel)pm.GetElementModel()).GetModel();
+            var model = pm.GetElementModel().GetModel();
             var seModel = SuperElementModel.Create(topLevelSuperElementNumber);
             // The inverse is used so the model is shifted back by the panel model's translation,
             // given in metres.
@@ -298,7 +298,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 // Only single-level, non-combined element models can be placed as one sub-model
                 // each; if GetModel returns null, the count check also fails and the body is
                 // rejected.
-                if (ems is CombinedElementModel || ((IElementModel)ems).GetModel()?.SuperElements.Count != 1)
+                if (ems is CombinedElementModel || ems.GetModel()?.SuperElements.Count != 1)
                 {
                     Trace.WriteLine(@"The element model of one of the panel models is either a combined element model or a multi-level super element model. " +
                                     "HydroMesh could not be used for such MultiBodyModel.");
@@ -306,7 +306,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 }
 
                 elementModels.Add((ElementModel)ems);
-                var model = ((IElementModel)ems).GetModel();
+                var model = ems.GetModel();
 
                 var pmTransform = pm.Translation.HasValue
                     ? pm.Translation.ToTranslationMatrix3D(Length.Metre)

@@ -188,7 +188,7 @@ namespace GALDALOR.HydroD.HydroModeling
             // When the referenced Location changes, the reference is rebuilt from the source's id
             // so it points at the current object.
             if (source is Location)
-                this.Location = Reference<Location>.Parse(((RelationalObject)source).Id);
+                this.Location = Reference<Location>.Parse(source.Id);
         }
         #endregion Methods
 

@@ -560,7 +560,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // Without spreading, a null function makes FindComponents use a single direction
                 // at the main heading.
-                var spreading = UseSpreadingWindSea ? SpreadingWindSea : (Reference<CosineSpreadingFunction>)(CosineSpreadingFunction)null;
+                var spreading = UseSpreadingWindSea ? SpreadingWindSea : (Reference<CosineSpreadingFunction>)null;
                 var desiredCount = UseSpreadingWindSea
                                        ? NumberOfComponentsPerDirectionWindSea * NumberOfSpreadingDirectionsWindSea
                                        : NumberOfComponentsPerDirectionWindSea;
@@ -581,7 +581,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 WaveSpectrumSwell.HasValue &&
                 DirectionSwell.HasValue)
             {
-                var spreading = UseSpreadingSwell ? SpreadingSwell : (Reference<CosineSpreadingFunction>)(CosineSpreadingFunction)null;
+                var spreading = UseSpreadingSwell ? SpreadingSwell : (Reference<CosineSpreadingFunction>)null;
                 var desiredCount = UseSpreadingSwell
                                        ? NumberOfComponentsPerDirectionSwell * NumberOfSpreadingDirectionsSwell
                                        : NumberOfComponentsPerDirectionSwell;

@@ -117,7 +117,7 @@ namespace GALDALOR.HydroD.HydroModeling
         {
             // The target type comes from the value already in the cell. Parsed text therefore
             // keeps that cell's quantity type and cannot switch its block to another type.
-            Type type = ((object)this[i, j]).GetType();
+            Type type = this[i, j].GetType();
             QuantityTypes.IQuantity quantity;
             if (!QuantityTypes.UnitProvider.Default.TryParse(type, value, formatProvider, out quantity))
             {

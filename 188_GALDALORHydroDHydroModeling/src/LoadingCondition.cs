@@ -221,11 +221,11 @@ namespace GALDALOR.HydroD.HydroModeling
         [XmlIgnore, Browsable(false)] public Mass? DryMass => this.results?.DryMass;
         [XmlIgnore, Browsable(false)] public Mass? CompartmentContentMass => this.results?.CompartmentContentMass;
         [XmlIgnore, Browsable(false)] public Mass? MassBalanceError => this.results?.MassBalanceError;
-        [XmlIgnore, Browsable(false)] public Fraction? RelativeMassBalanceError => this.results == null ? (Fraction?)null : this.results.RelativeMassBalanceError;
+        [XmlIgnore, Browsable(false)] public Fraction? RelativeMassBalanceError => this.results == null ? null : this.results.RelativeMassBalanceError;
         [XmlIgnore, Browsable(false)] public Length? XAlignmentError => this.results?.XAlignmentError;
         [XmlIgnore, Browsable(false)] public Length? YAlignmentError => this.results?.YAlignmentError;
-        [XmlIgnore, Browsable(false)] public Fraction? RelativeXAlignmentError => this.results == null ? (Fraction?)null : this.results.RelativeXAlignmentError;
-        [XmlIgnore, Browsable(false)] public Fraction? RelativeYAlignmentError => this.results == null ? (Fraction?)null : this.results.RelativeYAlignmentError;
+        [XmlIgnore, Browsable(false)] public Fraction? RelativeXAlignmentError => this.results == null ? null : this.results.RelativeXAlignmentError;
+        [XmlIgnore, Browsable(false)] public Fraction? RelativeYAlignmentError => this.results == null ? null : this.results.RelativeYAlignmentError;
         [XmlIgnore, Browsable(false)] public double? BlockCoefficient => this.results?.BlockCoefficient;
         [XmlIgnore, Browsable(false)] public Length? MeanMouldedDraft => this.results?.MeanMouldedDraft;
         [XmlIgnore, Browsable(false)] public Length? MouldedBreadth => this.results?.MouldedBreadth;
@@ -254,7 +254,7 @@ namespace GALDALOR.HydroD.HydroModeling
         /// Azimuth of the weak axis, the axis about which the hull is least stable.
         /// </summary>
         [XmlIgnore, Browsable(false)]
-        public Angle? CriticalAzimuth => this.results == null ? (Angle?)null : this.results.WeakAxis.ToAzimuthAngle();
+        public Angle? CriticalAzimuth => this.results == null ? null : this.results.WeakAxis.ToAzimuthAngle();
 
         [XmlIgnore, Browsable(false)] public Length? LongitudinalCenterOfBuoyancy => Along(CenterOfBuoyancy, (h, p) => h.GetLongitudinal(p));
         [XmlIgnore, Browsable(false)] public Length? TransverseCenterOfBuoyancy => Along(CenterOfBuoyancy, (h, p) => h.GetTransverse(p));
@@ -285,8 +285,8 @@ namespace GALDALOR.HydroD.HydroModeling
         /// </summary>
         [XmlIgnore, Browsable(false)] public double? SizeX => GetPlanBounds()?.SizeX;
         [XmlIgnore, Browsable(false)] public double? SizeY => GetPlanBounds()?.SizeY;
-        [XmlIgnore, Browsable(false)] public double? CenterX => GetPlanBounds() is Rect3D r ? r.X + (r.SizeX / 2) : (double?)null;
-        [XmlIgnore, Browsable(false)] public double? CenterY => GetPlanBounds() is Rect3D r ? r.Y + (r.SizeY / 2) : (double?)null;
+        [XmlIgnore, Browsable(false)] public double? CenterX => GetPlanBounds() is Rect3D r ? r.X + (r.SizeX / 2) : null;
+        [XmlIgnore, Browsable(false)] public double? CenterY => GetPlanBounds() is Rect3D r ? r.Y + (r.SizeY / 2) : null;
 
         #endregion
 
@@ -505,7 +505,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
 
             var bounds = model.Bounds;
-            return bounds.IsEmpty ? (Rect3D?)null : bounds;
+            return bounds.IsEmpty ? null : bounds;
         }
 
         private Length? Along(Position3D? position, Func<HydroModel, Position3D, Length?> component)

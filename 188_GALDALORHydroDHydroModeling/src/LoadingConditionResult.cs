@@ -102,7 +102,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 // no common type and the expression does not compile. An absent position yields
                 // null for every component, never zero.
                 var cob = CenterOfBuoyancy;
-                return cob.HasValue ? cob.Value.X : (Length?)null; 
+                return cob.HasValue ? cob.Value.X : null; 
             }
         }
 
@@ -114,7 +114,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var cob = CenterOfBuoyancy;
-                return cob.HasValue ? cob.Value.Y : (Length?)null; 
+                return cob.HasValue ? cob.Value.Y : null; 
             }
         }
 
@@ -126,7 +126,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var cob = CenterOfBuoyancy;
-                return cob.HasValue ? cob.Value.Z : (Length?)null; 
+                return cob.HasValue ? cob.Value.Z : null; 
             }
         }
 
@@ -142,7 +142,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var cog = DryCenterOfGravity;
-                return cog.HasValue ? cog.Value.X : (Length?)null; 
+                return cog.HasValue ? cog.Value.X : null; 
             }
         }
 
@@ -154,7 +154,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var cog = DryCenterOfGravity;
-                return cog.HasValue ? cog.Value.Y : (Length?)null; 
+                return cog.HasValue ? cog.Value.Y : null; 
             }
         }
 
@@ -166,7 +166,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var cog = DryCenterOfGravity;
-                return cog.HasValue ? cog.Value.Z : (Length?)null; 
+                return cog.HasValue ? cog.Value.Z : null; 
             }
         }
 
@@ -335,7 +335,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var cog = CenterOfGravity;
-                return cog.HasValue ? cog.Value.X : (Length?)null; 
+                return cog.HasValue ? cog.Value.X : null; 
             }
         }
 
@@ -347,7 +347,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var cog = CenterOfGravity;
-                return cog.HasValue ? cog.Value.Y : (Length?)null; 
+                return cog.HasValue ? cog.Value.Y : null; 
             }
         }
 
@@ -359,7 +359,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var cog = CenterOfGravity;
-                return cog.HasValue ? cog.Value.Z : (Length?)null; 
+                return cog.HasValue ? cog.Value.Z : null; 
             }
         }
 
@@ -620,7 +620,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var cof = CenterOfFlotation;
-                return cof.HasValue ? cof.Value.X : (Length?)null; 
+                return cof.HasValue ? cof.Value.X : null; 
             }
         }
 
@@ -632,7 +632,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var cof = CenterOfFlotation;
-                return cof.HasValue ? cof.Value.Y : (Length?)null; 
+                return cof.HasValue ? cof.Value.Y : null; 
             }
         }
 
@@ -644,7 +644,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var cof = CenterOfFlotation;
-                return cof.HasValue ? cof.Value.Z : (Length?)null; 
+                return cof.HasValue ? cof.Value.Z : null; 
             }
         }
 
@@ -685,7 +685,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var m = WeakMetacenter;
-                return m.HasValue ? m.Value.X : (Length?)null; 
+                return m.HasValue ? m.Value.X : null; 
             }
         }
 
@@ -696,7 +696,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var m = WeakMetacenter;
-                return m.HasValue ? m.Value.Y : (Length?)null; 
+                return m.HasValue ? m.Value.Y : null; 
             }
         }
 
@@ -707,7 +707,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var m = WeakMetacenter;
-                return m.HasValue ? m.Value.Z : (Length?)null; 
+                return m.HasValue ? m.Value.Z : null; 
             }
         }
 
@@ -768,7 +768,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var m = TransverseMetacenter;
-                return m.HasValue ? m.Value.X : (Length?)null; 
+                return m.HasValue ? m.Value.X : null; 
             }
         }
 
@@ -780,7 +780,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var m = TransverseMetacenter;
-                return m.HasValue ? m.Value.Y : (Length?)null; 
+                return m.HasValue ? m.Value.Y : null; 
             }
         }
 
@@ -792,7 +792,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var m = TransverseMetacenter;
-                return m.HasValue ? m.Value.Z : (Length?)null; 
+                return m.HasValue ? m.Value.Z : null; 
             }
         }
 
@@ -827,7 +827,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var m = LongitudinalMetacenter;
-                return m.HasValue ? m.Value.X : (Length?)null; 
+                return m.HasValue ? m.Value.X : null; 
             }
         }
 
@@ -839,7 +839,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var m = LongitudinalMetacenter;
-                return m.HasValue ? m.Value.Y : (Length?)null; 
+                return m.HasValue ? m.Value.Y : null; 
             }
         }
 
@@ -851,7 +851,7 @@ namespace GALDALOR.HydroD.HydroModeling
             get 
             { 
                 var m = LongitudinalMetacenter;
-                return m.HasValue ? m.Value.Z : (Length?)null; 
+                return m.HasValue ? m.Value.Z : null; 
             }
         }
 

@@ -357,7 +357,7 @@ namespace GALDALOR.HydroD.HydroModeling
         private T? Result<T>(Func<MassMatrix, T> value) where T : struct
         {
             var m = GetMassMatrix();
-            return m == null ? (T?)null : value(m);
+            return m == null ? null : value(m);
         }
 
         private Length? Along(Func<HydroModel, Position3D, Length?> component)

@@ -75,7 +75,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 // When the referenced element model changes state, a new reference is parsed from
                 // its Id and assigned. This re-binds the reference and raises a change through
                 // SetReference.
-                ElementModel = Reference<ElementModel>.Parse(((RelationalObject)source).Id);
+                ElementModel = Reference<ElementModel>.Parse(source.Id);
             }
         }
 

@@ -793,7 +793,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 options.GetHydroViewSetting(v => v.GetBeamStyle(), HydroViewSetting.GetDefaultBeamStyle());
             elRenderer.SetLoadCase(0);
             // The translation is applied before the optional input-to-global transform.
-            elRenderer.Transform = ((Direction3D?)Translation).ToTranslationMatrix3D(Length.Metre)*(inputToGlobal??Matrix3D.Identity);
+            elRenderer.Transform = Translation.ToTranslationMatrix3D(Length.Metre)*(inputToGlobal??Matrix3D.Identity);
             elRenderer.ShowNodes = ShowNodes;
             elRenderer.ShowOnlyNodesConnectedToBeams = NodeType == MorisonNodeType.MorisonBeamsOnly ||
                                                        NodeType == MorisonNodeType.MorisonModelWithoutSubElements;
@@ -850,7 +850,7 @@ namespace GALDALOR.HydroD.HydroModeling
             var elementModel = this.GetModel();
             if (elementModel == null)
                 return;
-            var t = ((Direction3D?)Translation).ToTranslationMatrix3D(Length.Metre);
+            var t = Translation.ToTranslationMatrix3D(Length.Metre);
             var superElement = elementModel.TopLevelSuperElement;
             foreach (var beam in superElement.Beams)
             {
@@ -1430,7 +1430,7 @@ namespace GALDALOR.HydroD.HydroModeling
             }
 
             var coord = GetMidpointOfBeamElementInCorrespondence(ci);
-            var t = ((Direction3D?)Translation).ToTranslationMatrix3D(Length.Metre);
+            var t = Translation.ToTranslationMatrix3D(Length.Metre);
             
             // Beam midpoints come from raw node data and need the translation added here, while
             // node-based paths already get it from GetNodeCoordinate.

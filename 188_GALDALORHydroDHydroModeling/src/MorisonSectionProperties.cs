@@ -189,7 +189,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // Re-parses the reference from the source's Id so that the stored reference
                 // follows the changed property.
-                Morison2DProperty = (Reference<Morison2DProperty>)Reference<Morison2DProperty>.Parse(morison2DProperty.Id);
+                Morison2DProperty = Reference<Morison2DProperty>.Parse(morison2DProperty.Id);
             }
         }
 

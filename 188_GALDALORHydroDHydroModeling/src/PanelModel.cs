@@ -554,9 +554,9 @@ public class PanelModel : CompositeConcept, ICombinableElementModelBasedConcept,
         return PanelModelLabelType switch
         {
             PanelModelLabelType.InCenterOfPlate =>
-                (ElementStyle.ElementLabelFunc?)((_, _, e, _) => e.ElementNumber.ToString(CultureInfo.InvariantCulture)),
+                (_, _, e, _) => e.ElementNumber.ToString(CultureInfo.InvariantCulture),
             PanelModelLabelType.ExternalElementNumber =>
-                (ElementStyle.ElementLabelFunc?)((_, _, e, _) => e.ExternalElementNumber.ToString(CultureInfo.InvariantCulture)),
+                (_, _, e, _) => e.ExternalElementNumber.ToString(CultureInfo.InvariantCulture),
             _ => null
         };
     }

@@ -162,7 +162,7 @@ namespace GALDALOR.HydroD.HydroModeling
                     return;
                 }
 
-                SuperElementModel superElementModel = ((IElementModel)panelModel.ElementModel.Value).GetModel();
+                SuperElementModel superElementModel = panelModel.ElementModel.Value.GetModel();
                 if (superElementModel == null)
                 {
                     return;
@@ -199,7 +199,7 @@ namespace GALDALOR.HydroD.HydroModeling
                     return;
                 }
 
-                SuperElementModel superElementModel = ((IElementModel)panelModel.ElementModel.Value).GetModel();
+                SuperElementModel superElementModel = panelModel.ElementModel.Value.GetModel();
                 if (superElementModel == null)
                 {
                     return;
@@ -414,7 +414,7 @@ namespace GALDALOR.HydroD.HydroModeling
         public bool IsAboveWaterLine(LoadingCondition lc)
         {
             PanelModel panelModel = GetPanelModel();
-            SuperElementModel superElementModel = ((IElementModel)panelModel.ElementModel.Value).GetModel();
+            SuperElementModel superElementModel = panelModel.ElementModel.Value.GetModel();
             if (superElementModel == null)
                 return false;
 

@@ -59,7 +59,7 @@ namespace GALDALOR.HydroD.HydroModeling
         [XmlIgnore]
         [Browsable(false)]
         public Direction3D? Translation =>
-            this.GetHeelingForceModel() == null ? (Direction3D?)null : this.GetHeelingForceModel().Translation;
+            this.GetHeelingForceModel() == null ? null : this.GetHeelingForceModel().Translation;
 
         /// <summary>
         /// The concept takes the above-waterline colour as its display colour.

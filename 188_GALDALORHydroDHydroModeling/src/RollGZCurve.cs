@@ -398,7 +398,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // The reference is rebuilt from the source id, so the stored link follows the
                 // changed heel angle set.
-                this.HeelAngles = Reference<HeelAngles>.Parse(((WorkspaceObject)source).Id);
+                this.HeelAngles = Reference<HeelAngles>.Parse(source.Id);
             }
         }
 

@@ -124,7 +124,7 @@ namespace GALDALOR.HydroD.HydroModeling
                 return;
             }
 
-            var points = CurvePoints.Select(cp => (Point3D)cp.ToPoint3D()).ToList();
+            var points = CurvePoints.Select(cp => cp.ToPoint3D()).ToList();
             var startAxis = this.StartPointRotationAxis.ToPoint3D(Length.Metre);
             var endAxis = this.EndPointRotationAxis.ToPoint3D(Length.Metre);
             double angle = this.RotationAngle.Value;

@@ -463,7 +463,7 @@ public class ShapeCoefficientWindHeelingMoments : ResultsCompositeConcept, IWind
         {
             // A loading condition that changes is assigned again, so that its update and render
             // flags are raised.
-            LoadingCondition = Reference<LoadingCondition>.Parse(((RelationalObject)source).Id);
+            LoadingCondition = Reference<LoadingCondition>.Parse(source.Id);
         }
     }
 

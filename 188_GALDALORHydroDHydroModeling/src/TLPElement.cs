@@ -42,7 +42,7 @@ namespace GALDALOR.HydroD.HydroModeling
             {
                 // Rebinds the reference by Id when the referenced property reports a change of
                 // state.
-                TLPProperty = (Reference<TLPProperty>)Reference<TLPProperty>.Parse(tlpProperty.Id);
+                TLPProperty = Reference<TLPProperty>.Parse(tlpProperty.Id);
             }
         }
 

@@ -286,7 +286,7 @@ public class UserDefinedWindHeelingForces : UserDefinedWindHeelingBase
             // The projected area needs the mesh of the element model, so a missing model stops the
             // run before any geometry is built.
             if (heelingForceModel.ElementModel.HasValue is false ||
-                ((IElementModel)heelingForceModel.ElementModel.Value).GetModel() is null)
+                heelingForceModel.ElementModel.Value.GetModel() is null)
             {
                 throw new ConceptException(this, LocalizationKeys.MissingElementModel);
             }

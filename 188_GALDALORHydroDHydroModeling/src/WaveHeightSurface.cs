@@ -176,8 +176,8 @@ namespace GALDALOR.HydroD.HydroModeling
                         // first. The table columns then follow the effective number of headings,
                         // not the raw property value.
                         this.OnNumberOfWaveHeadingsChanged(
-                            oldValue.HasValue ? (int?)Math.Min(this.WaveHeadingCount(oldValue), oldValue.Value) : default(int?),
-                            value.HasValue ? (int?)Math.Min(this.WaveHeadingCount(value), value.Value) : default(int?));
+                            oldValue.HasValue ? Math.Min(this.WaveHeadingCount(oldValue), oldValue.Value) : default(int?),
+                            value.HasValue ? Math.Min(this.WaveHeadingCount(value), value.Value) : default(int?));
                     }
                     scope.Complete();
                 }
@@ -437,9 +437,9 @@ namespace GALDALOR.HydroD.HydroModeling
 
             // Calculate interpolation norms
             var minWavePeriod = this.FirstWavePeriod + (int) minWavePeriodIndex * this.WavePeriodStep;
-            var maxWavePeriod = this.FirstWavePeriod + (int) maxWavePeriodIndex * this.WavePeriodStep;
+            var maxWavePeriod = this.FirstWavePeriod + maxWavePeriodIndex * this.WavePeriodStep;
             var minWaveHeading = this.FirstWaveHeading + (int) minHeadingIndex * this.WaveHeadingStep;
-            var maxWaveHeading = this.FirstWaveHeading + (int) maxHeadingIndex * this.WaveHeadingStep;
+            var maxWaveHeading = this.FirstWaveHeading + maxHeadingIndex * this.WaveHeadingStep;
             // The weight is measured from the truncated lower node. For 4.5 s between 4 s and 5 s,
             // xPrim is 0.5.
             var xPrim = maxWavePeriod == minWavePeriod ? 0 : (period - minWavePeriod) / (maxWavePeriod - minWavePeriod);
@@ -447,9 +447,9 @@ namespace GALDALOR.HydroD.HydroModeling
             // Do bilinear interpolation (i.e. 2D linear interpolation)
             return
                 ((1 - xPrim) * (1 - yPrim) * this.Items[(int) minWavePeriodIndex][(int) minHeadingIndex])          +
-                (xPrim       * (1 - yPrim) * this.Items[(int) maxWavePeriodIndex][(int) minHeadingIndex])          +
-                ((1 - xPrim) * yPrim       * this.Items[(int) minWavePeriodIndex][(int) maxHeadingIndex])          +
-                (xPrim       * yPrim       * this.Items[(int) maxWavePeriodIndex][(int) maxHeadingIndex]);
+                (xPrim       * (1 - yPrim) * this.Items[maxWavePeriodIndex][(int) minHeadingIndex])          +
+                ((1 - xPrim) * yPrim       * this.Items[(int) minWavePeriodIndex][maxHeadingIndex])          +
+                (xPrim       * yPrim       * this.Items[maxWavePeriodIndex][maxHeadingIndex]);
         }
 
         /// <summary>
