@@ -562,14 +562,14 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
 
                                 break;
                             case Stiffener stiffener:
-                                foreach (var figure in from figure in currentDrawing.Figures.OfType<GrTrvPlateStiffener>() where ((TrvPlateStiffenerElement)figure).TrvPlateStiffener.Stiffener == stiffener select figure)
+                                foreach (var figure in from figure in currentDrawing.Figures.OfType<GrTrvPlateStiffener>() where figure.TrvPlateStiffener.Stiffener == stiffener select figure)
                                 {
                                     figure.Selected = true;
                                     foundFigures = true;
                                 }
 
                                 foreach (var figure in currentDrawing.Figures.OfType<GrTrvStiffener>()
-                                                                     .Where(c => ((TrvStiffenerElement)c).Stiffener.Stiffener == stiffener))
+                                                                     .Where(c => c.Stiffener.Stiffener == stiffener))
                                 {
                                     figure.Selected = true;
                                     foundFigures = true;
@@ -1164,13 +1164,13 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
                     if (stiffener != null)
                     {
                         foreach (var figure in currentDrawing.Figures.OfType<GrTrvStiffener>()
-                                                               .Where(figure => ((TrvStiffenerElement)figure).Stiffener.Stiffener.IsConnectedTo(stiffener)))
+                                                               .Where(figure => figure.Stiffener.Stiffener.IsConnectedTo(stiffener)))
                         {
                             figure.TrySetSelected();
                             foundFigures = true;
                         }
                         foreach (var figure in currentDrawing.Figures.OfType<GrTrvStiffenerSpan>()
-                                                              .Where(figure => ((TrvStiffenerElement)figure).Stiffener.Stiffener.IsConnectedTo(stiffener)))
+                                                              .Where(figure => figure.Stiffener.Stiffener.IsConnectedTo(stiffener)))
                         {
                             // The span and whole-stiffener figures are mutually exclusive, and the
                             // ShowSpans flags decide which of them shows as selected.
@@ -1179,7 +1179,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
                         }
 
                         foreach (var figure in currentDrawing.Figures.OfType<GrTrvPlateStiffener>()
-                                                               .Where(figure => ((TrvPlateStiffenerElement)figure).TrvPlateStiffener.Stiffener == stiffener))
+                                                               .Where(figure => figure.TrvPlateStiffener.Stiffener == stiffener))
                         {
                             figure.Selected = !TrvPlateStiffener2DIntersect.ShowSpans;
                             foundFigures = true;
@@ -1275,7 +1275,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Helpers
                 if (stiff.Type == StiffenerType.Transverse)
                 {
                     foreach (var figure in currentDrawing.Figures.OfType<GrTrvStiffener>().Where(
-                                                                                                 figure => ((TrvStiffenerElement)figure).Stiffener.Stiffener == stiff))
+                                                                                                 figure => figure.Stiffener.Stiffener == stiff))
                     {
                         figure.Selected = true;
                         foundFigures = true;

@@ -196,7 +196,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                 if (StiffenerSetAsDefaultCommand.DefaultFlangeOrientation != null)
                 {
-                    if (FlangeDirectionValues.Any(c => c.Key == (FlangeOrientations?)StiffenerSetAsDefaultCommand.DefaultFlangeOrientation))
+                    if (FlangeDirectionValues.Any(c => c.Key == StiffenerSetAsDefaultCommand.DefaultFlangeOrientation))
                     {
                         SelectedFlangeDirection = (FlangeOrientations)StiffenerSetAsDefaultCommand.DefaultFlangeOrientation;
                     }

@@ -256,7 +256,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             {
                 return _frameTable ??
                        (_frameTable =
-                           ((CompositeConcept)PluginWorkspace.CurrentInstance()).Children.OfType<FrameTable.Plugin.Model.FrameTable>()
+                           PluginWorkspace.CurrentInstance().Children.OfType<FrameTable.Plugin.Model.FrameTable>()
                                .FirstOrDefault());
             }
         }

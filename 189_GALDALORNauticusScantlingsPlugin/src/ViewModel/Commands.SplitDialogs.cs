@@ -788,7 +788,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 if (value)
                 {
                     CloseAllDockDialogs();
-                    ((SetValueViewModel)AlignNodesViewModel).Initialize(NodesAlignCommandBase.FirstValue, "Align at");
+                    AlignNodesViewModel.Initialize(NodesAlignCommandBase.FirstValue, "Align at");
 
                     var dlg = new SetValueView();
                     dlg.DataContext = AlignNodesViewModel;

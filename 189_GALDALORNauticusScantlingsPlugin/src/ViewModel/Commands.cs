@@ -456,7 +456,7 @@ public partial class Commands : ViewModelBase
 	{
 		// The 'as' cast yields null for a workspace that is not a PluginWorkspace, which ends in
 		// the "Workspace not found" exception.
-		CompositeConcept pluginWorkspace = (CompositeConcept)(GALDALOR.Commons.ComponentModel.ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace);
+		CompositeConcept pluginWorkspace = GALDALOR.Commons.ComponentModel.ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
 		if (pluginWorkspace == null)
 		{
 			throw new NullReferenceException("Workspace not found.");
@@ -496,7 +496,7 @@ public partial class Commands : ViewModelBase
 	/// </summary>
 	private static StructuralPart GetGlobal3DModel()
 	{
-		CompositeConcept pluginWorkspace = (CompositeConcept)(GALDALOR.Commons.ComponentModel.ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace);
+		CompositeConcept pluginWorkspace = GALDALOR.Commons.ComponentModel.ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
 		if (pluginWorkspace == null)
 		{
 			throw new NullReferenceException("Workspace not found.");
@@ -529,8 +529,8 @@ public partial class Commands : ViewModelBase
 
 		List<double> allPositions = new List<double>();
 
-		var frameTable = ((CompositeConcept)Workspace).Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
-		GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads girdersAndBulkheads = ((CompositeConcept)Workspace).Children.OfType<GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads>().FirstOrDefault();
+		var frameTable = Workspace.Children.OfType<FrameTable.Plugin.Model.FrameTable>().FirstOrDefault();
+		GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads girdersAndBulkheads = Workspace.Children.OfType<GirdersAndBulkheads.Plugin.Model.GirdersAndBulkheads>().FirstOrDefault();
 		// Without both a frame table and a girders-and-bulkheads item, there are no bulkhead
 		// positions, so the result is null.
 		if (frameTable != null && girdersAndBulkheads != null)
@@ -542,9 +542,9 @@ public partial class Commands : ViewModelBase
 					// A compartment whose max X lies on this bulkhead, within Tolerance.Default in
 					// metres, returns the bulkhead's own frame. The position is scaled to
 					// millimetres for the lookup, e.g. 12.5 m becomes 12500.
-					if (System.Math.Abs(selectedComp.BoundingBox.MaxPoint.X - ((CrossSectionPart)currentTBH).Position.ValueInMeter) < GALDALOR.Commons.SurfaceGeometry.Tolerance.Default)
+					if (System.Math.Abs(selectedComp.BoundingBox.MaxPoint.X - currentTBH.Position.ValueInMeter) < GALDALOR.Commons.SurfaceGeometry.Tolerance.Default)
 					{
-						return frameTable.GetFrameNoAtPos(((CrossSectionPart)currentTBH).Position.ValueInMeter * 1000);
+						return frameTable.GetFrameNoAtPos(currentTBH.Position.ValueInMeter * 1000);
 					}
 				}
 			}

@@ -51,11 +51,11 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
             
             //if panel was deleted, we need to update editor view
             if (itemsRemoved?.OfType<GeneralPlate>()
-                .Where(x => ((Plate) x).ParentGroup?.ParentPanel != null
+                .Where(x => x.ParentGroup?.ParentPanel != null
                             && scantlingsProjections
                                 .Select(sp => sp.Projection)
                                 .OfType<Projection2D>()
-                                .Any(p => ((Plate) x).ParentGroup.ParentPanel.IncludeInProjection(p))).Count() > 0)
+                                .Any(p => x.ParentGroup.ParentPanel.IncludeInProjection(p))).Count() > 0)
             {
                 // The panels in view are redrawn only when a removed plate's panel is included in
                 // one of the shown Projection2D projections. Plates without a group or panel never

@@ -85,7 +85,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
 					// Single throws when there is no ship data child or more than one, so the null
 					// check after it never triggers.
-					var shipData = ((CompositeConcept)workspace).Children.OfType<ShipData.Plugin.Model.ShipData>().Single();
+					var shipData = workspace.Children.OfType<ShipData.Plugin.Model.ShipData>().Single();
 					if (shipData == null)
 						throw new NullReferenceException("Ship Data not found in Workspace");
 

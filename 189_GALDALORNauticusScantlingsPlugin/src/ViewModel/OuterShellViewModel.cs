@@ -756,7 +756,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
                 // Only the two flat-bottom ends pass yFlatBottomMax on to the intersection. Every
                 // other station is cut without it.
-                var yfb = (xMidShipAftPos != null && (ReferenceEquals(currentPos, xMidShipAftPos) || ReferenceEquals(currentPos, xMidShipFwdPos))) ? yFlatBottomMax : (double?)null;
+                var yfb = (xMidShipAftPos != null && (ReferenceEquals(currentPos, xMidShipAftPos) || ReferenceEquals(currentPos, xMidShipFwdPos))) ? yFlatBottomMax : null;
 
                 // A null result means the hull gave fewer than 2 intersection points here. The
                 // code then tries up to 3 frames aft, and up to 3 frames forward unless the

@@ -155,12 +155,12 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 
             // The cast throws if SelectedObjects is not a List<object>, and Workspace must be
             // non-null here.
-            List<PlateSeam> platesInSelection = SelectionHelper.GetObjectsOfTypeInSelection<PlateSeam>((List<object>)Workspace.SelectionContext.SelectedObjects);
+            List<PlateSeam> platesInSelection = SelectionHelper.GetObjectsOfTypeInSelection<PlateSeam>(Workspace.SelectionContext.SelectedObjects);
 
             if (platesInSelection == null || platesInSelection.Count == 0)
             {
                 //could be that a UVNode is selected
-                platesInSelection = SelectionHelper.GetObjectsOfTypeInSelection<UVNode>((List<object>)Workspace.SelectionContext.SelectedObjects).Select(n => n.GetAncestor<PlateSeam>(false)).Where(s => s != null).ToList();
+                platesInSelection = SelectionHelper.GetObjectsOfTypeInSelection<UVNode>(Workspace.SelectionContext.SelectedObjects).Select(n => n.GetAncestor<PlateSeam>(false)).Where(s => s != null).ToList();
             }
 
             if (platesInSelection.Any())

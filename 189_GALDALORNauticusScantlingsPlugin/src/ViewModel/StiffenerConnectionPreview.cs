@@ -586,7 +586,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 				var arcr = (toe.mHeelRadius ?? 0) * scaleTot;
 				if (toe.IsKeyHoleHeel)
 				{
-					int cxa = (int)cx;
+					int cxa = cx;
 					// Keyhole heel: the large-arc flag and an end point 1.9 r above the start draw
 					// most of a circle instead of a quarter.
 					outlines.Append( $"M{cxa},{cy} V{arc1y}  "
@@ -668,7 +668,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
 				double angle = Math.Atan2(h_mm, ll_mm - lu_mm);
 				if (toe.IsKeyHoleHeel)
 				{
-					int cxa = (int)cx;
+					int cxa = cx;
 					outlines.Append($"M{cxa},{cy} V{arc1y}  "
 						+ $" a{arcr},{arcr} 0 1 {(isHead ? 0 : 1)} 0,{-1.9 * arcr} "
 						+ $"V{y_lu} H{xw} ");

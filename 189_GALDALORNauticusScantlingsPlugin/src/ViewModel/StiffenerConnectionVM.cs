@@ -339,7 +339,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     .Select(s => new KeyValuePair<string, string>(s, s)).ToList();
                     // The leading entry with a null key lets the user clear the profile; the
                     // trailing entry opens a dialog for more profiles.
-                    stiffenerProfileSelection.Insert(0, new KeyValuePair<string, string>((string)null, string.Empty));
+                    stiffenerProfileSelection.Insert(0, new KeyValuePair<string, string>(null, string.Empty));
                     // The key "Get more profiles..." must match the literal that SetUserValue
                     // tests for.
                     stiffenerProfileSelection.Add(new KeyValuePair<string, string>("Get more profiles...", "Get more profiles..."));

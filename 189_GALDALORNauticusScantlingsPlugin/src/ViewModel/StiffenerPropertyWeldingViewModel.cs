@@ -50,13 +50,13 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     case 1:
                         double gap = _stiffenerPropertyViewModel.SelectedStiffeners[0].Connections.Value.GetWeldingUserOverriddenTgap();
                         // A stored gap of 0 means no user override, so it is shown as empty.
-                        return gap == 0 ? (double?)null : gap;
+                        return gap == 0 ? null : gap;
                     default:
                         var gap2 = _stiffenerPropertyViewModel.SelectedStiffeners[0].Connections.Value.GetWeldingUserOverriddenTgap();
                         // With a mixed selection the field is shown empty rather than showing the
                         // first stiffener's value.
                         if (_stiffenerPropertyViewModel.SelectedStiffeners.Any(s => s.Connections.Value.GetWeldingUserOverriddenTgap() != gap2)) return null;
-                        return gap2 == 0 ? (double?)null : gap2;
+                        return gap2 == 0 ? null : gap2;
                 }
             }
             set
@@ -138,7 +138,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     return null;
                 }
 
-                return legLength2 == 0 ? null : (double?)legLength2;
+                return legLength2 == 0 ? null : legLength2;
             }
             set
             {
@@ -174,7 +174,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 if (_stiffenerPropertyViewModel.SelectedStiffeners.Count == 1)
                 {
                     var legLength = _stiffenerPropertyViewModel.SelectedStiffeners[0].GetFwdLegLengthShear();
-                    return legLength == 0 ? (double?)null : legLength;
+                    return legLength == 0 ? null : legLength;
                 }
 
                 if (_stiffenerPropertyViewModel.SelectedStiffeners.Count > 1)
@@ -185,7 +185,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         return null;
                     }
 
-                    return legLength == 0 ? (double?)null : legLength;
+                    return legLength == 0 ? null : legLength;
                 }
 
                 return null;
@@ -239,7 +239,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                     return null;
                 }
 
-                return legLength2 == 0 ? null : (double?)legLength2;
+                return legLength2 == 0 ? null : legLength2;
             }
             set
             {
@@ -273,7 +273,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                 if (_stiffenerPropertyViewModel.SelectedStiffeners.Count == 1)
                 {
                     var legLength = _stiffenerPropertyViewModel.SelectedStiffeners[0].GetFwdLegLengthDirect();
-                    return legLength == 0 ? (double?)null : legLength;
+                    return legLength == 0 ? null : legLength;
                 }
 
                 if (_stiffenerPropertyViewModel.SelectedStiffeners.Count > 1)
@@ -286,7 +286,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ViewModel
                         return null;
                     }
 
-                    return legLength == 0 ? (double?)null : legLength;
+                    return legLength == 0 ? null : legLength;
                 }
 
                 return null;

@@ -56,7 +56,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.Views
         // Mouse position is taken relative to the main window, then converted to screen
         // coordinates because the dialog's Top and Left are screen values.
         var relativePosition = Mouse.GetPosition(Application.Current.MainWindow);
-        var windowPosition = ((Visual)Application.Current.MainWindow).PointToScreen(relativePosition);
+        var windowPosition = Application.Current.MainWindow.PointToScreen(relativePosition);
 
         // Shifts the dialog 300 units left of the cursor so it opens beside the pointer rather
         // than under it; the width matches the 300x300 size passed below.

@@ -27,7 +27,7 @@ namespace GALDALOR.Nauticus.Scantlings.Plugin.ColorPlot.View
 
         private void dgSteps_Loaded(object sender, RoutedEventArgs e)
         {
-            ((DataGridWithPaste) dgSteps).Items.SortDescriptions.Add(new SortDescription("Value", ListSortDirection.Ascending));
+            dgSteps.Items.SortDescriptions.Add(new SortDescription("Value", ListSortDirection.Ascending));
         }
 
         private void Reset_Click(object sender, RoutedEventArgs e)
