@@ -224,13 +224,13 @@ namespace GALDALOR.HydroD.Core
         {
             return new PanelStyle
             (
-               (Color)viewSetting.GetModelSettingValue(DefaultPlateColor, (HydroViewSetting x) => x.PlateColor),
-               shrinkPanels ? (Fraction)viewSetting.GetModelSettingValue(DefaultPanelShrinkFactor, (HydroViewSetting x) => x.PanelShrinkFactor) : 0,
+               viewSetting.GetModelSettingValue(DefaultPlateColor, (HydroViewSetting x) => x.PlateColor),
+               shrinkPanels ? viewSetting.GetModelSettingValue(DefaultPanelShrinkFactor, (HydroViewSetting x) => x.PanelShrinkFactor) : 0,
                showPanels,
-               (Color)viewSetting.GetModelSettingValue(DefaultPanelEdgeColor, (HydroViewSetting x) => x.PanelEdgeColor),
+               viewSetting.GetModelSettingValue(DefaultPanelEdgeColor, (HydroViewSetting x) => x.PanelEdgeColor),
                (double)viewSetting.GetModelSettingValue(DefaultPanelEdgeThickness, (HydroViewSetting x) => x.PanelEdgeThickness),
                showEdges,
-               (Color)viewSetting.GetModelSettingValue(DefaultPlateBackColor, (HydroViewSetting x) => x.PlateBackColor)
+               viewSetting.GetModelSettingValue(DefaultPlateBackColor, (HydroViewSetting x) => x.PlateBackColor)
             );
         }
         /// <summary>
@@ -241,11 +241,11 @@ namespace GALDALOR.HydroD.Core
         {
             return new PointMassStyle
             (
-               (Color)viewSetting.GetModelSettingValue(DefaultPointMassColor, (HydroViewSetting x) => x.PointMassColor),
-               (int)viewSetting.GetModelSettingValue(DefaultPointMassDivisions, (HydroViewSetting x) => x.PointMassDivisions),
-               (Length)viewSetting.GetModelSettingValue(DefaultPointMassDiameter, (HydroViewSetting x) => x.PointMassDiameter),
-               (Color)viewSetting.GetModelSettingValue(DefaultSolidColor, (HydroViewSetting x) => x.SolidColor),
-               (Color)viewSetting.GetModelSettingValue(DefaultSolidBackColor, (HydroViewSetting x) => x.SolidBackColor)
+               viewSetting.GetModelSettingValue(DefaultPointMassColor, (HydroViewSetting x) => x.PointMassColor),
+               viewSetting.GetModelSettingValue(DefaultPointMassDivisions, (HydroViewSetting x) => x.PointMassDivisions),
+               viewSetting.GetModelSettingValue(DefaultPointMassDiameter, (HydroViewSetting x) => x.PointMassDiameter),
+               viewSetting.GetModelSettingValue(DefaultSolidColor, (HydroViewSetting x) => x.SolidColor),
+               viewSetting.GetModelSettingValue(DefaultSolidBackColor, (HydroViewSetting x) => x.SolidBackColor)
             );
         }
         /// <summary>
@@ -257,13 +257,13 @@ namespace GALDALOR.HydroD.Core
         {
             return new PanelStyle
             (
-                (Color)viewSetting.GetModelSettingValue(DefaultSolidColor, (HydroViewSetting x) => x.SolidColor),
-                shrinkPanels ? (Fraction)viewSetting.GetModelSettingValue(DefaultPanelShrinkFactor, (HydroViewSetting x) => x.PanelShrinkFactor) : 0,
+                viewSetting.GetModelSettingValue(DefaultSolidColor, (HydroViewSetting x) => x.SolidColor),
+                shrinkPanels ? viewSetting.GetModelSettingValue(DefaultPanelShrinkFactor, (HydroViewSetting x) => x.PanelShrinkFactor) : 0,
                 showPanels,
-                (Color)viewSetting.GetModelSettingValue(DefaultPanelEdgeColor, (HydroViewSetting x) => x.PanelEdgeColor),
+                viewSetting.GetModelSettingValue(DefaultPanelEdgeColor, (HydroViewSetting x) => x.PanelEdgeColor),
                 (double)viewSetting.GetModelSettingValue(DefaultPanelEdgeThickness, (HydroViewSetting x) => x.PanelEdgeThickness),
                 showEdges,
-                (Color)viewSetting.GetModelSettingValue(DefaultSolidBackColor, (HydroViewSetting x) => x.SolidBackColor)
+                viewSetting.GetModelSettingValue(DefaultSolidBackColor, (HydroViewSetting x) => x.SolidBackColor)
             );
         }
         /// <summary>
@@ -276,9 +276,9 @@ namespace GALDALOR.HydroD.Core
             return new PanelStyle()
             {
                 Color = color,
-                ShrinkFactor = shrinkPanels ? (Fraction)viewSetting.GetModelSettingValue(DefaultPanelShrinkFactor, (HydroViewSetting x) => x.PanelShrinkFactor) : 0,
+                ShrinkFactor = shrinkPanels ? viewSetting.GetModelSettingValue(DefaultPanelShrinkFactor, (HydroViewSetting x) => x.PanelShrinkFactor) : 0,
                 ShowPlates = showPanels,
-                PlateEdgeColor = (Color)viewSetting.GetModelSettingValue(DefaultPanelEdgeColor, (HydroViewSetting x) => x.PanelEdgeColor),
+                PlateEdgeColor = viewSetting.GetModelSettingValue(DefaultPanelEdgeColor, (HydroViewSetting x) => x.PanelEdgeColor),
                 PlateEdgeThickness = (double)viewSetting.GetModelSettingValue(DefaultPanelEdgeThickness, (HydroViewSetting x) => x.PanelEdgeThickness),
                 ShowPlateEdgesOnly = showSharpEdgesOnly,
                 ShowPlateEdges = showEdges,
@@ -305,9 +305,9 @@ namespace GALDALOR.HydroD.Core
             return new PanelStyle()
             {
                 Color = color,
-                ShrinkFactor = shrinkPanels ? (Fraction)ViewSetting.GetModelSettingValue(DefaultPanelShrinkFactor, (HydroViewSetting x) => x.PanelShrinkFactor) : 0,
+                ShrinkFactor = shrinkPanels ? ViewSetting.GetModelSettingValue(DefaultPanelShrinkFactor, (HydroViewSetting x) => x.PanelShrinkFactor) : 0,
                 ShowPlates = showPanels,
-                PlateEdgeColor = (Color)ViewSetting.GetModelSettingValue(DefaultPanelEdgeColor, (HydroViewSetting x) => x.PanelEdgeColor),
+                PlateEdgeColor = ViewSetting.GetModelSettingValue(DefaultPanelEdgeColor, (HydroViewSetting x) => x.PanelEdgeColor),
                 PlateEdgeThickness = (double)ViewSetting.GetModelSettingValue(DefaultPanelEdgeThickness, (HydroViewSetting x) => x.PanelEdgeThickness),
                 ShowPlateEdgesOnly = showSharpEdgesOnly,
                 ShowPlateEdges = showEdges,
@@ -318,10 +318,10 @@ namespace GALDALOR.HydroD.Core
         {
             return new HydroPressureArrowStyle
             (
-                (Color)viewSetting.GetModelSettingValue(DefaultHydroPressureLoadArrowColor, (HydroViewSetting x) => x.HydroPressureLoadArrowColor),
-                (int)viewSetting.GetModelSettingValue(DefaultHydroPressureLoadArrowDivisions, (HydroViewSetting x) => x.HydroPressureLoadArrowDivisions),
-                (Length)viewSetting.GetModelSettingValue(DefaultHydroPressureLoadArrowDiameter, (HydroViewSetting x) => x.HydroPressureLoadArrowDiameter),
-                (Length)viewSetting.GetModelSettingValue(DefaultHydroPressureLoadArrowLength, (HydroViewSetting x) => x.HydroPressureLoadArrowLength)
+                viewSetting.GetModelSettingValue(DefaultHydroPressureLoadArrowColor, (HydroViewSetting x) => x.HydroPressureLoadArrowColor),
+                viewSetting.GetModelSettingValue(DefaultHydroPressureLoadArrowDivisions, (HydroViewSetting x) => x.HydroPressureLoadArrowDivisions),
+                viewSetting.GetModelSettingValue(DefaultHydroPressureLoadArrowDiameter, (HydroViewSetting x) => x.HydroPressureLoadArrowDiameter),
+                viewSetting.GetModelSettingValue(DefaultHydroPressureLoadArrowLength, (HydroViewSetting x) => x.HydroPressureLoadArrowLength)
             );
         }
         /// <summary>
