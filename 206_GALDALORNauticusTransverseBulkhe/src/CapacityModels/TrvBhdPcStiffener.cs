@@ -63,7 +63,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.CapacityModels {
 
                 if (_stiffener.ProfilePropertyEntries.Count >= 1) {
                     PcGeneralStiffenerSectionProperties.SetMStiffenerProperties(0, _stiffener.RusCode(),
-                        (int)_stiffener.StiffenerType(), _stiffener.Height(), _stiffener.FlangeBreadth(),
+                        _stiffener.StiffenerType(), _stiffener.Height(), _stiffener.FlangeBreadth(),
                         _stiffener.WebThickness(), _stiffener.FlangeThickness(),
                         _stiffener.HasWebAnglePlate ? _stiffener.WebAnglePlateInDegrees : 90);
 

@@ -554,7 +554,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
             if (symmetry != EnumSymmetry.Undefined)
             {
                 EnumSymmetry symmetryForPanel =
-                    ((SurfaceConceptBase)generalPanel3DBase).Surface.BoundingBox.GetSymmetryForMappingOfGeneralPanel3d();
+                    generalPanel3DBase.Surface.BoundingBox.GetSymmetryForMappingOfGeneralPanel3d();
 
                 // Panel create is CL - PS and the global model is AL
                 if (symmetryForPanel != EnumSymmetry.Undefined && symmetryForPanel != symmetry)
@@ -566,7 +566,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
             var globalModelSurfaceBb = globalModelSurface.BoundingBox;
             // Besides matching symmetry, the panel must overlap or touch the global surface box
             // within Tolerance.Snap.
-            bool isOverlapping = globalModelSurfaceBb.IsOverlappingOrTouching(((SurfaceConceptBase)generalPanel3DBase).BoundingBox, Tolerance.Snap);
+            bool isOverlapping = globalModelSurfaceBb.IsOverlappingOrTouching(generalPanel3DBase.BoundingBox, Tolerance.Snap);
             return isOverlapping;
         }
 
@@ -585,7 +585,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
                         limitRestrictionOnGeneralPanel3D == GeometryRestrictions.Inside)
                     {
                         double angleBetweenNormals =
-                            Vector3D.AngleBetween(surfaceObjectLimit.Surface.Value.Surface.Outside, ((SurfaceConceptBase)generalPanel3DBase).Surface.Outside);
+                            Vector3D.AngleBetween(surfaceObjectLimit.Surface.Value.Surface.Outside, generalPanel3DBase.Surface.Outside);
                         // The angle is compared against 1, so normals within one unit of each
                         // other keep the original restriction. Only larger deviations trigger the
                         // intersection check below.
@@ -603,7 +603,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Commands
                             listFaceIntersectEntry.Curve.CreateCurveSegments();
                             Point3D atT = listFaceIntersectEntry.Curve.GetPointAtT(0.5);
                             Vector3D surfaceNormal1 = listFaceIntersectEntry.Curve.GetSurfaceNormal(atT);
-                            Vector3D surfaceNormal2 = ((SurfaceConceptBase)generalPanel3DBase).Surface.GetSurfaceNormal(atT);
+                            Vector3D surfaceNormal2 = generalPanel3DBase.Surface.GetSurfaceNormal(atT);
                             // Normals more than 90 apart mean the two outsides face opposite ways.
                             // Inside and Outside are swapped so the limit keeps the same side in
                             // the bulkhead.

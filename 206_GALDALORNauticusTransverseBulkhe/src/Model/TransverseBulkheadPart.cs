@@ -820,7 +820,7 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
 
             CopyMapping mappings = new CopyMapping();
 
-            CopyFrom((GeometryPartConceptModel)part, mappings);
+            CopyFrom(part, mappings);
 
             CopyAnalysisPositionsFrom(part, mappings);
         }
@@ -837,14 +837,14 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
 
             CopyMapping mappings = new CopyMapping();
 
-            CopyFrom((GeometryPartConceptModel)part, mappings);
+            CopyFrom(part, mappings);
 
             CopyAnalysisPositionsFrom(part, mappings);
         }
 
 		private void CopyPropertiesFrom(TransverseBulkheadPart part)
 		{
-			base.CopyPropertiesFrom((CrossSectionPart)part);
+			base.CopyPropertiesFrom(part);
 			TbOrigin = part.TbOrigin;
 			BulkheadType = part.BulkheadType;
 		}
@@ -2674,13 +2674,13 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
 
             foreach (var v in GetDescendantsOfTypeGeneralPanel3DBase())
             {
-                if (((SurfaceConceptBase)v).SplitSurfaces.Count > 0)
+                if (v.SplitSurfaces.Count > 0)
                 {
-                    surfaces.AddRange(((SurfaceConceptBase)v).SplitSurfaces.Where(s => IsOuterShellSurfaceForBreadthCalc(s, posCodes, girderCodes)));
+                    surfaces.AddRange(v.SplitSurfaces.Where(s => IsOuterShellSurfaceForBreadthCalc(s, posCodes, girderCodes)));
                 }
-                else if (IsOuterShellSurfaceForBreadthCalc(((SurfaceConceptBase)v).Surface, posCodes, girderCodes))
+                else if (IsOuterShellSurfaceForBreadthCalc(v.Surface, posCodes, girderCodes))
                 {
-                    surfaces.Add(((SurfaceConceptBase)v).Surface);
+                    surfaces.Add(v.Surface);
                 }
             }
 
@@ -2698,13 +2698,13 @@ namespace GALDALOR.Nauticus.TransverseBulkhead.Plugin.Model
 
             foreach (var v in GetDescendantsOfTypeGeneralPanel3DBase())
             {
-                if (((SurfaceConceptBase)v).SplitSurfaces.Count > 0)
+                if (v.SplitSurfaces.Count > 0)
                 {
-                    surfaces.AddRange(((SurfaceConceptBase)v).SplitSurfaces);
+                    surfaces.AddRange(v.SplitSurfaces);
                 }
                 else
                 {
-                    surfaces.Add(((SurfaceConceptBase)v).Surface);
+                    surfaces.Add(v.Surface);
                 }
             }
 
