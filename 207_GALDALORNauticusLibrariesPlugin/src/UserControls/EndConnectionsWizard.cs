@@ -93,7 +93,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.UserControls
             // for "nothing selected" and 1 to 32 for the tiles. The third tile, EC3, sits at index
             // 2 and gives idx 3. The cast gives access to the non-generic IList.IndexOf on the
             // gallery's item collection.
-            var idx = ((System.Collections.IList)EndConnectionGallery.Items).IndexOf(EndConnectionGallery.SelectedItem) + 1;
+            var idx = EndConnectionGallery.Items.IndexOf(EndConnectionGallery.SelectedItem) + 1;
             // A value of 0 means no tile is selected. OK is then disabled, but the name box and
             // _currentEndConnection keep their last values.
             if (idx > 0)

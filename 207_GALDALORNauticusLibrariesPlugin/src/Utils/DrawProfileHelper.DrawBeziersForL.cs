@@ -84,7 +84,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
                 horizontalTopExtrudingSegment.StartPoint = new(110, 0);
 
                 LineSegment horizontalLineForSecondSide = new LineSegment { Point = new(110, 200) };
-                ((PathSegment)horizontalLineForSecondSide).IsStroked = true;
+                horizontalLineForSecondSide.IsStroked = true;
 
                 LineSegment linFigLeg1 = new LineSegment { Point = new(110 - slot.mPos1Offset, 0) };
                 LineSegment linFigLeg2 = new LineSegment { Point = new(110 - slot.mPos1Offset, 200) };
@@ -228,7 +228,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
                 // The highlight climbs the web from the bottom to where the outline leaves it.
                 // This keeps the connected edge and the outline meeting at the same point.
                 LineSegment horizontalLineForSecondSide = new LineSegment { Point = new(110, 190 - slot.mRTop) };
-                ((PathSegment)horizontalLineForSecondSide).IsStroked = true;
+                horizontalLineForSecondSide.IsStroked = true;
 
                 LineSegment linFigLeg2 = new LineSegment { Point = new(110 - slot.mPos1Offset, 190 - slot.mRTop) };
 
@@ -350,13 +350,13 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
                 secondFullyCurve.StartPoint = new(120 + slot.mPos2Offset, 0);
 
                 LineSegment LinFigLeg2 = new LineSegment { Point = new(110 - slot.mPos1Offset, 0) };
-                ((PathSegment)LinFigLeg2).IsStroked = true;
+                LinFigLeg2.IsStroked = true;
                 LineSegment LinFigLeg3 = new LineSegment { Point = new(110 - slot.mPos1Offset, 200) };
-                ((PathSegment)LinFigLeg3).IsStroked = true;
+                LinFigLeg3.IsStroked = true;
                 LineSegment LinFigLeg5 = new LineSegment { Point = new(170 + slot.mPos2Offset, 200) };
-                ((PathSegment)LinFigLeg5).IsStroked = true;
+                LinFigLeg5.IsStroked = true;
                 LineSegment LinFigLeg6 = new LineSegment { Point = new(170 + slot.mPos2Offset, 0) };
-                ((PathSegment)LinFigLeg6).IsStroked = true;
+                LinFigLeg6.IsStroked = true;
                 if ((110 - slot.mPos1Offset) < _bottomLeftLineSegXDefault)
                 {
                     bottomLeftLineSegLeg.Point = new((110 - slot.mPos1Offset - 20), 0);
@@ -379,13 +379,13 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
                 horizontalTopExtrudingSegment.StartPoint = new(110, slot.mRBot);
 
                 LineSegment LinFigLeg2 = new LineSegment { Point = new(110 - slot.mPos1Offset, 0) };
-                ((PathSegment)LinFigLeg2).IsStroked = true;
+                LinFigLeg2.IsStroked = true;
                 LineSegment LinFigLeg3 = new LineSegment { Point = new(110 - slot.mPos1Offset, 200) };
-                ((PathSegment)LinFigLeg3).IsStroked = true;
+                LinFigLeg3.IsStroked = true;
                 LineSegment LinFigLeg5 = new LineSegment { Point = new(170 + slot.mPos2Offset, 200) };
-                ((PathSegment)LinFigLeg5).IsStroked = true;
+                LinFigLeg5.IsStroked = true;
                 LineSegment LinFigLeg6 = new LineSegment { Point = new(170 + slot.mPos2Offset, 0) };
-                ((PathSegment)LinFigLeg6).IsStroked = true;
+                LinFigLeg6.IsStroked = true;
                 if ((110 - slot.mPos1Offset) < _bottomLeftLineSegXDefault)
                 {
                     bottomLeftLineSegLeg.Point = new((110 - slot.mPos1Offset - 20), 0);
@@ -397,9 +397,9 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
                 // These segments come from a bottom radius with no top radius. They run the
                 // highlight up the web from mRBot to y = 200.
                 LineSegment LinFigLeg7 = new LineSegment { Point = new(110, slot.mRBot) };
-                ((PathSegment)LinFigLeg7).IsStroked = true;
+                LinFigLeg7.IsStroked = true;
                 LineSegment LinFigLeg8 = new LineSegment { Point = new(110, 200) };
-                ((PathSegment)LinFigLeg8).IsStroked = true;
+                LinFigLeg8.IsStroked = true;
                 firstSecondarySegments.Add(LinFigLeg2);
                 firstSecondarySegments.Add(LinFigLeg3);
                 firstSecondarySegments.Add(LinFigLeg5);
@@ -419,7 +419,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
                 horizontalTopExtrudingSegment.StartPoint = new(110, slot.mRBot);
 
                 LineSegment LinFigLeg0 = new LineSegment { Point = new(110, 190 - slot.mRTop) };
-                ((PathSegment)LinFigLeg0).IsStroked = true;
+                LinFigLeg0.IsStroked = true;
                 LineSegment firstHalfCurveFigLeg1 = new LineSegment { Point = new(110 - slot.mPos1Offset, 190 - slot.mRTop) };
                 BezierSegment firstHalfCurve = new BezierSegment
                 {
@@ -656,7 +656,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
                 horizontalTopExtrudingSegment.StartPoint = new(110, slot.mPos1HBot);
 
                 LineSegment LinFigLeg3 = new LineSegment { Point = new(110, slot.mPos1HBot) };
-                ((PathSegment)LinFigLeg3).IsStroked = true;
+                LinFigLeg3.IsStroked = true;
 
                 LineSegment LinFigLeg4 = new LineSegment { Point = new(110, 200 - slot.mPos1HTop) };
                 LineSegment LinFigLeg5 = new LineSegment { Point = new(110, 200 - slot.mPos1HTop) };
@@ -713,7 +713,7 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.Utils
                 LineSegment linFigLeg6 = new LineSegment { Point = new(120, slot.mPos2HBot) };
                 LineSegment linFigLeg7 = new LineSegment { Point = new(120, 200 - slot.mPos2HTop) };
                 LineSegment LinFigLeg3 = new LineSegment { Point = new(110, slot.mPos1HBot) };
-                ((PathSegment)LinFigLeg3).IsStroked = true;
+                LinFigLeg3.IsStroked = true;
                 LineSegment LinFigLeg4 = new LineSegment { Point = new(110, 200 - slot.mPos1HTop) };
                 LineSegment LinFigLeg5 = new LineSegment { Point = new(110, 200 - slot.mPos1HTop) };
                 LineSegment LinFigLeg6_1 = new LineSegment { Point = new(110 - slot.mPos1Offset - 100, 200 - slot.mPos1HTop) };

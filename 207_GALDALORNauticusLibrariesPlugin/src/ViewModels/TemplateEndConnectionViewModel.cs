@@ -967,26 +967,26 @@ namespace GALDALOR.Nauticus.Libraries.Plugin.ViewModels
 
             AftBracketType = bracketTypeAft;
             FwdBracketType = bracketTypeFwd;
-            _aftBracketLength.ValueInMillimeter = (double)bracketLengthAft;
-            _fwdBracketLength.ValueInMillimeter = (double)bracketLengthFwd;
-            _aftBracketRadius.ValueInMillimeter = (double)bracketRadiusAft;
-            _fwdBracketRadius.ValueInMillimeter = (double)bracketRadiusFwd;
-            _distStiffEdgeAndFaceEnd.ValueInMillimeter = (double)distStiffEdgeAndFaceEnd;
+            _aftBracketLength.ValueInMillimeter = bracketLengthAft;
+            _fwdBracketLength.ValueInMillimeter = bracketLengthFwd;
+            _aftBracketRadius.ValueInMillimeter = bracketRadiusAft;
+            _fwdBracketRadius.ValueInMillimeter = bracketRadiusFwd;
+            _distStiffEdgeAndFaceEnd.ValueInMillimeter = distStiffEdgeAndFaceEnd;
             // The backing fields are written directly, so the skin setters' notifications are
             // skipped here. Both fields are set together to keep exactly one of them true.
             _doubleSkin = doubleSkin;
             _singleSkin = !doubleSkin;
-            _hotSpotAft.ValueInMillimeter = (double)hsAft;
-            _hotSpotFwd.ValueInMillimeter = (double)hsFwd;
+            _hotSpotAft.ValueInMillimeter = hsAft;
+            _hotSpotFwd.ValueInMillimeter = hsFwd;
             HeelType = heelType;
             SupportedStiffener = supportStiffener;
-            _supportedStiffenerHeight.ValueInMillimeter = (double)suppStiffHeight;
-            _triBracketHeightBottom.ValueInMillimeter = (double)triBracketBottom;
-            _triBracketHeight.ValueInMillimeter = (double)triBracketHeight;
+            _supportedStiffenerHeight.ValueInMillimeter = suppStiffHeight;
+            _triBracketHeightBottom.ValueInMillimeter = triBracketBottom;
+            _triBracketHeight.ValueInMillimeter = triBracketHeight;
             ToeScallop = triBracketToeScallop;
-            _triBracketHeightTop.ValueInMillimeter = (double)triBracketTop;
-            _softToeRadius.ValueInMillimeter = (double)softToeRadius;
-            _softToeLength.ValueInMillimeter = (double)softToeLength;
+            _triBracketHeightTop.ValueInMillimeter = triBracketTop;
+            _softToeRadius.ValueInMillimeter = softToeRadius;
+            _softToeLength.ValueInMillimeter = softToeLength;
 
             // The LengthParameter instances are reused and only their values change, so the
             // enabled flags depend on these notifications and on UpdateVisibilities to refresh the
