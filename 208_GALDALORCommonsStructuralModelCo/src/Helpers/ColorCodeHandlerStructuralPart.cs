@@ -562,7 +562,7 @@ namespace GALDALOR.Commons.StructuralModelConcept.Helpers
 			            if (!CanAssignColorToPlate(gPlate.Plate)) continue;
 			            // Plate keys are added without a duplicate check, so a repeated plate
 			            // reference would throw here.
-			            colorPlot.Data.Add(gPlate.GetReference(), (double)gPlate.Plate.MaterialId);
+			            colorPlot.Data.Add(gPlate.GetReference(), gPlate.Plate.MaterialId);
 			            break;
 		            }
 
