@@ -635,7 +635,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Helpers
                                 normal = trimmedPatch.PostTransform.TransformRelativeVector(normal);
                             }
 
-                            meshVertexList.Add((Point3DS)point);
+                            meshVertexList.Add(point);
                             mesh.Normals.Add(normal);
                         }
 

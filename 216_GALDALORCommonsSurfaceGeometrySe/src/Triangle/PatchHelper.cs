@@ -128,28 +128,28 @@ public class PatchHelper
         // Bottom edge (v = vMin)
         for (var i = 0; i <= samplesPerEdge; i++)
         {
-            var u = uMin + (uMax - uMin) * i / (double)samplesPerEdge;
+            var u = uMin + (uMax - uMin) * i / samplesPerEdge;
             points.Add(new Point3DS(u, vMin, 0.0));
         }
 
         // Right edge (u = uMax)
         for (var i = 1; i <= samplesPerEdge; i++)
         {
-            var v = vMin + (vMax - vMin) * i / (double)samplesPerEdge;
+            var v = vMin + (vMax - vMin) * i / samplesPerEdge;
             points.Add(new Point3DS(uMax, v, 0.0));
         }
 
         // Top edge (v = vMax), reversed to keep counter-clockwise winding
         for (var i = 1; i <= samplesPerEdge; i++)
         {
-            var u = uMax - (uMax - uMin) * i / (double)samplesPerEdge;
+            var u = uMax - (uMax - uMin) * i / samplesPerEdge;
             points.Add(new Point3DS(u, vMax, 0.0));
         }
 
         // Left edge (u = uMin), reversed to keep counter-clockwise winding
         for (var i = 1; i < samplesPerEdge; i++)
         {
-            var v = vMax - (vMax - vMin) * i / (double)samplesPerEdge;
+            var v = vMax - (vMax - vMin) * i / samplesPerEdge;
             points.Add(new Point3DS(uMin, v, 0.0));
         }
 

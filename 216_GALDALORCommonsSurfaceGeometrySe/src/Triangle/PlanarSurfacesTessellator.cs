@@ -90,7 +90,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Triangle
             bool exceptionOccurred = false;
             try
             {
-                mesh = (Mesh)polygon.Triangulate(constraintOptions, Options);
+                mesh = polygon.Triangulate(constraintOptions, Options);
             }
             catch (Exception e)
             {
@@ -208,7 +208,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Services.Triangle
             bool exceptionOccurred = false;
             try
             {
-                mesh = (Mesh)polygon.Triangulate(constraintOptions, Options);
+                mesh = polygon.Triangulate(constraintOptions, Options);
             }
             catch (Exception e)
             {
