@@ -53,7 +53,7 @@ namespace GALDALOR.Nauticus.Hull.Report.CommonInterfaces
             object[] oblist = new object[typeList.Count];
             for (int i = 0; i < typeList.Count; i++)
             {
-                object o = (PlotFile)typeList[i];
+                object o = typeList[i];
                 oblist[i] = o;
             }
             return oblist;
