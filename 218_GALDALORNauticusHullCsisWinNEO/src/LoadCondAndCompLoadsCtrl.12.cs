@@ -586,7 +586,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
             // The compartment load rules depend on the current load condition, so they are skipped
             // when there is none or when it has been deleted or detached.
-            if (((Control)dataGridViewRow.DataGridView).Name == "dataGridViewCompartmentLoads" && _ctrl != null 
+            if (dataGridViewRow.DataGridView.Name == "dataGridViewCompartmentLoads" && _ctrl != null 
             && _currentLoadCondition != null && _currentLoadCondition.RowState != DataRowState.Detached && _currentLoadCondition.RowState != DataRowState.Deleted)
              {
                 bool isSimpleIGc = _ctrl.ShipHM.ApplicableRules.IsIgcLoadsToBeIncluded;
@@ -642,7 +642,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 }
             }
 
-            if (((Control)dataGridViewRow.DataGridView).Name == "dataGridViewLoadingConditions")
+            if (dataGridViewRow.DataGridView.Name == "dataGridViewLoadingConditions")
             {
                 // For CSR combination carriers, loading type 1 and ballast empty conditions have
                 // no editable density type.
@@ -657,7 +657,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 }
             }
 
-            if (((Control)dataGridViewRow.DataGridView).Name == "dataGridViewCompartmentLoads")
+            if (dataGridViewRow.DataGridView.Name == "dataGridViewCompartmentLoads")
             {
                 // For CSR combination carriers, non-liquid compartment loads get both pressure
                 // valve settings disabled. They are also removed from columnsToEnable so the

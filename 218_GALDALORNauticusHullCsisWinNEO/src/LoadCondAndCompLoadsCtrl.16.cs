@@ -25,18 +25,18 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             // Catch CTRL+C (copy).
             if (e.Control)
             {
-                if ((Keys)e.KeyCode == Keys.C)
+                if (e.KeyCode == Keys.C)
                 {
                     CopyToClipboardDynamicSeaPressure();
                 }
-                else if ((Keys)e.KeyCode == Keys.V)
+                else if (e.KeyCode == Keys.V)
                 {
                     PasteFromClipboardDynamicSeaPressure();
                 }
             }
             else
             {
-                if ((Keys)e.KeyCode == Keys.Delete)
+                if (e.KeyCode == Keys.Delete)
                 {
                     DeleteDynamicSeaPressures();
                 }

@@ -42,11 +42,11 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                         switch (loadApp)
                         {
                             case HSRLoadApplicationEnum.Tank:
-                                ((ComboBox)editingControl).DataSource = LoadingType.DataSourceCSRHFloodingGeneral;                                             
+                                editingControl.DataSource = LoadingType.DataSourceCSRHFloodingGeneral;                                             
                                 break;
 
                             case HSRLoadApplicationEnum.TrvBhd:
-                                ((ComboBox)editingControl).DataSource = LoadingType.DataSourceCSRHFloodingTrvBhd;     
+                                editingControl.DataSource = LoadingType.DataSourceCSRHFloodingTrvBhd;     
                             break;
                         }
 

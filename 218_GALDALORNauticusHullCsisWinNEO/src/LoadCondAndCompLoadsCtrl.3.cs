@@ -470,7 +470,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                             // The past-operation column is shown only when the prescriptive-loads
                             // conversion check returns true. This requires MelvenixRv5Command to be a
                             // CommonCommand_PrescriptiveLoads, otherwise the cast throws.
-                            if (((CommonCommand_PrescriptiveLoads)MelvenixRv5Command).GetConversion(false))
+                            if (MelvenixRv5Command.GetConversion(false))
                             {
                                 relevantColumns.Add(colPastOperation.Name);
                             }

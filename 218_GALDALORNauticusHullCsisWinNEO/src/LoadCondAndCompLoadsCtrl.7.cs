@@ -29,7 +29,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 CommonCommand_PrescriptiveLoads commonCommand = MelvenixRv5Command;
                 // HSR uses the HSR command, and every other rule category uses the MELVENIX RV5
                 // command.
-                if (_ctrl.RuleCategory == (int)CategoryEnum.HSR)
+                if (_ctrl.RuleCategory == CategoryEnum.HSR)
                     commonCommand = HsrCommand;
 
                 var editCompartmentLoadPropertiesDlg = new EditCompartmentLoadPropertiesDlg((int)CsisModel.Constants.EditCompartmentLoadPropertiesDlgId.EditLoadingCondition, _ctrl, ConditionType, commonCommand);
@@ -271,13 +271,13 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             // condition and notifies.
             switch (_ctrl.RuleCategory)
             {
-                case (int)CategoryEnum.HSR:
+                case CategoryEnum.HSR:
                     HsrCommand.CreateStandardCompartmentLoads(_currentLoadCondition, ConditionType, compartments, newCompLoads);
                     break;
-                case (int)CategoryEnum.GALRETO_1996:
-                case (int)CategoryEnum.MELVENIX_RV_2004_July:
-                case (int)CategoryEnum.MELVENIX_RV_2004_April:
-                case (int)CategoryEnum.MELVENIX_RV_2003_April:
+                case CategoryEnum.GALRETO_1996:
+                case CategoryEnum.MELVENIX_RV_2004_July:
+                case CategoryEnum.MELVENIX_RV_2004_April:
+                case CategoryEnum.MELVENIX_RV_2003_April:
                     MelvenixRv5Command.CreateStandardCompartmentLoads(_currentLoadCondition, ConditionType, compartments, newCompLoads);
                     break;
             }
@@ -314,13 +314,13 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 List<CCompartment> allowedCompartments = new List<CCompartment>();
                 switch (_ctrl.RuleCategory)
                 {
-                    case (int)CategoryEnum.HSR:
+                    case CategoryEnum.HSR:
                         HsrCommand.GetCompartmentsRelevantForCompartmentLoads(_currentLoadCondition, _ctrl.IsSymmetricModel, allowedCompartments);
                         break;
-                    case (int)CategoryEnum.GALRETO_1996:
-                    case (int)CategoryEnum.MELVENIX_RV_2004_July:
-                    case (int)CategoryEnum.MELVENIX_RV_2004_April:
-                    case (int)CategoryEnum.MELVENIX_RV_2003_April:
+                    case CategoryEnum.GALRETO_1996:
+                    case CategoryEnum.MELVENIX_RV_2004_July:
+                    case CategoryEnum.MELVENIX_RV_2004_April:
+                    case CategoryEnum.MELVENIX_RV_2003_April:
                         MelvenixRv5Command.GetCompartmentsRelevantForCompartmentLoads(_currentLoadCondition, _ctrl.IsSymmetricModel, allowedCompartments);
                         break;
                 }
@@ -348,11 +348,11 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             {
                 switch (_ctrl.RuleCategory)
                 {
-                    case (int)CategoryEnum.HSR:
+                    case CategoryEnum.HSR:
                         HsrCommand.CreateNewCompartmentLoadsForMultiSelectedLoadConditions(selLoadConds, ConditionType, compartments, newCompLoads);
                         break;
-                    case (int)CategoryEnum.GALRETO_1996:
-                    case (int)CategoryEnum.MELVENIX_RV_2004_July:
+                    case CategoryEnum.GALRETO_1996:
+                    case CategoryEnum.MELVENIX_RV_2004_July:
                         MelvenixRv5Command.CreateNewCompartmentLoadsForMultiSelectedLoadConditions(selLoadConds, ConditionType, compartments, newCompLoads);
                         break;
                 }
@@ -361,14 +361,14 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
             {
                 switch (_ctrl.RuleCategory)
                 {
-                    case (int)CategoryEnum.HSR:
+                    case CategoryEnum.HSR:
                         HsrCommand.CreateNewCompartmentLoads(_currentLoadCondition, ConditionType, compartments, newCompLoads);
          
                         break;
-                    case (int)CategoryEnum.GALRETO_1996:
-                    case (int)CategoryEnum.MELVENIX_RV_2004_July:
-                    case (int)CategoryEnum.MELVENIX_RV_2004_April:
-                    case (int)CategoryEnum.MELVENIX_RV_2003_April:
+                    case CategoryEnum.GALRETO_1996:
+                    case CategoryEnum.MELVENIX_RV_2004_July:
+                    case CategoryEnum.MELVENIX_RV_2004_April:
+                    case CategoryEnum.MELVENIX_RV_2003_April:
                         MelvenixRv5Command.CreateNewCompartmentLoads(_currentLoadCondition, ConditionType, compartments, newCompLoads);
 
                         break;

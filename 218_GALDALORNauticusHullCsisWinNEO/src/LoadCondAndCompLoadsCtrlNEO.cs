@@ -357,7 +357,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 			if (dataGridViewRow != null &&
 				dataGridViewRow.Cells.Count > e.ColumnIndex)
 			{
-				DataGridViewCell cell = (DataGridViewCell)dataGridViewRow.Cells[e.ColumnIndex];
+				DataGridViewCell cell = dataGridViewRow.Cells[e.ColumnIndex];
 
 				// Keep the ComboBox edit behaviour as it is by default
 				if (cell is DataGridViewComboBoxCell)
@@ -388,7 +388,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 			if (dataGridViewRow != null &&
 				dataGridViewRow.Cells.Count > e.ColumnIndex)
 			{
-				DataGridViewCell cell = (DataGridViewCell)dataGridViewRow.Cells[e.ColumnIndex];
+				DataGridViewCell cell = dataGridViewRow.Cells[e.ColumnIndex];
 
 				// Keep the ComboBox edit behaviour as it is by default
 				if (cell != null && !(cell is DataGridViewComboBoxCell))
@@ -626,7 +626,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 			if (dataGridViewRow != null &&
 				dataGridViewRow.Cells.Count > e.ColumnIndex)
 			{
-				DataGridViewCell cell = (DataGridViewCell)dataGridViewRow.Cells[e.ColumnIndex];
+				DataGridViewCell cell = dataGridViewRow.Cells[e.ColumnIndex];
 
 				// Keep the ComboBox edit behaviour as it is by default
 				if (cell is DataGridViewComboBoxCell)
@@ -652,7 +652,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 			if (dataGridViewRow != null &&
 				dataGridViewRow.Cells.Count > e.ColumnIndex)
 			{
-				DataGridViewCell cell = (DataGridViewCell)dataGridViewRow.Cells[e.ColumnIndex];
+				DataGridViewCell cell = dataGridViewRow.Cells[e.ColumnIndex];
 
 				// Keep the ComboBox edit behaviour as it is by default
 				if (cell != null && !(cell is DataGridViewComboBoxCell))

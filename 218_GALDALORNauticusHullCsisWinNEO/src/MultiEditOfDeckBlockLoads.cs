@@ -724,7 +724,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
                     // The rows are looked up in the table of the current row, so ids must belong
                     // to that same table.
-                    CompAndLoadsDS.CDistributedLoadDataTable deckTable = ((CompAndLoadsDS.CDistributedLoadRow)currentLcRow).Table as CompAndLoadsDS.CDistributedLoadDataTable;
+                    CompAndLoadsDS.CDistributedLoadDataTable deckTable = currentLcRow.Table as CompAndLoadsDS.CDistributedLoadDataTable;
                     if (deckTable == null)
                     {
                         break;
