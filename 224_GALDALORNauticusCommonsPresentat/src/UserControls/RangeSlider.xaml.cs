@@ -380,7 +380,7 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.UserControls
                 // With Ctrl held the wheel step is fine. Without it the step is 10 times larger.
                 // For a Delta of 120 and a width of 240, the step is 0.5 pixels or 5 pixels of
                 // value.
-                switchdeltaX = (double)e.Delta / dockPanel.ActualWidth;
+                switchdeltaX = e.Delta / dockPanel.ActualWidth;
             }
             else
             {

@@ -97,10 +97,10 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils
         {
             var rect = new Rect()
             {
-                X = (double)value.X,
-                Y = (double)value.Y,
-                Width = (double)value.Width,
-                Height = (double)value.Height
+                X = value.X,
+                Y = value.Y,
+                Width = value.Width,
+                Height = value.Height
             };
 
             return rect;

@@ -89,7 +89,7 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils.Converters
                 // current source value.
                 newValue = _previousValue ?? GetInitialValue(defaultValue, isCheckedPropertyType) ?? _control.IsCheckedSource;
             }
-            toggleButton.CommandParameter = (object)(toggleButton.IsChecked.GetValueOrDefault() ? "checked" : "unchecked");
+            toggleButton.CommandParameter = toggleButton.IsChecked.GetValueOrDefault() ? "checked" : "unchecked";
             try
             {
                 _control.IsEditing = true;

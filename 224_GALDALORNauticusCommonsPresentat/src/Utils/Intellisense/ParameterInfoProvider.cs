@@ -71,7 +71,7 @@ namespace GALDALOR.Nauticus.Commons.PresentationCore.Utils.Intellisense
             _session.Items.Clear();
             _session.Items.Add(new SignatureItem(new FunctionContentProvider(declaration, true)
             {
-                ParameterIndex = parameterIndex < declaration.Parameters.Count ? parameterIndex : (int?)null
+                ParameterIndex = parameterIndex < declaration.Parameters.Count ? parameterIndex : null
             }));
             _session.Open(view);
             return true;
