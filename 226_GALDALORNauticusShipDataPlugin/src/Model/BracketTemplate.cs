@@ -539,7 +539,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         /// Any bracket type other than the one with value 0 qualifies; IsTrippingBracket is the
         /// complementary case that compares with None.
         /// </summary>
-        public bool IsValidForTrippingBracketToe => (mAttachmentType == StiffenerAttachmentTypes.TripBracket) && ((int)mBracketType != 0);
+        public bool IsValidForTrippingBracketToe => (mAttachmentType == StiffenerAttachmentTypes.TripBracket) && (mBracketType != 0);
 
         public bool IsTrippingBracket => (mAttachmentType == StiffenerAttachmentTypes.TripBracket) && (mBracketType == BracketTypes.None);
 

@@ -53,7 +53,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                         _bracketList = new RelationalList<BracketTemplate>(this, nameof(BracketList), true);
                     // One template is built per row in CBracketTemplates, so the list and the
                     // table start with the same number of entries.
-                    foreach (ShipDataDS.CBracketTemplatesRow row in ((ShipDataDS.CBracketTemplatesDataTable)csisShipData.DataSet.CBracketTemplates).Select( ))
+                    foreach (ShipDataDS.CBracketTemplatesRow row in csisShipData.DataSet.CBracketTemplates.Select( ))
                     {
                         _bracketList.Add(new BracketTemplate(row));
                     }

@@ -126,32 +126,32 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
             string expectedDescription = knownCurve.MDescription;
             string hogOrSag = string.Empty;
             
-            if (knownCurve.MHogOrSag == (string)(StringEnum)CSRCurveHogOrSag.Hogging)
+            if (knownCurve.MHogOrSag == (string)CSRCurveHogOrSag.Hogging)
             {
                 if (knownCurve.MDescription == "Maximum hogging")
                 {
-                    hogOrSag = (string)(StringEnum)CSRCurveHogOrSag.MinHogging;
+                    hogOrSag = (string)CSRCurveHogOrSag.MinHogging;
                     expectedDescription = "Minimum hogging";
                 }
                 else
-                    hogOrSag = (string)(StringEnum)CSRCurveHogOrSag.Sagging; 
+                    hogOrSag = (string)CSRCurveHogOrSag.Sagging; 
             }
-            else if (knownCurve.MHogOrSag == (string)(StringEnum)CSRCurveHogOrSag.Sagging)
+            else if (knownCurve.MHogOrSag == (string)CSRCurveHogOrSag.Sagging)
             {
-                hogOrSag = (string)(StringEnum)CSRCurveHogOrSag.Hogging;
+                hogOrSag = (string)CSRCurveHogOrSag.Hogging;
             }
-            else if (knownCurve.MHogOrSag == (string)(StringEnum)CSRCurveHogOrSag.Positive)
+            else if (knownCurve.MHogOrSag == (string)CSRCurveHogOrSag.Positive)
             {
-                hogOrSag = (string)(StringEnum)CSRCurveHogOrSag.Negative;
+                hogOrSag = (string)CSRCurveHogOrSag.Negative;
 
             }
-            else if (knownCurve.MHogOrSag == (string)(StringEnum)CSRCurveHogOrSag.Negative)
+            else if (knownCurve.MHogOrSag == (string)CSRCurveHogOrSag.Negative)
             {
-                hogOrSag = (string)(StringEnum)CSRCurveHogOrSag.Positive;
+                hogOrSag = (string)CSRCurveHogOrSag.Positive;
             }
-            else if (knownCurve.MHogOrSag == (string)(StringEnum)CSRCurveHogOrSag.MinHogging)
+            else if (knownCurve.MHogOrSag == (string)CSRCurveHogOrSag.MinHogging)
             {
-                hogOrSag = (string)(StringEnum)CSRCurveHogOrSag.Hogging;
+                hogOrSag = (string)CSRCurveHogOrSag.Hogging;
                 if (expectedDescription == "Minimum hogging")
                     expectedDescription = "Maximum hogging";
             }
@@ -190,10 +190,10 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                         // hogOrSag is Sagging here only when the known curve is Hogging and not
                         // "Maximum hogging". A user-defined permissible curve of that kind pairs
                         // with a MinHogging curve of the same description.
-                        if (knownCurve.IsUserCurve && hogOrSag == (string)(StringEnum)CSRCurveHogOrSag.Sagging)
+                        if (knownCurve.IsUserCurve && hogOrSag == (string)CSRCurveHogOrSag.Sagging)
                         {
                             invDesc = knownCurve.MDescription;
-                            hogOrSag = (string)(StringEnum)CSRCurveHogOrSag.MinHogging;
+                            hogOrSag = (string)CSRCurveHogOrSag.MinHogging;
                         }
                         break;
                     default:

@@ -685,50 +685,50 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         /// <summary>The given Ka and Kb at points A and B (mKa1, mKb1, mKa2, mKb2); null where none is given.</summary>
         public double? mKaPointA
         {
-            get { return _row.IsmKa1Null() ? (double?)null : _row.mKa1; }
+            get { return _row.IsmKa1Null() ? null : _row.mKa1; }
             set { if (value.HasValue) _row.mKa1 = value.Value; else _row.SetmKa1Null(); RaisePropertyChanged(nameof(mKaPointA)); }
         }
 
         public double? mKbPointA
         {
-            get { return _row.IsmKb1Null() ? (double?)null : _row.mKb1; }
+            get { return _row.IsmKb1Null() ? null : _row.mKb1; }
             set { if (value.HasValue) _row.mKb1 = value.Value; else _row.SetmKb1Null(); RaisePropertyChanged(nameof(mKbPointA)); }
         }
 
         public double? mKaPointB
         {
-            get { return _row.IsmKa2Null() ? (double?)null : _row.mKa2; }
+            get { return _row.IsmKa2Null() ? null : _row.mKa2; }
             set { if (value.HasValue) _row.mKa2 = value.Value; else _row.SetmKa2Null(); RaisePropertyChanged(nameof(mKaPointB)); }
         }
 
         public double? mKbPointB
         {
-            get { return _row.IsmKb2Null() ? (double?)null : _row.mKb2; }
+            get { return _row.IsmKb2Null() ? null : _row.mKb2; }
             set { if (value.HasValue) _row.mKb2 = value.Value; else _row.SetmKb2Null(); RaisePropertyChanged(nameof(mKbPointB)); }
         }
 
         /// <summary>The given dw and dwc at the aft and forward ends; null where none is given.</summary>
         public double? mDwAft
         {
-            get { return _row.IsmdwAftNull() ? (double?)null : _row.mdwAft; }
+            get { return _row.IsmdwAftNull() ? null : _row.mdwAft; }
             set { _row.DwAft = value; RaisePropertyChanged(nameof(mDwAft)); }
         }
 
         public double? mDwFwd
         {
-            get { return _row.IsmdwFwdNull() ? (double?)null : _row.mdwFwd; }
+            get { return _row.IsmdwFwdNull() ? null : _row.mdwFwd; }
             set { _row.DwFwd = value; RaisePropertyChanged(nameof(mDwFwd)); }
         }
 
         public double? mDwcAft
         {
-            get { return _row.IsmdwcAftNull() ? (double?)null : _row.mdwcAft; }
+            get { return _row.IsmdwcAftNull() ? null : _row.mdwcAft; }
             set { _row.DwcAft = value; RaisePropertyChanged(nameof(mDwcAft)); }
         }
 
         public double? mDwcFwd
         {
-            get { return _row.IsmdwcFwdNull() ? (double?)null : _row.mdwcFwd; }
+            get { return _row.IsmdwcFwdNull() ? null : _row.mdwcFwd; }
             set { _row.DwcFwd = value; RaisePropertyChanged(nameof(mDwcFwd)); }
         }
 

@@ -155,7 +155,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
         /// <summary>
         /// Null when there is no row or its id column is null.
         /// </summary>
-        public int? mId => dataRow?.IsmIdNull() ?? true ? null : (int?)dataRow.mId;
+        public int? mId => dataRow?.IsmIdNull() ?? true ? null : dataRow.mId;
 
 
         public string mName

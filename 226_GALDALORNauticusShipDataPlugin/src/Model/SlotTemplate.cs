@@ -76,11 +76,11 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
             // after Init.
             _mSlotFamily = dataRow.IsmSlotFamilyNull() ? "" : dataRow.mSlotFamily;
             _mCriteria = dataRow.IsmCriteriaNull() ? "" : dataRow.mCriteria; 
-            _mD1 = dataRow.IsmD1Null() ? (double?)null : dataRow.mD1; 
-            _mD2 = dataRow.IsmD2Null() ? (double?)null : dataRow.mD2; 
-            _mD3 = dataRow.IsmD3Null() ? (double?)null : dataRow.mD3; 
-            _mD4 = dataRow.IsmD4Null() ? (double?)null : dataRow.mD4; 
-            _mD5 = dataRow.IsmD5Null() ? (double?)null : dataRow.mD5;
+            _mD1 = dataRow.IsmD1Null() ? null : dataRow.mD1; 
+            _mD2 = dataRow.IsmD2Null() ? null : dataRow.mD2; 
+            _mD3 = dataRow.IsmD3Null() ? null : dataRow.mD3; 
+            _mD4 = dataRow.IsmD4Null() ? null : dataRow.mD4; 
+            _mD5 = dataRow.IsmD5Null() ? null : dataRow.mD5;
 
             // Fields are assigned directly, bypassing the setters, so bindings are told about each
             // change by hand.

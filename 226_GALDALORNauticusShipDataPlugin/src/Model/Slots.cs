@@ -259,7 +259,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.Model
                     return SlotList; // if no filter is provided full list should be returned
 
                 return SlotList
-                    .Where(p => p != null && ((Slot)p).mItem.IndexOf(_filter, StringComparison.CurrentCultureIgnoreCase) >= 0)
+                    .Where(p => p != null && p.mItem.IndexOf(_filter, StringComparison.CurrentCultureIgnoreCase) >= 0)
                     .ToList();
             }
         }

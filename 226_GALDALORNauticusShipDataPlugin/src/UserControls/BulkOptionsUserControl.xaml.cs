@@ -81,7 +81,7 @@ namespace GALDALOR.Nauticus.ShipData.Plugin.UserControls
         {
             get
             {
-                return BulkComboSource != null ? BulkComboSource.FirstOrDefault(element => (BulkClassNotation)element.Key != BulkClassNotation.NAN).Key : null;
+                return BulkComboSource != null ? BulkComboSource.FirstOrDefault(element => element.Key != BulkClassNotation.NAN).Key : null;
 
             }
         }

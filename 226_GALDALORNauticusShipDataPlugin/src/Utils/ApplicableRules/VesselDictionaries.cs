@@ -42,7 +42,7 @@ public class VesselDictionaries
                 case ShipTypeRv5.OreCarrier:
                     // The zero-valued entry is matched by number, while the ore-carrier notations
                     // are matched by name.
-                    dummy = valuesKeyPairs.Where(x => (((int)x.Key) == 0 || x.Key == AdditionalNotation.OC_M || x.Key == AdditionalNotation.OC_H));
+                    dummy = valuesKeyPairs.Where(x => (x.Key == 0 || x.Key == AdditionalNotation.OC_M || x.Key == AdditionalNotation.OC_H));
                     break;
                 case ShipTypeRv5.Undefined:
                 case ShipTypeRv5.Xcarrier:
@@ -79,10 +79,10 @@ public class VesselDictionaries
             switch (_rv5Rules.ShipTypeRv5)
             {
                 case ShipTypeRv5.OffshoreServiceVessel:
-                    dummy = valuesKeyPairs.Where(x => (((int)x.Key) == 0 || x.Key == AdditionalNotation.Plus));
+                    dummy = valuesKeyPairs.Where(x => (x.Key == 0 || x.Key == AdditionalNotation.Plus));
                     break;
                 case ShipTypeRv5.OffshoreService_Standby:
-                    dummy = valuesKeyPairs.Where(x => (((int)x.Key) == 0 || x.Key == AdditionalNotation.Plus));
+                    dummy = valuesKeyPairs.Where(x => (x.Key == 0 || x.Key == AdditionalNotation.Plus));
                     break;
             }
             return new SortedList<AdditionalNotation, string>(dummy.ToDictionary(x => x.Key, y => y.Value));
@@ -105,10 +105,10 @@ public class VesselDictionaries
             switch (_rv5Rules.ShipTypeRv5)
             {
                 case ShipTypeRv5.StandbyVessel:
-                    dummy = valuesKeyPairs.Where(x => (((int)x.Key) == 0 || x.Key == AdditionalNotation.S));
+                    dummy = valuesKeyPairs.Where(x => (x.Key == 0 || x.Key == AdditionalNotation.S));
                     break;
                 case ShipTypeRv5.OffshoreService_Standby:
-                    dummy = valuesKeyPairs.Where(x => (((int)x.Key) == 0 || x.Key == AdditionalNotation.S));
+                    dummy = valuesKeyPairs.Where(x => (x.Key == 0 || x.Key == AdditionalNotation.S));
                     break;
             }
             return new SortedList<AdditionalNotation, string>(dummy.ToDictionary(x => x.Key, y => y.Value));
@@ -306,7 +306,7 @@ public class VesselDictionaries
             // Excludes only the zero-valued entry, so CSR stays in this list while every other
             // member, including CSR, remains selectable.
             var dummy1 = EnumComboListHelper.GetValues<CorrosionAdditionType>().ToList()
-                .Where(x => (int)x.Key != 0);
+                .Where(x => x.Key != 0);
             return new SortedList<CorrosionAdditionType, string>(dummy1.ToDictionary(x => x.Key, y => y.Value));
         }
         catch (Exception e)
@@ -437,7 +437,7 @@ public class VesselDictionaries
             // The zero-valued entry is kept alongside FerryCraft, so this list has a blank or
             // default choice. The cargo and patrol lists do not have one.
             var dummy = EnumComboListHelper.GetValues<NotationHSLC>().ToList()
-                .Where(x => (int)x.Key == 0 || x.Key == NotationHSLC.FerryCraft);
+                .Where(x => x.Key == 0 || x.Key == NotationHSLC.FerryCraft);
             return new SortedList<NotationHSLC, string>(dummy.ToDictionary(x => x.Key, y => y.Value));
         }
         catch (Exception e)
@@ -563,7 +563,7 @@ public class VesselDictionaries
             // The zero-valued entry plus five named hull types. Any other HSLCHullTypeEnum members
             // are never offered.
             var dummy = EnumComboListHelper.GetValues<HSLCHullTypeEnum>().ToList()
-                .Where(x => (int)x.Key == 0 || x.Key == HSLCHullTypeEnum.Catamaran || x.Key == HSLCHullTypeEnum.WavePiercer || x.Key == HSLCHullTypeEnum.ACV || x.Key == HSLCHullTypeEnum.SWATH || x.Key == HSLCHullTypeEnum.FoilAssistedHull);
+                .Where(x => x.Key == 0 || x.Key == HSLCHullTypeEnum.Catamaran || x.Key == HSLCHullTypeEnum.WavePiercer || x.Key == HSLCHullTypeEnum.ACV || x.Key == HSLCHullTypeEnum.SWATH || x.Key == HSLCHullTypeEnum.FoilAssistedHull);
             return new SortedList<HSLCHullTypeEnum, string>(dummy.ToDictionary(x => x.Key, y => y.Value));
         }
         catch (Exception e)
@@ -579,7 +579,7 @@ public class VesselDictionaries
         {
             // The zero-valued entry plus HSLC. Other HSLCShipTypeEnum members are never offered.
             var dummy = EnumComboListHelper.GetValues<HSLCShipTypeEnum>().ToList()
-                .Where(x => (int)x.Key == 0 || x.Key == HSLCShipTypeEnum.HSLC);
+                .Where(x => x.Key == 0 || x.Key == HSLCShipTypeEnum.HSLC);
             return new SortedList<HSLCShipTypeEnum, string>(dummy.ToDictionary(x => x.Key, y => y.Value));
         }
         catch (Exception e)

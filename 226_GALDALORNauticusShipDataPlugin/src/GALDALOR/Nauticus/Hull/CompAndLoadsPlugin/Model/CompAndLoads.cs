@@ -224,7 +224,7 @@ namespace GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Model
             // result is null when there is no service, no workspace or no item.
             var item = ((PluginWorkspace)wsService?.CurrentWorkspace)?.Children.OfType<CompAndLoads>().SingleOrDefault();
 
-            return item != null ? (CompAndLoads)item : null;
+            return item != null ? item : null;
         }
 
         #region IConceptCategory
