@@ -233,7 +233,7 @@ namespace GALDALOR.NMCP.Server.DataMigration
             DateTime start = DateTime.Now;
             foreach (var icon in library.Icons)
             {
-                var entity = new IconServices(_model).CreateIconEntity((IIconLibraryItem)icon);
+                var entity = new IconServices(_model).CreateIconEntity(icon);
                 // Add throws on a repeated legacy key and aborts the rest of the icons.
                 _iconMapper.Add(icon.ImageKey, entity.ImageKey);
             } 
