@@ -87,8 +87,8 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
         /// </summary>
         public string XExpression
         {
-            get { return ((ParameterWithScriptingExpression)X).Expression; }
-            set { ((ParameterWithScriptingExpression)X).Expression = value; }
+            get { return X.Expression; }
+            set { X.Expression = value; }
         }
 
         public LengthParameter Y
@@ -102,8 +102,8 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
 
         public string YExpression
         {
-            get { return ((ParameterWithScriptingExpression)Y).Expression; }
-            set { ((ParameterWithScriptingExpression)Y).Expression = value; }
+            get { return Y.Expression; }
+            set { Y.Expression = value; }
         }
 
         public LengthParameter Z
@@ -119,8 +119,8 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.Model
 
         public string ZExpression
         {
-            get { return ((ParameterWithScriptingExpression)Z).Expression; }
-            set { ((ParameterWithScriptingExpression)Z).Expression = value; }
+            get { return Z.Expression; }
+            set { Z.Expression = value; }
         }
 
         public double Peq

@@ -30,7 +30,7 @@ namespace GALDALOR.Nauticus.Hull.CTypeTankCalculationPlugin.UserControls
             // refresh key.
             if (DataContext is RulesInfoViewModel)
             {
-                ((GenericBaseViewModelHelper)(DataContext as RulesInfoViewModel)).Refresh((string)null);
+                (DataContext as RulesInfoViewModel).Refresh(null);
             }
         }
     }
