@@ -110,7 +110,7 @@ namespace GALDALOR.Nauticus.Hull.CompAndLoadsPlugin.Commands
         {
             // Checks only direct children of the workspace, so an instance nested deeper is not
             // counted.
-            return ((CompositeConcept)(PluginWorkspace)(object)workspaceService.CurrentWorkspace).Children.OfType<CompAndLoads>().Any();
+            return ((PluginWorkspace)(object)workspaceService.CurrentWorkspace).Children.OfType<CompAndLoads>().Any();
         }
 
         private bool HasValidWorkspace()
