@@ -190,7 +190,7 @@ namespace GALDALOR.Commons.SurfaceGeometry
                     if (System.Windows.Media.ColorConverter.ConvertFromString(
                             this.ColorPickerGallery.SelectedItem.ToString()) is System.Windows.Media.Color color)
                     {
-                        return (System.Windows.Media.Color)color;
+                        return color;
                     }
 
                     return System.Windows.Media.Colors.Transparent;

@@ -63,12 +63,12 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
         {
             // Only the first general panel is read. Its node order sets the order of the points
             // and plates written below.
-            var allNodes = (((GeneralPanel)gp.GeneralPanels[0]).UVNodes);
+            var allNodes = (gp.GeneralPanels[0].UVNodes);
             var GeneralPanelNodes = allNodes.Select(n => n.CurvePoint.Point3D).ToList();
             // This copy stays index-aligned with GeneralPanelNodes because every removal below is
             // done on both lists. The segment grouping further down relies on that.
-            var GeneralPanelNodesUnfiltered = ((GeneralPanel)gp.GeneralPanels[0]).UVNodes.ToList();
-            var GeneralPanelSegments = ((GeneralPanel)gp.GeneralPanels[0]).UVSegments.ToList();
+            var GeneralPanelNodesUnfiltered = gp.GeneralPanels[0].UVNodes.ToList();
+            var GeneralPanelSegments = gp.GeneralPanels[0].UVSegments.ToList();
 
             // Removes a middle node when the bend in the YZ plane is below the vertex angle
             // tolerance and the step from the previous node is nearly horizontal or vertical.
@@ -157,8 +157,8 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
 
                 // Point names combine the panel's scriptable name with the node index, so two
                 // panels with distinct scriptable names do not clash.
-                var p1Name = "Point_s" + ((PluginModelBase)gp).ScriptableName + i.ToString();
-                var p2Name = "Point_e" + ((PluginModelBase)gp).ScriptableName + i.ToString();
+                var p1Name = "Point_s" + gp.ScriptableName + i.ToString();
+                var p2Name = "Point_e" + gp.ScriptableName + i.ToString();
 
                 // Y and Z are rounded to 3 decimals, rounding away from zero, for example 1.2345
                 // becomes 1.235. X is written unrounded. ToString uses the invariant culture.
@@ -175,10 +175,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
             for (int i = 0; i < GeneralPanelNodes.Count - 1; i++)
             {
 
-                string PlateName2 = _plateNamePrefix + ((PluginModelBase)gp).ScriptableName + i.ToString();
-                if (((GALDALOR.Commons.SurfaceConcepts.SurfaceConceptBase)gp).Name.Contains("Dummy Panel"))
+                string PlateName2 = _plateNamePrefix + gp.ScriptableName + i.ToString();
+                if (gp.Name.Contains("Dummy Panel"))
                 {
-                    PlateName2 = _plateNamePrefix + "Dummy_" + ((PluginModelBase)gp).ScriptableName + i.ToString();
+                    PlateName2 = _plateNamePrefix + "Dummy_" + gp.ScriptableName + i.ToString();
                 }
                 
 
@@ -234,9 +234,9 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                             List<Point3D> newPoints = new List<Point3D>();
                             // Skips the first and last UV node. UV X and Y are placed into 3D Y
                             // and Z at the row's X position.
-                            for (int j = 1; j < ((GeneralPanel)gp.GeneralPanels[0]).UVNodes.Count - 1; j++)
-                                newPoints.Add(new Point3D(x, ((GeneralPanel)gp.GeneralPanels[0]).UVNodes[j].X,
-                                    ((GeneralPanel)gp.GeneralPanels[0]).UVNodes[j].Y));
+                            for (int j = 1; j < gp.GeneralPanels[0].UVNodes.Count - 1; j++)
+                                newPoints.Add(new Point3D(x, gp.GeneralPanels[0].UVNodes[j].X,
+                                    gp.GeneralPanels[0].UVNodes[j].Y));
                             AddCurvePoints(part.Curves[i], points, newPoints);
                         }
                     }
@@ -247,7 +247,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                     MirrorPointGrid(pointGrid);
                 }
                 ValidatePointGrid(pointGrid);
-                GenieJSExporter.ExportJSForCurved(((PluginModelBase)gp).ScriptableName, pointGrid, gridOptions.ContinuityCriterion, gridOptions.GuideCurve, extrudeMinX, extrudeMaxX, gp, AllIntersectedNodes, txtStream);
+                GenieJSExporter.ExportJSForCurved(gp.ScriptableName, pointGrid, gridOptions.ContinuityCriterion, gridOptions.GuideCurve, extrudeMinX, extrudeMaxX, gp, AllIntersectedNodes, txtStream);
             }
             catch (Exception e)
             {

@@ -293,7 +293,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                 {
                     // Each CurvePoint is cast to PointObject; an element that is not one throws
                     // here.
-                    PointObject p = (PointObject)cpList[i];
+                    PointObject p = cpList[i];
 
                     string p1 = p.X.ToString(_decimalFormat, CultureInfo.InvariantCulture);
                     // Y and Z are rounded to 3 decimals away from zero, so 1.2345 becomes 1.235,
@@ -317,7 +317,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                     txtStream.WriteLine(prefix + "CubicSpline" + j + " = CreateCubicSpline(Array(");
                     for (int i = 0; i < cpList.Count; i++)
                     {
-                        PointObject p = (PointObject)cpList[i];
+                        PointObject p = cpList[i];
 
                         string p1 = p.X.ToString(_decimalFormat, CultureInfo.InvariantCulture);
                         string p2 = Math.Round(p.Y, 3, MidpointRounding.AwayFromZero).ToString(_decimalFormat, CultureInfo.InvariantCulture);
@@ -350,7 +350,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.Commands
                 {
                     // Reference comparison on the panel object; the inner loop stops at the first
                     // match so a node is added once even if gp appears in several tuples.
-                    if ((object)tupleMem.Item1 == (object)gp && !OriginalUVNodes.Contains(uvn))
+                    if (tupleMem.Item1 == gp && !OriginalUVNodes.Contains(uvn))
                     {
                         IntersectedNodeList.Add(uvn);
                         break;

@@ -70,10 +70,10 @@ namespace GALDALOR.Commons.SurfaceGeometry.GraphicsModel
                     view.HandleSelectedModelsCollectionChanged(sender, new SelectionChangedEventArgs(models, selectionManager.GetSelectedModels()));
                     break;
                 case SelectionModifier.Add:
-                    view.HandleSelectedModelsCollectionChanged(sender, new SelectionChangedEventArgs(models, (IEnumerable<Model>)null));
+                    view.HandleSelectedModelsCollectionChanged(sender, new SelectionChangedEventArgs(models, null));
                     break;
                 case SelectionModifier.Subtract:
-                    view.HandleSelectedModelsCollectionChanged(sender, new SelectionChangedEventArgs((IEnumerable<Model>)null, models));
+                    view.HandleSelectedModelsCollectionChanged(sender, new SelectionChangedEventArgs(null, models));
                     break;
                 case SelectionModifier.Toggle:
                     List<Model> modelList1 = new List<Model>();

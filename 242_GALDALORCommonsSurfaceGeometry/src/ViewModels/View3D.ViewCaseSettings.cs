@@ -681,7 +681,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
             // The working set tracks the composite that owns the concept tag. The child model is
             // used only when no such parent is found.
             var parent = GetConceptTag(model)?.GraphicModel as CompositeModel;
-            var targetModel = parent != null ? (Model)parent : model;
+            var targetModel = parent != null ? parent : model;
 
             // Without force, a model already in the working set is not added again.
             if (!force && workingSet.WorkingSetContains(targetModel))

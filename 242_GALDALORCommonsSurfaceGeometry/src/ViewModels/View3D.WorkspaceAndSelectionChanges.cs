@@ -665,7 +665,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
 
         private void CleanupLocalSelectionContext()
         {
-            ((List<object>)localSelectionContext.SelectedObjects).Clear();
+            localSelectionContext.SelectedObjects.Clear();
         }
 
         private void DrawingCheckResultChanged(DrawingCheckResultChanged message)
@@ -762,7 +762,7 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                     {
                         var tagOnSelectedModel = HandleSelectedModelsCollectionChangedGetTag(m);
                         if (tagOnSelectedModel != null)
-                            ((List<object>)localSelectionContext.SelectedObjects).Remove(tagOnSelectedModel);
+                            localSelectionContext.SelectedObjects.Remove(tagOnSelectedModel);
                     }
                 }
 
@@ -776,12 +776,12 @@ namespace GALDALOR.Commons.SurfaceGeometry.ViewModels
                     }
                 }
 
-                if (localSelectionContext.SelectedObjects != null && ((List<object>)localSelectionContext.SelectedObjects).Count > 0)
+                if (localSelectionContext.SelectedObjects != null && localSelectionContext.SelectedObjects.Count > 0)
                 {
-                    Workspace.SelectionContext.SelectedObjects.AddRange((List<object>)localSelectionContext.SelectedObjects);
+                    Workspace.SelectionContext.SelectedObjects.AddRange(localSelectionContext.SelectedObjects);
                     // The last picked object is also added through AddSelected so it becomes the
                     // active selection.
-                    Workspace.SelectionContext.AddSelected(((List<object>)localSelectionContext.SelectedObjects).Last());
+                    Workspace.SelectionContext.AddSelected(localSelectionContext.SelectedObjects.Last());
                 }
 
                 // If any selection is available in workspace the SelectionChanged event will be triggered due to changes in SelectedObjects ICollection,
