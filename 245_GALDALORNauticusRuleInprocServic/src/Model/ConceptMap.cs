@@ -59,7 +59,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
                 // An unmapped Guid returns a default NoResultLink rather than null, so callers
                 // need no null check.
                 return _idToResultLinkMap.TryGetValue(id, out resultLink)
-                    ? (IResultLink)resultLink
+                    ? resultLink
                     : default(NoResultLink);
             }
         }

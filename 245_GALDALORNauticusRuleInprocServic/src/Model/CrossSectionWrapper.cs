@@ -95,17 +95,17 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
         {
             var prCrossSection =
                 CrossSection?.AnalysisObjects.OfType<PrCrossSection>().FirstOrDefault();
-            if ((object)prCrossSection is PrCrossSection)
+            if (prCrossSection is PrCrossSection)
             {
-                ((PrCrossSection)prCrossSection).ClearResults();
+                prCrossSection.ClearResults();
 
-                var resultStoragePath = ((PrCrossSection)prCrossSection).ResultStoragePath;
+                var resultStoragePath = prCrossSection.ResultStoragePath;
                 if (resultStoragePath != null)
                 {
                     // The storage path is unregistered and then reset to empty, so a second call
                     // skips this step.
                     ResultsStorageService.Instance.Unregister(resultStoragePath);
-                    ((PrCrossSection)prCrossSection).ResultStoragePath = "";
+                    prCrossSection.ResultStoragePath = "";
                 }
             }
         }

@@ -52,7 +52,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.Model
             // AcceptChanges marks every merged row unchanged, so the copy starts with no pending
             // edits.
             cShip.ShipData.DataSet.AcceptChanges();
-            cShip.ShipData.DeepestEqWLDamageData = (IDeepestEquilibriumWaterlineDataProvider)_workspaceFacade.GirdersAndBulkheads.GirderPositions;
+            cShip.ShipData.DeepestEqWLDamageData = _workspaceFacade.GirdersAndBulkheads.GirderPositions;
 
             cShip.FrameTable.DataSet.BeginInit();
             cShip.FrameTable.DataSet.Merge(_workspaceFacade.FrameTable.CsisFrameTable.DataSet);

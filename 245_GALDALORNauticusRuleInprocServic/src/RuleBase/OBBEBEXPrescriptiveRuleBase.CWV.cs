@@ -36,7 +36,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
                 iIsStrengthAssessment ? lA_PrescritiveRuleClient.
                 Enums.AssessmentType.Strength : lA_PrescritiveRuleClient.
                 Enums.AssessmentType.Fatigue;
-            lA_CwvOk.sagHog = (CSRHSagHogEnum)sagHog;
+            lA_CwvOk.sagHog = sagHog;
             lA_CwvOk.calcAtxPrimeHalf = false;
             return lA_CwvOk.CWV;
         }

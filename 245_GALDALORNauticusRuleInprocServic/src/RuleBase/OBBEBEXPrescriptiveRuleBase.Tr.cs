@@ -24,7 +24,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
             obbebex.rlsdef = loadScenario;
             // The rule engine result is dynamic, so the cast to double is resolved at run time and
             // throws if the engine returns a value that cannot convert.
-            double ret = (double)((dynamic)obbebex.Tr_nonDim); 
+            double ret = (double)obbebex.Tr_nonDim; 
 
             return ret;
         }

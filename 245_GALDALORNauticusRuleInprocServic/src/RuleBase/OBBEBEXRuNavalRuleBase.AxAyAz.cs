@@ -14,7 +14,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
             oay = 0;
             oaz = 0;
             oNumErr = 0;
-            if ((object)Clients.DNVGLRUNAVTaskModelRunner.RuNavalRuleClient == null)
+            if (Clients.DNVGLRUNAVTaskModelRunner.RuNavalRuleClient == null)
             {
                 return false;
             }

@@ -51,7 +51,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 
             // The rule is reached through the dynamic binder, so a misspelt rule or member name
             // compiles and only fails at run time with a binder exception.
-            dynamic oProxy = ((dynamic)DNVGLRUNAVTaskModelRunner.RuNavalRuleClient.Rules).OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_3_1_Tab_5_FAB_MAB;
+            dynamic oProxy = DNVGLRUNAVTaskModelRunner.RuNavalRuleClient.Rules.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec4_3_3_1_Tab_5_FAB_MAB;
             oProxy.iMode = iMode;
             oProxy.iIsStiffener = iIsStiffener;
             oProxy.i_s = i_s;

@@ -18,7 +18,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 
             // The rule object is bound at run time through dynamic, so a renamed rule or member
             // fails only when this line runs, not at compile time.
-            dynamic rule = ((dynamic)DNVGLRUNAVTaskModelRunner.RuNavalRuleClient.Rules).OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_2_HighSpeedCoefficient;
+            dynamic rule = DNVGLRUNAVTaskModelRunner.RuNavalRuleClient.Rules.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_2_HighSpeedCoefficient;
             rule.iMode = iMode;
             rule.iV0 = iV0;
             rule.iDelta = iDelta;
@@ -40,7 +40,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
                 return false;
             }
 
-            dynamic rule = ((dynamic)DNVGLRUNAVTaskModelRunner.RuNavalRuleClient.Rules).OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_2_LightCraftCoefficient;
+            dynamic rule = DNVGLRUNAVTaskModelRunner.RuNavalRuleClient.Rules.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_2_LightCraftCoefficient;
             rule.iMode = iMode;
             rule.iL = iL;
             rule.iB = iB;

@@ -17,7 +17,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 			on3 = 0;
 			on4 = 0;
 			oNumErr = 0;
-			if ((object)DNVGLRUNAVTaskModelRunner.RuNavalRuleClient == null)
+			if (DNVGLRUNAVTaskModelRunner.RuNavalRuleClient == null)
 			{
 				return false;
 			}

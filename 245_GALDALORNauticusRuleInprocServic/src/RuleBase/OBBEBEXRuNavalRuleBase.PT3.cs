@@ -88,13 +88,13 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 			// Casting to object forces a plain reference check, so any overloaded == on the client
 			// type is bypassed. On this early return the caller gets false with every output still
 			// zero.
-			if ((object)DNVGLRUNAVTaskModelRunner.RuNavalRuleClient == null)
+			if (DNVGLRUNAVTaskModelRunner.RuNavalRuleClient == null)
 				return false;
 
 			//
 			// RuNaval.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_6_3_PT3() 
 			// 參數資訊
-			dynamic result                                  = ((dynamic)DNVGLRUNAVTaskModelRunner.RuNavalRuleClient.Rules).OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_6_3_PT3;
+			dynamic result                                  = DNVGLRUNAVTaskModelRunner.RuNavalRuleClient.Rules.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec5_6_3_PT3;
 			// Members are bound at run time by name, so each name must match the rule object's
 			// member exactly. A misspelled name compiles but throws at run time. Note that the
 			// ship goes in as shipHM, not iShipHM.

@@ -9,7 +9,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase {
 			oNumErr = 0;
 			// Without a connected rule client the outputs stay zero and false is returned, so
 			// callers must check the result before using oQTpos, oQTneg or oNumErr.
-			if ((object)DNVGLRUNAVTaskModelRunner.RuNavalRuleClient == null) return false;
+			if (DNVGLRUNAVTaskModelRunner.RuNavalRuleClient == null) return false;
 			dynamic ruleService = DNVGLRUNAVTaskModelRunner.RuNavalRuleClient.Rules.OBBEBEX_RUNAVAL_Pt3_Ch1_Sec6_4_3_QT;
 			ruleService.iMode = iMode;
 			ruleService.iIsDamaged = iIsDamaged;

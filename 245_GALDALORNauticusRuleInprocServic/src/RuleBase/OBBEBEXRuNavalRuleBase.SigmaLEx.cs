@@ -49,7 +49,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
             // The rule object is resolved at run time through dynamic binding, so a missing member
             // or a type mismatch on any assignment or read below throws a runtime binder exception
             // rather than failing to compile.
-            dynamic r = ((dynamic)Clients.DNVGLRUNAVTaskModelRunner.RuNavalRuleClient.Rules).OBBEBEX_RUNAV_Pt3_Ch5_Sec3_2_SigmaLEx;
+            dynamic r = Clients.DNVGLRUNAVTaskModelRunner.RuNavalRuleClient.Rules.OBBEBEX_RUNAV_Pt3_Ch5_Sec3_2_SigmaLEx;
             r.iMode = iMode;
             r.iSagHog = iSagHog;
             r.iN = iN;

@@ -16,7 +16,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
             oSigmaWHmin = 0;
             oSigmaWHmax = 0;
             oNumErr = 0;
-            if ((object)DNVGLRUNAVTaskModelRunner.RuNavalRuleClient == null)
+            if (DNVGLRUNAVTaskModelRunner.RuNavalRuleClient == null)
             {
                 return false;
             }

@@ -15,7 +15,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
             // Outputs are zeroed first so a false return leaves defined values.
             oax = oay = oaz = 0;
             oNumErr = 0;
-            if ((object)Dicer.RuYachtRuleClient == null) return false;
+            if (Dicer.RuYachtRuleClient == null) return false;
 
             dynamic ruleBase = Dicer.RuYachtRuleClient.Rules.OBBEBEX_RUYACHT_Pt3_Ch3_Sec3_1_ax_ay_az;
             ruleBase.iMode = iMode; ruleBase.iXdL = iXdL; ruleBase.iL = iL; ruleBase.iCB = iCB; ruleBase.iB = iB; ruleBase.iV0 = iV0;

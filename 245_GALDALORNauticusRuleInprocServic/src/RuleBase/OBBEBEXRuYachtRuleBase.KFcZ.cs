@@ -34,7 +34,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
             var service = DNVGLRUYACHTTaskModelRunner.RuYachtRuleClient;
             // The cast to object forces a reference null check, bypassing any overloaded equality
             // on the client type.
-            if((object)service == null)
+            if(service == null)
                 return false;
 
             // Member access is dynamic, so misspelled property names fail only at run time through

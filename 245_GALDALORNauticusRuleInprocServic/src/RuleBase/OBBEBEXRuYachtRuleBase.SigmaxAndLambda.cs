@@ -17,7 +17,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
             if (DNVGLRUYACHTTaskModelRunner.RuYachtRuleClient == null) return false;
             // Members are resolved at run time through dynamic binding, so a misspelt rule or
             // property name fails only when called.
-            dynamic service = ((dynamic)DNVGLRUYACHTTaskModelRunner.RuYachtRuleClient.Rules).OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_7_2_1_Sigmax;
+            dynamic service = DNVGLRUYACHTTaskModelRunner.RuYachtRuleClient.Rules.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_7_2_1_Sigmax;
             service.iMode = iMode;
             service.iF = iF;
             service.iAeff = iAeff;
@@ -33,7 +33,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
             oSigmaKi = 0;
             oNumErr = 0;
             if (DNVGLRUYACHTTaskModelRunner.RuYachtRuleClient == null) return false;
-            dynamic service = ((dynamic)DNVGLRUYACHTTaskModelRunner.RuYachtRuleClient.Rules).OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_7_2_1_Lambda;
+            dynamic service = DNVGLRUYACHTTaskModelRunner.RuYachtRuleClient.Rules.OBBEBEX_RUYACHT_Pt3_Ch4_Sec3_7_2_1_Lambda;
             service.iMode = iMode;
             service.iType = iType;
             service.iRy = iRy;

@@ -31,7 +31,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
             
             // Cast to object forces a reference null check instead of any overloaded or dynamic
             // equality.
-            if((object)RuYachtRules == null)
+            if(RuYachtRules == null)
             {
                 return false;
             }

@@ -23,7 +23,7 @@ public static partial class OBBEBEXRudderRuleBase
         }
         // Rule and member names bind at run time, so a misspelled name throws
         // RuntimeBinderException instead of failing to compile.
-        dynamic rule = ((dynamic)OBBEBEXTaskModelRunner.RudderClient.Rules).OBBEBEX_Pt3_Ch14_Sec1_6_2_1_db;
+        dynamic rule = OBBEBEXTaskModelRunner.RudderClient.Rules.OBBEBEX_Pt3_Ch14_Sec1_6_2_1_db;
         rule.iMode = 1;
         rule.id = id;
         rule.ikb = ikb;
@@ -47,7 +47,7 @@ public static partial class OBBEBEXRudderRuleBase
         {
             return false;
         }
-        dynamic rule = ((dynamic)OBBEBEXTaskModelRunner.RudderClient.Rules).OBBEBEX_Pt3_Ch14_Sec1_6_2_2_tf;
+        dynamic rule = OBBEBEXTaskModelRunner.RudderClient.Rules.OBBEBEX_Pt3_Ch14_Sec1_6_2_2_tf;
         rule.iMode = 1;
         rule.idb8 = idb8;
         rule.ikf = ikf;

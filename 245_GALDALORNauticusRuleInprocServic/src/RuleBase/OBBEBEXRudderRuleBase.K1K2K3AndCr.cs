@@ -22,7 +22,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase
 
             // The rule object is bound at runtime through dynamic, so misspelled member names or
             // type mismatches surface only as runtime binder exceptions, not compile errors.
-            dynamic input = ((dynamic)OBBEBEXTaskModelRunner.RudderClient.Rules).OBBEBEX_Pt3_Ch14_Sec1_2_1_1;
+            dynamic input = OBBEBEXTaskModelRunner.RudderClient.Rules.OBBEBEX_Pt3_Ch14_Sec1_2_1_1;
             // The engine always receives mode 1 here; the iMode argument is never forwarded.
             input.iMode = 1;
             input.iProfType = iProfType;

@@ -34,7 +34,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase {
             
             // Late-bound lookup of the rule object by name; a misspelled or absent member fails
             // only at run time with a binder exception, not at compile time.
-            dynamic _Rules = ((dynamic)OBBEBEXTaskModelRunner.RudderClient.Rules).OBBEBEX_Pt3_Ch14_Sec1_8_1_1_tmin;
+            dynamic _Rules = OBBEBEXTaskModelRunner.RudderClient.Rules.OBBEBEX_Pt3_Ch14_Sec1_8_1_1_tmin;
 
             // The caller's iMode is ignored; calculation mode is always requested with 1, so
             // passing another value changes nothing.
@@ -69,7 +69,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase {
                 return false;
             }
 
-            dynamic _Rules = ((dynamic)OBBEBEXTaskModelRunner.RudderClient.Rules).OBBEBEX_Pt3_Ch14_Sec1_8_1_2_t;
+            dynamic _Rules = OBBEBEXTaskModelRunner.RudderClient.Rules.OBBEBEX_Pt3_Ch14_Sec1_8_1_2_t;
 
             _Rules.iMode    = 1;
             _Rules.iB       = iB;
@@ -101,7 +101,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleBase {
                 return false;
             }
 
-            dynamic _Rules = ((dynamic)OBBEBEXTaskModelRunner.RudderClient.Rules).OBBEBEX_Pt3_Ch14_Sec1_8_2_1_Ab;
+            dynamic _Rules = OBBEBEXTaskModelRunner.RudderClient.Rules.OBBEBEX_Pt3_Ch14_Sec1_8_2_1_Ab;
 
             // As in the other checks, iMode from the caller is overridden with 1.
             _Rules.iMode    = 1;

@@ -61,7 +61,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
                     double E = prop.E;
                     double p_tot = prop.p_tot;
 
-                    if ((object)prop.PrStiffener != null)
+                    if (prop.PrStiffener != null)
                     {
                         dynamic stbBuckStiff = SetUpBucklingStiffener(client, prop.PrStiffener as PrStiffener, isTransverse, unsup_span, C_x1, C_x2, sigma_x, sigma_y, tau, p_tot, E, prop.AnglePlateWebInDegrees);
 
@@ -155,7 +155,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
             b_buc.R_eH_stiff = prStiffener.Yield;
             // Plate yield is the plain mean of the two attached plate panels, e.g. 235 and 315
             // give 275. When only one attached panel exists, its yield is used alone.
-            b_buc.R_eH_plate = (object)psp_AftEPP == null ? psp_FwdEPP.Yield : (object)psp_FwdEPP == null ? psp_AftEPP.Yield : (psp_AftEPP.Yield + psp_FwdEPP.Yield) / 2;
+            b_buc.R_eH_plate = psp_AftEPP == null ? psp_FwdEPP.Yield : psp_FwdEPP == null ? psp_AftEPP.Yield : (psp_AftEPP.Yield + psp_FwdEPP.Yield) / 2;
             b_buc.sigma_x = sigma_x;
             b_buc.sigma_x_cor = sigma_x;
             b_buc.psi = 1;
@@ -199,7 +199,7 @@ namespace GALDALOR.Nauticus.RuleInprocService.RuleLibrary
 
             // The flag is set when either attached panel exists and is a transverse framed panel
             // of a single side bulk carrier.
-            if ((object)psp_AftEPP != null && psp_AftEPP.IsTransFramedEPPofSingleSideBC || (object)psp_FwdEPP != null && psp_FwdEPP.IsTransFramedEPPofSingleSideBC)
+            if (psp_AftEPP != null && psp_AftEPP.IsTransFramedEPPofSingleSideBC || psp_FwdEPP != null && psp_FwdEPP.IsTransFramedEPPofSingleSideBC)
                 b_buc.isTransFramedEPPofSingleSideBC = true;
             else
                 b_buc.isTransFramedEPPofSingleSideBC = false;
