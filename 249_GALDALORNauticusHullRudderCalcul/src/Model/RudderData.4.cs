@@ -314,59 +314,59 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
             // object held in HydraulicDs0. The cast throws InvalidCastException if that object is
             // not a ParameterWithScriptingExpression. A null HydraulicDs0 passes the cast and then
             // throws NullReferenceException on the member access.
-            get { return ((ParameterWithScriptingExpression)HydraulicDs0).Expression; }
+            get { return HydraulicDs0.Expression; }
             // Unlike the field-backed setters, this one has no equality guard and does not call
             // SetValue, so any change notification comes from the parameter object itself, not
             // from this class under the name HydraulicDs0Expression.
-            set { ((ParameterWithScriptingExpression)HydraulicDs0).Expression = value; }
+            set { HydraulicDs0.Expression = value; }
         }
 
         public string HydraulicDs1Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicDs1).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicDs1).Expression = value; }
+            get { return HydraulicDs1.Expression; }
+            set { HydraulicDs1.Expression = value; }
         }
 
         public string HydraulicDs2Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicDs2).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicDs2).Expression = value; }
+            get { return HydraulicDs2.Expression; }
+            set { HydraulicDs2.Expression = value; }
         }
 
         public string HydraulicDt0Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicDt0).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicDt0).Expression = value; }
+            get { return HydraulicDt0.Expression; }
+            set { HydraulicDt0.Expression = value; }
         }
 
         public string HydraulicDt1Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicDt1).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicDt1).Expression = value; }
+            get { return HydraulicDt1.Expression; }
+            set { HydraulicDt1.Expression = value; }
         }
 
         public string HydraulicDt2Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicDt2).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicDt2).Expression = value; }
+            get { return HydraulicDt2.Expression; }
+            set { HydraulicDt2.Expression = value; }
         }
 
         public string HydraulicLt0Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicLt0).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicLt0).Expression = value; }
+            get { return HydraulicLt0.Expression; }
+            set { HydraulicLt0.Expression = value; }
         }
 
         public string HydraulicLt1Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicLt1).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicLt1).Expression = value; }
+            get { return HydraulicLt1.Expression; }
+            set { HydraulicLt1.Expression = value; }
         }
 
         public string HydraulicLt2Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicLt2).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicLt2).Expression = value; }
+            get { return HydraulicLt2.Expression; }
+            set { HydraulicLt2.Expression = value; }
         }
 
         /// <summary>
@@ -412,20 +412,20 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
         /// </summary>
         public string HydraulicDgud0Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicDgud0).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicDgud0).Expression = value; }
+            get { return HydraulicDgud0.Expression; }
+            set { HydraulicDgud0.Expression = value; }
         }
 
         public string HydraulicDgud1Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicDgud1).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicDgud1).Expression = value; }
+            get { return HydraulicDgud1.Expression; }
+            set { HydraulicDgud1.Expression = value; }
         }
 
         public string HydraulicDgud2Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicDgud2).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicDgud2).Expression = value; }
+            get { return HydraulicDgud2.Expression; }
+            set { HydraulicDgud2.Expression = value; }
         }
 
         public double HydraulicMb0
@@ -533,38 +533,38 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
         /// </summary>
         public string HydraulicLPushupMin0Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicLPushupMin0).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicLPushupMin0).Expression = value; }
+            get { return HydraulicLPushupMin0.Expression; }
+            set { HydraulicLPushupMin0.Expression = value; }
         }
 
         public string HydraulicLPushupMin1Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicLPushupMin1).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicLPushupMin1).Expression = value; }
+            get { return HydraulicLPushupMin1.Expression; }
+            set { HydraulicLPushupMin1.Expression = value; }
         }
 
         public string HydraulicLPushupMin2Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicLPushupMin2).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicLPushupMin2).Expression = value; }
+            get { return HydraulicLPushupMin2.Expression; }
+            set { HydraulicLPushupMin2.Expression = value; }
         }
 
         public string HydraulicLPushupMax0Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicLPushupMax0).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicLPushupMax0).Expression = value; }
+            get { return HydraulicLPushupMax0.Expression; }
+            set { HydraulicLPushupMax0.Expression = value; }
         }
 
         public string HydraulicLPushupMax1Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicLPushupMax1).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicLPushupMax1).Expression = value; }
+            get { return HydraulicLPushupMax1.Expression; }
+            set { HydraulicLPushupMax1.Expression = value; }
         }
 
         public string HydraulicLPushupMax2Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicLPushupMax2).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicLPushupMax2).Expression = value; }
+            get { return HydraulicLPushupMax2.Expression; }
+            set { HydraulicLPushupMax2.Expression = value; }
         }
 
         /// <summary>
@@ -573,20 +573,20 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.Model
         /// </summary>
         public string HydraulicStep0Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicStep0).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicStep0).Expression = value; }
+            get { return HydraulicStep0.Expression; }
+            set { HydraulicStep0.Expression = value; }
         }
 
         public string HydraulicStep1Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicStep1).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicStep1).Expression = value; }
+            get { return HydraulicStep1.Expression; }
+            set { HydraulicStep1.Expression = value; }
         }
 
         public string HydraulicStep2Expression
         {
-            get { return ((ParameterWithScriptingExpression)HydraulicStep2).Expression; }
-            set { ((ParameterWithScriptingExpression)HydraulicStep2).Expression = value; }
+            get { return HydraulicStep2.Expression; }
+            set { HydraulicStep2.Expression = value; }
         }
 
         public double GudgeonF10

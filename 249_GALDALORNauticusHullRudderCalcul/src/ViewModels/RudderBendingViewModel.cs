@@ -159,7 +159,7 @@ namespace GALDALOR.Nauticus.Hull.RudderCalculationsPlugin.ViewModels
         {
             if (e.PropertyName == nameof(SelectedEntry))
             {
-                ((GenericBaseViewModelHelper)this).Refresh(e.PropertyName);
+                this.Refresh(e.PropertyName);
             }
         }
 
