@@ -88,7 +88,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
             {
                 // Each part's surface, when set, and its three values are registered as sources of
                 // the parent.
-                if (surface.Surface.HasValue) surfaceConcept.AddReference((DataFlow.IDataFlowSource)surface.Surface.Value);
+                if (surface.Surface.HasValue) surfaceConcept.AddReference(surface.Surface.Value);
                 surfaceConcept.AddReference(surface.ValueX);
                 surfaceConcept.AddReference(surface.ValueY);
                 surfaceConcept.AddReference(surface.ValueZ);

@@ -152,7 +152,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 		}
 
 		[XmlIgnore]
-		public bool IsDummy => UVSegments.All(s => (EnumSurfaceFunctionType)s.FunctionType.Value == EnumSurfaceFunctionType.DUMMY_PANEL);
+		public bool IsDummy => UVSegments.All(s => s.FunctionType.Value == EnumSurfaceFunctionType.DUMMY_PANEL);
 
 		public GeometryPartConceptModel ParentPart => this.GetAncestor<GeometryPartConceptModel>();
 

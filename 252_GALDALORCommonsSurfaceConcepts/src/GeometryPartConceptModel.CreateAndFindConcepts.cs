@@ -31,7 +31,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         {
             // The scriptable name is built from the source surface's scriptable name and the
             // display name from its display name, with the same postfix added to both.
-            var surfaceConcept = CreateSurfaceChild<SurfaceConcept>($"{((PluginModelBase)surf).ScriptableName}{postfix}");
+            var surfaceConcept = CreateSurfaceChild<SurfaceConcept>($"{surf.ScriptableName}{postfix}");
             surfaceConcept.Name = $"{surf.Name}{postfix}";
             return surfaceConcept;
         }
@@ -331,7 +331,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         /// <returns></returns>
         public virtual ISurfaceConcept FindSurfaceConcept(string scriptableName)
         {
-            return GetDescendantsOfTypeSurface().FirstOrDefault(sur => ((PluginModelBase)sur).ScriptableName == scriptableName);
+            return GetDescendantsOfTypeSurface().FirstOrDefault(sur => sur.ScriptableName == scriptableName);
         }
 
         /// <summary>

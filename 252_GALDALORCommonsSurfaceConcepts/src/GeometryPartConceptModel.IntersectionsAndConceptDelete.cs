@@ -109,15 +109,15 @@ namespace GALDALOR.Commons.SurfaceConcepts
                         // length, so the copy keeps tracking whatever the original expression
                         // refers to. The cast assumes the stored parameter is a
                         // ParameterWithScriptingExpression.
-                        convertedPanel.ReferencePanel.ValueX = new LengthParameter(((ParameterWithScriptingExpression)multiPanelOrig.ReferencePanel.ValueX).Expression);
+                        convertedPanel.ReferencePanel.ValueX = new LengthParameter(multiPanelOrig.ReferencePanel.ValueX.Expression);
                     }
                     else if (multiPanelOrig.ReferencePanel.Axis == EnumIntersectPlane.Y)
                     {
-                        convertedPanel.ReferencePanel.ValueY = new LengthParameter(((ParameterWithScriptingExpression)multiPanelOrig.ReferencePanel.ValueY).Expression);
+                        convertedPanel.ReferencePanel.ValueY = new LengthParameter(multiPanelOrig.ReferencePanel.ValueY.Expression);
                     }
                     else if (multiPanelOrig.ReferencePanel.Axis == EnumIntersectPlane.Z)
                     {
-                        convertedPanel.ReferencePanel.ValueZ = new LengthParameter(((ParameterWithScriptingExpression)multiPanelOrig.ReferencePanel.ValueZ).Expression);
+                        convertedPanel.ReferencePanel.ValueZ = new LengthParameter(multiPanelOrig.ReferencePanel.ValueZ.Expression);
                     }
                     // Symmetry is taken from origPanel here, which in this branch is the nested
                     // transformed panel itself.

@@ -501,7 +501,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
         /// </summary>
         protected virtual void PublishWorkspaceChanged()
         {
-            ServiceContainer.Current.Resolve<GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator>().Publish(new WorkspaceChanged(WorkspaceChangeAction.General, (IWorkspace)GetWorkspace()));
+            ServiceContainer.Current.Resolve<GALDALOR.Sesam.Commons.ApplicationCore.IEventAggregator>().Publish(new WorkspaceChanged(WorkspaceChangeAction.General, GetWorkspace()));
         }
 
         /// <summary>

@@ -1136,7 +1136,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
         public string IsWaterTightExpression
         {
-            get => ((ParameterWithScriptingExpression)IsWaterTight).Expression;
+            get => IsWaterTight.Expression;
             set
             {
                 var expressionParam = (ParameterWithScriptingExpression)IsWaterTight;
@@ -1322,7 +1322,7 @@ namespace GALDALOR.Commons.SurfaceConcepts
 
         public string GetTooltipContent()
         {
-            var surfaceInput = (SurfaceConceptBase)this;
+            var surfaceInput = this;
             var combined = GetCombinedSurface();
             if (combined != null)
             {

@@ -120,18 +120,18 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                     firstPoint.Definition = new CoordinatePointDefinition();
                     if (curve.ProjectionPlane == EnumProjection.X)
                     {
-                        firstPoint.Y = new LengthParameter(((PointObject)curve.CurvePoints[0]).Y);
-                        firstPoint.Z = new LengthParameter(((PointObject)curve.CurvePoints[0]).Z);
+                        firstPoint.Y = new LengthParameter(curve.CurvePoints[0].Y);
+                        firstPoint.Z = new LengthParameter(curve.CurvePoints[0].Z);
                     }
                     else if (curve.ProjectionPlane == EnumProjection.Y)
                     {
-                        firstPoint.X = new LengthParameter(((PointObject)curve.CurvePoints[0]).X);
-                        firstPoint.Z = new LengthParameter(((PointObject)curve.CurvePoints[0]).Z);
+                        firstPoint.X = new LengthParameter(curve.CurvePoints[0].X);
+                        firstPoint.Z = new LengthParameter(curve.CurvePoints[0].Z);
                     }
                     else if (curve.ProjectionPlane == EnumProjection.Z)
                     {
-                        firstPoint.X = new LengthParameter(((PointObject)curve.CurvePoints[0]).X);
-                        firstPoint.Y = new LengthParameter(((PointObject)curve.CurvePoints[0]).Y);
+                        firstPoint.X = new LengthParameter(curve.CurvePoints[0].X);
+                        firstPoint.Y = new LengthParameter(curve.CurvePoints[0].Y);
                     }
                 }
 
@@ -146,25 +146,25 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                     lastPoint.Definition = new CoordinatePointDefinition();
                     if (curve.ProjectionPlane == EnumProjection.X)
                     {
-                        lastPoint.Y = new LengthParameter(((PointObject)curve.CurvePoints.Last()).Y);
-                        lastPoint.Z = new LengthParameter(((PointObject)curve.CurvePoints.Last()).Z);
+                        lastPoint.Y = new LengthParameter(curve.CurvePoints.Last().Y);
+                        lastPoint.Z = new LengthParameter(curve.CurvePoints.Last().Z);
                     }
                     else if (curve.ProjectionPlane == EnumProjection.Y)
                     {
-                        lastPoint.X = new LengthParameter(((PointObject)curve.CurvePoints.Last()).X);
-                        lastPoint.Z = new LengthParameter(((PointObject)curve.CurvePoints.Last()).Z);
+                        lastPoint.X = new LengthParameter(curve.CurvePoints.Last().X);
+                        lastPoint.Z = new LengthParameter(curve.CurvePoints.Last().Z);
                     }
                     else if (curve.ProjectionPlane == EnumProjection.Z)
                     {
-                        lastPoint.X = new LengthParameter(((PointObject)curve.CurvePoints.Last()).X);
-                        lastPoint.Y = new LengthParameter(((PointObject)curve.CurvePoints.Last()).Y);
+                        lastPoint.X = new LengthParameter(curve.CurvePoints.Last().X);
+                        lastPoint.Y = new LengthParameter(curve.CurvePoints.Last().Y);
                     }
                 }
 
                 // The owner is rebuilt first so the surface object is trimmed against the extended
                 // cylinder.
-                owner.BuildGeometry(GeometryAsyncService.Service, (BuildGeometryOptions)null);
-                surface.BuildGeometry(GeometryAsyncService.Service, (BuildGeometryOptions)null);
+                owner.BuildGeometry(GeometryAsyncService.Service, null);
+                surface.BuildGeometry(GeometryAsyncService.Service, null);
 
                 bool rebuildEdge = false;
 
@@ -209,7 +209,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
                 // object itself is not rebuilt here.
                 if (rebuildEdge)
                 {
-                    owner.BuildGeometry(GeometryAsyncService.Service, (BuildGeometryOptions)null);
+                    owner.BuildGeometry(GeometryAsyncService.Service, null);
                 }
             }
         }

@@ -145,7 +145,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 		{
 			// Entries that are not PointConcept are silently dropped, so a mixed array yields a
 			// cylinder through fewer points rather than an error.
-			var pts = ((object[])DynamicArray.ToObjectArray(points)).Where((a) => a is PointConcept).Cast<PointConcept>().ToList();
+			var pts = DynamicArray.ToObjectArray(points).Where((a) => a is PointConcept).Cast<PointConcept>().ToList();
 			return CreateCylinderCommand.CreatePiecewisePlaneCylinder(part, name, 
 				StringToEnumCoordinate(plane),
 				CoordinateConverter(coordStart), 
@@ -170,7 +170,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 			{
 				// PointTable returns null for an empty or ragged input, and that null is passed on
 				// to the create command unchanged.
-				var pTable = PointTable((object[])DynamicArray.ToObjectArray(points));
+				var pTable = PointTable(DynamicArray.ToObjectArray(points));
 
 				return CreateFacetSurfaceCommand.Create(part, name, pTable, true);
 			}
@@ -190,7 +190,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 			SurfaceConceptBase owner, object limits)
 		{
 			// Only SurfaceObjectLimitData entries are kept; any other entry is ignored.
-			var limitList = ((object[])DynamicArray.ToObjectArray(limits)).Where((l) => l is SurfaceObjectLimitData).Cast<SurfaceObjectLimitData>().ToList();
+			var limitList = DynamicArray.ToObjectArray(limits).Where((l) => l is SurfaceObjectLimitData).Cast<SurfaceObjectLimitData>().ToList();
 			return CreateSurfaceObjectCommand.Create(part, name, owner, limitList, false);
 		}
 
@@ -279,7 +279,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 			foreach (var o in points)
 			{
 				var inputRow = o as DynamicArray;
-				var row = inputRow != null ? (object[])inputRow.ToArray() : o as object[];
+				var row = inputRow != null ? inputRow.ToArray() : o as object[];
 				if (row != null)
 				{
 					var pList = new List<PointInput>();
@@ -343,7 +343,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 		{
 			// Non-surface entries are dropped before combining. The result always goes into the
 			// global part with a default name.
-			var surfsList = ((object[])DynamicArray.ToObjectArray(surfaces)).Where((a) => a is SurfaceConceptBase).Cast<SurfaceConceptBase>().ToList();
+			var surfsList = DynamicArray.ToObjectArray(surfaces).Where((a) => a is SurfaceConceptBase).Cast<SurfaceConceptBase>().ToList();
 			return CreateCombinedSurfaceCommand.Create(GetGlobalGeometryPart(), GetDefaultSurfaceName(), surfsList, true, true);
 		}
 
@@ -357,7 +357,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 		[ScriptingVisible]
 		public CurveConcept PolyCurve(object points)
 		{
-			var pts = ((object[])DynamicArray.ToObjectArray(points)).Where((a) => a is PointConcept).Cast<PointConcept>().ToList();
+			var pts = DynamicArray.ToObjectArray(points).Where((a) => a is PointConcept).Cast<PointConcept>().ToList();
 			return CurveConcept.Create(GetGlobalGeometryPart(), GetDefaultCurveName(), pts, "ggStraight");
 		}
 
@@ -370,19 +370,19 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 		[ScriptingVisible]
 		public CurveConcept GuideSpline(object points, int nSpacings)
 		{
-			var pts = ((object[])DynamicArray.ToObjectArray(points)).Where((a) => a is PointConcept).Cast<PointConcept>().ToList();
+			var pts = DynamicArray.ToObjectArray(points).Where((a) => a is PointConcept).Cast<PointConcept>().ToList();
 			return CurveConcept.GuideSpline(GetGlobalGeometryPart(), GetDefaultCurveName(), pts, nSpacings);
 		}
 
 		[ScriptingVisible]
 		public SurfaceConcept InterpolateCurveNet(object uCurves, object vCurves)
 		{
-			return CreateCurveNetCommand.CreateSurfaceConcept(GetGlobalGeometryPart(), GetDefaultSurfaceName(), (object[])DynamicArray.ToObjectArray(uCurves), (object[])DynamicArray.ToObjectArray(vCurves));
+			return CreateCurveNetCommand.CreateSurfaceConcept(GetGlobalGeometryPart(), GetDefaultSurfaceName(), DynamicArray.ToObjectArray(uCurves), DynamicArray.ToObjectArray(vCurves));
 		}
 		[ScriptingVisible]
 		public SurfaceConcept InterpolateCurveNet(object curves)
 		{
-			return CreateCurveNetCommand.CreateSurfaceConcept(GetGlobalGeometryPart(), GetDefaultSurfaceName(), (object[])DynamicArray.ToObjectArray(curves), true, true);
+			return CreateCurveNetCommand.CreateSurfaceConcept(GetGlobalGeometryPart(), GetDefaultSurfaceName(), DynamicArray.ToObjectArray(curves), true, true);
 		}
 
 		[ScriptingVisible]
@@ -399,7 +399,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 			var scriptingService = ServiceContainer.Current.Resolve<IScriptingService>() as ScriptingService;
 			// An array-like argument prints each element on its own. If ToObjectArray yields null,
 			// the argument is printed as a single object.
-			var objs = (object[])DynamicArray.ToObjectArray(obj);
+			var objs = DynamicArray.ToObjectArray(obj);
 			if (objs != null)
 			{
 				foreach (var o in objs)
@@ -575,7 +575,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 			}
 
 			//Remove marked surfaces
-			part.Delete((IEnumerable<IGeometryConcept>)surfacesToRemove, true, true);
+			part.Delete(surfacesToRemove, true, true);
 
 			// Returns true if any surface was marked for deletion. Delete is called even when the
 			// list is empty.
@@ -585,7 +585,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 		public void CreateYZPlane(string name, object xValue, SplitOptions splitOption, bool allowFreeEdges, bool symmetric, object initialLimits, bool isWatertight,
 			PositionCodes positionCode, GirderCodes girderCode)
 		{
-			CreateGlobalModelPlane(name, EnumCoordinate.X, xValue, splitOption, allowFreeEdges, symmetric, (object[])DynamicArray.ToObjectArray(initialLimits),
+			CreateGlobalModelPlane(name, EnumCoordinate.X, xValue, splitOption, allowFreeEdges, symmetric, DynamicArray.ToObjectArray(initialLimits),
 				isWatertight, FunctionTypeConverters.ToEnumSurfaceFunctionType(positionCode), FunctionTypeConverters.ToEnumSurfaceFunctionTypeLevel2(girderCode));
 		}
 
@@ -598,7 +598,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 		public void CreateXZPlane(string name, object yValue, SplitOptions splitOption, bool allowFreeEdges, bool symmetric, object initialLimits, bool isWatertight,
 			PositionCodes positionCode, GirderCodes girderCode)
 		{
-			CreateGlobalModelPlane(name, EnumCoordinate.Y, yValue, splitOption, allowFreeEdges, symmetric, (object[])DynamicArray.ToObjectArray(initialLimits),
+			CreateGlobalModelPlane(name, EnumCoordinate.Y, yValue, splitOption, allowFreeEdges, symmetric, DynamicArray.ToObjectArray(initialLimits),
 				isWatertight, FunctionTypeConverters.ToEnumSurfaceFunctionType(positionCode), FunctionTypeConverters.ToEnumSurfaceFunctionTypeLevel2(girderCode));
 		}
 
@@ -611,7 +611,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 		public void CreateXYPlane(string name, object zValue, SplitOptions splitOption, bool allowFreeEdges, bool symmetric, object initialLimits, bool isWatertight,
 			PositionCodes positionCode, GirderCodes girderCode)
 		{
-			CreateGlobalModelPlane(name, EnumCoordinate.Z, zValue, splitOption, allowFreeEdges, symmetric, (object[])DynamicArray.ToObjectArray(initialLimits),
+			CreateGlobalModelPlane(name, EnumCoordinate.Z, zValue, splitOption, allowFreeEdges, symmetric, DynamicArray.ToObjectArray(initialLimits),
 				isWatertight, FunctionTypeConverters.ToEnumSurfaceFunctionType(positionCode), FunctionTypeConverters.ToEnumSurfaceFunctionTypeLevel2(girderCode));
 		}
 
@@ -665,7 +665,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 			object inputPoints,
 			SplitOptions splitOption, bool allowFreeEdges, bool symmetric, object initialLimits, bool isWatertight, PositionCodes positionCode, GirderCodes girderCode)
 		{
-			var pts = ((object[])DynamicArray.ToObjectArray(inputPoints)).Where((o) => o is PointConcept).Cast<PointConcept>().ToList();
+			var pts = DynamicArray.ToObjectArray(inputPoints).Where((o) => o is PointConcept).Cast<PointConcept>().ToList();
 			var input = new Global3DModelExtrudedSurfaceWizardInput
 			{
 				BaseCurveLocationPlane = StringToEnumCoordinate(locationPlane),
@@ -706,7 +706,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 		{
 			// Rows of unequal length give a null PointTable, which is passed to the wizard
 			// unchanged.
-			var pTable = PointTable((object[])DynamicArray.ToObjectArray(pointArrays));
+			var pTable = PointTable(DynamicArray.ToObjectArray(pointArrays));
 			var input = new Global3DModelFacetedSurfaceWizardInput
 			{
 				PointTable = pTable,
@@ -778,7 +778,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 		public void CreatePolygonSurface(string name, object boundaryPoints, SplitOptions splitOption, bool allowFreeEdges, bool symmetric,
 			object initialLimits, bool isWatertight, PositionCodes positionCode, GirderCodes girderCode)
 		{
-			var pList = ((object[])DynamicArray.ToObjectArray(boundaryPoints)).OfType<PointConcept>();
+			var pList = DynamicArray.ToObjectArray(boundaryPoints).OfType<PointConcept>();
 			// Only PointConcept entries count toward the minimum of three points.
 			if (pList == null || pList.Count() < 3)
 				throw new Exception("Error creating polygon surface: Less than 3 points defined.");
@@ -799,7 +799,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 			inputData.Points = new List<PointInput>();
 			// The boundary array is converted a second time here, applying the same filter as the
 			// count check above.
-			foreach (var o in (object[])DynamicArray.ToObjectArray(boundaryPoints))
+			foreach (var o in DynamicArray.ToObjectArray(boundaryPoints))
 			{
 				var point = o as PointConcept;
 				if (point != null)
@@ -836,7 +836,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 
 		public SurfaceConceptBase Join(string name, object surfaces)
 		{
-			var surfsList = ((object[])DynamicArray.ToObjectArray(surfaces)).Where((o) => o is SurfaceConceptBase).Cast<SurfaceConceptBase>().ToList();
+			var surfsList = DynamicArray.ToObjectArray(surfaces).Where((o) => o is SurfaceConceptBase).Cast<SurfaceConceptBase>().ToList();
 			// The name argument is not used; the combined surface gets a default name in the
 			// global part.
 			return CreateCombinedSurfaceCommand.Create(GetGlobalGeometryPart(), GetDefaultSurfaceName(), surfsList, true, true);
@@ -845,7 +845,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 		[ScriptingVisible]
 		public void AssignToNewPanel(object surfaces)
 		{
-			var surfsList = ((object[])DynamicArray.ToObjectArray(surfaces)).Where((o) => o is SurfaceConceptBase).Cast<SurfaceConceptBase>().ToList();
+			var surfsList = DynamicArray.ToObjectArray(surfaces).Where((o) => o is SurfaceConceptBase).Cast<SurfaceConceptBase>().ToList();
 			CreateScantlingsPanelCommand.CreateScantlingsPanelFromSurfaces(surfsList, true);
 		}
 
@@ -854,7 +854,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 		/// </summary>
 		public void Delete(object geometryObject, bool deleteSourcesIfPossible, bool keepShapeOnTargets)
 		{
-			var listOfDeleteableObjects = ((object[])DynamicArray.ToObjectArray(geometryObject)).Where((o) => o is IGeometryConcept).Cast<IGeometryConcept>().ToList();
+			var listOfDeleteableObjects = DynamicArray.ToObjectArray(geometryObject).Where((o) => o is IGeometryConcept).Cast<IGeometryConcept>().ToList();
 			var part = GetGlobalGeometryPart();
 			part?.Delete(listOfDeleteableObjects, deleteSourcesIfPossible, keepShapeOnTargets);
 		}
@@ -862,7 +862,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 		[ScriptingVisible]
 		public void Delete(object geometryObject)
 		{
-			var concepts = ((object[])DynamicArray.ToObjectArray(geometryObject)).Where((o) => o is Concept).Cast<Concept>().ToList();
+			var concepts = DynamicArray.ToObjectArray(geometryObject).Where((o) => o is Concept).Cast<Concept>().ToList();
 			// The part is taken from the first concept only, so objects from several parts are all
 			// sent to that first part. An empty list yields a null part, and nothing is deleted.
 			var part = GetPartFromObjects(concepts);
@@ -1101,7 +1101,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Commands
 
 		private static void AddSuggestedLimits(Global3DModelSurfaceWizardInput input, object initialLimits)
 		{
-			var limitList = ((object[])DynamicArray.ToObjectArray(initialLimits)).Where((l) => l is SurfaceObjectLimitData).Cast<SurfaceObjectLimitData>();
+			var limitList = DynamicArray.ToObjectArray(initialLimits).Where((l) => l is SurfaceObjectLimitData).Cast<SurfaceObjectLimitData>();
 			input.SuggestedLimits.AddRange(limitList);
 		}
 

@@ -58,7 +58,7 @@ namespace GALDALOR.Commons.SurfaceConcepts.Helpers
             {
                 // A model that is both colourable and composite is added itself and then searched
                 // for colourable children as well.
-                plotTargets.Add(new ColorPlotTarget(((IReferencable<Guid>)ccModel).GetReference(),ccModel));
+                plotTargets.Add(new ColorPlotTarget(ccModel.GetReference(),ccModel));
             }
             if (model is CompositeModel cmp)
             {
