@@ -102,7 +102,7 @@ namespace MT_RuleServiceLibrary_NEO.Model
             Assert.AreEqual(list.Count, container.Count());
             // Comparing through object is a reference comparison, so the enumerated items must be
             // the same instances, not copies.
-            Assert.IsTrue(list.Zip(container, (l, c) => (object)l == c).All(c => c));
+            Assert.IsTrue(list.Zip(container, (l, c) => l == c).All(c => c));
         }
 
         [Serializable]
