@@ -768,7 +768,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations {
 				Smy = (PfSecModValue)((double)area * (double)Xcg);
 				Ixy = DEFAULT_INERTIA;
 				AngleTheta = (PfAngleValue)(-1.0 * startXaxisAngle);
-				Igenax((PfInertiaValue)Iyy, (PfInertiaValue)Izz, (PfInertiaValue)Ixy, AngleTheta, out PfAngleValue Anginc, out Iyy1, out Izz1, out Aix, out Aiy, out Aixy);
+				Igenax(Iyy, Izz, Ixy, AngleTheta, out PfAngleValue Anginc, out Iyy1, out Izz1, out Aix, out Aiy, out Aixy);
 			}
 			else {
 				area = (PfAreaValue)(Dist1 * Dist1);

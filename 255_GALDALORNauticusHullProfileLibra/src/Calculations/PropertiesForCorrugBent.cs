@@ -151,7 +151,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
 			{
 				// The bend sweeps from 0 to 90°-webAngle in three equal steps. For example,
 				// webAngle 30° gives 0°, 20°, 40° and 60°.
-				angleArea = ((Math.PI / 2) - webAngle.ValueInRadians) * (double)idx / (NO_OF_POINTS_IN_CORNERS - 1);
+				angleArea = ((Math.PI / 2) - webAngle.ValueInRadians) * idx / (NO_OF_POINTS_IN_CORNERS - 1);
 				xVals[2 + idx] = (double)wBot / 2 + (double)outR * Math.Sin(angleArea);
 				yVals[2 + idx] = (double)outR * (1.0 - Math.Cos(angleArea)) - (double)neutrAxis;
 			}

@@ -1204,7 +1204,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.Calculations
                 // For the web outstand type the perimeter includes the outstand faces and the web
                 // tips.
                 crslength = 2 * (wTop / 2 + flOut + tTop + flOut + hWeb + webOut + tWeb + webOut +
-                                 (wTop - tWeb) / (double)2);
+                                 (wTop - tWeb) / 2);
             }
         
             // Paint area per metre length equals the outline perimeter in metres times 1 m.

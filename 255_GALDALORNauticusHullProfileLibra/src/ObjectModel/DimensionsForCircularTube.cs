@@ -289,9 +289,9 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
             return "Circular tube.: " +
                 // ReSharper disable once UseStringInterpolation
                 // String interpolation in this case causes performance issues
-                ((Quantity)ProfileHeight).ToString(System.Globalization.CultureInfo.InvariantCulture) + " x " +
-                ((Quantity)FlangeWidth).ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) + " x " +
-                ((Quantity)WebThickness).ToString("0.###", System.Globalization.CultureInfo.InvariantCulture);
+                ProfileHeight.ToString(System.Globalization.CultureInfo.InvariantCulture) + " x " +
+                FlangeWidth.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) + " x " +
+                WebThickness.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }

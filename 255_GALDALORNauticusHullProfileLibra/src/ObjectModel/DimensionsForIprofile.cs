@@ -732,7 +732,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
                 }     
                 else
                 {
-                    flangeWidthMinim = (PfLengthValue)Math.Min((PfLengthValue)FlangeWidthLowerLengthValue, (PfLengthValue)FlangeWidthUpperLengthValue);
+                    flangeWidthMinim = (PfLengthValue)Math.Min(FlangeWidthLowerLengthValue, FlangeWidthUpperLengthValue);
                 }
 
                 // Half the width is taken as the outstand on each side of the web, without

@@ -313,7 +313,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
         {
             // Web height is profile height minus flange thickness minus the weld overlap on the
             // web. For example, 200 - 12 - 3 gives 185 mm.
-            get { return (PfLengthValue)(ProfileHeightLengthValue - FlangeThicknessLengthValue - (PfLengthValue)WeldOverlapFlangeToWebOnWebLengthValue); }
+            get { return (PfLengthValue)(ProfileHeightLengthValue - FlangeThicknessLengthValue - WeldOverlapFlangeToWebOnWebLengthValue); }
         }
         [XmlIgnore]
         internal override PfLengthValue FlangeOutstandLengthValue
@@ -323,7 +323,7 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
                 PfLengthValue weld = WeldOverlapFlangeToWebOnFlangeLengthValue;
                 // Flange outstand is flange width minus half the web thickness minus the weld
                 // overlap on the flange. For example, 90 - 0.5*10 - 4 gives 81 mm.
-                return (PfLengthValue)(FlangeWidthLengthValue - 0.5*WebThicknessLengthValue - (PfLengthValue) weld);
+                return (PfLengthValue)(FlangeWidthLengthValue - 0.5*WebThicknessLengthValue - weld);
             }
         }
         #endregion

@@ -1732,8 +1732,8 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
 
                 // Rotates the inertia tensor by minus the plate slope, using the angle in the
                 // Quantity's own units.
-                var sin = Math.Sin(-((GALDALOR.Brix.Units.Quantity)ownerProfile.PlateSlopeAngle).Amount);
-                var cos = Math.Cos(-((GALDALOR.Brix.Units.Quantity)ownerProfile.PlateSlopeAngle).Amount);
+                var sin = Math.Sin(-ownerProfile.PlateSlopeAngle.Amount);
+                var cos = Math.Cos(-ownerProfile.PlateSlopeAngle.Amount);
                 return Iyy * (cos * cos) + Izz * (sin * sin) - 2 * Iyz * cos * sin;
             }
         }
@@ -1767,8 +1767,8 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
                     return null;
                 }
 
-                var sin = Math.Sin(-((GALDALOR.Brix.Units.Quantity)ownerProfile.PlateSlopeAngle).Amount);
-                var cos = Math.Cos(-((GALDALOR.Brix.Units.Quantity)ownerProfile.PlateSlopeAngle).Amount);
+                var sin = Math.Sin(-ownerProfile.PlateSlopeAngle.Amount);
+                var cos = Math.Cos(-ownerProfile.PlateSlopeAngle.Amount);
                 return Iyy * (sin * sin) + Izz * (cos * cos) + 2 * Iyz * cos * sin;
             }
         }
@@ -1802,8 +1802,8 @@ namespace GALDALOR.Nauticus.Hull.ProfileLibrary.ObjectModel
                     return null;
                 }
 
-                var sin = Math.Sin(-((GALDALOR.Brix.Units.Quantity)ownerProfile.PlateSlopeAngle).Amount);
-                var cos = Math.Cos(-((GALDALOR.Brix.Units.Quantity)ownerProfile.PlateSlopeAngle).Amount);
+                var sin = Math.Sin(-ownerProfile.PlateSlopeAngle.Amount);
+                var cos = Math.Cos(-ownerProfile.PlateSlopeAngle.Amount);
                 return (Iyy - Izz) * (cos * sin) + Iyz * ((cos * cos) - (sin * sin));
             }
         }
