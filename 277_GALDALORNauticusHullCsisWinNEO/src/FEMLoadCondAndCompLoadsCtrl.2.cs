@@ -182,7 +182,7 @@ public partial class FEMLoadCondAndCompLoadsCtrl : LoadCondAndCompLoadsCtrl
          dataGridViewLoadingConditions.Columns.Add(colStillWaterVerticalMomentButton);
          // This is an explicit cast: it throws if MelvenixRv5Command is not a
          // CommonCommand_PrescriptiveLoads.
-         colStillWaterVerticalMomentButton.loadCmd = (CommonCommand_PrescriptiveLoads)MelvenixRv5Command;
+         colStillWaterVerticalMomentButton.loadCmd = MelvenixRv5Command;
       }
 
       if (colFactorSwvBm == null)

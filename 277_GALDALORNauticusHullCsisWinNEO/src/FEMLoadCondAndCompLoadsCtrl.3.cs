@@ -151,11 +151,11 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
         {
             switch (_ctrl.RuleCategory)
             {
-                case (int)CategoryEnum.GALRETO_1996:
-                case (int)CategoryEnum.MELVENIX_RV_2004_July:
+                case CategoryEnum.GALRETO_1996:
+                case CategoryEnum.MELVENIX_RV_2004_July:
                     SetComboBoxColumnsDataSourceGalreTo();
                     break;
-                case (int)CategoryEnum.CsrSideShell:
+                case CategoryEnum.CsrSideShell:
                     SetComboBoxColumnsDataSourceCsrH();
                     break;
             }

@@ -391,7 +391,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
 
                         // Under C205 only the rule accelerations are computed, and the envelope
                         // values stay at zero. Other categories compute both.
-                        if (_ctrl.RuleCategory == (int)CategoryEnum.HSR)
+                        if (_ctrl.RuleCategory == CategoryEnum.HSR)
                         {
                             HsrCommandLoad.GetAccelerationsRuleLoad(lc, pX, pY, pZ, ref xA, ref yA, ref zA);
                         }
@@ -490,7 +490,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
         {
             // The bay list is rebuilt for the current compartment load each time the editor opens,
             // because the bays offered depend on that row.
-            if ((_ctrl.RuleCategory == (int)CategoryEnum.GALRETO_1996) &&
+            if ((_ctrl.RuleCategory == CategoryEnum.GALRETO_1996) &&
                 dataGridViewCompartmentLoads.CurrentCell != null &&
                 dataGridViewCompartmentLoads.CurrentCell.OwningColumn == colContainerBay &&
                 dataGridViewCompartmentLoads.EditingControl != null)//bay column
@@ -749,13 +749,13 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 // condition keeps the values from CreateLoadCondition.
                 switch (ruleCategory)
                 {
-                    case (int)CategoryEnum.HSR:
+                    case CategoryEnum.HSR:
                     {
                         HsrCommandLoad.SetDefaultLoadingConditionData(lc, _currentMidHoldNo, IsFatigue);
                     }
                         break;
-                    case (int)CategoryEnum.MELVENIX_RV_2004_July: 
-                    case (int)CategoryEnum.GALRETO_1996:
+                    case CategoryEnum.MELVENIX_RV_2004_July: 
+                    case CategoryEnum.GALRETO_1996:
                     {
                         HsrCommandLoad.SetDefaultLoadingConditionData(lc, _currentMidHoldNo, IsFatigue);
                     }

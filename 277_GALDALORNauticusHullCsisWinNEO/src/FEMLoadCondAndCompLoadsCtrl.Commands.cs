@@ -83,7 +83,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
         /// <summary>The load commands of the ship's rules, for the loads both rule sets keep alike.</summary>
         private FEMCommands_LoadConditions _cmdLoad
         {
-            get { return _ctrl.RuleCategory == (int)GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.CSR_H ? (FEMCommands_LoadConditions)HsrCommandLoad : MelvenixRv5CommandLoad; }
+            get { return _ctrl.RuleCategory == (int)GALDALOR.Nauticus.Hull.CsisModel.RuleCategories.CSR_H ? HsrCommandLoad : MelvenixRv5CommandLoad; }
         }
     }
 }

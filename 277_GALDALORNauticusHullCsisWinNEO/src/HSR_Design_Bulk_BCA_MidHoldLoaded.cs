@@ -423,7 +423,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                 int y;
                 // The point lies at 1/1.2 of the width and half the height. For example, a 240 x
                 // 100 image gives (200, 50).
-                x = Convert.ToInt32((double)picWide / 1.2d);
+                x = Convert.ToInt32(picWide / 1.2d);
                 y = Convert.ToInt32(((double)picHigh) / 2);
                 // This paints onto the shared picture Image itself, so the change stays for the
                 // life of that Image and is not undone by resetting the defaults.

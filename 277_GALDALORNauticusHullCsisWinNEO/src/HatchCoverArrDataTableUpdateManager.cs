@@ -165,7 +165,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO
                             // 3333.33, so HC1 to HC3 get 3333 and HC4 gets 0. With 6 covers, all
                             // four slots get 10000 / 6, rounded. A non-positive result leaves the
                             // slot as it was.
-                            defaultWidthHC1 = Math.Round((defaultWidth * 1000.0) / ((double)noOfHatchCovers), 0, MidpointRounding.AwayFromZero);
+                            defaultWidthHC1 = Math.Round((defaultWidth * 1000.0) / noOfHatchCovers, 0, MidpointRounding.AwayFromZero);
                             if (defaultWidthHC1 > 0)
                             {
                                 SetAttributeValue(dataRow, widthPropNames[i], defaultWidthHC1, dataPropertyNames, values);

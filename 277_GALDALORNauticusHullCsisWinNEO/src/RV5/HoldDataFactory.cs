@@ -26,7 +26,7 @@ namespace GALDALOR.Nauticus.Hull.CsisWinNEO.RV5
 			{
 				holdData = cargoRegion == CargoRegionEnum.AftRegion
 					? new OreHoldDataForAft(owner.MelvenixRv5CommandComp, owner.MelvenixRv5CommandLoad, shipData, midHoldNo, cargoRegion)
-					: (OreHoldData)new OreHoldDataForMidship(owner.MelvenixRv5CommandComp, owner.MelvenixRv5CommandLoad, shipData, midHoldNo, cargoRegion);
+					: new OreHoldDataForMidship(owner.MelvenixRv5CommandComp, owner.MelvenixRv5CommandLoad, shipData, midHoldNo, cargoRegion);
 				view = new LoadCombinationForMidshipOreHoldView();
 			}
 			holdData.View = view;
