@@ -139,9 +139,9 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.Model
             if (statusOK != null)
             {
                 if (statusOK.Value)
-                    rec.Style = (IFigureStyle)drawing.StyleManager.FindExistingOrAddNew(ShapeStyles.GreenShapeStyle, false);
+                    rec.Style = drawing.StyleManager.FindExistingOrAddNew(ShapeStyles.GreenShapeStyle, false);
                 else
-                    rec.Style = (IFigureStyle)drawing.StyleManager.FindExistingOrAddNew(ShapeStyles.RedShapeStyle, false);
+                    rec.Style = drawing.StyleManager.FindExistingOrAddNew(ShapeStyles.RedShapeStyle, false);
             }
         }
 

@@ -66,7 +66,7 @@ namespace GALDALOR.Nauticus.Hull.DrawingCheckPlugin.UserControls
                 if (editControl == null)
                     Content = EmptyControl();
                 else
-                    Content = (UserControl)editControl;
+                    Content = editControl;
             }
         }
 

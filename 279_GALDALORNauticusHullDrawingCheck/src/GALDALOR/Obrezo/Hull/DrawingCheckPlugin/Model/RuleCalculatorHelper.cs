@@ -291,7 +291,7 @@ namespace GALDALOR.Obrezo.Hull.DrawingCheckPlugin.Model
 
                 // A level-1 position of zero is treated as unset and replaced with the plane's
                 // default.
-                if (row.IsmPositionLev1Null() || (int)row.mPositionLev1 == 0)
+                if (row.IsmPositionLev1Null() || row.mPositionLev1 == 0)
                 {
                     row.mPositionLev1 = 115;    // POSBHD_FWDSENTER   = 115,
                 }
@@ -398,7 +398,7 @@ namespace GALDALOR.Obrezo.Hull.DrawingCheckPlugin.Model
                     }
                 }
 
-                if (row.IsmPositionLev1Null() || (int)row.mPositionLev1 == 0)
+                if (row.IsmPositionLev1Null() || row.mPositionLev1 == 0)
                 {
                     row.mPositionLev1 = 108;    // POSBHD_SIDESHELL     = 108,
                 }
@@ -520,7 +520,7 @@ namespace GALDALOR.Obrezo.Hull.DrawingCheckPlugin.Model
 
                 }
 
-                if (row.IsmPositionLev1Null() || (int)row.mPositionLev1 == 0)
+                if (row.IsmPositionLev1Null() || row.mPositionLev1 == 0)
                 {
                     row.mPositionLev1 = 113;    // POSBHD_TANKTOP       = 113,
                 }
