@@ -100,7 +100,7 @@ namespace GALDALOR.Commons.GenericDataControl
         protected virtual void SetThisModel(VM model)
         {
 
-            thisModel = (VM)model;
+            thisModel = model;
         }
         #endregion
 

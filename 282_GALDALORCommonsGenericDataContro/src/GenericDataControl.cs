@@ -2663,9 +2663,9 @@ namespace GALDALOR.Commons.GenericDataControl
                     CellStyle = new StyleClone("TableDynamicColumn").Style
                 };
                 if (dataEntry.IsReadOnly == "true")
-                    ((DataGridColumn)numericColumn).IsReadOnly = true;
+                    numericColumn.IsReadOnly = true;
                 else if (dataEntry.IsReadOnly == "false")
-                    ((DataGridColumn)numericColumn).IsReadOnly = false;
+                    numericColumn.IsReadOnly = false;
                 else if (!string.IsNullOrEmpty(dataEntry.IsReadOnly))
                 {
                     Binding binding = new Binding("DataContext." + dataEntry.IsReadOnly) { Source = this };
@@ -2734,9 +2734,9 @@ namespace GALDALOR.Commons.GenericDataControl
                 ((DataGridBoundColumn)numericColumn).Binding = bindingvalue;
 
                 if (dataEntry.IsReadOnly == "true")
-                    ((DataGridColumn)numericColumn).IsReadOnly = true;
+                    numericColumn.IsReadOnly = true;
                 else if (dataEntry.IsReadOnly == "false")
-                    ((DataGridColumn)numericColumn).IsReadOnly = false;
+                    numericColumn.IsReadOnly = false;
                 else if (!string.IsNullOrEmpty(dataEntry.IsReadOnly))
                 {
                     Binding bindingReadOnly = new Binding("DataContext." + dataEntry.IsReadOnly) { Source = this };
