@@ -20,7 +20,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent
         private double _xPosition;
         private INSHIPGEN _inshipgen;
         private MCrossSection _mCrossSection;
-        private const double _poissonsRatio = (double)0.3;
+        private const double _poissonsRatio = 0.3;
         
         #endregion
 

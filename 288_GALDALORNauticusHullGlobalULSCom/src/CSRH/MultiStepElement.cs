@@ -615,7 +615,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
             while (it.Current() != null && !foundEndCurveDistance)
             {
 
-                MPlate mPlate = (MPlate)it.Current();
+                MPlate mPlate = it.Current();
 
                 // This assumes the plates are iterated in order of curve distance, so the loop
                 // stops at the first plate past the element.

@@ -60,7 +60,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
                 MPanel aPanel = panel.Current();
                 for (MPanelIterator<MPlate> aPlate = aPanel.Plates.InitIterator(); aPlate.Current() != null; ++aPlate)
                 {
-                    MPlate thePlate = (MPlate)aPlate.Current();
+                    MPlate thePlate = aPlate.Current();
                     // D is in metres and the coordinates are in mm. A plate qualifies when either
                     // of its ends reaches D, within tolerance.
                     if (Math.Max(thePlate.StartPoint.Z, thePlate.EndPoint.Z) >= D * 1000.0 - MConst.TOLERANCE)
@@ -72,7 +72,7 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.CSRH
 
                 for (MPanelIterator<MStiffener> aStiffener = aPanel.Stiffeners.InitIterator(); aStiffener.Current() != null; ++aStiffener)
                 {
-                    MStiffener theStiffener = (MStiffener)aStiffener.Current();
+                    MStiffener theStiffener = aStiffener.Current();
                     // Buckling stiffeners are left out, just as they are in the area split.
                     if (theStiffener.Position.Z >= D * 1000.0 - MConst.TOLERANCE && !theStiffener.IsBucklingStiffener)
                     {

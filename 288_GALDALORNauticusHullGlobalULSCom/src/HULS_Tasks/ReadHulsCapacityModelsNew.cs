@@ -295,8 +295,8 @@ namespace GALDALOR.Nauticus.Hull.GlobalULSComponent.HULS_Tasks
 
                 // Written back only on success; on failure or an undefined flag the context keeps
                 // its earlier values, and the error list is not written back either.
-                context[HulsCrossSection] = (object)hulsCS;
-                context[ErrorList] = (object)errorList;
+                context[HulsCrossSection] = hulsCS;
+                context[ErrorList] = errorList;
             }
 
 
