@@ -60,7 +60,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Builders
             else if (stiffener.IsMainFrameStiffener)
             {
                 mTransverseStiffener = mPanel.AddTransverseStiffener(startPos, MEnumDistRef.End, endPos, MEnumDistRef.End,
-                    side, MEnumLevel3Element.TransverseFrame, (int)stiffener.StiffenerType(), stiffener.Height(), stiffener.FlangeBreadth(),
+                    side, MEnumLevel3Element.TransverseFrame, stiffener.StiffenerType(), stiffener.Height(), stiffener.FlangeBreadth(),
                     stiffener.RusCode(), stiffener.WebThickness(), stiffener.FlangeThickness(), spacing, stiffener.Yield(), stiffener.K(), stiffener.BuckStiff());
                 mTransverseStiffener.MainFrameData.InHold1 = stiffener.InForemostCargoHold;
                 mTransverseStiffener.MainFrameData.IsImmediatelyAbaftCollisionBulkhead = stiffener.ImmediatelyAbaftCollBhd;
@@ -124,7 +124,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Builders
             else
             {
                 mTransverseStiffener = mPanel.AddTransverseStiffener(startPos, MEnumDistRef.End, endPos,
-                    MEnumDistRef.End, side, MEnumLevel3Element.TransverseArbitraryProfile, (int)stiffener.StiffenerType(),
+                    MEnumDistRef.End, side, MEnumLevel3Element.TransverseArbitraryProfile, stiffener.StiffenerType(),
                     stiffener.Height(), stiffener.FlangeBreadth(), stiffener.RusCode(), stiffener.WebThickness(),
                     stiffener.FlangeThickness(), spacing, stiffener.Yield(), stiffener.K(), stiffener.BuckStiff());
             }

@@ -43,7 +43,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Extensions
                 var lxPanel = new Section2DLXPANEL
                 {
                     Name = geomPanel.Name,
-                    ExternalName = ((IGeometryPanelIntersection)geomPanel).SurfaceName,
+                    ExternalName = geomPanel.SurfaceName,
                     BENDEFF = 100,
                     SHEAREFF = 100,
                     SHAPE = new Section2DLXPANELSHAPE()
@@ -72,8 +72,8 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Extensions
                         {
                             Y = seg.CurvePoints.Last().X * 1000,	// Note: y and z is intentionally swapped!
                             Z = seg.CurvePoints.Last().Y * 1000,	// Note: y and z is intentionally swapped!
-                            Position = (Level1Position)0,
-                            Girder = (Level2Position)0,
+                            Position = 0,
+                            Girder = 0,
                             Radius = radius * 1000,
                             __SegmentInfo = seg.SegmentInfo
                         });
@@ -86,8 +86,8 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Extensions
                             {
                                 Y = seg.CurvePoints[i].X * 1000,	// Note: y and z is intentionally swapped!
                                 Z = seg.CurvePoints[i].Y * 1000,	// Note: y and z is intentionally swapped!
-                                Position = (Level1Position)0,
-                                Girder = (Level2Position)0,
+                                Position = 0,
+                                Girder = 0,
                                 Radius = 1000 * GetRadiusFromTwoPoints(seg.CurvePoints[i - 1], seg.CurvePoints[i]) ?? 0,
                                 __SegmentInfo = seg.SegmentInfo
                             });

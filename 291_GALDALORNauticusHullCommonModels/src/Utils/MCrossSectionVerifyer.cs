@@ -78,7 +78,7 @@ namespace GALDALOR.Nauticus.Hull.CommonModels.Utils
                     {
                         // The tolerance for segment end nodes (1.0) is looser than the one for the
                         // panel ends (0.1).
-                        if (((MPoint)p.Segments[i].EndNode).Distance(p1.Segments[i].EndNode) > 1.0)
+                        if (p.Segments[i].EndNode.Distance(p1.Segments[i].EndNode) > 1.0)
                         {
                             isDup = false;
                             break;
