@@ -380,7 +380,7 @@ namespace SyteLio.GUI.DataAccess
 
             foreach (Material m in Materials.Values)
             {
-                if ((object)m == (object)material)
+                if (m == material)
                     continue;
 
                 if (m.Name == newName)

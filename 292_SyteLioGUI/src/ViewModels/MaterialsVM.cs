@@ -115,8 +115,8 @@ namespace SyteLio.GUI.ViewModels
 
             // Any change to Materials also raises notices for the typed lists, so their bindings
             // refresh even when only Materials changed.
-            materials.CollectionChanged += (NotifyCollectionChangedEventHandler)((o, e) => OnPropertyChanged(() => TafelMaterials));
-            materials.CollectionChanged += (NotifyCollectionChangedEventHandler)((o, e) => OnPropertyChanged(() => XYMaterials));
+            materials.CollectionChanged += (o, e) => OnPropertyChanged(() => TafelMaterials);
+            materials.CollectionChanged += (o, e) => OnPropertyChanged(() => XYMaterials);
 
             // Order follows the enumeration of DataStore.Instance.Materials. A material that is
             // neither MTT nor XYMaterial appears only in Materials.
