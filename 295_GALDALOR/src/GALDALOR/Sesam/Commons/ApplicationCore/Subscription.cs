@@ -22,7 +22,7 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
             this.keepReferenceAlive = keepReferenceAlive;
             // With a weak reference the subscription does not keep the delegate, or the object it
             // targets, from being collected.
-            this.target = !keepReferenceAlive ? (object)new WeakReference(action) : action;
+            this.target = !keepReferenceAlive ? new WeakReference(action) : action;
             this.token = token;
         }
 
