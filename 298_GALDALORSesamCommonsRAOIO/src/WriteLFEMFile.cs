@@ -30,7 +30,7 @@ namespace GALDALOR.Sesam.Commons.RAO.IO
       Ident identCard = new Ident
       {
         SupElLevel = 1,
-        SupElType = (int)DataStorage.SuperElementNo,
+        SupElType = DataStorage.SuperElementNo,
         SupElMod = 3,
       };
 
