@@ -36,7 +36,7 @@ namespace OcxImport
             Logger = logger;
 
             OcxSchemaReaderFactory = !_isSchema300
-                ? (IOcxReaderFactory)new OcxReader287.OcxSchemaReaderFactory287(ocxFilePath, Logger)
+                ? new OcxReader287.OcxSchemaReaderFactory287(ocxFilePath, Logger)
                 : new OcxReader300.OcxSchemaReaderFactory300(ocxFilePath, Logger);
         }
 

@@ -99,7 +99,7 @@ namespace OcxImport.OcxGeometryConverter
             target.ExternalReference = new ExternalReference
             {
                 ID = item.Id,
-                GuidID = Guid.TryParse(item.GuidRef, out var guid) ? guid : (Guid?)null,
+                GuidID = Guid.TryParse(item.GuidRef, out var guid) ? guid : null,
                 Name = item.Name
             };
         }

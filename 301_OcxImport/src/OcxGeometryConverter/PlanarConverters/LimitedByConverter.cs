@@ -274,7 +274,7 @@ namespace OcxImport.OcxGeometryConverter.PlanarConverters
             SetLimitContourBounds(limit.ContourBounds, surfaceLimit);
 
             // external references
-            Guid? externalRefGuidID = Guid.TryParse(limitWithIdAndGuids.Item3, out Guid guidID) ? (Guid?)guidID : null;
+            Guid? externalRefGuidID = Guid.TryParse(limitWithIdAndGuids.Item3, out Guid guidID) ? guidID : null;
             string externalRefID = limitWithIdAndGuids.Item2;
             surfaceLimit.ExternalReference = new ExternalReference { GuidID = externalRefGuidID, ID = externalRefID };
 

@@ -121,7 +121,7 @@ namespace OcxImport.OcxGeometryConverter.ShipDataConverters.EndConnectionConvert
         /// The model's material number of a material of the file's catalogue; null for one the catalogue does not hold.
         /// </summary>
         private int? GetMaterialId(EntityRefBase materialRef) =>
-            materialRef != null && Vessel.MaterialToNhTypeMapping?.Keys.Any(x => materialRef.IsPointerTo(x)) == true ? Vessel.GetMaterialNhId(materialRef) : (int?)null;
+            materialRef != null && Vessel.MaterialToNhTypeMapping?.Keys.Any(x => materialRef.IsPointerTo(x)) == true ? Vessel.GetMaterialNhId(materialRef) : null;
 
         protected static bool IsOcxTrippingBracket(BracketParameters bracketParameters) => bracketParameters?.BracketType == EnumOcxBracketType.Tripping;
 
