@@ -18,7 +18,7 @@ namespace OcxReader.OcxSchemaReader
             return new ExternalGeometryRef
             {
                 ExternalRef = ocxExternalGeometryRef.externalRef.Exists() ? ocxExternalGeometryRef.externalRef.Value : string.Empty,
-                GeometryFormat = ocxExternalGeometryRef.geometryFormat.Exists() ? (ocx.geometryFormatType.EnumValues)ocxExternalGeometryRef.geometryFormat.EnumerationValue : ocx.geometryFormatType.EnumValues.Invalid
+                GeometryFormat = ocxExternalGeometryRef.geometryFormat.Exists() ? ocxExternalGeometryRef.geometryFormat.EnumerationValue : ocx.geometryFormatType.EnumValues.Invalid
             };
         }
 

@@ -121,8 +121,8 @@ namespace OcxReader.OcxSchemaReader
         {
             var spacingSystem = new GridSpacingSystem
             {
-                FirstGridNumber = (int)ocxSpacingSystem.firstGridNumber.Value,
-                Count = (int)ocxSpacingSystem.count.Value,
+                FirstGridNumber = ocxSpacingSystem.firstGridNumber.Value,
+                Count = ocxSpacingSystem.count.Value,
                 GridPositionInM = ReadFirstItem(ocxSpacingSystem.GridPosition, QuantityReader.ReadLengthInMetersAction, 0),
                 SpacingInM = ReadFirstItem(ocxSpacingSystem.Spacing, QuantityReader.ReadLengthInMetersAction, 0),
             };

@@ -60,8 +60,8 @@ namespace OcxReader.OcxSchemaReader
     {
       return new NurbsProperties
       {
-        NumberOfControlPoints = (int)properties.numCtrlPts.Value,
-        NumberOfKnots = (int)properties.numKnots.Value,
+        NumberOfControlPoints = properties.numCtrlPts.Value,
+        NumberOfKnots = properties.numKnots.Value,
         Form = properties.form.Exists() ? properties.form.Value : "open",
         Degree = properties.degree.Value,
         IsRational = properties.isRational.Exists() && properties.isRational.Value

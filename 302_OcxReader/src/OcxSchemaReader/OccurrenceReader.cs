@@ -27,7 +27,7 @@ namespace OcxReader.OcxSchemaReader
       new EntityRefReader(entityRef, dexOccurrence).Read();
       occurrence.InstanceRef = CopyToDerived.ToDerived<EntityRefBase, OcxItemPtr>(entityRef, true);
       // An absent refType is stored as Invalid rather than left unset.
-      occurrence.InstanceRef.RefType = dexOccurrence.refType.Exists() ? (OCX_Schema.ocx.refTypeType.EnumValues)dexOccurrence.refType.EnumerationValue : OCX_Schema.ocx.refTypeType.EnumValues.Invalid; 
+      occurrence.InstanceRef.RefType = dexOccurrence.refType.Exists() ? dexOccurrence.refType.EnumerationValue : OCX_Schema.ocx.refTypeType.EnumValues.Invalid; 
 
       ReadAttributes(dexOccurrence, occurrence);
 

@@ -248,7 +248,7 @@ namespace OcxReader.OcxSchemaReader
             {
                 LocalRef = ocxCellBoundary.localRef.Exists() ? ocxCellBoundary.localRef.Value : string.Empty,
                 GuidRef = ocxCellBoundary.GUIDRef.Exists() ? ocxCellBoundary.GUIDRef.Value : string.Empty,
-                RefType = ocxCellBoundary.refType.Exists() ? (refTypeType.EnumValues)ocxCellBoundary.refType.EnumerationValue : refTypeType.EnumValues.Invalid
+                RefType = ocxCellBoundary.refType.Exists() ? ocxCellBoundary.refType.EnumerationValue : refTypeType.EnumValues.Invalid
             };
         }
     }

@@ -28,7 +28,7 @@ namespace OcxReader.OcxSchemaReader.CompartmentReaders
 
                 AngleOfResponseInDeg = this.ReadFirstItem(ocxBulkCargo.AngleOfRepose, QuantityReader.ReadAngleInDegAction, 0),
 
-                BulkCargoType = ocxBulkCargo.bulkCargoType.Exists() ? (bulkCargoTypeType.EnumValues)ocxBulkCargo.bulkCargoType.EnumerationValue : bulkCargoTypeType.EnumValues.Undefined_
+                BulkCargoType = ocxBulkCargo.bulkCargoType.Exists() ? ocxBulkCargo.bulkCargoType.EnumerationValue : bulkCargoTypeType.EnumValues.Undefined_
             };
             return bulkCargo;
         }

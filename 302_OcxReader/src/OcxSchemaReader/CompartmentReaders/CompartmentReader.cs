@@ -40,7 +40,7 @@ namespace OcxReader.OcxSchemaReader.CompartmentReaders
             {
                 CompartmentFace = this.ReadCollection(ocxSchemaCompartment.CompartmentFace, _compartmentFaceReader.ReadAction),
 
-                CompartmentPurpose = ocxSchemaCompartment.compartmentPurpose.Exists() ? (compartmentPurposeType.EnumValues)ocxSchemaCompartment.compartmentPurpose.EnumerationValue : compartmentPurposeType.EnumValues.Undefined_,
+                CompartmentPurpose = ocxSchemaCompartment.compartmentPurpose.Exists() ? ocxSchemaCompartment.compartmentPurpose.EnumerationValue : compartmentPurposeType.EnumValues.Undefined_,
 
                 CompartmentProperties = this.ReadFirstItem(ocxSchemaCompartment.CompartmentProperties, _compartmentPropertiesReader.ReadAction),
 

@@ -26,7 +26,7 @@ namespace OcxReader.OcxSchemaReader.CompartmentReaders
 
                 CarriagePressureInMPa = this.ReadFirstItem(ocxLiquidCargo.CarriagePressure, QuantityReader.ReadPressureInMPaAction, 0),
 
-                LiquidCargoType = ocxLiquidCargo.liquidCargoType.Exists() ? (liquidCargoTypeType.EnumValues)ocxLiquidCargo.liquidCargoType.EnumerationValue : liquidCargoTypeType.EnumValues.Undefined_
+                LiquidCargoType = ocxLiquidCargo.liquidCargoType.Exists() ? ocxLiquidCargo.liquidCargoType.EnumerationValue : liquidCargoTypeType.EnumValues.Undefined_
             };
             return liquidCargo;
         }

@@ -27,7 +27,7 @@ namespace OcxReader.OcxSchemaReader.EndConnectionReaders
                 HasBracketReinforcement = ocxBracketParameters.hasEdgeReinforcement.Exists() && ocxBracketParameters.hasEdgeReinforcement.Value,
                 FlangeEdgeReinforcement = ReadFirstItem(ocxBracketParameters.FlangeEdgeReinforcement, FlangeEdgeReinforcementReader.ReadAction),
                 EdgeReinforcementType = ocxBracketParameters.edgeReinforcement.Exists()
-                    ? (edgeReinforcementType.EnumValues)ocxBracketParameters.edgeReinforcement.EnumerationValue
+                    ? ocxBracketParameters.edgeReinforcement.EnumerationValue
                     : (edgeReinforcementType.EnumValues)(-1),
                 NumberOfSupports = ocxBracketParameters.numberOfSupports.Exists() ? ocxBracketParameters.numberOfSupports.Value : -1,
                 Origin = ocxBracketParameters.Origin.Exists ? ReadFirstItem(ocxBracketParameters.Origin, Point3DReader.ReadInMetersAction, default(Point3D)) : default(Point3D?),

@@ -16,7 +16,7 @@ namespace OcxReader.OcxSchemaReader.EndConnectionReaders
             WebStiffenerRef webStiffener = CopyToDerived.ToDerived<OcxItemPtr, WebStiffenerRef>(ReadStiffenerRefAction.Invoke(ocxWebStiffener), true);
             // A missing position is stored as -1 cast to the enum rather than left at the enum's
             // default value.
-            webStiffener.Position = ocxWebStiffener.position.Exists() ? (positionType.EnumValues)ocxWebStiffener.position.EnumerationValue : (positionType.EnumValues)(-1);
+            webStiffener.Position = ocxWebStiffener.position.Exists() ? ocxWebStiffener.position.EnumerationValue : (positionType.EnumValues)(-1);
             return webStiffener;
         }
 
