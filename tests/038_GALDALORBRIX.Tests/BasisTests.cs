@@ -94,6 +94,16 @@ namespace GALDALORBRIX.Tests
         }
 
         [Fact]
+        public void FormatCallWithOneStringArgumentIsFormattedNotKeyed()
+        {
+            IErrorLogger log = new ErrorLogger(false);
+            log.LogWarningFormat("missing {0}", "pump");
+            log.LogErrorFormat("broken {0}", "valve");
+            Assert.Equal(new[] { "missing pump", "broken valve" }, log.GetMessages().ConvertAll(m => m.Message));
+            Assert.All(log.GetMessages(), m => Assert.Null(m.Key));
+        }
+
+        [Fact]
         public void StringPropertyConvertsItsValue()
         {
             var prop = new ContextProperty("Zoom", 3, PropertyType.String);

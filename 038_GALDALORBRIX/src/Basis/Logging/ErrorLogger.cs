@@ -148,6 +148,17 @@ namespace GALDALOR.BRIX.Basis.Logging
             _loggerMessages.Add(new LoggerMessage(string.Format(message, messageArgs), LoggingLevel.Warning));
             if (_log != null) _log.WarnFormat(message, messageArgs);
         }
+
+        /// <summary>
+        /// Logs a message with a log level of <see cref="LoggingLevel.Warning"/>; a format string with one
+        /// string argument comes here, as the keyed overload would otherwise take it as key and message
+        /// </summary>
+        /// <param name="message">A string containing zero or more format items</param>
+        /// <param name="messageArg">The string to format</param>
+        public void LogWarningFormat(string message, string messageArg)
+        {
+            LogWarningFormat(message, new object[] { messageArg });
+        }
         
         /// <summary>
         /// Logs a message with a log level of <see cref="LoggingLevel.Warning"/>
@@ -221,6 +232,17 @@ namespace GALDALOR.BRIX.Basis.Logging
         {
             _loggerMessages.Add(new LoggerMessage(string.Format(message, messageArgs), LoggingLevel.Error));
             if (_log != null) _log.ErrorFormat(message, messageArgs);
+        }
+
+        /// <summary>
+        /// Logs a message with a log level of <see cref="LoggingLevel.Error"/>; a format string with one
+        /// string argument comes here, as the keyed overload would otherwise take it as key and message
+        /// </summary>
+        /// <param name="message">A string containing zero or more format items</param>
+        /// <param name="messageArg">The string to format</param>
+        public void LogErrorFormat(string message, string messageArg)
+        {
+            LogErrorFormat(message, new object[] { messageArg });
         }
 
         /// <summary>

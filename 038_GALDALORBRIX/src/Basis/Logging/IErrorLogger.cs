@@ -20,6 +20,7 @@ namespace GALDALOR.BRIX.Basis.Logging
         void LogWarning(string message);
         void LogWarning(string key, string message);
         void LogWarningFormat(string message, params Object[] messageArgs);
+        void LogWarningFormat(string message, string messageArg);
         void LogWarningFormat(string key, string message, params Object[] messageArgs);
         void LogWarningFormat(string key, int linenumber, string message, params Object[] messageArgs);
 
@@ -31,6 +32,7 @@ namespace GALDALOR.BRIX.Basis.Logging
         void LogError(string message, Exception exception);
         void LogError(string key, string message);
         void LogErrorFormat(string message, params Object[] messageArgs);
+        void LogErrorFormat(string message, string messageArg);
         void LogErrorFormat(string key, string message, params Object[] messageArgs);
         void LogErrorFormat(string key, int linenumber, string message, params Object[] messageArgs);
 
