@@ -110,7 +110,6 @@ namespace GALDALOR.BRIX.Offline
             rowTI.mAsmQualifiedName = ti._asmQualifiedName;
             rowTI.mUser = base.UserInfo.UserName;
             dsTrans.CTransactionInfoTable.AddCTransactionInfo(rowTI);
-            offInfoBF.CommitChanges(dsTrans);
 
 
             transactOpRecords = new TransactionOperationRecord[nOps];
@@ -172,6 +171,10 @@ namespace GALDALOR.BRIX.Offline
 
             obj = Activator.CreateInstance(type, new object[] { base.UserInfo });
             dbCOffline = obj as BusinessFacadeBase;
+
+            // Recorded only now, so that a failure before the playback leaves no record that would
+            // make a retry of this transaction return as if it had been played back.
+            offInfoBF.CommitChanges(dsTrans);
 
             try
             {
