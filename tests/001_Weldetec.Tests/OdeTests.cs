@@ -80,6 +80,35 @@ namespace Weldetec.Tests
         }
 
         [Fact]
+        public void ValuesReturningANewArrayKeepTheIntegratedComponents()
+        {
+            // y0' = 1 is integrated; y1 = 2 y0 comes from values, which hands back a new array.
+            Derivative derivs = (double x, double[] yIn, ref double[] dydx, ref bool[] completed) =>
+            {
+                dydx[0] = 1;
+                completed[0] = true;
+                return false;
+            };
+            ComputeValues values = (double x, double[] yIn, ref double[] yOut, bool[] integrated, ref bool[] completed) =>
+            {
+                yOut = new double[2];
+                yOut[1] = 2 * yIn[0];
+                completed[1] = true;
+                return true;
+            };
+            foreach (var integrator in new IODEIntegrator[] { new RungeKuttaIntegrator(2), new GenericRungeKuttaIntegrator(2, new RKTableau_56_Verner02()) })
+            {
+                var result = new Resultset(2001, 2);
+                int nok, nbad;
+                new BasicODESolver(2000).Solve(integrator, null, null, result.AddData, derivs, values,
+                    new[] { 0.0, 0.0 }, 0, 1, 1e-9, 0.1, 0, out nok, out nbad);
+                int last = result.Length - 1;
+                Assert.Equal(1.0, result.y[0][last], 6);
+                Assert.Equal(2.0, result.y[1][last], 6);
+            }
+        }
+
+        [Fact]
         public void BulirschStoerStepAtLooseAccuracy()
         {
             var osc = new Oscillator();

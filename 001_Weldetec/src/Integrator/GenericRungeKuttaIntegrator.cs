@@ -486,7 +486,9 @@ namespace Weldetec.Integrator
 			
 			// Compute dependent variables
 			if (!valuesComputed && values != null)
-				valuesComputed = values(xtemp, _ytemp, ref yout, _integrated, ref _computed);
+				valuesComputed = values(xtemp, _ytemp, ref _yComputed, _integrated, ref _computed);
+			for (int n = 0; n < _n; n++)
+				if (_computed[n]) yout[n] = _yComputed[n];
 
 			// Estimate error as difference between fourth and fifth order methods
 			for (int n = 0; n < _n; n++)

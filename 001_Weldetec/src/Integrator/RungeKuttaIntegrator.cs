@@ -434,13 +434,15 @@ namespace Weldetec.Integrator
                 if (_integrated[i]) yout[i] = y[i] + h * (c1 * dydx[i] + c3 * _ak3[i] + c4 * _ak4[i] + c6 * _ak6[i]);
 
 
-            // The last values call writes directly into yout, so boundary-condition results
-            // override the integrated end point.
+            // The components the last values call computes replace yout's, so boundary-condition
+            // results override the integrated end point.
             if (!dervisCalledSuccessfully)
             {
                 if (values != null)
-                    dervisCalledSuccessfully = values(xh, _ytemp, ref yout, _integrated, ref _computed);
+                    dervisCalledSuccessfully = values(xh, _ytemp, ref _yComputed, _integrated, ref _computed);
             }
+            for (i = 0; i < _n; i++)
+                if (_computed[i]) yout[i] = _yComputed[i];
 
 
             //
