@@ -50,6 +50,17 @@ namespace Weldetec.Tests
         }
 
         [Fact]
+        public void AugmentedLagrangianHoldsConstraintFromFeasibleStart()
+        {
+            // The start (2, 0) already meets x + y = 2; the minimum on it is still (1, 1).
+            var m = new AugmentedLagrangianConstrainedOptimizationMethod(v => v[0] * v[0] + v[1] * v[1],
+                new Func<double[], double>[] { v => v[0] + v[1] - 2 }, new[] { 1e-4, 1e-4 });
+            var p = m.Minimize(new[] { 2.0, 0.0 });
+            Assert.Equal(1.0, p[0], 3);
+            Assert.Equal(1.0, p[1], 3);
+        }
+
+        [Fact]
         public void MonteCarloChainsFindMinimum()
         {
             // exp(r^2) - 1 rises fast away from the minimum, so the chain stays near it (with r^2 alone it wandered off in about one run of 250).

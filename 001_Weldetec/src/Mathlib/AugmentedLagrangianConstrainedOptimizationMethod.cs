@@ -118,8 +118,9 @@ namespace Weldetec.Mathlib
             if (PenaltyCoefficients == null)
             {
                 PenaltyCoefficients = new double[nConstraints];
+                // At least 10000, so a start that already meets a constraint still penalises it.
                 for (int i = 0; i < nConstraints; i++)
-                    PenaltyCoefficients[i] = 10000.0 * Math.Abs(Constraints[i](values));
+                    PenaltyCoefficients[i] = 10000.0 * Math.Max(1.0, Math.Abs(Constraints[i](values)));
             }
             else if (PenaltyCoefficients.Length != nConstraints)
             {
