@@ -263,7 +263,7 @@ namespace GALDALOR.Sesam.Commons.ExecutionModel {
     /// non-zero application executable's exit code; otherwise, <c>false</c>.
     /// The Task will fail if the application executable will exit with different exit code.
     /// </value>
-    public bool IgnoreApplicationExitCode { get; set; } = true;
+    public bool IgnoreApplicationExitCode { get; set; } = false;
 
     /// <summary>
     /// The platform where the executable is running on. Current Sesam platform will be used
