@@ -644,6 +644,12 @@ public partial class BRIXSecurityManager : BRIXSecurityManagerBase
     {
         string prefix = MethodBase.GetCurrentMethod().DeclaringType + "." + MethodBase.GetCurrentMethod().Name;
 
+        // The whole database is deleted, so the caller must be allowed to delete every kind of object in it.
+        if(!IsInRole(SecurityRoleConstant.DeleteDomains) || !IsInRole(SecurityRoleConstant.DeleteRoles) || !IsInRole(SecurityRoleConstant.DeleteServices) || !IsInRole(SecurityRoleConstant.DeleteCategories))
+        {
+            HandleNoAccessToRoles(prefix, new string[] { SecurityRoleConstant.DeleteDomains, SecurityRoleConstant.DeleteRoles, SecurityRoleConstant.DeleteServices, SecurityRoleConstant.DeleteCategories });
+        }
+
         bool result = false;
         if (this.AllowReinitialization)
         {
