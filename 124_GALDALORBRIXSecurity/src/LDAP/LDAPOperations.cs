@@ -834,7 +834,8 @@ namespace GALDALOR.BRIX.Security.LDAP
                 {
                     uac = userAccountControlAttr.DisabledPwdNewerExpires;
                 }
-                deChild.Properties["userAccountControl"].Add((int)uac);
+                // Created disabled; enabled only once its password is set, below.
+                deChild.Properties["userAccountControl"].Add((int)userAccountControlAttr.DisabledPwdNewerExpires);
                 AddPropertyString(deChild, "userPrincipalName", signature);
                 AddPropertyString(deChild, "c", country);
 
@@ -843,6 +844,7 @@ namespace GALDALOR.BRIX.Security.LDAP
                 try
                 {
                     SetPassword(deChild, password);
+                    UpdatePropertyInt(deChild, "userAccountControl", (int)uac);
                 }
                 catch (Exception ex)
                 {
@@ -1367,10 +1369,10 @@ namespace GALDALOR.BRIX.Security.LDAP
         /// 
         public enum userAccountControlAttr
         {
-            Enabled = 0x220, // Enabled, password not required
-            Disabled = 0x222, // Disabled, password not required
-            EnabledPwdNewerExpires = 0x10220, // Enabled, Password not expires
-            DisabledPwdNewerExpires = 0x10222, // Disabled, Password not expires
+            Enabled = 0x200, // Enabled
+            Disabled = 0x202, // Disabled
+            EnabledPwdNewerExpires = 0x10200, // Enabled, Password not expires
+            DisabledPwdNewerExpires = 0x10202, // Disabled, Password not expires
             EnabledSensitiveNotForDelegation = 0x100220,
             DisabledSensitiveNotForDelegation = 0x100222,
         }
