@@ -17,7 +17,8 @@ namespace GALDALOR.NMCP.WorkflowManager.BRUM
         /// Trace switch.
         /// </summary>
         protected static readonly TraceSwitch _traceSwitch = new TraceSwitch("GALDALOR.NMCP.WorkflowManager.BL", "PrivanixFunctions");
-        private const string _source = "server=personneldb.example;uid=<user>;pwd=<password>;database=VibPersonnel";
+        // The personnel database connection string, with its account, comes from the application settings.
+        private static string _source => BxContext.GetStringValueFromAppSettings("PrivanixConnectionString", "");
         private const string _tracePrefix = "GALDALOR.NMCP.WorkflowManager.BL.PrivanixFunctions";
 
         /// <summary>

@@ -31,7 +31,8 @@ namespace GALDALOR.NMCP.WorkflowManager.Models
     {
         protected static readonly TraceSwitch _traceSwitch = new TraceSwitch("GALDALOR.NMCP.WorkflowManager.BL", "PrivanixFunctions");
         
-        private const string _source = "server=personnel-db.example;uid=YOUR_DB_USER;pwd=YOUR_DB_PASSWORD;database=VibPersonnel";
+        // The personnel database connection string, with its account, comes from the application settings.
+        private static string _source => BxContext.GetStringValueFromAppSettings("PrivanixConnectionString", "");
         private const string _tracePrefix = "GALDALOR.NMCP.WorkflowManager.BL.PrivanixFunctions";
 
         /// <summary>
