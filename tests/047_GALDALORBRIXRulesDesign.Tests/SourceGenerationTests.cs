@@ -98,5 +98,42 @@ namespace GALDALOR.BRIX.Rules.Design.Tests
             cppGenerator.Generate(engine.RulebaseManager);
             Assert.Contains("L\"c:\\\\plates \\\"aft\\\"\"", code.ToString());
         }
+
+        [Fact]
+        public void StringAndCharLiteralsWithLineBreaksAndQuotesCompileInGeneratedSource()
+        {
+            var engine = new RuleEngine();
+            var rulebase = engine.RulebaseManager.CreateRulebase("Labels");
+            var rule = Rulebase.CreateRule("LabelRule", NamedConsequent.CreateConsequent("IsLabel(string s, char c)", ExpressionType.RuleExpression), "", true);
+            rule.SetPremise(new AtomicPredicate("s == \"aft\\r\\nfore\" && (c == '\\'' || c == '\\\\')"));
+            rulebase.AddRule(rule);
+
+            var generator = new CodeGeneratorCSharp("", null);
+            var context = (CodeGenContextCSharp)generator.CodeGenContext;
+            context.ClassName = "LabelRules";
+            context.Namespace = "Generated";
+            context.GeneratorVersion = 2;
+            var source = new StringWriter();
+            context.CodeWriter = source;
+            generator.Generate(engine.RulebaseManager);
+            var results = new CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters { GenerateInMemory = true }, source.ToString());
+            Assert.False(results.Errors.HasErrors, (results.Errors.Count > 0 ? results.Errors[0].ToString() : "") + "\n" + source);
+            object rules = results.CompiledAssembly.CreateInstance("Generated.LabelRules");
+            var isLabel = rules.GetType().GetMethod("IsLabel");
+            Assert.Equal(true, isLabel.Invoke(rules, new object[] { "aft\r\nfore", '\'' }));
+            Assert.Equal(true, isLabel.Invoke(rules, new object[] { "aft\r\nfore", '\\' }));
+            Assert.Equal(false, isLabel.Invoke(rules, new object[] { "aft fore", '\'' }));
+
+            var cppGenerator = new CodeGeneratorCpp("", null);
+            var cppContext = (CodeGenContextCpp)cppGenerator.CodeGenContext;
+            cppContext.ClassName = "LabelRules";
+            cppContext.HeaderWriter = new StringWriter();
+            var code = new StringWriter();
+            cppContext.CodeWriter = code;
+            cppGenerator.Generate(engine.RulebaseManager);
+            Assert.Contains("L\"aft\\r\\nfore\"", code.ToString());
+            Assert.Contains("'\\''", code.ToString());
+            Assert.Contains("'\\\\'", code.ToString());
+        }
     }
 }
