@@ -125,21 +125,24 @@ namespace GALDALOR.BRIX.Rules.Win.GraphViewer
         /// <returns></returns>
         public IGraphNode AddPredicate(NamedPredicate predicate, Rule rule, GraphStyle graphStyle)
         {
-            // The node is created and columnHeight advanced even when the name is already present,
-            // so a duplicate leaves a gap in the column and returns a node that was never added.
-            IGraphNode newGraphNode = new ConsequentGraphNode(rule, predicate, 0, columnHeight, _privateRuleColour);
-            columnHeight = columnHeight + 30;
+            IGraphNode newGraphNode = null;
 
             if (rulesInColumn == null)
             {
                 rulesInColumn = new Hashtable();
             }
             // Predicate names are unique within a column; only the first predicate with a given
-            // name is placed.
+            // name is placed, and a repeated name returns the node already placed.
             if (!rulesInColumn.ContainsKey(predicate.Name))
             {
+                newGraphNode = new ConsequentGraphNode(rule, predicate, 0, columnHeight, _privateRuleColour);
+                columnHeight = columnHeight + 30;
                 this.Add((GoObject)newGraphNode);
                 rulesInColumn.Add(predicate.Name, newGraphNode);
+            }
+            else
+            {
+                newGraphNode = (IGraphNode)rulesInColumn[predicate.Name];
             }
             return newGraphNode;
         }

@@ -96,6 +96,18 @@ namespace GALDALOR.BRIX.Rules.Win.GraphViewer.Tests
         }
 
         [Fact]
+        public void RepeatedPredicateReturnsThePlacedNodeAndLeavesNoGap()
+        {
+            var rulebase = CreateChain();
+            var column = new GraphColumn();
+            var ok = rulebase.GetRule("OkRule");
+            var isStrong = (NamedPredicate)ok.Premise;
+            var placed = column.AddPredicate(isStrong, ok, GraphStyle.RuleConsequent);
+            Assert.Same(placed, column.AddPredicate(isStrong, ok, GraphStyle.RuleConsequent));
+            Assert.Equal(50, column.ColumnHeight);
+        }
+
+        [Fact]
         public void NodeColourShowsSelectionThenVisibility()
         {
             var rulebase = CreateChain();
