@@ -72,6 +72,16 @@ namespace GALDALOR.BRIX.Rules.Tasks.Tests
         }
     
         [Fact]
+        public void UnbindVariableRemovesTheScopeVariable()
+        {
+            IContext script = new DualRuleTaskExecutionContext(new[] { "System" });
+            script.BindVariable("limit", 5.0);
+            script.UnbindVariable("limit");
+            Assert.False(script.TryGetValue("limit", out object _));
+            Assert.DoesNotContain("limit", script.VariableNames);
+        }
+
+        [Fact]
         public void ExecuteMadeFromAnExpressionRunsAsATask()
         {
             var expression = new JavaScriptExpression(new[] { "System" });

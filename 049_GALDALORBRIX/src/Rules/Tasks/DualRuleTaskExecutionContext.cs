@@ -301,11 +301,16 @@ namespace GALDALOR.BRIX.Rules.Tasks
 
         public void UnbindVariable(string varName)
         {
-            // Variables is rebuilt from the scope on each access, so the removal acts on a
-            // temporary copy.
-            if (Variables.ContainsKey(varName))
+            // Variables is rebuilt from the scope on each access, so the removal acts on the
+            // scope's own list, under the lock the scope takes for it.
+            IList<IContextVariable> vars = base.Variables;
+            lock (vars)
             {
-                Variables.Remove(varName);
+                IContextVariable variable = vars.FirstOrDefault(v => v.Name == varName);
+                if (variable != null)
+                {
+                    vars.Remove(variable);
+                }
             }
         }
 
