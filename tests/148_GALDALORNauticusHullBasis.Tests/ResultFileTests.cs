@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
 using Xunit;
 
@@ -66,6 +67,17 @@ namespace GALDALOR.Nauticus.Hull.Basis.ResultDB.Tests
 
             H5Blob.OverwriteRows(_file, "/hull/panels", "Summary", blob, 0);
             Assert.Equal(new[] { "b", "b" }, ReadAll().Select(r => (string)r[0]));
+        }
+
+        [Fact]
+        public void ABlobIsReadOnlyWhenItHoldsTableTypes()
+        {
+            MTable table = Table(new object[] { "a", 1200.0, 1 });
+            Assert.Equal(1, table.Rows[0].Cells["Count"]); // builds the column name cache that travels with the table
+            Assert.Equal("a", H5Blob.ConvertBlob2MTable(H5Blob.ConvertMTable2Blob(table)).Rows.Single().Cells[0]);
+
+            byte[] other = H5Blob.ConvertMTable2Blob(Table(new object[] { "a", 1200.0, new Version(1, 2) }));
+            Assert.Throws<SerializationException>(() => H5Blob.ConvertBlob2MTable(other));
         }
 
         [Fact]

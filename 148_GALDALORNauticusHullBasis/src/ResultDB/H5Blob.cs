@@ -1,6 +1,8 @@
 using GALDALOR.Nauticus.Hull.Basis.ResultDB;
 using System;
 using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO.Compression;
 
@@ -54,7 +56,7 @@ namespace GALDALOR.Nauticus.Hull.Basis.ResultDB
             MTable table = null;
             using (MemoryStream memorystream = new MemoryStream(blob))
             {
-                BinaryFormatter formatter = new BinaryFormatter();
+                BinaryFormatter formatter = new BinaryFormatter { Binder = new MTableBinder() };
 
                 if (UseGZipCompression)
                 {
@@ -125,6 +127,33 @@ namespace GALDALOR.Nauticus.Hull.Basis.ResultDB
                 }
             }
             return blob;
+        }
+
+        /// <summary>
+        /// Binds only the types that ConvertMTable2Blob writes: this assembly's table types, their
+        /// generic lists and dictionaries, primitive and string cells, and the holder of a column's
+        /// System.Type. Any other type in a blob stops the read with a SerializationException.
+        /// </summary>
+        private sealed class MTableBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !IsTableType(type))
+                    throw new SerializationException("Type '" + typeName + "' is not part of an H5 blob.");
+                return type;
+            }
+
+            private static bool IsTableType(Type type)
+            {
+                if (type.IsArray)
+                    return IsTableType(type.GetElementType());
+                if (type.IsGenericType)
+                    return type.Assembly == typeof(object).Assembly && type.Namespace == "System.Collections.Generic"
+                        && type.GetGenericArguments().All(IsTableType);
+                return type.Assembly == typeof(MTable).Assembly || type.IsPrimitive || type == typeof(string)
+                    || type.FullName == "System.UnitySerializationHolder";
+            }
         }
     }
 }
