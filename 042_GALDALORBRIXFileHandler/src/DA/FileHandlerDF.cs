@@ -267,7 +267,7 @@ namespace GALDALOR.BRIX.FileHandler.DA
                     // down, since those rows have no current version.
                     String mType = string.Empty;
 
-                    // Deletes start with attributes and item-file links, then files and contents,
+                    // Deletes start with attributes, item-file links and contents, then files,
                     // then items and type categories, and thumbnails come last, so no row is
                     // removed while another still points at it.
                     cFileAttribute_ADT = ds.CFileAttributeTable.GetChanges(DataRowState.Deleted) as DSFileHandler.CFileAttributeDataTable;
@@ -285,6 +285,15 @@ namespace GALDALOR.BRIX.FileHandler.DA
                         foreach (DSFileHandler.RItem_file rItem_file_AD in rItem_file_ADT)
                         {
                             RItem_fileDO.Delete(rItem_file_AD, mUserId, mSQLConnection, mSQLTX);
+                        }
+                    }
+
+                    cFileContents_ADT = ds.CFileContentsTable.GetChanges(DataRowState.Deleted) as DSFileHandler.CFileContentsDataTable;
+                    if (null != cFileContents_ADT)
+                    {
+                        foreach (DSFileHandler.CFileContents fileContents_AD in cFileContents_ADT)
+                        {
+                            CFileContentsDO.Delete(fileContents_AD, mUserId, mSQLConnection, mSQLTX);
                         }
                     }
 
@@ -309,14 +318,6 @@ namespace GALDALOR.BRIX.FileHandler.DA
                                         + CFileSystemObjectDO.C_TYPE_FILE + ".",
                                         "fsObject.C_TYPE");
                             }
-                        }
-                    }
-                    cFileContents_ADT = ds.CFileContentsTable.GetChanges(DataRowState.Deleted) as DSFileHandler.CFileContentsDataTable;
-                    if (null != cFileContents_ADT)
-                    {
-                        foreach (DSFileHandler.CFileContents fileContents_AD in cFileContents_ADT)
-                        {
-                            CFileContentsDO.Delete(fileContents_AD, mUserId, mSQLConnection, mSQLTX);
                         }
                     }
 

@@ -187,9 +187,9 @@ namespace GALDALOR.BRIX.FileHandler.DA.MSSQL
 						foreach (DSFileHandler.CFileContents row in cFileContentsTableModified)
 							CFileContentsDO.Update(row, conn,tx);
 
-					// Deletes run roughly in reverse of the insert order: attributes and item
-					// links first, thumbnails last, so dependent rows go before the rows they
-					// point to.
+					// Deletes run roughly in reverse of the insert order: attributes, item links
+					// and contents before their files, thumbnails last, so dependent rows go
+					// before the rows they point to.
 					string typeName = string.Empty;
 					if (ds.CFileAttributeTable.GetChanges(DataRowState.Deleted) is DSFileHandler.CFileAttributeDataTable cFileAttributeTableDeleted) 
 						foreach (DSFileHandler.CFileAttribute row in cFileAttributeTableDeleted)
@@ -198,6 +198,10 @@ namespace GALDALOR.BRIX.FileHandler.DA.MSSQL
 					if (ds.RItem_fileTable.GetChanges(DataRowState.Deleted) is DSFileHandler.RItem_fileDataTable rItem_fileTableDeleted) 
 						foreach (DSFileHandler.RItem_file row in rItem_fileTableDeleted)
 							RItem_fileDO.Delete(row, userName, conn,tx);
+
+					if (ds.CFileContentsTable.GetChanges(DataRowState.Deleted) is DSFileHandler.CFileContentsDataTable cFileContentsTableDeleted) 
+						foreach (DSFileHandler.CFileContents row in cFileContentsTableDeleted)
+							CFileContentsDO.Delete(row, userName, conn,tx);
 
 					if (ds.CFileSystemObjectTable.GetChanges(DataRowState.Deleted) is DSFileHandler.CFileSystemObjectDataTable cFileSystemObjectTableDeleted) 
 						foreach (DSFileHandler.CFileSystemObject row in cFileSystemObjectTableDeleted)
@@ -214,10 +218,6 @@ namespace GALDALOR.BRIX.FileHandler.DA.MSSQL
 								default: throw new ArgumentException("fsObject.C_TYPE is not valid. It is: "+row["C_TYPE", DataRowVersion.Original]+", but should be: File.", "fsObject.C_TYPE");
 							}
 						}
-
-					if (ds.CFileContentsTable.GetChanges(DataRowState.Deleted) is DSFileHandler.CFileContentsDataTable cFileContentsTableDeleted) 
-						foreach (DSFileHandler.CFileContents row in cFileContentsTableDeleted)
-							CFileContentsDO.Delete(row, userName, conn,tx);
 
 					if (ds.CItemTable.GetChanges(DataRowState.Deleted) is DSFileHandler.CItemDataTable cItemTableDeleted) 
 						foreach (DSFileHandler.CItem row in cItemTableDeleted)

@@ -272,8 +272,8 @@ namespace GALDALOR.BRIX.FileHandler.DA.Oracle
 					//	Delete
 					//	-----------------------
 					string originalType = String.Empty;
-					// Deletes start with attributes and item-file links, the rows that point at
-					// files and items. Items, type categories and thumbnails are removed last.
+					// Deletes start with attributes, item-file links and contents, the rows that
+					// point at files and items. Items, type categories and thumbnails are removed last.
 					DSFileHandler.CFileAttributeDataTable cFileAttributeDeleteDT = ds.CFileAttributeTable.GetChanges(DataRowState.Deleted) as DSFileHandler.CFileAttributeDataTable;
 					if (cFileAttributeDeleteDT!=null)
 					{
@@ -294,6 +294,15 @@ namespace GALDALOR.BRIX.FileHandler.DA.Oracle
 						}
 					}
 
+					DSFileHandler.CFileContentsDataTable cFileContentsDeleteDT = ds.CFileContentsTable.GetChanges(DataRowState.Deleted) as DSFileHandler.CFileContentsDataTable;
+					if (cFileContentsDeleteDT!=null)
+					{
+						foreach(DSFileHandler.CFileContents c_file_contents in cFileContentsDeleteDT)
+						{
+							CFileContentsDO.Delete(c_file_contents, userId, conn, tx);
+						}
+					}
+
 					DSFileHandler.CFileSystemObjectDataTable cFileSystemObjectDeleteDT = ds.CFileSystemObjectTable.GetChanges(DataRowState.Deleted) as DSFileHandler.CFileSystemObjectDataTable;
 					if (cFileSystemObjectDeleteDT!=null)
 					{
@@ -309,15 +318,6 @@ namespace GALDALOR.BRIX.FileHandler.DA.Oracle
 								default:
 									throw new ArgumentException("fsObject.C_TYPE is not valid. It is: " + fsObject["C_TYPE", DataRowVersion.Original] + ", but should be: File.", "fsObject.C_TYPE");
 							}
-						}
-					}
-
-					DSFileHandler.CFileContentsDataTable cFileContentsDeleteDT = ds.CFileContentsTable.GetChanges(DataRowState.Deleted) as DSFileHandler.CFileContentsDataTable;
-					if (cFileContentsDeleteDT!=null)
-					{
-						foreach(DSFileHandler.CFileContents c_file_contents in cFileContentsDeleteDT)
-						{
-							CFileContentsDO.Delete(c_file_contents, userId, conn, tx);
 						}
 					}
 
