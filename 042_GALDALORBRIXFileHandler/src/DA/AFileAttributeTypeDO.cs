@@ -79,9 +79,10 @@ namespace GALDALOR.BRIX.FileHandler.DA
 			bool anyParameterHasChanged = false;
 
 			p = DataObjectUtility.AddParameter(sqlCmd, "@C_UID", SqlDbType.VarChar, 100, dr.C_UID);
-			// mName is sent as a plain current value with the record identifier rather than as a
-			// changed field, so this method never updates it; only mDescription can change.
-			p = DataObjectUtility.AddParameter(sqlCmd, "@mName", SqlDbType.VarChar, 80, dr.mName);
+			// mName is sent as a plain Original value with the record identifier rather than as a
+			// changed field, so the row is found by the name it was read with and this method never
+			// updates it; only mDescription can change.
+			p = DataObjectUtility.AddParameter(sqlCmd, "@mName", SqlDbType.VarChar, 80, dr["mName", DataRowVersion.Original]);
 			// The Original timestamp ties the update to the row as it was loaded; with control
 			// off, MaximumTimeStamp is sent instead.
 			if (useOptimisticConcurrencyControl)

@@ -90,10 +90,11 @@ namespace GALDALOR.BRIX.FileHandler.DA {
             
             SqlParameter param = null;
             bool blnFieldsToUpdate = false;
-            // @C_UID and @mName are always sent from current values because they identify the row;
-            // only @mDescription is treated as an updatable column.
+            // @C_UID and @mName are always sent because they identify the row, @mName from the
+            // Original version so the row is found by the name it was read with; only
+            // @mDescription is treated as an updatable column.
             param = DataObjectUtility.AddParameter(cmd, "@C_UID", SqlDbType.VarChar, 100, dr.C_UID);
-            param = DataObjectUtility.AddParameter(cmd, "@mName", SqlDbType.VarChar, 80, dr.mName);
+            param = DataObjectUtility.AddParameter(cmd, "@mName", SqlDbType.VarChar, 80, dr["mName", DataRowVersion.Original]);
             
             if (useOptimisticConcurrencyControl) {
                 // Original is used so the timestamp matches the value read from the database, not

@@ -81,10 +81,11 @@ namespace GALDALOR.BRIX.FileHandler.DA.MSSQL {
             
             SqlParameter param = null;
             bool blnFieldsToUpdate = false;
-            // @C_UID and @mName identify the row and are always sent from current values; only the
-            // description is offered as an updatable column.
+            // @C_UID and @mName are always sent, @mName from the Original version so the row is
+            // found by the name it was read with; only the description is offered as an updatable
+            // column.
             param = DataObjectUtility.AddParameter(cmd, "@C_UID", SqlDbType.VarChar, 100, dr.C_UID);
-            param = DataObjectUtility.AddParameter(cmd, "@mName", SqlDbType.VarChar, 80, dr.mName);
+            param = DataObjectUtility.AddParameter(cmd, "@mName", SqlDbType.VarChar, 80, dr[@"mName", DataRowVersion.Original]);
             if (useOptimisticConcurrencyControl) {
                 // Original holds the timestamp read from the database, which is what the stored
                 // row is compared against.

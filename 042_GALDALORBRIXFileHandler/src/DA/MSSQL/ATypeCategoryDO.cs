@@ -92,13 +92,14 @@ internal class ATypeCategoryDO  {
                 SqlDbType.VarChar, 
                 100,
                 dr.C_UID);
-        // mName is always sent as plain input together with C_UID, so it is never a changeable
-        // field in this update.
+        // mName is always sent as plain input together with C_UID, from the Original version so
+        // the row is found by the name it was read with; it is never a changeable field in this
+        // update.
         prm = DataObjectUtility.AddParameter(cmd, 
                 "@mName", 
                 SqlDbType.VarChar, 
                 80,
-                dr.mName);
+                dr["mName", DataRowVersion.Original]);
         // If the check is off, the maximum timestamp is sent so that no stored value is rejected.
         if (useOptimisticConcurrencyControl) 
             prm = DataObjectUtility.AddTimeStampParameter(cmd, 

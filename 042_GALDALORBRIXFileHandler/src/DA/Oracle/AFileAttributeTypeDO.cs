@@ -92,12 +92,13 @@ internal class AFileAttributeTypeDO  {
                 OracleType.VarChar, 
                 100,
                 dr.C_UID);
-        // mName goes as plain input, so only the description can take part in the update.
+        // mName goes as plain input from the Original version, so the row is found by the name
+        // it was read with; only the description can take part in the update.
         prm = DataObjectUtilityOracle.AddParameter(cmd, 
                 "p_mName", 
                 OracleType.VarChar, 
                 80,
-                dr.mName);
+                dr["mName", DataRowVersion.Original]);
         // The original timestamp is sent as 8-byte RAW; with the check off, the maximum timestamp
         // is sent.
         if (useOptimisticConcurrencyControl) 

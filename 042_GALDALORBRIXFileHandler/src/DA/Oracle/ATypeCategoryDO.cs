@@ -72,9 +72,10 @@ namespace GALDALOR.BRIX.FileHandler.DA.Oracle
 			
             param = DataObjectUtilityOracle.AddParameter(cmd, "p_C_UID", OracleType.VarChar, 100, dr.C_UID);	
 			
-            // mName is always sent with its current value, like C_UID, and is never checked for
-            // changes; only mDescription can make this update run.
-            param = DataObjectUtilityOracle.AddParameter(cmd, "p_mName", OracleType.VarChar, 80, dr.mName);	
+            // mName is always sent with its Original value, so the record is found by the name it
+            // was read with, and is never checked for changes; only mDescription can make this
+            // update run.
+            param = DataObjectUtilityOracle.AddParameter(cmd, "p_mName", OracleType.VarChar, 80, dr["mName", DataRowVersion.Original]);	
 			
 			if (useOptimisticConcurrencyControl)
                 param = DataObjectUtilityOracle.AddTimeStampParameter(cmd, "p_C_TSTAMP", OracleType.Raw, 8, dr, dr.Table.Columns["C_TSTAMP"],  DataRowVersion.Original);
