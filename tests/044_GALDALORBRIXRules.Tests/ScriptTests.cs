@@ -57,6 +57,23 @@ namespace GALDALOR.BRIX.Rules.Tests
         }
 
         [Fact]
+        public void CodeBlockRuleRunsItsCode()
+        {
+            var expression = new JavaScriptExpression(new[] { "System" });
+            expression.Parse("Math.Max(2.0, 3.0);");
+            var pending = new Stack<com.calitha.goldparser.Token>(new[] { expression.ExpressionTree.Token });
+            com.calitha.goldparser.NonterminalToken codeBlock = null;
+            while (codeBlock == null)
+            {
+                var token = pending.Pop() as com.calitha.goldparser.NonterminalToken;
+                if (token == null) continue;
+                if (token.Rule.Id == 48) codeBlock = token; // LeftHandSideExpression ::= <CallExpression>
+                foreach (var child in token.Tokens) pending.Push(child);
+            }
+            Assert.Equal(3.0, Convert.ToDouble(new ObjectBlockExpression(codeBlock).Evaluate(new JavaScriptExecutionContext(), null)));
+        }
+
+        [Fact]
         public void SyntaxErrorReportsItsLine()
         {
             var expression = new JavaScriptExpression();

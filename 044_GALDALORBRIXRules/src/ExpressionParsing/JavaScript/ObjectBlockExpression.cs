@@ -51,9 +51,9 @@ namespace GALDALOR.BRIX.Rules.ExpressionParsing.JavaScript
                     break;
                 case 48:
                     //Codeblock
-                    break;
+                    // No object is created: the code runs in the caller's context.
+                    return base.Evaluate(context, input);
             }
-            // Rule 48 sets no creation element, so evaluating it here dereferences null.
             object obj = elementCreationEmement.Evaluate(context, input);
             if (obj != null)
             {
