@@ -103,6 +103,17 @@ namespace GALDALOR.BRIX.Rules.Tests
             Assert.Equal(4m, target.Amount);
         }
 
+        [Fact]
+        public void CompiledIfWithAndWithoutElseRuns()
+        {
+            const string pick = "Pick(System.Collections.ArrayList l, int v)";
+            var list = new ArrayList();
+            Assert.Same(list, RunCompiled("object", pick, null, "if (v > 5) l", list, 7));
+            Assert.Null(RunCompiled("object", pick, null, "if (v > 5) l", list, 3));
+            RunCompiled("int", pick, "if (v > 5) l.Add(\"a\"); else l.Add(\"b\")", "l.Count", list, 3);
+            Assert.Equal("b", list[0]);
+        }
+
         private class PlainContext : IContext
         {
             private readonly Dictionary<string, object> _values = new Dictionary<string, object>();

@@ -75,10 +75,17 @@ namespace GALDALOR.BRIX.Rules.Expressions
             il.Emit(OpCodes.Brfalse, _else);
             // Brfalse pops the condition value off the stack.
             emitter.Pop(1);
+            int stack = emitter.StackCounter;
             _thenElement.Compile(scope, emitter);
             il.Emit(OpCodes.Br, _end);
             il.MarkLabel(_else);
-            if(_elseElement != null) _elseElement.Compile(scope, emitter);
+            // The else-branch starts from the stack as it was before the then-branch, so what the
+            // then-branch left is counted once.
+            if(_elseElement != null) { emitter.Pop(emitter.StackCounter - stack); _elseElement.Compile(scope, emitter); }
+            // Without an else-branch a false condition gives Evaluate's input unchanged, null at the
+            // top of an expression: a fresh local of the then-branch's type loads its default in
+            // its place, so both branches leave the same values.
+            else if(emitter.StackCounter > stack) il.Emit(OpCodes.Ldloc, il.DeclareLocal(_thenElement.ComputeType(scope, null)));
             il.MarkLabel(_end);
         }
     }
