@@ -1262,14 +1262,14 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
         }
 
         /// <summary>
-        /// The concept is deleted before it is copied to the clipboard. Swapping the two calls
-        /// changes what state the clipboard captures, so keep them in this order.
+        /// The concept is copied to the clipboard while it is still in the workspace, and only then
+        /// deleted, so the clipboard and the journal capture it in its place.
         /// </summary>
         private void Cut()
         {
             Concept concept = GetSelectedConcept();
-            workspaceService.DeleteConcept(concept);
             workspaceService.Copy(new List<IConcept> { concept });
+            workspaceService.DeleteConcept(concept);
         }
 
         private void Paste()

@@ -1204,11 +1204,10 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
 
         private void Cut()
         {
-            // The concept is kept in a local variable, so it can still be passed to Copy after it
-            // has been removed from the workspace.
+            // The concept is copied while it is still in the workspace, and only then deleted.
             var concept = GetSelectedConcept();
-            workspaceService.DeleteConcept(concept);
             workspaceService.Copy(new List<IConcept> { concept });
+            workspaceService.DeleteConcept(concept);
         }
 
         private void Paste()
