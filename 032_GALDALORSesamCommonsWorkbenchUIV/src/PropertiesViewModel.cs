@@ -16,6 +16,10 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
     {
         private readonly ConceptNavigator<List<IConcept>> conceptNavigator;
 
+        private List<IConcept> currentConcepts;
+
+        private List<IConcept> previousConcepts;
+
         private string selectedTabId;
 
         public PropertiesViewModel(
@@ -48,12 +52,24 @@ namespace GALDALOR.Sesam.Commons.Workbench.UI.Views
         protected override void OnSelectionChanged(SelectionChangedMessage msg)
         {
             base.OnSelectionChanged(msg);
+            // Each selection from the workspace is a step in the history: the concepts shown before
+            // it are the entry Back returns to.
+            this.conceptNavigator.Navigate(this.previousConcepts, this.currentConcepts);
             // Only the first SelectedTab in the selection sets the tab id; a selection without one
             // keeps the previous tab id.
             if (msg.SelectedItems.Any(c => c is SelectedTab))
             {
                 this.SelectedTabId = (msg.SelectedItems.First(c => c is SelectedTab) as SelectedTab).TabId;
             }
+        }
+
+        protected override void OnSelectedConceptsChanged()
+        {
+            base.OnSelectedConceptsChanged();
+            // The base stores a new selection before OnSelectionChanged runs, so the concepts shown
+            // before it are kept here.
+            this.previousConcepts = this.currentConcepts;
+            this.currentConcepts = this.SelectedConcepts == null ? null : this.SelectedConcepts.ToList();
         }
 
         protected override void OnWorkspaceChanged(WorkspaceChangedMessage msg)
