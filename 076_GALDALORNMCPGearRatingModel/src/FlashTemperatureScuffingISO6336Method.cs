@@ -917,7 +917,7 @@ namespace GALDALOR.NMCP.GearRating.Model
                     // The measure runs from the tip diameter to the position GammaA or GammaE. The
                     // pinion uses ratio 1 and the wheel uses u.
                     h = _cn.TipDiameter_d_a(unit) - ((2 * _data.CentreDistance) / (_data.Ratio + 1))
-                        * Math.Sqrt(Math.Pow(ratio * Math.Cos(alfaTw), 2) + Math.Pow((_data.Ratio - gammaY) * Math.Sin(alfaTw), 2));
+                        * Math.Sqrt(Math.Pow(ratio * Math.Cos(alfaTw), 2) + Math.Pow(((unit == DrivingMember.Pinion) ? 1 + gammaY : _data.Ratio - gammaY) * Math.Sin(alfaTw), 2));
                 }
             }
             else
