@@ -460,15 +460,14 @@ namespace GALDALOR.NMCP.GearRating.Model
 
         public void CopyFrom(LoadData src)
         {
-            // Each setter below runs Derive, so values are recomputed while the flags are still
-            // the old ones. The final DeriveTorque assignment then triggers one more derivation
-            // under the copied flags, which can change the copied values.
-            this.MaxNominalRatedPower = src.MaxNominalRatedPower;
-            this.NominalRatedSpeed = src.NominalRatedSpeed;
-            this.MaxNominalTorque = src.MaxNominalTorque;
+            // The flags are copied first, so the value setters below run Derive under the
+            // source's flags and a value the source set on its own is not re-derived.
             this.DerivePower = src.DerivePower;
             this.DeriveSpeed = src.DeriveSpeed;
             this.DeriveTorque = src.DeriveTorque;
+            this.MaxNominalRatedPower = src.MaxNominalRatedPower;
+            this.NominalRatedSpeed = src.NominalRatedSpeed;
+            this.MaxNominalTorque = src.MaxNominalTorque;
             this.ApplicationFactor = src.ApplicationFactor;
             this.PeakApplicationFactor = src.PeakApplicationFactor;
             this.PeakTorqueDuration = src.PeakTorqueDuration;

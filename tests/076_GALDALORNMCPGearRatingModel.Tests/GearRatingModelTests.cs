@@ -110,5 +110,28 @@ namespace GALDALOR.NMCP.GearRating.Model.Tests
             load.CommonClassNoteData.PDirectionChanges = 0;
             Assert.Equal(0.9, cn.Y_M_factor(DrivingMember.Pinion, load), 9);
         }
+
+        [Fact]
+        public void IsoScuffing_EquivalentTipRelief_UsesPinionActiveHeight()
+        {
+            // z 20/40, m 5, 20°, a 150: the pinion's start of active profile (GammaA) lies at d = 94.39 mm,
+            // so H = 110 - 94.39 and C_aeq,wheel = C_a2 + C_f1 · (H/(2m) - 1)² = 0.01 + 0.02 · 0.3146
+            var data = new Data { GearType = GearType.Cylindrical, Module = 5, PTeeth = 20, WTeeth = 40, PressureAngle = 20,
+                CentreDistance = 150, PTipDiameter = 110, WTipDiameter = 210, WTipRelief = 0.01, PRootRelief = 0.02 };
+            var iso = new FlashTemperatureScuffingISO6336Method(data);
+            Assert.Equal(0.016292, iso.Scu_Caeq(DrivingMember.Wheel), 5);
+        }
+
+        [Fact]
+        public void LoadData_CopyFrom_KeepsIndependentlySetValues()
+        {
+            var src = new LoadData { DeriveTorque = false, MaxNominalRatedPower = 1000, NominalRatedSpeed = 600, MaxNominalTorque = 5000 };
+            var copy = new LoadData();
+            copy.CopyFrom(src);
+            Assert.Equal(1000, copy.MaxNominalRatedPower);
+            Assert.Equal(600, copy.NominalRatedSpeed);
+            Assert.Equal(5000, copy.MaxNominalTorque);
+            Assert.False(copy.DeriveTorque);
+        }
     }
 }
