@@ -187,9 +187,9 @@ namespace GALDALOR.NMCP.WorkflowManager.EntityFramework.Repository
 
         public IList<AttachmentEntity> FindAttachmentsInScope(Guid scopeId, bool includeDrawings=false)
         {
-            // With includeDrawings false, every attachment in the scope is returned; with true,
+            // With includeDrawings true, every attachment in the scope is returned; with false,
             // DrawingEntity rows are left out.
-            return model.Attachments.Where(a => a.ScopeOID == scopeId && (!includeDrawings ||  !(a is DrawingEntity))).ToList();
+            return model.Attachments.Where(a => a.ScopeOID == scopeId && (includeDrawings ||  !(a is DrawingEntity))).ToList();
         }
 
         public void ResetModel()
