@@ -372,10 +372,8 @@ namespace GALDALOR.NMCP.WorkflowManager.Sqlite
                     drawing.DrawingOrientation = SqliteDataAccess.ReadData(dr["Orientation"], default(DrawingOrientation));
                     drawing.DrawingRevision = SqliteDataAccess.ReadData(dr["Revision"], string.Empty);
                     drawing.FileName = SqliteDataAccess.ReadData(dr["FileName"], string.Empty);
-                    // The cast assumes Content is a non-null blob; a null value throws here, and
-                    // unlike calculations there is no per-row handling, so one bad drawing aborts
-                    // the whole load.
-                    drawing.Data = (byte[])dr["Content"];
+                    // A null Content reads as null data.
+                    drawing.Data = dr["Content"] as byte[];
                     _drawings.Add(drawing);
                 }
             }

@@ -109,6 +109,27 @@ namespace GALDALORNMCPWorkflowManagerSqlit.Tests
             Assert.NotSame(source.Content, copy.Content);
             Assert.Contains("Copied by", copy.History);
         }
+
+        [Fact]
+        public void DrawingWithoutContentLoadsWithTheOthers()
+        {
+            var scopeId = Guid.NewGuid();
+            SqliteDataAccess.ExecuteNoQuery($"INSERT INTO TreeObject (OID, Path, Type) VALUES ('{scopeId}', '{scopeId}', 1);" +
+                $"INSERT INTO Drawing (DrawingID, TreeObjectID, Content, DisplayName, Orientation) VALUES ('{Guid.NewGuid()}', '{scopeId}', x'05', 'Plan', 0), " +
+                $"('{Guid.NewGuid()}', '{scopeId}', NULL, 'Section', 0);", null);
+
+            var drawings = new Node(scopeId).Drawings;
+            Assert.Equal(new[] { "Plan", "Section" }, drawings.Select(d => d.DisplayName).OrderBy(n => n));
+            Assert.Null(drawings.Single(d => d.DisplayName == "Section").Data);
+        }
+
+        /// <summary>
+        /// A node that loads when first read, so no calculation query (and its message box) runs.
+        /// </summary>
+        private class Node : TreeObject
+        {
+            public Node(Guid oid) : base(oid, false) { }
+        }
     
 
         private static void SaveAndWait(Action<BackgroundSaving> save)
