@@ -4,7 +4,7 @@ using System.Globalization;
 namespace ProfLibCore
 {
 	/// <summary>
-	/// Conversions that fall back to the invariant culture when the current culture fails.
+	/// Conversions that fall back to a second culture when the first one fails.
 	/// </summary>
 	public static class ConvertX
 	{
@@ -48,8 +48,9 @@ namespace ProfLibCore
 		}
 
 		/// <summary>
-		/// Under a culture that uses a comma separator, "1.5" may be read as 15 without throwing,
-		/// so the invariant retry is never reached for it.
+		/// Reads a point as the decimal separator first, so "1.5" is 1.5 under any culture, and
+		/// retries with the current culture only when that throws, so "1,5" or "1.234,5" still
+		/// parse under a comma culture; a null text gives 0.
 		/// </summary>
 		public static double ToDouble( string text )
 		{
@@ -57,11 +58,11 @@ namespace ProfLibCore
 
 			try
 			{
-				value = System.Convert.ToDouble( text );
+				value = double.Parse( text, NumberStyles.Float, CultureInfo.InvariantCulture );
 			}
 			catch
 			{
-				value = System.Convert.ToDouble( text, CultureInfo.InvariantCulture );
+				value = System.Convert.ToDouble( text );
 			}
 
 			return value;

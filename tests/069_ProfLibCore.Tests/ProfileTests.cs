@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml;
 using System.Xml.XPath;
 using ProfLibCore.Bulb;
@@ -60,6 +62,24 @@ namespace ProfLibCore.Tests
             Assert.Equal(ProfileConvert.ProfileType.TBar, ProfileConvert.GetISProfileType("T 300x12"));
             Assert.Equal(ProfileConvert.ProfileType.AngleBar, ProfileConvert.GetISProfileType("HP200x10"));
             Assert.Equal("Fbar100x8", ProfileConvert.GetProfileName("Fbar", new[] { "100", "8.4", "dummy" }));
+        }
+
+        [Fact]
+        public void DimensionsWithAPointAreDecimalsUnderACommaCulture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal("Fbar100x9", ProfileConvert.GetProfileName("Fbar", new[] { "100", "8.6", "dummy" }));
+                // Text in the culture's own format, with or without group separators, still parses.
+                Assert.Equal(1.5, ConvertX.ToDouble("1,5"));
+                Assert.Equal(1234.5, ConvertX.ToDouble("1.234,5"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
