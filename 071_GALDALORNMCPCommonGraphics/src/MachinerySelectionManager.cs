@@ -63,11 +63,11 @@ namespace GALDALOR.NMCP.Common.Graphics
                 || CurrentFilterMode == SelectFilterMode.OnlyShafts && selectable.ElementModel.Type == ShaftObjectType.Shaft
                 || CurrentFilterMode == SelectFilterMode.All)
                 {
-                    selectable.Material = selectable.Materials?.SelectedMaterial;
+                    selectable.Material = selectable.Materials?.GetMaterial(true);
                     selectable.IsSelected = true;
                     // The whole propeller subtree follows the selected state, so picking any part
                     // of the propeller highlights all of it.
-                    DecoratePropeller(selectable, true, selectable.Materials?.SelectedMaterial);
+                    DecoratePropeller(selectable, true, selectable.Materials?.GetMaterial(true));
                 }
             }
         }

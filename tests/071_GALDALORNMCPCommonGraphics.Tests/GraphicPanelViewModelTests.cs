@@ -87,6 +87,19 @@ namespace GALDALORNMCPCommonGraphics.Tests
             Assert.Empty(vm.GetSelectedElements());
         }
 
+        [Fact]
+        public void ASelectedBearingGroupKeepsItsColour()
+        {
+            var group = vm.AddConeModel(ShaftObjectType.BearingGroup, vm.GetMaterials(MaterialType.BearingGroup), 0.5, 1.0, 0.8, 0.6, 0.8, 0.6, Guid.NewGuid());
+            ((MachinerySelectionManager)vm.SelectionManager).CurrentFilterMode = SelectFilterMode.All;
+
+            vm.SelectionManager.Select(group.Model);
+
+            var cone = (ConeModel2)group.Model;
+            Assert.True(cone.IsSelected);
+            Assert.Same(cone.Materials.NormalMaterial, cone.Material);
+        }
+
         // Stand-in view: every point hits the one model it is given.
         private class ClickView : IVisualizationView
         {

@@ -124,8 +124,8 @@ namespace GALDALOR.NMCP.Common.Graphics.Gestures
       var tempMaterial = material;
       if (selectableModel != null)
       {
-        selectableModel.Material = selectableModel.Materials?.MouseOverMaterial;
-        tempMaterial = selectableModel.Materials?.MouseOverMaterial;
+        selectableModel.Material = selectableModel.Materials?.GetMaterial(false, true);
+        tempMaterial = selectableModel.Materials?.GetMaterial(false, true);
       }
       if (model is CompositeModel composite)
       {
