@@ -44,6 +44,19 @@ namespace GALDALOR.Commons.ImportExport.Tests
         }
 
         [Fact]
+        public void Import_CurvedPanel_GivesOnePanelUnderTheOuterShell()
+        {
+            var part = StructuralModelCommands.CreateStructuralPart("AVEVA bilge");
+            var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "AvevaCurved.xml");
+
+            Assert.True(new ImportAvevaXmlEntry().Import(path, part).Result);
+
+            var shell = part.StructuralObjects.Single(o => o.Name == "Outer Shell");
+            var plates = shell.Panels.SelectMany(p => p.PlateGroups).SelectMany(g => g.Plates).ToList();
+            Assert.Equal(new[] { "BILGE-P1" }, plates.Select(p => p.Name));
+        }
+
+        [Fact]
         public void ReadingAHoleContourOfAnOddNumberOfSegments_IsRefused()
         {
             var segments = Enumerable.Range(0, 5).Select(i => new Contour2dTSegment2d

@@ -186,6 +186,7 @@ namespace GALDALOR.Commons.ImportExport.Model
                         var structuralObject =
                             CreateOrFindCurvedStructureParent(part);
                         CreateCurvedPanel(part, curvedItem, structuralObject, sideOption, outerShellOnly);
+                        break;
                     }
                 }
             }
