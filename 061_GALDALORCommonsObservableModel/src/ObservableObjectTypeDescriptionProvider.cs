@@ -15,7 +15,7 @@ namespace GALDALOR.Commons.ObservableModel
 
         public override ICustomTypeDescriptor GetTypeDescriptor(Type objectType, Object instance)
         {
-            return new ObservableObjectTypeDescriptor(objectType);
+            return new ObservableObjectTypeDescriptor(base.GetTypeDescriptor(objectType, instance), objectType);
         }
     }
 }

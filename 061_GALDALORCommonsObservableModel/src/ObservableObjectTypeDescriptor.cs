@@ -14,7 +14,8 @@ namespace GALDALOR.Commons.ObservableModel
     {
         private readonly Type ownerType;
 
-        public ObservableObjectTypeDescriptor(Type ownerType)
+        public ObservableObjectTypeDescriptor(ICustomTypeDescriptor parent, Type ownerType)
+            : base(parent)
         {
             this.ownerType = ownerType;
         }

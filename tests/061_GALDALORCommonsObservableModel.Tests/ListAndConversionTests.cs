@@ -77,6 +77,16 @@ namespace GALDALORCommonsObservableModel.Tests
             Assert.Equal(1, firstCount);
         }
 
+        [Fact]
+        public void TypeDescriptor_FallsBackToReflectionForWhatTheDescriptorDoesNotGive()
+        {
+            var hull = new Hull { Name = "H1" };
+
+            Assert.NotNull(TypeDescriptor.GetEvents(hull)["PropertyChanged"]);
+            Assert.NotEqual(0, TypeDescriptor.GetAttributes(hull).Count);
+            Assert.NotNull(TypeDescriptor.GetProperties(hull, new Attribute[] { BrowsableAttribute.Yes })["Name"]);
+        }
+
         [Flags]
         public enum Openings { None = 0, Hatch = 1, Door = 2 }
 
