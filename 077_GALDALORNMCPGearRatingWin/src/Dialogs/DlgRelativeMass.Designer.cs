@@ -451,7 +451,7 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
             this.txtMred.Maximum = 0D;
             this.txtMred.Minimum = 0D;
             this.txtMred.Name = "txtMred";
-            this.txtMred.Physical = "Inertia";
+            this.txtMred.Physical = "";
             this.txtMred.RangeCheck = false;
             this.txtMred.RangeCheckWarningText = null;
             this.txtMred.ReadOnly = false;
@@ -459,7 +459,7 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
             this.txtMred.ShowToolTip = false;
             this.txtMred.ShowUnit = true;
             this.txtMred.Size = new System.Drawing.Size(210, 24);
-            this.txtMred.StorageUnit = "kgm^2";
+            this.txtMred.StorageUnit = "";
             this.txtMred.TabIndex = 62;
             this.txtMred.Unit = "kg/mm";
             this.txtMred.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Right;
@@ -482,7 +482,7 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
             this.txtResonaceSpeed.Maximum = 0D;
             this.txtResonaceSpeed.Minimum = 0D;
             this.txtResonaceSpeed.Name = "txtResonaceSpeed";
-            this.txtResonaceSpeed.Physical = "Inertia";
+            this.txtResonaceSpeed.Physical = "Rotational speed";
             this.txtResonaceSpeed.RangeCheck = false;
             this.txtResonaceSpeed.RangeCheckWarningText = null;
             this.txtResonaceSpeed.ReadOnly = false;
@@ -490,9 +490,9 @@ namespace GALDALOR.NMCP.GearRating.Win.Dialogs
             this.txtResonaceSpeed.ShowToolTip = false;
             this.txtResonaceSpeed.ShowUnit = true;
             this.txtResonaceSpeed.Size = new System.Drawing.Size(210, 24);
-            this.txtResonaceSpeed.StorageUnit = "kgm^2";
+            this.txtResonaceSpeed.StorageUnit = "rpm";
             this.txtResonaceSpeed.TabIndex = 66;
-            this.txtResonaceSpeed.Unit = "RPM";
+            this.txtResonaceSpeed.Unit = "rpm";
             this.txtResonaceSpeed.UnitAlignment = GALDALOR.NMCP.Common.Win.UnitAlignment.Right;
             this.txtResonaceSpeed.UnitOffset = 17;
             this.txtResonaceSpeed.Value = 0D;
