@@ -416,7 +416,7 @@ namespace GALDALOR.NMCP.GearRating.Win
             
 
 
-            // The overload rows show khAlfa[1], while the plain rows show khAlfa[0]. khBeta and
+            // The overload and plain rows show khAlfa[0], the flash temperature value. khBeta and
             // kvS always use index 0.
             if (bDefaultApplication > 0)
             {
@@ -475,7 +475,7 @@ namespace GALDALOR.NMCP.GearRating.Win
                            {
                                FlowDocumentReport.AddTypographySymbol("Transversal load factor - peak overload, K", "HαP", FontVariants.Subscript),
                                new Paragraph(new Run()),
-                               new Paragraph(new Run(khAlfa[1].ToString("F2"))),
+                               new Paragraph(new Run(khAlfa[0].ToString("F2"))),
                                new Paragraph(new Run()),
                                new Paragraph(new Run("-"))
                            });
