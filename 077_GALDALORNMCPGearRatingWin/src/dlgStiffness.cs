@@ -569,6 +569,13 @@ namespace GALDALOR.NMCP.GearRating.Win
 		{
 			UpdateDataClass();
 			ClassNote_41_2 classNote = new ClassNote_41_2(_data);
+			// C_prim and c_gamma read the class note data from its holder: the edited copy stands in
+			// there while they run, and the stored data is put back after.
+			var stored = _data.IsIceClassExtension ? _data.IceClassData.CommonClassNoteData : _load.CommonClassNoteData;
+			if(_data.IsIceClassExtension)
+				_data.IceClassData.CommonClassNoteData = _commonClassNoteData;
+			else
+				_load.CommonClassNoteData = _commonClassNoteData;
 
 			//Max single pair stiffness calculation doesn't depend on gear standard
 			txtMaxStiffness.Value = classNote.C_prim(_load, 0, 1.0, 14.0);
@@ -585,6 +592,10 @@ namespace GALDALOR.NMCP.GearRating.Win
 
             //Mean mesh stiffness is always calculated the same way (not depending on the gear standard)
             txtMeanStiffness.Value = classNote.c_gamma(_load, 0, 1, 20);
+			if(_data.IsIceClassExtension)
+				_data.IceClassData.CommonClassNoteData = stored;
+			else
+				_load.CommonClassNoteData = stored;
 		}
 
 		public double SinglePairStiffness
