@@ -96,9 +96,7 @@ namespace GALDALOR.NMCP.ShaftAlignment.Model
             {
                 // Name, position and pressure
                 sb.Append(SaUtilities.FormattedString(this._bearingNames[i], 20).PadRight(20));
-                // The position is passed through PressureUId as well, not through a length
-                // conversion.
-                sb.Append(this._unit.PressureUId(this._positions[i]).ToString(this._numbers.FormatOf(NumberFormats.NumberFormatTypes.DimensionLarge)).PadRight(20));
+                sb.Append(this._unit.LengthLargeUId(this._positions[i]).ToString(this._numbers.FormatOf(NumberFormats.NumberFormatTypes.DimensionLarge)).PadRight(20));
                 string displayBpVal = this._unit.PressureUId(this._pressures[i]).ToString(this._numbers.FormatOf(NumberFormats.NumberFormatTypes.Pressure));
                 sb.Append(displayBpVal.PadRight(20));
                 // The Sommerfeld number is printed unconverted in invariant culture, with no fixed

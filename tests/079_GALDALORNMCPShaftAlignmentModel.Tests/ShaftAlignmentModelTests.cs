@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -73,6 +74,17 @@ namespace GALDALORNMCPShaftAlignmentModel.Tests
             Assert.Equal(solver.VerticalPlaneShaftSection.Deflections.Count, solver.VerticalPlaneShaftSection.Positions.Count);
         }
     
+
+        [Fact]
+        public void BearingPressureReport_PositionInMetres_IsConvertedAsALength()
+        {
+            var unit = new UnitQuantity { LengthLargeUnitSymbol = "[m]", PressureUnitSymbol = "[N/mm2]" };
+            var result = new BearingPressureResult(new OperatingCondition(1, "Static"), "Bearing pressure", unit, new NumberFormats());
+            result.AddResultRow(1, "Aft", 2500.0, 1e6, 0.5);
+
+            var row = result.GetRichtTextResult().Split('\n').Single(l => l.StartsWith("Aft"));
+            Assert.Equal(2.5, double.Parse(row.Substring(20, 20), CultureInfo.CurrentCulture), 6);
+        }
 
         [Fact]
         public void SaveFormattedCellValue_DensityColumn_StoresKilogramsPerCubicMetre()
