@@ -43,14 +43,14 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
         {
             this.pictureBoxDrawing.Image = global::GALDALOR.NMCP.ShaftFatigue.Win.Properties.Resources.NotchSlot;
             // Stored values are loaded only when the case already holds this notch type; otherwise
-            // the fields keep their zero defaults.
+            // the fields keep their zero defaults. The minor diameter is always the case's.
             if (this._tempDm.NotchType == "Longitudinal Slot")
             {
-                this.txtMinorDiameter.Value = this._tempDm.Dout;
                 this.txtTotalLengthSlot.Value = this._tempDm.L;
                 this.txtSlotWidth.Value = this._tempDm.E;
                 this.txtSlotEndRadius.Value = this._tempDm.R;
             }
+            this.txtMinorDiameter.Value = this._tempDm.Dout;
             this.lblSCFb.Visible = this.lblCIFhb.Visible = this.unitSCFb.Visible = this.unitCIFhb.Visible = this.txtSCFb.Visible = this.txtCIFhb.Visible = false;
             // Order matters: the CIFht row takes CIFl's old spot before CIFl moves into the hidden
             // SCFb spot, closing the gap left by the hidden rows.

@@ -28,14 +28,14 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
             this.pictureBoxDrawing.Image = Properties.Resources.NotchSquareGroove;
 
             // Stored dimensions apply only when the case already has this notch type; otherwise
-            // the fields keep their designer value of 0.
+            // the fields keep their designer value of 0. The minor diameter is always the case's.
             if (_tempDm.NotchType == ("Square Groove (Circlip)"))
             {
                 txtGreaterDiameter.Value = _tempDm.Df;
-                txtMinorDiameter.Value = _tempDm.Dout;
                 txtNotchRadius.Value = _tempDm.R;
                 txtSquareGroove.Value = _tempDm.B;
             }
+            txtMinorDiameter.Value = _tempDm.Dout;
 
             lblSCFt.Visible = lblSCFb.Visible = unitSCFt.Visible = unitSCFb.Visible = txtSCFt.Visible = txtSCFb.Visible = false;
             // Order matters: CIFhb must take CIFl's slot before CIFl moves into the hidden SCFt
@@ -57,8 +57,7 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win
         public override void btnCalculate_Click(object sender, EventArgs e)
         {
             _tempDm.Df = txtGreaterDiameter.Value;
-            // The minor diameter box is read-only, so this writes back the loaded Dout, or 0 for
-            // another notch type.
+            // The minor diameter box is read-only, so this writes back the loaded Dout.
             _tempDm.Dout = txtMinorDiameter.Value;
             _tempDm.R = txtNotchRadius.Value;
             _tempDm.B = txtSquareGroove.Value;

@@ -37,12 +37,13 @@ namespace GALDALOR.NMCP.ShaftFatigue.Win {
         /// </summary>
         public override void InitialForm() {
             this.pictureBoxDrawing.Image = Properties.Resources.NotchGroove;
-            // For any other notch type the three boxes keep their designer value of 0.
+            // For any other notch type the two boxes keep their designer value of 0; the minor
+            // diameter is always the case's.
             if (this._tempDm.NotchType == "U-Notch") {
                 this.txtGreatDiameter.Value = this._tempDm.Df;
                 this.txtFilletRadius.Value = this._tempDm.R;
-                this.txtMinorDiameter.Value = this._tempDm.Dout;
             }
+            this.txtMinorDiameter.Value = this._tempDm.Dout;
         }
 
         /// <summary>
