@@ -222,11 +222,11 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                         string dpath = datapath + xmlcalc.GetAttribute("OID");
                         System.IO.Directory.CreateDirectory(dpath);
                         string fileName = dpath + "\\" + System.IO.Path.GetFileName(xmlcalc.GetAttribute("FileName"));
-                        // Copies <OID>.bin from the data path into a per-OID folder under the
-                        // attachment's file name. For OID 42 and FileName "C:\x\calc.xls" this
+                        // Copies the offline <OID>.bin into a per-OID folder under the data path,
+                        // with the attachment's file name. For OID 42 and FileName "C:\x\calc.xls" this
                         // gives datapath\42\calc.xls. Overwrite allows a copy left from an earlier
                         // run.
-                        System.IO.File.Copy(datapath + xmlcalc.GetAttribute("OID") + ".bin", fileName, true);
+                        System.IO.File.Copy(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "MELVENIX\\Machinery\\" + xmlcalc.GetAttribute("OID") + ".bin"), fileName, true);
                         toolName = fileName;
                         watchfiles = new string[1];
                         watchfiles[0] = fileName;
@@ -388,6 +388,14 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                         _dt[i] = System.IO.File.Exists(_watchfiles[i]) ? System.IO.File.GetLastWriteTime(_watchfiles[i]) : DateTime.Now;
                     }
                     _proc.WaitForExit();
+
+                    // Only the calculation file has an offline store: the cached <OID>.bin that
+                    // TakeCalculationOffline writes and ConvertOfflineData reads back.
+                    if (System.IO.File.Exists(_watchfiles[0]) && _dt[0] != System.IO.File.GetLastWriteTime(_watchfiles[0]))
+                    {
+                        System.IO.File.Copy(_watchfiles[0], System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "MELVENIX\\Machinery\\" + xmlcalc.GetAttribute("OID") + ".bin"), true);
+                        xmlcalc.SetAttribute("LastModified", System.IO.File.GetLastWriteTime(_watchfiles[0]).ToString());
+                    }
                 }
                 else if (!embedInWorkflow)
                 {

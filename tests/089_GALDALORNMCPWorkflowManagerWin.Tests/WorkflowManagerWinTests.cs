@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Threading.Tasks;
 using System.Xml;
 using GALDALOR.NMCP.Common.Core;
@@ -80,6 +83,41 @@ namespace GALDALOR.NMCP.WorkflowManager.Win.Tests
             {
                 ServiceContainer.Current = saved;
                 ExplorerService.SetCalculationTag(null);
+            }
+        }
+
+        [Fact]
+        public void OfflineCalculation_ChangedInItsTool_IsStoredBackToItsOfflineFile()
+        {
+            // The application data folder is a fresh one; the "tool" is a script that edits its own file. Mono starts
+            // a program by its path with each backslash turned to '/', so a link there leads to the copy that is watched.
+            var saved = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            var root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(root, "cfg"));
+            try
+            {
+                var appData = Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)).FullName;
+                var oid = Guid.NewGuid().ToString();
+                var stored = Path.Combine(appData, "MELVENIX\\Machinery\\" + oid + ".bin");
+                File.WriteAllText(stored, "#!/bin/sh\nsleep 1\necho edited >> \"$0\"\nexit\n");
+                Process.Start("chmod", "+x \"" + stored + "\"").WaitForExit();
+                var watched = PathUtility.GetDataPath() + "\\" + oid + "\\calc.sh";
+                Directory.CreateDirectory(Path.GetDirectoryName(watched.Replace('\\', '/')));
+                Process.Start("ln", "-s \"" + watched + "\" \"" + watched.Replace('\\', '/') + "\"").WaitForExit();
+                var xml = new XmlDocument().CreateElement("Calculation");
+                xml.SetAttribute("ToolType", "Excel");
+                xml.SetAttribute("OID", oid);
+                xml.SetAttribute("FileName", "calc.sh");
+
+                new ActiveCalculation(xml);
+
+                Assert.EndsWith("edited\n", File.ReadAllText(stored));
+                Assert.Equal("", xml.GetAttribute("IsActive"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", saved);
+                Directory.Delete(root, true);
             }
         }
 
