@@ -170,7 +170,7 @@ namespace GALDALOR.NMCP.WorkflowManager.Win
                     calc2.CopyCalculationData(calc, true);
                     var lc2 = ServiceContainer.Current.GetObject<ILightCalculation>(calc2);
                     lc2.Scope = lc.Scope;
-                    if (scope.Calculations.Where(t => t.CalculationName == calc.CalculationName).Count() >= 1)
+                    if (scope.Calculations.Where(t => t.OID != calc2.OID && t.CalculationName == calc.CalculationName).Count() >= 1)
                     {
                         lc2.Name = GetNewCalculationName(calc.CalculationName, calc.ProjectName);
                     }
