@@ -34,7 +34,7 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore
                 progressNotification, priority);
         }
 
-        public static async void AbortRunningActivitiesAsync(this ITaskExecutionService taskExecutionService)
+        public static async Task AbortRunningActivitiesAsync(this ITaskExecutionService taskExecutionService)
         {
             await Task.WhenAll(
                 taskExecutionService.GetActivities().Where(a => !a.IsStopped()).Select(activity => activity.AbortAsync()));

@@ -89,6 +89,23 @@ namespace GALDALOR.Sesam.Commons.ApplicationCore.Tests
         }
 
         [Fact]
+        public void AbortCanBeAwaitedAndReportsAFailingAbortHandler()
+        {
+            var service = new TaskExecutionService { NumberOfProcessors = 1 };
+            var gate = new ManualResetEventSlim();
+            var first = service.ExecuteTask(null, new DelegateTask((s, c) => { gate.Wait(); s.CheckIfSuspendOrAbort(); }), null);
+            var second = service.ExecuteTask(null, new DelegateTask((s, c) => { }), null,
+                                             abortedAction: () => { throw new InvalidOperationException("abort failed"); });
+            WaitUntil(() => first.Status == ActivityStatus.InProgress);
+
+            var error = Assert.Throws<AggregateException>(() => service.AbortRunningActivitiesAsync().Wait());
+            Assert.Equal("abort failed", error.InnerException.Message);
+            Assert.Equal(ActivityStatus.Aborted, second.Status);
+            gate.Set();
+            WaitUntil(() => first.IsStopped());
+        }
+
+        [Fact]
         public void FailingTaskFaultsWithItsException()
         {
             var service = new TaskExecutionService();
