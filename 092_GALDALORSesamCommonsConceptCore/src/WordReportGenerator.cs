@@ -336,7 +336,7 @@ namespace GALDALOR.Sesam.Commons.ConceptCore
             }
             else
             {
-                var style = GenerateHeadingStyles(mainPart, root.CountAncestorsOfType(typeof(Section)));
+                var style = GenerateHeadingStyles(mainPart, Math.Max(1, Math.Min(3, root.CountAncestorsOfType(typeof(Section)))));
                 sectionHeadingStyleId = style.StyleId;
             }
 
