@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -114,9 +115,10 @@ namespace GALDALORNMCPWorkflowManagerSqlit.Tests
         public void DrawingWithoutContentLoadsWithTheOthers()
         {
             var scopeId = Guid.NewGuid();
-            SqliteDataAccess.ExecuteNoQuery($"INSERT INTO TreeObject (OID, Path, Type) VALUES ('{scopeId}', '{scopeId}', 1);" +
-                $"INSERT INTO Drawing (DrawingID, TreeObjectID, Content, DisplayName, Orientation) VALUES ('{Guid.NewGuid()}', '{scopeId}', x'05', 'Plan', 0), " +
-                $"('{Guid.NewGuid()}', '{scopeId}', NULL, 'Section', 0);", null);
+            SqliteDataAccess.ExecuteNoQuery("INSERT INTO TreeObject (OID, Path, Type) VALUES (@Scope, @Scope, 1);" +
+                "INSERT INTO Drawing (DrawingID, TreeObjectID, Content, DisplayName, Orientation) VALUES (@Plan, @Scope, x'05', 'Plan', 0), " +
+                "(@Section, @Scope, NULL, 'Section', 0);", null,
+                new Dictionary<string, object> { { "@Scope", scopeId.ToString() }, { "@Plan", Guid.NewGuid().ToString() }, { "@Section", Guid.NewGuid().ToString() } });
 
             var drawings = new Node(scopeId).Drawings;
             Assert.Equal(new[] { "Plan", "Section" }, drawings.Select(d => d.DisplayName).OrderBy(n => n));

@@ -6,8 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Runtime.Serialization;
 using System.Threading;
 using System.Windows.Forms;
@@ -16,6 +14,7 @@ using GALDALOR.NMCP.Common.Win;
 using GALDALOR.NMCP.WorkflowManager.BL;
 using GALDALOR.NMCP.WorkflowManager.Models;
 using GALDALOR.NMCP.WorkflowManager.Sqlite;
+using NSubstitute;
 using Xunit;
 
 namespace GALDALOR.NMCP.WorkflowManager.Win.Tests
@@ -48,73 +47,47 @@ namespace GALDALOR.NMCP.WorkflowManager.Win.Tests
             }
         }
 
-        /// <summary>
-        /// A stand-in for an interface: properties keep what is set, other calls go to Call or return a default.
-        /// </summary>
-        private class Fake<T> : RealProxy
+        private static ICalculation Calculation(string name)
         {
-            public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
-            public Func<string, object[], object> Call = (name, args) => null;
-            public Fake() : base(typeof(T)) { }
-            public T Object => (T)GetTransparentProxy();
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                var method = (MethodInfo)call.MethodBase;
-                object result = null;
-                if (method.Name.StartsWith("set_")) Values[method.Name.Substring(4)] = call.Args[0];
-                else if (!method.Name.StartsWith("get_") || !Values.TryGetValue(method.Name.Substring(4), out result)) result = Call(method.Name, call.Args);
-                if (result == null && method.ReturnType.IsValueType && method.ReturnType != typeof(void)) result = Activator.CreateInstance(method.ReturnType);
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
-            }
-        }
-
-        /// <summary>
-        /// Gives the moved calculation's light item, and a stand-in for any other service.
-        /// </summary>
-        private class Container : IContainerFacade
-        {
-            public Fake<ILightCalculation> Moved;
-            public T GetObject<T>() where T : class => typeof(T) == typeof(ILightCalculation) ? (T)(object)Moved.Object : new Fake<T>().Object;
-            public T GetObject<T>(IEnumerable<object> parameters) where T : class => GetObject<T>();
-            public T GetObject<T>(IDictionary<string, object> parameters) where T : class => GetObject<T>();
+            var calculation = Substitute.For<ICalculation>();
+            calculation.CalculationName.Returns(name);
+            calculation.OID.Returns(Guid.NewGuid());
+            return calculation;
         }
 
         [Fact]
         public void MoveCalculation_ToAnOnlineProject_RenamesItOnlyOnANameClashThere()
         {
             var savedContainer = ServiceContainer.Current;
-            ServiceContainer.Current = new Container();
             try
             {
                 foreach (var present in new[] { "Shaft", "Pump" })
                 {
-                    var target = new Fake<IScope>();
-                    var calcs = new List<ICalculation> { new Fake<ICalculation> { Values = { ["CalculationName"] = present, ["OID"] = Guid.NewGuid() } }.Object };
-                    target.Values["Calculations"] = calcs;
-                    target.Call = (name, args) =>
-                    {
-                        var added = new Fake<ICalculation> { Values = { ["CalculationName"] = args[0], ["OID"] = Guid.NewGuid() } }.Object;
-                        calcs.Add(added);
-                        return added;
-                    };
-                    var project = new Fake<ILightProject> { Values = { ["Scope"] = target.Object } };
-                    var calc = new Fake<ICalculation> { Values = { ["CalculationName"] = "Pump", ["ProjectName"] = "Source", ["LockedBy"] = "" } };
-                    var lc = new Fake<ILightCalculation> { Values = { ["Calculation"] = calc.Object } };
-                    var moved = ((Container)ServiceContainer.Current).Moved = new Fake<ILightCalculation>();
+                    var calcs = new List<ICalculation> { Calculation(present) };
+                    var target = Substitute.For<IScope>();
+                    target.Calculations.Returns(calcs);
+                    target.AddCalculation(Arg.Any<string>()).Returns(call => { var added = Calculation(call.Arg<string>()); calcs.Add(added); return added; });
+                    var project = Substitute.For<ILightProject>();
+                    project.Scope.Returns(target);
+                    var calc = Calculation("Pump");
+                    calc.ProjectName.Returns("Source");
+                    var lc = Substitute.For<ILightCalculation>();
+                    lc.Calculation.Returns(calc);
+                    var moved = Substitute.For<ILightCalculation>();
+                    ServiceContainer.Current = Substitute.For<IContainerFacade>();
+                    ServiceContainer.Current.GetObject<ILightCalculation>(Arg.Any<IEnumerable<object>>()).Returns(moved);
 
                     var screen = (ManageCalculationsLight)FormatterServices.GetUninitializedObject(typeof(ManageCalculationsLight));
                     GC.SuppressFinalize(screen);
-                    foreach (var field in new[] { ("_filteredcalclist", (object)new BindingList<ILightCalculation> { lc.Object }), ("dgvAttaCalcs", new NMCPDataGridView()), ("tvFunctions", new TreeView()) })
+                    foreach (var field in new[] { ("_filteredcalclist", (object)new BindingList<ILightCalculation> { lc }), ("dgvAttaCalcs", new NMCPDataGridView()), ("tvFunctions", new TreeView()) })
                         typeof(ManageCalculationsLight).GetField(field.Item1, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(screen, field.Item2);
-                    typeof(ManageCalculationsLight).GetMethod("MoveCalculation", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(ILightProject), typeof(ILightCalculation) }, null).Invoke(screen, new object[] { project.Object, lc.Object });
+                    typeof(ManageCalculationsLight).GetMethod("MoveCalculation", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(ILightProject), typeof(ILightCalculation) }, null).Invoke(screen, new object[] { project, lc });
 
                     Assert.Equal(2, calcs.Count);
                     if (present == "Pump")
-                        Assert.StartsWith("Pump Source ", (string)moved.Values["Name"]);
+                        Assert.StartsWith("Pump Source ", moved.Name);
                     else
-                        Assert.False(moved.Values.ContainsKey("Name"));
+                        moved.DidNotReceive().Name = Arg.Any<string>();
                 }
             }
             finally
