@@ -607,7 +607,7 @@ namespace GALDALOR.ShipRules.HSR
             {
                 // A hold number not found among the compartments is classed by where it falls
                 // outside the known range. A number inside the range but absent stays
-                // CARGO_REGION_HOLD.
+                // MidshipCargoArea.
                 if (holdNo > maxHoldNo)
                     region = CargoRegionEnum.AftmostCargoHold;
                 else if (holdNo < minHoldNo)

@@ -195,7 +195,7 @@ namespace GALDALOR.ShipRules.HSR
             {
                if (VFull > applicatedZero)
                {
-                  if (condition == LoadingTypeEnum.Homogenous)
+                  if (condition != LoadingTypeEnum.Homogenous)
                   {
                      // In design conditions other than homogeneous-design-density, the density is
                      // MHD plus 10% of MH over the full hold volume, e.g. MHD 10000, MH 2000,
@@ -204,7 +204,7 @@ namespace GALDALOR.ShipRules.HSR
                   }
                   else
                   {
-                     // Other design conditions take the full-hold mass over the full-hold volume
+                     // The homogeneous condition takes the full-hold mass over the full-hold volume
                      // but never less than 1, e.g. MFull 6000, VFull 8000 gives 0.75, raised to 1.
                      bulkCargoDensity = System.Math.Max((MFull / VFull), 1);
                   }
