@@ -207,11 +207,10 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             
             // RuleInfo
             var ruleInfo  = new ItemGroup { GroupHeader = Properties.Resources.ResourceManager.GetString("GH_RuleInfo")};
-            // As on the general data screen, the rule-info group is built but not added to
-            // PropertyList.
             var ruleMessages = new DataEntry(Properties.Resources.ResourceManager, "RulesData.RuleMessages")
                 {PropertyType = DataEntry.EPropertyType.Table, IsReadOnly = ItemGroup.trueExpression};
             ruleInfo.ItemsCollection.Add(ruleMessages);
+            PropertyList.Add(ruleInfo);
 
             RulesData.ActualItemList = CreateItemList();
             return true;

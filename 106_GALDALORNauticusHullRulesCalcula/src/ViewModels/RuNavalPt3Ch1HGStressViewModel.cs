@@ -347,6 +347,8 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 IsReadOnly = "true"
             };
             ig.ItemsCollection.Add(dataEntry);
+
+            PropertyList.Add(ig);
             #endregion
             
             // The item list is set on both exit paths so RulesData always has the current field

@@ -187,6 +187,8 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
       itemGroup.ItemsCollection.Add(entry);
 
 
+      PropertyList.Add(itemGroup);
+
       RulesData.ActualItemList = CreateItemList();
       return true;
     }

@@ -281,6 +281,8 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             };
             ig.ItemsCollection.Add(de);
 
+            this.PropertyList.Add(ig);
+
             // Assigned only after all groups are added. Both return paths set the same list.
             RulesData.ActualItemList = CreateItemList();
 

@@ -203,6 +203,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             entry.PropertyType = DataEntry.EPropertyType.Comment;
             entry.IsReadOnly = "true";
             group.ItemsCollection.Add(entry);
+            PropertyList.Add(group);
 
             // ActualItemList is set on both paths, so the item list is always current whether or
             // not the groups were built.

@@ -807,6 +807,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 };
                 PropEntryGeometryGroup.ItemsCollection.Add(entry);
             }
+            PropertyList.Add(PropEntryGeometryGroup);
 
             // The item list is set after every group is built, on both the early-exit path and
             // this one.

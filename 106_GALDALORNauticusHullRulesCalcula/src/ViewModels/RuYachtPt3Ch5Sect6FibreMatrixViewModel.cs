@@ -297,6 +297,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(item);
+            PropertyList.Add(itemGroup);
 
             // The item list is rebuilt after every successful list generation, so the rule
             // calculation always receives the current ship data names.

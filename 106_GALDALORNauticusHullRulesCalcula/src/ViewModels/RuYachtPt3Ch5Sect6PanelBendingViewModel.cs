@@ -271,6 +271,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             itemGroup = new ItemGroup() { GroupHeader = Resources.ResourceManager.GetString("GH_RuleInfo") };
             tempDataEntry = new DataEntry(Resources.ResourceManager, "RulesData.RuleMessages") { PropertyType = DataEntry.EPropertyType.Comment, IsReadOnly = "true" };
             itemGroup.ItemsCollection.Add(tempDataEntry);
+            PropertyList.Add(itemGroup);
             
             RulesData.ActualItemList = CreateItemList();
             return true;

@@ -358,6 +358,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             de = new DataEntry(Resources.ResourceManager, "RulesData.RuleMessages")
             { PropertyType = DataEntry.EPropertyType.Comment, IsReadOnly = "true" };
             ig.ItemsCollection.Add(de);
+            PropertyList.Add(ig);
 
             RulesData.ActualItemList = CreateItemList();
             return true;
