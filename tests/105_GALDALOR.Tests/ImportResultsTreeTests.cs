@@ -7,6 +7,7 @@ using GALDALOR.Commons.Plugin.Service.Model;
 using GALDALOR.Commons.SurfaceConcepts;
 using GALDALOR.Commons.SurfaceConcepts.Diagnostics;
 using GALDALOR.Nauticus.CrossSection.Plugin.Model;
+using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
 using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Comparers;
 using GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model;
 using GALDALOR.Nauticus.RuleInprocService.Model;
@@ -117,6 +118,14 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Tests
             var ids = new List<string> { "PL12", "", "PL3" };
             ids.Sort(new ScriptIdComparer<string>(id => id));
             Assert.Equal(new[] { "", "PL3", "PL12" }, ids);
+        }
+
+        /// <summary>A results table that maps nothing (no rows, no concept map) names no result type instead of failing.</summary>
+        [Fact]
+        public void AnUnmappedResultsTableNamesNoResultType()
+        {
+            var table = new ScantlingsImportResultTable(new MergedImportDataSet("Stiffener results", new IDataSet[0]), null);
+            Assert.Equal("not available", table.GetResultTypeString());
         }
 
         /// <summary>A container without services: the tree's nodes then subscribe to nothing.</summary>

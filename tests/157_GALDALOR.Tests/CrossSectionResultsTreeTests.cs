@@ -6,6 +6,7 @@ using GALDALOR.Commons.ModelCore;
 using GALDALOR.Commons.StructuralModel.Model;
 using GALDALOR.Nauticus.Commons.PresentationCore.Utils;
 using GALDALOR.Nauticus.Hull.Basis;
+using GALDALOR.Nauticus.Hull.Basis.ResultsStorage.Interfaces;
 using GALDALOR.Nauticus.Hull.CsisModel;
 using GALDALOR.Nauticus.ResultsTreeViewPlugin.Model;
 using GALDALOR.Nauticus.RuleInprocService.MetaData;
@@ -122,6 +123,14 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Tests
             Assert.Equal(NodeRole.DefaultResultNode | NodeRole.DefaultScantlingTypeNode, plates.Descriptor.Role);
             Assert.Equal(TreeNodeStatus.NotOk, plates.GetNodeStatus());
             Assert.DoesNotContain(root.Children, c => c.Name.StartsWith("Stiffeners"));
+        }
+
+        /// <summary>A results table that maps nothing (no rows, no concept map) names no result type instead of failing.</summary>
+        [Fact]
+        public void AnUnmappedResultsTableNamesNoResultType()
+        {
+            var table = new ScantlingResultTable(new MergedDataSet("Yielding", new IDataSet[0]), null);
+            Assert.Equal("not available", table.GetResultTypeString());
         }
 
         /// <summary>

@@ -263,9 +263,12 @@ namespace GALDALOR.Nauticus.ImportResultsTreeViewPlugin.Model
                 .Where(c => c != null);
         }
 
+        /// <summary>
+        /// An unmapped table has no result type and reads "not available".
+        /// </summary>
         public String GetResultTypeString()
         {
-            return _resultType.Name;
+            return _resultType?.Name ?? "not available";
         }
     }
 }

@@ -232,8 +232,8 @@ namespace GALDALOR.Nauticus.ResultsTreeViewPlugin.Model
 
         public string GetResultTypeString()
         {
-            // Needs mapped results: _resultType is null otherwise, and this call then fails.
-            return _resultType.Name;
+            // An unmapped table has no result type and reads "not available".
+            return _resultType?.Name ?? "not available";
         }
     }
 }
