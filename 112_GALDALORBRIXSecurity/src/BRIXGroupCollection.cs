@@ -89,8 +89,7 @@ namespace GALDALOR.BRIX.Security
         }        
 
         /// <summary>
-        /// User inserts on lists owned by a service or user go to SecurityAdmin, not
-        /// SecurityManager, so such owners need a database-backed manager or this call throws.
+        /// User inserts on lists owned by a service or user go to the owner's SecurityManager.
         /// </summary>
         protected override void InsertItem(int index, BRIXGroup item)
         {
@@ -107,18 +106,18 @@ namespace GALDALOR.BRIX.Security
                 if ( _owner is BRIXService ) 
 				{
                     BRIXService  service = (BRIXService)_owner;
-                    service.SecurityAdmin.AssignServiceToGroup(item, service);
+                    service.SecurityManager.AssignServiceToGroup(item, service);
                 }
                 else if ( _owner is BRIXUser )
                 {
                     BRIXUser user = (BRIXUser)_owner;
-                    user.SecurityAdmin.AddUserToGroup(item, user);
+                    user.SecurityManager.AddUserToGroup(item, user);
                 }
             }
         }
 
         /// <summary>
-        /// Removal mirrors insertion: forwarded through SecurityAdmin for service or user owners,
+        /// Removal mirrors insertion: forwarded through SecurityManager for service or user owners,
         /// otherwise removed here with OnDelete for top-level manager lists.
         /// </summary>
         protected override void RemoveItem(int index)
@@ -137,12 +136,12 @@ namespace GALDALOR.BRIX.Security
                 if ( _owner is BRIXService ) 
 				{
                     BRIXService  service = (BRIXService)_owner;
-                    service.SecurityAdmin.RemoveServiceFromGroup(group, service);
+                    service.SecurityManager.RemoveServiceFromGroup(group, service);
                 }
                 else if ( _owner is BRIXUser )
                 {
                     BRIXUser user =  (BRIXUser)_owner;
-                    user.SecurityAdmin.RemoveUserFromGroup(group, user);
+                    user.SecurityManager.RemoveUserFromGroup(group, user);
                 }
             }
         }

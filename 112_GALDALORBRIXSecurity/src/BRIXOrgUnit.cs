@@ -617,17 +617,16 @@ namespace GALDALOR.BRIX.Security
 			}
 			else
 			{
-				// The else branch uses SecurityAdmin only, so on an owner whose SecurityAdmin is
-				// null this call fails.
+				// The else branch goes through the owner's manager, database or web-service client.
 				if(_owner is BRIXService)
 				{
 					BRIXService aService = (BRIXService)_owner; 
-					aService.SecurityAdmin.AssignServiceToOrgUnit(item, aService);
+					aService.SecurityManager.AssignServiceToOrgUnit(item, aService);
 				}
 				else if(_owner is BRIXCategory)
 				{
 					BRIXCategory cat = (BRIXCategory)_owner;
-					cat.SecurityAdmin.AssignCategoryToOrgUnit(item, cat);
+					cat.SecurityManager.AssignCategoryToOrgUnit(item, cat);
 				}
 			}
 		}
@@ -657,12 +656,12 @@ namespace GALDALOR.BRIX.Security
 				if(_owner is BRIXService)
 				{
 					BRIXService aService = (BRIXService)_owner; 
-					aService.SecurityAdmin.RemoveServiceFromOrgUnit(orgUnit, aService);
+					aService.SecurityManager.RemoveServiceFromOrgUnit(orgUnit, aService);
 				}
 				else if(_owner is BRIXCategory)
 				{
 					BRIXCategory cat = (BRIXCategory)_owner;
-					cat.SecurityAdmin.RemoveCategoryFromOrgUnit(orgUnit, cat);
+					cat.SecurityManager.RemoveCategoryFromOrgUnit(orgUnit, cat);
 				}
 			}
 		}

@@ -359,25 +359,25 @@ namespace GALDALOR.BRIX.Security
 				if(_owner is BRIXCategory)
 				{
 					BRIXCategory cat = (BRIXCategory)_owner; 
-					cat.SecurityAdmin.AssignServiceToCategory(cat, item);
+					cat.SecurityManager.AssignServiceToCategory(cat, item);
 				}
 				else if(_owner is BRIXOrgUnit)
 				{
 					BRIXOrgUnit ou = (BRIXOrgUnit)_owner; 
-					ou.SecurityAdmin.AssignServiceToOrgUnit(ou, item);
+					ou.SecurityManager.AssignServiceToOrgUnit(ou, item);
 				}
 
 				else if(_owner is BRIXGroup)
 				{
 					BRIXGroup group = (BRIXGroup)_owner; 
-					group.SecurityAdmin.AssignServiceToGroup(group, item);
+					group.SecurityManager.AssignServiceToGroup(group, item);
 				}
 				else if(_owner is BRIXRole)
 				{
 					BRIXRole role = (BRIXRole)_owner; 
 					// AssignRoleToService takes the service first and the role second, unlike the
 					// service-role order used in the role collection.
-					role.SecurityAdmin.AssignRoleToService(item, role);
+					role.SecurityManager.AssignRoleToService(item, role);
 				}
 			}
 		}
@@ -407,23 +407,23 @@ namespace GALDALOR.BRIX.Security
 				if(_owner is BRIXCategory)
 				{
 					BRIXCategory cat = (BRIXCategory)_owner;
-					cat.SecurityAdmin.RemoveServiceFromCategory(cat, service);
+					cat.SecurityManager.RemoveServiceFromCategory(cat, service);
 				}
 				else if(_owner is BRIXOrgUnit)
 				{
 					BRIXOrgUnit ou = (BRIXOrgUnit)_owner; 
-					ou.SecurityAdmin.RemoveServiceFromOrgUnit(ou, service);
+					ou.SecurityManager.RemoveServiceFromOrgUnit(ou, service);
 				}
 
 				else if(_owner is BRIXGroup)
 				{
 					BRIXGroup group = (BRIXGroup)_owner; 
-					group.SecurityAdmin.RemoveServiceFromGroup(group, service);
+					group.SecurityManager.RemoveServiceFromGroup(group, service);
 				}
 				else if(_owner is BRIXRole)
 				{
 					BRIXRole role = (BRIXRole)_owner; 
-					role.SecurityAdmin.RemoveRoleFromService(service, role);
+					role.SecurityManager.RemoveRoleFromService(service, role);
 				}
 			}
 		}

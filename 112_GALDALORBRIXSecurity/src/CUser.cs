@@ -767,7 +767,7 @@ namespace GALDALOR.BRIX.Security
             if (!_internalCall && _owner != null && _owner is BRIXGroup)
             {
                 BRIXGroup owner = (BRIXGroup)_owner;
-                owner.SecurityAdmin.AddUserToGroup(owner, item);
+                owner.SecurityManager.AddUserToGroup(owner, item);
             }
             else
             {
@@ -790,7 +790,7 @@ namespace GALDALOR.BRIX.Security
                 BRIXUser usr = this[index];
 
                 BRIXGroup owner = (BRIXGroup)_owner;
-                owner.SecurityAdmin.RemoveUserFromGroup(owner, usr);
+                owner.SecurityManager.RemoveUserFromGroup(owner, usr);
             }
             else
             {

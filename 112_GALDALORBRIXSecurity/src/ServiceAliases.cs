@@ -288,7 +288,7 @@ namespace GALDALOR.BRIX.Security
         {
             get
             {
-                return "BX_OU_USR";
+                return "BX_OU_UVW";
             }
         }
 

@@ -11,211 +11,211 @@ namespace GALDALOR.BRIX.Security.BRIXSecurityWebService {
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/CreateCategory", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public categoryResponse CreateCategory(createCategoryRequest request) {
-            object[] results = this.Invoke("CreateCategory", new object[] { request });
+        public categoryResponse CreateCategory(createCategoryRequest createCategoryRequest) {
+            object[] results = this.Invoke("CreateCategory", new object[] { createCategoryRequest });
             return ((categoryResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/CreateDomain", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public domainResponse CreateDomain(createDomainRequest request) {
-            object[] results = this.Invoke("CreateDomain", new object[] { request });
+        public domainResponse CreateDomain(createDomainRequest createDomainRequest) {
+            object[] results = this.Invoke("CreateDomain", new object[] { createDomainRequest });
             return ((domainResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/CreateGroup", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public groupResponse CreateGroup(createGroupRequest request) {
-            object[] results = this.Invoke("CreateGroup", new object[] { request });
+        public groupResponse CreateGroup(createGroupRequest createGroupRequest) {
+            object[] results = this.Invoke("CreateGroup", new object[] { createGroupRequest });
             return ((groupResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/CreateOrgUnit", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public orgUnitResponse CreateOrgUnit(createOrgUnitRequest request) {
-            object[] results = this.Invoke("CreateOrgUnit", new object[] { request });
+        public orgUnitResponse CreateOrgUnit(createOrgUnitRequest createOrgUnitRequest) {
+            object[] results = this.Invoke("CreateOrgUnit", new object[] { createOrgUnitRequest });
             return ((orgUnitResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/CreateRole", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public roleResponse CreateRole(createRoleRequest request) {
-            object[] results = this.Invoke("CreateRole", new object[] { request });
+        public roleResponse CreateRole(createRoleRequest createRoleRequest) {
+            object[] results = this.Invoke("CreateRole", new object[] { createRoleRequest });
             return ((roleResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/CreateService", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public serviceResponse CreateService(createServiceRequest request) {
-            object[] results = this.Invoke("CreateService", new object[] { request });
+        public serviceResponse CreateService(createServiceRequest createServiceRequest) {
+            object[] results = this.Invoke("CreateService", new object[] { createServiceRequest });
             return ((serviceResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/CreateUser", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public userResponse CreateUser(createUserRequest request) {
-            object[] results = this.Invoke("CreateUser", new object[] { request });
+        public userResponse CreateUser(createUserRequest createUserRequest) {
+            object[] results = this.Invoke("CreateUser", new object[] { createUserRequest });
             return ((userResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/DeleteCategory", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public deleteResponse DeleteCategory(deleteCategoryRequest request) {
-            object[] results = this.Invoke("DeleteCategory", new object[] { request });
+        public deleteResponse DeleteCategory(deleteCategoryRequest deleteCategoryRequest) {
+            object[] results = this.Invoke("DeleteCategory", new object[] { deleteCategoryRequest });
             return ((deleteResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/DeleteDomain", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public deleteResponse DeleteDomain(deleteDomainRequest request) {
-            object[] results = this.Invoke("DeleteDomain", new object[] { request });
+        public deleteResponse DeleteDomain(deleteDomainRequest deleteDomainRequest) {
+            object[] results = this.Invoke("DeleteDomain", new object[] { deleteDomainRequest });
             return ((deleteResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/DeleteGroup", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public deleteResponse DeleteGroup(deleteGroupRequest request) {
-            object[] results = this.Invoke("DeleteGroup", new object[] { request });
+        public deleteResponse DeleteGroup(deleteGroupRequest deleteGroupRequest) {
+            object[] results = this.Invoke("DeleteGroup", new object[] { deleteGroupRequest });
             return ((deleteResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/DeleteOrgUnit", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public deleteResponse DeleteOrgUnit(deleteOrgUnitRequest request) {
-            object[] results = this.Invoke("DeleteOrgUnit", new object[] { request });
+        public deleteResponse DeleteOrgUnit(deleteOrgUnitRequest deleteOrgUnitRequest) {
+            object[] results = this.Invoke("DeleteOrgUnit", new object[] { deleteOrgUnitRequest });
             return ((deleteResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/DeleteRole", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public deleteResponse DeleteRole(deleteRoleRequest request) {
-            object[] results = this.Invoke("DeleteRole", new object[] { request });
+        public deleteResponse DeleteRole(deleteRoleRequest deleteRoleRequest) {
+            object[] results = this.Invoke("DeleteRole", new object[] { deleteRoleRequest });
             return ((deleteResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/DeleteService", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public deleteResponse DeleteService(deleteServiceRequest request) {
-            object[] results = this.Invoke("DeleteService", new object[] { request });
+        public deleteResponse DeleteService(deleteServiceRequest deleteServiceRequest) {
+            object[] results = this.Invoke("DeleteService", new object[] { deleteServiceRequest });
             return ((deleteResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/DeleteUser", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public deleteResponse DeleteUser(deleteUserRequest request) {
-            object[] results = this.Invoke("DeleteUser", new object[] { request });
+        public deleteResponse DeleteUser(deleteUserRequest deleteUserRequest) {
+            object[] results = this.Invoke("DeleteUser", new object[] { deleteUserRequest });
             return ((deleteResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/GetAuthUser", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public authUserResponse GetAuthUser(lookupRequest request) {
-            object[] results = this.Invoke("GetAuthUser", new object[] { request });
+        public authUserResponse GetAuthUser(lookupRequest lookupRequest) {
+            object[] results = this.Invoke("GetAuthUser", new object[] { lookupRequest });
             return ((authUserResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/GetAuthUserDomain", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public authUserDomainResponse GetAuthUserDomain(lookupRequest request) {
-            object[] results = this.Invoke("GetAuthUserDomain", new object[] { request });
+        public authUserDomainResponse GetAuthUserDomain(lookupRequest lookupRequest) {
+            object[] results = this.Invoke("GetAuthUserDomain", new object[] { lookupRequest });
             return ((authUserDomainResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/GetCategory", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public categoryResponse GetCategory(lookupRequest request) {
-            object[] results = this.Invoke("GetCategory", new object[] { request });
+        public categoryResponse GetCategory(lookupRequest lookupRequest) {
+            object[] results = this.Invoke("GetCategory", new object[] { lookupRequest });
             return ((categoryResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/GetDomains", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public domainResponse GetDomains(lookupRequest request) {
-            object[] results = this.Invoke("GetDomains", new object[] { request });
+        public domainResponse GetDomains(lookupRequest lookupRequest) {
+            object[] results = this.Invoke("GetDomains", new object[] { lookupRequest });
             return ((domainResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/GetGroup", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public groupResponse GetGroup(lookupRequest request) {
-            object[] results = this.Invoke("GetGroup", new object[] { request });
+        public groupResponse GetGroup(lookupRequest lookupRequest) {
+            object[] results = this.Invoke("GetGroup", new object[] { lookupRequest });
             return ((groupResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/GetOrgUnit", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public orgUnitResponse GetOrgUnit(lookupRequest request) {
-            object[] results = this.Invoke("GetOrgUnit", new object[] { request });
+        public orgUnitResponse GetOrgUnit(lookupRequest lookupRequest) {
+            object[] results = this.Invoke("GetOrgUnit", new object[] { lookupRequest });
             return ((orgUnitResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/GetRole", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public roleResponse GetRole(lookupRequest request) {
-            object[] results = this.Invoke("GetRole", new object[] { request });
+        public roleResponse GetRole(lookupRequest lookupRequest) {
+            object[] results = this.Invoke("GetRole", new object[] { lookupRequest });
             return ((roleResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/GetService", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public serviceResponse GetService(lookupRequest request) {
-            object[] results = this.Invoke("GetService", new object[] { request });
+        public serviceResponse GetService(lookupRequest lookupRequest) {
+            object[] results = this.Invoke("GetService", new object[] { lookupRequest });
             return ((serviceResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/GetUser", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public userResponse GetUser(lookupRequest request) {
-            object[] results = this.Invoke("GetUser", new object[] { request });
+        public userResponse GetUser(lookupRequest lookupRequest) {
+            object[] results = this.Invoke("GetUser", new object[] { lookupRequest });
             return ((userResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/UpdateCategory", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public categoryResponse UpdateCategory(updateCategoryRequest request) {
-            object[] results = this.Invoke("UpdateCategory", new object[] { request });
+        public categoryResponse UpdateCategory(updateCategoryRequest updateCategoryRequest) {
+            object[] results = this.Invoke("UpdateCategory", new object[] { updateCategoryRequest });
             return ((categoryResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/UpdateDomain", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public domainResponse UpdateDomain(updateDomainRequest request) {
-            object[] results = this.Invoke("UpdateDomain", new object[] { request });
+        public domainResponse UpdateDomain(updateDomainRequest updateDomainRequest) {
+            object[] results = this.Invoke("UpdateDomain", new object[] { updateDomainRequest });
             return ((domainResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/UpdateGroup", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public groupResponse UpdateGroup(updateGroupRequest request) {
-            object[] results = this.Invoke("UpdateGroup", new object[] { request });
+        public groupResponse UpdateGroup(updateGroupRequest updateGroupRequest) {
+            object[] results = this.Invoke("UpdateGroup", new object[] { updateGroupRequest });
             return ((groupResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/UpdateOrgUnit", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public orgUnitResponse UpdateOrgUnit(updateOrgUnitRequest request) {
-            object[] results = this.Invoke("UpdateOrgUnit", new object[] { request });
+        public orgUnitResponse UpdateOrgUnit(updateOrgUnitRequest updateOrgUnitRequest) {
+            object[] results = this.Invoke("UpdateOrgUnit", new object[] { updateOrgUnitRequest });
             return ((orgUnitResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/UpdateRole", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public roleResponse UpdateRole(updateRoleRequest request) {
-            object[] results = this.Invoke("UpdateRole", new object[] { request });
+        public roleResponse UpdateRole(updateRoleRequest updateRoleRequest) {
+            object[] results = this.Invoke("UpdateRole", new object[] { updateRoleRequest });
             return ((roleResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/UpdateService", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public serviceResponse UpdateService(updateServiceRequest request) {
-            object[] results = this.Invoke("UpdateService", new object[] { request });
+        public serviceResponse UpdateService(updateServiceRequest updateServiceRequest) {
+            object[] results = this.Invoke("UpdateService", new object[] { updateServiceRequest });
             return ((serviceResponse)(results[0]));
         }
 
         [SoapHeaderAttribute("BRIXAuthenticationHeaderValue", Direction=SoapHeaderDirection.InOut)]
         [SoapDocumentMethodAttribute("http://www.vendor.example/BRIX/Security/UpdateUser", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Bare)]
-        public userResponse UpdateUser(updateUserRequest request) {
-            object[] results = this.Invoke("UpdateUser", new object[] { request });
+        public userResponse UpdateUser(updateUserRequest updateUserRequest) {
+            object[] results = this.Invoke("UpdateUser", new object[] { updateUserRequest });
             return ((userResponse)(results[0]));
         }
 
