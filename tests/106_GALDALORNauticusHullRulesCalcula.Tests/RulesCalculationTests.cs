@@ -173,6 +173,32 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Tests
             Assert.Single(data.CoreLayerTable);
         }
 
+        [Fact]
+        public void AssignedLengthFraction_UnderTheNavalRules_MovesThePosition_AndIsReadBack()
+        {
+            var data = NewRulesCalculation("R7").RulesDataChild;
+            var shipData = ((PluginWorkspace)workspace.Service.CurrentWorkspace).Children.OfType<ShipData.Plugin.Model.ShipData>().Single();
+            // the ship data item is made without its parts: it is given applicable rules of the naval rule set
+            var applicableRules = new ShipData.Plugin.Model.ApplicableRules();
+            typeof(ShipData.Plugin.Model.ApplicableRules).GetField("_ruleCategory", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(applicableRules, ShipData.Plugin.Model.Enums.RuleCategory.OBBEBEX_RUNAV);
+            var rules = typeof(ShipData.Plugin.Model.ShipData).GetField("applicableRulesProperty", BindingFlags.Instance | BindingFlags.NonPublic);
+            rules.SetValue(shipData, new GALDALOR.Commons.ModelCore.RelationalProperty<ShipData.Plugin.Model.ApplicableRules>(
+                shipData, "ApplicableRules", () => applicableRules));
+            try
+            {
+                data.mXdL = 0.25;
+
+                // L = Lbp = 40 m: a quarter of the length is 10 m from the aft perpendicular
+                Assert.Equal(10.0, data.mXPos.ValueInMeter, 9);
+                Assert.Equal(0.25, data.mXdL, 9);
+            }
+            finally
+            {
+                rules.SetValue(shipData, null);
+            }
+        }
+
         private class ToleranceComparer : System.Collections.Generic.IEqualityComparer<(double, double)>
         {
             public bool Equals((double, double) a, (double, double) b) => Math.Abs(a.Item1 - b.Item1) < 1e-9 && Math.Abs(a.Item2 - b.Item2) < 1e-9;

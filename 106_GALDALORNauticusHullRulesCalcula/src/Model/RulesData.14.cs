@@ -1423,13 +1423,24 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.Model
                 if ((_xdl != value) && (ShipHM != null))
                 {
                     _xdl = value;
-                    // Only this rule set converts the fraction back into a longitudinal position.
-                    // For the other rule sets, mXPos stays unchanged, so the next read of mXdL
-                    // recomputes the fraction from the old position and overwrites the value just
-                    // assigned.
+                    // Each rule set converts the fraction back into a longitudinal position, the
+                    // inverse of the conversion the getter uses, so the next read of mXdL keeps
+                    // the value just assigned.
                     if (GetShipData()?.ApplicableRules?.IsGalreTo == true)
                     {
                         mXPos.ValueInMeter = global::GALDALOR.Nauticus.RuleInprocService.RuleBase.OBBEBEXPrescriptiveRuleBase.XdLToXp(ShipHM, _xdl);
+                    }
+                    else if (GetShipData()?.ApplicableRules?.IsCsrH == true)
+                    {
+                        mXPos.ValueInMeter = global::GALDALOR.Nauticus.RuleInprocService.RuleBase.CSRHPrescriptiveRuleBase.XdLToXp(ShipHM, _xdl);
+                    }
+                    else if (GetShipData()?.ApplicableRules?.IsObbeBexRUNAV == true)
+                    {
+                        mXPos.ValueInMeter = _xdl * ShipHM.MainDimensions.L + (ShipHM.MainDimensions.Lbp - ShipHM.MainDimensions.L);
+                    }
+                    else if (GetShipData()?.ApplicableRules?.IsObbeBexRUYACHT == true)
+                    {
+                        mXPos.ValueInMeter = _xdl * ShipHM.MainDimensions.L;
                     }
                     // mXPos is announced before mXdL. A listener that reacts to mXdL therefore
                     // sees the notification for the updated position first.

@@ -574,6 +574,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 IsReadOnly = "true"
             };
             itemGroup.ItemsCollection.Add(entry);
+            PropertyList.Add(itemGroup);
 
             #endregion
 

@@ -369,7 +369,6 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
 
             PropertyList.Add(g);
 
-            // This group is built but never added to PropertyList in the code shown.
             g = new ItemGroup(){GroupHeader = Properties.Resources.GH_RuleInfo};
 
             e = new DataEntry(Properties.Resources.ResourceManager, "RulesData.RuleMessages")
@@ -378,6 +377,7 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
                 IsReadOnly = "true"
             };
             g.ItemsCollection.Add(e);
+            PropertyList.Add(g);
 
             // The item list is set at the end of a successful generation as well as on the failure
             // path.

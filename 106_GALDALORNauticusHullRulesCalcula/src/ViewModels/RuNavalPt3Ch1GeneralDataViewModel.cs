@@ -195,9 +195,8 @@ namespace GALDALOR.Nauticus.Hull.RulesCalculationsPlugin.ViewModels
             var ruleInfo  = new ItemGroup { GroupHeader = Properties.Resources.ResourceManager.GetString("GH_RuleInfo")};
             var ruleMessages = new DataEntry(Properties.Resources.ResourceManager, "RulesData.RuleMessages")
                 {PropertyType = DataEntry.EPropertyType.Table, IsReadOnly = ItemGroup.trueExpression};
-            // The rule-info group is filled but never added to PropertyList, so the messages are
-            // not part of the list that is shown.
             ruleInfo.ItemsCollection.Add(ruleMessages);
+            PropertyList.Add(ruleInfo);
             
             RulesData.ActualItemList = CreateItemList();
             return true;
