@@ -2606,8 +2606,8 @@ namespace GALDALOR.Nauticus.Hull.PrescriptiveCalcComponent
             if (_ds2 < 0)
                 _ds2 = 0;
 
-            // sb is the side running along the bilge curve, which is whichever side is not the
-            // span.
+            // sb is the span, the straight side between the transverse supports, which is whichever
+            // side does not run along the bilge curve.
             if (_longSideDirection == LongSideDirectionEnum.Longitudinal)
             {
                 _sb = _longSideLength;
