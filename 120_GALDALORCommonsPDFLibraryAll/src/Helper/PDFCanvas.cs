@@ -1022,15 +1022,16 @@ public class PDFCanvas : PDFCanvasSerialize, INotifyPropertyChanged
         bool problemContained = false;
         foreach (PathFigure pathFigure in pathGeometry.Figures)
         {
+            Point previousPoint = pathFigure.StartPoint;
             foreach (PathSegment pathSegment in pathFigure.Segments)
             {
                 // A curve segment marks the figure as a problem. The straight segments around it
                 // are still turned into lines in lineList.
-                Point previousPoint = pathFigure.StartPoint;
                 if (pathSegment is LineSegment lineSegment)
                 {
                     Point point = lineSegment.Point;
                     lineList.Add(NewLine(previousPoint,point));
+                    previousPoint = point;
                 }
                 else if (pathSegment is PolyLineSegment polyLineSegment)
                 {
@@ -1047,6 +1048,7 @@ public class PDFCanvas : PDFCanvasSerialize, INotifyPropertyChanged
                             lineList.Add(NewLine(last, localPoint));
                         }
                         last = localPoint;
+                        previousPoint = localPoint;
                         first = false;
                     }
                 }
@@ -1074,6 +1076,11 @@ public class PDFCanvas : PDFCanvasSerialize, INotifyPropertyChanged
                 {
                     problemContained = true;
                 }
+            }
+            // A closed figure also gets its closing edge back to the start point.
+            if (pathFigure.IsClosed && previousPoint != pathFigure.StartPoint)
+            {
+                lineList.Add(NewLine(previousPoint, pathFigure.StartPoint));
             }
         }
 

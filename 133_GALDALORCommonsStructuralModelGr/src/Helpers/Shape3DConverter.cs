@@ -226,6 +226,11 @@ namespace GALDALOR.Commons.StructuralModel.Graphics.Helpers
                         LogService.Error($"Segement ({seg.GetType()?.ToString()}) in path shape not implemented in 3d view.", true, false);
                     }
                 }
+                // A closed figure also gets its closing edge back to the start point.
+                if (figure.IsClosed && startPoint != figure.StartPoint)
+                {
+                    parentModel.Add(LineModelFromPointList(factory, new List<Point3D>() { pixToModel(startPoint), pixToModel(figure.StartPoint) }, lineColor, lineThickness, isSelectable));
+                }
             }
         }
     }
