@@ -133,5 +133,24 @@ namespace OBBEBEX.Sesam.Sif.Decoder.Tests
                 Assert.Equal(new[] { 5.0, 2.0, 1.5, -2.5, 3.25 }, adapter.ReadCard("GCOORD", new long[] { 2 }).Single().Data);
             }
         }
+
+        [Fact]
+        public void SinFileWithTwoReferenceDataTypesIsIndexedByBothReferences()
+        {
+            // BSELL takes its two indices from fields 1-2, BNLOAD from fields 1 and 5.
+            var sin = Path.Combine(_folder, "loads.SIN");
+            var writer = SifFileWriterAdaptiveFactory.Create(sin, 100);
+            writer.CreateTab("BSELL", new long[] { 1, 2, 0 }, 1);
+            writer.Write("BSELL", new[] { 1.0, 2.0, 0.0, 0.0 }, true);
+            writer.CreateTab("BNLOAD", new long[] { 1, 3, 0 }, 1);
+            writer.Write("BNLOAD", new[] { 1.0, 1.0, 0.0, 0.0, 3.0, 6.0, 5.5, 0.0 }, true);
+            writer.Close();
+
+            using (var adapter = SifModelFileAdapterFactory.GetIndexedModelBase(new FileInfo(sin), _folder, 1, false))
+            {
+                Assert.Equal(1, adapter.GetCount("BSELL"));
+                Assert.Equal(5.5, adapter.ReadCard("BNLOAD", new long[] { 1, 3 }).Single().Data[7]);
+            }
+        }
     }
 }

@@ -16,7 +16,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         /// Byte length of one table record on file; every reader allocates its record buffer with
         /// this size.
         /// </summary>
-        public const int Length = 96;
+        public const int Length = 168;
 
         public string DataGroupName
         {
@@ -96,7 +96,7 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         /// <summary>
         /// Creating a <see cref="IDataGroupTable"/>
         /// </summary>
-        /// <param name="buffer">contains the <seealso cref="Byte"/>digit records of a 96 byte length which are decoded in the constructor</param>
+        /// <param name="buffer">contains the <seealso cref="Byte"/>digit records of a 168 byte length which are decoded in the constructor</param>
         /// <param name="nspi">number of item lengths<see cref="Int32"/></param>
         public DataGroupTable(ref byte[] buffer, int nspi)
         {

@@ -123,7 +123,8 @@ namespace OBBEBEX.Sesam.Sif.Decoder
         }
 
         /// <summary>
-        /// Compare this and the other index - true if any index of the other is bigger.
+        /// Compare this and the other index - true if the other is bigger in the order first, second,
+        /// third index; with the swap, true if any index of the other is bigger.
         /// </summary>
         /// <param name="other"></param>
         /// <param name="swapFirstAndSecondIndex"></param>
@@ -169,20 +170,20 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
                     // Second intermediate
 
-                    if (otherThreeIndex.SecndIndex > this.SecndIndex)
+                    if (otherThreeIndex.FirstIndex == this.FirstIndex && otherThreeIndex.SecndIndex > this.SecndIndex)
                     {
                         return true;
                     }
 
                     // Third minor
 
-                    if (otherThreeIndex.ThirdIndex > this.ThirdIndex)
+                    if (otherThreeIndex.FirstIndex == this.FirstIndex && otherThreeIndex.SecndIndex == this.SecndIndex && otherThreeIndex.ThirdIndex > this.ThirdIndex)
                     {
                         return true;
                     }
                 }
 
-                // Reached only when no component of other is larger, which includes equal indices.
+                // Reached only when other is not bigger, which includes equal indices.
                 return false;
             }
             else
@@ -205,8 +206,8 @@ namespace OBBEBEX.Sesam.Sif.Decoder
 
             if (otherThreeIndex != null)
             {
-                // Same test as the method above, except that the NOT TOPSIDE branch is lexicographic,
-                // and this index is overwritten in place, holding all three of other's components.
+                // Same test as the method above, and this index is overwritten in place, holding
+                // all three of other's components.
                 if (swapFirstAndSecondIndex) // Special treatment - for TOPSIDE
                 {
                     // First major

@@ -514,10 +514,10 @@ namespace OBBEBEX.Sesam.Sif.Decoder
             SifIndexType sifIndexType,
             IDataGroupTable dataGroupTable)
         {
-            // AddDataTypeIndexedTwo only accepts Two and TwoByDimensionCont. TwoByDimension and
-            // TwoIndexedByDimensionCont are routed here from CreateModelOneSuperElement but end in
-            // the exception.
+            // Accepts the four two-index kinds that CreateModelOneSuperElement routes here.
             if ((sinDataIndexType == SinDataIndexType.TwoDimensional ||
+                 sinDataIndexType == SinDataIndexType.IIFTwoReference12DataField ||
+                 sinDataIndexType == SinDataIndexType.IIFTwoReference15ManyWithTheSameReference ||
                  sinDataIndexType == SinDataIndexType.RIFTwoReference) &&
                 sifIndexType == SifIndexType.TwoIndex)
             {
