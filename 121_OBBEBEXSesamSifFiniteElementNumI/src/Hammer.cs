@@ -218,7 +218,12 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.NumInt
             double hammer10 = 0.28867513459481287;
             p.AI = new double[7] { hammer10, hammer10, 1.0 - hammer10, 1.0 - hammer10, 0.0, 0.0, hammer10 };
             p.AJ = new double[7] { p.AI[2], 0.0, p.AI[0], 0.0, p.AI[0], p.AI[2], p.AI[0] };
-            p.H = new double[0];
+            // The weights make the rule exact for quadratics, equal for points mirrored across
+            // AI = AJ, and sum to 0.5; point 7 has (sqrt(3) - 1) / 4.
+            double WA = 0.06432106861186802;
+            double WB = 0.04134136409072556;
+            double WC = 0.052831216351296784;
+            p.H = new double[7] { WA, WB, WA, WC, WB, WC, 0.1830127018922193 };
             return p;
         }
         #endregion

@@ -69,5 +69,14 @@ namespace OBBEBEX.Sesam.Sif.FiniteElement.NumInt.Tests
             }
             Assert.Throws<ArgumentOutOfRangeException>(() => new Hammer().Get(11));
         }
+
+        [Fact]
+        public void Hammer_Get_Rule10IntegratesQuadraticOverTriangle()
+        {
+            // x^2 + xy + 3y^2 over the unit triangle = 1/12 + 1/24 + 3/12 = 3/8
+            var h = new Hammer().Get(10);
+            double sum = Enumerable.Range(0, h.NumberOfPoints).Sum(i => h.H[i] * (h.AI[i] * h.AI[i] + h.AI[i] * h.AJ[i] + 3 * h.AJ[i] * h.AJ[i]));
+            Assert.Equal(3.0 / 8.0, sum, 12);
+        }
     }
 }

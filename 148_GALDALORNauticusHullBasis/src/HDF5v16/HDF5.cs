@@ -277,12 +277,12 @@ namespace GALDALOR.Nauticus.Hull.Basis.HDF5v16
           ulong chunk_size, IntPtr fill_data, int compress, IntPtr data);
 
         /// <summary>
-        /// The native type_size and counts are passed as int here, while the other table calls use
-        /// ulong, so the widths must match the library build.
+        /// start and nrecords are passed as ulong, as in the other table calls; the record layout
+        /// must match field_offset, field_sizes and type_size.
         /// </summary>
         [DllImport("hdf5_hldll.dll", CallingConvention = CallingConvention.Cdecl)]
-        public static extern int H5TBwrite_records(int loc_id, byte[] table_name, int start, int nrecords, int type_size,
-          int[] field_offset, IntPtr data);
+        public static extern int H5TBwrite_records(int loc_id, byte[] table_name, ulong start, ulong nrecords, int type_size,
+          int[] field_offset, int[] field_sizes, IntPtr data);
 
         /// <summary>
         /// nrecords is passed as ulong; the record layout must match field_offset and type_size.
