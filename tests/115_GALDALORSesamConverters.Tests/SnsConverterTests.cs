@@ -35,6 +35,35 @@ namespace GALDALORSesamConverters.Tests
         }
 
         [Fact]
+        public void BdfReader_TemprbKeepsEndAAndEndBSectionTemperatures()
+        {
+            var bdf = Path.Combine(Files.NewDirectory(), "temp.bdf");
+            File.WriteAllLines(bdf, new[]
+            {
+                "BEGIN BULK",
+                Files.Card("TEMPRB", 1, 10, "1.", "2.", "3.", "4.", "5.", "6."),
+                Files.Card("", "11.", "12.", "13.", "14.", "21.", "22.", "23.", "24."),
+                "ENDDATA",
+            });
+            var temprb = ReadBdf(bdf, new RecordingLogger())._arTEMPRB.Single();
+
+            Assert.Equal(new[] { 11.0, 12.0, 13.0, 14.0 }, new[] { temprb.TCA, temprb.TDA, temprb.TEA, temprb.TFA });
+            Assert.Equal(new[] { 21.0, 22.0, 23.0, 24.0 }, new[] { temprb.TCB, temprb.TDB, temprb.TEB, temprb.TFB });
+        }
+
+        [Fact]
+        public void BeamProfile_I1SectionIsAddedToTheModel()
+        {
+            var som = new SesamObjectModel();
+            var i1 = new GALDALOR.Sesam.Converters.SNS.NastranModel.Elements.LineElements.Pbeaml(3, 1, "I1", 2, 8, 1, 5);
+
+            var section = new GALDALOR.Sesam.Converters.SNS.NastranToSesam.Elements.LineElements.Cbeam.BeamProfileConverters.I1ProfileConverter()
+                .CreateProfileSection("I1", 3, i1, som, new RecordingLogger());
+
+            Assert.Same(section, som._arGIORH.Single());
+        }
+
+        [Fact]
         public void FemReaderAndWriter_KeepNodesAndCoordinates()
         {
             var dir = Files.NewDirectory();

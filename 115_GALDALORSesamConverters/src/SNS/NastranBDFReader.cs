@@ -597,10 +597,10 @@ namespace GALDALOR.Sesam.Converters.SNS
             tmpTEMPRB.TCA = Convert.ToDouble(GetParameterValue(bdfTextList, 9), formatProvider);
             tmpTEMPRB.TDA = Convert.ToDouble(GetParameterValue(bdfTextList, 10), formatProvider);
             tmpTEMPRB.TEA = Convert.ToDouble(GetParameterValue(bdfTextList, 11), formatProvider);
-            tmpTEMPRB.TFB = Convert.ToDouble(GetParameterValue(bdfTextList, 12), formatProvider);
-            tmpTEMPRB.TCA = Convert.ToDouble(GetParameterValue(bdfTextList, 13), formatProvider);
-            tmpTEMPRB.TDA = Convert.ToDouble(GetParameterValue(bdfTextList, 14), formatProvider);
-            tmpTEMPRB.TEA = Convert.ToDouble(GetParameterValue(bdfTextList, 15), formatProvider);
+            tmpTEMPRB.TFA = Convert.ToDouble(GetParameterValue(bdfTextList, 12), formatProvider);
+            tmpTEMPRB.TCB = Convert.ToDouble(GetParameterValue(bdfTextList, 13), formatProvider);
+            tmpTEMPRB.TDB = Convert.ToDouble(GetParameterValue(bdfTextList, 14), formatProvider);
+            tmpTEMPRB.TEB = Convert.ToDouble(GetParameterValue(bdfTextList, 15), formatProvider);
             tmpTEMPRB.TFB = Convert.ToDouble(GetParameterValue(bdfTextList, 16), formatProvider);
 
             tmpTEMPRB.EIDi = new List<int>();

@@ -94,8 +94,8 @@ namespace GALDALOR.Sesam.Converters.SNS.NastranToSesam.Elements.LineElements.Cbe
             double h_t = d;
             double H_b = b;
 
-            // Unlike the channel converters, this profile is not added to the container.
             GIORH result = new GIORH(propertyId, h_t, H_b, h, dist, h, dist);
+            profilesContainer._arGIORH.Add(result);
             return result;
         }
 
