@@ -608,8 +608,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
             Curve startCurve = startAt.GetIntersectionCurve(panel, end1, end2, sortCriterion, isAlongPanel);
 
             // A sort criterion of XYZ means the limits give no direction, so it is taken from the
-            // start curve's geometry. At this point startCurve has not yet been null-checked.
-            if (sortCriterion == EnumSortCriterion.Undefined)
+            // start curve's geometry. A missing start curve is left to the null check below.
+            if (sortCriterion == EnumSortCriterion.Undefined && startCurve != null)
             {
                 startAtCurveDirection = startCurve.GetMainDirectionFromGeometry();
                 sortCriterion = ToSortCriterion(startAtCurveDirection);

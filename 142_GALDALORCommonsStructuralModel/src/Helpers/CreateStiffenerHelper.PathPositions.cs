@@ -48,7 +48,8 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                 pathPosition.StartPosition, ignoreExisting: true,
                 ignoreZero: false, previousExists: previous != null, out startPoint, pathPosition.ClickPoint);
 
-            // The end position is also searched with startingPosition set to true.
+            // The end position is searched the same way, on the end curve from its own previous
+            // length.
             IntersectionHelper.GetPointOnCurve(panel.StiffenerTopology, endCurve, endPreviousLength, localSortCriterion,
                 pathPosition.EndPosition, ignoreExisting: true,
                 ignoreZero: false, previousExists: previous != null, out endPoint, pathPosition.ClickPoint);

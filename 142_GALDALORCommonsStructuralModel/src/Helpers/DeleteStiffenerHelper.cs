@@ -241,9 +241,10 @@ namespace GALDALOR.Commons.StructuralModel.Helpers
                         }
 
                         // Hidden stiffeners of the first stiffener's panel are added to the
-                        // targets. Because of this, a group whose visible stiffeners are all
-                        // selected also counts as fully targeted and is removed as a group.
-                        foreach (var stiff in stiffeners.First().ParentGroup.ParentPanel.GetAllStiffeners().Where(s => s.Validity == EnumValidation.Error))
+                        // targets of groups whose visible stiffeners are all selected. Such a
+                        // group then counts as fully targeted and is removed as a group.
+                        foreach (var stiff in stiffeners.First().ParentGroup.ParentPanel.GetAllStiffeners().Where(s => s.Validity == EnumValidation.Error
+                                     && groupsTargeted.TryGetValue(s.ParentGroup, out var targeted) && s.ParentGroup.Stiffeners.All(g => g.Validity == EnumValidation.Error || targeted.Contains(g))))
                         {
                             if (groupsTargeted.TryGetValue(stiff.ParentGroup, out var remainingStiffs))
                             {

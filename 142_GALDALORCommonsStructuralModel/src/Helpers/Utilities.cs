@@ -610,15 +610,14 @@ and to have net web thickness not less than the net web thickness of the transve
         }
 
         /// <summary>
-        /// Returns the second-to-last PlateStrakePlate. With zero or one such plates, it returns
-        /// null.
+        /// Returns the last PlateStrakePlate. With no such plates, it returns null.
         /// </summary>
         private static PlateStrakePlate GetNewestPlateOnStrake(PlateStrake strake)
         {
             List<PlateStrakePlate> plates = strake.Plates.OfType<PlateStrakePlate>().ToList();
-            if (plates.Count > 1)
+            if (plates.Count > 0)
             {
-                return plates[plates.Count - 2];
+                return plates[plates.Count - 1];
             }
             else
                 return null;

@@ -820,8 +820,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
 
         internal override ResultItem Validate(Panel panel, out List<Concept> conceptReferencesToAdd)
         {
-            conceptReferencesToAdd = null;
-            return _shape.Validate();
+            conceptReferencesToAdd = new List<Concept>();
+            return _shape?.Validate() ?? new ResultItem() { Status = ResultStatus.Error };
         }
 
         /// <summary>

@@ -249,16 +249,16 @@ namespace GALDALOR.Commons.StructuralModel.Model
             {
                 if (_openings == null)
                 {
-                    // The openings are looked up once and cached; failures throw instead of
-                    // returning null.
+                    // The openings are looked up once and cached; a missing workspace throws,
+                    // while a workspace without ShipData gives null.
                     var currentWorkspace = ServiceContainer.Current.Resolve<IWorkspaceService>().CurrentWorkspace as PluginWorkspace;
                     if (currentWorkspace == null)
                         throw new NullReferenceException("Workspace not found.");
-                    // Single() throws unless the workspace holds exactly one ShipData.
-                    var shipData = currentWorkspace.Children.OfType<ShipData>().Single();
+                    // SingleOrDefault() throws if the workspace holds more than one ShipData.
+                    var shipData = currentWorkspace.Children.OfType<ShipData>().SingleOrDefault();
 
                     if (shipData == null)
-                        throw new NullReferenceException("Ship Data not found in Workspace");
+                        return null;
 
                     _openings = shipData.OpeningTemplates;
                 }

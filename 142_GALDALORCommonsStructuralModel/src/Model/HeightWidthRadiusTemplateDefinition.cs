@@ -322,8 +322,9 @@ public class HeightWidthRadiusTemplateDefinition : ClosedLoopTemplateDefinition
 
     public override ResultItem Validate()
     {
-        // Radius is not checked here; the curve builders clamp it.
-        if (Height.ValueInMeter > 0 && Width.ValueInMeter > 0)
+        // Radius is not checked here; the curve builders clamp it. A two-radii opening needs a
+        // height above its width, or its flanks have no angle.
+        if (Height.ValueInMeter > 0 && Width.ValueInMeter > 0 && (Type != OpeningTypes.TwoRadii || Height.ValueInMeter > Width.ValueInMeter))
             return new ResultItem() { Status = ResultStatus.Completed };
         return new ResultItem() { Status = ResultStatus.Error };
     }

@@ -381,9 +381,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
 			AddSurfaces(RefSurfaces.Select(s => s.Surface).ToList());
 
 			var startCurve = IntersectionHelper.GetPanelStartCurve(this, this.PlateTopology)?.Curve;
-			// This calls the start-curve helper, so the end length is computed from the same curve
-			// as the start length.
-			var endCurve = IntersectionHelper.GetPanelStartCurve(this, this.PlateTopology)?.Curve;
+			var endCurve = IntersectionHelper.GetPanelEndCurve(this, this.PlateTopology)?.Curve;
 			if (startCurve != null)
 			{
 				// Arc length is in meters, so multiplying by 1000 gives millimeters, for example

@@ -162,8 +162,8 @@ namespace GALDALOR.Commons.StructuralModel.Model
             }
         }
         /// <summary>
-        /// The panels argument is never read; any strake-plate end seam with a panel-referenced
-        /// position returns true.
+        /// True when a strake-plate end seam has a panel-referenced position whose reference panel
+        /// is one of the given panels.
         /// </summary>
         public bool HasReferencesToAnyOfPanels(List<Panel> panels)
         {
@@ -173,7 +173,7 @@ namespace GALDALOR.Commons.StructuralModel.Model
                 {
                     foreach (var pos in seamEnd.Positions)
                     {
-                        if (pos.ReferenceObject.Value == DistanceReferenceObject.Panel)
+                        if (pos.ReferenceObject.Value == DistanceReferenceObject.Panel && panels.Any(p => p.Name == pos.StructureReference.PanelName))
                         {
                             return true;
                         }

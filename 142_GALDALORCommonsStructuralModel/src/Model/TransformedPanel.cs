@@ -68,14 +68,14 @@ namespace GALDALOR.Commons.StructuralModel.Model
         }
 
         /// <summary>
-        /// When UseReferencePanel is true the base action runs twice in a row; when false it runs
-        /// once.
+        /// The base action runs once whether UseReferencePanel is true or false.
         /// </summary>
         public override void PerformAction(IDataFlowSource[] sourceArray)
         {
             if (UseReferencePanel.Value)
             {
                 base.PerformAction(sourceArray);
+                return;
             }
 
             base.PerformAction(sourceArray);
